@@ -1,0 +1,28 @@
+namespace BRASATEC.Desktop.Application.Abstractions;
+/// <summary>
+/// Declared order runs from least to most severe, but ErrorQueryResultList sorts by explicit rules,
+/// not by these numeric values.
+/// </summary>
+public enum ErrorQueryResultType
+{
+    OK,
+    Info,
+    Warning,
+    Error,
+}
+
+/// <summary>
+/// Immutable once built; Message may be null, which the list comparer and string.Join both accept.
+/// </summary>
+public class ErrorQueryResult
+{
+    public ErrorQueryResult(ErrorQueryResultType type, string message)
+    {
+        Type = type;
+        Message = message;
+    }
+
+    public ErrorQueryResultType Type { get;  }
+
+    public string Message { get; }
+}

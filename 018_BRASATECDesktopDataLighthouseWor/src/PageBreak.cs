@@ -1,0 +1,9 @@
+namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
+{
+    /// <summary>
+    /// Marks a page break between questionnaire items and carries no data.
+    /// </summary>
+    public class PageBreak : QuestionnaireItem
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRASATEC.Analysis.MaxDiff
+{
+	/// <summary>
+	/// Outcome of an LClass run.
+	/// </summary>
+	public enum LClassResult
+	{
+		Success,
+		Canceled,
+		Failure,
+	}
+}

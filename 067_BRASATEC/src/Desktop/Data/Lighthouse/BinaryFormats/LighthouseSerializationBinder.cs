@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace BRASATEC.Desktop.Data.Lighthouse.BinaryFormats {
+	public partial class LighthouseSerializationBinder : SerializationBinder {
+		#region private fields
+
+		/// <summary>
+		/// Maps legacy stored type names to their current replacement type names.
+		/// </summary>
+		private readonly Dictionary<string, string> _mappedTypes;
+
+		#endregion
+	}
+}

@@ -1,0 +1,12 @@
+namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
+{
+    /// <summary>
+    /// None is zero, so an unset field means no column randomization.
+    /// </summary>
+    internal enum SemanticDifferentialColumnRandomization
+    {
+        None = 0,
+        Columns = 1,
+        IndividualItems = 2
+    }
+}

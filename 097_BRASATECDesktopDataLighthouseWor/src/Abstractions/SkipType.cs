@@ -1,0 +1,11 @@
+namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
+{
+    /// <summary>
+    /// PreSkip is zero, so an unset skip type means a pre-skip.
+    /// </summary>
+    internal enum SkipType
+    {
+        PreSkip = 0,
+        PostSkip = 1,
+    }
+}

@@ -1,0 +1,18 @@
+using BRASATEC.Shared.OperationResult;
+
+namespace BRASATEC.Analysis.MaxDiff.LatentClass
+{
+    /// <summary>
+    /// Wraps latent class MaxDiff estimation results in the shared operation result type.
+    /// </summary>
+    public class MaxDiffLatentClassEstimationResult : OperationResult<IMaxDiffLatentClassResults>
+    {
+        /// <summary>
+        /// Starts Undefined with null message and results until estimation sets them.
+        /// </summary>
+        public MaxDiffLatentClassEstimationResult()
+            : base(OperationResultStatus.Undefined, (string)null, (IMaxDiffLatentClassResults)null)
+        {
+        }
+    }
+}

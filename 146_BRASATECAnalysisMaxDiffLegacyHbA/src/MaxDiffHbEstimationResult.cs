@@ -1,0 +1,12 @@
+using BRASATEC.Shared.OperationResult;
+
+namespace BRASATEC.Analysis.MaxDiff.LegacyHb.Abstractions
+{
+    /// <summary>
+    /// Result of an estimation run, adding nothing to OperationResult.
+    /// </summary>
+    public class MaxDiffHbEstimationResult : OperationResult
+    {
+        public MaxDiffHbEstimationResult() { }
+    }
+}

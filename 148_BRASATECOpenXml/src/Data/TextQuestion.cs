@@ -1,0 +1,9 @@
+namespace BRASATEC.OpenXml.Data
+{
+    /// <summary>
+    /// Holds text only and adds nothing to Question.
+    /// </summary>
+    public class TextQuestion : Question
+    {
+    }
+}

@@ -1,0 +1,67 @@
+using BRASATEC.LighthouseStudio.BinaryFormatter;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.ZaldeVia.Classes;
+
+namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions;
+
+/// <summary>
+/// Offers classes and methods for converting ZaldeVia objects to binary format objects and vice versa. 
+/// </summary>
+internal static class AcaBinaryFormatExtensions
+{
+    /// <summary>
+    /// Creates a new ZaldeVia.Classes.AcaExerciseAnalysis object from a LighthouseStudio.BinaryFormatter.AcaAnalysisSettingsBinaryFormatter.
+    /// </summary>
+    /// <param name="bfSettings">ACA settings with which to create a new object.</param>
+    /// <param name="lighthouseProject">Parent object, typically a lighthouse project.</param>
+    /// <returns>Newly created, ACA Exercise Analysis object.</returns>
+    public static AcaExerciseAnalysisModel ToAnalysisModel(this AcaAnalysisSettingsBinaryFormatter bfSettings, ILighthouseProject lighthouseProject)
+    {
+        // Only the listed fields are copied; any other property keeps the default set by the
+        // model's constructor.
+        return new AcaExerciseAnalysisModel(lighthouseProject)
+        {
+            HbSettings = bfSettings.AcaHbSettings.ToAcaHbSettings(),
+            CalibrateUtilities = bfSettings.CalibrateUtilities,
+            ExerciseId = bfSettings.ExerciseId.ToString(),
+            RespondentFilters = bfSettings.RespFilter,
+            RespondentNumberingMethod = bfSettings.RespNumbering.ToRespondentNumberingMethod(),
+            RespondentNumberingVariable = bfSettings.RespNumVar,
+            UseImpsAsConstraints = bfSettings.UseImpsAsConstraints
+        };
+    }
+
+    /// <summary>
+    /// Creates a new ZaldeVia.Classes.AcaHbSettings object from a LighthouseStudio.BinaryFormatter.AcaHbSettingsBinaryFormatter.
+    /// </summary>
+    /// <param name="bfSettings">ACA Settings with which to create a new object.</param>
+    /// <returns>Newly created, ACA Hierarchical Bayes settings object.</returns>
+    public static AcaHbSettings ToAcaHbSettings(this AcaHbSettingsBinaryFormatter bfSettings)
+    {
+        return new AcaHbSettings
+        {
+            UnconstrainedAtts = bfSettings.UnconstrainedAtts,
+            FitModel = bfSettings.FitModel.ToFitModel(),
+            BurnInIterations = bfSettings.NumBurnInIters,
+            SavedDraws = bfSettings.NumDraws,
+            RandomSeed = bfSettings.RandomStartingSeed
+        };
+    }
+
+    /// <summary>
+    /// Converts a LighthouseStudio.BinaryFormatter.AcaHbFitModelBinaryFormatter to an ZaldeVia.Classes.AcaHbFitModel.
+    /// </summary>
+    /// <param name="bfFit">Binary format enumeration to convert.</param>
+    /// <returns>Newly converted enumeration.</returns>
+    public static AcaHbFitModel ToFitModel(this AcaHbFitModelBinaryFormatter bfFit)
+    {
+        // Stored settings with no fit model are read as Pairs, so None never reaches the model.
+        return bfFit switch
+        {
+            AcaHbFitModelBinaryFormatter.None => AcaHbFitModel.Pairs,
+            AcaHbFitModelBinaryFormatter.Pairs => AcaHbFitModel.Pairs,
+            AcaHbFitModelBinaryFormatter.PairsAndPriors => AcaHbFitModel.PairsAndPriors,
+            _ => throw new ArgumentOutOfRangeException(nameof(bfFit), bfFit, null)
+        };
+    }
+}

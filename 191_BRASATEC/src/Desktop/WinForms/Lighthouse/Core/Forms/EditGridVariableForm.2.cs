@@ -1,0 +1,849 @@
+using System;
+using System.Windows.Forms;
+using ActiproSoftware.SyntaxEditor;
+using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
+using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
+using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Modules;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+
+namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
+
+internal partial class EditGridVariableForm : Form
+{
+    /// <summary>
+    /// Fills every control from GridVariable when the form loads. Each setting whose MEVStatus is
+    /// Undefined is shown empty: blank text, SelectedIndex -1, or an Indeterminate check box.
+    /// Saving can then leave mixed values alone when several items are edited together. The change
+    /// flags that the control events set here are reset at the end by
+    /// InitializeMembersForChangedStatus.
+    /// </summary>
+    private void frmGridVariableEdit_Load(object sender, EventArgs e)
+    {
+        // The HTML language has to be set on these SyntaxEditor documents before Text is assigned
+        // further down.
+        txtErrorString.Document.Language = LanguageSyntaxSingletons.HtmlLanguage;
+        txtComboDefaultText.Document.Language = LanguageSyntaxSingletons.HtmlLanguage;
+        txtRankDefaultText.Document.Language = LanguageSyntaxSingletons.HtmlLanguage;
+        txtInputLabel.Document.Language = LanguageSyntaxSingletons.HtmlLanguage;
+        txtListItem.Document.Language = LanguageSyntaxSingletons.HtmlLanguage;
+        txtLabel.Document.Language = LanguageSyntaxSingletons.HtmlLanguage;
+        // The boolean arguments differ between fields. Only the NA value passes true in the third
+        // position, and only the NA, max and min values pass true in the fourth. The check, rank
+        // and total fields pass false everywhere.
+        txtNAValue.Initialize(_lighthouseProject, false, true, true, false, false);
+        txtMaxValue.Initialize(_lighthouseProject, false, false, true, false, false);
+        txtMinValue.Initialize(_lighthouseProject, false, false, true, false, false);
+        txtMaxChecks.Initialize(_lighthouseProject, false, false, false, false, false);
+        txtMinChecks.Initialize(_lighthouseProject, false, false, false, false, false);
+        txtMaxRankNumItems.Initialize(_lighthouseProject, false, false, false, false, false);
+        txtMinRankNumItems.Initialize(_lighthouseProject, false, false, false, false, false);
+        txtConstSumTotal.Initialize(_lighthouseProject, false, false, false, false, false);
+        PredefinedList oList = null;
+        GridVariableNumeric oGridVariable = null;
+        GridVariableOpenEnd oGridVariable2 = null;
+        GridVariableSelect oGridVariable3 = null;
+        GridVariableConstantSum oGridVariable4 = null;
+        GridVariableRanking oGridVariable5 = null;
+        _helpContextId = "grid-question-add-row-column";
+        // Defaults go in first, and everything below overwrites them. A setting left untouched by
+        // the branches below keeps its default value.
+        InitControlsWithDefaults();
+        // When several items are edited at once, label and item text can't be edited and are
+        // cleared. Otherwise one item's text could overwrite all the others.
+        if (_multiVariableEdit)
+        {
+            txtListItem.Text = "";
+            txtListItem.Enabled = false;
+            cmdEditListItem.Enabled = false;
+            txtLabel.Text = "";
+            txtLabel.Enabled = false;
+            fraListItem.Enabled = false;
+        }
+        else
+        {
+            txtListItem.Text = ListItemText;
+            txtLabel.Text = ListItemLabel;
+            if (!_allowItemTextEdit)
+            {
+                txtListItem.Enabled = false;
+                cmdEditListItem.Enabled = false;
+                txtListItem.Enabled = false;
+                fraListItem.Enabled = false;
+            }
+        }
+
+        if (_addingVariable)
+        {
+            Text = "Add Grid Row/Column";
+        }
+        else
+        {
+            // The Enter-twice hint only applies while adding, because in edit mode there is no
+            // next row or column to move on to.
+            lblEnterTwiceHint.Visible = false;
+            Text = "Edit Grid Row/Column";
+        }
+
+        fraListItem.Text = "Row/Column Label";
+        lblEnterTwiceHint.Text = "(Hint:  Press ENTER twice to enter next Row/Column";
+        fraVarType.Text = "Row/Column Question Type";
+
+        // This overwrites the help id set just above, so help always opens the edit topic, even
+        // when adding.
+        _helpContextId = "grid-question-edit-row-column";
+        Text += " and Question Settings";
+        // The hint text is put together from two parts. The closing parenthesis is in this second
+        // part.
+        lblEnterTwiceHint.Text += " with the same question settings.)";
+
+        ElementAlignment CellTextAlign;
+        if (GridVariable.CellTextAlignMEVStatus == MultiEditValueStatus.Undefined)
+        {
+            // SelectedIndex -1 leaves the combo blank when the selected items have different
+            // alignments.
+            cboCellTextAlign.SelectedIndex = -1;
+        }
+        else
+        {
+            CellTextAlign = GridVariable.CellTextAlign;
+            // Index 0 is the default entry. LEFT, CENTER and RIGHT map to 1 to 3, and any other
+            // value falls back to 0.
+            switch (CellTextAlign)
+            {
+                case ElementAlignment.LEFT:
+                    cboCellTextAlign.SelectedIndex = 1;
+                    break;
+                case ElementAlignment.CENTER:
+                    cboCellTextAlign.SelectedIndex = 2;
+                    break;
+                case ElementAlignment.RIGHT:
+                    cboCellTextAlign.SelectedIndex = 3;
+                    break;
+                default:
+                    cboCellTextAlign.SelectedIndex = 0;
+                    break;
+            }
+        }
+
+        if (GridVariable.CellTextVAlignMEVStatus == MultiEditValueStatus.Undefined)
+        {
+            cboCellTextVAlign.SelectedIndex = -1;
+        }
+        else
+        {
+            // The same local is reused for the vertical alignment. Here DEFAULT, TOP, MIDDLE and
+            // BOTTOM map to 0 to 3.
+            CellTextAlign = GridVariable.CellTextVAlign;
+            switch (CellTextAlign)
+            {
+                case ElementAlignment.DEFAULT:
+                    cboCellTextVAlign.SelectedIndex = 0;
+                    break;
+                case ElementAlignment.TOP:
+                    cboCellTextVAlign.SelectedIndex = 1;
+                    break;
+                case ElementAlignment.MIDDLE:
+                    cboCellTextVAlign.SelectedIndex = 2;
+                    break;
+                case ElementAlignment.BOTTOM:
+                    cboCellTextVAlign.SelectedIndex = 3;
+                    break;
+                default:
+                    cboCellTextVAlign.SelectedIndex = 0;
+                    break;
+            }
+        }
+
+        if (GridVariable.InputLabelMEVStatus == MultiEditValueStatus.Undefined)
+        {
+            txtInputLabel.Text = "";
+        }
+        else
+        {
+            txtInputLabel.Text = GridVariable.InputLabel;
+        }
+
+        if (GridVariable.InputLabelPosMEVStatus == MultiEditValueStatus.Undefined)
+        {
+            cboInputLabelPos.SelectedIndex = -1;
+        }
+        else
+        {
+            CellTextAlign = GridVariable.InputLabelPos;
+            // The label position combo has only two entries, so anything other than RIGHT shows as
+            // LEFT (index 0).
+            switch (CellTextAlign)
+            {
+                case ElementAlignment.LEFT:
+                    cboInputLabelPos.SelectedIndex = 0;
+                    break;
+                case ElementAlignment.RIGHT:
+                    cboInputLabelPos.SelectedIndex = 1;
+                    break;
+                default:
+                    cboInputLabelPos.SelectedIndex = 0;
+                    break;
+            }
+        }
+
+        if (GridVariable.ErrorStringMEVStatus == MultiEditValueStatus.Undefined)
+        {
+            txtErrorString.Text = "";
+        }
+        else
+        {
+            txtErrorString.Text = GridVariable.ErrorString;
+        }
+
+        // The index set on cboVarType must match the combo's item order: Select 0, Numeric 1,
+        // Open-end 2, Constant sum 3, Ranking 4. Each case casts GridVariable to the subclass for
+        // its type. If a type value doesn't match its runtime class, the cast throws
+        // InvalidCastException.
+        switch (GridVariable.VariableType)
+        {
+            // When the items have mixed types, all the type-specific settings frames are hidden.
+            case GridVariableInputType.Undefined:
+                cboVarType.SelectedIndex = -1;
+                fraCheckBoxSettings.Visible = false;
+                fraComboBoxSettings.Visible = false;
+                fraRadioButtonSettings.Visible = false;
+                fraConstSumNumericSettings.Visible = false;
+                fraRankComboBoxSettings.Visible = false;
+                break;
+            case GridVariableInputType.Select:
+                oGridVariable3 = (GridVariableSelect)GridVariable;
+                cboVarType.SelectedIndex = 0;
+                // With a mixed select type, all three option buttons are cleared and every select
+                // settings frame is hidden. Setting Checked to true on an option in the other
+                // branches raises its CheckedChanged handler, and that handler shows the matching
+                // frame.
+                if (oGridVariable3.SelectTypeMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    optRadioSelect.Checked = false;
+                    optCheckSelect.Checked = false;
+                    optComboSelect.Checked = false;
+                    fraRadioButtonSettings.Visible = false;
+                    fraCheckBoxSettings.Visible = false;
+                    fraComboBoxSettings.Visible = false;
+                }
+                else if (oGridVariable3.SelectType == SelectQuestionInputType.RADIO)
+                {
+                    optRadioSelect.Checked = true;
+                    if (oGridVariable3.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        chkRadioRequireResponse.CheckState = CheckState.Indeterminate;
+                    }
+                    else
+                    {
+                        chkRadioRequireResponse.Checked = oGridVariable3.RequireResponse;
+                    }
+                }
+                else if (oGridVariable3.SelectType == SelectQuestionInputType.CHECK)
+                {
+                    optCheckSelect.Checked = true;
+                    if (oGridVariable3.CheckVerTypeMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        // With a mixed verification type, neither option is checked. The handler
+                        // is called directly here, but it only changes anything when
+                        // optCheckNoRange is checked, so the min and max enablement can stay at
+                        // its defaults.
+                        optCheckNoRange_CheckedChanged(optCheckNoRange, new EventArgs());
+                    }
+                    else if (oGridVariable3.CheckVerType == CheckVerificationType.NONE)
+                    {
+                        optCheckNoRange.Checked = true;
+                    }
+                    else
+                    {
+                        optCheckRange.Checked = true;
+                    }
+
+                    if (oGridVariable3.MinChecksMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        txtMinChecks.Text = "";
+                    }
+                    else
+                    {
+                        // MinChecks and MaxChecks are kept as strings, so expressions can be
+                        // stored as well as numbers.
+                        txtMinChecks.Text = oGridVariable3.MinChecks;
+                    }
+
+                    if (oGridVariable3.MaxChecksMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        txtMaxChecks.Text = "";
+                    }
+                    else
+                    {
+                        txtMaxChecks.Text = oGridVariable3.MaxChecks;
+                    }
+                }
+                else if (oGridVariable3.SelectType == SelectQuestionInputType.COMBO)
+                {
+                    optComboSelect.Checked = true;
+                    if (oGridVariable3.ComboListMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        txtNumResponseOptions.Text = "";
+                    }
+                    else if (oGridVariable3.ComboList == "")
+                    {
+                        txtNumResponseOptions.Text = "0";
+                    }
+                    else
+                    {
+                        // The list name is kept in a field so it can be used again later.
+                        // txtNumResponseOptions only shows the count.
+                        m_strComboListName = oGridVariable3.ComboList;
+                        oList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(oGridVariable3.ComboList);
+                        if (oList != null)
+                        {
+                            txtNumResponseOptions.Text = oList.Count.ToString();
+                        }
+                        else
+                        {
+                            txtNumResponseOptions.Text = "0";
+                        }
+                    }
+
+                    if (oGridVariable3.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        // For combo selects, RequireResponse is shown as "reject default" and not
+                        // on the radio check box.
+                        chkRejectDefault.CheckState = CheckState.Indeterminate;
+                    }
+                    else
+                    {
+                        chkRejectDefault.Checked = oGridVariable3.RequireResponse;
+                    }
+
+                    if (oGridVariable3.ComboDefaultTextMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        txtComboDefaultText.Text = "";
+                    }
+                    else
+                    {
+                        txtComboDefaultText.Text = oGridVariable3.ComboDefaultText;
+                    }
+
+                    if (oGridVariable3.RandomizeComboOptsMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        chkRandomizeComboOpts.CheckState = CheckState.Indeterminate;
+                    }
+                    else
+                    {
+                        chkRandomizeComboOpts.Checked = oGridVariable3.RandomizeComboOpts;
+                    }
+
+                    // The list type and its status are stored before RefreshComboRandomization
+                    // runs, since the refresh may read them.
+                    m_enumSelVarComboListType = oGridVariable3.ComboListType;
+                    m_enumSelVarComboListTypeMEVStatus = oGridVariable3.ComboListTypeMEVStatus;
+                    RefreshComboRandomization();
+                }
+
+                break;
+            case GridVariableInputType.Numeric:
+                oGridVariable = (GridVariableNumeric)GridVariable;
+                cboVarType.SelectedIndex = 1;
+                if (oGridVariable.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    chkNumericRequireResponse.CheckState = CheckState.Indeterminate;
+                }
+                else
+                {
+                    chkNumericRequireResponse.Checked = oGridVariable.RequireResponse;
+                }
+
+                if (oGridVariable.AllowDecimalValuesMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    chkAllowDecimals.CheckState = CheckState.Indeterminate;
+                }
+                else
+                {
+                    chkAllowDecimals.Checked = oGridVariable.AllowDecimalValues;
+                }
+
+                // Called directly because assigning CheckState above may not raise
+                // CheckStateChanged when the value doesn't change. This call keeps the dependent
+                // controls in step with the loaded decimal setting.
+                chkAllowDecimals_CheckStateChanged(chkAllowDecimals, new EventArgs());
+                if (oGridVariable.MaxValueMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    txtMaxValue.Text = "";
+                }
+                else
+                {
+                    txtMaxValue.Text = oGridVariable.MaxValue;
+                }
+
+                if (oGridVariable.MinValueMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    txtMinValue.Text = "";
+                }
+                else
+                {
+                    txtMinValue.Text = oGridVariable.MinValue;
+                }
+
+                if (oGridVariable.NAValueMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    txtNAValue.Text = "";
+                }
+                else
+                {
+                    txtNAValue.Text = oGridVariable.NAValue;
+                }
+
+                // The input box width has no control on this form. It is kept in fields, together
+                // with its MEV status.
+                m_strNumInputBoxWidth = oGridVariable.InputBoxWidth;
+                m_enumNumInputBoxWidthMEVStatus = oGridVariable.InputBoxWidthMEVStatus;
+                break;
+            case GridVariableInputType.OPEN_END:
+                oGridVariable2 = (GridVariableOpenEnd)GridVariable;
+                cboVarType.SelectedIndex = 2;
+                if (oGridVariable2.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    chkOERequireResponse.CheckState = CheckState.Indeterminate;
+                }
+                else
+                {
+                    chkOERequireResponse.Checked = oGridVariable2.RequireResponse;
+                }
+
+                if (oGridVariable2.MultiLineMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    chkOEMultiLine.CheckState = CheckState.Indeterminate;
+                }
+                else
+                {
+                    chkOEMultiLine.Checked = oGridVariable2.MultiLine;
+                }
+
+                if (oGridVariable2.MaxCharsMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    ctlOEMaxChars.Text = "";
+                }
+                else
+                {
+                    // Max and min chars go through Value, but a mixed value is shown by blanking
+                    // Text. Width and height are strings and always go through Text.
+                    ctlOEMaxChars.Value = oGridVariable2.MaxChars;
+                }
+
+                if (oGridVariable2.MinCharsMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    ctlOEMinChars.Text = "";
+                }
+                else
+                {
+                    ctlOEMinChars.Value = oGridVariable2.MinChars;
+                }
+
+                if (oGridVariable2.WidthMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    ctlOEWidth.Text = "";
+                }
+                else
+                {
+                    ctlOEWidth.Text = oGridVariable2.Width;
+                }
+
+                if (oGridVariable2.HeightMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    ctlOEHeight.Text = "";
+                }
+                else
+                {
+                    ctlOEHeight.Text = oGridVariable2.Height;
+                }
+
+                break;
+            case GridVariableInputType.CONSTANT_SUM:
+                oGridVariable4 = (GridVariableConstantSum)GridVariable;
+                cboVarType.SelectedIndex = 3;
+                if (oGridVariable4.TotalMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    txtConstSumTotal.Text = "";
+                }
+                else
+                {
+                    txtConstSumTotal.Text = oGridVariable4.Total;
+                }
+
+                if (oGridVariable4.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    chkConstSumRequire.CheckState = CheckState.Indeterminate;
+                }
+                else
+                {
+                    chkConstSumRequire.Checked = oGridVariable4.RequireResponse;
+                }
+
+                if (oGridVariable4.AllowDecimalsMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    chkConstSumNumericAllowDecimal.CheckState = CheckState.Indeterminate;
+                }
+                else
+                {
+                    chkConstSumNumericAllowDecimal.Checked = oGridVariable4.AllowDecimals;
+                }
+
+                // Same reason as the numeric decimal check: the dependent controls follow the
+                // loaded state whether or not the event fired.
+                chkConstSumNumericAllowDecimal_CheckStateChanged(chkConstSumNumericAllowDecimal, new EventArgs());
+                if (oGridVariable4.RequireSubResponseMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    chkConstSumNumericRequireZero.CheckState = CheckState.Indeterminate;
+                }
+                else
+                {
+                    chkConstSumNumericRequireZero.Checked = oGridVariable4.RequireSubResponse;
+                }
+
+                // The over and under error texts and the input box width are kept in fields with
+                // their MEV statuses. This form has no controls for them.
+                m_enumErrorOverMEVStatus = oGridVariable4.ErrorOverMEVStatus;
+                m_strConstSumErrorOver = oGridVariable4.ErrorOver;
+                m_enumErrorUnderMEVStatus = oGridVariable4.ErrorUnderMEVStatus;
+                m_strConstSumErrorUnder = oGridVariable4.ErrorUnder;
+                m_enumConstSumInputBoxWidthMEVStatus = oGridVariable4.InputBoxWidthMEVStatus;
+                m_strConstSumInputBoxWidth = oGridVariable4.InputBoxWidth;
+                break;
+            case GridVariableInputType.Ranking:
+                oGridVariable5 = (GridVariableRanking)GridVariable;
+                cboVarType.SelectedIndex = 4;
+                // With a mixed rank type, both options are cleared, and the combo and require
+                // settings below are skipped.
+                if (oGridVariable5.RankTypeMEVStatus == MultiEditValueStatus.Undefined)
+                {
+                    optRankNumeric.Checked = false;
+                    optRankComboBox.Checked = false;
+                    fraRankComboBoxSettings.Visible = false;
+                }
+                else
+                {
+                    if (oGridVariable5.RankType == RankingQuestionInputType.NUMERIC)
+                    {
+                        optRankNumeric.Checked = true;
+                    }
+                    else
+                    {
+                        // Any rank type other than NUMERIC is treated as combo box.
+                        optRankComboBox.Checked = true;
+                        if (oGridVariable5.ComboListMEVStatus == MultiEditValueStatus.Undefined)
+                        {
+                            txtRankNumRespOpts.Text = "";
+                        }
+                        else if (oGridVariable5.ComboList == "")
+                        {
+                            txtRankNumRespOpts.Text = "0";
+                        }
+                        else
+                        {
+                            m_strRankListName = oGridVariable5.ComboList;
+                            oList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(oGridVariable5.ComboList);
+                            if (oList != null)
+                            {
+                                txtRankNumRespOpts.Text = oList.Count.ToString();
+                            }
+                            else
+                            {
+                                txtRankNumRespOpts.Text = "0";
+                            }
+                        }
+
+                        if (oGridVariable5.RandRespOptsMEVStatus == MultiEditValueStatus.Undefined)
+                        {
+                            chkRankRandRespOpts.CheckState = CheckState.Indeterminate;
+                        }
+                        else
+                        {
+                            chkRankRandRespOpts.Checked = oGridVariable5.RandRespOpts;
+                        }
+
+                        // Stored before RefreshRankRandomization so the refresh sees the loaded
+                        // list type.
+                        m_enumRankVarComboListType = oGridVariable5.ComboListType;
+                        m_enumRankVarComboListTypeMEVStatus = oGridVariable5.ComboListTypeMEVStatus;
+                        RefreshRankRandomization();
+                        if (oGridVariable5.ComboDefaultTextMEVStatus == MultiEditValueStatus.Undefined)
+                        {
+                            txtRankDefaultText.Text = "";
+                        }
+                        else
+                        {
+                            txtRankDefaultText.Text = oGridVariable5.ComboDefaultText;
+                        }
+                    }
+
+                    if (oGridVariable5.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        chkRankRequire.CheckState = CheckState.Indeterminate;
+                    }
+                    else
+                    {
+                        chkRankRequire.Checked = oGridVariable5.RequireResponse;
+                    }
+
+                    if (oGridVariable5.RankAllItemsMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        // With a mixed setting, neither option is checked. The direct call then
+                        // does nothing, because it only acts when optRankSomeItems is checked.
+                        optRankSomeItems_CheckedChanged(optRankSomeItems, new EventArgs());
+                    }
+                    else if (oGridVariable5.RankAllItems)
+                    {
+                        optRankAllItems.Checked = true;
+                    }
+                    else
+                    {
+                        optRankSomeItems.Checked = true;
+                    }
+
+                    if (oGridVariable5.MinRankNumItemsMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        txtMinRankNumItems.Text = "";
+                    }
+                    else
+                    {
+                        txtMinRankNumItems.Text = oGridVariable5.MinRankNumItems;
+                    }
+
+                    if (oGridVariable5.MaxRankNumItemsMEVStatus == MultiEditValueStatus.Undefined)
+                    {
+                        txtMaxRankNumItems.Text = "";
+                    }
+                    else
+                    {
+                        txtMaxRankNumItems.Text = oGridVariable5.MaxRankNumItems;
+                    }
+                }
+
+                break;
+        }
+
+        // This has to stay the last step. Setting Text, Checked and SelectedIndex above fires the
+        // _Change and _CheckedChanged handlers, which set the m_bChanged flags as if the user had
+        // made each edit. Anything loaded after this call would be marked as changed.
+        InitializeMembersForChangedStatus();
+    }
+
+    private void imgErrorStringTip_Click(object sender, EventArgs e)
+    {
+        ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(
+            "The \"Error Text\" setting is an optional string that can be unique for each General Interviewing Question, Grid Row/Column, and Free Format Variable.  This text will be substituted for the [%ErrText()%] function in the error messages when an error occurs for this specific question.",
+            "Lighthouse Studio Tip", UserInteractionOption.Ok, UserInteractionIcon.Information, null);
+    }
+
+    /// <summary>
+    /// The _Change handlers only record that a field was edited. That flag decides whether the
+    /// value gets applied on save.
+    /// </summary>
+    private void txtMaxChecks_Change(object Sender, EventArgs e)
+    {
+        m_bChangedSelMaxChecks = true;
+    }
+
+    private void txtMinChecks_Change(object Sender, EventArgs e)
+    {
+        m_bChangedSelMinChecks = true;
+    }
+
+    private void txtMinRankNumItems_Change(object Sender, EventArgs e)
+    {
+        m_bChangedMinRankNumItems = true;
+    }
+
+    private void txtMaxRankNumItems_Change(object Sender, EventArgs e)
+    {
+        m_bChangedMaxRankNumItems = true;
+    }
+
+    /// <summary>
+    /// Both range options set the same verification-type flag, because either choice counts as a
+    /// change.
+    /// </summary>
+    private void optCheckNoRange_CheckedChanged(object sender, EventArgs e)
+    {
+        if (optCheckNoRange.Checked)
+        {
+            txtMinChecks.Enabled = false;
+            txtMaxChecks.Enabled = false;
+            m_bChangedSelCheckVerType = true;
+        }
+    }
+
+    private void optCheckRange_CheckedChanged(object sender, EventArgs e)
+    {
+        if (optCheckRange.Checked)
+        {
+            txtMinChecks.Enabled = true;
+            txtMaxChecks.Enabled = true;
+            m_bChangedSelCheckVerType = true;
+        }
+    }
+
+    /// <summary>
+    /// Only the frame for the selected input style is shown. The handler acts only on the option
+    /// that turned on, not on the one that turned off.
+    /// </summary>
+    private void optCheckSelect_CheckedChanged(object sender, EventArgs e)
+    {
+        if (optCheckSelect.Checked)
+        {
+            fraRadioButtonSettings.Visible = false;
+            fraComboBoxSettings.Visible = false;
+            fraCheckBoxSettings.Visible = true;
+            m_bChangedSelType = true;
+        }
+    }
+
+    private void optComboSelect_CheckedChanged(object sender, EventArgs e)
+    {
+        if (optComboSelect.Checked)
+        {
+            fraRadioButtonSettings.Visible = false;
+            fraCheckBoxSettings.Visible = false;
+            fraComboBoxSettings.Visible = true;
+            m_bChangedSelType = true;
+        }
+    }
+
+    private void optRadioSelect_CheckedChanged(object sender, EventArgs e)
+    {
+        if (optRadioSelect.Checked)
+        {
+            fraCheckBoxSettings.Visible = false;
+            fraComboBoxSettings.Visible = false;
+            fraRadioButtonSettings.Visible = true;
+            m_bChangedSelType = true;
+        }
+    }
+
+    /// <summary>
+    /// Ranking all items disables the min and max counts, because they don't apply then.
+    /// </summary>
+    private void optRankAllItems_CheckedChanged(object sender, EventArgs e)
+    {
+        if (optRankAllItems.Checked)
+        {
+            txtMinRankNumItems.Enabled = false;
+            txtMaxRankNumItems.Enabled = false;
+            m_bChangedRankAllItems = true;
+        }
+    }
+
+    private void optRankNumeric_CheckedChanged(object sender, EventArgs e)
+    {
+        if (optRankNumeric.Checked)
+        {
+            fraRankComboBoxSettings.Visible = false;
+            m_bChangedRankType = true;
+        }
+    }
+
+    private void optRankComboBox_CheckedChanged(object sender, EventArgs e)
+    {
+        if (optRankComboBox.Checked)
+        {
+            fraRankComboBoxSettings.Visible = true;
+            m_bChangedRankType = true;
+        }
+    }
+
+    private void optRankSomeItems_CheckedChanged(object sender, EventArgs e)
+    {
+        if (optRankSomeItems.Checked)
+        {
+            txtMinRankNumItems.Enabled = true;
+            txtMaxRankNumItems.Enabled = true;
+            m_bChangedRankAllItems = true;
+        }
+    }
+
+    private void txtComboDefaultText_Change(object sender, EventArgs e)
+    {
+        m_bChangedSelComboDefault = true;
+    }
+
+    private void txtConstSumTotal_Change(object Sender, EventArgs e)
+    {
+        m_bChangedCSTotal = true;
+    }
+
+    private void txtErrorString_Change(object sender, EventArgs e)
+    {
+        m_bChangedErrorString = true;
+    }
+
+    private void txtInputLabel_Change(object sender, EventArgs e)
+    {
+        m_bChangedInputLabel = true;
+    }
+
+    private void txtMaxValue_Change(object Sender, EventArgs e)
+    {
+        m_bChangedNumMax = true;
+    }
+
+    private void txtMinValue_Change(object Sender, EventArgs e)
+    {
+        m_bChangedNumMin = true;
+    }
+
+    private void txtNAValue_Change(object Sender, EventArgs e)
+    {
+        m_bChangedNumNA = true;
+    }
+
+    private void txtRankDefaultText_Change(object sender, EventArgs e)
+    {
+        m_bChangedRankDefaultText = true;
+    }
+
+    private void frmGridVariableEdit_HelpRequested(object sender, HelpEventArgs hlpevent)
+    {
+        HelpProvider.ShowHelpTopic(_helpContextId);
+        hlpevent.Handled = true;
+    }
+
+    private void EditGridVariableForm_KeyDown(object sender, KeyEventArgs e)
+    {
+        // Plain Enter in the item text box submits like OK. SuppressKeyPress keeps the key from
+        // also going into the editor. Pressing Enter with a modifier leaves it to the control.
+        if (e.KeyCode == Keys.Return && e.Modifiers == Keys.None && ActiveControl == txtListItem)
+        {
+            e.SuppressKeyPress = true;
+            cmdOK_Click(cmdOK, EventArgs.Empty);
+        }
+    }
+
+    /// <summary>
+    /// Fills the lblInputLabelPos control array so that index 0 and index 1 match their named
+    /// labels.
+    /// </summary>
+    private void InitializelblInputLabelPos()
+    {
+        lblInputLabelPos[1] = _lblInputLabelPos_1;
+        lblInputLabelPos[0] = _lblInputLabelPos_0;
+    }
+
+    /// <summary>
+    /// Opens the text in a multi-line editor. Edits are written back, converted to a single line,
+    /// only when the dialog returns true. Cancel or close leaves the box unchanged.
+    /// </summary>
+    private void HandleEditTextClick(SyntaxEditor oInputBox)
+    {
+        SyntaxEditorForm form = new SyntaxEditorForm();
+        form.Initialize(StringHelpers.SingleToMultiLine(oInputBox.Text), LanguageSyntaxSingletons.HtmlLanguage, true, true, null, null, _lighthouseProject.AddToGraphicsFolder);
+        if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true) == true)
+        {
+            oInputBox.Text = StringHelpers.MultiToSingleLine(form.EditText);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Windows;
+
+namespace LighthouseStudio.Core.WPF.Views
+{
+  [ExcludeFromCodeCoverage]
+  public partial class SurveyLinksWindow : Window
+  {
+    /// <summary>
+    /// Builds the window from its markup; no logic lives here.
+    /// </summary>
+    public SurveyLinksWindow()
+    {
+      InitializeComponent();
+    }
+  }
+}

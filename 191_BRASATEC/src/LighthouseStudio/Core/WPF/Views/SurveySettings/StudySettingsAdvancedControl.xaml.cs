@@ -1,0 +1,24 @@
+using System.Windows;
+using System.Windows.Controls;
+using LighthouseStudio.Core.Classes;
+using LighthouseStudio.Core.WPF.InterfaceModules.InterfaceSettings;
+using LighthouseStudio.Core.WPF.Utilities;
+using BRASATEC.Desktop.Data.Lighthouse.ATMessages.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Desktop.Wpf.Utilities.Infragistics;
+
+namespace LighthouseStudio.Core.WPF.Views.SurveySettings
+{
+	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+	internal partial class StudySettingsAdvancedControl
+	{
+		/// <summary>
+		/// InitializeComponent must run first in the constructor. Until it does, none of the
+		/// XAML-declared elements are created.
+		/// </summary>
+		public StudySettingsAdvancedControl()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Windows.Controls;
+using LighthouseStudio.Core.Classes;
+using LighthouseStudio.Core.WPF.InterfaceModules.InterfaceSettings;
+using BRASATEC.Desktop.Data.Lighthouse.ATMessages.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+
+namespace LighthouseStudio.Core.WPF.Views.SurveySettings
+{
+	[ExcludeFromCodeCoverage]
+	public partial class StudySettingsHeaderFooterControl
+	{
+		#region Constructor
+
+		/// <summary>
+		/// The layout comes from XAML. Anything added to this constructor must come after
+		/// InitializeComponent.
+		/// </summary>
+		public StudySettingsHeaderFooterControl()
+		{
+			InitializeComponent();
+		}
+		#endregion
+
+	}
+}

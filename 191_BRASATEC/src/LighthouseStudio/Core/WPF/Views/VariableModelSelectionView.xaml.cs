@@ -1,0 +1,26 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Windows.Controls;
+
+namespace BRASATEC.LighthouseStudio.Core.WPF.Views
+{
+    /// <summary>
+    /// Interaction logic for VariableModelSelectionView.xaml
+    /// </summary>
+    [ExcludeFromCodeCoverage]
+    public partial class VariableModelSelectionView : UserControl
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="VariableModelSelectionView"/> class.
+        /// </summary>
+        public VariableModelSelectionView()
+        {
+            // Loads the XAML layout; the view has no code-behind logic beyond this.
+            InitializeComponent();
+        }
+
+        #endregion // Constructors
+        
+    } // end of class
+} // end of namespace

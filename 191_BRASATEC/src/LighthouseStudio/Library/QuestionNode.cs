@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Xml.Linq;
+
+namespace BRASATEC.LighthouseStudio.Library
+{
+    /// <summary>
+    /// A question keeps its data in "&lt;RawName&gt;.xml" inside its own folder, so the file name
+    /// must follow the folder name.
+    /// </summary>
+    public class QuestionNode : LibraryNode
+    {
+        private string XmlDataPath
+        {
+            get
+            {
+                return Path.Combine(FolderPath, RawName + ".xml");
+            }
+        }
+
+        public XElement XmlData
+        {
+            get
+            {
+                // A missing or unreadable file gives null and not an exception.
+                try
+                {
+                    var path = XmlDataPath;
+                    return File.Exists(path) ? XElement.Load(path) : null;
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+            set
+            {
+                // Any failure is swallowed, and the old file may already be deleted when the save
+                // fails.
+                try
+                {
+                    var path = XmlDataPath;
+                    if (File.Exists(path))
+                    {
+                        File.Delete(path);
+                    }
+                    value.Save(path);
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        public QuestionNode(string itemName, FolderNode parent) : base(itemName, parent)
+        {
+        }
+
+        public override LibraryNodeType NodeType => LibraryNodeType.Question;
+
+        public override void MoveNode(string value)
+        {
+            var dataPath = XmlDataPath;
+            var folderPath = FolderPath;
+
+            // The xml file is renamed inside the old folder first, then the whole folder is moved,
+            // so both names match the new name.
+            if (File.Exists(dataPath))
+            {
+                var newDataPath = Path.Combine(folderPath, value + ".xml");
+                File.Move(dataPath, newDataPath);
+            }
+
+            base.MoveNode(value);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace StudySettings.Helpers
+{
+    public enum RefreshStudySettingsDelay
+    {
+        None,
+        Normal
+    }
+}

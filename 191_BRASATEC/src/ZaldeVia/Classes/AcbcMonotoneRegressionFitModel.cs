@@ -1,0 +1,11 @@
+namespace BRASATEC.ZaldeVia.Classes
+{
+    /// <summary>
+    /// QuadraticTheta takes 2, one past LinearTheta.
+    /// </summary>
+    public enum AcbcMonotoneRegressionFitModel
+    {
+        LinearTheta = 1,
+        QuadraticTheta
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRASATEC.ZaldeVia.Classes.ApiModels.AdminModule
+{
+    /// <summary>
+    /// Reuses the apply-changes reply fields.
+    /// </summary>
+    public class ResetSurveyResponseModel : ApplyChangesResponseModel
+    {
+
+    }
+}

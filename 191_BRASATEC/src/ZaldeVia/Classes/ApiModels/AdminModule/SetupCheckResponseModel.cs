@@ -1,0 +1,10 @@
+namespace BRASATEC.ZaldeVia.Classes.ApiModels.AdminModule
+{
+    /// <summary>
+    /// Carries only the shared result and error fields.
+    /// </summary>
+    public class SetupCheckResponseModel: ApiResponse
+    {
+        
+    }
+}

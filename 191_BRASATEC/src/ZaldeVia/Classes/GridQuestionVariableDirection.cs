@@ -1,0 +1,11 @@
+namespace BRASATEC.ZaldeVia.Classes
+{
+    /// <summary>
+    /// Columns takes 2, one past Rows.
+    /// </summary>
+    public enum GridQuestionVariableDirection
+    {
+        Rows = 1,
+        Columns
+    }
+}

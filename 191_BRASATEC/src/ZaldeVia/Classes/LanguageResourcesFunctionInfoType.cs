@@ -1,0 +1,11 @@
+namespace BRASATEC.ZaldeVia.Classes
+{
+    public enum LanguageResourcesFunctionInfoType
+    {
+        CalvaVel,
+        List,
+        DataGeneratorScript,
+        DataGeneratorPerlOnlyScript,
+        AuthoringVariables
+    }
+}

@@ -1,0 +1,24 @@
+using BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions;
+
+namespace BRASATEC.ZaldeVia.Classes
+{
+    /// <summary>
+    /// Text node that find-and-replace can edit; Id and Value stay settable so a replacement can
+    /// write back, while Translatable and Language are fixed at construction.
+    /// </summary>
+    public class ProjectTextNode : IFindAndReplaceableText
+    {
+        public string Id { get; set; }
+        public string Value { get; set; }
+        public bool Translatable { get; }
+        public SyntaxLanguage Language { get; }
+
+        public ProjectTextNode(string id, string value, bool translatable = false, SyntaxLanguage language = SyntaxLanguage.None)
+        {
+            Id = id;
+            Value = value;
+            Translatable = translatable;
+            Language = language;
+        }
+    }
+}

@@ -1,0 +1,199 @@
+using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Interfaces;
+using BRASATEC.ZaldeVia.Modules;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace BRASATEC.ZaldeVia.Controls
+{
+
+	public partial class AcbcSettings : UserControl, IQuickPrint
+	{
+		private void UpdateCurLevelComboNumAtts()
+		{
+			// Rebuilt from scratch so it holds one entry per attribute row.
+			m_oCurLevelComboIdx.Clear();
+			for (int i = 0, loopTo = dgvAttributes.RowCount - 1; i <= loopTo; i++)
+				m_oCurLevelComboIdx.Add((int)dgvAttributes[1, i].Value);
+		}
+
+		private void UpdateLevelPricesNumLevs(int lRow)
+		{
+			int ii = lRow;
+            // A value below 2 in the list column clears the prices instead of sizing them.
+            if ((int)dgvAttributes[1, lRow].Value >= 2)
+            {
+                string strAttCatListName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).FormattedValue.ToString();
+                var parentListObj = ListManager.GetParentListByName(strAttCatListName);
+                List<string> colCurPrices = (List<string>)m_colLevelPrices[ii];
+
+                if (parentListObj != null)
+				{
+					// Trims or pads this attribute's prices to the level count of its chosen list;
+					// new levels get empty prices so existing prices keep their positions.
+					if (colCurPrices.Count > parentListObj.Count)
+						colCurPrices.RemoveRange(parentListObj.Count, colCurPrices.Count - parentListObj.Count);
+					else
+					{
+						string[] strTemp = new string[parentListObj.Count - colCurPrices.Count];
+                        for (var i = 0; i < strTemp.Length; i++)
+                            strTemp[i] = "";
+						colCurPrices.AddRange(strTemp);
+					}
+				}
+				else
+					colCurPrices.Clear();
+			}
+			else
+				((List<string>)m_colLevelPrices[ii]).Clear();
+		}
+
+		private void UpdateLevelPricesCombo()
+		{
+			cboLevelPrices.Items.Clear();
+			int iSelIdx = -1;
+			for (int i = 0, loopTo = dgvAttributes.RowCount - 1; i <= loopTo; i++)
+			{
+				string strName = dgvAttributes[0, i].Value.ToString();
+				cboLevelPrices.Items.Add(strName);
+				if (i == m_lLevelPricesAttIdx)
+					iSelIdx = cboLevelPrices.Items.Count - 1;
+			}
+			// When the remembered attribute is out of range, the first attribute is chosen; the
+			// index becomes -1 only when there are no attributes.
+			if (iSelIdx == -1 && cboLevelPrices.Items.Count > 0)
+				iSelIdx = 0;
+			cboLevelPrices.SelectedIndex = iSelIdx;
+			if (iSelIdx == -1)
+				m_lLevelPricesAttIdx = -1;
+			UpdateLevelPricesGrid();
+		}
+
+		private void UpdateLevelPricesGrid()
+		{
+			// Clearing first means the edit button stays disabled unless the chosen list has
+			// levels.
+			dgvLevelPrices.RowCount = 0;
+			cmdEditLevelPricesText.Enabled = false;
+			int i = m_lLevelPricesAttIdx;
+			if (i >= 0)
+			{
+				int ii = i;
+                string strAttCatListName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, ii]).FormattedValue.ToString();
+                var parentListObj = ListManager.GetParentListByName(strAttCatListName);
+                if (parentListObj != null)
+				{
+					dgvLevelPrices.RowCount = parentListObj.Count;
+					if (dgvLevelPrices.RowCount > 0)
+						cmdEditLevelPricesText.Enabled = true;
+					ii = 0;
+					var loopTo = parentListObj.Count - 1;
+					while (ii <= loopTo)
+					{
+						dgvLevelPrices.Rows[ii].HeaderCell.Value = (ii + 1).ToString();
+						dgvLevelPrices[0, ii].Value = parentListObj[ii].FriendlyLabelOrDisplayTextIfNone;
+					ii += 1;
+					}
+					dgvLevelPrices.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
+				}
+				// Prices are written by level index, so they rely on UpdateLevelPricesNumLevs
+				// having sized this list to the level count.
+				List<string> colCurPrices = (List<string>)m_colLevelPrices[i];
+				ii = 0;
+				var loopTo1 = colCurPrices.Count - 1;
+				while (ii <= loopTo1)
+				{
+					dgvLevelPrices[1, ii].Value = colCurPrices[ii];
+				ii += 1;
+				}
+			}
+		}
+
+		private void UpdateLevelPricesNumAtts()
+		{
+			int iNewCount = dgvAttributes.RowCount;
+			if (iNewCount < m_colLevelPrices.Count)
+			{
+				var loopTo = m_colLevelPrices.Count - 1;
+				// Removes from the end backwards so each index stays valid as the list shrinks,
+				// leaving one price list per attribute row.
+				for (int i = loopTo; i >= iNewCount; i += -1)
+					m_colLevelPrices.RemoveAt(i);
+			}
+
+			else if (iNewCount > m_colLevelPrices.Count)
+			{
+				// Starting one above the current count still adds exactly the missing number of
+				// lists: from 2 lists to 5 rows, i runs 3, 4, 5 and adds three.
+				var loopTo1 = m_colLevelPrices.Count + 1;
+				for (int i = loopTo1; i <= iNewCount; i++)
+					m_colLevelPrices.Add(new List<string>());
+			}
+		}
+
+		private static string[] GetAcbcDesignOptions() => new[]
+        {
+            "Attribute Balance",
+            "Mixed Approach",
+        };
+
+		private static int AcbcDesignToAcbcDesignOption(EAcbcDesignMethod.Enum enumValue)
+		{
+			switch (enumValue)
+			{
+				case EAcbcDesignMethod.Enum.ATTRIBUTE_BALANCE:
+					{
+						return 0;
+					}
+
+				case EAcbcDesignMethod.Enum.MIXED:
+					{
+						return 1;
+					}
+
+				default:
+					{
+						// Unknown methods show as the second menu entry, matching the reverse
+						// mapping's default.
+						return 1;
+
+					}
+			}
+		}
+
+		private static EAcbcDesignMethod.Enum AcbcDesignOptionToAcbcDesign(int lValue)
+		{
+			switch (lValue)
+			{
+				case 0:
+					{
+						return EAcbcDesignMethod.Enum.ATTRIBUTE_BALANCE;
+					}
+
+				case 1:
+					{
+						return EAcbcDesignMethod.Enum.MIXED;
+					}
+
+				default:
+					{
+						// Any other menu index maps to MIXED, so the two mappings round-trip for
+						// both listed options.
+						return EAcbcDesignMethod.Enum.MIXED;
+					}
+
+			}
+		}
+
+		[System.Diagnostics.DebuggerNonUserCode]
+		protected override void Dispose(bool Disposing)
+		{
+			if (Disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(Disposing);
+		}
+
+	}
+}

@@ -1,0 +1,653 @@
+using ZalmeRex.Core;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite; 
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Runtime.Caching;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Security.Cryptography;
+using System.Text;
+using System.Windows;
+using FarPoint.Win.Spread.Model;
+using HtmlAgilityPack;
+using LighthouseStudio.Core.SerializationHelpers;
+using BRASATEC.Analysis;
+using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Interfaces;
+using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.UtilityClasses;
+using BRASATEC.ZaldeVia.ViewModels;
+using WPF.Core;
+using BRASATEC.ZaldeVia.UI;
+using Licensing = ZalmeRex;
+using Licensingcore = ZalmeRex.Core;
+
+namespace BRASATEC.ZaldeVia.Data
+{
+    public partial class RespondentsDataTable : BaseSheetDataModel, IDisposable, IDataOwner, IManageExportSymbols
+    {
+        #region Read methods
+
+        /// <summary>
+        /// Loads the respondent record data and any currently defined segment data for the given sequential respondent number.
+        /// </summary>
+        /// <param name="sequentialRespondentNumber">The sequential respondent number of the respondent data to load.</param>
+        /// <returns>The loaded respondent record.</returns>
+        private RespondentRecord LoadRespondent(int sequentialRespondentNumber)
+        {
+            RespondentRecord respondent = new RespondentRecord(this);
+
+            string[] data = (string[])m_respondentcache.Get(sequentialRespondentNumber.ToString(), null);
+            if (data != null)
+            {
+                respondent.Data = data;
+            }
+            else
+            {
+                using (var command = m_connection.CreateCommand())
+                {
+                    command.CommandText = "SELECT data FROM field_data ORDER BY sys_RespNum LIMIT 1 OFFSET " +
+                                          sequentialRespondentNumber;
+                    using (var reader = command.ExecuteReader())
+                    {
+                        if (reader.Read())
+                        {
+                            byte[] zippedData = (byte[])reader[0];
+                            respondent.Data = new string[ColumnCount];
+                            FillRespondentFieldData(respondent.Data, zippedData);
+                            foreach (var pair in m_compiledSegments)
+                            {
+                                respondent.PutValue(pair.Key, pair.Value(respondent));
+                            }
+                        }
+                        else
+                        {
+                            throw new Exception("An error occured while reading respondent " +
+                                                sequentialRespondentNumber);
+                        }
+                    }
+                    m_respondentcache[sequentialRespondentNumber.ToString()] = respondent.Data;
+                }
+            }
+            respondent.SequentialRespondentNumber = sequentialRespondentNumber;
+            return respondent;
+        }
+        #endregion Read methods
+
+        private static byte[] ZipFieldData(IEnumerable<string> fieldData)
+        {
+            return ZipData(Encoding.UTF8.GetBytes(string.Join("\0\0", fieldData)));
+        }
+        private static object TryConvertType(string value)
+        {
+            long lVal;
+            if (long.TryParse(value, out lVal))
+            {
+                return lVal;
+            }
+            double dVal;
+            if (NumericHelpers.IsDouble(value, out dVal, false))
+            {
+                return dVal;
+            }
+            return value;
+        }
+
+        #region Analysis run methods
+
+        /// <summary>
+        /// Retrieves all analysis properties affecting utility scaling, etc
+        /// </summary>
+        /// <param name="strRunName"></param>
+        /// <returns></returns>
+        public UtilityRunModel GetUtilityRun(string strRunName)
+        {
+            UtilityRunModel vm = null;
+            using (var command = m_connection.CreateCommand())
+            {
+                int runid = GetRunIdFromRunName(strRunName);
+
+                command.CommandText = "SELECT * FROM analysis_utility_runs where run_id=?";
+                command.Parameters.AddWithValue(null, runid);
+
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        vm = ToUtilityRunModel(reader);
+                    }
+                }
+            }
+
+            return vm;
+
+        }
+
+        public IUtilityDataProvider GetDataProvider(UtilityRunModel runViewModel, bool bIsDemo, bool bMapRespondentNumbers)
+        {
+            return new UtilityDataProvider(runViewModel, bIsDemo, bMapRespondentNumbers, -1);
+        }
+
+        /// <summary>
+        /// Returns run settings for all runs
+        /// </summary>
+        /// <returns></returns>
+        public IEnumerable<UtilityRunModel> GetUtilityRuns(bool bOnlyRunsWithUtilities = false, bool bIncludeMaxDiffWithScores = false)
+        {
+            var list = new List<UtilityRunModel>();
+            using (var command = m_connection.CreateCommand())
+            {
+                command.CommandText = "SELECT * FROM analysis_utility_runs";
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var vm = ToUtilityRunModel(reader);
+                        if (!bOnlyRunsWithUtilities || HasUtilities(vm.RunName) || (bIncludeMaxDiffWithScores && HasMaxDiffScores(vm.RunName)))
+                        {
+                            list.Add(vm);
+                        }
+                    }
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Returns all runs tied to a given exercise name
+        /// </summary>
+        /// <param name="exName">Exercise name</param>
+        /// <param name="bOnlyRunsWithUtilities">if true, will only return runs that have already been processed</param>
+        public IEnumerable<UtilityRunModel> GetUtilityRunsByExerciseName(string exName, bool bOnlyRunsWithUtilities = false)
+        {
+            var list = new List<UtilityRunModel>();
+            using (var command = m_connection.CreateCommand())
+            {
+                command.CommandText = "SELECT * FROM analysis_utility_runs WHERE exercise_name=?";
+                command.Parameters.AddWithValue(null, exName);
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var vm = ToUtilityRunModel(reader);
+                        if (!bOnlyRunsWithUtilities || HasUtilities(vm.RunName))
+                        {
+                            list.Add(vm);
+                        }
+                    }
+                }
+            }
+            return list;
+        }
+
+        private UtilityRunModel ToUtilityRunModel(SQLiteDataReader reader)
+        {
+            string runName = (string)reader["run_name"];
+            var analysisOption = (AnalysisSettingsEnum)(long)reader["run_type"];
+            DateTime? date = null;
+            if (!reader.IsDBNull(3))
+            {
+                date = reader.GetDateTime(3);//0,1,2 = run ID, Run Name, Run Type
+            }
+            int respCountLastRun = Convert.ToInt32((long)reader["respondent_count_last_run"]);
+            IExerciseAna ana = GetExerciseAnaFromReader(reader, analysisOption, _dialogService, _licenseManager);
+            string exerciseName = (string)reader["exercise_name"];
+            bool completedRunContainedNoneParameter = reader.GetBoolean(8); //8=has_none_parameter
+
+            var tmpRReason = reader["reason_needs_refresh"];
+            string reasonNeedsRefresh = (tmpRReason == System.DBNull.Value ? null : (string)tmpRReason);
+
+            var preferredRescalingMethod = (UtilityConversionType)(long)reader["utility_rescale"];
+            var preferredMDRricing = (MaxDiffAnchoredUtilityConversionType)(long)reader["maxdiff_rescale_anchored"];
+            var preferredMDRNicing = (MaxDiffNotAnchoredUtilityConversionType)(long)reader["maxdiff_rescale_not_anchored"];
+
+            var exerciseAnaModel = new ExerciseAnaModel
+            {
+                ExerciseName = exerciseName,
+                RunName = runName,
+                SelectedAnalysisOption = analysisOption,
+                ExerciseAna = ana
+            };
+
+            var vm = new UtilityRunModel
+            {
+                RunName = runName,
+                ReasonNeedsRefresh = reasonNeedsRefresh,
+                RespondentCountMatchingFilter = respCountLastRun.ToString(),
+                PreferredUtilityRescalingMethod = preferredRescalingMethod,
+                PreferredMaxDiffAnchoredScoresRescalingMethod = preferredMDRricing,
+                PreferredMaxDiffNotAnchoredScoresRescalingMethod = preferredMDRNicing,
+                CompletedRunContainedNoneParameter = completedRunContainedNoneParameter,
+                Date = date,
+                Exercise = exerciseAnaModel
+            };
+            return vm;
+        }
+
+        private IExerciseAna GetExerciseAnaFromReader(SQLiteDataReader reader, AnalysisSettingsEnum runType, IDialogService dialogService, ILicenseManager licenseManager)
+        {
+            var data = (byte[])reader["settings"];
+            var settingsData = UnzipData(data);
+            var type = GetAnaType(runType);
+
+            IExerciseAna analysis = null;
+            using (var memoryStream = new MemoryStream(settingsData))
+            {
+                var formatter = new BinaryFormatter { Binder = LighthouseToCoreBinder };
+                analysis = (IExerciseAna)Convert.ChangeType(formatter.Deserialize(memoryStream), type);
+                analysis.LicenseManager = licenseManager;
+                analysis.DialogService = dialogService;
+            }
+            return analysis;
+        }
+
+        private Type GetAnaType(AnalysisSettingsEnum runType)
+        {
+            switch (runType)
+            {
+                case AnalysisSettingsEnum.MAXDIFF_HB:
+                case AnalysisSettingsEnum.MAXDIFF_COUNTS:
+                case AnalysisSettingsEnum.MAXDIFF_LOGIT:
+                case AnalysisSettingsEnum.MAXDIFF_LATENTCLASS:
+                    {
+                        return typeof(CMaxDiffExerciseAna);
+                    }
+                case AnalysisSettingsEnum.ACA_HB:
+                case AnalysisSettingsEnum.ACA_ACD:
+                case AnalysisSettingsEnum.ACA_OLS:
+                    {
+                        return typeof(CAcaExerciseAna);
+                    }
+                case AnalysisSettingsEnum.ACBC_CHO:
+                case AnalysisSettingsEnum.ACBC_HB:
+                case AnalysisSettingsEnum.ACBC_MONOREG:
+                case AnalysisSettingsEnum.ACBC_NONE_THRESHOLD:
+                case AnalysisSettingsEnum.ACBC_COUNTS_REPORT:
+                case AnalysisSettingsEnum.ACBC_INTERACTION_SEARCH:
+                    {
+                        return typeof(CAcbcExerciseAna);
+                    }
+                case AnalysisSettingsEnum.CVA_HB:
+                case AnalysisSettingsEnum.CVA_OLS:
+                case AnalysisSettingsEnum.CVA_MONOREG:
+                    {
+                        return typeof(CCvaExerciseAna);
+                    }
+                case AnalysisSettingsEnum.CBC_COUNTS:
+                case AnalysisSettingsEnum.CBC_LOGIT:
+                case AnalysisSettingsEnum.CBC_LATENTCLASS:
+                case AnalysisSettingsEnum.CBC_HB:
+                case AnalysisSettingsEnum.CBC_INTERACTION_SEARCH:
+                    {
+                        return typeof(CCbcExerciseAna);
+                    }
+                case AnalysisSettingsEnum.UNDEFINED: throw new ArgumentOutOfRangeException(nameof(runType));
+                default: throw new ArgumentOutOfRangeException(nameof(runType));
+            }
+        }
+
+
+
+        public long AddUtilityRun(UtilityRunViewModel vm)
+        {
+            var runName = vm.RunName;
+            AnalysisSettingsEnum anaSetting = vm.Exercise.SelectedAnalysisOption.AnalysisType;
+            long? runDate = null;
+            string metadata = null;
+            long respondentCount;
+            if (!long.TryParse(vm.RespondentCountMatchingFilter, out respondentCount))
+            {
+                respondentCount = -1;
+            }
+
+            byte[] settings = null;
+            using (var ms = new MemoryStream())
+            {
+                //Convert exercise analysis to blob
+                var formatter = new BinaryFormatter();
+                formatter.Serialize(ms, vm.Exercise.ExerciseAna);
+                settings = ZipData(ms.ToArray());
+            }
+
+            var preferredRescalingMethod = vm.PreferredUtilityRescalingMethod.Value;
+            var preferredMDRricing = vm.PreferredMaxDiffAnchoredScoresRescalingMethod;
+            var preferredMDRNicing = vm.PreferredMaxDiffNotAnchoredScoresRescalingMethod;
+            var exerciseName = vm.Exercise.ExerciseName;
+
+            long newId = -1; //new ID of the run
+            using (var command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                {
+                    command.Transaction = m_transaction;
+                }
+                command.CommandText = "INSERT INTO analysis_utility_runs (run_name,run_type,last_run_date,metadata,respondent_count_last_run,settings,exercise_name,has_none_parameter,utility_rescale,maxdiff_rescale_anchored,maxdiff_rescale_not_anchored) VALUES (?,?,?,?,?,?,?,?,?,?,?)";
+                command.Parameters.AddWithValue(null, runName);
+                command.Parameters.AddWithValue(null, (long)anaSetting);
+                command.Parameters.AddWithValue(null, runDate);
+                command.Parameters.AddWithValue(null, metadata);
+                command.Parameters.AddWithValue(null, respondentCount);
+                command.Parameters.AddWithValue(null, settings).DbType = DbType.Binary;
+                command.Parameters.AddWithValue(null, exerciseName);
+                command.Parameters.AddWithValue(null, false);//8=has_none_parameter
+                command.Parameters.AddWithValue(null, (long)preferredRescalingMethod);
+                command.Parameters.AddWithValue(null, (long)preferredMDRricing);
+                command.Parameters.AddWithValue(null, (long)preferredMDRNicing);
+                command.ExecuteNonQuery();
+                newId = m_connection.LastInsertRowId;
+            }
+            return newId;
+        }
+
+        /// <summary>
+        /// Permanently removes the utility run from the database.
+        /// </summary>
+        /// <param name="strRunName">The name of the analysis run to delete.</param>
+        public void DeleteUtilityRun(string exerciseName, string strRunName)
+        {
+            DeleteSimulationsForRun(exerciseName, strRunName);
+            using (var command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                {
+                    command.Transaction = m_transaction;
+                }
+                int runid = GetRunIdFromRunName(strRunName);
+                command.Parameters.Add(null, DbType.Int64);
+                command.Parameters[0].Value = runid;
+
+                command.CommandText = "DELETE FROM analysis_utility_run_data WHERE run_id=?";
+                command.ExecuteNonQuery();
+
+                command.CommandText = "DELETE FROM analysis_utility_run_output_files WHERE run_id=?";
+                command.ExecuteNonQuery();
+
+                command.CommandText = "DELETE FROM analysis_utility_runs WHERE run_id=?";
+                command.ExecuteNonQuery();
+            }
+            m_connection.ReleaseMemory();
+        }
+
+
+
+        private void AddOutputFiles(string strRunName, IEnumerable<KeyValuePair<string, byte[]>> files)
+        {
+            using (var command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                {
+                    command.Transaction = m_transaction;
+                }
+                int runid = GetRunIdFromRunName(strRunName);
+
+                command.CommandText = "INSERT INTO analysis_utility_run_output_files (run_id,filename,contents) VALUES (?,?,?)";
+                command.Parameters.Add(null, DbType.Int64);
+                command.Parameters.Add(null, DbType.String);
+                command.Parameters.Add(null, DbType.Binary);
+
+                foreach (var pair in files)
+                {
+                    string key = pair.Key;
+                    byte[] contents = pair.Value;
+
+                    command.Parameters[0].Value = runid;
+                    command.Parameters[1].Value = key;
+                    command.Parameters[2].Value = ZipData(contents);
+
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+        public void UpdateOutputFiles(string strRunName, IEnumerable<KeyValuePair<string, byte[]>> files)
+        {
+            DeleteOutputFiles(strRunName);
+            AddOutputFiles(strRunName, files);
+        }
+
+        /// <summary>
+        /// Deletes the report files for the run.
+        /// </summary>
+        /// <param name="strRunName">The run for which to delete the report files of.</param>
+        public void DeleteOutputFiles(string strRunName)
+        {
+            using (var command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                {
+                    command.Transaction = m_transaction;
+                }
+                command.Parameters.Add(null, DbType.String);
+                command.CommandText = "SELECT run_id FROM analysis_utility_runs WHERE run_name=?";
+                command.Parameters[0].Value = strRunName;
+
+                long runId = GetRunIdFromRunName(strRunName);
+                if (runId != -1)
+                {
+                    command.Parameters.Add(null, DbType.Int64);
+                    command.CommandText = "DELETE FROM analysis_utility_run_output_files WHERE run_id=?";
+                    command.Parameters[0].Value = runId;
+                    command.ExecuteNonQuery();
+                }
+            }
+            m_connection.ReleaseMemory();
+        }
+        public void DeleteUtilities(string strRunName)
+        {
+            using (var command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                {
+                    command.Transaction = m_transaction;
+                }
+                int runId = GetRunIdFromRunName(strRunName);
+                if (runId != -1)
+                {
+                    command.Parameters.Add(null, DbType.Int32);
+                    command.CommandText = "DELETE FROM analysis_utility_run_data WHERE run_id=?";
+                    command.Parameters[0].Value = runId;
+                    command.ExecuteNonQuery();
+                }
+            }    
+            m_connection.ReleaseMemory();
+        }
+
+        public void DeleteUtilityRuns(string strExerciseName)
+        {
+            using (var command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                {
+                    command.Transaction = m_transaction;
+                }
+
+                command.CommandText = "SELECT run_name FROM analysis_utility_runs WHERE exercise_name=?";
+                command.Parameters.AddWithValue(null, strExerciseName);
+                List<string> lstRunNames = new List<string>();
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        lstRunNames.Add((string)reader[0]);
+                    }
+                }
+
+                DeleteUtilityRuns(lstRunNames);
+            }    
+            m_connection.ReleaseMemory();
+        }
+        private void DeleteUtilityRuns(List<string> lstRunNames )
+        { 
+            using (var command = m_connection.CreateCommand())
+            {
+                command.Transaction = m_connection.BeginTransaction();//execute all as a transaction for significant improved speed
+
+                command.Parameters.Add(null, DbType.Int64);
+                command.CommandText = "DELETE FROM analysis_utility_runs WHERE run_id=?";
+
+                foreach (var strRunName in lstRunNames)
+                {
+                    //now delete the underlying data
+                    DeleteUtilities(strRunName);
+                    DeleteOutputFiles(strRunName);
+
+                    //finally delete the run itself
+                    int runid = GetRunIdFromRunName(strRunName);
+                    command.Parameters[0].Value = runid;
+                    command.ExecuteNonQuery();
+                }
+
+
+                command.Transaction.Commit();//excesuted as a transaction for significant improved speed
+            }
+            m_connection.ReleaseMemory();
+        }
+
+
+
+        public void UpdateUtilityRun(UtilityRunModel vm)
+        {
+            var runName = vm.RunName;
+            AnalysisSettingsEnum anaSetting = vm.Exercise.SelectedAnalysisOption;
+            DateTime? runDate = vm.Date;
+            string metadata = null;
+
+            long respondentCount;
+            if (!long.TryParse(vm.RespondentCountMatchingFilter, out respondentCount))
+            {
+                respondentCount = -1;
+            }
+
+            var anaAsByteArray = SerializeExerciseAna(vm.Exercise.ExerciseAna);
+
+            var preferredRescalingMethod = vm.PreferredUtilityRescalingMethod;
+            var preferredMDRricing = vm.PreferredMaxDiffAnchoredScoresRescalingMethod;
+            var preferredMDRNicing = vm.PreferredMaxDiffNotAnchoredScoresRescalingMethod;
+
+            using (var command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                {
+                    command.Transaction = m_transaction;
+                }
+                int runid = GetRunIdFromRunName(vm.RunName);
+                //now update the underlying run
+                command.CommandText = "UPDATE analysis_utility_runs SET run_name=?,run_type=?,last_run_date=?,metadata=?,respondent_count_last_run=?,settings=?, exercise_name=?, has_none_parameter=?, utility_rescale=?, maxdiff_rescale_anchored=?, maxdiff_rescale_not_anchored=?,reason_needs_refresh=?  WHERE run_id=?";
+                command.Parameters.AddWithValue(null, runName);
+                command.Parameters.AddWithValue(null, (long)anaSetting);
+                command.Parameters.AddWithValue(null, runDate);
+                command.Parameters.AddWithValue(null, metadata);
+                command.Parameters.AddWithValue(null, respondentCount);
+                command.Parameters.AddWithValue(null, anaAsByteArray);
+                command.Parameters.AddWithValue(null, vm.Exercise.ExerciseName);
+                command.Parameters.AddWithValue(null, vm.CompletedRunContainedNoneParameter);
+                command.Parameters.AddWithValue(null, (long)preferredRescalingMethod);
+                command.Parameters.AddWithValue(null, (long)preferredMDRricing);
+                command.Parameters.AddWithValue(null, (long)preferredMDRNicing);
+                command.Parameters.AddWithValue(null, vm.ReasonNeedsRefresh);
+                command.Parameters.AddWithValue(null, runid);
+                command.ExecuteNonQuery();
+            }
+       }
+
+
+        public void UpdateUtilityRun(UtilityRunViewModel vm)
+        {
+            var fakeModel = new UtilityRunModel
+            {
+                RunName = vm.RunName,
+                CompletedRunContainedNoneParameter = vm.CompletedRunContainedNoneParameter,
+                Date = vm.Date,
+                Exercise = new ExerciseAnaModel
+                {
+                    ExerciseName = vm.Exercise.ExerciseName,
+                    ExerciseAna = vm.Exercise.ExerciseAna,
+                    RunName = vm.RunName,
+                    SelectedAnalysisOption = vm.Exercise.SelectedAnalysisOption.AnalysisType,
+                },
+                SelectedExportOption = vm.SelectedExportOption.ExportType,
+                PreferredMaxDiffAnchoredScoresRescalingMethod = vm.PreferredMaxDiffAnchoredScoresRescalingMethod,
+                PreferredMaxDiffNotAnchoredScoresRescalingMethod = vm.PreferredMaxDiffNotAnchoredScoresRescalingMethod,
+                PreferredUtilityRescalingMethod = vm.PreferredUtilityRescalingMethod.Value,
+                ReasonNeedsRefresh = vm.ReasonNeedsRefresh,
+                RespondentCountMatchingFilter = vm.RespondentCountMatchingFilter
+            };
+
+            UpdateUtilityRun(fakeModel);
+
+        }
+
+        private static byte[] SerializeExerciseAna(IExerciseAna ana)
+        {
+            byte[] anaAsByteArray = null;
+            using (var ms = new MemoryStream())
+            {
+                //Convert exercise analysis to blob
+                var formatter = new BinaryFormatter();
+                formatter.Serialize(ms, ana);
+                anaAsByteArray = ZipData(ms.ToArray());
+            }
+
+            return anaAsByteArray;
+        } 
+
+        public void UpdateUtilities(string strRunName, List<LighthouseUtilityRecord> records, bool isMaxDiff=false)
+        {
+            DeleteUtilities(strRunName);
+            AddUtilities(strRunName, records, isMaxDiff);
+        }
+
+        private void AddUtilities(string strRunName, List<LighthouseUtilityRecord> records, bool isMaxDiff)
+        {
+            using (var command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                {
+                    command.Transaction = m_transaction;
+                }
+                int runid = GetRunIdFromRunName(strRunName);
+
+                command.CommandText = "INSERT INTO analysis_utility_run_data (run_id,resp_id,fit,weight,utilities,lclass_group,is_maxdiff,importances,lclass_group_membership) VALUES (?,?,?,?,?,?,?,?,?)";
+                command.Parameters.Add(null, DbType.Int64);
+                command.Parameters.Add(null, DbType.String);
+                command.Parameters.Add(null, DbType.String);
+                command.Parameters.Add(null, DbType.String);
+                command.Parameters.Add(null, DbType.String);
+                command.Parameters.Add(null, DbType.Int64);
+                command.Parameters.Add(null, DbType.Int64);
+                command.Parameters.Add(null, DbType.String);
+                command.Parameters.Add(null, DbType.Int64);//lclass_group_membership
+
+                foreach (var row in records)
+                {
+                    command.Parameters[0].Value = runid;
+                    command.Parameters[1].Value = row.ID;
+                    command.Parameters[2].Value = row.UtilityFit;
+                    command.Parameters[3].Value = row.Weight;
+                    command.Parameters[4].Value = string.Join(" ", row.Utilities);
+                    command.Parameters[5].Value =
+                        row.LatentClassGroupNumber != -1 ? row.LatentClassGroupNumber.ToString(): null;
+                    command.Parameters[6].Value =
+                        isMaxDiff ? 1 : 0;
+                    command.Parameters[7].Value =
+                        row.Importances != null ? string.Join(" ", row.Importances) : null;
+                    command.Parameters[8].Value =
+                        row.LatentClassGroupMembership != -1 ? row.LatentClassGroupMembership.ToString() : null;
+
+                    command.ExecuteNonQuery();
+                }
+            }
+
+            // -- mark that the utility cache needs to be updated since the utilities are updated
+            m_bUtilityRunDataChanged = true;
+
+        }
+
+
+
+
+        #endregion Analysis run methods
+    }
+}

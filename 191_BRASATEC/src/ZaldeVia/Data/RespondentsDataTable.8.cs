@@ -1,0 +1,665 @@
+using System;
+using System.IO;
+using System.Data.Common;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Data;
+using System.Data.SQLite;
+using System.Xml.Serialization;
+using System.Windows;
+using System.Reflection;
+using System.Reflection.Emit;
+
+using FarPoint.Win.Spread.Model;
+
+using Sawtooth.Expression;
+using BRASATEC.Analysis;
+using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.UtilityClasses;
+using BRASATEC.ZaldeVia.UtilityClasses.ResultsCaching;
+using BRASATEC.ZaldeVia.UtilityClasses.BRASATECExpression;
+using BRASATEC.ZaldeVia.Data.Code;
+using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Interfaces;
+using LighthouseSampleBuilder.Classes.Cache;
+using FarPoint.Win.Spread.Design;
+using System.IO.Compression;
+using LumenWorks.Framework.IO.Csv;
+using ZalmeRex.Core;
+using BRASATEC.Analysis.Simulation.Conjoint;
+using LighthouseStudio.Core.SerializationHelpers;
+using Sawtooth.Economics;
+using System.Resources;
+using System.Runtime.Serialization.Formatters.Binary;
+using LighthouseStudio.Core;
+using LighthouseStudio.Core.ViewModels;
+using WPF.Core;
+using BRASATEC.Windows.Design.BRASATECControls;
+using Prism.Events;
+using BRASATEC.ZaldeVia.ViewModels;
+
+namespace BRASATEC.ZaldeVia.Data
+{
+    public partial class RespondentsDataTable : BaseSheetDataModel, IDisposable, IDataOwner, IManageExportSymbols
+    {
+        private static string GetExerciseInfoLabel(string exName, string runName, int latentClassGroupNumber = -1)
+        {
+            return $"{runName} {(latentClassGroupNumber != -1 ? $"- {latentClassGroupNumber} group " : "")}({exName})";
+        }
+
+        private void UpdateSimulatorLabels(ConjointExerciseInfo existingProjectInfo, List<KeyValuePair<string, List<string>>> dictAttLabels, IConditionalPriceInfo incomingPriceInfo)
+        {
+            for (var attIndex = 0; attIndex < existingProjectInfo.AttributeInfo.AttributeCount; attIndex++)
+            {
+                existingProjectInfo.AttributeInfo.SetAttributeLabel(attIndex, dictAttLabels[attIndex].Key);
+                if (dictAttLabels[attIndex].Value.Count == 0) break;
+                for (var lvlIndex = 0; lvlIndex < existingProjectInfo.AttributeInfo.GetAttributeLevelCount(attIndex); lvlIndex++)
+                {
+                    existingProjectInfo.AttributeInfo.SetAttributeLevelLabel(attIndex, lvlIndex, dictAttLabels[attIndex].Value[lvlIndex]);
+                }
+            }
+
+            if (incomingPriceInfo != null)
+            {
+
+                // This is the conditional price info that is specific to this run
+                var updatedPricingTables = new ConditionalPriceInfo();
+
+                // In previous runs, the prices in the attributes within the conditional price info might be correct, so I'll use those as a base
+                var existingPricingTables = new Dictionary<int[], (int[][], double[])>();
+                if (existingProjectInfo.ReadOnlyConditionalPriceInfo != null)
+                    foreach (var table in existingProjectInfo.ReadOnlyConditionalPriceInfo)
+                    {
+                        existingPricingTables.Add(table.ParticipatingAttributes, (table.Tuples.ToArray(), table.Values.Select(vTuple => vTuple.Item2).ToArray()));
+                    }
+
+
+                for (var tableIndex = 0; tableIndex < incomingPriceInfo.Count; tableIndex++)
+                {
+                    var pricingTable = incomingPriceInfo[tableIndex];
+                    if (pricingTable.ParticipatingAttributes.Last() != pricingTable.PriceAttribute)
+                    {
+                        var reorderedAtts = pricingTable.ParticipatingAttributes.Except(new[] { pricingTable.PriceAttribute })
+                                                                .Concat(pricingTable.PriceAttribute)
+                                                                .ToArray();
+
+                        pricingTable = pricingTable.ReorderAttributes(pricingTable.ParticipatingAttributes, reorderedAtts);
+                    }
+
+                    var tableRowValues = pricingTable.GetValuesAsOrderedArray(pricingTable.Tuples, true);
+
+                    if (existingPricingTables.TryGetValue(pricingTable.ParticipatingAttributes, out var data))
+                    {
+                        // compute the mapping to compare the two tables' row values
+                        var existingValues = data.Item1;
+                        for (var rowIndex = 0; rowIndex < pricingTable.Tuples.Count(); rowIndex++)
+                        {
+                            var newTuple = pricingTable.Tuples.ElementAt(rowIndex);
+                            var match = existingValues.IndexOf(t => t.SequenceEqual(newTuple));
+                            if (match != -1)
+                            {
+                                //Success - use current labels, but write back to this table
+                                tableRowValues[rowIndex].Item2 = data.Item2[match];
+                            }
+                        }
+                    }
+
+                    var updatedPricingTable = ConditionalPriceTable.Create(pricingTable.PriceAttribute,
+                                            pricingTable.ParticipatingAttributes,
+                                            pricingTable.Tuples.ToArray(),
+                                            tableRowValues.Select(iv => iv.Item1).ToArray(),
+                                            tableRowValues.Select(iv => iv.Item2).ToArray());
+
+                    updatedPricingTables.Add(updatedPricingTable);
+
+                }
+
+                // Update the conditional price info
+                existingProjectInfo.ReadOnlyConditionalPriceInfo.Clear();
+                foreach (var item in updatedPricingTables)
+                {
+                    existingProjectInfo.ReadOnlyConditionalPriceInfo.Add(item);
+                }
+
+            }
+            else
+            {
+                existingProjectInfo.ReadOnlyConditionalPriceInfo?.Clear();
+            }
+        }
+
+
+        private ConjointProject GetSimulatorProjectFromDb()
+        {
+            ConjointProject project = null;
+            using (var command = m_connection.CreateCommand())
+            {
+                command.CommandText = "SELECT value FROM global_study_settings WHERE key=?";
+                command.Parameters.AddWithValue(null, null);
+
+                command.Parameters[0].Value = "simulator_project";
+
+                var result = command.ExecuteScalar();
+                var buffer = result == null || result == DBNull.Value ? null : UnzipData((byte[])result);
+                if (buffer != null)
+                {
+                    using (var stream = new MemoryStream(buffer))
+                    {
+                        var binaryFormatter = new BinaryFormatter { Binder = LighthouseToCoreBinder };
+                        project = (ConjointProject)binaryFormatter.Deserialize(stream);
+                    }
+                }
+            }
+            return project;
+        }
+
+        public void ZipAndUpdateSimulatorProject(ConjointProject project)
+        {
+            if (project == null)
+            {
+                return;
+            }
+
+            byte[] data;
+            using (var stream = new MemoryStream())
+            {
+                var binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Serialize(stream, project);
+                data = stream.ToArray();
+            }
+            UpdateSimulatorProject(data);
+        }
+
+        public bool HasSimulations(string strExerciseName, IDialogService dialogService)
+        {
+            var oProject = GetSimulatorProjectUsingGhettoSingletonStudy(dialogService);
+            return oProject.ExerciseLabels.Any(exLabel => exLabel.EndsWith($"({strExerciseName})"));
+
+        }
+
+        private ConjointProject GetSimulatorProjectUsingGhettoSingletonStudy(IDialogService dialogService)
+        {
+
+            var studiesExerciseNames = GlobalVariablesSingleton.Study.GetExerciseNames(false);
+            var bHasWarnedAboutDataOrLimits = false;
+            var bDidWarn = false;
+            foreach (var exName in studiesExerciseNames)
+            {
+                StudyLicensingHelpers.CheckDataAndLimitsByExerciseType(GlobalVariablesSingleton.Study.GetExerciseByName(exName).AnalysisType, out bHasWarnedAboutDataOrLimits, out bDidWarn, dialogService, _licenseManager);
+                if (bHasWarnedAboutDataOrLimits) break;
+            }
+            var bLimit5 = bHasWarnedAboutDataOrLimits && !bDidWarn;
+
+            var onlyMaxDiffRuns = GetUtilityRuns(true, false)
+                                    .Select(urm => urm.ToViewModel(dialogService, _licenseManager));
+
+            return GetSimulatorProjectWithUpdatedLabelsAndRuns(studiesExerciseNames, onlyMaxDiffRuns, bLimit5);
+
+        }
+
+
+        public void DeleteSimulations(string strExerciseName, IDialogService dialogService)
+        {
+            using (SQLiteCommand command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                    command.Transaction = m_transaction;
+                var oProject = GetSimulatorProjectUsingGhettoSingletonStudy(dialogService);
+                if (oProject != null)
+                {
+                    foreach (var exLabel in oProject.ExerciseLabels.Where(elabel => elabel.EndsWith($"({strExerciseName})")))
+                    {
+                        var exProj = oProject.GetExercise(exLabel);
+                        if (exProj.Scenarios != null)
+                        {
+                            foreach (var scenario in exProj.Scenarios)
+                            {
+                                var key = scenario.ID;
+                                RemoveSimulatorResultsForScenario(key);
+                            }
+                        }
+                    }
+                    oProject.DeleteExercise(strExerciseName);
+
+                    byte[] data = null;
+                    using (var stream = new MemoryStream())
+                    {
+                        var binaryFormatter = new BinaryFormatter();
+                        binaryFormatter.Serialize(stream, oProject);
+                        data = stream.ToArray();
+                    }
+                    UpdateSimulatorProject(data);
+                }
+            }
+            m_connection.ReleaseMemory();
+        }
+
+        public void DeleteSimulationsForRun(string exerciseName, string runName, IDialogService dialogService)
+        {
+            using (SQLiteCommand command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                    command.Transaction = m_transaction;
+
+                var oProject = GetSimulatorProjectUsingGhettoSingletonStudy(dialogService);
+
+                if (oProject != null)
+                {
+                    var latentClassGroupsWithMemberships = GetLatentClassGroupsAndMemberships(runName);
+
+                    var exerciseLabelsForExercise = oProject.ExerciseLabels.Where(label => label.EndsWith($"({exerciseName})"));
+                    IEnumerable<string> exerciseLabelsForRunAndExercise = null;
+                    if (latentClassGroupsWithMemberships != null)
+                    {
+
+                        exerciseLabelsForRunAndExercise = latentClassGroupsWithMemberships.Select(kvp => GetExerciseInfoLabel(exerciseName, runName, kvp.Key + 1));
+                    }
+                    else
+                        exerciseLabelsForRunAndExercise = new List<string>() { GetExerciseInfoLabel(exerciseName, runName) };
+
+                    if (exerciseLabelsForExercise.Count() == exerciseLabelsForRunAndExercise.Count())
+                    {
+
+                        foreach (var exerciseLabel in exerciseLabelsForRunAndExercise)
+                        {
+                            var exerInfo = oProject.GetExercise(exerciseLabel);
+                            if (exerInfo.Scenarios != null)
+                            {
+                                foreach (var scenario in exerInfo.Scenarios)
+                                {
+                                    var key = scenario.ID;
+                                    RemoveSimulatorResultsForScenario(key);
+                                }
+                            }
+                            oProject.DeleteExerciseForRun(exerciseName, exerciseLabel);
+                        }
+                    }
+
+                    byte[] data = null;
+                    using (var stream = new MemoryStream())
+                    {
+                        var binaryFormatter = new BinaryFormatter();
+                        binaryFormatter.Serialize(stream, oProject);
+                        data = stream.ToArray();
+                    }
+                    UpdateSimulatorProject(data);
+                }
+            }
+
+            m_connection.ReleaseMemory();
+        }
+
+        public bool HasSimulatorResults(string scenarioKey, string itemKey)
+        {
+            using (SQLiteCommand command = m_connection.CreateCommand())
+            {
+                command.CommandText = "SELECT EXISTS(SELECT 1 FROM simulator_results WHERE scenario_key=? AND item_key=?)";
+
+                command.Parameters.AddWithValue(null, scenarioKey);
+                command.Parameters.AddWithValue(null, itemKey);
+
+                long count = (long)command.ExecuteScalar();
+                return count == 1;
+            }
+        }
+
+        public byte[] LoadSimulatorResults(string scenarioKey, string itemKey)
+        {
+            using (SQLiteCommand command = m_connection.CreateCommand())
+            {
+                command.CommandText = "SELECT results FROM simulator_results WHERE scenario_key=? AND item_key=?";
+
+                command.Parameters.AddWithValue(null, scenarioKey);
+                command.Parameters.AddWithValue(null, itemKey);
+
+                byte[] bytes = (byte[])command.ExecuteScalar();
+                return bytes;
+            }
+        }
+
+        public void SaveSimulatorResults(string scenarioKey, string itemKey, byte[] results)
+        {
+            using (SQLiteCommand command = m_connection.CreateCommand())
+            {
+                command.CommandText = "INSERT OR REPLACE INTO simulator_results VALUES (?, ?, ?)";
+
+                command.Parameters.AddWithValue(null, scenarioKey);
+                command.Parameters.AddWithValue(null, itemKey);
+                command.Parameters.AddWithValue(null, results);
+
+                command.ExecuteNonQuery();
+            }
+        }
+
+        public void RemoveSimulatorResults(string scenarioKey, string itemKey)
+        {
+            using (SQLiteCommand command = m_connection.CreateCommand())
+            {
+                command.CommandText = "DELETE FROM simulator_results WHERE scenario_key=? AND item_key=?";
+
+                command.Parameters.AddWithValue(null, scenarioKey);
+                command.Parameters.AddWithValue(null, itemKey);
+
+                command.ExecuteNonQuery();
+            }
+        }
+
+        private void RemoveSimulatorResultsForScenario(string scenarioKey)
+        {
+            using (SQLiteCommand command = m_connection.CreateCommand())
+            {
+                command.CommandText = "DELETE FROM simulator_results WHERE scenario_key=?";
+
+                command.Parameters.AddWithValue(null, scenarioKey);
+
+                command.ExecuteNonQuery();
+            }
+        }
+
+
+
+        #region IDataOwner
+
+        public EDataCategory.Enum Category { get { return EDataCategory.Enum.ANALYSIS; } }
+
+        #endregion
+
+        #region IManageExportSymbols
+        public List<ExportSymbol.SValueLabel> GetValueLabels(string strExportName)
+        {
+            return null;
+        }
+
+        public void GetFriendlyItems(List<string> oItems)
+        {
+        }
+
+        public void LoadUploadSymbols(IList<UploadSymbol> oSymbolTable, IReportProgress oCallback, ESymbolUse.Enum enumType)
+        {
+            if (enumType == ESymbolUse.Enum.ANALYSIS)
+            {
+
+                return;
+            }
+
+            if (ActiveRespondentsDataTable.HasAnyRunsWithUtilities(false))
+            {
+                //conjoint utilities
+                var utilityRuns = ActiveRespondentsDataTable.GetUtilityRuns(true, true);
+
+                if (utilityRuns != null)
+                {
+
+                    var onlyOneUtilityRunFound = (utilityRuns.Count() == 1);
+                    foreach (var utilityRun in utilityRuns)
+                    {
+                        var runName = utilityRun.RunName;
+                        if (utilityRun.Exercise.ExerciseType == ExerciseType.MXD)
+                        {
+                            //maxdiff
+                            if (utilityRun.Exercise.SelectedAnalysisOption == AnalysisSettingsEnum.MAXDIFF_LATENTCLASS)
+                            {
+                                foreach (var kvp in ActiveRespondentsDataTable.GetLatentClassGroupsAndMemberships(utilityRun.RunName))
+                                {
+                                    //name sheet
+                                    LabelBuilder labelBuilder = new LabelBuilder();
+                                    labelBuilder.Parts.Add(new LabelPart(runName, onlyOneUtilityRunFound ? 0 : 10, onlyOneUtilityRunFound ? 1 : 3));
+                                    var lClassGroupPart = $"{kvp.Key}group";
+                                    labelBuilder.Parts.Add(new LabelPart(lClassGroupPart, lClassGroupPart.Length, 4));
+
+                                    const string strScores = "Scores";
+
+                                    LabelBuilder labelBuilderScores = labelBuilder.Clone();
+                                    labelBuilderScores.Parts.Add(new LabelPart(strScores, strScores.Length, 4));
+
+
+                                    AddColumnsAllRescalingMethods(oSymbolTable,
+                                            AnalysisExportOption.MaxDiffScores,
+                                            enumType,
+                                            utilityRun,
+                                            kvp.Key,
+                                            labelBuilderScores);
+
+                                    if (kvp.Value) // are there memberships - 
+                                    {
+                                        const string strMemberships = "Membership";
+
+                                        labelBuilderScores = labelBuilder.Clone();
+                                        labelBuilderScores.Parts.Add(new LabelPart(strMemberships, strMemberships.Length, 4));
+
+                                        oSymbolTable.Add(CreateUploadSymbol(enumType,
+                                            labelBuilderScores,
+                                            AnalysisExportOption.MaxDiffLClassGroupMemberships,
+                                            utilityRun,
+                                            null,
+                                            kvp.Key
+                                        )
+                                        );
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                LabelBuilder labelBuilder = new LabelBuilder();
+                                labelBuilder.Parts.Add(new LabelPart(runName, onlyOneUtilityRunFound ? 0 : 10, onlyOneUtilityRunFound ? 1 : 3));
+
+                                const string strScores = "Scores";
+                                labelBuilder.Parts.Add(new LabelPart(strScores, strScores.Length, 4));
+
+                                AddColumnsAllRescalingMethods(oSymbolTable,
+                                        AnalysisExportOption.MaxDiffScores,
+                                        enumType,
+                                        utilityRun,
+                                        -1,
+                                        labelBuilder);
+                            }
+                        }
+                        else
+                        {
+                            if (utilityRun.Exercise.SelectedAnalysisOption == AnalysisSettingsEnum.CBC_LATENTCLASS)
+                            {
+                                foreach (var kvp in GetLatentClassGroupsAndMemberships(utilityRun.RunName))
+                                {
+                                    //name sheet
+                                    LabelBuilder labelBuilder = new LabelBuilder();
+                                    labelBuilder.Parts.Add(new LabelPart(runName, onlyOneUtilityRunFound ? 0 : 10, onlyOneUtilityRunFound ? 1 : 3));
+                                    var strLClassGroup = string.Format($"{kvp.Key}group");
+                                    labelBuilder.Parts.Add(new LabelPart(strLClassGroup, strLClassGroup.Length, 4));
+
+                                    const string utilitiesStr = "Utilities";
+
+                                    LabelBuilder labelBuilderUtility = labelBuilder.Clone();
+                                    labelBuilderUtility.Parts.Add(new LabelPart(utilitiesStr, utilitiesStr.Length, 4));
+
+                                    AddColumnsAllRescalingMethods(oSymbolTable,
+                                            AnalysisExportOption.ConjointUtilities,
+                                            enumType,
+                                            utilityRun,
+                                            kvp.Key,
+                                            labelBuilderUtility);
+
+                                    //add importances here - to the right
+
+                                    if (HasImportances(utilityRun.RunName))
+                                    {
+                                        const string importancesStr = "Importances";
+                                        labelBuilderUtility = labelBuilder.Clone();
+                                        labelBuilderUtility.Parts.Add(new LabelPart(importancesStr, importancesStr.Length, 4));
+
+                                        oSymbolTable.Add(CreateUploadSymbol(enumType,
+                                                labelBuilderUtility,
+                                                AnalysisExportOption.ConjointImportances,
+                                                utilityRun,
+                                                null,
+                                                kvp.Key));
+                                    }
+
+                                    if (kvp.Value) // are there memberships - 
+                                    {
+                                        const string membershipStr = "Membership";
+
+                                        labelBuilderUtility = labelBuilder.Clone();
+                                        labelBuilderUtility.Parts.Add(new LabelPart(membershipStr, membershipStr.Length, 4));
+
+                                        oSymbolTable.Add(CreateUploadSymbol(enumType,
+                                                                    labelBuilderUtility,
+                                                                    AnalysisExportOption.ConjointLClassGroupMemberships,
+                                                                    utilityRun,
+                                                                    null,
+                                                                    kvp.Key));
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                LabelBuilder labelBuilder = new LabelBuilder();
+                                labelBuilder.Parts.Add(new LabelPart(runName, onlyOneUtilityRunFound ? 0 : 10, onlyOneUtilityRunFound ? 1 : 3));
+
+                                const string strUtilities = "Utilities";
+
+                                var labelBuilderUtility = labelBuilder.Clone();
+                                labelBuilderUtility.Parts.Add(new LabelPart(strUtilities, strUtilities.Length, 4));
+
+                                AddColumnsAllRescalingMethods(oSymbolTable,
+                                        AnalysisExportOption.ConjointUtilities,
+                                        enumType,
+                                        utilityRun,
+                                        -1,
+                                        labelBuilderUtility);
+
+                                //add importances here - to the right
+
+                                if (HasImportances(utilityRun.RunName))
+                                {
+                                    const string importancesStr = "Importances";
+                                    labelBuilderUtility = labelBuilder.Clone();
+                                    labelBuilderUtility.Parts.Add(new LabelPart(importancesStr, importancesStr.Length, 4));
+
+
+                                    oSymbolTable.Add(CreateUploadSymbol(enumType, labelBuilderUtility, AnalysisExportOption.ConjointImportances, utilityRun, null)
+                                        );
+                                }
+                            }
+
+                        }
+                    }
+                }
+
+            }
+        }
+
+        private void AddColumnsAllRescalingMethods(IList<UploadSymbol> oSymbolTable, AnalysisExportOption anaOption, ESymbolUse.Enum enumType, UtilityRunModel run, int lclassGroup, LabelBuilder labelBuilder)
+        {
+            if (run.Exercise.ExerciseType == ExerciseType.MXD)
+            {
+                var exCasted = (CMaxDiffExerciseAna)run.Exercise.ExerciseAna;
+                if (exCasted.UseDirectLogicInAnalysis || exCasted.UseIndirectInAnalysis)
+                {
+                    var lb = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                                run, MaxDiffAnchoredUtilityConversionType.RAW, lclassGroup));
+                    lb = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                                run, MaxDiffAnchoredUtilityConversionType.INTERVAL, lclassGroup));
+                    lb = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                                run, MaxDiffAnchoredUtilityConversionType.PROBABILITY_SCALED, lclassGroup));
+                }
+                else
+                {
+
+                    var lb = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                                run, MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED, lclassGroup));
+                    lb = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                                run, MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_INTERVAL, lclassGroup));
+                    lb = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                                run, MaxDiffNotAnchoredUtilityConversionType.PROBABILITY_SCALED, lclassGroup));
+                }
+            }
+            else
+            {
+                var lb = labelBuilder.Clone();
+                oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                          run, UtilityConversionType.RawUtility, lclassGroup));
+                lb = labelBuilder.Clone();
+                oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                          run, UtilityConversionType.ZeroCentered, lclassGroup));
+            }
+
+
+        }
+
+        private UploadSymbol CreateUploadSymbol(ESymbolUse.Enum enumType, LabelBuilder labelBuilder, AnalysisExportOption exportOption, UtilityRunModel run, object scaling, int lclassGroup = -1)
+        {
+            var bIsLogitRun = run.Exercise.SelectedAnalysisOption == AnalysisSettingsEnum.CBC_LOGIT || run.Exercise.SelectedAnalysisOption == AnalysisSettingsEnum.MAXDIFF_LOGIT;
+
+            if (scaling != null)
+            {
+                var strScalingSuffix =
+                GetScalingSuffix(scaling);
+
+                labelBuilder.Parts.Add(new LabelPart(strScalingSuffix, strScalingSuffix.Length, 3));
+            }
+
+            var fullName = labelBuilder.GetString(int.MaxValue, false);
+            return new UploadSymbol()
+            {
+                Name = fullName,
+                SymbolUse = enumType,
+                Owner = this,
+                ToExportSymbolArgs = new object[] { exportOption, labelBuilder, run, lclassGroup, scaling },
+                ToExportSymbol = (args) =>
+                {
+                    var anaOption = (AnalysisExportOption)args[0];
+                    var laBuilder = (LabelBuilder)args[1];
+                    var utilityRun = (UtilityRunModel)args[2];
+                    var lclassGroupForExport = (int)args[3];
+                    var scalingUsed = args[4];
+
+                    GlobalVariablesSingleton.Study.ActiveRespondentsDataTable.EvaluateUtilityRunViewModel(utilityRun, out var _exercise, out var _utilityRun2, out var bLimit5);
+
+                    var labelBuilderToUse = laBuilder.Clone();
+
+
+                    var cExportModel = new CUtilityExportModel(_exercise, _utilityRun2.Scenarios.Select(info => (info as ConjointExerciseInfo)?.CallToCoreConjointExerciseInfo), scalingUsed);
+
+                    return cExportModel.GetExportSymbolAndValueLabels(anaOption, labelBuilderToUse, bIsLogitRun, bLimit5, lclassGroupForExport);
+                }
+            };
+        }
+
+
+        private string GetScalingSuffix(object myScaling)
+        {
+            if (myScaling is MaxDiffAnchoredUtilityConversionType anchored)
+            {
+                return anchored.ToDescription();
+            }
+
+            if (myScaling is MaxDiffNotAnchoredUtilityConversionType notAnchored)
+            {
+                return notAnchored.ToDescription();
+            }
+
+            switch ((UtilityConversionType)myScaling)
+            {
+                case UtilityConversionType.RawUtility:
+                    return "Raw";
+                case UtilityConversionType.ZeroCentered:
+                    return "Zero-centered";
+                case UtilityConversionType.ProportionOfTotalUtility:
+                case UtilityConversionType.StandardizedPercent:
+                case UtilityConversionType.StandardizedPercentIndexedtoMean:
+                case UtilityConversionType.ZeroCenteredStandardizedProbability:
+                    return "Shouldn't show up";
+                default:
+                    throw new ArgumentOutOfRangeException();
+            }
+        }
+        #endregion //IManageExportSymbols
+    }
+}

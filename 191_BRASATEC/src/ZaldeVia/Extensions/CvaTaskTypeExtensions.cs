@@ -1,0 +1,20 @@
+using BRASATEC.Data.Cva.Abstractions;
+using System;
+
+namespace BRASATEC.ZaldeVia.Extensions
+{
+    internal static class CvaTaskTypeExtensions
+    {
+        /// <summary>
+        /// Maps a CVA task type to the concepts shown per task. Full shows two, Pairs one; any
+        /// other value throws.
+        /// </summary>
+        public static int ToConceptsPerTask(this CvaTaskType taskType)
+            => taskType switch
+            {
+                CvaTaskType.Full => 2,
+                CvaTaskType.Pairs => 1,
+                _ => throw new ArgumentOutOfRangeException(nameof(taskType), taskType, "Invalid CvaTaskType")
+            };
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Runtime.Remoting.Messaging;
+
+namespace BRASATEC.ZaldeVia.Extensions
+{
+    /// <summary>
+    /// Represents functions for a StreamReader which can target a timeout.
+    /// </summary>
+    public static class StreamReaderExtensions
+    {
+        /// <summary>
+        /// Reads a line from a StreamReader with a timeout.
+        /// </summary>
+        /// <param name="reader">StreamReader object to read from.</param>
+        /// <param name="millisecondsTimeout">Milliseconds to wait before cancelling read.</param>
+        /// <param name="strResult">string object to read characters into.</param>
+        /// <returns>Whether or not the asynchronous event has successfully completed.</returns>
+        public static bool ReadLine(this System.IO.StreamReader reader, int millisecondsTimeout, out string strResult)
+        {
+            // Runs the blocking read on a delegate thread and waits at most the timeout.
+            return ReadString(reader.ReadLine, millisecondsTimeout, out strResult);
+        }
+
+        /// <summary>
+        /// Reads to the end of a StreamReader with a timeout.
+        /// </summary>
+        /// <param name="reader">StreamReader object to read from.</param>
+        /// <param name="millisecondsTimeout">Milliseconds to wait before cancelling read.</param>
+        /// <param name="strResult">string object to read characters into.</param>
+        /// <returns>Whether or not the asynchronous event has successfully completed.</returns>
+        public static bool ReadToEnd(this System.IO.StreamReader reader, int millisecondsTimeout, out string strResult)
+        {
+            return ReadString(reader.ReadToEnd, millisecondsTimeout, out strResult);
+        }
+
+        /// <summary>
+        /// Reads a number of characters from a StreamReader with a timeout.
+        /// </summary>
+        /// <param name="reader">StreamReader object to read from.</param>
+        /// <param name="millisecondsTimeout">Milliseconds to wait before cancelling read.</param>
+        /// <param name="buffer">Storage location for the read data.</param>
+        /// <param name="index">The starting index position in buffer at which to begin writing.</param>
+        /// <param name="count">The maximum number of characters to read</param>
+        /// <param name="iResult">Integer to read characters into.</param>
+        /// <returns>Whether or not the asynchronous event has successfully completed.</returns>
+        public static bool Read(this System.IO.StreamReader reader, int millisecondsTimeout, char[] buffer, int index,
+            int count, out int? iResult)
+        {
+            // Delegate BeginInvoke needs the .NET Framework remoting runtime and is not supported
+            // on .NET Core.
+            var d = (Func<char[], int, int, int>)reader.Read;
+            var result = d.BeginInvoke(buffer, index, count, null, null);
+            result.AsyncWaitHandle.WaitOne(millisecondsTimeout);
+            // On timeout the read keeps running in the background and can still consume data from
+            // the reader later.
+            if (result.IsCompleted)
+                iResult = d.EndInvoke(result);
+            else
+            {
+                // Only the wait handle is released; EndInvoke is never called for a read that has
+                // not finished.
+                result.AsyncWaitHandle.Dispose();
+                iResult = null;
+            }
+            return result.IsCompleted;
+        }
+
+        private static bool ReadString(Func<string> d, int millisecondsTimeout, out string strResult)
+        {
+            var result = d.BeginInvoke(null, null);
+            result.AsyncWaitHandle.WaitOne(millisecondsTimeout);
+            // A null result means a timeout, but ReadLine also returns null at end of stream, so
+            // check the return value.
+            strResult = result.IsCompleted ? d.EndInvoke(result) : null;
+            return result.IsCompleted;
+        }
+    }
+}

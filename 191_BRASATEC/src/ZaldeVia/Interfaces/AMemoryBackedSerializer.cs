@@ -1,0 +1,9 @@
+namespace BRASATEC.ZaldeVia.Interfaces
+{
+    /// <summary>
+    /// Empty base; derived serializers take the IMemoryBackedSerializer contract from here.
+    /// </summary>
+    internal abstract class AMemoryBackedSerializer : IMemoryBackedSerializer
+    {
+    }
+}

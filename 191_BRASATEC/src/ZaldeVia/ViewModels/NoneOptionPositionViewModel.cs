@@ -1,0 +1,27 @@
+namespace BRASATEC.ZaldeVia.ViewModels
+{
+    using BRASATEC.Analysis;
+    using BRASATEC.ComputeEngines.MaxDiff.Simulator;
+    using BRASATEC.CoreLibrary;
+    using BRASATEC.LighthouseStudio.Models;
+    using BRASATEC.ZaldeVia.Classes;
+    using BRASATEC.ZaldeVia.Modules.EAlign;
+    using BRASATEC.ZaldeVia.WPF.Helpers;
+    using BRASATEC.Windows.Application;
+    using System;
+    using Infragistics.Documents.Excel;
+
+    public class NoneOptionPositionViewModel : ViewModelBase
+    {
+        #region properties
+
+        /// <summary>
+        /// Pairs a location value with its display name for a selection list.
+        /// </summary>
+        public NoneOptionLocation Position { get; set; }
+
+        public String Name { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace BRASATEC.ZaldeVia.WPF.Windows
+{
+    /// <summary>
+    /// Interaction logic for LighthouseHelpIntroWindow.xaml
+    /// </summary>
+    public partial class LighthouseHelpIntroWindow : BRASATEC.Windows.Application.ModalWindowBase
+    {
+        #region constructors
+
+        public LighthouseHelpIntroWindow()
+        {
+            // The font is set before InitializeComponent so the content built from the XAML
+            // inherits it.
+            this.FontFamily = BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.DefaultWpfFontFamily;
+
+            this.InitializeComponent();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions
+{
+    /// <summary>
+    /// Mode of the currently open project.
+    /// </summary>
+    public enum ProjectMode
+    {
+        NotLoaded,
+        Normal,
+        Preview,
+        AcbcTestDesign
+    }
+}

@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Builds the whole solution, then runs every test project under tests/ with the xunit console runner
+# under Mono, and closes with one line "N passed, N failed".
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build LighthouseStudio.sln -m -nologo -v:q -clp:ErrorsOnly
+runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+log=$(mktemp)
+status=0
+MONO_IOMAP=all mono "$runner" tests/*/bin/Debug/net48/*.Tests.dll -noshadow -parallel none 2>&1 | tee "$log" || status=$?
+python3 - "$log" <<'PY'
+import re, sys
+runs = re.findall(r"Total: (\d+), Errors: (\d+), Failed: (\d+), Skipped: (\d+)", open(sys.argv[1]).read())
+total, errors, failed, skipped = (sum(int(r[i]) for r in runs) for i in range(4))
+print(f"{total - errors - failed - skipped} passed, {errors + failed} failed, {skipped} skipped")
+PY
+rm -f "$log"
+exit $status

@@ -65,12 +65,12 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
 
         // Using the Admin module with JSON as the response type.
         Trace.WriteLine("Getting study status...", Diagnostics.Abstractions.TraceCategories.InfoCategory);
-        // Sent unauthenticated, unlike the change, password, setup, delete, reset and log calls,
-        // which pass isAuthenticated: true.
+        // The status is checked here, so the handler does not check success, unlike the change, password,
+        // setup, delete, reset and log calls.
         var response = await _restHandler.PostJsonApiCall<GetStatusRequestModel, GetStatusResponseModel>(
                 _adminModuleUrl,
                 request,
-                isAuthenticated: false,
+                checkIsSuccess: false,
                 cancellationToken)
             .ConfigureAwait(false);
 
@@ -107,7 +107,7 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
         var response = await _restHandler.PostJsonApiCall<PauseSurveyRequestModel, PauseSurveyResponseModel>(
                 _adminModuleUrl,
                 request,
-                isAuthenticated: false,
+                checkIsSuccess: false,
                 cancellationToken)
             .ConfigureAwait(false);
 
@@ -143,7 +143,7 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
         var response = await _restHandler.PostJsonApiCall<ApplyChangesRequestModel, ApplyChangesResponseModel>(
                 _adminModuleUrl,
                 request,
-                isAuthenticated: true,
+                checkIsSuccess: true,
                 cancellationToken)
             .ConfigureAwait(false);
 
@@ -182,7 +182,7 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
                 await _restHandler.PostJsonApiCall<AddPasswordsRequestModel, AddPasswordsResponseModel>(
                         _adminModuleUrl,
                         request,
-                        isAuthenticated: true,
+                        checkIsSuccess: true,
                         CancellationToken.None)
                     .ConfigureAwait(false);
             // Any unsuccessful batch stops the whole loop; batches already applied are not rolled
@@ -223,7 +223,7 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
         var response = await _restHandler.PostJsonApiCall<SetupCheckRequestModel, SetupCheckResponseModel>(
                 _adminModuleUrl,
                 request,
-                isAuthenticated: true)
+                checkIsSuccess: true)
             .ConfigureAwait(false);
         return response;
     }
@@ -246,7 +246,7 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
         var response = await _restHandler.PostJsonApiCall<DeleteDbTablesRequestModel, DeleteDbTablesResponseModel>(
                 _adminModuleUrl,
                 request,
-                isAuthenticated: true)
+                checkIsSuccess: true)
             .ConfigureAwait(false);
         return response;
     }
@@ -265,7 +265,7 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
         var response = await _restHandler.PostJsonApiCall<ResetSurveyRequestModel, ResetSurveyResponseModel>(
                 _adminModuleUrl,
                 request,
-                isAuthenticated: true)
+                checkIsSuccess: true)
             .ConfigureAwait(false);
         return response;
     }
@@ -289,7 +289,7 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
         var response = await _restHandler.PostJsonApiCall<SurveyLogsRequestModel, SurveyLogsResponseModel>(
                 _adminModuleUrl,
                 request,
-                isAuthenticated: true)
+                checkIsSuccess: true)
             .ConfigureAwait(false);
         return response;
     }
@@ -308,7 +308,7 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
         var response = await _restHandler.PostJsonApiCall<NewErrorsExistRequestModel, NewErrorsExistResponseModel>(
                 _adminModuleUrl,
                 request,
-                isAuthenticated: true)
+                checkIsSuccess: true)
             .ConfigureAwait(false);
         return response;
     }

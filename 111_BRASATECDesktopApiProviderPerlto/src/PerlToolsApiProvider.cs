@@ -59,7 +59,7 @@ namespace BRASATEC.Desktop.ApiProvider.Perltools
             Trace.WriteLine($"GetDataGeneratorLogicValue...", TraceCategories.InfoCategory);
             var perlResponse = await _restHandler
                 .PostJsonApiCall<GetDataGeneratorLogicValueRequestModel, GetDataGeneratorLogicValueResponseModel>(
-                    GetPerltoolsUrl(portNumber), model: getDataGeneratorLogicValueModel).ConfigureAwait(false);
+                    GetPerltoolsUrl(portNumber), getDataGeneratorLogicValueModel).ConfigureAwait(false);
 
             Trace.WriteLine($"GetDataGeneratorLogicValue succeeded.", TraceCategories.InfoCategory);
 
@@ -104,7 +104,7 @@ namespace BRASATEC.Desktop.ApiProvider.Perltools
             Trace.WriteLine($"Paper and pencil preview...", TraceCategories.InfoCategory);
             var perlResponse = await _restHandler
                 .PostJsonApiCall<PaperAndPencilPreviewRequestModel, PaperAndPencilPreviewResponseModel>(
-                    GetPerltoolsUrl(portNumber), model: requestModel).ConfigureAwait(false);
+                    GetPerltoolsUrl(portNumber), requestModel).ConfigureAwait(false);
 
             Trace.WriteLine($"Paper and pencil preview succeeded.", TraceCategories.InfoCategory);
 
@@ -130,7 +130,7 @@ namespace BRASATEC.Desktop.ApiProvider.Perltools
             Trace.WriteLine($"Study to html...", TraceCategories.InfoCategory);
             var perlResponse = await _restHandler
                 .PostJsonApiCall<StudyToHtmlRequestModel, StudyToHtmlResponseModel>(GetPerltoolsUrl(portNumber),
-                    model: studyToHtml).ConfigureAwait(false);
+                    studyToHtml).ConfigureAwait(false);
 
             Trace.WriteLine($"Study to html succeeded.", TraceCategories.InfoCategory);
 
@@ -153,7 +153,7 @@ namespace BRASATEC.Desktop.ApiProvider.Perltools
             // deserialized response model. PageNumber on the request is never set here, so it is
             // sent as 0.
             var perlResponse = await _restHandler
-                .PostHtmlApiCall<QuestionPreviewRequestModel>(GetPerltoolsUrl(portNumber), model: questionToHtml).ConfigureAwait(false);
+                .PostHtmlApiCall<QuestionPreviewRequestModel>(GetPerltoolsUrl(portNumber), questionToHtml, true).ConfigureAwait(false);
 
             Trace.WriteLine($"Questions to html succeeded.", TraceCategories.InfoCategory);
             return perlResponse;

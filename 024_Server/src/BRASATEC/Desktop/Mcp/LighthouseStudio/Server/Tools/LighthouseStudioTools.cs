@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Desktop.Mcp.LighthouseStudio.Pipe;
+using BRASATEC.Desktop.Mcp.LighthouseStudio.Pipe;
 using Microsoft.Extensions.Logging;
 using ModelContextProtocol.Server;
 using Newtonsoft.Json.Linq;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace BRASATEC.Shared.CalvaVel.PerlWriter
 {
-    public class WritePerlSymbolTable : SymbolTable, IWritePerlSymbolTable
+    public class WritePerlSymbolTable : CalvaVelSymbolTable, IWritePerlSymbolTable
     {
         private readonly IReadOnlyDictionary<string, string> _exceptionFunctionSymbolTable;
         private readonly IDictionary<string, string> _constantTable;
@@ -14,7 +14,7 @@ namespace BRASATEC.Shared.CalvaVel.PerlWriter
         public WritePerlSymbolTable() : base()
         {
             _exceptionFunctionSymbolTable = WritePerlFunctionSymbolTable.Table;
-            _constantTable = new Dictionary<string, string>(TokenUtilities.StringComparer);
+            _constantTable = ConstantTable;
         }
 
         /// <summary>

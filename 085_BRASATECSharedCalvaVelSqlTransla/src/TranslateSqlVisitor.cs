@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
 using BRASATEC.Shared.CalvaVel.Abstractions;
@@ -20,6 +21,12 @@ namespace BRASATEC.Shared.CalvaVel.SqlTranslator
         public override string VisitMain(CalvaVelParser.MainContext context)
         {
             return Visit(context.script());
+        }
+
+        public override string VisitScript(CalvaVelParser.ScriptContext context)
+        {
+            // One line of SQL per statement that is not empty.
+            return string.Join(_newline, context.scriptStatement().Where(s => s.ChildCount > 0).Select(Visit));
         }
 
         public override string VisitScriptStatement(CalvaVelParser.ScriptStatementContext context)

@@ -1,0 +1,14 @@
+namespace BRASATEC.Shared.CalvaVel.Abstractions
+{
+    public enum CalvaVelResultStatus
+    {
+        Success,
+        Consistent,
+        Warning,
+        Inconsistent,
+        Undefined,
+        Error,
+        Failed,
+        Exception
+    }
+}

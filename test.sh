@@ -10,7 +10,7 @@ status=0
 MONO_IOMAP=all mono "$runner" tests/*/bin/Debug/net48/*.Tests.dll -noshadow -parallel none 2>&1 | tee "$log" || status=$?
 python3 - "$log" <<'PY'
 import re, sys
-runs = re.findall(r"Total: (\d+), Errors: (\d+), Failed: (\d+), Skipped: (\d+)", open(sys.argv[1]).read())
+runs = re.findall(r"Total: *(\d+), Errors: *(\d+), Failed: *(\d+), Skipped: *(\d+)", open(sys.argv[1]).read())
 total, errors, failed, skipped = (sum(int(r[i]) for r in runs) for i in range(4))
 print(f"{total - errors - failed - skipped} passed, {errors + failed} failed, {skipped} skipped")
 PY

@@ -9,6 +9,7 @@ using DocumentFormat.OpenXml.Wordprocessing;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Import.Abstractions.Schema_v1;
 using BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions;
+using ListItem = BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions.ListItem;
 
 namespace BRASATEC.Desktop.Data.Lighthouse.WordImport
 {

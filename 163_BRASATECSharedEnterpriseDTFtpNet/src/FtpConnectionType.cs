@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper
+namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Abstractions
 {
     public enum FtpConnectionType
     {

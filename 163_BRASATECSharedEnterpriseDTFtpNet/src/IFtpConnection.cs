@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 
-namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper
+namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Abstractions
 {
     public interface IFtpConnection : IDisposable
     {

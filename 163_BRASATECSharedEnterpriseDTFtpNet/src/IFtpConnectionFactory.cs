@@ -1,4 +1,4 @@
-namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper
+namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Abstractions
 {
     public interface IFtpConnectionFactory
     {
@@ -16,9 +16,10 @@ namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper
         /// <param name="isExplicit">Determines if the connection will use implicit ftps vs explicit ftps.</param>
         /// <param name="timeout">Returns the connection's timeout length in milliseconds.</param>
         /// <param name="loggingDirectory">The logging directory to log the ftp connection to a file.</param>
+        /// <param name="logPrefix">The start of the log file names; null uses the entry assembly's name.</param>
         IFtpConnection Create(FtpConnectionType ftpConnectionType, string username, string password, string serverAddress,
             int? port = null, int? lowerPort = null, int? higherPort = null,
             bool isPassive = true, bool isExplicit = false, int timeout = 120000,
-            string loggingDirectory = null);
+            string loggingDirectory = null, string logPrefix = null);
     }
 }

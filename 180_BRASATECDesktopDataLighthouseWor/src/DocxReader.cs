@@ -262,7 +262,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
                         case DocumentReadingState.Ended:
                             // This is fatal, unlike the other misplaced-tag alerts, because
                             // content after this tag is ignored.
-                            AddAlert(ErrorQueryResultType.Fatal, "Start survey tag found after survey has ended.");
+                            AddAlert(ErrorQueryResultType.Error, "Start survey tag found after survey has ended.");
 
                             break;
                     }
@@ -342,7 +342,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             }
             catch (Exception e)
             {
-                AddAlert(ErrorQueryResultType.Fatal, e.Message);
+                AddAlert(ErrorQueryResultType.Error, e.Message);
             }
 
             // Clear the queue for another possible question.

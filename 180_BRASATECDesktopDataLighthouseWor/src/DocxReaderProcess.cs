@@ -885,7 +885,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             {
                 var condition = endBlockMatch.Groups[3].Value;
 
-                return new Skip(type, SkipToType.EndBlock, null, string.IsNullOrEmpty(condition), condition);
+                return new Skip(type, SkipToType.EndOfBlock, null, string.IsNullOrEmpty(condition), condition);
             }
 
             var nextLoopMatch = Regex.Match(skip, @"^Next Loop( Iteration)?(\s*if\s*(.+))?$", RegexOptions.Compiled | RegexOptions.IgnoreCase);
@@ -894,7 +894,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             {
                 var condition = nextLoopMatch.Groups[3].Value;
 
-                return new Skip(type, SkipToType.NextLoop, null, string.IsNullOrEmpty(condition), condition);
+                return new Skip(type, SkipToType.NextLoopIteration, null, string.IsNullOrEmpty(condition), condition);
             }
 
             var endLoopMatch = Regex.Match(skip, @"^End (Of )?Loop(\s*if\s*(.+))?$", RegexOptions.Compiled | RegexOptions.IgnoreCase);
@@ -903,7 +903,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             {
                 var condition = endLoopMatch.Groups[3].Value;
 
-                return new Skip(type, SkipToType.EndLoop, null, string.IsNullOrEmpty(condition), condition);
+                return new Skip(type, SkipToType.EndOfLoop, null, string.IsNullOrEmpty(condition), condition);
             }
 
             // Make sure the tag matches the formatting of a question name, then check for a corresponding
@@ -915,7 +915,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
                 var questionName = reMatch.Groups[1].Value;
                 var condition = reMatch.Groups[3].Value;
 
-                return new Skip(type, SkipToType.Question, questionName, string.IsNullOrEmpty(condition), condition);
+                return new Skip(type, SkipToType.NamedQuestion, questionName, string.IsNullOrEmpty(condition), condition);
             }
 
             return null;

@@ -891,19 +891,19 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
                 // and a fatal alert is raised.
                 case SemanticDifferentialQuestion semanticDiff:
                     ProcessListItems(new BrasatecList(), null);
-                    AddAlert(ErrorQueryResultType.Fatal, DocxReaderAlertMessages.SemanticDiffDoesNotSupportList(semanticDiff.Name));
+                    AddAlert(ErrorQueryResultType.Error, DocxReaderAlertMessages.SemanticDiffDoesNotSupportList(semanticDiff.Name));
 
                     break;
 
                 case GridQuestion grid:
                     ProcessListItems(new BrasatecList(), null);
-                    AddAlert(ErrorQueryResultType.Fatal, DocxReaderAlertMessages.GridDoesNotSupportList(grid.Name));
+                    AddAlert(ErrorQueryResultType.Error, DocxReaderAlertMessages.GridDoesNotSupportList(grid.Name));
 
                     break;
 
                 default:
                     ProcessListItems(new BrasatecList(), null);
-                    AddAlert(ErrorQueryResultType.Fatal, DocxReaderAlertMessages.DoesNotSupportList(question.Name));
+                    AddAlert(ErrorQueryResultType.Error, DocxReaderAlertMessages.DoesNotSupportList(question.Name));
 
                     break;
             }
@@ -924,7 +924,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             else
             {
                 ProcessListItems(new BrasatecList(), null);
-                AddAlert(ErrorQueryResultType.Fatal, DocxReaderAlertMessages.DoesNotSupportLeftList(question.Name));
+                AddAlert(ErrorQueryResultType.Error, DocxReaderAlertMessages.DoesNotSupportLeftList(question.Name));
             }
         }
 
@@ -943,7 +943,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             else
             {
                 ProcessListItems(new BrasatecList(), null);
-                AddAlert(ErrorQueryResultType.Fatal, DocxReaderAlertMessages.DoesNotSupportRightList(question.Name));
+                AddAlert(ErrorQueryResultType.Error, DocxReaderAlertMessages.DoesNotSupportRightList(question.Name));
             }
         }
 
@@ -969,7 +969,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             else
             {
                 ProcessListItems(new BrasatecList(), null);
-                AddAlert(ErrorQueryResultType.Fatal, DocxReaderAlertMessages.DoesNotSupportScaleList(question.Name));
+                AddAlert(ErrorQueryResultType.Error, DocxReaderAlertMessages.DoesNotSupportScaleList(question.Name));
             }
         }
 
@@ -988,7 +988,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             else
             {
                 ProcessListItems(new BrasatecList(), null);
-                AddAlert(ErrorQueryResultType.Fatal, DocxReaderAlertMessages.DoesNotSupportRowList(question.Name));
+                AddAlert(ErrorQueryResultType.Error, DocxReaderAlertMessages.DoesNotSupportRowList(question.Name));
             }
         }
 
@@ -1007,7 +1007,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             else
             {
                 ProcessListItems(new BrasatecList(), null);
-                AddAlert(ErrorQueryResultType.Fatal, DocxReaderAlertMessages.DoesNotSupportColumnList(question.Name));
+                AddAlert(ErrorQueryResultType.Error, DocxReaderAlertMessages.DoesNotSupportColumnList(question.Name));
             }
         }
 
@@ -1138,7 +1138,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
                 return;
             }
 
-            ProcessSkip(question, SkipType.Post, token.Value);
+            ProcessSkip(question, SkipType.PostSkip, token.Value);
         }
 
         /// <summary>
@@ -1158,7 +1158,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
                 return;
             }
 
-            ProcessSkip(question, SkipType.Pre, token.Value);
+            ProcessSkip(question, SkipType.PreSkip, token.Value);
         }
         
         /// <summary>
@@ -1180,7 +1180,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             {
                 // A skip value that does not match any known form is dropped with a warning naming
                 // that value.
-                var message = type == SkipType.Post ?
+                var message = type == SkipType.PostSkip ?
                     DocxReaderAlertMessages.InvalidSkip(question.Name, tokenValue) :
                     DocxReaderAlertMessages.InvalidPreSkip(question.Name, tokenValue);
 
@@ -1333,14 +1333,14 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             switch (question)
             {
                 case SemanticDifferentialQuestion semanticDiff:
-                    // Neither is the default for columns, so only a second randomize column or
+                    // None is the default for columns, so only a second randomize column or
                     // item tag that differs from the first is reported.
                     CheckForOverwriting(semanticDiff.RandomizeColumns,
-                        SemanticDifferentialColumnRandomization.Both,
+                        SemanticDifferentialColumnRandomization.Columns,
                         DocxReaderAlertMessages.OverwrittenRandomizationSemanticDiff(question.Name),
-                        SemanticDifferentialColumnRandomization.Neither);
+                        SemanticDifferentialColumnRandomization.None);
 
-                    semanticDiff.RandomizeColumns = SemanticDifferentialColumnRandomization.Both;
+                    semanticDiff.RandomizeColumns = SemanticDifferentialColumnRandomization.Columns;
 
                     break;
 
@@ -1368,11 +1368,11 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             if (question is SemanticDifferentialQuestion semanticDiff)
             {
                 CheckForOverwriting(semanticDiff.RandomizeColumns,
-                    SemanticDifferentialColumnRandomization.ValuesOnly,
+                    SemanticDifferentialColumnRandomization.IndividualItems,
                     DocxReaderAlertMessages.OverwrittenRandomizationSemanticDiff(question.Name),
-                    SemanticDifferentialColumnRandomization.Neither);
+                    SemanticDifferentialColumnRandomization.None);
 
-                semanticDiff.RandomizeColumns = SemanticDifferentialColumnRandomization.ValuesOnly;
+                semanticDiff.RandomizeColumns = SemanticDifferentialColumnRandomization.IndividualItems;
             }
             else
             {
@@ -1392,25 +1392,25 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             switch (question)
             {
                 case SelectQuestion select:
-                    CheckForOverwriting(select.Type, SelectInputType.Radio, DocxReaderAlertMessages.OverwrittenInputTypeSelect(question.Name));
+                    CheckForOverwriting(select.Type, SelectInputType.RadioButton, DocxReaderAlertMessages.OverwrittenInputTypeSelect(question.Name));
 
-                    select.Type = SelectInputType.Radio;
+                    select.Type = SelectInputType.RadioButton;
 
                     break;
 
                 case SemanticDifferentialQuestion semanticDifferential:
                     CheckForOverwriting(semanticDifferential.Type,
-                        SemanticDifferentialInputType.Radio,
+                        SemanticDifferentialInputType.RadioButton,
                         DocxReaderAlertMessages.OverwrittenInputTypeSemanticDiff(question.Name));
 
-                    semanticDifferential.Type = SemanticDifferentialInputType.Radio;
+                    semanticDifferential.Type = SemanticDifferentialInputType.RadioButton;
 
                     break;
 
                 case GridQuestion grid:
-                    CheckForOverwriting(grid.Type, GridInputType.Radio, DocxReaderAlertMessages.OverwrittenInputTypeGrid(question.Name));
+                    CheckForOverwriting(grid.Type, GridInputType.RadioButton, DocxReaderAlertMessages.OverwrittenInputTypeGrid(question.Name));
 
-                    grid.Type = GridInputType.Radio;
+                    grid.Type = GridInputType.RadioButton;
 
                     break;
 
@@ -1553,9 +1553,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
 
             if (question is RankingQuestion rankingQuestion)
             {
-                CheckForOverwriting(rankingQuestion.Type, RankingInputType.SortableVertical, DocxReaderAlertMessages.OverwrittenInputTypeRanking(question.Name));
+                CheckForOverwriting(rankingQuestion.Type, RankingInputType.SortVertically, DocxReaderAlertMessages.OverwrittenInputTypeRanking(question.Name));
 
-                rankingQuestion.Type = RankingInputType.SortableVertical;
+                rankingQuestion.Type = RankingInputType.SortVertically;
             }
             else
             {
@@ -1574,9 +1574,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
 
             if (question is RankingQuestion rankingQuestion)
             {
-                CheckForOverwriting(rankingQuestion.Type, RankingInputType.SortableHorizontal, DocxReaderAlertMessages.OverwrittenInputTypeRanking(question.Name));
+                CheckForOverwriting(rankingQuestion.Type, RankingInputType.SortHorizontally, DocxReaderAlertMessages.OverwrittenInputTypeRanking(question.Name));
 
-                rankingQuestion.Type = RankingInputType.SortableHorizontal;
+                rankingQuestion.Type = RankingInputType.SortHorizontally;
             }
             else
             {
@@ -2271,10 +2271,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
         /// <param name="select">The select question to finalize.</param>
         private void FinalizeSelectQuestionSettings(SelectQuestion select)
         {
-            if (select.Type == SelectInputType.Unknown)
+            if (select.Type == SelectInputType.Undefined)
             {
                 // Select questions default to radio buttons.
-                select.Type = SelectInputType.Radio;
+                select.Type = SelectInputType.RadioButton;
             }
 
             // Only checkbox selects accept bounds, and they must lie between 0 and the number of
@@ -2530,7 +2530,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
         private void FinalizeRankingSettings(RankingQuestion ranking)
         {
             // If there was no type specified, default to DragToContainer.
-            if (ranking.Type == RankingInputType.Unknown)
+            if (ranking.Type == RankingInputType.Undefined)
             {
                 // Ranking questions default to drag to container, and that default must be set
                 // before IsDragAndDrop is checked below.
@@ -2644,7 +2644,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
         private void FinalizeSemanticDiffSettings(SemanticDifferentialQuestion semanticDiff)
         {
             // If there was no type specified, default to Slider.
-            if (semanticDiff.Type == SemanticDifferentialInputType.Unknown)
+            if (semanticDiff.Type == SemanticDifferentialInputType.Undefined)
             {
                 // Semantic differentials default to a slider.
                 semanticDiff.Type = SemanticDifferentialInputType.Slider;
@@ -2690,13 +2690,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
         private void FinalizeGridSettings(GridQuestion grid)
         {
             // If there was no type specified, default to Radio.
-            if (grid.Type == GridInputType.Unknown)
+            if (grid.Type == GridInputType.Undefined)
             {
-                grid.Type = GridInputType.Radio;
+                grid.Type = GridInputType.RadioButton;
             }
 
             // If there was no direction specified, default to Rows.
-            if (grid.Direction == GridDirection.Unknown)
+            if (grid.Direction == GridDirection.Undefined)
             {
                 grid.Direction = GridDirection.Rows;
             }
@@ -2712,7 +2712,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
             // maximum, don't know, decimals and multiple lines.
             switch (grid.Type)
             {
-                case GridInputType.Radio:
+                case GridInputType.RadioButton:
                     SetDefaultRequireResponse(grid);
                     VerifyGridSettingsNull(grid, true, true, true, true, true);
 

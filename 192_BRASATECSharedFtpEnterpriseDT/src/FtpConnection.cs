@@ -23,7 +23,7 @@ internal class FtpConnection : FtpConnectionBase
         Connection.ActivePortRange.LowPort = lowerPort;
         Connection.ActivePortRange.HighPort = higherPort;
     }
-    public override FtpConnectionType Type => FtpConnectionType.FtpConnection;
+    public override FtpConnectionType Type => FtpConnectionType.Ftp;
 
     public override async Task ConnectAsync()
     {

@@ -303,15 +303,15 @@ internal abstract partial class FtpConnectionBase : IFtpConnection, IDisposable
                 var currentDirectoryFilesInfo = await this.ListDirectoryInfoAsync(InternalConstants.GetPathAdjustedForFtpServer(this, remoteDirectoryPath)).ConfigureAwait(false);
                 foreach (var fileInfo in currentDirectoryFilesInfo)
                 {
-                    if (fileInfo.Name != "." && fileInfo.Name != "..")
+                    if (fileInfo.FileName != "." && fileInfo.FileName != "..")
                     {
                         if (fileInfo.IsDirectory)
                         {
-                            await this.DeleteDirectoryAsync(fileInfo.Name, true).ConfigureAwait(false);
+                            await this.DeleteDirectoryAsync(fileInfo.FileName, true).ConfigureAwait(false);
                         }
                         else
                         {
-                            await this.DeleteFileAsync(fileInfo.Name).ConfigureAwait(false);
+                            await this.DeleteFileAsync(fileInfo.FileName).ConfigureAwait(false);
                         }
                     }
                 }

@@ -36,6 +36,14 @@ namespace BRASATEC.Shared.Ftp.EnterpriseDT
       return $"ERROR [FTPConnectionWrapper] {dateTime:d MMM yyyy HH:mm:ss.fff} ";
     }
 
+    /// <summary>
+    /// Paths are sent with "/" separators, whatever separator the caller built them with.
+    /// </summary>
+    public static string GetPathAdjustedForFtpServer(this IFtpConnection ftpConnection, string path)
+    {
+      return path?.Replace('\\', '/');
+    }
+
     public static string BuildRemotePathFromHomeDirectory(this IFtpConnection ftpConnection, string path)
     {
       // If the provided path already starts with the server's home directory, remove it; it is joined back below.

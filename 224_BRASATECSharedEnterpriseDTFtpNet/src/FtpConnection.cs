@@ -53,7 +53,7 @@ namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Core
 
         public override FtpConnectionType Type
         {
-            get { return FtpConnectionType.FTP; }
+            get { return FtpConnectionType.Ftp; }
         }
 
         /// <summary>

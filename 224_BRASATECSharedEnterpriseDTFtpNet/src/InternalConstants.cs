@@ -11,4 +11,5 @@ internal static class InternalConstants
 	public const int DefaultFtpsExplicitPort = 21;
 	public const string FtpSuccessReturnCode = "200";
 	public static readonly string[] DirectoryFilter = [".", ".."];
+	public const string RemotePathSlash = "/";
 }

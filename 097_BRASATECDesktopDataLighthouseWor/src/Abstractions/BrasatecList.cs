@@ -8,7 +8,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// A named predefined answer list. Equality is by value: the same name and the same items in
     /// the same order.
     /// </summary>
-    internal class BrasatecList
+    public class BrasatecList
     {
         public string Name { get; set; }
 

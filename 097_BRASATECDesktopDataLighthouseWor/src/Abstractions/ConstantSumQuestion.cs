@@ -7,7 +7,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// Question whose list items share a fixed total. Total stays null when no total tag was given.
     /// </summary>
-    internal class ConstantSumQuestion : Question
+    public class ConstantSumQuestion : Question
     {
         public BrasatecList List { get; set; } = new BrasatecList();
         public bool Randomize { get; set; }

@@ -3,7 +3,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// Undefined is zero, so an unset grid direction defaults to it.
     /// </summary>
-    internal enum GridDirection
+    public enum GridDirection
     {
         Undefined = 0,
         Rows = 1,

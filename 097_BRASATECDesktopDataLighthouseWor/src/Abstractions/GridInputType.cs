@@ -3,7 +3,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// Undefined is zero, so an unset grid input type defaults to it.
     /// </summary>
-    internal enum GridInputType
+    public enum GridInputType
     {
         Undefined = 0,
         RadioButton = 1,

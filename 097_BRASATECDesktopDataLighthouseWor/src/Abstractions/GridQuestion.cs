@@ -9,7 +9,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// Question laid out with a row list against a column list. The nullable settings stay null
     /// when their tag was absent, so the import model can tell "unset" from false or zero.
     /// </summary>
-    internal class GridQuestion : Question
+    public class GridQuestion : Question
     {
         public GridInputType Type { get; set; }
         public GridDirection Direction { get; set; }

@@ -4,7 +4,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
 {
     // Question item lists are lists of item text strings that are created during the word import
     // process
-    internal class ListItem
+    public class ListItem
     {
         public string Text { get; set; }
         public bool OtherSpecify { get; set; }

@@ -7,7 +7,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// A numeric question, with optional bounds and an optional value for a "don't know" answer.
     /// </summary>
-    internal class NumericQuestion : Question
+    public class NumericQuestion : Question
     {
         public double? Minimum { get; set; }
 

@@ -8,7 +8,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// An open-ended text question. Here "required" is stored as a minimum answer length, not as a
     /// separate flag.
     /// </summary>
-    internal class OpenEndQuestion : Question
+    public class OpenEndQuestion : Question
     {
         public bool? MultipleLines { get; set; }
         

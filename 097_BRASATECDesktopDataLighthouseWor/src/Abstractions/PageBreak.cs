@@ -5,7 +5,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// Has no content of its own and maps straight to a page break in the import model.
     /// </summary>
-    internal class PageBreak : QuestionnaireItem
+    public class PageBreak : QuestionnaireItem
     {
         public override SurveyItemImportModel ToImportModel()
         {

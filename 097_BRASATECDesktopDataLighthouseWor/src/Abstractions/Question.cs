@@ -7,7 +7,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// The shared state of all question kinds. The text parts are built up piece by piece in
     /// StringBuilders and flattened to strings only on export.
     /// </summary>
-    internal abstract class Question : QuestionnaireItem
+    public abstract class Question : QuestionnaireItem
     {
         public string Name { get; set; }
 

@@ -8,7 +8,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// The root of one import. Lists holds the predefined answer lists, and Items holds the survey
     /// content in order.
     /// </summary>
-    internal class Questionnaire
+    public class Questionnaire
     {
         public IList<BrasatecList> Lists { get; set; } = new List<BrasatecList>();
         

@@ -6,7 +6,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// Every survey element, questions and page breaks alike, must be able to turn itself into an
     /// import model.
     /// </summary>
-    internal abstract class QuestionnaireItem
+    public abstract class QuestionnaireItem
     {
         public abstract SurveyItemImportModel ToImportModel();
     }

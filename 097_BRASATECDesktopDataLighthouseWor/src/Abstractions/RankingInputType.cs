@@ -3,7 +3,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// Undefined is zero, so an unset ranking input type defaults to it.
     /// </summary>
-    internal enum RankingInputType
+    public enum RankingInputType
     {
         Undefined = 0,
         Numeric = 1,

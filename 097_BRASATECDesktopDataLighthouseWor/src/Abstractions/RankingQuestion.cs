@@ -4,7 +4,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Import.Abstractions.Schema_v1;
 
 namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
 {
-    internal class RankingQuestion : Question
+    public class RankingQuestion : Question
     {
         public RankingInputType Type { get; set; }
         
@@ -63,9 +63,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
                 Required = Required,
                 Skips = Skips?.Select(s => s.ToImportModel()).ToArray()
             };
-            // Undefined falls back to RadioButton. An enum value not listed here throws
+            // Undefined falls back to DragToContainer. An enum value not listed here throws
             // NotImplementedException, so a new RankingInputType needs a case here.
-            rankingQuestionImportModel.Type = ((Type == RankingInputType.Undefined) ? RankingQuestionInputTypeImportModel.RadioButton : ((Type == RankingInputType.Numeric) ? RankingQuestionInputTypeImportModel.Numeric : ((Type == RankingInputType.Dropdown) ? RankingQuestionInputTypeImportModel.Dropdown : ((Type == RankingInputType.SortVertically) ? RankingQuestionInputTypeImportModel.SortVertically : ((Type == RankingInputType.SortHorizontally) ? RankingQuestionInputTypeImportModel.SortHorizontally : ((Type != RankingInputType.DragToContainer) ? throw new NotImplementedException() : RankingQuestionInputTypeImportModel.RadioButton))))));
+            rankingQuestionImportModel.Type = ((Type == RankingInputType.Undefined) ? RankingQuestionInputTypeImportModel.DragToContainer : ((Type == RankingInputType.Numeric) ? RankingQuestionInputTypeImportModel.Numeric : ((Type == RankingInputType.Dropdown) ? RankingQuestionInputTypeImportModel.Dropdown : ((Type == RankingInputType.SortVertically) ? RankingQuestionInputTypeImportModel.SortVertically : ((Type == RankingInputType.SortHorizontally) ? RankingQuestionInputTypeImportModel.SortHorizontally : ((Type != RankingInputType.DragToContainer) ? throw new NotImplementedException() : RankingQuestionInputTypeImportModel.DragToContainer))))));
             // List must not be null here, because it is dereferenced without a null check.
             rankingQuestionImportModel.List = List.ToImportModel();
             rankingQuestionImportModel.Randomize = Randomize;

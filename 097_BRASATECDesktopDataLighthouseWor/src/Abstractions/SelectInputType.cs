@@ -3,7 +3,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// Undefined is zero, so an unset select input type defaults to it.
     /// </summary>
-    internal enum SelectInputType
+    public enum SelectInputType
     {
         Undefined = 0,
         RadioButton = 1,

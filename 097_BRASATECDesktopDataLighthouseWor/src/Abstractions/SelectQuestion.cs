@@ -7,7 +7,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// A single- or multiple-choice question over a predefined answer list.
     /// </summary>
-    internal class SelectQuestion : Question
+    public class SelectQuestion : Question
     {
         public SelectInputType Type { get; set; }
         

@@ -3,7 +3,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// None is zero, so an unset field means no column randomization.
     /// </summary>
-    internal enum SemanticDifferentialColumnRandomization
+    public enum SemanticDifferentialColumnRandomization
     {
         None = 0,
         Columns = 1,

@@ -3,7 +3,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// Undefined is zero, so an unset differential input type defaults to it.
     /// </summary>
-    internal enum SemanticDifferentialInputType
+    public enum SemanticDifferentialInputType
     {
         Undefined = 0,
         Slider = 1,

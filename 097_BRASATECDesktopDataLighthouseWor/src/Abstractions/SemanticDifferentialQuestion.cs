@@ -8,7 +8,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// A semantic-differential question. Its rows pair items from the left and right lists, rated
     /// on a scale.
     /// </summary>
-    internal class SemanticDifferentialQuestion : Question
+    public class SemanticDifferentialQuestion : Question
     {
         public SemanticDifferentialInputType Type { get; set; }
 
@@ -52,18 +52,17 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
             semanticDifferentialQuestionImportModel.Right = Right;
             semanticDifferentialQuestionImportModel.RandomizeRows = RandomizeRows;
             SemanticDifferentialQuestionImportModel semanticDifferentialQuestionImportModel2 = semanticDifferentialQuestionImportModel;
-            // The names differ between the two enums: Columns becomes Groups and IndividualItems
-            // becomes Individuals. An unlisted value throws.
+            // Each value maps to the import value of the same name. An unlisted value throws.
             switch (RandomizeColumns)
             {
                 case SemanticDifferentialColumnRandomization.None:
                     semanticDifferentialQuestionImportModel2.RandomizeColumns = SemanticDifferentialQuestionColumnRandomizationImportModel.None;
                     break;
                 case SemanticDifferentialColumnRandomization.Columns:
-                    semanticDifferentialQuestionImportModel2.RandomizeColumns = SemanticDifferentialQuestionColumnRandomizationImportModel.Groups;
+                    semanticDifferentialQuestionImportModel2.RandomizeColumns = SemanticDifferentialQuestionColumnRandomizationImportModel.Columns;
                     break;
                 case SemanticDifferentialColumnRandomization.IndividualItems:
-                    semanticDifferentialQuestionImportModel2.RandomizeColumns = SemanticDifferentialQuestionColumnRandomizationImportModel.Individuals;
+                    semanticDifferentialQuestionImportModel2.RandomizeColumns = SemanticDifferentialQuestionColumnRandomizationImportModel.IndividualItems;
                     break;
                 default:
                     throw new NotImplementedException();

@@ -8,7 +8,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// question. ToType and To give the target, and Logic gives the condition unless AlwaysSkip is
     /// set.
     /// </summary>
-    internal class Skip
+    public class Skip
     {
         public SkipType Type { get; set; }
 
@@ -38,14 +38,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
             SkipImportModel skipImportModel = new SkipImportModel();
             // Only PreSkip and PostSkip are mapped. Any other SkipType throws
             // NotImplementedException.
-            skipImportModel.Type = ((Type == SkipType.PreSkip) ? SkipTypeImportModel.Pre : ((Type != SkipType.PostSkip) ? throw new NotImplementedException() : SkipTypeImportModel.Post));
+            skipImportModel.Type = ((Type == SkipType.PreSkip) ? SkipTypeImportModel.PreSkip : ((Type != SkipType.PostSkip) ? throw new NotImplementedException() : SkipTypeImportModel.PostSkip));
             SkipImportModel skipImportModel2 = skipImportModel;
-            // Maps each target kind to its import name, for example NextLoopIteration to
-            // NextIteration. An unlisted kind throws.
+            // Maps each target kind to the import value of the same name. An unlisted kind throws.
             switch (ToType)
             {
                 case SkipToType.NamedQuestion:
-                    skipImportModel2.ToType = SkipToTypeImportModel.Question;
+                    skipImportModel2.ToType = SkipToTypeImportModel.NamedQuestion;
                     break;
                 case SkipToType.NextQuestion:
                     skipImportModel2.ToType = SkipToTypeImportModel.NextQuestion;
@@ -54,7 +53,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
                     skipImportModel2.ToType = SkipToTypeImportModel.EndOfBlock;
                     break;
                 case SkipToType.NextLoopIteration:
-                    skipImportModel2.ToType = SkipToTypeImportModel.NextIteration;
+                    skipImportModel2.ToType = SkipToTypeImportModel.NextLoopIteration;
                     break;
                 case SkipToType.EndOfLoop:
                     skipImportModel2.ToType = SkipToTypeImportModel.EndOfLoop;

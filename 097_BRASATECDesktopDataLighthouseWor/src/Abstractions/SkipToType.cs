@@ -3,7 +3,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// Where a skip goes; a skip without any other target set defaults to NamedQuestion.
     /// </summary>
-    internal enum SkipToType
+    public enum SkipToType
     {
         //By default NamedQuestion is set to zero because
         //if the skip does not have a dropdown and the name has been set,

@@ -7,7 +7,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// Question parsed as a termination point; converts to a termination import model carrying the
     /// qualified flag and an optional redirect URL.
     /// </summary>
-    internal class TerminationQuestionImportSettings
+    public class TerminationQuestionImportSettings
         : Question
     {
         /// <summary>

@@ -6,7 +6,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
     /// <summary>
     /// Question with text only and no answer input; it maps to the explanatory text import model.
     /// </summary>
-    internal class TextQuestion
+    public class TextQuestion
         : Question
     {
         /// <summary>

@@ -55,7 +55,7 @@ namespace BRASATEC.Extensions.Core
         /// <summary>
         /// Matches only exact names, case-sensitive; no numeric strings are parsed.
         /// </summary>
-        public static T FromString<T>(string str)
+        public static T FromString<T>(this string str)
         {
             foreach (var value in GetValues<T>())
                 if (string.Compare(str, value.ToString()) == 0)

@@ -47,27 +47,27 @@ namespace BRASATEC.Shared.Serialization.Dictionary
         /// Uses the current culture, unlike the double and bool overloads; GetInt32 reads back with
         /// the current culture too.
         /// </summary>
-        public static string Serialize(int i)
+        public static string Serialize(this int i)
         {
             return i.ToString();
         }
 
-        public static string Serialize(double d)
+        public static string Serialize(this double d)
         {
             return d.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        public static string Serialize(bool b)
+        public static string Serialize(this bool b)
         {
             return b.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        public static string Serialize(Enum value)
+        public static string Serialize(this Enum value)
         {
             return value.ToString();
         }
 
-        public static string Serialize(string str)
+        public static string Serialize(this string str)
         {
             if (String.IsNullOrEmpty(str))
             {
@@ -80,7 +80,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
         /// Null and empty both serialize to empty text, which the readers return as an empty
         /// collection, so the two cannot be told apart after a round trip.
         /// </summary>
-        public static string Serialize(IEnumerable<float> enumerable)
+        public static string Serialize(this IEnumerable<float> enumerable)
         {
             if(enumerable == null || !enumerable.Any())
             {
@@ -90,7 +90,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
             return string.Join(",", enumerable.Select(x => x.ToString(System.Globalization.CultureInfo.InvariantCulture)));
         }
 
-        public static string Serialize(IEnumerable<double> enumerable)
+        public static string Serialize(this IEnumerable<double> enumerable)
         {
             if(enumerable == null || !enumerable.Any())
             {
@@ -100,7 +100,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
             return string.Join(",", enumerable.Select(x => x.ToString(System.Globalization.CultureInfo.InvariantCulture)));
         }
 
-        public static string Serialize(IEnumerable<string> enumerable)
+        public static string Serialize(this IEnumerable<string> enumerable)
         {
             if (enumerable == null || !enumerable.Any())
             {
@@ -112,7 +112,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
             return string.Join(",", enumerable.Select(x => EscapeCsvValue(x)));
         }
 
-        public static string Serialize<T>(IEnumerable<T> enumerable)
+        public static string Serialize<T>(this IEnumerable<T> enumerable)
         {
             if (enumerable == null || !enumerable.Any())
             {
@@ -128,7 +128,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
         /// Rows are written as bracketed lists separated by commas, e.g. {{1,2},{3,4}} becomes
         /// "[1,2],[3,4]", the form GetDoubleMatrix splits on "],[".
         /// </summary>
-        public static string Serialize(double[,] matrix)
+        public static string Serialize(this double[,] matrix)
         {
             StringBuilder serializedMatrix = new StringBuilder();
 
@@ -162,7 +162,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
         /// The column count is taken once for all rows, so every row is written with that width
         /// whatever its own length.
         /// </summary>
-        public static string Serialize(bool[][] matrix)
+        public static string Serialize(this bool[][] matrix)
         {
             StringBuilder serializedMatrix = new StringBuilder();
 
@@ -361,7 +361,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
             {
                 // Like the serializer for T, there is no unquoting, so items cannot contain
                 // commas.
-                return val.Split(',').Select(x => x.FromString<T>());
+                return val.Split(',').Select(x => EnumerationExtensions.FromString<T>(x));
             }
 
             return Array.Empty<T>();
@@ -444,7 +444,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
         {
             if (dictionary is not null && dictionary.TryGetValue(key, out string val) && !String.IsNullOrWhiteSpace(val))
             {
-                return val.FromString<T>();
+                return EnumerationExtensions.FromString<T>(val);
             }
 
             throw new SerializationSettingException(CouldNotFindSettingMessage);
@@ -454,7 +454,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
         {
             if (dictionary is not null && dictionary.TryGetValue(key, out string val) && !String.IsNullOrWhiteSpace(val))
             {
-                return val.FromString<T>();
+                return EnumerationExtensions.FromString<T>(val);
             }
 
             return defaultValue;

@@ -56,13 +56,13 @@ namespace BRASATEC.Files.Writers.Cbc.LegacyCho
             int noneChoice = 0;
             switch (_noneoption)
             {
-                case CbcChoiceTaskNoneOption.NON_NONE:
+                case CbcChoiceTaskNoneOption.NotPresent:
                 default:
                     break;
-                case CbcChoiceTaskNoneOption.SINGLE_RESPONSE:
+                case CbcChoiceTaskNoneOption.Present:
                     noneChoice = 1;
                     break;
-                case CbcChoiceTaskNoneOption.USE_DUAL_RESPONSE:
+                case CbcChoiceTaskNoneOption.DualResponse:
                     noneChoice = 2;
                     // Dual-response none is rejected for constant-sum files. The exception is
                     // thrown before this respondent writes anything, but earlier respondents stay
@@ -103,7 +103,7 @@ namespace BRASATEC.Files.Writers.Cbc.LegacyCho
                     int numConcepts = resp.Tasks[tassk].NumConcepts;
                     // if the none option is SINGLE_RESPONSE, we can't include the None choice
                     // in the concepts list anymore.
-                    if (_noneoption == CbcChoiceTaskNoneOption.SINGLE_RESPONSE)
+                    if (_noneoption == CbcChoiceTaskNoneOption.Present)
                     {
                         // The header count drops by one so it matches the concept lines written
                         // below, which skip the none concept. A task with 4 concepts including
@@ -114,7 +114,7 @@ namespace BRASATEC.Files.Writers.Cbc.LegacyCho
                     for (int conceept = 0; conceept < resp.Tasks[tassk].NumConcepts; ++conceept)
                     {
                         // don't include the none concept for SINGLE_RESPONSE.
-                        if (_noneoption != CbcChoiceTaskNoneOption.SINGLE_RESPONSE || conceept != resp.Tasks[tassk].NoneConceptIndex)
+                        if (_noneoption != CbcChoiceTaskNoneOption.Present || conceept != resp.Tasks[tassk].NoneConceptIndex)
                         {
                             _writer.WriteLine(String.Join(" ", resp.Tasks[tassk][conceept].Select<double, String>(x => x.ToString(_locale))));
                         }
@@ -124,20 +124,20 @@ namespace BRASATEC.Files.Writers.Cbc.LegacyCho
                     // equals 1, IndexOf's result plus one is written as-is.
                     _writer.Write("{0} {1}", resp.Tasks[tassk].Responses.IndexOf<double>((d) => { return d == 1; }) + 1, resp.Tasks[tassk].ResponseTime);
                     // print the dual response choice and time if we're in dual-response mode.
-                    if (_noneoption == CbcChoiceTaskNoneOption.USE_DUAL_RESPONSE)
+                    if (_noneoption == CbcChoiceTaskNoneOption.DualResponse)
                     {
-                        // The dual-response codes are 0 for both alternatives, 1 for neither and 2
-                        // for not answered. Any other value writes nothing, which leaves the line
+                        // The dual-response codes are 0 for not answered, 1 for would choose and 2
+                        // for would not choose. Any other value writes nothing, which leaves the line
                         // without these two fields.
                         switch (resp.Tasks[tassk].DualResponseChoice)
                         {
-                            case CbcDualNoneResponse.BOTH_ALTERNATIVES:
+                            case CbcDualNoneResponse.Missing:
                                 _writer.Write(" 0 {0}", resp.Tasks[tassk].DualResponseTime);
                                 break;
-                            case CbcDualNoneResponse.NEITHER_ALTERNATIVE:
+                            case CbcDualNoneResponse.WouldChoose:
                                 _writer.Write(" 1 {0}", resp.Tasks[tassk].DualResponseTime);
                                 break;
-                            case CbcDualNoneResponse.NOT_ANSWERED:
+                            case CbcDualNoneResponse.WouldNotChoose:
                                 _writer.Write(" 2 {0}", resp.Tasks[tassk].DualResponseTime);
                                 break;
                             default:
@@ -181,7 +181,7 @@ namespace BRASATEC.Files.Writers.Cbc.LegacyCho
         private bool _constantSum;
         private int _numAttributes;
         private readonly CultureInfo _locale = CultureInfo.CreateSpecificCulture("en-US");
-        private CbcChoiceTaskNoneOption _noneoption = CbcChoiceTaskNoneOption.NON_NONE;
+        private CbcChoiceTaskNoneOption _noneoption = CbcChoiceTaskNoneOption.NotPresent;
         #endregion
 
         #region Public Constants

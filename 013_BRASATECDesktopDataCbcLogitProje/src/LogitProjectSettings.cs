@@ -146,7 +146,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Logit.Project
         }
         public CbcBestWorstBuildOptions BestWorstTaskTypeDefault
         {
-            get { return CbcBestWorstBuildOptions.SummedLogit; }
+            get { return CbcBestWorstBuildOptions.BestAndWorst; }
         }
 
         #region Dirty handling
@@ -191,32 +191,32 @@ namespace BRASATEC.Desktop.Data.Cbc.Logit.Project
         /// Expects exactly one dependency, the model name, used only in messages; a non-string
         /// throws InvalidCastException from the cast.
         /// </summary>
-        public IEnumerable<ErrorQueryInfo> QueryErrors(params object[] dependencies)
+        public IEnumerable<ErrorQueryResult> QueryErrors(IDictionary<string, object> dependencies = null)
         {
-            if (dependencies == null || dependencies.Length != 1)
+            if (dependencies == null || dependencies.Count != 1)
             {
                 // Null or any count other than one is rejected.
                 throw new ArgumentException();
             }
 
-            string modelName = (string)dependencies[0];
-            ErrorQueryList eqList = new ErrorQueryList();
+            string modelName = (string)dependencies.Values.First();
+            var eqList = new ErrorQueryResultList();
 
             if (!_stepValue.IsValid)
             {
-                eqList.Add(ErrorQueryType.ErrorCannotRunTask,
+                eqList.Add(ErrorQueryResultType.Error,
                            "Model '" + modelName + "': The 'Step size' is invalid.");
             }
 
             if (!_maxIterations.IsValid)
             {
-                eqList.Add(ErrorQueryType.ErrorCannotRunTask,
+                eqList.Add(ErrorQueryResultType.Error,
                            "Model '" + modelName + "': The 'Maximum number of iterations' is invalid.");
             }
 
             if (!_convergenceLimit.IsValid)
             {
-                eqList.Add(ErrorQueryType.ErrorCannotRunTask,
+                eqList.Add(ErrorQueryResultType.Error,
                            "Model '" + modelName + "': The 'Convergence limit' is invalid.");
             }
 

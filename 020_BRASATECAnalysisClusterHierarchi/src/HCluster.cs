@@ -125,7 +125,7 @@ namespace BRASATEC.Analysis.Cluster.Hierarchical
             {
                 Left = first.Node,
                 Right = second.Node,
-                Count = first.DataPointCount + second.DataPointCount,
+                Count = merged.DataPointCount,
                 MergeDistance = mergeDistance
             };
 

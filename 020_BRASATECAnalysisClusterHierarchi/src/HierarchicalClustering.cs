@@ -35,7 +35,7 @@ namespace BRASATEC.Analysis.Cluster.Hierarchical
             {
                 try
                 {
-                    using var _ = new TraceTimer("Hierarchical");
+                    using var traceTimer = new TraceTimer("Hierarchical");
 
                     int recordCount = _provider.Count;
                     // Reads record 0 for the vector width, so an empty provider throws here and
@@ -120,11 +120,11 @@ namespace BRASATEC.Analysis.Cluster.Hierarchical
                 }
                 catch (OperationCanceledException)
                 {
-                    return new OperationResult<BatchHierarchicalClusterResults>(OperationResultStatus.Cancelled);
+                    return new OperationResult<BatchHierarchicalClusterResults>(OperationResultStatus.Canceled, null, null);
                 }
                 catch (Exception exception)
                 {
-                    return new OperationResult<BatchHierarchicalClusterResults>(OperationResultStatus.Failure, exception.Message);
+                    return new OperationResult<BatchHierarchicalClusterResults>(OperationResultStatus.Failure, exception.Message, null);
                 }
             }, cancellationToken).ConfigureAwait(false);
         }

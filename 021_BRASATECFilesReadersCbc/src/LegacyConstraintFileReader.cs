@@ -44,10 +44,10 @@ namespace BRASATEC.Files.Readers.Cbc
                     // A zero third value selects a linear zero constraint; its direction follows
                     // the sign of the second value, so a second value of 0 or below gives
                     // LessThan, e.g. "4 0 0" yields LessThan and "4 2 0" yields
-                    // GreaterThanOrEqual.
+                    // GreaterThan.
                     if (numbers[2] == 0)
                     {
-                        constraints.Add(new CbcLinearZeroConstraint(numbers[0], numbers[1] > 0 ? CbcConstraintComparator.GreaterThanOrEqual : CbcConstraintComparator.LessThan));
+                        constraints.Add(new CbcLinearZeroConstraint(numbers[0], numbers[1] > 0 ? CbcConstraintComparator.GreaterThan : CbcConstraintComparator.LessThan));
                     }
                     else
                     {

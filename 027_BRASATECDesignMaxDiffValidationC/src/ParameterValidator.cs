@@ -30,26 +30,26 @@ namespace BRASATEC.Design.MaxDiff.Validation.Core
         {
             // Stays null on success; set only when at least one check failed.
             error = null;
-            ValidationError validError = ValidationError.None;
+            ValidationError validError = ValidationError.Undefined;
             string validErrorMessage = null;
 
             // A null item list passes this check.
             if (items != null && items.Count > MaximumItemCount)
             {
-                validError = ValidationError.TooManyItems;
+                validError = ValidationError.ItemCountTooHigh;
                 validErrorMessage = ValidationMessages.ItemCountTooHighMessage(MaximumItemCount);
             }
 
             // Only upper bounds are checked; zero or negative counts pass.
             if (setCount > MaximumSetCount)
             {
-                validError = ValidationError.TooManySets;
+                validError = ValidationError.SetCountTooHigh;
                 validErrorMessage = ValidationMessages.SetCountTooHighMessage(MaximumSetCount);
             }
 
             if (itemsPerSet > MaximumItemsPerSet)
             {
-                validError = ValidationError.TooManyItemsPerSet;
+                validError = ValidationError.ItemsPerSetTooHigh;
                 validErrorMessage = ValidationMessages.ItemsPerSetTooHighMessage(MaximumItemsPerSet);
             }
 
@@ -61,7 +61,7 @@ namespace BRASATEC.Design.MaxDiff.Validation.Core
             }
             if (versions.HasValue && versions.Value > MaximumVersionCount)
             {
-                validError = ValidationError.TooManyVersions;
+                validError = ValidationError.VersionCountTooHigh;
                 validErrorMessage = ValidationMessages.VersionCountTooHighMessage(MaximumVersionCount);
             }
             // A null limit or a null request skips the check; iterations have no limit by default.
@@ -69,7 +69,7 @@ namespace BRASATEC.Design.MaxDiff.Validation.Core
             {
                 if(iterations.Value > MaximumIterationCount.Value)
                 {
-                    validError = ValidationError.TooManyIterations;
+                    validError = ValidationError.IterationCountTooHigh;
                     validErrorMessage = ValidationMessages.IterationCountTooHighMessage(MaximumIterationCount.Value);
                 }
             }
@@ -79,11 +79,11 @@ namespace BRASATEC.Design.MaxDiff.Validation.Core
             {
                 if(maxDesignTime.Value > MaximumDesignTimeInSeconds.Value)
                 {
-                    validError = ValidationError.TooMuchDesignTime;
+                    validError = ValidationError.DesignTimeTooHigh;
                     validErrorMessage = ValidationMessages.MaximumDesignTimeTooHighMessage(MaximumDesignTimeInSeconds.Value);
                 }
             }
-            if (validError != ValidationError.None)
+            if (validError != ValidationError.Undefined)
             {
                 error = new MaxDiffDesignerResult()
                 {

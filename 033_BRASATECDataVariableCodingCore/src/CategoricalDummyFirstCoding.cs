@@ -27,7 +27,7 @@ namespace BRASATEC.Data.VariableCoding.Core
             _patterns.Add(NotAvailableValue, new double[CodedParameterCount]);
         }
 
-        public VariableCodingMethod Method => VariableCodingMethod.CategoricalDummyFirst;
+        public VariableCodingMethod Method => VariableCodingMethod.CategoricalDummyFirstOmitted;
 
         public bool SupportsExtrapolation => false;
 

@@ -25,7 +25,7 @@ namespace BRASATEC.Data.VariableCoding.Core
             _patterns.Add(NotAvailableValue, new double[CodedParameterCount]);
         }
 
-        public VariableCodingMethod Method => VariableCodingMethod.CategoricalDummyLast;
+        public VariableCodingMethod Method => VariableCodingMethod.CategoricalDummyLastOmitted;
 
         public bool SupportsExtrapolation => false;
 

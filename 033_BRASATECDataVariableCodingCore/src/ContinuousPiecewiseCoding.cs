@@ -31,7 +31,7 @@ namespace BRASATEC.Data.VariableCoding.Core
             NotAvailableValue = notAvailableValue;
         }
 
-        public VariableCodingMethod Method => VariableCodingMethod.Piecewise;
+        public VariableCodingMethod Method => VariableCodingMethod.ContinuousPiecewise;
 
         public bool SupportsExtrapolation => true;
 

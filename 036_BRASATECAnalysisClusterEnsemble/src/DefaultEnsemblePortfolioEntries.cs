@@ -18,10 +18,10 @@ public static class DefaultEnsemblePortfolioEntries {
         int[] groupCounts = [2, 3, 4, 5, 6, 7, 8, 9, 10, 12, 16, 20, 25, 30];
         foreach (int groupCount in groupCounts) {
 #pragma warning disable format
-            entries.Add(new EnsemblePortfolioEntry(EnsemblePortfolioClusteringMethod.KMeans, groupCount, KMeansStartStrategy.PlusPlus));
-            entries.Add(new EnsemblePortfolioEntry(EnsemblePortfolioClusteringMethod.KMeans, groupCount, KMeansStartStrategy.RandomPartition));
-            entries.Add(new EnsemblePortfolioEntry(EnsemblePortfolioClusteringMethod.KMeans, groupCount, KMeansStartStrategy.Sampled));
-            entries.Add(new EnsemblePortfolioEntry(EnsemblePortfolioClusteringMethod.Hierarchical, groupCount, linkageMethodOverride: HierarchicalLinkageMethod.Ward));
+            entries.Add(new EnsemblePortfolioEntry(EnsemblePortfolioClusteringMethod.KMeans, groupCount, KMeansStartStrategy.Distance));
+            entries.Add(new EnsemblePortfolioEntry(EnsemblePortfolioClusteringMethod.KMeans, groupCount, KMeansStartStrategy.Random));
+            entries.Add(new EnsemblePortfolioEntry(EnsemblePortfolioClusteringMethod.KMeans, groupCount, KMeansStartStrategy.Hierarchical));
+            entries.Add(new EnsemblePortfolioEntry(EnsemblePortfolioClusteringMethod.Hierarchical, groupCount, linkageMethod: HierarchicalLinkageMethod.Wards));
             entries.Add(new EnsemblePortfolioEntry(EnsemblePortfolioClusteringMethod.LatentClass, groupCount));
 #pragma warning restore format
         }

@@ -64,7 +64,7 @@ public class EnsembleClustering(IClusteringDataProvider provider, IEnsembleSetti
                                 break;
                             }
 
-                            int[] ensembleMembershipValues = ensembleMembership;
+                            int[] ensembleMembershipValues = (int[])ensembleMembership;
 
                             // The loop stops once two successive consensus memberships match
                             // exactly; until then, each new membership is dummy coded and appended
@@ -80,7 +80,7 @@ public class EnsembleClustering(IClusteringDataProvider provider, IEnsembleSetti
                                     // example "ensemble (k=4,i=2) 3/4", so appended columns stay
                                     // distinct across iterations.
                                     string[] columnNames = [.. Enumerable.Range(1, groupCount).Select((g) => $"ensemble (k={group},i={ensembleIteration}) {g}/{groupCount}")];
-                                    _ = ensembleDataMatrix.AddDataColumns(columnNames, ensembleMembership.DummyCode());
+                                    ensembleDataMatrix.AddDataColumns(columnNames, ensembleMembership.DummyCode());
                                 }
                             }
 
@@ -129,7 +129,7 @@ public class EnsembleClustering(IClusteringDataProvider provider, IEnsembleSetti
 
                             // Relabel may reorder the averages through the ref argument, keeping
                             // them aligned with the new labels.
-                            _ = labeledMembership.Relabel(ref labeledClusters);
+                            labeledMembership.Relabel(ref labeledClusters);
 
                             ClusterResults finalResults = new() {
                                 RecordCount = _provider.Count,
@@ -154,14 +154,14 @@ public class EnsembleClustering(IClusteringDataProvider provider, IEnsembleSetti
                     BatchClusterResults model = new() {
                         ResultsByGroupCount = clusterResults
                     };
-                    return new OperationResult<BatchClusterResults>(OperationResultStatus.Success, model: model);
+                    return new OperationResult<BatchClusterResults>(OperationResultStatus.Success, null, model);
                 }
             }
             catch (OperationCanceledException) {
-                return new OperationResult<BatchClusterResults>(OperationResultStatus.Cancelled);
+                return new OperationResult<BatchClusterResults>(OperationResultStatus.Canceled, null, null);
             }
             catch (Exception exception) {
-                return new OperationResult<BatchClusterResults>(OperationResultStatus.Failure, exception.Message);
+                return new OperationResult<BatchClusterResults>(OperationResultStatus.Failure, exception.Message, null);
             }
         }, cancellationToken).ConfigureAwait(false);
     }
@@ -177,7 +177,7 @@ public class EnsembleClustering(IClusteringDataProvider provider, IEnsembleSetti
                 ReplicationCount = _settings.ReplicationCount,
                 IterationCount = _settings.IterationCount,
                 ConvergenceThreshold = 0.001,
-                BestReplicationCriterion = LatentClassReplicationCriterion.Likelihood,
+                BestReplicationCriterion = LatentClassReplicationCriterion.LogLikelihood,
                 CovarianceType = LatentClassCovarianceType.Diagonal,
                 RandomSeed = randomSeed
             };

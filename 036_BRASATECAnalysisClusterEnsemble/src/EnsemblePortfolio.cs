@@ -206,11 +206,11 @@ namespace BRASATEC.Analysis.Cluster.Ensemble
         {
             // Blocks on the asynchronous clustering, because the portfolio is built synchronously.
             var result = new HierarchicalClustering(AsProvider(records), settings, engineConfiguration)
-                         .Cluster(cancellationToken: cancellationToken)
+                         .Cluster(null, cancellationToken)
                          .GetAwaiter().GetResult();
-            // Any status other than Successful becomes null, which the caller treats as an empty
+            // Any status other than Success becomes null, which the caller treats as an empty
             // contribution.
-            if (result.Status == Shared.OperationResult.OperationResultStatus.Successful)
+            if (result.Status == Shared.OperationResult.OperationResultStatus.Success)
             {
                 return result.Model.ResultsByGroupCount.Values.ToArray();
             }
@@ -225,9 +225,9 @@ namespace BRASATEC.Analysis.Cluster.Ensemble
             CancellationToken cancellationToken)
         {
             var result = new KMeansClustering(AsProvider(records), settings, engineConfiguration)
-                         .Cluster(cancellationToken: cancellationToken)
+                         .Cluster(null, cancellationToken)
                          .GetAwaiter().GetResult();
-            if (result.Status == Shared.OperationResult.OperationResultStatus.Successful)
+            if (result.Status == Shared.OperationResult.OperationResultStatus.Success)
             {
                 return result.Model;
             }
@@ -242,9 +242,9 @@ namespace BRASATEC.Analysis.Cluster.Ensemble
             CancellationToken cancellationToken)
         {
             var result = new LatentClassClustering(AsProvider(records), settings, engineConfiguration)
-                         .Cluster(cancellationToken: cancellationToken)
+                         .Cluster(null, cancellationToken)
                          .GetAwaiter().GetResult();
-            if (result.Status == Shared.OperationResult.OperationResultStatus.Successful)
+            if (result.Status == Shared.OperationResult.OperationResultStatus.Success)
             {
                 return result.Model;
             }

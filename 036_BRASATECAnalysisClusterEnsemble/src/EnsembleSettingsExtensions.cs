@@ -77,7 +77,7 @@ namespace BRASATEC.Analysis.Cluster.Ensemble
                         ReplicationCount = 1,
                         IterationCount = 100,
                         ConvergenceThreshold = 0.001,
-                        BestReplicationCriterion = LatentClassReplicationCriterion.ClassificationLikelihood,
+                        BestReplicationCriterion = LatentClassReplicationCriterion.LogLikelihood,
                         CovarianceType = LatentClassCovarianceType.Diagonal,
                         RandomSeed = ensembleSettings.RandomSeed + innerSeedGenerator.Next(1000)
                     });

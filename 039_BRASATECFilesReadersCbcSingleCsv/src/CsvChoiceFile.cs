@@ -192,7 +192,7 @@ namespace BRASATEC.Files.Readers.Cbc.SingleCsv
                             {
                                 if (!task.HasNoneConcept)
                                 {
-                                    return CbcChoiceTaskNoneOption.NoneConcept;
+                                    return CbcChoiceTaskNoneOption.NotPresent;
                                 }
                             }
                         }
@@ -205,7 +205,7 @@ namespace BRASATEC.Files.Readers.Cbc.SingleCsv
                 Trace.WriteLine(ex.ToString());
             }
 
-            return CbcChoiceTaskNoneOption.NoNone;
+            return CbcChoiceTaskNoneOption.Present;
         }
 
         public static CbcChoiceTaskResponseType GetResponseType(string strFile, CultureInfo locale)
@@ -230,11 +230,11 @@ namespace BRASATEC.Files.Readers.Cbc.SingleCsv
                             {
                                 if (task.HasBestWorstResponse)
                                 {
-                                    return CbcChoiceTaskResponseType.ChoiceBestWorst;
+                                    return CbcChoiceTaskResponseType.BestWorst;
                                 }
                                 if (task.HasConstantSumResponse)
                                 {
-                                    return CbcChoiceTaskResponseType.ChoiceConstantSum;
+                                    return CbcChoiceTaskResponseType.PerConcept;
                                 }
                             }
                         }
@@ -248,7 +248,7 @@ namespace BRASATEC.Files.Readers.Cbc.SingleCsv
 
             // The default is a single choice when no task shows either response type, when the
             // file is missing, or when reading fails.
-            return CbcChoiceTaskResponseType.ChoiceOne;
+            return CbcChoiceTaskResponseType.PerTask;
         }
 
         public static void BuildAttributeTable(string strFile, CultureInfo locale,
@@ -284,7 +284,7 @@ namespace BRASATEC.Files.Readers.Cbc.SingleCsv
                         aenumCodings = new AttributeCodingMethod[iAtts];
                         for (int a = 0; a < iAtts; a++)
                         {
-                            aenumCodings[a] = AttributeCodingMethod.NonMetric;
+                            aenumCodings[a] = AttributeCodingMethod.PartWorth;
                         }
                     }
 
@@ -295,20 +295,20 @@ namespace BRASATEC.Files.Readers.Cbc.SingleCsv
                             for (int a = 0; a < task.NumAttributes; a++)
                             {
                                 // Pass by already determined linear attributes
-                                if (aenumCodings[a] == AttributeCodingMethod.Metric) { continue; }
+                                if (aenumCodings[a] == AttributeCodingMethod.Linear) { continue; }
 
                                 double dNumCheck = task.Concepts[c][a];
                                 // A non-negative whole number is taken as a level index, and the
                                 // level count is the largest value seen. For example, values 1, 3
                                 // and 2 give 3 levels. The first negative or fractional value
-                                // makes the attribute Metric for good.
+                                // makes the attribute Linear for good.
                                 if (dNumCheck >= 0 && dNumCheck % 1 == 0)
                                 {
                                     aiNumLevels[a] = Math.Max(aiNumLevels[a], Convert.ToInt32(dNumCheck));
                                 }
                                 else
                                 {
-                                    aenumCodings[a] = AttributeCodingMethod.Metric;
+                                    aenumCodings[a] = AttributeCodingMethod.Linear;
                                     aiNumLevels[a] = 0;
                                 }
                             }
@@ -320,11 +320,11 @@ namespace BRASATEC.Files.Readers.Cbc.SingleCsv
 
             // Find the coding variables with only one level
             bool all_metric = true;
-            // This checks whether every attribute is NonMetric with at most one level. That
+            // This checks whether every attribute is PartWorth with at most one level. That
             // happens, for example, when all attribute cells are blank or 0.
             for (int j = 0; j < iAtts && all_metric; j++)
             {
-                if (aiNumLevels[j] > 1 || aenumCodings[j] != AttributeCodingMethod.NonMetric)
+                if (aiNumLevels[j] > 1 || aenumCodings[j] != AttributeCodingMethod.PartWorth)
                 {
                     all_metric = false;
                 }
@@ -333,21 +333,21 @@ namespace BRASATEC.Files.Readers.Cbc.SingleCsv
             if (all_metric)
             {
                 // In that case no attribute has levels to code, so all of them are treated as
-                // Metric.
+                // Linear.
                 for (int j = 0; j < iAtts; j++)
                 {
-                    aenumCodings[j] = AttributeCodingMethod.Metric;
+                    aenumCodings[j] = AttributeCodingMethod.Linear;
                 }
             }
             else
             { // Otherwise deal just with the one levels
                 for (int j = 0; j < iAtts; j++)
                 {
-                    // Otherwise only attributes whose largest level is 1 become Metric, and their
+                    // Otherwise only attributes whose largest level is 1 become Linear, and their
                     // level count is reset to 0.
                     if (aiNumLevels[j] == 1)
                     {
-                        aenumCodings[j] = AttributeCodingMethod.Metric;
+                        aenumCodings[j] = AttributeCodingMethod.Linear;
                         aiNumLevels[j] = 0;
                     }
                 }

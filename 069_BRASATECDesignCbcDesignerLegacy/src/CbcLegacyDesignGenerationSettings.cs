@@ -17,7 +17,7 @@ public class CbcLegacyDesignGenerationSettings : CbcDesignGenerationSettings
 
     /// <summary>
     /// Used as the exponent in the partial-profile time estimate, so it must be set when DesignType
-    /// is Partial.
+    /// is PartialProfile.
     /// </summary>
     public int PartialProfileAttributesPerConcept { get; set; } = -1;
 

@@ -46,7 +46,7 @@ public class CbcLegacyDesigner
         // combinations each concept could take.
         double estimatedSeconds = _versionCount * _taskCount * _conceptsPerTask;
 
-        if (_generationSettings.DesignType == CbcDesignType.Partial)
+        if (_generationSettings.DesignType == CbcDesignType.PartialProfile)
         {
             int totalAttributeLevels = 0;
             for (int i = 0; i < _attributeTable.Count; i++)
@@ -166,7 +166,7 @@ public class CbcLegacyDesigner
 
         for (int a = 0; a < 8; a++)
         {
-            var newAtt = new Data.Conjoint.Attributes.Abstractions.Attribute($"Att{a + 1}");
+            var newAtt = new Data.Conjoint.Attributes.Abstractions.Attribute($"Att{a + 1}", AttributeRankOrder.None, false);
 
             for (int l = 0; l < 3; l++)
                 newAtt.Add(new AttributeLevel($"Lev{l + 1}", l + 1));
@@ -177,7 +177,7 @@ public class CbcLegacyDesigner
 
         var designSettings = new CbcLegacyDesignGenerationSettings
         {
-            DesignType = CbcDesignType.Full,
+            DesignType = CbcDesignType.Standard,
             GenerationMethod = CbcDesignGenerationMethod.Shortcut,
             VersionCount = 1,
             TaskCount = 12,

@@ -109,11 +109,11 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
             int[][] task = MatrixExtensions.AllocateMatrix<int>(_conceptsPerTask, _attributeTable.Count);
 
             int[] aiAttributeOrder = new int[_attributeTable.Count];
-            // For linear-effects designs built by enumeration, attributes are stepped in a fixed
+            // For alternative-specific designs built by enumeration, attributes are stepped in a fixed
             // reverse order, so the last attribute changes fastest. All other combinations use a
             // fresh random order for each task.
-            if (_generationMethod.IsOneOf(CbcDesignGenerationMethod.FullEnumeration, CbcDesignGenerationMethod.AlternativeConcepts) &&
-                _designType == CbcDesignType.LinearEffects)
+            if (_generationMethod.IsOneOf(CbcDesignGenerationMethod.CompleteEnumeration, CbcDesignGenerationMethod.BalancedOverlap) &&
+                _designType == CbcDesignType.AlternativeSpecific)
             {
                 for (int iCnt = 0; iCnt < _attributeTable.Count; iCnt++)
                     aiAttributeOrder[iCnt] = _attributeTable.Count - (iCnt + 1);
@@ -129,7 +129,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
 
             switch (_generationMethod)
             {
-                case CbcDesignGenerationMethod.FullEnumeration:
+                case CbcDesignGenerationMethod.CompleteEnumeration:
                     for (int iCnt = 0; iCnt < _conceptsPerTask; iCnt++)
                     {
                         if (!GenerateConceptsFullEnumerationMethod(iCnt, JointFrequencyUpdateMethod.Update, ref aiAttributeOrder, ref task, ref aiThrowOutList))
@@ -137,7 +137,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                     }
                     break;
 
-                case CbcDesignGenerationMethod.FullEnumerationMO:
+                case CbcDesignGenerationMethod.Random:
                     for (int iCnt = 0; iCnt < _conceptsPerTask; iCnt++)
                     {
                         if (!GenerateConceptsShortcutMethod(iCnt, JointFrequencyUpdateMethod.Update, ref aiThrowOutList, aiAttributeOrder, ref task))
@@ -145,7 +145,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                     }
                     break;
 
-                case CbcDesignGenerationMethod.ShortcutMethod:
+                case CbcDesignGenerationMethod.Shortcut:
                     for (int iCnt = 0; iCnt < _conceptsPerTask; iCnt++)
                     {
                         if (!GenerateConceptsShortcutMethod(iCnt, JointFrequencyUpdateMethod.NoUpdate, ref aiThrowOutList, aiAttributeOrder, ref task))
@@ -153,7 +153,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                     }
                     break;
 
-                case CbcDesignGenerationMethod.AlternativeConcepts:
+                case CbcDesignGenerationMethod.BalancedOverlap:
                     for (int iCnt = 0; iCnt < _conceptsPerTask; iCnt++)
                     {
                         if (!GenerateConceptsFullEnumerationMethod(iCnt, JointFrequencyUpdateMethod.PartialUpdate, ref aiAttributeOrder, ref task, ref aiThrowOutList))
@@ -208,7 +208,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
             // Collects the concepts that show exactly one attribute, encoded as
             // concept*1000+level. Levels matching these codes are skipped below. The code assumes
             // fewer than 1000 levels per attribute.
-            if (_designType == CbcDesignType.LinearEffects && iNumAttributes > 1)
+            if (_designType == CbcDesignType.AlternativeSpecific && iNumAttributes > 1)
             {
                 for (iCnt = 0; iCnt < iConceptCnt; iCnt++)
                 {
@@ -233,7 +233,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
             int iGeneralTryCount = 0;
             // Which attributes are hidden is decided once per task, when concept 0 is built. Later
             // concepts reuse aiThrowOutList.
-            if (_designType == CbcDesignType.ConstantAlternatives && iConceptCnt == 0)
+            if (_designType == CbcDesignType.PartialProfile && iConceptCnt == 0)
                 SetupPartialProfile(iNumAttributes, ref aiThrowOutList);
 
             bool bTryAgain;
@@ -249,7 +249,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                         aiTryLevelChosen[iCnt] = aiTryLevelChosen[iCnt] = (10 * _jointFrequencies.Get(iCnt, 0, iCnt, 0)) + p[iCnt][0];
                         for (int iCount = 0; iCount < _attributeTable[iCnt].Count; iCount++)
                         {
-                            if (_designType == CbcDesignType.LinearEffects && iPreviousMonCnt > 0)
+                            if (_designType == CbcDesignType.AlternativeSpecific && iPreviousMonCnt > 0)
                             {
                                 bool bPreviousMonotone = false;
                                 for (int i = 0; i < iPreviousMonCnt; i++)
@@ -276,7 +276,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                     while (true)
                     {
                         aiLevelChosen[iCnt] = _random.NextInt32(_attributeTable[iCnt].Count);
-                        if (_designType == CbcDesignType.LinearEffects && iPreviousMonCnt > 0)
+                        if (_designType == CbcDesignType.AlternativeSpecific && iPreviousMonCnt > 0)
                         {
                             bool bPreviousMonotone = false;
                             for (int i = 0; i < iPreviousMonCnt; i++)
@@ -297,7 +297,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
 
                 // Hides the attributes outside the partial profile. The first (attribute count
                 // minus shown per concept) entries of the throw-out list are the hidden ones.
-                if (_designType == CbcDesignType.ConstantAlternatives)
+                if (_designType == CbcDesignType.PartialProfile)
                 {
                     for (int k = 0; k < iNumAttributes - _partialProfileAttributesPerConcept; k++)
                         aiLevelChosen[aiThrowOutList[k]] = -1;
@@ -312,7 +312,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                     bCheckAgain = false;
                     // Blanks any attribute for which every level is forbidden alongside a level
                     // already chosen elsewhere, so that no impossible pairing is left in place.
-                    if (_designType == CbcDesignType.LinearEffects)
+                    if (_designType == CbcDesignType.AlternativeSpecific)
                     {
                         for (iCnt = 0; iCnt < iNumAttributes; iCnt++)
                         {
@@ -366,7 +366,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                             break;
                         }
 
-                        if (_designType == CbcDesignType.LinearEffects)
+                        if (_designType == CbcDesignType.AlternativeSpecific)
                         {
                             // Steps the last attribute to its next level in the seeded
                             // permutation; when that wraps back to the recorded level, it carries
@@ -410,7 +410,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                         // Blanked attributes are filled again with minimum-score levels and the
                         // checks are repeated. 1600 passes cap the retries before the task gives
                         // up.
-                        if (_designType == CbcDesignType.LinearEffects)
+                        if (_designType == CbcDesignType.AlternativeSpecific)
                         {
                             bool bBlankFound = false;
                             bool bDone = true;
@@ -452,13 +452,13 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
 
                 if (bTryAgain)
                 {
-                    if (_designType != CbcDesignType.LinearEffects || (_designType == CbcDesignType.LinearEffects && iGeneralTryCount > 1600))
+                    if (_designType != CbcDesignType.AlternativeSpecific || (_designType == CbcDesignType.AlternativeSpecific && iGeneralTryCount > 1600))
                         throw new Exception("The task could not be generated according to the constraints.  Please check the prohibitions and alternative-specific rules.");
                 }
 
                 // Counts are recorded only for Update, and for NoUpdate with constant
                 // alternatives. Any other combination leaves here without touching them.
-                if (cenumUpdateFlag != JointFrequencyUpdateMethod.Update && (cenumUpdateFlag != JointFrequencyUpdateMethod.NoUpdate || _designType != CbcDesignType.ConstantAlternatives))
+                if (cenumUpdateFlag != JointFrequencyUpdateMethod.Update && (cenumUpdateFlag != JointFrequencyUpdateMethod.NoUpdate || _designType != CbcDesignType.PartialProfile))
                     break;
 
                 // The loop includes att2 == att1, so diagonal cells also count single-level and
@@ -480,7 +480,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
 
                             // In constant-alternative designs every concept shows the same
                             // attributes, so the attribute pairs are counted for concept 0 only.
-                            if (_designType != CbcDesignType.ConstantAlternatives || iConceptCnt == 0)
+                            if (_designType != CbcDesignType.PartialProfile || iConceptCnt == 0)
                             {
                                 _attributeJointFrequencies[att1][att2]++;
                                 _attributeJointFrequencies[att2][att1]++;
@@ -489,7 +489,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                     }
                 }
 
-                if (_designType != CbcDesignType.LinearEffects || !bTryAgain)
+                if (_designType != CbcDesignType.AlternativeSpecific || !bTryAgain)
                     break;
 
                 iGeneralTryCount++;
@@ -532,7 +532,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
             // forbidden, and 10 otherwise.
             if (enumUpdateFlag == JointFrequencyUpdateMethod.PartialUpdate)
                 dSmallRandomDisturbanceConstant = 1;
-            else if (_designType == CbcDesignType.LinearEffects && enumUpdateFlag == JointFrequencyUpdateMethod.Update)
+            else if (_designType == CbcDesignType.AlternativeSpecific && enumUpdateFlag == JointFrequencyUpdateMethod.Update)
                 dSmallRandomDisturbanceConstant = dLargeRandomDisturbanceConstant;
 
             int iTotalLevels = 0;
@@ -553,7 +553,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
             }
 
             iTryCount = 0;
-            if (_designType == CbcDesignType.ConstantAlternatives && iConceptCnt == 0)
+            if (_designType == CbcDesignType.PartialProfile && iConceptCnt == 0)
                 SetupPartialProfile(iNumAttributes, ref aiThrowOutList);
 
             while (true)
@@ -566,7 +566,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                 {
                     bTryAgain = false;
                     bool bSkipEvaluation = false;
-                    if (_designType == CbcDesignType.ConstantAlternatives)
+                    if (_designType == CbcDesignType.PartialProfile)
                     {
                         // This assigns a reference, not a copy, so both names point to the same
                         // array until the swap below.
@@ -574,7 +574,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                         for (int iCnt = iNumAttributes - _partialProfileAttributesPerConcept, i = 0; i < iCnt; i++)
                             aiLevelChosen[aiThrowOutList[i]] = -1;
                     }
-                    else if (_designType == CbcDesignType.LinearEffects)
+                    else if (_designType == CbcDesignType.AlternativeSpecific)
                     {
                         aiTryLevelChosen = aiLevelChosen;
 
@@ -642,7 +642,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                             // attributes give (6*3+4*3)/(3*3) = 3.33.
                             dNewCriteria = ((double)(iCurrentChangeValuePairs * iNumAttForTest + iCurrentChangeValueSingles * iDenominatorPairs) / ((double)iNumAttForTest * (double)iDenominatorPairs)) + dRandomDisturbance;
                         }
-                        else if ((iCurrentChangeValuePairs == 0) && (iNumAttForTest > 0) && (_designType == CbcDesignType.LinearEffects))
+                        else if ((iCurrentChangeValuePairs == 0) && (iNumAttForTest > 0) && (_designType == CbcDesignType.AlternativeSpecific))
                         {
                             dNewCriteria += (double)iCurrentChangeValueSingles / (double)iNumAttForTest;
                         }
@@ -660,7 +660,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                         }
                     }
 
-                    if (_designType == CbcDesignType.LinearEffects || _designType == CbcDesignType.ConstantAlternatives)
+                    if (_designType == CbcDesignType.AlternativeSpecific || _designType == CbcDesignType.PartialProfile)
                     {
                         int[] temp = aiLevelChosen;
                         aiLevelChosen = aiTryLevelChosen;
@@ -681,7 +681,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
 
                         // For partial or repaired profiles, hidden attributes are held at 0 and
                         // the carry passes on to the next attribute.
-                        if (_designType == CbcDesignType.ConstantAlternatives || ((_designType == CbcDesignType.LinearEffects) && bTryAgain))
+                        if (_designType == CbcDesignType.PartialProfile || ((_designType == CbcDesignType.AlternativeSpecific) && bTryAgain))
                         {
                             if (aiLevelChosen[nextAttLevel] != 0 && aiTryLevelChosen[nextAttLevel] > -1)
                                 break;
@@ -697,7 +697,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                     // combination has been tried.
                     if (bStop)
                         break;
-                    if ((_designType != CbcDesignType.ConstantAlternatives) && (_designType != CbcDesignType.LinearEffects))
+                    if ((_designType != CbcDesignType.PartialProfile) && (_designType != CbcDesignType.AlternativeSpecific))
                         continue;
                     if (iOrder == iNumAttributes)
                         break;
@@ -718,7 +718,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                             _jointFrequencies.Increment(att1, lev1, att2, lev2, 1);
                             _jointFrequencies.Increment(att2, lev2, att1, lev1, 1);
 
-                            if (_designType != CbcDesignType.ConstantAlternatives || iConceptCnt == 0)
+                            if (_designType != CbcDesignType.PartialProfile || iConceptCnt == 0)
                             {
                                 _attributeJointFrequencies[att1][att2]++;
                                 _attributeJointFrequencies[att2][att1]++;
@@ -729,7 +729,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
 
                 // Only linear effects retry, each time with a new random attribute order, up to
                 // 1600 times, until some combination has been kept.
-                if (_designType != CbcDesignType.LinearEffects || iTryCount >= 1600 || aRet)
+                if (_designType != CbcDesignType.AlternativeSpecific || iTryCount >= 1600 || aRet)
                     break;
 
                 iTryCount++;
@@ -956,8 +956,8 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
 
             if (!aRet && _noOverlapAttribute > -1)
             {
-                if (_generationMethod == CbcDesignGenerationMethod.FullEnumeration ||
-                    _generationMethod == CbcDesignGenerationMethod.FullEnumerationMO)
+                if (_generationMethod == CbcDesignGenerationMethod.CompleteEnumeration ||
+                    _generationMethod == CbcDesignGenerationMethod.Random)
                 {
                     for (int conceptCnt = 0; conceptCnt < ciConceptCnt; conceptCnt++)
                     {

@@ -49,7 +49,7 @@ namespace BRASATEC.Files.Writers.MaxDiff.Design.Binary
 					// Only sue the exercise properties included in this method
 					designReport = CreateImportedDesignReport(importedSourceFilePath, designFileInfo, generationSettings.VersionCount);
 					break;
-				case DesignGenerationType.Demo:
+				case DesignGenerationType.Preview:
 					// Each report begins with three line feeds, which set it apart from the binary
 					// data when the file is viewed as text.
 					designReport = "\n\n\nThis MaxDiff design file was created using a Demo/Preview design.";

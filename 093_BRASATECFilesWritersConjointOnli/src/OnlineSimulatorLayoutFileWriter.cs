@@ -80,19 +80,19 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                     textWriter.WriteAttributeString("number", string.Format("{0}", idx + 1));
                     switch (attributeModel.AttributeCodingMethods[idx])
                     {
-                        case AttributeCodingMethod.Partworth:
+                        case AttributeCodingMethod.PartWorth:
                             textWriter.WriteAttributeString("coding", "partworth");
                             break;
-                        case AttributeCodingMethod.CategoricalLinear:
-                        case AttributeCodingMethod.NumericLinear:
+                        case AttributeCodingMethod.Linear:
+                        case AttributeCodingMethod.UserSpecified:
                             textWriter.WriteAttributeString("coding", "linear");
                             // A linear attribute takes exactly one column, on the attribute
                             // element itself, rather than one per level.
                             textWriter.WriteAttributeString("column", string.Format("{0}", column_cnt++));
                             break;
-                        case AttributeCodingMethod.OrderedPriceCategorical:
-                        case AttributeCodingMethod.LinearPrice:
-                            // Both price codings stop the whole write with an exception, which
+                        case AttributeCodingMethod.Piecewise:
+                        case AttributeCodingMethod.LogLinear:
+                            // Log-linear and piecewise codings stop the whole write with an exception, which
                             // leaves a partial file behind.
                             throw new System.Exception("This attribute coding is unsupported at this time.");
                         case AttributeCodingMethod.Excluded:
@@ -107,7 +107,7 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                     //Write levels
                     switch (attributeModel.AttributeCodingMethods[idx])
                     {
-                        case AttributeCodingMethod.Partworth:
+                        case AttributeCodingMethod.PartWorth:
                             for (int i = 0; i < attributeModel[idx].Count; i++)
                             {
                                 textWriter.WriteStartElement("level");
@@ -117,7 +117,7 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                                 textWriter.WriteEndElement();
                             }
                             break;
-                        case AttributeCodingMethod.CategoricalLinear:
+                        case AttributeCodingMethod.Linear:
                             for (int i = 0; i < attributeModel[idx].Count; i++)
                             {
                                 textWriter.WriteStartElement("level");
@@ -127,8 +127,8 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                                 textWriter.WriteEndElement();
                             }
                             break;
-                        case AttributeCodingMethod.OrderedPriceCategorical:
-                        case AttributeCodingMethod.LinearPrice:
+                        case AttributeCodingMethod.Piecewise:
+                        case AttributeCodingMethod.LogLinear:
                             throw new System.Exception("This attribute coding is unsupported at this time.");
                         case AttributeCodingMethod.Excluded:
                             for (int i = 0; i < attributeModel[idx].Count; i++)
@@ -141,9 +141,9 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                             break;
                         default:
                             throw new System.Exception("Unknown attribute coding");
-                        // Numeric linear attributes list no levels, only the single column written
+                        // User-specified attributes list no levels, only the single column written
                         // above.
-                        case AttributeCodingMethod.NumericLinear:
+                        case AttributeCodingMethod.UserSpecified:
                             break;
                     }
 
@@ -165,13 +165,13 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                     {
                         case AttributeCodingMethod.Excluded:
                             continue;
-                        case AttributeCodingMethod.Partworth:
-                        case AttributeCodingMethod.OrderedPriceCategorical:
+                        case AttributeCodingMethod.PartWorth:
+                        case AttributeCodingMethod.Piecewise:
                             attribute1_NumLevels = attributeModel[interaction.Attribute1].Count;
                             break;
-                        case AttributeCodingMethod.LinearPrice:
-                        case AttributeCodingMethod.NumericLinear:
-                        case AttributeCodingMethod.CategoricalLinear:
+                        case AttributeCodingMethod.LogLinear:
+                        case AttributeCodingMethod.UserSpecified:
+                        case AttributeCodingMethod.Linear:
                             attribute1_NumLevels = 1;
                             break;
                     }
@@ -180,13 +180,13 @@ namespace BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout
                     {
                         case AttributeCodingMethod.Excluded:
                             continue;
-                        case AttributeCodingMethod.Partworth:
-                        case AttributeCodingMethod.OrderedPriceCategorical:
+                        case AttributeCodingMethod.PartWorth:
+                        case AttributeCodingMethod.Piecewise:
                             attribute2_NumLevels = attributeModel[interaction.Attribute2].Count;
                             break;
-                        case AttributeCodingMethod.LinearPrice:
-                        case AttributeCodingMethod.NumericLinear:
-                        case AttributeCodingMethod.CategoricalLinear:
+                        case AttributeCodingMethod.LogLinear:
+                        case AttributeCodingMethod.UserSpecified:
+                        case AttributeCodingMethod.Linear:
                             attribute2_NumLevels = 1;
                             break;
                     }

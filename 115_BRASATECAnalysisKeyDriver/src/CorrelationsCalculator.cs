@@ -103,7 +103,7 @@ namespace BRASATEC.Analysis.KeyDriver
             var xx = MatrixExtensions.AllocateMatrix<double>(variableCount);
             // The diagonal is set to 1 because a variable correlates perfectly with itself; only
             // the off-diagonal cells are filled in below.
-            xx.InitializeIdentity();
+            xx.InitializeIdentity(1d);
             for (var v1 = 0; v1 < variableCount - 1; v1++)
             {
                 for (var v2 = v1 + 1; v2 < variableCount; v2++)

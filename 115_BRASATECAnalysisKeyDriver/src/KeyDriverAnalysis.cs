@@ -232,7 +232,7 @@ namespace BRASATEC.Analysis.KeyDriver
                 kdaResult.SegmentResults = segmentResults;
                 kdaResult.EndTime = DateTime.Now;
 
-                return new OperationResult<KeyDriverAnalysisResult>(OperationResultStatus.Succeeded, null, kdaResult);
+                return new OperationResult<KeyDriverAnalysisResult>(OperationResultStatus.Success, null, kdaResult);
             }
             catch (OperationCanceledException)
             {
@@ -241,16 +241,16 @@ namespace BRASATEC.Analysis.KeyDriver
             catch (CannotInvertMatrixException)
             {
                 const string message = "There was a problem during the analysis. This is often caused by having independent variables with no variation. Please check the variables or contact us for support.";
-                return new OperationResult<KeyDriverAnalysisResult>(OperationResultStatus.Failed, message, null);
+                return new OperationResult<KeyDriverAnalysisResult>(OperationResultStatus.Failure, message, null);
             }
             catch (IllConditionedMatrixException)
             {
                 const string message = "There was a problem during the analysis. This is often caused by having independent variables with little to no variation, or not enough data rows. Please check the variables or contact us for support.";
-                return new OperationResult<KeyDriverAnalysisResult>(OperationResultStatus.Failed, message, null);
+                return new OperationResult<KeyDriverAnalysisResult>(OperationResultStatus.Failure, message, null);
             }
             catch (Exception ex)
             {
-                return new OperationResult<KeyDriverAnalysisResult>(OperationResultStatus.Failed, ex.Message, null);
+                return new OperationResult<KeyDriverAnalysisResult>(OperationResultStatus.Failure, ex.Message, null);
             }
         }
 
@@ -291,7 +291,7 @@ namespace BRASATEC.Analysis.KeyDriver
                 warnings.Add("The condition number (ratio of max eigenvalue to min eigenvalue) is very large and may indicate a problem. Please examine the independent variables for correlation.");
             }
 
-            var diagonalMatrix = MatrixExtensions.AllocateMatrix<double>(eigenValues.Length);
+            var diagonalMatrix = BRASATEC.Extensions.Core.MatrixExtensions.AllocateMatrix<double>(eigenValues.Length);
             for (var i = 0; i < eigenValues.Length; i++)
             {
                 // A negative eigenvalue gives NaN here, and the NaN spreads to the betas and

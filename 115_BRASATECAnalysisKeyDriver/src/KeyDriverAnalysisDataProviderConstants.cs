@@ -9,7 +9,7 @@ namespace BRASATEC.Analysis.KeyDriver
         public const string TotalSegmentKey = "TOTAL@INTERNAL";
         public const string TotalSegmentFriendlyLabel = "Total";
 
-        public static string ToFriendlyLabel(string label)
+        public static string ToFriendlyLabel(this string label)
         {
             if (label == TotalSegmentKey)
             {

@@ -29,13 +29,13 @@ namespace BRASATEC.Desktop.Data.PriorCovarianceMatrixInfo.SettingsSerialization 
             settings[versionKey] = "1";
 
             string enabledKey = CreateKey(key, "Enabled");
-            settings[enabledKey] = Serialize(PriorCovarianceMatrixInfo.Enabled);
+            settings[enabledKey] = PriorCovarianceMatrixInfo.Enabled.Serialize();
 
             string variableCountKey = CreateKey(key, "VariableCount");
-            settings[variableCountKey] = Serialize(PriorCovarianceMatrixInfo.VariableCount);
+            settings[variableCountKey] = PriorCovarianceMatrixInfo.VariableCount.Serialize();
 
             string priorCovarianceMatrixKey = CreateKey(key, "PriorCovarianceMatrix");
-            settings[priorCovarianceMatrixKey] = Serialize(priorCovarianceMatrix);
+            settings[priorCovarianceMatrixKey] = priorCovarianceMatrix.Serialize();
 
             return settings;
         }
@@ -46,11 +46,11 @@ namespace BRASATEC.Desktop.Data.PriorCovarianceMatrixInfo.SettingsSerialization 
         /// </summary>
         public void LoadFromSettingsDictionary(string key, IDictionary<string, string> settings, params object[] dependencies) {
             var priorCovarianceMatrixInfo = new PriorCovarianceMatrixInfo {
-                Enabled = GetBoolean(settings, CreateKey(key, "Enabled"), false),
-                VariableCount = GetInt32(settings, CreateKey(key, "VariableCount"), int.MinValue)
+                Enabled = settings.GetBoolean(CreateKey(key, "Enabled"), false),
+                VariableCount = settings.GetInt32(CreateKey(key, "VariableCount"), int.MinValue)
             };
 
-            var priorCovarianceMatrix = GetDoubleMatrix(settings, CreateKey(key, "PriorCovarianceMatrix"));
+            var priorCovarianceMatrix = settings.GetDoubleMatrix(CreateKey(key, "PriorCovarianceMatrix"));
             // The matrix is set after VariableCount, so it is applied to an object that already
             // carries the loaded count.
             priorCovarianceMatrixInfo.SetPriorCovarianceMatrix(priorCovarianceMatrix);

@@ -16,8 +16,8 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
         readonly ConjointDesign _design = new ConjointDesign();
         readonly string _designFile = string.Empty;
         readonly string _responseFile = string.Empty;
-        readonly CbcChoiceTaskResponseType _responseType = CbcChoiceTaskResponseType.SelectAllWithHoldout;
-        readonly CbcChoiceTaskNoneOption _noneType = CbcChoiceTaskNoneOption.NoNone;
+        readonly CbcChoiceTaskResponseType _responseType = CbcChoiceTaskResponseType.PerConcept;
+        readonly CbcChoiceTaskNoneOption _noneType = CbcChoiceTaskNoneOption.NotPresent;
         RespondentFile _responses;
         readonly bool _designNasNoneOption;
 
@@ -42,7 +42,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
             using (var designFile = new CbcDesignFile(strDesignFile, locale, true))
             {
                 ConjointDesignVersion nextVersion = null;
-                while (designFile.ReadNextVersion(ref nextVersion))
+                while (designFile.ReadNextVersion(out nextVersion))
                 {
                     _design.Add(nextVersion);
                 }
@@ -55,17 +55,17 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
             // This override runs before the two checks below. Once the design already holds a none
             // concept, a constant-sum file always gets ExplicitNone, so the first check can only
             // fire when the design has no none concept.
-            if (_responseType == CbcChoiceTaskResponseType.SelectAllWithHoldout && _designNasNoneOption)
+            if (_responseType == CbcChoiceTaskResponseType.PerConcept && _designNasNoneOption)
             {
-                _noneType = CbcChoiceTaskNoneOption.ExplicitNone;
+                _noneType = CbcChoiceTaskNoneOption.Present;
             }
-            if (_responseType == CbcChoiceTaskResponseType.SelectAllWithHoldout && _noneType == CbcChoiceTaskNoneOption.DualNone)
+            if (_responseType == CbcChoiceTaskResponseType.PerConcept && _noneType == CbcChoiceTaskNoneOption.DualResponse)
             {
                 throw new Exception("Dual none responses cannot be used with per-concept (constant sum) responses.");
             }
             // Only SelectOne and BestWorst can reach this, because the override above has already
             // replaced the none type for constant-sum responses.
-            if (_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.DualNone)
+            if (_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.DualResponse)
             {
                 throw new Exception("Dual none responses cannot be used with none concepts in the design.");
             }
@@ -127,19 +127,19 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
 
                 switch (_responseType)
                 {
-                    case CbcChoiceTaskResponseType.SelectOne:
+                    case CbcChoiceTaskResponseType.PerTask:
                         {
                             // One pick per task, or a pick and a dual-none code per task. For
                             // example, 12 tasks with dual none need 24 values, read in the order
                             // pick1, dual1, pick2, dual2.
                             int expectedResponses = cTasks;
-                            if (_noneType == CbcChoiceTaskNoneOption.DualNone)
+                            if (_noneType == CbcChoiceTaskNoneOption.DualResponse)
                             {
                                 expectedResponses *= 2;
                             }
                             if (adResponses.Length != expectedResponses)
                             {
-                                if (_noneType == CbcChoiceTaskNoneOption.DualNone)
+                                if (_noneType == CbcChoiceTaskNoneOption.DualResponse)
                                 {
                                     throw new Exception(
                                     $"The number of responses ({adResponses.Length}) should be twice the number of tasks ({cTasks}) (task response and dual none response).");
@@ -157,7 +157,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                                 // wanted, one extra row is appended. It is never copied into, so
                                 // it stays all zeros, which is the same shape DesignHasNoneOption
                                 // treats as a none concept.
-                                if (!_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.ExplicitNone)
+                                if (!_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.Present)
                                 {
                                     cConcepts++;
                                 }
@@ -189,15 +189,15 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                                 }
                                 iResponse++;
                                 task.Responses = adConceptResponses;
-                                if (_noneType == CbcChoiceTaskNoneOption.DualNone)
+                                if (_noneType == CbcChoiceTaskNoneOption.DualResponse)
                                 {
                                     // The dual-none code must be 0, 1 or 2. Any other value ends
                                     // the read with an error.
                                     task.DualResponseChoice = Convert.ToInt32(adResponses[iResponse]) switch
                                     {
-                                        0 => CbcDualNoneResponse.Neither,
-                                        1 => CbcDualNoneResponse.Both,
-                                        2 => CbcDualNoneResponse.UnacceptableOnly,
+                                        0 => CbcDualNoneResponse.Missing,
+                                        1 => CbcDualNoneResponse.WouldChoose,
+                                        2 => CbcDualNoneResponse.WouldNotChoose,
                                         _ => throw new Exception(
                                                      $"The dual-none response for task {iTask + 1} ({adResponses[iResponse]}) is not valid."),
                                     };
@@ -207,7 +207,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                             }
                         }
                         break;
-                    case CbcChoiceTaskResponseType.SelectAllWithHoldout:
+                    case CbcChoiceTaskResponseType.PerConcept:
                         {
                             // One value per concept, plus one per task when a none row is added.
                             // For example, 3 tasks of 4 concepts with an added none need 15
@@ -217,7 +217,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                             {
                                 cTotalResponses += task.ConceptCount;
                             }
-                            if (!_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.ExplicitNone)
+                            if (!_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.Present)
                             {
                                 cTotalResponses += cTasks;
                             }
@@ -231,7 +231,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                             for (int iTask = 0; iTask < cTasks; iTask++)
                             {
                                 int cConcepts = dversion[iTask].ConceptCount;
-                                if (!_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.ExplicitNone)
+                                if (!_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.Present)
                                 {
                                     cConcepts++;
                                 }
@@ -262,13 +262,13 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                             // dual none is used. For example, 10 tasks need 20 values, or 30 with
                             // dual none.
                             int expectedResponses = cTasks * 2;
-                            if (_noneType == CbcChoiceTaskNoneOption.DualNone)
+                            if (_noneType == CbcChoiceTaskNoneOption.DualResponse)
                             {
                                 expectedResponses += cTasks;
                             }
                             if (adResponses.Length != expectedResponses)
                             {
-                                if (_noneType == CbcChoiceTaskNoneOption.DualNone)
+                                if (_noneType == CbcChoiceTaskNoneOption.DualResponse)
                                 {
                                     throw new Exception(
                                     $"The number of responses ({adResponses.Length}) should be three times the number of tasks ({cTasks}) (best and worst responses, plus a dual none response).");
@@ -282,7 +282,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                             for (int iTask = 0; iTask < cTasks; iTask++)
                             {
                                 int cConcepts = dversion[iTask].ConceptCount;
-                                if (!_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.ExplicitNone)
+                                if (!_designNasNoneOption && _noneType == CbcChoiceTaskNoneOption.Present)
                                 {
                                     cConcepts++;
                                 }
@@ -325,13 +325,13 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                                 }
                                 iResponse++;
                                 task.Responses = adConceptResponses;
-                                if (_noneType == CbcChoiceTaskNoneOption.DualNone)
+                                if (_noneType == CbcChoiceTaskNoneOption.DualResponse)
                                 {
                                     task.DualResponseChoice = Convert.ToInt32(adResponses[iResponse]) switch
                                     {
-                                        0 => CbcDualNoneResponse.Neither,
-                                        1 => CbcDualNoneResponse.Both,
-                                        2 => CbcDualNoneResponse.UnacceptableOnly,
+                                        0 => CbcDualNoneResponse.Missing,
+                                        1 => CbcDualNoneResponse.WouldChoose,
+                                        2 => CbcDualNoneResponse.WouldNotChoose,
                                         _ => throw new Exception(
                                                      $"The dual-none response for task {iTask + 1} ({adResponses[iResponse]}) is not valid."),
                                     };
@@ -365,7 +365,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                 {
                     using (var designFile = new CbcDesignFile(strFile, locale, true))
                     {
-                        if (designFile.ReadNextVersion(ref version))
+                        if (designFile.ReadNextVersion(out version))
                         {
                             // Only the first task of the first version is inspected. Any concept
                             // whose attributes are all zero counts as a none concept.
@@ -416,7 +416,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                     astrAttLabels = null;
                 }
                 ConjointDesignVersion nextVersion = null;
-                while (designFile.ReadNextVersion(ref nextVersion))
+                while (designFile.ReadNextVersion(out nextVersion))
                 {
                     if (!bFoundVersion)
                     {
@@ -427,7 +427,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                         aenumCodings = new AttributeCodingMethod[cAttributes];
                         for (int iAttribute = 0; iAttribute < cAttributes; iAttribute++)
                         {
-                            aenumCodings[iAttribute] = AttributeCodingMethod.Categorical;
+                            aenumCodings[iAttribute] = AttributeCodingMethod.PartWorth;
                         }
                         bFoundVersion = true;
                     }
@@ -437,7 +437,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                         {
                             for (int iAttribute = 0; iAttribute < adConcept.Length; iAttribute++)
                             {
-                                if (aenumCodings[iAttribute] != AttributeCodingMethod.Continuous)
+                                if (aenumCodings[iAttribute] != AttributeCodingMethod.Linear)
                                 {
                                     double dLevel = adConcept[iAttribute];
 
@@ -454,7 +454,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                                         // One negative or fractional value makes the attribute
                                         // continuous for good. The check at 400 skips it from then
                                         // on, and its level count stays 0.
-                                        aenumCodings[iAttribute] = AttributeCodingMethod.Continuous;
+                                        aenumCodings[iAttribute] = AttributeCodingMethod.Linear;
                                         aiNumLevels[iAttribute] = 0;
                                     }
                                 }
@@ -469,7 +469,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
             bool bCont = true;
             for (int iAttribute = 0; iAttribute < aiNumLevels.Length && bCont; iAttribute++)
             {
-                if (aiNumLevels[iAttribute] > 1 || aenumCodings[iAttribute] != AttributeCodingMethod.Categorical)
+                if (aiNumLevels[iAttribute] > 1 || aenumCodings[iAttribute] != AttributeCodingMethod.PartWorth)
                 {
                     bCont = false;
                 }
@@ -478,7 +478,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
             {
                 for (int iAttribute = 0; iAttribute < aenumCodings.Length; iAttribute++)
                 {
-                    aenumCodings[iAttribute] = AttributeCodingMethod.Continuous;
+                    aenumCodings[iAttribute] = AttributeCodingMethod.Linear;
                 }
             }
         }

@@ -1,4 +1,5 @@
 using System.Linq;
+using BRASATEC.Shared.Progress.Abstractions;
 
 namespace BRASATEC.Analysis.Cluster.LatentClass
 {
@@ -54,7 +55,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
                                     // solution with the same count is dropped.
                                     clusterResults.TryAdd(configReport.GroupCount, clusterResult.Model);
                                 }
-                                else if (clusterResult.Status == BRASATEC.Shared.OperationResult.OperationResultStatus.Error)
+                                else if (clusterResult.Status == BRASATEC.Shared.OperationResult.OperationResultStatus.Failure)
                                 {
                                     failureMessages.TryAdd(configReport.GroupCount, clusterResult.Message);
                                 }
@@ -77,7 +78,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
                                     .Select(kv => kv.Value)
                                     .FirstOrDefault(m => !string.IsNullOrWhiteSpace(m));
                                 return new BRASATEC.Shared.OperationResult.OperationResult<BatchLatentClassClusterResults>(
-                                    BRASATEC.Shared.OperationResult.OperationResultStatus.Error,
+                                    BRASATEC.Shared.OperationResult.OperationResultStatus.Failure,
                                     failureMessage == null ? "No latent class solution could be estimated." : $"No latent class solution could be estimated. {failureMessage}",
                                     null);
                             }
@@ -91,13 +92,13 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
                     {
                         // Cancellation inside the loop ends up here because Parallel.ForEach
                         // rethrows it as OperationCanceledException.
-                        return new BRASATEC.Shared.OperationResult.OperationResult<BatchLatentClassClusterResults>(BRASATEC.Shared.OperationResult.OperationResultStatus.Cancelled, null, null);
+                        return new BRASATEC.Shared.OperationResult.OperationResult<BatchLatentClassClusterResults>(BRASATEC.Shared.OperationResult.OperationResultStatus.Canceled, null, null);
                     }
                     catch (System.Exception ex)
                     {
                         // Exceptions thrown inside the loop arrive wrapped in an
                         // AggregateException, so this message is the wrapper's.
-                        return new BRASATEC.Shared.OperationResult.OperationResult<BatchLatentClassClusterResults>(BRASATEC.Shared.OperationResult.OperationResultStatus.Error, ex.Message, null);
+                        return new BRASATEC.Shared.OperationResult.OperationResult<BatchLatentClassClusterResults>(BRASATEC.Shared.OperationResult.OperationResultStatus.Failure, ex.Message, null);
                     }
                 }, cancellationToken)
                 .ConfigureAwait(false);

@@ -64,7 +64,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 			// variable list.
 			m_continuousVariableIndices = m_provider.VariableInfo
 				.Select((vi, idx) => new { vi, idx })
-				.Where(x => x.vi.VariableType == VariableType.Float64)
+				.Where(x => x.vi.VariableType == VariableType.Continuous)
 				.Select(x => x.idx)
 				.ToArray();
 			m_continuousVariableCount = m_continuousVariableIndices.Length;
@@ -83,11 +83,11 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 					return 0;
 				}
 
-				// LogLiklihood picks the replication with the highest log-likelihood, taking the
+				// LogLikelihood picks the replication with the highest log-likelihood, taking the
 				// first on a tie. Reproducibility uses the index from the agreement matrix.
 				return m_settings.BestReplicationCriterion switch
 				{
-					LatentClassReplicationCriterion.LogLiklihood => results.Select((r, index) => new { Index = index, r.LogLikelihood })
+					LatentClassReplicationCriterion.LogLikelihood => results.Select((r, index) => new { Index = index, r.LogLikelihood })
 						.OrderByDescending(x => x.LogLikelihood)
 						.First().Index,
 					LatentClassReplicationCriterion.Reproducibility => reproducibility.BestReplicationIndex,
@@ -175,7 +175,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 
 				if (best == null)
 				{
-					return Task.FromResult(new OperationResult<LatentClassClusterResults>(OperationResultStatus.Failed, "No valid replication was produced. Check that the replication count is at least one.", null));
+					return Task.FromResult(new OperationResult<LatentClassClusterResults>(OperationResultStatus.Failure, "No valid replication was produced. Check that the replication count is at least one.", null));
 				}
 
 				progress?.Report(new ProgressUpdate(1, $"Converged."));
@@ -185,11 +185,11 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 			{
 				// This catch must stay before the general one, or cancellation would be reported
 				// as a failure.
-				return Task.FromResult(new OperationResult<LatentClassClusterResults>(OperationResultStatus.Cancelled, null, null));
+				return Task.FromResult(new OperationResult<LatentClassClusterResults>(OperationResultStatus.Canceled, null, null));
 			}
 			catch (Exception ex)
 			{
-				return Task.FromResult(new OperationResult<LatentClassClusterResults>(OperationResultStatus.Failed, ex.Message, null));
+				return Task.FromResult(new OperationResult<LatentClassClusterResults>(OperationResultStatus.Failure, ex.Message, null));
 			}
 		}
 
@@ -239,7 +239,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 					var safeWeight = Math.Max(totalWeight, 1e-10);
 					for (int v = 0; v < m_variableCount; v++)
 					{
-						if (m_provider.VariableInfo[v].VariableType == VariableType.Float64)
+						if (m_provider.VariableInfo[v].VariableType == VariableType.Continuous)
 						{
 							double weightedSum = 0;
 							for (int r = 0; r < m_recordCount; r++)
@@ -309,7 +309,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 
 					for (int v = 0; v < m_variableCount; v++)
 					{
-						if (m_provider.VariableInfo[v].VariableType == VariableType.String)
+						if (m_provider.VariableInfo[v].VariableType == VariableType.Categorical)
 						{
 							var categoryCount = categoricalCoding.CategoryCount(v);
 							var weightByCategory = new double[categoryCount];
@@ -402,7 +402,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 						// Categorical probability term
 						for (int v = 0; v < m_variableCount; v++)
 						{
-							if (m_provider.VariableInfo[v].VariableType == VariableType.String)
+							if (m_provider.VariableInfo[v].VariableType == VariableType.Categorical)
 							{
 								var slot = categoricalCoding.SlotOf(v, values[v]);
 								// Categorical variables add the log of the group's smoothed
@@ -486,11 +486,11 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 				finalComponentMeans[g] = new double[m_variableCount];
 				for (int v = 0; v < m_variableCount; v++)
 				{
-					if (m_provider.VariableInfo[v].VariableType == VariableType.Float64)
+					if (m_provider.VariableInfo[v].VariableType == VariableType.Continuous)
 					{
 						finalComponentMeans[g][v] = continuousMeans[g][v];
 					}
-					else if (m_provider.VariableInfo[v].VariableType == VariableType.String)
+					else if (m_provider.VariableInfo[v].VariableType == VariableType.Categorical)
 					{
 						var weights = categoricalProbabilities[g][v];
 						var modeSlot = Array.IndexOf(weights, weights.Max());
@@ -541,7 +541,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 				freq[g] = new Dictionary<int, int[]>();
 				for (int v = 0; v < m_variableCount; v++)
 				{
-					if (m_provider.VariableInfo[v].VariableType == VariableType.String)
+					if (m_provider.VariableInfo[v].VariableType == VariableType.Categorical)
 					{
 						freq[g][v] = new int[categoricalCoding.CategoryCount(v)];
 					}
@@ -558,7 +558,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 					double[] values = m_provider[r].Variables;
 					for (int v = 0; v < m_variableCount; v++)
 					{
-						if (m_provider.VariableInfo[v].VariableType == VariableType.String)
+						if (m_provider.VariableInfo[v].VariableType == VariableType.Categorical)
 						{
 							freq[gIndex][v][categoricalCoding.SlotOf(v, values[v])]++;
 						}
@@ -575,7 +575,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 			{
 				for (int v = 0; v < m_variableCount; v++)
 				{
-					if (m_provider.VariableInfo[v].VariableType == VariableType.String)
+					if (m_provider.VariableInfo[v].VariableType == VariableType.Categorical)
 					{
 						// Empty groups keep their zero-filled profile row.
 						if (counts[g] > 0)
@@ -1266,7 +1266,7 @@ namespace BRASATEC.Analysis.Cluster.LatentClass
 			var categoricalParams = 0;
 			for (int v = 0; v < m_variableCount; v++)
 			{
-				if (m_provider.VariableInfo[v].VariableType == VariableType.String)
+				if (m_provider.VariableInfo[v].VariableType == VariableType.Categorical)
 				{
 					categoricalParams += categoricalCoding.CategoryCount(v) - 1;
 				}

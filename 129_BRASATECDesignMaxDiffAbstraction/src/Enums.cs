@@ -5,6 +5,10 @@ namespace BRASATEC.Design.MaxDiff.Abstractions
     /// </summary>
     public enum MaxDiffTimeOutCheck
     {
+        // The designer treats every check up to Pairwise_VersionStarted as an essential step.
+        VersionStarted,
+        Pairwise_VersionStarted,
+
         BeforeComparingIterations,
         
         NonPairwiseVersionLoop,
@@ -21,6 +25,17 @@ namespace BRASATEC.Design.MaxDiff.Abstractions
         BalanceVertically,
         BalanceHorizontallyStart,
         BalanceHorizontallyLoop,
+
+        StartOfSetBuilding,
+        BeforeAttemptInitialDistribution,
+        BeforeAttemptRedistribution,
+        RedistributeItemsInTasks_StartOfSet,
+        AfterTaskStarted,
+        AfterDesignSolutionFound,
+        AttemptingCheckConnectivity,
+        BalanceVertically_StartBalancing,
+        BalanceHorizontally_BeforeSwap,
+        BalanceHorizontally_AfterSwap,
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
                 // Labels are one-based: a maximum of 3 tasks yields "Task1", "Task2", "Task3", all
                 // of type ChoiceTask and included.
                 for (int i = 0; i < maxTasks; i++)
-                    items.Add(new CbcChoiceTaskListItem(String.Format("Task{0}", i + 1), CbcChoiceTaskType.ChoiceTask, true));
+                    items.Add(new CbcChoiceTaskListItem(String.Format("Task{0}", i + 1), CbcChoiceTaskType.Random, true));
             }
 
             return items.ToArray();
@@ -61,7 +61,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
                 }
 
                 for (int i = 0; i < maxTasks; i++)
-                    items.Add(new CbcChoiceTaskListItem(String.Format("Task{0}", i + 1), CbcChoiceTaskType.ChoiceTask, true));
+                    items.Add(new CbcChoiceTaskListItem(String.Format("Task{0}", i + 1), CbcChoiceTaskType.Random, true));
             }
 
             return items.ToArray();
@@ -79,15 +79,15 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
             {
                 var maxTasks = 0;
                 ConjointDesignVersion tmp = null;
-                while (designReader.ReadNextVersion(ref tmp))
+                while (designReader.ReadNextVersion(out tmp))
                     maxTasks = Math.Max(maxTasks, tmp.TaskCount);
 
                 for (int i = 0; i < maxTasks; i++)
                 {
                     // The first FixedTaskCount positions are marked fixed, e.g. with 2 fixed and 5
-                    // tasks, Task1 and Task2 are FixedChoiceTask and Task3 to Task5 are
-                    // ChoiceTask.
-                    var tType = i < designReader.FixedTaskCount ? CbcChoiceTaskType.FixedChoiceTask : CbcChoiceTaskType.ChoiceTask;
+                    // tasks, Task1 and Task2 are Fixed and Task3 to Task5 are
+                    // Random.
+                    var tType = i < designReader.FixedTaskCount ? CbcChoiceTaskType.Fixed : CbcChoiceTaskType.Random;
                     items.Add(new CbcChoiceTaskListItem(String.Format("Task{0}", i + 1), tType, true));
                 }
             }

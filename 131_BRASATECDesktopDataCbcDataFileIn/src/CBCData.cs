@@ -48,8 +48,8 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
             DataFileType = DataFileTypes.LegacyChoice;
             DataFile = string.Empty;
             RespondentFile = string.Empty;
-            ResponseType = CbcChoiceTaskResponseType.PerSet;
-            NoneType = CbcChoiceTaskNoneOption.NoneOption;
+            ResponseType = CbcChoiceTaskResponseType.PerTask;
+            NoneType = CbcChoiceTaskNoneOption.NotPresent;
         }
 
         #region Cloning
@@ -204,7 +204,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
                     case DataFileTypes.DualCSV:
                         // A none column in the design overrides the stored none setting.
                         return DualCsvChoiceFile.DesignHasNoneOption(DataFile, CurrentCulture) 
-                                ? CbcChoiceTaskNoneOption.PreAugmentedNoneOption 
+                                ? CbcChoiceTaskNoneOption.Present 
                                 : NoneType;
                     default:
                         throw new ArgumentException("The data type does not exist.");
@@ -216,7 +216,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
             }
             catch (Exception)
             {
-                return CbcChoiceTaskNoneOption.NoneOption;
+                return CbcChoiceTaskNoneOption.NotPresent;
             }
         }
 
@@ -361,7 +361,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
                 CheckResponesFile(errors);
             
             // Both getters read the files, so this check touches the disk.
-            if (GetNoneOption() == CbcChoiceTaskNoneOption.DualResponseNoneOption && GetResponseType() == CbcChoiceTaskResponseType.PerConcept)
+            if (GetNoneOption() == CbcChoiceTaskNoneOption.DualResponse && GetResponseType() == CbcChoiceTaskResponseType.PerConcept)
                 errors.Add(ErrorQueryResultType.Error, "Error: Dual-response none cannot be used with chip allocation (per-concept) responses.");
 
             CheckTaskList(errors);
@@ -444,7 +444,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
                 // Included fixed tasks only warn; they do not block analysis.
                 foreach (var task in TaskListInfo)
                 {
-                    if (task.IncludeTask && task.TaskType == CbcChoiceTaskType.FixedChoiceTask)
+                    if (task.IncludeTask && task.TaskType == CbcChoiceTaskType.Fixed)
                         errors.Add(ErrorQueryResultType.Warning, "Warning: A fixed choice task '" + task.TaskLabel + "' is included in the estimation.");
                 }
             }

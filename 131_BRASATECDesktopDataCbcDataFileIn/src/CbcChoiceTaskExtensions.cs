@@ -11,7 +11,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
         /// </summary>
         public static CbcChoiceTaskListItem ToListItem(this CbcChoiceTask task)
         {
-            return new CbcChoiceTaskListItem(task.TaskLabel, task.TaskType, task.TaskType == CbcChoiceTaskType.ChoiceTask);
+            return new CbcChoiceTaskListItem(task.TaskLabel, task.TaskType, task.TaskType == CbcChoiceTaskType.Random);
         }
     }
 }

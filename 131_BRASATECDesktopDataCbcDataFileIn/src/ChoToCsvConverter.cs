@@ -33,7 +33,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
 
                 // Dual CSV files can't be converted to a single CSV without loss of information and in reality
                 // you should not ever need to do a conversion.
-                if (CbcChoiceTaskNoneOption.DualResponseNoneOption == NoneOption)
+                if (CbcChoiceTaskNoneOption.DualResponse == NoneOption)
                 {
                     throw new Exception("Using a dual response none option is not compatible " +
                                         "with single CSV file layouts.  Conversion cannot continue.");

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using BRASATEC.Data.Cbc.Abstractions;
-using BRASATEC.Files.Conjoint.LegacyAttributeFile.Abstractions;
+using BRASATEC.Files.Readers.Conjoint.LegacyAtt;
 using System.Linq;
 
 namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
@@ -10,17 +10,17 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
     public static class LegacyAttributeFileExtensions
     {
         /// <summary>
-        /// Only Choice and FixedSum map to a task type; every other value throws
+        /// Only Random and Fixed map to a task type; every other value throws
         /// PlatformNotSupportedException.
         /// </summary>
         public static CbcChoiceTaskType ToCbcChoiceTaskType( this LegacyAttributeFileTaskListItemType ltype)
         {
             switch (ltype)
             {
-                case LegacyAttributeFileTaskListItemType.Choice:
-                    return CbcChoiceTaskType.Choice;
-                case LegacyAttributeFileTaskListItemType.FixedSum:
-                    return CbcChoiceTaskType.FixedSum;
+                case LegacyAttributeFileTaskListItemType.Random:
+                    return CbcChoiceTaskType.Random;
+                case LegacyAttributeFileTaskListItemType.Fixed:
+                    return CbcChoiceTaskType.Fixed;
                 default:
                     throw new PlatformNotSupportedException();
             }
@@ -28,11 +28,11 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
 
         public static CbcChoiceTaskListItem ToCbcChoiceTaskListItem( this LegacyAttributeFileTaskListItem item )
         {
-            // The third argument is true only for Choice items.
+            // The third argument is true only for Random items.
             return new CbcChoiceTaskListItem(
                 item.TaskLabel,
                 item.TaskType.ToCbcChoiceTaskType(),
-                item.TaskType == LegacyAttributeFileTaskListItemType.Choice);
+                item.TaskType == LegacyAttributeFileTaskListItemType.Random);
         }
 
         public static IEnumerable<CbcChoiceTaskListItem> ToCbcChoiceTaskListItemList(

@@ -1,6 +1,6 @@
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
-using BRASATEC.Files.Conjoint.LegacyAttributeFile.Abstractions;
+using BRASATEC.Files.Readers.Conjoint.LegacyAtt;
 using BRASATEC.Shared.SpecializedCollections;
 using System;
 using System.Collections.Generic;
@@ -51,15 +51,15 @@ namespace BRASATEC.Files.Writers.Conjoint.LegacyAtt
             foreach (var attribute in attributeTable)
             {
                 string prefix;
-                // Ascending attributes get "/+", descending ones get "/-", and any other rank
+                // Worst-to-best attributes get "/+", best-to-worst ones get "/-", and any other rank
                 // order gets no marker.
                 switch (attribute.RankOrder)
                 {
-                    case AttributeRankOrder.Ascending:
+                    case AttributeRankOrder.WorstToBest:
                         prefix = "/+";
                         break;
 
-                    case AttributeRankOrder.Descending:
+                    case AttributeRankOrder.BestToWorst:
                         prefix = "/-";
                         break;
 
@@ -123,7 +123,7 @@ namespace BRASATEC.Files.Writers.Conjoint.LegacyAtt
 
             foreach (LegacyAttributeFileTaskListItem item in taskListInfo)
             {
-                if (item.TaskType == LegacyAttributeFileTaskListItemType.ChoiceTask)
+                if (item.TaskType == LegacyAttributeFileTaskListItemType.Random)
                 {
                     writer.WriteLine(item.TaskLabel + " CHOICE_TASK");
                 }

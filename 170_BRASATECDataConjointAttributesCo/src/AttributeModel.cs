@@ -43,11 +43,11 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core
 			var count = levelCounts.Count();
 			if (codings == null)
 			{
-				codings = Enumerable.Repeat(AttributeCodingMethod.Categorical, count).ToArray();
+				codings = Enumerable.Repeat(AttributeCodingMethod.PartWorth, count).ToArray();
 			}
 
-			// When no variable types are given they follow the codings, e.g. Hybrid gives Numeric
-			// and Quadratic gives Ordinal; these replace the types the base constructor set.
+			// When no variable types are given they follow the codings, e.g. UserSpecified gives Numeric
+			// and LogLinear gives Ordinal; these replace the types the base constructor set.
 			if (variableTypes == null)
 			{
 				var varTypeList = new List<VariableType>();
@@ -55,16 +55,16 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core
 				{
 					switch (dat)
 					{
-						case AttributeCodingMethod.Categorical:
+						case AttributeCodingMethod.PartWorth:
 						case AttributeCodingMethod.Linear:
-						case AttributeCodingMethod.Nested:
-						case AttributeCodingMethod.Valence:
+						case AttributeCodingMethod.Piecewise:
+						case AttributeCodingMethod.Excluded:
 							varTypeList.Add(VariableType.Categorical);
 							break;
-						case AttributeCodingMethod.Hybrid:
+						case AttributeCodingMethod.UserSpecified:
 							varTypeList.Add(VariableType.Numeric);
 							break;
-						case AttributeCodingMethod.Quadratic:
+						case AttributeCodingMethod.LogLinear:
 							varTypeList.Add(VariableType.Ordinal);
 							break;
 					}
@@ -105,7 +105,7 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core
 			// Every attribute gets Categorical coding; Interactions stays the empty default list.
 			for (var i = 0; i < table.Count; i++)
 			{
-				AttributeCodingMethods[i] = AttributeCodingMethod.Categorical;
+				AttributeCodingMethods[i] = AttributeCodingMethod.PartWorth;
 			}
 		}
 

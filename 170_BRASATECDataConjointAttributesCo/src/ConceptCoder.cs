@@ -26,28 +26,28 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core
 			this._variableCoders = new IVariableCoder[model.Count];
 			for (var a = 0; a < model.Count; a++)
 			{
-				// Quadratic and Nested use fixed coding methods; the other methods look up
+				// LogLinear and Piecewise use fixed coding methods; the other methods look up
 				// codingMethodMapping, which must contain an entry for each one in use, or a
 				// KeyNotFoundException is thrown.
 				switch (model.AttributeCodingMethods[a])
 				{
-					case AttributeCodingMethod.Quadratic:
-						this._variableCoders[a] = factory.Create(VariableType.Numeric, VariableCodingMethod.Linear, model[a].GetLevelValues(), notavailablevalue);
+					case AttributeCodingMethod.LogLinear:
+						this._variableCoders[a] = factory.Create(VariableType.Numeric, VariableCodingMethod.ContinuousLogLinear, model[a].GetLevelValues(), notavailablevalue);
 						break;
-					case AttributeCodingMethod.Nested:
-						this._variableCoders[a] = factory.Create(VariableType.Categorical, VariableCodingMethod.Nested, model[a].GetLevelValues(), notavailablevalue);
+					case AttributeCodingMethod.Piecewise:
+						this._variableCoders[a] = factory.Create(VariableType.Categorical, VariableCodingMethod.ContinuousPiecewise, model[a].GetLevelValues(), notavailablevalue);
 						break;
-					case AttributeCodingMethod.Categorical:
-						this._variableCoders[a] = factory.Create(VariableType.Categorical, codingMethodMapping[AttributeCodingMethod.Categorical], model[a].GetLevelValues(), notavailablevalue);
+					case AttributeCodingMethod.PartWorth:
+						this._variableCoders[a] = factory.Create(VariableType.Categorical, codingMethodMapping[AttributeCodingMethod.PartWorth], model[a].GetLevelValues(), notavailablevalue);
 						break;
-					case AttributeCodingMethod.Hybrid:
-						this._variableCoders[a] = factory.Create(VariableType.Numeric, codingMethodMapping[AttributeCodingMethod.Hybrid], model[a].GetLevelValues(), notavailablevalue);
+					case AttributeCodingMethod.UserSpecified:
+						this._variableCoders[a] = factory.Create(VariableType.Numeric, codingMethodMapping[AttributeCodingMethod.UserSpecified], model[a].GetLevelValues(), notavailablevalue);
 						break;
 					case AttributeCodingMethod.Linear:
 						this._variableCoders[a] = factory.Create(VariableType.Categorical, codingMethodMapping[AttributeCodingMethod.Linear], model[a].GetLevelValues(), notavailablevalue);
 						break;
-					case AttributeCodingMethod.Valence:
-						this._variableCoders[a] = factory.Create(VariableType.Categorical, codingMethodMapping[AttributeCodingMethod.Valence], model[a].GetLevelValues(), notavailablevalue);
+					case AttributeCodingMethod.Excluded:
+						this._variableCoders[a] = factory.Create(VariableType.Categorical, codingMethodMapping[AttributeCodingMethod.Excluded], model[a].GetLevelValues(), notavailablevalue);
 						break;
 					default:
 						throw new Exception("Unknown attribute coding method");

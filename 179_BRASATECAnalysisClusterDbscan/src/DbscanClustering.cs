@@ -94,11 +94,11 @@ namespace BRASATEC.Analysis.Cluster.Dbscan
             }
             catch (OperationCanceledException)
             {
-                return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Cancelled, null, null));
+                return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Canceled, null, null));
             }
             catch (Exception exception)
             {
-                return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Fail, exception.Message, null));
+                return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Failure, exception.Message, null));
             }
         }
 

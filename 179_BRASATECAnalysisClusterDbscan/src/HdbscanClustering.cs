@@ -65,11 +65,11 @@ public class HdbscanClustering
 				}
 				catch (OperationCanceledException)
 				{
-					return new OperationResult<ClusterResults>(OperationResultStatus.Cancelled, null, null);
+					return new OperationResult<ClusterResults>(OperationResultStatus.Canceled, null, null);
 				}
 				catch (Exception ex)
 				{
-					return new OperationResult<ClusterResults>(OperationResultStatus.Error, ex.Message, null);
+					return new OperationResult<ClusterResults>(OperationResultStatus.Failure, ex.Message, null);
 				}
 			},
 			cancellationToken

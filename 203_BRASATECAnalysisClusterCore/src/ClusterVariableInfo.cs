@@ -11,15 +11,15 @@ namespace BRASATEC.Analysis.Cluster.Core
         /// set only for categorical variables and stays 0 for numeric ones, whatever value is
         /// passed.
         /// </summary>
-        public ClusterVariableInfo(VariableType variableType = VariableType.NUMBER, int categoryCount = 0)
+        public ClusterVariableInfo(VariableType variableType = VariableType.Continuous, int categoryCount = 0)
         {
-            if (!variableType.IsOneOf(VariableType.NUMBER, VariableType.CATEGORICAL))
+            if (!variableType.IsOneOf(VariableType.Continuous, VariableType.Categorical))
             {
                 throw new ArgumentException("Invalid variable type for clustering", nameof(variableType));
             }
 
             VariableType = variableType;
-            if (VariableType == VariableType.CATEGORICAL)
+            if (VariableType == VariableType.Categorical)
             {
                 // A categorical variable with fewer than two categories cannot separate records,
                 // so it is rejected.

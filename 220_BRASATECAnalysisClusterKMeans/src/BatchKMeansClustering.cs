@@ -31,7 +31,7 @@ namespace BRASATEC.Analysis.Cluster.KMeans
         }
 
         /// <summary>
-        /// Returns OK with the collected solutions, NotOK when cancelled, or Error with the
+        /// Returns Success with the collected solutions, Canceled when cancelled, or Failure with the
         /// exception message; it does not throw for either failure.
         /// </summary>
         public async Task<OperationResult<BatchClusterResults>> Cluster(IProgress<ProgressUpdate> progress, CancellationToken cancellationToken)
@@ -74,7 +74,7 @@ namespace BRASATEC.Analysis.Cluster.KMeans
                             OperationResult<ClusterResults> batchResult =
                                 clusteringProcessForGroupCount.Cluster(null, cancellationToken).GetAwaiter()
                                     .GetResult();
-                            if (batchResult.Status == OperationResultStatus.OK)
+                            if (batchResult.Status == OperationResultStatus.Success)
                             {
                                 clusterResults.TryAdd(g.GroupCount, batchResult.Model);
                             }
@@ -85,7 +85,7 @@ namespace BRASATEC.Analysis.Cluster.KMeans
                             Interlocked.Increment(ref completed);
                             progress?.Report(completed, 0, batchCount, $"Completed {completed} of {batchCount} solutions...");
                             // Stops this batch after the current solution finishes;
-                            // Parallel.ForEach then surfaces the cancellation, which the NotOK
+                            // Parallel.ForEach then surfaces the cancellation, which the Canceled
                             // branch below handles.
                             cancellationToken.ThrowIfCancellationRequested();
                         });
@@ -97,18 +97,18 @@ namespace BRASATEC.Analysis.Cluster.KMeans
                             ResultsByGroupCount = clusterResults
                         };
 
-                        return new OperationResult<BatchClusterResults>(OperationResultStatus.OK, null, results);
+                        return new OperationResult<BatchClusterResults>(OperationResultStatus.Success, null, results);
                     }
                 }
                 catch (OperationCanceledException)
                 {
                     // Any partial solutions are discarded on cancellation; the model is null
                     // rather than an incomplete batch.
-                    return new OperationResult<BatchClusterResults>(OperationResultStatus.NotOK, null, null);
+                    return new OperationResult<BatchClusterResults>(OperationResultStatus.Canceled, null, null);
                 }
                 catch (Exception exception)
                 {
-                    return new OperationResult<BatchClusterResults>(OperationResultStatus.Error, exception.Message, null);
+                    return new OperationResult<BatchClusterResults>(OperationResultStatus.Failure, exception.Message, null);
                 }
               }, cancellationToken)
               .ConfigureAwait(false);

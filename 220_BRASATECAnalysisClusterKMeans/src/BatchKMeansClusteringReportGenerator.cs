@@ -37,7 +37,7 @@ namespace BRASATEC.Analysis.Cluster.KMeans
             }
 
             //grid
-            reportGrid.BeginWriting();
+            reportGrid.BeginWriting(false);
 
             //openingTab
             reportGrid.AddTab("Summary");

@@ -244,7 +244,7 @@ namespace BRASATEC.Analysis.Cluster.KMeans
 					}
 
 					if (replicationResults.Count == 0)
-						return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Error, "No replication was produced. Check that the replication count is at least one.", null));
+						return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Failure, "No replication was produced. Check that the replication count is at least one.", null));
 
 
 					#region Select best run.
@@ -259,7 +259,7 @@ namespace BRASATEC.Analysis.Cluster.KMeans
 					if (replicationIndexWithHighestAverage < 0)
 					{
 						// No replication met the minimum group size.
-						return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Error, "No replication met the minimum group size.", null));
+						return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Failure, "No replication met the minimum group size.", null));
 					}
 
 					// We've met the minimum group size and have a winner, so record
@@ -279,18 +279,18 @@ namespace BRASATEC.Analysis.Cluster.KMeans
 						Membership = bestReplicationResult.Membership,
 						Reproducibility = replicationResults.Count > 1 ? reproducibility : null
 					};
-					return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Ok, null, results));
+					return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Success, null, results));
 				}
 			}
 			catch (OperationCanceledException)
 			{
 				// Cancellation is mapped to a status instead of escaping the task, so callers
 				// always get an OperationResult.
-				return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Cancelled, null, null));
+				return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Canceled, null, null));
 			}
 			catch (Exception ex)
 			{
-				return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Error, ex.Message, null));
+				return Task.FromResult(new OperationResult<ClusterResults>(OperationResultStatus.Failure, ex.Message, null));
 			}
 		}
 

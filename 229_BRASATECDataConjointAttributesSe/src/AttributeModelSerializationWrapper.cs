@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 
 using BRASATEC.Shared.Serialization.Dictionary;
+using BRASATEC.Shared.Extensions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
 using BRASATEC.Data.Abstractions;

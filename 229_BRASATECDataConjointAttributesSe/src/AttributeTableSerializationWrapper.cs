@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 
 using BRASATEC.Shared.Serialization.Dictionary;
+using BRASATEC.Shared.Extensions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
 using BRASATEC.Data.Abstractions;

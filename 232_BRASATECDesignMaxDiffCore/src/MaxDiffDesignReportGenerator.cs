@@ -20,10 +20,8 @@ namespace BRASATEC.Design.MaxDiff.Core
             MaxDiffTestDesignResults designResults, 
             IReportGrid reportGrid) 
         {
-            // The caller passes throwExceptionIfTooLarge, so an oversized report fails rather than
-            // being quietly truncated. Very large item counts, whose two-way and positional tables
-            // grow with the item count, can hit this limit.
-            reportGrid.BeginWriting( throwExceptionIfTooLarge: true, title: isNewlyGenerated ? "Design Report" : "Test Design Report" );
+            // The report is written onto a first tab of its own.
+            reportGrid.BeginWriting( addTab: true, title: isNewlyGenerated ? "Design Report" : "Test Design Report" );
 
             // The notice is written before any section, so it heads the report. Its three Write
             // calls are split by single line feeds to form one paragraph, followed by a blank

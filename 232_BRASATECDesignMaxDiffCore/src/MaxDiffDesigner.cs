@@ -101,7 +101,7 @@ namespace BRASATEC.Design.MaxDiff.Core
                 _setCount = exerciseInfo.SetCount;
                 var itemToIndex = new Dictionary<int, int>();
                 var indexToItem = new Dictionary<int, int>();
-                if (exerciseInfo.ItemOrder == MaxDiffItemOrder.Ascending)
+                if (exerciseInfo.ItemOrder == MaxDiffItemOrder.Natural)
                 {
                     // Sorting happens before the index maps are built, so index order matches
                     // ascending item order. This list on the caller's object is replaced.
@@ -199,13 +199,13 @@ namespace BRASATEC.Design.MaxDiff.Core
                 }
                 if (exceptions.Flatten().InnerExceptions.FirstOrDefault(e => e is OperationCanceledException) != null)
                 {
-                    return CreateFailedValidationResult(ValidationError.DesignCancelled, "Design cancelled.");
+                    return CreateFailedValidationResult(ValidationError.Cancelled, "Design cancelled.");
                 }
-                return CreateFailedValidationResult(ValidationError.UnknownError, "An unknown error has occurred.  Please contact Fabrikam Support.");
+                return CreateFailedValidationResult(ValidationError.OtherEngineRuntime, "An unknown error has occurred.  Please contact Fabrikam Support.");
             }
             catch // unknown, unexpected exception
             {
-                return CreateFailedValidationResult(ValidationError.UnknownError, "An unknown error has occurred.  Please contact Fabrikam Support.");
+                return CreateFailedValidationResult(ValidationError.OtherEngineRuntime, "An unknown error has occurred.  Please contact Fabrikam Support.");
             }
         }
 
@@ -376,7 +376,7 @@ namespace BRASATEC.Design.MaxDiff.Core
 
             switch (_itemOrder)
             {
-                case MaxDiffItemOrder.Ascending:
+                case MaxDiffItemOrder.Natural:
                     //order all items ascending
                     for (var versionIndex = 0; versionIndex < _versionCount; versionIndex++)
                     {
@@ -386,7 +386,7 @@ namespace BRASATEC.Design.MaxDiff.Core
                         }
                     }
                     break;
-                case MaxDiffItemOrder.Ranodmized:
+                case MaxDiffItemOrder.Random:
                     //randomize - run randomize 5 times and see which gets the smallest SD.
                     var rand = new Random(_randomSeed);
                     int[][][] randomzedBestDesign = bestDesign;
@@ -511,7 +511,7 @@ namespace BRASATEC.Design.MaxDiff.Core
                         {
                             if (prohibitionAttempts >= MaxProhibitionAttempts)
                             {
-                                throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.ProhibitionHit);
+                                throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.MaxResetsForProhibitionsReached);
                             }
                             prohibitionAttempts++;
                             selected.Clear();
@@ -584,7 +584,7 @@ namespace BRASATEC.Design.MaxDiff.Core
                 duplicateCount++;
                 if (duplicateCount > MaxDuplicateAttempts)
                 {
-                    throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.AttemptsToPreventDuplicateTasksHit);
+                    throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.MaxDuplicatesAllowedReached);
                 }
                 // On most rejected duplicates, only the set's first item is kept and the rest are
                 // rolled back from the counts. On every 1001st duplicate the counts are left
@@ -930,7 +930,7 @@ namespace BRASATEC.Design.MaxDiff.Core
                     // didn't have enough intervals to start with
                     if (IsNumberEven(_itemCount) | skipFirst == false)
                     {
-                        throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.PairwiseDesignAttemptsToPreventDuplicateTasksHit);
+                        throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.RequestedPairsGreaterThanPossibilities);
                     }
 
                     skipFirst = false;
@@ -960,7 +960,7 @@ namespace BRASATEC.Design.MaxDiff.Core
 
             if (index != (_itemCount - 1) >> 1)
             {
-                throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.PairwiseDesignAttemptTooFewIntervals);
+                throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.Other);
             }
         }
 
@@ -1001,7 +1001,7 @@ namespace BRASATEC.Design.MaxDiff.Core
             // Fails unless bisection reaches every slot exactly once.
             if (index != order.Length)
             {
-                throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.PairwiseDesignAttemptTooFewIntervals);
+                throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.Other);
             }
         }
 
@@ -1327,7 +1327,7 @@ namespace BRASATEC.Design.MaxDiff.Core
                     // whole design.
                     if (indeterminateCount > MaxIndeterminateAttempts)
                     {
-                        throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.IndetermninateDesignHit);
+                        throw new MaxDiffDesignerException(MaxDiffDesignerExceptionType.MaxResetsForConnectivityReached);
                     }
                     // Only the first 499 rejections remove the version's counts. Later rejections
                     // leave them inflated, so the next attempt is steered away from the same
@@ -1596,7 +1596,7 @@ namespace BRASATEC.Design.MaxDiff.Core
                     }
                     else
                     {
-                        result = CreateFailedValidationResult(ValidationError.ProhibitionHasItemNotInItems, ValidationMessages.ProhibitionItemNotIncludedInItems(i, 1));
+                        result = CreateFailedValidationResult(ValidationError.ProhibitionItemNotInItems, ValidationMessages.ProhibitionItemNotIncludedInItems(i, 1));
                         return false;
                     }
 
@@ -1606,7 +1606,7 @@ namespace BRASATEC.Design.MaxDiff.Core
                     }
                     else
                     {
-                        result = CreateFailedValidationResult(ValidationError.ProhibitionHasItemNotInItems, ValidationMessages.ProhibitionItemNotIncludedInItems(i, 2));
+                        result = CreateFailedValidationResult(ValidationError.ProhibitionItemNotInItems, ValidationMessages.ProhibitionItemNotIncludedInItems(i, 2));
                         return false;
                     }
                 }
@@ -1619,7 +1619,7 @@ namespace BRASATEC.Design.MaxDiff.Core
         {
             if (items == null)
             {
-                result = CreateFailedValidationResult(ValidationError.ItemsCannotBeNull, "Items cannot be null.");
+                result = CreateFailedValidationResult(ValidationError.ItemsMissing, "Items cannot be null.");
                 return false;
             }
 
@@ -1628,7 +1628,7 @@ namespace BRASATEC.Design.MaxDiff.Core
             {
                 if (uniqueItems.Contains(item))
                 {
-                    result = CreateFailedValidationResult(ValidationError.ItemsMustBeUnique, ValidationMessages.ItemsNotUnique(item));
+                    result = CreateFailedValidationResult(ValidationError.ItemsNotUnique, ValidationMessages.ItemsNotUnique(item));
                     return false;
                 }
                 uniqueItems.Add(item);
@@ -1637,37 +1637,37 @@ namespace BRASATEC.Design.MaxDiff.Core
             // At least 3 items are required; the pairwise interval logic relies on this.
             if (items.Count < 3)
             {
-                result = CreateFailedValidationResult(ValidationError.ItemCountMustBeAtLeast3, "Item count must be at least 3.");
+                result = CreateFailedValidationResult(ValidationError.ItemCountTooLow, "Item count must be at least 3.");
                 return false;
             }
 
             if (setCount < 1)
             {
-                result = CreateFailedValidationResult(ValidationError.SetCountMustBeNonZero, "Set count must be at least 1.");
+                result = CreateFailedValidationResult(ValidationError.SetCountTooLow, "Set count must be at least 1.");
                 return false;
             }
 
             if (itemsPerSet < 2)
             {
-                result = CreateFailedValidationResult(ValidationError.ItemsPerSetMustBeAtLeast2, "Items per set must be at least 2.");
+                result = CreateFailedValidationResult(ValidationError.ItemsPerSetTooLow, "Items per set must be at least 2.");
                 return false;
             }
 
             if (items.Count < itemsPerSet)
             {
-                result = CreateFailedValidationResult(ValidationError.ItemsPerSetCannotBeGreaterThanItemCount, "Items per set cannot be greater than the item count.");
+                result = CreateFailedValidationResult(ValidationError.ItemsPerSetGreaterThanItemCount, "Items per set cannot be greater than the item count.");
                 return false;
             }
 
             if (iterationCount != null && iterationCount.Value < 1)
             {
-                result = CreateFailedValidationResult(ValidationError.IterationCountMustBeNonZero, "Iteration count must be at least 1.");
+                result = CreateFailedValidationResult(ValidationError.IterationCountTooLow, "Iteration count must be at least 1.");
                 return false;
             }
 
             if (versionCount != null && versionCount.Value < 1)
             {
-                result = CreateFailedValidationResult(ValidationError.VersionCountMustBeNonZero, "Version count must be at least 1.");
+                result = CreateFailedValidationResult(ValidationError.VersionCountTooLow, "Version count must be at least 1.");
                 return false;
             }
 
@@ -1676,13 +1676,13 @@ namespace BRASATEC.Design.MaxDiff.Core
             var maximumNumberOfUniqueSets = BinomialCoefficient.Compute(items.Count, itemsPerSet);
             if (setCount > maximumNumberOfUniqueSets)
             {
-                result = CreateFailedValidationResult(ValidationError.DesignRequestExceedsUniqueChoiceSets, ValidationMessages.SetCountGreaterThanUniqueSetsMessage(maximumNumberOfUniqueSets));
+                result = CreateFailedValidationResult(ValidationError.SetCountGreaterThanUniqueSets, ValidationMessages.SetCountGreaterThanUniqueSetsMessage(maximumNumberOfUniqueSets));
                 return false;
             }
 
             if (maxDesignTime != null && maxDesignTime.Value < 0)
             {
-                result = CreateFailedValidationResult(ValidationError.MaxDesignTimeMustBeNonNegative, "Maximum design time must be non-negative.");
+                result = CreateFailedValidationResult(ValidationError.DesignTimeTooLow, "Maximum design time must be non-negative.");
                 return false;
             }
 
@@ -1696,16 +1696,16 @@ namespace BRASATEC.Design.MaxDiff.Core
         {
             switch (ex.ErrorType)
             {
-                case MaxDiffDesignerExceptionType.ProhibitionHit:
-                    return CreateFailedValidationResult(ValidationError.CouldNotSatisfyProhibitionsInDesign, "The design could not find enough designs that satisfy the prohibitions.");
-                case MaxDiffDesignerExceptionType.IndetermninateDesignHit:
-                    return CreateFailedValidationResult(ValidationError.CouldNotProduceConnectedDesigns, "The design could not find enough designs that had connectivity.");
-                case MaxDiffDesignerExceptionType.AttemptsToPreventDuplicateTasksHit:
-                    return CreateFailedValidationResult(ValidationError.CouldNotPreventDuplicateTasksInDesign, "Maximum duplicate sets allowed reached.");
-                case MaxDiffDesignerExceptionType.PairwiseDesignAttemptsToPreventDuplicateTasksHit:
-                    return CreateFailedValidationResult(ValidationError.CouldNotPreventDuplicateTasksInPairwiseDesign, "Requested number of pairs greater than possible number.");
+                case MaxDiffDesignerExceptionType.MaxResetsForProhibitionsReached:
+                    return CreateFailedValidationResult(ValidationError.MaxResetsForProhibitionsReached, "The design could not find enough designs that satisfy the prohibitions.");
+                case MaxDiffDesignerExceptionType.MaxResetsForConnectivityReached:
+                    return CreateFailedValidationResult(ValidationError.MaxResetsForConnectivityReached, "The design could not find enough designs that had connectivity.");
+                case MaxDiffDesignerExceptionType.MaxDuplicatesAllowedReached:
+                    return CreateFailedValidationResult(ValidationError.MaxDuplicatesAllowedReached, "Maximum duplicate sets allowed reached.");
+                case MaxDiffDesignerExceptionType.RequestedPairsGreaterThanPossibilities:
+                    return CreateFailedValidationResult(ValidationError.RequestedPairsGreaterThanPossibilities, "Requested number of pairs greater than possible number.");
                 default:
-                    return CreateFailedValidationResult(ValidationError.UnknownError, "An unknown error has occurred.  Please contact Fabrikam Support.");
+                    return CreateFailedValidationResult(ValidationError.OtherEngineRuntime, "An unknown error has occurred.  Please contact Fabrikam Support.");
             }
         }
 

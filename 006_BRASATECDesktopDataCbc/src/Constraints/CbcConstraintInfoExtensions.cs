@@ -29,7 +29,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Constraints
         {
             switch (constraint.Type)
             {
-                case CbcConstraints.CbcConstraintType.LevelConstraint:
+                case CbcConstraints.CbcConstraintType.Level:
                     var levelCon = (CbcConstraints.CbcLevelConstraint)constraint;
                     return new CbcConstraints.CbcLevelConstraint()
                     {
@@ -38,12 +38,12 @@ namespace BRASATEC.Desktop.Data.Cbc.Constraints
                         Level1 = levelCon.Level1,
                         Level2 = levelCon.Level2
                     };
-                case CbcConstraints.CbcConstraintType.LinearZeroConstraint:
+                case CbcConstraints.CbcConstraintType.LinearZero:
                     var linZeroCon = (CbcConstraints.CbcLinearZeroConstraint)constraint;
                     // Only attribute and comparator are copied; indices stay in the stored
                     // one-based form.
                     return new CbcConstraints.CbcLinearZeroConstraint(linZeroCon.Attribute, linZeroCon.Comparator);
-                case CbcConstraints.CbcConstraintType.TwoLinearsConstraint:
+                case CbcConstraints.CbcConstraintType.TwoLinears:
                     var twoLinCon = (CbcConstraints.CbcTwoLinearsConstraint)constraint;
                     return new CbcConstraints.CbcTwoLinearsConstraint(twoLinCon.Attribute1, 
                         twoLinCon.Comparator, twoLinCon.Attribute2);

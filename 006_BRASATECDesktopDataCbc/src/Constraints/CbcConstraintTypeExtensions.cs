@@ -14,11 +14,11 @@ namespace BRASATEC.Desktop.Data.Cbc.Constraints
         {
             switch (constraintType)
             {
-                case CbcConstraintType.LevelConstraint:
+                case CbcConstraintType.Level:
                     return 0;
-                case CbcConstraintType.LinearZeroConstraint:
+                case CbcConstraintType.LinearZero:
                     return 1;
-                case CbcConstraintType.TwoLinearsConstraint:
+                case CbcConstraintType.TwoLinears:
                     return 2;
                 default:
                     throw new System.ArgumentException("Unknown constraint type");

@@ -363,7 +363,7 @@ namespace BRASATEC.Desktop.Data.Cbc.Constraints
                 foreach (CbcConstraints.CbcLevelConstraint c in _constraints.Where
                     ((c) => c as CbcConstraints.CbcLevelConstraint != null))
                 {
-                    if (c.Comparator == CbcConstraints.CbcConstraintComparator.Greater)
+                    if (c.Comparator == CbcConstraints.CbcConstraintComparator.GreaterThan)
                     {
                         levelCon.Add(new CbcConstraints.CbcLevelConstraint(c.Attribute, c.Level2, c.Level1));
                     }
@@ -389,17 +389,17 @@ namespace BRASATEC.Desktop.Data.Cbc.Constraints
                 foreach (CbcConstraints.CbcTwoLinearsConstraint c in _constraints.Where
                     ((c) => c as CbcConstraints.CbcTwoLinearsConstraint != null))
                 {
-                    if (c.Comparator == CbcConstraints.CbcConstraintComparator.Greater)
+                    if (c.Comparator == CbcConstraints.CbcConstraintComparator.GreaterThan)
                     {
                         // As for levels, Greater between attributes is rewritten as Less with the
                         // sides swapped before the cycle search.
                         linCon.Add(new CbcConstraints.CbcTwoLinearsConstraint(c.Attribute2,
-                            CbcConstraints.CbcConstraintComparator.Less, c.Attribute1));
+                            CbcConstraints.CbcConstraintComparator.LessThan, c.Attribute1));
                     }
                     else
                     {
                         linCon.Add(new CbcConstraints.CbcTwoLinearsConstraint(c.Attribute1,
-                            CbcConstraints.CbcConstraintComparator.Less, c.Attribute2));
+                            CbcConstraints.CbcConstraintComparator.LessThan, c.Attribute2));
                     }
                 }
 

@@ -17,17 +17,17 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 				throw new ArgumentException("The attribute is invalid");
 			}
 			string attLabel = model[att].Label;
-			// Only Ignored attributes show their level count in the summary; the other known
+			// Only PartWorth attributes show their level count in the summary; the other known
 			// codings show just the label and the coding description.
 			switch (model.AttributeCodingMethods[att])
 			{
-				case AttributeCodingMethod.Ignored:
+				case AttributeCodingMethod.PartWorth:
 					return String.Format("{0} [{1}, {2} levels]", attLabel, model.AttributeCodingMethods[att].ToDescription(), model[att].Count);
 				case AttributeCodingMethod.Linear:
-				case AttributeCodingMethod.UserDefined:
-				case AttributeCodingMethod.Quadratic:
+				case AttributeCodingMethod.UserSpecified:
+				case AttributeCodingMethod.LogLinear:
 				case AttributeCodingMethod.Piecewise:
-				case AttributeCodingMethod.NotInModel:
+				case AttributeCodingMethod.Excluded:
 					return String.Format("{0} [{1}]", attLabel, model.AttributeCodingMethods[att].ToDescription());
 				default:
 					throw new Exception("The attribute coding method is invalid.");
@@ -43,17 +43,17 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 			// and then adds the interaction terms.
 			switch (model.AttributeCodingMethods[iAtt])
 			{
-				case AttributeCodingMethod.Ignored:
+				case AttributeCodingMethod.PartWorth:
 				case AttributeCodingMethod.Piecewise:
 						// Level-coded attributes drop one reference level unless expanded or
 						// indicator coding is used. For example, 4 levels under effects coding
 						// give 3 parameters, while 4 levels under indicator coding give 4.
-						return model[iAtt].Count - (bExpanded || varcoding == VariableCodingMethod.Indicator ? 0 : 1);
+						return model[iAtt].Count - (bExpanded || varcoding == VariableCodingMethod.CategoricalDummyFull ? 0 : 1);
 				case AttributeCodingMethod.Linear:
-				case AttributeCodingMethod.UserDefined:
-				case AttributeCodingMethod.Quadratic:
+				case AttributeCodingMethod.UserSpecified:
+				case AttributeCodingMethod.LogLinear:
 					return 1;
-				case AttributeCodingMethod.NotInModel:
+				case AttributeCodingMethod.Excluded:
 					return 0;
 				default:
 					throw new Exception("An invalid attribute coding was specified");
@@ -68,7 +68,7 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 		{
 			// the number of reference levels to exclude per attribute
 			int nRef = 1;
-			if (varcoding == VariableCodingMethod.Indicator || bExpanded)
+			if (varcoding == VariableCodingMethod.CategoricalDummyFull || bExpanded)
 			{
 				// there are no reference levels to worry about
 				nRef = 0;
@@ -89,35 +89,35 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 				// number of levels should exclude the reference level
 				int nLevelsI = 0;
 				int nLevelsJ = 0;
-				// If Attribute1 is NotInModel, nLevelsI stays 0, so the product below adds nothing
+				// If Attribute1 is Excluded, nLevelsI stays 0, so the product below adds nothing
 				// for this interaction.
 				switch (model.AttributeCodingMethods[ti.Attribute1])
 				{
-					case AttributeCodingMethod.Ignored:
+					case AttributeCodingMethod.PartWorth:
 					case AttributeCodingMethod.Piecewise:
 						nLevelsI = model[ti.Attribute1].Count - nRef;
 						break;
 					case AttributeCodingMethod.Linear:
-					case AttributeCodingMethod.UserDefined:
-					case AttributeCodingMethod.Quadratic:
+					case AttributeCodingMethod.UserSpecified:
+					case AttributeCodingMethod.LogLinear:
 						nLevelsI = 1;
 						break;
-					case AttributeCodingMethod.NotInModel:
+					case AttributeCodingMethod.Excluded:
 						break;
 				}
 				switch (model.AttributeCodingMethods[ti.Attribute2])
 				{
-					// If Attribute2 is NotInModel, the interaction is skipped outright, which has
+					// If Attribute2 is Excluded, the interaction is skipped outright, which has
 					// the same effect as adding zero.
-					case AttributeCodingMethod.NotInModel:
+					case AttributeCodingMethod.Excluded:
 						continue;
-					case AttributeCodingMethod.Ignored:
+					case AttributeCodingMethod.PartWorth:
 					case AttributeCodingMethod.Piecewise:
 						nLevelsJ = model[ti.Attribute2].Count - nRef;
 						break;
 					case AttributeCodingMethod.Linear:
-					case AttributeCodingMethod.UserDefined:
-					case AttributeCodingMethod.Quadratic:
+					case AttributeCodingMethod.UserSpecified:
+					case AttributeCodingMethod.LogLinear:
 						nLevelsJ = 1;
 						break;
 				}
@@ -150,7 +150,7 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 
 		/// <summary>
 		/// Always removes one reference level, whatever coding scheme is in use. For example, 4 and
-		/// 3 levels give 3 * 2 = 6. A NotInModel side leaves its count at 0, so the result is 0.
+		/// 3 levels give 3 * 2 = 6. A Excluded side leaves its count at 0, so the result is 0.
 		/// Piecewise throws.
 		/// </summary>
 		public static int GetEffectsCodedInteractionTermCount(this IAttributeModel model, int idx)
@@ -160,12 +160,12 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 			int nLevelsJ = 0;
 			switch (model.AttributeCodingMethods[ti.Attribute1])
 			{
-				case AttributeCodingMethod.Ignored:
+				case AttributeCodingMethod.PartWorth:
 					nLevelsI = model[ti.Attribute1].Count - 1;
 					break;
 				case AttributeCodingMethod.Linear:
-				case AttributeCodingMethod.UserDefined:
-				case AttributeCodingMethod.Quadratic:
+				case AttributeCodingMethod.UserSpecified:
+				case AttributeCodingMethod.LogLinear:
 					nLevelsI = 1;
 					break;
 				case AttributeCodingMethod.Piecewise:
@@ -173,12 +173,12 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 			}
 			switch (model.AttributeCodingMethods[ti.Attribute2])
 			{
-				case AttributeCodingMethod.Ignored:
+				case AttributeCodingMethod.PartWorth:
 					nLevelsJ = model[ti.Attribute2].Count - 1;
 					break;
 				case AttributeCodingMethod.Linear:
-				case AttributeCodingMethod.UserDefined:
-				case AttributeCodingMethod.Quadratic:
+				case AttributeCodingMethod.UserSpecified:
+				case AttributeCodingMethod.LogLinear:
 					nLevelsJ = 1;
 					break;
 				case AttributeCodingMethod.Piecewise:
@@ -200,7 +200,7 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 
 		/// <summary>
 		/// Uses full level counts with no reference level removed. For example, 4 and 3 levels give
-		/// 12. A NotInModel side counts as 0, and Piecewise throws.
+		/// 12. A Excluded side counts as 0, and Piecewise throws.
 		/// </summary>
 		public static int GetInteractionTermCount(this IAttributeModel model, int att1, int att2)
 		{
@@ -208,12 +208,12 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 			int nLevelsJ = 0;
 			switch (model.AttributeCodingMethods[att1])
 			{
-				case AttributeCodingMethod.Ignored:
+				case AttributeCodingMethod.PartWorth:
 					nLevelsI = model[att1].Count;
 					break;
 				case AttributeCodingMethod.Linear:
-				case AttributeCodingMethod.UserDefined:
-				case AttributeCodingMethod.Quadratic:
+				case AttributeCodingMethod.UserSpecified:
+				case AttributeCodingMethod.LogLinear:
 					nLevelsI = 1;
 					break;
 				case AttributeCodingMethod.Piecewise:
@@ -221,12 +221,12 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 			}
 			switch (model.AttributeCodingMethods[att2])
 			{
-				case AttributeCodingMethod.Ignored:
+				case AttributeCodingMethod.PartWorth:
 					nLevelsJ = model[att2].Count;
 					break;
 				case AttributeCodingMethod.Linear:
-				case AttributeCodingMethod.UserDefined:
-				case AttributeCodingMethod.Quadratic:
+				case AttributeCodingMethod.UserSpecified:
+				case AttributeCodingMethod.LogLinear:
 					nLevelsJ = 1;
 					break;
 				case AttributeCodingMethod.Piecewise:
@@ -250,7 +250,7 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 		/// <summary>
 		/// Returns one label per term in row-major order, with Attribute1 in the outer loop. For
 		/// example, levels "A" and "B" crossed with linear "Price" give "A x Price" and "B x
-		/// Price". Returns null when either attribute is NotInModel.
+		/// Price". Returns null when either attribute is Excluded.
 		/// </summary>
 		public static System.Collections.Generic.IEnumerable<string> GetInteractionLabels(this IAttributeModel model, int idx)
 		{
@@ -261,15 +261,15 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 			System.Collections.Generic.List<string> rowAttributes = new System.Collections.Generic.List<string>();
 			switch (model.AttributeCodingMethods[att1])
 			{
-				case AttributeCodingMethod.Ignored:
+				case AttributeCodingMethod.PartWorth:
 				case AttributeCodingMethod.Piecewise:
 					// Level-coded attributes contribute one label per level with no reference
 					// level removed, so the list can be longer than the effects-coded term count.
 					rowAttributes.AddRange(model[att1].GetLevelLabels());
 					break;
 				case AttributeCodingMethod.Linear:
-				case AttributeCodingMethod.UserDefined:
-				case AttributeCodingMethod.Quadratic:
+				case AttributeCodingMethod.UserSpecified:
+				case AttributeCodingMethod.LogLinear:
 					rowAttributes.Add(model[att1].Label);
 					break;
 				default:
@@ -279,13 +279,13 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 			System.Collections.Generic.List<string> colAttributes = new System.Collections.Generic.List<string>();
 			switch (model.AttributeCodingMethods[att2])
 			{
-				case AttributeCodingMethod.Ignored:
+				case AttributeCodingMethod.PartWorth:
 				case AttributeCodingMethod.Piecewise:
 					colAttributes.AddRange(model[att2].GetLevelLabels());
 					break;
 				case AttributeCodingMethod.Linear:
-				case AttributeCodingMethod.UserDefined:
-				case AttributeCodingMethod.Quadratic:
+				case AttributeCodingMethod.UserSpecified:
+				case AttributeCodingMethod.LogLinear:
 					colAttributes.Add(model[att2].Label);
 					break;
 				default:
@@ -305,13 +305,13 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core.Extensions
 
 		public static bool IsInteractionExcluded(this AttributeInteraction attributeInteraction, IAttributeModel model)
 		{
-			// An interaction is excluded as soon as either of its attributes is NotInModel.
-			return (model.AttributeCodingMethods[attributeInteraction.Attribute1] == AttributeCodingMethod.NotInModel || model.AttributeCodingMethods[attributeInteraction.Attribute2] == AttributeCodingMethod.NotInModel);
+			// An interaction is excluded as soon as either of its attributes is Excluded.
+			return (model.AttributeCodingMethods[attributeInteraction.Attribute1] == AttributeCodingMethod.Excluded || model.AttributeCodingMethods[attributeInteraction.Attribute2] == AttributeCodingMethod.Excluded);
 		}
 
 		public static bool AppearsUserSpecified(this IAttributeModel model, int att)
 		{
-			if (model.AttributeCodingMethods[att] == AttributeCodingMethod.UserDefined)
+			if (model.AttributeCodingMethods[att] == AttributeCodingMethod.UserSpecified)
 			{
 				return true;
 			}

@@ -99,7 +99,7 @@ namespace BRASATEC.Files.Design.Binary.MaxDiff.Writer
                 {
                     // Item indexes are stored zero-based but listed one-based for readers, so pair
                     // (0,4) appears as "1,5".
-                    sb.Append($"{p.Item1 + 1},{p.Item2 + 1}{Environment.NewLine}");
+                    sb.Append($"{p.FirstItem + 1},{p.SecondItem + 1}{Environment.NewLine}");
                 }
             }
             

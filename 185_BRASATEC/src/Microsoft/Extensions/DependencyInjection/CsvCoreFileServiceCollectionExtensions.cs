@@ -1,4 +1,5 @@
 using Microsoft.Extensions.DependencyInjection.Extensions;
+using BRASATEC.Files.Readers.Core;
 using BRASATEC.Files.Readers.Core.Csv;
 
 namespace Microsoft.Extensions.DependencyInjection

@@ -89,7 +89,7 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           //We don't need to write to the standard input for a get.
           process.BeginOutputReadLine();
           // Parse the headers from the output.
-          var standardOutput = (await awaitableStandardOutput.ConfigureAwait(false)).Split(new[] { "\r\n" }, StringSplitOptions.None);
+          var standardOutput = (await awaitableStandardOutput.ConfigureAwait(false)).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
           var newLineSequence = 0;
           int lastIndex = 0;
           // Headers end at the first blank line; each header line must contain ": " or the [1]
@@ -196,7 +196,7 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           process.BeginOutputReadLine();
           var standardOutput = await awaitableStandardOutput.ConfigureAwait(false);
           Trace.WriteLine("Standard Output: " + standardOutput);
-          var standardOutputLines = standardOutput.Split(new[] { "\r\n" }, StringSplitOptions.None);
+          var standardOutputLines = standardOutput.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
 
           // For file downloads, headers end at the first line without ": ", so a malformed line
           // never throws.
@@ -222,7 +222,7 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           }
 
           // Parse the headers from the output.
-          var standardErrorLines = standardOutput.Split(new[] { "\r\n" }, StringSplitOptions.None);
+          var standardErrorLines = standardOutput.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
           var newLineSequence = 0;
           int lastIndex = 0;
           foreach (var line in standardErrorLines) {
@@ -370,8 +370,8 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
       // to execute the perl file
 
       var fileInfo = new FileInfo(perlFileToExecute);
-      // The quotes let the Perl path contain spaces.
-      var info = new ProcessStartInfo("\"" + processPath + "\"") {
+      // The path goes in unquoted: Process.Start passes it whole, spaces included.
+      var info = new ProcessStartInfo(processPath) {
         // passes in script name as the first argument
         Arguments = fileInfo.Name,
         WorkingDirectory = fileInfo.DirectoryName,

@@ -29,6 +29,7 @@ namespace Build.Tests
             var schema = Path.Combine(outDir, "Schema_v1", "CbcExerciseImportModel.schema.json");
             Assert.True(File.Exists(schema));
             Assert.Contains("ConceptsPerTask", File.ReadAllText(schema));
+            Assert.Contains("MenuText", File.ReadAllText(Path.Combine(outDir, "ImportPlugin.schema.json")));
         }
 
         [Fact]

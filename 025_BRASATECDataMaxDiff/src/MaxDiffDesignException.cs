@@ -4,26 +4,6 @@ using System.Runtime.Serialization;
 namespace BRASATEC.Data.MaxDiff
 {
 	/// <summary>
-	/// Description of specific MaxDiffDesignerException.  This provides a client a code that they can
-	/// use to evaluate the particular exception, as opposed to matching up pieces of the exception message.
-	/// </summary>
-	public enum MaxDiffDesignerExceptionDescription
-	{
-		/// <summary>
-		/// Clients can branch on these values instead of parsing messages; adding members is safe,
-		/// but renaming or reordering changes the numeric values clients may have stored.
-		/// </summary>
-		CouldOnlyFindIndeterminateDesigns,
-		ExceededMaximumDegreeOfParallelism,
-		GeneralError,
-		InvalidPairwiseExportFormatOption,
-		MayBeAskingForTooManySetsOrProhibitions,
-		MayBeTooManyProhibitions,
-		ProblemMayBeTooComplex,
-		RequestedItemsPerSetGreaterThanItemsCount,
-	}
-
-	/// <summary>
 	/// An exception thrown by the MaxDiff designer
 	/// </summary>
 	[Serializable]

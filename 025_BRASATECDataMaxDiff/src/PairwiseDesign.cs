@@ -47,7 +47,7 @@ namespace BRASATEC.Data.MaxDiff
           string strResults = "";
           // A disconnected version is rebuilt under the same v. After _MAXINDETATTEMPTS2 failures
           // its counts are left in place, and past _MAXINDETATTEMPTS the build throws.
-          if (!CheckConnectivity(oDesignData, -1, out strResults))
+          if (!CheckConnectivity(oDesignData, -1, ref strResults))
           {
             iIndeterminateCount++;
             if (iIndeterminateCount > _MAXINDETATTEMPTS)
@@ -100,7 +100,7 @@ namespace BRASATEC.Data.MaxDiff
         if (!_permitindeterminant)
         {
           strConnectivityResults = "";
-          if (!CheckConnectivity(oDesignData, -1, out strConnectivityResults))
+          if (!CheckConnectivity(oDesignData, -1, ref strConnectivityResults))
           {
             iIndeterminateCount++;
             if (iIndeterminateCount > _MAXINDETATTEMPTS)
@@ -150,7 +150,7 @@ namespace BRASATEC.Data.MaxDiff
         strConnectivityResults = "";
         // This check runs even when indeterminate versions are permitted, so the report still
         // lists them.
-        if (!CheckConnectivity(oDesignData, v, out strConnectivityResults))
+        if (!CheckConnectivity(oDesignData, v, ref strConnectivityResults))
         {
           strResults += strConnectivityResults;
         }

@@ -33,7 +33,7 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
                 // Segmented layout is used only with more than one segment label. With a single
                 // label, the lookup below expects an entry keyed "Total@INTERNAL" for this method.
                 if (utilityReportInfo.SegmentLabels.Count > 1)
-                    WriteSegmentedSummaries(utilityReportInfo.UnanchoredSegments.Where(x => x.Key.scalingMethod == scalingMethod).ToDictionary(kv => kv.Key.segment, kv => kv.Value));
+                    WriteSegmentedSummaries(utilityReportInfo.UnanchoredSegments.Where(x => x.Key.ScalingMethod == scalingMethod).ToDictionary(kv => kv.Key.SegmentLabel, kv => kv.Value));
 
                 else
                     WriteUnsegmentedSummary(utilityReportInfo.UnanchoredSegments[("Total@INTERNAL", scalingMethod)]);
@@ -48,7 +48,7 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
                 // Same branching as the unanchored tab, but reads the anchored summaries, which
                 // also cover the proportion-of-anchor method.
                 if (utilityReportInfo.SegmentLabels.Count > 1)
-                    WriteSegmentedSummaries(utilityReportInfo.AnchoredSegments.Where(x => x.Key.scalingMethod == scalingMethod).ToDictionary(kv => kv.Key.segment, kv => kv.Value));
+                    WriteSegmentedSummaries(utilityReportInfo.AnchoredSegments.Where(x => x.Key.ScalingMethod == scalingMethod).ToDictionary(kv => kv.Key.SegmentLabel, kv => kv.Value));
 
                 else
                     WriteUnsegmentedSummary(utilityReportInfo.AnchoredSegments[("Total@INTERNAL", scalingMethod)]);
@@ -111,7 +111,7 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
 
                 reportGrid.Write("Item", fontStyles: ReportGridFontStyles.Bold);
                 foreach (var segment in utilityReportInfo.SegmentLabels)
-                    reportGrid.Write(segment.ConvertToDisplayLabel(), fontStyles: ReportGridFontStyles.Bold);
+                    reportGrid.Write(segment.FixSegmentLabel(utilityReportInfo.SegmentLabels), fontStyles: ReportGridFontStyles.Bold);
                 reportGrid.LineFeed();
 
                 // Uses the report-level ItemCount, not each summary's. Every segment's arrays must
@@ -135,7 +135,7 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
 
                 reportGrid.Write("Item", fontStyles: ReportGridFontStyles.Bold);
                 foreach (var segment in utilityReportInfo.SegmentLabels)
-                    reportGrid.Write(segment.ConvertToDisplayLabel(), fontStyles: ReportGridFontStyles.Bold);
+                    reportGrid.Write(segment.FixSegmentLabel(utilityReportInfo.SegmentLabels), fontStyles: ReportGridFontStyles.Bold);
                 reportGrid.LineFeed();
 
                 for (var i = 0; i < utilityReportInfo.ItemCount; i++)
@@ -166,7 +166,7 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
                     // in the first column, the cursor steps past the second, and the two cells are
                     // merged into one header.
                     var startingCol = reportGrid.Column;
-                    reportGrid.Write(segment.ConvertToDisplayLabel(), fontStyles: ReportGridFontStyles.Bold);
+                    reportGrid.Write(segment.FixSegmentLabel(utilityReportInfo.SegmentLabels), fontStyles: ReportGridFontStyles.Bold);
                     reportGrid.NextColumn();
                     reportGrid.MergeCells(ciTopRow, startingCol, 1, 2);
                 }
@@ -225,7 +225,7 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
                 // method. Rows appear in the dictionary's enumeration order.
                 foreach (var kv in utilityReportInfo.UnanchoredIndividualUtilities)
                 {
-                    if (kv.Key.scalingMethod == scalingMethod)
+                    if (kv.Key.Item1 == scalingMethod)
                     {
                         var (_, id) = kv.Key;
                         var (fit, utilities) = kv.Value;
@@ -252,7 +252,7 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
 
                 foreach (var kv in utilityReportInfo.AnchoredIndividualUtilities)
                 {
-                    if (kv.Key.scalingMethod == scalingMethod)
+                    if (kv.Key.Item1 == scalingMethod)
                     {
                         var (_, id) = kv.Key;
                         var (fit, utilities) = kv.Value;
@@ -267,37 +267,37 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
 
             // Must be called before any tab is added. FinishedWriting closes it after the last
             // tab.
-            reportGrid.BeginWriting(wrapText: false);
+            reportGrid.BeginWriting();
 
             // Only anchored studies get the extra "Probability vs Anchor" scaling.
             if (utilityReportInfo.ContainsAnchor)
             {
-                WriteAnchoredTab(tabLabel: "Probability", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.Probability);
-                WriteAnchoredTab(tabLabel: "Probability vs Anchor", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ProportionOfAnchorProbability);
-                WriteAnchoredTab(tabLabel: "Interval", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.Interval);
-                WriteAnchoredTab(tabLabel: "Raw", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.Raw);
+                WriteAnchoredTab(tabLabel: "Probability", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled);
+                WriteAnchoredTab(tabLabel: "Probability vs Anchor", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ProbabilityOfChoiceVersusAnchor);
+                WriteAnchoredTab(tabLabel: "Interval", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval);
+                WriteAnchoredTab(tabLabel: "Raw", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw);
 
                 if (utilityReportInfo.IncludeIndividualUtilities)
                 {
-                    WriteAnchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Probability)", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.Probability);
+                    WriteAnchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Probability)", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled);
                     // Label is shorter than its siblings. "Individual Utils (Prob vs Anchor)"
                     // would be 33 characters.
-                    WriteAnchoredIndividualUtilitiesTab(tabLabel: "Indiv Utils (Prob vs Anchor)", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ProportionOfAnchorProbability);
-                    WriteAnchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Interval)", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.Interval);
-                    WriteAnchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Raw)", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.Raw);
+                    WriteAnchoredIndividualUtilitiesTab(tabLabel: "Indiv Utils (Prob vs Anchor)", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ProbabilityOfChoiceVersusAnchor);
+                    WriteAnchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Interval)", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval);
+                    WriteAnchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Raw)", scalingMethod: MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw);
                 }
             }
             else
             {
-                WriteUnanchoredTab(tabLabel: "Probability", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.Probability);
-                WriteUnanchoredTab(tabLabel: "Interval", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.Interval);
-                WriteUnanchoredTab(tabLabel: "Raw", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.Raw);
+                WriteUnanchoredTab(tabLabel: "Probability", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled);
+                WriteUnanchoredTab(tabLabel: "Interval", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval);
+                WriteUnanchoredTab(tabLabel: "Raw", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw);
 
                 if (utilityReportInfo.IncludeIndividualUtilities)
                 {
-                    WriteUnanchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Probability)", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.Probability);
-                    WriteUnanchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Interval)", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.Interval);
-                    WriteUnanchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Raw)", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.Raw);
+                    WriteUnanchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Probability)", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled);
+                    WriteUnanchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Interval)", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval);
+                    WriteUnanchoredIndividualUtilitiesTab(tabLabel: "Individual Utils (Raw)", scalingMethod: MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw);
                 }
             }
 

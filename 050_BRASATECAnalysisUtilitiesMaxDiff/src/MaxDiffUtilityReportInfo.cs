@@ -36,6 +36,37 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
         public IReadOnlyDictionary<(MaxDiffAnchoredUtilityScalingMethod, string RespondentId), (double Fit, IList<double> Values)> AnchoredIndividualUtilities => _anchoredIndividualUtilities;
 
         /// <summary>
+        /// Without a segmentation provider all respondents form the one Total segment; without a
+        /// weighting provider each respondent takes the weight of its utility record. With an
+        /// anchor the utilities hold one more value than the items, labelled "Anchor".
+        /// </summary>
+        public MaxDiffUtilityReportInfo(
+            IList<string> itemLabels,
+            int itemsPerTask,
+            IMaxDiffUtilityProvider utilityProvider,
+            ISegmentationProvider segmentationProvider = null,
+            IRespondentWeightingProvider respondentWeightingProvider = null)
+        {
+            _utilityProvider = utilityProvider;
+            _segmentationProvider = segmentationProvider ?? new DefaultSegmentProvider();
+            _respondentWeightingProvider = respondentWeightingProvider ?? new UtilityRunRespondentWeighting();
+            _unanchoredMethods = (MaxDiffUnanchoredUtilityScalingMethod[])Enum.GetValues(typeof(MaxDiffUnanchoredUtilityScalingMethod));
+            _anchoredMethods = (MaxDiffAnchoredUtilityScalingMethod[])Enum.GetValues(typeof(MaxDiffAnchoredUtilityScalingMethod));
+            _unanchoredIndividualUtilities = new Dictionary<(MaxDiffUnanchoredUtilityScalingMethod, string), (double, IList<double>)>();
+            _anchoredIndividualUtilities = new Dictionary<(MaxDiffAnchoredUtilityScalingMethod, string), (double, IList<double>)>();
+
+            ContainsAnchor = utilityProvider.ContainsAnchor;
+            ItemLabelsIncludingAnchor = new List<string>(itemLabels);
+            if (ContainsAnchor)
+            {
+                ItemLabelsIncludingAnchor.Add("Anchor");
+            }
+            ItemCount = ItemLabelsIncludingAnchor.Count;
+            ItemsPerTask = itemsPerTask;
+            SegmentLabels = _segmentationProvider.GetSegmentLabelsAsync().GetAwaiter().GetResult();
+        }
+
+        /// <summary>
         /// Runs synchronously by blocking on each async provider call, one respondent at a time;
         /// calling it again replaces the segment summaries but keeps and overwrites earlier
         /// individual utilities.
@@ -78,14 +109,14 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
                                 utilities = MaxDiffAnchoredUtilityRescaleMethods.ToZeroAnchoredRaw(utilityRecord.Utilities, ItemCount);
                                 break;
                             case MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval:
-                                // This rescaler returns a result object, so only its Utilities are
-                                // taken.
-                                utilities = MaxDiffAnchoredUtilityRescaleMethods.ToZeroAnchoredInterval(utilityRecord.Utilities, ItemCount).Utilities;
+                                // This rescaler also returns its scale, so only the rescaled values
+                                // are taken.
+                                utilities = MaxDiffAnchoredUtilityRescaleMethods.ToZeroAnchoredInterval(utilityRecord.Utilities, ItemCount).rescaled;
                                 break;
-                            case MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredProbabilityScaled:
+                            case MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled:
                                 utilities = MaxDiffAnchoredUtilityRescaleMethods.ToProbabilityScaled(utilityRecord.Utilities, ItemCount, ItemsPerTask);
                                 break;
-                            case MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredProbability:
+                            case MaxDiffAnchoredUtilityScalingMethod.ProbabilityOfChoiceVersusAnchor:
                                 utilities = MaxDiffAnchoredUtilityRescaleMethods.ToProbabilityVersusAnchor(utilityRecord.Utilities, ItemCount, ItemsPerTask);
                                 break;                
                             default:
@@ -127,7 +158,7 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
                             case MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval:
                                 utilities = MaxDiffUnanchoredUtilityRescaleMethods.ToZeroCenteredInterval(utilityRecord.Utilities, ItemCount);
                                 break;
-                            case MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredProbabilityScaled:
+                            case MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled:
                                 utilities = MaxDiffUnanchoredUtilityRescaleMethods.ToProbabilityScaled(utilityRecord.Utilities, ItemCount, ItemsPerTask);
                                 break;
                             default:

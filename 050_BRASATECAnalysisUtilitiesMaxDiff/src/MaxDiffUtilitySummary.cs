@@ -139,7 +139,7 @@ namespace BRASATEC.Analysis.Utilities.MaxDiff.UtilityReport
 
         public IEnumerable<ConfidenceInterval> GetConfidenceIntervals(
             ConfidenceIntervalPercentage confidenceIntervalPercentage,
-            CriticalValueTable criticalValueTable,
+            CriticalValueTable criticalValueTable = CriticalValueTable.Normal,
             double minValue = double.MinValue,
             double maxValue = double.MaxValue)
         {

@@ -131,11 +131,11 @@ namespace BRASATEC.Analysis.MaxDiff.LegacyHb
 				estimationSummary.AppendLine("Skip factor for draws used           {0,8}", _settings.SkipDraws);
 				estimationSummary.AppendLine("Total iterations                     {0,8}", result.TotalIterations);
 				estimationSummary.AppendLine("Number of respondents                {0,8}", _dataProvider.RespondentCount);
-				if (_dataProvider.AnchorMethod == MaxDiffAnchorMethod.BinaryAnchor || _dataProvider.AnchorMethod == MaxDiffAnchorMethod.DualResponseAndBinaryAnchor)
+				if (_dataProvider.AnchorMethod == MaxDiffAnchorMethod.DualResponse || _dataProvider.AnchorMethod == MaxDiffAnchorMethod.Both)
 				{
 					estimationSummary.AppendLine("Data contains dual response anchoring");
 				}
-				if (_dataProvider.AnchorMethod == MaxDiffAnchorMethod.DirectBinary || _dataProvider.AnchorMethod == MaxDiffAnchorMethod.DualResponseAndBinaryAnchor)
+				if (_dataProvider.AnchorMethod == MaxDiffAnchorMethod.DirectBinary || _dataProvider.AnchorMethod == MaxDiffAnchorMethod.Both)
 				{
 					estimationSummary.AppendLine("Data contains direct binary anchoring");
 				}
@@ -227,7 +227,7 @@ namespace BRASATEC.Analysis.MaxDiff.LegacyHb
 
 						if (iIteration % _settings.SkipGraph == 0)
 						{
-							if (_settings.GraphData == GraphData.PosteriorEstimates)  // options are "from the revised Prior" and "Posterior Estimates"
+							if (_settings.GraphData == GraphData.PopulationAverages)
 							{
 								progress.AddGraphUtilities(iIteration, _meanConstrainedBetas.ZeroCenter().ToArray(), _meanConstrainedBetas.ZeroCenter().ToArray());
 							}
@@ -309,12 +309,12 @@ namespace BRASATEC.Analysis.MaxDiff.LegacyHb
 			}
 			catch (Exception ex)
 			{
-				result.Status = OperationResultStatus.Error;
+				result.Status = OperationResultStatus.Failure;
 				result.Message = "Error: " + ex.Message;
 				if (progress != null)
 				{
 					progress.SetStatusMessage(result.Message, 0);
-					progress.Finished(OperationResultStatus.Error);
+					progress.Finished(OperationResultStatus.Failure);
 				}
 			}
 			return result;
@@ -726,7 +726,7 @@ namespace BRASATEC.Analysis.MaxDiff.LegacyHb
 				await _missingItemInfo.GetMissingItemsAsync(id);
 
 			// If there are are no unavailable items, no need to do replacement.
-			if (!missingItems.Any(kv => kv.Value == MaxDiffItemMissingReason.Unavailable))
+			if (!missingItems.Any(kv => kv.Value == MaxDiffItemMissingReason.MissingUnavailable))
 			{
 				return utilities;
 			}
@@ -735,7 +735,7 @@ namespace BRASATEC.Analysis.MaxDiff.LegacyHb
 			var withZeroCenter = utilities.Select(u => u - lastUtil).ToArray();
 			foreach (int key in missingItems.Keys)
 			{
-				if (missingItems[key] == MaxDiffItemMissingReason.Unavailable)
+				if (missingItems[key] == MaxDiffItemMissingReason.MissingUnavailable)
 				{
 					withZeroCenter[key] = _missingUnavailableUtility;
 				}
@@ -790,7 +790,7 @@ namespace BRASATEC.Analysis.MaxDiff.LegacyHb
 			_cumBeta.GetAverage(_respondentIdToIndex[id], ref fit, ref utilities, ref zAlpha);
 			double[] zeroCenter = _indexHelper.Expand(utilities);
 
-			if (_missingReasons.Contains(MaxDiffItemMissingReason.Unavailable))
+			if (_missingReasons.Contains(MaxDiffItemMissingReason.MissingUnavailable))
 			{
 				zeroCenter = await ReplaceUnavailableValuesAsync(id, zeroCenter);
 			}

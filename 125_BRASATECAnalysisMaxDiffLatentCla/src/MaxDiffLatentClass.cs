@@ -331,24 +331,24 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
             catch (AggregateException ae)
             {
                 var errorList = ae.InnerExceptions.Select(x => x.Message).Distinct().ToList();
-                result.Status = OperationResultStatus.Error;
+                result.Status = OperationResultStatus.Failure;
                 result.Message = string.Join("\n", errorList.ToArray());
                 Trace.WriteLine(result.Message);
             }
             catch (OutOfMemoryException e)
             {
                 Trace.WriteLine(e.Message + "\n" + e.StackTrace);
-                result.Status = OperationResultStatus.Error;
+                result.Status = OperationResultStatus.Failure;
                 result.Message = e.Message;
             }
             catch (OperationCanceledException)
             {
-                result.Status = OperationResultStatus.Cancelled;
+                result.Status = OperationResultStatus.Canceled;
             }
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.Message + "\n" + ex.StackTrace);
-                result.Status = OperationResultStatus.Error;
+                result.Status = OperationResultStatus.Failure;
                 result.Message = ex.Message;
             }
             finally
@@ -722,7 +722,7 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
                         if (task.Items[i] < _variableCount)  // don't include anchor
                             design[i][task.Items[i]] = designCode;
                     }
-                    var yHat = design.ComputeYHat(workingUtilities);
+                    var yHat = AnalysisFunctions.ComputeYHat(design, workingUtilities);
                     // Probability-weighted mean design row. Subtracting it centres each row before
                     // the outer products are accumulated.
                     var rowMeans = yHat.Multiply(design);
@@ -799,14 +799,14 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
             // Blocks on the async lookup because this is called from synchronous accessors.
             var missing = _missingItemInfo.GetMissingItemsAsync(id).GetAwaiter().GetResult();
 
-            if (!missing.Any(kv => kv.Value == MaxDiffItemMissingReason.Unavailable))  // no need to substitute
+            if (!missing.Any(kv => kv.Value == MaxDiffItemMissingReason.MissingUnavailable))  // no need to substitute
                 return utilities;
 
             var thres = utilities.Last();
             var response = utilities.Select(u => u - thres).ToArray();
             foreach (var index in missing.Keys)
             {
-                if (missing[index] == MaxDiffItemMissingReason.Unavailable)
+                if (missing[index] == MaxDiffItemMissingReason.MissingUnavailable)
                     response[index] = _missingUnavailableUtility;
             }
 
@@ -874,7 +874,7 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
                 for (var i = 0; i < parms; i++)
                     utilities[i] += r.Solutions[g][i] * probabilities[g];
 
-            if (_missingReasons.Contains(MaxDiffItemMissingReason.Unavailable))
+            if (_missingReasons.Contains(MaxDiffItemMissingReason.MissingUnavailable))
             {
                 utilities = ReplaceUnavailableValues(id, utilities);
             }

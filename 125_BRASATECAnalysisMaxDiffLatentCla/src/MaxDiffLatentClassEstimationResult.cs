@@ -8,10 +8,10 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
     public class MaxDiffLatentClassEstimationResult : OperationResult<IMaxDiffLatentClassResults>
     {
         /// <summary>
-        /// Starts Undefined with null message and results until estimation sets them.
+        /// Starts as Success with null message and results; estimation sets them.
         /// </summary>
         public MaxDiffLatentClassEstimationResult()
-            : base(OperationResultStatus.Undefined, (string)null, (IMaxDiffLatentClassResults)null)
+            : base(OperationResultStatus.Success, (string)null, (IMaxDiffLatentClassResults)null)
         {
         }
     }

@@ -199,7 +199,7 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
                 }
                 reportGrid.LineFeed(2);
 
-                if (results.AnchorMethod == MaxDiffAnchorMethod.Unanchored)
+                if (results.AnchorMethod == MaxDiffAnchorMethod.None)
                 {
                     // Each row is one segment's utility vector. The same array is refilled for the
                     // second scaling after the first table is written, which is safe only because
@@ -366,7 +366,7 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
                 reportGrid.BeginWriting();
             }
             reportGrid.AddTab("Scores");
-            if (results.AnchorMethod == MaxDiffAnchorMethod.Unanchored)
+            if (results.AnchorMethod == MaxDiffAnchorMethod.None)
             {
                 reportGrid.Write("Zero-Centered Interval Scores", fontStyles: ReportGridFontStyles.Underline);
                 reportGrid.LineFeed();
@@ -482,7 +482,7 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
             reportGrid.Write("Score", alignment: ReportGridAlignment.Center, cellStyles: ReportGridCellStyles.Border, fontStyles: ReportGridFontStyles.Underline);
             reportGrid.Write("Std Error", alignment: ReportGridAlignment.Center, cellStyles: ReportGridCellStyles.Border, fontStyles: ReportGridFontStyles.Underline);
             reportGrid.LineFeed();
-            if (results.AnchorMethod == MaxDiffAnchorMethod.Unanchored)
+            if (results.AnchorMethod == MaxDiffAnchorMethod.None)
             {
                 for (int i = 0; i < ssInfo.Solutions[0].Length; i++)
                 {
@@ -683,7 +683,7 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
             reportGrid.Write(title, fontStyles: ReportGridFontStyles.Underline);
             reportGrid.LineFeed();
             List<string> itemNames = results.ItemLabels.ToList();
-            if (results.AnchorMethod != MaxDiffAnchorMethod.Unanchored)
+            if (results.AnchorMethod != MaxDiffAnchorMethod.None)
             {
                 itemNames.Add("Anchor");
             }
@@ -712,7 +712,7 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
             reportGrid.Write(title, fontStyles: ReportGridFontStyles.Underline);
             reportGrid.LineFeed();
             List<string> itemNames = results.ItemLabels.ToList();
-            if (results.AnchorMethod != MaxDiffAnchorMethod.Unanchored)
+            if (results.AnchorMethod != MaxDiffAnchorMethod.None)
             {
                 itemNames.Add("Anchor");
             }

@@ -7,13 +7,7 @@ namespace BRASATEC.Analysis.MaxDiff.LegacyHb.Abstractions
     /// Outcome of MaxDiff hierarchical Bayes estimation; success or failure comes from
     /// OperationResult.
     /// </summary>
-    public class MaxDiffHbEstimationResult: OperationResult
+    public partial class MaxDiffHbEstimationResult: OperationResult
     {
-        public MaxDiffHbEstimationResult()
-        {
-            
-        }
-
-       
     }
 }

@@ -5,7 +5,7 @@ namespace BRASATEC.Analysis.MaxDiff.LegacyHb.Abstractions
     /// <summary>
     /// Result of an estimation run, adding nothing to OperationResult.
     /// </summary>
-    public class MaxDiffHbEstimationResult : OperationResult
+    public partial class MaxDiffHbEstimationResult : OperationResult
     {
         public MaxDiffHbEstimationResult() { }
     }

@@ -44,10 +44,10 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Reporting
             // Seeding these four keys lets AddRespondent use ++ and lets the report read each
             // count without a lookup check.
             _dualAnchorCounts[MaxDiffDualAnchorResponse.Missing] = 0;
-            _dualAnchorCounts[MaxDiffDualAnchorResponse.Dual_Others] = 0;
-            _dualAnchorCounts[MaxDiffDualAnchorResponse.Dual_Some_Not] = 0;
-            _dualAnchorCounts[MaxDiffDualAnchorResponse.Dual_Nothing] = 0;
-            // One row per item with three columns laid out Missing, Yes, No, as noted in
+            _dualAnchorCounts[MaxDiffDualAnchorResponse.AllAreImportant] = 0;
+            _dualAnchorCounts[MaxDiffDualAnchorResponse.SomeAreImportant] = 0;
+            _dualAnchorCounts[MaxDiffDualAnchorResponse.NoneAreImportant] = 0;
+            // One row per item with three columns laid out Unknown, GreaterThan, LessThan, as noted in
             // AddRespondent.
             _binaryAnchorCounts = MatrixExtensions.AllocateMatrix<int>(itemCount, 3);
             _itemSeenCounts = new double[itemCount];
@@ -103,8 +103,8 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Reporting
 
                 // If the dual-response anchor was used, then also add
                 // it to the dual-anchor tally shown in the report.
-                if (_anchorMethod == MaxDiffAnchorMethod.IndirectDual ||
-                    _anchorMethod == MaxDiffAnchorMethod.BothTogether)
+                if (_anchorMethod == MaxDiffAnchorMethod.DualResponse ||
+                    _anchorMethod == MaxDiffAnchorMethod.Both)
                 {
                     // The indexer throws KeyNotFoundException for any anchor response other than
                     // the four keys seeded in the constructor.
@@ -121,7 +121,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Reporting
             }
 
             if (_anchorMethod == MaxDiffAnchorMethod.DirectBinary ||
-                _anchorMethod == MaxDiffAnchorMethod.BothTogether)
+                _anchorMethod == MaxDiffAnchorMethod.Both)
             {
                 for (int i = 0; i < _itemCount; i++)
                 {
@@ -129,17 +129,17 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Reporting
                     // than the three listed leaves the item's row unchanged.
                     switch (resp.ItemAnchorResponses[i])
                     {
-                        // M=0, Y=1, N=2
+                        // Unknown=0, GreaterThan=1, LessThan=2
 
-                        case MaxDiffBinaryAnchorResponse.Missing:
+                        case MaxDiffBinaryAnchorResponse.Unknown:
                             _binaryAnchorCounts[i][0]++;
                             break;
 
-                        case MaxDiffBinaryAnchorResponse.Yes:
+                        case MaxDiffBinaryAnchorResponse.GreaterThan:
                             _binaryAnchorCounts[i][1]++;
                             break;
 
-                        case MaxDiffBinaryAnchorResponse.No:
+                        case MaxDiffBinaryAnchorResponse.LessThan:
                             _binaryAnchorCounts[i][2]++;
                             break;
                     }
@@ -243,8 +243,8 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Reporting
                 reportGrid.LineFeed();
             }
 
-            if (_anchorMethod == MaxDiffAnchorMethod.IndirectDual ||
-                _anchorMethod == MaxDiffAnchorMethod.BothTogether)
+            if (_anchorMethod == MaxDiffAnchorMethod.DualResponse ||
+                _anchorMethod == MaxDiffAnchorMethod.Both)
             {
                 reportGrid.Write("Anchored Scaling (Dual-Response Indirect Method) Responses", ReportGridContentType.Auto, null, ReportGridAlignment.Left, ReportGridCellStyles.Header, null, ReportGridFontStyles.Bold);
                 reportGrid.MergeCells(reportGrid.Row, 0, 1, 2);
@@ -254,28 +254,28 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Reporting
                 // When a text map is supplied, it must hold every key read here or the indexer
                 // throws. The built-in labels are used only when the map is null.
                 string anchorMessage = (dualAnchorText != null) ?
-                        dualAnchorText[MaxDiffDualAnchorResponse.Dual_Others] :
+                        dualAnchorText[MaxDiffDualAnchorResponse.AllAreImportant] :
                         "All are important";
 
                 reportGrid.Write(anchorMessage, ReportGridContentType.Auto, null, ReportGridAlignment.Left, ReportGridCellStyles.Label, null, ReportGridFontStyles.Regular);
-                reportGrid.Write(_dualAnchorCounts[MaxDiffDualAnchorResponse.Dual_Others], ReportGridContentType.Auto, null, ReportGridAlignment.Right, ReportGridCellStyles.None, null, ReportGridFontStyles.Regular);
+                reportGrid.Write(_dualAnchorCounts[MaxDiffDualAnchorResponse.AllAreImportant], ReportGridContentType.Auto, null, ReportGridAlignment.Right, ReportGridCellStyles.None, null, ReportGridFontStyles.Regular);
                 reportGrid.LineFeed();
 
 
                 anchorMessage = (dualAnchorText != null) ?
-                        dualAnchorText[MaxDiffDualAnchorResponse.Dual_Some_Not] :
+                        dualAnchorText[MaxDiffDualAnchorResponse.SomeAreImportant] :
                         "Some are important";
 
                 reportGrid.Write(anchorMessage, ReportGridContentType.Auto, null, ReportGridAlignment.Left, ReportGridCellStyles.Label, null, ReportGridFontStyles.Regular);
-                reportGrid.Write(_dualAnchorCounts[MaxDiffDualAnchorResponse.Dual_Some_Not], ReportGridContentType.Auto, null, ReportGridAlignment.Right, ReportGridCellStyles.None, null, ReportGridFontStyles.Regular);
+                reportGrid.Write(_dualAnchorCounts[MaxDiffDualAnchorResponse.SomeAreImportant], ReportGridContentType.Auto, null, ReportGridAlignment.Right, ReportGridCellStyles.None, null, ReportGridFontStyles.Regular);
                 reportGrid.LineFeed();
 
                 anchorMessage = (dualAnchorText != null) ?
-                        dualAnchorText[MaxDiffDualAnchorResponse.Dual_Nothing] :
+                        dualAnchorText[MaxDiffDualAnchorResponse.NoneAreImportant] :
                         "None are important";
 
                 reportGrid.Write(anchorMessage, ReportGridContentType.Auto, null, ReportGridAlignment.Left, ReportGridCellStyles.Label, null, ReportGridFontStyles.Regular);
-                reportGrid.Write(_dualAnchorCounts[MaxDiffDualAnchorResponse.Dual_Nothing], ReportGridContentType.Auto, null, ReportGridAlignment.Right, ReportGridCellStyles.None, null, ReportGridFontStyles.Regular);
+                reportGrid.Write(_dualAnchorCounts[MaxDiffDualAnchorResponse.NoneAreImportant], ReportGridContentType.Auto, null, ReportGridAlignment.Right, ReportGridCellStyles.None, null, ReportGridFontStyles.Regular);
                 reportGrid.LineFeed();
 
                 // The Missing row appears only when some task had no dual answer, while the other
@@ -294,7 +294,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Reporting
             }
 
             if (_anchorMethod == MaxDiffAnchorMethod.DirectBinary ||
-                _anchorMethod == MaxDiffAnchorMethod.BothTogether)
+                _anchorMethod == MaxDiffAnchorMethod.Both)
             {
                 reportGrid.Write("Anchored Scaling (Direct Binary Approach) Responses (percent greater than anchor)",
                     ReportGridContentType.Auto, null, ReportGridAlignment.Left, ReportGridCellStyles.Header, null, ReportGridFontStyles.Bold);

@@ -67,9 +67,10 @@ namespace BRASATEC.Files.Writers.MaxDiff.Csv
             var row = new List<string>();
             row.AddRange(new[] { "ID", "Task", "Concept" });
 
-            // With an anchor item the last label gets no column, so the header matches a design
-            // matrix with one fewer item column. With 5 labels only the first 4 become columns.
-            if (AnchorMethod == MaxDiffAnchorMethod.AnchorItem)
+            // Without an anchor the last item is the reference and gets no column, so the header
+            // matches a design matrix with one fewer item column. With 5 labels only the first 4
+            // become columns.
+            if (AnchorMethod == MaxDiffAnchorMethod.None)
             {
                 for (var item = 0; item < itemLabels.Count - 1; ++item)
                     row.Add(itemLabels[item]);

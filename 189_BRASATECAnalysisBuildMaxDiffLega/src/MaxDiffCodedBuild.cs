@@ -77,21 +77,21 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
             {
                 // Only dual-style anchoring reads the per-task anchor answer; every other method
                 // codes the plain best/worst choices.
-                if (this.AnchorMethod == MaxDiffAnchorMethod.Dual || this.AnchorMethod == MaxDiffAnchorMethod.HybridDual)
+                if (this.AnchorMethod == MaxDiffAnchorMethod.DualResponse || this.AnchorMethod == MaxDiffAnchorMethod.Both)
                 {
                     // An anchor value outside the four listed cases adds no tasks for that set.
                     switch (task.AnchorResponse)
                     {
-                        case MaxDiffDualAnchorResponse.Anchored:
+                        case MaxDiffDualAnchorResponse.Missing:
                             codedTasks.AddRange(this.CodeTask(task));
                             break;
-                        case MaxDiffDualAnchorResponse.AllImportant:
+                        case MaxDiffDualAnchorResponse.AllAreImportant:
                             codedTasks.AddRange(this.CodeTaskAllImportant(task));
                             break;
-                        case MaxDiffDualAnchorResponse.SomeImportant:
+                        case MaxDiffDualAnchorResponse.SomeAreImportant:
                             codedTasks.AddRange(this.CodeTaskSomeImportant(task));
                             break;
-                        case MaxDiffDualAnchorResponse.NoneImportant:
+                        case MaxDiffDualAnchorResponse.NoneAreImportant:
                             codedTasks.AddRange(this.CodeTaskNoneImportant(task));
                             break;
                     }
@@ -104,7 +104,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
 
             // Direct-binary answers are coded once per respondent, after all sets, as one two-row
             // task per item.
-            if (this.AnchorMethod == MaxDiffAnchorMethod.DirectBinary || this.AnchorMethod == MaxDiffAnchorMethod.HybridDual)
+            if (this.AnchorMethod == MaxDiffAnchorMethod.DirectBinary || this.AnchorMethod == MaxDiffAnchorMethod.Both)
             {
                 // Exactly one binary answer per item is required; a null or short array stops
                 // coding for this respondent.
@@ -113,7 +113,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
 
                 for (int i = 0; i < this.ItemCount; ++i)
                 {
-                    if (resp.ItemAnchorResponses[i] != MaxDiffBinaryAnchorResponse.DontCount)
+                    if (resp.ItemAnchorResponses[i] != MaxDiffBinaryAnchorResponse.Unknown)
                     {
                         // Row 0 holds the item and row 1 stays all zeros, acting as the anchor
                         // alternative at utility zero.
@@ -127,9 +127,9 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
                         for (int j = 0; j < this.CodedParameterCount; ++j)
                             ans.X[0][j] = item1[j];
 
-                        // Important picks the item row, and any other counted answer picks the
+                        // GreaterThan picks the item row, and any other counted answer picks the
                         // zero anchor row.
-                        if (resp.ItemAnchorResponses[i] == MaxDiffBinaryAnchorResponse.Important)
+                        if (resp.ItemAnchorResponses[i] == MaxDiffBinaryAnchorResponse.GreaterThan)
                             ans.Y[0] = 1.0;
                         else
                             ans.Y[1] = 1.0;
@@ -142,7 +142,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
             var missingItems = await _missingItemInfo.GetMissingItemsAsync(resp.ID);
             // Missing-item tasks are added only when at least one item of this respondent is
             // missing as Inferior.
-            if (missingItems.Any(kv => kv.Value == MaxDiffItemMissingReason.Inferior))
+            if (missingItems.Any(kv => kv.Value == MaxDiffItemMissingReason.MissingInferior))
             {
                 // Every shown item is coded above the threshold, each Inferior-missing item below
                 // it, and items missing for any other reason add no task.
@@ -150,7 +150,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
                 {
                     if (missingItems.ContainsKey(i))
                     {
-                        if (missingItems[i] == MaxDiffItemMissingReason.Inferior)
+                        if (missingItems[i] == MaxDiffItemMissingReason.MissingInferior)
                             codedTasks.Add(CodeMissingInferiorTask(i));
                     }
                     else
@@ -191,7 +191,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
 
             // A Best of -1 means no best pick was given, so the best task is skipped, as is the
             // worst task on a -1 Worst.
-            if (this.Responses != MaxDiffIncludedResponses.Worst && task.Best != -1)
+            if (this.Responses != MaxDiffIncludedResponses.WorstOnly && task.Best != -1)
             {
                 MaxDiffCodedBuildRespondent.Task ansBest = new MaxDiffCodedBuildRespondent.Task()
                 {
@@ -216,7 +216,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
                 ans.Add(ansBest);
             }
 
-            if (this.Responses != MaxDiffIncludedResponses.Best && task.Worst != -1)
+            if (this.Responses != MaxDiffIncludedResponses.BestOnly && task.Worst != -1)
             {
                 MaxDiffCodedBuildRespondent.Task ansWorst = new MaxDiffCodedBuildRespondent.Task()
                 {
@@ -283,7 +283,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
         {
             List<MaxDiffCodedBuildRespondent.Task> ans = new List<MaxDiffCodedBuildRespondent.Task>();
 
-            if (this.Responses != MaxDiffIncludedResponses.Worst && task.Best != -1)
+            if (this.Responses != MaxDiffIncludedResponses.WorstOnly && task.Best != -1)
             {
                 MaxDiffCodedBuildRespondent.Task ansBest = new MaxDiffCodedBuildRespondent.Task()
                 {
@@ -304,7 +304,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
                 ans.Add(ansBest);
             }
 
-            if (this.Responses != MaxDiffIncludedResponses.Best && task.Worst != -1)
+            if (this.Responses != MaxDiffIncludedResponses.BestOnly && task.Worst != -1)
             {
                 MaxDiffCodedBuildRespondent.Task ansWorst = new MaxDiffCodedBuildRespondent.Task()
                 {

@@ -83,7 +83,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
 
             // The reasons are fetched synchronously, and with null missing data no threshold
             // column is added.
-            if (missingData?.GetUniqueReasonsAsync().GetAwaiter().GetResult().Contains(MaxDiffItemMissingReason.Inferior) == true)
+            if (missingData?.GetUniqueReasonsAsync().GetAwaiter().GetResult().Contains(MaxDiffItemMissingReason.MissingInferior) == true)
                 ++VariableCount;
 
             this.ItemsPerSet = itemsPerSet;

@@ -64,38 +64,38 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
             foreach (var t in resp.Tasks)
             {
                 //down-query the dual anchor tasks, others not affected
-                if (AnchorMethod == MaxDiffAnchorMethod.HierarchicalDualAnchor ||
-                    AnchorMethod == MaxDiffAnchorMethod.SimultaneousDualAnchor)
+                if (AnchorMethod == MaxDiffAnchorMethod.DualResponse ||
+                    AnchorMethod == MaxDiffAnchorMethod.Both)
                 {
-                    // All-more appends a second task with the anchor as worst. All-less appends
-                    // one with the anchor as best. Some-less adds the anchor to the set without
-                    // choosing it. Any other AnchorResponse adds nothing for this task.
+                    // All-important appends a second task with the anchor as worst. None-important
+                    // appends one with the anchor as best. Some-important adds the anchor to the
+                    // set without choosing it. Any other AnchorResponse adds nothing for this task.
                     switch (t.AnchorResponse)
                     {
-                        case MaxDiffDualAnchorResponse.SomeMoreImportantThanAnchor:
+                        case MaxDiffDualAnchorResponse.Missing:
                             tasks.AddRange(new [] { CodeTask(t) });
                             break;
-                        case MaxDiffDualAnchorResponse.AllMoreImportantThanAnchor:
+                        case MaxDiffDualAnchorResponse.AllAreImportant:
                             tasks.AddRange(CodeTaskAllImportant(t));
                             break;
-                        case MaxDiffDualAnchorResponse.SomeLessImportantThanAnchor:
+                        case MaxDiffDualAnchorResponse.SomeAreImportant:
                             tasks.AddRange(new [] { CodeTaskSomeImportant(t) });
                             break;
-                        case MaxDiffDualAnchorResponse.AllLessImportantThanAnchor:
+                        case MaxDiffDualAnchorResponse.NoneAreImportant:
                             tasks.AddRange(CodeTaskNoneImportant(t));
                             break;
                     }//swith (t.AnchorResponse)
-                }//if (AnchorMethod == MaxDiffAnchorMethod.HierarchicalDualAnchor ||
+                }//if (AnchorMethod == MaxDiffAnchorMethod.DualResponse ||
                 else
                 {
                     tasks.AddRange(new[] { CodeTask(t) });
                 }
             }//foreach (var t in resp.Tasks)
 
-            // Adds one two-item task per item against the anchor. A Neither response gives no
+            // Adds one two-item task per item against the anchor. An Unknown response gives no
             // task. This throws when the responses are null or their count is not ItemCount.
-            if (AnchorMethod == MaxDiffAnchorMethod.DirectBinaryAnchor ||
-                AnchorMethod == MaxDiffAnchorMethod.SimultaneousDualAnchor)
+            if (AnchorMethod == MaxDiffAnchorMethod.DirectBinary ||
+                AnchorMethod == MaxDiffAnchorMethod.Both)
             {
                 if (resp.ItemAnchorResponses == null || resp.ItemAnchorResponses.Length != ItemCount)
                 {
@@ -104,7 +104,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
 
                 for (int i = 0; i < ItemCount; i++)
                 {
-                    if (resp.ItemAnchorResponses[i] != MaxDiffBinaryAnchorResponse.Neither)
+                    if (resp.ItemAnchorResponses[i] != MaxDiffBinaryAnchorResponse.Unknown)
                     {
                         var t = new MaxDiffUncodedBuildRespondent.Task
                         {
@@ -113,9 +113,9 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
 
                         t.Items[0] = i;
                         t.Items[1] = _indexHelper.UncodedAnchorIndex;
-                        // Any response other than MoreImportantThanAnchor (Neither is already
+                        // Any response other than GreaterThan (Unknown is already
                         // skipped) makes the anchor the winner.
-                        if (resp.ItemAnchorResponses[i] == MaxDiffBinaryAnchorResponse.MoreImportantThanAnchor)
+                        if (resp.ItemAnchorResponses[i] == MaxDiffBinaryAnchorResponse.GreaterThan)
                         {
                             t.Best = i;
                         }
@@ -132,13 +132,13 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
             // Threshold tasks are added only when at least one item is marked Inferior. Then each
             // unlisted item beats the threshold, each Inferior item loses to it, and items listed
             // for any other reason get no task.
-            if (missingDict.Any(kv => kv.Value == MaxDiffItemMissingReason.Inferior))
+            if (missingDict.Any(kv => kv.Value == MaxDiffItemMissingReason.MissingInferior))
             {
                 foreach (var i in Enumerable.Range(0, ItemCount))
                 {
                     if (missingDict.ContainsKey(i))
                     {
-                        if (missingDict[i] == MaxDiffItemMissingReason.Inferior)
+                        if (missingDict[i] == MaxDiffItemMissingReason.MissingInferior)
                         {
                             tasks.Add(CodeMissingInferiorTask(i));
                         }
@@ -151,7 +151,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
             }
 
             // Drops tasks with neither a best nor a worst, such as a worst-only task under
-            // BestOnlyData. The result can be an empty array, never null.
+            // BestOnly. The result can be an empty array, never null.
             buildRespondent.Tasks = tasks.Where(t => t.Best > -1 || t.Worst > -1).ToArray();
 
             return buildRespondent;
@@ -195,13 +195,13 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
             };
 
             //if best only, set the best item
-            if (Responses != MaxDiffIncludedResponses.WorstOnlyData && task.Best != -1)
+            if (Responses != MaxDiffIncludedResponses.WorstOnly && task.Best != -1)
             {
                 p.Best = task.Best;
             }
 
             //if worst only, set the worst item
-            if (Responses != MaxDiffIncludedResponses.BestOnlyData && task.Worst != -1)
+            if (Responses != MaxDiffIncludedResponses.BestOnly && task.Worst != -1)
             {
                 p.Worst = task.Worst;
             }
@@ -240,13 +240,13 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
             p.Items = items.ToArray();
 
             //if best only, set the best item
-            if (Responses != MaxDiffIncludedResponses.WorstOnlyData && task.Best != -1)
+            if (Responses != MaxDiffIncludedResponses.WorstOnly && task.Best != -1)
             {
                 p.Best = task.Best;
             }
 
             //if worst only, set the worst item
-            if (Responses != MaxDiffIncludedResponses.BestOnlyData && task.Worst != -1)
+            if (Responses != MaxDiffIncludedResponses.BestOnly && task.Worst != -1)
             {
                 p.Worst = task.Worst;
             }

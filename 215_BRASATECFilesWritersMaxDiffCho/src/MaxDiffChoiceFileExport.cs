@@ -114,9 +114,10 @@ namespace BRASATEC.Files.Writers.MaxDiff.Cho
 			// build list of attribute labels
 			IList<string> attributeLabels = new List<string>();
 
-			if (AnchorMethod == MaxDiffAnchorMethod.ModelWithAnchors)
+			if (AnchorMethod == MaxDiffAnchorMethod.None)
 			{
-				// With anchors, the last item label is left out of the label list.
+				// Without anchors the last item is the reference, which has no coded parameter,
+				// so its label is left out of the label list.
 				for (int i = 0; i < itemLabels.Count - 1; i++)
 					attributeLabels.Add(itemLabels[i]);
 			}

@@ -89,10 +89,10 @@ namespace BRASATEC.Analysis.MaxDiff.Core
 
             // Seeding all four keys lets AddRespondent use += and GetDualResponseAnchorCount index
             // without a missing-key error.
-            _dualAnchorCounts[MaxDiffDualAnchorResponse.MoreExpensiveThanAll] = 0;
-            _dualAnchorCounts[MaxDiffDualAnchorResponse.LessExpensiveThanAll] = 0;
-            _dualAnchorCounts[MaxDiffDualAnchorResponse.MorePreciousThanAll] = 0;
-            _dualAnchorCounts[MaxDiffDualAnchorResponse.LessPreciousThanAll] = 0;
+            _dualAnchorCounts[MaxDiffDualAnchorResponse.Missing] = 0;
+            _dualAnchorCounts[MaxDiffDualAnchorResponse.AllAreImportant] = 0;
+            _dualAnchorCounts[MaxDiffDualAnchorResponse.SomeAreImportant] = 0;
+            _dualAnchorCounts[MaxDiffDualAnchorResponse.NoneAreImportant] = 0;
 
             _binaryAnchorCounts = new double[itemCount, 3];
         }
@@ -117,17 +117,17 @@ namespace BRASATEC.Analysis.MaxDiff.Core
             {
                 // -1 marks an unanswered side; that side is skipped, but TotalSets still counts
                 // the task.
-                if (this.Responses != MaxDiffIncludedResponses.Worst && task.Best != -1)
+                if (this.Responses != MaxDiffIncludedResponses.WorstOnly && task.Best != -1)
                 {
                     AddBestSet(task.Items, task.Best, resp.Weight);
                 }
 
-                if (this.Responses != MaxDiffIncludedResponses.Best && task.Worst != -1)
+                if (this.Responses != MaxDiffIncludedResponses.BestOnly && task.Worst != -1)
                 {
                     AddWorstSet(task.Items, task.Worst, resp.Weight);
                 }
 
-                if (AnchorMethod == MaxDiffAnchorMethod.DualReponse || AnchorMethod == MaxDiffAnchorMethod.Hybrid)
+                if (AnchorMethod == MaxDiffAnchorMethod.DualResponse || AnchorMethod == MaxDiffAnchorMethod.Both)
                 {
                     // Throws if the task's anchor response is not one of the four seeded keys.
                     _dualAnchorCounts[task.AnchorResponse] += resp.Weight;
@@ -137,7 +137,7 @@ namespace BRASATEC.Analysis.MaxDiff.Core
             }
 
             // Don't count anchors on "horizontal" tasks, since they are constant.
-            if (AnchorMethod == MaxDiffAnchorMethod.Binary || AnchorMethod == MaxDiffAnchorMethod.Hybrid)
+            if (AnchorMethod == MaxDiffAnchorMethod.DirectBinary || AnchorMethod == MaxDiffAnchorMethod.Both)
             {
                 // Requires ItemAnchorResponses to hold at least ItemCount entries; any other
                 // answer value adds nothing.
@@ -145,13 +145,13 @@ namespace BRASATEC.Analysis.MaxDiff.Core
                 {
                     switch (resp.ItemAnchorResponses[i])
                     {
-                        case MaxDiffBinaryAnchorResponse.MoreExpensive:
+                        case MaxDiffBinaryAnchorResponse.Unknown:
                             _binaryAnchorCounts[i, 0] += resp.Weight;
                             break;
-                        case MaxDiffBinaryAnchorResponse.MorePrecious:
+                        case MaxDiffBinaryAnchorResponse.GreaterThan:
                             _binaryAnchorCounts[i, 1] += resp.Weight;
                             break;
-                        case MaxDiffBinaryAnchorResponse.PriceIsRight:
+                        case MaxDiffBinaryAnchorResponse.LessThan:
                             _binaryAnchorCounts[i, 2] += resp.Weight;
                             break;
                     }
@@ -166,17 +166,17 @@ namespace BRASATEC.Analysis.MaxDiff.Core
 
         private readonly double[,] _binaryAnchorCounts;
         /// <summary>
-        /// Column 0 is MoreExpensive, 1 MorePrecious, 2 PriceIsRight, matching AddRespondent.
+        /// Column 0 is Unknown, 1 GreaterThan, 2 LessThan, matching AddRespondent.
         /// </summary>
         public double GetBinaryAnchorCount(int item, MaxDiffBinaryAnchorResponse response)
         {
             switch (response)
             {
-                case MaxDiffBinaryAnchorResponse.MoreExpensive:
+                case MaxDiffBinaryAnchorResponse.Unknown:
                     return _binaryAnchorCounts[item, 0];
-                case MaxDiffBinaryAnchorResponse.MorePrecious:
+                case MaxDiffBinaryAnchorResponse.GreaterThan:
                     return _binaryAnchorCounts[item, 1];
-                case MaxDiffBinaryAnchorResponse.PriceIsRight:
+                case MaxDiffBinaryAnchorResponse.LessThan:
                     return _binaryAnchorCounts[item, 2];
                 default:
                     throw new Exception("Unknown binary anchor response");

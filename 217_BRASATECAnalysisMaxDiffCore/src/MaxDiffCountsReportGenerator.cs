@@ -16,7 +16,7 @@ namespace BRASATEC.Analysis.MaxDiff.Core
         {
             // Worst columns appear only for BestWorst; Best-only or Worst-only runs show the best
             // columns.
-            var includeWorst = (counts.Responses == Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestWorst);
+            var includeWorst = (counts.Responses == Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestAndWorst);
 
             reportGrid.AddTab("Summary");
 

@@ -23,7 +23,7 @@ namespace BRASATEC.Analysis.MaxDiff.Core
         {
             ItemCount = itemCount;
             AnchorMethod = anchorMethod;
-            HasCodedInferiorThresholdParameter = uniqueMissingItemReasons.Contains(MaxDiffItemMissingReason.ReferToInferiorParameter);
+            HasCodedInferiorThresholdParameter = uniqueMissingItemReasons.Contains(MaxDiffItemMissingReason.MissingInferior);
 
             // One item is left out of coding, so ItemCount items give ItemCount - 1 coded
             // parameters before extras.

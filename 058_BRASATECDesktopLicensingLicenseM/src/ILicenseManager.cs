@@ -4,6 +4,7 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager {
     using System.ComponentModel;
     using System.Threading.Tasks;
     using Abstractions.Models;
+    using License = Abstractions.Models.License;
 
     /// <summary>
     /// Attributes and Levels are only answered by conjoint-style license info. Respondents is only

@@ -28,6 +28,11 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager {
 
         string ContactId { get; }
 
+        /// <summary>
+        /// When the current sign-in runs out (or null when it is not known or nobody is signed in).
+        /// </summary>
+        DateTime? SignInExpiration { get; }
+
         Task<string> GetAccessTokenAsync();
 
         string GetClaimValue(string claimType);

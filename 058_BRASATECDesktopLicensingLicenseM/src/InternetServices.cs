@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Http;
+using PrideNex.Configuration;
 
 namespace BRASATEC.Desktop.Licensing.LicenseManager
 {
@@ -15,9 +16,10 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
         {
             get
             {
-                bool result = CheckAccountConnectivity("https://account.vendor.example",
+                var accountUri = new OpenIdSettings(ConfigFileType.PublicDesktopApp).AuthorityUri;
+                bool result = CheckAccountConnectivity(accountUri,
                     TimeSpan.FromSeconds(10.0));
-                Trace.WriteLine($"{DateTime.Now} - Check visit https://account.vendor.example = {result}.");
+                Trace.WriteLine($"{DateTime.Now} - Check visit {accountUri} = {result}.");
                 return result;
             }
         }
@@ -26,9 +28,10 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
         {
             get
             {
-                bool result = CheckAccountConnectivity("https://licenseapi.vendor.example",
+                var licenseApiUri = new OpenIdSettings(ConfigFileType.PublicDesktopApp).LicenseApiBaseUri;
+                bool result = CheckAccountConnectivity(licenseApiUri,
                     TimeSpan.FromSeconds(10.0));
-                Trace.WriteLine($"{DateTime.Now} - Check visit https://licenseapi.vendor.example = {result}.");
+                Trace.WriteLine($"{DateTime.Now} - Check visit {licenseApiUri} = {result}.");
                 return result;
             }
         }

@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using License = BRASATEC.Desktop.Licensing.Abstractions.Models.License;
 
 namespace BRASATEC.Desktop.Licensing.LicenseManager
 {
@@ -69,7 +70,7 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
                         {
                             // An ID with no matching description throws, which aborts the whole
                             // refresh through the outer catch.
-                            var productCode = license.ProductID.FromDescription<ProductCode>();
+                            var productCode = EnumerationExtensions.FromDescription<ProductCode>(license.ProductID);
                             var licInfo = LicenseInfoFromProductCode(productCode, license);
                             // Size strings are compared exactly; any size other than the two
                             // academic ones is treated as commercial.
@@ -234,6 +235,8 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
         }
 
         public string ContactId => _licensing.ContactId;
+
+        public DateTime? SignInExpiration => _licensing.SignInExpiration;
 
         public Task<string> GetAccessTokenAsync()
         {

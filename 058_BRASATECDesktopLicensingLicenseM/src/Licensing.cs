@@ -12,7 +12,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using IdentityModel.OidcClient;
 using Prism.Events;
-using Sawtooth.Abstractions;
 using PrideNex;
 using PrideNex.Configuration;
 using PrideNex.Extensions;
@@ -120,8 +119,8 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
             try
             {
                 var validation = await ValidateAndPersistAccessTokenAsync().ConfigureAwait(false);
-                if (validation.Result == AccessTokenValidationResult.RevokedOrInvalid ||
-                    validation.Result == AccessTokenValidationResult.NetworkError)
+                if (validation.Result == AccessTokenValidationResult.Invalid ||
+                    validation.Result == AccessTokenValidationResult.Error)
                 {
                     Trace.WriteLine(string.Format("{0} - Could not refresh access token for HubSpot visitor token ({1}); using the persisted token.", DateTime.Now, validation.Result));
                     return PersistedHubSpotVisitorToken;
@@ -166,6 +165,11 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
         public string ContactId
         {
             get { return _userPrincipal.GetContactId(); }
+        }
+
+        public DateTime? SignInExpiration
+        {
+            get { return _userPrincipal.GetRefreshTokenExpiresAt(); }
         }
 
         public async Task SignInAsync(IRequestSignInWindow signInWindow)
@@ -368,15 +372,15 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
             var validation = await ValidateAndPersistAccessTokenAsync().ConfigureAwait(false);
             switch (validation.Result)
             {
-                case AccessTokenValidationResult.ValidOrRefreshed:
-                case AccessTokenValidationResult.StillValid:
+                case AccessTokenValidationResult.Refreshed:
+                case AccessTokenValidationResult.Valid:
                     return _userPrincipal.GetAccessToken();
 
-                case AccessTokenValidationResult.RevokedOrInvalid:
+                case AccessTokenValidationResult.Invalid:
                     Trace.WriteLine($"{DateTime.Now} - The access token could not be refreshed; the user needs to sign in again.");
                     return null;
 
-                case AccessTokenValidationResult.NetworkError:
+                case AccessTokenValidationResult.Error:
                     throw new InvalidOperationException(validation.ErrorMessage);
 
                 default:
@@ -478,7 +482,7 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
         private async Task<AccessTokenValidationInfo> ValidateAndPersistAccessTokenAsync()
         {
             var validationInfo = await _desktopClient.ValidateAccessTokenAsync(_userPrincipal.Claims).ConfigureAwait(false);
-            if (validationInfo.Result == AccessTokenValidationResult.ValidOrRefreshed && validationInfo.RefreshedClaims != null)
+            if (validationInfo.Result == AccessTokenValidationResult.Refreshed && validationInfo.RefreshedClaims != null)
             {
                 SignInSuccessSaveUserInfo(validationInfo.RefreshedClaims);
             }
@@ -494,14 +498,14 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
             var validationInfo = await ValidateAndPersistAccessTokenAsync().ConfigureAwait(false);
             switch (validationInfo.Result)
             {
-                case AccessTokenValidationResult.ValidOrRefreshed:
-                case AccessTokenValidationResult.StillValid:
+                case AccessTokenValidationResult.Refreshed:
+                case AccessTokenValidationResult.Valid:
                     return new LicenseApiClient(_openIdSettings, _userPrincipal.GetAccessToken());
 
-                case AccessTokenValidationResult.RevokedOrInvalid:
+                case AccessTokenValidationResult.Invalid:
                     throw invalidToken;
 
-                case AccessTokenValidationResult.NetworkError:
+                case AccessTokenValidationResult.Error:
                     // This message prefix from token validation is shown with a hint about the
                     // system clock.
                     if (validationInfo.ErrorMessage.StartsWith("Error validating token response"))

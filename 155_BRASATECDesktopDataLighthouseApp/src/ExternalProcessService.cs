@@ -20,7 +20,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Application.Core
             }
             catch
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The default browser could not be opened. Please open a browser and visit this address: " + url, LighthouseApplication.ApplicationName, UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The default browser could not be opened. Please open a browser and visit this address: " + url, LighthouseApplication.ApplicationName, UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
         }
 
@@ -36,7 +36,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Application.Core
             }
             catch (Exception e)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Could not open the file '" + fileName + "': " + e.Message, LighthouseApplication.ApplicationName, UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Could not open the file '" + fileName + "': " + e.Message, LighthouseApplication.ApplicationName, UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
         }
 
@@ -52,7 +52,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Application.Core
             }
             catch (Exception e)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Could not open the folder '" + folder + "': " + e.Message, LighthouseApplication.ApplicationName, UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Could not open the folder '" + folder + "': " + e.Message, LighthouseApplication.ApplicationName, UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
         }
     }

@@ -1,5 +1,4 @@
 using BRASATEC.Desktop.Data.Lighthouse.Repository.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Repository.Extensions;
 
 namespace BRASATEC.Desktop.Data.Lighthouse.Repository.AnalysisRuns
 {

@@ -1,7 +1,6 @@
 namespace BRASATEC.Desktop.Data.Lighthouse.Repository.AnalysisRuns
 {
     using BRASATEC.Desktop.Data.Lighthouse.Repository.Abstractions;
-    using BRASATEC.Desktop.Data.Lighthouse.Repository.Extensions;
 
     public static class AnalysisRepositoryVersion200
     {

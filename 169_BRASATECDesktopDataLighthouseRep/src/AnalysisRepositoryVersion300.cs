@@ -1,7 +1,6 @@
 namespace BRASATEC.Desktop.Data.Lighthouse.Repository.AnalysisRuns
 {
     using BRASATEC.Desktop.Data.Lighthouse.Repository.Abstractions;
-    using BRASATEC.Desktop.Data.Lighthouse.Repository.Extensions;
 
     /// <summary>
     /// Adds the MaxDiff export option to the runs table, using the same check then ALTER pattern as

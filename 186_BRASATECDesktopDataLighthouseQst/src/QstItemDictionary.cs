@@ -9,7 +9,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.QstItem.Core
     /// A string-keyed hash whose keys can be swapped for disguised names; entries are written in
     /// the dictionary's enumeration order.
     /// </summary>
-    public class QstItemDictionary : Dictionary<string, IQstItem>, IQstItem
+    public class QstItemDictionary : Dictionary<string, IQstItem>, IQstItemList
     {
         private readonly string _qstType;
         private readonly bool _obfuscateKeys;

@@ -8,7 +8,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.QstItem.Core
     /// <summary>
     /// A blessed hash assigned to a named target, whose global lookup name can be disguised.
     /// </summary>
-    public class QstNamedItemDictionary : Dictionary<string, IQstItem>, IQstItem
+    public class QstNamedItemDictionary : Dictionary<string, IQstItem>, IQstItemList
     {
         const string NameToBeObd = "::GlobalQuestNameLookup";
         private readonly string _qstType;

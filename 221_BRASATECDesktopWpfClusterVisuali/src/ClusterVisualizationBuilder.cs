@@ -2,6 +2,7 @@ using OxyPlot;
 using OxyPlot.Annotations;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using BRASATEC.Analysis.Cluster.Core;
 using BRASATEC.Analysis.Cluster.Hierarchical;
 using System;
 using System.Collections.Generic;

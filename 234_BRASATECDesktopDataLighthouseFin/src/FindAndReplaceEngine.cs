@@ -188,10 +188,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Core
 				}
 
 				_foundMatch = true;
-				return FindResult.FoundMatch;
+				return FindResult.Success;
 			}
 
-			var result = _foundMatch ? FindResult.NoMoreMatches : FindResult.DidNotFindMatch;
+			var result = _foundMatch ? FindResult.Looped : FindResult.NoMatches;
 
 			// The next call starts a fresh search from the current caret, after the end-of-search
 			// result.

@@ -52,7 +52,7 @@ public class LocalDesignController : ControllerBase
         MaxDiffExerciseInfo exerciseInfo = new()
         {
             IncludedItems = createModel.ExerciseProperties.IncludedItems,
-            ItemOrder = createModel.ExerciseProperties.UseNaturalOrder ? MaxDiffItemOrder.Natural : MaxDiffItemOrder.Randomized,
+            ItemOrder = createModel.ExerciseProperties.UseNaturalOrder ? MaxDiffItemOrder.Natural : MaxDiffItemOrder.Random,
             ItemsPerSet = createModel.ExerciseProperties.ItemsPerSet,
             SetCount = createModel.ExerciseProperties.SetCount,
             Prohibitions = createModel.ExerciseProperties.Prohibitions?.Select(p => new MaxDiffDesignProhibition()

@@ -228,9 +228,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Project.Core.Security
             }
             
             return nonCompliances.Count > 1
-                       ? new OperationResult(OperationResultStatus.Failed, "The " + descriptionPrefix + " '" + password + "' does not meet requirements.")
+                       ? new OperationResult(OperationResultStatus.Failure, "The " + descriptionPrefix + " '" + password + "' does not meet requirements.")
                        : nonCompliances.Count == 1
-                           ? new OperationResult(OperationResultStatus.Failed, nonCompliances[0] )
+                           ? new OperationResult(OperationResultStatus.Failure, nonCompliances[0] )
                            : new OperationResult(OperationResultStatus.Success, null);
         }
 

@@ -685,6 +685,73 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
         }
 
         // -----------------------------------------------------------------
+        // 6. Bush orthogonal array
+        private static class BushOrthogonalArray
+        {
+            /// <summary>
+            /// Bush construction of an orthogonal array of strength t over GF(q): one row per
+            /// polynomial of degree below t (q^t rows), one column per field element holding the
+            /// polynomial's value there, and a last column (when columnCount is q+1) holding the
+            /// leading coefficient.
+            /// </summary>
+            public static int[,] CreateBush(int q, int columnCount, int strength)
+            {
+                if (columnCount < 1 || columnCount > q + 1)
+                {
+                    throw new ArgumentOutOfRangeException(nameof(columnCount));
+                }
+
+                int p = 2;
+                while (q % p != 0)
+                {
+                    p++;
+                }
+                int m = 0;
+                for (int r = q; r > 1; r /= p)
+                {
+                    m++;
+                }
+                var field = new FiniteField(p, m);
+
+                int rowCount = 1;
+                for (int i = 0; i < strength; i++)
+                {
+                    rowCount *= q;
+                }
+
+                var design = new int[rowCount, columnCount];
+                var coefficients = new int[strength];
+                for (int row = 0; row < rowCount; row++)
+                {
+                    // The row number's base-q digits are the coefficients, lowest first.
+                    for (int i = 0, rest = row; i < strength; i++, rest /= q)
+                    {
+                        coefficients[i] = rest % q;
+                    }
+
+                    for (int col = 0; col < columnCount; col++)
+                    {
+                        if (col == q)
+                        {
+                            design[row, col] = coefficients[strength - 1];
+                            continue;
+                        }
+
+                        // Horner's rule in GF(q), with the column number as the field element.
+                        int value = 0;
+                        for (int i = strength - 1; i >= 0; i--)
+                        {
+                            value = field.Add(field.Mul(value, col), coefficients[i]);
+                        }
+                        design[row, col] = value;
+                    }
+                }
+
+                return design;
+            }
+        }
+
+        // -----------------------------------------------------------------
         // 7. Generate multiple distinct column-permuted designs
         internal static IList<int[,]> PermuteCoa(this int[,] design, int count)
         {

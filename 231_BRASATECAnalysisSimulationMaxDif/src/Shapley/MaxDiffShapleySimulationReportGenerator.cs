@@ -2,10 +2,10 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
 {
     using System.Drawing;
     using System.Linq;
-    using Analysis.Simulation.MaxDiff.Abstractions;
-    using Analysis.Segmentation;
-    using Extensions.Core;
-    using Shared.ReportGrid.Abstractions;
+    using BRASATEC.Analysis.Simulation.MaxDiff.Abstractions;
+    using BRASATEC.Analysis.Segmentation;
+    using BRASATEC.Extensions.Core;
+    using BRASATEC.Shared.ReportGrid.Abstractions;
 
     /// <summary>
     /// Provides a report generator for Shapley rule simulations.

@@ -6,6 +6,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
+    using BRASATEC.Analysis.Mathematics;
     using BRASATEC.Analysis.Mathematics.Statistics;
     using BRASATEC.Analysis.Segmentation;
     using BRASATEC.Analysis.Simulation.MaxDiff.Abstractions;
@@ -70,16 +71,16 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
                 if (scenario.IncludedItems == null || scenario.IncludedItems.Count < 1) throw new Exception("Number of items included in the Simulator run must be greater than zero.");
 
                 // Generate results
-                var result = new MaxDiffSimulationResult(BRASATEC.Shared.OperationResult.OperationResultStatus.Success, messages: _segmentLabels);
+                var result = new MaxDiffSimulationResult(BRASATEC.Shared.OperationResult.OperationResultStatus.Success, segmentLabels: _segmentLabels);
 
                 // The reach method is rebuilt on every run, and all respondents are added to it
                 // during Initialize, so it must exist before Initialize is called.
                 _reachMethod = scenario.SimulationMethod switch
                 {
-                    MaxDiffSimulationMethod.WeightedByProbability => new WeightedByProbabilityReachMethod(_exerciseInfo.ItemsPerTask, _utilityProvider.ContainsAnchor),
-                    MaxDiffSimulationMethod.FirstChoice => new FirstChoiceReachMethod(),
-                    MaxDiffSimulationMethod.Threshold => new ThresholdReachMethod(_exerciseInfo.ItemsPerTask, scenario.ShapleySettings.ThresholdValue, _utilityProvider.ContainsAnchor),
-                    MaxDiffSimulationMethod.ThresholdWithPostTransform => new WeightedByProbabilityReachMethod(_exerciseInfo.ItemsPerTask, _utilityProvider.ContainsAnchor, scenario.ShapleySettings.PostThresholdingValue),
+                    MaxDiffSimulationMethod.ShapleyWeightedByProbability => new WeightedByProbabilityReachMethod(_exerciseInfo.ItemsPerTask, _utilityProvider.ContainsAnchor),
+                    MaxDiffSimulationMethod.ShapleyFirstChoice => new FirstChoiceReachMethod(),
+                    MaxDiffSimulationMethod.ShapleyThreshold => new ThresholdReachMethod(_exerciseInfo.ItemsPerTask, scenario.ShapleySettings.ThresholdValue, _utilityProvider.ContainsAnchor),
+                    MaxDiffSimulationMethod.ShapleyWeightedByProbabilityPostThreshold => new WeightedByProbabilityReachMethod(_exerciseInfo.ItemsPerTask, _utilityProvider.ContainsAnchor, scenario.ShapleySettings.PostThresholdingValue),
                     _ => throw new NotSupportedException()
                 };
 
@@ -205,7 +206,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
             catch (Exception e)
             {
                 System.Diagnostics.Trace.WriteLine(e.Message + "\n" + e.StackTrace);
-                return new MaxDiffSimulationResult(BRASATEC.Shared.OperationResult.OperationResultStatus.Error, message: e.Message);
+                return new MaxDiffSimulationResult(BRASATEC.Shared.OperationResult.OperationResultStatus.Failure, e.Message);
             }
         }
 

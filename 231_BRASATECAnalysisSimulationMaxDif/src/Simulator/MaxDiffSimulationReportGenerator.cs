@@ -38,7 +38,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Simulator
 
             // This is the default when no setting is given. It also applies when
             // AdditionalSettings is null, because the null-conditional falls through to false.
-            var ciPercentage = ConfidenceIntervalPercentage.P95;
+            var ciPercentage = ConfidenceIntervalPercentage.NinetyFive;
             string ciPercentageLabel = null;
             if (exerciseInfo.AdditionalSettings?.TryGetValue("ConfidenceInterval", out ciPercentageLabel) ?? false)
             {

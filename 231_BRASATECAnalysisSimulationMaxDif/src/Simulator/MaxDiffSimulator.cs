@@ -68,7 +68,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Simulator
                 // flag is true.
                 var segmentBuckets = new MaxDiffSimulationShareInfo[segmentLabels.Count];
                 for (var s = 0; s < segmentLabels.Count; s++)
-                    segmentBuckets[s] = new MaxDiffSimulationShareInfo(scenario.IncludedItems.Count, demarginalize: true);
+                    segmentBuckets[s] = new MaxDiffSimulationShareInfo(scenario.IncludedItems.Count);
 
                 // Get resondent ids
                 var respondentIds = (await _utilityProvider.GetRespondentIdsAsync(cancellationToken).ConfigureAwait(continueOnCapturedContext: false)).AsArray();
@@ -178,7 +178,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Simulator
                 // the message.
                 Trace.WriteLine(ex.Message + "\n" + ex.StackTrace);
 
-                return new MaxDiffSimulationResult(BRASATEC.Shared.OperationResult.OperationResultStatus.Error, ex.Message);
+                return new MaxDiffSimulationResult(BRASATEC.Shared.OperationResult.OperationResultStatus.Failure, ex.Message);
             }
         }
     }

@@ -225,7 +225,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                 // FirstChoice gets one reach column per portfolio. Every other method gets a reach
                 // and frequency pair, so the header loop and the row loop must stay in step with
                 // this branch.
-                if (scenario.SimulationMethod == MaxDiffSimulationMethod.FirstChoice)
+                if (scenario.SimulationMethod == MaxDiffSimulationMethod.TurfFirstChoice)
                 {
                     reportGrid.Write("Respondent", cellStyle: ReportGridCellStyles.Underline | ReportGridCellStyles.Border,
                         fontStyle: ReportGridFontStyles.Bold);

@@ -84,14 +84,14 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
 
                 // TURF needs utilities per respondent; aggregate MNL gives everyone the same
                 // values, so the run is refused rather than warned about.
-                if (_utilityProvider.UtilityType == UtilityType.AggregateMNL)
+                if (_utilityProvider.UtilityType == UtilityType.Aggregate)
                 {
                     throw new Exception("TURF simulation cannot be run with aggregate utilities. Please use a utility run with individual respondent utilities.");
                 }
 
                 var simulationResult = new MaxDiffSimulationResult(OperationResultStatus.Success, null, _segmentLabels);
 
-                if (_utilityProvider.UtilityType == UtilityType.LatentClassMNL)
+                if (_utilityProvider.UtilityType == UtilityType.Segments)
                 {
                     simulationResult.AddWarning("Warning: The utility provider is providing Latent Class utilities. The TURF results will be based on these segment-level utilities and may not reflect the preferences of individual respondents within each segment.");
                 }
@@ -99,20 +99,20 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                 // Choose the reach method
                 switch (scenario.SimulationMethod)
                 {
-                    case MaxDiffSimulationMethod.ShareOfChoice:
+                    case MaxDiffSimulationMethod.TurfWeightedByProbability:
                         // A null post-thresholding value gives plain probability weighting;
-                        // TurfThresholdShare below passes the configured value into the same
+                        // TurfWeightedByProbabilityPostThreshold below passes the configured value into the same
                         // class.
                         _reachMethod = new WeightedByProbabilityReachMethod(_exerciseInfo.ItemsPerTask, _utilityProvider.ContainsAnchor, null);
                         break;
-                    case MaxDiffSimulationMethod.FirstChoice:
+                    case MaxDiffSimulationMethod.TurfFirstChoice:
                         _reachMethod = new FirstChoiceReachMethod();
                         break;
                     case MaxDiffSimulationMethod.TurfThreshold:
                         _reachMethod = new ThresholdReachMethod(_exerciseInfo.ItemsPerTask,
                             scenario.TurfSettings.ThresholdValue, _utilityProvider.ContainsAnchor);
                         break;
-                    case MaxDiffSimulationMethod.TurfThresholdShare:
+                    case MaxDiffSimulationMethod.TurfWeightedByProbabilityPostThreshold:
                         _reachMethod = new WeightedByProbabilityReachMethod(_exerciseInfo.ItemsPerTask, _utilityProvider.ContainsAnchor,
                             scenario.TurfSettings.PostThresholdingValue);
                         break;

@@ -1,0 +1,149 @@
+// Stand-in for ActiproSoftware.SyntaxEditor (WinForms): a real text editor control built on
+// RichTextBox, with the editor view, selection and key command links its callers use.
+using System;
+using System.Windows.Forms;
+using ActiproSoftware.WinUICore.Commands;
+
+
+namespace ActiproSoftware.SyntaxEditor
+{
+    public enum DocumentModificationType
+    {
+        Custom,
+        Typing,
+        KeyLike,
+        Action,
+        Paste,
+        Delete,
+        Replace,
+    }
+
+    [Flags]
+    public enum DocumentModificationOptions
+    {
+        None = 0,
+        SelectInsertedText = 1,
+        RetainSelection = 2,
+    }
+
+    /// <summary>
+    /// The editor: a rich text box whose key command links run before the box handles a key.
+    /// Ctrl+U makes the selection lower case, as in the real editor.
+    /// </summary>
+    public class SyntaxEditor : RichTextBox
+    {
+        public SyntaxEditor()
+        {
+            AcceptsTab = true;
+            WordWrap = false;
+            DetectUrls = false;
+            SelectedView = new EditorView(this);
+            CommandLinks.Add(new CommandLink(new WinUICore.Input.KeyBinding(WinUICore.Input.ModifierKeys.Control, Keys.U), () => SelectedView.ReplaceSelectedText(DocumentModificationType.Action, SelectedView.SelectedText.ToLowerInvariant(), DocumentModificationOptions.SelectInsertedText)));
+            CommandLinks.Add(new CommandLink(new WinUICore.Input.KeyBinding(WinUICore.Input.ModifierKeys.Control | WinUICore.Input.ModifierKeys.Shift, Keys.U), () => SelectedView.ReplaceSelectedText(DocumentModificationType.Action, SelectedView.SelectedText.ToUpperInvariant(), DocumentModificationOptions.SelectInsertedText)));
+        }
+
+        public CommandLinkCollection CommandLinks { get; } = new CommandLinkCollection();
+
+        public EditorView SelectedView { get; }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            foreach (var link in CommandLinks)
+            {
+                if (link.KeyBinding.Matches(keyData))
+                {
+                    link.Command?.Invoke();
+                    return true;
+                }
+            }
+
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+    }
+
+    /// <summary>
+    /// The view of the editor's text: its selection and the edits made at it.
+    /// </summary>
+    public class EditorView
+    {
+        private readonly SyntaxEditor _editor;
+
+        internal EditorView(SyntaxEditor editor)
+        {
+            _editor = editor;
+            Selection = new Selection(editor);
+        }
+
+        public Selection Selection { get; }
+
+        public string SelectedText => _editor.SelectedText;
+
+        /// <summary>
+        /// Puts the texts before and after the selection; the selection stays on the text it held.
+        /// </summary>
+        public bool InsertSurroundingText(string textBefore, string textAfter)
+        {
+            return InsertSurroundingText(DocumentModificationType.Typing, textBefore, textAfter, true);
+        }
+
+        public bool InsertSurroundingText(DocumentModificationType type, string textBefore, string textAfter)
+        {
+            return InsertSurroundingText(type, textBefore, textAfter, true);
+        }
+
+        /// <summary>
+        /// Puts the texts before and after the selection. With retainSelection the selection stays
+        /// on the text it held; otherwise the caret is put after that text.
+        /// </summary>
+        public bool InsertSurroundingText(DocumentModificationType type, string textBefore, string textAfter, bool retainSelection)
+        {
+            int start = _editor.SelectionStart;
+            string selected = _editor.SelectedText;
+            _editor.SelectedText = textBefore + selected + textAfter;
+            if (retainSelection)
+            {
+                _editor.Select(start + textBefore.Length, selected.Length);
+            }
+            else
+            {
+                _editor.Select(start + textBefore.Length + selected.Length, 0);
+            }
+
+            return true;
+        }
+
+        public bool ReplaceSelectedText(DocumentModificationType type, string text, DocumentModificationOptions options)
+        {
+            int start = _editor.SelectionStart;
+            _editor.SelectedText = text;
+            if ((options & DocumentModificationOptions.SelectInsertedText) != 0)
+            {
+                _editor.Select(start, text.Length);
+            }
+
+            return true;
+        }
+
+        public void ScrollToCaret() => _editor.ScrollToCaret();
+    }
+
+    public class Selection
+    {
+        private readonly SyntaxEditor _editor;
+
+        internal Selection(SyntaxEditor editor)
+        {
+            _editor = editor;
+        }
+
+        public bool IsZeroLength => _editor.SelectionLength == 0;
+
+        public int FirstOffset => _editor.SelectionStart;
+
+        public int LastOffset => _editor.SelectionStart + _editor.SelectionLength;
+
+        public int Length => _editor.SelectionLength;
+
+        public void SelectRange(int offset, int length) => _editor.Select(offset, length);
+    }
+}

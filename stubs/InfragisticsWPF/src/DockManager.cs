@@ -1,0 +1,135 @@
+// Stand-in for Infragistics.Windows.DockManager: plain WPF elements (dock manager, document host,
+// content panes) that hold their panes; there is no docking.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Markup;
+
+namespace Infragistics.Windows.DockManager
+{
+    public enum PaneNavigationOrder
+    {
+        ActivationOrder,
+        VisibleOrder,
+    }
+
+    public class ContentPane : ContentControl
+    {
+        public static readonly DependencyProperty HeaderProperty =
+            DependencyProperty.Register(nameof(Header), typeof(object), typeof(ContentPane));
+
+        public object Header
+        {
+            get => GetValue(HeaderProperty);
+            set => SetValue(HeaderProperty, value);
+        }
+
+        internal XamDockManager DockManager { get; set; }
+
+        /// <summary>
+        /// Makes the pane the active document of its dock manager.
+        /// </summary>
+        public bool Activate()
+        {
+            DockManager?.SetActivePane(this);
+            return DockManager != null;
+        }
+    }
+
+    public class TabGroupPane : ItemsControl
+    {
+    }
+
+    [ContentProperty(nameof(Panes))]
+    public class DocumentContentHost : Control
+    {
+        public static readonly RoutedEvent ActiveDocumentChangedEvent =
+            EventManager.RegisterRoutedEvent(nameof(ActiveDocumentChanged), RoutingStrategy.Bubble,
+                typeof(RoutedPropertyChangedEventHandler<ContentPane>), typeof(DocumentContentHost));
+
+        public ObservableCollection<object> Panes { get; } = new ObservableCollection<object>();
+
+        public event RoutedPropertyChangedEventHandler<ContentPane> ActiveDocumentChanged
+        {
+            add => AddHandler(ActiveDocumentChangedEvent, value);
+            remove => RemoveHandler(ActiveDocumentChangedEvent, value);
+        }
+
+        internal void RaiseActiveDocumentChanged(ContentPane oldPane, ContentPane newPane)
+        {
+            RaiseEvent(new RoutedPropertyChangedEventArgs<ContentPane>(oldPane, newPane, ActiveDocumentChangedEvent));
+        }
+    }
+
+    /// <summary>
+    /// Holds its document host and the content panes added to it, and which one is active.
+    /// </summary>
+    public class XamDockManager : ContentControl
+    {
+        private readonly List<ContentPane> _panes = new List<ContentPane>();
+
+        public ContentPane ActivePane { get; private set; }
+
+        public void AddPane(ContentPane pane)
+        {
+            pane.DockManager = this;
+            _panes.Add(pane);
+        }
+
+        public IEnumerable<ContentPane> GetPanes(PaneNavigationOrder order) => _panes.ToList();
+
+        internal void SetActivePane(ContentPane pane)
+        {
+            var old = ActivePane;
+            ActivePane = pane;
+            (Content as DocumentContentHost)?.RaiseActiveDocumentChanged(old, pane);
+        }
+
+        internal void CloseActivePane()
+        {
+            if (ActivePane == null)
+            {
+                return;
+            }
+
+            var closed = ActivePane;
+            _panes.Remove(closed);
+            SetActivePane(_panes.LastOrDefault());
+            closed.DockManager = null;
+        }
+    }
+
+    public static class DockManagerCommands
+    {
+        public static readonly RoutedCommand CloseActiveDocument = new RoutedCommand(nameof(CloseActiveDocument), typeof(DockManagerCommands));
+
+        static DockManagerCommands()
+        {
+            CommandManager.RegisterClassCommandBinding(typeof(XamDockManager),
+                new CommandBinding(CloseActiveDocument, (s, e) => ((XamDockManager)s).CloseActivePane()));
+        }
+    }
+}
+
+namespace Infragistics.Windows.DockManager.Resources
+{
+    using System.Collections.Concurrent;
+
+    /// <summary>
+    /// Holds the texts the dock manager shows in place of its own.
+    /// </summary>
+    public static class Customizer
+    {
+        private static readonly ConcurrentDictionary<string, string> _strings = new ConcurrentDictionary<string, string>();
+
+        public static void SetCustomizedString(string name, string value) => _strings[name] = value;
+
+        public static string GetCustomizedString(string name) => _strings.TryGetValue(name, out var value) ? value : null;
+
+        public static void ResetCustomizedStrings() => _strings.Clear();
+    }
+}

@@ -4,7 +4,7 @@ using BRASATEC.Desktop.Application.Abstractions;
 namespace BRASATEC.Desktop.Console.EventLogCreator
 {
     /// <summary>
-    /// Console utility for creating and managing the Event Log "Valletec Software".
+    /// Console utility for creating and managing the Event Log named by EventLogManager.LogName.
     /// </summary>
     class Program
     {
@@ -125,7 +125,7 @@ namespace BRASATEC.Desktop.Console.EventLogCreator
                     System.Console.WriteLine($"Event log configured: {isConfigured}");
                     if (isConfigured)
                     {
-                        System.Console.WriteLine($"Source '{sourceName}' is properly configured in log 'Valletec Software'");
+                        System.Console.WriteLine($"Source '{sourceName}' is properly configured in log '{EventLogManager.LogName}'");
                     }
                     break;
 

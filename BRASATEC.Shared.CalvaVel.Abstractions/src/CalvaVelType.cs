@@ -134,6 +134,11 @@ namespace BRASATEC.Shared.CalvaVel.Abstractions
         number,
         other,
         text,
-        texttype
+        texttype,
+        String2Float,
+        String2Int,
+        String2DateTime,
+        Float2String,
+        Boolean2String
     }
 }

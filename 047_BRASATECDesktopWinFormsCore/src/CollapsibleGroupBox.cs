@@ -167,7 +167,7 @@ namespace BRASATEC.Desktop.WinForms.Core
 
         private void InitializeComponent()
         {
-            System.Resources.ComponentResourceManager resources = new System.Resources.ComponentResourceManager(typeof(CollapsibleGroupBox));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CollapsibleGroupBox));
             this.SuspendLayout();
             // 
             // CollapsibleGroupBox

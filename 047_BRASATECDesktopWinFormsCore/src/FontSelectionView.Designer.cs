@@ -1,6 +1,5 @@
 namespace BRASATEC.Desktop.WinForms.Core
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     partial class FontSelectionView
     {
         /// <summary>

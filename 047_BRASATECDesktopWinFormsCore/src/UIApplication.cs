@@ -4,7 +4,6 @@ namespace BRASATEC.Desktop.WinForms.Core
     /// Passes the header check box's new checked state.
     /// </summary>
     public delegate void DataGridViewCheckBoxHeaderCellClickedHandler(bool state);
-    public delegate void HeightChangedHandler(object sender, int numPixels);
     public delegate void SelectedIndicesChangedHandler(object sender, SelectedIndicesChangedEventArgs e);
     public delegate string TextBoxExtenderIsValidHandler(string str);
 }

@@ -64,8 +64,8 @@ namespace BRASATEC.Forms
 			InitializeComponent();
 
 			// The check-box header lets one click tick or clear every row.
-			Forms.Controls.DataGridViewCheckBoxHeaderCell cbHeaderCell = new BRASATEC.Forms.Controls.DataGridViewCheckBoxHeaderCell();
-			cbHeaderCell.OnCheckBoxClicked += new BRASATEC.Forms.Controls.DataGridViewCheckBoxHeaderCellClickedHandler(Header_OnCheckBoxClicked);
+			BRASATEC.Desktop.WinForms.Core.DataGridViewCheckBoxHeaderCell cbHeaderCell = new BRASATEC.Desktop.WinForms.Core.DataGridViewCheckBoxHeaderCell();
+			cbHeaderCell.OnCheckBoxClicked += new BRASATEC.Desktop.WinForms.Core.DataGridViewCheckBoxHeaderCellClickedHandler(Header_OnCheckBoxClicked);
 			gridOptions.Columns[0].HeaderCell = cbHeaderCell;
 		}
 

@@ -298,6 +298,14 @@ namespace BRASATEC.Desktop.WinForms.ReportGrid.FarPoint {
       NextColumn();
     }
 
+    /// <summary>
+    /// One formula over the next arrayLength cells of the row; the cursor moves past them.
+    /// </summary>
+    public void WriteArrayFormula(string formula, int arrayLength) {
+      gridReport.ActiveSheet.SetArrayFormula(Row, Column, 1, arrayLength, formula);
+      NextColumn(arrayLength);
+    }
+
     public void MergeCells(int startRow, int startColumn, int rowCount, int columnCount) {
       gridReport.ActiveSheet.AddSpanCell(startRow, startColumn, rowCount, columnCount);
     }

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
+using BRASATEC.Desktop.WinForms.Core;
 using BRASATEC.Forms.Properties;
 using ContentAlignment = System.Windows.Forms.VisualStyles.ContentAlignment;
 
@@ -527,6 +528,29 @@ namespace BRASATEC.Forms.Controls
                     Invalidate();
                 }
             }
+        }
+
+        /// <summary>
+        /// The indented header layout: radio at the centre plus IndentedHeaderOffset, the text
+        /// ending at its left and the close glyph to its right.
+        /// </summary>
+        [DefaultValue(false)]
+        public bool IndentedHeader
+        {
+            get { return ButtonAlignment == ContentAlignment.Center && HeaderTextAlignment == ContentAlignment.Left; }
+            set
+            {
+                ButtonAlignment = value ? ContentAlignment.Center : ContentAlignment.Left;
+                HeaderTextAlignment = value ? ContentAlignment.Left : ContentAlignment.Right;
+                CloseGlyphAlignment = value ? ContentAlignment.Center : ContentAlignment.Right;
+            }
+        }
+
+        [DefaultValue(100)]
+        public int IndentedHeaderOffset
+        {
+            get { return RadioCenterOffset; }
+            set { RadioCenterOffset = value; }
         }
 
         [DefaultValue(false)]

@@ -1,0 +1,44 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BRASATEC.Desktop.WinForms.Application;
+using BRASATEC.Desktop.WinForms.Data.Cbc;
+using Xunit;
+
+namespace WinForms.Tests
+{
+    public class ConverterTests
+    {
+        [Fact]
+        public void ChoFileIsConvertedToCsv()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            try
+            {
+                // Respondent 11: one task of two concepts with two attributes; concept 2 chosen.
+                var cho = Path.Combine(folder, "data.cho");
+                File.WriteAllLines(cho, new[] { "11 0 2 1 0", "2 1", "1 2", "2 1", "2 7" });
+
+                string report = null;
+                using (var form = new ChoToCSVConverterForm { CurrentCulture = CultureInfo.InvariantCulture })
+                {
+                    form.ReportToUser += text => report = text;
+                    form.Show();
+                    ((FileBrowser)form.Controls.Find("browserCho", true).Single()).FileName = cho;
+                    ((StatusStrip)form.Controls.Find("status", true).Single()).Items["toolStripLabelBegin"].PerformClick();
+                }
+
+                var csv = Path.Combine(folder, "data.csv");
+                Assert.Equal($"The file '{csv}' has been written successfully.", report);
+                Assert.Equal(
+                    new[] { "RespondentNumber,Task,Concept,Attribute1,Attribute2,Response", "11,1,1,1,2,0", "11,1,2,2,1,1" },
+                    File.ReadAllLines(csv));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}

@@ -21,7 +21,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
 
             // ToBuildResp accepts only Integer or None coding, the same two values the build file
             // reader can produce. Any other value is rejected before any work is done.
-            if (!variableCoding.IsOneOf(VariableCodingMethod.Integer, VariableCodingMethod.None))
+            if (!variableCoding.IsOneOf(VariableCodingMethod.CategoricalDummyFirstOmitted, VariableCodingMethod.None))
             {
                 throw new ArgumentException("The variable coding is not valid for ACA");
             }
@@ -213,7 +213,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
             }
 
             //integer coding leaves out the first level of each attribute
-            if (variableCoding == VariableCodingMethod.Integer)
+            if (variableCoding == VariableCodingMethod.CategoricalDummyFirstOmitted)
             {
                 var codedUtilities = new List<double>();
                 levelIndex = 0;

@@ -285,15 +285,15 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
 
                     ushort rankOrderByte = projDataValue.ReadUInt16(currOffset);
                     currOffset += 2;
-                    // An unknown rank order value leaves Ascending.
-                    AttributeRankOrder rankOrd = AttributeRankOrder.Ascending;
+                    // An unknown rank order value leaves BestToWorst (ascending).
+                    AttributeRankOrder rankOrd = AttributeRankOrder.BestToWorst;
                     switch (rankOrderByte)
                     {
                         case 0:
-                            rankOrd = AttributeRankOrder.Ascending;
+                            rankOrd = AttributeRankOrder.BestToWorst;
                             break;
                         case 1:
-                            rankOrd = AttributeRankOrder.Descending;
+                            rankOrd = AttributeRankOrder.WorstToBest;
                             break;
                         case 2:
                             rankOrd = AttributeRankOrder.None;
@@ -313,23 +313,23 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
                             break;
                         case 1:
                             codingMethod = AttributeCodingMethod.Linear;
-                            varType = BRASATEC.Data.Abstractions.VariableType.ContinuousNumeric;
+                            varType = BRASATEC.Data.Abstractions.VariableType.Continuous;
                             break;
                         case 2:
-                            codingMethod = AttributeCodingMethod.Quadratic;
-                            varType = BRASATEC.Data.Abstractions.VariableType.QuadraticNumeric;
+                            codingMethod = AttributeCodingMethod.UserSpecified;
+                            varType = BRASATEC.Data.Abstractions.VariableType.UserSpecifiedContinuous;
                             break;
                         case 3:
-                            codingMethod = AttributeCodingMethod.IntegerCount;
+                            codingMethod = AttributeCodingMethod.LogLinear;
                             varType = BRASATEC.Data.Abstractions.VariableType.Numeric;
                             break;
                         case 4:
-                            codingMethod = AttributeCodingMethod.Directional;
-                            varType = BRASATEC.Data.Abstractions.VariableType.ContinuousNumeric;
+                            codingMethod = AttributeCodingMethod.Piecewise;
+                            varType = BRASATEC.Data.Abstractions.VariableType.Continuous;
                             break;
                         case 5:
-                            codingMethod = AttributeCodingMethod.None;
-                            varType = BRASATEC.Data.Abstractions.VariableType.ContinuousNumeric;
+                            codingMethod = AttributeCodingMethod.Excluded;
+                            varType = BRASATEC.Data.Abstractions.VariableType.Continuous;
                             break;
                     }
 
@@ -384,7 +384,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
                 switch (variableCodingByte)
                 {
                     case 1:
-                        VariableCoding = VariableCodingMethod.Integer;
+                        VariableCoding = VariableCodingMethod.CategoricalDummyFirstOmitted;
                         break;
                     case 2:
                         VariableCoding = VariableCodingMethod.None;

@@ -96,7 +96,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
             {
                 // Any failure, including the skip above, is returned as an error result rather
                 // than thrown, and the build can continue with the next respondent.
-                return new OperationResult(OperationResultStatus.Error, ex.Message);
+                return new OperationResult(OperationResultStatus.Failure, ex.Message);
             }
 
             return new OperationResult();
@@ -135,7 +135,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
             }
             catch (Exception ex)
             {
-                return new OperationResult(OperationResultStatus.Error, ex.Message);
+                return new OperationResult(OperationResultStatus.Failure, ex.Message);
             }
 
             return new OperationResult();
@@ -202,13 +202,13 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
                 switch (_attributeModel[i].RankOrder)
                 {
                     case AttributeRankOrder.None:
+                        _writer.Write((short)2);
+                        break;
+                    case AttributeRankOrder.BestToWorst:
                         _writer.Write((short)0);
                         break;
-                    case AttributeRankOrder.LowestBest:
+                    case AttributeRankOrder.WorstToBest:
                         _writer.Write((short)1);
-                        break;
-                    case AttributeRankOrder.HighestBest:
-                        _writer.Write((short)2);
                         break;
                 }
 
@@ -216,22 +216,22 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
                 // rest of the section.
                 switch (_attributeModel.AttributeCodingMethods[i])
                 {
-                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.PartWorth:
                         _writer.Write((short)0);
                         break;
-                    case AttributeCodingMethod.Logarithmic:
+                    case AttributeCodingMethod.Linear:
                         _writer.Write((short)1);
                         break;
-                    case AttributeCodingMethod.Quadratic:
+                    case AttributeCodingMethod.UserSpecified:
                         _writer.Write((short)2);
                         break;
-                    case AttributeCodingMethod.Continuous:
+                    case AttributeCodingMethod.LogLinear:
                         _writer.Write((short)3);
                         break;
-                    case AttributeCodingMethod.CategoricalNominal:
+                    case AttributeCodingMethod.Piecewise:
                         _writer.Write((short)4);
                         break;
-                    case AttributeCodingMethod.CategoricalOrdinal:
+                    case AttributeCodingMethod.Excluded:
                         _writer.Write((short)5);
                         break;
                 }
@@ -257,10 +257,10 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
 
             switch (_variableCoding)
             {
-                case VariableCodingMethod.Effects:
+                case VariableCodingMethod.CategoricalDummyFirstOmitted:
                     _writer.Write((short)1);
                     break;
-                case VariableCodingMethod.True:
+                case VariableCodingMethod.None:
                     _writer.Write((short)2);
                     break;
                 default:

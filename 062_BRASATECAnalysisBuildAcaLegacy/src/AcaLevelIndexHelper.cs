@@ -26,7 +26,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
 
             // Only effects and true (dummy) coding are supported; any other method fails at
             // construction.
-            if (!_variableCodingMethod.IsOneOf(VariableCodingMethod.Effects, VariableCodingMethod.True))
+            if (!_variableCodingMethod.IsOneOf(VariableCodingMethod.CategoricalDummyFirstOmitted, VariableCodingMethod.None))
             {
                 throw new ArgumentException("The variable coding is not valid for ACA");
             }
@@ -40,7 +40,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
                 {
                     // Under effects coding, every attribute's first level maps to 0 and takes no
                     // model index. Example: with levels 3 and 2, build indices are 0,1,2,0,3.
-                    if (lvlIdx == 0 && _variableCodingMethod == VariableCodingMethod.Effects)
+                    if (lvlIdx == 0 && _variableCodingMethod == VariableCodingMethod.CategoricalDummyFirstOmitted)
                     {
                         _buildIndexMapping[(attrIdx, lvlIdx)] = 0;
                     }
@@ -75,7 +75,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
         public int GetBuildIndex(int attrIdx, int lvlIdx)
         {
             // Under true coding every level gets its own variable: level index plus 1, so 1..N.
-            if (_variableCodingMethod == VariableCodingMethod.True)
+            if (_variableCodingMethod == VariableCodingMethod.None)
             {
                 return GetLevelIndex(attrIdx, lvlIdx) + 1; // don't treat base case as dummy variable
             }

@@ -311,15 +311,15 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyData
             {
                 // The numeric codes 1 to 3 are what the file stores. The names appear only in the
                 // comment line.
-                case AcbcTaskType.BringYourOwn:     taskType = 1;   taskTypeName = "BYO";          break;
-                case AcbcTaskType.Screening:        taskType = 2;   taskTypeName = "Screener";     break;
+                case AcbcTaskType.BYO:     taskType = 1;   taskTypeName = "BYO";          break;
+                case AcbcTaskType.Screener:        taskType = 2;   taskTypeName = "Screener";     break;
                 case AcbcTaskType.Standard:         taskType = 3;   taskTypeName = "Standard";     break;
             }
             WriteComment(String.Format("Task Type: {0} ({1}), NumConcepts: {2}", taskTypeName, taskType, task.Concepts.Length));
             _writer.Write(taskType.ToString());
             // A BYO task line carries only the type code. Screening and standard tasks also carry
             // the number of concepts, and the same number of concept lines follows.
-            if (task.Type == AcbcTaskType.Screening || task.Type == AcbcTaskType.Standard)
+            if (task.Type == AcbcTaskType.Screener || task.Type == AcbcTaskType.Standard)
             {
                 _writer.Write(" ");
                 _writer.Write(task.Concepts.Length.ToString());
@@ -341,7 +341,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyData
                 _writer.WriteLine();
             }
 
-            if (task.Type == AcbcTaskType.Screening)
+            if (task.Type == AcbcTaskType.Screener)
             {
                 WriteComment("Screening task responses per-concept (1=selected, 0=not selected)");
                 // Screening responses are written one per concept, in the same order as the

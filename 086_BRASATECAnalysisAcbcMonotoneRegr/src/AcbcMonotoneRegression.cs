@@ -1,7 +1,8 @@
 using BRASATEC.Analysis.Acbc.MonotoneRegression.Abstractions;
 using BRASATEC.Analysis.Build.Acbc.Legacy;
 using BRASATEC.Analysis.Mathematics.Core.StatisticalDistributions;
-using BRASATEC.Analysis.Utilities.RespondentUtilities;
+using BRASATEC.Analysis.Utilities.RespondentUtilities.Abstractions;
+using BRASATEC.Analysis.Utilities.RespondentUtilities.Core;
 using BRASATEC.Data.Acbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
@@ -59,7 +60,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
                 // Extrapolation runs for the whole study if any attribute uses the Inferior
                 // option.
                 for (int i = 0; i < _numAttributes && !bExtrapolate; i++)
-                    if (_omissions[i] == AcbcOmittedLevelOption.Inferior)
+                    if (_omissions[i] == AcbcOmittedLevelOption.WorstLevelsOmitted)
                         bExtrapolate = true;
 
                 _extrapolateHelpers.UnaccExtrap = new double[_numAttributes];
@@ -99,11 +100,11 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                         switch (codingMethod)
                         {
-                            case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                            case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
                                 
                                 // Do nothing...
                                 break;
-                            case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                            case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
                                 for (int i = 0; i < _numLevels[variableIndex]; i++)
                                     if (_currentRespondent.IncludedLevels[levelIndex + i])
                                         _totalIncludedVariables++;
@@ -329,7 +330,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
             }
             catch (OperationCanceledException)
             {
-                return new OperationResult<AcbcMonotoneRegressionResults>(OperationResultStatus.Cancelled, null, null);
+                return new OperationResult<AcbcMonotoneRegressionResults>(OperationResultStatus.Canceled, null, null);
             }
             catch (OperationResultException ex)
             {
@@ -337,7 +338,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
             }
             catch (Exception ex)
             {
-                return new OperationResult<AcbcMonotoneRegressionResults>(OperationResultStatus.Error, ex.Message, null);
+                return new OperationResult<AcbcMonotoneRegressionResults>(OperationResultStatus.Failure, ex.Message, null);
             }
             finally
             {
@@ -380,7 +381,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
             for (int i = 0; i < _numAttributes; i++)
                 switch (_attributeModel.AttributeCodingMethods[i])
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
                         _numVariables += _numLevels[i];
                         _numExpandedVariables += _numLevels[i];
                         break;
@@ -434,12 +435,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         for (int i = 0; i < _numLevels[variableIndex]; i++)
                             if (_currentRespondent.IncludedLevels[levelIndex + i])
@@ -524,7 +525,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
             // Otherwise this throws OperationResultException, which the per-respondent catch at
             // 208 turns into a warning and zero utilities.
             if ((dCountGood + dCountBad) < _totalIncludedVariables)
-                throw new OperationResultException("There are not enough data to estimate utilities.", OperationResultStatus.Cancelled);
+                throw new OperationResultException("There are not enough data to estimate utilities.", OperationResultStatus.Canceled);
 
             // Theta is the fraction of total absolute (or squared) utility difference that lies on
             // wrongly ordered pairs, from 0 to 1. Lower is better, and 0 means every ranked pair
@@ -607,12 +608,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
                         
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         int nIncludedLevels = 0;
                         double dOneIncludedLevelSum = 0;
@@ -661,12 +662,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         for (int j = 0; j < _numLevels[i]; j++)
                         {
@@ -714,12 +715,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         for (int j = 0; j < _numLevels[i]; j++)
                             adExp[l++] = adBetas[k++];
@@ -789,12 +790,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         bool bAllMissing = true;
                         for (int j = 0; j < _numLevels[i] && bAllMissing; j++)
@@ -849,7 +850,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
         /// </summary>
         private void ExtrapolateInferiorValues(ref double[] adUtilities)
         {
-            if ((_omissions.Where(o => o == AcbcOmittedLevelOption.Inferior).Count() == 0))
+            if ((_omissions.Where(o => o == AcbcOmittedLevelOption.WorstLevelsOmitted).Count() == 0))
                 return;
 
             _extrapolateHelpers.UnaccExtrap.Initialize(0);
@@ -865,12 +866,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         bool bFirstMM = false;
                         for (int l = 0; l < _numLevels[i]; l++)
@@ -993,12 +994,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         bool bAllAttMissing = true;
                         for (int l = 0; l < _numLevels[i] && bAllAttMissing; l++)
@@ -1056,12 +1057,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         // After filling excluded levels, each categorical and summed attribute is
                         // re-centered over all its levels, filled ones included. Doing this before
@@ -1115,12 +1116,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         double dMin = adNew[j];
                         double dMax = adNew[j];
@@ -1220,12 +1221,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         // dMin and dMax are seeded from the first level even if it is excluded, so
                         // an excluded first level's value still takes part in the range.
@@ -1316,7 +1317,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
             double[] adNew = (double[])adUtilities.Clone();
 
             // Returns the copy unchanged when no attribute uses the NotAvailable option.
-            if (_omissions.Count(o => o == AcbcOmittedLevelOption.NotAvailable) == 0)
+            if (_omissions.Count(o => o == AcbcOmittedLevelOption.NotAvailableOmitted) == 0)
                 return adNew;
 
             int j = 0;
@@ -1328,12 +1329,12 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                 switch (codingMethod)
                 {
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Anchored:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
 
                         // Do nothing...
 
                         break;
-                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Categorical:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
 
                         bool bAllAttMissing = true;
                         for (int l = 0; l < _numLevels[i] && bAllAttMissing; l++)

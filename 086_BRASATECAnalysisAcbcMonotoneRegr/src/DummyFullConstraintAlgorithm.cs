@@ -86,7 +86,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
         for (int i = 0; i < _numAttributes; i++)
         {
           _respondentPartWorths[i] = new double[
-                    _model.GetCodedParameterCount(i, VariableCodingMethod.Dummy)];
+                    _model.GetCodedParameterCount(i, VariableCodingMethod.CategoricalDummyFull, false)];
         }
       }
 
@@ -97,14 +97,14 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
       // takes one value, and one with none takes nothing.
       for (int attr = 0; attr < _numAttributes; attr++)
       {
-        if (_model.GetCodedParameterCount(attr, VariableCodingMethod.Dummy) > 1)
+        if (_model.GetCodedParameterCount(attr, VariableCodingMethod.CategoricalDummyFull, false) > 1)
         {
           for (jj = 0; jj < _numLevels[attr]; jj++)
           {
             _respondentPartWorths[attr][jj] = adUtils[ii++];
           }
         }
-        else if (_model.GetCodedParameterCount(attr, VariableCodingMethod.Dummy) != 0)
+        else if (_model.GetCodedParameterCount(attr, VariableCodingMethod.CategoricalDummyFull, false) != 0)
         {
           _respondentPartWorths[attr][0] = adUtils[ii++];
         }
@@ -136,7 +136,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
               break;
             // Only the first part-worth of the attribute is checked, and an offending value is set
             // to zero rather than flipped.
-            case AcbcConstraintType.Threshold:
+            case AcbcConstraintType.LinearZero:
               if (constraint.Comparator == AcbcConstraintComparator.GreaterThan &&
                   _respondentPartWorths[constraint.Attribute][0] < 0.0)
               {
@@ -171,14 +171,14 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
       ii = 0;
       for (int attr = 0; attr < _numAttributes; attr++)
       {
-        if (_model.GetCodedParameterCount(attr, VariableCodingMethod.Dummy) > 1)
+        if (_model.GetCodedParameterCount(attr, VariableCodingMethod.CategoricalDummyFull, false) > 1)
         {
           for (jj = 0; jj < _numLevels[attr]; jj++)
           {
             dOut[ii++] = _respondentPartWorths[attr][jj];
           }
         }
-        else if (_model.GetCodedParameterCount(attr, VariableCodingMethod.Dummy) == 1)
+        else if (_model.GetCodedParameterCount(attr, VariableCodingMethod.CategoricalDummyFull, false) == 1)
         {
           dOut[ii++] = _respondentPartWorths[attr][0];
         }

@@ -73,7 +73,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
             {
                 // Once any respondent has a screener task, this flag stays true for every later
                 // respondent. It adds the None Threshold column to every later row.
-                _bScreenerParameter |= resp.Tasks.Any(t => t.Type == AcbcTaskType.screener);
+                _bScreenerParameter |= resp.Tasks.Any(t => t.Type == AcbcTaskType.Screener);
                 // Once any ID is not an integer, every later respondent is numbered sequentially
                 // (written count + 1) instead of using its own ID.
                 _bAlphaNumericIDs |= !resp.ID.IsInteger();
@@ -90,7 +90,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                     int iNumParams = 0;
                     for (int att = 0; att < _attributeModel.Count; att++)
                     {
-                        if (_attributeModel.AttributeCodingMethods[att] != AttributeCodingMethod.ExcludedFromModel)
+                        if (_attributeModel.AttributeCodingMethods[att] != AttributeCodingMethod.Excluded)
                         {
                             iNumParams++;
                         }
@@ -119,7 +119,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                     {
                         switch (task.Type)
                         {
-                            case AcbcTaskType.BuildYourOwn_Price:
+                            case AcbcTaskType.BYO:
                                 if (_iSummedAttribute != -1)
                                 {
                                     // The range of the rescaled summed attribute is collected over
@@ -133,7 +133,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
 
                                 break;
 
-                            case AcbcTaskType.screener:
+                            case AcbcTaskType.Screener:
                                 if (_iSummedAttribute != -1)
                                 {
                                     for (int cpt = 0; cpt < task.ConceptCount; cpt++)
@@ -147,7 +147,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
 
                                 break;
 
-                            case AcbcTaskType.choice:
+                            case AcbcTaskType.Standard:
                                 if (_iSummedAttribute != -1)
                                 {
                                     for (int cpt = 0; cpt < task.ConceptCount; cpt++)
@@ -174,7 +174,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                     // When the respondent has no build-your-own task, or every non-summed
                     // attribute is excluded from it, the boundary-threshold pair tasks are written
                     // separately. ComputeNumExpandedTasks counts them under the same condition.
-                    if (resp.Tasks.Count(t => t.Type == AcbcTaskType.BuildYourOwn_Price) == 0 || _lstBYOExcludedAtts.Count == nonByoAttributes)
+                    if (resp.Tasks.Count(t => t.Type == AcbcTaskType.BYO) == 0 || _lstBYOExcludedAtts.Count == nonByoAttributes)
                     {
                         this.WriteMissingLevelTasks(resp);
                     }
@@ -421,10 +421,10 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
 
                 switch (taskType)
                 {
-                    case AcbcTaskType.BuildYourOwn_Price:
+                    case AcbcTaskType.BYO:
                         for (int iAtt = 0; iAtt < _attributeModel.Count; iAtt++)
                         {
-                            if (_attributeModel.AttributeCodingMethods[iAtt] != AttributeCodingMethod.ExcludedFromModel &&
+                            if (_attributeModel.AttributeCodingMethods[iAtt] != AttributeCodingMethod.Excluded &&
                                 iAtt != _iSummedAttribute &&
                                 !_lstBYOExcludedAtts.Contains(iAtt) &&
                                 !this.MissingAllLevels(resp.IncludedLevels, iAtt) &&
@@ -435,11 +435,11 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         }
                         break;
 
-                    case AcbcTaskType.screener:
+                    case AcbcTaskType.Screener:
                         iNumTotalTasks += resp.Tasks[iTask].ConceptCount;
                         break;
 
-                    case AcbcTaskType.choice:
+                    case AcbcTaskType.Standard:
                         iNumTotalTasks += resp.Tasks[iTask].Responses.Where(r => r == 1).Count();
                         break;
 
@@ -453,11 +453,11 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
             {
                 nonByoAttributes--;
             }
-            if (resp.Tasks.Count(t => t.Type == AcbcTaskType.BuildYourOwn_Price) == 0 || _lstBYOExcludedAtts.Count == nonByoAttributes)
+            if (resp.Tasks.Count(t => t.Type == AcbcTaskType.BYO) == 0 || _lstBYOExcludedAtts.Count == nonByoAttributes)
             {
                 for (int iAtt = 0; iAtt < _attributeModel.Count; iAtt++)
                 {
-                    if (_attributeModel.AttributeCodingMethods[iAtt] != AttributeCodingMethod.ExcludedFromModel && iAtt != _iSummedAttribute && !this.MissingAllLevels(resp.IncludedLevels, iAtt))
+                    if (_attributeModel.AttributeCodingMethods[iAtt] != AttributeCodingMethod.Excluded && iAtt != _iSummedAttribute && !this.MissingAllLevels(resp.IncludedLevels, iAtt))
                     {
                         iNumTotalTasks += this.NeedsExtraTasksForExcludedLevelUtilities(iAtt) ? _attributeModel[iAtt].Count : 0;
                     }
@@ -479,20 +479,20 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
             {
                 switch (_attributeModel.AttributeCodingMethods[i])
                 {
-                    case AttributeCodingMethod.Effects:
-                    case AttributeCodingMethod.Dummy:
-                    case AttributeCodingMethod.User1:
-                    case AttributeCodingMethod.User2:
-                    case AttributeCodingMethod.ExcludedFromModel:
+                    case AttributeCodingMethod.Piecewise:
+                    case AttributeCodingMethod.PartWorth:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
+                    case AttributeCodingMethod.Excluded:
                         iAttLevelStart += _attributeModel[i].Count;
                         break;
 
-                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.UserSpecified:
                         throw new Exception("This feature is not available.");
                 }
             }
 
-            if (_attributeModel.AttributeCodingMethods[att] == AttributeCodingMethod.ExcludedFromModel)
+            if (_attributeModel.AttributeCodingMethods[att] == AttributeCodingMethod.Excluded)
             {
                 return true;
             }
@@ -512,7 +512,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
         {
             // Only attributes in the model with the Negative omission option get an extra
             // boundary-threshold parameter and the extra pair tasks.
-            return _attributeModel.AttributeCodingMethods[att] != AttributeCodingMethod.ExcludedFromModel && _lstOmissions[att] == AcbcOmittedLevelOption.Negative;
+            return _attributeModel.AttributeCodingMethods[att] != AttributeCodingMethod.Excluded && _lstOmissions[att] == AcbcOmittedLevelOption.LevelsOmitted;
         }
 
         /// <summary>
@@ -566,7 +566,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
             }
             for (int iAtt = 0; iAtt < numAttributes; iAtt++)
             {
-                if (_attributeModel.AttributeCodingMethods[iAtt] == AttributeCodingMethod.ExcludedFromModel)
+                if (_attributeModel.AttributeCodingMethods[iAtt] == AttributeCodingMethod.Excluded)
                 {
                     abUtilityShouldBeWritten[iAtt] = false;
                 }
@@ -612,7 +612,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         {
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                                 {
                                     if (j == iAtt)
                                     {
@@ -645,7 +645,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
 
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                                 {
                                     _writer.Write(" 0");
                                 }
@@ -670,7 +670,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                             _writer.WriteLine("2 1");
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                                 {
                                     _writer.Write(" 0");
                                 }
@@ -681,7 +681,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                             }
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                                 {
                                     if (j == iAtt)
                                     {
@@ -697,7 +697,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
 
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                                 {
                                     if (j == iAtt)
                                     {
@@ -725,7 +725,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                             }
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                                 {
                                     _writer.Write(" 0");
                                 }
@@ -742,7 +742,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                             _writer.WriteLine("2 1");
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                                 {
                                     _writer.Write(" 0");
                                 }
@@ -753,7 +753,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                             }
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                                 {
                                     if (j == iAtt)
                                     {
@@ -769,7 +769,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
 
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                                 {
                                     if (j == iAtt)
                                     {
@@ -797,7 +797,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                             }
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                                 {
                                     _writer.Write(" 0");
                                 }
@@ -817,7 +817,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         {
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                                 {
                                     if (j == iAtt)
                                     {
@@ -845,7 +845,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                             }
                             for (int j = 0; j < numAttributes; j++)
                             {
-                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                                if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                                 {
                                     _writer.Write(" 0");
                                 }
@@ -875,7 +875,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                 _writer.WriteLine("2 1");
                 for (int j = 0; j < numAttributes; j++)
                 {
-                    if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                    if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                     {
                         if (j == _iSummedAttribute)
                         {
@@ -904,7 +904,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
 
                 for (int j = 0; j < numAttributes; j++)
                 {
-                    if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                    if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                     {
                         _writer.Write(" 0");
                     }
@@ -937,7 +937,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
             {
                 for (int j = 0; j < _attributeModel.Count; j++)
                 {
-                    if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                    if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                     {
                         if (j == _iSummedAttribute)
                         {
@@ -989,7 +989,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
             }
             for (int iAtt = 0; iAtt < numAttributes; iAtt++)
             {
-                if (_attributeModel.AttributeCodingMethods[iAtt] == AttributeCodingMethod.ExcludedFromModel)
+                if (_attributeModel.AttributeCodingMethods[iAtt] == AttributeCodingMethod.Excluded)
                 {
                     abExcludedConstraintsShouldBeWritten[iAtt] = false;
                 }
@@ -1014,7 +1014,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         _writer.WriteLine("2 1");
                         for (int j = 0; j < numAttributes; j++)
                         {
-                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                             {
                                 _writer.Write(" 0");
                             }
@@ -1025,7 +1025,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         }
                         for (int j = 0; j < numAttributes; j++)
                         {
-                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                             {
                                 if (j == iAtt)
                                 {
@@ -1041,7 +1041,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         _writer.WriteLine();
                         for (int j = 0; j < numAttributes; j++)
                         {
-                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                             {
                                 if (j == iAtt)
                                 {
@@ -1059,7 +1059,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         }
                         for (int j = 0; j < numAttributes; j++)
                         {
-                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                             {
                                 _writer.Write(" 0");
                             }
@@ -1074,7 +1074,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         _writer.WriteLine("2 1");
                         for (int j = 0; j < numAttributes; j++)
                         {
-                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                             {
                                 _writer.Write(" 0");
                             }
@@ -1085,7 +1085,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         }
                         for (int j = 0; j < numAttributes; j++)
                         {
-                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                             {
                                 if (j == iAtt)
                                 {
@@ -1101,7 +1101,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         _writer.WriteLine();
                         for (int j = 0; j < numAttributes; j++)
                         {
-                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel)
+                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded)
                             {
                                 if (j == iAtt)
                                 {
@@ -1119,7 +1119,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         }
                         for (int j = 0; j < numAttributes; j++)
                         {
-                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.ExcludedFromModel && this.NeedsExtraTasksForExcludedLevelUtilities(j))
+                            if (_attributeModel.AttributeCodingMethods[j] != AttributeCodingMethod.Excluded && this.NeedsExtraTasksForExcludedLevelUtilities(j))
                             {
                                 _writer.Write(" 0");
                             }

@@ -140,7 +140,7 @@ namespace BRASATEC.Analysis.Aca.Ols
             }
             catch (OperationCanceledException)
             {
-                return new OperationResult<AcaOlsResult>(OperationResultStatus.Cancelled, null, null);
+                return new OperationResult<AcaOlsResult>(OperationResultStatus.Canceled, null, null);
             }
             catch (OperationResultException e)
             {
@@ -148,7 +148,7 @@ namespace BRASATEC.Analysis.Aca.Ols
             }
             catch (Exception e)
             {
-                return new OperationResult<AcaOlsResult>(OperationResultStatus.InternalError, e.Message, null);
+                return new OperationResult<AcaOlsResult>(OperationResultStatus.Failure, e.Message, null);
             }
         }
 

@@ -298,7 +298,7 @@ namespace BRASATEC.Analysis.Cva.MonotoneRegression
             {
                 // Cancellation returns a status rather than throwing. Results already computed are
                 // dropped along with the rest.
-                return new OperationResult<CvaMonotoneRegressionResult>(OperationResultStatus.Cancelled, null, null);
+                return new OperationResult<CvaMonotoneRegressionResult>(OperationResultStatus.Canceled, null, null);
             }
             catch (OperationResultException orex)
             {
@@ -306,7 +306,7 @@ namespace BRASATEC.Analysis.Cva.MonotoneRegression
             }
             catch (Exception ex)
             {
-                return new OperationResult<CvaMonotoneRegressionResult>(OperationResultStatus.Error, ex.Message, null);
+                return new OperationResult<CvaMonotoneRegressionResult>(OperationResultStatus.Failure, ex.Message, null);
             }
         }
 
@@ -314,7 +314,7 @@ namespace BRASATEC.Analysis.Cva.MonotoneRegression
         /// <summary>
         /// Gets the type of utilities available through this provider
         /// </summary>
-        public UtilityType UtilityType => UtilityType.Cva;
+        public UtilityType UtilityType => UtilityType.Individual;
 
         /// <summary>
         /// Gets the number of respondents

@@ -174,7 +174,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 							_designEfficiency.ImproveLevelBalance(_attributeTable, _prohibitionsChecker, _random, ref decodedTasks, versionLabel, progress, cancellationToken);
 							cancellationToken.ThrowIfCancellationRequested();
 
-							if (_settings.TaskType == CvaTaskType.Pairwise)
+							if (_settings.TaskType == CvaTaskType.PairwiseComparison)
 							{
 								// For pairwise tasks, we swap around the attributes so that each attribute gets shown on the left and right equally.
 								progress?.Report(double.NaN, "Balancing tasks...", versionLabel);
@@ -273,7 +273,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 			}
 			catch (Exception ex)
 			{
-				return new OperationResult<CvaDesignerResult>(OperationResultStatus.Error, ex.Message, null);
+				return new OperationResult<CvaDesignerResult>(OperationResultStatus.Failure, ex.Message, null);
 			}
 
 			progress?.Report(double.NaN, "Finished");
@@ -478,8 +478,8 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 								{
 									// Picks the most under-shown level in the aggregate that is
 									// also under-shown in this version, so the swap helps both.
-									if (aggBalanceDiffs[levelsByBalance[l]].CompatibilityLessThan(0) &&
-										verBalance.Item2[levelsByBalance[l]].CompatibilityLessThan(0))
+									if (aggBalanceDiffs[levelsByBalance[l]] < 0 &&
+										verBalance.Item2[levelsByBalance[l]] < 0)
 									{
 										minLevel = levelsByBalance[l] - indexHelper[(att, 0)];
 										break;
@@ -494,8 +494,8 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 								{
 									// Picks the most over-shown level that is over-shown both in
 									// the aggregate and in this version.
-									if (aggBalanceDiffs[levelsByBalance[l]].CompatibilityGreaterThan(0) &&
-										verBalance.Item2[levelsByBalance[l]].CompatibilityGreaterThan(0))
+									if (aggBalanceDiffs[levelsByBalance[l]] > 0 &&
+										verBalance.Item2[levelsByBalance[l]] > 0)
 									{
 										maxLevel = levelsByBalance[l] - indexHelper[(att, 0)];
 										break;

@@ -41,7 +41,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 				int conceptCount;
 				IList<ConjointTask> cvaTasks;
 				
-				if( _settings.TaskType == CvaTaskType.SingleProfile )
+				if( _settings.TaskType == CvaTaskType.SingleConcept )
 				{
 					SingleConceptTaskGenerator cvaTaskGen = new SingleConceptTaskGenerator( _attributeTable, _random, _prohibitionsChecker );
 					// Only one task is requested; the pool may come back empty if no combination
@@ -72,11 +72,11 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 			}
 			catch( OperationCanceledException )
 			{
-				return new OperationResult<ConjointTask>( OperationResultStatus.Cancelled, null, null );
+				return new OperationResult<ConjointTask>( OperationResultStatus.Canceled, null, null );
 			}
 			catch( Exception ex )
 			{
-				return new OperationResult<ConjointTask>( OperationResultStatus.Error, ex.Message, null );
+				return new OperationResult<ConjointTask>( OperationResultStatus.Failure, ex.Message, null );
 			}
 
 			return new OperationResult<ConjointTask>( OperationResultStatus.Success, null, cvaTask );

@@ -240,7 +240,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 			{
 				for( int i = 0; i < _attributeTable.Count; i++ )
 				{
-					if( _attributeTable[i].RankOrder == AttributeRankOrder.Descending )
+					if( _attributeTable[i].RankOrder == AttributeRankOrder.WorstToBest )
 					{
 						if( task[ 0 ][ i ] == 0 )
 						{
@@ -251,7 +251,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 							sum++;
 						}
 					}
-					else if( _attributeTable[i].RankOrder == AttributeRankOrder.Ascending )
+					else if( _attributeTable[i].RankOrder == AttributeRankOrder.BestToWorst )
 					{
 						if( task[ 0 ][ i ] == 0 )
 						{
@@ -274,7 +274,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 						return false;
 					}
 
-					if( _attributeTable[i].RankOrder == AttributeRankOrder.Descending )
+					if( _attributeTable[i].RankOrder == AttributeRankOrder.WorstToBest )
 					{
 						if (task[0][i] < task[1][i])
 						{
@@ -285,7 +285,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 							sum++;
 						}
 					}
-					else if( _attributeTable[i].RankOrder == AttributeRankOrder.Ascending )
+					else if( _attributeTable[i].RankOrder == AttributeRankOrder.BestToWorst )
 					{
 						if (task[0][i] > task[1][i])
 						{

@@ -196,7 +196,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
             // The versions must be added and TestDesign run before any efficiency, determinant or
             // frequency is read by the writers below.
             testDesign.AddRange(versions);
-            testDesign.TestDesign();
+            testDesign.TestDesign(null, System.Threading.CancellationToken.None);
 
             reportGrid.BeginWriting(true, "Summary");
 

@@ -212,7 +212,7 @@ internal class DesignEfficiency
 
         // Task type picks the coding: choice-based rows decode to one concept, others to two. This
         // must match how the rows were coded, or decoding fails or yields the wrong shape.
-        if (taskType == CvaTaskType.ChoiceBased)
+        if (taskType == CvaTaskType.SingleConcept)
         {
             task = new ConjointTask(1, _attributeTable.Count);
 

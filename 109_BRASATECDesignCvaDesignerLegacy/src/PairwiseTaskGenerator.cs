@@ -50,7 +50,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
             // If all combinations are requested, every task is enumerated instead of sampled.
             if (poolSize == num)
             {
-                list = this._attributeTable.GeneratePairwiseTasks(this._random, this._prohibitionsChecker).ToList();
+                list = BruteForceTaskGenerator.GeneratePairwiseTasks(this._attributeTable, this._random, this._prohibitionsChecker).ToList();
                 num2 = list.Count;
                 // The enumerator can leave out tasks, so the shortfall is counted as rejections.
                 num3 = poolSize - num2;
@@ -119,7 +119,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                 }
                 // Only accepted tasks update the frequencies, so a rejected attempt does not skew
                 // later balancing.
-                if (this._prohibitionsChecker.IsProhibited(conjointTask, onlyMinimumCheck: true))
+                if (this._prohibitionsChecker.IsProhibited(conjointTask, checkGroups: false))
                 {
                     rejectedCount++;
                     continue;
@@ -219,7 +219,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
         {
             task[0][att] = level1;
             task[1][att] = level2;
-            return this._prohibitionsChecker.IsProhibited(task, onlyMinimumCheck: false);
+            return this._prohibitionsChecker.IsProhibited(task, checkGroups: true);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
             List<ConjointTask> list = new List<ConjointTask>();
             if (poolSize == num)
             {
-                list = this._attributeTable.GenerateSingleConceptTasks(this._random, this._prohibitionsChecker).ToList();
+                list = BruteForceTaskGenerator.GenerateSingleConceptTasks(this._attributeTable, this._random, this._prohibitionsChecker).ToList();
                 num2 = list.Count;
                 num3 = poolSize - num2;
             }
@@ -150,7 +150,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                     int index = this._random.NextInt32(list.Count);
                     conjointTask[0][num5] = list[index];
                 }
-                if (this._prohibitionsChecker.IsProhibited(conjointTask, onlyMinimumCheck: true))
+                if (this._prohibitionsChecker.IsProhibited(conjointTask, checkGroups: false))
                 {
                     rejectedCount++;
                     continue;
@@ -268,7 +268,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
         {
             task[0][att1] = level1;
             task[0][att2] = level2;
-            return this._prohibitionsChecker.IsProhibited(task, onlyMinimumCheck: false);
+            return this._prohibitionsChecker.IsProhibited(task, checkGroups: true);
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
         private bool TestProhibited(ConjointTask task, int att, int level)
         {
             task[0][att] = level;
-            return this._prohibitionsChecker.IsProhibited(task, onlyMinimumCheck: true);
+            return this._prohibitionsChecker.IsProhibited(task, checkGroups: false);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace BRASATEC.Analysis.Acbc.Constraints
                 var attributeLevelCount = attributeModel[attributeIndex].Count;
                 switch (attributeModel.AttributeCodingMethods[attributeIndex])
                 {
-                    case AttributeCodingMethod.CategoricalProhibition:
+                    case AttributeCodingMethod.PartWorth:
                         // Skips attributes whose priors are all equal, since no ordering can be
                         // derived. Missing priors count as values here, so a mix of missing and
                         // equal values still enters the loop.
@@ -96,9 +96,9 @@ namespace BRASATEC.Analysis.Acbc.Constraints
                         priorIndex += attributeLevelCount;
 
                         break;
-                    case AttributeCodingMethod.ContinuousLinear:
-                    case AttributeCodingMethod.NonZeroContinuousLinear:
-                    case AttributeCodingMethod.PiecewiseLinear:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
+                    case AttributeCodingMethod.Piecewise:
                         // For the summed attribute only its first prior is read and compared with
                         // zero; the rest of its priors are still skipped.
                         if (attributeIndex == summedAttribute)
@@ -167,7 +167,7 @@ namespace BRASATEC.Analysis.Acbc.Constraints
                         }
                         break;
                     // These attributes take up prior slots but never produce constraints.
-                    case AttributeCodingMethod.PriceAdjustedUnaryRelativePriceContrast:
+                    case AttributeCodingMethod.UserSpecified:
                         priorIndex += attributeLevelCount;
                         break;
                     default:

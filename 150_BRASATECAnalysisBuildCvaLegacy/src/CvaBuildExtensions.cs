@@ -33,7 +33,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
             // One coder per attribute, in attribute-model order. DummyCodeTask indexes concept
             // columns by the same position, so the model order must match the column order of each
             // task.
-            if (variableCoding == VariableCodingMethod.DummyCoded)
+            if (variableCoding == VariableCodingMethod.CategoricalDummyFirstOmitted)
             {
                 variableCoders = new IVariableCoder[attributeModel.Count];
 
@@ -58,7 +58,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 
                 switch (variableCoding)
                 {
-                    case VariableCodingMethod.DummyCoded:
+                    case VariableCodingMethod.CategoricalDummyFirstOmitted:
                         tasks.Add(DummyCodeTask(task, variableCoders, responseCoding, scaleMinimum, scaleMaximum));
                         break;
                     case VariableCodingMethod.None:
@@ -114,12 +114,12 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 
             switch (responseCoding)
             {
-                case CvaResponseCoding.Correlation:
+                case CvaResponseCoding.ZeroCentered:
                     // Subtracting the midpoint puts the scale centre at zero. For 1..9 the
                     // midpoint is 5.
                     y = y - fullScale / 2.0;
                     break;
-                case CvaResponseCoding.LogCentered:
+                case CvaResponseCoding.Logit:
                     // Adding 2 keeps both endpoints strictly inside (0,1). For 1..9, total is 10:
                     // a rating of 1 gives 0.1 and a rating of 9 gives 0.9.
                     double total = (rescaleMax - rescaleMin) + 2.0;
@@ -145,7 +145,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
             double scale = 1.0;
 
             // The log-centred value is already bounded by ±3, so it is not rescaled.
-            if (responseCoding != CvaResponseCoding.LogCentered)
+            if (responseCoding != CvaResponseCoding.Logit)
             {
                 double range = Math.Abs(scaleMaximum - scaleMinimum);
                 // A zero range (minimum equals maximum) leaves scale at 1, which avoids division

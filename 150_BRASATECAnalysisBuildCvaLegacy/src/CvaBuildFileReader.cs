@@ -146,7 +146,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
                 offset += 4;
 
                 var tasks = new List<CvaBuildRespondent.Task>();
-                if (VariableCoding == VariableCodingMethod.DummyCoded)
+                if (VariableCoding == VariableCodingMethod.CategoricalDummyFirstOmitted)
                 {
                     int factorCount = accessor.ReadInt32(offset);
                     offset += 4;
@@ -311,33 +311,33 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
                     var codingMethod = accessor.ReadUInt16(offset);
                     offset += 2;
 
-                    AttributeCodingMethod method = AttributeCodingMethod.None;
+                    AttributeCodingMethod method = AttributeCodingMethod.Linear;
                     VariableType variableType = VariableType.Categorical;
-                    // Unknown coding codes leave None with a categorical variable type.
+                    // Unknown coding codes leave Linear with a categorical variable type.
                     switch (codingMethod)
                     {
                         case 0:
-                            method = AttributeCodingMethod.None;
+                            method = AttributeCodingMethod.Linear;
                             variableType = VariableType.Categorical;
                             break;
                         case 1:
-                            method = AttributeCodingMethod.Polynomial;
+                            method = AttributeCodingMethod.PartWorth;
                             variableType = VariableType.Ordinal;
                             break;
                         case 2:
-                            method = AttributeCodingMethod.Logarithmic;
+                            method = AttributeCodingMethod.Piecewise;
                             variableType = VariableType.Continuous;
                             break;
                         case 3:
-                            method = AttributeCodingMethod.DummyCoded;
+                            method = AttributeCodingMethod.UserSpecified;
                             variableType = VariableType.Categorical;
                             break;
                         case 4:
-                            method = AttributeCodingMethod.OrdinalDummyCoded;
+                            method = AttributeCodingMethod.LogLinear;
                             variableType = VariableType.Ordinal;
                             break;
                         case 5:
-                            method = AttributeCodingMethod.Categorical;
+                            method = AttributeCodingMethod.Excluded;
                             variableType = VariableType.Ordinal;
                             break;
                     }
@@ -390,7 +390,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
                 switch (variableCoding)
                 {
                     case 1:
-                        this.VariableCoding = VariableCodingMethod.DummyCoded;
+                        this.VariableCoding = VariableCodingMethod.CategoricalDummyFirstOmitted;
                         break;
                     case 2:
                         this.VariableCoding = VariableCodingMethod.None;
@@ -409,10 +409,10 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
                         this.ResponseCoding = CvaResponseCoding.None;
                         break;
                     case 1:
-                        this.ResponseCoding = CvaResponseCoding.Correlation;
+                        this.ResponseCoding = CvaResponseCoding.ZeroCentered;
                         break;
                     case 2:
-                        this.ResponseCoding = CvaResponseCoding.LogCentered;
+                        this.ResponseCoding = CvaResponseCoding.Logit;
                         break;
                     default:
                         throw new NotImplementedException("Unsupported response coding method");

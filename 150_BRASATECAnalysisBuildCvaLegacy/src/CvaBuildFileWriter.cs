@@ -93,7 +93,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 					// then only row 0 of each task's matrix followed by Y. Other rows are not
 					// written. The column count comes from task 0 and is assumed to hold for all
 					// tasks.
-					if (_variableCoding == VariableCodingMethod.Orthogonal)
+					if (_variableCoding == VariableCodingMethod.CategoricalDummyFirstOmitted)
 					{
 						_writer.Write(bResp.Tasks[0].X.ColumnCount());
 						for (int t = 0; t < bResp.Tasks.Length; t++)
@@ -135,7 +135,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 			}
 			catch (Exception ex)
 			{
-				return new OperationResult(OperationResultStatus.Fail, ex.Message);
+				return new OperationResult(OperationResultStatus.Failure, ex.Message);
 			}
 
 			return new OperationResult();
@@ -168,7 +168,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 			}
 			catch (Exception ex)
 			{
-				return new OperationResult(OperationResultStatus.Fail, ex.Message);
+				return new OperationResult(OperationResultStatus.Failure, ex.Message);
 			}
 
 			return new OperationResult();
@@ -236,13 +236,13 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 				// after it.
 				switch (_attributeModel[attribIx].RankOrder)
 				{
-					case AttributeRankOrder.Unranked:
+					case AttributeRankOrder.None:
 						_writer.Write(Convert.ToInt16(0));
 						break;
-					case AttributeRankOrder.Ascending:
+					case AttributeRankOrder.BestToWorst:
 						_writer.Write(Convert.ToInt16(1));
 						break;
-					case AttributeRankOrder.Descending:
+					case AttributeRankOrder.WorstToBest:
 						_writer.Write(Convert.ToInt16(2));
 						break;
 				}
@@ -254,19 +254,19 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 					case AttributeCodingMethod.Linear:
 						_writer.Write((short)0);
 						break;
-					case AttributeCodingMethod.Categorical:
+					case AttributeCodingMethod.PartWorth:
 						_writer.Write((short)1);
 						break;
-					case AttributeCodingMethod.Spline:
+					case AttributeCodingMethod.Piecewise:
 						_writer.Write((short)2);
 						break;
-					case AttributeCodingMethod.SimpleDifference:
+					case AttributeCodingMethod.UserSpecified:
 						_writer.Write((short)3);
 						break;
-					case AttributeCodingMethod.AnchoredDifference:
+					case AttributeCodingMethod.LogLinear:
 						_writer.Write((short)4);
 						break;
-					case AttributeCodingMethod.Thermometer:
+					case AttributeCodingMethod.Excluded:
 						_writer.Write((short)5);
 						break;
 				}
@@ -288,10 +288,10 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 
 			switch (_variableCoding)
 			{
-				case VariableCodingMethod.Sequential:
+				case VariableCodingMethod.None:
 					_writer.Write(Convert.ToInt16(2));
 					break;
-				case VariableCodingMethod.Orthogonal:
+				case VariableCodingMethod.CategoricalDummyFirstOmitted:
 					_writer.Write(Convert.ToInt16(1));
 					break;
 				default:
@@ -300,13 +300,13 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 
 			switch (_responseCoding)
 			{
-				case CvaResponseCoding.Ranks:
+				case CvaResponseCoding.None:
 					_writer.Write(Convert.ToInt16(0));
 					break;
-				case CvaResponseCoding.ChosenAlternative:
+				case CvaResponseCoding.ZeroCentered:
 					_writer.Write(Convert.ToInt16(1));
 					break;
-				case CvaResponseCoding.ChosenAmongAllAlternatives:
+				case CvaResponseCoding.Logit:
 					_writer.Write(Convert.ToInt16(2));
 					break;
 			}

@@ -206,7 +206,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 					offset += sizeof(int);
 					// Each task's shape is read from its own prefix, so tasks may differ in size
 					// here, unlike in the build file.
-					Tasks[i].X = rows.AllocateMatrix<double>(cols);
+					Tasks[i].X = MatrixExtensions.AllocateMatrix<double>(rows, cols);
 					for (int r = 0; r < rows; r++)
 						for (int c = 0; c < cols; c++)
 						{

@@ -1,5 +1,6 @@
 using BRASATEC.Analysis.Acbc.InteractionSearch.Abstractions;
 using BRASATEC.Analysis.Acbc.LatentClass.Abstractions;
+using BRASATEC.Analysis.Acbc.LatentClass;
 using BRASATEC.Analysis.Acbc.LatentClass.Core;
 using BRASATEC.Analysis.Build.Acbc.Abstractions;
 using BRASATEC.Analysis.Build.Acbc.Legacy;
@@ -75,8 +76,8 @@ public class AcbcInteractionSearch
         _utilityProvider = utilityProvider;
         _confidence = confidence;
         // The screener parameter is added for every respondent as soon as any single respondent
-        // has a best-worst task.
-        _includeScreenerParameter = _respondents.Any(r => r.Tasks.Any(t => t.Type == AcbcTaskType.BestWorst));
+        // has a screener task.
+        _includeScreenerParameter = _respondents.Any(r => r.Tasks.Any(t => t.Type == AcbcTaskType.Screener));
     }
 
     /// <summary>
@@ -247,11 +248,11 @@ public class AcbcInteractionSearch
         catch (OperationCanceledException)
         {
             // OperationCanceledException is a realistic use case of task cancellation.
-            return new OperationResult<AcbcInteractionSearchResults>(OperationResultStatus.Cancelled, null, null);
+            return new OperationResult<AcbcInteractionSearchResults>(OperationResultStatus.Canceled, null, null);
         }
         catch (Exception ex)
         {
-            return new OperationResult<AcbcInteractionSearchResults>(OperationResultStatus.Error, ex.Message, null);
+            return new OperationResult<AcbcInteractionSearchResults>(OperationResultStatus.Failure, ex.Message, null);
         }
     }
 
@@ -276,7 +277,7 @@ public class AcbcInteractionSearch
             var att2CMethod = _attributeModel.AttributeCodingMethods[iAtt2];
 
             //Skip attributes without coding
-            if (att1CMethod == AttributeCodingMethod.None || att2CMethod == AttributeCodingMethod.None)
+            if (att1CMethod == AttributeCodingMethod.Excluded || att2CMethod == AttributeCodingMethod.Excluded)
             {
                 //Don't want to run these models so return null
                 return (null, null);
@@ -297,8 +298,8 @@ public class AcbcInteractionSearch
             // respondent.
             var includePriorSurveyData = string.Empty;
             var buildResp = _respondents[r].ToBuildResp(
-                _attributeModel, _omittedLevels, VariableCodingMethod.Coded, _summedAttribute,
-                null, 1.0, _includeScreenerParameter, AcbcEstimationMethod.Aggregate, ref includePriorSurveyData);
+                _attributeModel, _omittedLevels, VariableCodingMethod.CategoricalDummyLastOmitted, _summedAttribute,
+                null, 1.0, _includeScreenerParameter, AcbcEstimationMethod.Logit, ref includePriorSurveyData);
 
             //Skip respondent if the resp has no data
             if (buildResp.Tasks == null || buildResp.Tasks.Length == 0)
@@ -378,7 +379,7 @@ public class AcbcInteractionSearch
                     var att1_CMethod = _attributeModel.AttributeCodingMethods[iAtt1];
                     var att2_CMethod = _attributeModel.AttributeCodingMethods[iAtt2];
 
-                    if (att1_CMethod == AttributeCodingMethod.Dummy && att2_CMethod == AttributeCodingMethod.Dummy)
+                    if (att1_CMethod == AttributeCodingMethod.PartWorth && att2_CMethod == AttributeCodingMethod.PartWorth)
                     {
                         chart.Effects = new double[att1Utils.Length, att2Utils.Length];
 
@@ -394,7 +395,7 @@ public class AcbcInteractionSearch
                         }
                     }
                     // reference coding - linear
-                    else if (att1_CMethod == AttributeCodingMethod.Dummy)
+                    else if (att1_CMethod == AttributeCodingMethod.PartWorth)
                     {
                         // The columns cover all attribute-2 levels, because a linear term is
                         // evaluated at every level value, not just the coded ones.
@@ -407,12 +408,12 @@ public class AcbcInteractionSearch
                                 // The linear slope of attribute 2 is shifted per attribute-1 level
                                 // by that level's interaction term, then multiplied by attribute
                                 // 2's level value.
-                                chart.Effects[i, j] = att1Utils[i] + (att2Utils[0] + interactionUtils[i]) * _attributeModel[iAtt2].GetLevelValue(j, att2_CMethod == AttributeCodingMethod.LinearProportional);
+                                chart.Effects[i, j] = att1Utils[i] + (att2Utils[0] + interactionUtils[i]) * _attributeModel[iAtt2].GetLevelValue(j, att2_CMethod == AttributeCodingMethod.Linear);
                             }
                         }
                     }
                     // linear - reference
-                    else if (att2_CMethod == AttributeCodingMethod.Dummy)
+                    else if (att2_CMethod == AttributeCodingMethod.PartWorth)
                     {
                         chart.Effects = new double[chart.Levels1.Length, att2Utils.Length];
 
@@ -422,7 +423,7 @@ public class AcbcInteractionSearch
                             for (var j = 0; j < chart.Effects.ColumnCount(); j++)
                             {
                                 chart.Effects[i, j] = (att1Utils[0] + interactionUtils[counter++]) *
-                                    _attributeModel[iAtt1].GetLevelValue(i, att1_CMethod == AttributeCodingMethod.LinearProportional) + att2Utils[j];
+                                    _attributeModel[iAtt1].GetLevelValue(i, att1_CMethod == AttributeCodingMethod.Linear) + att2Utils[j];
                             }
                         }
                     }
@@ -437,10 +438,10 @@ public class AcbcInteractionSearch
                         {
                             for (var j = 0; j < chart.Effects.ColumnCount(); j++)
                             {
-                                chart.Effects[i, j] = att1Utils[0] * _attributeModel[iAtt1].GetLevelValue(i, att1_CMethod == AttributeCodingMethod.LinearProportional) +
-                                                      att2Utils[0] * _attributeModel[iAtt2].GetLevelValue(j, att2_CMethod == AttributeCodingMethod.LinearProportional) +
-                                                      interactionUtils[0] * _attributeModel[iAtt1].GetLevelValue(i, att1_CMethod == AttributeCodingMethod.LinearProportional) *
-                                                      _attributeModel[iAtt2].GetLevelValue(j, att2_CMethod == AttributeCodingMethod.LinearProportional);
+                                chart.Effects[i, j] = att1Utils[0] * _attributeModel[iAtt1].GetLevelValue(i, att1_CMethod == AttributeCodingMethod.Linear) +
+                                                      att2Utils[0] * _attributeModel[iAtt2].GetLevelValue(j, att2_CMethod == AttributeCodingMethod.Linear) +
+                                                      interactionUtils[0] * _attributeModel[iAtt1].GetLevelValue(i, att1_CMethod == AttributeCodingMethod.Linear) *
+                                                      _attributeModel[iAtt2].GetLevelValue(j, att2_CMethod == AttributeCodingMethod.Linear);
                             }
                         }
                     }
@@ -491,7 +492,7 @@ public class AcbcInteractionSearch
         var att2CMethod = _attributeModel.AttributeCodingMethods[iAtt2];
 
         //Skip attributes without coding
-        if (att1CMethod == AttributeCodingMethod.None || att2CMethod == AttributeCodingMethod.None)
+        if (att1CMethod == AttributeCodingMethod.Excluded || att2CMethod == AttributeCodingMethod.Excluded)
         {
             //Don't want to run these models so return null
             return null;
@@ -597,7 +598,7 @@ public class AcbcInteractionSearch
         {
             if (i == iAtt1)
             {
-                adAtt1Utils = new double[_attributeModel.GetCodedParameterCount(i, VariableCodingMethod.Coded, true)];
+                adAtt1Utils = new double[_attributeModel.GetCodedParameterCount(i, VariableCodingMethod.CategoricalDummyLastOmitted, true)];
                 for (var j = 0; j < adAtt1Utils.Length; j++)
                 {
                     adAtt1Utils[j] = adUtilities[iCounter++];
@@ -605,7 +606,7 @@ public class AcbcInteractionSearch
             }
             else if (i == iAtt2)
             {
-                adAtt2Utils = new double[_attributeModel.GetCodedParameterCount(i, VariableCodingMethod.Coded, true)];
+                adAtt2Utils = new double[_attributeModel.GetCodedParameterCount(i, VariableCodingMethod.CategoricalDummyLastOmitted, true)];
                 for (var j = 0; j < adAtt2Utils.Length; j++)
                 {
                     adAtt2Utils[j] = adUtilities[iCounter++];
@@ -615,7 +616,7 @@ public class AcbcInteractionSearch
             {
                 // Attributes that are not in the pair are skipped by their coded width, which
                 // keeps iCounter aligned with the next block.
-                iCounter += _attributeModel.GetCodedParameterCount(i, VariableCodingMethod.Coded, true);
+                iCounter += _attributeModel.GetCodedParameterCount(i, VariableCodingMethod.CategoricalDummyLastOmitted, true);
             }
         }
 
@@ -634,7 +635,7 @@ public class AcbcInteractionSearch
         //Make a copy of the attribute table from the task set since it is by reference
         var attributeTable = new AttributeModel
         {
-            new(label: "Main Effects", order: AttributeRankOrder.None, summedPrice: false, type: VariableType.Nominal)
+            new(label: "Main Effects", rankOrder: AttributeRankOrder.None, isPrice: false, variableDataType: VariableType.Nominal)
         };
 
         //Of type factor
@@ -644,14 +645,14 @@ public class AcbcInteractionSearch
         {
             string[] iAtt1_levels;
             //Override the attribute in indexed location with new model with a null level
-            if (originalmodel.AttributeCodingMethods[iAtt1] == AttributeCodingMethod.Dummy)
+            if (originalmodel.AttributeCodingMethods[iAtt1] == AttributeCodingMethod.PartWorth)
                 iAtt1_levels = originalmodel[iAtt1].GetLevelLabels().Take(originalmodel[iAtt1].Count - 1).ToArray();
             else
                 iAtt1_levels = [originalmodel[iAtt1].Label];
 
             string[] iAtt2_levels;
             //Override the attribute in indexed location with new model with a null level
-            if (originalmodel.AttributeCodingMethods[iAtt2] == AttributeCodingMethod.Dummy)
+            if (originalmodel.AttributeCodingMethods[iAtt2] == AttributeCodingMethod.PartWorth)
                 iAtt2_levels = originalmodel[iAtt2].GetLevelLabels().Take(originalmodel[iAtt2].Count - 1).ToArray();
             else
                 iAtt2_levels = [originalmodel[iAtt2].Label];
@@ -662,9 +663,9 @@ public class AcbcInteractionSearch
                 {
                     attributeTable.Add(new Attribute(
                         label: $"{att1Level} x {att2Level}",
-                        order: AttributeRankOrder.None,
-                        summedPrice: false,
-                        type: VariableType.Nominal)
+                        rankOrder: AttributeRankOrder.None,
+                        isPrice: false,
+                        variableDataType: VariableType.Nominal)
                     );
 
                     attributeTable.AttributeCodingMethods[attributeTable.Count - 1] = AttributeCodingMethod.UserSpecified;
@@ -686,8 +687,8 @@ public class AcbcInteractionSearch
         {
             var includePriorSurveyData = string.Empty;
             var buildResp = _respondents[r].ToBuildResp(
-                _attributeModel, _omittedLevels, VariableCodingMethod.Coded, _summedAttribute,
-                null, 1.0, _includeScreenerParameter, AcbcEstimationMethod.Aggregate, ref includePriorSurveyData);
+                _attributeModel, _omittedLevels, VariableCodingMethod.CategoricalDummyLastOmitted, _summedAttribute,
+                null, 1.0, _includeScreenerParameter, AcbcEstimationMethod.Logit, ref includePriorSurveyData);
             
             //Skip respondent if the resp has no data
             if (buildResp.Tasks == null || buildResp.Tasks.Length == 0)
@@ -739,11 +740,11 @@ public class AcbcInteractionSearch
 
                     switch (_attributeModel.AttributeCodingMethods[a])
                     {
-                        case AttributeCodingMethod.Dummy:
+                        case AttributeCodingMethod.PartWorth:
                         case AttributeCodingMethod.Piecewise:
                             valueIndex += _attributeModel[a].Count-1; //Coded levels are count minus 1; using index 1 here because we just want the number of coded values (A->B is 0->1 but 2 levels or count = 2)
                             break;
-                        case AttributeCodingMethod.LinearProportional:
+                        case AttributeCodingMethod.Linear:
                         case AttributeCodingMethod.LogLinear:
                             valueIndex++;
                             break;
@@ -754,7 +755,7 @@ public class AcbcInteractionSearch
                 }
                 else //Not a summed price attribute
                 {
-                    if (_attributeModel.AttributeCodingMethods[a] == AttributeCodingMethod.Dummy)
+                    if (_attributeModel.AttributeCodingMethods[a] == AttributeCodingMethod.PartWorth)
                     {
                         for (var level = 0; level < _attributeModel[a].Count - 1; level++) //-1 because it's coded
                         {
@@ -763,7 +764,7 @@ public class AcbcInteractionSearch
 
                         valueIndex2++; //Skip over the dummy coded 0
                     }
-                    else if (_attributeModel.AttributeCodingMethods[a] != AttributeCodingMethod.None)
+                    else if (_attributeModel.AttributeCodingMethods[a] != AttributeCodingMethod.Excluded)
                     {
                         // Linear-type codings have one column and one supplied utility.
                         dUtility[valueIndex++] = prefShareUtils.Utilities[valueIndex2++];
@@ -807,7 +808,7 @@ public class AcbcInteractionSearch
                             }
 
                             break;
-                        case AttributeCodingMethod.LinearProportional:
+                        case AttributeCodingMethod.Linear:
                             var summedPriceValuesLinear = _attributeModel[_summedAttribute].GetLevelValues().Select(v => CodeLinearLevel(_summedAttribute, v)).ToArray();
                             for (var i = 0; i < currentTask.Tasks[t].X.RowCount(); i++)
                             {
@@ -849,10 +850,10 @@ public class AcbcInteractionSearch
         var iAtt1levels = 1;
         var iAtt2levels = 1;
         // Use dummy coding for the interaction
-        if (_attributeModel.AttributeCodingMethods[iAtt1] == AttributeCodingMethod.Dummy)
+        if (_attributeModel.AttributeCodingMethods[iAtt1] == AttributeCodingMethod.PartWorth)
             iAtt1levels = _attributeModel[iAtt1].Count - 1;
 
-        if (_attributeModel.AttributeCodingMethods[iAtt2] == AttributeCodingMethod.Dummy)
+        if (_attributeModel.AttributeCodingMethods[iAtt2] == AttributeCodingMethod.PartWorth)
             iAtt2levels = _attributeModel[iAtt2].Count - 1;
 
         // The width is the product of the coded widths, with 1 for any non-dummy attribute. For

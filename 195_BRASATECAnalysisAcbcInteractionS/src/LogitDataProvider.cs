@@ -29,16 +29,16 @@ namespace BRASATEC.Analysis.Acbc.InteractionSearch.Core
 
       // Starts from the coded utility parameter count without None coding, then adds parameters
       // the coding leaves out.
-      int numVariables = this.AttributeModel.GetCodedParameterCount(VariableCodingMethod.Utility, useNoneCoding: false, keepNoneSetAtZero: false);
+      int numVariables = this.AttributeModel.GetCodedParameterCount(VariableCodingMethod.CategoricalDummyLastOmitted, false, false);
 
       // Need to include the main effects that are omitted due to all levels
       // in all winning concepts at NONE.
       for (int i = 0; i < this.AttributeModel.Count; i++)
       {
         // Only process non-quant attributes
-        if ((this.AttributeModel.AttributeCodingMethods[i] != AttributeCodingMethod.Quant) &&
-          (this.AttributeModel[i].RankOrder == AttributeRankOrder.Unranked) &&
-          (this.OmittedLevels.ToArray()[i] == AcbcOmittedLevelOption.None))
+        if ((this.AttributeModel.AttributeCodingMethods[i] != AttributeCodingMethod.Excluded) &&
+          (this.AttributeModel[i].RankOrder == AttributeRankOrder.None) &&
+          (this.OmittedLevels.ToArray()[i] == AcbcOmittedLevelOption.LevelsOmitted))
         {
           // One extra parameter per unranked non-Quant attribute whose omitted-level option is
           // None; for example 10 coded parameters with two such attributes gives 12.
@@ -82,7 +82,7 @@ namespace BRASATEC.Analysis.Acbc.InteractionSearch.Core
     {
       get
       {
-        return AcbcLogitReportDetail.NotStandard;
+        return AcbcLogitReportDetail.Minimal;
       }
     }
 

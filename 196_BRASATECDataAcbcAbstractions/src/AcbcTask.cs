@@ -34,7 +34,7 @@ namespace BRASATEC.Data.Acbc.Abstractions
             }
 
             // Copies the design's level values cell by cell into a new concept-by-attribute grid.
-            var task = new AcbcTask() { Concepts = design.ConceptCount.AllocateMatrix<double>(design.AttributeCount) };
+            var task = new AcbcTask() { Concepts = MatrixExtensions.AllocateMatrix<double>(design.ConceptCount, design.AttributeCount) };
             for(int c = 0; c < design.ConceptCount; c++)
             {
                 for(int a = 0; a < design.AttributeCount; a++)

@@ -44,11 +44,11 @@ namespace BRASATEC.Analysis.Acbc.LatentClass.Core
 
                 switch (_model.AttributeCodingMethods[att])
                 {
-                    case AttributeCodingMethod.DontCode:
+                    case AttributeCodingMethod.Excluded:
                         {
                             break; // no contribution to choice
                         }
-                    case AttributeCodingMethod.Categorical:
+                    case AttributeCodingMethod.PartWorth:
                         {
                             NumVariables += (numlevels - 1);
                             // An extra coefficient is added only for a coded, unordered attribute
@@ -60,9 +60,9 @@ namespace BRASATEC.Analysis.Acbc.LatentClass.Core
                             }
                             break;
                         }
-                    case AttributeCodingMethod.Monotone:
+                    case AttributeCodingMethod.LogLinear:
                     case AttributeCodingMethod.Linear:
-                    case AttributeCodingMethod.Vector:
+                    case AttributeCodingMethod.UserSpecified:
                         {
                             NumVariables++;
                             if (RequiresExtraBYOParameter(_model, omissions, att))
@@ -71,7 +71,7 @@ namespace BRASATEC.Analysis.Acbc.LatentClass.Core
                             }
                             break;
                         }
-                    case AttributeCodingMethod.Enumerated:
+                    case AttributeCodingMethod.Piecewise:
                         {
                             NumVariables += (numlevels - 1);
                             if (RequiresExtraBYOParameter(_model, omissions, att))
@@ -91,17 +91,17 @@ namespace BRASATEC.Analysis.Acbc.LatentClass.Core
                 int catsatt1 = 0, catsatt2 = 0;
                 switch (_model.AttributeCodingMethods[att1])
                 {
-                    case AttributeCodingMethod.Categorical:
+                    case AttributeCodingMethod.PartWorth:
                         catsatt1 = _model[att1].Count - 1;
                         break;
-                    case AttributeCodingMethod.Monotone:
+                    case AttributeCodingMethod.LogLinear:
                     case AttributeCodingMethod.Linear:
-                    case AttributeCodingMethod.Vector:
+                    case AttributeCodingMethod.UserSpecified:
                         catsatt1 = 1;
                         break;
-                    case AttributeCodingMethod.DontCode:
+                    case AttributeCodingMethod.Excluded:
                         break;
-                    case AttributeCodingMethod.Enumerated:
+                    case AttributeCodingMethod.Piecewise:
                         // Enumerated attributes count in main effects but cannot take part in an
                         // interaction; such a model fails in the constructor.
                         throw new System.NotImplementedException();
@@ -109,17 +109,17 @@ namespace BRASATEC.Analysis.Acbc.LatentClass.Core
 
                 switch (_model.AttributeCodingMethods[att2])
                 {
-                    case AttributeCodingMethod.Categorical:
+                    case AttributeCodingMethod.PartWorth:
                         catsatt2 = _model[att2].Count - 1;
                         break;
-                    case AttributeCodingMethod.Monotone:
+                    case AttributeCodingMethod.LogLinear:
                     case AttributeCodingMethod.Linear:
-                    case AttributeCodingMethod.Vector:
+                    case AttributeCodingMethod.UserSpecified:
                         catsatt2 = 1;
                         break;
-                    case AttributeCodingMethod.DontCode:
+                    case AttributeCodingMethod.Excluded:
                         break;
-                    case AttributeCodingMethod.Enumerated:
+                    case AttributeCodingMethod.Piecewise:
                         throw new System.NotImplementedException();
                 }
 
@@ -150,9 +150,9 @@ namespace BRASATEC.Analysis.Acbc.LatentClass.Core
         {
             // Reads lstOmissions by attribute index, so the list filled from the build file must
             // have an entry for every attribute in the model.
-            return (modelinfo.AttributeCodingMethods[att] != AttributeCodingMethod.DontCode)
+            return (modelinfo.AttributeCodingMethods[att] != AttributeCodingMethod.Excluded)
                     && (modelinfo[att].RankOrder == AttributeRankOrder.None)
-                    && (lstOmissions[att] == AcbcOmittedLevelOption.BYO);
+                    && (lstOmissions[att] == AcbcOmittedLevelOption.LevelsOmitted);
         }
 
         #region IAcbcLogitSettings implementation

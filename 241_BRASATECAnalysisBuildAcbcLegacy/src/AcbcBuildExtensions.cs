@@ -19,25 +19,25 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
       {
         switch (modelinfo.AttributeCodingMethods[i])
         {
-          case AttributeCodingMethod.Unused:
+          case AttributeCodingMethod.Excluded:
             break;
-          case AttributeCodingMethod.Categorical:
+          case AttributeCodingMethod.PartWorth:
             // Reduced coding drops the last level, so a 4-level attribute yields labels for levels
             // 0 to 2 only; a 1-level attribute yields none.
             for (int j = 0; j < modelinfo[i].Count - 1; j++)
               result.Add(modelinfo[i][j].Label);
             break;
           case AttributeCodingMethod.Linear:
-          case AttributeCodingMethod.Exponential:
+          case AttributeCodingMethod.LogLinear:
             result.Add(modelinfo[i].Label);
             break;
-          case AttributeCodingMethod.OrderedCategorical:
+          case AttributeCodingMethod.Piecewise:
             // Ordered levels are labelled by attribute name plus a 1-based suffix, e.g. "Size_1"
             // to "Size_3" for four levels, again omitting the last level.
             for (int j = 0; j < modelinfo[i].Count - 1; j++)
               result.Add(string.Format("{0}_{1}", modelinfo[i].Label, j + 1));
             break;
-          case AttributeCodingMethod.Dummy:
+          case AttributeCodingMethod.UserSpecified:
             result.Add(modelinfo[i].Label);
             break;
           default:
@@ -55,20 +55,20 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
         switch (modelinfo.AttributeCodingMethods[a1])
         {
-          case AttributeCodingMethod.Categorical:
+          case AttributeCodingMethod.PartWorth:
             for (int j = 0; j < modelinfo[a1].Count - 1; j++)
               list1.Add(modelinfo[a1][j].Label);
             break;
           case AttributeCodingMethod.Linear:
-          case AttributeCodingMethod.Exponential:
+          case AttributeCodingMethod.LogLinear:
             list1.Add(modelinfo[a1].Label);
             break;
-          case AttributeCodingMethod.Dummy:
-          case AttributeCodingMethod.OrderedCategorical:
+          case AttributeCodingMethod.UserSpecified:
+          case AttributeCodingMethod.Piecewise:
             // Interactions here only support Categorical, Linear and Exponential sides; a Dummy or
             // OrderedCategorical side throws even though main effects accept them.
             throw new System.NotImplementedException();
-          case AttributeCodingMethod.Unused:
+          case AttributeCodingMethod.Excluded:
             break;
         }
 
@@ -76,18 +76,18 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
         switch (modelinfo.AttributeCodingMethods[a2])
         {
-          case AttributeCodingMethod.Categorical:
+          case AttributeCodingMethod.PartWorth:
             for (int j = 0; j < modelinfo[a2].Count - 1; j++)
               list2.Add(modelinfo[a2][j].Label);
             break;
           case AttributeCodingMethod.Linear:
-          case AttributeCodingMethod.Exponential:
+          case AttributeCodingMethod.LogLinear:
             list2.Add(modelinfo[a2].Label);
             break;
-          case AttributeCodingMethod.Dummy:
-          case AttributeCodingMethod.OrderedCategorical:
+          case AttributeCodingMethod.UserSpecified:
+          case AttributeCodingMethod.Piecewise:
             throw new System.NotImplementedException();
-          case AttributeCodingMethod.Unused:
+          case AttributeCodingMethod.Excluded:
             break;
         }
 
@@ -117,21 +117,21 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
       {
         switch (modelinfo.AttributeCodingMethods[i])
         {
-          case AttributeCodingMethod.Unused:
+          case AttributeCodingMethod.Excluded:
             break;
-          case AttributeCodingMethod.Categorical:
+          case AttributeCodingMethod.PartWorth:
             // All levels are kept here, unlike the reduced labels, which drop the last.
             for (int j = 0; j < modelinfo[i].Count; j++)
               result.Add(modelinfo[i][j].Label);
             break;
           case AttributeCodingMethod.Linear:
-          case AttributeCodingMethod.Exponential:
+          case AttributeCodingMethod.LogLinear:
             result.Add(modelinfo[i].Label);
             break;
-          case AttributeCodingMethod.OrderedCategorical:
+          case AttributeCodingMethod.Piecewise:
             // Ordered categorical main effects are not supported in partial expansion and throw.
             throw new System.NotImplementedException();
-          case AttributeCodingMethod.Dummy:
+          case AttributeCodingMethod.UserSpecified:
             result.Add(modelinfo[i].Label);
             break;
           default:
@@ -149,18 +149,18 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
         switch (modelinfo.AttributeCodingMethods[a1])
         {
-          case AttributeCodingMethod.Categorical:
+          case AttributeCodingMethod.PartWorth:
             for (int j = 0; j < modelinfo[a1].Count; j++)
               list1.Add(modelinfo[a1][j].Label);
             break;
-          case AttributeCodingMethod.Dummy:
-          case AttributeCodingMethod.OrderedCategorical:
+          case AttributeCodingMethod.UserSpecified:
+          case AttributeCodingMethod.Piecewise:
             throw new System.NotImplementedException();
           case AttributeCodingMethod.Linear:
-          case AttributeCodingMethod.Exponential:
+          case AttributeCodingMethod.LogLinear:
             list1.Add(modelinfo[a1].Label);
             break;
-          case AttributeCodingMethod.Unused:
+          case AttributeCodingMethod.Excluded:
             break;
         }
 
@@ -168,18 +168,18 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
         switch (modelinfo.AttributeCodingMethods[a2])
         {
-          case AttributeCodingMethod.Categorical:
+          case AttributeCodingMethod.PartWorth:
             for (int j = 0; j < modelinfo[a2].Count; j++)
               list2.Add(modelinfo[a2][j].Label);
             break;
-          case AttributeCodingMethod.Dummy:
-          case AttributeCodingMethod.OrderedCategorical:
+          case AttributeCodingMethod.UserSpecified:
+          case AttributeCodingMethod.Piecewise:
             throw new System.NotImplementedException();
           case AttributeCodingMethod.Linear:
-          case AttributeCodingMethod.Exponential:
+          case AttributeCodingMethod.LogLinear:
             list2.Add(modelinfo[a2].Label);
             break;
-          case AttributeCodingMethod.Unused:
+          case AttributeCodingMethod.Excluded:
             break;
         }
 
@@ -208,17 +208,17 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
       {
         switch (modelinfo.AttributeCodingMethods[i])
         {
-          case AttributeCodingMethod.Unused:
+          case AttributeCodingMethod.Excluded:
             break;
-          case AttributeCodingMethod.Categorical:
-          case AttributeCodingMethod.OrderedCategorical:
+          case AttributeCodingMethod.PartWorth:
+          case AttributeCodingMethod.Piecewise:
             // Ordered categorical counts its full level count here, although its reduced labels
             // omit one level.
             Count += modelinfo[i].Count;
             break;
           case AttributeCodingMethod.Linear:
-          case AttributeCodingMethod.Exponential:
-          case AttributeCodingMethod.Dummy:
+          case AttributeCodingMethod.LogLinear:
+          case AttributeCodingMethod.UserSpecified:
             // Only the attribute at index priceatt is expanded to one parameter per level even
             // when coded as a single term; every other Linear, Exponential or Dummy attribute
             // counts as one. A priceatt outside the attribute range expands nothing.
@@ -242,13 +242,13 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
         switch (modelinfo.AttributeCodingMethods[a1])
         {
-          case AttributeCodingMethod.Categorical:
-          case AttributeCodingMethod.OrderedCategorical:
+          case AttributeCodingMethod.PartWorth:
+          case AttributeCodingMethod.Piecewise:
             a1levels += modelinfo[a1].Count;
             break;
           case AttributeCodingMethod.Linear:
-          case AttributeCodingMethod.Exponential:
-          case AttributeCodingMethod.Dummy:
+          case AttributeCodingMethod.LogLinear:
+          case AttributeCodingMethod.UserSpecified:
             if (a1 == priceatt)
               a1levels += modelinfo[a1].Count;
             else
@@ -262,13 +262,13 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
         switch (modelinfo.AttributeCodingMethods[a2])
         {
-          case AttributeCodingMethod.Categorical:
-          case AttributeCodingMethod.OrderedCategorical:
+          case AttributeCodingMethod.PartWorth:
+          case AttributeCodingMethod.Piecewise:
             a2levels += modelinfo[a2].Count;
             break;
           case AttributeCodingMethod.Linear:
-          case AttributeCodingMethod.Exponential:
-          case AttributeCodingMethod.Dummy:
+          case AttributeCodingMethod.LogLinear:
+          case AttributeCodingMethod.UserSpecified:
             if (a2 == priceatt)
               a2levels += modelinfo[a2].Count;
             else

@@ -267,18 +267,18 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                     // Read the attribute ordinality.
                     UInt16 ordering = vaProjectData.ReadUInt16(iPos);
                     iPos += sizeof (UInt16);
-                    AttributeRankOrder attribOrder = AttributeRankOrder.Unranked;
+                    AttributeRankOrder attribOrder = AttributeRankOrder.None;
                     // Unknown values leave the attribute unranked.
                     switch (ordering)
                     {
                         case 0:
-                            attribOrder = AttributeRankOrder.Unranked;
+                            attribOrder = AttributeRankOrder.None;
                             break;
                         case 1:
-                            attribOrder = AttributeRankOrder.Ascending;
+                            attribOrder = AttributeRankOrder.BestToWorst;
                             break;
                         case 2:
-                            attribOrder = AttributeRankOrder.Descending;
+                            attribOrder = AttributeRankOrder.WorstToBest;
                             break;
                     }
 
@@ -291,27 +291,27 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                     switch (algorithm)
                     {
                         case 0:
-                            method = AttributeCodingMethod.Linear;
+                            method = AttributeCodingMethod.PartWorth;
                             type = VariableType.Nominal;
                             break;
                         case 1:
-                            method = AttributeCodingMethod.Quadratic;
+                            method = AttributeCodingMethod.Linear;
                             type = VariableType.Ordinal;
                             break;
                         case 2:
-                            method = AttributeCodingMethod.Logarithmic;
+                            method = AttributeCodingMethod.UserSpecified;
                             type = VariableType.Numeric;
                             break;
                         case 3:
-                            method = AttributeCodingMethod.Effects;
+                            method = AttributeCodingMethod.Excluded;
                             type = VariableType.Nominal;
                             break;
                         case 4:
-                            method = AttributeCodingMethod.Piecewise;
+                            method = AttributeCodingMethod.LogLinear;
                             type = VariableType.Ordinal;
                             break;
                         case 5:
-                            method = AttributeCodingMethod.Exponential;
+                            method = AttributeCodingMethod.Piecewise;
                             type = VariableType.Ordinal;
                             break;
                     }
@@ -324,16 +324,16 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                     switch (omitted)
                     {
                         case 0:
-                            omissions.Add(AcbcOmittedLevelOption.None);
+                            omissions.Add(AcbcOmittedLevelOption.NoLevelsOmitted);
                             break;
                         case 1:
-                            omissions.Add(AcbcOmittedLevelOption.Low);
+                            omissions.Add(AcbcOmittedLevelOption.LevelsOmitted);
                             break;
                         case 2:
-                            omissions.Add(AcbcOmittedLevelOption.Middle);
+                            omissions.Add(AcbcOmittedLevelOption.WorstLevelsOmitted);
                             break;
                         case 3:
-                            omissions.Add(AcbcOmittedLevelOption.High);
+                            omissions.Add(AcbcOmittedLevelOption.NotAvailableOmitted);
                             break;
                     }
 
@@ -522,22 +522,22 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                             {
                                 resp.Constraints[i] = new AcbcConstraint
                                 {
-                                    Type = AcbcConstraintType.Ordering,
-                                    Comparator = AcbcConstraintComparator.NotEquals,
+                                    Type = AcbcConstraintType.Level,
+                                    Comparator = AcbcConstraintComparator.LessThan,
                                     Attribute = iAttribute
                                 };
 
                                 resp.Constraints[i].Level1 = vaRespondent.ReadInt16(lPos);
                                 lPos += sizeof (Int16);
 
-                                resp.Constraints[i].Level1 = vaRespondent.ReadInt16(lPos);
+                                resp.Constraints[i].Level2 = vaRespondent.ReadInt16(lPos);
                                 lPos += sizeof (Int16);
                             }
                             else
                             {
                                 resp.Constraints[i] = new AcbcConstraint
                                 {
-                                    Type = AcbcConstraintType.Screen,
+                                    Type = AcbcConstraintType.LinearZero,
                                     Attribute = iAttribute
                                 };
 
@@ -546,8 +546,8 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
                                 // Comparator 0 means not equal; any other value means equal.
                                 resp.Constraints[i].Comparator = (shComparator == 0)
-                                        ? AcbcConstraintComparator.NotEquals
-                                        : AcbcConstraintComparator.Equals;
+                                        ? AcbcConstraintComparator.LessThan
+                                        : AcbcConstraintComparator.GreaterThan;
                             }
                         }
                     }
@@ -576,13 +576,13 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                             switch (shTaskType)
                             {
                                 case 0x0000:
-                                    resp.Tasks[i].Type = AcbcTaskType.Unselected;
+                                    resp.Tasks[i].Type = AcbcTaskType.BYO;
                                     break;
                                 case 0x0001:
-                                    resp.Tasks[i].Type = AcbcTaskType.Selected;
+                                    resp.Tasks[i].Type = AcbcTaskType.Screener;
                                     break;
                                 case 0x0002:
-                                    resp.Tasks[i].Type = AcbcTaskType.Screened;
+                                    resp.Tasks[i].Type = AcbcTaskType.Standard;
                                     break;
                             }
 

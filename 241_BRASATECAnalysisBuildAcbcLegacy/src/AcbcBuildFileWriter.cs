@@ -28,7 +28,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 		private readonly int _summedPriceAttribute = -1;                        // Int32 - Summed price attribute.
 		private readonly List<int> _byoExcludedAttributes;                // List<Int32> - Attributes excluded from BYO tasks.
 		private readonly double _byoLevelTaskWeight = 1;                         // double - Weight to reflect frequency appear on BYO tasks.
-		private readonly VariableCodingMethod _codingMethod = VariableCodingMethod.EffectsCoding;  // Byte - How the determinant data is coded.
+		private readonly VariableCodingMethod _codingMethod = VariableCodingMethod.CategoricalEffects;  // Byte - How the determinant data is coded.
 		private bool _useScreenerParameter;						// Boolean - True if screener parameter should be used.
 		private readonly AcbcEstimationMethod _estimationMethod;            // Estimation method. Uses EffectsCoding by default -- set to DummyCoding if DCM.
 		private readonly byte[] _engineSettings;					// Byte[] - The advanced estimation settings for the engine.
@@ -91,13 +91,18 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
 			// The omissions list is changed in place, so the project data, the respondent coding
 			// and the variable count in EndBuild all see the converted option.
-			if (this._estimationMethod == AcbcEstimationMethod.LogitDummyCoded)
+			if (this._estimationMethod == AcbcEstimationMethod.Logit)
 			{
-				this._codingMethod = VariableCodingMethod.DummyCoding;
+				this._codingMethod = VariableCodingMethod.CategoricalDummyLastOmitted;
 
 				// Always want none option estimated; there is no task synthesis after estimation.
 				// Therefore, don't drop it out.
-				for (int i = 0; i < this._omissions.Count; i++) if (this._omissions[i] == AcbcOmittedLevelOption.DropLastLevel) this._omissions[i] = AcbcOmittedLevelOption.DropLastLevelExceptWithBYO;
+				for (int i = 0; i < this._omissions.Count; i++) if (this._omissions[i] == AcbcOmittedLevelOption.WorstLevelsOmitted) this._omissions[i] = AcbcOmittedLevelOption.LevelsOmitted;
+			}
+			// Monotone regression estimates one part-worth per level.
+			else if (this._estimationMethod == AcbcEstimationMethod.MonotoneRegression)
+			{
+				this._codingMethod = VariableCodingMethod.CategoricalDummyFull;
 			}
 
 			// The stream buffer is 0x8000000 bytes (128 MiB). Random access is requested because
@@ -153,7 +158,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
 				var respondent = resp.ToBuildResp(this._attributeModel, this._omissions, this._codingMethod,
 					this._summedPriceAttribute, this._byoExcludedAttributes, this._byoLevelTaskWeight, 
-					this._useScreenerParameter, this._estimationMethod, out results);
+					this._useScreenerParameter, this._estimationMethod, ref results);
 
 				// A respondent with no expanded tasks gets no id, no offset and no sequence
 				// number. This keeps the offsets and ids lists parallel with _respondentsWritten.
@@ -274,9 +279,9 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                 // constructor converted them.
                 for (int i = 0; i < this._attributeModel.Count; i++)
                 {
-                    if (this._attributeModel.AttributeCodingMethods[i] != AttributeCodingMethod.Price)
-                        if (this._attributeModel[i].RankOrder == AttributeRankOrder.NormalOrder)
-                            if (this._omissions[i] == AcbcOmittedLevelOption.DropLastLevel)
+                    if (this._attributeModel.AttributeCodingMethods[i] != AttributeCodingMethod.Excluded)
+                        if (this._attributeModel[i].RankOrder == AttributeRankOrder.None)
+                            if (this._omissions[i] == AcbcOmittedLevelOption.WorstLevelsOmitted)
                                 iNumVariables += 1;
                 }
                 // The screener adds one parameter on top of the coded count.
@@ -436,13 +441,13 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                 // field for readers. The same holds for the other switches below.
                 switch (this._attributeModel[i].RankOrder)
                 {
-                    case AttributeRankOrder.NormalOrder:
+                    case AttributeRankOrder.None:
                         this._writer.Write(Convert.ToInt16(0));
                         break;
-                    case AttributeRankOrder.Ranked:
+                    case AttributeRankOrder.BestToWorst:
                         this._writer.Write(Convert.ToInt16(1));
                         break;
-                    case AttributeRankOrder.Progressive:
+                    case AttributeRankOrder.WorstToBest:
                         this._writer.Write(Convert.ToInt16(2));
                         break;
                 }
@@ -450,22 +455,22 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                 // These assignments cast enumerations.
                 switch (this._attributeModel.AttributeCodingMethods[i])
                 {
-                    case AttributeCodingMethod.Dummy:
+                    case AttributeCodingMethod.PartWorth:
                         this._writer.Write((short) 0);
                         break;
                     case AttributeCodingMethod.Linear:
                         this._writer.Write((short) 1);
                         break;
-                    case AttributeCodingMethod.Effects:
+                    case AttributeCodingMethod.UserSpecified:
                         this._writer.Write((short) 2);
                         break;
-                    case AttributeCodingMethod.Price:
+                    case AttributeCodingMethod.Excluded:
                         this._writer.Write((short) 3);
                         break;
                     case AttributeCodingMethod.LogLinear:
                         this._writer.Write((short) 4);
                         break;
-                    case AttributeCodingMethod.DummySegmented:
+                    case AttributeCodingMethod.Piecewise:
                         this._writer.Write((short) 5);
                         break;
                 }
@@ -474,16 +479,16 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                 // entries as the model has attributes.
                 switch (this._omissions[i])
                 {
-                    case AcbcOmittedLevelOption.KeepLevel:
+                    case AcbcOmittedLevelOption.NoLevelsOmitted:
                         this._writer.Write((short) 0);
                         break;
-                    case AcbcOmittedLevelOption.DropLastLevelExceptWithBYO:
+                    case AcbcOmittedLevelOption.LevelsOmitted:
                         this._writer.Write((short) 1);
                         break;
-                    case AcbcOmittedLevelOption.DropLastLevel:
+                    case AcbcOmittedLevelOption.WorstLevelsOmitted:
                         this._writer.Write((short) 2);
                         break;
-                    case AcbcOmittedLevelOption.DropLastLevelSoldOut:
+                    case AcbcOmittedLevelOption.NotAvailableOmitted:
                         this._writer.Write((short) 3);
                         break;
                 }

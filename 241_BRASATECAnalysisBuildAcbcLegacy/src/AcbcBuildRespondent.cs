@@ -171,9 +171,9 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                     {
                         writer.Write((short) 1);
                         writer.Write((short) c.Attribute);
-                        // Only the comparator is stored for Category constraints; any comparator
-                        // other than DesignMatch is written as 1.
-                        if (c.Comparator == AcbcConstraintComparator.DesignMatch)
+                        // Only the comparator is stored for LinearZero constraints; any comparator
+                        // other than LessThan is written as 1.
+                        if (c.Comparator == AcbcConstraintComparator.LessThan)
                         {
                             writer.Write((short) 0);
                         }
@@ -198,13 +198,13 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                     // record follows directly after the previous field.
                     switch (task.Type)
                     {
-                        case AcbcTaskType.CBC:
+                        case AcbcTaskType.BYO:
                             writer.Write((short) 0);
                             break;
-                        case AcbcTaskType.CategoryRules:
+                        case AcbcTaskType.Screener:
                             writer.Write((short) 1);
                             break;
-                        case AcbcTaskType.LevelRules:
+                        case AcbcTaskType.Standard:
                             writer.Write((short) 2);
                             break;
                     }
@@ -283,9 +283,9 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                     currentLocation += 2;
                     if (type == 0)
                     {
-                        // Level records carry no comparator, so DesignNoMatch is set here to give
+                        // Level records carry no comparator, so GreaterThan is set here to give
                         // every Level constraint the same value.
-                        Constraints[i] = new AcbcConstraint {Type = AcbcConstraintType.Level, Comparator = AcbcConstraintComparator.DesignNoMatch, Attribute = attribute};
+                        Constraints[i] = new AcbcConstraint {Type = AcbcConstraintType.Level, Comparator = AcbcConstraintComparator.GreaterThan, Attribute = attribute};
                         Constraints[i].Level1 = (int) va.ReadInt16(currentLocation);
                         currentLocation += 2;
                         Constraints[i].Level2 = (int) va.ReadInt16(currentLocation);
@@ -293,14 +293,14 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                     }
                     else
                     {
-                        Constraints[i] = new AcbcConstraint {Type = AcbcConstraintType.Category, Attribute = attribute};
+                        Constraints[i] = new AcbcConstraint {Type = AcbcConstraintType.LinearZero, Attribute = attribute};
                         var comparator = va.ReadInt16(currentLocation);
                         currentLocation += 2;
-                        // Any nonzero code maps to DesignNoMatch, matching the writer, which emits
+                        // Any nonzero code maps to GreaterThan, matching the writer, which emits
                         // only 0 or 1.
                         Constraints[i].Comparator = (comparator == 0)
-                            ? AcbcConstraintComparator.DesignMatch
-                            : AcbcConstraintComparator.DesignNoMatch;
+                            ? AcbcConstraintComparator.LessThan
+                            : AcbcConstraintComparator.GreaterThan;
                     }
                 }
             }
@@ -326,13 +326,13 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                     switch (taskType)
                     {
                         case 0:
-                            Tasks[k].Type = AcbcTaskType.CBC;
+                            Tasks[k].Type = AcbcTaskType.BYO;
                             break;
                         case 1:
-                            Tasks[k].Type = AcbcTaskType.CategoryRules;
+                            Tasks[k].Type = AcbcTaskType.Screener;
                             break;
                         case 2:
-                            Tasks[k].Type = AcbcTaskType.LevelRules;
+                            Tasks[k].Type = AcbcTaskType.Standard;
                             break;
                     }
 

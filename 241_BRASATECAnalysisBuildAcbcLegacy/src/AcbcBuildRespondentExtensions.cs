@@ -27,7 +27,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 		/// </summary>
 		private static IAttributeModel _model = null;
 		private static List<AcbcOmittedLevelOption> _omissions = new List<AcbcOmittedLevelOption>();
-		private static VariableCodingMethod _variablePartWorthCoding = VariableCodingMethod.Effects;
+		private static VariableCodingMethod _variablePartWorthCoding = VariableCodingMethod.CategoricalEffects;
 		private static readonly IVariableCoderFactory _variableCoderFactory = VariableCoderFactory.That;
 		private static int _summedattribute = -1;
 		private static List<int> _byoexcludedattributes = new List<int>();
@@ -116,12 +116,12 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 			var iResponse = 0;
 			for (var iModel = 0; iModel < _model.Count; iModel++)
 			{
-				if (_model.AttributeCodingMethods[iModel] == AttributeCodingMethod.Restrictive)
+				if (_model.AttributeCodingMethods[iModel] == AttributeCodingMethod.UserSpecified)
 				{
 					lstBuildIncluded.Add(resp.IncludedLevels[iResponse]);
 					iResponse++;
 				}
-				else if (_model.AttributeCodingMethods[iModel] == AttributeCodingMethod.Text)
+				else if (_model.AttributeCodingMethods[iModel] == AttributeCodingMethod.Excluded)
 				{
 					iResponse += _model[iModel].Count;
 				}
@@ -197,10 +197,10 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 		/// </summary>
 		private static bool MissingAllLevels(int att)
 		{
-			if (_model.AttributeCodingMethods[att] == AttributeCodingMethod.Text)
+			if (_model.AttributeCodingMethods[att] == AttributeCodingMethod.Excluded)
 				return true;
 
-			if (_model.AttributeCodingMethods[att] == AttributeCodingMethod.Restrictive)
+			if (_model.AttributeCodingMethods[att] == AttributeCodingMethod.UserSpecified)
 				return false;
 
 			// Locate the first parameter and check if all of the levels are excluded
@@ -212,14 +212,14 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 			{
 				switch (_model.AttributeCodingMethods[i])
 				{
-					case AttributeCodingMethod.CategoricalDummy:
-					case AttributeCodingMethod.CategoricalEffects:
+					case AttributeCodingMethod.PartWorth:
+					case AttributeCodingMethod.Piecewise:
 					case AttributeCodingMethod.Linear:
 					case AttributeCodingMethod.LogLinear:
-					case AttributeCodingMethod.Text:
+					case AttributeCodingMethod.Excluded:
 						start += _model[i].Count;
 						break;
-					case AttributeCodingMethod.Restrictive:
+					case AttributeCodingMethod.UserSpecified:
 						throw new Exception("This feature is not available.");
 				}
 			}
@@ -259,7 +259,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 			// The Houben style maps min..max onto 0..8, and the summed attribute maps onto -1..1.
 			// With min 10, max 30 and value 20, that gives 4 and 0. Other linear values keep their
 			// raw level value. Equal min and max would divide by zero.
-			if (_estimationmethod == AcbcEstimationMethod.HoubenStyleLINMNLCoding)
+			if (_estimationmethod == AcbcEstimationMethod.MonotoneRegression)
 				value = 8.0 * (value - min) / (max - min);
 			else if (att == _summedattribute)
 				value = 2.0 * (value - min) / (max - min) - 1.0;
@@ -291,7 +291,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 			// The default centres the log on the mean of the log min and log max. With min 1, max
 			// 100 and value 10, that gives ln 10 - (ln 100 + ln 1) / 2 = 0. The Houben style maps
 			// the log range onto 0..8.
-			if (_estimationmethod == AcbcEstimationMethod.HoubenStyleLINMNLCoding)
+			if (_estimationmethod == AcbcEstimationMethod.MonotoneRegression)
 				value = 8.0 * (Math.Log(value) - Math.Log(min)) / (Math.Log(max) - Math.Log(min));
 			else
 				value = Math.Log(value) - (Math.Log(max) + Math.Log(min)) / 2.0;
@@ -367,9 +367,9 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 		/// </summary>
 		private static bool RequiresExtraBYOParameter(int att)
 		{
-			return (_model.AttributeCodingMethods[att] != AttributeCodingMethod.Text &&
-					_model[att].RankOrder == AttributeRankOrder.Standard &&
-					_omissions[att] == AcbcOmittedLevelOption.Estimated);
+			return (_model.AttributeCodingMethods[att] != AttributeCodingMethod.Excluded &&
+					_model[att].RankOrder == AttributeRankOrder.None &&
+					_omissions[att] == AcbcOmittedLevelOption.LevelsOmitted);
 		}
 
 		#endregion
@@ -397,7 +397,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
 			for (var i = 0; i < natt; i++)
 			{
-				if (_model.AttributeCodingMethods[i] == AttributeCodingMethod.Text)
+				if (_model.AttributeCodingMethods[i] == AttributeCodingMethod.Excluded)
 					availableatt[i] = false;
 			}
 
@@ -430,7 +430,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 					if (_summedattribute != -1)
 					{
 						if (_model.AttributeCodingMethods[_summedattribute] == AttributeCodingMethod.LogLinear ||
-							_model.AttributeCodingMethods[_summedattribute] == AttributeCodingMethod.CategoricalEffects)
+							_model.AttributeCodingMethods[_summedattribute] == AttributeCodingMethod.Piecewise)
 						{
 							var dAdjSum = task[0][_summedattribute];
 
@@ -570,7 +570,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 			{
 				switch (_model.AttributeCodingMethods[i])
 				{
-					case AttributeCodingMethod.CategoricalDummy:
+					case AttributeCodingMethod.PartWorth:
 						var coder = _variableCoderFactory.Create(VariableType.Nominal, _variablePartWorthCoding, _model[i].GetLevelValues(false), double.Epsilon);
 
 						if (i == att)
@@ -606,7 +606,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						else
 							terms.Add(0);
 						break;
-					case AttributeCodingMethod.CategoricalEffects:
+					case AttributeCodingMethod.Piecewise:
 						// Start with the values themselves
 						if (i == att)
 							terms.AddRange(CodePiecewiseTerms(i, _model[i][Convert.ToInt32(code + 0.1)].Value));
@@ -621,7 +621,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						else
 							terms.AddRange(new double[_model[i].Count - 1]);
 						break;
-					case AttributeCodingMethod.Restrictive:
+					case AttributeCodingMethod.UserSpecified:
 						terms.Add(code);
 						break;
 				}
@@ -641,7 +641,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
 				switch (_model.AttributeCodingMethods[attidx1])
 				{
-					case AttributeCodingMethod.CategoricalDummy:
+					case AttributeCodingMethod.PartWorth:
 						var coder = _variableCoderFactory.Create(VariableType.Nominal, _variablePartWorthCoding, _model[attidx1].GetLevelValues(false), double.Epsilon);
 
 						if (attidx1 == att)
@@ -680,17 +680,17 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						else
 							terms1 = new double[1];
 						break;
-					case AttributeCodingMethod.CategoricalEffects:
-					case AttributeCodingMethod.Restrictive:
+					case AttributeCodingMethod.Piecewise:
+					case AttributeCodingMethod.UserSpecified:
 						throw new Exception("This feature is not available.");
-					case AttributeCodingMethod.Text:
+					case AttributeCodingMethod.Excluded:
 						// Intentionally left not implemented.
 						break;
 				}
 
 				switch (_model.AttributeCodingMethods[attidx2])
 				{
-					case AttributeCodingMethod.CategoricalDummy:
+					case AttributeCodingMethod.PartWorth:
 						var coder = _variableCoderFactory.Create(VariableType.Nominal, _variablePartWorthCoding, _model[attidx2].GetLevelValues(false), double.Epsilon);
 
 						if (attidx2 == att)
@@ -729,10 +729,10 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						else
 							terms2 = new double[1];
 						break;
-					case AttributeCodingMethod.CategoricalEffects:
-					case AttributeCodingMethod.Restrictive:
+					case AttributeCodingMethod.Piecewise:
+					case AttributeCodingMethod.UserSpecified:
 						throw new Exception("This feature is not available.");
-					case AttributeCodingMethod.Text:
+					case AttributeCodingMethod.Excluded:
 						// Intentionally left not implemented.
 						break;
 				}
@@ -812,7 +812,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
 			for (var i = 0; i < natt; i++)
 			{
-				if (_model.AttributeCodingMethods[i] == AttributeCodingMethod.Text)
+				if (_model.AttributeCodingMethods[i] == AttributeCodingMethod.Excluded)
 					availableatt[i] = false;
 			}
 
@@ -901,7 +901,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 				{
 					switch (_model.AttributeCodingMethods[att2])
 					{
-						case AttributeCodingMethod.CategoricalDummy:
+						case AttributeCodingMethod.PartWorth:
 							var coder = _variableCoderFactory.Create(VariableType.Nominal, _variablePartWorthCoding, _model[att2].GetLevelValues(false), double.Epsilon);
 
 							// A level of 0 means absent and codes as all zeros. This keeps the row
@@ -917,10 +917,10 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						case AttributeCodingMethod.LogLinear:
 							x.Add(CodeLogLinearLevel(att2, task[c][att2]));
 							break;
-						case AttributeCodingMethod.CategoricalEffects:
+						case AttributeCodingMethod.Piecewise:
 							x.AddRange(CodePiecewiseTerms(att2, task[c][att2]));
 							break;
-						case AttributeCodingMethod.Restrictive:
+						case AttributeCodingMethod.UserSpecified:
 							x.Add(task[c][att2]);
 							break;
 					}
@@ -938,7 +938,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
 					switch (_model.AttributeCodingMethods[attidx1])
 					{
-						case AttributeCodingMethod.CategoricalDummy:
+						case AttributeCodingMethod.PartWorth:
 							var coder = _variableCoderFactory.Create(VariableType.Nominal, _variablePartWorthCoding, _model[attidx1].GetLevelValues(false), double.Epsilon);
 
 							if (task[c][attidx1] > 0)
@@ -952,17 +952,17 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						case AttributeCodingMethod.LogLinear:
 							terms1 = new[] { CodeLogLinearLevel(attidx1, task[c][attidx1]) };
 							break;
-						case AttributeCodingMethod.CategoricalEffects:
-						case AttributeCodingMethod.Restrictive:
+						case AttributeCodingMethod.Piecewise:
+						case AttributeCodingMethod.UserSpecified:
 							throw new Exception("This feature is not available.");
-						case AttributeCodingMethod.Text:
+						case AttributeCodingMethod.Excluded:
 							// Intentionally left not implemented.
 							break;
 					}
 
 					switch (_model.AttributeCodingMethods[attidx2])
 					{
-						case AttributeCodingMethod.CategoricalDummy:
+						case AttributeCodingMethod.PartWorth:
 							var coder = _variableCoderFactory.Create(VariableType.Nominal, _variablePartWorthCoding, _model[attidx2].GetLevelValues(false), double.Epsilon);
 
 							if (task[c][attidx2] > 0)
@@ -976,10 +976,10 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						case AttributeCodingMethod.LogLinear:
 							terms2 = new[] { CodeLogLinearLevel(attidx2, task[c][attidx2]) };
 							break;
-						case AttributeCodingMethod.CategoricalEffects:
-						case AttributeCodingMethod.Restrictive:
+						case AttributeCodingMethod.Piecewise:
+						case AttributeCodingMethod.UserSpecified:
 							throw new Exception("This feature is not available.");
-						case AttributeCodingMethod.Text:
+						case AttributeCodingMethod.Excluded:
 							// Intentionally left not implemented.
 							break;
 					}
@@ -1044,7 +1044,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 				{
 					switch (_model.AttributeCodingMethods[att2])
 					{
-						case AttributeCodingMethod.CategoricalDummy:
+						case AttributeCodingMethod.PartWorth:
 							var coder = _variableCoderFactory.Create(VariableType.Nominal, _variablePartWorthCoding, _model[att2].GetLevelValues(false), double.Epsilon);
 
 							if (task[c][att2] > 0)
@@ -1058,10 +1058,10 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						case AttributeCodingMethod.LogLinear:
 							x.Add(CodeLogLinearLevel(att2, task[c][att2]));
 							break;
-						case AttributeCodingMethod.CategoricalEffects:
+						case AttributeCodingMethod.Piecewise:
 							x.AddRange(CodePiecewiseTerms(att2, task[c][att2]));
 							break;
-						case AttributeCodingMethod.Restrictive:
+						case AttributeCodingMethod.UserSpecified:
 							x.Add(task[c][att2]);
 							break;
 					}
@@ -1079,7 +1079,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
 					switch (_model.AttributeCodingMethods[attidx1])
 					{
-						case AttributeCodingMethod.CategoricalDummy:
+						case AttributeCodingMethod.PartWorth:
 							var coder = _variableCoderFactory.Create(VariableType.Nominal, _variablePartWorthCoding, _model[attidx1].GetLevelValues(false), double.Epsilon);
 
 							if (task[c][attidx1] > 0)
@@ -1093,17 +1093,17 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						case AttributeCodingMethod.LogLinear:
 							terms1 = new[] { CodeLogLinearLevel(attidx1, task[c][attidx1]) };
 							break;
-						case AttributeCodingMethod.CategoricalEffects:
-						case AttributeCodingMethod.Restrictive:
+						case AttributeCodingMethod.Piecewise:
+						case AttributeCodingMethod.UserSpecified:
 							throw new Exception("This feature is not available.");
-						case AttributeCodingMethod.Text:
+						case AttributeCodingMethod.Excluded:
 							// Intentionally left not implemented.
 							break;
 					}
 
 					switch (_model.AttributeCodingMethods[attidx2])
 					{
-						case AttributeCodingMethod.CategoricalDummy:
+						case AttributeCodingMethod.PartWorth:
 							var coder = _variableCoderFactory.Create(VariableType.Nominal, _variablePartWorthCoding, _model[attidx2].GetLevelValues(false), double.Epsilon);
 
 							if (task[c][attidx2] > 0)
@@ -1117,10 +1117,10 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						case AttributeCodingMethod.LogLinear:
 							terms2 = new[] { CodeLogLinearLevel(attidx2, task[c][attidx2]) };
 							break;
-						case AttributeCodingMethod.CategoricalEffects:
-						case AttributeCodingMethod.Restrictive:
+						case AttributeCodingMethod.Piecewise:
+						case AttributeCodingMethod.UserSpecified:
 							throw new Exception("This feature is not available.");
-						case AttributeCodingMethod.Text:
+						case AttributeCodingMethod.Excluded:
 							// Intentionally left not implemented.
 							break;
 					}

@@ -1,3 +1,4 @@
+using BRASATEC.Analysis.Acbc.LatentClass.Abstractions;
 using BRASATEC.Analysis.Build.Acbc.Legacy;
 using BRASATEC.Analysis.Mathematics.Statistics;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
@@ -45,7 +46,7 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
         }
 
         // start
-        reportGrid.BeginWriting();
+        reportGrid.BeginWriting(true);
         bool bIllConditioned = false;
 
         // write initial header
@@ -192,7 +193,7 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
         double bicTerm;
         double adjbicTerm;
         double dCertainty;
-        if (_provider.ReportDetail != AcbcLogitReportDetail.None)
+        if (_provider.ReportDetail != AcbcLogitReportDetail.Minimal)
         {
           // output the detailed report
           reportGrid.LineFeed();
@@ -242,11 +243,11 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
           double dStdErr;
           switch (_provider.AttributeModel.AttributeCodingMethods[iAtt])
           {
-            case AttributeCodingMethod.ScreenerAttribute:
+            case AttributeCodingMethod.Excluded:
               // Screener attributes have no row here and consume no parameter index.
               continue;
 
-            case AttributeCodingMethod.MaximumDifference:
+            case AttributeCodingMethod.PartWorth:
               // Count - 1 rows are written because one level per attribute is left uncoded.
               for (int iAttLabel = 0; iAttLabel < _provider.AttributeModel[iAtt].Count - 1; iAttLabel++)
               {
@@ -274,8 +275,8 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
               break;
 
             case AttributeCodingMethod.Linear:
-            case AttributeCodingMethod.Logarithmic:
-            case AttributeCodingMethod.Power:
+            case AttributeCodingMethod.LogLinear:
+            case AttributeCodingMethod.UserSpecified:
               reportGrid.Write(_provider.AttributeModel[iAtt].Label, cellStyle: ReportGridCellStyles.Italic);
               reportGrid.Write(adUtilities[iAdj], aligment: ReportGridAlignment.Right);
 
@@ -295,7 +296,7 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
               iAdj++;
               break;
 
-            case AttributeCodingMethod.Separate:
+            case AttributeCodingMethod.Piecewise:
               for (int iAttLabel = 0; iAttLabel < _provider.AttributeModel[iAtt].Count - 1; iAttLabel++)
               {
                 string sAttName = string.Format("{0}_{1}", _provider.AttributeModel[iAtt].Label, iAttLabel + 1);
@@ -338,29 +339,29 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
           List<string> labels2 = new List<string>();
           switch (_provider.AttributeModel.AttributeCodingMethods[idx1])
           {
-            case AttributeCodingMethod.MaximumDifference:
+            case AttributeCodingMethod.PartWorth:
               for (int j = 0; j < _provider.AttributeModel[idx1].Count - 1; j++)
               {
                 labels1.Add(_provider.AttributeModel[idx1][j].Label);
               }
               break;
             case AttributeCodingMethod.Linear:
-            case AttributeCodingMethod.Logarithmic:
-            case AttributeCodingMethod.Power:
+            case AttributeCodingMethod.LogLinear:
+            case AttributeCodingMethod.UserSpecified:
               labels1.Add(_provider.AttributeModel[idx1].Label);
               break;
-            case AttributeCodingMethod.Separate:
+            case AttributeCodingMethod.Piecewise:
               // Interactions that involve separately coded attributes are rejected. The exception
               // ends estimation with an Invalid result.
               throw new NotSupportedException();
-            case AttributeCodingMethod.ScreenerAttribute:
+            case AttributeCodingMethod.Excluded:
               break;
           }
 
           // second generate the label strings
           switch (_provider.AttributeModel.AttributeCodingMethods[idx2])
           {
-            case AttributeCodingMethod.MaximumDifference:
+            case AttributeCodingMethod.PartWorth:
               for (int j = 0; j < _provider.AttributeModel[idx2].Count - 1; j++)
               {
                 labels2.Add(_provider.AttributeModel[idx2][j].Label);
@@ -368,15 +369,15 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
               break;
 
             case AttributeCodingMethod.Linear:
-            case AttributeCodingMethod.Logarithmic:
-            case AttributeCodingMethod.Power:
+            case AttributeCodingMethod.LogLinear:
+            case AttributeCodingMethod.UserSpecified:
               labels2.Add(_provider.AttributeModel[idx2].Label);
               break;
 
-            case AttributeCodingMethod.Separate:
+            case AttributeCodingMethod.Piecewise:
               throw new NotSupportedException();
 
-            case AttributeCodingMethod.ScreenerAttribute:
+            case AttributeCodingMethod.Excluded:
               break;
           }
 
@@ -450,7 +451,7 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
         // D-efficiency uses only the leading p x p block of the covariance matrix, the
         // linear-coded main effects. Interactions and the screener parameter come after it and are
         // excluded. Example: det = 1e-6 with p = 3 gives (1e-6)^(-1/3) = 100.
-        int p = _provider.AttributeModel.GetCodedParameterCount(VariableCodingMethod.Linear, false, false);
+        int p = _provider.AttributeModel.GetCodedParameterCount(VariableCodingMethod.CategoricalLinear, false, false);
         double[][] vcovMat = MatrixExtensions.AllocateMatrix<double>(p);
         for (int i = 0; i < p; i++)
         {
@@ -484,15 +485,15 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
           DEfficiency = dDEfficiency,
           Warnings = _warnings.ToString()
         };
-        return new OperationResult<AcbcLogitResults>(OperationResultStatus.Valid, null, result);
+        return new OperationResult<AcbcLogitResults>(OperationResultStatus.Success, null, result);
       }
       catch (OperationCanceledException)
       {
-        return new OperationResult<AcbcLogitResults>(OperationResultStatus.Cancelled, null, null);
+        return new OperationResult<AcbcLogitResults>(OperationResultStatus.Canceled, null, null);
       }
       catch (Exception e)
       {
-        return new OperationResult<AcbcLogitResults>(OperationResultStatus.Invalid, e.Message, null);
+        return new OperationResult<AcbcLogitResults>(OperationResultStatus.Failure, e.Message, null);
       }
       finally
       {

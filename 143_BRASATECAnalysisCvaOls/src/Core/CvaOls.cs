@@ -62,7 +62,7 @@ namespace BRASATEC.Analysis.Cva.Ols.Core
 
 					var rescaleFactor = 1.0;
 
-					if (buildFileReader.ResponseCoding != CvaResponseCoding.Rank)
+					if (buildFileReader.ResponseCoding != CvaResponseCoding.None)
 					{
 						// Rating scales are rescaled to a span of 6, e.g. a 1 to 10 scale gives 6
 						// / 9; rank coding and a zero span keep a factor of 1.
@@ -146,14 +146,14 @@ namespace BRASATEC.Analysis.Cva.Ols.Core
 			}
 			catch (Exception ex)
 			{
-				return new OperationResult<CvaOlsResult>(OperationResultStatus.Failed, ex.Message, null);
+				return new OperationResult<CvaOlsResult>(OperationResultStatus.Failure, ex.Message, null);
 			}
 		}
 
 		/// <summary>
 		/// A <see cref="UtilityType"/> representing the type of utility.
 		/// </summary>
-		public UtilityType UtilityType => UtilityType.Ols;
+		public UtilityType UtilityType => UtilityType.Individual;
 
 		/// <summary>
 		/// The number of respondents.

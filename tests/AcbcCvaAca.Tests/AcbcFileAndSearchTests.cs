@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using BRASATEC.Analysis.Acbc.InteractionSearch.Core;
+using BRASATEC.Analysis.Acbc.UtilityCalibration;
+using BRASATEC.Analysis.Build.Acbc.Abstractions;
+using BRASATEC.Analysis.Build.Acbc.Legacy;
+using BRASATEC.Data.Acbc.Abstractions;
+using BRASATEC.Data.Conjoint.Attributes.Abstractions;
+using BRASATEC.Data.Conjoint.Attributes.Core;
+using BRASATEC.Files.Writers.Acbc.LegacyCho;
+using BRASATEC.Files.Writers.Acbc.LegacyData;
+using BRASATEC.Shared.OperationResult;
+using Xunit;
+
+namespace AcbcCvaAca.Tests
+{
+    public class AcbcFileAndSearchTests
+    {
+        [Fact]
+        public void BuildFileReadsBackItsModelAndRespondents()
+        {
+            var model = new AttributeModel(new[] { 3, 2 }, codings: new[] { AttributeCodingMethod.PartWorth, AttributeCodingMethod.Linear });
+            var respondents = AcbcData.Simulate(model, new[] { new[] { 1.0, 0.0, -1.0 }, new[] { 0.0, 0.5 } }, 3, 4, new Random(1));
+            var path = AcbcData.WriteBuildFile(model, respondents, AcbcEstimationMethod.HierarchicalBayes);
+            try
+            {
+                using (var reader = AcbcBuildFileReader.Open(path))
+                {
+                    IAttributeModel read = new AttributeModel();
+                    var omissions = new List<AcbcOmittedLevelOption>();
+                    bool screener = false;
+                    int summed = -1;
+                    reader.ReadProjectData(ref read, ref omissions, ref screener, ref summed);
+
+                    Assert.Equal(new[] { 3, 2 }, read.Select(a => a.Count));
+                    Assert.Equal(new[] { AttributeCodingMethod.PartWorth, AttributeCodingMethod.Linear }, new[] { read.AttributeCodingMethods[0], read.AttributeCodingMethods[1] });
+                    Assert.All(omissions, o => Assert.Equal(AcbcOmittedLevelOption.NoLevelsOmitted, o));
+                    Assert.Equal(2, omissions.Count);
+                    Assert.Equal(3, reader.NumRespondents);
+
+                    AcbcBuildRespondent resp = null;
+                    reader.GetRespondent(1, ref resp);
+                    Assert.Equal("2", resp.ID);
+                    Assert.Equal(4, resp.Tasks.Length);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void InteractionSearchFitsTheMainEffectsAndEachPair()
+        {
+            var model = new AttributeModel(new[] { 3, 3 });
+            var respondents = AcbcData.Simulate(model, new[] { new[] { 1.0, 0.0, -1.0 }, new[] { -0.8, 0.0, 0.8 } }, 60, 12, new Random(7));
+            var search = new AcbcInteractionSearch(respondents, model, model.Select(a => AcbcOmittedLevelOption.NoLevelsOmitted).ToList(), -1, null, 0.95);
+
+            var result = search.SearchAsync(null, CancellationToken.None).Result;
+
+            Assert.True(result.Status == OperationResultStatus.Success, result.Message);
+            Assert.True(result.Model.Reports.Length == 2, string.Join("|", result.Model.Reports.Select(r => r?.Title + ":" + r?.LogLikelihood)));
+            // The pair model nests the main effects, so it fits at least as well.
+            Assert.True(result.Model.Reports[1].LogLikelihood >= result.Model.Reports[0].LogLikelihood - 1e-6, string.Join("|", result.Model.Reports.Select(r => r.Title + ":" + r.LogLikelihood + ":" + r.ParameterCount)));
+        }
+
+        [Fact]
+        public void CalibrationFindsTheUtilityAtTheNoneThreshold()
+        {
+            var (threshold, correlation) = AcbcUtilityCalibrate.Calibrate(new[] { 1.0, 2.0, 3.0, 4.0 }, new[] { 3.0, 5.0, 7.0, 9.0 }, 6.0);
+
+            Assert.Equal(2.5, threshold, 6);
+            Assert.Equal(1.0, correlation, 6);
+        }
+
+        [Fact]
+        public void CalibrationWithOneRatingPutsTheThresholdPastEveryUtility()
+        {
+            var (threshold, _) = AcbcUtilityCalibrate.Calibrate(new[] { 1.0, 2.0 }, new[] { 3.0, 3.0 }, 6.0);
+
+            Assert.Equal(3.0, threshold);
+        }
+
+        [Fact]
+        public void DataFileWriterWritesProjectDataAndTheChosenConcept()
+        {
+            var model = new AttributeModel(new[] { 2, 2 });
+            var resp = new AcbcRespondent { ID = "7", IncludedLevels = new[] { true, true, true, true } };
+            resp.AddTask(new AcbcTask { Type = AcbcTaskType.Standard, Concepts = new[] { new[] { 1.0, 2.0 }, new[] { 2.0, 1.0 } }, Responses = new[] { 0.0, 1.0 } });
+            var path = Path.GetTempFileName();
+            try
+            {
+                using (var writer = new AcbcDataFileWriter(path, model, new[] { AcbcOmittedLevelOption.NoLevelsOmitted, AcbcOmittedLevelOption.WorstLevelsOmitted }, -1))
+                {
+                    Assert.True(writer.AddRespondent(resp, out var message), message);
+                    Assert.False(writer.AddRespondent(new AcbcRespondent { ID = "8" }, out message));
+                }
+                var lines = File.ReadAllLines(path).Where(l => !l.StartsWith("#")).ToList();
+
+                Assert.Equal("[ProjData]", lines[0]);
+                Assert.Equal(new[] { "2", "2", "2", "1", "1", "0", "0", "0", "2" }, lines.Skip(1).Take(9));
+                Assert.Contains("[RespData]", lines);
+                Assert.Equal("2", lines.Last());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ChoiceFileWriterWritesEachRespondentsTasks()
+        {
+            var model = new AttributeModel(new[] { 2, 2 });
+            var resp = new AcbcRespondent { ID = "7", IncludedLevels = new[] { true, true, true, true } };
+            resp.AddTask(new AcbcTask { Type = AcbcTaskType.Standard, Concepts = new[] { new[] { 1.0, 2.0 }, new[] { 2.0, 1.0 } }, Responses = new[] { 0.0, 1.0 } });
+            var path = Path.GetTempFileName();
+            try
+            {
+                int respondentsBuilt = 0, tasks = 0;
+                string results = "";
+                using (var writer = new AcbcLegacyChoiceFileWriter(path, model, new[] { AcbcOmittedLevelOption.NoLevelsOmitted, AcbcOmittedLevelOption.NoLevelsOmitted }, -1, 1.0, new int[0], 1.0, false))
+                {
+                    Assert.True(writer.AddRespondent(resp, ref results), results);
+                    writer.GetReport(ref respondentsBuilt, ref tasks, ref results);
+                }
+
+                Assert.Equal(1, respondentsBuilt);
+                Assert.True(tasks > 0);
+                Assert.StartsWith("7", File.ReadAllLines(path)[0].Trim());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}

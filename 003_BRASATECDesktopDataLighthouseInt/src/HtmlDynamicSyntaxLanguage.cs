@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using ActiproSoftware.ComponentModel;
 using ActiproSoftware.SyntaxEditor;
 using ActiproSoftware.SyntaxEditor.Addons.Dynamic;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ActiproSoftware.Shared;
 
 namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
 {

@@ -16,7 +16,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
        /// <param name="valueWithoutWildcards">The expected value of the string, without
        /// having included any escaping characters needed by SQL comparisons.</param>
        /// <returns>Comparable string based on the provided value.</returns>
-		public static string EscapeLikeValue(string valueWithoutWildcards)
+		public static string EscapeLikeValue(this string valueWithoutWildcards)
         {
             StringBuilder sb = new StringBuilder();
 

@@ -38,6 +38,9 @@ namespace ActiproSoftware.SyntaxEditor
             WordWrap = false;
             DetectUrls = false;
             SelectedView = new EditorView(this);
+            Document = new Document(this);
+            Caret = new Caret(this);
+            IntelliPrompt = new IntelliPrompt(this);
             CommandLinks.Add(new CommandLink(new WinUICore.Input.KeyBinding(WinUICore.Input.ModifierKeys.Control, Keys.U), () => SelectedView.ReplaceSelectedText(DocumentModificationType.Action, SelectedView.SelectedText.ToLowerInvariant(), DocumentModificationOptions.SelectInsertedText)));
             CommandLinks.Add(new CommandLink(new WinUICore.Input.KeyBinding(WinUICore.Input.ModifierKeys.Control | WinUICore.Input.ModifierKeys.Shift, Keys.U), () => SelectedView.ReplaceSelectedText(DocumentModificationType.Action, SelectedView.SelectedText.ToUpperInvariant(), DocumentModificationOptions.SelectInsertedText)));
         }
@@ -45,6 +48,78 @@ namespace ActiproSoftware.SyntaxEditor
         public CommandLinkCollection CommandLinks { get; } = new CommandLinkCollection();
 
         public EditorView SelectedView { get; }
+
+        public Document Document { get; }
+
+        public Caret Caret { get; }
+
+        public IntelliPrompt IntelliPrompt { get; }
+
+        public static ImageList ReflectionImageList { get; } = new ImageList();
+
+        private bool _highlighting;
+        private char _typedChar;
+
+        internal void OnLanguageChanged() => Highlight();
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            Highlight();
+        }
+
+        /// <summary>
+        /// Colours each token of the document's language with its style's fore colour.
+        /// </summary>
+        private void Highlight()
+        {
+            if (_highlighting || Document.Language == null)
+            {
+                return;
+            }
+
+            _highlighting = true;
+            try
+            {
+                int start = SelectionStart, length = SelectionLength;
+                foreach (var token in Document.Tokens)
+                {
+                    Select(token.StartOffset, token.Length);
+                    SelectionColor = token.HighlightingStyle == null || token.HighlightingStyle.ForeColor.IsEmpty
+                        ? ForeColor : token.HighlightingStyle.ForeColor;
+                }
+
+                Select(start, length);
+            }
+            finally
+            {
+                _highlighting = false;
+            }
+        }
+
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            _typedChar = e.KeyChar;
+            base.OnKeyPress(e);
+        }
+
+        /// <summary>
+        /// Once a key's text is in, the language hears of the key typed.
+        /// </summary>
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+            Document.Language?.RaiseKeyTyped(this, new KeyTypedEventArgs(e.KeyData, _typedChar));
+            _typedChar = '\0';
+        }
+
+        protected override void OnMouseHover(EventArgs e)
+        {
+            base.OnMouseHover(e);
+            var offset = GetCharIndexFromPosition(PointToClient(MousePosition));
+            var args = new EditorViewMouseEventArgs(new HitTestResult(Document.Tokens.GetTokenAtOffset(offset), offset));
+            Document.Language?.RaiseViewMouseHover(this, args);
+        }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
@@ -125,6 +200,60 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         public void ScrollToCaret() => _editor.ScrollToCaret();
+
+        public bool InsertSurroundingText(string textBefore, string textAfter, bool retainSelection)
+        {
+            return InsertSurroundingText(DocumentModificationType.Typing, textBefore, textAfter, retainSelection);
+        }
+
+        /// <summary>
+        /// Deletes the selection, or else the character before the caret.
+        /// </summary>
+        public bool Backspace()
+        {
+            if (_editor.SelectionLength == 0)
+            {
+                if (_editor.SelectionStart == 0)
+                {
+                    return false;
+                }
+
+                _editor.Select(_editor.SelectionStart - 1, 1);
+            }
+
+            _editor.SelectedText = string.Empty;
+            return true;
+        }
+
+        /// <summary>
+        /// Deletes the selection, or else the character after the caret.
+        /// </summary>
+        public bool Delete()
+        {
+            if (_editor.SelectionLength == 0)
+            {
+                if (_editor.SelectionStart >= _editor.TextLength)
+                {
+                    return false;
+                }
+
+                _editor.Select(_editor.SelectionStart, 1);
+            }
+
+            _editor.SelectedText = string.Empty;
+            return true;
+        }
+
+        public bool DeleteToLineStart()
+        {
+            var lines = _editor.Document.Lines;
+            var line = lines[lines.IndexOf(_editor.SelectionStart)];
+            _editor.Select(line.StartOffset, _editor.SelectionStart - line.StartOffset);
+            _editor.SelectedText = string.Empty;
+            return true;
+        }
+
+        public IToken GetCurrentToken() => _editor.Document.Tokens.GetTokenAtOffset(_editor.Caret.Offset);
     }
 
     public class Selection
@@ -143,6 +272,8 @@ namespace ActiproSoftware.SyntaxEditor
         public int LastOffset => _editor.SelectionStart + _editor.SelectionLength;
 
         public int Length => _editor.SelectionLength;
+
+        public bool IsReadOnly => _editor.ReadOnly;
 
         public void SelectRange(int offset, int length) => _editor.Select(offset, length);
     }

@@ -1,0 +1,86 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using ActiproSoftware.SyntaxEditor;
+using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
+using Xunit;
+
+namespace ScriptEditor.Tests
+{
+    public class CalvaVelLanguageTests
+    {
+        private static ActiproSoftware.SyntaxEditor.SyntaxEditor CreateEditor(string text, int caret)
+        {
+            var editor = new ActiproSoftware.SyntaxEditor.SyntaxEditor();
+            editor.Document.Language = LanguageSyntaxSingletons.CalvaVelLanguage;
+            editor.Text = text;
+            editor.Select(caret, 0);
+            return editor;
+        }
+
+        [Fact]
+        public void CalvaVelTokensAreColouredByKind()
+        {
+            const string text = "If Abs(Q1) > 2 And \"a\" // note";
+            var editor = CreateEditor(text, 0);
+            IToken At(string part) => editor.Document.Tokens.GetTokenAtOffset(text.IndexOf(part, StringComparison.Ordinal));
+
+            // IDs are CalvaVelDynamicSyntaxLanguage.Tokens: 403 "(", 406 operator word, 407 script word,
+            // 408 identifier, 411 integer, 413 string start, 417 comment start.
+            Assert.Equal(407, At("Abs").ID);
+            Assert.Equal(Color.Blue.ToArgb(), At("Abs").HighlightingStyle.ForeColor.ToArgb());
+            Assert.Equal(403, At("(").ID);
+            Assert.Equal(408, At("Q1").ID);
+            Assert.Equal(411, At("2").ID);
+            Assert.Equal(406, At("And").ID);
+            Assert.Equal(413, At("\"a").ID);
+            Assert.Equal(Color.Maroon.ToArgb(), At("\"a").HighlightingStyle.ForeColor.ToArgb());
+            Assert.Equal(417, At("//").ID);
+            Assert.Equal(Color.Green.ToArgb(), At("note").HighlightingStyle.ForeColor.ToArgb());
+        }
+
+        [Fact]
+        public void MemberListHoldsTheLanguageFunctionsMatchingTheTypedWord()
+        {
+            var editor = CreateEditor("len", 3);
+            var language = LanguageSyntaxSingletons.CalvaVelLanguage;
+
+            Assert.True(language.ShowIntelliPromptMemberList(editor));
+
+            var expected = DynamicLanguageResources.GetFunctionNames(LanguageResourcesFunctionInfoType.CalvaVel)
+                .Where(n => n.IndexOf("len", StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            var shown = editor.IntelliPrompt.MemberList.Select(i => i.Text).ToList();
+            Assert.NotEmpty(expected);
+            Assert.Subset(shown.ToHashSet(), expected.ToHashSet());
+            Assert.True(editor.IntelliPrompt.MemberList.Visible);
+        }
+
+        [Fact]
+        public void QuickInfoOnAScriptWordShowsItsSummary()
+        {
+            var editor = CreateEditor("x = Abs(1)", 5);
+
+            Assert.True(LanguageSyntaxSingletons.CalvaVelLanguage.ShowIntelliPromptQuickInfo(editor));
+            Assert.Equal("Returns the absolute value.", editor.IntelliPrompt.QuickInfo.Text);
+            Assert.Equal(4, editor.IntelliPrompt.QuickInfo.Offset);
+        }
+
+        [Fact]
+        public void ParameterInfoInsideACallShowsTheFunctionOverloads()
+        {
+            var editor = CreateEditor("Abs(1", 5);
+
+            Assert.True(LanguageSyntaxSingletons.CalvaVelLanguage.ShowIntelliPromptParameterInfo(editor));
+            Assert.Equal("Abs", editor.IntelliPrompt.ParameterInfo.Context);
+            Assert.Contains("Abs", editor.IntelliPrompt.ParameterInfo.Info.Single());
+        }
+
+        [Fact]
+        public void ParameterInfoIsNotShownOutsideACall()
+        {
+            var editor = CreateEditor("Abs(1) + 2", 10);
+
+            Assert.False(LanguageSyntaxSingletons.CalvaVelLanguage.ShowIntelliPromptParameterInfo(editor));
+        }
+    }
+}

@@ -1,13 +1,15 @@
 #!/usr/bin/env bash
 # Builds the whole solution, then runs every test project under tests/ with the xunit console runner
-# under Mono, and closes with one line "N passed, N failed".
-set -euo pipefail
+# under Mono, one process a test assembly, and closes with one line "N passed, N failed".
+set -uo pipefail
 cd "$(dirname "$0")"
-dotnet build LighthouseStudio.sln -m -nologo -v:q -clp:ErrorsOnly
+dotnet build LighthouseStudio.sln -m -nologo -v:q -clp:ErrorsOnly || exit 1
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 log=$(mktemp)
 status=0
-MONO_IOMAP=all mono "$runner" tests/*/bin/Debug/net48/*.Tests.dll -noshadow -parallel none 2>&1 | tee "$log" || status=$?
+for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
+  MONO_IOMAP=all timeout 900 mono "$runner" "$dll" -noshadow -parallel none 2>&1 | tee -a "$log" || status=1
+done
 python3 - "$log" <<'PY'
 import re, sys
 runs = re.findall(r"Total: *(\d+), Errors: *(\d+), Failed: *(\d+), Skipped: *(\d+)", open(sys.argv[1]).read())

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 
-using BRASATEC.Math;
 using BRASATEC.Data;
 using BRASATEC.Data.IO;
-using BRASATEC.Data.Design;
 using BRASATEC.Data.Conjoint;
 
 namespace BRASATEC.Data.CBC

@@ -1,6 +1,5 @@
 using BRASATEC.Application;
 using BRASATEC.Data.IO;
-using BRASATEC.IO;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using CBCData;
+using static BRASATEC.Data.CBC.CBCData;
 using BRASATEC.Data.CBC;
 using BRASATEC.Data.Conjoint;
 

@@ -1,20 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CBCData;
-using BRASATEC.Data.Conjoint;
+using static BRASATEC.Data.CBC.CBCData;
+using BRASATEC.Files.Readers.Conjoint.LegacyAtt;
 
 namespace BRASATEC.Data.CBC
 {
     public static class ExtensionMethods
     {
-        public static ChoiceTaskType ToCBCChoiceTaskType(this LegacyAttributeFileReader.TaskListItemType ltype)
+        public static ChoiceTaskType ToCBCChoiceTaskType(this LegacyAttributeFileTaskListItemType ltype)
         {
             switch(ltype)
             {
-                case LegacyAttributeFileReader.TaskListItemType.Random:
+                case LegacyAttributeFileTaskListItemType.Random:
                     return ChoiceTaskType.Random;
-                case LegacyAttributeFileReader.TaskListItemType.Fixed:
+                case LegacyAttributeFileTaskListItemType.Fixed:
                     return ChoiceTaskType.Fixed;
                 default:
                     // Any task type other than Random or Fixed has no mapping and throws.
@@ -22,12 +22,12 @@ namespace BRASATEC.Data.CBC
             }
         }
 
-        public static ChoiceTaskListItem ToCBCChoiceTaskListItem(this LegacyAttributeFileReader.TaskListItem item)
+        public static ChoiceTaskListItem ToCBCChoiceTaskListItem(this LegacyAttributeFileTaskListItem item)
         {
             return new ChoiceTaskListItem(item.TaskLabel, item.TaskType.ToCBCChoiceTaskType(), true);
         }
 
-        public static IEnumerable<ChoiceTaskListItem> ToCBCChoiceTaskListItemList(this IEnumerable<LegacyAttributeFileReader.TaskListItem> items)
+        public static IEnumerable<ChoiceTaskListItem> ToCBCChoiceTaskListItemList(this IEnumerable<LegacyAttributeFileTaskListItem> items)
         {
             // The list is converted lazily, so an unmapped task type throws only when the list is
             // enumerated.

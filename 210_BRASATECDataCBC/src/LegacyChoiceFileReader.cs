@@ -7,7 +7,7 @@ using System.Globalization;
 using BRASATEC.Application;
 using BRASATEC.Data.IO;
 using BRASATEC.Data.Conjoint;
-using CBCData;
+using static BRASATEC.Data.CBC.CBCData;
 
 namespace BRASATEC.Data.CBC
 {

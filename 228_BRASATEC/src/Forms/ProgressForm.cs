@@ -7,7 +7,7 @@ namespace BRASATEC.Forms
     /// <summary>
     /// IProgressMeter wrapper whose methods all forward to the ProgressView control.
     /// </summary>
-    public class ProgressForm : Form, BRASATEC.Application.IProgressMeter
+    public class ProgressForm : Form, BRASATEC.Desktop.Legacy.Progress.IProgressMeter
     {
         private System.ComponentModel.IContainer components;
         private BRASATEC.Forms.Controls.ProgressView viewProgress;

@@ -102,7 +102,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                     .Contains("/trace"))
                 {
                     stream = new FileStream(Path.Combine(Path.GetTempPath(),
-                            $"{ShortName.MakeFileNameCompatible()} Trace.txt"),
+                            $"{FileHelpers.MakeFileNameCompatible(ShortName)} Trace.txt"),
                         FileMode.OpenOrCreate);
 
                     Trace.Listeners.Add(new TextWriterTraceListener(stream));
@@ -135,7 +135,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                 System.Windows.Forms.Application.Run(new SplashForm(this));
 
                 EventAggregator = new EventAggregator();
-                LicenseManager = new LicenseManager(new BRASATEC.Desktop.Licensing.LicenseManager.Licensing(), EventAggregator);
+                LicenseManager = new BRASATEC.Desktop.Licensing.LicenseManager.LicenseManager(new BRASATEC.Desktop.Licensing.LicenseManager.Licensing(), EventAggregator);
 
                 LicenseManager.UserSigningOut += UserSigningOutHandler;
 
@@ -201,9 +201,9 @@ namespace BRASATEC.Desktop.WinForms.Application
                 return;
             }
 
-            if ((_appSettings.UpdateCheckOption == VersionCheckOptions.All &&
+            if ((_appSettings.UpdateCheckOption == VersionCheckOptions.Latest &&
                 response.Model.Latest.Version > VersionInfo) ||
-                (_appSettings.UpdateCheckOption == VersionCheckOptions.UpdateOnly &&
+                (_appSettings.UpdateCheckOption == VersionCheckOptions.Update &&
                 response.Model.Update.Version > VersionInfo))
             {
                 var form = new VersionUpdateForm();
@@ -272,7 +272,7 @@ namespace BRASATEC.Desktop.WinForms.Application
 
             while (wizard.ShowDialog(MainForm) != DialogResult.Cancel)
             {
-                if (wizard.OpenType == ProjectOpenType.New)
+                if (wizard.OpenType == ProjectWizardOpenType.CreateNew)
                 {
                     MainForm.Cursor = Cursors.WaitCursor;
 
@@ -296,10 +296,10 @@ namespace BRASATEC.Desktop.WinForms.Application
 
                         var result = newForm.CreateProject(wizard);
 
-                        if (result.Status == OperationResultStatus.Cancel)
+                        if (result.Status == OperationResultStatus.Canceled)
                             continue;
 
-                        if (result.Status == OperationResultStatus.Error)
+                        if (result.Status == OperationResultStatus.Failure)
                             throw new Exception(result.Message);
 
                         newForm.Show();

@@ -1,6 +1,5 @@
 namespace BRASATEC.Desktop.WinForms.Application
 {
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     partial class MdiApplicationForm
     {
         /// <summary>

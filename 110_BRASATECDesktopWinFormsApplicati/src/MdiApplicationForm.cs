@@ -77,7 +77,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                     await _mdiApplication.LicenseManager.UpdateLicensesAsync(); // regardless of whether there was a change in the logged in user
                     toolStripSawtoothAccount.Refresh();
                     _mdiApplication.AddAdditionalApplicationMenuItems(menuMain);
-                    if (_applicationSettings.UpdateCheckOption != VersionCheckOptions.NeverCheck)
+                    if (_applicationSettings.UpdateCheckOption != VersionCheckOptions.Disable)
                     {
                         // window will not be active until after this method completes, so pass this as owner rather than the update form itself
                         await _mdiApplication.CheckForUpdatesAsync(this);
@@ -290,7 +290,7 @@ namespace BRASATEC.Desktop.WinForms.Application
         public int Present(object ownerWindow, string message, string caption, params string[] choiceOptions)
         {
             var owner = (ownerWindow as IWin32Window) ?? this;
-            var f = new ChoiceForm()
+            var f = new global::BRASATEC.Forms.ChoiceForm()
             {
                 Caption = caption,
                 Description = message,

@@ -242,7 +242,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                             _dropErrors.Image = Resources.Warning.ToBitmap();
                             _dropErrors.Text = "Warnings found.  Click to show.";
                         }
-                        else if (colErrors.Where(e => e.Type == ErrorQueryResultType.Information).Any())
+                        else if (colErrors.Where(e => e.Type == ErrorQueryResultType.Info).Any())
                         {
                             _dropErrors.Image = Resources.Info.ToBitmap();
                             _dropErrors.Text = "Click to show messages.";
@@ -263,7 +263,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                                 case ErrorQueryResultType.Warning:
                                     menu.Image = Resources.Warning.ToBitmap(); 
                                     break;
-                                case ErrorQueryResultType.Information:
+                                case ErrorQueryResultType.Info:
                                     menu.Image = Resources.Info.ToBitmap(); 
                                     break;
                             }

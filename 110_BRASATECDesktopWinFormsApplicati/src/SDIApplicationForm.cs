@@ -177,7 +177,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                     statusMain.SetShowErrors(ErrorDisplayStatus.ShowStoredQuickAndDirty, null);
 
                     // Version Checker
-                    if (_applicationSettings.UpdateCheckOption != VersionCheckOptions.NeverCheck)
+                    if (_applicationSettings.UpdateCheckOption != VersionCheckOptions.Disable)
                     {
                         // Startup passes false; the Help menu command passes true.
                         await _sdiApplication.CheckForUpdatesAsync(this, false);
@@ -195,7 +195,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                     // If no File given on the command-line
                     // and if we are supposed to start with the most-recently-used project,
                     // then use the first entry of the MRUManager.
-                    if (string.IsNullOrEmpty(projectFile) && _applicationSettings.StartupOption == StartupOption.OpenMostRecentlyUsedProject)
+                    if (string.IsNullOrEmpty(projectFile) && _applicationSettings.StartupOption == StartupOption.LastProject)
                     {
                         var files = MruManager.GetFileList();
                         if (files != null && files.Length > 0)
@@ -220,7 +220,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                         return;
                     }
                     // or use the wizard
-                    if (_applicationSettings.StartupOption == StartupOption.RunWizard)
+                    if (_applicationSettings.StartupOption == StartupOption.ProjectWizard)
                     {
                         _sdiApplication.ExecuteFileProjectWizardCommand(this);
                     }
@@ -422,7 +422,7 @@ namespace BRASATEC.Desktop.WinForms.Application
             // Uses the same owner fallback as the message overload.
             IWin32Window owner = ownerWindow as IWin32Window ?? this;  
 
-            var messageBox = new ChoiceForm
+            var messageBox = new global::BRASATEC.Forms.ChoiceForm
             {
                 Caption = caption,
                 Description = message,

@@ -74,7 +74,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                 // not truncate, so a shorter run leaves older text after the new output.
                 if (arguments.Select(s => s.ToLower()).Contains("/trace"))
                 {
-                    output = new FileStream(Path.Combine(Path.GetTempPath(), $"{ShortName.MakeFileNameCompatible()} Trace.txt"), FileMode.OpenOrCreate);
+                    output = new FileStream(Path.Combine(Path.GetTempPath(), $"{FileHelpers.MakeFileNameCompatible(ShortName)} Trace.txt"), FileMode.OpenOrCreate);
 
                     Trace.Listeners.Add(new TextWriterTraceListener(output));
                     Trace.WriteLine($"Trace for {ShortName} on {DateTime.Now.ToShortDateString()} {DateTime.Now.ToShortTimeString()}");
@@ -203,7 +203,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                 return;
             }
 
-            if ((_appSettings.UpdateCheckOption == VersionCheckOptions.Release && checkForUpdateResponse.Model.Latest.Version > this.VersionInfo)
+            if ((_appSettings.UpdateCheckOption == VersionCheckOptions.Latest && checkForUpdateResponse.Model.Latest.Version > this.VersionInfo)
                 || (_appSettings.UpdateCheckOption == VersionCheckOptions.Update && checkForUpdateResponse.Model.Update.Version > this.VersionInfo))
             {
                 var dlgVersionUpdate = new VersionUpdateForm();
@@ -300,7 +300,7 @@ namespace BRASATEC.Desktop.WinForms.Application
             var sdiProjectView = this.MainForm.ProjectView as IWinFormsSdiProjectView;
             while (wizard.ShowDialog(this.MainForm) != DialogResult.Cancel)
             {
-                if (wizard.OpenType == ProjectWizardOpenType.NewProject)
+                if (wizard.OpenType == ProjectWizardOpenType.CreateNew)
                 {
                     this.MainForm.Cursor = Cursors.WaitCursor;
                     try

@@ -89,7 +89,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                     sb.AppendLine("  Please see the version history for more information about the changes in this version.");
                 }
 
-                if (option == VersionCheckOptions.All)
+                if (option == VersionCheckOptions.Latest)
                 {
                     sb.AppendLine();
                     sb.AppendLine();

@@ -5,7 +5,7 @@ namespace BRASATEC.Desktop.Wpf.Data.Segmentation
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Windows;
-    using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
+    using BRASATEC.Analysis.Segmentation;
     using BRASATEC.Data.Abstractions;
     using BRASATEC.Data.Demographics.Abstractions;
     using BRASATEC.Desktop.Wpf.Application;

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 namespace BRASATEC.Desktop.WinForms.Licensing
 {
     [GeneratedCode("System.Windows.Forms.Design", "2.0.0.0")]
-    [ExcludeFromCodeCoverage]
     partial class LicenseListForm
     {
         /// <summary>

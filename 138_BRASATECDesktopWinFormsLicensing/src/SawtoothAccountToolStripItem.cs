@@ -1,5 +1,5 @@
 using BRASATEC.Desktop.Licensing.LicenseManager;
-using BRASATEC.Desktop.WinForms.Core;
+using BRASATEC.Application.WinForms;
 using BRASATEC.Desktop.WinForms.Licensing.Properties;
 using BRASATEC.Extensions.Core;
 using System;

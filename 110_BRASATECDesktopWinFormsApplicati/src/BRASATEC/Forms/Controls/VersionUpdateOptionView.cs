@@ -61,13 +61,13 @@ namespace BRASATEC.Forms.Controls
                 switch (cbOptions.SelectedIndex)
                 {
                     case 0:
-                        return VersionCheckOptions.CheckForNewVersionsAndUpdates;
+                        return VersionCheckOptions.Latest;
 
                     case 1:
-                        return VersionCheckOptions.CheckForUpdatesOnly;
+                        return VersionCheckOptions.Update;
 
                     case 2:
-                        return VersionCheckOptions.DoNotCheck;
+                        return VersionCheckOptions.Disable;
 
                     default:
                         // Reached when SelectedIndex is -1, which means nothing is selected, or
@@ -81,15 +81,15 @@ namespace BRASATEC.Forms.Controls
                 // carries the choice.
                 switch (value)
                 {
-                    case VersionCheckOptions.CheckForNewVersionsAndUpdates:
+                    case VersionCheckOptions.Latest:
                         cbOptions.SelectedIndex = 0;
                         break;
 
-                    case VersionCheckOptions.CheckForUpdatesOnly:
+                    case VersionCheckOptions.Update:
                         cbOptions.SelectedIndex = 1;
                         break;
 
-                    case VersionCheckOptions.DoNotCheck:
+                    case VersionCheckOptions.Disable:
                         cbOptions.SelectedIndex = 2;
                         break;
 

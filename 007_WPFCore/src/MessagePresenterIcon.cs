@@ -1,0 +1,11 @@
+namespace WPF.Core
+{
+    public enum MessagePresenterIcon
+    {
+        None,
+        Question,
+        Information,
+        Warning,
+        Error
+    }
+}

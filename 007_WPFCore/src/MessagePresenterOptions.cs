@@ -1,0 +1,9 @@
+namespace WPF.Core
+{
+    public enum MessagePresenterOptions
+    {
+        Ok,
+        OkCancel,
+        YesNo
+    }
+}

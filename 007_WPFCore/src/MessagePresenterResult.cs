@@ -1,0 +1,10 @@
+namespace WPF.Core
+{
+    public enum MessagePresenterResult
+    {
+        Ok,
+        Cancel,
+        Yes,
+        No
+    }
+}

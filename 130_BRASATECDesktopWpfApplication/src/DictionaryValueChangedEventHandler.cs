@@ -1,0 +1,4 @@
+namespace BRASATEC.Desktop.Wpf.Application
+{
+    public delegate void DictionaryValueChangedEventHandler(object sender, DictionaryValueChangedEventArgs e);
+}

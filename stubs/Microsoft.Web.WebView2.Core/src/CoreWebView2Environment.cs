@@ -1,0 +1,91 @@
+// Stand-in for Microsoft.Web.WebView2.Core: a browser, so a plain stand-in. This build carries no
+// browser engine; creating an environment fails as it does on a machine without the WebView2
+// runtime, and the callers show their "unable to open" path.
+using System;
+using System.Threading.Tasks;
+
+namespace Microsoft.Web.WebView2.Core
+{
+    public class WebView2RuntimeNotFoundException : Exception
+    {
+        public WebView2RuntimeNotFoundException()
+            : base("No WebView2 browser engine is available in this build.")
+        {
+        }
+    }
+
+    public class CoreWebView2EnvironmentOptions
+    {
+        public bool AllowSingleSignOnUsingOSPrimaryAccount { get; set; }
+    }
+
+    public class CoreWebView2Environment
+    {
+        private CoreWebView2Environment()
+        {
+        }
+
+        public static Task<CoreWebView2Environment> CreateAsync(string browserExecutableFolder = null,
+            string userDataFolder = null, CoreWebView2EnvironmentOptions options = null)
+        {
+            var completion = new TaskCompletionSource<CoreWebView2Environment>();
+            completion.SetException(new WebView2RuntimeNotFoundException());
+            return completion.Task;
+        }
+    }
+
+    public class CoreWebView2CookieManager
+    {
+        public void DeleteAllCookies()
+        {
+        }
+    }
+
+    public class CoreWebView2Settings
+    {
+        public bool AreDefaultContextMenusEnabled { get; set; } = true;
+    }
+
+    /// <summary>
+    /// Never created by this stand-in (no browser engine); present for the callers' code.
+    /// </summary>
+    public class CoreWebView2
+    {
+        private CoreWebView2()
+        {
+        }
+
+        public CoreWebView2CookieManager CookieManager { get; } = new CoreWebView2CookieManager();
+
+        public CoreWebView2Settings Settings { get; } = new CoreWebView2Settings();
+    }
+
+    public class CoreWebView2InitializationCompletedEventArgs : EventArgs
+    {
+        public CoreWebView2InitializationCompletedEventArgs(Exception initializationException)
+        {
+            InitializationException = initializationException;
+        }
+
+        public bool IsSuccess => InitializationException == null;
+
+        public Exception InitializationException { get; }
+    }
+
+    public class CoreWebView2NavigationStartingEventArgs : EventArgs
+    {
+        public CoreWebView2NavigationStartingEventArgs(string uri)
+        {
+            Uri = uri;
+        }
+
+        public string Uri { get; }
+
+        public bool Cancel { get; set; }
+    }
+
+    public class CoreWebView2NavigationCompletedEventArgs : EventArgs
+    {
+        public bool IsSuccess { get; set; }
+    }
+}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
+using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 
 namespace BRASATEC.Desktop.Application.Conjoint.Attributes
 {
@@ -29,10 +30,7 @@ namespace BRASATEC.Desktop.Application.Conjoint.Attributes
 
                     switch (codingMethod)
                     {
-                        case AttributeCodingMethod.Categorical:
-                        case AttributeCodingMethod.Unspecified:
-                        case AttributeCodingMethod.CategoricalWithDominant: 
-                        case AttributeCodingMethod.CategoricalExcluded:
+                        case AttributeCodingMethod.Excluded:
                             break;
                         case AttributeCodingMethod.PartWorth:                            
                             // A single-level Part Worth attribute gets both this error and any
@@ -94,13 +92,13 @@ namespace BRASATEC.Desktop.Application.Conjoint.Attributes
 
                 // Each interaction yields at most one warning, because every check continues to
                 // the next interaction.
-                if (attributeModel.AttributeCodingMethods[interaction.Attribute1] == AttributeCodingMethod.CategoricalExcluded)
+                if (attributeModel.AttributeCodingMethods[interaction.Attribute1] == AttributeCodingMethod.Excluded)
                 {
                     list.Add(ErrorQueryResultType.Warning, string.Format("Warning: Ignoring interaction #{0} because one of the attributes is excluded.", i + 1));
                     continue;
                 }
 
-                if (attributeModel.AttributeCodingMethods[interaction.Attribute2] == AttributeCodingMethod.CategoricalExcluded)
+                if (attributeModel.AttributeCodingMethods[interaction.Attribute2] == AttributeCodingMethod.Excluded)
                 {
                     list.Add(ErrorQueryResultType.Warning, string.Format("Warning: Ignoring interaction #{0} because one of the attributes is excluded.", i + 1));
                     continue;

@@ -82,7 +82,7 @@ public partial class AddConstraintGridForm : Form {
                     // The grid shows 1-based indices: attribute 3 reads coding method and level
                     // count at index 2.
                     AttributeCodingMethod codingMethod = this.AttributeModel.AttributeCodingMethods[nAttribute - 1];
-                    if (codingMethod == AttributeCodingMethod.Levels) {
+                    if (codingMethod == AttributeCodingMethod.PartWorth) {
                         int nLevelCountOfAttribute = this.AttributeModel[nAttribute - 1].Count;
                         if (nLevelPreferred >= 1 && nLevelPreferred <= nLevelCountOfAttribute &&
                             nLevelOther >= 1 && nLevelOther <= nLevelCountOfAttribute) {
@@ -90,8 +90,8 @@ public partial class AddConstraintGridForm : Form {
                                 nLevelPreferred - 1, // 1-based to 0-based index
                                 nLevelOther - 1); // 1-based to 0-based index
                         }
-                    } else if (codingMethod == AttributeCodingMethod.Effects ||
-                               codingMethod == AttributeCodingMethod.Dummy) {
+                    } else if (codingMethod == AttributeCodingMethod.Linear ||
+                               codingMethod == AttributeCodingMethod.LogLinear) {
                         // For effects or dummy coded attributes only the sign of the preferred
                         // level matters: a negative value adds a greaterThan rule, zero or
                         // positive adds lessThan. Validation has already rejected an empty
@@ -99,10 +99,10 @@ public partial class AddConstraintGridForm : Form {
                         // branch from a valid grid. The other level is ignored.
                         if (nLevelPreferred < 0) {
                             this.ConstraintInfo.AddLinearZeroConstraint(nAttribute - 1,
-                                Analysis.Cbc.Constraints.CbcConstraintComparator.greaterThan); // 1-based to 0-based
+                                Analysis.Cbc.Constraints.CbcConstraintComparator.GreaterThan); // 1-based to 0-based
                         } else {
                             this.ConstraintInfo.AddLinearZeroConstraint(nAttribute - 1, // 1-based to 0-based
-                                Analysis.Cbc.Constraints.CbcConstraintComparator.lessThan);
+                                Analysis.Cbc.Constraints.CbcConstraintComparator.LessThan);
                         }
                     }
                 }
@@ -183,7 +183,7 @@ public partial class AddConstraintGridForm : Form {
                 // permits.
                 if (nLevelPreferred != int.MinValue) {
                     if (nAttribute >= 1 && nAttribute <= nCompleteAttributeCount &&
-                        AttributeModel.AttributeCodingMethods[nAttribute - 1] == AttributeCodingMethod.Levels) {
+                        AttributeModel.AttributeCodingMethods[nAttribute - 1] == AttributeCodingMethod.PartWorth) {
                         int nLevelCountOfAttribute = this.AttributeModel[nAttribute - 1].Count;
                         if (nLevelPreferred < 1 || nLevelPreferred > nLevelCountOfAttribute) {
                             gridConstraints[1, i].Style.BackColor = this.colorError;
@@ -201,7 +201,7 @@ public partial class AddConstraintGridForm : Form {
                 }
 
                 if (nLevelOther != int.MinValue) {
-                    if (nAttribute >= 1 && nAttribute <= nCompleteAttributeCount && AttributeModel.AttributeCodingMethods[nAttribute - 1] == AttributeCodingMethod.Levels) {
+                    if (nAttribute >= 1 && nAttribute <= nCompleteAttributeCount && AttributeModel.AttributeCodingMethods[nAttribute - 1] == AttributeCodingMethod.PartWorth) {
                         int nLevelCountOfAttribute = this.AttributeModel[nAttribute - 1].Count;
                         if (nLevelOther < 1 || nLevelOther > nLevelCountOfAttribute) {
                             gridConstraints[2, i].Style.BackColor = this.colorError;
@@ -212,7 +212,7 @@ public partial class AddConstraintGridForm : Form {
                         }
                     }
                 } else if (nAttribute >= 1 && nAttribute <= nCompleteAttributeCount &&
-                           AttributeModel.AttributeCodingMethods[nAttribute - 1] == AttributeCodingMethod.Levels) {
+                           AttributeModel.AttributeCodingMethods[nAttribute - 1] == AttributeCodingMethod.PartWorth) {
                     gridConstraints[2, i].Style.BackColor = this.colorError;
                     gridConstraints[2, i].ToolTipText = "The level index cannot be empty.";
                     bInvalid = true;

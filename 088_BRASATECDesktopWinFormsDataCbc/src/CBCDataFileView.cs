@@ -54,13 +54,13 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
             // place.
             switch (_cbcData.GetFileType())
             {
-                case DataFileTypes.CHO_AND_CHS:
+                case DataFileTypes.LegacyChoice:
                     rdLegacyCho.Checked = true;
                     break;
-                case DataFileTypes.CSV_SINGLE:
+                case DataFileTypes.SingleCSV:
                     rdSingleCSV.Checked = true;
                     break;
-                case DataFileTypes.CSV_DUAL:
+                case DataFileTypes.DualCSV:
                     rdDualCSV.Checked = true;
                     break;
             }
@@ -71,10 +71,10 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
             // A value with no case leaves the previous selection, -1 on first load.
             switch (_cbcData.GetResponseType())
             {
-                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.DiscreteChoice:
+                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.PerTask:
                     cbResponseType.SelectedIndex = 0;
                     break;
-                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.ChipAllocation:
+                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.PerConcept:
                     cbResponseType.SelectedIndex = 1;
                     break;
                 case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.BestWorst:
@@ -84,13 +84,13 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
 
             switch (_cbcData.GetNoneOption())
             {
-                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NoneOptionNotIncluded:
+                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent:
                     cbNoneOption.SelectedIndex = 0;
                     break;
-                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NoneOptionIncluded:
+                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.Present:
                     cbNoneOption.SelectedIndex = 1;
                     break;
-                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.DualResponseNoneOptionIncluded:
+                case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.DualResponse:
                     cbNoneOption.SelectedIndex = 2;
                     break;
             }
@@ -107,13 +107,13 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
             if (rdLegacyCho.Checked)
             {
                 // Set a file type
-                _cbcData.SetFileType(DataFileTypes.CHO_AND_CHS);
+                _cbcData.SetFileType(DataFileTypes.LegacyChoice);
 
                 // Setup data file browsing
                 lblDataFile.Visible = true;
                 lblDataFile.Text = "Data file";
                 browserDataFile.Visible = true;
-                browserDataFile.FileFilter = _cbcData.GetFileFilter(DataFileTypes.CHO_AND_CHS);
+                browserDataFile.FileFilter = _cbcData.GetFileFilter(DataFileTypes.LegacyChoice);
                 menuDataEdit.Enabled = browserDataFile.IsValid;
                 menuDataSummary.Enabled = browserDataFile.IsValid;
                 menuDataExtract.Enabled = browserDataFile.IsValid;
@@ -139,13 +139,13 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
             if (rdSingleCSV.Checked)
             {
                 // Set a file type
-                _cbcData.SetFileType(DataFileTypes.CSV_SINGLE);
+                _cbcData.SetFileType(DataFileTypes.SingleCSV);
 
                 // Setup data file browsing
                 lblDataFile.Visible = true;
                 lblDataFile.Text = "Data file";
                 browserDataFile.Visible = true;
-                browserDataFile.FileFilter = _cbcData.GetFileFilter(DataFileTypes.CSV_SINGLE);
+                browserDataFile.FileFilter = _cbcData.GetFileFilter(DataFileTypes.SingleCSV);
                 menuDataEdit.Enabled = browserDataFile.IsValid;
                 // Summary and extraction are offered only for the legacy layout.
                 menuDataSummary.Enabled = false;
@@ -170,13 +170,13 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
             if (rdDualCSV.Checked)
             {
                 // Set a file type
-                _cbcData.SetFileType( DataFileTypes.CSV_DUAL);
+                _cbcData.SetFileType( DataFileTypes.DualCSV);
 
                 // Setup design file browsing
                 lblDataFile.Visible = true;
                 lblDataFile.Text = "Design file";
                 browserDataFile.Visible = true;
-                browserDataFile.FileFilter = _cbcData.GetFileFilter(DataFileTypes.CSV_DUAL);
+                browserDataFile.FileFilter = _cbcData.GetFileFilter(DataFileTypes.DualCSV);
                 menuDataEdit.Enabled = browserDataFile.IsValid;
                 menuDataSummary.Enabled = false;
                 menuDataExtract.Enabled = false;
@@ -185,7 +185,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
                 lblResponseFile.Visible = true;
                 browserResponseFile.Visible = true;
                 // The response file uses the same filter as the design file.
-                browserResponseFile.FileFilter = _cbcData.GetFileFilter(DataFileTypes.CSV_DUAL);
+                browserResponseFile.FileFilter = _cbcData.GetFileFilter(DataFileTypes.DualCSV);
                 menuResponseEdit.Enabled = browserResponseFile.IsValid;
 
                 // Show additional data info
@@ -297,10 +297,10 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
             switch (cbResponseType.SelectedIndex)
             {
                 case 0:
-                    _cbcData.SetResponseType(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.DiscreteChoice);
+                    _cbcData.SetResponseType(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.PerTask);
                     break;
                 case 1:
-                    _cbcData.SetResponseType(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.ChipAllocation);
+                    _cbcData.SetResponseType(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.PerConcept);
                     break;
                 case 2:
                     _cbcData.SetResponseType(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskResponseType.BestWorst);
@@ -320,13 +320,13 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
             switch (cbNoneOption.SelectedIndex)
             {
                 case 0:
-                    _cbcData.SetNoneOption(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NoneOptionNotIncluded);
+                    _cbcData.SetNoneOption(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent);
                     break;
                 case 1:
-                    _cbcData.SetNoneOption(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NoneOptionIncluded);
+                    _cbcData.SetNoneOption(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.Present);
                     break;
                 case 2:
-                    _cbcData.SetNoneOption(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.DualResponseNoneOptionIncluded);
+                    _cbcData.SetNoneOption(BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.DualResponse);
                     break;
             }
         }

@@ -91,8 +91,8 @@ public class DualCSVFileView : UserControl
 			// selected the index is -1 and this throws.
 			return cbResponseType.SelectedIndex switch
 			{
-				0 => CbcChoiceTaskResponseType.DiscreteChoice, 
-				1 => CbcChoiceTaskResponseType.ChipAllocation, 
+				0 => CbcChoiceTaskResponseType.PerTask, 
+				1 => CbcChoiceTaskResponseType.PerConcept, 
 				2 => CbcChoiceTaskResponseType.BestWorst, 
 				_ => throw new Exception("Internal error: Report this to Fabrikam Labs.  Somebody really screwed up."), 
 			};
@@ -102,10 +102,10 @@ public class DualCSVFileView : UserControl
 			// A value outside these three cases leaves the current selection unchanged.
 			switch (value)
 			{
-			case CbcChoiceTaskResponseType.DiscreteChoice:
+			case CbcChoiceTaskResponseType.PerTask:
 				cbResponseType.SelectedIndex = 0;
 				break;
-			case CbcChoiceTaskResponseType.ChipAllocation:
+			case CbcChoiceTaskResponseType.PerConcept:
 				cbResponseType.SelectedIndex = 1;
 				break;
 			case CbcChoiceTaskResponseType.BestWorst:
@@ -125,9 +125,9 @@ public class DualCSVFileView : UserControl
 			// -1 and this throws.
 			return cbNoneOption.SelectedIndex switch
 			{
-				0 => CbcChoiceTaskNoneOption.NotIncluded, 
-				1 => CbcChoiceTaskNoneOption.Included, 
-				2 => CbcChoiceTaskNoneOption.DualResponseNone, 
+				0 => CbcChoiceTaskNoneOption.NotPresent, 
+				1 => CbcChoiceTaskNoneOption.Present, 
+				2 => CbcChoiceTaskNoneOption.DualResponse, 
 				_ => throw new Exception("Internal error: Report this to Fabrikam Labs.  Somebody really screwed up."), 
 			};
 		}
@@ -136,13 +136,13 @@ public class DualCSVFileView : UserControl
 			// A value outside these three cases leaves the current selection unchanged.
 			switch (value)
 			{
-			case CbcChoiceTaskNoneOption.NotIncluded:
+			case CbcChoiceTaskNoneOption.NotPresent:
 				cbNoneOption.SelectedIndex = 0;
 				break;
-			case CbcChoiceTaskNoneOption.Included:
+			case CbcChoiceTaskNoneOption.Present:
 				cbNoneOption.SelectedIndex = 1;
 				break;
-			case CbcChoiceTaskNoneOption.DualResponseNone:
+			case CbcChoiceTaskNoneOption.DualResponse:
 				cbNoneOption.SelectedIndex = 2;
 				break;
 			}

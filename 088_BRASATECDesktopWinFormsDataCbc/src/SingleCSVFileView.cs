@@ -69,13 +69,13 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
             {
                 switch (value)
                 {
-                    case CbcChoiceTaskResponseType.Discrete:
-                    case CbcChoiceTaskResponseType.SumToEventCount:
+                    case CbcChoiceTaskResponseType.PerTask:
+                    case CbcChoiceTaskResponseType.PerConcept:
                         this.lblResponseType.Text = "The data file contains discrete choice (per task) or chip allocation (per concept) responses.";
                         break;
                     case CbcChoiceTaskResponseType.BestWorst: // best-worst scaling is not supported in single csv file. A chip allocation task should be used.
                         throw new NotSupportedException();
-                    case CbcChoiceTaskResponseType.BestOrWorst:
+                    case CbcChoiceTaskResponseType.PerContext:
                         // The label shows "&&" as a single ampersand, because a lone "&" would be
                         // read as a mnemonic marker.
                         this.lblResponseType.Text = "The data file contains best/worst (best && worst responses per task) responses.";
@@ -93,15 +93,15 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
             {
                 switch (value)
                 {
-                    case CbcChoiceTaskNoneOption.None:
+                    case CbcChoiceTaskNoneOption.NotPresent:
                         this.lblNoneType.Text = $"A 'none' option is not included";
                         break;
 
-                    case CbcChoiceTaskNoneOption.NoneFull:
+                    case CbcChoiceTaskNoneOption.Present:
                         this.lblNoneType.Text = $"A 'none' option is included";
                         break;
 
-                    case CbcChoiceTaskNoneOption.DualChoiceNonePartial:
+                    case CbcChoiceTaskNoneOption.DualResponse:
                         // Thrown as a plain Exception, unlike the NotSupportedException for
                         // BestWorst, so callers catching that type will not catch this one.
                         throw new Exception("Dual response none is not a valid none option for single csv files");

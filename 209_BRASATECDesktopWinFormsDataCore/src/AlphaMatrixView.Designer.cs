@@ -3,9 +3,9 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
     partial class AlphaMatrixView
     {
         private System.ComponentModel.IContainer components;
-        private BRASATEC.Desktop.WinForms.Core.RadioPanel rdpCovariates;
-        private BRASATEC.Desktop.WinForms.Core.RadioPanel rdpDefaultAlpha;
-        private BRASATEC.Desktop.WinForms.Core.RadioPanel rdpCustomPriorAlpha;
+        private BRASATEC.Forms.Controls.RadioPanel rdpCovariates;
+        private BRASATEC.Forms.Controls.RadioPanel rdpDefaultAlpha;
+        private BRASATEC.Forms.Controls.RadioPanel rdpCustomPriorAlpha;
         private SquareMatrixView viewPriorAlphaVariances;
         private MatrixView viewPriorAlphaMeans;
         private CovariateInfoView viewCovariates;
@@ -21,10 +21,10 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 
         private void InitializeComponent()
         {
-            this.rdpCovariates = new BRASATEC.Desktop.WinForms.Core.RadioPanel();
+            this.rdpCovariates = new BRASATEC.Forms.Controls.RadioPanel();
             this.viewCovariates = new CovariateInfoView();
-            this.rdpDefaultAlpha = new BRASATEC.Desktop.WinForms.Core.RadioPanel();
-            this.rdpCustomPriorAlpha = new BRASATEC.Desktop.WinForms.Core.RadioPanel();
+            this.rdpDefaultAlpha = new BRASATEC.Forms.Controls.RadioPanel();
+            this.rdpCustomPriorAlpha = new BRASATEC.Forms.Controls.RadioPanel();
             this.viewPriorAlphaVariances = new SquareMatrixView();
             this.viewPriorAlphaMeans = new MatrixView();
             this.rdpCovariates.SuspendLayout();

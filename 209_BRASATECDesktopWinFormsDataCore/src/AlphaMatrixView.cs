@@ -174,10 +174,10 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
             // CheckedChanged handlers. Any other value leaves the selection unchanged.
             switch (enumType)
             {
-                case AlphaMatrixType.DefaultAlpha:
+                case AlphaMatrixType.Default:
                     rdpDefaultAlpha.Checked = true;
                     break;
-                case AlphaMatrixType.CustomAlpha:
+                case AlphaMatrixType.CustomPrior:
                     rdpCustomPriorAlpha.Checked = true;
                     break;
                 case AlphaMatrixType.Covariates:
@@ -191,7 +191,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
             // Only the panel being checked writes the type.
             if (rdpDefaultAlpha.Checked)
             {
-                _alphaMatrix.Type = AlphaMatrixType.DefaultAlpha;
+                _alphaMatrix.Type = AlphaMatrixType.Default;
             }
         }
 
@@ -199,7 +199,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
         {
             if (rdpCustomPriorAlpha.Checked)
             {
-                _alphaMatrix.Type = AlphaMatrixType.CustomAlpha;
+                _alphaMatrix.Type = AlphaMatrixType.CustomPrior;
             }
         }
 
@@ -253,10 +253,10 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
             {
                 switch (_alphaMatrix.Type)
                 {
-                    case AlphaMatrixType.DefaultAlpha:
+                    case AlphaMatrixType.Default:
                         rdpDefaultAlpha.Checked = true;
                         break;
-                    case AlphaMatrixType.CustomAlpha:
+                    case AlphaMatrixType.CustomPrior:
                         rdpCustomPriorAlpha.Checked = true;
                         break;
                     case AlphaMatrixType.Covariates:

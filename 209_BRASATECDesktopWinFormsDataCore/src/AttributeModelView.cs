@@ -152,9 +152,9 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 			DataGridViewComboBoxColumn codingMethodsCol = gridAttributes.Columns[1] as DataGridViewComboBoxColumn;
 			// Combo items are set up before any cell value is assigned, so every assigned value is
 			// among the column's items.
-			DataGridViewComboBoxHelper<AttributeCodingMethod>.CreateHelpers(ref codingMethodsCol, _availableCodingMethods);
+			BRASATEC.Forms.DataGridViewComboBoxHelper<AttributeCodingMethod>.CreateHelpers(ref codingMethodsCol, _availableCodingMethods);
 			DataGridViewComboBoxColumn rankOrdersCol = gridAttributes.Columns[2] as DataGridViewComboBoxColumn;
-			DataGridViewComboBoxHelper<AttributeRankOrder>.CreateHelpers(ref rankOrdersCol, EnumerationExtensions.GetValues<AttributeRankOrder>());
+			BRASATEC.Forms.DataGridViewComboBoxHelper<AttributeRankOrder>.CreateHelpers(ref rankOrdersCol, EnumerationExtensions.GetValues<AttributeRankOrder>());
 
 			gridAttributes.Rows.Clear();
 			int attCount = _attributeModel.Count;

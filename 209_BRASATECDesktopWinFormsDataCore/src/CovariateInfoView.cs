@@ -167,7 +167,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
                 if( _alphaMatrix.CovariateInfo != null )
                 {
                     var typeCombo = gridCovariates.Columns[2] as DataGridViewComboBoxColumn;
-                    DataGridViewComboBoxHelper<VariableType>.CreateHelpers( ref typeCombo, EnumerationExtensions.GetValues<VariableType>() );
+                    BRASATEC.Forms.DataGridViewComboBoxHelper<VariableType>.CreateHelpers( ref typeCombo, EnumerationExtensions.GetValues<VariableType>() );
 
                     // Saved so the finally block can restore the caller's sizing modes after the
                     // bulk load.

@@ -110,7 +110,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
             viewCovariates.Initialize( alpha, refreshCovariatesAction );
             // Nothing in this control enables the list again.
             viewCovariates.Enabled = false;
-            rdpCovariates.Checked = _alphaMatrix.Type == AlphaMatrixType.Covariate;
+            rdpCovariates.Checked = _alphaMatrix.Type == AlphaMatrixType.Covariates;
             viewCovariates.RefreshDisplay();
         }
 
@@ -122,12 +122,12 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
         public void RestoreDefaults( AlphaMatrixType enumType )
         {
             // The alpha type is updated only through Covariates_CheckedChanged, not directly here.
-            rdpCovariates.Checked = enumType == AlphaMatrixType.Covariate;
+            rdpCovariates.Checked = enumType == AlphaMatrixType.Covariates;
         }
 
         void Covariates_CheckedChanged( object i, EventArgs e )
         {
-            _alphaMatrix.Type = rdpCovariates.Checked ? AlphaMatrixType.Covariate : AlphaMatrixType.Normal;
+            _alphaMatrix.Type = rdpCovariates.Checked ? AlphaMatrixType.Covariates : AlphaMatrixType.Default;
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 
 			// The operator column is created in InitializeComponent, so its combo helpers can only
 			// be attached after that call.
-			DataGridViewComboBoxHelper<RespondentFilterComparator>.CreateHelpers(ref colOperator, EnumerationExtensions.GetValues<RespondentFilterComparator>());
+			BRASATEC.Forms.DataGridViewComboBoxHelper<RespondentFilterComparator>.CreateHelpers(ref colOperator, EnumerationExtensions.GetValues<RespondentFilterComparator>());
 		}
 
 		public void Initialize(IDemographicVariableInfo demographics, IRespondentFilterInfo respfilters)

@@ -1,7 +1,7 @@
 using BRASATEC.Analysis.Build.Cbc.Abstractions;
 using BRASATEC.Analysis.Build.Cbc.Legacy;
 using BRASATEC.Analysis.Cbc.Constraints;
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
 using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
@@ -183,7 +183,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
         {
             var codingMethods = new Dictionary<AttributeCodingMethod, VariableCodingMethod>
             {
-                [AttributeCodingMethod.CategoricalNonBase] = VariableCodingMethod.CategoricalNonBase
+                [AttributeCodingMethod.PartWorth] = VariableCodingMethod.CategoricalEffects
             };
             var cc = new ConceptCoder(new AttributeModel(_attributeTable), codingMethods, 0);
 
@@ -203,7 +203,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                     var dm = MatrixExtensions.AllocateMatrix<double>(task.ConceptCount, columnsCount);
                     for (var concept = 0; concept < task.ConceptCount; concept++)
                     {
-                        var taskSum = cc.CodeValues(task[concept]).ToArray();
+                        var taskSum = cc.CodeValues(task[concept], false).ToArray();
                         for (var i = 0; i < columnsCount; i++)
                         {
                             totalSum[i] += taskSum[i];
@@ -334,7 +334,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
 
             try
             {
-                var responseType = settings.IsConstantSum ? CbcChoiceTaskResponseType.ConstantSum : CbcChoiceTaskResponseType.Choice;
+                var responseType = settings.IsConstantSum ? CbcChoiceTaskResponseType.PerConcept : CbcChoiceTaskResponseType.PerTask;
                 // Fixed seed makes the dual-response None draws repeatable between runs.
                 var random = new Random(1);
 
@@ -365,7 +365,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                             var taskConceptCount = task.ConceptCount;
                             // The extra None concept row stays all zeros because only design
                             // concepts are copied.
-                            if (settings.NoneOption == CbcChoiceTaskNoneOption.ExpandTask)
+                            if (settings.NoneOption == CbcChoiceTaskNoneOption.Present)
                                 taskConceptCount++;
                             var myTask = new CbcChoiceTask()
                             {
@@ -384,10 +384,10 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                             // simulated pick.
                             MatrixExtensions.Initialize(myTask.Responses, 1);
 
-                            if (settings.NoneOption == CbcChoiceTaskNoneOption.TwoResponses)
+                            if (settings.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
                             {
                                 // Answers None with probability NonePercentage.
-                                myTask.DualResponseChoice = random.NextDouble() > settings.NonePercentage ? CbcDualNoneResponse.Some : CbcDualNoneResponse.None;
+                                myTask.DualResponseChoice = random.NextDouble() > settings.NonePercentage ? CbcDualNoneResponse.WouldChoose : CbcDualNoneResponse.WouldNotChoose;
                             }
 
                             respondent.AddTask(myTask);

@@ -1,6 +1,6 @@
 using System;
 using BRASATEC.Analysis.Build.Cbc.Legacy;
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
 using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.VariableCoding.Abstractions;
@@ -39,9 +39,9 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
         public CbcChoiceTaskNoneOption NoneOption { get; }
 
         /// <summary>
-        /// The variable coding; this must currently be <see cref="VariableCodingMethod.Effects"/>
+        /// The variable coding; this must currently be <see cref="VariableCodingMethod.CategoricalEffects"/>
         /// </summary>
-        public VariableCodingMethod VariableCoding => VariableCodingMethod.Effects;
+        public VariableCodingMethod VariableCoding => VariableCodingMethod.CategoricalEffects;
 
         /// <summary>
         /// The count of respondents

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using BRASATEC.Analysis.Cbc.Constraints;
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
 
 namespace BRASATEC.Design.Cbc.TestDesign.Core
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
+using BRASATEC.Analysis.Cbc.LatentClass.Core;
 using BRASATEC.Analysis.Mathematics.Statistics;
 using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
@@ -72,12 +73,12 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                 _variableCount = _provider.AttributeModel.GetCodedParameterCount(
                     _provider.VariableCoding,
                     false,
-                    _provider.NoneOption != CbcChoiceTaskNoneOption.None);
+                    _provider.NoneOption != CbcChoiceTaskNoneOption.NotPresent);
 
                 _expandedVariableCount = _provider.AttributeModel.GetCodedParameterCount(
                     _provider.VariableCoding,
                     true,
-                    _provider.NoneOption != CbcChoiceTaskNoneOption.None);
+                    _provider.NoneOption != CbcChoiceTaskNoneOption.NotPresent);
 
                 var taskCount = 0;
                 var weightSum = 0d;
@@ -104,13 +105,13 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                 // equal choice probabilities rather than at fitted estimates.
                 var utilities = new double[_variableCount];
 
-                if (_provider.NoneOption == CbcChoiceTaskNoneOption.Fixed)
+                if (_provider.NoneOption == CbcChoiceTaskNoneOption.Present)
                 {
                     // The none utility is set so that its share among the choices matches
                     // NonePercentage; with 0.15 and 4 columns, log(0.15*3/0.85) is about -0.64.
                     utilities[utilities.Length - 1] =
                             Math.Log((_settings.NonePercentage * (taskCount - 1)) / (1 - _settings.NonePercentage));
-                } else if (_provider.NoneOption == CbcChoiceTaskNoneOption.Estimated)
+                } else if (_provider.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
                 {
                     // Uses the full column count rather than one less; with 0.15 and 4 columns,
                     // log(0.15*4/0.85) is about -0.35.
@@ -127,7 +128,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
 
                     Solutions = new[]
                     {
-                        Expand(utilities, _provider.AttributeModel, _provider.NoneOption != CbcChoiceTaskNoneOption.None)
+                        Expand(utilities, _provider.AttributeModel, _provider.NoneOption != CbcChoiceTaskNoneOption.NotPresent)
                     },
                     Covariances = new[]
                     {
@@ -151,7 +152,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                 solutionsInfo.IllConditioned = illconditioned;
 
                 return new OperationResult<ICbcLatentClassResults>(
-                    OperationResultStatus.Completed,
+                    OperationResultStatus.Success,
                     null,
                     new CbcLatentClassResults(
                         _provider,
@@ -166,7 +167,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
             {
                 // Cancellation is reported apart from failure so callers can tell the two apart.
                 return new OperationResult<ICbcLatentClassResults>(
-                    OperationResultStatus.Cancelled,
+                    OperationResultStatus.Canceled,
                     null,
                     null);
             }
@@ -177,7 +178,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                 Trace.WriteLine(e.Message + "\n" + e.StackTrace);
 
                 return new OperationResult<ICbcLatentClassResults>(
-                    OperationResultStatus.Failed,
+                    OperationResultStatus.Failure,
                     e.Message,
                     null);
             }
@@ -244,7 +245,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
             {
                 // Despite the name this returns the inverse of the information matrix, i.e. the
                 // covariance.
-                return mfisher.Inverse();
+                return LinearAlgebra.Inverse(mfisher);
             } catch
             {
                 // if not inverible try small ridge regression
@@ -257,11 +258,11 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                         // after 1000 passes the inverse is attempted regardless and may throw.
                         mfisher[i][i] += 0.01;
                     }
-                    if (mfisher.Determinant() > 1e-10)
+                    if (LinearAlgebra.Determinant(mfisher) > 1e-10)
                         break;
                 }
 
-                return mfisher.Inverse();
+                return LinearAlgebra.Inverse(mfisher);
             }
         }
 
@@ -278,10 +279,10 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                 // The named hessian is already the covariance; inverting it again returns the
                 // information matrix, whose determinant is then tested.
                 var hessian = ComputeHessian(utilities);
-                var choleskyDecomposition = hessian.Inverse();
+                var choleskyDecomposition = LinearAlgebra.Inverse(hessian);
 
                 // detect choleshky indefinite matrix
-                illconditioned = choleskyDecomposition.Determinant() < 1e-10;
+                illconditioned = LinearAlgebra.Determinant(choleskyDecomposition) < 1e-10;
 
                 // if indefinite attempt ridge regression
                 if (illconditioned)
@@ -294,7 +295,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                         choleskyDecomposition[i][i] += 0.00001;
                     }
 
-                    hessian = choleskyDecomposition.Inverse();
+                    hessian = LinearAlgebra.Inverse(choleskyDecomposition);
                 }
 
                 return hessian;
@@ -310,7 +311,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
         {
             // The index walk below assumes effects-coded columns, where each attribute drops its
             // last level.
-            if (_provider.VariableCoding != VariableCodingMethod.Effects)
+            if (_provider.VariableCoding != VariableCodingMethod.CategoricalEffects)
                 throw new NotImplementedException("Only effects coding is supported");
 
             // See Copy of Research design for logit C2 r5.docx for information about
@@ -347,10 +348,9 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                 switch (codingMethod)
                 {
                     // These add no columns or output slots, so both counters stay put.
-                    case AttributeCodingMethod.Dummy:
-                    case AttributeCodingMethod.Irrelevant:
+                    case AttributeCodingMethod.Excluded:
                         break;
-                    case AttributeCodingMethod.Effects:
+                    case AttributeCodingMethod.PartWorth:
                         {
                             var sum = 0d;
                             var cov_inc_before = cov_inc;
@@ -370,8 +370,8 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                             err[err_ctr++] = Math.Sqrt(sum);
                             break;
                         }
-                    case AttributeCodingMethod.OrdinalDummy:
-                    case AttributeCodingMethod.Continuous:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.UserSpecified:
                         // One column gives one output slot.
                         err[err_ctr++] = Math.Sqrt(covariances[cov_inc][cov_inc]);
                         cov_inc++;
@@ -386,8 +386,8 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
             for (var i = 0; i < _provider.AttributeModel.Count - 1; i++)
             {
                 var ntotal1 = _provider.AttributeModel[i].Count;
-                if (_provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.OrdinalDummy ||
-                    _provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.Continuous)
+                if (_provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.Linear ||
+                    _provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.UserSpecified)
                 {
                     ntotal1 = 1;
                 }
@@ -397,8 +397,8 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                     if (_provider.AttributeModel.HasInteraction(i, j))
                     {
                         var ntotal2 = _provider.AttributeModel[j].Count;
-                        if (_provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.OrdinalDummy ||
-                            _provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.Continuous)
+                        if (_provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.Linear ||
+                            _provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.UserSpecified)
                         {
                             ntotal2 = 1;
                         }
@@ -412,8 +412,8 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                         {
                             for (var l = 0; l < ntotal2; l++)
                             {
-                                if ((_provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.Effects && k == ntotal1 - 1) ||
-                                    (_provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.Effects && l == ntotal2 - 1))
+                                if ((_provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.PartWorth && k == ntotal1 - 1) ||
+                                    (_provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.PartWorth && l == ntotal2 - 1))
                                 {
                                     // do nothing
                                 }
@@ -434,11 +434,11 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
 
                         for (var k = 0; k < ntotal1; k++)
                         {
-                            var last1 = _provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.Effects &&
+                            var last1 = _provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.PartWorth &&
                                         k == ntotal1 - 1;
                             for (var l = 0; l < ntotal2; l++)
                             {
-                                var last2 = _provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.Effects &&
+                                var last2 = _provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.PartWorth &&
                                             l == ntotal2 - 1;
                                 if (last1 || last2)
                                 {
@@ -452,7 +452,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                                         err[err_ctr_local] = SumError(cov_inc - ntotal2 + 1, cov_inc - 1, 1, covariances);
                                     } else if (last1)
                                     {
-                                        if (_provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.Effects)
+                                        if (_provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.PartWorth)
                                         {
                                             // Stride ntotal2 - 1 picks one column from each row of
                                             // the block, i.e. one column of the level grid.
@@ -475,13 +475,13 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
 
                         // Leaves cov_inc at the end of this block so the next interaction or the
                         // none term starts in the right place.
-                        if (_provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.Effects && _provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.Effects)
+                        if (_provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.PartWorth && _provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.PartWorth)
                         {
                             cov_inc = ostart + (ntotal1 - 1) * (ntotal2 - 1);
-                        } else if (_provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.Effects)
+                        } else if (_provider.AttributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.PartWorth)
                         {
                             cov_inc = ostart + (ntotal1 - 1);
-                        } else if (_provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.Effects)
+                        } else if (_provider.AttributeModel.AttributeCodingMethods[j] == AttributeCodingMethod.PartWorth)
                         {
                             cov_inc = ostart + (ntotal2 - 1);
                         }
@@ -491,7 +491,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
 
             // The none term is the last column and last output slot, after all main effects and
             // interactions.
-            if (_provider.NoneOption != CbcChoiceTaskNoneOption.None)
+            if (_provider.NoneOption != CbcChoiceTaskNoneOption.NotPresent)
             {
                 var cov = covariances[cov_inc][cov_inc];
                 err[err_ctr] = Math.Sqrt(cov);

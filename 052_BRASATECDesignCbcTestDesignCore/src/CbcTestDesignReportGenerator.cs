@@ -295,7 +295,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
             var tempResults = testDesignResults.LogitResults;
             // Only the first class of the best replication is used, so StandardErrors[0] and
             // Covariances[0] are the single-class results.
-            var selectedSummary = tempResults.GetBestReplication(numberOfClasses: 1);
+            var selectedSummary = tempResults.GetBestReplication(groupcount: 1);
 
             reportGrid.Write("Attribute", styles: ReportGridFontStyles.Bold);
             reportGrid.Write("Level", styles: ReportGridFontStyles.Bold);
@@ -307,7 +307,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
             var expandedLabels =
                 EffectsCodingHelpers.GetExpandedVariableLabels(attributeModel,
                                                                hasNoneAttribute: tempResults.NoneOption !=
-                                                                                 CbcChoiceTaskNoneOption.None,
+                                                                                 CbcChoiceTaskNoneOption.NotPresent,
                                                                dirtyLabels: false).ToList();
             // index walks the flat standard-error vector in coefficient order: part-worth
             // attributes take one entry per level, coded attributes one entry each, excluded
@@ -343,9 +343,9 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
                         }
 
                         break;
-                    case AttributeCodingMethod.EffectsCoding:
-                    case AttributeCodingMethod.DummyCoding:
-                    case AttributeCodingMethod.ContrastCoding:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.UserSpecified:
+                    case AttributeCodingMethod.LogLinear:
                         reportGrid.Write(attribute + 1);
                         reportGrid.NextColumn();
                         if (selectedSummary.StandardErrors[0][index] < StandardErrorOutOfBounds)
@@ -362,7 +362,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
 
                         index++;
                         break;
-                    case AttributeCodingMethod.PieceWiseLinear:
+                    case AttributeCodingMethod.Piecewise:
                         // Piecewise-linear coding stops the whole report here rather than leaving
                         // index out of step with the standard errors.
                         throw new NotImplementedException("Piecewise is not supported at this time");
@@ -404,7 +404,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
             }
 
             // Write the "None" attribute
-            if (tempResults.NoneOption != CbcChoiceTaskNoneOption.None)
+            if (tempResults.NoneOption != CbcChoiceTaskNoneOption.NotPresent)
             {
                 reportGrid.Write("None");
                 reportGrid.NextColumn();
@@ -436,7 +436,7 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
             int covSize = selectedSummary.Covariances[0].RowCount();
             // This must stay in step with the None row written above, since both depend on the
             // same NoneOption check.
-            if (tempResults.NoneOption != CbcChoiceTaskNoneOption.None)
+            if (tempResults.NoneOption != CbcChoiceTaskNoneOption.NotPresent)
             {
                 covSize--;
             }

@@ -39,7 +39,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             {
                 _cbcData.DataFileChanged += (sender, e) =>
                 {
-                    if (_cbcData.GetFileType() == DataFileTypes.CHO)
+                    if (_cbcData.GetFileType() == DataFileTypes.LegacyChoice)
                     {
                         var demographicLabel = ChoDemographicExtractor.RetrieveDemographicLabels(_cbcData.GetDataFile(), CancellationToken.None);
 
@@ -57,7 +57,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                 };
 
 
-                if (_cbcData.GetFileType() == DataFileTypes.CHO)
+                if (_cbcData.GetFileType() == DataFileTypes.LegacyChoice)
                 {
                     var demographicLabel = ChoDemographicExtractor.RetrieveDemographicLabels(_cbcData.GetDataFile(), CancellationToken.None);
 
@@ -124,7 +124,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     return true;
                 }
 
-                if (_cbcData != null && _cbcData.GetFileType() == DataFileTypes.CHO)
+                if (_cbcData != null && _cbcData.GetFileType() == DataFileTypes.LegacyChoice)
                 {
                     return _choDemographicLabels.Count > 0;
                 }
@@ -146,7 +146,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         ApplicationSettings.CurrentCulture);
                 }
 
-                if (_cbcData != null && _cbcData.GetFileType() == DataFileTypes.CHO)
+                if (_cbcData != null && _cbcData.GetFileType() == DataFileTypes.LegacyChoice)
                 {
                     return _choDemographicLabels;
                 }
@@ -183,7 +183,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         ApplicationSettings.CurrentCulture);
                 }
 
-                if (_cbcData != null && _cbcData.GetFileType() == DataFileTypes.CHO)
+                if (_cbcData != null && _cbcData.GetFileType() == DataFileTypes.LegacyChoice)
                 {
                     return ChoDemographicExtractor.RetrieveDemographicCategories(_cbcData.GetDataFile(), CancellationToken.None);
                 }

@@ -61,7 +61,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                 string attributeName = string.Format("Attribute {0}", iLoop + 1);
                 if (attributeNames != null) { attributeName = attributeNames[iLoop]; }
 
-                Attribute prAtt = new Attribute(attributeName, AttributeRankOrder.Ascending);
+                Attribute prAtt = new Attribute(attributeName, AttributeRankOrder.WorstToBest, false);
                 // Levels are labelled "Level 1".."Level n" with values 1..n. For example, 3 levels
                 // give values 1, 2 and 3.
                 for (int jLoop = 0; jLoop < levelsPerAtt[iLoop]; jLoop++)
@@ -79,7 +79,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
             // Stays true only when the None option is shown and every attribute is linear with
             // exactly one level. The result is not stored.
-            var bMarketSimAllDUMCoded = prParams.CBCData.GetNoneOption() == CbcChoiceTaskNoneOption.ShowNone;
+            var bMarketSimAllDUMCoded = prParams.CBCData.GetNoneOption() == CbcChoiceTaskNoneOption.Present;
             int iNumAtt = prParams.AttributeModel.Count;
             for (int iLoop = 0; iLoop < iNumAtt && bMarketSimAllDUMCoded; iLoop++)
             {

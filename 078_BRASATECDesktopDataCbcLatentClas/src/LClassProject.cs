@@ -19,7 +19,7 @@ using BRASATEC.Desktop.Data.RespondentWeightInfo;
 using BRASATEC.Desktop.Legacy.Demographics;
 using BRASATEC.Desktop.Legacy.Progress;
 using BRASATEC.Extensions.File.Core;
-using BRASATEC.Files.Conjoint.LegacyAttributeFile.Abstractions;
+using BRASATEC.Files.Readers.Conjoint.LegacyAtt;
 using BRASATEC.Files.Readers.Cbc.DualCsv;
 using BRASATEC.Files.Readers.Cbc.LegacyCho;
 using BRASATEC.Files.Readers.Cbc.SingleCsv;
@@ -44,7 +44,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
     public class LClassProject : ILClassProject, IProject, ISupportErrorQueries, IEstimationSettings, IExportLegacyFiles, IRequireApplicationSettings, ISupportDirtyEvents
     {
         [XmlIgnore]
-        public static readonly AttributeCodingMethod[] AvailableAttributeCodings = new AttributeCodingMethod[] { AttributeCodingMethod.Partworth, AttributeCodingMethod.Linear, AttributeCodingMethod.UserSpecified, AttributeCodingMethod.Drop };
+        public static readonly AttributeCodingMethod[] AvailableAttributeCodings = new AttributeCodingMethod[] { AttributeCodingMethod.PartWorth, AttributeCodingMethod.Linear, AttributeCodingMethod.UserSpecified, AttributeCodingMethod.Excluded };
         #region Properties
 
         bool _uiInitialize = false;
@@ -164,7 +164,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             {
                 if (userInteraction != null)
                 {
-                    userInteraction.Present("This project was created using an earlier version of Latent Class v4.x.  The project can be opened, however if saved within this version it will be upgraded and will not open in previous versions.", "Previous version", UserInteractionOption.Okay, UserInteractionIcon.Information, null);
+                    userInteraction.Present("This project was created using an earlier version of Latent Class v4.x.  The project can be opened, however if saved within this version it will be upgraded and will not open in previous versions.", "Previous version", UserInteractionOption.OK, UserInteractionIcon.Information, null);
                 }
 
                 XmlSerializer ser = new XmlSerializer(typeof(LClassProjectParams_v4_7_0), "LClassProject");
@@ -189,7 +189,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             {
                 if (userInteraction != null)
                 {
-                    userInteraction.Present("This project was created using an earlier version of Latent Class v4.x.  The project can be opened, however if saved within this version it will be upgraded and will not open in previous versions.", "Previous version", UserInteractionOption.Okay, UserInteractionIcon.Information, null);
+                    userInteraction.Present("This project was created using an earlier version of Latent Class v4.x.  The project can be opened, however if saved within this version it will be upgraded and will not open in previous versions.", "Previous version", UserInteractionOption.OK, UserInteractionIcon.Information, null);
                 }
 
                 XmlSerializer ser = new XmlSerializer(typeof(LClassProjectParams_v4_6_0), "LClassProject");
@@ -212,7 +212,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             {
                 if (userInteraction != null)
                 {
-                    userInteraction.Present("This project was created using an earlier version of Latent Class v4.x.  The project can be opened, however if saved within this version it will be upgraded and will not open in previous versions.", "Previous version", UserInteractionOption.Okay, UserInteractionIcon.Information, null);
+                    userInteraction.Present("This project was created using an earlier version of Latent Class v4.x.  The project can be opened, however if saved within this version it will be upgraded and will not open in previous versions.", "Previous version", UserInteractionOption.OK, UserInteractionIcon.Information, null);
                 }
 
                 XmlSerializer ser = new XmlSerializer(typeof(LClassProjectParams_v4_2_0), "LClassProject");
@@ -235,7 +235,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             {
                 if (userInteraction != null)
                 {
-                    userInteraction.Present("This project was created using an earlier version of Latent Class v4.x.  The project can be opened, however if saved within this version it will be upgraded and will not open in previous versions.", "Previous version", UserInteractionOption.Okay, UserInteractionIcon.Information, null);
+                    userInteraction.Present("This project was created using an earlier version of Latent Class v4.x.  The project can be opened, however if saved within this version it will be upgraded and will not open in previous versions.", "Previous version", UserInteractionOption.OK, UserInteractionIcon.Information, null);
                 }
                 XmlSerializer ser = new XmlSerializer(typeof(LClassProjectParams_v4_0_0), "LClassProject");
                 XmlTextReader reader = new XmlTextReader(GetProjectFileName());
@@ -279,13 +279,13 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             // loop below would then throw.
             switch (Parameters.CBCData.GetFileType())
             {
-                case DataFileTypes.LegacyFormat:
+                case DataFileTypes.LegacyChoice:
                     LegacyChoiceFileReader.BuildAttributeTable(Parameters.CBCData.DataFile, out astrLevels, out codeMethod);
                     break;
-                case DataFileTypes.SingleFormatted:
+                case DataFileTypes.SingleCSV:
                     CsvChoiceFile.BuildAttributeTable(Parameters.CBCData.DataFile, Parameters.CBCData.CurrentCulture, ref astrLevels, ref codeMethod, ref astrNames);
                     break;
-                case DataFileTypes.DualFormatted:
+                case DataFileTypes.DualCSV:
                     DualCsvChoiceFile.BuildAttributeTable(Parameters.CBCData.DataFile, Parameters.CBCData.CurrentCulture, ref astrLevels, ref codeMethod, ref astrNames);
                     break;
             }
@@ -301,7 +301,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     attributeName = astrNames[iAttr];
                 }
 
-                var newattr = new Attribute(attributeName, AttributeRankOrder.Normal, false, VariableType.Categorical);
+                var newattr = new Attribute(attributeName, AttributeRankOrder.None, false, VariableType.Categorical);
                 for (var iLev = 0; iLev < astrLevels[iAttr]; iLev++)
                 {
                     newattr.Add(new AttributeLevel($"Level {iLev + 1}", iLev + 1));
@@ -310,7 +310,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                 newmodel.Add(newattr);
                 // Coding methods are keyed by attribute position, so this must stay in step with
                 // the Add just above.
-                newmodel.AttributeCodingMethods[iAttr] = AttributeCodingMethod.Partworth;
+                newmodel.AttributeCodingMethods[iAttr] = AttributeCodingMethod.PartWorth;
             }
 
             Parameters.AttributeModel = newmodel;
@@ -357,7 +357,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             {
                 if (userInteraction != null)
                 {
-                    var result = userInteraction.Present(String.Format("The project '{0}' has changed.  Would you like to save your changes?", _projectFile), "Save Project", UserInteractionOption.YesNoOrCancel, UserInteractionIcon.Question);
+                    var result = userInteraction.Present(String.Format("The project '{0}' has changed.  Would you like to save your changes?", _projectFile), "Save Project", UserInteractionOption.YesNoCancel, UserInteractionIcon.Question);
                     if (result == UserInteractionResult.Cancel)
                     {
                         return false;
@@ -623,7 +623,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
         public CbcBestWorstBuildOptions GetBestWorstTaskTypeDefault()
         {
-            return CbcBestWorstBuildOptions.ChoiceTasksOnly;
+            return CbcBestWorstBuildOptions.BestAndWorst;
         }
 
         public bool ReportStandardErrors
@@ -801,7 +801,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                 {
                     // The prompt offers Yes or No, but only a Cancel result stops here. Without
                     // userInteraction the file is always written.
-                    if (userInteraction != null && userInteraction.Present("There are no linear or user-specified attributes, so there is no need to create a VAL file.  Do you wish to continue?", "Create VAL File", UserInteractionOption.YesOrNo) == UserInteractionResult.Cancel)
+                    if (userInteraction != null && userInteraction.Present("There are no linear or user-specified attributes, so there is no need to create a VAL file.  Do you wish to continue?", "Create VAL File", UserInteractionOption.YesNo) == UserInteractionResult.Cancel)
                     {
                         return;
                     }
@@ -809,7 +809,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
                 if (bHasUserSpecifiedAttributes)
                 {
-                    if (userInteraction != null && userInteraction.Present("One or more attributes have user-specified values.  In order to create the VAL file, the data file must scan the minimum and maximum values for those attributes.  These two values will then be used in the VAL output.  Do you wish to continue?", "Create VAL File", UserInteractionOption.YesOrNo) == UserInteractionResult.Cancel)
+                    if (userInteraction != null && userInteraction.Present("One or more attributes have user-specified values.  In order to create the VAL file, the data file must scan the minimum and maximum values for those attributes.  These two values will then be used in the VAL output.  Do you wish to continue?", "Create VAL File", UserInteractionOption.YesNo) == UserInteractionResult.Cancel)
                     {
                         return;
                     }
@@ -823,14 +823,14 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
                 if (userInteraction != null)
                 {
-                    userInteraction.Present(String.Format("The file '{0}' was written successfully.", Path.ChangeExtension(_projectFile, ".val")), "Create VAL File", UserInteractionOption.Okay, UserInteractionIcon.Information);
+                    userInteraction.Present(String.Format("The file '{0}' was written successfully.", Path.ChangeExtension(_projectFile, ".val")), "Create VAL File", UserInteractionOption.OK, UserInteractionIcon.Information);
                 }
             }
             catch
             {
                 if (userInteraction != null)
                 {
-                    userInteraction.Present("There was an error creating the VAL file.  Please check the project or data file for errors.", "Create VAL File", UserInteractionOption.Okay, UserInteractionIcon.Error);
+                    userInteraction.Present("There was an error creating the VAL file.  Please check the project or data file for errors.", "Create VAL File", UserInteractionOption.OK, UserInteractionIcon.Error);
                 }
             }
 
@@ -925,7 +925,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             var attributeCount = Parameters.AttributeModel.Count;
             // All() is also true for an empty model, so a project with no attributes reports this
             // error too.
-            if (codes.All(method => method == AttributeCodingMethod.Drop))
+            if (codes.All(method => method == AttributeCodingMethod.Excluded))
             {
                 result.Add(ErrorQueryResultType.Error, "All attributes are set to 'Excluded'.");
             }
@@ -948,7 +948,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                 result.Add(ErrorQueryResultType.Error, $"Error: '{attr.Label}' [Linear] has more levels than your license allows.");
                             }
                             break;
-                        case AttributeCodingMethod.Partworth:
+                        case AttributeCodingMethod.PartWorth:
                             if (attr.Count > 1000)
                             {
                                 result.Add(ErrorQueryResultType.Error, $"Error: '{attr.Label}' [Part Worth] has more levels than your license allows.");
@@ -960,8 +960,8 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
             // Counts the parameters under effects-linear coding, plus one for the none alternative
             // when the data has one. For example, 40 coded parameters with a none option gives 41.
-            var parameterCount = Parameters.AttributeModel.GetCodedParameterCount(VariableCodingMethod.EffectsLinear);
-            if (Parameters.CBCData.GetNoneOption() != CbcChoiceTaskNoneOption.NoNoneAlternative)
+            var parameterCount = Parameters.AttributeModel.GetCodedParameterCount(VariableCodingMethod.CategoricalEffects, false);
+            if (Parameters.CBCData.GetNoneOption() != CbcChoiceTaskNoneOption.NotPresent)
             {
                 parameterCount++;
             }
@@ -1022,9 +1022,9 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                 }
             }
 
-            if (Parameters.CBCData.GetResponseType() == CbcChoiceTaskResponseType.CardSortDualResponse && 
-                Parameters.CBCData.GetNoneOption() == CbcChoiceTaskNoneOption.IndependentNoneAlternative && 
-                Parameters.BestWorstTaskType == CbcBestWorstBuildOptions.WorstTasksOnly &&
+            if (Parameters.CBCData.GetResponseType() == CbcChoiceTaskResponseType.BestWorst && 
+                Parameters.CBCData.GetNoneOption() == CbcChoiceTaskNoneOption.DualResponse && 
+                Parameters.BestWorstTaskType == CbcBestWorstBuildOptions.WorstOnly &&
                 Parameters.EstimateNoneIfPresent) // dual response none + only worst tasks = bad estimation.  Not a technical error - just not a good idea.
             {
                 result.Add(ErrorQueryResultType.Warning, "Warning: Estimating a dual response none with only worst tasks is not recommended.  Please consider turning off \"Include 'none' parameter if available\".");
@@ -1049,9 +1049,9 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     var eType = Parameters.ConstraintList.GetConstraintType(iConstraint);
                     switch (eType)
                     {
-                        case CbcConstraintType.LevelToLevel:
+                        case CbcConstraintType.Level:
                             int iAttributeIndex1 = 0, iLevelIndex1a = 0, iLevelIndex1b = 0;
-                            Parameters.ConstraintList.GetLevelConstraint(iConstraint, ref iAttributeIndex1, ref iLevelIndex1a, ref iLevelIndex1b);
+                            Parameters.ConstraintList.GetLevelConstraint(iConstraint, out iAttributeIndex1, out iLevelIndex1a, out iLevelIndex1b);
                             if (iAttributeIndex1 < 0 || iAttributeIndex1 >= Parameters.AttributeModel.Count)
                             {
                                 result.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{iConstraint + 1} because the attribute does not exist.");
@@ -1066,7 +1066,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                 result.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{iConstraint + 1} because one of the levels does not exist.");
                                 continue;
                             }
-                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex1] == AttributeCodingMethod.Drop)
+                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex1] == AttributeCodingMethod.Excluded)
                             {
                                 result.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{iConstraint + 1} because the attribute is excluded.");
                                 continue;
@@ -1074,7 +1074,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                             // Level-to-level constraints apply only to part-worth attributes. The
                             // linear-zero and two-linear constraints below reject part-worth
                             // instead.
-                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex1] != AttributeCodingMethod.Partworth)
+                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex1] != AttributeCodingMethod.PartWorth)
                             {
                                 result.Add(ErrorQueryResultType.Error, $"Error: Constraint #{iConstraint + 1} is not compatible with the attribute coding method (Linear/User-specified).");
                                 continue;
@@ -1083,18 +1083,18 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                             break;
                         case CbcConstraintType.LinearZero:
                             int iAttributeIndex2 = 0; CbcConstraintComparator eComp = default(CbcConstraintComparator);
-                            Parameters.ConstraintList.GetLinearZeroConstraint(iConstraint, ref iAttributeIndex2, ref eComp);
+                            Parameters.ConstraintList.GetLinearZeroConstraint(iConstraint, out iAttributeIndex2, out eComp);
                             if (iAttributeIndex2 < 0 || iAttributeIndex2 >= Parameters.AttributeModel.Count)
                             {
                                 result.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{iConstraint + 1} because the attribute does not exist.");
                                 continue;
                             }
-                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex2] == AttributeCodingMethod.Drop)
+                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex2] == AttributeCodingMethod.Excluded)
                             {
                                 result.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{iConstraint + 1} because the attribute is excluded.");
                                 continue;
                             }
-                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex2] == AttributeCodingMethod.Partworth)
+                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex2] == AttributeCodingMethod.PartWorth)
                             {
                                 result.Add(ErrorQueryResultType.Error, $"Error: Constraint #{iConstraint + 1} is not compatible with the attribute coding method (Part Worth).");
                                 continue;
@@ -1104,7 +1104,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         case CbcConstraintType.TwoLinears:
                             int iAttributeIndex3a = 0, iAttributeIndex3b = 0;
                             CbcConstraintComparator eComp3 = default(CbcConstraintComparator);
-                            Parameters.ConstraintList.GetTwoLinearsConstraint(iConstraint, ref iAttributeIndex3a, ref eComp3, ref iAttributeIndex3b);
+                            Parameters.ConstraintList.GetTwoLinearsConstraint(iConstraint, out iAttributeIndex3a, out eComp3, out iAttributeIndex3b);
                             if (iAttributeIndex3a < 0 || iAttributeIndex3a >= Parameters.AttributeModel.Count ||
                                  iAttributeIndex3b < 0 || iAttributeIndex3b >= Parameters.AttributeModel.Count)
                             {
@@ -1114,22 +1114,22 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                             // Both attributes of a two-linear constraint must exist, be kept and
                             // be non-part-worth. Each check tests a against b in order, and the
                             // first failure decides the message.
-                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex3a] == AttributeCodingMethod.Drop)
+                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex3a] == AttributeCodingMethod.Excluded)
                             {
                                 result.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{iConstraint + 1} because one of the attributes is excluded.");
                                 continue;
                             }
-                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex3b] == AttributeCodingMethod.Drop)
+                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex3b] == AttributeCodingMethod.Excluded)
                             {
                                 result.Add(ErrorQueryResultType.Warning, $"Warning: Ignoring constraint #{iConstraint + 1} because one of the attributes is excluded.");
                                 continue;
                             }
-                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex3a] == AttributeCodingMethod.Partworth)
+                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex3a] == AttributeCodingMethod.PartWorth)
                             {
                                 result.Add(ErrorQueryResultType.Error, $"Error: Constraint #{iConstraint + 1} is not compatible with the attribute coding method (Part Worth).");
                                 continue;
                             }
-                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex3b] == AttributeCodingMethod.Partworth)
+                            if (Parameters.AttributeModel.AttributeCodingMethods[iAttributeIndex3b] == AttributeCodingMethod.PartWorth)
                             {
                                 result.Add(ErrorQueryResultType.Error, $"Error: Constraint #{iConstraint + 1} is not compatible with the attribute coding method (Part Worth).");
                                 continue;
@@ -1149,7 +1149,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
             if (IsDirty)
             {
-                result.Add(ErrorQueryResultType.Critical, "The project has not been saved.");
+                result.Add(ErrorQueryResultType.Error, "The project has not been saved.");
             }
 
             return result;

@@ -47,9 +47,9 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
         /// <summary>
         /// Respondent filter settings.
         /// </summary>
-        public RespondentFilterInfo RespondentFilterList { get; set; }
+        public RespondentFilterInfo.RespondentFilterInfo RespondentFilterList { get; set; }
 
-        public RespondentWeightInfo RespondentWeightInfo { get; set; }
+        public RespondentWeightInfo.RespondentWeightInfo RespondentWeightInfo { get; set; }
 
         public bool ReportStandardErrors { get; set; }
         public bool TabulateSolutions { get; set; }
@@ -173,9 +173,9 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
         /// <summary>
         /// Respondent filter settings.
         /// </summary>
-        public RespondentFilterInfo RespondentFilterList = new RespondentFilterInfo();
+        public RespondentFilterInfo.RespondentFilterInfo RespondentFilterList = new RespondentFilterInfo.RespondentFilterInfo();
 
-        public RespondentWeightInfo RespondentWeightInfo = new RespondentWeightInfo();
+        public RespondentWeightInfo.RespondentWeightInfo RespondentWeightInfo = new RespondentWeightInfo.RespondentWeightInfo();
 
         public BooleanSetting ReportStandardErrors = new BooleanSetting(false);
         public BooleanSetting TabulateSolutions = new BooleanSetting(false);

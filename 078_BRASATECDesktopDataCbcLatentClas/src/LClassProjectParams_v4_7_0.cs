@@ -52,9 +52,9 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
         /// <summary>
         /// Respondent filter settings.
         /// </summary>
-        public RespondentFilterInfo RespondentFilterList { get; set; }
+        public RespondentFilterInfo.RespondentFilterInfo RespondentFilterList { get; set; }
 
-        public RespondentWeightInfo RespondentWeightInfo { get; set; }
+        public RespondentWeightInfo.RespondentWeightInfo RespondentWeightInfo { get; set; }
 
         public CompatibilityBooleanSetting ReportStandardErrors { get; set; } = new CompatibilityBooleanSetting();
         public CompatibilityBooleanSetting TabulateSolutions { get; set; } = new CompatibilityBooleanSetting();

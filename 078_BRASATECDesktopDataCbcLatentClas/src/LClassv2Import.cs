@@ -3,7 +3,7 @@ using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
 using BRASATEC.Desktop.Data.Cbc.DataFileInfo;
 using BRASATEC.Desktop.Legacy.Progress;
-using BRASATEC.Desktop.Data.Cbc.ConstraintInfo;
+using BRASATEC.Desktop.Data.Cbc.Constraints;
 using BRASATEC.Desktop.Data.RespondentFilterInfo;
 using BRASATEC.Desktop.Data.RespondentWeightInfo;
 using BRASATEC.Data.Conjoint.Attributes.Core;
@@ -49,7 +49,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project {
             // The extension match ignores case, so ".CHO" and ".Chs" are both accepted.
             if (string.Compare(dataExt, ".cho", true) == 0 || string.Compare(dataExt, ".chs", true) == 0)
             {
-                lcParamsData.CBCData.SetFileType(DataFileTypes.Cho);
+                lcParamsData.CBCData.SetFileType(DataFileTypes.LegacyChoice);
                 lcParamsData.CBCData.SetDataFile(strDataFile);
             }
             else
@@ -142,7 +142,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project {
                     out totalLevels, out codingTable);
                 for (var i = 0; i < totalLevels.Length; i++)
                 {
-                    var att = new Attribute(string.Format("Attribute {0}", i + 1));
+                    var att = new Attribute(string.Format("Attribute {0}", i + 1), AttributeRankOrder.None, false);
                     for (var l = 0; l < totalLevels[i]; l++)
                     {
                         att.Add(new AttributeLevel(string.Format("Level {0}", l + 1), l + 1));
@@ -233,7 +233,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project {
                     // the earlier assignments in place.
                     for (var i = 0; i < lcParamsData.AttributeModel.Count; i++)
                     {
-                        lcParamsData.AttributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.Categorical;
+                        lcParamsData.AttributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.PartWorth;
                     }
 
                     for (var i = 0; i < effReader.Codings.Length; i++)

@@ -1,4 +1,4 @@
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using System;
 using System.Globalization;

@@ -5,7 +5,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using BRASATEC.Analysis.Build.Cbc.Abstractions;
 using BRASATEC.Analysis.Build.Cbc.Legacy;
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
+using BRASATEC.Analysis.Cbc.LatentClass.Core;
 using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
@@ -31,7 +32,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
         {
             // Limits of 50 and 250 also add a note to the build report. Other limits add nothing
             // but still cap how many respondents are read.
-            int respondentLimit = licenseManager.GetLicenseLimit(ProductCode.Lc, LicenseComponent.Respondents);
+            int respondentLimit = licenseManager.GetLicenseLimit(ProductCode.CbcLatentClass, LicenseComponent.Respondents);
             string limitMessage = null;
             if (respondentLimit == 50)
             {
@@ -66,26 +67,26 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                 // Unchosen alternatives are included only when None is not estimated.
                 if (!project.EstimateNone)
                 {
-                    buildRespondentOptions |= CbcBuildRespondentOptions.IncludeUnchosenAlternatives;
+                    buildRespondentOptions |= CbcBuildRespondentOptions.RemoveNone;
                 }
 
                 if (project.DataInfo.GetResponseType() == CbcChoiceTaskResponseType.BestWorst)
                 {
                     switch (project.BestWorstTaskType)
                     {
-                        case CbcBestWorstBuildOptions.BestResponse:
-                            buildRespondentOptions |= CbcBuildRespondentOptions.IncludeIdentifiedBestResponses;
+                        case CbcBestWorstBuildOptions.BestOnly:
+                            buildRespondentOptions |= CbcBuildRespondentOptions.RemoveWorst;
                             break;
 
-                        case CbcBestWorstBuildOptions.WorstResponse:
-                            buildRespondentOptions |= CbcBuildRespondentOptions.IncludeIdentifiedWorstResponses;
+                        case CbcBestWorstBuildOptions.WorstOnly:
+                            buildRespondentOptions |= CbcBuildRespondentOptions.RemoveBest;
                             break;
                     }
                 }
 
                 // Effects coding here must match GetCodedParameterCount below, or the reported
                 // parameter count would not describe the build file.
-                using (var writer = new CbcBuildFileWriter(buildFileName, project.AttributeInfo, project.DataInfo.GetNoneOption(), VariableCodingMethod.OtherEffects, false, project.TaskListInfo, project.DataInfo.GetResponseType(), buildRespondentOptions, null))
+                using (var writer = new CbcBuildFileWriter(buildFileName, project.AttributeInfo, project.DataInfo.GetNoneOption(), VariableCodingMethod.CategoricalEffects, false, project.TaskListInfo, project.DataInfo.GetResponseType(), buildRespondentOptions, null))
                 {
                     var buildReport = new ReportGridData();
 
@@ -98,7 +99,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         buildReport.LineFeed();
                     }
 
-                    if (project.DataInfo.GetFileType() == DataFileTypes.SingleCsv)
+                    if (project.DataInfo.GetFileType() == DataFileTypes.SingleCSV)
                     {
                         // For a single CSV data file, only the first two non-empty lines of the
                         // data file string are written, and blank lines are skipped by
@@ -127,7 +128,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         buildReport.Write(attributeInfo.AttributeCodingMethods[iCurrentAttribute].ToDescription(), style: ReportGridCellStyles.Bold);
                         switch (attributeInfo.AttributeCodingMethods[iCurrentAttribute])
                         {
-                            case AttributeCodingMethod.Level:
+                            case AttributeCodingMethod.PartWorth:
                                 buildReport.Write(attributeInfo[iCurrentAttribute].Count, alignment: ReportGridAlignment.Right);
                                 break;
 
@@ -135,11 +136,11 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                 buildReport.Write("N/A (Values centered)", alignment: ReportGridAlignment.Right);
                                 break;
 
-                            case AttributeCodingMethod.Exponential:
+                            case AttributeCodingMethod.LogLinear:
                                 buildReport.Write("N/A", alignment: ReportGridAlignment.Right);
                                 break;
 
-                            case AttributeCodingMethod.Quadratic:
+                            case AttributeCodingMethod.UserSpecified:
                                 buildReport.Write("N/A", alignment: ReportGridAlignment.Right);
                                 break;
                         }
@@ -158,8 +159,8 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     // The count comes from the same coding method as the writer. None adds one
                     // parameter only when it is estimated and present in the tasks, for example 12
                     // coded parameters give 13 with None.
-                    int parameterCount = attributeInfo.GetCodedParameterCount(VariableCodingMethod.OtherEffects, false, false);
-                    if (project.EstimateNone && project.DataInfo.GetNoneOption() != CbcChoiceTaskNoneOption.ExcludeFromChoiceTasks)
+                    int parameterCount = attributeInfo.GetCodedParameterCount(VariableCodingMethod.CategoricalEffects, false, false);
+                    if (project.EstimateNone && project.DataInfo.GetNoneOption() != CbcChoiceTaskNoneOption.NotPresent)
                     {
                         parameterCount++;
                         buildReport.Write($"The number of parameters to be estimated (including 'None') is {parameterCount}.");
@@ -209,13 +210,13 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
                                 switch (comparator)
                                 {
-                                    case RespondentFilterComparator.Equals:
+                                    case RespondentFilterComparator.Equal:
                                         // Filter variables are 1-based, so variable 1 is
                                         // demographicNames[0].
                                         buildReport.Write($"{demographicNames[iVariable - 1]} = {dRawValue}");
                                         break;
 
-                                    case RespondentFilterComparator.NotEquals:
+                                    case RespondentFilterComparator.NotEqual:
                                         buildReport.Write($"{demographicNames[iVariable - 1]} != {dRawValue}");
                                         break;
 
@@ -223,7 +224,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                         buildReport.Write($"{demographicNames[iVariable - 1]} > {dRawValue}");
                                         break;
 
-                                    case RespondentFilterComparator.GreaterThanOrEquals:
+                                    case RespondentFilterComparator.GreaterThanOrEqual:
                                         buildReport.Write($"{demographicNames[iVariable - 1]} >= {dRawValue}");
                                         break;
 
@@ -231,7 +232,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                         buildReport.Write($"{demographicNames[iVariable - 1]} < {dRawValue}");
                                         break;
 
-                                    case RespondentFilterComparator.LessThanOrEquals:
+                                    case RespondentFilterComparator.LessThanOrEqual:
                                         buildReport.Write($"{demographicNames[iVariable - 1]} <= {dRawValue}");
                                         break;
                                 }
@@ -258,11 +259,11 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                 buildReport.Write("Best and worst responses for each task are included.");
                                 break;
 
-                            case CbcBestWorstBuildOptions.BestResponse:
+                            case CbcBestWorstBuildOptions.BestOnly:
                                 buildReport.Write("Only the best responses for each task are included.");
                                 break;
 
-                            case CbcBestWorstBuildOptions.WorstResponse:
+                            case CbcBestWorstBuildOptions.WorstOnly:
                                 buildReport.Write("Only the worst responses for each task are included.");
                                 break;
                         }
@@ -363,7 +364,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                             // stop the build; only errors from EndBuild or thrown exceptions end
                             // the estimation.
                             OperationResult addRespondentResult = writer.AddRespondent(currentRespondent, respondentWeight);
-                            if (addRespondentResult.Status == OperationResultStatus.Error)
+                            if (addRespondentResult.Status == OperationResultStatus.Failure)
                             {
                                 buildReport.Write(addRespondentResult.Message);
                                 buildReport.LineFeed();
@@ -384,11 +385,11 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     // EndBuild must follow CloseDataFile and every AddRespondent call; the writer
                     // completes the coded build file that the estimation reads below.
                     OperationResult<CbcBuildFileWriterResultModel> buildResult = writer.EndBuild(true, progress, cancellationToken);
-                    if (buildResult.Status == OperationResultStatus.Cancelled)
+                    if (buildResult.Status == OperationResultStatus.Canceled)
                     {
                         throw new OperationCanceledException();
                     }
-                    else if (buildResult.Status == OperationResultStatus.Error && userInteraction == null)
+                    else if (buildResult.Status == OperationResultStatus.Failure && userInteraction == null)
                     {
                         throw new Exception(buildResult.Message);
                     }
@@ -401,13 +402,13 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     // The report window is shown when the setting asks for it or when the build
                     // gave an error or warning, but only if there is a user to answer it. A Cancel
                     // answer ends the run as a cancellation.
-                    if (((bool)applicationSettings.GetSetting("ShowBuildWindow") || buildResult.Status.IsOneOf(OperationResultStatus.Error, OperationResultStatus.Warning)) && userInteraction != null)
+                    if (((bool)applicationSettings.GetSetting("ShowBuildWindow") || buildResult.Status.IsOneOf(OperationResultStatus.Failure, OperationResultStatus.Warning)) && userInteraction != null)
                     {
                         progress?.Report(new ProgressUpdate(0, "Waiting...", null));
                         UserInteractionIcon interactionIcon = buildResult.Status == OperationResultStatus.Warning ? UserInteractionIcon.Warning :
-                                                              buildResult.Status == OperationResultStatus.Error ? UserInteractionIcon.Error :
+                                                              buildResult.Status == OperationResultStatus.Failure ? UserInteractionIcon.Error :
                                                                                                                   UserInteractionIcon.None;
-                        if (userInteraction.Present("build", buildReport, UserInteractionOption.Ok, interactionIcon) == UserInteractionResult.Cancel)
+                        if (userInteraction.Present("build", buildReport, UserInteractionOption.OK, interactionIcon) == UserInteractionResult.Cancel)
                         {
                             throw new OperationCanceledException();
                         }
@@ -480,7 +481,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                                                            null,
                                                                            null,
                                                                            project.AttributeInfo,
-                                                                           project.EstimateNone && !(project.DataInfo.GetNoneOption() == CbcChoiceTaskNoneOption.ExcludeFromChoiceTasks));
+                                                                           project.EstimateNone && !(project.DataInfo.GetNoneOption() == CbcChoiceTaskNoneOption.NotPresent));
                                 }
                             }
 
@@ -494,12 +495,12 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             }
             catch (OperationCanceledException)
             {
-                estimationResult.Status = OperationResultStatus.Cancelled;
+                estimationResult.Status = OperationResultStatus.Canceled;
                 estimationResult.Message = null;
             }
             catch (Exception ex)
             {
-                estimationResult.Status = OperationResultStatus.Error;
+                estimationResult.Status = OperationResultStatus.Failure;
                 estimationResult.Message = ex.Message;
             }
             finally

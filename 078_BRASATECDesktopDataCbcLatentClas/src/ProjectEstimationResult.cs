@@ -1,4 +1,4 @@
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
 using BRASATEC.Shared.OperationResult;
 using BRASATEC.Shared.ReportGrid.Core;
 
@@ -12,7 +12,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 	{
 		public ReportGridData BuildReport { get; set; }
 
-		public ProjectEstimationResult():base()
+		public ProjectEstimationResult():base(OperationResultStatus.Success, null, null)
 		{ }
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRASATEC.Analysis.Cbc.Constraints;
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 
 namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project

@@ -30,7 +30,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
             if (string.Compare(Path.GetExtension(strDataFile), ".csv", true) == 0)
             {
                 // Set Data File
-                projectParams.CBCData.SetFileType(DataFileTypes.SingleCsv);
+                projectParams.CBCData.SetFileType(DataFileTypes.SingleCSV);
                 // The reads below take DataFile back from CBCData, not from strDataFile, so the
                 // file type and the path must be set before them.
                 projectParams.CBCData.SetDataFile(strDataFile);
@@ -52,7 +52,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     {
                         describe = attributeNames[i];
                     }
-                    var newAtt = new Attribute(describe, AttributeRankOrder.NoPreferenceOrder, false, VariableType.ContinuousNumeric);
+                    var newAtt = new Attribute(describe, AttributeRankOrder.None, false, VariableType.Numeric);
                     for (int levelIndex = 0; levelIndex < attributeLevels[i]; levelIndex++)
                     {
                         // Levels are numbered from 1, so an attribute with 3 levels gets "Level 1"

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Legacy.Progress;
@@ -55,15 +55,13 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     // write level names
                     for (int i = 0; i < numAttributes; i++)
                     {
-                        // Inverted codings add no header column. The column count must match the
+                        // Excluded attributes add no header column. The column count must match the
                         // utilities per group written below, or the rows shift.
                         switch (attributeModel.AttributeCodingMethods[i])
                         {
-                            case AttributeCodingMethod.ContinuousInverted:
-                            case AttributeCodingMethod.ContinuousLogInverted:
-                            case AttributeCodingMethod.ContinuousRankingInverted:
+                            case AttributeCodingMethod.Excluded:
                                 break;
-                            case AttributeCodingMethod.Categorical:
+                            case AttributeCodingMethod.PartWorth:
                                 // Categorical attributes get one column per level, while linear
                                 // and log attributes get a single column.
                                 for (int j = 0; j < numLevels[i]; j++)
@@ -73,8 +71,8 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                                     solutionFile.Write("{0} {1}", sep, name.Replace("\"", "_").Replace(sep, "_"));
                                 }
                                 break;
-                            case AttributeCodingMethod.ContinuousLinear:
-                            case AttributeCodingMethod.ContinuousLog:
+                            case AttributeCodingMethod.Linear:
+                            case AttributeCodingMethod.LogLinear:
                                 string usedlabels = attributeModel[i].Label;
                                 // remove all quotes from the usedlabels before writing and replace the separator
                                 solutionFile.Write("{0} {1}", sep, usedlabels.Replace("\"", "_").Replace(sep, "_"));
@@ -88,38 +86,34 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         List<string> attr1Labels = new List<string>();
                         switch (attributeModel.AttributeCodingMethods[interactionModel[i*2]])
                         {
-                            case AttributeCodingMethod.Categorical:
+                            case AttributeCodingMethod.PartWorth:
                                 for (int j = 0; j < numLevels[interactionModel[i*2]]; j++)
                                 {
                                     attr1Labels.Add(attributeModel[interactionModel[i * 2]][j].Label);
                                 }
                                 break;
-                            case AttributeCodingMethod.ContinuousLinear:
-                            case AttributeCodingMethod.ContinuousLog:
+                            case AttributeCodingMethod.Linear:
+                            case AttributeCodingMethod.LogLinear:
                                 attr1Labels.Add(attributeModel[interactionModel[i * 2]].Label);
                                 break;
-                            case AttributeCodingMethod.ContinuousInverted:
-                            case AttributeCodingMethod.ContinuousLogInverted:
-                            case AttributeCodingMethod.ContinuousRankingInverted:
+                            case AttributeCodingMethod.Excluded:
                                 break;
                         }
 
                         List<string> attr2Labels = new List<string>();
                         switch (attributeModel.AttributeCodingMethods[interactionModel[i * 2 + 1]])
                         {
-                            case AttributeCodingMethod.Categorical:
+                            case AttributeCodingMethod.PartWorth:
                                 for (int j = 0; j < numLevels[interactionModel[i * 2 + 1]]; j++)
                                 {
                                     attr2Labels.Add(attributeModel[interactionModel[i * 2 + 1]][j].Label);
                                 }
                                 break;
-                            case AttributeCodingMethod.ContinuousLinear:
-                            case AttributeCodingMethod.ContinuousLog:
+                            case AttributeCodingMethod.Linear:
+                            case AttributeCodingMethod.LogLinear:
                                 attr2Labels.Add(attributeModel[interactionModel[i * 2 + 1]].Label);
                                 break;
-                            case AttributeCodingMethod.ContinuousInverted:
-                            case AttributeCodingMethod.ContinuousLogInverted:
-                            case AttributeCodingMethod.ContinuousRankingInverted:
+                            case AttributeCodingMethod.Excluded:
                                 break;
                         }
 
@@ -138,7 +132,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     }
 
                     // write the NONE level if necessary
-                    if (noneOption != BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.BuildAsAttributeToEstimate &&
+                    if (noneOption != BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent &&
                         estimateNone)
                     {
                         solutionFile.Write("{0} NONE", sep);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
 using BRASATEC.Analysis.Conjoint.Core;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
@@ -29,7 +29,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         var row = new List<string> {"Respondent"};
                         // The header condition matches the NONE test in SolutionFileWriter, so
                         // both files agree on the None column.
-                        row.AddRange(attributeModel.GetExpandedVariableLabels(estimateNone && noneOption != BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.BuildAsAttributeToEstimate));
+                        row.AddRange(attributeModel.GetExpandedVariableLabels(estimateNone && noneOption != BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent));
                         utilitiesFile.WriteRecord(row);
                         for (int i = 0; i < results.RespondentCount; i++)
                         {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRASATEC.Analysis.Cbc.Constraints;
-using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Abstractions;
 using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
@@ -225,7 +225,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 			LClassProjectParams lClassProjectParams = new LClassProjectParams();
 			// This format only ever held a choice data file, so the type is fixed rather than
 			// read.
-			lClassProjectParams.CBCData.DataFileType = DataFileTypes.Choice;
+			lClassProjectParams.CBCData.DataFileType = DataFileTypes.LegacyChoice;
 			lClassProjectParams.CBCData.DataFile = DataFile;
 			// Replaced with a new model so attributes are added starting from index 0 and line up
 			// with the coding-method index i.

@@ -54,7 +54,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 				// Both legacy forms are read as the same choice file type.
 				case DataFileTypes.LegacyCho:
 				case DataFileTypes.LegacyChoice:
-					cBCData.DataFileType = DataFileInfo.DataFileTypes.Choice;
+					cBCData.DataFileType = DataFileInfo.DataFileTypes.LegacyChoice;
 					break;
 				case DataFileTypes.SingleCSV:
 					cBCData.DataFileType = DataFileInfo.DataFileTypes.SingleCSV;

@@ -38,7 +38,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 		}
 
 		private CbcChoiceTaskResponseType _responseType;
-		private CbcChoiceTaskNoneOption _noneOption = CbcChoiceTaskNoneOption.NoNone;
+		private CbcChoiceTaskNoneOption _noneOption = CbcChoiceTaskNoneOption.NotPresent;
 		private ICbcChoiceTaskListItemList _taskFilterInfo;
 		private CbcBuildRespondentOptions _buildOptions = CbcBuildRespondentOptions.None;
 
@@ -54,10 +54,10 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 			CbcChoiceTaskNoneOption none,
 			ICbcChoiceTaskListItemList taskfilters,
 			CbcBuildRespondentOptions options = CbcBuildRespondentOptions.None) {
-			// RemoveNone overrides the none mode given, so every later check sees NoNone and
-			// tallies with the NoNone layout.
+			// RemoveNone overrides the none mode given, so every later check sees NotPresent and
+			// tallies with the NotPresent layout.
 			if ((options & CbcBuildRespondentOptions.RemoveNone) == CbcBuildRespondentOptions.RemoveNone) {
-				none = CbcChoiceTaskNoneOption.NoNone;
+				none = CbcChoiceTaskNoneOption.NotPresent;
 			}
 
 			_responseType = response;
@@ -79,28 +79,28 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 				}
 
 				var task = resp.Tasks[i];
-				// With RemoveNone set, the constructor has already made the mode NoNone, so this
+				// With RemoveNone set, the constructor has already made the mode NotPresent, so this
 				// copy only happens if that override changes.
-				if (_noneOption != CbcChoiceTaskNoneOption.NoNone && (_buildOptions & CbcBuildRespondentOptions.RemoveNone) == CbcBuildRespondentOptions.RemoveNone) {
+				if (_noneOption != CbcChoiceTaskNoneOption.NotPresent && (_buildOptions & CbcBuildRespondentOptions.RemoveNone) == CbcBuildRespondentOptions.RemoveNone) {
 					task = task.CopyWithoutNone();
 				}
 
 				// Both removals apply only to worst-first responses. Worst is removed before best,
 				// and each copy replaces the task used by the following steps.
-				if (_responseType == CbcChoiceTaskResponseType.WorstFirst && (_buildOptions & CbcBuildRespondentOptions.RemoveWorst) == CbcBuildRespondentOptions.RemoveWorst) {
+				if (_responseType == CbcChoiceTaskResponseType.BestWorst && (_buildOptions & CbcBuildRespondentOptions.RemoveWorst) == CbcBuildRespondentOptions.RemoveWorst) {
 					task = task.CopyWithoutWorst();
 				}
 
-				if (_responseType == CbcChoiceTaskResponseType.WorstFirst && (_buildOptions & CbcBuildRespondentOptions.RemoveBest) == CbcBuildRespondentOptions.RemoveBest) {
+				if (_responseType == CbcChoiceTaskResponseType.BestWorst && (_buildOptions & CbcBuildRespondentOptions.RemoveBest) == CbcBuildRespondentOptions.RemoveBest) {
 					task = task.CopyWithoutBest();
 				}
 
 				// Any none mode other than these three leaves the task uncounted.
 				switch (_noneOption) {
-					case CbcChoiceTaskNoneOption.NoNone:
+					case CbcChoiceTaskNoneOption.NotPresent:
 						this.TallyNoNone(task);
 						break;
-					case CbcChoiceTaskNoneOption.WithNone:
+					case CbcChoiceTaskNoneOption.Present:
 						this.TallyNone(task);
 						break;
 					case CbcChoiceTaskNoneOption.DualResponse:
@@ -131,7 +131,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 							this.DualResponseTotal[i]);
 					}
 				}
-				else if (_responseType == CbcChoiceTaskResponseType.WorstFirst) {
+				else if (_responseType == CbcChoiceTaskResponseType.BestWorst) {
 					// Make sure we don't divde by zero
 					double sumBest = double.Epsilon + _conceptChosenBest.Sum();
 					// Adding double.Epsilon keeps the divisor above zero when nothing was tallied,
@@ -143,14 +143,14 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 					sb.AppendLine("-----------------------------------------------------");
 					if ((_buildOptions & CbcBuildRespondentOptions.RemoveBest) == CbcBuildRespondentOptions.RemoveBest) {
 						// The loop starts at 1 because bucket 0 is printed separately as the NONE
-						// row, and only in WithNone mode.
+						// row, and only in Present mode.
 						for (int i = 1; i < _conceptChosenBest.Count; i++) {
 							sb.AppendLine("{0,9}{1,9:F1}{2,8:F2}%{3,9:F1}{4,8:F2}%", i, 0.0, 0.0, _conceptChosenBest[i], (_conceptChosenBest[i] / sumBest) * 100);
 						}
 
 						// This is the same condition as the text report, so the NONE row appears
 						// only when a none option was tallied into bucket 0.
-						if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.WithNone) {
+						if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.Present) {
 							sb.AppendLine("     NONE{0,9:F1}{1,8:F2}%{2,9:F1}{3,8:F2}%", 0.0, 0.0, _conceptChosenBest[0], (_conceptChosenBest[0] / sumBest) * 100);
 						}
 					}
@@ -159,7 +159,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 							sb.AppendLine("{0,9}{1,9:F1}{2,8:F2}%{3,9:F1}{4,8:F2}%", i, _conceptChosenBest[i], (_conceptChosenBest[i] / sumBest) * 100, _conceptChosenWorst[i], (_conceptChosenWorst[i] / sumWorst) * 100);
 						}
 
-						if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.WithNone) {
+						if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.Present) {
 							sb.AppendLine("     NONE{0,9:F1}{1,8:F2}%{2,9:F1}{3,8:F2}%", _conceptChosenBest[0], (_conceptChosenBest[0] / sumBest) * 100, _conceptChosenWorst[0], (_conceptChosenWorst[0] / sumWorst) * 100);
 						}
 					}
@@ -176,7 +176,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 						sb.AppendLine("{0,9}{1,9:F1}{2,8:F2}%", i, _conceptChosen[i], (_conceptChosen[i] / total) * 100);
 					}
 
-					if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.WithNone) {
+					if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.Present) {
 						sb.AppendLine("     NONE{0,9:F1}{1,8:F2}%", _conceptChosen[0], (_conceptChosen[0] / total) * 100);
 					}
 				}
@@ -211,7 +211,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 					grid.LineFeed();
 				}
 			}
-			else if (_responseType == CbcChoiceTaskResponseType.WorstFirst) {
+			else if (_responseType == CbcChoiceTaskResponseType.BestWorst) {
 				// Make sure we don't divde by zero
 				double sumBest = double.Epsilon + _conceptChosenBest.Sum();
 				double sumWorst = double.Epsilon + _conceptChosenWorst.Sum();
@@ -233,7 +233,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 						grid.LineFeed();
 					}
 
-					if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.WithNone) {
+					if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.Present) {
 						grid.Write("NONE", alignment: ReportGridAlignment.Right);
 						grid.Write(0.0, alignment: ReportGridAlignment.Right);
 						grid.Write(0.0, alignment: ReportGridAlignment.Right);
@@ -252,7 +252,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 						grid.LineFeed();
 					}
 
-					if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.WithNone) {
+					if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.Present) {
 						grid.Write("NONE", alignment: ReportGridAlignment.Right);
 						grid.Write(_conceptChosenBest[0], alignment: ReportGridAlignment.Right);
 						grid.Write((_conceptChosenBest[0] / sumBest) * 100, alignment: ReportGridAlignment.Right);
@@ -278,7 +278,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 					grid.LineFeed();
 				}
 
-				if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.WithNone) {
+				if ((_buildOptions & CbcBuildRespondentOptions.RemoveNone) != CbcBuildRespondentOptions.RemoveNone && _noneOption == CbcChoiceTaskNoneOption.Present) {
 					grid.Write("NONE", alignment: ReportGridAlignment.Right);
 					grid.Write(_conceptChosen[0], alignment: ReportGridAlignment.Right);
 					grid.Write((_conceptChosen[0] / total) * 100, alignment: ReportGridAlignment.Right);
@@ -288,13 +288,13 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 		}
 
 		private void TallyNoNone(CbcChoiceTask task) {
-			if (_responseType == CbcChoiceTaskResponseType.WorstFirst) {
+			if (_responseType == CbcChoiceTaskResponseType.BestWorst) {
 				this.TallyBestWorst(task);
 				return;
 			}
 
 			if (!task.HasResponse) {
-				return; // For the 'NoNone' case, if there were no responses, there are no choices tallied
+				return; // For the 'NotPresent' case, if there were no responses, there are no choices tallied
 			}
 
 			int n = task.NumConcepts;
@@ -315,13 +315,13 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 		}
 
 		private void TallyNone(CbcChoiceTask task) {
-			if (_responseType == CbcChoiceTaskResponseType.WorstFirst) {
+			if (_responseType == CbcChoiceTaskResponseType.BestWorst) {
 				this.TallyBestWorst(task);
 				return;
 			}
 
 			if (!task.HasResponse) {
-				return; // For the 'WithNone' case, if there were no responses, there are no choices tallied
+				return; // For the 'Present' case, if there were no responses, there are no choices tallied
 			}
 
 			int n = task.NumConcepts;
@@ -355,7 +355,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 		private void TallyDualResponse(CbcChoiceTask task) {
 			// Best/worst counts are added and this method then continues with the dual response
 			// counts for the same task, unlike the other tally methods, which return.
-			if (_responseType == CbcChoiceTaskResponseType.WorstFirst) {
+			if (_responseType == CbcChoiceTaskResponseType.BestWorst) {
 				this.TallyBestWorst(task);
 			}
 
@@ -366,7 +366,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 			this.ExtendLength(ref _dualResponseWouldNotChoose, n);
 			this.ExtendLength(ref _dualResponseMissing, n);
 			switch (task.DualResponseChoice) {
-				case CbcDualNoneResponse.Favorable:
+				case CbcDualNoneResponse.WouldChoose:
 					for (int i = 0; i < n; i++) {
 						// Only responses exactly equal to 1.0 count as the chosen concept. The
 						// follow-up answer decides which of the three columns gets the count.
@@ -376,7 +376,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 					}
 
 					break;
-				case CbcDualNoneResponse.Unfavorable:
+				case CbcDualNoneResponse.WouldNotChoose:
 					for (int i = 0; i < n; i++) {
 						if (task.Responses[i] == 1.0) {
 							++_dualResponseWouldNotChoose[i];
@@ -396,7 +396,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 		}
 
 		private void TallyBestWorst(CbcChoiceTask task) {
-			if (_noneOption == CbcChoiceTaskNoneOption.WithNone) {
+			if (_noneOption == CbcChoiceTaskNoneOption.Present) {
 				int n = task.NumConcepts;
 
 				this.ExtendLength(ref _conceptChosenBest, n);
@@ -430,7 +430,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 			else {
 				int n = task.NumConcepts;
 
-				// For the 'NoNone' case, any non-filtered concept will add an entry in the list
+				// For the 'NotPresent' case, any non-filtered concept will add an entry in the list
 				this.ExtendLength(ref _conceptChosenBest, n + 1);
 				var bestIndex = task.Responses.IndexOf(r => r == 1.0);
 				if (bestIndex != -1) {

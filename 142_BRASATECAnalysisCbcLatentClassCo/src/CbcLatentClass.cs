@@ -61,11 +61,11 @@ public class CbcLatentClass
             // This is the collapsed count of estimated parameters. Under effects coding the
             // omitted level of each attribute is not a parameter here.
             _variableCount = _provider.AttributeModel.GetCodedParameterCount(_provider.VariableCoding, false,
-                _provider.NoneOption != CbcChoiceTaskNoneOption.NoOutsideOption && _settings.EstimateNoneIfPresent);
+                _provider.NoneOption != CbcChoiceTaskNoneOption.NotPresent && _settings.EstimateNoneIfPresent);
             // The expanded count includes the omitted levels, so it sizes the standard error
             // arrays that line up with the expanded solutions.
             _expandedVariableCount = _provider.AttributeModel.GetCodedParameterCount(_provider.VariableCoding, true,
-                _provider.NoneOption != CbcChoiceTaskNoneOption.NoOutsideOption && _settings.EstimateNoneIfPresent);
+                _provider.NoneOption != CbcChoiceTaskNoneOption.NotPresent && _settings.EstimateNoneIfPresent);
 
             _constraints = CbcConstraintAlgorithmFactory.CreateConstraintAlgorithm(_settings.Constraints, _provider.VariableCoding, _provider.AttributeModel, _variableCount);
 
@@ -261,7 +261,7 @@ public class CbcLatentClass
 
                 result.Solutions = new double[groupCount][];
                 for (var group = 0; group < groupCount; group++)
-                    result.Solutions[group] = EffectsCodingHelpers.Expand(utilities[group], _provider.AttributeModel, _provider.NoneOption != CbcChoiceTaskNoneOption.NoOutsideOption && _settings.EstimateNoneIfPresent);
+                    result.Solutions[group] = EffectsCodingHelpers.Expand(utilities[group], _provider.AttributeModel, _provider.NoneOption != CbcChoiceTaskNoneOption.NotPresent && _settings.EstimateNoneIfPresent);
 
                 var illconditioned = false;
                 result.Covariances = ComputeCovariances(groupCount, utilities, respondentProbailities, ref illconditioned);
@@ -317,12 +317,12 @@ public class CbcLatentClass
                 }
             }
 
-            return new OperationResult<ICbcLatentClassResults>(OperationResultStatus.Successful, null,
+            return new OperationResult<ICbcLatentClassResults>(OperationResultStatus.Success, null,
                 new CbcLatentClassResults(_provider, _settings, _replications.ToArray(), _randomSeedUsed, _nullLogLikelihood, _startTime, _finishTime));
         }
         catch (OperationCanceledException)
         {
-            return new OperationResult<ICbcLatentClassResults>(OperationResultStatus.Cancelled, null, null);
+            return new OperationResult<ICbcLatentClassResults>(OperationResultStatus.Canceled, null, null);
         }
         catch (AggregateException ex)
         {
@@ -330,12 +330,12 @@ public class CbcLatentClass
             // reporting.
             var errors = ex.InnerExceptions.Select(x => x.Message).Distinct().ToArray();
             Trace.WriteLine(string.Join("\n", errors));
-            return new OperationResult<ICbcLatentClassResults>(OperationResultStatus.Error, string.Join("\n", errors), null);
+            return new OperationResult<ICbcLatentClassResults>(OperationResultStatus.Failure, string.Join("\n", errors), null);
         }
         catch (Exception ex)
         {
             Trace.WriteLine(ex.Message + "\n" + ex.StackTrace);
-            return new OperationResult<ICbcLatentClassResults>(OperationResultStatus.Error, ex.Message, null);
+            return new OperationResult<ICbcLatentClassResults>(OperationResultStatus.Failure, ex.Message, null);
         }
         finally
         {
@@ -629,17 +629,17 @@ public class CbcLatentClass
         // effects-coded level.
         var stderrors = new double[_expandedVariableCount];
 
-        if (_provider.VariableCoding != VariableCodingMethod.Effects)
+        if (_provider.VariableCoding != VariableCodingMethod.CategoricalEffects)
             throw new NotImplementedException("Only effects coding is supported");
 
         for (var par = 0; par < _provider.AttributeModel.Count; par++)
         {
             switch (_provider.AttributeModel.AttributeCodingMethods[par])
             {
-                case AttributeCodingMethod.Ignored:
+                case AttributeCodingMethod.Excluded:
                     break;
 
-                case AttributeCodingMethod.Categorical:
+                case AttributeCodingMethod.PartWorth:
                     var temperror = 0d;
                     var tempIndex = i;
                     // Under effects coding the omitted level is minus the sum of the coded ones,
@@ -658,7 +658,7 @@ public class CbcLatentClass
                     break;
 
                 case AttributeCodingMethod.Linear:
-                case AttributeCodingMethod.Quadratic:
+                case AttributeCodingMethod.UserSpecified:
                     stderrors[j++] = Math.Sqrt(covariances[i][i]);
                     i++;
                     break;
@@ -675,7 +675,7 @@ public class CbcLatentClass
         for (var par = 0; par < _provider.AttributeModel.Count - 1; par++)
         {
             var lastpar = _provider.AttributeModel[par].Count;
-            if (_provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.Linear || _provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.Quadratic)
+            if (_provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.Linear || _provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.UserSpecified)
                 lastpar = 1;
 
             for (var par2 = par + 1; par2 < _provider.AttributeModel.Count; par2++)
@@ -683,7 +683,7 @@ public class CbcLatentClass
                 if (_provider.AttributeModel.HasInteraction(par, par2))
                 {
                     var lastpar2 = _provider.AttributeModel[par2].Count;
-                    if (_provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.Linear || _provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.Quadratic)
+                    if (_provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.Linear || _provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.UserSpecified)
                         lastpar2 = 1;
 
                     var origi = i;
@@ -693,9 +693,9 @@ public class CbcLatentClass
                         for (var lev2 = 0; lev2 < lastpar2; lev2++)
                         {
                             var lastk = true;
-                            if (_provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.Categorical && lev == lastpar - 1)
+                            if (_provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.PartWorth && lev == lastpar - 1)
                                 lastk = false;
-                            if (_provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.Categorical && lev2 == lastpar2 - 1)
+                            if (_provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.PartWorth && lev2 == lastpar2 - 1)
                                 lastk = false;
 
                             if (lastk)
@@ -712,10 +712,10 @@ public class CbcLatentClass
                     j = origj;
                     for (var lev = 0; lev < lastpar; lev++)
                     {
-                        var lastk = _provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.Categorical && lev == lastpar - 1;
+                        var lastk = _provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.PartWorth && lev == lastpar - 1;
                         for (var lev2 = 0; lev2 < lastpar2; lev2++)
                         {
-                            var lastk2 = _provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.Categorical && lev2 == lastpar2 - 1;
+                            var lastk2 = _provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.PartWorth && lev2 == lastpar2 - 1;
                             if (lastk || lastk2)
                             {
                                 if (lastk && lastk2)
@@ -724,7 +724,7 @@ public class CbcLatentClass
                                     stderrors[j] = SumError(i - lastpar2 + 1, i - 1, 1, covariances);
                                 else if (lastk)
                                 {
-                                    if (_provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.Categorical)
+                                    if (_provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.PartWorth)
                                     {
                                         stderrors[j] = SumError(i - (lastpar - 1) * (lastpar2 - 1), i - 1, lastpar2 - 1, covariances);
                                         i++;
@@ -741,18 +741,18 @@ public class CbcLatentClass
 
                     // Moves i past the coded cells of this interaction block so the next block
                     // starts at the right covariance index.
-                    if (_provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.Categorical && _provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.Categorical)
+                    if (_provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.PartWorth && _provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.PartWorth)
                         i = origi + (lastpar - 1) * (lastpar2 - 1);
-                    else if (_provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.Categorical)
+                    else if (_provider.AttributeModel.AttributeCodingMethods[par] == AttributeCodingMethod.PartWorth)
                         i = origi + (lastpar - 1);
-                    else if (_provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.Categorical)
+                    else if (_provider.AttributeModel.AttributeCodingMethods[par2] == AttributeCodingMethod.PartWorth)
                         i = origi + (lastpar2 - 1);
                 }
             }
         }
 
         // The none parameter comes last in both the collapsed and the expanded layout.
-        if (_provider.NoneOption != CbcChoiceTaskNoneOption.NoOutsideOption && _settings.EstimateNoneIfPresent)
+        if (_provider.NoneOption != CbcChoiceTaskNoneOption.NotPresent && _settings.EstimateNoneIfPresent)
             stderrors[j] = Math.Sqrt(covariances[i][i]);
 
         return stderrors;

@@ -33,9 +33,9 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
         {
             _dataFile = new CbcBuildFileReader(buildFile);
             _model = new AttributeModel();
-            var none = CbcChoiceTaskNoneOption.NoNone;
+            var none = CbcChoiceTaskNoneOption.NotPresent;
             var estimateNone = true;
-            var vc = VariableCodingMethod.Effects;
+            var vc = VariableCodingMethod.CategoricalEffects;
             // The reader overwrites the model and all three flags; the values set above are only
             // defaults passed in by reference, so whatever the file holds replaces them.
             _dataFile.ReadProjectData(ref _model, ref none, ref estimateNone, ref vc);

@@ -528,7 +528,7 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
                         // every table.
                         utilsRescaled[group] = UtilityRescaler.Rescale(BRASATEC.Analysis.Utilities.UtilityConversion.Abstractions.UtilityScalingMethod.ZeroCentered,
                                                                         results.AttributeModel,
-                                                                        results.NoneOption != Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NONE && runSettings.EstimateNoneIfPresent,
+                                                                        results.NoneOption != Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent && runSettings.EstimateNoneIfPresent,
                                                                         solution.Solutions[group],
                                                                         results.UserSpecifiedMinMax).ToArray();
                     }
@@ -893,7 +893,7 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
             // 1-group best replication.
             var tmpSolInfo = results.GetBestReplication(1);
             var expandedVariableNames = EffectsCodingHelpers.GetExpandedVariableLabels(attributeModel
-                                                                                       , results.NoneOption != Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NONE && runSettings.EstimateNoneIfPresent
+                                                                                       , results.NoneOption != Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent && runSettings.EstimateNoneIfPresent
                                                                                        , false).ToList();
             var param = 0;
 
@@ -902,12 +902,12 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
                 var tmpCodingMethod = attributeModel.AttributeCodingMethods[u];
                 switch (tmpCodingMethod)
                 {
-                    case AttributeCodingMethod.NONE:
+                    case AttributeCodingMethod.Excluded:
                     {
                         // do nothing
                         break;
                     }
-                    case AttributeCodingMethod.DUMMY:
+                    case AttributeCodingMethod.PartWorth:
                     {
                         reportGrid.Write(attributeModel[u].Label,
                                          ReportGridContentType.Automatic,
@@ -964,9 +964,9 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
                         reportGrid.LineFeed();
                         break;
                     }
-                    case AttributeCodingMethod.EFFECTS:
-                    case AttributeCodingMethod.ORTHOGONAL:
-                    case AttributeCodingMethod.MANUAL:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.UserSpecified:
+                    case AttributeCodingMethod.LogLinear:
                     {
                         reportGrid.Write(attributeModel[u].Label,
                                          ReportGridContentType.Automatic,
@@ -1010,7 +1010,7 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
                         param++;
                         break;
                     }
-                    case AttributeCodingMethod.PIECEWISE_LINEAR:
+                    case AttributeCodingMethod.Piecewise:
                     {
                         // Throwing here ends GenerateLogit partway, after the header rows have
                         // already been written.
@@ -1062,7 +1062,7 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
                 param++;
             }
 
-            if (results.NoneOption != Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NONE && runSettings.EstimateNoneIfPresent)
+            if (results.NoneOption != Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent && runSettings.EstimateNoneIfPresent)
             {
                 // A blank line separates the None row from interaction rows, which are written
                 // without a trailing blank.
@@ -1424,7 +1424,7 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
 
             var attributeModel = results.AttributeModel;
             var variableNames = EffectsCodingHelpers.GetExpandedVariableLabels(attributeModel
-                                                                               , results.NoneOption != Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NONE && runSettings.EstimateNoneIfPresent
+                                                                               , results.NoneOption != Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent && runSettings.EstimateNoneIfPresent
                                                                                , false).ToList();
             // One column is written per class, so every utilities row must be as long as the label
             // list.
@@ -1438,12 +1438,12 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
                 {
                     // Attributes coded NONE take no column, so variableNumber is not advanced for
                     // them.
-                    case AttributeCodingMethod.NONE:
+                    case AttributeCodingMethod.Excluded:
                     {
                         // do nothing
                         break;
                     }
-                    case AttributeCodingMethod.DUMMY:
+                    case AttributeCodingMethod.PartWorth:
                     {
                         reportGrid.Write(attributeModel[attribute].Label,
                                          ReportGridContentType.Automatic,
@@ -1474,9 +1474,9 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
                         reportGrid.LineFeed();
                         break;
                     }
-                    case AttributeCodingMethod.EFFECTS:
-                    case AttributeCodingMethod.ORTHOGONAL:
-                    case AttributeCodingMethod.MANUAL:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.UserSpecified:
+                    case AttributeCodingMethod.LogLinear:
                     {
                         reportGrid.Write(attributeModel[attribute].Label,
                                          ReportGridContentType.Automatic,
@@ -1496,7 +1496,7 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
                     }
                     // Piecewise coding stops the whole report with an exception rather than
                     // skipping the attribute, because its column count is not handled here.
-                    case AttributeCodingMethod.PIECEWISE_LINEAR:
+                    case AttributeCodingMethod.Piecewise:
                     {
                         throw new NotImplementedException("Piecewise coding is not supported at this time");
                     }
@@ -1523,7 +1523,7 @@ namespace BRASATEC.Analysis.Cbc.LatentClass.Core
                 variableNumber++;
             }
 
-            if (results.NoneOption !=Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NONE && runSettings.EstimateNoneIfPresent)
+            if (results.NoneOption !=Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent && runSettings.EstimateNoneIfPresent)
             {
                 // This spacing mirrors the logit layout, separating the None row from the
                 // interaction rows.

@@ -24,14 +24,14 @@ public class CbcLatentClassResults : ICbcLatentClassResults
         // Width of the blended utility vector: the coded parameter count, plus the none option
         // when there is one.
         _expandedVariableCount = provider.AttributeModel.GetCodedParameterCount(provider.VariableCoding,
-            true, (provider.NoneOption != CbcChoiceTaskNoneOption.None));
+            true, (provider.NoneOption != CbcChoiceTaskNoneOption.NotPresent));
         List<int> osc = AttributeModel.AttributeCodingMethods
-            .IndicesOf(x => (x.Value == AttributeCodingMethod.Continuous)).ToList();
+            .IndicesOf(x => (x.Value == AttributeCodingMethod.UserSpecified)).ToList();
         if (osc.Any())
         {
             // Left null when no attribute uses continuous coding, so callers must check it before
             // use.
-            UserSpecifiedMinMax = new Dictionary<int, (double min, double max)> { };
+            UserSpecifiedMinMax = new Dictionary<int, (double Min, double Max)> { };
             foreach (int index in osc)
             {
                 // Seeded inverted so the first observed value replaces both bounds; an index with
@@ -58,8 +58,8 @@ public class CbcLatentClassResults : ICbcLatentClassResults
                     IEnumerable<double> values = task.X.Select(c => c[index]);
                     // Min and Max throw on a task with no alternatives, so every task needs at
                     // least one row in X.
-                    double min = Math.Min(UserSpecifiedMinMax[index].min, values.Min());
-                    double max = Math.Max(UserSpecifiedMinMax[index].max, values.Max());
+                    double min = Math.Min(UserSpecifiedMinMax[index].Min, values.Min());
+                    double max = Math.Max(UserSpecifiedMinMax[index].Max, values.Max());
                     UserSpecifiedMinMax[index] = (min, max);
                 }
             }
@@ -174,7 +174,7 @@ public class CbcLatentClassResults : ICbcLatentClassResults
         return _replications.Where(r => r.GroupCount == groupcount).ToArray();
     }
 
-    public IDictionary<int, (double min, double max)> UserSpecifiedMinMax { get; }
+    public IDictionary<int, (double Min, double Max)> UserSpecifiedMinMax { get; }
 
     public int RandomSeedUsed { get; }
     public double MinimumRespondentWeight { get; }

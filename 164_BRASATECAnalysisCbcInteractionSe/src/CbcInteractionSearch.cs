@@ -107,11 +107,11 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                     var attModel = GenerateAttributeTable();
                     // The None option is already folded into the collapsed effect column, so the
                     // provider is told it is not included.
-                    var providerBaseline = new LCDataProvider(lstSingleEffect, CbcChoiceTaskNoneOption.NotIncluded, attModel);
+                    var providerBaseline = new LCDataProvider(lstSingleEffect, CbcChoiceTaskNoneOption.NotPresent, attModel);
 
                     progress?.Report(new ProgressUpdate(completedModels / modelCount, "Running Main Effects model..."));
 
-                    var resultBaseline = await new CbcLatentClass(providerBaseline, _latentClassSettings).Estimate(cancellationToken: cancellationToken).ConfigureAwait(false);
+                    var resultBaseline = await new CbcLatentClass(providerBaseline, _latentClassSettings).Estimate(null, cancellationToken).ConfigureAwait(false);
                     if (resultBaseline.Status == OperationResultStatus.Success)
                     {
                         string caption = "Main Effects";
@@ -125,7 +125,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                         _baselinePctCert = info.PctCert;
 
                         var report = new ReportGridData();
-                        CbcLatentClassReportGenerator.GenerateLogit(resultBaseline.Model, report, _latentClassSettings, useErrBars: false, utilsAsPctOfMean: false);
+                        CbcLatentClassReportGenerator.GenerateLogit(resultBaseline.Model, report, _latentClassSettings, useRespondentWeighting: false, reportCovariances: false);
 
                         var item = new CbcInteractionReportItem
                         {
@@ -148,7 +148,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
 
                         var report = new ReportGridData();
 
-                        CbcLatentClassReportGenerator.GenerateLogit(resultBaseline.Model, report, _latentClassSettings, useErrBars: false, utilsAsPctOfMean: false);
+                        CbcLatentClassReportGenerator.GenerateLogit(resultBaseline.Model, report, _latentClassSettings, useRespondentWeighting: false, reportCovariances: false);
 
                         var item = new CbcInteractionReportItem
                         {
@@ -192,11 +192,11 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
             }
             catch (OperationCanceledException)
             {
-                return new OperationResult<CbcInteractionSearchResults>(OperationResultStatus.Cancelled, null, null);
+                return new OperationResult<CbcInteractionSearchResults>(OperationResultStatus.Canceled, null, null);
             }
             catch (Exception ex)
             {
-                return new OperationResult<CbcInteractionSearchResults>(OperationResultStatus.Error, ex.Message, null);
+                return new OperationResult<CbcInteractionSearchResults>(OperationResultStatus.Failure, ex.Message, null);
             }
         }
 
@@ -224,10 +224,10 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                 var att2Coding = _attributeModel.AttributeCodingMethods[iAtt2];
 
                 // For any interaction involving a continuous variable, don't perform an analysis
-                if (att1Coding == AttributeCodingMethod.Continuous || att2Coding == AttributeCodingMethod.Continuous) return (null, null);
+                if (att1Coding == AttributeCodingMethod.UserSpecified || att2Coding == AttributeCodingMethod.UserSpecified) return (null, null);
 
                 // Don't process interactions involving a linear coded attribute
-                if ((att1Coding == AttributeCodingMethod.LinearCode || att2Coding == AttributeCodingMethod.LinearCode)) return (null, null);
+                if ((att1Coding == AttributeCodingMethod.Linear || att2Coding == AttributeCodingMethod.Linear)) return (null, null);
             }
 
             var lstResps = new List<CbcBuildRespondent>();
@@ -246,7 +246,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
             // count even when the baseline did not converge.
             if (bBaseline) _numBaselineVariables = provider.VariableCount;
 
-            var result = await new CbcLatentClass(provider, _latentClassSettings).Estimate(cancellationToken: cancellationToken).ConfigureAwait(false);
+            var result = await new CbcLatentClass(provider, _latentClassSettings).Estimate(null, cancellationToken).ConfigureAwait(false);
 
             if (result.Status == OperationResultStatus.Success)
             {
@@ -305,7 +305,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                         var codingMethod1 = _attributeModel.AttributeCodingMethods[iAtt1];
                         var codingMethod2 = _attributeModel.AttributeCodingMethods[iAtt2];
 
-                        if (codingMethod1 == AttributeCodingMethod.Categorical && codingMethod2 == AttributeCodingMethod.Categorical)
+                        if (codingMethod1 == AttributeCodingMethod.PartWorth && codingMethod2 == AttributeCodingMethod.PartWorth)
                         {
                             // Evaluate all attribute 1 x attribute 2 combinations
                             chart.Effects = new double[att1Utilities.Length, att2Utilities.Length];
@@ -318,7 +318,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                                 }
                             }
                         }
-                        else if (codingMethod1 == AttributeCodingMethod.Categorical) // and codingMethod2 != Categorical
+                        else if (codingMethod1 == AttributeCodingMethod.PartWorth) // and codingMethod2 != Categorical
                         {
                             // For each of the levels of the Att1 Level, with fixed level of Att2's utility
                             chart.Effects = new double[att1Utilities.Length, chart.Levels2.Length];
@@ -334,7 +334,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                                 n++;
                             }
                         }
-                        else if (codingMethod2 == AttributeCodingMethod.Categorical)
+                        else if (codingMethod2 == AttributeCodingMethod.PartWorth)
                         {
                             // For each of the levels of the Att2 Level, with fixed level of Att1's utility
                             chart.Effects = new double[chart.Levels1.Length, att2Utilities.Length];
@@ -373,7 +373,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                 }
 
                 var report = new ReportGridData();
-                CbcLatentClassReportGenerator.GenerateLogit(result.Model, report, _latentClassSettings, useErrBars: false, utilsAsPctOfMean: false);
+                CbcLatentClassReportGenerator.GenerateLogit(result.Model, report, _latentClassSettings, useRespondentWeighting: false, reportCovariances: false);
 
                 var item = new CbcInteractionReportItem
                 {
@@ -406,7 +406,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
 
                 var report = new ReportGridData();
 
-                CbcLatentClassReportGenerator.GenerateLogit(result.Model, report, _latentClassSettings, useErrBars: false, utilsAsPctOfMean: false);
+                CbcLatentClassReportGenerator.GenerateLogit(result.Model, report, _latentClassSettings, useRespondentWeighting: false, reportCovariances: false);
 
                 var item = new CbcInteractionReportItem
                 {
@@ -434,9 +434,9 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
             var att2Coding = _attributeModel.AttributeCodingMethods[iAtt2];
 
             // For any interaction involving a continuous variable, don't perform an analysis
-            if (att1Coding == AttributeCodingMethod.Continuous || att2Coding == AttributeCodingMethod.Continuous) return null;
+            if (att1Coding == AttributeCodingMethod.UserSpecified || att2Coding == AttributeCodingMethod.UserSpecified) return null;
 
-            // Unlike the other path, LinearCode attributes are not skipped here.
+            // Unlike the other path, Linear attributes are not skipped here.
             var attributeModel = GenerateAttributeTable(iAtt1, iAtt2);
             var indexHelper = new EffectsParameterIndexHelper(_attributeModel);
             var lstSingleEffectResps = new List<CbcBuildRespondent>();
@@ -461,9 +461,9 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                 }
             }
 
-            var provider = new LCDataProvider(lstSingleEffectResps, CbcChoiceTaskNoneOption.NotIncluded, attributeModel);
+            var provider = new LCDataProvider(lstSingleEffectResps, CbcChoiceTaskNoneOption.NotPresent, attributeModel);
 
-            var result = await new CbcLatentClass(provider, _latentClassSettings).Estimate(cancellationToken: cancellationToken).ConfigureAwait(false);
+            var result = await new CbcLatentClass(provider, _latentClassSettings).Estimate(null, cancellationToken).ConfigureAwait(false);
 
             if (result.Status == OperationResultStatus.Success)
             {
@@ -478,7 +478,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                 double pvalue = StatisticalFunctions.ChiSquaredC(chiSq, df);
 
                 var report_th = new ReportGridData();
-                CbcLatentClassReportGenerator.GenerateLogit(result.Model, report_th, _latentClassSettings, useErrBars: false, utilsAsPctOfMean: false);
+                CbcLatentClassReportGenerator.GenerateLogit(result.Model, report_th, _latentClassSettings, useRespondentWeighting: false, reportCovariances: false);
 
                 return new CbcInteractionReportItem
                 {
@@ -496,7 +496,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                 string caption = $"Main Effects + {_attributeModel[iAtt1].Label} x {_attributeModel[iAtt2].Label}";
 
                 var report_th = new ReportGridData();
-                CbcLatentClassReportGenerator.GenerateLogit(result.Model, report_th, _latentClassSettings, useErrBars: false, utilsAsPctOfMean: false);
+                CbcLatentClassReportGenerator.GenerateLogit(result.Model, report_th, _latentClassSettings, useRespondentWeighting: false, reportCovariances: false);
 
                 return new CbcInteractionReportItem
                 {
@@ -535,20 +535,20 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                     // The parameter count with the final flag set must match the column layout the
                     // model was estimated with. Otherwise iParam drifts, and everything after it
                     // is misread.
-                    adAtt1Utils = new double[_attributeModel.GetCodedParameterCount(iAtt, VariableCodingMethod.Effects, true)];
+                    adAtt1Utils = new double[_attributeModel.GetCodedParameterCount(iAtt, VariableCodingMethod.CategoricalEffects, true)];
 
                     for (int iLevel = 0; iLevel < adAtt1Utils.Length; ++iLevel)
                         adAtt1Utils[iLevel] = adUtilities[iParam++];
                 }
                 else if (iAtt == iAtt2)
                 {
-                    adAtt2Utils = new double[_attributeModel.GetCodedParameterCount(iAtt, VariableCodingMethod.Effects, true)];
+                    adAtt2Utils = new double[_attributeModel.GetCodedParameterCount(iAtt, VariableCodingMethod.CategoricalEffects, true)];
 
                     for (int iLevel = 0; iLevel < adAtt2Utils.Length; ++iLevel)
                         adAtt2Utils[iLevel] = adUtilities[iParam++];
                 }
                 else
-                    iParam += _attributeModel.GetCodedParameterCount(iAtt, VariableCodingMethod.Effects, true);
+                    iParam += _attributeModel.GetCodedParameterCount(iAtt, VariableCodingMethod.CategoricalEffects, true);
             }
 
             // The remainder of the utilities are attributed to experimental variables representing the interactions for the evaluted attributes
@@ -567,8 +567,8 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
         {
             // A categorical attribute contributes one column fewer than its level count, so with 4
             // levels it has 3 columns. Any other coding contributes one column.
-            int iNumCols1 = _attributeModel.AttributeCodingMethods[iAtt1] == AttributeCodingMethod.Categorical ? _attributeModel[iAtt1].Count - 1 : 1;
-            int iNumCols2 = _attributeModel.AttributeCodingMethods[iAtt2] == AttributeCodingMethod.Categorical ? _attributeModel[iAtt2].Count - 1 : 1;
+            int iNumCols1 = _attributeModel.AttributeCodingMethods[iAtt1] == AttributeCodingMethod.PartWorth ? _attributeModel[iAtt1].Count - 1 : 1;
+            int iNumCols2 = _attributeModel.AttributeCodingMethods[iAtt2] == AttributeCodingMethod.PartWorth ? _attributeModel[iAtt2].Count - 1 : 1;
 
             // There is one output row per alternative. Columns follow attribute 1's level as the
             // outer index, so 3 by 2 columns give 6 columns.
@@ -599,7 +599,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
         private IAttributeModel GenerateAttributeTable(int iAtt1 = -1, int iAtt2 = -1)
         {
             var attModel = new AttributeModel();
-            attModel.Add(new Data.Conjoint.Attributes.Abstractions.Attribute("Main Effects"));
+            attModel.Add(new Data.Conjoint.Attributes.Abstractions.Attribute("Main Effects", AttributeRankOrder.None, false));
             // UserSpecified lets the provider take the precomputed columns as they are, without
             // recoding them.
             attModel.AttributeCodingMethods[attModel.Count - 1] = AttributeCodingMethod.UserSpecified;
@@ -610,14 +610,14 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
 
                 // If the attribute is categorical, then @n - 1 parameters are estimated for @n levels of the attribute,
                 // otherwise one parameter is estimated which corresponds to the attribute's value
-                string[] att1Levels = _attributeModel.AttributeCodingMethods[iAtt1] == AttributeCodingMethod.Categorical ? _attributeModel[iAtt1].GetLevelLabels().Take(_attributeModel[iAtt1].Count - 1).ToArray() : [_attributeModel[iAtt1].Label];
+                string[] att1Levels = _attributeModel.AttributeCodingMethods[iAtt1] == AttributeCodingMethod.PartWorth ? _attributeModel[iAtt1].GetLevelLabels().Take(_attributeModel[iAtt1].Count - 1).ToArray() : [_attributeModel[iAtt1].Label];
 
-                string[] att2Levels = _attributeModel.AttributeCodingMethods[iAtt2] == AttributeCodingMethod.Categorical ? _attributeModel[iAtt2].GetLevelLabels().Take(_attributeModel[iAtt2].Count - 1).ToArray() : [_attributeModel[iAtt2].Label];
+                string[] att2Levels = _attributeModel.AttributeCodingMethods[iAtt2] == AttributeCodingMethod.PartWorth ? _attributeModel[iAtt2].GetLevelLabels().Take(_attributeModel[iAtt2].Count - 1).ToArray() : [_attributeModel[iAtt2].Label];
 
                 foreach (string att1Name in att1Levels)
                     foreach (string att2Name in att2Levels)
                     {
-                        attModel.Add(new Data.Conjoint.Attributes.Abstractions.Attribute($"{att1Name} x {att2Name}"));
+                        attModel.Add(new Data.Conjoint.Attributes.Abstractions.Attribute($"{att1Name} x {att2Name}", AttributeRankOrder.None, false));
                         attModel.AttributeCodingMethods[attModel.Count - 1] = AttributeCodingMethod.UserSpecified;
                     }
             }
@@ -629,7 +629,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
         {
             // This flag tells Compress whether the respondent's utilities carry a None parameter,
             // so the vector lines up with the design columns.
-            bool bIncludeNone = _noneOption != CbcChoiceTaskNoneOption.NotIncluded;
+            bool bIncludeNone = _noneOption != CbcChoiceTaskNoneOption.NotPresent;
             var lstMainEffects = new List<CbcBuildRespondent>();
 
             // Generate the baseline respondents/tasks

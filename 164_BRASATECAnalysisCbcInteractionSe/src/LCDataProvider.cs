@@ -26,9 +26,9 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
             // A None option other than None adds a none parameter, so the labels and VariableCount
             // must use the same flag to stay aligned.
             VariableLabels = EffectsCodingHelpers.GetExpandedVariableLabels(AttributeModel,
-                enumNone != CbcChoiceTaskNoneOption.None, true);
-            VariableCount = AttributeModel.GetCodedParameterCount(VariableCodingMethod.Effects, false,
-                enumNone != CbcChoiceTaskNoneOption.None);
+                enumNone != CbcChoiceTaskNoneOption.NotPresent, true);
+            VariableCount = AttributeModel.GetCodedParameterCount(VariableCodingMethod.CategoricalEffects, false,
+                enumNone != CbcChoiceTaskNoneOption.NotPresent);
         }
 
         public IEnumerable<string> VariableLabels { get; private set; }
@@ -36,7 +36,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
         public IAttributeModel AttributeModel { get; }
         public CbcChoiceTaskNoneOption NoneOption { get; private set; }
 
-        public VariableCodingMethod VariableCoding => VariableCodingMethod.Effects;
+        public VariableCodingMethod VariableCoding => VariableCodingMethod.CategoricalEffects;
 
 
         public int RespondentCount => _resps.Count;

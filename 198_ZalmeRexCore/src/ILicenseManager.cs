@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using PrideNex.Desktop.Models;
-using BRASATEC.Application.Licensing;
+using License = BRASATEC.Desktop.Licensing.Abstractions.Models.License;
+using BRASATEC.Desktop.Licensing.LicenseManager;
 
 namespace ZalmeRex.Core
 {

@@ -5,9 +5,10 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Prism.Events;
-using PrideNex.Desktop.Models;
-using BRASATEC;
-using BRASATEC.Application.Licensing;
+using License = BRASATEC.Desktop.Licensing.Abstractions.Models.License;
+using BRASATEC.Extensions.Core;
+using BRASATEC.Desktop.Licensing.LicenseManager;
+using BRASATEC.Desktop.Licensing.Abstractions;
 
 namespace ZalmeRex.Core
 {
@@ -62,7 +63,7 @@ namespace ZalmeRex.Core
                             // LicenseInfoFromProductCode throws for a code it has no case for. Any
                             // exception here is caught below, which abandons the whole update and
                             // leaves the previous state in place.
-                            var currentProductCode = license.ProductID.FromDescription<ProductCode>();
+                            var currentProductCode = EnumerationExtensions.FromDescription<ProductCode>(license.ProductID);
                             var licenseInfo = LicenseInfoFromProductCode(currentProductCode, license);
                             // Academic and research licenses are keyed by product and not
                             // compared. A later license for the same product overwrites the
@@ -265,7 +266,7 @@ namespace ZalmeRex.Core
             // the properties below rely on that.
             foreach (var productCodeString in _licensesWeCareAbout)
             {
-                var productCode = productCodeString.FromDescription<ProductCode>();
+                var productCode = EnumerationExtensions.FromDescription<ProductCode>(productCodeString);
                 if (!_currentLicenseSet.ContainsKey(productCode))
                 {
                     _currentLicenseSet[productCode] = LicenseInfoFromProductCode(productCode, null);
@@ -856,17 +857,17 @@ namespace ZalmeRex.Core
         /// Performs operations needed to make a user signed in. This could be launching a browser dialog or opening the Account Manager.
         /// Call <see cref="ILicensing.GetLicenseInfoAsync"/> after this has completed to receive updated license information.
         /// </summary>
-        public Task SignIn(object parentWindow)
+        public Task SignInAsync(IRequestSignInWindow signInWindow)
         {
-            return _licensing.SignIn(parentWindow);
+            return _licensing.SignInAsync(signInWindow);
         }
 
         /// <summary>
         /// Performs operations needed to log the user out this object is managing.
         /// </summary>
-        public void SignOut()
+        public Task SignOutAsync()
         {
-            _licensing.SignOut();
+            return _licensing.SignOutAsync();
         }
 
         /// <summary>
@@ -887,7 +888,7 @@ namespace ZalmeRex.Core
         public string ContactId => _licensing.ContactId;
 
         /// <summary>
-        /// Returns true if <see cref="SignIn"/> is called and indicates the multi-factor authentication was completed and the service has resolved a user name and contact id.
+        /// Returns true if <see cref="SignInAsync"/> is called and indicates the multi-factor authentication was completed and the service has resolved a user name and contact id.
         /// </summary>
         public bool IsUserSignedIn => _licensing.IsUserSignedIn;
 
@@ -908,13 +909,19 @@ namespace ZalmeRex.Core
         public string UserName => _licensing.UserName;
 
         /// <summary>
-        /// Gets or sets a function that return true id the user is signing out
+        /// Raised when the user is signing out; a handler may set Cancel to keep the user signed in.
         /// </summary>
-        public Func<bool> UserSigningOut
+        public event System.ComponentModel.CancelEventHandler UserSigningOut
         {
-            get => _licensing.UserSigningOut;
-            set => _licensing.UserSigningOut = value;
+            add => _licensing.UserSigningOut += value;
+            remove => _licensing.UserSigningOut -= value;
         }
+
+        public Task<string> GetAccessTokenAsync() => _licensing.GetAccessTokenAsync();
+
+        public string GetClaimValue(string claimType) => _licensing.GetClaimValue(claimType);
+
+        public Task<string> GetFreshHubSpotVisitorTokenAsync() => _licensing.GetFreshHubSpotVisitorTokenAsync();
 
         /// <summary>
         /// Returns an instance of an event aggregator to be used for raising application events.

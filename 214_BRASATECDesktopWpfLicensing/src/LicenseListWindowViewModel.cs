@@ -28,10 +28,10 @@ namespace BRASATEC.Desktop.Wpf.Licensing
         private async Task<IEnumerable<LicensesByTypeViewModel>> GetLicenses()
         {
             await _licenseManager.UpdateLicensesAsync();
-            // Trial mode is left out of the list, so HasLicenses is false when trial is the only
+            // Demo mode is left out of the list, so HasLicenses is false when demo is the only
             // mode.
             var licenseViewModels = _licenseManager.LicensingModes
-                .Where(licenseMode => licenseMode != LicensingMode.Trial)
+                .Where(licenseMode => licenseMode != LicensingMode.Demo)
                 .Select(licenseMode => new LicensesByTypeViewModel
                 {
                     LicenseType = licenseMode.ToDescription(),

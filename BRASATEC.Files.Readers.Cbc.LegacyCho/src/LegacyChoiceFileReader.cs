@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Linq;
 using System.Threading;
 using BRASATEC.Data.Cbc.Abstractions;
+using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.Files.Readers.Cbc.LegacyCho
@@ -349,6 +351,66 @@ namespace BRASATEC.Files.Readers.Cbc.LegacyCho
             }
 
             return builder.ToString();
+        }
+
+        /// <summary>
+        /// Each attribute's level count is the largest whole-number value seen for it. Any
+        /// fractional value switches the attribute to Linear coding with zero levels. If no
+        /// attribute has more than one level, all attributes are made Linear.
+        /// </summary>
+        public static void BuildAttributeTable(string strFile, out int[] aiNumLevels, out AttributeCodingMethod[] aenumCodings)
+        {
+            aiNumLevels = null;
+            aenumCodings = null;
+
+            using (var reader = Open(strFile))
+            {
+                CbcRespondent resp;
+                while ((resp = reader.ReadNextRespondent()) != null)
+                {
+                    foreach (var task in resp.Tasks)
+                    {
+                        if (aiNumLevels == null)
+                        {
+                            aiNumLevels = new int[task.NumAttributes];
+                            aenumCodings = new AttributeCodingMethod[task.NumAttributes];
+                            for (int i = 0; i < aenumCodings.Length; i++)
+                            {
+                                aenumCodings[i] = AttributeCodingMethod.PartWorth;
+                            }
+                        }
+
+                        foreach (var concept in task.Concepts)
+                        {
+                            for (int j = 0; j < concept.Length && j < aiNumLevels.Length; j++)
+                            {
+                                if (aenumCodings[j] != AttributeCodingMethod.Linear)
+                                {
+                                    if (concept[j] % 1 == 0)
+                                    {
+                                        aiNumLevels[j] = Math.Max(aiNumLevels[j], Convert.ToInt32(concept[j]));
+                                    }
+                                    else
+                                    {
+                                        aenumCodings[j] = AttributeCodingMethod.Linear;
+                                        aiNumLevels[j] = 0;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            // The arrays stay null when the file holds no tasks.
+            if (aiNumLevels != null && aiNumLevels.All(n => n <= 1) && aenumCodings.All(c => c == AttributeCodingMethod.PartWorth))
+            {
+                for (int i = 0; i < aiNumLevels.Length; i++)
+                {
+                    aiNumLevels[i] = 0;
+                    aenumCodings[i] = AttributeCodingMethod.Linear;
+                }
+            }
         }
 
         public void Dispose()

@@ -27,9 +27,9 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Licensing.ViewModels
             // The licenses are refreshed first so that the per-mode lists below read current data.
             await _licenseManager.UpdateLicensesAsync();
 
-            // CapiLink is left out of this list. ToList forces the per-mode queries now, but each
+            // Demo is left out of this list. ToList forces the per-mode queries now, but each
             // inner Licenses sequence stays lazy and is evaluated when the grid reads it.
-            var licenses = _licenseManager.LicensingModes.Where(licenseMode => licenseMode != LicensingMode.CapiLink).Select(licenseMode => new AllLicensesViewModel
+            var licenses = _licenseManager.LicensingModes.Where(licenseMode => licenseMode != LicensingMode.Demo).Select(licenseMode => new AllLicensesViewModel
             {
                 LicenseType = licenseMode.ToDescription(),
                 Licenses = _licenseManager.GetLicensesForMode(licenseMode).Select(licenseInfo => new LicenseViewModel { Product = licenseInfo.Product, Size = licenseInfo.Size, Expiration = licenseInfo.GetLocalizedExpirationString(CultureInfo.InvariantCulture) })

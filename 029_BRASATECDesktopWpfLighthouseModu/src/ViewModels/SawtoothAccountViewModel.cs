@@ -124,7 +124,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Licensing.ViewModels
                 // open it by hand.
                 _dialogService.Present(
                     "The Contoso Account website could not be automatically launched.  Please use your web browser to visit http://account.contoso.example/.",
-                    "Browse to Contoso Account", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    "Browse to Contoso Account", UserInteractionOption.OK, UserInteractionIcon.Information);
             }
         }
 
@@ -138,7 +138,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Licensing.ViewModels
             }
             catch (System.Exception exception)
             {
-                _dialogService.Present(exception.Message, "Error", UserInteractionOption.Ok,
+                _dialogService.Present(exception.Message, "Error", UserInteractionOption.OK,
                     UserInteractionIcon.Error);
             }
         }

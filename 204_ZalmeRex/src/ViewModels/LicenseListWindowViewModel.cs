@@ -5,9 +5,10 @@ using System.Threading.Tasks;
 using Prism.Events;
 using Prism.Mvvm;
 using ZalmeRex.Core;
-using BRASATEC;
-using BRASATEC.Application.Licensing;
+using BRASATEC.Extensions.Core;
+using static BRASATEC.Desktop.Licensing.LicenseManager.PrideNexLicenseExtensions;
 using WPF.Core;
+using BRASATEC.Desktop.Wpf.Application;
 
 namespace ZalmeRex.ViewModels
 {
@@ -35,9 +36,9 @@ namespace ZalmeRex.ViewModels
             // server state rather than cached data.
             await _licenseManager.UpdateLicenses();
 
-            // The Unknown mode is left out. The inner Select is lazy and is evaluated again each
+            // The Demo mode is left out. The inner Select is lazy and is evaluated again each
             // time a group's Licenses is enumerated.
-            var licenses = _licenseManager.LicensingModes.Where(licenseMode => licenseMode != LicensingMode.Unknown)
+            var licenses = _licenseManager.LicensingModes.Where(licenseMode => licenseMode != LicensingMode.Demo)
                     .Select(licenseMode => new AllLicensesViewModel
                     {
                         LicenseType = licenseMode.ToDescription(),
@@ -50,7 +51,7 @@ namespace ZalmeRex.ViewModels
                     }).ToList();
 
             // This is set from inside the task, so it is false until loading completes. It is also
-            // false when every mode was Unknown.
+            // false when the only mode is Demo.
             HasLicenses = licenses.Any();
             return licenses;
         }

@@ -8,8 +8,8 @@ using Prism.Events;
 using Prism.Mvvm;
 using ZalmeRex.Core;
 using ZalmeRex.Views;
-using BRASATEC;
-using BRASATEC.Application.Licensing;
+using BRASATEC.Extensions.Core;
+using static BRASATEC.Desktop.Licensing.LicenseManager.PrideNexLicenseExtensions;
 using WPF.Core;
 
 namespace ZalmeRex.ViewModels
@@ -110,9 +110,9 @@ namespace ZalmeRex.ViewModels
             }));
         }
 
-        private void SignOutExecute()
+        private async void SignOutExecute()
         {
-            _licenseManager.SignOut();
+            await _licenseManager.SignOutAsync();
         }
 
         private void GoToOnlineAccountExecute()

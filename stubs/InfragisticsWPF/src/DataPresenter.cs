@@ -24,6 +24,37 @@ namespace Infragistics.Windows.DataPresenter
         public int Index { get; }
     }
 
+    public enum GroupByAreaLocation
+    {
+        AboveDataArea,
+        None,
+    }
+
+    public class FieldLayoutSettings
+    {
+        public bool AutoGenerateFields { get; set; } = true;
+
+        public bool AllowAddNew { get; set; }
+
+        public bool AllowDelete { get; set; }
+    }
+
+    public class FieldSettings
+    {
+        public bool AllowEdit { get; set; } = true;
+    }
+
+    public class FieldLayout : List<Field>
+    {
+    }
+
+    public class Field
+    {
+        public string Name { get; set; }
+
+        public string Label { get; set; }
+    }
+
     public static class DataPresenterCommands
     {
         public static readonly RoutedCommand Paste = new RoutedCommand(nameof(Paste), typeof(DataPresenterCommands));
@@ -37,10 +68,38 @@ namespace Infragistics.Windows.DataPresenter
             EventManager.RegisterRoutedEvent(nameof(ExecutingCommand), RoutingStrategy.Bubble,
                 typeof(EventHandler<Infragistics.Windows.Controls.Events.ExecutingCommandEventArgs>), typeof(XamDataGrid));
 
+        public static readonly DependencyProperty DataSourceProperty = DependencyProperty.Register(nameof(DataSource),
+            typeof(IEnumerable), typeof(XamDataGrid), new PropertyMetadata(null, (d, e) => ((XamDataGrid)d).ItemsSource = (IEnumerable)e.NewValue));
+
         public IEnumerable DataSource
         {
-            get => ItemsSource;
-            set => ItemsSource = value;
+            get => (IEnumerable)GetValue(DataSourceProperty);
+            set => SetValue(DataSourceProperty, value);
+        }
+
+        public GroupByAreaLocation GroupByAreaLocation { get; set; }
+
+        /// <summary>With AutoGenerateFields off, the grid shows the fields of <see cref="FieldLayouts"/> as columns.</summary>
+        public FieldLayoutSettings FieldLayoutSettings { get; set; }
+
+        public FieldSettings FieldSettings { get; set; }
+
+        public List<FieldLayout> FieldLayouts { get; } = new List<FieldLayout>();
+
+        protected override void OnInitialized(EventArgs e)
+        {
+            base.OnInitialized(e);
+            if (FieldLayoutSettings != null && !FieldLayoutSettings.AutoGenerateFields)
+            {
+                AutoGenerateColumns = false;
+                foreach (var field in FieldLayouts.SelectMany(l => l))
+                {
+                    Columns.Add(new DataGridTextColumn { Header = field.Label ?? field.Name, Binding = new System.Windows.Data.Binding(field.Name) });
+                }
+            }
+            CanUserAddRows = FieldLayoutSettings?.AllowAddNew ?? CanUserAddRows;
+            CanUserDeleteRows = FieldLayoutSettings?.AllowDelete ?? CanUserDeleteRows;
+            IsReadOnly = FieldSettings != null && !FieldSettings.AllowEdit;
         }
 
         public IList<Record> Records => Items.Cast<object>().Select((item, i) => new Record(item, i)).ToList();

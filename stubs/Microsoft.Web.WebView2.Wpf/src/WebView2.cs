@@ -1,0 +1,39 @@
+// Stand-in for Microsoft.Web.WebView2.Wpf.WebView2: a browser, so a plain stand-in. The control
+// is an empty element; without a browser engine its core is never created, and
+// EnsureCoreWebView2Async fails as it does on a machine without the WebView2 runtime.
+using System;
+using System.Threading.Tasks;
+using System.Windows;
+using Microsoft.Web.WebView2.Core;
+
+namespace Microsoft.Web.WebView2.Wpf
+{
+    public class WebView2 : FrameworkElement, IDisposable
+    {
+        public CoreWebView2 CoreWebView2 => null;
+
+        /// <summary>
+        /// The address the control was asked to show; nothing is loaded.
+        /// </summary>
+        public Uri Source { get; set; }
+
+        public event EventHandler<CoreWebView2InitializationCompletedEventArgs> CoreWebView2InitializationCompleted;
+
+        public event EventHandler<CoreWebView2NavigationStartingEventArgs> NavigationStarting;
+
+        public event EventHandler<CoreWebView2NavigationCompletedEventArgs> NavigationCompleted;
+
+        public Task EnsureCoreWebView2Async(CoreWebView2Environment environment = null)
+        {
+            var exception = new WebView2RuntimeNotFoundException();
+            CoreWebView2InitializationCompleted?.Invoke(this, new CoreWebView2InitializationCompletedEventArgs(exception));
+            var completion = new TaskCompletionSource<object>();
+            completion.SetException(exception);
+            return completion.Task;
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using BRASATEC.Data.Cbc.Abstractions;
+using BRASATEC.Data.Conjoint.Attributes.Core;
+using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Data.Cbc.LatentClass.Project;
+using BRASATEC.Desktop.Licensing.LicenseManager;
+using BRASATEC.Files.Writers.Cbc.LegacyCho;
+using BRASATEC.Files.Writers.Conjoint.LegacyAtt;
+using BRASATEC.Files.Writers.Conjoint.LegacyVal;
+using BRASATEC.Shared.OperationResult;
+using Prism.Events;
+using Xunit;
+
+namespace CbcEstimation.Tests
+{
+    public class LatentClassProjectTests : IDisposable
+    {
+        private class Settings : IApplicationSettings, IOptionalOutputFiles
+        {
+            public CultureInfo CurrentCulture { get; set; } = CultureInfo.InvariantCulture;
+            public VersionCheckOptions UpdateCheckOption { get; set; }
+            public bool Load(IUserInteraction userInteraction) => true;
+            public bool Save(IUserInteraction userInteraction) => true;
+            public object GetSetting(string strSettingName) => false;
+            public IEnumerable<string> FileExtensions => new[] { "csv", "prob", "indv" };
+            public bool GetFileOption(string fileExtension) => FileExtensions.Contains(fileExtension);
+            public void SetFileOption(string fileExtension, bool include) { }
+        }
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "lclass-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose() => Directory.Delete(_folder, true);
+
+        /// <summary>
+        /// Writes a .cho file of respondents from two segments, with .att labels and .val values
+        /// beside it, imports them into a project (saved, so it may be estimated) and estimates it
+        /// with an unlicensed (demo) licence manager.
+        /// </summary>
+        private ProjectEstimationResult ImportAndEstimate(int respondents, out ILClassProject project)
+        {
+            Directory.CreateDirectory(_folder);
+            var data = Path.Combine(_folder, "study.cho");
+            using (var writer = new LegacyChoiceFileWriter(data, CbcChoiceTaskNoneOption.NotPresent))
+                foreach (var respondent in Simulation.Choices(new[] { 3, 3 }, respondents, 10, 3,
+                    (r, c) => (r % 2 == 0 ? 2.0 : -2.0) * (c[0] == 1 ? 1 : c[0] == 3 ? -1 : 0)))
+                    writer.AddRespondent(respondent);
+            var labels = new AttributeModel(new[] { 3, 3 });
+            labels[0].Label = "Brand";
+            labels[1].Label = "Price";
+            var att = Path.Combine(_folder, "study.att");
+            var val = Path.Combine(_folder, "study.val");
+            LegacyAttributeFileWriter.Create(att, labels, false);
+            LegacyLevelValuesFileWriter.Create(val, labels);
+
+            var settings = new Settings();
+            project = LClassProject.CreateFromLegacyCho(data, new[] { att, val }, false, null, null, settings, new EventAggregator());
+            project.MinGroups = 2;
+            project.MaxGroups = 2;
+            project.NumReplications = 2;
+            project.Save();
+
+            var licensing = new BRASATEC.Desktop.Licensing.LicenseManager.Licensing();
+            var licenseManager = new LicenseManager(licensing, licensing.Events);
+            licenseManager.UpdateLicensesAsync().Wait();
+            return ProjectEstimation.EstimateProjectAsync(licenseManager, project, null, settings, null, CancellationToken.None).Result;
+        }
+
+        [Fact]
+        public void ImportsEstimatesAndWritesTheOutputFiles()
+        {
+            var result = ImportAndEstimate(40, out var project);
+
+            Assert.True(result.Status == OperationResultStatus.Success, result.Message);
+            Assert.Equal("Price", project.AttributeInfo[1].Label);
+            Assert.Equal(40, result.Model.RespondentCount);
+            Assert.True(File.Exists(Path.Combine(_folder, "study_solutions.csv")));
+            Assert.Equal(41, File.ReadAllLines(Path.Combine(_folder, "study_segment_membership.csv")).Count(l => l.Length > 0));
+        }
+
+        [Fact]
+        public void UnlicensedTheRespondentCapRefusesTheRest()
+        {
+            var result = ImportAndEstimate(60, out _);
+
+            Assert.True(result.Status == OperationResultStatus.Success, result.Message);
+            Assert.Equal(50, result.Model.RespondentCount);
+        }
+    }
+}

@@ -53,7 +53,7 @@ namespace BRASATEC.Desktop.Wpf.Utilities.MaxDiff
             {
                 foreach (var item in reportInfo.UnanchoredSegments)
                 {
-                    AddToSeries(item.Key.Method.ToDescription(), item.Key.Segment, item.Value.Averages);
+                    AddToSeries(item.Key.ScalingMethod.ToDescription(), item.Key.SegmentLabel, item.Value.Averages);
                 }
             }
 
@@ -61,7 +61,7 @@ namespace BRASATEC.Desktop.Wpf.Utilities.MaxDiff
             {
                 foreach (var item in reportInfo.AnchoredSegments)
                 {
-                    AddToSeries(item.Key.Method.ToDescription(), item.Key.Segment, item.Value.Averages);
+                    AddToSeries(item.Key.ScalingMethod.ToDescription(), item.Key.SegmentLabel, item.Value.Averages);
                 }
             }
 
@@ -90,11 +90,11 @@ namespace BRASATEC.Desktop.Wpf.Utilities.MaxDiff
 
                     for (var i = 0; i < itemLabels.Count; i++)
                     {
-                        var segment = SegmentationProviderConstants.FixSegmentLabel(summaryItem.Key.Segment, reportInfo.SegmentLabels);
+                        var segment = SegmentationProviderConstants.FixSegmentLabel(summaryItem.Key.SegmentLabel, reportInfo.SegmentLabels);
 
                         // Unanchored box plots keep their own DisplayPrecision and DisplayLocale;
                         // the passed precision and locale are not applied here.
-                        boxPlots[summaryItem.Key.Method.ToDescription(), segment, itemLabels[i]] = boxPlotItems[i];
+                        boxPlots[summaryItem.Key.ScalingMethod.ToDescription(), segment, itemLabels[i]] = boxPlotItems[i];
                     }
                 }
             }
@@ -112,10 +112,10 @@ namespace BRASATEC.Desktop.Wpf.Utilities.MaxDiff
                         boxPlotItems[i].DisplayPrecision = precision;
                         boxPlotItems[i].DisplayLocale = locale;
 
-                        var segment = SegmentationProviderConstants.FixSegmentLabel(item.Key.Segment, reportInfo.SegmentLabels);
+                        var segment = SegmentationProviderConstants.FixSegmentLabel(item.Key.SegmentLabel, reportInfo.SegmentLabels);
                         // Entries repeating an unanchored key overwrite it, so the anchored result
                         // is kept.
-                        boxPlots[item.Key.Method.ToDescription(), segment, itemLabels[i]] = boxPlotItems[i];
+                        boxPlots[item.Key.ScalingMethod.ToDescription(), segment, itemLabels[i]] = boxPlotItems[i];
                     }
                 }
             }

@@ -178,7 +178,7 @@ namespace BRASATEC.Desktop.Wpf.Utilities.MaxDiff
                 }
 
                 var reportInfo = new MaxDiffUtilityReportInfo(_itemLabels, _itemsPerTask, _utilityProvider, segmentationProvider, weightingProvider);
-                reportInfo.Generate();
+                reportInfo.Generate(false, System.Threading.CancellationToken.None);
 
                 MaxDiffUtilityReportGenerator.Generate(excelGrid, reportInfo);
                 // Precision is applied after generation, so the workbook always opens at the

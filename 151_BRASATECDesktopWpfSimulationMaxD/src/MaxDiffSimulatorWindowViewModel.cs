@@ -8,7 +8,6 @@ using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.NotificationBanners;
 using Prism.Mvvm;
 using BRASATEC.Analysis.Mathematics;
-using BRASATEC.Desktop.Application.Abstractions.Messages;
 using BRASATEC.Desktop.Wpf.InfragisticsExtensions;
 using BRASATEC.Desktop.Wpf.Utilities.MaxDiff;
 using BRASATEC.Shared.UniqueLabelManager;
@@ -34,7 +33,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
         private ScenarioViewModel _selectedScenario;
         private ObservableCollection<ScenarioViewModel> _scenarios = new ObservableCollection<ScenarioViewModel>();
         private int _precision = 1;
-        private ConfidenceIntervalPercentage _confidenceInterval = ConfidenceIntervalPercentage.Ninety_Five;
+        private ConfidenceIntervalPercentage _confidenceInterval = ConfidenceIntervalPercentage.NinetyFive;
 
         /// <summary>
         /// Wires all commands and their CanExecute dependencies. The public constructor chains here
@@ -113,7 +112,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
             }
             else
             {
-                ConfidenceInterval = ConfidenceIntervalPercentage.Ninety_Five;
+                ConfidenceInterval = ConfidenceIntervalPercentage.NinetyFive;
             }
             // Scenarios load last, after precision and confidence interval are set, so the new
             // view models are built after those values are in place.
@@ -186,7 +185,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
                     }
                     else
                     {
-                        ConfidenceInterval = ConfidenceIntervalPercentage.Ninety_Five;
+                        ConfidenceInterval = ConfidenceIntervalPercentage.NinetyFive;
                     }
                     LoadScenarios();
                 }

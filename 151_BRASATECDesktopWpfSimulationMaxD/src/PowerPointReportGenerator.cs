@@ -57,11 +57,11 @@ internal class PowerPointReportGenerator
         var containsAnchor = utilityProvider.ContainsAnchor;
         // Defaults apply when the key is missing: five portfolios per reach slide and one decimal
         // place for values.
-        var maxTurfPortfolios = settings.GetInt32(nameof(PowerPointReportSettingsViewModel.MaxTurfPortfolios), 5);
-        var precision = settings.GetInt32(nameof(PowerPointReportSettingsViewModel.Precision), 1);
+        var maxTurfPortfolios = settings.GetInt32(nameof(PowerPointReportSettingsWindowViewModel.MaxTurfPortfolios), 5);
+        var precision = settings.GetInt32(nameof(PowerPointReportSettingsWindowViewModel.Precision), 1);
         void ItemSummarySlide()
         {
-            var includeSlide = settings.GetBoolean(nameof(PowerPointReportSettingsViewModel.IncludeItemSummary), true);
+            var includeSlide = settings.GetBoolean(nameof(PowerPointReportSettingsWindowViewModel.IncludeItemSummary), true);
             if (!includeSlide) { return; }
             var slide = _presentation.AddNewSlide(ref _firstSlide);
             slide.AddTextArea("Items", new RectangleF(20f, 20f, _slideSize.Width - 40f, 80f));
@@ -70,7 +70,7 @@ internal class PowerPointReportGenerator
 
         void UtilitySummarySlide()
         {
-            var includeSlide = settings.GetBoolean(nameof(PowerPointReportSettingsViewModel.IncludeUtilities), true);
+            var includeSlide = settings.GetBoolean(nameof(PowerPointReportSettingsWindowViewModel.IncludeUtilities), true);
             if (!includeSlide) { return; }
 
             ISegmentationProvider? segmentationProvider = null;
@@ -100,7 +100,7 @@ internal class PowerPointReportGenerator
             }
 
             var utilityReport = new MaxDiffUtilityReportInfo(exercise.ItemLabels, exercise.ItemsPerTask, utilityProvider, segmentationProvider, respondentWeightingProvider);
-            utilityReport.Generate();
+            utilityReport.Generate(false, System.Threading.CancellationToken.None);
 
             var segmentLabels = utilityReport.SegmentLabels.AsArray();
             var populatedSegments = new Dictionary<string, MaxDiffUtilitySummary>();
@@ -111,8 +111,8 @@ internal class PowerPointReportGenerator
                 // constant-sum scaling, so both kinds produce comparable per-segment averages for
                 // the chart.
                 var segment = containsAnchor
-                    ? utilityReport.AnchoredSegments[(label, Analysis.Utilities.MaxDiff.UtilityConversion.MaxDiffAnchoredUtilityScalingMethod.ShareOfPreferenceBased)]
-                    : utilityReport.UnanchoredSegments[(label, Analysis.Utilities.MaxDiff.UtilityConversion.MaxDiffUnanchoredUtilityScalingMethod.ExpConstantSum)];
+                    ? utilityReport.AnchoredSegments[(label, Analysis.Utilities.MaxDiff.UtilityConversion.MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled)]
+                    : utilityReport.UnanchoredSegments[(label, Analysis.Utilities.MaxDiff.UtilityConversion.MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled)];
                 // Segments with no respondents are left out, so the chart has one column per
                 // populated segment only.
                 if (segment.RespondentCount > 0) { populatedSegments[label] = segment; }
@@ -148,7 +148,7 @@ internal class PowerPointReportGenerator
 
         void ScenarioSlides()
         {
-            var includeSlides = settings.GetBoolean(nameof(PowerPointReportSettingsViewModel.IncludeScenarioShares), true);
+            var includeSlides = settings.GetBoolean(nameof(PowerPointReportSettingsWindowViewModel.IncludeScenarioSlides), true);
             if (!includeSlides) { return; }
             foreach (var scenario in scenarioResults)
             {
@@ -231,7 +231,7 @@ internal class PowerPointReportGenerator
 
         void ScenarioGraphs()
         {
-            var includeGraphs = settings.GetBoolean(nameof(PowerPointReportSettingsViewModel.IncludeScenarioGraphs), true);
+            var includeGraphs = settings.GetBoolean(nameof(PowerPointReportSettingsWindowViewModel.IncludeScenarioGraphs), true);
             if (!includeGraphs) { return; }
             foreach (var scenario in scenarioResults)
             {

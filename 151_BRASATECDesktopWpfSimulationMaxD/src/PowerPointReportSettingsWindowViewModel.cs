@@ -60,7 +60,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
 			{
 				// The "None" weight is checked by default, so ToSettings writes it unless the user
 				// clears it.
-				this.WeightOptions.Add(new CheckBoxOption("None", true, emptyLabel: true));
+				this.WeightOptions.Add(new CheckBoxOption("None", true));
 
 				foreach (var demogVar in demographicProvider.DemographicVariables)
 				{
@@ -68,7 +68,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
 					// choices; other variable types are left out.
 					if (demogVar.VariableType == VariableType.Numeric)
 					{
-						this.WeightOptions.Add(new CheckBoxOption(demogVar.Label));
+						this.WeightOptions.Add(new CheckBoxOption(demogVar.Label, false));
 					}
 					else if (demogVar.VariableType == VariableType.Categorical)
 					{

@@ -33,6 +33,7 @@ using BRASATEC.Desktop.Wpf.Simulation.Core;
 using BRASATEC.Desktop.Wpf.Simulation.MaxDiff.Extensions;
 using BRASATEC.Desktop.Wpf.Progress;
 using BRASATEC.Shared.Progress.Abstractions;
+using BRASATEC.Data.Abstractions;
 using BRASATEC.Data.Demographics.Abstractions;
 using BRASATEC.Analysis.Utilities.Abstractions;
 using BRASATEC.Extensions.Core;
@@ -99,7 +100,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff {
       SimulateCommand.ObservesProperty(() => this.HasErrors);
       CloseResultsCommand = new DelegateCommand(CloseResultsExecute);
       SaveExcelReportCommand = new DelegateCommand(SaveExcelReportExecute);
-      SimulationMethods = new[] { MaxDiffSimulationMethod.MaxDiff.ToDescription(), MaxDiffSimulationMethod.AdjustedMaxDiff.ToDescription(), TurfSimulationMethod, ShapleySimulationMethod };
+      SimulationMethods = new[] { MaxDiffSimulationMethod.ShareOfPreference.ToDescription(), MaxDiffSimulationMethod.FirstChoice.ToDescription(), TurfSimulationMethod, ShapleySimulationMethod };
       FullShapleyLimitVisibility = FeatureFlags.IsEnabled("FullShapleyLimit") ? Visibility.Visible : Visibility.Collapsed;
     }
 
@@ -433,7 +434,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff {
       set {
         // A null value from the view, which is the mixed state, does not change the items.
         if (SetProperty(ref _selectAllState, value) && value.HasValue) {
-          foreach (CheckBoxOption checkBoxOption in IncludedItems) {
+          foreach (ActionCallbackCheckBoxOption checkBoxOption in IncludedItems) {
             // Each checkbox's callback fires, revalidating and recomputing this state once per
             // item.
             checkBoxOption.IsChecked = value.Value;
@@ -510,13 +511,13 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff {
 
     public bool IsTurfThresholdMethod => InternalSelectedSimulationMethod == MaxDiffSimulationMethod.TurfThreshold;
 
-    public bool IsTurfPostThresholdingMethod => InternalSelectedSimulationMethod == MaxDiffSimulationMethod.TurfPostThresholding;
+    public bool IsTurfPostThresholdingMethod => InternalSelectedSimulationMethod == MaxDiffSimulationMethod.TurfWeightedByProbabilityPostThreshold;
 
     public bool IsShapleyMethod => InternalSelectedSimulationMethod.IsShapley();
 
     public bool IsShapleyThresholdMethod => InternalSelectedSimulationMethod == MaxDiffSimulationMethod.ShapleyThreshold;
 
-    public bool IsShapleyPostThresholdingMethod => InternalSelectedSimulationMethod == MaxDiffSimulationMethod.ShapleyPostThresholding;
+    public bool IsShapleyPostThresholdingMethod => InternalSelectedSimulationMethod == MaxDiffSimulationMethod.ShapleyWeightedByProbabilityPostThreshold;
 
     public int TurfReachMethod {
       get => _turfReachMethod;
@@ -968,24 +969,24 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff {
     /// and Shapley, e.g. "TURF" with index 2 is TurfThreshold.
     /// </summary>
     private static MaxDiffSimulationMethod ToSimulationMethod(string simMethod, int turfReachMethod, int shapleyReachMethod) {
-      if (simMethod == MaxDiffSimulationMethod.MaxDiff.ToDescription()) {
-        return MaxDiffSimulationMethod.MaxDiff;
-      } else if (simMethod == MaxDiffSimulationMethod.AdjustedMaxDiff.ToDescription()) {
-        return MaxDiffSimulationMethod.AdjustedMaxDiff;
+      if (simMethod == MaxDiffSimulationMethod.ShareOfPreference.ToDescription()) {
+        return MaxDiffSimulationMethod.ShareOfPreference;
+      } else if (simMethod == MaxDiffSimulationMethod.FirstChoice.ToDescription()) {
+        return MaxDiffSimulationMethod.FirstChoice;
       } else if (simMethod == TurfSimulationMethod) {
         return turfReachMethod switch {
-          0 => MaxDiffSimulationMethod.Turf,
-          1 => MaxDiffSimulationMethod.TurfCumulative,
+          0 => MaxDiffSimulationMethod.TurfWeightedByProbability,
+          1 => MaxDiffSimulationMethod.TurfFirstChoice,
           2 => MaxDiffSimulationMethod.TurfThreshold,
-          3 => MaxDiffSimulationMethod.TurfPostThresholding,
+          3 => MaxDiffSimulationMethod.TurfWeightedByProbabilityPostThreshold,
           _ => throw new ArgumentException($"Invalid reach method for Turf simulation: {turfReachMethod}"),
         };
       } else if (simMethod == ShapleySimulationMethod) {
         return shapleyReachMethod switch {
-          0 => MaxDiffSimulationMethod.ShapleyContribution,
-          1 => MaxDiffSimulationMethod.ShapleyContributionDrop,
+          0 => MaxDiffSimulationMethod.ShapleyWeightedByProbability,
+          1 => MaxDiffSimulationMethod.ShapleyFirstChoice,
           2 => MaxDiffSimulationMethod.ShapleyThreshold,
-          3 => MaxDiffSimulationMethod.ShapleyPostThresholding,
+          3 => MaxDiffSimulationMethod.ShapleyWeightedByProbabilityPostThreshold,
           _ => throw new ArgumentException($"Invalid reach method for Shapley simulation: {shapleyReachMethod}"),
         };
       } else {
@@ -998,25 +999,25 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff {
     /// </summary>
     private static (string, int, int) ToViewModelOptions(MaxDiffSimulationMethod simulationMethod) {
       switch (simulationMethod) {
-        case MaxDiffSimulationMethod.MaxDiff:
-          return (MaxDiffSimulationMethod.MaxDiff.ToDescription(), 0, 0);
-        case MaxDiffSimulationMethod.AdjustedMaxDiff:
-          return (MaxDiffSimulationMethod.AdjustedMaxDiff.ToDescription(), 0, 0);
-        case MaxDiffSimulationMethod.Turf:
+        case MaxDiffSimulationMethod.ShareOfPreference:
+          return (MaxDiffSimulationMethod.ShareOfPreference.ToDescription(), 0, 0);
+        case MaxDiffSimulationMethod.FirstChoice:
+          return (MaxDiffSimulationMethod.FirstChoice.ToDescription(), 0, 0);
+        case MaxDiffSimulationMethod.TurfWeightedByProbability:
           return (TurfSimulationMethod, 0, 0);
-        case MaxDiffSimulationMethod.TurfCumulative:
+        case MaxDiffSimulationMethod.TurfFirstChoice:
           return (TurfSimulationMethod, 1, 0);
         case MaxDiffSimulationMethod.TurfThreshold:
           return (TurfSimulationMethod, 2, 0);
-        case MaxDiffSimulationMethod.TurfPostThresholding:
+        case MaxDiffSimulationMethod.TurfWeightedByProbabilityPostThreshold:
           return (TurfSimulationMethod, 3, 0);
-        case MaxDiffSimulationMethod.ShapleyContribution:
+        case MaxDiffSimulationMethod.ShapleyWeightedByProbability:
           return (ShapleySimulationMethod, 0, 0);
-        case MaxDiffSimulationMethod.ShapleyContributionDrop:
+        case MaxDiffSimulationMethod.ShapleyFirstChoice:
           return (ShapleySimulationMethod, 0, 1);
         case MaxDiffSimulationMethod.ShapleyThreshold:
           return (ShapleySimulationMethod, 0, 2);
-        case MaxDiffSimulationMethod.ShapleyPostThresholding:
+        case MaxDiffSimulationMethod.ShapleyWeightedByProbabilityPostThreshold:
           return (ShapleySimulationMethod, 0, 3);
         default:
           throw new ArgumentException($"Invalid simulation method: {simulationMethod}");
@@ -1026,7 +1027,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff {
     private SegmentMenuToolViewModel CreateSegmentationViewModel() {
       // The scenario's weighting variable is preselected, with None when it is unset; only
       // categorical questions are offered for segmentation.
-      return new SegmentMenuToolViewModel(_exerciseInfo.AdditionalSettings, _demographicProvider, (_scenario.SegmentationVariables != null) ? _scenario.SegmentationVariables.Keys.ToArray() : new string[] { }, (_scenario.SegmentationVariables != null && _scenario.SegmentationVariables.Keys.Any()) ? _scenario.SegmentationVariables.SelectMany(v => v.Value).ToArray() : new string[] { }, new[] { _scenario.WeightingVariable ?? ResponseOptions.None }, isCategorical: q => q != null && q.ResponseType == QuestionType.Categorical);
+      return new SegmentMenuToolViewModel(_exerciseInfo.AdditionalSettings, _demographicProvider, (_scenario.SegmentationVariables != null) ? _scenario.SegmentationVariables.Keys.ToArray() : new string[] { }, (_scenario.SegmentationVariables != null && _scenario.SegmentationVariables.Keys.Any()) ? _scenario.SegmentationVariables.SelectMany(v => v.Value).ToArray() : new string[] { }, new[] { _scenario.WeightingVariable ?? "None" }, isCategorical: q => q != null && q.VariableType == VariableType.Categorical);
     }
 
     private async Task Simulate(SimulationRunInfo runInfo, IProgress<ProgressUpdate> progress, CancellationToken cancellationToken) {
@@ -1067,13 +1068,13 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff {
           { "TurfPortfolioSize", _scenario.SimulationMethod.IsTurf() ? _scenario.TurfSettings.PortfolioSize.ToString() : "N/A" },
           { "TurfPortfolioCount", _scenario.SimulationMethod.IsTurf() ? _scenario.TurfSettings.PortfolioCount.ToString() : "N/A" },
           { "TurfThreshold", (_scenario.SimulationMethod == MaxDiffSimulationMethod.TurfThreshold) ? _scenario.TurfSettings.ThresholdValue.ToString(CultureInfo.InvariantCulture) : "N/A" },
-          { "TurfPostThresholdingValue", (_scenario.SimulationMethod == MaxDiffSimulationMethod.TurfPostThresholding) ? _scenario.TurfSettings.PostThresholdingValue.ToString(CultureInfo.InvariantCulture) : "N/A" },
+          { "TurfPostThresholdingValue", (_scenario.SimulationMethod == MaxDiffSimulationMethod.TurfWeightedByProbabilityPostThreshold) ? _scenario.TurfSettings.PostThresholdingValue.ToString(CultureInfo.InvariantCulture) : "N/A" },
           { "TurfRequiredItemCount", _scenario.SimulationMethod.IsTurf() ? (_scenario.TurfSettings.RequiredItems?.Count.ToString() ?? "0") : "N/A" },
           { "TurfProhibitions", _scenario.SimulationMethod.IsTurf() ? (_scenario.TurfSettings.Prohibitions?.Count.ToString() ?? "0") : "N/A" },
 
           { "ShapleyFullLimit", _scenario.SimulationMethod.IsShapley() ? _scenario.ShapleySettings.FullShapleyLimit.ToString() : "N/A" },
           { "ShapleyThreshold", _scenario.SimulationMethod.IsShapley() ? _scenario.ShapleySettings.ThresholdValue.ToString(CultureInfo.InvariantCulture) : "N/A" },
-          { "ShapleyPostThresholdingValue", (_scenario.SimulationMethod == MaxDiffSimulationMethod.ShapleyPostThresholding) ? _scenario.ShapleySettings.PostThresholdingValue.ToString(CultureInfo.InvariantCulture) : "N/A" },
+          { "ShapleyPostThresholdingValue", (_scenario.SimulationMethod == MaxDiffSimulationMethod.ShapleyWeightedByProbabilityPostThreshold) ? _scenario.ShapleySettings.PostThresholdingValue.ToString(CultureInfo.InvariantCulture) : "N/A" },
           { "UsingAutoSimulate", AutoSimulate.ToString(CultureInfo.InvariantCulture) }
         };
         _telemetry.TrackEvent("RunSimulationScenario", telemetryProperties);
@@ -1122,7 +1123,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff {
       }
 
       // A status that was never set counts as success.
-      if (SimulationResult?.ResultStatus.IsOneOf(BRASATEC.Shared.OperationResult.OperationResultStatus.NotSet, BRASATEC.Shared.OperationResult.OperationResultStatus.Success) == true) {
+      if (SimulationResult?.ResultStatus.IsOneOf(BRASATEC.Shared.OperationResult.OperationResultStatus.Success) == true) {
         // Display results
         ResultsWorkbook = reportGrid.Workbook;
         int precision = _exerciseInfo.AdditionalSettings.GetValueAsType("Precision", 1);

@@ -84,7 +84,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
                 TotalFrequency = source.TotalFrequency,
                 AverageFrequency = source.AverageFrequency,
                 SwapsDone = source.SwapsDone,
-                IndividualResults = source.IndividualResults.ToDictionary(k => k.Key, v => new SerializableMaxDiffTurfRespondentPortfolioResult() { Reach = v.Value.Reach, Frequency = v.Value.Frequency })
+                IndividualResults = source.IndividualResults.ToDictionary(k => k.Key, v => new SerializableMaxDiffTurfRespondentPortfolioResult() { Reach = v.Value.reach, Frequency = v.Value.frequency })
             };
         }
 
@@ -311,7 +311,7 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
         /// Reverses Serialize: reads one length-prefixed message from the start of data and
         /// rebuilds the simulation result.
         /// </summary>
-        public static MaxDiffSimulationResult Deserialize(byte[] data)
+        public static MaxDiffSimulationResult Deserialize(this byte[] data)
         {
             using (var stream = new MemoryStream(data))
             {

@@ -1,3 +1,4 @@
+using BRASATEC.Desktop.Application.Conjoint.Attributes;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -34,6 +35,8 @@ namespace CbcEstimation.Tests
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "lclass-" + Guid.NewGuid().ToString("N"));
 
+        private readonly EventAggregator _events = new EventAggregator();
+
         public void Dispose() => Directory.Delete(_folder, true);
 
         /// <summary>
@@ -58,7 +61,7 @@ namespace CbcEstimation.Tests
             LegacyLevelValuesFileWriter.Create(val, labels);
 
             var settings = new Settings();
-            project = LClassProject.CreateFromLegacyCho(data, new[] { att, val }, false, null, null, settings, new EventAggregator());
+            project = LClassProject.CreateFromLegacyCho(data, new[] { att, val }, false, null, null, settings, _events);
             project.MinGroups = 2;
             project.MaxGroups = 2;
             project.NumReplications = 2;
@@ -89,6 +92,18 @@ namespace CbcEstimation.Tests
 
             Assert.True(result.Status == OperationResultStatus.Success, result.Message);
             Assert.Equal(50, result.Model.RespondentCount);
+        }
+
+        [Fact]
+        public void AnAttributeEditPublishedOnTheAggregatorMarksTheProjectDirty()
+        {
+            ImportAndEstimate(10, out var project);
+            project.Save();
+            Assert.False(((LClassProject)project).IsDirty);
+
+            _events.GetEvent<AttributeLabelChangedEvent>().Publish();
+
+            Assert.True(((LClassProject)project).IsDirty);
         }
     }
 }

@@ -2,13 +2,13 @@ using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
 using BRASATEC.Data.VariableCoding.Abstractions;
 
-namespace BRASATEC.Analysis.Acbc.InteractionSearch.Core
+namespace BRASATEC.Analysis.Conjoint.Core
 {
     /// <summary>
     /// Column positions of the effects-coded main effects: attributes in order, level-coded ones
     /// without their last level, coded ones with one column, excluded ones with none.
     /// </summary>
-    internal class EffectsParameterIndexHelper
+    public class EffectsParameterIndexHelper
     {
         private readonly int[] _mainStart;
         private readonly int[] _coded;

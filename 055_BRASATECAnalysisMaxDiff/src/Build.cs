@@ -135,7 +135,7 @@ namespace BRASATEC.Analysis.MaxDiff
                         // stays all zeros as the anchor. Y[0]=1 means the item beat the anchor,
                         // Y[1]=1 that the anchor won.
                         var bout = new BuildRespondent.Task();
-                        bout.X = BRASATEC.CollectionExtensions.AllocateMatrix<double>(2, CodedParameterCount);
+                        bout.X = CollectionExtensions.AllocateMatrix<double>(2, CodedParameterCount);
                         bout.Y = new double[2];
                         double[] coded = Code(ItemCount, i, true, 1)
                             .ToArray();

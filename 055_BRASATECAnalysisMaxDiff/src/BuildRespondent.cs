@@ -262,7 +262,7 @@ namespace BRASATEC.Analysis.MaxDiff
                     offset += 4;
                     int cols = va.ReadInt32(offset);
                     offset += 4;
-                    Tasks[t].X = BRASATEC.CollectionExtensions.AllocateMatrix<double>(rows, cols);
+                    Tasks[t].X = CollectionExtensions.AllocateMatrix<double>(rows, cols);
                     // Y is sized to the row count, relying on the rule that each concept row has
                     // one indicator.
                     Tasks[t].Y = new double[rows];

@@ -56,7 +56,7 @@ namespace BRASATEC.Analysis.MaxDiff
 			{
 				ILatentClassResults lcresult = null;
 				LatentClassResult error = LatentClass.Estimate(provider, new AggregateSettingsAdapter(settings), new AggregateProgressAdapter(progress),
-					  out lcresult);
+					  ref lcresult);
 
 				if (error.Status == LatentClassResultStatus.Failure)
 					throw new InvalidOperationException("An error occurred computing the latent class solutions: " + error.Error);

@@ -194,7 +194,7 @@ namespace BRASATEC.Analysis.MaxDiff
                                 for (var group = 0; group < numgroups; group++)
                                 {
                                     var list = new List<double>(aadcurrentsolutions[group]) { 0 };
-                                    avg_scale[group] = list.StdDev();
+                                    avg_scale[group] = list.StandardDeviation();
                                 }
 
                                 var overall_avg = avg_scale.Average();

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using BRASATEC.Analysis;
 using BRASATEC.Application;
 using BRASATEC.Data;
-using BRASATEC.MathematicalOptimization;
+using BRASATEC.Shared.CombinationEnumerator;
 
 namespace BRASATEC.Analysis.MaxDiff;
 
@@ -140,7 +140,7 @@ public class LatentClass : ILatentClassResults
                     {
                         var scaledata = new double[groupcount];
                         for (int g = 0; g < groupcount; ++g)
-                            scaledata[g] = utilities[g].StdDev();
+                            scaledata[g] = utilities[g].StandardDeviation();
                         double avg = scaledata.Average();
                         for (int g = 0; g < groupcount; ++g)
                         {

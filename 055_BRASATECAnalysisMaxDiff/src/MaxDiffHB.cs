@@ -426,7 +426,7 @@ namespace BRASATEC.Analysis.MaxDiff
 					}
 				}
 
-				_normals.DrawNormalVector(ref _computeBetasHelpers._betaDeltas, _computeBetasHelpers._covariances);
+				_normals.DrawNormalVector(_computeBetasHelpers._covariances, ref _computeBetasHelpers._betaDeltas);
 
 				for (int j = 0; j < _dataProvider.VariableCount; j++)
 				{
@@ -562,7 +562,7 @@ namespace BRASATEC.Analysis.MaxDiff
 			_computeAlphaHelpers._u = _computeAlphaHelpers._v.Multiply(_computeAlphaHelpers._lambdaInvBeta);
 			_computeAlphaHelpers._v = _computeAlphaHelpers._v.Cholesky();
 
-			_normals.DrawNormalVector(ref _computeAlphaHelpers._alpha, _computeAlphaHelpers._u, _computeAlphaHelpers._v);
+			_normals.DrawNormalVector(_computeAlphaHelpers._u, _computeAlphaHelpers._v, ref _computeAlphaHelpers._alpha);
 
 			//copy pertinent part into _alpha
 			for (int i = 0; i < _dataProvider.VariableCount; i++)
@@ -607,7 +607,7 @@ namespace BRASATEC.Analysis.MaxDiff
 			_computeAlphaHelpers._u = _computeAlphaHelpers._v.Multiply(_computeAlphaHelpers._sumZpLambdaInvBStar);
 			_computeAlphaHelpers._v = _computeAlphaHelpers._v.Cholesky();
 
-			_normals.DrawNormalVector(ref _computeAlphaHelpers._alpha, _computeAlphaHelpers._u, _computeAlphaHelpers._v);
+			_normals.DrawNormalVector(_computeAlphaHelpers._u, _computeAlphaHelpers._v, ref _computeAlphaHelpers._alpha);
 
 			int idx = 0;
 

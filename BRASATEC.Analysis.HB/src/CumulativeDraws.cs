@@ -5,7 +5,7 @@ namespace BRASATEC.Analysis.HB
     /// <summary>
     /// A fit and a vector of values for each respondent and draw.
     /// </summary>
-    public interface ICumulativeDraws
+    public interface ICumulativeDraws : IDisposable
     {
         int RespondentCount { get; }
 
@@ -49,6 +49,13 @@ namespace BRASATEC.Analysis.HB
             }
             _fits[respondent, draw] = fit;
             _values[respondent, draw] = (double[])values.Clone();
+        }
+
+        /// <summary>
+        /// The draws are held in memory: nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         public void Get(int respondent, int draw, ref double fit, ref double[] values)

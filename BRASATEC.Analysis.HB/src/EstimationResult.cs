@@ -10,6 +10,7 @@ namespace BRASATEC.Analysis.HB
         Success,
         Canceled,
         Failure,
+        Exception,
     }
 
     /// <summary>

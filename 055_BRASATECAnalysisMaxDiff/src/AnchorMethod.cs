@@ -12,6 +12,12 @@ namespace BRASATEC.Analysis.MaxDiff
         DualResponse,
         Both,
         Constant,
-        ZeroCentered
+        ZeroCentered,
+
+        // The names the analysis screens use for the same methods.
+        NoAnchoredScaling = None,
+        Direct = DirectBinary,
+        Dual = DualResponse,
+        DirectThenIndirect = Both
     }
 }

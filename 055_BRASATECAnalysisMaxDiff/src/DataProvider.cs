@@ -5,8 +5,8 @@ using System.Linq;
 namespace BRASATEC.Analysis.MaxDiff
 {
     /// <summary>
-    /// Holds coded respondents for estimation. With Constant anchoring there is one variable fewer
-    /// than items, matching the dummy-coded export.
+    /// Holds coded respondents for estimation. Without anchoring, and with Constant anchoring, there
+    /// is one variable fewer than items, matching Build and the dummy-coded export.
     /// </summary>
     public class DataProvider : IMaxDiffDataProvider, IDisposable
     {
@@ -25,7 +25,7 @@ namespace BRASATEC.Analysis.MaxDiff
             DataProvider result = new DataProvider();
             result.AnchorMethod = anchor;
             result.ItemLabels = items;
-            if (anchor == AnchorMethod.Constant)
+            if (anchor == AnchorMethod.None || anchor == AnchorMethod.Constant)
                 result.VariableCount = items.Count() - 1;
             else
                 result.VariableCount = items.Count();

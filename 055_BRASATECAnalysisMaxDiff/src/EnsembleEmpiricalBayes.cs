@@ -176,7 +176,7 @@ namespace BRASATEC.Analysis.MaxDiff
 					double[][][] codedmatrix = tasks.Item1;
 					double[][] weighteddesignmatrix = tasks.Item2;
 
-					double[] utilities = new double[_provider.ItemCount];
+					double[] utilities = new double[_varcount + 1];
 					Constrain(ref utilities);
 					finalutilities = utilities.Copy();
 					double fit1 = ComputeLogLikelihood(codedmatrix, weighteddesignmatrix, utilities);
@@ -461,7 +461,7 @@ namespace BRASATEC.Analysis.MaxDiff
 								// The Sum is evaluated again for every element, so this is
 								// quadratic in the task size but gives the same result.
 								yhat = yhat.Select(x => x / yhat.Sum()).ToArray();
-								double[][] matrix2 = CollectionExtensions.AllocateMatrix<double>(numitems, _provider.ItemCount);
+								double[][] matrix2 = CollectionExtensions.AllocateMatrix<double>(numitems, _varcount + 1);
 								for (int i = 0; i < numitems; i++)
 									matrix2[i][task.Items[i]] = 1;
 
@@ -469,7 +469,7 @@ namespace BRASATEC.Analysis.MaxDiff
 								for (int i = 0; i < numitems; i++)
 								{
 									double[] ds = matrix2[i];
-									for (int j = 0; j < _provider.ItemCount; j++)
+									for (int j = 0; j < _varcount + 1; j++)
 										ds[j] -= mhat[j];
 								}
 
@@ -486,7 +486,7 @@ namespace BRASATEC.Analysis.MaxDiff
 							{
 								double[] yhat = task.Items.Select(i => invexponentiatedutilities[i]).ToArray();
 								yhat = yhat.Select(x => x / yhat.Sum()).ToArray();
-								double[][] matrix2 = CollectionExtensions.AllocateMatrix<double>(numitems, _provider.ItemCount);
+								double[][] matrix2 = CollectionExtensions.AllocateMatrix<double>(numitems, _varcount + 1);
 								for (int i = 0; i < numitems; i++)
 									matrix2[i][task.Items[i]] = 1;
 
@@ -494,7 +494,7 @@ namespace BRASATEC.Analysis.MaxDiff
 								for (int i = 0; i < numitems; i++)
 								{
 									double[] ds = matrix2[i];
-									for (int j = 0; j < _provider.ItemCount; j++)
+									for (int j = 0; j < _varcount + 1; j++)
 										ds[j] -= mhat[j];
 								}
 

@@ -80,6 +80,7 @@ namespace BRASATEC.Analysis.MaxDiff
 	{
 		Success,
 		Canceled,
+		Cancelled = Canceled,
 		Failure
 	}
 }

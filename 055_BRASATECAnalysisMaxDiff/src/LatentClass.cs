@@ -699,11 +699,6 @@ public class LatentClass : ILatentClassResults
                     // This adds a small ridge on the diagonal so the matrix can be inverted.
                     for (int i = 0; i < _varcount; ++i)
                         covariances[g][i][i] += 0.00001;
-
-                    // Leaving the loop here returns this group and all later groups un-inverted,
-                    // still holding information and not covariance.
-                    if (MatrixMath.Determinant(covariances[g]) > (1.0E-10))
-                        break;
                 }
                 covariances[g] = MatrixMath.Inverse(covariances[g]);
             }

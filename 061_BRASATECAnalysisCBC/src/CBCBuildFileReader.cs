@@ -260,8 +260,8 @@ namespace BRASATEC.Analysis.CBC
                     switch (usRankOrder)
                     {
                         case 0: rankorder = AttributeRankOrder.None; break;
-                        case 1: rankorder = AttributeRankOrder.Descending; break;
-                        case 2: rankorder = AttributeRankOrder.Ascending; break;
+                        case 1: rankorder = AttributeRankOrder.Ascending; break;
+                        case 2: rankorder = AttributeRankOrder.Descending; break;
                     }
 
                     //attribute coding method
@@ -366,37 +366,37 @@ namespace BRASATEC.Analysis.CBC
                     ushort usComparator = acc.ReadUInt16(iOffset);
                     iOffset += 2;
 
-                    RespondentFilterComparator comparator = RespondentFilterComparator.EqualTo;
+                    RespondentFilterComparator comparator = RespondentFilterComparator.Equal;
                     switch (usComparator)
                     {
                         case 0:
                         {
-                            comparator = RespondentFilterComparator.EqualTo;
+                            comparator = RespondentFilterComparator.Equal;
                             break;
                         }
                         case 1:
                         {
-                            comparator = RespondentFilterComparator.NotEqualTo;
+                            comparator = RespondentFilterComparator.NotEqual;
                             break;
                         }
                         case 2:
                         {
-                            comparator = RespondentFilterComparator.GreaterThan;
+                            comparator = RespondentFilterComparator.GreaterThanOrEqual;
                             break;
                         }
                         case 3:
                         {
-                            comparator = RespondentFilterComparator.GreaterThanOrEqualTo;
+                            comparator = RespondentFilterComparator.LessThanOrEqual;
                             break;
                         }
                         case 4:
                         {
-                            comparator = RespondentFilterComparator.LessThan;
+                            comparator = RespondentFilterComparator.GreaterThan;
                             break;
                         }
                         case 5:
                         {
-                            comparator = RespondentFilterComparator.LessThanOrEqualTo;
+                            comparator = RespondentFilterComparator.LessThan;
                             break;
                         }
                     }

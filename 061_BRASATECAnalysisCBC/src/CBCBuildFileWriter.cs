@@ -529,8 +529,8 @@ namespace BRASATEC.Analysis.CBC
                     {
                         case RespondentFilterComparator.Equal: writer.Write(Convert.ToInt16(0)); break;
                         case RespondentFilterComparator.NotEqual: writer.Write(Convert.ToInt16(1)); break;
-                        case RespondentFilterComparator.EqualOrGreaterThan: writer.Write(Convert.ToInt16(2)); break;
-                        case RespondentFilterComparator.EqualOrLessThan: writer.Write(Convert.ToInt16(3)); break;
+                        case RespondentFilterComparator.GreaterThanOrEqual: writer.Write(Convert.ToInt16(2)); break;
+                        case RespondentFilterComparator.LessThanOrEqual: writer.Write(Convert.ToInt16(3)); break;
                         case RespondentFilterComparator.GreaterThan: writer.Write(Convert.ToInt16(4)); break;
                         case RespondentFilterComparator.LessThan: writer.Write(Convert.ToInt16(5)); break;
                     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BRASATEC;
-using BRASATEC.Utilities;
 
 namespace BRASATEC.Analysis.CBC
 {

@@ -80,11 +80,11 @@ namespace BRASATEC.Analysis.CBC
                 reportgrid.LineFeed ();
 
                 RespondentCount = provider.RespondentCount;
-                // The slot size comes from the aggregate vector length, and GetUtilities allocates
-                // to this size when handed a null array.
-                _utilCount = adAggUtilities.Length;
+                // The slot size is the expanded utility count the individual step stores, and
+                // GetUtilities allocates to this size when handed a null array.
+                _utilCount = provider.AttributeModel.GetCodedParameterCount (VariableCodingMethod.Effects, true, provider.NoneOption != ChoiceTaskNoneOption.None);
                 // One stored draw per respondent, each holding a fit value and a utility vector.
-                _utilitiesFile = CumulativeDraws.Create (provider.RespondentCount, 1, adAggUtilities.Length);
+                _utilitiesFile = CumulativeDraws.Create (provider.RespondentCount, 1, _utilCount);
                 var start = DateTime.Now;
                 progress.AddMessage ("Estimating individual utilities...", 0);
                 // Accumulates across respondents, so a single ill-conditioned respondent is enough
@@ -241,7 +241,7 @@ namespace BRASATEC.Analysis.CBC
         /// </summary>
         /// <param name="idx">The index of the requested respondent.</param>
         /// <param name="dFit">The respondent's fit.</param>
-        /// <param name="adUtilities">The respondent's utilities in short format.</param>
+        /// <param name="adUtilities">The respondent's utilities in expanded format.</param>
         public void GetUtilities(int idx, ref double dFit, ref double[] adUtilities)
         {
             // Callers may pass null and get an array sized to the stored utility count, or reuse

@@ -5,7 +5,6 @@ using BRASATEC.Data;
 using BRASATEC.Data.CBC;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.Analysis.HB;
-using BRASATEC.Data.HB;
 using System.Diagnostics;
 
 namespace BRASATEC.Analysis.CBC
@@ -682,9 +681,9 @@ namespace BRASATEC.Analysis.CBC
             {
                 adUtilities = new double[_utilCount];
             }
-            // The out parameter overwrites adUtilities, so the array allocated above may be
+            // The ref parameter overwrites adUtilities, so the array allocated above may be
             // replaced.
-            _utilitiesFile.Get(idx, 0, out dFit, out adUtilities);
+            _utilitiesFile.Get(idx, 0, ref dFit, ref adUtilities);
         }
         #endregion
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace BRASATEC.Analysis.CBC
 {
-    public enum LogitReportDetail { Minimal, Standard, Full }
+    public enum LogitReportDetail { Minimal, Standard, Full, Minimum = Minimal, Basic = Minimal }
     /// <summary>
     /// Canceled matches a true result from ILogitProgress.CheckForCancel.
     /// </summary>

@@ -46,9 +46,9 @@ namespace BRASATEC.Analysis.CBC
 			data.OpenDataFile();
 			_resps.Clear();
 			CBCRespondent resp = null;
-			// ReadNextRespondent takes the respondent by ref, so every respondent read is kept in
+			// ReadNextRespondent gives a new respondent each time, so every respondent read is kept in
 			// memory for the many re-estimations below.
-			while (data.ReadNextRespondent(ref resp))
+			while (data.ReadNextRespondent(out resp))
 			{
 				_resps.Add(resp);
 			}
@@ -100,7 +100,7 @@ namespace BRASATEC.Analysis.CBC
 				// If estimation fails, the baseline statistics keep their earlier values, which
 				// are the field defaults on a first run. Later pairs are then compared against
 				// those values.
-				if (Logit.Estimate(logitData, LogitProgressAdapter.Create(progress), gridPreview, out adUtilities, out adStdErrors, out fitStatistics, out strWarning) == LogitStatus.Ok)
+				if (Logit.Estimate(logitData, LogitProgressAdapter.Create(progress), gridPreview, ref adUtilities, ref adStdErrors, ref fitStatistics, ref strWarning) == LogitResult.Success)
 				{
 					string strEffect = "Main Effects";
 					_baselineLogLikelihood = fitStatistics["LogLikelihood"];
@@ -200,7 +200,7 @@ namespace BRASATEC.Analysis.CBC
 				double[] adStdErrors = null;
 				var fitStatistics = new Dictionary<string, double>();
 				string strWarning = string.Empty;
-				if (Logit.Estimate(data, LogitProgressAdapter.Create(progress), gridPreview, out adUtilities, out adStdErrors, out fitStatistics, out strWarning) == LogitStatus.Ok)
+				if (Logit.Estimate(data, LogitProgressAdapter.Create(progress), gridPreview, ref adUtilities, ref adStdErrors, ref fitStatistics, ref strWarning) == LogitResult.Success)
 				{
 					string strEffect = "Main Effects";
 					if (!baseline)
@@ -394,7 +394,7 @@ namespace BRASATEC.Analysis.CBC
 				double[] adStdErrors = null;
 				var fitStatistics = new Dictionary<string, double>();
 				string strWarning = string.Empty;
-				if (Logit.Estimate(data, LogitProgressAdapter.Create(progress), gridPreview, out adUtilities, out adStdErrors, out fitStatistics, out strWarning) == LogitStatus.Ok)
+				if (Logit.Estimate(data, LogitProgressAdapter.Create(progress), gridPreview, ref adUtilities, ref adStdErrors, ref fitStatistics, ref strWarning) == LogitResult.Success)
 				{
 					string strEffect = "Main Effects";
 					strEffect = string.Format("+ {0} x {1}", _attributeModel.GetAttributeLabel(iAtt1), _attributeModel.GetAttributeLabel(iAtt2));

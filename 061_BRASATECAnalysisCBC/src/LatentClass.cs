@@ -189,7 +189,7 @@ namespace BRASATEC.Analysis.CBC
                         {
                             var stddevs = new double[groupcount];
                             for (int g = 0; g < groupcount; g++)
-                                stddevs[g] = Statistics.StdDev(utilities[g]);
+                                stddevs[g] = Statistics.StandardDeviation(utilities[g]);
                             var avgstddev = stddevs.Average();
                             for (int g = 0; g < groupcount; g++)
                             {

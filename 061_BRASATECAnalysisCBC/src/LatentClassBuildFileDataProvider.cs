@@ -4,7 +4,6 @@ using System.Diagnostics;
 using BRASATEC.Data;
 using BRASATEC.Data.CBC;
 using BRASATEC.Data.Conjoint;
-using BRASATEC.Data.Internals;
 
 namespace BRASATEC.Analysis.CBC
 {
@@ -67,7 +66,7 @@ namespace BRASATEC.Analysis.CBC
 				double[] adDemogs = null;
 				var lstX = new List<double[,]>();
 				var lstY = new List<double[]>();
-				_datafile.GetRespondent(idx, out respWgt, out adDemogs, out lstX, out lstY);
+				_datafile.GetRespondent(idx, ref respWgt, ref adDemogs, ref lstX, ref lstY);
 				// Each X matrix is paired with the Y at the same index, so the file must give both
 				// lists the same length.
 				var r = new BuildRespondent

@@ -706,7 +706,7 @@ namespace BRASATEC.Analysis.CBC
           // The matrix has one extra row and column to hold totals. Row index iBigger holds the
           // column totals and column index iSmaller holds the row totals, so a 3 vs. 4 table is
           // allocated 4 by 5.
-          var arrMatrix = BRASATEC.CollectionExtensions.AllocateMatrix<double>(iBigger + 1, iSmaller + 1);
+          var arrMatrix = CollectionExtensions.AllocateMatrix<double>(iBigger + 1, iSmaller + 1);
           arrMatrix.Initialize(0.0);
 
           double dTotalWgt = 0;

@@ -483,7 +483,7 @@ namespace BRASATEC.Analysis.CBC
                 reportgrid.FinishedWriting();
             }
 
-            trace.Finish(false);
+            trace.Finish();
             return ret;
         }
 

@@ -466,7 +466,7 @@ namespace BRASATEC.Analysis.CBC
                 //  End the log file...
                 reportgrid.FinishedWriting();
             }
-            timer.Finish(false);
+            timer.Finish();
             return result;
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BRASATEC.Analysis.SimSensitivity;
 using BRASATEC.Data;
 using BRASATEC.Data.CBC;
 using BRASATEC.Data.Conjoint;
@@ -30,7 +29,7 @@ namespace BRASATEC.Analysis.CBC
             // A none variable is added only when the file's own weighting flag is set and a none
             // option is present; that flag is the one read from the file, not the
             // UseRespondentWeights setting this class exposes.
-            this.VariableLabels = EffectsCodingHelpers.GetExpandedVariableLabels(_model, useRespondentWeights && noneOption != ChoiceTaskNoneOption.NotIncluded, defaultLabelsAreIndices: false);
+            this.VariableLabels = EffectsCodingHelpers.GetExpandedVariableLabels(_model, useRespondentWeights && noneOption != ChoiceTaskNoneOption.NotIncluded, dirtyLabels: false);
             // Uses the same none condition as the labels above so that NumVariables matches the
             // number of expanded labels.
             this.NumVariables = _model.GetCodedParameterCount(codingMethod, false, useRespondentWeights && noneOption != ChoiceTaskNoneOption.NotIncluded);

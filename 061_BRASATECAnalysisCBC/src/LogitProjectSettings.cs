@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using BRASATEC.Analysis.SimSensitivity;
 using BRASATEC.Application;
 using BRASATEC.Data.CBC;
 using BRASATEC.Data.Conjoint;

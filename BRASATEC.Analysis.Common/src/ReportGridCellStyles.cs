@@ -36,6 +36,17 @@ namespace BRASATEC.Analysis.Common
         ShadedLight_LeftBottomBorder = Shaded | Left | Bottom,
         ShadedVeryLight_TopBottomNoBorder = Shaded | Top | Bottom,
         GrayShaded_InsideBordered = Shaded | Border,
-        GrayShaded_TopInsideBorder = Shaded | Top
+        GrayShaded_TopInsideBorder = Shaded | Top,
+        Regular = None,
+        Standard = None,
+        HorizShade = Shaded,
+        VerticalShade = Shaded,
+        AlternatingRow = 32768,
+        Bold = 65536,
+        Italic = 131072,
+        LargeFont = 262144,
+        Monospace = 524288,
+        SpanAll = 1048576,
+        NewLineAfter = 2097152
     }
 }

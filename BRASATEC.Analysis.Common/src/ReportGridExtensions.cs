@@ -9,6 +9,11 @@ namespace BRASATEC.Analysis.Common
     /// </summary>
     public static class ReportGridExtensions
     {
+        /// <summary>
+        /// The font size of a LargeFont cell; Monospace has no counterpart on the current grid.
+        /// </summary>
+        public const int LargeFontSize = 14;
+
         public static void Write(this IReportGrid grid)
         {
             grid.Write(null);
@@ -26,10 +31,15 @@ namespace BRASATEC.Analysis.Common
         }
 
         public static void Write(this IReportGrid grid, object value, ReportGridAlignment alignment,
-            ReportGridFontStyle style, ReportGridCellStyles cellstyle = ReportGridCellStyles.None)
+            ReportGridFontStyle style = ReportGridFontStyle.Regular, ReportGridCellStyles cellstyle = ReportGridCellStyles.None,
+            ReportGridCellStyles horizstyle = ReportGridCellStyles.None)
         {
+            cellstyle |= horizstyle;
             grid.Write(value, horizontalAlignment: alignment, cellStyle: ToCurrent(cellstyle),
+                fontSize: (cellstyle & ReportGridCellStyles.LargeFont) != 0 ? LargeFontSize : (int?)null,
                 fontStyle: (ReportGridFontStyles)style);
+            if ((cellstyle & ReportGridCellStyles.NewLineAfter) != 0)
+                grid.LineFeed();
         }
 
         public static CurrentCellStyles ToCurrent(ReportGridCellStyles styles)
@@ -44,7 +54,10 @@ namespace BRASATEC.Analysis.Common
             if ((styles & (ReportGridCellStyles.Header | ReportGridCellStyles.FirstRow | ReportGridCellStyles.ColumnLabel)) != 0) result |= CurrentCellStyles.Header;
             if ((styles & (ReportGridCellStyles.FirstColumn | ReportGridCellStyles.RowLabel)) != 0) result |= CurrentCellStyles.RowHeader;
             if ((styles & (ReportGridCellStyles.Label | ReportGridCellStyles.SegmentLabel)) != 0) result |= CurrentCellStyles.Label;
-            if ((styles & (ReportGridCellStyles.SegmentLabel | ReportGridCellStyles.Important)) != 0) result |= CurrentCellStyles.Bold;
+            if ((styles & (ReportGridCellStyles.SegmentLabel | ReportGridCellStyles.Important | ReportGridCellStyles.Bold)) != 0) result |= CurrentCellStyles.Bold;
+            if ((styles & ReportGridCellStyles.Italic) != 0) result |= CurrentCellStyles.Italic;
+            if ((styles & ReportGridCellStyles.AlternatingRow) != 0) result |= CurrentCellStyles.ALTERNATE_ROW_BACKGROUND;
+            if ((styles & ReportGridCellStyles.SpanAll) != 0) result |= CurrentCellStyles.Merge;
             if ((styles & ReportGridCellStyles.Shaded) != 0) result |= CurrentCellStyles.Shaded;
             return result;
         }

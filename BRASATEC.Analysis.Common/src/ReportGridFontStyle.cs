@@ -8,6 +8,8 @@ namespace BRASATEC.Analysis.Common
     {
         Regular = 0,
         Plain = Regular,
+        Normal = Regular,
+        None = Regular,
         Bold = 1,
         Italic = 2,
         Underline = 4

@@ -171,6 +171,31 @@ namespace BRASATEC.Analysis.Conjoint.Core
 			return dirtyLabels ? labels : labels.Select(l => (l ?? string.Empty).StripReturns().Trim()).ToList();
 		}
 
+		/// <summary>
+		/// One label per effects-coded parameter, in the layout of <see cref="Compress"/>: the level
+		/// labels but the last for level-coded attributes, the attribute label for coded ones,
+		/// "A x B" terms of those for interactions and "None" last. Cleaned as in
+		/// <see cref="GetExpandedVariableLabels"/>.
+		/// </summary>
+		public static IEnumerable<string> GetEffectsVariableLabels(this IAttributeModel model, bool hasNoneAttribute, bool dirtyLabels = true)
+		{
+			var main = Enumerable.Range(0, model.Count).Select(a => IsLevelCoded(model, a)
+				? model[a].GetLevelLabels().Take(model[a].Count - 1).ToList()
+				: model.AttributeCodingMethods[a] == AttributeCodingMethod.Excluded ? new List<string>() : new List<string> { model[a].Label }).ToList();
+			var labels = main.SelectMany(l => l).ToList();
+			foreach (var interaction in model.Interactions)
+			{
+				labels.AddRange(from row in main[interaction.Attribute1] from col in main[interaction.Attribute2] select string.Format("{0} x {1}", row, col));
+			}
+
+			if (hasNoneAttribute)
+			{
+				labels.Add("None");
+			}
+
+			return dirtyLabels ? labels : labels.Select(l => (l ?? string.Empty).StripReturns().Trim()).ToList();
+		}
+
 		private static bool IsLevelCoded(IAttributeModel model, int attribute)
 		{
 			var method = model.AttributeCodingMethods[attribute];

@@ -15,6 +15,15 @@ namespace BRASATEC.Analysis.HB
         public static double[][] Multiply(double[][] a, double[][] b) => LinearAlgebra.Multiply(a, b);
 
         public static double[] Multiply(double[,] a, double[] v) => LinearAlgebra.Multiply(a, v);
+        public static double[] Multiply(double[] v, double[,] a)
+        {
+            var result = new double[a.GetLength(1)];
+            for (int i = 0; i < v.Length; i++)
+                for (int j = 0; j < result.Length; j++)
+                    result[j] += v[i] * a[i, j];
+            return result;
+        }
+        public static double Dot(double[] a, double[] b) => LinearAlgebra.Dot(a, b);
 
         public static double[,] Multiply(double[,] a, double[,] b) => LinearAlgebra.Multiply(a, b);
 

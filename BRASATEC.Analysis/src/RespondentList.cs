@@ -87,11 +87,21 @@ namespace BRASATEC.Analysis
                 var bytes = new byte[size];
                 if (size > 0)
                 {
-                    using (var mmf = MemoryMappedFile.CreateNew(null, size))
-                    using (var va = mmf.CreateViewAccessor(0, size))
+                    // The respondent is serialized through a view of a scratch file, as an
+                    // unnamed map without a file is not available on every runtime.
+                    var scratch = Path.GetTempFileName();
+                    try
                     {
-                        resp.Serialize(va, true);
-                        va.ReadArray(0, bytes, 0, size);
+                        using (var mmf = MemoryMappedFile.CreateFromFile(scratch, FileMode.Open, null, size))
+                        using (var va = mmf.CreateViewAccessor(0, size))
+                        {
+                            resp.Serialize(va, true);
+                            va.ReadArray(0, bytes, 0, size);
+                        }
+                    }
+                    finally
+                    {
+                        File.Delete(scratch);
                     }
                 }
                 _list._offsets.Add(_stream.Position);

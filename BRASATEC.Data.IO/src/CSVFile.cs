@@ -13,6 +13,8 @@ namespace BRASATEC.Data.IO
     {
         public static readonly string FileFilter = "CSV Files (*.csv)|*.csv";
 
+        public const string FileExtension = ".csv";
+
         /// <summary>
         /// One CSV line (without its line end) of the fields, separated by the locale's list
         /// separator; with quoteAll every field is quoted, otherwise only those that need it.

@@ -1,0 +1,62 @@
+using System.Globalization;
+using System.IO;
+using BRASATEC.Analysis;
+using BRASATEC.Analysis.CBC;
+using BRASATEC.Data.CBC;
+using BRASATEC.Data.Conjoint;
+using BRASATEC.Data.Legacy;
+using Xunit;
+
+namespace LegacyCbc.Tests
+{
+    public class TieDrawsTests : ITieDrawsProgress
+    {
+        public void ShowProgress() { }
+        public void AddMessage(string strText, double dProgress) { }
+        public bool CheckForCancel() => false;
+        public void HideProgress() { }
+
+        [Fact]
+        public void Run_TiesDrawsThatBreakALevelOrder()
+        {
+            // Two draws of each respondent's expanded utilities (3 + 3 + 2 levels); respondent 2
+            // prefers brand level 2 to level 1 in both.
+            var drawFile = Path.GetTempFileName();
+            File.WriteAllLines(drawFile, new[]
+            {
+                "Respondent,Fit,B1,B2,B3,S1,S2,S3,C1,C2",
+                "1,0.5,1,0,-1,0,0,0,0,0", "1,0.5,-0.5,0.5,0,0,0,0,0,0",
+                "2,0.5,0.2,0.8,-1,0,0,0,0,0", "2,0.5,0,0.6,-0.6,0,0,0,0,0"
+            });
+            var draws = SequentialCSVDrawUtilityProvider.Open(drawFile, CultureInfo.InvariantCulture, null);
+            var constraints = new ConstraintInfo();
+            constraints.AddLevelConstraint(0, 0, 1);
+            var hbu = Path.GetTempFileName();
+            var csv = Path.GetTempFileName();
+            string report = null;
+
+            Assert.True(TieDraws.Run(Simulated.Model(), false, draws, constraints, hbu, csv, CultureInfo.InvariantCulture, this, ref report), report);
+
+            using (var reader = LegacyUtilityFileReader.Open(hbu))
+            {
+                int attributes = 0;
+                int[] levels = null;
+                AttributeCodingMethod[] codings = null;
+                int[][] interactions = null;
+                string[] labels = null;
+                bool none = false;
+                reader.ReadHeader(ref attributes, ref levels, ref codings, ref interactions, ref labels, ref none);
+                int resp = 0, duration = 0;
+                double fit = 0;
+                double[] variables = null, utilities = null;
+                for (int r = 0; r < 2; r++)
+                {
+                    Assert.True(reader.ReadNextRespondent(ref resp, ref fit, ref duration, ref variables, ref utilities));
+                    Assert.Equal(r + 1, resp);
+                    Assert.True(utilities[0] >= utilities[1]);
+                }
+            }
+            Assert.Equal(3, File.ReadAllLines(csv).Length);
+        }
+    }
+}

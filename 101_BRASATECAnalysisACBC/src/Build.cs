@@ -33,14 +33,14 @@ namespace BRASATEC.Analysis.ACBC
                 coding = modelinfo.GetAttributeCodingMethod(i);
                 switch (coding)
                 {
-                    // Attributes coded None add no parameter, so later labels move up one
+                    // Attributes coded Excluded add no parameter, so later labels move up one
                     // position.
-                    case AttributeCodingMethod.None:
+                    case AttributeCodingMethod.Excluded:
                         // Do not include in list
                         continue;
 
-                    case AttributeCodingMethod.Scheffe:
-                        // In compact form a Scheffe attribute gives one label per level except the
+                    case AttributeCodingMethod.PartWorth:
+                        // In compact form a PartWorth attribute gives one label per level except the
                         // last. For 4 levels that is 3 labels, using the labels of levels 0 to 2.
                         // An attribute with one level gives no label.
                         for (Int32 j = 0; j < modelinfo.GetAttributeLevelCount(i) - 1; j++)
@@ -49,23 +49,23 @@ namespace BRASATEC.Analysis.ACBC
                         }
                         continue;
 
-                    case AttributeCodingMethod.PointsRatingScale:
-                    case AttributeCodingMethod.PointsUtility:
-                        // Points-coded attributes are a single parameter, labelled with the
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
+                        // Linear- and log-linear-coded attributes are a single parameter, labelled with the
                         // attribute name.
                         labels.Add(modelinfo.GetAttributeLabel(i));
                         continue;
 
-                    case AttributeCodingMethod.Dummy:
+                    case AttributeCodingMethod.Piecewise:
                         for (Int32 j = 0; j < modelinfo.GetAttributeLevelCount(i) - 1; j++)
                         {
-                            // Dummy labels number the levels from 1. For an attribute "Size" with
+                            // Piecewise labels number the levels from 1. For an attribute "Size" with
                             // 3 levels this gives "Size_1" and "Size_2".
                             labels.Add(String.Format("{0}_{1}", modelinfo.GetAttributeLabel(i), j + 1));
                         }
                         continue;
 
-                    case AttributeCodingMethod.BudgetAllocation:
+                    case AttributeCodingMethod.UserSpecified:
                         labels.Add(modelinfo.GetAttributeLabel(i));
                         break;
 
@@ -86,23 +86,23 @@ namespace BRASATEC.Analysis.ACBC
                 switch (coding)
                 {
                     // The factors of an interaction use the same compact rules as the main
-                    // effects. Dummy or BudgetAllocation on either side throws, so those codings
+                    // effects. Piecewise or UserSpecified on either side throws, so those codings
                     // cannot be used in an interaction here.
-                    case AttributeCodingMethod.Scheffe:
+                    case AttributeCodingMethod.PartWorth:
                         for (Int32 j = 0; j < modelinfo.GetAttributeLevelCount(index1) - 1; j++)
                         {
                             param1.Add(modelinfo.GetAttributeLevelLabel(index1, j));
                         }
                         break;
-                    case AttributeCodingMethod.PointsRatingScale:
-                    case AttributeCodingMethod.PointsUtility:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
                         param1.Add(modelinfo.GetAttributeLabel(index1));
                         break;
-                    case AttributeCodingMethod.Dummy:
-                    case AttributeCodingMethod.BudgetAllocation:
+                    case AttributeCodingMethod.Piecewise:
+                    case AttributeCodingMethod.UserSpecified:
                         throw new NotImplementedException();
-                    // A None-coded side leaves its list empty, so the interaction adds no labels.
-                    case AttributeCodingMethod.None:
+                    // An Excluded-coded side leaves its list empty, so the interaction adds no labels.
+                    case AttributeCodingMethod.Excluded:
                         break;
                 }
 
@@ -110,25 +110,25 @@ namespace BRASATEC.Analysis.ACBC
                 coding = modelinfo.GetAttributeCodingMethod(index2);
                 switch (coding)
                 {
-                    case AttributeCodingMethod.Scheffe:
+                    case AttributeCodingMethod.PartWorth:
                         for (Int32 j = 0; j < modelinfo.GetAttributeLevelCount(index2) - 1; j++)
                         {
                             param2.Add(modelinfo.GetAttributeLevelLabel(index2, j));
                         }
                         break;
-                    case AttributeCodingMethod.PointsRatingScale:
-                    case AttributeCodingMethod.PointsUtility:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
                         param2.Add(modelinfo.GetAttributeLabel(index2));
                         break;
-                    case AttributeCodingMethod.Dummy:
-                    case AttributeCodingMethod.BudgetAllocation:
+                    case AttributeCodingMethod.Piecewise:
+                    case AttributeCodingMethod.UserSpecified:
                         throw new NotImplementedException();
-                    case AttributeCodingMethod.None:
+                    case AttributeCodingMethod.Excluded:
                         break;
                 }
                 
                 // Adds one label per pair of factor entries, with the first attribute in the outer
-                // loop. A 3-level Scheffe attribute (2 compact labels) times a points attribute
+                // loop. A 3-level PartWorth attribute (2 compact labels) times a linear attribute
                 // "Price" gives "L1 x Price" and "L2 x Price".
                 for (Int32 j = 0; j < param1.Count; j++)
                 {
@@ -155,7 +155,7 @@ namespace BRASATEC.Analysis.ACBC
         /// <param name="includescreener">True to include the screener parameter</param>
         public static IEnumerable<string> GetPartiallyExpandedParameterLabels(IAttributeModel modelinfo, IEnumerable<OmittedLevelOption> omissions, Boolean includescreener)
         {
-            // Same order as GetParameterLabels, but Scheffe attributes list every level instead of
+            // Same order as GetParameterLabels, but PartWorth attributes list every level instead of
             // dropping the last one.
             List<string> labels = new List<string>();
 
@@ -166,11 +166,11 @@ namespace BRASATEC.Analysis.ACBC
                 coding = modelinfo.GetAttributeCodingMethod(i);
                 switch (coding)
                 {
-                    case AttributeCodingMethod.None:
+                    case AttributeCodingMethod.Excluded:
                         // Do not include in list
                         continue;
 
-                    case AttributeCodingMethod.Scheffe:
+                    case AttributeCodingMethod.PartWorth:
                         // All levels are listed here. For 4 levels that is 4 labels, one more than
                         // the compact form.
                         for (Int32 j = 0; j < modelinfo.GetAttributeLevelCount(i); j++)
@@ -179,17 +179,17 @@ namespace BRASATEC.Analysis.ACBC
                         }
                         continue;
 
-                    case AttributeCodingMethod.PointsRatingScale:
-                    case AttributeCodingMethod.PointsUtility:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
                         labels.Add(modelinfo.GetAttributeLabel(i));
                         continue;
 
-                    case AttributeCodingMethod.Dummy:
-                        // Dummy coding has no partially expanded labels and throws even outside
+                    case AttributeCodingMethod.Piecewise:
+                        // Piecewise coding has no partially expanded labels and throws even outside
                         // interactions.
                         throw new NotImplementedException();
 
-                    case AttributeCodingMethod.BudgetAllocation:
+                    case AttributeCodingMethod.UserSpecified:
                         labels.Add(modelinfo.GetAttributeLabel(i));
                         break;
 
@@ -208,22 +208,22 @@ namespace BRASATEC.Analysis.ACBC
                 switch (coding)
                 {
 
-                    case AttributeCodingMethod.Scheffe:
-                        // Interaction factors also use all levels. A 3-level by 2-level Scheffe
+                    case AttributeCodingMethod.PartWorth:
+                        // Interaction factors also use all levels. A 3-level by 2-level PartWorth
                         // pair gives 6 labels.
                         for (Int32 j = 0; j < modelinfo.GetAttributeLevelCount(index1); j++)
                         {
                             param1.Add(modelinfo.GetAttributeLevelLabel(index1, j));
                         }
                         break;
-                    case AttributeCodingMethod.PointsRatingScale:
-                    case AttributeCodingMethod.PointsUtility:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
                         param1.Add(modelinfo.GetAttributeLabel(index1));
                         break;
-                    case AttributeCodingMethod.Dummy:
-                    case AttributeCodingMethod.BudgetAllocation:
+                    case AttributeCodingMethod.Piecewise:
+                    case AttributeCodingMethod.UserSpecified:
                         throw new NotImplementedException();
-                    case AttributeCodingMethod.None:
+                    case AttributeCodingMethod.Excluded:
                         break;
                 }
 
@@ -232,20 +232,20 @@ namespace BRASATEC.Analysis.ACBC
                 switch (coding)
                 {
 
-                    case AttributeCodingMethod.Scheffe:
+                    case AttributeCodingMethod.PartWorth:
                         for (Int32 j = 0; j < modelinfo.GetAttributeLevelCount(index2); j++)
                         {
                             param2.Add(modelinfo.GetAttributeLevelLabel(index2, j));
                         }
                         break;
-                    case AttributeCodingMethod.PointsRatingScale:
-                    case AttributeCodingMethod.PointsUtility:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
                         param2.Add(modelinfo.GetAttributeLabel(index2));
                         break;
-                    case AttributeCodingMethod.Dummy:
-                    case AttributeCodingMethod.BudgetAllocation:
+                    case AttributeCodingMethod.Piecewise:
+                    case AttributeCodingMethod.UserSpecified:
                         throw new NotImplementedException();
-                    case AttributeCodingMethod.None:
+                    case AttributeCodingMethod.Excluded:
                         break;
                 }
                 for (Int32 j = 0; j < param1.Count; j++)
@@ -265,7 +265,7 @@ namespace BRASATEC.Analysis.ACBC
         }
 
         /// <summary>
-        /// Counts the parameters of the fully expanded model. Dummy attributes count every level
+        /// Counts the parameters of the fully expanded model. Piecewise attributes count every level
         /// here, and the attribute whose index equals priceatt is expanded by level even when it is
         /// points-coded. Passing an index that matches no attribute expands nothing.
         /// </summary>
@@ -279,20 +279,20 @@ namespace BRASATEC.Analysis.ACBC
                 coding = modelinfo.GetAttributeCodingMethod(i);
                 switch (coding)
                 {
-                    case AttributeCodingMethod.None:
+                    case AttributeCodingMethod.Excluded:
                         // Do not include in list
                         continue;
 
-                    case AttributeCodingMethod.Scheffe:
-                    // Scheffe and Dummy both count every level. For 4 levels that is 4 parameters,
+                    case AttributeCodingMethod.PartWorth:
+                    // PartWorth and Piecewise both count every level. For 4 levels that is 4 parameters,
                     // while compact labels give 3.
-                    case AttributeCodingMethod.Dummy:
+                    case AttributeCodingMethod.Piecewise:
                         expandedsize += modelinfo.GetAttributeLevelCount(i);
                         continue;
 
-                    case AttributeCodingMethod.PointsRatingScale:
-                    case AttributeCodingMethod.PointsUtility:
-                    case AttributeCodingMethod.BudgetAllocation:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
+                    case AttributeCodingMethod.UserSpecified:
                         // If we have a price interaction, we need to expand the variable.
                         if (priceatt == i)
                         {
@@ -317,13 +317,13 @@ namespace BRASATEC.Analysis.ACBC
                 coding = modelinfo.GetAttributeCodingMethod(index1);
                 switch (coding)
                 {
-                    case AttributeCodingMethod.Scheffe:
-                    case AttributeCodingMethod.Dummy:
+                    case AttributeCodingMethod.PartWorth:
+                    case AttributeCodingMethod.Piecewise:
                         param1 += modelinfo.GetAttributeLevelCount(index1);
                         break;
-                    case AttributeCodingMethod.PointsRatingScale:
-                    case AttributeCodingMethod.PointsUtility:
-                    case AttributeCodingMethod.BudgetAllocation:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
+                    case AttributeCodingMethod.UserSpecified:
                         if (priceatt == index1)
                         {
                             param1 += modelinfo.GetAttributeLevelCount(index1);
@@ -333,28 +333,28 @@ namespace BRASATEC.Analysis.ACBC
                             param1++;
                         }
                         break;
-                    // A None-coded first attribute leaves param1 at 0, so the product below adds
+                    // An Excluded-coded first attribute leaves param1 at 0, so the product below adds
                     // nothing.
-                    case AttributeCodingMethod.None:
+                    case AttributeCodingMethod.Excluded:
                         break;
                 }
                 Int32 param2= 0;
                 coding = modelinfo.GetAttributeCodingMethod(index2);
                 switch (coding)
                 {
-                    // A None-coded second attribute, or an unlisted coding, skips the rest of the
+                    // An Excluded-coded second attribute, or an unlisted coding, skips the rest of the
                     // loop body. The interaction then adds nothing to expandedsize.
-                    case AttributeCodingMethod.None:
+                    case AttributeCodingMethod.Excluded:
                         continue;
-                    case AttributeCodingMethod.Scheffe:
-                    case AttributeCodingMethod.Dummy:
+                    case AttributeCodingMethod.PartWorth:
+                    case AttributeCodingMethod.Piecewise:
                         param2 += modelinfo.GetAttributeLevelCount(index2);
                         break;
-                    case AttributeCodingMethod.PointsRatingScale:
-                    case AttributeCodingMethod.PointsUtility:
-                    case AttributeCodingMethod.BudgetAllocation:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
+                    case AttributeCodingMethod.UserSpecified:
                         // The price rule applies inside interactions as well. A 5-level price
-                        // attribute times a 3-level Scheffe attribute adds 5 * 3 = 15 parameters,
+                        // attribute times a 3-level PartWorth attribute adds 5 * 3 = 15 parameters,
                         // while a non-price points attribute with it adds 1 * 3 = 3.
                         if (priceatt == index2)
                         {

@@ -75,11 +75,11 @@ namespace BRASATEC.Analysis.ACBC
                 int att = 0;
                 int index = 0;
                 // IncludedLevels holds one flag per level for every attribute, but a
-                // LinearLogLinear attribute reads only one flag. NotCounted attributes are skipped
+                // UserSpecified attribute reads only one flag. NotCounted attributes are skipped
                 // over and none of their flags are copied.
                 for (; att < _model.AttributeCount; att++)
                 {
-                    if (_model.GetAttributeCodingMethod(att) == AttributeCodingMethod.LinearLogLinear)
+                    if (_model.GetAttributeCodingMethod(att) == AttributeCodingMethod.UserSpecified)
                     {
                         inclusions.Add(resp.IncludedLevels[index]);
                         index++;
@@ -105,7 +105,7 @@ namespace BRASATEC.Analysis.ACBC
                 var conlst = new List<Constraint>();
                 for (int task = 0; task < resp.Priors.RowCount(); task++)
                 {
-                    conlst.AddRange(Constraint.Code(resp.Priors[task], modelinfo, coding, summedattribute));
+                    conlst.AddRange(Constraint.Code(resp.Priors[task], modelinfo, summedattribute));
                 }
                 newbuildresp.Constraints = conlst.ToArray();
             }
@@ -150,11 +150,11 @@ namespace BRASATEC.Analysis.ACBC
         {
             if (_model.GetAttributeCodingMethod(att) == AttributeCodingMethod.NotCounted)
                 return true;
-            if (_model.GetAttributeCodingMethod(att) == AttributeCodingMethod.LinearLogLinear)
+            if (_model.GetAttributeCodingMethod(att) == AttributeCodingMethod.UserSpecified)
                 return false;
             int pos = 0;
             // This walks the same flag layout as the loop in ToBuildResp to find where att's flags
-            // start. Reaching a LinearLogLinear attribute before att throws.
+            // start. Reaching a UserSpecified attribute before att throws.
             for (int i = 0; i < att; i++)
             {
                 switch (_model.GetAttributeCodingMethod(i))
@@ -166,7 +166,7 @@ namespace BRASATEC.Analysis.ACBC
                     case AttributeCodingMethod.NotCounted:
                         pos += _model.GetAttributeLevelCount(i);
                         break;
-                    case AttributeCodingMethod.LinearLogLinear:
+                    case AttributeCodingMethod.UserSpecified:
                         pos++;
                         throw new Exception("This feature is not available.");
                 }
@@ -416,7 +416,7 @@ namespace BRASATEC.Analysis.ACBC
         {
             int intAddPosition = 0;
             // This offset counts every level of each earlier attribute and ignores the single-flag
-            // LinearLogLinear layout, so it matches only when no earlier attribute uses that
+            // UserSpecified layout, so it matches only when no earlier attribute uses that
             // coding.
             for (int i = 0; i < att; i++)
             {
@@ -502,8 +502,8 @@ namespace BRASATEC.Analysis.ACBC
                     #endregion
 
                     #region Variable (Judgment) Coding
-                    case AttributeCodingMethod.LinearLogLinear:
-                        // LinearLogLinear columns take the level number itself, even for
+                    case AttributeCodingMethod.UserSpecified:
+                        // UserSpecified columns take the level number itself, even for
                         // attributes other than att.
                         lstbuild.Add(level);
                         break;
@@ -575,7 +575,7 @@ namespace BRASATEC.Analysis.ACBC
                     #endregion
 
                     #region Variable (Judgment) Coding
-                    case AttributeCodingMethod.LinearLogLinear:
+                    case AttributeCodingMethod.UserSpecified:
                         throw new Exception("This feature is not available.");
                     #endregion
                 }
@@ -628,7 +628,7 @@ namespace BRASATEC.Analysis.ACBC
                     #endregion
 
                     #region Variable (Judgment) Coding
-                    case AttributeCodingMethod.LinearLogLinear:
+                    case AttributeCodingMethod.UserSpecified:
                         throw new Exception("This feature is not available.");
                     #endregion
                 }
@@ -793,7 +793,7 @@ namespace BRASATEC.Analysis.ACBC
                         #endregion
 
                         #region Judgment (Variable) Coding
-                        case AttributeCodingMethod.LinearLogLinear:
+                        case AttributeCodingMethod.UserSpecified:
                             lstconceptparameters.AddRange(new double[] { task[concept, i] });
                             break;
                         #endregion
@@ -848,7 +848,7 @@ namespace BRASATEC.Analysis.ACBC
                         #endregion
 
                         #region Judgment (Variable) Coding
-                        case AttributeCodingMethod.LinearLogLinear:
+                        case AttributeCodingMethod.UserSpecified:
                             throw new Exception("This feature is not available.");
                         #endregion
                     }
@@ -886,7 +886,7 @@ namespace BRASATEC.Analysis.ACBC
                         #endregion
 
                         #region Judgment (Variable) Coding
-                        case AttributeCodingMethod.LinearLogLinear:
+                        case AttributeCodingMethod.UserSpecified:
                             throw new Exception("This feature is not available.");
                         #endregion
                     }
@@ -979,7 +979,7 @@ namespace BRASATEC.Analysis.ACBC
                         #endregion
 
                         #region Judgment (Variable) Coding
-                        case AttributeCodingMethod.LinearLogLinear:
+                        case AttributeCodingMethod.UserSpecified:
                             lstconceptparameters.AddRange(new double[] { task[concept, i] });
                             break;
                         #endregion
@@ -1034,7 +1034,7 @@ namespace BRASATEC.Analysis.ACBC
                         #endregion
 
                         #region Judgment (Variable) Coding
-                        case AttributeCodingMethod.LinearLogLinear:
+                        case AttributeCodingMethod.UserSpecified:
                             throw new Exception("This feature is not available.");
                         #endregion
                     }
@@ -1072,7 +1072,7 @@ namespace BRASATEC.Analysis.ACBC
                         #endregion
 
                         #region Judgment (Variable) Coding
-                        case AttributeCodingMethod.LinearLogLinear:
+                        case AttributeCodingMethod.UserSpecified:
                             throw new Exception("This feature is not available.");
                         #endregion
                     }

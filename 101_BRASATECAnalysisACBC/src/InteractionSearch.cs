@@ -100,16 +100,16 @@ namespace BRASATEC.Analysis.ACBC
                 Dictionary<string, double> assessments = null;
                 string strChildRootLikelihood = string.Empty;
 
-                LogitEstimateCode code = Logit.Estimate(
+                LogitResult code = Logit.Estimate(
                     ds,
                     LogitProgressAdapter.Create(progress),
                     maingrid,
-                    out effects,
-                    out pctcerts,
-                    out assessments,
-                    out strChildRootLikelihood);
+                    ref effects,
+                    ref pctcerts,
+                    ref assessments,
+                    ref strChildRootLikelihood);
 
-                if (code == LogitEstimateCode.Completed)
+                if (code == LogitResult.SUCCESS)
                 {
                     const string strLabel = "Main Effects";
                     // The baseline is set only when estimation completes. Otherwise later pair
@@ -128,7 +128,7 @@ namespace BRASATEC.Analysis.ACBC
                 {
                     for (int i = c + 1; i < model.AttributeCount && !progress.CheckForCancel(); i++)
                     {
-                        // Pairs involving sum-constraint or piecewise-linear attributes are
+                        // Pairs involving excluded or piecewise-linear attributes are
                         // skipped inside this overload and produce no report.
                         RunScenario(lstRespsWithMainEffects, lstSingleEffectResps, utils, progress, c, i);
                     }
@@ -164,7 +164,7 @@ namespace BRASATEC.Analysis.ACBC
                 _attributeModel.AddInteraction(iAtt1, iAtt2);
                 var method1 = _attributeModel.GetAttributeCodingMethod(iAtt1);
                 var method2 = _attributeModel.GetAttributeCodingMethod(iAtt2);
-                if (method1 == AttributeCodingMethod.SumConstraint || method2 == AttributeCodingMethod.SumConstraint)
+                if (method1 == AttributeCodingMethod.Excluded || method2 == AttributeCodingMethod.Excluded)
                 {
                     return;
                 }
@@ -189,7 +189,7 @@ namespace BRASATEC.Analysis.ACBC
                             1.0f,
                             _includeScreenerParameter,
                             EstimationMethod.Logit,
-                            out strWarning);
+                            ref strWarning);
                         // Respondents with no tasks after coding are left out of the estimation.
                         if (buildr.Tasks != null && 0 < buildr.Tasks.Length)
                         {
@@ -211,16 +211,16 @@ namespace BRASATEC.Analysis.ACBC
                 Dictionary<string, double> assessments = null;
                 string strChildRootLikelihood = string.Empty;
 
-                LogitEstimateCode code = Logit.Estimate(
+                LogitResult code = Logit.Estimate(
                     ds,
                     LogitProgressAdapter.Create(progress),
                     data,
-                    out effects,
-                    out pctcerts,
-                    out assessments,
-                    out strChildRootLikelihood);
+                    ref effects,
+                    ref pctcerts,
+                    ref assessments,
+                    ref strChildRootLikelihood);
 
-                if (code == LogitEstimateCode.Completed)
+                if (code == LogitResult.SUCCESS)
                 {
                     string strInteractionName = "Main Effects";
                     if (bIsBaseScenario)
@@ -387,7 +387,7 @@ namespace BRASATEC.Analysis.ACBC
         {
             var atMethod1 = _attributeModel.GetAttributeCodingMethod(iAtt1);
             var atMethod2 = _attributeModel.GetAttributeCodingMethod(iAtt2);
-            if (atMethod1 == AttributeCodingMethod.SumConstraint || atMethod2 == AttributeCodingMethod.SumConstraint)
+            if (atMethod1 == AttributeCodingMethod.Excluded || atMethod2 == AttributeCodingMethod.Excluded)
             {
                 return;
             }
@@ -400,7 +400,7 @@ namespace BRASATEC.Analysis.ACBC
             ReportGridData data = new ReportGridData();
             // The index helper is built from the full attribute model, so indexes point into the
             // raw effects-coded design matrix, not into the collapsed column.
-            var indexhelper = EffectsParameterIndexHelper.Create(_attributeModel);
+            var indexhelper = new EffectsParameterIndexHelper(_attributeModel);
 
             using (var resps = new RespondentList<BuildRespondent>())
             {
@@ -436,16 +436,16 @@ namespace BRASATEC.Analysis.ACBC
                 Dictionary<string, double> assessments = null;
                 string strChildRootLikelihood = string.Empty;
 
-                LogitEstimateCode code = Logit.Estimate(
+                LogitResult code = Logit.Estimate(
                     ds,
                     LogitProgressAdapter.Create(progress),
                     data,
-                    out effects,
-                    out pctcerts,
-                    out assessments,
-                    out strChildRootLikelihood);
+                    ref effects,
+                    ref pctcerts,
+                    ref assessments,
+                    ref strChildRootLikelihood);
 
-                if (code == LogitEstimateCode.Completed)
+                if (code == LogitResult.SUCCESS)
                 {
                     string strInteractionName = "Main Effects";
                     strInteractionName = string.Format("+ {0} x {1}", _attributeModel.GetAttributeLabel(iAtt1), _attributeModel.GetAttributeLabel(iAtt2));
@@ -610,7 +610,7 @@ namespace BRASATEC.Analysis.ACBC
                         1.0f,
                         _includeScreenerParameter,
                         EstimationMethod.Logit,
-                        out strWarning);
+                        ref strWarning);
                     if (buildr.Tasks != null && 0 < buildr.Tasks.Length)
                     {
                         writer.Add(buildr);
@@ -677,7 +677,7 @@ namespace BRASATEC.Analysis.ACBC
                             // has no coded column.
                             iParamIdx++;
                         }
-                        else if (_attributeModel.GetAttributeCodingMethod(i) != AttributeCodingMethod.SumConstraint)
+                        else if (_attributeModel.GetAttributeCodingMethod(i) != AttributeCodingMethod.Excluded)
                         {
                             dsingleeffect[iCodedIdx++] = resp.Utilities[iParamIdx++];
                         }
@@ -781,10 +781,10 @@ namespace BRASATEC.Analysis.ACBC
                 att2parameters = _attributeModel.GetAttributeLevelCount(iAtt2) - 1;
             }
 
-            double[][] interaction = task.X.RowCount().AllocateMatrix<double>(att1parameters * att2parameters);
+            double[][] interaction = MatrixExtensions.AllocateMatrix<double>(task.X.RowCount(), att1parameters * att2parameters);
 
-            int att1idx = indexhelper.GetIndex(iAtt1, 0);
-            int att2idx = indexhelper.GetIndex(iAtt2, 0);
+            int att1idx = indexhelper[iAtt1, 0];
+            int att2idx = indexhelper[iAtt2, 0];
 
             for (int i = 0; i < interaction.RowCount(); i++)
             {
@@ -943,7 +943,7 @@ namespace BRASATEC.Analysis.ACBC
                 //account for a worst level effect
                 for (int i = 0; i < AttributeModel.AttributeCount; i++)
                 {
-                    if (AttributeModel.GetAttributeCodingMethod(i) != AttributeCodingMethod.SumConstraint
+                    if (AttributeModel.GetAttributeCodingMethod(i) != AttributeCodingMethod.Excluded
                         && AttributeModel.GetAttributeRankOrder(i) == AttributeRankOrder.LeastPreferredToMostPreferred
                         && OmittedLevels.ToArray()[i] == OmittedLevelOption.WorstLevelsOmitted)
                     {

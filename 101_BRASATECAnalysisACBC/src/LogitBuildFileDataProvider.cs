@@ -48,13 +48,13 @@ namespace BRASATEC.Analysis.ACBC
                 // depending on coding method, get list of variables
                 switch (_model.GetAttributeCodingMethod(a))
                 {
-                    // Binary coded attributes add no variables to the count, and
+                    // Excluded attributes add no variables to the count, and
                     // RequiresExtraBYOParameter also rejects them.
-                    case AttributeCodingMethod.BinaryCode:
+                    case AttributeCodingMethod.Excluded:
                         continue;
 
-                    case AttributeCodingMethod.IdentityCode:
-                        // Identity coding drops one reference level. For example, an attribute
+                    case AttributeCodingMethod.PartWorth:
+                        // Part-worth coding drops one reference level. For example, an attribute
                         // with 4 levels gives 3 variables, or 4 if the extra parameter applies.
                         NumVariables += numLevels - 1;
                         if (RequiresExtraBYOParameter(_model, lstOmissions, a))
@@ -63,10 +63,10 @@ namespace BRASATEC.Analysis.ACBC
                         }
                         continue;
 
-                    case AttributeCodingMethod.LinearCode:
-                    case AttributeCodingMethod.PiecewiseCode:
-                    case AttributeCodingMethod.QuadraticCode:
-                        // Linear, piecewise and quadratic coding each count as one variable,
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
+                    case AttributeCodingMethod.UserSpecified:
+                        // Linear, log-linear and user-specified coding each count as one variable,
                         // whatever the level count.
                         NumVariables++;
                         if (RequiresExtraBYOParameter(_model, lstOmissions, a))
@@ -75,8 +75,8 @@ namespace BRASATEC.Analysis.ACBC
                         }
                         continue;
 
-                    case AttributeCodingMethod.SumContrast:
-                        // Sum contrast coding is counted like identity coding: 5 levels give 4
+                    case AttributeCodingMethod.Piecewise:
+                        // Piecewise coding is counted like part-worth coding: 5 levels give 4
                         // variables.
                         NumVariables += numLevels - 1;
                         if (RequiresExtraBYOParameter(_model, lstOmissions, a))
@@ -102,43 +102,43 @@ namespace BRASATEC.Analysis.ACBC
                 int levelslookX = 0;
                 int levelslookY = 0;
 
-                // Binary coded attributes and unknown methods match no case here, so their level
+                // Excluded attributes and unknown methods match no case here, so their level
                 // look stays 0. Any interaction that involves them then adds nothing.
                 switch (_model.GetAttributeCodingMethod(attrX))
                 {
-                    case AttributeCodingMethod.IdentityCode:
+                    case AttributeCodingMethod.PartWorth:
                         levelslookX = _model.GetAttributeLevelCount(attrX) - 1;
                         break;
 
-                    case AttributeCodingMethod.LinearCode:
-                    case AttributeCodingMethod.PiecewiseCode:
-                    case AttributeCodingMethod.QuadraticCode:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
+                    case AttributeCodingMethod.UserSpecified:
                         levelslookX = 1;
                         break;
 
-                    case AttributeCodingMethod.SumContrast:
-                        // Interactions with a sum contrast attribute are not supported, so the
+                    case AttributeCodingMethod.Piecewise:
+                        // Interactions with a piecewise attribute are not supported, so the
                         // constructor throws when one is present.
                         throw new NotImplementedException();
                 }
                 switch (_model.GetAttributeCodingMethod(attrY))
                 {
-                    case AttributeCodingMethod.IdentityCode:
+                    case AttributeCodingMethod.PartWorth:
                         levelslookY = _model.GetAttributeLevelCount(attrY) - 1;
                         break;
 
-                    case AttributeCodingMethod.LinearCode:
-                    case AttributeCodingMethod.PiecewiseCode:
-                    case AttributeCodingMethod.QuadraticCode:
+                    case AttributeCodingMethod.Linear:
+                    case AttributeCodingMethod.LogLinear:
+                    case AttributeCodingMethod.UserSpecified:
                         levelslookY = 1;
                         break;
 
-                    case AttributeCodingMethod.SumContrast:
+                    case AttributeCodingMethod.Piecewise:
                         throw new NotImplementedException();
                 }
 
                 // An interaction adds one variable for each pair of coded columns. For example, an
-                // identity attribute with 4 levels crossed with a linear attribute adds 3 * 1 = 3.
+                // part-worth attribute with 4 levels crossed with a linear attribute adds 3 * 1 = 3.
                 NumVariables += (levelslookX * levelslookY);
             }
 
@@ -166,12 +166,12 @@ namespace BRASATEC.Analysis.ACBC
 
         /// <summary>
         /// An extra parameter is added only when all three conditions hold: the attribute is not
-        /// binary coded, its rank order is linear, and its worst levels are omitted. lstOmissions
+        /// excluded, its rank order is linear, and its worst levels are omitted. lstOmissions
         /// is indexed by attribute, so it must hold one entry for each attribute in the model.
         /// </summary>
         private static bool RequiresExtraBYOParameter(IAttributeModel modelinfo, List<OmittedLevelOption> lstOmissions, int att)
         {
-            return modelinfo.GetAttributeCodingMethod(att) != AttributeCodingMethod.BinaryCode &&
+            return modelinfo.GetAttributeCodingMethod(att) != AttributeCodingMethod.Excluded &&
                    modelinfo.GetAttributeRankOrder(att) == AttributeRankOrder.LinearOrder &&
                    lstOmissions[att] == OmittedLevelOption.WorstLevelsOmitted;
         }

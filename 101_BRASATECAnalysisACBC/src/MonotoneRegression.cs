@@ -1490,7 +1490,7 @@ namespace BRASATEC.Analysis.ACBC
                 {
                     _respondentPartWorths = new double[_numAttributes][];
                     for (int a = 0; a < _numAttributes; a++)
-                        _respondentPartWorths[a] = new double[_model.GetCodedParameterCount(a)];
+                        _respondentPartWorths[a] = new double[_model.GetCodedParameterCount(a, VariableCodingMethod.DummyFull, false)];
                 }
 
                 // Put data into nested representation, heavily commented this one because
@@ -1501,14 +1501,14 @@ namespace BRASATEC.Analysis.ACBC
                 {
                     // Attributes with several coded parameters copy one value per level;
                     // single-parameter attributes hold one slope in slot 0.
-                    if (_model.GetCodedParameterCount(a) > 1)
+                    if (_model.GetCodedParameterCount(a, VariableCodingMethod.DummyFull, false) > 1)
                     {
                         for (int b = 0; b < _numLevels[a]; b++)
                         {
                             _respondentPartWorths[a][b] = adUtils[v++];
                         }
                     }
-                    else if (_model.GetCodedParameterCount(a) != 0)
+                    else if (_model.GetCodedParameterCount(a, VariableCodingMethod.DummyFull, false) != 0)
                     {
                         _respondentPartWorths[a][0] = adUtils[v++];
                     }
@@ -1567,14 +1567,14 @@ namespace BRASATEC.Analysis.ACBC
                 v = 0;
                 for (int a = 0; a < _numAttributes; a++)
                 {
-                    if (_model.GetCodedParameterCount(a) > 1)
+                    if (_model.GetCodedParameterCount(a, VariableCodingMethod.DummyFull, false) > 1)
                     {
                         for (int b = 0; b < _numLevels[a]; b++)
                         {
                             adNewData[v++] = _respondentPartWorths[a][b];
                         }
                     }
-                    else if (_model.GetCodedParameterCount(a) == 1)
+                    else if (_model.GetCodedParameterCount(a, VariableCodingMethod.DummyFull, false) == 1)
                     {
                         adNewData[v++] = _respondentPartWorths[a][0];
                     }

@@ -56,7 +56,7 @@ namespace BRASATEC.Forms.Controls
             this.rdpCovariates.TabIndex = 2;
             this.rdpCovariates.TabStop = false;
             this.rdpCovariates.Text = "Use covariates";
-            this.rdpCovariates.HeightChanged += new BRASATEC.Forms.HeightChangedHandler(this.rdpCovariates_HeightChanged);
+            this.rdpCovariates.HeightChanged += new BRASATEC.Desktop.WinForms.Core.HeightChangedHandler(this.rdpCovariates_HeightChanged);
             this.rdpCovariates.CheckedChanged += new System.EventHandler(this.rdpCovariates_CheckedChanged);
             // 
             // viewCovariates
@@ -105,7 +105,7 @@ namespace BRASATEC.Forms.Controls
             this.rdpCustomPriorAlpha.TabIndex = 1;
             this.rdpCustomPriorAlpha.TabStop = false;
             this.rdpCustomPriorAlpha.Text = "Use a custom prior alpha";
-            this.rdpCustomPriorAlpha.HeightChanged += new BRASATEC.Forms.HeightChangedHandler(this.rdpCustomPriorAlpha_HeightChanged);
+            this.rdpCustomPriorAlpha.HeightChanged += new BRASATEC.Desktop.WinForms.Core.HeightChangedHandler(this.rdpCustomPriorAlpha_HeightChanged);
             this.rdpCustomPriorAlpha.CheckedChanged += new System.EventHandler(this.rdpCustomPriorAlpha_CheckedChanged);
             // 
             // viewPriorAlphaVariances

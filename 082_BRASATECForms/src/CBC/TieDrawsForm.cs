@@ -116,7 +116,7 @@ namespace BRASATEC.Forms.CBC {
 				if(rdProjectAtts.Checked) {
 					// A false result leaves the dialog open with no report, and the inputs are
 					// re-enabled by finally.
-					if(!TieDraws.Run(AttributeModel, bNoneOption, draws, (ckUseConstraints.Checked) ? ConstraintInfo : null, hbuOutputFile, csvOutputFile, locale, this, out strReport))
+					if(!TieDraws.Run(AttributeModel, bNoneOption, draws, (ckUseConstraints.Checked) ? ConstraintInfo : null, hbuOutputFile, csvOutputFile, locale, this, ref strReport))
 						return;
 				}
 				else {
@@ -132,7 +132,7 @@ namespace BRASATEC.Forms.CBC {
 						throw new Exception(string.Format("Error reading '{0}': {1}", browserHbu.FileName, ex.Message));
 					}
 
-					if(!TieDraws.Run(provider.GetAttributeModel(), provider.ContainsNoneParameter, draws, (ckUseConstraints.Checked) ? ConstraintInfo : null, hbuOutputFile, csvOutputFile, locale, this, out strReport))
+					if(!TieDraws.Run(provider.GetAttributeModel(), provider.ContainsNoneParameter, draws, (ckUseConstraints.Checked) ? ConstraintInfo : null, hbuOutputFile, csvOutputFile, locale, this, ref strReport))
 						return;
 				}
 
@@ -181,12 +181,12 @@ namespace BRASATEC.Forms.CBC {
 			toolStripProgress.Value = Convert.ToInt32(progress * 100.0);
 			// Pumping messages here repaints the bar and lets a Cancel click be handled during the
 			// run.
-			Application.DoEvents();
+			System.Windows.Forms.Application.DoEvents();
 		}
 
 		public bool CheckForCancel() {
 			// The run polls this, so pending clicks are processed first so that a cancel is seen.
-			Application.DoEvents();
+			System.Windows.Forms.Application.DoEvents();
 
 			return bCanceled;
 		}

@@ -12,6 +12,21 @@ namespace BRASATEC.Forms.Controls
     /// </summary>
     public class GroupPanel : BRASATEC.Desktop.WinForms.Core.GroupPanel
     {
+        /// <summary>
+        /// The older panel's header ran in a gradient from StartColor to EndColor; this header is
+        /// painted in one colour, so StartColor sets it.
+        /// </summary>
+        public System.Drawing.Color StartColor
+        {
+            get { return HeaderBarColor; }
+            set { HeaderBarColor = value; }
+        }
+
+        /// <summary>
+        /// The gradient's other end, kept for the older designers; the one-colour header does not
+        /// paint it.
+        /// </summary>
+        public System.Drawing.Color EndColor { get; set; }
     }
 
     /// <summary>

@@ -35,12 +35,12 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
             {
                 _codingMethodMapping = new Dictionary<AttributeCodingMethod, Data.VariableCoding.Abstractions.VariableCodingMethod>()
                 {
-                    [AttributeCodingMethod.mlogit_4lvl_naturallycoded_plus_ordered_missing_nonEstimated] = Data.VariableCoding.Abstractions.VariableCodingMethod.mlogit_4lvl_naturallycoded_plus_ordered_missing_nonEstimated,
-                    [AttributeCodingMethod.mlogit_ordered_extrapolation] = Data.VariableCoding.Abstractions.VariableCodingMethod.mlogit_linear_extrapolation_nonEstimated,
-                    [AttributeCodingMethod.unique] = Data.VariableCoding.Abstractions.VariableCodingMethod.unique,
-                    [AttributeCodingMethod.none] = Data.VariableCoding.Abstractions.VariableCodingMethod.none,
-                    [AttributeCodingMethod.mlogit_nominal_plus_ordered_missing_nonEstimated] = Data.VariableCoding.Abstractions.VariableCodingMethod.mlogit_transform_nonEstimated,
-                    [AttributeCodingMethod.constant] = Data.VariableCoding.Abstractions.VariableCodingMethod.constant,
+                    [AttributeCodingMethod.UserSpecified] = Data.VariableCoding.Abstractions.VariableCodingMethod.ContinuousLinear,
+                    [AttributeCodingMethod.Linear] = Data.VariableCoding.Abstractions.VariableCodingMethod.CategoricalLinear,
+                    [AttributeCodingMethod.LogLinear] = Data.VariableCoding.Abstractions.VariableCodingMethod.ContinuousLogLinear,
+                    [AttributeCodingMethod.Piecewise] = Data.VariableCoding.Abstractions.VariableCodingMethod.ContinuousPiecewise,
+                    [AttributeCodingMethod.PartWorth] = Data.VariableCoding.Abstractions.VariableCodingMethod.CategoricalDummyFull,
+                    [AttributeCodingMethod.Excluded] = Data.VariableCoding.Abstractions.VariableCodingMethod.Excluded,
                 };
             }
 
@@ -76,7 +76,7 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
 
         /// <summary>
         /// Returns true at the first extrapolated value found; later options and attributes are not
-        /// examined after that. Attributes in an interaction where either side is constant-coded
+        /// examined after that. Attributes in an interaction where either side is Excluded
         /// are left out of the interaction list, so they may be extrapolated.
         /// </summary>
         private bool HasExtrapolation(IAttributeModel model, double[][] options)
@@ -88,7 +88,7 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
                 int att1 = model.Interactions[i].Attribute1;
                 int att2 = model.Interactions[i].Attribute2;
 
-                if (model.AttributeCodingMethods[att1] == AttributeCodingMethod.constant || model.AttributeCodingMethods[att2] == AttributeCodingMethod.constant)
+                if (model.AttributeCodingMethods[att1] == AttributeCodingMethod.Excluded || model.AttributeCodingMethods[att2] == AttributeCodingMethod.Excluded)
                 {
                     continue;
                 }
@@ -101,7 +101,7 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
                 for (int i = 0; i < model.Count; i++)
                 {
                     // one of the values in the option is extrapolated
-                    if (options[r][i] != double.Epsilon && options[r][i].IsExtrapolatedValue(model[i].GetLevelValues(false)))
+                    if (options[r][i] != double.Epsilon && ValueCodeMapping.IsExtrapolatedValue(options[r][i], model[i].GetLevelValues(false)))
                     {
                         // the value is extrapolated, but this is not permitted for attributes with interaction terms
                         if (permanence.Contains(i))
@@ -473,7 +473,7 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
         /// </summary>
         public async Task<SimulatorOutput> SimulateAsync(double[][] options, bool includeNone, double exponent, ISimulationMethod method, INettedShareInfo netshareinfo)
         {
-            UtilityRecord utilityrecord = await _utilityProvider.GetUtilitiesAsync(null).ConfigureAwait(false);
+            UtilityRecord utilityrecord = await _utilityProvider.GetUtilitiesAsync(null, CancellationToken.None).ConfigureAwait(false);
 
             return await this.SimulateAsync(options, utilityrecord.Utilities, _utilityProvider.ContainsNoneParameter, includeNone, exponent, method, netshareinfo)
                 .ConfigureAwait(false);

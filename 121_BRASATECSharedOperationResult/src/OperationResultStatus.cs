@@ -9,5 +9,9 @@ namespace BRASATEC.Shared.OperationResult
         Canceled,
         Warning,
         Failure,
+        /// <summary>The name some callers use for <see cref="Canceled"/>.</summary>
+        Cancelled = Canceled,
+        /// <summary>The name some callers use for <see cref="Failure"/>.</summary>
+        Error = Failure,
     }
 }

@@ -443,9 +443,7 @@ namespace BRASATEC.Analysis.CBC
                     || Model.GetAttributeCodingMethod(iAtt1) == AttributeCodingMethod.User_Coded_Numeric
                     || Model.GetAttributeCodingMethod(iAtt1) == AttributeCodingMethod.Exclude_From_Model)
                 {
-                    // Because of the minimum of 2, at least two terms are summed even when the
-                    // partner codes a single parameter.
-                    int iLimit = Math.Max(Model.GetCodedParameterCount(iAtt2, VariableCodingMethod.Effects, false), 2);
+                    int iLimit = Model.GetCodedParameterCount(iAtt2, VariableCodingMethod.Effects, false);
                     for (int i = 0; i < iLimit; i++)
                     {
                         dRetVal -= adUtils[_indexHelper.GetIndex(iAtt1, iLev1, iAtt2, i)];
@@ -455,7 +453,7 @@ namespace BRASATEC.Analysis.CBC
                          || Model.GetAttributeCodingMethod(iAtt2) == AttributeCodingMethod.User_Coded_Numeric
                          || Model.GetAttributeCodingMethod(iAtt2) == AttributeCodingMethod.Exclude_From_Model)
                 {
-                    int iLimit = Math.Max(Model.GetCodedParameterCount(iAtt1, VariableCodingMethod.Effects, false), 2);
+                    int iLimit = Model.GetCodedParameterCount(iAtt1, VariableCodingMethod.Effects, false);
                     for (int i = 0; i < iLimit; i++)
                     {
                         dRetVal -= adUtils[_indexHelper.GetIndex(iAtt1, i, iAtt2, iLev2)];

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BRASATEC.Analysis.Conjoint.Core;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
 using BRASATEC.Data.VariableCoding.Abstractions;
@@ -441,9 +442,7 @@ namespace BRASATEC.Analysis.Cbc.Constraints
             {
                 if (IsSingleColumnOrExcluded(iAtt1))
                 {
-                    // Because of the minimum of 2, at least two terms are summed even when the
-                    // partner codes a single parameter.
-                    int iLimit = Math.Max(Model.GetCodedParameterCount(iAtt2, VariableCodingMethod.CategoricalEffects, false), 2);
+                    int iLimit = Model.GetCodedParameterCount(iAtt2, VariableCodingMethod.CategoricalEffects, false);
                     for (int i = 0; i < iLimit; i++)
                     {
                         dRetVal -= adUtils[_indexHelper.GetIndex(iAtt1, iLev1, iAtt2, i)];
@@ -451,7 +450,7 @@ namespace BRASATEC.Analysis.Cbc.Constraints
                 }
                 else if (IsSingleColumnOrExcluded(iAtt2))
                 {
-                    int iLimit = Math.Max(Model.GetCodedParameterCount(iAtt1, VariableCodingMethod.CategoricalEffects, false), 2);
+                    int iLimit = Model.GetCodedParameterCount(iAtt1, VariableCodingMethod.CategoricalEffects, false);
                     for (int i = 0; i < iLimit; i++)
                     {
                         dRetVal -= adUtils[_indexHelper.GetIndex(iAtt1, i, iAtt2, iLev2)];
@@ -528,62 +527,6 @@ namespace BRASATEC.Analysis.Cbc.Constraints
             for (int i = 0, j = NumLevels[iAtt] - 1; i < j; i++)
             {
                 adUtils[iIndex + i] = adEffects[i];
-            }
-        }
-        /// <summary>
-        /// Positions of effects-coded parameters: main effects in attribute order (level-coded
-        /// attributes drop their last level, coded attributes take one column, excluded ones
-        /// none), then each interaction in list order as a block of the first attribute's coded
-        /// columns by the second's, row by row. -1 marks a parameter that is not stored.
-        /// </summary>
-        private class EffectsParameterIndexHelper
-        {
-            private readonly IAttributeModel _model;
-            private readonly int[] _mainStart;
-            private readonly int[] _coded;
-            private readonly Dictionary<(int, int), int> _interactionStart = new Dictionary<(int, int), int>();
-
-            public EffectsParameterIndexHelper(IAttributeModel model)
-            {
-                _model = model;
-                _mainStart = new int[model.Count];
-                _coded = new int[model.Count];
-                var index = 0;
-                for (var a = 0; a < model.Count; a++)
-                {
-                    _mainStart[a] = index;
-                    _coded[a] = model.GetCodedParameterCount(a, VariableCodingMethod.CategoricalEffects, false);
-                    index += _coded[a];
-                }
-                foreach (var interaction in model.Interactions)
-                {
-                    if (interaction.IsInteractionExcluded(model))
-                    {
-                        continue;
-                    }
-                    _interactionStart[(interaction.Attribute1, interaction.Attribute2)] = index;
-                    index += _coded[interaction.Attribute1] * _coded[interaction.Attribute2];
-                }
-            }
-
-            public int GetIndex(int iAtt, int iLev)
-            {
-                return iLev >= 0 && iLev < _coded[iAtt] ? _mainStart[iAtt] + iLev : -1;
-            }
-
-            public int GetIndex(int iAtt1, int iLev1, int iAtt2, int iLev2)
-            {
-                // Interactions are stored with the smaller attribute index first.
-                if (iAtt1 > iAtt2)
-                {
-                    return GetIndex(iAtt2, iLev2, iAtt1, iLev1);
-                }
-                if (!_interactionStart.TryGetValue((iAtt1, iAtt2), out var start)
-                    || iLev1 < 0 || iLev1 >= _coded[iAtt1] || iLev2 < 0 || iLev2 >= _coded[iAtt2])
-                {
-                    return -1;
-                }
-                return start + iLev1 * _coded[iAtt2] + iLev2;
             }
         }
     }

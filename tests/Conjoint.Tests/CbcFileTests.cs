@@ -173,6 +173,34 @@ namespace Conjoint.Tests
             Assert.Equal(-0.3, constrained[0] + constrained[1], 10);
         }
 
+        [Fact]
+        public void ConstraintAlgorithmHoldsALevelOrderAtEachLevelOfAnInteractingAttribute()
+        {
+            // Two 2-level part-worth attributes and their interaction, effects coded as main 1,
+            // main 2 and one interaction parameter; at level 1 of the first attribute the second
+            // attribute's level 1 (0.1 - 0.5) is below its level 2 (-0.1 + 0.5).
+            var model = new AttributeModel(new[] { 2, 2 }, codings: new[] { AttributeCodingMethod.PartWorth, AttributeCodingMethod.PartWorth });
+            model.Interactions.Add(new AttributeInteraction(0, 1));
+            var algorithm = CbcConstraintAlgorithmFactory.CreateConstraintAlgorithm(new[] { new CbcLevelConstraint(2, 1, 2) }, VariableCodingMethod.CategoricalEffects, model, 3);
+
+            var u = algorithm.Constrain(new[] { 0, 0.1, -0.5 });
+
+            Assert.True(u[1] + u[2] > -u[1] - u[2]);
+            Assert.True(u[1] - u[2] > -u[1] + u[2]);
+        }
+
+        [Fact]
+        public void ConstraintAlgorithmSignsALinearAttributeInteractingWithATwoLevelAttribute()
+        {
+            // Linear main -0.3, part-worth main 0.5, interaction -0.1: the linear value is -0.4 at
+            // the first level of the partner and -0.2 at its second (implicit) level.
+            var model = new AttributeModel(new[] { 3, 2 }, codings: new[] { AttributeCodingMethod.Linear, AttributeCodingMethod.PartWorth });
+            model.Interactions.Add(new AttributeInteraction(0, 1));
+            var algorithm = CbcConstraintAlgorithmFactory.CreateConstraintAlgorithm(new[] { new CbcLinearZeroConstraint(1, CbcConstraintComparator.LessThan) }, VariableCodingMethod.CategoricalEffects, model, 3);
+
+            Assert.Equal(new[] { 0, 0.5, 0 }, algorithm.Constrain(new[] { -0.3, 0.5, -0.1 }));
+        }
+
         private static CbcRespondent Respondent()
         {
             var task = CbcChoiceTask.Create(new ConjointTask { Concepts = new[] { new double[] { 1, 2 }, new double[] { 2, 1 } } }, new double[] { 0, 1 });

@@ -5,6 +5,7 @@ using BRASATEC.Data;
 using BRASATEC.Data.CBC;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.Analysis.HB;
+using BRASATEC.Data.HB;
 using System.Diagnostics;
 
 namespace BRASATEC.Analysis.CBC

@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-using BRASATEC.Serialization;
+using BRASATEC.Shared.Serialization.Binary;
 using BRASATEC.Data.XmlSerializers.Core;
 using System;
 using System.Runtime.Serialization;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BRASATEC.Serialization;
+using BRASATEC.Shared.Serialization.Binary;
 using System;
 using System.Collections;
 using System.Xml.Serialization;

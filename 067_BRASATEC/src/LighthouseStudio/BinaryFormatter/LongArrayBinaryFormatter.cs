@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BRASATEC.Serialization;
+using BRASATEC.Shared.Serialization.Binary;
 using System.Xml.Serialization;
 using System;
 using System.Runtime.Serialization;

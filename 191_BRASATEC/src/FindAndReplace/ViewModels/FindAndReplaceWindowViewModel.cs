@@ -168,7 +168,7 @@ namespace FindAndReplace.ViewModels
 				if (findAndReplaceableTextsToUpdate.Count == 0)
 				{
 					LighthouseApplicationSingleton.Instance.DialogService.Present("No matches found.", "Lighthouse Studio",
-						UserInteractionOption.Ok, UserInteractionIcon.Information);
+						UserInteractionOption.OK, UserInteractionIcon.Information);
 					return;
 				}
 
@@ -340,7 +340,7 @@ namespace FindAndReplace.ViewModels
 			else
 			{
 				LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage, "Find and Replace", 
-					UserInteractionOption.Ok, UserInteractionIcon.Error);
+					UserInteractionOption.OK, UserInteractionIcon.Error);
 			}
 			
 			// The history is updated even when preparation fails, so an invalid pattern still
@@ -385,14 +385,14 @@ namespace FindAndReplace.ViewModels
 					LighthouseApplicationSingleton.Instance.DialogService.Present(
 						$"Cannot find any more instances of '{FindText}'.",
 						"Find and Replace", 
-						UserInteractionOption.Ok, 
+						UserInteractionOption.OK, 
 						UserInteractionIcon.Information);
 					break;
 				case FindResult.NotFound:
 					LighthouseApplicationSingleton.Instance.DialogService.Present(
 						$"Cannot find any instances of '{FindText}'.",
 						"Find and Replace", 
-						UserInteractionOption.Ok, 
+						UserInteractionOption.OK, 
 						UserInteractionIcon.Information);
 					break;
 			}

@@ -5,8 +5,8 @@ using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 
 namespace BRASATEC.LighthouseStudio.Classes
 {
@@ -42,7 +42,7 @@ namespace BRASATEC.LighthouseStudio.Classes
 
         protected IDialogService DialogService { get; }
 
-        protected Desktop.Licensing.Abstractions.ILicenseManager LicenseManager { get; }
+        protected ILicenseManager LicenseManager { get; }
 
         protected IEventManager EventManager { get; }
 

@@ -65,7 +65,7 @@ namespace BRASATEC.LighthouseStudio.Classes
 
         protected IDialogService DialogService { get; set; }
 
-        protected BRASATEC.Desktop.Licensing.Abstractions.ILicenseManager LicenseManager { get; set; }
+        protected BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager LicenseManager { get; set; }
 
         /// <summary>
         /// The interface sees ExerciseId as read-only even though the abstract property has a

@@ -101,12 +101,12 @@ namespace LighthouseStudio.Core
                 // is shown.
                 if (!allChecksPassed)
                     LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage.ToString(), "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.Error);
+                        UserInteractionOption.OK, UserInteractionIcon.Error);
             }
             catch (Exception exception)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present("An error occurred during install probe check: " + exception.Message, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
     }

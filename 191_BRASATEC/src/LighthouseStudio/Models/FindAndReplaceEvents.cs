@@ -1,6 +1,7 @@
 using ActiproSoftware.SyntaxEditor;
 using Prism.Events;
 using BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions;
+using Selection = BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions.Selection;
 
 namespace BRASATEC.LighthouseStudio.Models
 {

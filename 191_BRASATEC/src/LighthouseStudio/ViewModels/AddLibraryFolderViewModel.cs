@@ -129,7 +129,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels
 			}
             else
             {
-				this._dialogService.Present(ErrorText, "Lighthouse Studio", BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok, BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Information);
+				this._dialogService.Present(ErrorText, "Lighthouse Studio", BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Information);
 			}
         }
     }

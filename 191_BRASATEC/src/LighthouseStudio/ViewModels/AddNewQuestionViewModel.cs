@@ -1,7 +1,6 @@
 using Prism.Commands;
 using Prism.Mvvm;
 using BRASATEC.LighthouseStudio.Classes.Library;
-using BRASATEC.LighthouseStudio.Commands.ProjectQuestions;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using BRASATEC.LighthouseStudio.ViewModels.Question_Library;
 using BRASATEC.ZaldeVia.Extensions;

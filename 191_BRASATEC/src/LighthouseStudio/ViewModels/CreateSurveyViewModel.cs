@@ -204,7 +204,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels
 					}
 					catch (Exception ex)
 					{
-						_dialogService.Present("Unable to delete the folder.\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+						_dialogService.Present("Unable to delete the folder.\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 						return;
 					}
 				}
@@ -215,7 +215,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels
 				}
 				catch (Exception ex)
 				{
-					_dialogService.Present("Unable to create the folder.\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+					_dialogService.Present("Unable to create the folder.\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 					return;
 				}
 
@@ -225,7 +225,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels
 			}
 			else
 			{
-				_dialogService.Present(ErrorText, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+				_dialogService.Present(ErrorText, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 			}
 		}
 

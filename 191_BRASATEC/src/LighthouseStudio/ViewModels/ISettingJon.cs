@@ -3,7 +3,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels
     /// <summary>
     /// Holds a single setting as text, which callers read and write through Value.
     /// </summary>
-    public interface ISettingJon
+    public partial interface ISettingJon
     {
         string Value { get; set; }
     }

@@ -1,5 +1,5 @@
 using System.Windows;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 
 namespace BRASATEC.LighthouseStudio.ViewModels
 {

@@ -189,7 +189,7 @@ public class SettingJon<T> : ViewModelBase, ISettingJon, IDataErrorInfo where T 
 	public string? Error { get; set; } = null;
 }
 
-public interface ISettingJon : INotifyPropertyChanged
+public partial interface ISettingJon : INotifyPropertyChanged
 {
 	bool IsNullable { get; }
 

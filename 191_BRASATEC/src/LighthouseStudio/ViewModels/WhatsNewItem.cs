@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 
 namespace BRASATEC.LighthouseStudio.ViewModels
 {

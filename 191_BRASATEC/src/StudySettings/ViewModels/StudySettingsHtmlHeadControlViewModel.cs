@@ -5,6 +5,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.ViewModels;
+using HtmlDynamicSyntaxLanguage = BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.HtmlDynamicSyntaxLanguage;
 
 namespace StudySettings.ViewModels
 {

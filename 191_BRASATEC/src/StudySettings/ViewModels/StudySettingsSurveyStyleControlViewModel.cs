@@ -129,7 +129,7 @@ namespace StudySettings.ViewModels
                 if (!File.Exists(selectedFolder + "\\" + styleName + ".css"))
                 {
                     CoreLighthouseStudio.Instance.DialogService.Present($"The style folder must contain a \"{styleName}.css\" file.", "Lighthouse Studio",
-                        BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok, BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.None);
+                        BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.None);
                     return;
                 }
 

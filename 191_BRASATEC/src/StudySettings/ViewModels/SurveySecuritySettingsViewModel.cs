@@ -227,7 +227,7 @@ namespace StudySettings.ViewModels
 				// On any error the dialog is closed if it was created, and the message is shown
 				// instead of being thrown.
 				securityHeadersBuilder?.Close();
-				LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred: " + e.Message, dialogOption: UserInteractionOption.Ok, dialogIcon: UserInteractionIcon.Error);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred: " + e.Message, dialogOption: UserInteractionOption.OK, dialogIcon: UserInteractionIcon.Error);
 			}
 		}
 

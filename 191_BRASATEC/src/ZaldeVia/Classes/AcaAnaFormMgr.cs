@@ -16,8 +16,8 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

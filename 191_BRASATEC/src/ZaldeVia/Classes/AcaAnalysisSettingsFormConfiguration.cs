@@ -93,7 +93,7 @@ namespace BRASATEC.ZaldeVia.Classes
       {
         // A failure anywhere in setup shows its message in a dialog and is not rethrown, so the
         // form can still open with only some pages built.
-        LighthouseApplicationSingleton.Instance.DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+        LighthouseApplicationSingleton.Instance.DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
       }
     }
 
@@ -146,7 +146,7 @@ namespace BRASATEC.ZaldeVia.Classes
           string.IsNullOrEmpty(_respondentNumberingMethodView.SelectedOtherNumberingVariable)
         )
         {
-          LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a respondent numbering variable.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+          LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a respondent numbering variable.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
           return false;
         }
         return true;

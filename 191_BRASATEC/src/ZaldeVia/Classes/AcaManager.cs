@@ -14,6 +14,8 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.Progress.Abstractions;
 using System.Linq;
 using System.Threading;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes {
   /// <summary>

@@ -265,7 +265,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 // Any failure while building the pages is shown as a dialog rather than thrown, so
                 // the form may open with only the pages added before the failure.
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 

@@ -10,6 +10,8 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using BRASATEC.ZaldeVia.Modules;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -735,7 +737,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     string childListName = "The ACBC exercise '" + acbcExercise.Name + "' has a List of Levels based on a constructed list using '" + listItemIsExclusiveCanChangeEvent.ListName + "' as the parent list. The 'Exclusive' list member will not be included as a level in analysis. Please ensure the 'Exclusive' list member is at the end of the parent list and is removed (using constructed list instructions) from the constructed list.";
 
                     ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(childListName, "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Warning);
 
                     // The false response is what stops the change; the dialog only informs the
@@ -826,7 +828,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     strMessage += strMessage4;
 
                     var result = ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(strMessage, "Lighthouse Studio",
-                        UserInteractionOption.OkCancel,
+                        UserInteractionOption.OKCancel,
                         UserInteractionIcon.Question);
 
                     // Cancelling returns an unsuccessful response, which ProcessMessage passes

@@ -12,6 +12,7 @@ using BRASATEC.ZaldeVia.Modules;
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -117,8 +117,8 @@ namespace BRASATEC.ZaldeVia.Classes
             string strRunName,
             BRASATEC.ZaldeVia.ViewModels.AnalysisManagerWindowViewModel utilityRunManagerViewModel, 
             System.Windows.Window window,
-            CalvaVel.Tools.PerlWriter.Visitors.WritePerlSymbolTable symbolTable,
-            CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration
+            BRASATEC.Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable,
+            BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration
         )
         {
             DateTime startTime = DateTime.Now;
@@ -316,7 +316,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         /// <param name="symbolTable"></param>
         /// <param name="configuration"></param>
-        private void CreateReport(CalvaVel.Tools.PerlWriter.Visitors.WritePerlSymbolTable symbolTable, CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration)
+        private void CreateReport(BRASATEC.Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable, BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration)
         {
             string strPath;
             RespondentsDataView oDataTable;
@@ -510,8 +510,8 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         /// <returns></returns>
         private RespondentsDataView GetDataTable(
-            CalvaVel.Tools.PerlWriter.Visitors.WritePerlSymbolTable symbolTable,
-            CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration)
+            BRASATEC.Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable,
+            BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration)
         {
             int i;
 			string strCol;

@@ -1,3 +1,4 @@
+using BRASATEC.Extensions.Core;
 namespace BRASATEC.ZaldeVia.Classes
 {
     using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
@@ -6,7 +7,6 @@ namespace BRASATEC.ZaldeVia.Classes
     using System;
     using System.Collections.Generic;
     using System.Xml.Linq;
-    using Extensions.Core;
 
     /// <summary>
     /// Manages settings modified by modules in Analysis > ACBC > Counts

@@ -1,10 +1,10 @@
+using BRASATEC.Extensions.Core;
 namespace BRASATEC.ZaldeVia.Classes
 {
     using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
     using System.Collections.Generic;
     using BRASATEC.ZaldeVia.Modules;
     using System;
-    using Extensions.Core;
 
     /// <summary>
     /// Stores the backend design parameters for Adaptive CBC Design- Basic, Complex, and Tournament Choice Sets

@@ -28,6 +28,7 @@ using BRASATEC.ZaldeVia.ViewModels.Analysis;
 using BRASATEC.ZaldeVia.BinaryFormatter;
 using BRASATEC.ZaldeVia.Extensions;
 using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 
 namespace BRASATEC.ZaldeVia.Classes {

@@ -21,6 +21,7 @@ using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 using BRASATEC.Shared.Serialization.Dictionary;
 using System.Diagnostics;
 using BRASATEC.Desktop.Application.Abstractions;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

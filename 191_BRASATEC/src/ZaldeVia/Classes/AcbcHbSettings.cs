@@ -16,6 +16,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.Serialization.Dictionary;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

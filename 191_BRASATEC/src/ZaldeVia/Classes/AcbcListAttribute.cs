@@ -5,6 +5,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes {
     /// <summary>

@@ -39,7 +39,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         #region Constructors
 
-        public AcbcMonoReg(WPF.Core.IDialogService dialogService, ILicenseManager licenseManager)
+        public AcbcMonoReg(global::WPF.Core.IDialogService dialogService, ILicenseManager licenseManager)
             : base(dialogService, licenseManager)
         {
         }
@@ -50,7 +50,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         /// <summary>
         /// Returns the start time when results were stored, or null if the user quits, the engine
-        /// does not return ESTIMATION_OK, or any step throws. Exceptions are shown in a message box
+        /// does not return Success, or any step throws. Exceptions are shown in a message box
         /// and never propagate.
         /// </summary>
         public override DateTime? ComputeClicked(IExercise oExercise, IExerciseAna oExerciseAna, string strRunName,

@@ -230,7 +230,7 @@ public class AcbcMonoRegAnalyzer : IAnalyzer
         {
             // Any exception, including the license and verification throws above, is shown to the
             // user and reported as Failure instead of being rethrown.
-            LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+            LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, "The estimation failed", null);
         }
         finally

@@ -38,9 +38,9 @@ namespace BRASATEC.ZaldeVia.Classes
             ref string strResults)
         {
             FinalFiles = "";
-            // Only ESTIMATION_OK counts as success; every other result returns false.
+            // Only Success counts as success; every other result returns false.
             var blnConfirmed = MonotoneRegression.Estimate(strBuildFile, m_oSettings, this, ref oUtils,
-                                     ref strResults) == EstimationResult.ESTIMATION_OK;
+                                     ref strResults) == EstimationResult.Success;
             return blnConfirmed;
         }
 

@@ -6,7 +6,7 @@ namespace BRASATEC.ZaldeVia.Classes
     using System.Collections.Generic;
     using System.Linq;
     using Desktop.Data.Lighthouse.Project.Abstractions;
-    using Extensions.Core;
+    using BRASATEC.Extensions.Core;
     using Interfaces;
     using Modules;
     using Newtonsoft.Json;

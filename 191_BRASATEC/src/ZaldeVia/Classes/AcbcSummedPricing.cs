@@ -1,3 +1,4 @@
+using BRASATEC.Extensions.Core;
 namespace BRASATEC.ZaldeVia.Classes
 {
     using System;
@@ -13,6 +14,7 @@ namespace BRASATEC.ZaldeVia.Classes
     using BRASATEC.ZaldeVia.Modules;
 
     using LighthouseStudio.Core.Classes.Scripting;
+    using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
     /// <summary>
     /// Pricing settings for one exercise. Most numeric settings are kept as strings because they

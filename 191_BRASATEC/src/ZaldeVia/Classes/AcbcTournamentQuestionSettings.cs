@@ -12,6 +12,7 @@ using FarPoint.Win.Spread.Model;
 using System;
 using BRASATEC.ZaldeVia.Extensions;
 using LighthouseStudio.Core.Classes.Scripting;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

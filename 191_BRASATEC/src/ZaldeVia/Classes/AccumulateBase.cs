@@ -1383,7 +1383,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         // The note is only built here. It is shown later, and only if the file
                         // holds at least as many rows as the remaining quota.
-                        _limitRespMsg = () => ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present($"The total number of data records allowed in demo mode is {10}.  The accumulation process can only add up to {iDemoDiff} new data records to your existing {iRespCnt} data records.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                        _limitRespMsg = () => ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present($"The total number of data records allowed in demo mode is {10}.  The accumulation process can only add up to {iDemoDiff} new data records to your existing {iRespCnt} data records.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                         iNumToAccum = (int)iDemoDiff;
                     }
                 }
@@ -1398,7 +1398,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                         else
                         {
-                            _limitRespMsg = () => ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present($"The total number of data records allowed with an academic lab license is {250}.  The accumulation process can only add up to {iLabDiff} new data records to your existing {iRespCnt} data records.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                            _limitRespMsg = () => ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present($"The total number of data records allowed with an academic lab license is {250}.  The accumulation process can only add up to {iLabDiff} new data records to your existing {iRespCnt} data records.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                             iNumToAccum = (int)iLabDiff;
                         }
                     }

@@ -732,7 +732,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                 }
                 return true;
             } catch (WebException ex) {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 return false;
             }
         }

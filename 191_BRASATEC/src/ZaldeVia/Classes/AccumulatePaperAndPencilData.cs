@@ -294,7 +294,7 @@ namespace BRASATEC.ZaldeVia.Classes
               ((Desktop.Application.Abstractions.IUserInteraction)Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService).Present(
                 AccumulateFeature + " is not available because a design file for the CBC exercise named '" + LighthouseProject.CbcManager[iExercise].Name + "' does not exist.",
                 "Lighthouse Studio",
-                Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                Desktop.Application.Abstractions.UserInteractionOption.OK,
                 Desktop.Application.Abstractions.UserInteractionIcon.Warning);
               return false;
             }
@@ -307,7 +307,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ((Desktop.Application.Abstractions.IUserInteraction)Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService).Present(
               AccumulateFeature + " is not available because a design file for the CVA exercise named '" + LighthouseProject.CvaManager[iExercise].Name + "' does not exist.",
               "Lighthouse Studio",
-              Desktop.Application.Abstractions.UserInteractionOption.Ok,
+              Desktop.Application.Abstractions.UserInteractionOption.OK,
               Desktop.Application.Abstractions.UserInteractionIcon.Warning);
             return false;
           }
@@ -319,7 +319,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ((Desktop.Application.Abstractions.IUserInteraction)Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService).Present(
               AccumulateFeature + " is not available because a design file for the MaxDiff exercise named '" + LighthouseProject.MaxDiffManager[iExercise].Name + "' does not exist.",
               "Lighthouse Studio",
-              Desktop.Application.Abstractions.UserInteractionOption.Ok,
+              Desktop.Application.Abstractions.UserInteractionOption.OK,
               Desktop.Application.Abstractions.UserInteractionIcon.Warning);
             return false;
           }
@@ -331,7 +331,7 @@ namespace BRASATEC.ZaldeVia.Classes
         ((Desktop.Application.Abstractions.IUserInteraction)Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService).Present(
           "An error has occurred while checking if design files exist.",
           "Lighthouse Studio",
-          Desktop.Application.Abstractions.UserInteractionOption.Ok,
+          Desktop.Application.Abstractions.UserInteractionOption.OK,
           Desktop.Application.Abstractions.UserInteractionIcon.Warning);
         return false;
       }
@@ -387,7 +387,7 @@ namespace BRASATEC.ZaldeVia.Classes
         ((Desktop.Application.Abstractions.IUserInteraction)Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService).Present(
           "An error occurred while preparing to read the data files: \n\n" + e.Message,
           "Lighthouse Studio",
-          Desktop.Application.Abstractions.UserInteractionOption.Ok,
+          Desktop.Application.Abstractions.UserInteractionOption.OK,
           Desktop.Application.Abstractions.UserInteractionIcon.Warning);
         return false;
       }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

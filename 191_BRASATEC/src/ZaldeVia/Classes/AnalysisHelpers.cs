@@ -164,7 +164,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (missingProjectFilters != null && missingProjectFilters.Any())
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present($"The following filters are no longer available and will not be used for analysis:\r\n\r\n{string.Join("\r\n", missingProjectFilters)}",
-                           $"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                           $"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 // Except also removes duplicate names from the remaining filter list.
                 filter = filter?.Except(missingProjectFilters);
             }

@@ -14,8 +14,8 @@ using System.Collections.ObjectModel;
 
 using BRASATEC.Shared.ReportGrid.Abstractions;
 
-using CalvaVel.Tools.Visitors;
-using CalvaVel.Tools.PerlWriter.Visitors;
+using BRASATEC.Shared.CalvaVel.Abstractions;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
 
 using BRASATEC.LighthouseStudio.BinaryFormatter;
 using BRASATEC.Data.Lighthouse.FindAndReplace.Core;

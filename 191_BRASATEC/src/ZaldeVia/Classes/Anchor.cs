@@ -1,3 +1,4 @@
+using BRASATEC.Extensions.Core;
 namespace BRASATEC.ZaldeVia.Classes
 {
     using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;

@@ -10,6 +10,7 @@ using BRASATEC.ZaldeVia.Modules;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

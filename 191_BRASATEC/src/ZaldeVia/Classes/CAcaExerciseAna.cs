@@ -10,6 +10,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
 using ERespondentNumbering = BRASATEC.ZaldeVia.Modules.ERespondentNumbering;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -422,7 +423,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Defaults for a new analysis: importances are used as constraints and numbering is
         /// internal. The filter is empty and no OLS output files are selected.
         /// </summary>
-        public CAcaExerciseAna(WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
+        public CAcaExerciseAna(global::WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
             : base(dialogService, licenseManager)
         {
             CalibrateUtilities = false;

@@ -16,10 +16,11 @@ using MiscFileOptions = BRASATEC.ZaldeVia.Modules.MiscFileOptions;
 using UtilityFileOptions = BRASATEC.ZaldeVia.Modules.UtilityFileOptions;
 using ReportFileOptions = BRASATEC.ZaldeVia.Modules.ReportFileOptions;
 using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
-    using WPF.Core;
+    using global::WPF.Core;
     using global::BRASATEC.Data.Conjoint;
     using global::ZalmeRex.Core;
 

@@ -20,6 +20,7 @@ using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
 using WPF.Core;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

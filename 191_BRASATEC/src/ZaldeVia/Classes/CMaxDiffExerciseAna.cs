@@ -20,6 +20,7 @@ using BRASATEC.ZaldeVia.Modules.SPSS;
 using BRASATEC.ZaldeVia.ViewModels;
 using CLClassSettings = BRASATEC.ZaldeVia.Models.CLClassSettings;
 using BRASATEC.LighthouseStudio.Classes;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -7,17 +7,15 @@ using System.Linq;
 using System.Windows.Forms;
 using JetBrains.Annotations;
 using Prism.Events;
-using CalvaVel.Initialization;
-using CalvaVel.Symbols;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Symbols;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.Core;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Analysis.Build.Cbc.Abstractions;
 using BRASATEC.Analysis.Cbc.Constraints;
 using BRASATEC.Analysis.Cbc.Project;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.AlphaMatrixInfo;
-using BRASATEC.Desktop.Data.Cbc.ConstraintInfo;
+using BRASATEC.Desktop.Data.Cbc.Constraints;
 using BRASATEC.Desktop.Data.Cbc.Logit.Project;
 using BRASATEC.Desktop.Data.PriorCovarianceMatrixInfo;
 using BRASATEC.Desktop.Licensing.Abstractions;
@@ -41,9 +39,10 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Modules.Conjoint;
 using BRASATEC.ZaldeVia.ViewModels;
-using BRASATEC.Windows.Design.AltSpecRules;
+using BRASATEC.Desktop.Wpf.AltSpecRules;
 using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 using BRASATEC.Desktop.Legacy.Progress.Adapters;
+using RespondentFilterView = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.RespondentFilterView;
 
 #pragma warning disable 612
 
@@ -163,7 +162,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			catch (Exception ex)
 			{
-				DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+				DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 			}
 		}
 
@@ -440,12 +439,12 @@ namespace BRASATEC.ZaldeVia.Classes
 					var sExt = System.IO.Path.GetExtension(m_oISTSettings.HbuFile);
 					if (sExt.ToLower() != ".hbu")
 					{
-						DialogService.Present("Only .hbu files are allowed for individual-level utility files.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+						DialogService.Present("Only .hbu files are allowed for individual-level utility files.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 					}
 				}
 				catch (Exception ex)
 				{
-					DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+					DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 				}
 			}
 		}
@@ -514,7 +513,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			if (m_oRespNumMethod.NumberingMethod == Modules.ERespondentNumbering.Enum.OTHER &&
 				m_oRespNumMethod.SelectedIndex == -1)
 			{
-				DialogService.Present("Please select a respondent numbering method.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+				DialogService.Present("Please select a respondent numbering method.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				e.Cancel = true;
 			}
 		}
@@ -565,7 +564,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					// RespNumNavUpdate can pop up a warning and change the selection.
 					if (m_oRespNumMethod.SelectedItem == null)
 					{
-						DialogService.Present("Previous respondent numbering column not found. Resetting respondent numbering to Internal Interview Numbers.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+						DialogService.Present("Previous respondent numbering column not found. Resetting respondent numbering to Internal Interview Numbers.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 						ResetRespNum();
 						// After the user is warned, control falls through to the INTERNAL branch.
 						// The reset has already switched the control to INTERNAL, so the returned
@@ -746,7 +745,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 				if (DataManager.HasError)
 				{
-					DialogService.Present(DataManager.LastError, "Lighthouse Studio", UserInteractionOption.Ok,
+					DialogService.Present(DataManager.LastError, "Lighthouse Studio", UserInteractionOption.OK,
 						UserInteractionIcon.Error);
 				}
 			}
@@ -867,7 +866,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			if (m_olvTaskFilter.CheckedItems.Count == 0)
 			{
-				DialogService.Present("At least one task must be included.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+				DialogService.Present("At least one task must be included.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				e.Cancel = true;
 			}
 		}
@@ -1172,14 +1171,14 @@ namespace BRASATEC.ZaldeVia.Classes
 									ExerciseAna.AttributeModel.AttributeCodingMethods[iAttr1] != AttributeCodingMethod.Linear)
 								{
 									DialogService.Present(string.Format("Constraint {0} is not compatible with attribute {1}'s current coding method. Expected attribute {1}'s coding method to be {2}.",
-										iConstraint + 1, iAttr1, "Linear"), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+										iConstraint + 1, iAttr1, "Linear"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 									e.Cancel = true;
 								}
 								if ((iAttr2 < oAttributeTable.Count) &&
 									ExerciseAna.AttributeModel.AttributeCodingMethods[iAttr2] != AttributeCodingMethod.Linear)
 								{
 									DialogService.Present(string.Format("Constraint {0} is not compatible with attribute {1}'s current coding method. Expected attribute {1}'s coding method to be {2}.",
-										iConstraint + 1, iAttr2, "Linear"), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+										iConstraint + 1, iAttr2, "Linear"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 									e.Cancel = true;
 								}
 								break;
@@ -1188,7 +1187,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						if (bBadCodingMethod)
 						{
 							DialogService.Present(string.Format("Constraint {0} is not compatible with attribute {1}'s current coding method. Expected attribute {1}'s coding method to be {2}.",
-								iConstraint + 1, iAttr, strCodingMethod), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+								iConstraint + 1, iAttr, strCodingMethod), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 							e.Cancel = true;
 						}
 
@@ -1568,7 +1567,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			if (ExerciseAna.CountsReportSettings.LevelsOfAnalysis.Count == 0)
 			{
 				DialogService.Present("Please select at least one level of analysis.", "Lighthouse Studio",
-					UserInteractionOption.Ok, UserInteractionIcon.Warning);
+					UserInteractionOption.OK, UserInteractionIcon.Warning);
 				e.Cancel = true;
 			}
 		}
@@ -1651,7 +1650,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			var firstError = errors.FirstOrDefault(e => e.Type == ErrorQueryType.Error);
 			if (firstError != null)
 			{
-				DialogService.Present(firstError.Message, "Lighthouse Studio", UserInteractionOption.Ok,
+				DialogService.Present(firstError.Message, "Lighthouse Studio", UserInteractionOption.OK,
 					UserInteractionIcon.Warning);
 				return false;
 			}
@@ -1662,7 +1661,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				.Aggregate("", (s, s1) => s + "\r\n" + s1);
 			if (errorList != "")
 			{
-				DialogService.Present(errorList, "Lighthouse Studio", UserInteractionOption.Ok,
+				DialogService.Present(errorList, "Lighthouse Studio", UserInteractionOption.OK,
 					UserInteractionIcon.Warning);
 			}
 
@@ -1670,7 +1669,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				.Aggregate("", (s, s1) => s + "\r\n" + s1);
 			if (errorList != "")
 			{
-				DialogService.Present(errorList, "Lighthouse Studio", UserInteractionOption.Ok,
+				DialogService.Present(errorList, "Lighthouse Studio", UserInteractionOption.OK,
 					UserInteractionIcon.Warning);
 			}
 			return true;

@@ -25,6 +25,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using AttributeModel = BRASATEC.Data.Conjoint.Attributes.Core.AttributeModel;
+using RespondentFilterView = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.RespondentFilterView;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -166,7 +167,7 @@ namespace BRASATEC.ZaldeVia.Classes
             catch (Exception e)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(e.Message, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -211,7 +212,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (error != null)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(error.Message, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    UserInteractionOption.OK, UserInteractionIcon.Warning);
                 return false;
             }
 
@@ -222,7 +223,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (warnings != "")
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(warnings, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
 
             warnings = errors.Where(e => e.Type == ErrorQueryResultType.Informational).Select(e => e.Message)
@@ -230,7 +231,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (warnings != "")
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(warnings, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
 
             return true;
@@ -265,7 +266,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "Please select a respondent numbering variable.", "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                        UserInteractionOption.OK, UserInteractionIcon.Warning);
                     return false;
                 }
 
@@ -408,7 +409,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present(
                             _lighthouseProject.DataManager.LastError, "Lighthouse Studio",
-                            UserInteractionOption.Ok,
+                            UserInteractionOption.OK,
                             UserInteractionIcon.Error);
                     }
                 }
@@ -505,7 +506,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present("At least one task must be included.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                        UserInteractionOption.OK, UserInteractionIcon.Warning);
                     return false;
                 }
 
@@ -897,7 +898,7 @@ namespace BRASATEC.ZaldeVia.Classes
             LighthouseApplicationSingleton.Instance.DialogService.Present(
                 $"Constraint {constraintIndex + 1} is not compatible with the coding method for '{attributeLabel}'. The coding method is expected to be {attributeCodingMethod.ToDescription()}.",
                 "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                UserInteractionOption.OK, UserInteractionIcon.Warning);
             throw new OperationCanceledException();
         }
 
@@ -1012,7 +1013,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "Please select at least one level of analysis.", "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                        UserInteractionOption.OK, UserInteractionIcon.Warning);
                     return false;
                 }
 
@@ -1157,7 +1158,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     catch (Exception ex)
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio",
-                            UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                            UserInteractionOption.OK, UserInteractionIcon.Warning);
                         return false;
                     }
                 }

@@ -66,7 +66,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			if (Exercise.ResponseType == CbcChoiceTaskResponseType.ConstantSum)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present("Counts is currently not supported for constant sum responses.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("Counts is currently not supported for constant sum responses.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 				return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, "The estimation failed");
 			}
 

@@ -6,6 +6,7 @@ using BRASATEC.Desktop.Licensing;
 using BRASATEC.Design.Cbc.Designer.Abstractions;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

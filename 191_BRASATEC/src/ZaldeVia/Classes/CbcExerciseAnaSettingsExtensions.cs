@@ -2,8 +2,9 @@ using System.Linq;
 using BRASATEC.Analysis.Cbc.Constraints;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
-using BRASATEC.Desktop.Data.Cbc.ConstraintInfo;
+using BRASATEC.Desktop.Data.Cbc.Constraints;
 using BRASATEC.Desktop.Data.Cbc.Logit.Project;
+using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -23,6 +23,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using IAttribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

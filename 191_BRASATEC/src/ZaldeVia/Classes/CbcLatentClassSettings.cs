@@ -13,6 +13,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Core;
 using BRASATEC.Shared.Serialization.Dictionary;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Interfaces;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

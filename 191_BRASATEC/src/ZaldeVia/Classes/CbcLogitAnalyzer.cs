@@ -87,7 +87,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (estimationResult.Status != OperationResultStatus.Success)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(estimationResult.Message,"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(estimationResult.Message,"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
                     return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, estimationResult.Message);
                 }                
 

@@ -8,6 +8,8 @@ using BRASATEC.ZaldeVia.Modules;
 using System.Collections;
 using System.Collections.Generic;
 using BRASATEC.Desktop.Application.Abstractions;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

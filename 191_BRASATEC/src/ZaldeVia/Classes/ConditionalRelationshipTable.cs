@@ -9,6 +9,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -15,6 +15,8 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes {
     public class ConstructedList : ICloneable<ConstructedList>, ICloneable, IQList, ICloneable<IQList>, IMessageEventListener, IPersistProjectData, ISupportSurveyPreviewMode, IClipboardXml, IPrintSurvey, IStudyNode {

@@ -46,7 +46,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Failures are reported to the user and turned into a false return, so callers
                 // only ever see true or false, never an exception.
                 LighthouseApplicationSingleton.Instance.DialogService.Present(exc.Source + ". " + exc.Message, "Lighthouse Studio"
-                                                                                                                                         , UserInteractionOption.Ok
+                                                                                                                                         , UserInteractionOption.OK
                                                                                                                                          , UserInteractionIcon.Error);
                 return false;
             }
@@ -177,7 +177,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 System.Diagnostics.Trace.WriteLine(String.Format("{0} - Read {1} failure. {2}", DateTime.Now.ToString(), "CsvLanguageFile", exc.Message));
                 LighthouseApplicationSingleton.Instance.DialogService.Present(exc.Message, "Lighthouse Studio"
-                                                                                                                                         , UserInteractionOption.Ok
+                                                                                                                                         , UserInteractionOption.OK
                                                                                                                                          , UserInteractionIcon.Error);
                 return false;
             }

@@ -95,7 +95,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     ex.Message, 
                     "Lighthouse Studio", 
-                    UserInteractionOption.Ok, 
+                    UserInteractionOption.OK, 
                     UserInteractionIcon.Error);
             }
         }
@@ -155,7 +155,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "Please select a respondent numbering variable.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Alert
                     );
 
@@ -262,7 +262,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "At least one task must be included.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Alert
                     );
 
@@ -326,7 +326,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "Unable to save current settings.  Fix the errors to continue.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Alert
                     );
 

@@ -50,6 +50,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 using static BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IScriptGenerator;
 using static BRASATEC.ZaldeVia.Extensions.LhsConjointCommonExtensions;
 using static BRASATEC.ZaldeVia.Modules.PrintStudyNames;

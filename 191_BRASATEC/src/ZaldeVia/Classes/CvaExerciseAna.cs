@@ -15,6 +15,7 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 #endregion
 

@@ -42,7 +42,7 @@ namespace BRASATEC.ZaldeVia.Classes
         private UtilityRunManagerViewModel m_oUtilityRunManagerViewModel;
         private Window m_oWindow;
 
-        public CvaHb(WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager) : base(dialogService, licenseManager)
+        public CvaHb(global::WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager) : base(dialogService, licenseManager)
         {
         }
 

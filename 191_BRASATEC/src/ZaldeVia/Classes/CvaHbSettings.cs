@@ -1,3 +1,4 @@
+using BRASATEC.Extensions.Core;
 namespace BRASATEC.ZaldeVia.Classes
 {
     using System;
@@ -7,6 +8,7 @@ namespace BRASATEC.ZaldeVia.Classes
     using BRASATEC.Extensions.Core;
     using BRASATEC.Shared.Serialization.Dictionary;
     using BRASATEC.ZaldeVia.Interfaces;
+    using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
     /// <summary>
     /// The settings for computing CVA HB utilities.

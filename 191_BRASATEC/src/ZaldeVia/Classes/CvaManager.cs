@@ -1,3 +1,4 @@
+using BRASATEC.Extensions.Core;
 namespace BRASATEC.ZaldeVia.Classes
 {
     using System;
@@ -13,6 +14,8 @@ namespace BRASATEC.ZaldeVia.Classes
     using BRASATEC.Shared.Progress.Abstractions;
     using BRASATEC.ZaldeVia.Interfaces;
     using BRASATEC.ZaldeVia.Modules;
+    using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+    using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
     /// <summary>
     /// The collection of CvaExercise objects.

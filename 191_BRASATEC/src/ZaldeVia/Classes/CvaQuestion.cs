@@ -20,6 +20,8 @@ using BRASATEC.Shared.MessageEvents;
 using BRASATEC.Shared.Progress.Abstractions;
 using LighthouseStudio.Core.Abstractions;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -20,6 +20,7 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Properties;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

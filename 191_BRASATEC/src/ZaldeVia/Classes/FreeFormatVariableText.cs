@@ -17,6 +17,7 @@ using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -6,8 +6,8 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;

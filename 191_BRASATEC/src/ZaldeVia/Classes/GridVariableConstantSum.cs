@@ -14,6 +14,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Extensions;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

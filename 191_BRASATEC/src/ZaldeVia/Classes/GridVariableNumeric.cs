@@ -18,6 +18,7 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Extensions.Core;
 using System.Windows;
 using LighthouseStudio.Core.Classes.Scripting;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 #endregion
 

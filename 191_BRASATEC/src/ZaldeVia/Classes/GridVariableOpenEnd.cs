@@ -18,6 +18,7 @@ using static BRASATEC.ZaldeVia.Modules.PrintStudyNames;
 using GridQuestion = BRASATEC.ZaldeVia.Classes.GridQuestion;
 using UploadSymbol = BRASATEC.ZaldeVia.Classes.UploadSymbol;
 using BRASATEC.ZaldeVia.Extensions;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

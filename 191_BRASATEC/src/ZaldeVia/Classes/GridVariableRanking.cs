@@ -19,6 +19,7 @@ using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using System.Collections;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using IProgress = BRASATEC.Shared.Progress.Abstractions.IProgress;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -81,7 +81,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     package.Dispose();
                     // Sizes in the message are integer MiB, so a 50.5 MiB package reads as 50 MB.
-                    throw new HostedSurveysApiException(HostedSurveysApiErrorKind.UploadTooLarge,
+                    throw new HostedSurveysApiException(HostedSurveysApiErrorKind.PayloadTooLarge,
                         $"The packaged survey is {package.SizeInBytes / (1024 * 1024)} MB, over the " +
                         $"{MaxPackageBytes / (1024 * 1024)} MB the hosting service accepts. " +
                         "Removing unused graphics is usually the quickest way to bring it down.");

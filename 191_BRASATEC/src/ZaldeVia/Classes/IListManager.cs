@@ -11,6 +11,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes;
 

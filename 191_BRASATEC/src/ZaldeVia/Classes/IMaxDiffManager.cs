@@ -1,9 +1,8 @@
 using System.Threading;
 using FarPoint.Win.Spread;
 using LighthouseStudio.Core.Classes;
-using CalvaVel.Tools.PerlWriter;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Design.MaxDiff.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.ApiProvider.Perltools;
@@ -15,6 +14,7 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Infrastructure.Html.HtmlElements;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Views.ExcelAnalysisGenerator;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

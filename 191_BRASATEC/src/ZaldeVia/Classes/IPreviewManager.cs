@@ -1,6 +1,6 @@
 using BRASATEC.ZaldeVia.Modules;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 

@@ -10,7 +10,7 @@ namespace BRASATEC.ZaldeVia.Classes
   using System;
   using System.Collections.ObjectModel;
   using System.Windows;
-  using WPF.Core;
+  using global::WPF.Core;
 
   /// <summary>
   /// Analyzer that runs the CBC or ACBC interaction search dialog on copies of the exercise and its

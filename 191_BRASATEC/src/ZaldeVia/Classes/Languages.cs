@@ -1,6 +1,7 @@
 using BRASATEC.ZaldeVia.Interfaces;
 using System;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -4,6 +4,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using System;
 using System.Collections.Generic;
 using LighthouseStudio.Core.Abstractions;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -9,6 +9,8 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Web2012;
 using BRASATEC.ZaldeVia.Web2010.Classes;
 using BRASATEC.Extensions.Core;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
+using IClipboardXml = BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.IClipboardXml;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

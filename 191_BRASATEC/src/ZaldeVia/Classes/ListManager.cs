@@ -22,6 +22,8 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using BRASATEC.Extensions.Core;
 using global::LighthouseStudio.Core.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Classes

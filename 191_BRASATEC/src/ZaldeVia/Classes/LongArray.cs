@@ -8,6 +8,8 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 
 using Enum = BRASATEC.ZaldeVia.Modules.ESortOrder.Enum;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -10,6 +10,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using EEventMessage = BRASATEC.ZaldeVia.Modules.EEventMessage.Enum;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

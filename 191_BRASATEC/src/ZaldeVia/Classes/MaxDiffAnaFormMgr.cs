@@ -34,10 +34,10 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Services;
 using BRASATEC.ZaldeVia.ViewModels;
-using CalvaVel.Tools.Core.Interfaces;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using ExportSymbol = BRASATEC.CbcDataStructures.ExportSymbol;
+using RespondentFilterView = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.RespondentFilterView;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -136,7 +136,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			catch(Exception e)
 			{
-				DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+				DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
 			}
 		}
 
@@ -511,7 +511,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				DataManager.Commit();
 				if(DataManager.HasError)
 				{
-					DialogService.Present(DataManager.LastError, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+					DialogService.Present(DataManager.LastError, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
 				}
 			}
 		}
@@ -805,7 +805,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			if(!string.IsNullOrEmpty(errorMessage))
 			{
-				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 				args.Cancel = true;
 			}
 		}
@@ -847,7 +847,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			var errorMessage = "";
 			if(!_hbSettingsView.Verify(ref errorMessage))
 			{
-				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
 				args.Cancel = true;
 			}
 		}
@@ -993,7 +993,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			var errorMessage = "";
 			if(!_logitSettingsView.Verify(ref errorMessage))
 			{
-				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
 				args.Cancel = true;
 			}
 		}
@@ -1052,7 +1052,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			var errorMessage = _latentClassSettingsView.Verify();
 			if(!string.IsNullOrEmpty(errorMessage))
 			{
-				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
 				args.Cancel = true;
 			}
 		}

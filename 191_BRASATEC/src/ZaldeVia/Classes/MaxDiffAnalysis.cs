@@ -19,6 +19,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using WPF.Core;
 using ZalmeRex.Core;
+using Task = BRASATEC.Analysis.MaxDiff.Task;
 using static BRASATEC.ZaldeVia.Forms.Analysis.MaxDiffScoresFormat;
 using static System.Linq.Enumerable;
 

@@ -45,6 +45,7 @@ using System.Windows.Forms.VisualStyles;
 using System.Xml.Serialization;
 using Desktop.Wpf.Cluster.Visualizer.Core;
 using System.Xml.XPath;
+using RespondentFilterView = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.RespondentFilterView;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

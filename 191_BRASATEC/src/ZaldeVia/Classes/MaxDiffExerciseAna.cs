@@ -21,7 +21,7 @@ using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
 using DataManager = BRASATEC.ZaldeVia.Data.DataManager;
-using ICloneable = BRASATEC.ZaldeVia.Interfaces.ICloneable<BRASATEC.ZaldeVia.Classes.MaxDiffExerciseAna>;
+using ICloneable = BRASATEC.Extensions.Core.ICloneable<BRASATEC.ZaldeVia.Classes.MaxDiffExerciseAna>;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -93,7 +93,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (useCovariates && !AnalysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlCovariates.Any(v => v.Include))
             {
                 UserInteractionResult interactionResult = LighthouseApplicationSingleton.Instance.DialogService.Present("\"Use Covariates\" was checked, but no variables have been specified.  If you proceed, no Covariates will be used in the estimation.  Are you sure you want to proceed?",
-                    "Lighthouse Studio", UserInteractionOption.OkCancel, UserInteractionIcon.None, null);
+                    "Lighthouse Studio", UserInteractionOption.OKCancel, UserInteractionIcon.None, null);
                 if (interactionResult == UserInteractionResult.Cancel)
                     return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.Cancelled, null, null);
             }

@@ -13,6 +13,7 @@ using BRASATEC.Desktop.Data.PriorCovarianceMatrixInfo;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.Shared.Serialization.Dictionary;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

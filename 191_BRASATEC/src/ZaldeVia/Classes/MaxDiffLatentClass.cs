@@ -25,6 +25,8 @@ using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.Utility.IO;
 using WPF.Core;
+using ILatentClassResults = BRASATEC.Analysis.MaxDiff.ILatentClassResults;
+using ILatentClassSettings = BRASATEC.Analysis.MaxDiff.ILatentClassSettings;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -119,7 +121,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					m_oProgressForm.SendProgress(0); // Show progress bar immediately.
 
 					// Run latent class analysis:
-                    newResult = LatentClass.Estimate(iInputData, this, m_oProgressForm, out newResults);
+                    newResult = LatentClass.Estimate(iInputData, this, m_oProgressForm, ref newResults);
 				}
 			};
 

@@ -1,3 +1,4 @@
+extern alias MaxDiffLatentClassLib;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +11,7 @@ using BRASATEC.Analysis.MaxDiff.Abstractions;
 using BRASATEC.Data.MaxDiff.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Wpf.Application;
-using BRASATEC.Analysis.MaxDiff.LatentClass;
+using MaxDiffLatentClassLib::BRASATEC.Analysis.MaxDiff.LatentClass;
 using BRASATEC.Shared.OperationResult;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;

@@ -1,3 +1,4 @@
+extern alias MaxDiffLatentClassLib;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -18,7 +19,7 @@ using BRASATEC.Files.Writers.Csv.MaxDiff;
 using BRASATEC.Analysis.Utilities.Conjoint;
 using BRASATEC.Analysis.MaxDiff.Abstractions;
 using BRASATEC.Analysis.MaxDiff.Core;
-using BRASATEC.Analysis.MaxDiff.LatentClass;
+using MaxDiffLatentClassLib::BRASATEC.Analysis.MaxDiff.LatentClass;
 using BRASATEC.Shared.OperationResult;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Data.MaxDiff.Abstractions;

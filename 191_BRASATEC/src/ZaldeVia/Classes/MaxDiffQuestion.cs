@@ -20,6 +20,8 @@ namespace BRASATEC.ZaldeVia.Classes
     using System.Linq;
     using System.Xml.Linq;
     using PrintStudyNames = BRASATEC.ZaldeVia.Modules.PrintStudyNames;
+    using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+    using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
     public class MaxDiffQuestion : IQListQuestion, ICloneable, IMessageEventListener, IClipboardXml, IPrintSurvey, IPersistProjectData, ISupportSurveyPreviewMode
     {

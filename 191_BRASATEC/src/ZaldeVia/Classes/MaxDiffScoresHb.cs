@@ -189,7 +189,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             var utilStatus = MaxDiffHB.Estimate(
                 data, this, graphAdapter,
-                out resultsEstimator, out resultIters, out resultLLK, out resultItersPerSec, out strErrMsg);
+                ref resultsEstimator, ref resultIters, ref resultLLK, ref resultItersPerSec, ref strErrMsg);
 
             window.Activate();
             switch (utilStatus)
@@ -203,7 +203,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 #region Failure
 
-                case EstimationResult.Failed:
+                case EstimationResult.Exception:
 
                     throw new Exception(strErrMsg);
 
@@ -223,7 +223,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         double dFit = 0.0;
                         double[] adUtils = new double[] { };
 
-                        resultsEstimator.GetUtilities(i, out strID, out dFit, out adUtils);
+                        resultsEstimator.GetUtilities(i, ref strID, ref dFit, ref adUtils);
 
                         // Every HB build is a single utility vector
                         LighthouseUtilityRecord cLLURecord = new LighthouseUtilityRecord();
@@ -745,7 +745,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Get raw scores into one array
                 double[] aRawUtils = null;
                 string strUID = null;
-                oUtils.GetUtilities(lResp, out strUID, out dFitIndResp, out aRawUtils);
+                oUtils.GetUtilities(lResp, ref strUID, ref dFitIndResp, ref aRawUtils);
 
                 var lluUtils = new List<double>(aRawUtils);
                 // Anchored runs append a 0 for the anchor, so the raw sheet gets the extra
@@ -753,7 +753,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (m_bAnchored)
                     lluUtils.Add(0.0);
                 else
-                    lluUtils = new List<double>(ScoreRescaler.ToZeroCenteredScores(lluUtils, addInterceptToCenteredScores: true));
+                    lluUtils = new List<double>(ScoreRescaler.ToZeroCenteredScores(lluUtils, bAddReferenceItem: true));
 
 
 
@@ -787,8 +787,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Probability scale tab
                 var llRawScoresCentered = m_bAnchored ? 
-                    AnchoredScoreRescaler.ToProbabilityScaledScores(aRawUtils, m_oExercise.DesignParams.NumItemsPerSet, doublePrecision: true).ToList() 
-                    : ScoreRescaler.ToProbabilityScaledScores(aRawUtils, m_oExercise.DesignParams.NumItemsPerSet, doublePrecision: true).ToList();
+                    AnchoredScoreRescaler.ToProbabilityScaledScores(aRawUtils, m_oExercise.DesignParams.NumItemsPerSet, bAddAnchor: true).ToList() 
+                    : ScoreRescaler.ToProbabilityScaledScores(aRawUtils, m_oExercise.DesignParams.NumItemsPerSet, bAddReferenceItem: true).ToList();
 
                 oAverageScoresProbScale.AddScores(llRawScoresCentered);
 
@@ -805,7 +805,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Interval scale tab
                 if (m_bAnchored)
                 {
-                    var zeroAnchoredIntervals = AnchoredScoreRescaler.ToAnchoredIntervalScores(aRawUtils, doublePrecision: true).ToList();
+                    var zeroAnchoredIntervals = AnchoredScoreRescaler.ToAnchoredIntervalScores(aRawUtils, bAddAnchor: true).ToList();
 
                     oAverageScoresIntervalScale.AddScores(zeroAnchoredIntervals);
 
@@ -820,7 +820,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    var zeroCenteredIntervalScores = ScoreRescaler.ToZeroCenteredIntervalScores(aRawUtils, doublePrecision: true).ToList();
+                    var zeroCenteredIntervalScores = ScoreRescaler.ToZeroCenteredIntervalScores(aRawUtils, bAddReferenceItem: true).ToList();
 
                     oAverageScoresIntervalScale.AddScores(zeroCenteredIntervalScores);
 

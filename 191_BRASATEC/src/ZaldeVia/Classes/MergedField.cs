@@ -9,6 +9,7 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using QstItemDictionary = BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstItemDictionary;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes;
 

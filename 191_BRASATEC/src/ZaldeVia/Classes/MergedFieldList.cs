@@ -7,6 +7,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Shared.Progress.Abstractions;
 using ProgressUpdate = BRASATEC.Shared.Progress.Abstractions.ProgressUpdate;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes;
 

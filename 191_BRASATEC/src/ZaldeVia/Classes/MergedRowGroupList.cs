@@ -10,6 +10,7 @@ using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -6,8 +6,8 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Classes {
 
@@ -347,7 +347,7 @@ namespace BRASATEC.ZaldeVia.Classes {
 
         }
 
-        public IQstItem GetQstObject(WritePerlSymbolTable symbolTable, CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration)
+        public IQstItem GetQstObject(WritePerlSymbolTable symbolTable, BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration)
         {
 
             var qstItemList = new QstItemList();

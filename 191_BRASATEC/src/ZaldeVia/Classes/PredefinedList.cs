@@ -18,6 +18,8 @@ using System.Linq;
 using System.Text;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 
 namespace BRASATEC.ZaldeVia.Classes

@@ -10,7 +10,7 @@ namespace BRASATEC.ZaldeVia.Classes
     public class QstItemList : IQstItem
     {
         //---------------------------------------------------------------------
-        public string GetQstText(Dictionary<string, string> oObfuscationKeys)
+        public string GetText(Dictionary<string, string> oObfuscationKeys)
         {
             StringBuilder strQstItemList = new StringBuilder();
 
@@ -21,13 +21,13 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 // The first item is written without a comma so the separators fall only between
                 // items.
-                strQstItemList.Append(m_aoQstItems[0].GetQstText(oObfuscationKeys));
+                strQstItemList.Append(m_aoQstItems[0].GetText(oObfuscationKeys));
             }
 
             for (int lEntry = 1; lEntry <= m_lNumQstItems - 1; lEntry++)
             {
                 strQstItemList.Append("," + 
-                                      m_aoQstItems[lEntry].GetQstText(oObfuscationKeys)
+                                      m_aoQstItems[lEntry].GetText(oObfuscationKeys)
                                      );
             }
 

@@ -8,7 +8,7 @@ namespace BRASATEC.ZaldeVia.Classes
     public class QstLong : IQstItem
     {
         //---------------------------------------------------------------------
-        public string GetQstText(Dictionary<string, string> oObfuscationKeys)
+        public string GetText(Dictionary<string, string> oObfuscationKeys)
         {
             // -1 means no padding, which is the default from the constructor.
             if (m_lLength == -1)

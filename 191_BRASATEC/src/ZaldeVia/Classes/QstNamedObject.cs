@@ -10,7 +10,7 @@ namespace BRASATEC.ZaldeVia.Classes
     public class QstNamedObject : IQstItem
     {
         //---------------------------------------------------------------------
-        public string GetQstText(Dictionary<string, string> oObfuscationKeys)
+        public string GetText(Dictionary<string, string> oObfuscationKeys)
         {
             string strName = m_strName.Replace("::GlobalQuestNameLookup{", oObfuscationKeys[m_strNameToBeObd] + "{");
             StringBuilder strNamedObject = new StringBuilder();
@@ -21,14 +21,14 @@ namespace BRASATEC.ZaldeVia.Classes
             if (m_lNumItems > 0)
             {
                 strNamedObject.Append("'" + oObfuscationKeys[m_astrKeys[0]] + "'=>" + 
-                                      m_aoValues[0].GetQstText(oObfuscationKeys)
+                                      m_aoValues[0].GetText(oObfuscationKeys)
                                      );
             }
 
             for (int lEntry = 1; lEntry < m_lNumItems; lEntry++)
             {
                 strNamedObject.Append(",'" + oObfuscationKeys[m_astrKeys[lEntry]] + "'=>" +
-                                      m_aoValues[lEntry].GetQstText(oObfuscationKeys)
+                                      m_aoValues[lEntry].GetText(oObfuscationKeys)
                                      );
             }
 

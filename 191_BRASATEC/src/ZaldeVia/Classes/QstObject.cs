@@ -13,7 +13,7 @@ namespace BRASATEC.ZaldeVia.Classes
     public class QstObject : IQstItem
     {
         //---------------------------------------------------------------------
-        public string GetQstText(Dictionary<string, string> oObfuscationKeys)
+        public string GetText(Dictionary<string, string> oObfuscationKeys)
         {
             StringBuilder strQstObject;
 
@@ -27,17 +27,17 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (ItemCount > 0)
                 {
                     if (ObfuscateKeys)
-                        strQstObject.Append("'" + oObfuscationKeys[m_astrKeys[0]] + "'=>" + m_aoValues[0].GetQstText(oObfuscationKeys));
+                        strQstObject.Append("'" + oObfuscationKeys[m_astrKeys[0]] + "'=>" + m_aoValues[0].GetText(oObfuscationKeys));
                     else
-                        strQstObject.Append("'" + m_astrKeys[0] + "'=>" + m_aoValues[0].GetQstText(oObfuscationKeys));
+                        strQstObject.Append("'" + m_astrKeys[0] + "'=>" + m_aoValues[0].GetText(oObfuscationKeys));
                 }
 
                 for (int lEntry = 1; lEntry <= ItemCount - 1; lEntry++)
                 {
                     if (ObfuscateKeys)
-                        strQstObject.Append(",'" + oObfuscationKeys[m_astrKeys[lEntry]] + "'=>" + m_aoValues[lEntry].GetQstText(oObfuscationKeys));
+                        strQstObject.Append(",'" + oObfuscationKeys[m_astrKeys[lEntry]] + "'=>" + m_aoValues[lEntry].GetText(oObfuscationKeys));
                     else
-                        strQstObject.Append(",'" + m_astrKeys[lEntry] + "'=>" + m_aoValues[lEntry].GetQstText(oObfuscationKeys));
+                        strQstObject.Append(",'" + m_astrKeys[lEntry] + "'=>" + m_aoValues[lEntry].GetText(oObfuscationKeys));
                 }
 
                 strQstObject.Append("},'" + QstType + "')");
@@ -49,17 +49,17 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (ItemCount > 0)
                 {
                     if (ObfuscateKeys)
-                        strQstObject.Append("'" + oObfuscationKeys[m_astrKeys[0]] + "'=>" + m_aoValues[0].GetQstText(oObfuscationKeys));
+                        strQstObject.Append("'" + oObfuscationKeys[m_astrKeys[0]] + "'=>" + m_aoValues[0].GetText(oObfuscationKeys));
                     else
-                        strQstObject.Append("'" + m_astrKeys[0] + "'=>" + m_aoValues[0].GetQstText(oObfuscationKeys));
+                        strQstObject.Append("'" + m_astrKeys[0] + "'=>" + m_aoValues[0].GetText(oObfuscationKeys));
                 }
 
                 for (int lEntry = 1; lEntry < ItemCount; lEntry++)
                 {
                     if (ObfuscateKeys)
-                        strQstObject.Append(",'" + oObfuscationKeys[m_astrKeys[lEntry]] + "'=>" + m_aoValues[lEntry].GetQstText(oObfuscationKeys));
+                        strQstObject.Append(",'" + oObfuscationKeys[m_astrKeys[lEntry]] + "'=>" + m_aoValues[lEntry].GetText(oObfuscationKeys));
                     else
-                        strQstObject.Append(",'" + m_astrKeys[lEntry] + "'=>" + m_aoValues[lEntry].GetQstText(oObfuscationKeys));
+                        strQstObject.Append(",'" + m_astrKeys[lEntry] + "'=>" + m_aoValues[lEntry].GetText(oObfuscationKeys));
                 }
 
                 strQstObject.Append("}");

@@ -9,7 +9,7 @@ namespace BRASATEC.ZaldeVia.Classes
     public class QstString : IQstItem
     {
         //---------------------------------------------------------------------
-        public string GetQstText(Dictionary<string, string> oObfuscationKeys)
+        public string GetText(Dictionary<string, string> oObfuscationKeys)
         {
             string strText = m_strValue;
 

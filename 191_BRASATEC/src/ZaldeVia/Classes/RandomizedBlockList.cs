@@ -154,7 +154,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         sMsg += (randomizedBlocksUsingParentList[i] + 1).ToString();
                     }
                     sMsg += "\n\nCorresponding blocks will also be added to the sets.  Are you sure you want to add the list member(s)?";
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OkCancel) == UserInteractionResult.Cancel)
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OKCancel) == UserInteractionResult.Cancel)
                     {
                         // A false response stops ProcessMessage before any block is told about the
                         // change.
@@ -192,7 +192,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         sMsg += (rlgRandomizedBlockUsesList[i] + 1).ToString();
                     }
                     sMsg += "\n\nThe corresponding blocks in the sets will also be deleted.  Are you sure you want to delete the specified list members?";
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OkCancel, UserInteractionIcon.Question) == UserInteractionResult.Cancel)
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OKCancel, UserInteractionIcon.Question) == UserInteractionResult.Cancel)
                     {
                         return new MessageEventResponse("canceled", this, false);
                     }
@@ -227,7 +227,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         sMsg += (rlgRandomizedBlockUsesList[i] + 1).ToString();
                     }
                     sMsg += "\n\nThe corresponding blocks in the sets will also be moved.  Are you sure you want to move the specified list members?";
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OkCancel) == UserInteractionResult.Cancel)
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OKCancel) == UserInteractionResult.Cancel)
                     {
                         return new MessageEventResponse("canceled", this, false);
                     }
@@ -264,7 +264,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     // After deletion the sets remain and keep their old constructed list name
                     // until the user picks a new one.
                     sMsg += "\n\nThese sets will still exist, but you must respecify the constructed list.  Are you sure you want to delete the specified lists?";
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OkCancel, UserInteractionIcon.Question) == UserInteractionResult.Cancel)
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OKCancel, UserInteractionIcon.Question) == UserInteractionResult.Cancel)
                     {
                         return new MessageEventResponse("canceled", this, false);
                     }
@@ -299,7 +299,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         sMsg += (rlgRandomizedBlockUsesList[i] + 1).ToString();
                     }
                     sMsg += "\n\nThe number of blocks in the sets will be changed to reflect the number in the new parent list.  Are you sure you want to change the parent list?";
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OkCancel) == UserInteractionResult.Cancel)
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(sMsg, "Lighthouse Studio", UserInteractionOption.OKCancel) == UserInteractionResult.Cancel)
                     {
                         return new MessageEventResponse("canceled", this, false);
                     }

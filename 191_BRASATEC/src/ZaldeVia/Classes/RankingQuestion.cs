@@ -21,6 +21,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using static BRASATEC.ZaldeVia.Modules.PrintStudyNames;
 
 namespace BRASATEC.ZaldeVia.Classes

@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using IClonable_Of_SegmentVariable = BRASATEC.Extensions.Core.ICloneable<BRASATEC.ZaldeVia.Classes.SegmentVariable>;
 using System;
 using System.Collections.Generic;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -27,6 +27,8 @@ using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions.QstItemExtensions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.Extensions;
 using BRASATEC.Shared.CalvaVel.Abstractions;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 using static BRASATEC.ZaldeVia.Modules.PrintStudyNames;
 
 namespace BRASATEC.ZaldeVia.Classes

@@ -19,6 +19,8 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 // ReSharper disable StringLiteralTypo. - Lots of string literals here that are element and attribute names.
 namespace BRASATEC.ZaldeVia.Classes

@@ -18,6 +18,8 @@ using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 /// <summary>
 /// One skip rule: the question it leaves from, where it goes, whether it fires before or after that

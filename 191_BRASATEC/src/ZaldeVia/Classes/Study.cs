@@ -31,6 +31,8 @@ using LighthouseStudio.Core.Classes.Extensions;
 using File = Alphaleonis.Win32.Filesystem.File;
 using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 using Path = Alphaleonis.Win32.Filesystem.Path;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -365,7 +367,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Information);
 
                 foreach (var file in newFilesToDelete)
@@ -724,7 +726,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Error: " + ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Error);
                 return false;
             }
@@ -933,7 +935,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         LighthouseApplicationSingleton.Instance.DialogService.Present(
                             "Could not remove the identifiers file '" + pwdFile + "': " + ex.Message,
                             "Lighthouse Studio",
-                            UserInteractionOption.Ok,
+                            UserInteractionOption.OK,
                             UserInteractionIcon.Error);
                     }
                 }
@@ -949,7 +951,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     + ProjectFilePath
                     + "' and try again.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Error);
                 throw new Exception("Changes not saved.");
             }
@@ -1052,7 +1054,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "Could not remove the design file '" + originalName + "': " + ex.Message,
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Error);
                     }
                 }

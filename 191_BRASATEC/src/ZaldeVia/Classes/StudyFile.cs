@@ -256,7 +256,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "The following error occurred while creating a backup of the study file: \n\n" + ex.Message +
-                        "\n\nThe study has NOT been saved!", "Lighthouse Studio", UserInteractionOption.Ok,
+                        "\n\nThe study has NOT been saved!", "Lighthouse Studio", UserInteractionOption.OK,
                         UserInteractionIcon.Error);
                     return false;
                 }
@@ -267,7 +267,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "The following error occurred while saving the study file: \n\n" + ex.Message +
-                        "\n\nThe study has NOT been saved!", "Lighthouse Studio", UserInteractionOption.Ok,
+                        "\n\nThe study has NOT been saved!", "Lighthouse Studio", UserInteractionOption.OK,
                         UserInteractionIcon.Error);
                     // Since this was a bad save, restore the .bak file back if we overwrote it...
                     RestoreFilesErrorHandlerHelper(bMadeBackup, bMadeTemp, strFilename, strTempFileName);

@@ -10,6 +10,7 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
 using BRASATEC.ZaldeVia.Modules;
+using Appearance = FarPoint.Win.Spread.Appearance;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

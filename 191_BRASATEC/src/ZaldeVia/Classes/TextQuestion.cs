@@ -19,6 +19,8 @@ using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Shared.CalvaVel.Abstractions;
 using System.Linq;
 using LighthouseStudio.Core.Classes.Scripting;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 
 namespace BRASATEC.ZaldeVia.Classes

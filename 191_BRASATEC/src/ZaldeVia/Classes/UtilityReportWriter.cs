@@ -12,7 +12,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 
 using Analysis.Conjoint.Core;
 using Analysis.Utilities.Conjoint.UtilityConversion;
-using Extensions.Core;
+using BRASATEC.Extensions.Core;
 
 /// <summary>
 /// Writes conjoint results into four sheets: Summary, ZC Diff utilities, Raw utilities, and

@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using BRASATEC.Application;
+using UserInteractionResult = BRASATEC.Desktop.Application.Abstractions.UserInteractionResult;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -73,7 +73,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Failures are traced and shown to the user rather than thrown, so callers only
                 // see false.
                 Trace.WriteLine($"{DateTime.Now} - Save {nameof(XliffLanguageFile)} failure. {ex.Message}");
-                LighthouseApplicationSingleton.Instance.DialogService.Present($"{ex.Source}. {ex.Message}", @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present($"{ex.Source}. {ex.Message}", @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return false;
             }
@@ -263,7 +263,7 @@ namespace BRASATEC.ZaldeVia.Classes
             catch (Exception ex)
             {
                 Trace.WriteLine($"{DateTime.Now} - Read {nameof(XliffLanguageFile)} failure. {ex.Message}");
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return false;
             }

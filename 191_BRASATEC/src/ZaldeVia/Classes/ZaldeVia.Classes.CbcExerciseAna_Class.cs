@@ -1,6 +1,6 @@
 using BRASATEC.Desktop.Data.Cbc.Logit.Project;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Data.Cbc.ConstraintInfo;
+using BRASATEC.Desktop.Data.Cbc.Constraints;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
@@ -28,6 +28,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -1,3 +1,4 @@
+using BRASATEC.Extensions.Core;
 namespace BRASATEC.ZaldeVia.Classes
 {
     using BRASATEC.Analysis.Build.Cbc.Abstractions;
@@ -20,6 +21,7 @@ namespace BRASATEC.ZaldeVia.Classes
     using System.Xml.Linq;
     using PriorCovarianceMatrixInfo = BRASATEC.Desktop.Data.PriorCovarianceMatrixInfo;
     using AlphaMatrixInfo = BRASATEC.Desktop.Data.AlphaMatrixInfo;
+    using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
     /// <summary>
     /// HB settings

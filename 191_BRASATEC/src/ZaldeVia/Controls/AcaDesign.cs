@@ -226,7 +226,7 @@ namespace BRASATEC.ZaldeVia.Controls
         /// </summary>
         private void cmdHelp_Click(object sender, System.EventArgs e)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("OmittingtheImportanceQues");
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("OmittingtheImportanceQues");
         }
 
         /// <summary>

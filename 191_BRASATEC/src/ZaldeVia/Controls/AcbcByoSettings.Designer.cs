@@ -183,8 +183,8 @@ namespace BRASATEC.ZaldeVia.Controls
             this.cboBottomPanelHorizontalPosition = new System.Windows.Forms.ComboBox();
             this.lblBottomPanelHorizontalPosition = new System.Windows.Forms.Label();
             this.groupQuestionFormat = new BRASATEC.Forms.Controls.GroupPanel();
-            this.ctlProhibErrorColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
-            this.ctlHeaderRowBackColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlProhibErrorColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctlHeaderRowBackColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.txtConceptBorder = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblConceptBorder = new System.Windows.Forms.Label();
             this.cboTaskAlign = new System.Windows.Forms.ComboBox();
@@ -219,8 +219,8 @@ namespace BRASATEC.ZaldeVia.Controls
             this.lblLevColLabelAlign = new System.Windows.Forms.Label();
             this.groupPriceDisplay = new BRASATEC.Forms.Controls.GroupPanel();
             this.ctlPriceBoxWidth = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
-            this.ctlPriceAdjustmentWarningColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
-            this.ctlTotalRowBackColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlPriceAdjustmentWarningColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctlTotalRowBackColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.lblPriceBoxWidth = new System.Windows.Forms.Label();
             this.ctlTotalLabel = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
             this.lblTotalLabel = new System.Windows.Forms.Label();

@@ -8,6 +8,8 @@ using BRASATEC.Analysis.CBC;
 using BRASATEC.Application;
 using BRASATEC.Data;
 using BRASATEC.ZaldeVia.Classes;
+using ILogitProgress = BRASATEC.Analysis.ACBC.ILogitProgress;
+using ILogitSettings = BRASATEC.Analysis.ACBC.ILogitSettings;
 
 namespace BRASATEC.ZaldeVia.Controls
 {

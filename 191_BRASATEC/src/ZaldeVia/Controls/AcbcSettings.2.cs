@@ -143,7 +143,7 @@ namespace BRASATEC.ZaldeVia.Controls
         /// </summary>
         private void SaveAltSpecTab()
         {
-            var dc = (BRASATEC.Windows.Design.AltSpecRules.AltSpecRulesViewModel)this.altSpecRulesGrid.DataContext;
+            var dc = (BRASATEC.Desktop.Wpf.AltSpecRules.AltSpecRulesViewModel)this.altSpecRulesGrid.DataContext;
             // The rules are converted only when the grid reports edits, so an untouched tab does
             // not overwrite the stored rules.
             if (dc != null && dc.IsDirty)

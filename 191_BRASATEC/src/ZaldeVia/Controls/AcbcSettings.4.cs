@@ -9,7 +9,7 @@ using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Windows.Design.AltSpecRules;
+using BRASATEC.Desktop.Wpf.AltSpecRules;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -360,7 +360,7 @@ namespace BRASATEC.ZaldeVia.Controls
       // START SCREENERS
       for (int task = 0; task < oExercise.DesignParams.NumScreeners; task++)
       {
-        oTask = new Task { Type = TaskType.ACBC_SCREENER };
+        oTask = new Task { Type = TaskType.Screener };
 
         var responses = new List<double>();
         var concepts = new List<double[]>();
@@ -419,7 +419,7 @@ namespace BRASATEC.ZaldeVia.Controls
         // This .Responses array is .Concepts row length
         oTask = new Task
         {
-          Type = TaskType.ACBC_TOURNAMENT,
+          Type = TaskType.Standard,
           Responses = new double[oConStrSeen.Length],
           Concepts = new double[oConStrSeen.Length, numAttributes]
         };
@@ -451,7 +451,7 @@ namespace BRASATEC.ZaldeVia.Controls
           // response stays 0.0.
           foreach (int concept in oSerializer.Deserialize<int[]>(key))
           {
-            oTask = new Task { Type = TaskType.ACBC_SCREENER, Responses = new double[1], Concepts = new double[1, numAttributes] };
+            oTask = new Task { Type = TaskType.Screener, Responses = new double[1], Concepts = new double[1, numAttributes] };
             Buffer.BlockCopy(lists[concept], 8, oTask.Concepts, 0, bytes);
             oRespondent.AddTask(oTask);
           }

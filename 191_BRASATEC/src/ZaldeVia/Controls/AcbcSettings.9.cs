@@ -14,7 +14,7 @@ using Valletec.LighthouseStudio.Core.Model.Settings;
 using Valletec.LighthouseStudio.Core.Model.Settings.Shared;
 using Valletec.LighthouseStudio.Core.Sentences;
 using Valletec.LighthouseStudio.Core.Sentences.Settings;
-using BRASATEC.Windows.Design.AltSpecRules;
+using BRASATEC.Desktop.Wpf.AltSpecRules;
 
 namespace BRASATEC.ZaldeVia.Controls
 {

@@ -15,7 +15,7 @@ using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Windows.Design.AltSpecRules;
+using BRASATEC.Desktop.Wpf.AltSpecRules;
 using WPF.Core;
 
 namespace BRASATEC.ZaldeVia.Controls

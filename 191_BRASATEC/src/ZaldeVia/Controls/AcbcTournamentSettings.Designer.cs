@@ -20,8 +20,8 @@ namespace BRASATEC.ZaldeVia.Controls
             this.groupQuestionFormat = new BRASATEC.Forms.Controls.GroupPanel();
             this.cboShowAltColors = new System.Windows.Forms.ComboBox();
             this.lblShowAltColors = new System.Windows.Forms.Label();
-            this.ctlCommonLevelTextColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
-            this.ctlCommonLevelBgColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlCommonLevelTextColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctlCommonLevelBgColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.txtConceptBorder = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblConceptBorder = new System.Windows.Forms.Label();
             this.cboTaskAlign = new System.Windows.Forms.ComboBox();

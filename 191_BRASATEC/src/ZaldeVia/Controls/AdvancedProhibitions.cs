@@ -8,7 +8,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Forms;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -20,7 +20,7 @@ using System.Windows.Forms;
 using WPF.Core;
 using StudyFilePath = BRASATEC.ZaldeVia.Modules.EPath.Enum;
 using CustomIO = BRASATEC.ZaldeVia.Modules.CurDirHelpersRemoveMe;
-using HelpProvider = BRASATEC.Windows.Application.HelpProvider;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 #endregion
 

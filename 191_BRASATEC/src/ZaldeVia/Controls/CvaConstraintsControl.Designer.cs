@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 
 namespace BRASATEC.ZaldeVia.Controls
 {

@@ -24,7 +24,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		private System.Windows.Forms.GroupBox fraErrorMsg;
 		private System.Windows.Forms.ListBox lstErrors;
 		private System.Windows.Forms.GroupBox fraErrors;
-		private FormatEditor ctlFormat;
+		private TextFormatEditor ctlFormat;
 		private System.Windows.Forms.Label lblErrorMessageFormatNote;
 		private System.Windows.Forms.GroupBox fraErrorFormat;
 
@@ -63,7 +63,7 @@ namespace BRASATEC.ZaldeVia.Controls
 			this.fraErrors = new System.Windows.Forms.GroupBox();
 			this.lstErrors = new System.Windows.Forms.ListBox();
 			this.fraErrorFormat = new System.Windows.Forms.GroupBox();
-			this.ctlFormat = new FormatEditor();
+			this.ctlFormat = new TextFormatEditor();
 			this.lblErrorMessageFormatNote = new System.Windows.Forms.Label();
 			this.fraErrorMsg.SuspendLayout();
 			this.fraErrors.SuspendLayout();

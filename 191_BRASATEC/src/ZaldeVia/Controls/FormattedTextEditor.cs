@@ -24,7 +24,7 @@ namespace BRASATEC.ZaldeVia.Controls {
 
 		private System.ComponentModel.IContainer components;
 		public System.Windows.Forms.ToolTip ToolTipMain;
-		internal FormatEditor ctlFormat;
+		internal TextFormatEditor ctlFormat;
 		internal System.Windows.Forms.Button cmdEditText;
 		internal System.Windows.Forms.Label lblLabel;
 		public ActiproSoftware.SyntaxEditor.SyntaxEditor txtText;
@@ -218,7 +218,7 @@ namespace BRASATEC.ZaldeVia.Controls {
 			this.cmdEditText = new System.Windows.Forms.Button();
 			this.lblLabel = new System.Windows.Forms.Label();
 			this.txtText = new ActiproSoftware.SyntaxEditor.SyntaxEditor();
-			this.ctlFormat = new FormatEditor();
+			this.ctlFormat = new TextFormatEditor();
 			this.SuspendLayout();
 			//
 			// cmdEditText

@@ -29,27 +29,27 @@ namespace BRASATEC.ZaldeVia.Controls
 
 		private CHbSettings m_oSettings;
 		private System.ComponentModel.IContainer components;
-		private Forms.Controls.GroupPanel groupIterations;
+		private BRASATEC.Forms.Controls.GroupPanel groupIterations;
 		private System.Windows.Forms.Panel panelIterations;
-		private Forms.Controls.NumberSetting ctlSkipGraph;
-		private Forms.Controls.NumberSetting ctlSkipLog;
-		private Forms.Controls.NumberSetting ctlBurnInIterations;
-		private Forms.Controls.NumberSetting ctlSkipDraws;
+		private BRASATEC.Forms.Controls.NumberSetting ctlSkipGraph;
+		private BRASATEC.Forms.Controls.NumberSetting ctlSkipLog;
+		private BRASATEC.Forms.Controls.NumberSetting ctlBurnInIterations;
+		private BRASATEC.Forms.Controls.NumberSetting ctlSkipDraws;
 		private System.Windows.Forms.CheckBox chkSaveRandomDraws;
-		private Forms.Controls.NumberSetting ctlSavedDraws;
+		private BRASATEC.Forms.Controls.NumberSetting ctlSavedDraws;
 		private System.Windows.Forms.Label lblIterSummary;
-		private Forms.Controls.GroupPanel groupDataCoding;
+		private BRASATEC.Forms.Controls.GroupPanel groupDataCoding;
 		private System.Windows.Forms.Panel panelDataCoding;
 		private System.Windows.Forms.Label lblBestWorst;
 		private System.Windows.Forms.ComboBox cboBestWorst;
-		private Forms.Controls.NumberSetting ctlTaskWeight;
+		private BRASATEC.Forms.Controls.NumberSetting ctlTaskWeight;
 		private System.Windows.Forms.CheckBox chkEstimateNone;
 		private System.Windows.Forms.RadioButton optDummyCoding;
 		private System.Windows.Forms.RadioButton optEffectsCoding;
-		private Forms.Controls.GroupPanel groupMiscellaneous;
+		private BRASATEC.Forms.Controls.GroupPanel groupMiscellaneous;
 		private System.Windows.Forms.Panel panelMiscellaneous;
-		private Forms.Controls.NumberSetting ctlTargetAcceptance;
-		private Forms.Controls.NumberSetting ctlRandomSeed;
+		private BRASATEC.Forms.Controls.NumberSetting ctlTargetAcceptance;
+		private BRASATEC.Forms.Controls.NumberSetting ctlRandomSeed;
 
 		#endregion
 
@@ -382,7 +382,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		/// Takes any settings object exposing Value, Default, Min and Max. The members are bound at
 		/// run time, so a missing member throws only when this runs.
 		/// </summary>
-		private static void SetNumberSettingValues( Forms.Controls.NumberSetting ctl, dynamic oSettings )
+		private static void SetNumberSettingValues( BRASATEC.Forms.Controls.NumberSetting ctl, dynamic oSettings )
 		{
 			ctl.Value = oSettings.Value;
 			ctl.Default = oSettings.Default;

@@ -17,7 +17,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		private RadioButton rdo99;
 		private RadioButton rdoNone;
 		private GroupBox fraConfidenceInterval;
-		private Forms.Controls.FileBrowser browseUtil;
+		private BRASATEC.Forms.Controls.FileBrowser browseUtil;
 		private Label label1;
 		private GroupBox fraHbuFile;
 

@@ -183,7 +183,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
         private void dlgMaxDiffConstraints_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 
 using IList = BRASATEC.ZaldeVia.Interfaces.IList;
 
@@ -1072,7 +1072,7 @@ namespace BRASATEC.ZaldeVia.Controls
         /// <param name="hlpevent"></param>
         private void QuestionListManager_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             // Marks the request as handled so it is not passed on to the parent controls.
             hlpevent.Handled = true;
         }

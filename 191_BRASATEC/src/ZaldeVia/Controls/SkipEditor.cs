@@ -15,7 +15,7 @@ using BRASATEC.ZaldeVia;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
@@ -713,7 +713,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
         private void SkipEditor_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             // Marking the event handled is critical so that the form doesn't get the event and present the old unmapped help topic
             hlpevent.Handled = true;
         }

@@ -4,7 +4,7 @@ namespace BRASATEC.ZaldeVia.Controls
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Label lblLabel;
-        private System.Windows.Forms.Button cmdFormat;
+        internal System.Windows.Forms.Button cmdFormat;
         public System.Windows.Forms.ToolTip tipMain;
 
         protected override void Dispose(bool disposing)

@@ -1,5 +1,5 @@
 using System;
-using BRASATEC.LighthouseStudio.Core.Extensions;
+using BRASATEC.Extensions.Core;
 using System.Windows.Data;
 using BRASATEC.ZaldeVia.Modules;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Data;
-using BRASATEC.LighthouseStudio.Core.Extensions;
+using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Modules;
 
 namespace BRASATEC.ZaldeVia.Converters

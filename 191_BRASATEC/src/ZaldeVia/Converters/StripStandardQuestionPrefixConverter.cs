@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
-using BRASATEC.LighthouseStudio.Core.Extensions;
 using BRASATEC.LighthouseStudio.Library;
 
 namespace BRASATEC.ZaldeVia.Converters

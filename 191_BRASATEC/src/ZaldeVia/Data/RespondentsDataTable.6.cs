@@ -24,6 +24,7 @@ using WPF.Core;
 using BRASATEC.ZaldeVia.UI;
 using Licensing = ZalmeRex;
 using Licensingcore = ZalmeRex.Core;
+using LighthouseUtilityRecord = BRASATEC.ZaldeVia.UtilityClasses.LighthouseUtilityRecord;
 
 namespace BRASATEC.ZaldeVia.Data
 {

@@ -15,6 +15,7 @@ using BRASATEC.ZaldeVia.Utilities;
 
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.Analysis.Simulation.Conjoint;
+using LighthouseUtilityRecord = BRASATEC.ZaldeVia.UtilityClasses.LighthouseUtilityRecord;
 
 namespace BRASATEC.ZaldeVia.Data {
     public partial class RespondentsDataTable : BaseSheetDataModel, IDisposable, IDataOwner, IManageExportSymbols {

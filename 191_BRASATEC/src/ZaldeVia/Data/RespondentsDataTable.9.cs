@@ -44,6 +44,7 @@ using System.Security.Policy;
 using System.ComponentModel.Design.Serialization;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.Analysis.Simulation;
+using LighthouseUtilityRecord = BRASATEC.ZaldeVia.UtilityClasses.LighthouseUtilityRecord;
 
 
 namespace BRASATEC.ZaldeVia.Data

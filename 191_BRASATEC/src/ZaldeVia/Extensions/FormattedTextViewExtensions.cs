@@ -4,6 +4,7 @@ using BRASATEC.ZaldeVia.Classes;
 using ActiproSoftware.SyntaxEditor;
 using System.Diagnostics.CodeAnalysis;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
+using SyntaxLanguage = ActiproSoftware.SyntaxEditor.SyntaxLanguage;
 
 namespace BRASATEC.ZaldeVia.Extensions
 {

@@ -18,6 +18,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using QuestionsDeletionRequestedEvent = BRASATEC.LighthouseStudio.Core.Classes.MessageEvents.QuestionsDeletionRequestedEvent;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Extensions
 {

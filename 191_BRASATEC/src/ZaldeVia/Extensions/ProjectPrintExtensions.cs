@@ -102,7 +102,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 			}
 			catch (Exception ex)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while printing: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while printing: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 			}
 		}
 		
@@ -481,7 +481,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 				}
 				if (clonedProject.QuestionManager.Count == 0)
 				{
-					LighthouseApplicationSingleton.Instance.DialogService.Present("No questions were selected to be printed to file.  Please select at least one question and then try to print to file again.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+					LighthouseApplicationSingleton.Instance.DialogService.Present("No questions were selected to be printed to file.  Please select at least one question and then try to print to file again.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
 					return null;
 				}
 				clonedProject.PrepareForPreview();
@@ -616,7 +616,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 					if (!System.IO.File.Exists(exercise.GetDesignFilePath(true)))
 					{
 						var message = "Paper-and-Pencil interviews cannot be created for exercise '" + exercise.Name + "' until a design file has been created for the exercise.\n\nPlease generate a design for exercise '" + exercise.Name + "' and try again.";
-						LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+						LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
 						return null;
 					}
 				}
@@ -627,7 +627,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 					string title = "Lighthouse Studio";
 					string message = "The CBC Settings for exercise '" + exercise.Name + "' indicate that concept sorting is turned on.  Paper-and-Pencil interviews WILL NOT use concept sorting.\n\nThis will not impact surveys running on a server or using Offline Surveys, which will continue to use concept sorting.";
 
-					LighthouseApplicationSingleton.Instance.DialogService.Present(message, title, UserInteractionOption.Ok, UserInteractionIcon.Information);
+					LighthouseApplicationSingleton.Instance.DialogService.Present(message, title, UserInteractionOption.OK, UserInteractionIcon.Information);
 				}
 
 				var clone = lighthouseProject.GetCloneWithOnlyExercise(exercise);
@@ -651,7 +651,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 					if (!System.IO.File.Exists(exercise.GetDesignFilePath(true)))
 					{
 						var message = "Paper-and-Pencil interviews cannot be created for exercise '" + exercise.Name + "' until a design file has been created for the exercise.\n\nPlease generate a design for exercise '" + exercise.Name + "' and try again.";
-						LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+						LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
 						return null;
 					}
 				}
@@ -680,13 +680,13 @@ namespace BRASATEC.ZaldeVia.Extensions
 						if (!System.IO.File.Exists(exercise.GetDesignFilePath(true)))
 						{
 							var message = "Paper-and-Pencil interviews cannot be created for exercise '" + exercise.Name + "' until a design file has been created for the exercise.\n\nPlease generate a design for exercise '" + exercise.Name + "' and try again.";
-							LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+							LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
 							return null;
 						}
 					}
 					else if (exercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.OnTheFly)
 					{
-						LighthouseApplicationSingleton.Instance.DialogService.Present("Paper-and-Pencil interviews are not supported for on-the-fly designs.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+						LighthouseApplicationSingleton.Instance.DialogService.Present("Paper-and-Pencil interviews are not supported for on-the-fly designs.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
 						return null;
 					}
 				}
@@ -807,7 +807,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 					PathHelpers.CopyFolder(graphicsFolderName, Path.Combine(paperAndPencilFolder, "graphics"), true);
 					PathHelpers.CopyFolder(rootFolder, paperAndPencilFolder, true);
 
-					LighthouseApplicationSingleton.Instance.DialogService.Present("Successfully created the Paper-and-Pencil files for exercise '" + exerciseName + "'.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+					LighthouseApplicationSingleton.Instance.DialogService.Present("Successfully created the Paper-and-Pencil files for exercise '" + exerciseName + "'.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 
 					// The temporary folder is deleted only after both copies and the success
 					// message have completed. An exception before that leaves it in place.
@@ -815,7 +815,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 				}
 				catch (Exception ex)
 				{
-					LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while creating the Paper-and-Pencil files for exercise '" + exerciseName + "': " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+					LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while creating the Paper-and-Pencil files for exercise '" + exerciseName + "': " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 				}
 			}
 
@@ -978,7 +978,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 			}
 			catch (Exception ex)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while creating the accumulated data template file: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while creating the accumulated data template file: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 			}
 		}
 	}

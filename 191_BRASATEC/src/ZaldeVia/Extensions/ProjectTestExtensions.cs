@@ -512,7 +512,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                 }
 
                 var message = $"This will delete all respondent test data from the local test area. Are you sure you want to reset the test survey?";
-                var result = LighthouseApplicationSingleton.Instance.DialogService.Present(message, caption: "Reset the test survey", option: UserInteractionOption.OkCancel);
+                var result = LighthouseApplicationSingleton.Instance.DialogService.Present(message, caption: "Reset the test survey", option: UserInteractionOption.OKCancel);
                 if (result == UserInteractionResult.Cancel)
                 {
                     return;

@@ -93,7 +93,7 @@ public static class ProjectViewExtensions
             // For an AggregateException only the first inner exception's message is shown, because
             // the outer message of an aggregate is generic. Any further inner exceptions appear
             // only in the trace line above.
-            LighthouseApplicationSingleton.Instance.DialogService.Present($"Error occurred trying to open the data management area:\n\n{(ex is AggregateException aggregateException ? aggregateException.InnerExceptions[0].Message : ex.Message)}", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
+            LighthouseApplicationSingleton.Instance.DialogService.Present($"Error occurred trying to open the data management area:\n\n{(ex is AggregateException aggregateException ? aggregateException.InnerExceptions[0].Message : ex.Message)}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
         }
         finally
         {
@@ -173,7 +173,7 @@ public static class ProjectViewExtensions
         }
         catch (Exception ex)
         {
-            LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while trying to add questions to Library: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
+            LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while trying to add questions to Library: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
         }
         finally
         {
@@ -263,7 +263,7 @@ public static class ProjectViewExtensions
         }
         catch (Exception ex)
         {
-            LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
+            LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
             return false;
         }
         finally
@@ -312,7 +312,7 @@ public static class ProjectViewExtensions
             }
             else
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The spell check is complete.", "Spell Checker", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The spell check is complete.", "Spell Checker", UserInteractionOption.OK, UserInteractionIcon.Information);
             }
         }
         catch (Exception ex) when (ex is OperationCanceledException or IgnoredException)
@@ -320,7 +320,7 @@ public static class ProjectViewExtensions
         }
         catch (Exception ex)
         {
-            LighthouseApplicationSingleton.Instance.DialogService.Present("A problem occurred launching the Spell Checker: " + ex.Message, "Spell Checker", UserInteractionOption.Ok, UserInteractionIcon.Information);
+            LighthouseApplicationSingleton.Instance.DialogService.Present("A problem occurred launching the Spell Checker: " + ex.Message, "Spell Checker", UserInteractionOption.OK, UserInteractionIcon.Information);
         }
         finally
         {
@@ -340,7 +340,7 @@ public static class ProjectViewExtensions
             var exerciseNames = project.GetAllExerciseNames();
             if (!exerciseNames.Any())
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Before you can open the Choice Simulator you must first create a conjoint analysis exercise (ACA, ACBC, CBC, CVA).", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Before you can open the Choice Simulator you must first create a conjoint analysis exercise (ACA, ACBC, CBC, CVA).", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 return;
             }
 
@@ -348,7 +348,7 @@ public static class ProjectViewExtensions
             var filteredRecords = project.DataManager.GetConjointRunsWithUtilities().Where(x => x.ExerciseType != ExerciseType.MaxDiff);
             if (filteredRecords == null || !filteredRecords.Any())
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Before you can open the Choice Simulator you must first collect and then download conjoint analysis data (ACA, ACBC, CBC, CVA) and estimate utilities in the Analysis Manager.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Before you can open the Choice Simulator you must first collect and then download conjoint analysis data (ACA, ACBC, CBC, CVA) and estimate utilities in the Analysis Manager.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 return;
             }
 
@@ -390,7 +390,7 @@ public static class ProjectViewExtensions
         catch (Exception ex)
         {
             Trace.WriteLine($"Exception occurred during simulator: {ex}");
-            LighthouseApplicationSingleton.Instance.DialogService.Present("An error occurred in the Choice Simulator: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
+            LighthouseApplicationSingleton.Instance.DialogService.Present("An error occurred in the Choice Simulator: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
         }
         finally
         {
@@ -408,14 +408,14 @@ public static class ProjectViewExtensions
 
             if (!project.MaxDiffManager.Any())
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Before you can open the MaxDiff Simulator you must first create a MaxDiff analysis exercise.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Before you can open the MaxDiff Simulator you must first create a MaxDiff analysis exercise.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 return;
             }
 
             var filteredRecords = project.DataManager.GetConjointRunsWithUtilities().Where(x => x.ExerciseType == ExerciseType.MaxDiff);
             if (filteredRecords == null || !filteredRecords.Any())
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Before you can open the MaxDiff Simulator you must first collect and then download MaxDiff analysis data and estimate utilities in the Analysis Manager.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Before you can open the MaxDiff Simulator you must first collect and then download MaxDiff analysis data and estimate utilities in the Analysis Manager.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 return;
             }
 
@@ -440,7 +440,7 @@ public static class ProjectViewExtensions
         catch (Exception ex)
         {
             Trace.WriteLine($"Exception occurred during simulator: {ex}");
-            LighthouseApplicationSingleton.Instance.DialogService.Present("An error occurred in the MaxDiff Simulator: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
+            LighthouseApplicationSingleton.Instance.DialogService.Present("An error occurred in the MaxDiff Simulator: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
         }
         finally
         {

@@ -19,6 +19,8 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.WPF.Windows;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
+using QstString = BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstString;
 
 namespace BRASATEC.ZaldeVia.Extensions {
 
@@ -219,7 +221,7 @@ namespace BRASATEC.ZaldeVia.Extensions {
 
 				//SD-11197: Remind the user to update the question's HTML to use the renamed free format variables
 				if (question is FreeFormatQuestion && !string.IsNullOrEmpty((question as FreeFormatQuestion)!.UserHTML) && (question as FreeFormatQuestion)!.VariableCount > 0) {
-					LighthouseApplicationSingleton.Instance.DialogService.Present("Please remember to update this question's HTML to use the renamed Free Format Variables.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+					LighthouseApplicationSingleton.Instance.DialogService.Present("Please remember to update this question's HTML to use the renamed Free Format Variables.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 				}
 
 				// The script symbol cache is refreshed only after the name has changed, so scripts
@@ -300,7 +302,7 @@ namespace BRASATEC.ZaldeVia.Extensions {
             } catch (Exception exception) {
                 // Any failure while building or showing the window is shown to the user as a
                 // message and reported as false, not rethrown.
-                LighthouseApplicationSingleton.Instance.DialogService.Present(exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Exclamation);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Exclamation);
                 return false;
             }
         }
@@ -326,7 +328,7 @@ namespace BRASATEC.ZaldeVia.Extensions {
                 // reported as false.
                 return result;
             } catch (Exception exception) {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Exclamation);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Exclamation);
                 return false;
             }
         }

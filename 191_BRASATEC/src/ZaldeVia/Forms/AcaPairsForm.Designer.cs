@@ -53,14 +53,14 @@ namespace BRASATEC.ZaldeVia.Forms
 		private System.Windows.Forms.TabPage _tabSettings_Tab5;
 		public System.Windows.Forms.TabControl tabSettings;
 		public BRASATEC.ZaldeVia.Controls.Attributes ctlAttributes;
-		public BRASATEC.ZaldeVia.Controls.FormatEditor ctlAnchorText;
+		public BRASATEC.ZaldeVia.Controls.TextFormatEditor ctlAnchorText;
 		public System.Windows.Forms.Button cmdAnchorText;
 		public System.Windows.Forms.GroupBox fraAcaParFormat;
 		public BRASATEC.ZaldeVia.Components.NumericTextBox ctlQuestWidth;
 		public BRASATEC.ZaldeVia.Components.NumericTextBox ctlLevelBorder;
 		public BRASATEC.ZaldeVia.Components.NumericTextBox ctlCellPadding;
-		public BRASATEC.ZaldeVia.Controls.ColorPicker ctrlColor1;
-		public BRASATEC.ZaldeVia.Controls.ColorPicker ctrlColor2;
+		public BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctrlColor1;
+		public BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctrlColor2;
 		public System.Windows.Forms.Label lblCellPadding;
 		public System.Windows.Forms.Label lblQuestBorder;
 		public System.Windows.Forms.Label lblQuestWidth;
@@ -81,7 +81,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlHeader2;
 		private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlOrText;
 		private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlFooter;
-		private BRASATEC.ZaldeVia.Controls.FormatEditor ctlLevelText;
+		private BRASATEC.ZaldeVia.Controls.TextFormatEditor ctlLevelText;
 
         public BRASATEC.ZaldeVia.Classes.AcaExercise Exercise
         {
@@ -109,15 +109,15 @@ namespace BRASATEC.ZaldeVia.Forms
 			this.ctlAttributes = new BRASATEC.ZaldeVia.Controls.Attributes();
 			this.picFormat = new System.Windows.Forms.PictureBox();
 			this.fraAcaParFormat = new System.Windows.Forms.GroupBox();
-			this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
+			this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
 			this.cmdAnchorText = new System.Windows.Forms.Button();
-			this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
+			this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
 			this.fraQuestFormat = new System.Windows.Forms.GroupBox();
 			this.ctlQuestWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
 			this.ctlLevelBorder = new BRASATEC.ZaldeVia.Components.NumericTextBox();
 			this.ctlCellPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
-			this.ctrlColor1 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
-			this.ctrlColor2 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+			this.ctrlColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+			this.ctrlColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
 			this.lblCellPadding = new System.Windows.Forms.Label();
 			this.lblQuestBorder = new System.Windows.Forms.Label();
 			this.lblQuestWidth = new System.Windows.Forms.Label();

@@ -1,4 +1,4 @@
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Windows.HtmlEditing;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
@@ -233,7 +233,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 	    private void frmACARating_HelpRequested(object sender, HelpEventArgs hlpevent)
 	    {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 		    hlpevent.Handled = true;
 	    }
 
@@ -341,13 +341,13 @@ namespace BRASATEC.ZaldeVia.Forms
                 //q-text
                 case 0:
                     yield return new JintWinFormsButton(this.ctlHeader1.cmdEditText, "ButtonEditHeader1");
-                    yield return new JintWinFormsButton(this.ctlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
+                    yield return new JintWinFormsButton(this.ctlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
                     yield return new JintWinFormsButton(this.ctlHeader2.cmdEditText, "ButtonEditHeader2");
-                    yield return new JintWinFormsButton(this.ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
+                    yield return new JintWinFormsButton(this.ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
                     yield return new JintWinFormsButton(this.ctlScaleHeader.cmdEditText, "ButtonEditScaleHeader");
-                    yield return new JintWinFormsButton(this.ctlScaleHeader.ctlFormat.btFormat, "ButtonFormatScaleHeader");
+                    yield return new JintWinFormsButton(this.ctlScaleHeader.ctlFormat.cmdFormat, "ButtonFormatScaleHeader");
                     yield return new JintWinFormsButton(this.ctlFooter.cmdEditText, "ButtonEditFooter");
-                    yield return new JintWinFormsButton(this.ctlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
+                    yield return new JintWinFormsButton(this.ctlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
                     break;
                 //attributes
                 case 1:
@@ -360,8 +360,8 @@ namespace BRASATEC.ZaldeVia.Forms
                     yield return new JintWinFormsButton(this.ctrlColor1.btSelectColor, "ButtonAltColor1");
                     yield return new JintWinFormsButton(this.ctrlColor2.btSelectColor, "ButtonAltColor2");
                     yield return new JintWinFormsButton(this.cmdAnchorText, "ButtonSpecifyAnchor");
-                    yield return new JintWinFormsButton(this.ctlAnchorText.btFormat, "ButtonFormatSpecifyAnchor");
-                    yield return new JintWinFormsButton(this.ctlLevelText.btFormat, "ButtonFormatLevelText");
+                    yield return new JintWinFormsButton(this.ctlAnchorText.cmdFormat, "ButtonFormatSpecifyAnchor");
+                    yield return new JintWinFormsButton(this.ctlLevelText.cmdFormat, "ButtonFormatLevelText");
                     break;
                 //aca design
                 case 3:
@@ -433,12 +433,12 @@ namespace BRASATEC.ZaldeVia.Forms
             this.ctlFooter = new BRASATEC.ZaldeVia.Controls.FormattedTextEditor();
             this.picFormat = new System.Windows.Forms.PictureBox();
             this.fraAcaRatFormat = new System.Windows.Forms.GroupBox();
-            this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
-            this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
+            this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
             this.cmdAnchorText = new System.Windows.Forms.Button();
             this.fraQuestionFormat = new System.Windows.Forms.GroupBox();
-            this.ctrlColor1 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
-            this.ctrlColor2 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctrlColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctrlColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.ctlQuestWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlRowLabelWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlCellPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
@@ -931,7 +931,7 @@ namespace BRASATEC.ZaldeVia.Forms
         public FormattedTextEditor ctlScaleHeader;
         public FormattedTextEditor ctlFooter;
         public Attributes ctlAttributes;
-        public FormatEditor ctlAnchorText;
+        public TextFormatEditor ctlAnchorText;
         public Button cmdAnchorText;
         public GroupBox fraAcaRatFormat;
         public ColorPicker ctrlColor1;
@@ -959,6 +959,6 @@ namespace BRASATEC.ZaldeVia.Forms
         private TabPage _tabSettings_Tab5;
         public TabControl tabSettings;
         public Label lblNote;
-        private FormatEditor ctlLevelText;
+        private TextFormatEditor ctlLevelText;
     }
 }

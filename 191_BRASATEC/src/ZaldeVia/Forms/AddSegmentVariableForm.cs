@@ -14,7 +14,7 @@ namespace BRASATEC.ZaldeVia.Forms
 {
     public partial class AddSegmentVariableForm : Form
     {
-        private readonly WPF.Core.IDialogService _dialogService;
+        private readonly global::WPF.Core.IDialogService _dialogService;
         private readonly ZalmeRex.Core.ILicenseManager _licenseManager;
 
         [Browsable(false)]
@@ -49,7 +49,7 @@ namespace BRASATEC.ZaldeVia.Forms
             set;
         }
 
-        public AddSegmentVariableForm(WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
+        public AddSegmentVariableForm(global::WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
         {
             this._dialogService = dialogService;
             this._licenseManager = licenseManager;
@@ -448,7 +448,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void AddSegmentVariableForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("filters__segments__and_weights");
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("filters__segments__and_weights");
             hlpevent.Handled = true;
         }
 

@@ -2,6 +2,8 @@ using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Controls;
 using System.Drawing;
 using System.Windows.Forms;
+using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
+using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 namespace BRASATEC.ZaldeVia.Forms
 {
     partial class AdditionalDragAndDropRankingSettings
@@ -25,13 +27,13 @@ namespace BRASATEC.ZaldeVia.Forms
             this.lblUnrankedOpacity = new System.Windows.Forms.Label();
             this.ctlItemBorderWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblItemBorderWidth = new System.Windows.Forms.Label();
-            this.ctlItemBorderColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
-            this.ctlItemBackgroundColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
-            this.ctlRankNumberTextColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlItemBorderColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctlItemBackgroundColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctlRankNumberTextColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.ctlRankNumberBorderWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblRankNumberBorderWidth = new System.Windows.Forms.Label();
-            this.ctlRankNumberBorderColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
-            this.ctlRankNumberBackgroundColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlRankNumberBorderColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctlRankNumberBackgroundColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.cboResponseOptionJustification = new System.Windows.Forms.ComboBox();
             this.lblAlign = new System.Windows.Forms.Label();
             this.ctlResponseOptionPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
@@ -44,20 +46,20 @@ namespace BRASATEC.ZaldeVia.Forms
             this.cmdCancel = new System.Windows.Forms.Button();
             this.chkDisplayRankNumber = new System.Windows.Forms.CheckBox();
             this.chkItemBackgroundBorder = new System.Windows.Forms.CheckBox();
-            this.panelContainer = new BRASATEC.ZaldeVia.Components.MultiPanel();
-            this.multiPanelPage1 = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+            this.panelContainer = new BRASATEC.Desktop.WinForms.Core.MultiPanel();
+            this.multiPanelPage1 = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
             this.lblLeftContainerBorderWidth = new System.Windows.Forms.Label();
             this.ctlContainerWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
-            this.ctlRightContainerBorderColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlRightContainerBorderColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.lblContainerWidth = new System.Windows.Forms.Label();
-            this.ctlLeftContainerBackgroundColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlLeftContainerBackgroundColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.chkRightContainerBackgroundBorder = new System.Windows.Forms.CheckBox();
-            this.ctlLeftContainerBorderColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlLeftContainerBorderColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.ctlRightContainerBorderWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlLeftContainerBorderWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblRightContainerBorderWidth = new System.Windows.Forms.Label();
             this.chkLeftContainerBackgroundBorder = new System.Windows.Forms.CheckBox();
-            this.ctlRightContainerBackgroundColor = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlRightContainerBackgroundColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.panelContainer.SuspendLayout();
             this.multiPanelPage1.SuspendLayout();
             this.SuspendLayout();

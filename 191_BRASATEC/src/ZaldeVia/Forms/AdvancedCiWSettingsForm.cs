@@ -1,4 +1,4 @@
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;

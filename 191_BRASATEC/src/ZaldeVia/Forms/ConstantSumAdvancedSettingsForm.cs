@@ -182,7 +182,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void frmConstantSumAdvancedSettings_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             hlpevent.Handled = true;
         }
 

@@ -98,13 +98,13 @@ namespace BRASATEC.ZaldeVia.Forms
 		private RadioButton optSingleRadioInput;
 		private Button cmdEditSingleInputLabel;
 		private ComboBox cboSingleInputLabelPosition;
-		private FormatEditor ctlSingleAnchorText;
+		private TextFormatEditor ctlSingleAnchorText;
 		private NumericTextBox ctlSingleMin;
 		private NumericTextBox ctlSingleMax;
 		private Label lblSingleInputLabelPositionPost;
 		private GroupBox fraSingleInput;
 		private Button cmdPairwiseAnchorText;
-		private FormatEditor ctlPairwiseAnchorText;
+		private TextFormatEditor ctlPairwiseAnchorText;
 		private GroupBox fraPairwiseInput;
 		private ComboBox cboTaskAlign;
 		private ColorPicker ctrlColor1;
@@ -138,8 +138,8 @@ namespace BRASATEC.ZaldeVia.Forms
 		private Label lblSingleMin;
 		private Label lblSingleInputLabel;
 		private Label lblSingleInputLabelPositionPre;
-		private FormatEditor ctlAttLabels;
-		private FormatEditor ctlLevelText;
+		private TextFormatEditor ctlAttLabels;
+		private TextFormatEditor ctlLevelText;
 		private ActiproSoftware.SyntaxEditor.SyntaxEditor txtSingleInputLabel;
 		private System.Windows.Forms.Label lblAttributeLabels;
 		private System.Windows.Forms.Label lblLevelText;

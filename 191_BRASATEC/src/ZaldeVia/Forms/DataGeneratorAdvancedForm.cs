@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

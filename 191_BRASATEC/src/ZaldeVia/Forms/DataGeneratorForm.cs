@@ -20,8 +20,8 @@ using BRASATEC.ZaldeVia.Classes;
 using LumenWorks.Framework.IO.Csv;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Windows.Application;
-using BRASATEC.Windows.Design.AltSpecRules;
+using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Desktop.Wpf.AltSpecRules;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Extensions;
 using AldeTix.Wcf.Interfaces;
@@ -34,7 +34,7 @@ using WPF.Core;
 using FieldTypeOrSubType = BRASATEC.ZaldeVia.Interfaces.FieldTypeOrSubType;
 using File = Alphaleonis.Win32.Filesystem.File;
 using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
-using HelpProvider = BRASATEC.Windows.Application.HelpProvider;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

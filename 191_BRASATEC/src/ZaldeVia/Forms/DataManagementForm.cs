@@ -1430,14 +1430,14 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void DataManagementForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             hlpevent.Handled = true;
         }
         public string HelpContextId { get; set; }
 
         private void cmdHelp_Click(object sender, EventArgs e)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
         }
 
         private void cmdClose_Click(object sender, EventArgs e)

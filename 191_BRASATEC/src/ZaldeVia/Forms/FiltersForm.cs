@@ -609,7 +609,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void FiltersForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("filters__segments__and_weights");
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("filters__segments__and_weights");
             hlpevent.Handled = true;
         }
 

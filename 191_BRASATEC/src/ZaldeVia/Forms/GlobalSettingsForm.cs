@@ -139,7 +139,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdHelp_Click(System.Object eventSender, System.EventArgs eventArgs)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
         }
 
         private void cmdNavSettings_Click(System.Object eventSender, System.EventArgs eventArgs)
@@ -580,7 +580,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void GlobalSettingsForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
         #endregion

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using Alphaleonis.Win32.Filesystem;
 using GraphemeSplitter;
 using System.Data;
@@ -243,7 +243,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void LanguagesForm_HelpRequested(object sender, System.Windows.Forms.HelpEventArgs hlpevent)
 		{
-			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 			hlpevent.Handled = true;
 		}
 		private void lstSource_SelectedIndexChanged(System.Object eventSender, System.EventArgs eventArgs)

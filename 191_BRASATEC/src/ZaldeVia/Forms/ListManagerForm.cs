@@ -5,7 +5,7 @@ using System.Collections;
 using System.Media;
 using Xml = System.Xml.Linq;
 using System.Linq;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Windows.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
@@ -341,7 +341,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgListManager_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 

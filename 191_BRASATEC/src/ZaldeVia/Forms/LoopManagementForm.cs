@@ -152,7 +152,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // control from also acting on the key.
             if (e.KeyData == Keys.F1)
             {
-                Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+                Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
                 e.Handled = true;
                 e.SuppressKeyPress = true;
             }
@@ -160,7 +160,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void LoopManagementForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             hlpevent.Handled = true;
         }
 

@@ -255,7 +255,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void NUMForm_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 			hlpevent.Handled = true;
 		}
 		#endregion
@@ -404,16 +404,16 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				case m_lQuestionTextTab:
 					yield return new JintWinFormsButton(ctlHeader1.cmdEditText, "ButtonEditHeader1");
-					yield return new JintWinFormsButton(ctlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
+					yield return new JintWinFormsButton(ctlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
 
 					yield return new JintWinFormsButton(ctlHeader2.cmdEditText, "ButtonEditHeader2");
-					yield return new JintWinFormsButton(ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
+					yield return new JintWinFormsButton(ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
 
 					yield return new JintWinFormsButton(ctlQuestion.cmdEditText, "ButtonEditBody");
-					yield return new JintWinFormsButton(ctlQuestion.ctlFormat.btFormat, "ButtonFormatBody");
+					yield return new JintWinFormsButton(ctlQuestion.ctlFormat.cmdFormat, "ButtonFormatBody");
 
 					yield return new JintWinFormsButton(ctlFooter.cmdEditText, "ButtonEditFooter");
-					yield return new JintWinFormsButton(ctlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
+					yield return new JintWinFormsButton(ctlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
 
 					break;
 				case m_lSettingsTab:

@@ -12,12 +12,13 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using AldeTix.Wcf.Interfaces;
 using AlphaFSDirectory = Alphaleonis.Win32.Filesystem.Directory;
 using AlphaFSFile = Alphaleonis.Win32.Filesystem.File;
 using AlphaFSFileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 using AlphaFSPath = Alphaleonis.Win32.Filesystem.Path;
+using Panel = System.Windows.Forms.Panel;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -478,7 +479,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         void dlgPrintStudy_HelpRequested( object sender, HelpEventArgs hlpevent )
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic( HelpContextId );
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic( HelpContextId );
             hlpevent.Handled = true;
         }
 

@@ -142,7 +142,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void RunSurveyOptionsForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             // Marks the request handled so it is not passed on to parent controls.
             hlpevent.Handled = true;
         }

@@ -16,7 +16,7 @@ using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using WPF.Core;
 
 namespace BRASATEC.ZaldeVia.Forms
@@ -749,7 +749,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void SegmentsAndWeightsForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("filters__segments__and_weights");
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("filters__segments__and_weights");
             hlpevent.Handled = true;
         }
 

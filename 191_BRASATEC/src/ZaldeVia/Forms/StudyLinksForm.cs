@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 
 using BRASATEC.ZaldeVia.Modules;
 
@@ -150,7 +150,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void ShowHelp()
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("HID_WEB_ONECLICK");
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("HID_WEB_ONECLICK");
         }
 
         protected override void Dispose(bool disposing)

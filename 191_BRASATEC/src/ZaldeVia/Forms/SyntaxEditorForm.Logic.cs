@@ -12,7 +12,7 @@ using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Interfaces;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -352,7 +352,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void SyntaxEditorForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 

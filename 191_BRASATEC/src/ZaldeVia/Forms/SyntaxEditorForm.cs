@@ -9,9 +9,10 @@ using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.LighthouseStudio.Classes.JintClasses;
 using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using AldeTix.Wcf.Interfaces;
 using File = System.IO.File;
+using SyntaxLanguage = ActiproSoftware.SyntaxEditor.SyntaxLanguage;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

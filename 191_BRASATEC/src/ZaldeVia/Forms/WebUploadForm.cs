@@ -38,13 +38,16 @@ using ZalmeRex.Core;
 using Shared.FormSettings;
 using WPF.Core;
 using DialogResult = System.Windows.Forms.DialogResult;
-using HelpProvider = BRASATEC.Windows.Application.HelpProvider;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 using Uri = System.Uri;
 using WindowStartupLocation = System.Windows.WindowStartupLocation;
 using DirectoryInfo = Alphaleonis.Win32.Filesystem.DirectoryInfo;
 using File = Alphaleonis.Win32.Filesystem.File;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 using HtmlDocument = HtmlAgilityPack.HtmlDocument;
+using RemoteAccount = BRASATEC.ZaldeVia.Classes.RemoteAccount;
+using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
+using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

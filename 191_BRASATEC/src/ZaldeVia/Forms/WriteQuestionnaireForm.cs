@@ -1378,7 +1378,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				return;
 			}
 
-			global::BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			global::BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 		}
 
 		/// <summary>

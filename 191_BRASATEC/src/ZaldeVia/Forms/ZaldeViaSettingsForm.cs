@@ -7,7 +7,7 @@ namespace BRASATEC.ZaldeVia.Forms
     using System.Windows.Forms;
     using AldeTix.Wcf.Classes;
     using AldeTix.Wcf.Interfaces;
-    using WPF.Core;
+    using global::WPF.Core;
 
     public partial class ZaldeViaSettingsForm : Form, IJintControlProviderForm
     {
@@ -107,7 +107,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void ZaldeViaSettingsForm_HelpRequested(System.Object sender, System.Windows.Forms.HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 

@@ -86,7 +86,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgACBC_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(ctlAcbcSettings.HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(ctlAcbcSettings.HelpContextId);
 			// Marked handled so the help request does not also bubble up to the parent form.
 			hlpevent.Handled = true;
 		}

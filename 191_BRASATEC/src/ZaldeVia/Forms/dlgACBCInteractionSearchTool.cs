@@ -21,13 +21,15 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Shared.Utilities;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using WPF.Core;
 using Window = System.Windows.Window;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 using FpSpread = FarPoint.Win.Spread.FpSpread;
 using SheetView = FarPoint.Win.Spread.SheetView;
 using PercentCellType = FarPoint.Win.Spread.CellType.PercentCellType;
+using Panel = System.Windows.Forms.Panel;
+using RespondentRecord = BRASATEC.ZaldeVia.Data.RespondentRecord;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -1991,7 +1993,7 @@ namespace BRASATEC.ZaldeVia.Forms
             HelpEventArgs hlpevent)
         {
             // Marks the help request as handled.
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("Interaction_Search_Tool");
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("Interaction_Search_Tool");
             hlpevent.Handled = true;
         }
 

@@ -248,7 +248,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 {
                     // Process
                     CBCData data = new CBCData {CurrentCulture = System.Globalization.CultureInfo.InvariantCulture};
-                    data.SetFileType(DataFileTypes.CSV);
+                    data.SetFileType(DataFileTypes.SingleCSV);
                     data.SetDataFile(m_strFileName);
                     data.SetResponseType(CSVChoiceFile.GetResponseType(m_strFileName, 
                         System.Globalization.CultureInfo.InvariantCulture));
@@ -815,7 +815,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgInteractionSearchTool_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("Interaction_Search_Tool");
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("Interaction_Search_Tool");
             hlpevent.Handled = true;
         }
     }

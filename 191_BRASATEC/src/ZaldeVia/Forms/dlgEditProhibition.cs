@@ -179,7 +179,7 @@ namespace BRASATEC.ZaldeVia.Forms {
         }
 
         private void dlgEditProhibition_HelpRequested(object sender, HelpEventArgs hlpevent) {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
 
             // A value of "true" will not bring up help file.
             hlpevent.Handled = true;

@@ -9,7 +9,7 @@ using ListManager = BRASATEC.ZaldeVia.Classes.ListManager;
 using MaxDiffManager = BRASATEC.ZaldeVia.Classes.MaxDiffManager;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Path = Alphaleonis.Win32.Filesystem.Path;
-using HelpProvider = BRASATEC.Windows.Application.HelpProvider;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 using JintMethods = BRASATEC.LighthouseStudio.Modules.JintMethods;
 using IPreviewableForm = BRASATEC.LighthouseStudio.Interfaces.IPreviewableForm;
 
@@ -1879,13 +1879,13 @@ namespace BRASATEC.ZaldeVia.Forms
         private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlBestLabel;
         private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlWorstLabel;
         private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlItemsHeaderLabel;
-        private BRASATEC.ZaldeVia.Controls.FormatEditor ctlItemFormat;
+        private BRASATEC.ZaldeVia.Controls.TextFormatEditor ctlItemFormat;
         private System.Windows.Forms.GroupBox fraItemFormat;
         private BRASATEC.ZaldeVia.Controls.QuestionListManager ctlItemsList;
-        private BRASATEC.ZaldeVia.Controls.ColorPicker ctlBestBGColor;
-        private BRASATEC.ZaldeVia.Controls.ColorPicker ctlWorstBgColor;
-        private BRASATEC.ZaldeVia.Controls.ColorPicker ctlAltColor1;
-        private BRASATEC.ZaldeVia.Controls.ColorPicker ctlAltColor2;
+        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlBestBGColor;
+        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlWorstBgColor;
+        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlAltColor1;
+        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlAltColor2;
         private System.Windows.Forms.GroupBox fraQuestColors;
         private BRASATEC.ZaldeVia.Components.NumericTextBox ctlQuestWidth;
         private System.Windows.Forms.ComboBox cboTaskAlign;
@@ -1973,7 +1973,7 @@ namespace BRASATEC.ZaldeVia.Forms
             cmdAdvanced = new System.Windows.Forms.Button();
             cmdRename = new System.Windows.Forms.Button();
             fraItemFormat = new System.Windows.Forms.GroupBox();
-            ctlItemFormat = new BRASATEC.ZaldeVia.Controls.FormatEditor();
+            ctlItemFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
             fraQuestColors = new System.Windows.Forms.GroupBox();
             ctlBestBGColor = new Controls.ColorPicker();
             ctlWorstBgColor = new Controls.ColorPicker();

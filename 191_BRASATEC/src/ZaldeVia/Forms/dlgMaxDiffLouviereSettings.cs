@@ -340,7 +340,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void dlgMaxDiffLouviereSettings_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("MaxDiff_DRAnchor_Settings");
+			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("MaxDiff_DRAnchor_Settings");
 		}
 
 		public IEnumerable<AldeTix.Wcf.Interfaces.IJintControl> GetControls()
@@ -349,7 +349,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			// the scripts that use them.
 			yield return new AldeTix.Wcf.Classes.JintWinFormsForm(this, "FormAnchoredScaling");
 			yield return new AldeTix.Wcf.Classes.JintWinFormsButton(this.txtQuestionText.cmdEditText, "ButtonEditQuestionText");
-			yield return new AldeTix.Wcf.Classes.JintWinFormsButton(this.txtQuestionText.ctlFormat.btFormat, "ButtonFormatQuestionText");
+			yield return new AldeTix.Wcf.Classes.JintWinFormsButton(this.txtQuestionText.ctlFormat.cmdFormat, "ButtonFormatQuestionText");
 			yield return new AldeTix.Wcf.Classes.JintWinFormsDataGridView(this.dgvIndirectText, "DataGridResponseOptions");
 			yield return new AldeTix.Wcf.Classes.JintWinFormsButton(this.btMoveItemUp, "ButtonMoveUp");
 			yield return new AldeTix.Wcf.Classes.JintWinFormsButton(this.btMoveItemDown, "ButtonMoveDown");

@@ -8,7 +8,7 @@ using CheckBox = System.Windows.Forms.CheckBox;
 using Button = System.Windows.Forms.Button;
 using TextBox = System.Windows.Forms.TextBox;
 using Label = System.Windows.Forms.Label;
-using Application = BRASATEC.Windows.Application;
+using Application = BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.ZaldeVia.Components;
 using System.ComponentModel;
 using AldeTix.Wcf.Interfaces;

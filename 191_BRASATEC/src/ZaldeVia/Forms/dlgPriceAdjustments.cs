@@ -141,7 +141,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdHelp_Click(object sender, EventArgs e)
         {
-            Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextID);
+            Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextID);
         }
 
 
@@ -270,7 +270,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgPriceAdjustments_HelpRequested(object sender, System.Windows.Forms.HelpEventArgs hlpevent)
         {
-            Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextID);
+            Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextID);
             hlpevent.Handled = true;
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
@@ -277,7 +277,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdHelp_Click(object sender, EventArgs e)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
         }
 
         private void cmdMoveItemDown_Click(object sender, EventArgs e)
@@ -470,7 +470,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgRandomizeBlocks_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 

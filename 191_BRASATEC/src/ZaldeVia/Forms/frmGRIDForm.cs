@@ -967,13 +967,13 @@ namespace BRASATEC.ZaldeVia.Forms
 		#region "Private Functions"
 		private void frmGRIDForm_HelpRequested(object sender, System.Windows.Forms.HelpEventArgs hlpevent)
 		{
-			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 			hlpevent.Handled = true;
 		}
 
         private void imgMobileAdaptation_Click(object sender, System.EventArgs e)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("HID_WEB_GRID_MOBILE");
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("HID_WEB_GRID_MOBILE");
         }
 
         private void RefreshColRandomization(global::BRASATEC.ZaldeVia.Modules.EListType.Enum enumListType) {
@@ -1427,19 +1427,19 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				case 0:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader1.cmdEditText, "ButtonEditHeader1");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader2.cmdEditText, "ButtonEditHeader2");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlFooter.cmdEditText, "ButtonEditFooter");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
 					break;
 				case 1:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridHeader.cmdEditText, "ButtonEditGridHeader");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridHeader.ctlFormat.btFormat, "ButtonFormatGridHeader");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridHeader.ctlFormat.cmdFormat, "ButtonFormatGridHeader");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridFooter.cmdEditText, "ButtonEditGridFooter");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridFooter.ctlFormat.btFormat, "ButtonFormatGridFooter");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridFooter.ctlFormat.cmdFormat, "ButtonFormatGridFooter");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlCornerLabel.cmdEditText, "ButtonEditCornerLabel");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlCornerLabel.ctlFormat.btFormat, "ButtonFormatCornerLabel");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlCornerLabel.ctlFormat.cmdFormat, "ButtonFormatCornerLabel");
 					break;
 				case 2:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsTextBox(ctlQuestWidth, "TextboxQuestionWidth");
@@ -1456,7 +1456,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				case 3:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkRandomizeRows, "CheckboxRandomize");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkShowRowLabels, "CheckboxShowLabels");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlRowLabelFormat.btFormat, "ButtonFormatLabels");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlRowLabelFormat.cmdFormat, "ButtonFormatLabels");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkUseAltColorForRowBG, "CheckboxAltColorBackground");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsComboBox(cboRowLabelVAlign, "ComboboxVerticalAlignment");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsComboBox(cboRowLabelPos, "ComboboxPositionLabels");
@@ -1473,7 +1473,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				case 4:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkRandomizeCols, "CheckboxRandomize");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkShowColLabels, "CheckboxShowLabels");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlColLabelFormat.btFormat, "ButtonFormatLabels");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlColLabelFormat.cmdFormat, "ButtonFormatLabels");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkUseAltColorForColBG, "CheckboxAltColorBackground");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsComboBox(cboColLabelVAlign, "ComboboxVerticalAlignment");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsComboBox(cboColLabelPos, "ComboboxPositionLabels");
@@ -1555,8 +1555,8 @@ namespace BRASATEC.ZaldeVia.Forms
 		private global::BRASATEC.ZaldeVia.Components.NumericTextBox ctlBodyBorder;
 		private global::BRASATEC.ZaldeVia.Components.NumericTextBox ctlLabelsColWidth;
 		private global::BRASATEC.ZaldeVia.Components.NumericTextBox ctlCellPadding;
-		private global::BRASATEC.ZaldeVia.Controls.ColorPicker ctlAltColor2;
-		private global::BRASATEC.ZaldeVia.Controls.ColorPicker ctlAltColor1;
+		private global::BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlAltColor2;
+		private global::BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlAltColor1;
 		private System.Windows.Forms.Label lblAltColorDir;
 		private System.Windows.Forms.Label lblBodyWidth;
 		private System.Windows.Forms.Label lblQuestWidth;
@@ -1580,7 +1580,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		private System.Windows.Forms.CheckBox chkShowRowLabels;
 		private System.Windows.Forms.CheckBox chkUseAltColorForRowBG;
 		private System.Windows.Forms.ComboBox cboRowLabelVAlign;
-		private global::BRASATEC.ZaldeVia.Controls.FormatEditor ctrlRowLabelFormat;
+		private global::BRASATEC.ZaldeVia.Controls.TextFormatEditor ctrlRowLabelFormat;
 		private System.Windows.Forms.NumericUpDown ctrlRowRepeatFrequency;
 		private System.Windows.Forms.Label[] lblRowPos = new System.Windows.Forms.Label[2];
 		private System.Windows.Forms.Label _lblRowPos_0;
@@ -1607,7 +1607,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		private System.Windows.Forms.CheckBox chkShowColLabels;
 		private System.Windows.Forms.CheckBox chkUseAltColorForColBG;
 		private System.Windows.Forms.ComboBox cboColLabelVAlign;
-		private global::BRASATEC.ZaldeVia.Controls.FormatEditor ctrlColLabelFormat;
+		private global::BRASATEC.ZaldeVia.Controls.TextFormatEditor ctrlColLabelFormat;
 		private System.Windows.Forms.NumericUpDown ctrlColRepeatFrequency;
 		private System.Windows.Forms.Label[] lblColPos = new System.Windows.Forms.Label[2];
 		private System.Windows.Forms.Label _lblColPos_1;
@@ -1663,8 +1663,8 @@ namespace BRASATEC.ZaldeVia.Forms
             this.ctlBodyBorder = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlLabelsColWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlCellPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
-            this.ctlAltColor2 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
-            this.ctlAltColor1 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlAltColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctlAltColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.lblAltColorDir = new System.Windows.Forms.Label();
             this.lblBodyWidth = new System.Windows.Forms.Label();
             this.lblQuestWidth = new System.Windows.Forms.Label();
@@ -1687,7 +1687,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.chkShowRowLabels = new System.Windows.Forms.CheckBox();
             this.chkUseAltColorForRowBG = new System.Windows.Forms.CheckBox();
             this.cboRowLabelVAlign = new System.Windows.Forms.ComboBox();
-            this.ctrlRowLabelFormat = new BRASATEC.ZaldeVia.Controls.FormatEditor();
+            this.ctrlRowLabelFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
             this.ctrlRowRepeatFrequency = new System.Windows.Forms.NumericUpDown();
             this._lblRowPos_0 = new System.Windows.Forms.Label();
             this._lblRowPos_1 = new System.Windows.Forms.Label();
@@ -1712,7 +1712,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.chkShowColLabels = new System.Windows.Forms.CheckBox();
             this.chkUseAltColorForColBG = new System.Windows.Forms.CheckBox();
             this.cboColLabelVAlign = new System.Windows.Forms.ComboBox();
-            this.ctrlColLabelFormat = new BRASATEC.ZaldeVia.Controls.FormatEditor();
+            this.ctrlColLabelFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
             this.ctrlColRepeatFrequency = new System.Windows.Forms.NumericUpDown();
             this._lblColPos_1 = new System.Windows.Forms.Label();
             this._lblColPos_0 = new System.Windows.Forms.Label();

@@ -739,7 +739,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void frmGridVariableEdit_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             // Handled stops the event from going on to the parent's help.
             hlpevent.Handled = true;
         }

@@ -19,77 +19,6 @@ namespace BRASATEC.ZaldeVia.Forms
 	internal partial class frmGridVariableEdit : Form, IJintControlProviderForm
     {
 
-        private bool m_bChangedSelComboList;
-        private bool m_bChangedSelMaxChecks;
-        private bool m_bChangedSelMinChecks;
-        private bool m_bChangedNumMax;
-        private bool m_bChangedNumMin;
-        private bool m_bChangedNumNA;
-        private bool m_bChangedOEMaxChars;
-        private bool m_bChangedOEMinChars;
-        private bool m_bChangedCSTotal = false;
-        private bool m_bChangedMinRankNumItems = false;
-        private bool m_bChangedMaxRankNumItems = false;
-        private bool m_bChangedRankList = false;
-        private IContainer components;
-        private Button cmdEditInputLabel;
-        private Button cmdEditListItem;
-        private Button cmdRankSpecifyResps;
-        private CheckBox chkRankRequire;
-        private RadioButton optRankComboBox;
-        private ScriptTextBox txtConstSumTotal;
-        private Button cmdConstSumAdvanced;
-        private Label lblConstSumTotal;
-        private ComboBox cboVarType;
-        private CheckBox chkRandomizeComboOpts;
-        private Button cmdSpecifyResponseOptions;
-        private TextBox txtNumResponseOptions;
-        private CheckBox chkRadioRequireResponse;
-        private ScriptTextBox txtMaxChecks;
-        private ScriptTextBox txtMinChecks;
-        private RadioButton optCheckRange;
-        private RadioButton optCheckNoRange;
-        private Label lblMaxChecks;
-        private Label lblMinChecks;
-        private RadioButton optComboSelect;
-        private RadioButton optCheckSelect;
-        private RadioButton optRadioSelect;
-        private Button cmdOK;
-        private Button cmdCancel;
-        private NumericTextBox ctlOEWidth;
-        private NumericTextBox ctlOEHeight;
-        private NumericTextBox ctlOEMaxChars;
-        private NumericTextBox ctlOEMinChars;
-        private ScriptTextBox txtMaxValue;
-        private ScriptTextBox txtMinValue;
-        private CheckBox chkRankRandRespOpts;
-        private TextBox txtRankNumRespOpts;
-        private RadioButton optRankNumeric;
-        private CheckBox chkConstSumRequire;
-        private CheckBox chkConstSumNumericAllowDecimal;
-        private CheckBox chkConstSumNumericRequireZero;
-        private CheckBox chkOERequireResponse;
-        private CheckBox chkOEMultiLine;
-        private Label lblOEMinChars;
-        private Label lblOEMaxChars;
-        private Button cmdNumAdvanced;
-        private CheckBox chkAllowDecimals;
-        private CheckBox chkNumericRequireResponse;
-        private Label lblMaxValue;
-        private Label lblMinValue;
-        private ComboBox cboInputLabelPos;
-        private ComboBox cboCellTextVAlign;
-        private ComboBox cboCellTextAlign;
-        private ScriptTextBox txtMaxRankNumItems;
-        private RadioButton optRankSomeItems;
-        private RadioButton optRankAllItems;
-        private SyntaxEditor txtListItem;
-        private PictureBox imgErrorStringTip;
-        private ScriptTextBox txtNAValue;
-        private Label lblNAValue;
-        private ScriptTextBox txtMinRankNumItems;
-        private Label lblMaxRankNumItems;
-        private Label lblMinRankNumItems;
 
         private string m_strComboListName = "";
         private string m_strConstSumErrorOver = "";
@@ -97,7 +26,6 @@ namespace BRASATEC.ZaldeVia.Forms
         private string m_strConstSumInputBoxWidth = "";
         private string m_strNumInputBoxWidth = "";
         private string m_strRankListName = "";
-        private Label[] lblInputLabelPos = new Label[2];
 
         public string ListItemText { get; set; }
         public string ListItemLabel { get; set; }

@@ -40,8 +40,8 @@ internal partial class frmGridVariableEdit : System.Windows.Forms.Form, AldeTix.
 		this.lblErrorString = new System.Windows.Forms.Label();
 		this.lblEnterTwiceHint = new System.Windows.Forms.Label();
 		this.imgErrorStringTip = new System.Windows.Forms.PictureBox();
-		this.multiPanel1 = new BRASATEC.ZaldeVia.Components.MultiPanel();
-		this.panelNumeric = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+		this.multiPanel1 = new BRASATEC.Desktop.WinForms.Core.MultiPanel();
+		this.panelNumeric = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
 		this.fraNumeric = new System.Windows.Forms.GroupBox();
 		this.txtNAValue = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
 		this.lblNAValue = new System.Windows.Forms.Label();
@@ -52,7 +52,7 @@ internal partial class frmGridVariableEdit : System.Windows.Forms.Form, AldeTix.
 		this.chkNumericRequireResponse = new System.Windows.Forms.CheckBox();
 		this.lblMaxValue = new System.Windows.Forms.Label();
 		this.lblMinValue = new System.Windows.Forms.Label();
-		this.panelOpenEnd = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+		this.panelOpenEnd = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
 		this.fraOpenEnd = new System.Windows.Forms.GroupBox();
 		this.chkOERequireResponse = new System.Windows.Forms.CheckBox();
 		this.chkOEMultiLine = new System.Windows.Forms.CheckBox();
@@ -64,7 +64,7 @@ internal partial class frmGridVariableEdit : System.Windows.Forms.Form, AldeTix.
 		this.lblOEMaxChars = new System.Windows.Forms.Label();
 		this.lblOEWidth = new System.Windows.Forms.Label();
 		this.lblOEHeight = new System.Windows.Forms.Label();
-		this.panelSelect = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+		this.panelSelect = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
 		this.fraSelect = new System.Windows.Forms.GroupBox();
 		this.fraSelectFormat = new System.Windows.Forms.GroupBox();
 		this.optComboSelect = new System.Windows.Forms.RadioButton();
@@ -87,7 +87,7 @@ internal partial class frmGridVariableEdit : System.Windows.Forms.Form, AldeTix.
 		this.lblNumResponseOptions = new System.Windows.Forms.Label();
 		this.fraRadioButtonSettings = new System.Windows.Forms.GroupBox();
 		this.chkRadioRequireResponse = new System.Windows.Forms.CheckBox();
-		this.panelRank = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+		this.panelRank = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
 		this.fraRank = new System.Windows.Forms.GroupBox();
 		this.fraNumResps = new System.Windows.Forms.GroupBox();
 		this.txtMinRankNumItems = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
@@ -107,7 +107,7 @@ internal partial class frmGridVariableEdit : System.Windows.Forms.Form, AldeTix.
 		this.optRankNumeric = new System.Windows.Forms.RadioButton();
 		this.optRankComboBox = new System.Windows.Forms.RadioButton();
 		this.chkRankRequire = new System.Windows.Forms.CheckBox();
-		this.panelConstSum = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+		this.panelConstSum = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
 		this.fraConstSum = new System.Windows.Forms.GroupBox();
 		this.txtConstSumTotal = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
 		this.cmdConstSumAdvanced = new System.Windows.Forms.Button();

@@ -13,6 +13,8 @@ using AldeTix.Wcf.Interfaces;
 using ActiproSoftware.SyntaxEditor;
 using h = BRASATEC.LighthouseStudio.Modules.JintMethods;
 using AldeTix.WinForms;
+using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
+using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -98,8 +100,6 @@ namespace BRASATEC.ZaldeVia.Forms
 		private ToolTip ToolTipMain;
 		private SyntaxEditor txtErrorString;
 		private Button cmdEditInputLabel;
-		private Label _lblInputLabelPos_1;
-		private Label _lblInputLabelPos_0;
 		private Button cmdEditListItem;
 		private GroupBox fraListItem;
 		private GroupBox fraNumResps;

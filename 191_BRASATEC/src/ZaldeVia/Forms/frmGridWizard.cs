@@ -241,7 +241,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		
 		private void frmGridWizard_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-            Windows.Application.HelpProvider.ShowHelpTopic( HelpContextId );
+            Desktop.Wpf.Application.HelpProvider.ShowHelpTopic( HelpContextId );
 			hlpevent.Handled = true;
 		}
 		

@@ -237,7 +237,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		}
 		private void frmRandomizeQuestions_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 			hlpevent.Handled = true;
 		}
 		/// <summary>

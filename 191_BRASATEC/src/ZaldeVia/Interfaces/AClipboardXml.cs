@@ -1,5 +1,6 @@
 using System.Xml.Linq;
 using BRASATEC.ZaldeVia.Classes;
+using IClipboardXml = BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.IClipboardXml;
 
 namespace BRASATEC.ZaldeVia.Interfaces
 {

@@ -1,5 +1,6 @@
 using System;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Interfaces
 {

@@ -7,7 +7,7 @@ namespace BRASATEC.ZaldeVia.Interfaces
 	/// <summary>
 	/// An ACBC attribute is a study node that persists itself with the project.
 	/// </summary>
-	public interface IAcbcAttribute : IStudyNode, IPersistProjectData
+	public interface IAcbcAttribute : IStudyNode, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData
 	{
 		AcbcAttributeType AttributeType { get; }
 		string LevelListName { get; }

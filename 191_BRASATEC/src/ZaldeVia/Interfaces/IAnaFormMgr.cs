@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.ZaldeVia.Modules;
 
 namespace BRASATEC.ZaldeVia.Interfaces

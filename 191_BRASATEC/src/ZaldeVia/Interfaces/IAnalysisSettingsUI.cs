@@ -3,6 +3,7 @@ using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
+using AnalysisSettingsSaveAction = BRASATEC.ZaldeVia.Classes.AnalysisSettingsSaveAction;
 
 namespace BRASATEC.ZaldeVia.Interfaces
 {

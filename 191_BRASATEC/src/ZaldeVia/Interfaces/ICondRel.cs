@@ -13,7 +13,7 @@ namespace BRASATEC.ZaldeVia.Interfaces
 	/// A conditional relationship: text or values that depend on combinations of levels from
 	/// several attributes.
 	/// </summary>
-	public interface ICondRel : IPersistProjectData
+	public interface ICondRel : BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData
 	{
 		// Attributes.
 		int AttributeCount { get; }

@@ -9,6 +9,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Linq;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Interfaces
 {
@@ -21,7 +22,7 @@ namespace BRASATEC.ZaldeVia.Interfaces
         System.ICloneable, 
         IClipboardXml,
         IListItemExtender, 
-        IPersistProjectData, 
+        BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData, 
         IStudyNode, 
         ISupportSurveyPreviewMode
     {

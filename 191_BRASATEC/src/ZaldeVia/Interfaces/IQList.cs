@@ -7,13 +7,14 @@ using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Classes;
 using System;
 using System.Collections.Generic;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Interfaces
 {
     /// <summary>
     /// Question list contract; it also listens for message events.
     /// </summary>
-    public interface IQList : BRASATEC.Extensions.Core.ICloneable<IQList>, System.ICloneable, IMessageEventListener, IPersistProjectData, ISupportSurveyPreviewMode, IClipboardXml
+    public interface IQList : BRASATEC.Extensions.Core.ICloneable<IQList>, System.ICloneable, IMessageEventListener, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData, ISupportSurveyPreviewMode, IClipboardXml
     {
         QListType ListType { get; }
         string Name { get; set; }

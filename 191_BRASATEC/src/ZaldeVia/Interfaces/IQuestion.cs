@@ -10,6 +10,7 @@ using BRASATEC.ZaldeVia.Modules;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Interfaces
 {
@@ -22,7 +23,7 @@ namespace BRASATEC.ZaldeVia.Interfaces
         IMessageEventListener,
         IClipboardXml,
         IPrintSurvey,
-        IPersistProjectData,
+        BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData,
         IStudyNode, 
         ISupportSurveyPreviewMode
     {

@@ -18,6 +18,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Models
 {

@@ -1,6 +1,7 @@
 using System.Xml.Linq;
 
 using BRASATEC.ZaldeVia.Interfaces;
+using IClipboardXml = BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.IClipboardXml;
 
 namespace BRASATEC.ZaldeVia.Models
 {

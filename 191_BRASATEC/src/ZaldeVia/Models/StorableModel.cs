@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Models
 {

@@ -23,6 +23,7 @@ namespace BRASATEC.ZaldeVia.Modules
 	using System.Runtime.InteropServices;
 	using System.Windows.Forms;
 	using System.Xml.Linq;
+	using IClipboardXml = BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.IClipboardXml;
 
 	#endregion using ...
 

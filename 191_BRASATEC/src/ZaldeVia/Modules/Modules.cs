@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
-using CalvaVel.Tools.PerlWriter.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
@@ -26,6 +26,7 @@ using BRASATEC.ZaldeVia.WPF.Windows;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using FreeFormatQuestion = BRASATEC.ZaldeVia.Classes.FreeFormatQuestion;
+using ILocalWebServerFactory = BRASATEC.Desktop.LocalServer.Perl.ILocalWebServerFactory;
 
 namespace BRASATEC.ZaldeVia.Modules
 {

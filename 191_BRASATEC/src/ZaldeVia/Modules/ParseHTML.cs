@@ -59,7 +59,7 @@ namespace BRASATEC.ZaldeVia.Modules
             var iBadTag = syntaxEditor.Text.IndexOf(strTag, StringComparison.OrdinalIgnoreCase) + 1;
             if (iBadTag != 0)
             {
-                dialogService.Present(strTag + "> tags should not appear in your HTML", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                dialogService.Present(strTag + "> tags should not appear in your HTML", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 syntaxEditor.SelectedView.Selection.StartOffset = iBadTag - 1;
                 // EndOffset is iBadTag + length, one past the tag text, so the selection also
                 // covers the character after it, normally the closing ">".
@@ -76,7 +76,7 @@ namespace BRASATEC.ZaldeVia.Modules
             var iBadTag = txtHTML.Text.IndexOf(strTag, StringComparison.OrdinalIgnoreCase) + 1;
             if (iBadTag != 0)
             {
-                dialogService.Present(strTag + "> tags should not appear in your HTML", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                dialogService.Present(strTag + "> tags should not appear in your HTML", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 txtHTML.SelectionStart = iBadTag - 1;
                 // Length + 1 also covers the character after the tag, matching the "> tags"
                 // wording of the message.

@@ -1,8 +1,8 @@
 using LighthouseStudio.Core.Classes.Parsing;
 using LighthouseStudio.Core.Classes.Upload;
 using LighthouseStudio.Core.WPF.Views;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Desktop.ApiProvider.AdminModule;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Application.Abstractions;
@@ -97,7 +97,7 @@ internal static class TestManager
                     {
                         dialogService.Present(
                             "There are errors in the project that need to be resolved before previewing the questionnaire.",
-                            "Project Errors", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                            "Project Errors", UserInteractionOption.OK, UserInteractionIcon.Warning);
                     }
 
                     return;
@@ -197,7 +197,7 @@ internal static class TestManager
                         dialogService.Present(
                             $"The following error occurred:\n\n{exception.Message}",
                             "Lighthouse Studio",
-                            UserInteractionOption.Ok,
+                            UserInteractionOption.OK,
                             UserInteractionIcon.Error);
                     }
                     finally
@@ -219,7 +219,7 @@ internal static class TestManager
             dialogService.Present(
                 exception.Message,
                 "Lighthouse Studio",
-                UserInteractionOption.Ok,
+                UserInteractionOption.OK,
                 UserInteractionIcon.Error);
         }
     }
@@ -609,21 +609,21 @@ internal static class TestManager
             if (!Directory.Exists(localTestFolder))
             {
                 dialogService.Present("The test survey does not exist.", "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Error);
+                UserInteractionOption.OK, UserInteractionIcon.Error);
                 return;
             }
 
             if (!Directory.Exists(Path.Combine(localTestFolder, "admin")))
             {
                 dialogService.Present("The test survey does not exist.", "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Error);
+                UserInteractionOption.OK, UserInteractionIcon.Error);
                 return;
             }
 
             if (!File.Exists(Path.Combine(localTestFolder, "admin", lighthouseProject.Name + ".sqlite")))
             {
                 dialogService.Present("The test survey does not exist.", "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Error);
+                UserInteractionOption.OK, UserInteractionIcon.Error);
                 return;
             }
 
@@ -723,7 +723,7 @@ internal static class TestManager
                 dialogService.Present(
                     "The test survey was successfully reset.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Information);
 
                 return;
@@ -762,7 +762,7 @@ internal static class TestManager
             dialogService.Present(
                 "The test survey was successfully reset.",
                 "Lighthouse Studio",
-                UserInteractionOption.Ok,
+                UserInteractionOption.OK,
                 UserInteractionIcon.Information);
             return;
         }
@@ -773,7 +773,7 @@ internal static class TestManager
             dialogService.Present(
                 exception.Message,
                 "Lighthouse Studio",
-                UserInteractionOption.Ok,
+                UserInteractionOption.OK,
                 UserInteractionIcon.Error);
 
             return;
@@ -807,7 +807,7 @@ internal static class TestManager
             {
                 dialogService.Present(
                     "There are errors in the project that need to be resolved before generating data.",
-                    "Project Errors", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    "Project Errors", UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
 
             return;
@@ -994,7 +994,7 @@ internal static class TestManager
             dialogService.Present(
                 "There are errors in the project that need to be resolved before running the questionnaire.",
                 "Project Errors",
-                UserInteractionOption.Ok,
+                UserInteractionOption.OK,
                 UserInteractionIcon.Warning);
         }
 

@@ -83,7 +83,7 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
             }
             catch (Exception ex)
             {
-                dialogService.Present($"There was an error writing the .hbu utilities: {ex.Message}.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                dialogService.Present($"There was an error writing the .hbu utilities: {ex.Message}.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -314,7 +314,7 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
             }
             catch (Exception ex)
             {
-                dialogService.Present($"There was an error writing the .csv utilities: {ex.Message}.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                dialogService.Present($"There was an error writing the .csv utilities: {ex.Message}.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 

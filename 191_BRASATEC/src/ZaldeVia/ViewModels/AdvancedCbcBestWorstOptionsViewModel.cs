@@ -260,7 +260,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
             {
                 // Any failure during preview is shown to the user instead of propagating, so the
                 // dialog stays open.
-                LighthouseApplicationSingleton.Instance.DialogService.Present($"The following preview error occurred:\n\n{ex.Message}", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                LighthouseApplicationSingleton.Instance.DialogService.Present($"The following preview error occurred:\n\n{ex.Message}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
             }
         }
 

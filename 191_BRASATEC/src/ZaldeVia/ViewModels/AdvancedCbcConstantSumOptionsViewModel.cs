@@ -270,7 +270,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
             {
                 // Errors are reported in a message box rather than thrown, so the dialog remains
                 // usable.
-                LighthouseApplicationSingleton.Instance.DialogService.Present($"The following preview error occurred:\n\n{ex.Message}", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                LighthouseApplicationSingleton.Instance.DialogService.Present($"The following preview error occurred:\n\n{ex.Message}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
             }
         }
 

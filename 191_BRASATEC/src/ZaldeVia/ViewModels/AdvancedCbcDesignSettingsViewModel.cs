@@ -216,7 +216,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 else
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present("Partial Profile is included in the CBC Advanced Design Module. Contact Northwind Analytics to purchase the module."
-                        , "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        , "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 }
                 RaisePropertyChanged("ApplyPartialProfile");
             }
@@ -325,7 +325,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 return false;
             }
 

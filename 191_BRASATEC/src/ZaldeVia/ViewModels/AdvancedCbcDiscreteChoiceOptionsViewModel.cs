@@ -3,9 +3,6 @@ using BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
 using BRASATEC.ZaldeVia.Classes;
 using Prism.Commands;
 using Prism.Mvvm;
-using BRASATEC.Desktop.Wpf.Application.Controls;
-using BRASATEC.LighthouseStudio.Core.Windows;
-using BRASATEC.LighthouseStudio.Core.WPF.ViewModels;
 using BRASATEC.LighthouseStudio.Core.WPF.Views;
 using ActiproSoftware.SyntaxEditor;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
@@ -133,7 +130,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
             {
                 // Preview failures, including exceptions from the form, are reported to the user
                 // rather than propagated.
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
             }
 
         }

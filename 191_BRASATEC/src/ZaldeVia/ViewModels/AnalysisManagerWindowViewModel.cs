@@ -8,8 +8,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using Prism.Commands;
 using Prism.Mvvm;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Legacy.Progress;
 using BRASATEC.Desktop.LighthouseStudio.Core.Wpf.Converters;
@@ -1003,12 +1003,10 @@ namespace BRASATEC.ZaldeVia.ViewModels
 			SelectedUtilityRun.IsIndeterminate = true;
 		}
 
-		public Window StartCustomProgress()
+		public ProgressInterfaceResult StartCustomProgress()
 		{
-			SelectedUtilityRun.IsIndeterminate = true;
-			// This returns the window that ComputeClickAsync stored. Before any analysis has run,
-			// it is null.
-			return _analysisMangerWindow;
+			// As StartInterfaceProgress, with cancel disabled and the bar indeterminate.
+			return StartInterfaceProgress(false, false);
 		}
 
 		public void EndCustomProgress()

@@ -8,12 +8,12 @@ namespace BRASATEC.ZaldeVia.ViewModels
     using System.Threading.Tasks;
     using System.Windows;
 
-    using LighthouseStudio.Core.Extensions;
+    using global::LighthouseStudio.Core.Extensions;
 
     using Prism.Commands;
 
-    using CalvaVel.Tools.PerlWriter.Visitors;
-    using CalvaVel.Tools.Visitors;
+    using BRASATEC.Shared.CalvaVel.PerlWriter;
+    using BRASATEC.Shared.CalvaVel.Abstractions;
 
     using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
     using BRASATEC.Analysis.Utilities.UtilityConversion.Abstractions;
@@ -27,9 +27,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
     using BRASATEC.ZaldeVia.Interfaces;
     using BRASATEC.ZaldeVia.Modules;
     using BRASATEC.ZaldeVia.WPF.Windows;
-    using BRASATEC.Windows.Simulation.Conjoint;
     using Infragistics.Controls.Grids;
-    using Infragistics.Controls.Grids.Primitives;
     using Infragistics.Documents.Excel;
 
     /// <summary>

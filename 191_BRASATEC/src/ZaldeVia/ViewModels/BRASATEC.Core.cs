@@ -15,14 +15,7 @@ using System.Windows.Threading;
 using Infragistics.Documents.Excel;
 using ZalmeRex.Core;
 using Shared.FormSettings;
-using Shared.Utils;
-using Simulation.Conjoint.Interfaces;
-using Simulation.Conjoint.Settings;
-using Simulator.SimulationOutputFunctions;
-using Simulator.Utilities;
 using BRASATEC.Application;
-using BRASATEC.Overlay;
-using BRASATEC.Secured.Licensing.LicenserClient;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Converters;
 using BRASATEC.ZaldeVia.Data;
@@ -31,10 +24,12 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.WPF.Windows;
-using AldeTix.Secured.Global.License;
-using BRASATECReports;
-using ZaldeVia.Interfaces;
 using WPF.Core;
+using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Desktop.Legacy.Progress;
+using BRASATEC.Shared.UniqueLabelManager;
+using ValletecMemoryViewModel = Shared.FormSettings.SawtoothMemoryViewModel;
+using BRASATEC.Shared.Progress.Abstractions;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {
@@ -983,6 +978,11 @@ namespace BRASATEC.ZaldeVia.ViewModels
         }
 
         public void SendProgress(int iProgress)
+        {
+            return;
+        }
+
+        public void Report(ProgressUpdate value)
         {
             return;
         }

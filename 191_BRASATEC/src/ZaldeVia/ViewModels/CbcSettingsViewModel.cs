@@ -17,13 +17,14 @@ using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.LighthouseStudio.Interfaces.CbcTabInterface;
 using System.Windows.Forms;
 using LighthouseStudio.Core.Extensions;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using LighthouseStudio.Core.ViewModels.AltSpec;
+using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {
@@ -200,7 +201,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
             {
                 _dialogService.Present("The following preview error occurred:\n\n" + ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Fatal);
             }
         }
@@ -289,7 +290,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 _dialogService.Present(
                     "Preview requires Random or Fixed Choice Tasks.  Please add Random and/or Fixed Choice Tasks to the design and try Preview again.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Info);
                 return;
             }
@@ -327,7 +328,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 _dialogService.Present(
                     exc.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Info);
 
                 return false;

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Threading;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.ZaldeVia.Data;
@@ -185,7 +185,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                             _dialogService.Present(
                                 "No compatible ACBC HB or Monotone Regression analysis runs found.\n\n" +
                                 "Calibration questions in the study and utilities are required.\n\nReverting to previously selected analysis type.",
-                                "Lighthouse Studio", UserInteractionOption.Ok);
+                                "Lighthouse Studio", UserInteractionOption.OK);
                         }
                         else
                         {

@@ -1,6 +1,6 @@
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,6 +10,7 @@ using BRASATEC.LighthouseStudio.Core.ViewModels.SurveySettings;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
+using SyntaxLanguage = ActiproSoftware.SyntaxEditor.SyntaxLanguage;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {
@@ -124,7 +125,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "The following preview error occurred: " + ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Undefined);
             }
         }

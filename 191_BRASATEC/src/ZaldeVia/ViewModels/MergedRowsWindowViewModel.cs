@@ -201,7 +201,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 if (!Verify(obj))
                 {
                     DialogService.Present(ErrorText, "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.Info);
+                        UserInteractionOption.OK, UserInteractionIcon.Info);
                     return;
                 }
             }

@@ -1,5 +1,4 @@
 using Infragistics.Controls.Grids;
-using Infragistics.Controls.Grids.Primitives;
 using Infragistics.Documents.Excel;
 using ZalmeRex.Core;
 using BRASATEC.Analysis;
@@ -12,8 +11,8 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.WPF.Windows;
-using BRASATEC.Windows.Application;
-using BRASATEC.Windows.Simulation.Conjoint;
+using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;

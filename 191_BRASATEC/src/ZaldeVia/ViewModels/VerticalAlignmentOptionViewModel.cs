@@ -1,16 +1,13 @@
 namespace BRASATEC.ZaldeVia.ViewModels
 {
     using BRASATEC.Analysis;
-    using BRASATEC.ComputeEngines.MaxDiff.Simulator;
-    using BRASATEC.CoreLibrary;
     using BRASATEC.LighthouseStudio.Models;
     using BRASATEC.ZaldeVia.Classes;
-    using BRASATEC.ZaldeVia.Modules.EAlign;
+    using static BRASATEC.ZaldeVia.Modules.EAlign;
     using BRASATEC.ZaldeVia.WPF.Helpers;
-    using BRASATEC.Windows.Application;
+    using BRASATEC.Desktop.Wpf.Application;
     using System;
     using Infragistics.Documents.Excel;
-    using BRASATEC.CoreLibrary.Analysis.HierarchicalBayes;
 
     public class VerticalAlignmentOptionViewModel : ViewModelBase
     {

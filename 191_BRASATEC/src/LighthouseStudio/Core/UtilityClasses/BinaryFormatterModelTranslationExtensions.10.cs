@@ -4,7 +4,7 @@ using BRASATEC.LighthouseStudio.BinaryFormatter;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
 using BRASATEC.Analysis.Cbc.Constraints;
-using BRASATEC.Desktop.Data.Cbc.ConstraintInfo;
+using BRASATEC.Desktop.Data.Cbc.Constraints;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;

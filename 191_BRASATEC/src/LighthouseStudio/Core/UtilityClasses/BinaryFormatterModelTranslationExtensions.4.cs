@@ -8,6 +8,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using System.Linq;
 using static BRASATEC.LighthouseStudio.BinaryFormatter.ERespondentNumberingBinaryFormatter;
+using Enum = BRASATEC.LighthouseStudio.BinaryFormatter.ERespondentNumberingBinaryFormatter.Enum;
 
 namespace LighthouseStudio.Core.UtilityClasses
 {

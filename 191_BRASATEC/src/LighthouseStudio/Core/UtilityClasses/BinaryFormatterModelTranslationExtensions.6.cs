@@ -201,7 +201,7 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static BRASATEC.ZaldeVia.Classes.AcaExerciseAna ToCAcaExerciseAna( this AcaAnalysisSettingsBinaryFormatter bfSettings,
             BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService,
-            BRASATEC.Desktop.Licensing.Abstractions.ILicenseManager licenseManager,
+            BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager licenseManager,
             BRASATEC.ZaldeVia.Interfaces.IEventManager eventManager,
             BRASATEC.ZaldeVia.Data.DataManager dataManager )
         {

@@ -10,6 +10,7 @@ using BRASATEC.Shared.SpecializedDictionaries;
 using BinaryFormatter = BRASATEC.LighthouseStudio.BinaryFormatter;
 using ZaldeVia = BRASATEC.ZaldeVia;
 using Data = BRASATEC.Data;
+using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 
 namespace LighthouseStudio.Core.UtilityClasses
 {

@@ -287,7 +287,7 @@ namespace LighthouseStudio.Core.ViewModels
             if (!CanCloseWindow())
             {
                 ((IUserInteraction)BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService)
-                    .Present(ErrorText, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                    .Present(ErrorText, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                 // Cancelling keeps the window open, but the save loop below still runs. Runs are
                 // therefore saved even when closing is refused.
                 args.Cancel = true;

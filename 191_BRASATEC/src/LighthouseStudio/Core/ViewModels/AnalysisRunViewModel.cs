@@ -17,7 +17,6 @@ using BRASATEC.Desktop.Licensing;
 using BRASATEC.Desktop.LighthouseStudio.Core.Wpf.Converters;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.Cluster.Visualizer;
-using BRASATEC.Desktop.Wpf.Simulator.App;
 using BRASATEC.Desktop.Wpf.Utilities.MaxDiff;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.Extensions.Core;

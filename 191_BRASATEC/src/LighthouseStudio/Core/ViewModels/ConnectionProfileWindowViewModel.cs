@@ -91,7 +91,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"The remote structure could not be previewed: {ex.Message}",
                     "Remote Folder Structure",
-                    Desktop.Application.Abstractions.UserInteractionOption.Ok);
+                    Desktop.Application.Abstractions.UserInteractionOption.OK);
             }
 
             finally
@@ -127,7 +127,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                     ? result.Message
                     : "The connection profile was exported.\n\nPasswords are not included, so whoever imports it will need to enter the FTP and database passwords.",
                 "Export Connection Profile",
-                Desktop.Application.Abstractions.UserInteractionOption.Ok);
+                Desktop.Application.Abstractions.UserInteractionOption.OK);
         }
 
         private static string SanitizeFileName(string name)

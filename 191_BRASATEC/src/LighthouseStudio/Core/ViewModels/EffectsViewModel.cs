@@ -10,7 +10,7 @@ namespace LighthouseStudio.Core.ViewModels
 
     using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 
-    using static BRASATEC.ZaldeVia.Classes; // tuple type.
+    using BRASATEC.ZaldeVia.Classes; // tuple type.
 
     /// <summary>
     /// Grid view model for choosing main effects (diagonal) and two-way interactions (below the

@@ -14,11 +14,13 @@ using System.Windows.Threading;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.Desktop.Wpf.Extensions;
 using BRASATEC.Desktop.Wpf.Progress;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
+using Directory = Alphaleonis.Win32.Filesystem.Directory;
+using File = Alphaleonis.Win32.Filesystem.File;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels;
 

@@ -201,7 +201,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Error", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Error", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 

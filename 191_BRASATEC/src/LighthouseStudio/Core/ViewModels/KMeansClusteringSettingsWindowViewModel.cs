@@ -5,7 +5,6 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
-using BRASATEC.LighthouseStudio.Core.ViewModels_Results;
 using BRASATEC.ZaldeVia.Classes;
 using System;
 using System.Collections.Generic;

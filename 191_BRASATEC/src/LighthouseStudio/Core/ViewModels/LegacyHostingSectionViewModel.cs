@@ -811,7 +811,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                         LighthouseApplicationSingleton.Instance.DialogService.Present(
                             result.Message,
                             "Lighthouse Studio",
-                            UserInteractionOption.Ok,
+                            UserInteractionOption.OK,
                             UserInteractionIcon.Alert);
                     }
 
@@ -847,7 +847,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         $"Unable to get the list of projects from the hosting server: {exception.Message}",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Alert);
                 }
 
@@ -1036,7 +1036,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"Unable to open the hosting website: {exception.Message}",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Exclamation);
             }
         }
@@ -1248,7 +1248,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                         ? "Unable to load projects from the hosting server."
                         : "Please select a project to be used by the survey.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Alert);
 
                 return false;
@@ -1268,7 +1268,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please enter both your Example Survey Company Hosting Account email and password.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Alert);
 
                 return false;

@@ -240,7 +240,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "An error occurred during import: " + exception.Message,
                     "Import Data",
-                    UserInteractionOption.Ok);
+                    UserInteractionOption.OK);
             }
             finally
             {
@@ -380,7 +380,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "An error occurred during import: " + exception.Message,
                     "Import Data",
-                    UserInteractionOption.Ok);
+                    UserInteractionOption.OK);
             }
             finally
             {
@@ -445,7 +445,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "An error occurred during export: " + exception.Message,
                         "Export Data",
-                        Desktop.Application.Abstractions.UserInteractionOption.Ok);
+                        Desktop.Application.Abstractions.UserInteractionOption.OK);
                 }
                 finally
                 {
@@ -531,7 +531,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "An error occurred during generation: " + exception.Message,
                         "Generate Data",
-                        Desktop.Application.Abstractions.UserInteractionOption.Ok);
+                        Desktop.Application.Abstractions.UserInteractionOption.OK);
                 }
                 finally
                 {

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
-using DataCategory = global::LighthouseStudio.Core.Abstractions.DataCategory;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels;
 

@@ -1,6 +1,5 @@
 namespace BRASATEC.LighthouseStudio.Core.ViewModels {
     using Prism.Mvvm;
-    using BRASATEC.Files.Core;
     using BRASATEC.Files.SpellChecker.DictionaryArchive;
 
     /// <summary>

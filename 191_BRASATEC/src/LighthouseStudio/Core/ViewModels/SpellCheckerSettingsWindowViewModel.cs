@@ -12,6 +12,8 @@ using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Files.SpellChecker.DictionaryArchive;
 using BRASATEC.Shared.SpellChecker.Hunspell;
 using BRASATEC.ZaldeVia.Extensions;
+using File = Alphaleonis.Win32.Filesystem.File;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels
 {

@@ -13,7 +13,6 @@ using BRASATEC.Files.SpellChecker.DictionaryArchive;
 using BRASATEC.Shared.SpellChecker.Abstractions;
 using BRASATEC.Shared.SpellChecker.Hunspell;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Enums;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 
@@ -208,7 +207,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "The Spell Checker settings have changed. The Spell Checker and identified issues will be reset.",
                     "Spell Checker",
-                    Desktop.Application.Abstractions.UserInteractionOption.Ok, 
+                    Desktop.Application.Abstractions.UserInteractionOption.OK, 
                     Desktop.Application.Abstractions.UserInteractionIcon.None);
 
                 // Rebuilds the checker from the reloaded settings and restarts the scan from the
@@ -258,7 +257,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                         LighthouseApplicationSingleton.Instance.DialogService.Present(
                             "The Spell Checker settings have changed. The Spell Checker and identified issues will be reset.",
                             "Spell Checker",
-                            Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                            Desktop.Application.Abstractions.UserInteractionOption.OK,
                             Desktop.Application.Abstractions.UserInteractionIcon.None);
                     }
                     
@@ -358,7 +357,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "The spell check is complete.",
                         "Spell Checker",
-                        Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                        Desktop.Application.Abstractions.UserInteractionOption.OK,
                         Desktop.Application.Abstractions.UserInteractionIcon.None);
 
                     // Keeps the index in range after the loop overshot it; for three nodes, the

@@ -1,7 +1,6 @@
 using BRASATEC.Analysis.Mathematics;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
-using BRASATEC.Desktop.Data.Lighthouse.Application.Core.ViewModels;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Extensions.Core;
@@ -220,7 +219,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 				{
 					if (!(analysisModel.DependentToIndependentVariables?.Any() ?? false))
 					{
-						LighthouseApplicationSingleton.Instance.DialogService.Present("The selected analysis run does not have any models. No model will be added.", "Select a Key Driver Analysis run", UserInteractionOption.Ok, UserInteractionIcon.None);
+						LighthouseApplicationSingleton.Instance.DialogService.Present("The selected analysis run does not have any models. No model will be added.", "Select a Key Driver Analysis run", UserInteractionOption.OK, UserInteractionIcon.None);
 					}
 					else
 					{
@@ -241,7 +240,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 						}
 
 						if (duplicatedKeys.Any())
-							LighthouseApplicationSingleton.Instance.DialogService.Present($"The following dependent varible models were skipped because the dependent variable is already defined:\n{String.Join("\n", duplicatedKeys.ToArray())}", "Select a Key Driver Analysis run", UserInteractionOption.Ok, UserInteractionIcon.None);
+							LighthouseApplicationSingleton.Instance.DialogService.Present($"The following dependent varible models were skipped because the dependent variable is already defined:\n{String.Join("\n", duplicatedKeys.ToArray())}", "Select a Key Driver Analysis run", UserInteractionOption.OK, UserInteractionIcon.None);
 
 						this.VariableModels = DictionaryToDataTable(oldModel);
 
@@ -250,7 +249,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 				}
 				else
 				{
-					LighthouseApplicationSingleton.Instance.DialogService.Present("The selected analysis run is not a Key Driver Analysis run", "Select a Key Driver Analysis run", UserInteractionOption.Ok, UserInteractionIcon.None);
+					LighthouseApplicationSingleton.Instance.DialogService.Present("The selected analysis run is not a Key Driver Analysis run", "Select a Key Driver Analysis run", UserInteractionOption.OK, UserInteractionIcon.None);
 				}
 			}
 		}
@@ -276,7 +275,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 				}
 
 				if (duplicatedKeys.Any())
-					LighthouseApplicationSingleton.Instance.DialogService.Present($"The following dependent varible models were skipped because the dependent variable is already defined:\n{String.Join("\n", duplicatedKeys.ToArray())}", "Select a Key Driver Analysis run", UserInteractionOption.Ok, UserInteractionIcon.None);
+					LighthouseApplicationSingleton.Instance.DialogService.Present($"The following dependent varible models were skipped because the dependent variable is already defined:\n{String.Join("\n", duplicatedKeys.ToArray())}", "Select a Key Driver Analysis run", UserInteractionOption.OK, UserInteractionIcon.None);
 
 				this.VariableModels = DictionaryToDataTable(oldModel);
 
@@ -321,7 +320,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 			}
 			catch (Exception exc)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present($"There was a problem adding models from the clipboard: {exc.Message}", "Add from clipboard", UserInteractionOption.Ok, UserInteractionIcon.None);
+				LighthouseApplicationSingleton.Instance.DialogService.Present($"There was a problem adding models from the clipboard: {exc.Message}", "Add from clipboard", UserInteractionOption.OK, UserInteractionIcon.None);
 			}
 		}
 
@@ -443,7 +442,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 			}
 			catch (Exception exc)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present(exc.Message, "Error", UserInteractionOption.Ok, UserInteractionIcon.Error);
+				LighthouseApplicationSingleton.Instance.DialogService.Present(exc.Message, "Error", UserInteractionOption.OK, UserInteractionIcon.Error);
 			}
 		}
 		#endregion

@@ -7,7 +7,6 @@ namespace LighthouseStudio.Core.ViewModels
 
     using BRASATEC.Desktop.Application.Abstractions;
     using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
-    using BRASATEC.Desktop.Wpf.Extensions;
 
     using System;
     using System.IO;
@@ -94,7 +93,7 @@ namespace LighthouseStudio.Core.ViewModels
                         LighthouseApplicationSingleton.Instance.DialogService.Present(
                             $"The following error occurred while saving the report to a file:\n\n{e.Message}",
                             "Lighthouse Studio",
-                            UserInteractionOption.Ok,
+                            UserInteractionOption.OK,
                             UserInteractionIcon.Error);
                     }
                 });

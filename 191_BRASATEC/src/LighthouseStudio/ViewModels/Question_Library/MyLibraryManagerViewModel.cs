@@ -7,7 +7,6 @@ using Microsoft.Win32;
 using Alphaleonis.Win32.Filesystem;
 using Prism.Commands;
 using BRASATEC.Extensions;
-using BRASATEC.LighthouseStudio.CatalogPackage;
 using BRASATEC.LighthouseStudio.Classes;
 using BRASATEC.LighthouseStudio.Classes.Library;
 using BRASATEC.Desktop.Application.Abstractions;
@@ -18,6 +17,10 @@ using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.WPF.Windows;
 using BRASATECFile = BRASATEC.Extensions.File.Core;
+using Directory = Alphaleonis.Win32.Filesystem.Directory;
+using DirectoryInfo = Alphaleonis.Win32.Filesystem.DirectoryInfo;
+using File = Alphaleonis.Win32.Filesystem.File;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace BRASATEC.LighthouseStudio.ViewModels.Question_Library
 {

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using BRASATEC.Windows.Application;
+using BRASATEC.Desktop.Wpf.Application;
 
 namespace BRASATEC.LighthouseStudio.WPF.UserControls
 {

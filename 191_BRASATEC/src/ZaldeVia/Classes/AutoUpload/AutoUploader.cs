@@ -327,7 +327,7 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload
                 {
                     var message = $"There are no files to delete in {this._remoteProjectDirectoryPath}.";
                     Trace.WriteLine(message, TraceCategories.InfoCategory);
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     // OperationCanceledException passes through the catch filters, so the user
                     // sees only the dialog and no error.
                     throw new OperationCanceledException();
@@ -371,7 +371,7 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload
                         // Survey needs to be updated...
                         var message = "Because this survey was uploaded from a version of Lighthouse Studio that precedes version 9, it must be updated to the current version before it can be deleted properly.  Please update the project by clicking \"Upload,\" and then try deleting it again.";
                         Trace.WriteLine(message, TraceCategories.InfoCategory);
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         throw new OperationCanceledException();
                     }
                 }

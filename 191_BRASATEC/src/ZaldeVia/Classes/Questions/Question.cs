@@ -5,8 +5,8 @@ using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
@@ -16,8 +16,11 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.LocalServer.ApiProvider.Perltools;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
+using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 using Action_Profile = System.Action<BRASATEC.ZaldeVia.StudyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion>;
+using IClipboardXml = BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.IClipboardXml;
 
 namespace BRASATEC.ZaldeVia.Classes.Questions
 {
@@ -30,9 +33,9 @@ namespace BRASATEC.ZaldeVia.Classes.Questions
     public class Question : DataClipboardModel<Question>, IListQuestion, IPrintStudy, IQuestion, IClipboardXml, IPersistProjectData, IStudyNode, IDataOwner
     {
         #region Properties
-        public virtual BRASATEC.ZaldeVia.Modules.DataCategory Category
+        public virtual LighthouseStudio.Core.Abstractions.DataCategory Category
         {
-            get { return BRASATEC.ZaldeVia.Modules.DataCategory.System; }
+            get { return LighthouseStudio.Core.Abstractions.DataCategory.System; }
         }
 
         public virtual List<ExportSymbol.SValueLabel> GetValueLabels(string strExportName)

@@ -4,6 +4,7 @@ using Prism.Events;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.LighthouseStudio.Models;
 using BRASATEC.ZaldeVia.Classes;
+using SyntaxLanguage = ActiproSoftware.SyntaxEditor.SyntaxLanguage;
 
 namespace BRASATEC.ZaldeVia.FindAndReplace.ViewModels
 {

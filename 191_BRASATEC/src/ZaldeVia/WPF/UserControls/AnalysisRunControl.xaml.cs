@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using BRASATECAnalysis;
-using BRASATECAnalysis.RunConfigs;
 
 namespace BRASATEC.ZaldeVia.WPF.UserControls
 {

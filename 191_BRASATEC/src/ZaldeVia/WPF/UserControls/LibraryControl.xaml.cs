@@ -11,6 +11,7 @@ using Microsoft.Web.WebView2.Wpf;
 using BRASATEC.LighthouseStudio.Classes.Library;
 using BRASATEC.LighthouseStudio.ViewModels;
 using BRASATEC.LighthouseStudio.ViewModels.Question_Library;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace BRASATEC.ZaldeVia.WPF.UserControls
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using LighthouseStudio.Core.WPF.Helpers;
-using BRASATEC.ZaldeVia.ViewModels.Cbc;
 
 namespace BRASATEC.ZaldeVia.WPF.UserControls {
 /// <summary>

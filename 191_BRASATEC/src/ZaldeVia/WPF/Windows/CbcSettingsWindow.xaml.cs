@@ -5,7 +5,6 @@ using Prism.Commands;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.ViewModels;
-using BRASATEC.ZaldeVia.ViewModels.Cbc;
 
 namespace BRASATEC.ZaldeVia.WPF.Windows 
 { internal partial class CbcSettingsWindow : Window
@@ -19,7 +18,7 @@ namespace BRASATEC.ZaldeVia.WPF.Windows
             InitializeComponent();
 
             // Registration runs after InitializeComponent, once per window constructed.
-            BRASATEC.Windows.Design.AltSpecRules.RegisterMVVMHandlers.Register();
+            BRASATEC.Desktop.Wpf.AltSpecRules.RegisterMVVMHandlers.Register();
         }
 
         /// <summary>

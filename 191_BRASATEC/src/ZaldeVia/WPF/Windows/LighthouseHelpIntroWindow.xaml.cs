@@ -7,7 +7,7 @@ namespace BRASATEC.ZaldeVia.WPF.Windows
     /// <summary>
     /// Interaction logic for LighthouseHelpIntroWindow.xaml
     /// </summary>
-    public partial class LighthouseHelpIntroWindow : BRASATEC.Windows.Application.ModalWindowBase
+    public partial class LighthouseHelpIntroWindow : BRASATEC.Desktop.Wpf.Application.ModalWindowBase
     {
         #region constructors
 

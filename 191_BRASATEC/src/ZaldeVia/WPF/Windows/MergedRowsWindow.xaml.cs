@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using LighthouseStudio.Core.WPF.Helpers;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.ViewModels.Cbc;
 
 namespace BRASATEC.ZaldeVia.WPF.Windows {
 /// <summary>

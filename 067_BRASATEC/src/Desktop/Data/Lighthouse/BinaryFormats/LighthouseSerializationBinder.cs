@@ -8,7 +8,6 @@ namespace BRASATEC.Desktop.Data.Lighthouse.BinaryFormats {
 		/// <summary>
 		/// Maps legacy stored type names to their current replacement type names.
 		/// </summary>
-		private readonly Dictionary<string, string> _mappedTypes;
 
 		#endregion
 	}

@@ -3,7 +3,7 @@ using BRASATEC.Desktop.Data.Lighthouse.AI;
 
 namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 {
-	public class LighthouseAITools
+	public partial class LighthouseAITools
 	{
 		// Returns every Lighthouse tool with a manual schema: each definition pairs a
 		// snake_case tool name and a description with a JSON Schema of its input

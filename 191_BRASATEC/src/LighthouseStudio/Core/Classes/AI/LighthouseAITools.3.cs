@@ -12,8 +12,6 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 {
     public partial class LighthouseAITools
     {
-        private readonly ILighthouseProject _project;
-
         /// <summary>
         /// Dispatches one assistant tool call by name and always returns text meant to be shown
         /// back to the assistant.

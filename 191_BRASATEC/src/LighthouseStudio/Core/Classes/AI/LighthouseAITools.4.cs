@@ -21,14 +21,6 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 {
     public partial class LighthouseAITools
     {
-        private readonly ILighthouseProject _project;
-
-        // Null in product use; the tools then fall back to the real client and packager.
-        private readonly IHostedSurveysApiClient _hostedSurveysClient;
-        private readonly IHostedSurveyPackager _hostedSurveyPackager;
-
-        private const int MaxReportedVerificationErrors = 10;
-
         /// <summary>
         /// Adds a grid question plus its row and column lists in one import. Every validation
         /// failure returns a message string before anything is imported, so a rejected call leaves

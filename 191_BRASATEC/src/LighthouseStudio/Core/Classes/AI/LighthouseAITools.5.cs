@@ -20,8 +20,6 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
     /// </summary>
     public partial class LighthouseAITools
     {
-        private readonly ILighthouseProject _project;
-
         private static IFreeFormatVariable CreateFreeFormatVariable(JToken token, out string error)
         {
             error = null;

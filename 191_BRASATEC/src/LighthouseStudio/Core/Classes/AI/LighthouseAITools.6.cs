@@ -15,8 +15,6 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 {
     public partial class LighthouseAITools
     {
-        readonly ILighthouseProject _project;
-
         string ExecuteAddList(JObject args)
         {
             string name = args.Value<string>("name");

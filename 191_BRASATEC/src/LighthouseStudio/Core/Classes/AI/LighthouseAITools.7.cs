@@ -25,7 +25,6 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
     /// </summary>
     public partial class LighthouseAITools
     {
-        private readonly ILighthouseProject _project;
         #region Tool: add/delete a skip (AddSkip)
 
         /// <summary>

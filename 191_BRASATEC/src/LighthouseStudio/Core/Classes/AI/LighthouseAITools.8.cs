@@ -11,15 +11,11 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.Conjoint;
-using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.MaxDiff;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Import.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Import.Abstractions.Schema_v1;
-using BRASATEC.Desktop.Data.Lighthouse.IO;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
-using BRASATEC.Shared.MaxDiff.Importer;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
@@ -29,10 +25,6 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 {
     public partial class LighthouseAITools
     {
-        private const int MaxReportedVerificationErrors = 10;
-
-        private readonly ILighthouseProject _project;
-
         private string ExecuteAddSurveyAccessField(JObject args)
         {
             SurveyAccessManager accessManager = _project.SurveyAccessManager;

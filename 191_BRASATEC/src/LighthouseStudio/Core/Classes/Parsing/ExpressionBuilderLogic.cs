@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using BRASATEC.Shared.CalvaVel.Abstractions;
-using BRASATEC.Shared.CalvaVel.Commands.Classes;
 using BRASATEC.Shared.CalvaVel.Core;
 using BRASATEC.Shared.CalvaVel.Evaluator;
 using BRASATEC.ZaldeVia.Data;

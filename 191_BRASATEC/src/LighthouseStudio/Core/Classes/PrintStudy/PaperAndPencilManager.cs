@@ -8,8 +8,8 @@ using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using LighthouseStudio.Core.Classes.Parsing;
 using LighthouseStudio.Core.WPF.Views;
 using Microsoft.Win32;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
@@ -179,7 +179,7 @@ Would you like to open the file now?";
                     // A non-empty string returned by ShellExecute means the file could not be
                     // opened, and its text is shown to the user.
                     if (outputStr.Length > 0)
-                        _dialogService.Present(string.Format(GlobalStrings.STR_SHELL_EXEC_FAILED, saveFileDialog.FileName, outputStr), AppTitle, UserInteractionOption.Ok, UserInteractionIcon.Error);
+                        _dialogService.Present(string.Format(GlobalStrings.STR_SHELL_EXEC_FAILED, saveFileDialog.FileName, outputStr), AppTitle, UserInteractionOption.OK, UserInteractionIcon.Error);
                 }
             }
             catch (Exception ex)
@@ -191,7 +191,7 @@ Would you like to open the file now?";
 
                 _dialogService.Present($@"The following error occurred while creating the accumulated data template file:
 
-{ex.Message}", AppTitle, UserInteractionOption.Ok, UserInteractionIcon.Error);
+{ex.Message}", AppTitle, UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -331,7 +331,7 @@ Would you like to continue and overwrite the existing files?";
 
                 Mouse.OverrideCursor = null;
 
-                _dialogService.Present($@"Successfully created the Paper-and-Pencil files for exercise '{exerciseName}'.", AppTitle, UserInteractionOption.Ok, UserInteractionIcon.Information);
+                _dialogService.Present($@"Successfully created the Paper-and-Pencil files for exercise '{exerciseName}'.", AppTitle, UserInteractionOption.OK, UserInteractionIcon.Information);
 
                 // The temporary folder is deleted only after a successful run. A failure earlier
                 // leaves it in place for the next run, which overwrites its files.
@@ -345,7 +345,7 @@ Would you like to continue and overwrite the existing files?";
                 Mouse.OverrideCursor = null;
                 _dialogService.Present($@"The following error occurred while creating the Paper-and-Pencil files for exercise '{exerciseName}':
 
-{ex.Message}", AppTitle, UserInteractionOption.Ok, UserInteractionIcon.Error);
+{ex.Message}", AppTitle, UserInteractionOption.OK, UserInteractionIcon.Error);
                 return false;
             }
 
@@ -438,7 +438,7 @@ Would you like to continue and overwrite the existing files?";
 
 Please generate a design for exercise '{0}' and try again.";
 
-                    _dialogService.Present(string.Format(msg, exercise.Name), AppTitle, UserInteractionOption.Ok);
+                    _dialogService.Present(string.Format(msg, exercise.Name), AppTitle, UserInteractionOption.OK);
                     return null;
                 }
             }
@@ -451,7 +451,7 @@ Please generate a design for exercise '{0}' and try again.";
 
 This will not impact surveys running on a server or using Offline Surveys, which will continue to use concept sorting.";
 
-                _dialogService.Present(string.Format(msg, exercise.Name), AppTitle, UserInteractionOption.Ok, UserInteractionIcon.Information);
+                _dialogService.Present(string.Format(msg, exercise.Name), AppTitle, UserInteractionOption.OK, UserInteractionIcon.Information);
             }
 
             Mouse.OverrideCursor = Cursors.Wait;
@@ -516,7 +516,7 @@ This will not impact surveys running on a server or using Offline Surveys, which
 
 Please generate a design for exercise '{0}' and try again.";
 
-                _dialogService.Present(string.Format(msg, exercise.Name), AppTitle, UserInteractionOption.Ok);
+                _dialogService.Present(string.Format(msg, exercise.Name), AppTitle, UserInteractionOption.OK);
                 return null;
             }
 
@@ -576,14 +576,14 @@ Please generate a design for exercise '{0}' and try again.";
 
 Please generate a design for exercise '{0}' and try again.";
 
-                        _dialogService.Present(string.Format(msg, exercise.Name), AppTitle, UserInteractionOption.Ok);
+                        _dialogService.Present(string.Format(msg, exercise.Name), AppTitle, UserInteractionOption.OK);
                         return null;
                     }
                 }
                 else if (exercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.OnTheFly)
                 {
                     const string msg = @"Paper-and-Pencil interviews are not supported for on-the-fly designs.";
-                    _dialogService.Present(msg, AppTitle, UserInteractionOption.Ok);
+                    _dialogService.Present(msg, AppTitle, UserInteractionOption.OK);
                     return null;
                 }
             }

@@ -7,6 +7,9 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Shared.Ftp.Abstractions;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Extensions;
+using DirectoryInfo = Alphaleonis.Win32.Filesystem.DirectoryInfo;
+using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace BRASATEC.LighthouseStudio.Core.Classes.Publishing;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
-using BRASATEC.LighthouseStudio.Core.Classes.Analysis.Tables;
 using BRASATEC.Shared.CalvaVel.Core;
 using BRASATEC.Shared.CalvaVel.Verifier;
 using BRASATEC.ZaldeVia.Classes;

@@ -14,7 +14,6 @@ using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
-using BRASATEC.ZaldeVia.Modules.PrintStudyNames;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.WPF.Windows;
 using System;
@@ -25,6 +24,7 @@ using System.Linq;
 using System.Media;
 using System.Windows;
 using System.Xml.Linq;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 using static BRASATEC.ZaldeVia.Modules.PrintStudyNames.ENUM_PRINT_STUDY_KEYS;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc

@@ -19,16 +19,13 @@ using BRASATEC.Analysis.Utilities.Conjoint;
 using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Design.Cbc.Designer.Abstractions;
 using BRASATEC.Design.Cbc.TestDesign.Core;
-using BRASATEC.Design.Cbc.TestDesign.Core.Classes;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Licensing;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.Desktop.Wpf.Application;
-using BRASATEC.Desktop.Wpf.Application.Abstractions;
 using BRASATEC.Desktop.Wpf.ReportGrid.Infragistics;
-using BRASATEC.Files.Archive.CbcDesignFile;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.LighthouseStudio.PrismPubSubEvents;
 using BRASATEC.Shared.OperationResult;
@@ -36,13 +33,14 @@ using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Shared.ReportGrid.Abstractions;
 using BRASATEC.Shared.Serialization.Dictionary;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Classes.AlternativeSpecific;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.WPF.Windows;
 using QuestionType = BRASATEC.ZaldeVia.Modules.QuestionType;
+using File = Alphaleonis.Win32.Filesystem.File;
+using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc;
 
 public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewModel
@@ -203,7 +201,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         void PresentError(string errMessage)
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present($"Unable to open Fixed Task Designs due to the following error: {errMessage}",
-                "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+                "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
         }
         
         if (!NumFixedTasks.IsValid)
@@ -222,7 +220,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present(//l
                 $"No attributes have been specified.  Please specify a minimum of {2} attributes.",
-                "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
             return;
         }
 
@@ -323,7 +321,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         catch (CbcTabVerificationException ex)
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Information);
+                UserInteractionOption.OK, UserInteractionIcon.Information);
         }
     }
 
@@ -446,7 +444,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(//l
                     "This CBC exercise currently does not have any random tasks.  Therefore, it does not require a generated design.",
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 return;
             }
 
@@ -460,13 +458,13 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         catch (CbcTabVerificationException ex)
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Information);
+                UserInteractionOption.OK, UserInteractionIcon.Information);
         }
         catch (Exception ex)
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present(
                 $"The following error occurred while Generating the CBC design:\n\n{ex.Message}", 
-                "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
         }
     }
 
@@ -484,7 +482,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         catch (CbcTabVerificationException ex)
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Information);
+                UserInteractionOption.OK, UserInteractionIcon.Information);
             return;
         }
         finally
@@ -581,7 +579,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(//l
                     string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Import CBC Design"),
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 return;
             }
 
@@ -592,7 +590,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             catch (CbcTabVerificationException ex)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    UserInteractionOption.OK, UserInteractionIcon.Information);
                 return;
             }
 
@@ -606,7 +604,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
                 if (!importRandom && !importFixed)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present("Please check \"Import Random Tasks\" and/or \"Import Fixed Tasks\".", 
-                        "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     return;
                 }
 
@@ -625,7 +623,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
                     if (Exercise.CbcFixedTaskDesignManager.Count == 0)
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present("Import Fixed Tasks is not available because the number of fixed tasks is zero. Please specify the number of fixed tasks (on the General tab) or uncheck Export Fixed Tasks.",
-                            "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                            "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         return;
                     }
 
@@ -673,7 +671,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
                     
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         $"The design was imported successfully. The import file included {designFile.NumVersions} versions with {designFile.NumTasks} random tasks and {numFixedTasks} fixed tasks.", 
-                        "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 }
             }
             catch (OperationCanceledException)
@@ -684,7 +682,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"The following error occurred while importing the CBC design: {ex.Message}",
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -694,7 +692,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(//l
                     string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Export CBC Design"),
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 return;
             }
 
@@ -704,7 +702,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             if (!exportRandom && !exportFixed)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present("Please check \"Export Random Tasks\" and/or \"Export Fixed Tasks\".", 
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 return;
             }
 
@@ -716,7 +714,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present(//l
                             "Export Random Tasks is not available because a design file does not exist. Please Generate a design or uncheck Export Random Tasks.",
-                            "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                            "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         return;
                     }
                 }
@@ -727,7 +725,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present(//l
                             "Export Fixed Tasks is not available because no fixed tasks exist. Please specify fixed tasks or uncheck Export Fixed Tasks.",
-                            "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                            "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         return;
                     }
                 }
@@ -768,14 +766,14 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
                     var designFile = new CbcDesignFile(_lighthouseProject);
                     designFile.ExportToCsv(Exercise, Exercise.GetDesignFilePath(), exportRandom, exportFixed,
                         saveDialog.FileName);
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The design was exported successfully.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The design was exported successfully.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 }
             }
             catch (Exception ex)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"The following error occurred while exporting the design file: {ex.Message}",
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -819,7 +817,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         catch (CbcTabVerificationException ex)
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Information);
+                UserInteractionOption.OK, UserInteractionIcon.Information);
             return;
         }
 
@@ -1217,7 +1215,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         }
         catch (Exception ex)
         {
-            LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+            LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
         }
         finally
         {
@@ -1329,7 +1327,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
                 designFile.WritePreviewDesignFile(Exercise.GetDesignFilePath(), Exercise, numRandomTasks);
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     GlobalStrings.STR_DEMO_DESIGN_REPEATS_CBC_TASKS, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
 
             return true;
@@ -1342,7 +1340,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         catch (Exception ex)
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Information);
+                UserInteractionOption.OK, UserInteractionIcon.Information);
             return false;
         }
         finally

@@ -1,9 +1,7 @@
 using BRASATEC.Design.Cbc.Designer.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Designer.QstItem;
 using System.Windows;
-using BRASATEC.Designer.QstItem.MaxDiff;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Classes;
 

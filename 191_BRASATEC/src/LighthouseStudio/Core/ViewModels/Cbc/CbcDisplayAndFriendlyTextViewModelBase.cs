@@ -3,7 +3,6 @@ using System;
 using BRASATEC.LighthouseStudio.Core.ViewModels;
 using BRASATEC.LighthouseStudio.Core;
 using System.Windows;
-using BRASATEC.Desktop.Data.Lighthouse.AI.PromptPopup.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.ZaldeVia.Modules;
 

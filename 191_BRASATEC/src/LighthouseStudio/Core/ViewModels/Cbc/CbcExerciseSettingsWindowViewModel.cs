@@ -4,40 +4,20 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
-using BRASATEC.Desktop.WinForms.Lighthouse.Core.ViewModels;
 using BRASATEC.LighthouseStudio.Core;
-using BRASATEC.LighthouseStudio.Core.Commands;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.LighthouseStudio.PrismPubSubEvents;
-using BRASATEC.PackageManagement.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Extensions;
-using BRASATEC.Designer.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using System;
 using Prism.Events;
-using BRASATEC.Wpf.Lighthouse.Core.Forms;
-using BRASATEC.Wpf.Lighthouse.Core.Forms.Config;
-using BRASATEC.ZaldeVia.Modules.Source;
 using System.Collections.Generic;
-using BRASATEC.Wpf.Lighthouse.Core.Utilities;
 using System.Windows;
 using BRASATEC.LighthouseStudio.Modules;
 using System.Windows.Controls;
-using BRASATEC.Desktop.Data.Lighthouse.Application.Core.Wpf;
-using BRASATEC.ZaldeVia.Modules.Managers;
-using BRASATEC.Desktop.Data.Lighthouse.AI.Abstractions.Pipe;
-using BRASATEC.Wpf.Lighthouse.Core.Forms.QstItemView.Plugins.Editor;
-using BRASATEC.Wpf.Lighthouse.Core.Forms.QstItemView.Plugins.Forms;
-using BRASATEC.ZaldeVia.Modules.SourceEntries;
-using ActiproSoftware.Text;
-using BRASATEC.Utilities.MaxDiff.Forms;
-using BRASATEC.Desktop.Data.Lighthouse.AI.PromptPopup.Abstractions;
-using BRASATEC.Designer.QstItem.MaxDiff;
 using BRASATEC.Design.Cbc.Designer.Abstractions;
-using BRASATEC.ZaldeVia.Extensions.Spec;
-using BRASATEC.LighthouseStudio.Core.ViewModels.CbcAltSpec;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 {
@@ -210,7 +190,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
             }
             catch (Exception ex)
             {
-                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present($"The following preview error occurred: {ex.Message}", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present($"The following preview error occurred: {ex.Message}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
             }
         }
 
@@ -272,7 +252,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 {
                     SelectedTabIndex = ex.TabIndex;
                 }
-                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
                 return false;
             }
 
@@ -317,7 +297,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 else
                 {
                     // wrap everything in fixed seems to panic about dividing by zero somewhere - decided to block Preview if there are 0 wrap everything tasks
-                    ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("Preview requires Random or Fixed Choice Tasks. Please add Random and/or Fixed Choice Tasks to the design and try Preview again.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                    ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("Preview requires Random or Fixed Choice Tasks. Please add Random and/or Fixed Choice Tasks to the design and try Preview again.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
                     return;
                 }
 

@@ -321,7 +321,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 // concepts-per-task message is reworded anywhere except in
                 // InvalidConceptsPerTaskMessage, this error gets reported against the Format tab.
                 string tabName = ex.Message == InvalidConceptsPerTaskMessage ? "Design tab" : "Format tab";
-                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information_Circle_16);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
                 return;
             }
             // Save runs before the dialog opens so that the dialog starts from the current tab
@@ -357,7 +357,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 string errorMessage = "Unable to open Best-Worst Additional Settings due to errors on the ";
                 string tabName = ex.Message == InvalidConceptsPerTaskMessage ? "Design tab" : "Format tab";
 
-                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information_Circle_16);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
                 return;
             }
             Save();
@@ -408,7 +408,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 string errorMessage = "Unable to open Constant Sum Additional Settings due to errors on the ";
                 string tabName = ex.Message == InvalidConceptsPerTaskMessage ? "Design tab" : "Format tab";
 
-                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information_Circle_16);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
                 return;
             }
 
@@ -545,7 +545,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 if (_showConceptLabels)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present("Warning: Concept labels must be generic labels for concepts (such as \"Option 1\" \"Alternative B\", etc.) that would NOT convey specific meaning that could impact preferences for concepts.  No utility is estimated for concept labels (no Alternative Specific Constants), so it would be a big mistake to put brand names or other labels here that convey preference meaning to respondents.  The concept labels are only for helping the respondent navigate the choice tasks.", "Lighthouse Studio",
-                                                     UserInteractionOption.Ok, UserInteractionIcon.Information_Circle_16);
+                                                     UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
                 }
             }
         }
@@ -562,7 +562,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 string errorMessage = "Unable to open Concept Labels Settings due to errors on the ";
                 string tabName = ex.Message == InvalidConceptsPerTaskMessage ? "Design tab" : "Format tab";
 
-                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information_Circle_16);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
                 return;
             }
             Save();
@@ -615,7 +615,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 // value unchanged. Turning it off is always allowed.
                 if (!IsAdm && value == true)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("'Shelf-Facing Display' is included as part of the CBC Advanced Design Module. Contact Northwind Software to purchase the module.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information_Circle_16);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("'Shelf-Facing Display' is included as part of the CBC Advanced Design Module. Contact Northwind Software to purchase the module.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
                     return;
                 }
 
@@ -641,7 +641,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 string errorMessage = "Unable to open Shelf-Facing Display Settings due to errors on the ";
                 string tabName = ex.Message == InvalidConceptsPerTaskMessage ? "Design tab" : "Format tab";
 
-                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information_Circle_16);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
                 return;
             }
             finally
@@ -677,7 +677,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 string errorMessage = "Unable to open Additional Formatting due to errors on the ";
                 string tabName = ex.Message == InvalidConceptsPerTaskMessage ? "Design tab" : "Format tab";
 
-                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information_Circle_16);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(errorMessage + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
                 return;
             }
             Save();
@@ -705,7 +705,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
             if (_noneOption == CbcChoiceTaskNoneOption.Dual &&
                     SelectedResponseType.ResponseType == CbcChoiceTaskResponseType.ConstantSum)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The \"Dual-Response None Option\" is not compatible with the \"Constant Sum / Allocation\" response type.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information_Circle_16);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The \"Dual-Response None Option\" is not compatible with the \"Constant Sum / Allocation\" response type.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
             }
         }
 

@@ -7,12 +7,9 @@ using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Core;
-using BRASATEC.Desktop.Wpf.Shared.Core.ViewModels.Dialogs;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Core.Classes;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
-using BRASATEC.LighthouseStudio.Core.DisplayText;
-using BRASATEC.LighthouseStudio.Core.Validators;
 using BRASATEC.LighthouseStudio.PrismPubSubEvents;
 using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Classes;
@@ -157,7 +154,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         canAddResponse.Message,
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok);
+                        UserInteractionOption.OK);
                 }
 
                 return;
@@ -351,7 +348,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         canMoveMessageEventResponse.Message,
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok);
+                        UserInteractionOption.OK);
                 }
 
                 return false;
@@ -547,7 +544,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         canAddResponse.Message,
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok);
+                        UserInteractionOption.OK);
                 }
 
                 return;
@@ -583,7 +580,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         canDelMessageEventResponse.Message,
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok);
+                        UserInteractionOption.OK);
                 }
 
                 return false;

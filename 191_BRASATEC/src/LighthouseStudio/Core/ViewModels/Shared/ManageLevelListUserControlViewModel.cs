@@ -166,7 +166,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
 			{
 				if (messageEventResponse.ReportError)
 				{
-					LighthouseApplicationSingleton.Instance.DialogService.Present(messageEventResponse.Message, "Lighthouse Studio", UserInteractionOption.Ok);
+					LighthouseApplicationSingleton.Instance.DialogService.Present(messageEventResponse.Message, "Lighthouse Studio", UserInteractionOption.OK);
 				}
 				return;
 			}
@@ -339,7 +339,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
 			{
 				if (messageEventResponse.ReportError)
 				{
-					LighthouseApplicationSingleton.Instance.DialogService.Present(messageEventResponse.Message, "Lighthouse Studio", UserInteractionOption.Ok);
+					LighthouseApplicationSingleton.Instance.DialogService.Present(messageEventResponse.Message, "Lighthouse Studio", UserInteractionOption.OK);
 				}
 				return false;
 			}
@@ -434,7 +434,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
 			{
 				if (messageEventResponse.ReportError)
 				{
-					LighthouseApplicationSingleton.Instance.DialogService.Present(messageEventResponse.Message, "Lighthouse Studio", UserInteractionOption.Ok);
+					LighthouseApplicationSingleton.Instance.DialogService.Present(messageEventResponse.Message, "Lighthouse Studio", UserInteractionOption.OK);
 				}
 				return;
 			}
@@ -465,7 +465,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
 			{
 				if (messageEventResponse.ReportError)
 				{
-					LighthouseApplicationSingleton.Instance.DialogService.Present(messageEventResponse.Message, "Lighthouse Studio", UserInteractionOption.Ok);
+					LighthouseApplicationSingleton.Instance.DialogService.Present(messageEventResponse.Message, "Lighthouse Studio", UserInteractionOption.OK);
 				}
 				return false;
 			}

@@ -7,7 +7,6 @@ using BRASATEC.Extensions.Core;
 using System;
 using LighthouseStudio.Core.Classes;
 using System.Linq;
-using BRASATEC.Desktop.Data.MessageEvents;
 using Prism.Events;
 using BRASATEC.Desktop.Application.Abstractions;
 using LighthouseStudio.Core.WPF.Views;

@@ -6,7 +6,6 @@ using Prism.Mvvm;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.Desktop.Data.MessageEvents;
 using BRASATEC.Desktop.LocalServer.Perl.RestHandler;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;

@@ -3,7 +3,6 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 using BRASATEC.ZaldeVia.ViewModels;
-using BRASATEC.DesktopWpfUtilities;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels.SurveySettings

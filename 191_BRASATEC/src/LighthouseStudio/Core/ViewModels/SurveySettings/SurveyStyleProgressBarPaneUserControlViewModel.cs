@@ -1,13 +1,9 @@
 using Prism.Commands;
 using Prism.Mvvm;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
-using BRASATEC.DesktopWpfUtilities;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Wpf.Core;
-using BRASATEC.LighthouseStudio.Core.Utilities;
-using BRASATEC.LighthouseStudio.ViewModels.Base;
-using BRASATEC.Models;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
 using System;

@@ -5,12 +5,8 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Wpf.Application;
-using BRASATEC.Desktop.Wpf.Controls.Theming;
 using BRASATEC.Desktop.Wpf.Core;
-using BRASATEC.DesktopWpfUtilities;
 using BRASATEC.Extensions.File.Core;
-using BRASATEC.Models;
-using BRASATEC.Shared.Core.Utilities;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
@@ -134,7 +130,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.SurveySettings
                 {
                     const string message = "The style folder must contain a \"{0}.css\" file.";
                     LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(message, folderName), "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.Error);
+                        UserInteractionOption.OK, UserInteractionIcon.Error);
                     return;
                 }
 

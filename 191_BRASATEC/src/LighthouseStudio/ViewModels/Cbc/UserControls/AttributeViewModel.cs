@@ -12,7 +12,6 @@ using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Classes.Collections;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using EEventMessage = BRASATEC.ZaldeVia.Modules.EEventMessage.Enum;
@@ -166,7 +165,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"A level could not be added due to the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Error);
                 }
                 return;
@@ -291,7 +290,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"The selected level(s) could not be deleted due to the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Error);
                 }
 
@@ -432,7 +431,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"The level(s) on the clipboard could not be pasted for the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Error);
                 }
 
@@ -483,7 +482,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"The selected level(s) could not be moved up for the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Error);
                 }
                 return;
@@ -526,7 +525,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"The selected level(s) could not be moved down for the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Error);
                 }
 

@@ -3,8 +3,8 @@ using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;

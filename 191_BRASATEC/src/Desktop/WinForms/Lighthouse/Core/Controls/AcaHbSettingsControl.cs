@@ -6,6 +6,7 @@ using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using Panel = System.Windows.Forms.Panel;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {

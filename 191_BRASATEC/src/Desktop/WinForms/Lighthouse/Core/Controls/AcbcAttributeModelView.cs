@@ -151,7 +151,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                 {
                     if (dAttrib.Values.Count < 2)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter at least two price values.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter at least two price values.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         return false;
                     }
 
@@ -159,7 +159,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                     // 0.1+0.2 and 0.3 do not.
                     if (dAttrib.Values.Distinct().Count() != dAttrib.Values.Count)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter unique price values.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter unique price values.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         return false;
                     }
                 }
@@ -168,13 +168,13 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
             {
                 if (dAttrib.Values.Count < 2)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter at least two level values for '" + _exercise.AttributeListManager.Attributes[att].LevelListName + "'.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter at least two level values for '" + _exercise.AttributeListManager.Attributes[att].LevelListName + "'.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     return false;
                 }
 
                 if (dAttrib.Values.Distinct().Count() != dAttrib.Values.Count)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter unique level values for '" + _exercise.AttributeListManager.Attributes[att].LevelListName + "'.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter unique level values for '" + _exercise.AttributeListManager.Attributes[att].LevelListName + "'.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     return false;
                 }
             }
@@ -747,7 +747,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                         {
                             _levelInfoSheet.SetActiveCell(ii, 0);
                             _levelInfoSpread.Focus();
-                            LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter at least two price values.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter at least two price values.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                             return false;
                         }
 
@@ -762,7 +762,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                         {
                             _levelInfoSheet.SetActiveCell(ii, 0);
                             _levelInfoSpread.Focus();
-                            LighthouseApplicationSingleton.Instance.DialogService.Present("No empty spaces are allowed between price values.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present("No empty spaces are allowed between price values.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                             return false;
                         }
 
@@ -774,7 +774,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                         {
                             _levelInfoSheet.SetActiveCell(ii, 0);
                             _levelInfoSpread.Focus();
-                            LighthouseApplicationSingleton.Instance.DialogService.Present(oValidator.LastError, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present(oValidator.LastError, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                             return false;
                         }
 
@@ -783,7 +783,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                         {
                             _levelInfoSheet.SetActiveCell(ii, 0);
                             _levelInfoSpread.Focus();
-                            LighthouseApplicationSingleton.Instance.DialogService.Present("Each price value must be greater than the previous price value.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present("Each price value must be greater than the previous price value.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                             return false;
                         }
 
@@ -804,7 +804,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                 {
                     _levelInfoSheet.SetActiveCell(ii, 1);
                     _levelInfoSpread.Focus();
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(oValidator.LastError, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(oValidator.LastError, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     return false;
                 }
             }
@@ -819,7 +819,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
             if (!oValidator.VerifyBetween(-999, 999))
             {
                 _unavailableUtilityTextBox.Focus();
-                LighthouseApplicationSingleton.Instance.DialogService.Present(oValidator.LastError, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(oValidator.LastError, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 return false;
             }
         }

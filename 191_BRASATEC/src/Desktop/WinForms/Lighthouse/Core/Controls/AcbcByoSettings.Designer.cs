@@ -343,7 +343,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             this.txtQuestionWidth = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.NumericTextBox();
             this.lblQuestionWidth = new System.Windows.Forms.Label();
             this.groupAttributeLabelsDisplay = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
-            this.ctlAttLabels = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditorSmall();
+            this.ctlAttLabels = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
             this.ctlAttColLabel = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ScriptTextBox();
             this.lblAttColLabel = new System.Windows.Forms.Label();
             this.ctlAttColWidth = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.NumericTextBox();
@@ -353,7 +353,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             this.cboAttColLabelAlign = new System.Windows.Forms.ComboBox();
             this.lblAttColLabelAlign = new System.Windows.Forms.Label();
             this.groupLevelDisplay = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
-            this.ctlLevLabels = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditorSmall();
+            this.ctlLevLabels = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
             this.ctlLevDefaultText = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ScriptTextBox();
             this.lblLevDefaultText = new System.Windows.Forms.Label();
             this.ctlLevColLabel = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ScriptTextBox();

@@ -29,13 +29,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private void InitializeComponent()
         {
             this.groupAttributeLabelsDisplay = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
-            this.ctlAttLabels = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditorSmall();
+            this.ctlAttLabels = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
             this.ctlAttColWidth = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.NumericTextBox();
             this.lblAttColWidth = new System.Windows.Forms.Label();
             this.cboShowAttributeColumn = new System.Windows.Forms.ComboBox();
             this.lblShowAttributeColumn = new System.Windows.Forms.Label();
             this.groupLevelDisplay = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
-            this.ctlLevLabels = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditorSmall();
+            this.ctlLevLabels = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
             this.groupQuestionFormat = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
             this.txtConceptBorder = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.NumericTextBox();
             this.lblConceptBorder = new System.Windows.Forms.Label();
@@ -57,7 +57,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             this.groupScaleSettings = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
             this.ctlComboDefaultText = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ScriptTextBox();
             this.lblComboDefaultText = new System.Windows.Forms.Label();
-            this.ctlScaleTextFormatting = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditorSmall();
+            this.ctlScaleTextFormatting = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
             this.cboScaleDisplayDirection = new System.Windows.Forms.ComboBox();
             this.lblScaleDisplayDirection = new System.Windows.Forms.Label();
             this.cboScaleType = new System.Windows.Forms.ComboBox();

@@ -43,7 +43,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			//  make sure a list was selected
 			if (cboAttributeList.SelectedIndex == -1)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present("Please choose a List of Attributes.", "Lighthouse Studio", UserInteractionOption.Ok);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("Please choose a List of Attributes.", "Lighthouse Studio", UserInteractionOption.OK);
 				cboAttributeList.Focus();
 				return false;
 			}
@@ -73,7 +73,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							_tabSettings.SelectTab(0);
 							dgvAttributes.CurrentCell = dgvAttributes[1, row];
 							dgvAttributes.Focus();
-							LighthouseApplicationSingleton.Instance.DialogService.Present("Only one attribute may be marked as a \"Summed Pricing Attribute\".", "Lighthouse Studio", UserInteractionOption.Ok);
+							LighthouseApplicationSingleton.Instance.DialogService.Present("Only one attribute may be marked as a \"Summed Pricing Attribute\".", "Lighthouse Studio", UserInteractionOption.OK);
 							return false;
 						}
 						TypeSummedPriceAttFound = true;
@@ -109,7 +109,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							dgvAttributes.CurrentCell = dgvAttributes[2, row];
 							dgvAttributes.Focus();
 							string strListName = ComboIdxToLevelListName(i);
-							LighthouseApplicationSingleton.Instance.DialogService.Present($"Level List '{strListName}': Preference Order cannot be specified when the Sequence Order is set to 'None'.", "Lighthouse Studio", UserInteractionOption.Ok);
+							LighthouseApplicationSingleton.Instance.DialogService.Present($"Level List '{strListName}': Preference Order cannot be specified when the Sequence Order is set to 'None'.", "Lighthouse Studio", UserInteractionOption.OK);
 							return false;
 						}
 					}
@@ -224,7 +224,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 									cboLevelPrices.SelectedIndex = j;
 									dgvLevelPrices.CurrentCell = dgvLevelPrices[1, i];
 									dgvLevelPrices.Focus();
-									LighthouseApplicationSingleton.Instance.DialogService.Present(nVal.LastError, "Lighthouse Studio", UserInteractionOption.Ok);
+									LighthouseApplicationSingleton.Instance.DialogService.Present(nVal.LastError, "Lighthouse Studio", UserInteractionOption.OK);
 									return false;
 								}
 							}
@@ -247,7 +247,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 								{
 									_tabSettings.SelectTab(1);
 									cmdPriceAdjustments.Focus();
-									LighthouseApplicationSingleton.Instance.DialogService.Present($"Attribute {j + 1} cannot be involved in Price Adjustments because Include in BYO is set to 'No' for that attribute.  Please remove the price adjustments involving the attribute.", "Lighthouse Studio", UserInteractionOption.Ok);
+									LighthouseApplicationSingleton.Instance.DialogService.Present($"Attribute {j + 1} cannot be involved in Price Adjustments because Include in BYO is set to 'No' for that attribute.  Please remove the price adjustments involving the attribute.", "Lighthouse Studio", UserInteractionOption.OK);
 									return false;
 								}
 							}
@@ -319,7 +319,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			{
 				_tabSettings.SelectTab(3);
 				txtNumUnacceptables.Focus();
-				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblNumUnacceptables.Text}\" must be 0 when \"{lblNumScreeners.Text}\" is 0.", "Lighthouse Studio", UserInteractionOption.Ok);
+				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblNumUnacceptables.Text}\" must be 0 when \"{lblNumScreeners.Text}\" is 0.", "Lighthouse Studio", UserInteractionOption.OK);
 				return false;
 			}
 
@@ -334,7 +334,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			{
 				_tabSettings.SelectTab(3);
 				txtNumMustHaves.Focus();
-				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblNumMustHaves.Text}\" must be 0 when \"{lblNumScreeners.Text}\" is 0.", "Lighthouse Studio", UserInteractionOption.Ok);
+				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblNumMustHaves.Text}\" must be 0 when \"{lblNumScreeners.Text}\" is 0.", "Lighthouse Studio", UserInteractionOption.OK);
 				return false;
 			}
 
@@ -367,7 +367,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			{
 				_tabSettings.SelectTab(3);
 				txtMaxProdsIntoChoiceSets.Focus();
-				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblMaxProdsIntoChoiceSets.Text}\" must be less than or equal to {maxNumProdsIntoChoiceSets} (\"{lblNumScreeners.Text}\" times \"{lblNumConceptsPerChoiceTask.Text}\").", "Lighthouse Studio", UserInteractionOption.Ok);
+				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblMaxProdsIntoChoiceSets.Text}\" must be less than or equal to {maxNumProdsIntoChoiceSets} (\"{lblNumScreeners.Text}\" times \"{lblNumConceptsPerChoiceTask.Text}\").", "Lighthouse Studio", UserInteractionOption.OK);
 				return false;
 			}
 
@@ -377,7 +377,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			{
 				_tabSettings.SelectTab(3);
 				txtMaxProdsIntoChoiceSets.Focus();
-				LighthouseApplicationSingleton.Instance.DialogService.Present(nVal.LastError, "Lighthouse Studio", UserInteractionOption.Ok);
+				LighthouseApplicationSingleton.Instance.DialogService.Present(nVal.LastError, "Lighthouse Studio", UserInteractionOption.OK);
 				return false;
 			}
 
@@ -396,7 +396,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			if (j == 0 && txtNumCalibs.Value != 0)
 			{
 				txtNumCalibs.Focus();
-				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblNumCalibs.Text}\" must be 0 when \"{lblMaxProdsIntoChoiceSets.Text}\" is 0.", "Lighthouse Studio", UserInteractionOption.Ok);
+				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblNumCalibs.Text}\" must be 0 when \"{lblMaxProdsIntoChoiceSets.Text}\" is 0.", "Lighthouse Studio", UserInteractionOption.OK);
 				return false;
 			}
 
@@ -417,7 +417,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					{
 						_tabSettings.SelectTab(3);
 						chkIncludeBYOTournament.Focus();
-						LighthouseApplicationSingleton.Instance.DialogService.Present("The BYO cannot be included in the tournament if no BYO question has been asked.  Either specify that the BYO should not be included in the tournament or go to the Attributes tab to specify that at least one attribute should be included in the BYO question.", "Lighthouse Studio", UserInteractionOption.Ok);
+						LighthouseApplicationSingleton.Instance.DialogService.Present("The BYO cannot be included in the tournament if no BYO question has been asked.  Either specify that the BYO should not be included in the tournament or go to the Attributes tab to specify that at least one attribute should be included in the BYO question.", "Lighthouse Studio", UserInteractionOption.OK);
 						return false;
 					}
 				}
@@ -450,7 +450,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							UpdateCondDisplaySettings();
 							lvCondDisplay.Focus();
 							tmpOverLapCDText = string.Format("Conditional Display #{0} and #{1} are both set to replace the text of Attribute #{2}.  The replaced attributes must be unique.", j + 1, k + 1, i + 1);
-							LighthouseApplicationSingleton.Instance.DialogService.Present(tmpOverLapCDText, "Lighthouse Studio", UserInteractionOption.Ok);
+							LighthouseApplicationSingleton.Instance.DialogService.Present(tmpOverLapCDText, "Lighthouse Studio", UserInteractionOption.OK);
 							return false;
 						}
 					}
@@ -480,7 +480,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 								_tabSettings.SelectTab(5);
 								cmdCondDisplayAttVisibility.Focus();
 								tmpOverLapCDText = string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  The text of this attribute will be replaced by Conditional Display {1}.  Replaced attributes must be visible.  Please change the Attribute Visibility for Attribute {2}.", i + 1, j + 1, i + 1);
-								LighthouseApplicationSingleton.Instance.DialogService.Present(tmpOverLapCDText, "Lighthouse Studio", UserInteractionOption.Ok);
+								LighthouseApplicationSingleton.Instance.DialogService.Present(tmpOverLapCDText, "Lighthouse Studio", UserInteractionOption.OK);
 								return false;
 							}
 						}
@@ -493,7 +493,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					_tabSettings.SelectTab(5);
 					cmdCondDisplayAttVisibility.Focus();
 					tmpOverLapCDText = string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  However, this attribute is not involved in a conditional display after the BYO.  Please change the Attribute Visibility for Attribute {1}.", i + 1, i + 1);
-					LighthouseApplicationSingleton.Instance.DialogService.Present(tmpOverLapCDText, "Lighthouse Studio", UserInteractionOption.Ok);
+					LighthouseApplicationSingleton.Instance.DialogService.Present(tmpOverLapCDText, "Lighthouse Studio", UserInteractionOption.OK);
 					return false;
 				}
 			}

@@ -30,6 +30,7 @@ using BRASATEC.ZaldeVia.Managers;
 using BRASATEC.ZaldeVia.Managers.Settings;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Utilities;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 #endregion
 
@@ -79,7 +80,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "All levels must have a selected list or " + "be assigned as the summed price.",
                     "Lighthouse Studio",
-                    Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                    Desktop.Application.Abstractions.UserInteractionOption.OK,
                     Desktop.Application.Abstractions.UserInteractionIcon.None, null);
             }
 
@@ -124,7 +125,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                             kvp.Value + " is not allowed to contain CalvaVel for Test Design.  A fixed " +
                             "value must be entered in order to use Test Design.",
                             "Lighthouse Studio",
-                            Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                            Desktop.Application.Abstractions.UserInteractionOption.OK,
                             Desktop.Application.Abstractions.UserInteractionIcon.None, null);
                         // Focus goes to the first field that holds script, and checking stops
                         // there. Later faults are reported on later runs.
@@ -161,7 +162,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                                         "Attribute {0} Level {1} is not allowed to contain CalvaVel for Test Design.  A fixed value must be entered in order to use Test Design.",
                                         iList + 1, j + 1),
                                     "Lighthouse Studio",
-                                    Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                                    Desktop.Application.Abstractions.UserInteractionOption.OK,
                                     Desktop.Application.Abstractions.UserInteractionIcon.None, null);
                                 return false;
                             }
@@ -179,7 +180,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                                 "Price adjustment {0} is not allowed to contain CalvaVel for Test Design.  A fixed value must be entered in order to use Test Design.",
                                 i + 1),
                             "Lighthouse Studio",
-                            Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                            Desktop.Application.Abstractions.UserInteractionOption.OK,
                             Desktop.Application.Abstractions.UserInteractionIcon.None, null);
                         return false;
                     }
@@ -349,7 +350,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                                 BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present(
                                     "Attribute \"" + oAttMgr[selectedIndices[i]].DisplayText + "\" is the Summed Pricing Attribute.  The Summed Pricing Attribute cannot be used in conditional display.",
                                     "Lighthouse Studio",
-                                    Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                                    Desktop.Application.Abstractions.UserInteractionOption.OK,
                                     Desktop.Application.Abstractions.UserInteractionIcon.None, null);
                             }
                             else
@@ -357,7 +358,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                                 BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present(
                                     "Attribute \"" + oAttMgr[selectedIndices[i]].DisplayText + "\" does not have any levels defined.  Please define levels for this attribute before using it in conditional display.",
                                     "Lighthouse Studio",
-                                    Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                                    Desktop.Application.Abstractions.UserInteractionOption.OK,
                                     Desktop.Application.Abstractions.UserInteractionIcon.None, null);
                             }
 
@@ -478,7 +479,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (selectedIndexCollection.Count < 1)
             {
                 BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more items to delete.",
-                    "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                    "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK,
                     Desktop.Application.Abstractions.UserInteractionIcon.None, null);
                 return;
             }
@@ -488,14 +489,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 dlgRes = BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Delete the selected item?",
                     "Lighthouse Studio",
-                    Desktop.Application.Abstractions.UserInteractionOption.OkCancel,
+                    Desktop.Application.Abstractions.UserInteractionOption.OKCancel,
                     Desktop.Application.Abstractions.UserInteractionIcon.Question, null);
             }
             else if (selectedIndexCollection.Count > 1)
             {
                 dlgRes = BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("Delete all {0} selected items?", selectedIndexCollection.Count),
                     "Lighthouse Studio",
-                    Desktop.Application.Abstractions.UserInteractionOption.OkCancel,
+                    Desktop.Application.Abstractions.UserInteractionOption.OKCancel,
                     Desktop.Application.Abstractions.UserInteractionIcon.Question, null);
             }
 
@@ -532,7 +533,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present(
                             "Attribute \"" + oAttMgr[iAttIdx].DisplayText + "\" does not have any levels defined or is the Summed Pricing Attribute.  Please define levels for this attribute before editing the conditional display.  The Summed Pricing Attribute cannot be used in conditional display.",
                             "Lighthouse Studio",
-                            Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                            Desktop.Application.Abstractions.UserInteractionOption.OK,
                             Desktop.Application.Abstractions.UserInteractionIcon.None, null);
                         return;
                     }
@@ -666,7 +667,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             else
             {
                 BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a price to edit.", "Lighthouse Studio",
-                    Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.None, null);
+                    Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None, null);
             }
         }
 

@@ -246,7 +246,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                                  ? "  Existing analysis runs for this exercise will also be deleted."
                                  : "") + "\n\nAre you sure you want to continue and change the Attribute List?";
                 var result = LighthouseApplicationSingleton.Instance.DialogService.Present(
-                    strMsg, "Lighthouse Studio", UserInteractionOption.OkCancel, UserInteractionIcon.Warning);
+                    strMsg, "Lighthouse Studio", UserInteractionOption.OKCancel, UserInteractionIcon.Warning);
                 if (result == UserInteractionResult.Cancel)
                 {
                     cboAttributeList.SelectedItem = m_oCurAttListComboItem;

@@ -14,6 +14,8 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using DataGridView = BRASATEC.Desktop.WinForms.Core.DataGridView;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {

@@ -370,7 +370,7 @@ public class AcbcMustHaveSettingsView : UserControl, IAcbcQuestionSettingsView
                 {
                     // Falls back to all-attributes mode. Hiding the combo first lets the recursive
                     // call through the mode handler see a state change.
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Per Attribute mode is only available when attributes exist with sequence order.", "Lighthouse Studio", BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Per Attribute mode is only available when attributes exist with sequence order.", "Lighthouse Studio", BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK);
                     cboLeastMostAttributes.Visible = lblLeastMostAttributes.Visible = cmdApplyLabelSettingsToAll.Visible = false;
                     cboLeastMostType.SelectedIndex = 0;
                     return;

@@ -3,13 +3,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
         private System.ComponentModel.IContainer components = null;
 
         internal global::BRASATEC.Desktop.WinForms.Core.GroupPanel groupAttributeLabelsDisplay;
-        internal global::BRASATEC.Desktop.WinForms.Core.FormatEditorSmall ctlAttLabels;
+        internal global::BRASATEC.ZaldeVia.Controls.FormatEditorSmall ctlAttLabels;
         internal global::BRASATEC.ScriptingTools.Utility.NumericTextBox ctlAttColWidth;
         internal System.Windows.Forms.Label lblAttColWidth;
         internal System.Windows.Forms.ComboBox cboShowAttributeColumn;
         internal System.Windows.Forms.Label lblShowAttributeColumn;
         internal global::BRASATEC.Desktop.WinForms.Core.GroupPanel groupLevelDisplay;
-        internal global::BRASATEC.Desktop.WinForms.Core.FormatEditorSmall ctlLevLabels;
+        internal global::BRASATEC.ZaldeVia.Controls.FormatEditorSmall ctlLevLabels;
         internal global::BRASATEC.Desktop.WinForms.Core.GroupPanel groupQuestionFormat;
         internal System.Windows.Forms.ComboBox cboShowAltColors;
         internal System.Windows.Forms.Label lblShowAltColors;
@@ -45,13 +45,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
         /// </summary>
         private void InitializeComponent() {
             this.groupAttributeLabelsDisplay = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
-            this.ctlAttLabels = new BRASATEC.Desktop.WinForms.Core.FormatEditorSmall();
+            this.ctlAttLabels = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
             this.ctlAttColWidth = new global::BRASATEC.ScriptingTools.Utility.NumericTextBox();
             this.lblAttColWidth = new System.Windows.Forms.Label();
             this.cboShowAttributeColumn = new System.Windows.Forms.ComboBox();
             this.lblShowAttributeColumn = new System.Windows.Forms.Label();
             this.groupLevelDisplay = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
-            this.ctlLevLabels = new BRASATEC.Desktop.WinForms.Core.FormatEditorSmall();
+            this.ctlLevLabels = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
             this.groupQuestionFormat = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
             this.cboShowAltColors = new System.Windows.Forms.ComboBox();
             this.lblShowAltColors = new System.Windows.Forms.Label();

@@ -1,4 +1,4 @@
-using CalvaVel.Tools.PerlWriter;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
 using BRASATEC.ScriptingTools.Utility;
 using System;
 using System.Windows.Forms;

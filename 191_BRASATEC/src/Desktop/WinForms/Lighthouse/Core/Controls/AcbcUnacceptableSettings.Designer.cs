@@ -60,7 +60,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private void InitializeComponent()
         {
             this.groupAttributeLevelDisplay = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
-            this.ctlOptionDisplay = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditorSmall();
+            this.ctlOptionDisplay = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
             this.groupAttributeLevelSettings = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
             this.ctlNoneOfTheAbove = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ScriptTextBox();
             this.lblNoneOfTheAbove = new System.Windows.Forms.Label();

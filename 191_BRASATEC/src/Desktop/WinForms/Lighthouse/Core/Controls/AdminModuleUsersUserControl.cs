@@ -10,6 +10,7 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Publishing;
 using BRASATEC.Shared.UniqueLabelManager;
+using Timer = System.Windows.Forms.Timer;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {
@@ -97,7 +98,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 _usersListBox.Focus();
                 return false;
             }
@@ -164,7 +165,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     var indexOfColon = ex.Message.IndexOf(":");
                     var dup = ex.Message.Substring(indexOfColon + 2, ex.Message.Length - (indexOfColon + 2));
                     LighthouseApplicationSingleton.Instance.DialogService.Present($"Duplicate user names are not permitted.  {dup} is used more than once.", 
-                        "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     return;
                 }
 

@@ -372,11 +372,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 File.WriteAllText(saveFileDlg.FileName, stringBuilder.ToString(), Encoding.UTF8);
                 saveFileDlg.Dispose();
 
-                _dialogService.Present("The prohibitions were exported successfully.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                _dialogService.Present("The prohibitions were exported successfully.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
             }
             catch (Exception ex)
             {
-                _dialogService.Present("The following error occurred while exporting the prohibitions:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                _dialogService.Present("The following error occurred while exporting the prohibitions:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
             finally
             {
@@ -497,7 +497,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         }
                     }
 
-                    _dialogService.Present("The prohibitions were imported successfully.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    _dialogService.Present("The prohibitions were imported successfully.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 }
             }
             catch (Exception ex)
@@ -509,7 +509,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     fpAdvanced_Sheet1.RemoveRows(lStartLine, lLine - lStartLine);
                 }
 
-                _dialogService.Present("The following error occurred while importing prohibitions:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                _dialogService.Present("The following error occurred while importing prohibitions:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
             finally
             {
@@ -749,7 +749,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						if (!bSilent)
 						{
 							_dialogService.Present(string.Format("A duplicate prohibition was found on row {0}.  Duplicate prohibitions are not allowed.", i + 1), "Lighthouse Studio", 
-                                UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                                UserInteractionOption.OK, UserInteractionIcon.Warning);
 						}
 
 						return false;
@@ -808,7 +808,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					if (!bSilent)
 					{
 						_dialogService.Present("No empty cells are allowed for each attribute / level pair.", "Lighthouse Studio", 
-                            UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                            UserInteractionOption.OK, UserInteractionIcon.Warning);
 					}
 					AdvancedGridRestoreRowCol();
 					return false;
@@ -830,7 +830,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						if (!bSilent)
 						{
 							_dialogService.Present(string.Format("Attributes must be between 1 and {0}.", m_oAttMgr.Count), "Lighthouse Studio",  
-                                UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                                UserInteractionOption.OK, UserInteractionIcon.Warning);
 						}
 						return false;
 					}
@@ -843,7 +843,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						if (!bSilent)
 						{
 							_dialogService.Present(string.Format("Levels must be between 0 and {0} for attribute {1}.", m_oAttMgr[lAtt].LevelCount, strAtt), "Lighthouse Studio", 
-                                UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                                UserInteractionOption.OK, UserInteractionIcon.Warning);
 						}
 
 						return false;
@@ -868,7 +868,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						if (!bSilent)
 						{
 							_dialogService.Present(strMsg, "Lighthouse Studio", 
-                                UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                                UserInteractionOption.OK, UserInteractionIcon.Warning);
 						}
 						return false;
 					}
@@ -888,7 +888,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						if (!bSilent)
 						{
 							_dialogService.Present(strMsg, "Lighthouse Studio", 
-                                UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                                UserInteractionOption.OK, UserInteractionIcon.Warning);
 						}
 						return false;
 					}
@@ -925,7 +925,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					if (!bSilent)
 					{
 						_dialogService.Present("A prohibition must include at least two attribute / level pairs.", "Lighthouse Studio", 
-                            UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                            UserInteractionOption.OK, UserInteractionIcon.Warning);
 					}
 					return false;
 				}
@@ -966,7 +966,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					if (!bSilent)
 					{
 						_dialogService.Present("There is an error in the prohibition.\n\nIf this is a within-concept prohibition, attributes must be in ascending order.\n\nIf this is a between-concept prohibition, attributes for each concept must be in ascending order and each concept must involve the same attributes.", "Lighthouse Studio", 
-                            UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                            UserInteractionOption.OK, UserInteractionIcon.Warning);
 					}
 					return false;
 				}
@@ -983,7 +983,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					if (!bSilent)
 					{
 						_dialogService.Present("The same attribute cannot be referenced more than the maximum number of concepts in a prohibition.", "Lighthouse Studio", 
-                            UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                            UserInteractionOption.OK, UserInteractionIcon.Warning);
 					}
 					return false;
 				}
@@ -1006,7 +1006,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				if (!bSilent)
 				{
 					if (_dialogService.Present("Empty rows exist between rows with data.  The empty rows will be ignored.", "Lighthouse Studio", 
-                        UserInteractionOption.OkCancel, UserInteractionIcon.Question) == UserInteractionResult.Cancel)
+                        UserInteractionOption.OKCancel, UserInteractionIcon.Question) == UserInteractionResult.Cancel)
 					{
 						fpAdvanced.Focus();
 						return false;
@@ -1028,7 +1028,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					if (!bSilent)
 					{
 						if (_dialogService.Present("Empty cells exist between cells with data.  The empty cells will be ignored.", "Lighthouse Studio",
-                            UserInteractionOption.OkCancel, UserInteractionIcon.Question) != UserInteractionResult.Cancel)
+                            UserInteractionOption.OKCancel, UserInteractionIcon.Question) != UserInteractionResult.Cancel)
 						{
 							break;
 						}

@@ -10,8 +10,8 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using LighthouseStudio.Core.Classes;
 using LighthouseStudio.Core.Properties;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
@@ -192,7 +192,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("An attribute could not be added due to the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("An attribute could not be added due to the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return;
             }
@@ -247,7 +247,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             if (lbAttributes.SelectedItems.Count == 0)
             {
-                _dialogService.Present("Please select one or more attributes to delete.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                _dialogService.Present("Please select one or more attributes to delete.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -267,12 +267,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             if (lbAttributes.SelectedItems.Count == 0)
             {
-                _dialogService.Present("Please select an attribute to edit.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                _dialogService.Present("Please select an attribute to edit.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
             if (lbAttributes.SelectedItems.Count > 1)
             {
-                _dialogService.Present("Please select only one attribute to edit.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                _dialogService.Present("Please select only one attribute to edit.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -417,7 +417,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("The attribute(s) on the clipboard could not be pasted due to the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("The attribute(s) on the clipboard could not be pasted due to the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return;
             }
@@ -471,7 +471,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("The selected attribute(s) could not be moved for the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("The selected attribute(s) could not be moved for the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return;
             }
@@ -526,7 +526,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("The selected attribute(s) could not be moved for the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("The selected attribute(s) could not be moved for the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return;
             }
@@ -580,7 +580,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             //if attribute no selections...place error message
             if (iAttIdx < 0)
             {
-                _dialogService.Present("Please select an attribute to add a new level to.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                _dialogService.Present("Please select an attribute to add a new level to.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -596,7 +596,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("A level could not be added due to the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("A level could not be added due to the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return;
             }
@@ -643,7 +643,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             if (lbLevels.SelectedItems.Count == 0)
             {
-                _dialogService.Present("Please select one or more levels to delete.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                _dialogService.Present("Please select one or more levels to delete.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -663,12 +663,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             if (lbLevels.SelectedItems.Count == 0)
             {
-                _dialogService.Present("Please select a level to edit.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                _dialogService.Present("Please select a level to edit.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
             if (lbLevels.SelectedItems.Count > 1)
             {
-                _dialogService.Present("Please select only one level to edit.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                _dialogService.Present("Please select only one level to edit.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -786,7 +786,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("The level(s) on the clipboard could not be pasted for the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("The level(s) on the clipboard could not be pasted for the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return;
             }
@@ -841,7 +841,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("The selected level(s) could not be moved down for the following reason:" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("The selected level(s) could not be moved down for the following reason:" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return;
             }
@@ -897,7 +897,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("The selected level(s) could not be moved up for the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("The selected level(s) could not be moved up for the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return;
             }
@@ -974,7 +974,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (AttributeManager.Count < 2)
             {
                 _dialogService.Present("Conditional Relationships cannot be edited at this time.  " +
-                    string.Format("The exercise needs a minimum of {0} attributes.", 2), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    string.Format("The exercise needs a minimum of {0} attributes.", 2), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -985,7 +985,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     _dialogService.Present("Conditional Relationships cannot be edited at this time.  " +
                         string.Format("Attributes need a minimum of {0} levels.  " + "Attribute {1} has too few levels.", 2, i + 1),
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.None);
+                        UserInteractionOption.OK, UserInteractionIcon.None);
 
                     return;
                 }
@@ -1023,7 +1023,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 _dialogService.Present("Prohibitions cannot be edited at this time.  " +
                     string.Format("The exercise needs a minimum of {0} attributes.", 2),
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.None);
+                    UserInteractionOption.OK, UserInteractionIcon.None);
 
                 return;
             }
@@ -1035,7 +1035,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     _dialogService.Present("Prohibitions cannot be edited at this time.  " +
                         string.Format("Attributes need a minimum of {0} levels.  " + "Attribute {1} has too few levels.", 2, i + 1),
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.None);
+                        UserInteractionOption.OK, UserInteractionIcon.None);
 
                     return;
                 }
@@ -1165,7 +1165,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("The selected attribute(s) could not be deleted for the following reason:" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("The selected attribute(s) could not be deleted for the following reason:" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return false;
             }
@@ -1219,7 +1219,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
-                    _dialogService.Present("The selected level(s) could not be deleted due to the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    _dialogService.Present("The selected level(s) could not be deleted due to the following reason:\n\n" + result.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
                 return false;
             }

@@ -20,6 +20,7 @@ using BRASATEC.Shared.CalvaVel.Verifier;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {

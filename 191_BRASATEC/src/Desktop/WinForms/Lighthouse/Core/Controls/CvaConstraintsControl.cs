@@ -82,7 +82,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			if (lvConstraints.SelectedIndices.Count == 0)
 			{
-				_dialogService.Present("Please select one or more constraints to delete.", "Lighthouse Studio", UserInteractionOption.Ok);
+				_dialogService.Present("Please select one or more constraints to delete.", "Lighthouse Studio", UserInteractionOption.OK);
 				return;
 			}
 			else if (lvConstraints.SelectedIndices.Count == 1)

@@ -160,7 +160,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             if (_constraintsListView.SelectedIndices.Count == 0)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more constraints to delete.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more constraints to delete.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Information);
                 return;
             }
 

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using BRASATEC.Desktop.WinForms.Core;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 

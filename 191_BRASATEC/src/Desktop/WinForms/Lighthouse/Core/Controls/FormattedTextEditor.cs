@@ -210,7 +210,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 		//Required by the Windows Form Designer
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.ToolTip ToolTipMain;
-        private FormatEditor ctlFormat;
+        private TextFormatEditor ctlFormat;
         private System.Windows.Forms.Button cmdEditText;
         private System.Windows.Forms.Label lblLabel;
         private SyntaxEditor txtText;
@@ -226,7 +226,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             this.cmdEditText = new System.Windows.Forms.Button();
             this.lblLabel = new System.Windows.Forms.Label();
             this.txtText = new ActiproSoftware.SyntaxEditor.SyntaxEditor();
-            this.ctlFormat = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditor();
+            this.ctlFormat = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.TextFormatEditor();
             this.SuspendLayout();
             // 
             // cmdEditText

@@ -6,6 +6,7 @@ using BRASATEC.Data.MaxDiff.Abstractions;
 using BRASATEC.Desktop.WinForms.Core;
 using BRASATEC.Desktop.WinForms.Data.Core;
 using BRASATEC.ZaldeVia.Classes;
+using Panel = System.Windows.Forms.Panel;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {

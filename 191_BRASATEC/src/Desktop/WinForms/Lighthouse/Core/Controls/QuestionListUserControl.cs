@@ -17,6 +17,7 @@ using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using Control = System.Windows.Forms.Control;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {
@@ -295,7 +296,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 if (!response.Success)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present($"The list name entered was not valid: {response.Message}",
-                        "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     _newListVariableNameTextBox.Focus();
                     return false;
                 }
@@ -319,7 +320,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
                     circularReferenceErrors.Append("\n\nPlease remove or change these List Items to no longer reference this list.");
                     LighthouseApplicationSingleton.Instance.DialogService.Present(circularReferenceErrors.ToString(),
-                        "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 }
 
                 _predefinedListControl.Focus();
@@ -499,7 +500,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                                     $"The new list's name ('{newListName}') was not a valid list name. {nameMessage} " +
                                     $"It has been saved with the following name: {predefinedList.Name}",
-                                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                             }
                         }
                         else
@@ -507,7 +508,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                             LighthouseApplicationSingleton.Instance.DialogService.Present(
                                 $"There was a problem with the new list name. {nameMessage} " +
                                 $"The list will not be saved.",
-                                "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                                "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         }
                     }
                 }

@@ -124,7 +124,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     (
                         "Randomizing a subset of the attributes is not allowed when fewer than two attributes are defined.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Information
                     );
 
@@ -147,7 +147,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     (
                         numValidator.LastError,
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Information
                     );
 
@@ -165,7 +165,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     (
                         numValidator.LastError,
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Information
                     );
 

@@ -227,7 +227,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     _dialogService.Present(
                         "Please choose categories to assign weights.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Error
                     );
                     cboCategories.Focus();
@@ -245,7 +245,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     _dialogService.Present(
                         "Value not specified.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Error
                     );
                     fpWeights_Sheet.ActiveRowIndex = i;
@@ -268,7 +268,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 _dialogService.Present(
                     strErrMsg,
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Error
                 );
                 txtNewWeight.Focus();
@@ -280,7 +280,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 _dialogService.Present(
                     "The name is already in use by another variable.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Error
                 );
                 txtNewWeight.Focus();

@@ -376,7 +376,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                     //user entered values for categories to create weights
                     if (this._weightsSpread_Sheet.RowCount == 0) {
                         ((IUserInteraction) LighthouseApplicationSingleton.Instance.DialogService).Present("Please choose categories to assign weights.",
-                            "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information, null);
+                            "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information, null);
                         this._categoriesComboBox.Focus();
                         return false;
                     }
@@ -385,7 +385,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                 for (int i = 0; i < this._weightsSpread_Sheet.Rows.Count; i++) {
                     if (!NumericHelpers.IsDouble(this._weightsSpread_Sheet.GetCellValue(i, 1))) {
                         ((IUserInteraction) LighthouseApplicationSingleton.Instance.DialogService).Present("Value not specified.",
-                            "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information, null);
+                            "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information, null);
                         this._weightsSpread_Sheet.ActiveRowIndex = i;
                         this._weightsSpread_Sheet.ActiveColumnIndex = 1;
                         this._weightsSpread.ShowActiveCell(VerticalPosition.Top, HorizontalPosition.Right);
@@ -399,13 +399,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                 if (!this._lighthouseProject.NameManager.Validate(this._newWeightNameTextBox.Text.Trim(), NameType.Variable,
                         out string sErrorMessage, false)) {
                     ((IUserInteraction) LighthouseApplicationSingleton.Instance.DialogService).Present(sErrorMessage, "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.Information, null);
+                        UserInteractionOption.OK, UserInteractionIcon.Information, null);
                     this._newWeightNameTextBox.Focus();
                     return false;
                 }
                 if (this._usedNames.Contains(this._newWeightNameTextBox.Text.Trim())) {
                     ((IUserInteraction) LighthouseApplicationSingleton.Instance.DialogService).Present("The name is already in use by another variable.",
-                        "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information, null);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information, null);
                     this._newWeightNameTextBox.Focus();
                     return false;
                 }

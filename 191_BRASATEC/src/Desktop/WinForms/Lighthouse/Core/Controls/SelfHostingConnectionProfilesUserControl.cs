@@ -662,7 +662,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
                 _webUploadForm.SelectSelfHostingTab();
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please create an account to be used by the survey.", "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    UserInteractionOption.OK, UserInteractionIcon.Error);
                 return false;
             }
             if (_selfHostingProfilesListView.SelectedIndices.Count == 0)
@@ -670,7 +670,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
                 _webUploadForm.SelectSelfHostingTab();
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please select an account to be used by the survey.", "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    UserInteractionOption.OK, UserInteractionIcon.Error);
                 return false;
             }
             if (_selfHostingProfilesListView.SelectedIndices.Count > 1)
@@ -678,7 +678,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
                 _webUploadForm.SelectSelfHostingTab();
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Only one account can be selected to be used by the survey.", "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    UserInteractionOption.OK, UserInteractionIcon.Error);
                 return false;
             }
             return true;
@@ -699,7 +699,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
                 _webUploadForm.SelectSelfHostingTab();
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"The value for \"{_selfHostingProfileDatabaseNameLabel.Text}\" cannot be empty.",
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 _selfHostingProfileDatabaseNameTextBox.Focus();
                 return false;
             }
@@ -708,7 +708,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
                 _webUploadForm.SelectSelfHostingTab();
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"The value for \"{_selfHostingProfileDatabaseUserNameLabel.Text}\" cannot be empty.",
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 _selfHostingProfileDatabaseUserNameTextBox.Focus();
                 return false;
             }
@@ -720,7 +720,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
             {
                 _webUploadForm.SelectSelfHostingTab();
                 LighthouseApplicationSingleton.Instance.DialogService.Present("Account names must be unique.",
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 _selfHostingProfileAccountNameTextBox.Focus();
                 return false;
             }
@@ -740,28 +740,28 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
                 (oWebRootMatch.Groups[1].Value != Uri.UriSchemeHttp && oWebRootMatch.Groups[1].Value != Uri.UriSchemeHttps))
             {
                 _webUploadForm.SelectSelfHostingTab();
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter a valid Web Root URL.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter a valid Web Root URL.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 _selfHostingProfileFtpWebRootTextBox.Focus();
                 return false;
             }
             if (_selfHostingProfileFtpHostNameTextBox.Text.Trim().Length == 0)
             {
                 _webUploadForm.SelectSelfHostingTab();
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter the host name.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter the host name.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 _selfHostingProfileFtpHostNameTextBox.Focus();
                 return false;
             }
             if (oHostMatch.Success && oHostMatch.Groups[1].Value != Uri.UriSchemeFtp)
             {
                 _webUploadForm.SelectSelfHostingTab();
-                LighthouseApplicationSingleton.Instance.DialogService.Present($"Host name cannot begin with '{oHostMatch.Groups[1].Value}'.  Please remove '{oHostMatch.Groups[1].Value}' from the host name.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present($"Host name cannot begin with '{oHostMatch.Groups[1].Value}'.  Please remove '{oHostMatch.Groups[1].Value}' from the host name.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 _selfHostingProfileFtpHostNameTextBox.Focus();
                 return false;
             }
             if (_selfHostingProfileFtpUserNameTextBox.Text.Trim().Length == 0)
             {
                 _webUploadForm.SelectSelfHostingTab();
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter a user name.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter a user name.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 _selfHostingProfileFtpUserNameTextBox.Focus();
                 return false;
             }
@@ -774,7 +774,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
                 if (!Uri.CheckSchemeName(oUrl.Scheme) || ((oUrl.Scheme != Uri.UriSchemeHttp) && (oUrl.Scheme != Uri.UriSchemeHttps)))
                 {
                     _webUploadForm.SelectSelfHostingTab();
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The domain name has an invalid scheme.  Please use a valid scheme like 'http' or 'https'", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The domain name has an invalid scheme.  Please use a valid scheme like 'http' or 'https'", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     _selfHostingProfileFtpWebRootTextBox.Focus();
                     return false;
                 }
@@ -782,7 +782,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
             catch (UriFormatException)
             {
                 _webUploadForm.SelectSelfHostingTab();
-                LighthouseApplicationSingleton.Instance.DialogService.Present($"{_selfHostingProfileFtpWebRootTextBox.Text} is not a valid url.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present($"{_selfHostingProfileFtpWebRootTextBox.Text} is not a valid url.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 _selfHostingProfileFtpWebRootTextBox.Focus();
                 return false;
             }
@@ -817,7 +817,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
                 l_bResult = false;
                 if (showMessage)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Account names cannot be empty.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Account names cannot be empty.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     _selfHostingProfileAccountNameTextBox.Focus();
                 }
             }
@@ -826,7 +826,7 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
                 l_bResult = false;
                 if (showMessage)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Account names must be unique.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Account names must be unique.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     _selfHostingProfileAccountNameTextBox.Focus();
                 }
             }

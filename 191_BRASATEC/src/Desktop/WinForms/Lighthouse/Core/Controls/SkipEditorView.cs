@@ -24,6 +24,7 @@ using System.Media;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {
@@ -539,13 +540,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 Cursor = Cursors.Default;
 
                 var strMessage = $"The skips were imported successfully.  {oSkipArray.Count} skips were imported.";
-                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(strMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(strMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 
             }
             catch (Exception ex)
             {
                 Cursor = Cursors.Default;
-                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("The following error occurred while importing the skips:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("The following error occurred while importing the skips:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 #pragma warning restore CA1502
@@ -635,7 +636,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             catch (Exception ex)
             {
                 Cursor = Cursors.Default;
-                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("The following error occurred while exporting the skips: \n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("The following error occurred while exporting the skips: \n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
         #endregion
@@ -793,12 +794,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             if (errors.GetErrorCount() > 0)
             {
-                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(errors.AggregateMessages(), "Check for Errors", UserInteractionOption.Ok, UserInteractionIcon.None);
+                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(errors.AggregateMessages(), "Check for Errors", UserInteractionOption.OK, UserInteractionIcon.None);
                 _logicSyntaxEditor.Focus();
             }
             else
             {
-                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("Success!", "Check for Errors", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("Success!", "Check for Errors", UserInteractionOption.OK, UserInteractionIcon.Information);
             }
         }
         #endregion
@@ -843,7 +844,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
                 ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(
                     $"{questionType.ToDescription()} questions cannot be skipped from.",
-                    "Lighthouse Studio", UserInteractionOption.Ok,
+                    "Lighthouse Studio", UserInteractionOption.OK,
                     UserInteractionIcon.None);
 
 
@@ -887,7 +888,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
                     ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(
                        $"{questionType.ToDescription()} questions cannot be skipped to directly.",
-                        "Lighthouse Studio", UserInteractionOption.Ok,
+                        "Lighthouse Studio", UserInteractionOption.OK,
                         UserInteractionIcon.None);
 
 

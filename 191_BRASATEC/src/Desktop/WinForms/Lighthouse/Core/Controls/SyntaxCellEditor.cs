@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
+using Appearance = FarPoint.Win.Spread.Appearance;
 
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls

@@ -189,7 +189,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         //Required by the Windows Form Designer
         private System.ComponentModel.IContainer components;
         private Label lblLabel;
-        private Button cmdFormat;
+        internal Button cmdFormat;
         private System.Windows.Forms.ToolTip tipMain;
 
         //NOTE: The following procedure is required by the Windows Form Designer

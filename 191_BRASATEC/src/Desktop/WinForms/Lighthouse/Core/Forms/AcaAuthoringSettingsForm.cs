@@ -155,7 +155,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 _dialogService.Present(
                     "Not enough attributes have been specified.  Please specify a minimum of 2 attributes.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.None);
+                    UserInteractionOption.OK, UserInteractionIcon.None);
                 return false;
             }
 

@@ -14,6 +14,8 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {

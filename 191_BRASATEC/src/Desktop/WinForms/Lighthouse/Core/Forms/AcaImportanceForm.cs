@@ -15,6 +15,8 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
@@ -314,7 +316,7 @@ public class AcaImportanceForm : Form, IAttributesUIConfiguration, IProhibitions
         }
         catch (Exception exception)
         {
-            LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+            LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
         }
     }
 

@@ -118,7 +118,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             else
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Success!", "Check for Errors", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Success!", "Check for Errors", UserInteractionOption.OK, UserInteractionIcon.Information);
             }
         }
 
@@ -143,7 +143,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             if (value.Trim().Length > 9)
                             {
                                 _questionsDataGridView.CurrentCell = _questionsDataGridView[1, i];
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(String.Format(GlobalStrings.STR_NUMBER_TOO_LONG, String.Format("attribute {0}", i + 1)), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(String.Format(GlobalStrings.STR_NUMBER_TOO_LONG, String.Format("attribute {0}", i + 1)), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                                 _questionsDataGridView.Focus();
                                 return false;
                             }
@@ -154,7 +154,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             if (Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture) <= 0)
                             {
                                 _questionsDataGridView.CurrentCell = _questionsDataGridView[1, i];
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(String.Format("The numeric value for attribute {0} must be greater than zero.", i + 1), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(String.Format("The numeric value for attribute {0} must be greater than zero.", i + 1), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                                 _questionsDataGridView.Focus();
                                 return false;
                             }

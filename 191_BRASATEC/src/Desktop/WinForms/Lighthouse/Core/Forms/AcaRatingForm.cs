@@ -12,6 +12,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Desktop.WinForms.Core;
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 [ExcludeFromCodeCoverage]
 public class AcaRatingForm : Form, BRASATEC.ZaldeVia.Interfaces.IAttributesUIConfiguration, BRASATEC.ZaldeVia.Interfaces.IProhibitionsUIConfiguration, BRASATEC.LighthouseStudio.Interfaces.IPreviewableForm
@@ -233,7 +234,7 @@ public class AcaRatingForm : Form, BRASATEC.ZaldeVia.Interfaces.IAttributesUICon
 			// render.
 			if (firstIdxWithPrefix < 0)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present("The " + EnumerationExtensions.ToDescription(QuestionType.AcaRating) + " template cannot be previewed when there are no questions of this type included in the exercise.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information, null);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("The " + EnumerationExtensions.ToDescription(QuestionType.AcaRating) + " template cannot be previewed when there are no questions of this type included in the exercise.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information, null);
 				return;
 			}
 			IQuestion item = _lighthouseProject.QuestionManager[firstIdxWithPrefix];
@@ -318,7 +319,7 @@ public class AcaRatingForm : Form, BRASATEC.ZaldeVia.Interfaces.IAttributesUICon
 		}
 		catch (Exception ex)
 		{
-			LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+			LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
 		}
 	}
 

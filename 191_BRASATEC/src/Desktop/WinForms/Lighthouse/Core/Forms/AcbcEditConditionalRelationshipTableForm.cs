@@ -296,7 +296,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(
                     @"Please select a row to edit.",
-                    @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                    @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
             }
         }
 

@@ -62,14 +62,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (_attribute1ComboBox.SelectedIndex < 0)
             {
                 _attribute1ComboBox.Focus();
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select an attribute.", "Lighthouse Studio", UserInteractionOption.Ok);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select an attribute.", "Lighthouse Studio", UserInteractionOption.OK);
                 return false;
             }
 
             if (_attribute2ComboBox.SelectedIndex < 0)
             {
                 _attribute2ComboBox.Focus();
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select an attribute.", "Lighthouse Studio", UserInteractionOption.Ok);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select an attribute.", "Lighthouse Studio", UserInteractionOption.OK);
                 return false;
             }
 
@@ -78,7 +78,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (_attribute1ComboBox.SelectedIndex == _attribute2ComboBox.SelectedIndex)
             {
                 _attribute2ComboBox.Focus();
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The second attribute cannot be the same as the first attribute.", "Lighthouse Studio", UserInteractionOption.Ok);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The second attribute cannot be the same as the first attribute.", "Lighthouse Studio", UserInteractionOption.OK);
                 return false;
             }
 

@@ -991,7 +991,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (!NameManager.Validate(strQuestion, NameType.Variable, out errorMessage))
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present($"The variable name '{strQuestion}' is invalid.  {errorMessage}", "Lighthouse Studio",
-UserInteractionOption.Ok, UserInteractionIcon.Information);
+UserInteractionOption.OK, UserInteractionIcon.Information);
                     txtVariableName.Focus();
                     return false;
                 }
@@ -1105,7 +1105,7 @@ UserInteractionOption.Ok, UserInteractionIcon.Information);
                     break;
                 default:
                     LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a data type to continue.", "Lighthouse Studio",
-UserInteractionOption.Ok, UserInteractionIcon.Information);
+UserInteractionOption.OK, UserInteractionIcon.Information);
                     return false;
             }
             return true;
@@ -1185,7 +1185,7 @@ UserInteractionOption.Ok, UserInteractionIcon.Information);
                     break;
                 default:
                     LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a data type to continue.", "Lighthouse Studio",
-UserInteractionOption.Ok, UserInteractionIcon.Information);
+UserInteractionOption.OK, UserInteractionIcon.Information);
                     return false;
             }
             return true;
@@ -1209,7 +1209,7 @@ UserInteractionOption.Ok, UserInteractionIcon.Information);
                     if (!txtTextMinChars.IsScript() && Convert.ToInt32(txtTextMinChars.Text) == 0)
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present("If \"" + ckTextRequireResponse.Text + "\" is checked then the value for \"" + lblTextMinChars.Text + "\" must be greater than zero.", "Lighthouse Studio",
-UserInteractionOption.Ok, UserInteractionIcon.Information);
+UserInteractionOption.OK, UserInteractionIcon.Information);
                         txtTextMinChars.Focus();
                         return false;
                     }
@@ -1259,7 +1259,7 @@ UserInteractionOption.Ok, UserInteractionIcon.Information);
                         if (Convert.ToInt32(txtTextAreaMinChars.Text) == 0)
                         {
                             LighthouseApplicationSingleton.Instance.DialogService.Present("If \"" + ckTextAreaRequireResponse.Text + "\" is checked then the value for \"" + lblTextAreaMinChars.Text + "\" must be greater than zero.", "Lighthouse Studio",
-UserInteractionOption.Ok, UserInteractionIcon.Information);
+UserInteractionOption.OK, UserInteractionIcon.Information);
                             txtTextAreaMinChars.Focus();
                             return false;
                         }
@@ -1308,7 +1308,7 @@ UserInteractionOption.Ok, UserInteractionIcon.Information);
                     break;
                 default:
                     LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a data type to continue.", "Lighthouse Studio",
-UserInteractionOption.Ok, UserInteractionIcon.Information);
+UserInteractionOption.OK, UserInteractionIcon.Information);
                     return false;
             }
             return true;
@@ -1327,7 +1327,7 @@ UserInteractionOption.Ok, UserInteractionIcon.Information);
             if (oValidator.Verify()==false)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(oValidator.LastError, "Lighthouse Studio",
-UserInteractionOption.Ok, UserInteractionIcon.Information);
+UserInteractionOption.OK, UserInteractionIcon.Information);
                 return false;
             }
 

@@ -87,7 +87,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         // The wait cursor is reset before each dialog so the message isn't shown
                         // under it.
                         Cursor.Current = Cursors.Default;
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(sError, "Lighthouse Studio", UserInteractionOption.Ok);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(sError, "Lighthouse Studio", UserInteractionOption.OK);
                         txtVariableName.Focus();
                         return false;
                     }
@@ -100,7 +100,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         if (MergedNames.Contains(txtVariableName.Text.Trim()))
                         {
                             Cursor.Current = Cursors.Default;
-                            LighthouseApplicationSingleton.Instance.DialogService.Present("The name is already in use by another data column.", "Lighthouse Studio", UserInteractionOption.Ok);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present("The name is already in use by another data column.", "Lighthouse Studio", UserInteractionOption.OK);
                             txtVariableName.Focus();
                             return false;
                         }
@@ -111,7 +111,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (cboDataType.SelectedIndex == -1)
                 {
                     Cursor.Current = Cursors.Default;
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a data type for this merged variable.", "Lighthouse Studio", UserInteractionOption.Ok);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a data type for this merged variable.", "Lighthouse Studio", UserInteractionOption.OK);
                     cboDataType.Focus();
                     return false;
                 }
@@ -144,7 +144,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 fpMerged_Sheet.ActiveRowIndex = i;
                                 fpMerged_Sheet.ActiveColumnIndex = j;
                                 fpMerged.ShowActiveCell(VerticalPosition.Center, HorizontalPosition.Center);
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(String.Format("Row {0} {1} cannot be empty.", (i + 1), fpMerged_Sheet.Columns[j].Label), "Lighthouse Studio", UserInteractionOption.Ok);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(String.Format("Row {0} {1} cannot be empty.", (i + 1), fpMerged_Sheet.Columns[j].Label), "Lighthouse Studio", UserInteractionOption.OK);
                                 return false;
                             }
                             else
@@ -163,7 +163,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                     fpMerged_Sheet.AddSelection(iValue, j, 1, 1);
                                     fpMerged.ShowActiveCell(VerticalPosition.Center, HorizontalPosition.Center);
                                     LighthouseApplicationSingleton.Instance.DialogService.Present(String.Format("Row {0} contains the same {1} as Row {2}. All {1}s must be unique.", (i + 1), fpMerged_Sheet.Columns[j].Label, (iValue + 1)), "Lighthouse Studio",
-                                        UserInteractionOption.Ok);
+                                        UserInteractionOption.OK);
                                     return false;
                                 }
                                 else

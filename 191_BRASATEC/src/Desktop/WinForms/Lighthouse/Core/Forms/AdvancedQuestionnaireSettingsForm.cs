@@ -145,7 +145,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             if (_customJavaScriptTabVisible && _useCustomJavascriptCheckBox.CheckState == CheckState.Checked && _customJavascriptSyntaxEditor.Text.Trim() == "")
             {
-               ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present( "\"" + _useCustomJavascriptCheckBox.Text + "\" has been checked yet no text is in the provided custom JavaScript area.\n\n" + "Either uncheck \"" + _useCustomJavascriptCheckBox.Text + "\" or enter your custom JavaScript.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null );
+               ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present( "\"" + _useCustomJavascriptCheckBox.Text + "\" has been checked yet no text is in the provided custom JavaScript area.\n\n" + "Either uncheck \"" + _useCustomJavascriptCheckBox.Text + "\" or enter your custom JavaScript.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null );
                // Brings the offending page forward so the user sees the field named in the
                // message.
                _tabs.SelectTab( _customJavascriptTabPage );
@@ -193,7 +193,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
       private void ErrorStringToolTipImage_Click(object sender, EventArgs e)
       {
-         ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present( "The \"Error Text\" setting is an optional string that can be unique for each General Interviewing Question, Grid Row/Column, and Free Format Variable.  This text will be substituted for the [%ErrText()%] function in the error messages when an error occurs for this specific question.", "Lighthouse Studio Tip", UserInteractionOption.Ok, UserInteractionIcon.Information, null );
+         ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present( "The \"Error Text\" setting is an optional string that can be unique for each General Interviewing Question, Grid Row/Column, and Free Format Variable.  This text will be substituted for the [%ErrText()%] function in the error messages when an error occurs for this specific question.", "Lighthouse Studio Tip", UserInteractionOption.OK, UserInteractionIcon.Information, null );
       }
 
 

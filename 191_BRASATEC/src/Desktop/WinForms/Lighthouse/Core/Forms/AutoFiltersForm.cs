@@ -223,7 +223,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				if (rowsToAdd.Count == 0)
 				{
 					var dialogService = LighthouseApplicationSingleton.Instance.DialogService;
-					dialogService.Present("Please check one or more filters to create.", "Lighthouse Studio", UserInteractionOption.Ok);
+					dialogService.Present("Please check one or more filters to create.", "Lighthouse Studio", UserInteractionOption.OK);
 					_createFromListBox.Focus();
 					return;
 				}
@@ -243,7 +243,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					}
 					var dialogService = LighthouseApplicationSingleton.Instance.DialogService;
 					// The row number is shown 1-based to the user.
-					dialogService.Present(string.Format("Please enter a valid name for the filter on row {0}.  {1}", rowIndex + 1, strError), "Lighthouse Studio", UserInteractionOption.Ok);
+					dialogService.Present(string.Format("Please enter a valid name for the filter on row {0}.  {1}", rowIndex + 1, strError), "Lighthouse Studio", UserInteractionOption.OK);
 					_filtersSpread.Focus();
 					_filtersSpread_Sheet.SetActiveCell(rowIndex, NameColumnIndex);
 					return;

@@ -132,7 +132,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // Any exception from the computation is shown to the user and recorded in Error,
                 // then the form closes instead of rethrowing.
-                _dialogService.Present("The following error occurred: " + ex.Message, "Lighthouse Studio", BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok, BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Error);
+                _dialogService.Present("The following error occurred: " + ex.Message, "Lighthouse Studio", BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Error);
                 Error = true;
                 Close();
             }

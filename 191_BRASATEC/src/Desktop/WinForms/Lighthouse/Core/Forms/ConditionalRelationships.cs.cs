@@ -1,8 +1,8 @@
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
     using ActiproSoftware.SyntaxEditor.WinForms;
-    using CalvaVel.Tools.PerlWriter.Visitors;
-    using CalvaVel.Tools.Visitors;
+    using BRASATEC.Shared.CalvaVel.PerlWriter;
+    using BRASATEC.Shared.CalvaVel.Abstractions;
     using System;
     using System.Collections;
     using System.Collections.Generic;

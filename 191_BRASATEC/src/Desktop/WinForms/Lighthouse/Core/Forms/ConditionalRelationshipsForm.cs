@@ -20,6 +20,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.Extensions.Core;
 using LighthouseStudio.Core.ViewModels;
 using LighthouseStudio.Core.WPF.Views;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -335,7 +336,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
           }
           catch (Exception ex)
           {
-            LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+            LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
           }
         }
       }

@@ -16,7 +16,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormattedTextEditor ctrlHeader1;
 		private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormattedTextEditor ctrlQuestion;
 		private System.Windows.Forms.GroupBox fraRespOptFormat;
-		private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditor ctlRespOptFormat;
+		private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.TextFormatEditor ctlRespOptFormat;
 		private System.Windows.Forms.GroupBox fraRandomizeRespOpts;
 		private System.Windows.Forms.PictureBox picRandomizeRespOpts;
 		private System.Windows.Forms.CheckBox chkRandomizeRespOpts;
@@ -77,7 +77,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			this.ctrlQuestion = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormattedTextEditor();
 			this._tabSettings_Tab2 = new System.Windows.Forms.TabPage();
 			this.fraRespOptFormat = new System.Windows.Forms.GroupBox();
-			this.ctlRespOptFormat = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditor();
+			this.ctlRespOptFormat = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.TextFormatEditor();
 			this.fraRandomizeRespOpts = new System.Windows.Forms.GroupBox();
 			this.picRandomizeRespOpts = new System.Windows.Forms.PictureBox();
 			this.chkRandomizeRespOpts = new System.Windows.Forms.CheckBox();

@@ -14,8 +14,8 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -178,7 +178,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			}
 			catch (Exception ex)
 			{
-                _dialogService.Present("The following preview error occurred:" + "\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+                _dialogService.Present("The following preview error occurred:" + "\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
 			}
 		}
 		
@@ -400,7 +400,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 		private void ShowTip(string strTip)
 		{
-            _dialogService.Present(strTip, "Lighthouse Studio Tip", UserInteractionOption.Ok, UserInteractionIcon.Info, null);
+            _dialogService.Present(strTip, "Lighthouse Studio Tip", UserInteractionOption.OK, UserInteractionIcon.Info, null);
 		}
 
 		public bool Verify()
@@ -432,14 +432,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				if (NumericHelpers.IsDouble(Question.ErrorOver, false) && Question.ErrorOver.IndexOf('.') >= 0)
 				{
 					tabSettings.SelectedIndex = m_lSettingsTab;
-                    _dialogService.Present(string.Format("\"{0}\" must be checked if the value for the allowable error over is a decimal value.  (To change the allowable error over value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", chkAllowDecimals.Text), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop, null);
+                    _dialogService.Present(string.Format("\"{0}\" must be checked if the value for the allowable error over is a decimal value.  (To change the allowable error over value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", chkAllowDecimals.Text), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop, null);
 					chkAllowDecimals.Focus();
 					return false;
 				}
 				else if (NumericHelpers.IsDouble(Question.ErrorUnder, false) && Question.ErrorUnder.IndexOf('.') >= 0)
 				{
 					tabSettings.SelectedIndex = m_lSettingsTab;
-                    _dialogService.Present(string.Format("\"{0}\" must be checked if the value for the allowable error under is a decimal value.  (To change the allowable error under value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", chkAllowDecimals.Text), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop, null);
+                    _dialogService.Present(string.Format("\"{0}\" must be checked if the value for the allowable error under is a decimal value.  (To change the allowable error under value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", chkAllowDecimals.Text), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop, null);
 					chkAllowDecimals.Focus();
 					return false;
 				}
@@ -481,7 +481,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			{
 				if (lCountPreds > 0)
 				{
-                    _dialogService.Present("The value for \"" + lblNumColumns.Text + "\" must be an integer between 1 and 99 and less than or equal to the number of response options.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop, null);
+                    _dialogService.Present("The value for \"" + lblNumColumns.Text + "\" must be an integer between 1 and 99 and less than or equal to the number of response options.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop, null);
 					return false;
 				}
 			}

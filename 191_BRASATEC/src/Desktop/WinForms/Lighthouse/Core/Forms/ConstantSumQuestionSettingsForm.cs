@@ -135,7 +135,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 					LighthouseApplicationSingleton.Instance.DialogService.Present(
 						"The value for \"" + lblNumColumns.Text
-						+ "\" must be an integer between 1 and 99 and less than or equal to the number of response options.", "Lighthouse Studio", UserInteractionOption.Ok,
+						+ "\" must be an integer between 1 and 99 and less than or equal to the number of response options.", "Lighthouse Studio", UserInteractionOption.OK,
 						UserInteractionIcon.Warning);
 
 					return false;
@@ -173,7 +173,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					LighthouseApplicationSingleton.Instance.DialogService.Present(
 						"\"" + chkAllowDecimals.Text
 						+
-						"\" must be checked if the value for the allowable error over is a decimal value.  (To change the allowable error over value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", "Lighthouse Studio", UserInteractionOption.Ok,
+						"\" must be checked if the value for the allowable error over is a decimal value.  (To change the allowable error over value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", "Lighthouse Studio", UserInteractionOption.OK,
 						UserInteractionIcon.Warning);
 					chkAllowDecimals.Focus();
 					return false;
@@ -185,7 +185,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					LighthouseApplicationSingleton.Instance.DialogService.Present(
 						"\"" + chkAllowDecimals.Text
 						+
-						"\" must be checked if the value for the allowable error under is a decimal value.  (To change the allowable error under value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", "Lighthouse Studio", UserInteractionOption.Ok,
+						"\" must be checked if the value for the allowable error under is a decimal value.  (To change the allowable error under value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", "Lighthouse Studio", UserInteractionOption.OK,
 						UserInteractionIcon.Warning);
 					chkAllowDecimals.Focus();
 					return false;
@@ -445,7 +445,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             catch (Exception exception)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
-                    "The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.Ok,
+                    "The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.OK,
                     UserInteractionIcon.Error);
             }
         }
@@ -492,7 +492,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void ShowTip(string strTip)
             => LighthouseApplicationSingleton.Instance.DialogService.Present(
-                strTip, "Lighthouse Studio Tip", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                strTip, "Lighthouse Studio Tip", UserInteractionOption.OK, UserInteractionIcon.Information);
 
         #endregion
     }

@@ -379,7 +379,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     errorQueryResults.AggregateMessages(),
                     "Check for Errors",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Stop);
             }
             else
@@ -387,7 +387,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Success!",
                     "Check for Errors",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Information);
             }
         }
@@ -563,7 +563,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please enter a valid name.  " + message,
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.None);
 
                 this.ctlAdvancedName.Focus();

@@ -34,6 +34,8 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 #endregion
 
@@ -1023,7 +1025,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     {
                         designFile.WritePreviewDesignFile(designFilename, Exercise, Exercise.DesignParams.TaskCount);
 
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(GlobalStrings.STR_DEMO_DESIGN_REPEATS_CVA_TASKS, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(GlobalStrings.STR_DEMO_DESIGN_REPEATS_CVA_TASKS, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     }
 
                     // Since all of the above worked, we can run "Test Design" without ado
@@ -1035,7 +1037,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 }
                 catch (Exception ex)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 }
                 finally
                 {
@@ -1046,7 +1048,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while Generating the CVA design: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while Generating the CVA design: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -1060,7 +1062,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CbcParticipants))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Test Design"), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Test Design"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 return;
             }
 
@@ -1070,7 +1072,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -1082,7 +1084,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // Check for file existence
             if (!Alphaleonis.Win32.Filesystem.File.Exists(designFilename))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Test Design is not available because a design file does not exist. Please Generate a design first.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Test Design is not available because a design file does not exist. Please Generate a design first.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -1093,7 +1095,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // WritePreviewDesignFile and not a real design.
             if (designFile.Origin == CvaDesignFile.DesignOrigin.DemoPreview)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Test Design is not available because the design file is a demo design file. Please Generate a new design first.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Test Design is not available because the design file is a demo design file. Please Generate a new design first.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -1137,7 +1139,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CbcParticipants))
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Import CVA Design"), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Import CVA Design"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         return;
                     }
 
@@ -1175,12 +1177,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                         var designFile = new CvaDesignFile();
                         designFile.ImportDesignFile(openFileDialog.FileName, importExportForm.IgnoreFirstRow, designFilename, Exercise);
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The design was imported successfully.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The design was imported successfully.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     }
                 }
                 catch (Exception ex)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while importing the CVA design: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while importing the CVA design: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 }
             }
 
@@ -1190,7 +1192,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CbcParticipants))
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Export CVA Design"), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Export CVA Design"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         return;
                     }
 
@@ -1199,7 +1201,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // Check if the design file exists
                     if (!(Alphaleonis.Win32.Filesystem.File.Exists(designFilename)))
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("Export is not available because a design file does not exist.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("Export is not available because a design file does not exist.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         return;
                     }
 
@@ -1236,12 +1238,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                         var designFile = new CvaDesignFile();
                         designFile.ExportDesignFile(saveFileDialog.FileName, designFilename, Exercise);
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The design was exported successfully.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The design was exported successfully.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     }
                 }
                 catch (Exception ex)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while exporting the design file: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while exporting the design file: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 }
             }
 
@@ -1291,7 +1293,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -1458,7 +1460,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (Exercise.DesignParams.TaskCount < _minTasks)
             {
                 var message = string.Format("Error: The number of tasks should be at least {0}. The recommended number of tasks is {1}. The absolute minimum number is {2} (the number of parameters to be estimated).", _warnTasks, _recommendedTasks, _minTasks);
-                LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return false;
             }
 

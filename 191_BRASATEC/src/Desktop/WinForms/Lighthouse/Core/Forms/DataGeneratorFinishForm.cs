@@ -80,7 +80,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         LighthouseApplicationSingleton.Instance.DialogService.Present(
                                 "Unable to locate the admin module url.",
                                 "Lighthouse Studio",
-                                UserInteractionOption.Ok,
+                                UserInteractionOption.OK,
                                 UserInteractionIcon.Warning);
                     }
                     else
@@ -93,7 +93,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                             "'" + _remoteServerUrl + "' is not a valid url.",
                             "Lighthouse Studio",
-                            UserInteractionOption.Ok,
+                            UserInteractionOption.OK,
                             UserInteractionIcon.Warning);
                 }
             }
@@ -110,7 +110,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                             exception.Message,
                             "Lighthouse Studio",
-                            UserInteractionOption.Ok,
+                            UserInteractionOption.OK,
                             UserInteractionIcon.Warning);
                 }
             }
@@ -144,7 +144,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         LighthouseApplicationSingleton.Instance.DialogService.Present(
                             "Unable to locate the admin module url.",
                             "Lighthouse Studio",
-                            UserInteractionOption.Ok,
+                            UserInteractionOption.OK,
                             UserInteractionIcon.Warning);
 
                         // Returning inside the using block disposes the progress form without

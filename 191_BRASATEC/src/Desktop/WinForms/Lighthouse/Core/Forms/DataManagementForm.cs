@@ -41,6 +41,8 @@ using LighthouseStudio.Core.WPF.Views;
 using BRASATEC.Shared.OperationResult;
 
 using BRASATEC.Shared.Progress.Abstractions;
+using DataGridView = BRASATEC.Desktop.WinForms.Core.DataGridView;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
   [ExcludeFromCodeCoverage]
@@ -326,7 +328,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       // not repeat it.
       if (_dataManager.HasError == true)
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present(_dataManager.LastError, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+        LighthouseApplicationSingleton.Instance.DialogService.Present(_dataManager.LastError, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
         _dataManager.ClearLastError();
       }
 
@@ -556,7 +558,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         if (string.IsNullOrWhiteSpace(_adminModuleUrlTextBox.Text))
         {
           LighthouseApplicationSingleton.Instance.DialogService.Present(@"Please supply the Admin Module URL.", 
-                                "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                                "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
 
           _adminModuleUrlTextBox.Focus();
           return null;
@@ -580,7 +582,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         if (String.IsNullOrWhiteSpace( _localFilesTextBox.Text))
         {
           LighthouseApplicationSingleton.Instance.DialogService.Present(@"Please select local files to accumulate.", 
-                                "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                                "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
 
           _localFilesTextBox.Focus();
           return null;
@@ -622,7 +624,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         if (String.IsNullOrWhiteSpace(_externalFileTextBox.Text))
         {
           LighthouseApplicationSingleton.Instance.DialogService.Present(@"Please select local files to accumulate.", 
-                                "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                                "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
 
           _externalFileTextBox.Focus();
           return null;
@@ -660,7 +662,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         if (String.IsNullOrWhiteSpace(_paperAndPencilTextBox.Text))
         {
           LighthouseApplicationSingleton.Instance.DialogService.Present(@"Please select Paper and Pencil files to accumulate.", 
-                                "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                                "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
 
           _paperAndPencilTextBox.Focus();
           return null;
@@ -975,7 +977,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         if (error.Length > 0)
         {
-          LighthouseApplicationSingleton.Instance.DialogService.Present(error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+          LighthouseApplicationSingleton.Instance.DialogService.Present(error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         }
       }
       finally
@@ -990,7 +992,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       if (fpsStudyData_Sheet.Rows.Count == 0 || fpsStudyData_Sheet.Columns.Count == 0)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"Please accumulate some data before adding merged variables.",
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
 
@@ -1055,7 +1057,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       if (fpsStudyData_Sheet.Rows.Count == 0 || fpsStudyData_Sheet.Columns.Count == 0)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present("Please accumulate some data before adding " + (isWeight ? "weight" : "segment") + " variables.",
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
 
@@ -1109,7 +1111,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
       if (error.Length > 0)
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present(error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+        LighthouseApplicationSingleton.Instance.DialogService.Present(error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
         _dataManager.ClearLastError();
       }
 
@@ -1372,7 +1374,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       if (_dataManager.HasError)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"The following errors occurred while accessing segment variables:" + "\r\n\r\n" + _dataManager.LastError + ".",
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
 
         _dataManager.ClearLastError();
       }
@@ -1400,7 +1402,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         this.Invoke((Action)(() =>
         {
           LighthouseApplicationSingleton.Instance.DialogService.Present(@"Unable to load data due to the following error:" + "\n\n" + ex.Message,
-                                "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                                "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
 
           fpsStudyData_Sheet.DataSource = new DataTable() { Locale = CultureInfo.InvariantCulture };
         }));
@@ -1505,7 +1507,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       if (_dataManager.ColumnCount == 0)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"There is no respondent data to export. Please accumulate respondent data.", 
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
 
@@ -1549,21 +1551,21 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       if (_dataManager.ColumnCount == 0)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"There is no respondent data to export. Please accumulate respondent data.", 
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
 
       if (_exportJobsDataGridView.SelectedRows.Count == 0)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"Please select an export to edit.", 
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
 
       if (_exportJobsDataGridView.SelectedRows.Count > 1)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"Please select only one export to edit.", 
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
 
@@ -1592,7 +1594,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present("Please select exports to delete.", 
                               "Lighthouse Studio", 
-                              UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
 
@@ -1634,7 +1636,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       if (_exportJobsDataGridView.Rows.Count == 0)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"Please create an export.", 
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
 
@@ -1648,14 +1650,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       if (!hasSelectedJob)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"Please select exports to run.", 
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
 
       if (!_dataManager.HasData)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"There is no respondent data to export. Please accumulate respondent data.", 
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         return;
       }
       
@@ -1906,11 +1908,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         }
 
         LighthouseApplicationSingleton.Instance.DialogService.Present("All selected exports complete. Please check the status boxes for additional information.",
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Check, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Check, null);
       }
       catch (Exception exception)
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present(exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+        LighthouseApplicationSingleton.Instance.DialogService.Present(exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
         // An unexpected exception is logged against the row that was active when it occurred.
         FinalizeExportStatus(exception.Message, row, ExportColumn, ExportStatusType.Failure);
       }
@@ -2193,7 +2195,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       if (e.EditError == EditError.ValidationError)
       {
         LighthouseApplicationSingleton.Instance.DialogService.Present(@"Invalid value.", 
-                              "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
       }
     }
 
@@ -2377,7 +2379,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
       if (_dataManager.HasError == true)
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present(_dataManager.LastError, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
+        LighthouseApplicationSingleton.Instance.DialogService.Present(_dataManager.LastError, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
         _dataManager.ClearLastError();
       }
 

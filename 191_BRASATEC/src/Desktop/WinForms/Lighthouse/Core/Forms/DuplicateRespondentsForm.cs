@@ -135,7 +135,7 @@ public partial class DuplicateRespondentsForm : Form
 		// appears only when that value was None.
 		if (Action == AccumulateDuplicateRespondentAction.None)
 		{
-			LighthouseApplicationSingleton.Instance.DialogService.Present("Please select an action to perform.", "Lighthouse Studio", UserInteractionOption.Ok);
+			LighthouseApplicationSingleton.Instance.DialogService.Present("Please select an action to perform.", "Lighthouse Studio", UserInteractionOption.OK);
 		}
 		else
 		{

@@ -637,7 +637,7 @@ internal partial class EditGridVariableForm : Form
     {
         ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(
             "The \"Error Text\" setting is an optional string that can be unique for each General Interviewing Question, Grid Row/Column, and Free Format Variable.  This text will be substituted for the [%ErrText()%] function in the error messages when an error occurs for this specific question.",
-            "Lighthouse Studio Tip", UserInteractionOption.Ok, UserInteractionIcon.Information, null);
+            "Lighthouse Studio Tip", UserInteractionOption.OK, UserInteractionIcon.Information, null);
     }
 
     /// <summary>

@@ -14,6 +14,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Utils;
 using BRASATEC.ZaldeVia.ViewModels;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -21,155 +22,108 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     internal class EditGridVariableForm : Form
     {
         // ReSharper disable once FieldCanBeMadeReadOnly.Local
-        private ILighthouseProject _lighthouseProject;
         // ReSharper disable once FieldCanBeMadeReadOnly.Local
-        private bool _multiVariableEdit;
         /// <summary>
         /// Change flags for multi-variable edits: a set flag means the user edited that field, so
         /// it overrides every selected variable and must be validated.
         /// </summary>
-        private bool m_bChangedSelComboList;
-        private bool m_bChangedSelMaxChecks;
-        private bool m_bChangedSelMinChecks;
-        private bool m_bChangedNumMax;
-        private bool m_bChangedNumMin;
-        private bool m_bChangedNumNA;
-        private bool m_bChangedOEMaxChars;
-        private bool m_bChangedOEMinChars;
-        private bool m_bChangedCSTotal;
-        private bool m_bChangedMinRankNumItems;
-        private bool m_bChangedMaxRankNumItems;
-        private bool m_bChangedRankList;
 
         // ReSharper disable once FieldCanBeMadeReadOnly.Local
-        private IContainer components;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Button cmdRankSpecifyResps;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private RadioButton optRankComboBox;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private ScriptTextBox txtConstSumTotal;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblConstSumTotal;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private ComboBox cboVarType;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Button cmdSpecifyResponseOptions;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private ScriptTextBox txtMaxChecks;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private ScriptTextBox txtMinChecks;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private RadioButton optCheckRange;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblMaxChecks;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblMinChecks;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private RadioButton optComboSelect;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private RadioButton optCheckSelect;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private NumericTextBox ctlOEMaxChars;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private NumericTextBox ctlOEMinChars;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private ScriptTextBox txtMaxValue;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private ScriptTextBox txtMinValue;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private CheckBox chkOERequireResponse;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblOEMinChars;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblOEMaxChars;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private CheckBox chkAllowDecimals;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblMaxValue;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblMinValue;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private ScriptTextBox txtMaxRankNumItems;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private RadioButton optRankSomeItems;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private ScriptTextBox txtNAValue;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblNAValue;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private ScriptTextBox txtMinRankNumItems;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblMaxRankNumItems;
 
         // ReSharper disable once InconsistentNaming
         // ReSharper disable once IdentifierTypo
-        private Label lblMinRankNumItems;
 
         /// <summary>
         /// Names of the lists chosen for dropdown and ranking responses, looked up in the project's
         /// ListManager by name during validation.
         /// </summary>
-        private string m_strComboListName;
-        private string m_strRankListName;
 
         /// <summary>
         /// Validates the settings for the selected variable type in cboVarType order: 0
@@ -229,7 +183,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // response options.
                     if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strComboListName) == null)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         cmdSpecifyResponseOptions.Focus();
                         return false;
                     }
@@ -238,7 +192,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // Other list types are not counted here.
                     if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strComboListName).ListType == ZaldeVia.Enums.ListType.Predefined && ((PredefinedList)_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strComboListName)).Count < 1)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         cmdSpecifyResponseOptions.Focus();
                         return false;
                     }
@@ -355,14 +309,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         {
                             if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strRankListName) == null)
                             {
-                                LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                                 cmdRankSpecifyResps.Focus();
                                 return false;
                             }
 
                             if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strRankListName).ListType == ZaldeVia.Enums.ListType.Predefined && ((PredefinedList)_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strRankListName)).Count < 1)
                             {
-                                LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                                 cmdRankSpecifyResps.Focus();
                                 return false;
                             }

@@ -13,6 +13,8 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
     [ExcludeFromCodeCoverage]

@@ -161,7 +161,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		private void ConceptCountPictureBox_Click(object sender, EventArgs e)
 		{
 			var message = "You may have a between-concept prohibition involving up to the number of concepts defined in the study.";
-			LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio Tip", UserInteractionOption.Ok, UserInteractionIcon.Information);
+			LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio Tip", UserInteractionOption.OK, UserInteractionIcon.Information);
 		}
 
 		private void ProhibitionsSpread_TextTipFetch(object sender, TextTipFetchEventArgs e)
@@ -418,7 +418,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						_prohibitionsSpread_Sheet1.ClearSelection();
 						_prohibitionsSpread_Sheet1.SetActiveCell(attributeIndex, 0);
 						_prohibitionsSpread_Sheet1.AddSelection(attributeIndex, 0, 1, _prohibitionsSpread_Sheet1.ColumnCount);
-						LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("Row {0} is partially specified.  All rows must be either fully specified or blank.", attributeIndex + 1), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+						LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("Row {0} is partially specified.  All rows must be either fully specified or blank.", attributeIndex + 1), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 						return false;
 					}
 				}
@@ -443,7 +443,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				// between-concept rule can use a single attribute across concepts.
 				if (numSpecifiedAttributes < 2)
 				{
-					LighthouseApplicationSingleton.Instance.DialogService.Present("A within-concept prohibition must involve at least two attributes.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+					LighthouseApplicationSingleton.Instance.DialogService.Present("A within-concept prohibition must involve at least two attributes.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 					return false;
 				}
 			}
@@ -451,7 +451,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			{
 				if (numSpecifiedAttributes < 1)
 				{
-					LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify a prohibition.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+					LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify a prohibition.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 					return false;
 				}
 			}

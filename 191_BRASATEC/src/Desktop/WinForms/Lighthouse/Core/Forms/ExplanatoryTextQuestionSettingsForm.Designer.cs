@@ -1,6 +1,7 @@
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.Desktop.WinForms.Core;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 

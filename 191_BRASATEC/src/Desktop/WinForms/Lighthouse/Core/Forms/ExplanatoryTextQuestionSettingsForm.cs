@@ -173,7 +173,7 @@ public partial class ExplanatoryTextQuestionSettingsForm : Form, IPreviewableFor
         {
             LighthouseApplicationSingleton.Instance.DialogService
                 .Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+                    UserInteractionOption.OK, UserInteractionIcon.Error, null);
         }
     }
 

@@ -1,3 +1,4 @@
+using BRASATEC.Extensions.Core;
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
 using System;
@@ -50,7 +51,7 @@ public partial class ExportJobForm
                         // Close call are marshalled back through Invoke.
                         this.Invoke(new MethodInvoker(() =>
                         {
-                            LighthouseApplicationSingleton.Instance.DialogService.Present($"An error occured while loading data fields:\n\n{ex.Message}", "Lighthouse Studio",UserInteractionOption.Ok, UserInteractionIcon.None);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present($"An error occured while loading data fields:\n\n{ex.Message}", "Lighthouse Studio",UserInteractionOption.OK, UserInteractionIcon.None);
                             this.Close();
                             return;
                         }));

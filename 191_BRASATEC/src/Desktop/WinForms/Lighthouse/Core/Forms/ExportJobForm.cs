@@ -24,6 +24,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
   using global::LighthouseStudio.Core.Abstractions;
   using global::LighthouseStudio.Core.Abstractions.Resources;
   using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+  using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 
   [ExcludeFromCodeCoverage]
   public partial class ExportJobForm : Form
@@ -49,10 +50,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     private Dictionary<string, bool[]> _missingLevels;
     private Dictionary<string, int> _summedPricingAttNameIdx;
 
-    private IContainer components;
     private Label lblJobName;
     private TextBox txtJobName;
-    private ListView lvExports;
     private ColumnHeader columnHeader1;
     private ColumnHeader columnHeader2;
     private Button cmdAddExport;
@@ -137,7 +136,6 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     private RadioButton optCBCSingleCSV;
     private GroupBox fraFormattingOptions;
     private Button cmdFormattingOptions;
-    private Label lblFormattingOptionsStatus;
     private GroupBox fraMXDExportSettings;
     private Button cmdMXDExportSettings;
     private Label lblMXDExportSettingsStatus;

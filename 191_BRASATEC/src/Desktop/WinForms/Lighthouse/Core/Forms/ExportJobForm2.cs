@@ -4,7 +4,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     using global::LighthouseStudio.Core.Abstractions;
     using BRASATEC.Desktop.WinForms.Lighthouse.Core.Extensions;
     using Extensions;
-    using Extensions.Core;
+    using BRASATEC.Extensions.Core;
     using ZaldeVia.Classes;
     using ZaldeVia.Classes.DataProcessing;
     using ZaldeVia.Extensions;

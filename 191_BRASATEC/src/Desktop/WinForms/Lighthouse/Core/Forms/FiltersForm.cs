@@ -211,7 +211,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             int selectedRow, rowCount;
             if (this._filtersSpread_Sheet.GetSelectedRows(out selectedRow, out rowCount) == false)
             {
-                _ = LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more rows to delete.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.None, null);
+                _ = LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more rows to delete.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None, null);
                 return;
             }
 
@@ -258,7 +258,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // If the usage check fails, its message is shown and the delete confirmation still
                 // follows, without the usage text that could not be built.
-                _ = LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
+                _ = LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
             }
 
             // Any usage messages come before the question, so a single Yes/No covers both the
@@ -382,7 +382,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             this.Filters_LeaveCell(sender, e);
             if (this._errors.Count > 0)
             {
-                _ = LighthouseApplicationSingleton.Instance.DialogService.Present("Please correct any errors before proceeding.  Click on the status bar on the bottom left to see what cell is causing the error.", "Filter Errors Found", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
+                _ = LighthouseApplicationSingleton.Instance.DialogService.Present("Please correct any errors before proceeding.  Click on the status bar on the bottom left to see what cell is causing the error.", "Filter Errors Found", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
                 return;
             }
 

@@ -23,8 +23,8 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Modules.Eml;
 
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 #endregion
@@ -99,7 +99,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			// At most 850 variables are allowed. The same number is checked in paste and in
 			// duplicate.
 			if (Question.VariableCount >= 850) {
-				_dialogService.Present("A maximum of " + 850 + " Free Format Variables are allowed.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
+				_dialogService.Present("A maximum of " + 850 + " Free Format Variables are allowed.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
 				return;
 			}
 			// A new variable goes right after the last selected one. With no selection it goes at
@@ -224,7 +224,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         // paste of 10 adds 5 before it stops.
                         if (Question.VariableCount >= 850) 
                         {
-                            _dialogService.Present(string.Format("Reached maximum of {0} free format variables allowed.", 850), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
+                            _dialogService.Present(string.Format("Reached maximum of {0} free format variables allowed.", 850), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
                             return;
                         }
                     
@@ -254,7 +254,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             catch (Exception ex)
             {
                 _dialogService.Present("The following error occurred while pasting variables:\n\n"
-                                          + ex.Message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
+                                          + ex.Message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
             }
         }
 
@@ -295,19 +295,19 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				UpdateVariableInfo();
 				UpdateVariableButtons();
 			} else {
-				_dialogService.Present("Please select one or more free format variables to delete.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
+				_dialogService.Present("Please select one or more free format variables to delete.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
 			}
 		}
 
 		private void cmdDuplicateVariable_Click(System.Object sender, System.EventArgs e)
 		{
 			if (lbVariables.SelectedItems.Count <= 0) {
-				_dialogService.Present("Please select one or more Free Format Variables to copy.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
+				_dialogService.Present("Please select one or more Free Format Variables to copy.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
 				return;
 			}
 			//Make sure the new variables won't put us over the variable limit
 			if (Question.VariableCount + lbVariables.SelectedItems.Count > 850) {
-				_dialogService.Present("Maximum of " + 850 + " Free Format Variables allowed.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
+				_dialogService.Present("Maximum of " + 850 + " Free Format Variables allowed.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
 				return;
 			}
 
@@ -358,7 +358,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		private void cmdEditVariable_Click(System.Object sender, System.EventArgs e)
 		{
 			if (lbVariables.SelectedItems.Count == 0) {
-				_dialogService.Present("Please select one or more variables to edit.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
+				_dialogService.Present("Please select one or more variables to edit.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
 				return;
 			}
 
@@ -427,7 +427,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 				ShowPreview();
 			} catch (Exception ex) {
-				_dialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
+				_dialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
 			}
 		}
 		

@@ -147,7 +147,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
             }
         }
 
@@ -271,14 +271,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 }
                 if (!NumericHelpers.IsDouble(responseOptions, false))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter a numeric value.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter a numeric value.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     return MakeComboboxInput(freeFormatVariableComboBox);
                 }
                 // The four-character limit keeps the count at 9999 or less, which also keeps
                 // int.Parse below from overflowing.
                 if (responseOptions.Length > 4)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter a number no larger than 9999.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please enter a number no larger than 9999.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     return MakeComboboxInput(freeFormatVariableComboBox);
                 }
                 var responseCount = int.Parse(responseOptions);
@@ -416,7 +416,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             // Check to see if the paste will exceed our maximum allowed.
                             if (Question.VariableCount >= 850)
                             {
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("Reached maximum of {0} free format variables allowed.", 850), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("Reached maximum of {0} free format variables allowed.", 850), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                                 break;
                             }
 
@@ -447,7 +447,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 }
                 catch (Exception ex)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while pasting variables:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while pasting variables:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 }
             }
             else if (eventArgs.KeyData == Keys.Delete)
@@ -465,7 +465,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (Question.VariableCount >= 850)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("A maximum of {0} Free Format Variables are allowed.", 850), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("A maximum of {0} Free Format Variables are allowed.", 850), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -519,14 +519,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             if (_variablesListView.SelectedItems.Count < 1)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more Free Format Variables to copy.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more Free Format Variables to copy.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
             // Duplicating is refused as a whole when the copies would push the count past 850,
             // unlike paste, which inserts as many as fit.
             if (Question.VariableCount + _variablesListView.SelectedItems.Count > 850)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("Maximum of {0} Free Format Variables allowed.", 850), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("Maximum of {0} Free Format Variables allowed.", 850), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -557,7 +557,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (_variablesListView.SelectedItems.Count == 0)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more variables to edit.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more variables to edit.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -726,7 +726,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
         }
 
@@ -778,7 +778,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (_variablesListView.SelectedItems.Count <= 0)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more free format variables to delete.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more free format variables to delete.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -940,7 +940,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     return;
                 }
-                LighthouseApplicationSingleton.Instance.DialogService.Present(strTag + "> tags should not appear in your HTML", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(strTag + "> tags should not appear in your HTML", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 syntaxEditor.SelectedView.Selection.StartOffset = index - 1;
                 syntaxEditor.SelectedView.Selection.EndOffset = index + strTag.Length;
                 syntaxEditor.Focus();

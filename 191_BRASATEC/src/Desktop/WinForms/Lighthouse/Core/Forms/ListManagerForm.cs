@@ -29,6 +29,7 @@ using DataGridView = BRASATEC.Desktop.WinForms.Core.DataGridView;
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
@@ -270,7 +271,7 @@ public class ListManagerForm : Form, IQuickPrint
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present("A constructed list must be based on a predefined list. Please add a predefined list before adding a constructed list.",
                 "Lighthouse Studio",
-                UserInteractionOption.Ok,
+                UserInteractionOption.OK,
                 UserInteractionIcon.None);
         }
         else
@@ -286,7 +287,7 @@ public class ListManagerForm : Form, IQuickPrint
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more lists to delete.",
                 "Lighthouse Studio",
-                UserInteractionOption.Ok,
+                UserInteractionOption.OK,
                 UserInteractionIcon.None);
         }
         else
@@ -429,7 +430,7 @@ public class ListManagerForm : Form, IQuickPrint
             else
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present("Pasting '" + List[i].Name + "' failed for the following reason:\n\n" + error, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.None);
+                    UserInteractionOption.OK, UserInteractionIcon.None);
                 break;
             }
         }
@@ -494,7 +495,7 @@ public class ListManagerForm : Form, IQuickPrint
         if (!_lighthouseProject.NameManager.AddUnique("NewList", Data.Lighthouse.Project.Abstractions.NameType.List, out var error, out var proposedName, displayMessageDialog: false))
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present("The add failed for the following reason: " + error, "Lighthouse Studio",
-                UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+                UserInteractionOption.OK, UserInteractionIcon.Asterisk);
             return;
         }
 
@@ -561,7 +562,7 @@ public class ListManagerForm : Form, IQuickPrint
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present("The selected lists could not be deleted for the following reason: " + response.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.None);
+                    UserInteractionOption.OK, UserInteractionIcon.None);
             }
 
             this._isDeletingList = false;

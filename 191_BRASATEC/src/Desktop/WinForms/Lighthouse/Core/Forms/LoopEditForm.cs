@@ -107,7 +107,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (string.IsNullOrWhiteSpace(_nameTextBox.Text))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please give the loop a name.", "Lighthouse Studio", UserInteractionOption.Ok);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please give the loop a name.", "Lighthouse Studio", UserInteractionOption.OK);
                 return;
             }
 
@@ -194,21 +194,21 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (Loop.Name != _nameTextBox.Text.Trim() &&
                     !_lighthouseProject.NameManager.Validate(_nameTextBox.Text.Trim(), NameType.Loop, out string validateMsg))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(validateMsg, "Lighthouse Studio", UserInteractionOption.Ok);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(validateMsg, "Lighthouse Studio", UserInteractionOption.OK);
                     _nameTextBox.Focus();
                     return false;
                 }
 
                 if (_listComboBox.SelectedIndex == -1)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select list to use.", "Lighthouse Studio", UserInteractionOption.Ok);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select list to use.", "Lighthouse Studio", UserInteractionOption.OK);
                     _listComboBox.Focus();
                     return false;
                 }
 
                 if (_question1ListView.SelectedItems.Count == 0)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select Anchor Question 1.", "Lighthouse Studio", UserInteractionOption.Ok);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select Anchor Question 1.", "Lighthouse Studio", UserInteractionOption.OK);
                     _question1ListView.Focus();
                     return false;
                 }
@@ -217,21 +217,21 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // This check stops a greyed page-break row from being accepted as an anchor.
                 if (_lighthouseProject.QuestionManager[_question1ListView.SelectedIndices[0]].QuestionType == QuestionType.PageBreak)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a question for Anchor Question 1 instead of a page break.", "Lighthouse Studio", UserInteractionOption.Ok);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a question for Anchor Question 1 instead of a page break.", "Lighthouse Studio", UserInteractionOption.OK);
                     _question1ListView.Focus();
                     return false;
                 }
 
                 if (_question2ListView.SelectedItems.Count == 0)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select Anchor Question 2.", "Lighthouse Studio", UserInteractionOption.Ok);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select Anchor Question 2.", "Lighthouse Studio", UserInteractionOption.OK);
                     _question2ListView.Focus();
                     return false;
                 }
 
                 if (_lighthouseProject.QuestionManager[_question2ListView.SelectedIndices[0]].QuestionType == QuestionType.PageBreak)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a question for Anchor Question 2 instead of a page break.", "Lighthouse Studio", UserInteractionOption.Ok);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a question for Anchor Question 2 instead of a page break.", "Lighthouse Studio", UserInteractionOption.OK);
                     _question2ListView.Focus();
                     return false;
                 }

@@ -140,7 +140,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please select a loop to edit.",
                     "Lighthouse Studio",
-                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK,
                     BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Warning);
                 return;
             }
@@ -150,7 +150,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please select only one loop to edit.",
                     "Lighthouse Studio",
-                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK,
                     BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Warning);
                 return;
             }
@@ -186,7 +186,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please select a loop to delete.",
                     "Lighthouse Studio",
-                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK,
                     BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Warning);
                 return;
             }
@@ -303,7 +303,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "Pasting '" + oNewLoop.Name + "' failed for the following reason:\n\n" + errorMessage,
                         "Lighthouse Studio",
-                        BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                        BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK,
                         BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Stop);
                     Cursor.Current = Cursors.WaitCursor;
                     break;
@@ -317,7 +317,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "Pasting '" + oNewLoop.Name + "' failed for the following reason:\n\n'" + oNewLoop.ListName + "' is not a defined list.",
                         "Lighthouse Studio",
-                        BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                        BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK,
                         BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Stop);
                     Cursor.Current = Cursors.WaitCursor;
                     break;
@@ -349,7 +349,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please select one or more items to move up.",
                     "Lighthouse Studio",
-                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK,
                     BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Warning);
                 return;
             }
@@ -364,7 +364,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please select one or more items to move down.",
                     "Lighthouse Studio",
-                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok,
+                    BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK,
                     BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Warning);
                 return;
             }

@@ -411,7 +411,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             _ = LighthouseApplicationSingleton.Instance.DialogService.Present(
                                 "To generate the MaxDiff design before the survey, add \"SetListLength(x)\" on a new line at the end of the constructed list logic, where \"x\" is the number of items in the constructed list.",
                                 "Lighthouse Studio",
-                                UserInteractionOption.Ok,
+                                UserInteractionOption.OK,
                                 UserInteractionIcon.Information);
                             // Pregenerated needs SetListLength, so the combo reverts to
                             // on-the-fly. This re-enters the handler, where case 1 sets OnTheFly.
@@ -487,7 +487,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     _ = LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "To generate the MaxDiff design before the survey, add \"SetListLength(x)\" on a new line at the end of the constructed list logic, where \"x\" is the number of items in the constructed list.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        UserInteractionOption.OK, UserInteractionIcon.Information);
                     return;
                 }
 
@@ -569,7 +569,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     {
                         // The validation message is shown when present, otherwise the designer's
                         // error message.
-                        _ = LighthouseApplicationSingleton.Instance.DialogService.Present(designResult.ValidationMessage ?? designResult.Value.ErrorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        _ = LighthouseApplicationSingleton.Instance.DialogService.Present(designResult.ValidationMessage ?? designResult.Value.ErrorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         return;
                     }
 
@@ -584,7 +584,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         _ = LighthouseApplicationSingleton.Instance.DialogService.Present(
                             GlobalStrings.STR_DEMO_DESIGN_REPEATS_MAXDIFF_TASKS,
                             "Lighthouse Studio",
-                            UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                            UserInteractionOption.OK, UserInteractionIcon.Warning);
                     }
                 }
                 finally
@@ -606,7 +606,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // Any other failure during save, verification, generation or writing is reported
                 // with its message instead of leaving the form.
-                _ = LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while generating the MaxDiff Design File: \n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                _ = LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while generating the MaxDiff Design File: \n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
             finally
             {

@@ -39,7 +39,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     {
       if ( !LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed( LicenseManager.ProductCode.Cbc ) )
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format( GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Import MaxDiff Design" ), @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information );
+        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format( GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Import MaxDiff Design" ), @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information );
         return;
       }
       
@@ -137,12 +137,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
           // file.
           MaxDiffDesignBinaryFileWriter.WriteDesign( designPath, design, info, new MaxDiffGenerationSettings { VersionCount = expectedNumVersions }, csvFileName );
 
-          LighthouseApplicationSingleton.Instance.DialogService.Present( @"The design was imported successfully.", @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information );
+          LighthouseApplicationSingleton.Instance.DialogService.Present( @"The design was imported successfully.", @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information );
         }
       }
       catch ( Exception exception )
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present( @"The following error occurred while importing the MaxDiff design: " + exception.Message, @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error );
+        LighthouseApplicationSingleton.Instance.DialogService.Present( @"The following error occurred while importing the MaxDiff design: " + exception.Message, @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error );
       }
       finally
       {
@@ -154,7 +154,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     {
       if ( !LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed( LicenseManager.ProductCode.Cbc ) )
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format( GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Export MaxDiff Design" ), @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information );
+        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format( GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Export MaxDiff Design" ), @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information );
         return;
       }
       
@@ -163,7 +163,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         var designPath = _exercise.GetDesignFilePath( false );
         if ( !File.Exists( designPath ) )
         {
-          LighthouseApplicationSingleton.Instance.DialogService.Present( @"Export is not available because a design file does not exist.", @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None );
+          LighthouseApplicationSingleton.Instance.DialogService.Present( @"Export is not available because a design file does not exist.", @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None );
           return;
         }
 
@@ -199,12 +199,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
           var itemNames = Enumerable.Range( 0, readResult.HeaderInfo.NumItemsPerSet ).Select( x => $"Item{x + 1}" ).ToArray();
           designWriter.WriteDesign( readResult.Designs, itemNames, null, CancellationToken.None );
 
-          LighthouseApplicationSingleton.Instance.DialogService.Present( @"The design was exported successfully.", @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information );
+          LighthouseApplicationSingleton.Instance.DialogService.Present( @"The design was exported successfully.", @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information );
         }
       }
       catch ( Exception exception )
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present( @"The following error occurred while exporting the design file: " + exception.Message, @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error );
+        LighthouseApplicationSingleton.Instance.DialogService.Present( @"The following error occurred while exporting the design file: " + exception.Message, @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error );
       }
       finally
       {
@@ -257,7 +257,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       }
       catch ( Exception exception )
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present( "The following preview error occurred:\n\n" + exception.Message, @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error );
+        LighthouseApplicationSingleton.Instance.DialogService.Present( "The following preview error occurred:\n\n" + exception.Message, @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error );
       }
     }
 
@@ -270,7 +270,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
       if ( itemsList.Count < 1 )
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present( @"This MaxDiff Exercise does not have any items defined.  Please define the items before adding prohibitions.", @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None );
+        LighthouseApplicationSingleton.Instance.DialogService.Present( @"This MaxDiff Exercise does not have any items defined.  Please define the items before adding prohibitions.", @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None );
         return;
       }
 
@@ -317,7 +317,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     {
       if ( !LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed( LicenseManager.ProductCode.Cbc ) )
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format( GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Test MaxDiff Design" ), @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information );
+        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format( GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Test MaxDiff Design" ), @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information );
         return;
       }
       
@@ -326,7 +326,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         var designPath = _exercise.GetDesignFilePath( false );
         if ( !File.Exists( designPath ) )
         {
-          LighthouseApplicationSingleton.Instance.DialogService.Present( @"Test Design is not available because a design file does not exist.", @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None );
+          LighthouseApplicationSingleton.Instance.DialogService.Present( @"Test Design is not available because a design file does not exist.", @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None );
           return;
         }
 
@@ -335,7 +335,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         // Demo design files cannot be tested. The user is told to generate a real design first.
         if ( readResult.HeaderInfo.DesignType == DesignGenerationType.Demo )
         {
-          LighthouseApplicationSingleton.Instance.DialogService.Present( @"Test Design is not available because the design file is a demo design file." + "\n\nPlease Generate a new design first.", @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None );
+          LighthouseApplicationSingleton.Instance.DialogService.Present( @"Test Design is not available because the design file is a demo design file." + "\n\nPlease Generate a new design first.", @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None );
           return;
         }
 
@@ -352,7 +352,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       }
       catch ( Exception exception )
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present( @"The following error occurred during Test Design:" + "\n\n" + exception.Message, @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error );
+        LighthouseApplicationSingleton.Instance.DialogService.Present( @"The following error occurred during Test Design:" + "\n\n" + exception.Message, @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error );
       }
       finally
       {
@@ -388,7 +388,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       }
       else if ( !sameBaseList && _exercise.DesignParams.Prohibitions.Count > 0 )
       {
-        LighthouseApplicationSingleton.Instance.DialogService.Present( @"You should review the prohibitions in this exercise and make sure they still apply.", @"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None );
+        LighthouseApplicationSingleton.Instance.DialogService.Present( @"You should review the prohibitions in this exercise and make sure they still apply.", @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None );
       }
       
       _exercise.ListName = newListName;

@@ -13,6 +13,7 @@ using BRASATEC.Desktop.Wpf.ReportGrid.Infragistics;
 using LighthouseStudio.Core.Classes.MaxDiff;
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 using LighthouseApp = BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton;
+using Panel = System.Windows.Forms.Panel;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -35,7 +36,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (IsPredefined && ctlPredefinedNumItemsPerSet.Value > 4 ||
                     !IsPredefined && ctlPregeneratedItemsPerSet.Value > 4)
                 {
-                    LighthouseApp.Instance.DialogService.Present("Warning: it is not recommended to use the Anchored Scaling (Dual-Response Indirect Method) with MaxDiff questionnaires that display more than 4 items per set.  Displaying more than 4 items per set leads to an increase in responses of \"Only some of these are important\" which provides weak information for anchoring the scores to the threshold.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    LighthouseApp.Instance.DialogService.Present("Warning: it is not recommended to use the Anchored Scaling (Dual-Response Indirect Method) with MaxDiff questionnaires that display more than 4 items per set.  Displaying more than 4 items per set leads to an increase in responses of \"Only some of these are important\" which provides weak information for anchoring the scores to the threshold.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 }
             }
         }
@@ -70,7 +71,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 _useDualResponseAnchoringCheckBox.Checked &&
                 ItemsPerSet > 4)
             {
-                LighthouseApp.Instance.DialogService.Present("Warning: it is not recommended to use the Anchored Scaling (Dual-Response Indirect Method) with MaxDiff questionnaires that display more than 4 items per set.  Displaying more than 4 items per set leads to an increase in responses of \"Only some of these are important\" which provides weak information for anchoring the scores to the threshold.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                LighthouseApp.Instance.DialogService.Present("Warning: it is not recommended to use the Anchored Scaling (Dual-Response Indirect Method) with MaxDiff questionnaires that display more than 4 items per set.  Displaying more than 4 items per set leads to an increase in responses of \"Only some of these are important\" which provides weak information for anchoring the scores to the threshold.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
 
         }

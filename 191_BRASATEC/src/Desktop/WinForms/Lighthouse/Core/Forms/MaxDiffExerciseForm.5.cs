@@ -139,7 +139,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			if (predefinedList.Count < 3)
 			{
 				_tabControl.SelectedIndex = 2;
-				LighthouseApplicationSingleton.Instance.DialogService.Present($"Not enough items have been specified.  Please enter a minimum of {3} items.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+				LighthouseApplicationSingleton.Instance.DialogService.Present($"Not enough items have been specified.  Please enter a minimum of {3} items.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				_itemsQuestionListUserControl.Focus();
 				return false;
 			}
@@ -152,7 +152,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			// A set cannot hold more items than the list provides.
 			if (ItemsPerSet > NumberOfItems)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + ItemsPerSetLabel.Text + "\" must be less than or equal to the value for \"" + lblPredefinedNumItems.Text + "\".", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + ItemsPerSetLabel.Text + "\" must be less than or equal to the value for \"" + lblPredefinedNumItems.Text + "\".", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				_tabControl.SelectedIndex = 4;
 				ItemsPerSetControl.Focus();
 				return false;
@@ -169,7 +169,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			PredefinedList parentList = _listManager.GetParentListByNameOrDefault(constructedList.Parent);
 			if (parentList == null)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present("The parent list is currently undefined.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("The parent list is currently undefined.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				_tabControl.SelectedIndex = 2;
 				NumberOfItemsControl.Focus();
 				return false;
@@ -179,7 +179,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			// argument compares false and passes.
 			if (cboConstructedDesignGenerated.SelectedIndex == 0 && _setListLengthArgument > parentList.Count)
 			{
-				LighthouseApplicationSingleton.Instance.DialogService.Present("The constructed list's SetListLength argument is greater than the number of items in the predefined list.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("The constructed list's SetListLength argument is greater than the number of items in the predefined list.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				return false;
 			}
 		}

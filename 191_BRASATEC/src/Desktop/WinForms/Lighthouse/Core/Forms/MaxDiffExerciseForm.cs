@@ -18,6 +18,9 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.BRASATECSurvey.Classes.ItemMapper;
 using BRASATEC.Utilities.Color;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
+using Panel = System.Windows.Forms.Panel;
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
 /// <summary>

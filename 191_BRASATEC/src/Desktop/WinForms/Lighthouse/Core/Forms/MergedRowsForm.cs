@@ -136,7 +136,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (_attributesGrid.CheckedItems.Count == 0)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present("Please select at least two attributes to merge.",
-                        "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 
                     _attributesGrid.Focus();
                     return false;
@@ -145,7 +145,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (_replaceComboBox.SelectedIndex == -1)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a merged location (this is the location for the merged attributes new label to replace).",
-                        "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 
                     _replaceComboBox.Focus();
                     return false;
@@ -154,7 +154,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (_mergedRowTextBox.Text == "")
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present("The Merged Row Label cannot be left blank.", "Lighthouse Studio",
-                        UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        UserInteractionOption.OK, UserInteractionIcon.Information);
 
                     _mergedRowTextBox.Focus();
                     return false;
@@ -199,7 +199,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // placeholder attribute rejects the whole merge.
                     LighthouseApplicationSingleton.Instance.DialogService.Present("The attribute '" + _newAttLabels[uiAdjIdx] + "' does not have an associated List of Levels and therefore " +
                         "cannot be used in a Merged Row.",
-                        "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     return;
                 }
                 //Add the attribute index to our list

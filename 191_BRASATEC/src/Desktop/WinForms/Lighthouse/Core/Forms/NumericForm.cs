@@ -1,5 +1,5 @@
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -618,7 +618,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
                 }
             } catch (Exception ex) {
                 ((IUserInteraction)this._dialogService).Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
         }
 
@@ -790,7 +790,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
                 // 5 fails.
                 if (lMin > lMax) {
                     this.tabSettings.SelectedIndex = m_lSettingsTab;
-                    ((IUserInteraction)this._dialogService).Present("Minimum Value must be less than or equal to the Maximum Value", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    ((IUserInteraction)this._dialogService).Present("Minimum Value must be less than or equal to the Maximum Value", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     this.txtMin.Focus();
                     return false;
                 }

@@ -138,7 +138,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (minValue > maxValue)
                 {
                     _tabControl.SelectedTab = _settingsTabPage;
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Minimum Value must be less than or equal to the Maximum Value", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Minimum Value must be less than or equal to the Maximum Value", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     txtMin.Focus();
                     return false;
                 }
@@ -307,7 +307,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
         }
 

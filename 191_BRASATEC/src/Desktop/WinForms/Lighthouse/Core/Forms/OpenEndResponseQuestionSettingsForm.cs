@@ -12,6 +12,8 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Classes;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -294,7 +296,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                ((Desktop.Application.Abstractions.IUserInteraction)Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService).Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
+                ((Desktop.Application.Abstractions.IUserInteraction)Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService).Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error, null);
             }
         }
 

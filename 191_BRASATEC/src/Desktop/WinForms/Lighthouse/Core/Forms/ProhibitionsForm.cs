@@ -15,6 +15,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     using BRASATEC.ZaldeVia.Extensions;
     using BRASATEC.ZaldeVia.Interfaces;
     using ZaldeVia = global::BRASATEC.ZaldeVia.Modules.PrintStudyNames;
+    using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
     [ExcludeFromCodeCoverage]
     public class ProhibitionsForm : Form, IQuickPrint

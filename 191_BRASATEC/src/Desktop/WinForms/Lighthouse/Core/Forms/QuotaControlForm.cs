@@ -8,7 +8,7 @@ using LighthouseStudio.Core.Properties;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Wpf.Application;
 
-using CalvaVel.Tools.PerlWriter.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
 
 using System;
 using System.Collections;
@@ -28,7 +28,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 
 using CsvHelper;
 using CsvHelper.Configuration;
@@ -188,7 +188,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					if (!SkipHelpers.IsValidSkipToQuestionType(enumDqQuestionType))
 					{
 						_dialogService.Present(String.Format("{0} questions cannot be the \"Respondents that do not qualify skip to\" question.", EQuestionType.EnumToString(enumDqQuestionType)),
-							"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 						// Rejecting a choice puts the combo back on the stored
 						// DisqualifiedQuestion, because Question has not been changed yet at this
 						// point.
@@ -324,7 +324,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			if (!((NameManager)_eventManager.GetListener("NameManager")).AddMangleIfVerified("NewQuotaCell", NameType.QuotaCell, out strErrorMsg, out strName))
 			{
 				_dialogService.Present("The add failed for the following reason: \n\n" + strErrorMsg,
-					"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+					"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 				return;
 			}
 
@@ -435,7 +435,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			if (m_oSelectedQuotaCells.Count < 1)
 			{
 				_dialogService.Present("Please select one or more quota cells to delete.",
-					"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+					"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 				return;
 			}
 
@@ -668,7 +668,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				if (!clsNameManger.AddMangleIfVerified(clsPastedQuotaCell.Name, NameType.QuotaCell, out strErrorMsg, out strName))
 				{
 					_dialogService.Present("Pasting '" + clsPastedQuotaCell.Name + "' failed for the following reason: \n\n" + strErrorMsg,
-						"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 				}
 				else
 				{
@@ -736,7 +736,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			if (verifyResult.Severity != Severity.Information)
 			{
 				_dialogService.Present(verifyResult.Message, "Check for Errors",
-					UserInteractionOption.Ok, UserInteractionIcon.Error);
+					UserInteractionOption.OK, UserInteractionIcon.Error);
 
 				if (verifyResult.Region != null)
 				{
@@ -754,7 +754,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			else
 			{
 				_dialogService.Present("Success!", "Check for Errors",
-					UserInteractionOption.Ok, UserInteractionIcon.Information);
+					UserInteractionOption.OK, UserInteractionIcon.Information);
 			}
 		}
 
@@ -1551,7 +1551,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					string shellCommandResult = SystemHelpers.ShellExecute("Open", dlg.FileName, ProcessWindowStyle.Normal, "", "");
 					if (shellCommandResult.Length > 0)
 					{
-						_dialogService.Present(string.Format(GlobalStrings.STR_SHELL_EXEC_FAILED, dlg.FileName, shellCommandResult), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+						_dialogService.Present(string.Format(GlobalStrings.STR_SHELL_EXEC_FAILED, dlg.FileName, shellCommandResult), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 					}
 				}
 			}
@@ -1559,7 +1559,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			{
 				this.Cursor = Cursors.Default;
 				_dialogService.Present("The following error occurred while exporting the quota cells: \n\n" + e.Message,
-					"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+					"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 			}
 		}
 
@@ -1780,13 +1780,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				string strResult = string.Format("The quota cells were imported successfully.  {0} quota cells were imported.", clsQuotaCells.Count);
 
 				_dialogService.Present(strResult,
-					"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+					"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 			}
 			catch (Exception exp)
 			{
 				this.Cursor = Cursors.Default;
 				_dialogService.Present("The following error occurred while importing the quota cells:\n\n" + exp.Message,
-					"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+					"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 			}
 		}
 
@@ -2362,7 +2362,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						if (bShowMsg)
 						{
 							this._dialogService.Present("The quota cell name '" + strNewQuotaCellName + "' is not valid.  " + result.Error + Environment.NewLine + Environment.NewLine + "Please rename the quota cell and try again.",
-								"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+								"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 							this.ctrlNameMaskEdit.Focus();
 						}
 					}
@@ -2404,7 +2404,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					m_bManualQuotaControlTab = false;
 
 					_dialogService.Present(string.Format("The quota cell '{0}' does not have a valid cell value.\n\nCell values must be between {1} and {2}", Question.QuotaCells[idx].Name, 1, 999999999),
-						"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 					return false;
 				}
 			}
@@ -2424,7 +2424,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 						_dialogService.Present("The quota cells '" + Question.QuotaCells[idx].Name + "' and '"
 													 + Question.QuotaCells[idx2].Name + "' have the same cell values." + "\n\nCells must have unique values.",
-							"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 						return false;
 					}
 				}
@@ -2452,7 +2452,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						m_bManualQuotaControlTab = false;
 
 						_dialogService.Present(String.Format("The value for \"{0}\" must be a number between {1} and {2}.", chkTimeLimit.Text, m_lMinTimeLimit, m_lMaxTimeLimit),
-							"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 						ctrlTimeLimitNumTextBox.Focus();
 						return false;
 					}
@@ -2478,7 +2478,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						m_bManualQuotaControlTab = false;
 
 						_dialogService.Present(String.Format("The value for \"{0}\" must be a number between {1} and {2}.", chkCompletionRate.Text, m_lMinCompletionRate, m_lMaxCompletionRate),
-							"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 						ctrlCompletionRateNumTextBox.Focus();
 						return false;
 					}
@@ -2496,7 +2496,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					m_bManualQuotaControlTab = false;
 
 					_dialogService.Present("Please choose a beginning random cell.",
-						"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 					cboRandRangeBegin.Focus();
 					return false;
 				}
@@ -2508,7 +2508,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					m_bManualQuotaControlTab = false;
 
 					_dialogService.Present("Please choose an ending random cell.",
-						"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 					cboRandRangeEnd.Focus();
 					return false;
 				}
@@ -2522,7 +2522,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					m_bManualQuotaControlTab = false;
 
 					_dialogService.Present("The beginning random cell must come before the ending random cell.",
-						"Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Asterisk);
+						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
 					cboRandRangeBegin.Focus();
 					return false;
 				}

@@ -30,6 +30,10 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 
 using Keys = System.Windows.Forms.Keys;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
+using Panel = System.Windows.Forms.Panel;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -461,7 +465,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (!_lighthouseProject.NameManager.AddUnique("NewQuotaCell", NameType.QuotaCell, out errorMessage, out strName))
             {
                 // Add failed, tell user.
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The add failed for the following reason: \n\n" + errorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.StopSign);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The add failed for the following reason: \n\n" + errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.StopSign);
                 return;
             }
 
@@ -505,7 +509,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             if (_selectedQuotaCells.Count < 1)
             { // Nothing selected to delete.
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more quota cells to delete.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more quota cells to delete.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 return;
             }
 
@@ -650,7 +654,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 }
                 else
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present($"Pasting '{newQuotaCell.Name}' failed for the following reason: \n\n{errorMessage}", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.StopSign);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present($"Pasting '{newQuotaCell.Name}' failed for the following reason: \n\n{errorMessage}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.StopSign);
                 }
             }
 
@@ -773,7 +777,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     QType = _lighthouseProject.QuestionManager[iIndex].QuestionType;
                     if (!QType.IsValidSkipToQuestionType())
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(QType.ToDescription() + " questions cannot be the \"Respondents that do not qualify skip to\" question.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(QType.ToDescription() + " questions cannot be the \"Respondents that do not qualify skip to\" question.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         SelectDisqualifiedQuestion();
                         return;
                     }
@@ -913,13 +917,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (results.GetErrorCount() > 0)
             {
                 // Report failure to user.
-                LighthouseApplicationSingleton.Instance.DialogService.Present(results.AggregateMessages(), "Check for Errors", UserInteractionOption.Ok, UserInteractionIcon.StopSign);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(results.AggregateMessages(), "Check for Errors", UserInteractionOption.OK, UserInteractionIcon.StopSign);
                 txtLogic.Focus();
                 return;
             }
 
             // Report success to user.
-            LighthouseApplicationSingleton.Instance.DialogService.Present("Success!", "Check for Errors", UserInteractionOption.Ok, UserInteractionIcon.Information);
+            LighthouseApplicationSingleton.Instance.DialogService.Present("Success!", "Check for Errors", UserInteractionOption.OK, UserInteractionIcon.Information);
         }
 
         /// <summary>
@@ -1502,12 +1506,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // their rows still show old data.
                     foreach (QuotaCell oQuotaCell in Question.QuotaCells) UpdateQuotaCellInList(jj++, oQuotaCell);
                     string strMsg = $"The quota cells were imported successfully. Number of quota cells imported: {oNewQuotaCells.Count}, updated: {lImportCtr}.";
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 }
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while importing the quota cells: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.StopSign);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while importing the quota cells: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.StopSign);
             }
             finally
             {
@@ -1584,7 +1588,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while exporting the quota cells: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.StopSign);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while exporting the quota cells: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.StopSign);
             }
             finally
             {
@@ -2059,7 +2063,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         bVerified = false;
                         if (bShowMsg)
                         {
-                            LighthouseApplicationSingleton.Instance.DialogService.Present("The quota cell name '" + strNewName + "' is not valid (" + response.Message + "). Please rename the quota cell and try again.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present("The quota cell name '" + strNewName + "' is not valid (" + response.Message + "). Please rename the quota cell and try again.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
 
                             ctrlNameMaskEdit.Focus();
                         }
@@ -2095,7 +2099,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     _manualQuotaControlTab = true;
                     _tabControl.SelectedTab = _cellsTabPage;
                     _manualQuotaControlTab = false;
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("The quota cell '{0}' does not have a valid cell value.\n\nCell values must be between {1} and {2}", Question.QuotaCells[ii].Name, 1, 999999999), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("The quota cell '{0}' does not have a valid cell value.\n\nCell values must be between {1} and {2}", Question.QuotaCells[ii].Name, 1, 999999999), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     return false;
                 }
             }
@@ -2112,7 +2116,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         _manualQuotaControlTab = true;
                         _tabControl.SelectedTab = _cellsTabPage;
                         _manualQuotaControlTab = false;
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The quota cells '" + Question.QuotaCells[ii].Name + "' and '" + Question.QuotaCells[jj].Name + "' have the same cell values.\n\nCells must have unique values.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The quota cells '" + Question.QuotaCells[ii].Name + "' and '" + Question.QuotaCells[jj].Name + "' have the same cell values.\n\nCells must have unique values.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         return false;
                     }
                 }
@@ -2140,7 +2144,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         _manualQuotaControlTab = true;
                         _tabControl.SelectedTab = _advancedTabPage;
                         _manualQuotaControlTab = false;
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + chkTimeLimit.Text + "\" must be a number between " + MinTimeLimit + " and " + MaxTimeLimit + ".", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + chkTimeLimit.Text + "\" must be a number between " + MinTimeLimit + " and " + MaxTimeLimit + ".", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         ctrlTimeLimitNumTextBox.Focus();
                         return false;
                     }
@@ -2163,7 +2167,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         _manualQuotaControlTab = true;
                         _tabControl.SelectedTab = _advancedTabPage;
                         _manualQuotaControlTab = false;
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + chkCompletionRate.Text + "\" must be a number between " + MinCompletionRate + " and " + MaxCompletionRate + ".", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + chkCompletionRate.Text + "\" must be a number between " + MinCompletionRate + " and " + MaxCompletionRate + ".", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         ctrlCompletionRateNumTextBox.Focus();
                         return false;
                     }
@@ -2179,7 +2183,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     _manualQuotaControlTab = true;
                     _tabControl.SelectedTab = _cellsTabPage;
                     _manualQuotaControlTab = false;
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please choose a beginning random cell.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please choose a beginning random cell.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     cboRandRangeBegin.Focus();
                     return false;
                 }
@@ -2189,7 +2193,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     _manualQuotaControlTab = true;
                     _tabControl.SelectedTab = _cellsTabPage;
                     _manualQuotaControlTab = false;
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please choose an ending random cell.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please choose an ending random cell.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     cboRandRangeEnd.Focus();
                     return false;
                 }
@@ -2204,7 +2208,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     _manualQuotaControlTab = true;
                     _tabControl.SelectedTab = _cellsTabPage;
                     _manualQuotaControlTab = false;
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The beginning random cell must come before the ending random cell.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The beginning random cell must come before the ending random cell.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                     cboRandRangeBegin.Focus();
                     return false;
                 }

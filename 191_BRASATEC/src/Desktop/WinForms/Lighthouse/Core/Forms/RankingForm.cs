@@ -17,6 +17,7 @@ using BRASATEC.ZaldeVia.Modules;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using BRASATEC.Desktop.WinForms.AltSpecRules;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -117,7 +118,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     {
                         _tabControl.SelectedIndex = m_lSettingsTab;
                         optRankSomeItems.Focus();
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(optRankSomeItems.Text + " cannot be selected when there are no response options.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(optRankSomeItems.Text + " cannot be selected when there are no response options.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         return false;
                     }
 
@@ -128,7 +129,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     {
                         _tabControl.SelectedIndex = m_lSettingsTab;
                         _requireResponseCheckBox.Focus();
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(_requireResponseCheckBox.Text + " cannot be checked when the minimum number of items to rank is 0.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(_requireResponseCheckBox.Text + " cannot be checked when the minimum number of items to rank is 0.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         return false;
                     }
 
@@ -172,7 +173,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     _tabControl.SelectedIndex = m_lSettingsTab;
                     optDragDropRankPartial.Focus();
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(optDragDropRankPartial.Text + " cannot be selected when there are no response options.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(optDragDropRankPartial.Text + " cannot be selected when there are no response options.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                     return false;
                 }
 
@@ -413,7 +414,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             catch (Exception excp)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred:\n\n" + excp.Message,
-                    "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error);
+                    "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error);
             }
         }
 
@@ -777,7 +778,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (lNumOfRespOpts > 0)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + lblNumColumns.Text + "\" must be an integer between 1 and 99 and less than or equal to the number of response options.",
-                            "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                            "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                     return false;
                 }
             }

@@ -367,7 +367,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if ((lvQuestionnaire.SelectedItems.Count == 0))
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a field for respondent numbering.", "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    UserInteractionOption.OK, UserInteractionIcon.Information);
                 return false;
             }
 
@@ -503,7 +503,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // name.
                 if (!(this.lvAlpha.Items.ContainsKey(id)))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present($"The field '{id}' was not found.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present($"The field '{id}' was not found.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     continue;
                 }
 

@@ -92,7 +92,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // the message.
                     fpSegment_Sheet.ActiveRowIndex = rIndex;
                     fpSegment_Sheet.ActiveColumnIndex = 1;
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Value not specified.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Value not specified.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     return false;
                 }
 
@@ -108,7 +108,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // categories may share a weight.
                 if (theValue != "" && oldCount == handledValues.Count && fpSegment_Sheet.ColumnHeader.Columns[1].Label == "Value")
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Values for segment categories must be unique.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Values for segment categories must be unique.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     return false;
                 }
 
@@ -118,7 +118,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     fpSegment_Sheet.ActiveRowIndex = rIndex;
                     fpSegment_Sheet.ActiveColumnIndex = 0;
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("A filter must be specified.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("A filter must be specified.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     return false;
                 }
 
@@ -128,7 +128,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     fpSegment_Sheet.ActiveRowIndex = rIndex;
                     fpSegment_Sheet.ActiveColumnIndex = 0;
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Filter name '" + theFilterName + "' cannot be used for multiple categories.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Filter name '" + theFilterName + "' cannot be used for multiple categories.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     return false;
                 }
             }
@@ -269,7 +269,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 if (bShowMsg)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(errMsg, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(errMsg, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     txtVariableName.Focus();
                 }
                 return false;
@@ -285,7 +285,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 if (bShowMsg)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The name is already in use by another data field.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The name is already in use by another data field.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     txtVariableName.Focus();
                 }
                 return false;
@@ -763,7 +763,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 			if (!fpSegment_Sheet.GetSelectedRows(out selectStart, out selectCount))
 			{
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more rows to remove.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select one or more rows to remove.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 				return;
 			}
 
@@ -984,7 +984,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			catch (Exception ex)
 			{
 				Cursor.Current = Cursors.Default;
-				LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+				LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				m_bEndCalled = false;
 				return;
 			}
@@ -1014,18 +1014,18 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						// The cursor is reset before the message is shown so it does not stay as a
 						// wait cursor while the dialog is open.
 						Cursor.Current = Cursors.Default;
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("Success!", "Check for Errors", UserInteractionOption.Ok, UserInteractionIcon.Information);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("Success!", "Check for Errors", UserInteractionOption.OK, UserInteractionIcon.Information);
 					}
 					catch (Exception ex)
 					{
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 					}
 				}
 			}
 			catch (Exception ex)
 			{
 				Cursor.Current = Cursors.Default;
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 			}
 		}
 

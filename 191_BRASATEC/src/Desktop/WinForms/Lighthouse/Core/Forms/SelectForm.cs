@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
@@ -131,7 +131,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                _dialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
+                _dialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
             }
         }
 
@@ -588,7 +588,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 else
                 {
                     tabSettings.SelectedTab = tabSettings.TabPages[m_lSettingsTab];
-                    _dialogService.Present("You must specify an integer value greater than one for the Number of columns.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                    _dialogService.Present("You must specify an integer value greater than one for the Number of columns.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                     txtRadioCols.Focus();
                     return false;
                 }
@@ -607,7 +607,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 else
                 {
                     tabSettings.SelectedTab = tabSettings.TabPages[m_lSettingsTab];
-                    _dialogService.Present("You must specify an integer value greater than one for the Number of columns.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                    _dialogService.Present("You must specify an integer value greater than one for the Number of columns.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                     txtCheckCols.Focus();
                     return false;
                 }
@@ -660,14 +660,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         if ((lMinChecks > lMaxChecks))
                         {
                             tabSettings.SelectedTab = tabSettings.TabPages[m_lSettingsTab];
-                            _dialogService.Present("Please specify an integer greater than or equal to zero and less than or equal to the maximum number of checks for the minimum checks.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                            _dialogService.Present("Please specify an integer greater than or equal to zero and less than or equal to the maximum number of checks for the minimum checks.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                             txtMinChecks.Focus();
                             return false;
                         }
                         else if ((lMaxChecks > lNumRespOpts))
                         {
                             tabSettings.SelectedTab = tabSettings.TabPages[m_lSettingsTab];
-                            _dialogService.Present("Please specify an integer greater than or equal to the number of minimum checks and less than or equal to the total number of response options for the maximum number of checks.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                            _dialogService.Present("Please specify an integer greater than or equal to the number of minimum checks and less than or equal to the total number of response options for the maximum number of checks.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                             txtMaxChecks.Focus();
                             return false;
                         }
@@ -716,7 +716,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 if ((lNumRespOpts > 0))
                 {
-                    _dialogService.Present("Number of columns must be an integer between 1 and 99 and less than or equal to the number of response options.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None, null);
+                    _dialogService.Present("Number of columns must be an integer between 1 and 99 and less than or equal to the number of response options.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                     return false;
                 }
             }
@@ -751,7 +751,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private FormattedTextEditor ctlQuestion;
         private FormattedTextEditor ctlHeader2;
         private FormattedTextEditor ctlHeader1;
-        private FormatEditor ctlRespOptFormat;
+        private TextFormatEditor ctlRespOptFormat;
         private GroupBox fraRespOptFormat;
         private QuestionListManager ctrlRespOptsList;
         private CheckBox chkRandomizeResponseOptions;
@@ -825,7 +825,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             this.lblNoteExclusiveRespSpecifyNotRand = new System.Windows.Forms.Label();
             this.lblRandomizationHelp = new System.Windows.Forms.Label();
             this.fraRespOptFormat = new System.Windows.Forms.GroupBox();
-            this.ctlRespOptFormat = new FormatEditor();
+            this.ctlRespOptFormat = new TextFormatEditor();
             this.picSettings = new System.Windows.Forms.PictureBox();
             this.fraFormat = new System.Windows.Forms.GroupBox();
             this.optComboType = new System.Windows.Forms.RadioButton();

@@ -2,8 +2,8 @@ using LighthouseStudio.Core.Properties;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using CalvaVel.Tools.PerlWriter.Visitors;
-using CalvaVel.Tools.Visitors;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
+using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
@@ -173,7 +173,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception e)
             {
-                _dialogService.Present("The following preview error occurred:\n\n" + e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
+                _dialogService.Present("The following preview error occurred:\n\n" + e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
             }
             finally
             {
@@ -199,7 +199,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     tabSettings.SelectedTab = tabSettings.TabPages[m_lResponseOptionsTab];
                     chkDisplayAnchorText.Focus();
-                    _dialogService.Present("\"" + chkDisplayAnchorText.Text + "\" must be checked if \"" + optListAsScalePointValues.Text + "\" is selected.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Hand);
+                    _dialogService.Present("\"" + chkDisplayAnchorText.Text + "\" must be checked if \"" + optListAsScalePointValues.Text + "\" is selected.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Hand);
                     return false;
                 }
             }
@@ -652,7 +652,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // Informational only; shown when the tip icon next to the row randomization
             // illustration is clicked.
             var strText = "NOTE: \"Respondent Specify\" and \"Exclusive\" response options at the bottom of the list will not be randomized (based on the Left-Side list).";
-            _dialogService.Present(strText, "Lighthouse Studio Tip", UserInteractionOption.Ok, UserInteractionIcon.Information);
+            _dialogService.Present(strText, "Lighthouse Studio Tip", UserInteractionOption.OK, UserInteractionIcon.Information);
         }
 
         private void optColumnRandomizationLists_CheckedChanged(object sender, EventArgs e)

@@ -17,6 +17,8 @@ using BRASATEC.Shared.Ftp.Abstractions;
 using BRASATEC.ZaldeVia.Extensions;
 using LighthouseStudio.Core.WPF.Views;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -434,7 +436,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     lblCgiPath.Text + " cannot contain CalvaVel.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Information);
                 txtCgiPath.Focus();
                 return false;
@@ -514,7 +516,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         LighthouseApplicationSingleton.Instance.DialogService.Present(
                             "Lowest available port number must be less than the highest available port number.",
                             "Lighthouse Studio",
-                            UserInteractionOption.Ok,
+                            UserInteractionOption.OK,
                             UserInteractionIcon.Information);
                         txtLowestPort.Focus();
                         return false;

@@ -29,7 +29,7 @@ public partial class StandardExportFilesForm : Form
 		if (chkFileTypeCsv.Checked || chkFileTypeExcel2007.Checked || chkFileTypeSPSS.Checked || chkFileTypeTab.Checked)
 			return true;
 
-		_dialogService.Present("Please choose at least one file type to export.", "Lighthouse Studio", UserInteractionOption.Ok);
+		_dialogService.Present("Please choose at least one file type to export.", "Lighthouse Studio", UserInteractionOption.OK);
 		return false;
 	}
 

@@ -20,6 +20,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using Convert = System.Convert;
+using SyntaxLanguage = ActiproSoftware.SyntaxEditor.SyntaxLanguage;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
@@ -364,7 +365,7 @@ public class SyntaxEditorForm : Form
         }
         if (!NumericHelpers.IsDouble(val, false))
         {
-            _dialogService.Present("Please enter a numeric value.", "Lighthouse Studio", UserInteractionOption.Ok);
+            _dialogService.Present("Please enter a numeric value.", "Lighthouse Studio", UserInteractionOption.OK);
             return MakeComboboxInput(oSelectVar);
         }
         // Trimmed text longer than four characters is refused, which caps the count at 9999 for
@@ -372,7 +373,7 @@ public class SyntaxEditorForm : Form
         // gives a valid value, an empty value or cancels.
         if (val.Length > 4)
         {
-            _dialogService.Present("Please enter a number no larger than 9999.", "Lighthouse Studio", UserInteractionOption.Ok);
+            _dialogService.Present("Please enter a number no larger than 9999.", "Lighthouse Studio", UserInteractionOption.OK);
             return MakeComboboxInput(oSelectVar);
         }
         // int.Parse runs only after the numeric and length checks above.
@@ -823,7 +824,7 @@ public class SyntaxEditorForm : Form
         catch (Exception ex)
         {
             // Any preview failure is shown to the user rather than closing the dialog.
-            _dialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok);
+            _dialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK);
         }
     }
 

@@ -284,7 +284,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 

@@ -12,8 +12,8 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 
-using CalvaVel.Tools.Visitors;
-using CalvaVel.Tools.PerlWriter.Visitors;
+using BRASATEC.Shared.CalvaVel.Abstractions;
+using BRASATEC.Shared.CalvaVel.PerlWriter;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {

@@ -83,7 +83,7 @@ internal partial class TextProgressForm : Form, IProgress<ProgressUpdate>
 			{
 				LighthouseApplicationSingleton.Instance.EventLogManager?.WriteError($"{ex.Message}\n\nMore Info:\n{ex}", 3001);
 
-				LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+				LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 
 				this.DialogResult = DialogResult.Abort;
 			}
@@ -138,7 +138,7 @@ internal partial class TextProgressForm : Form, IProgress<ProgressUpdate>
 			{
 				Trace.WriteLine($"{DateTime.Now} - text progress failed with exception {ex}");
 				// Only the first inner exception's message is shown.
-				LighthouseApplicationSingleton.Instance.DialogService.Present(ex is AggregateException aggex ? aggex.InnerExceptions[0].Message : ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Critical);
+				LighthouseApplicationSingleton.Instance.DialogService.Present(ex is AggregateException aggex ? aggex.InnerExceptions[0].Message : ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Critical);
 			});
 
 			_dialogResult = DialogResult.Abort;

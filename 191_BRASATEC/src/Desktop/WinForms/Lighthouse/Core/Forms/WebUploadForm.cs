@@ -366,7 +366,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					LighthouseApplicationSingleton.Instance.DialogService.Present(
 						"Admin Module User information has changed. The survey must be re-published for these changes to take effect.",
 						"Lighthouse Studio",
-						UserInteractionOption.Ok,
+						UserInteractionOption.OK,
 						UserInteractionIcon.Information);
 				}
 
@@ -378,7 +378,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				LighthouseApplicationSingleton.Instance.DialogService.Present(
 					ex.Message,
 					"Lighthouse Studio",
-					UserInteractionOption.Ok,
+					UserInteractionOption.OK,
 					UserInteractionIcon.Error);
 			}
 		}

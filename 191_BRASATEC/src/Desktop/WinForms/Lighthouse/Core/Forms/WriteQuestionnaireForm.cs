@@ -39,6 +39,7 @@ using BRASATEC.LighthouseStudio.Core.WPF.Views;
 using BRASATEC.LighthouseStudio.ViewModels;
 using BRASATEC.Shared.FeatureFlags;
 using BRASATEC.Shared.MessageEvents;
+using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -322,7 +323,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception lException)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(lException.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(lException.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
             finally
             {
@@ -485,7 +486,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception exception)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -564,7 +565,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception exception)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -620,7 +621,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception exception)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -657,7 +658,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception exception)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following preview error occurred: " + exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -781,7 +782,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProjectClone) ? 
                         "Additional questions cannot be added because of the license size.  Please contact your company's license administrator, or contact Valletec Software to upgrade the license size." :
                         "Additional questions cannot be added to this demo study because of the study size.  Please contact your company's license administrator, or contact Valletec Software to purchase Lighthouse Studio.", 
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 return;
             }
 
@@ -1277,7 +1278,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception exception)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while trying to add questions to Library:\n\n" + exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while trying to add questions to Library:\n\n" + exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
             finally
             {
@@ -1453,7 +1454,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         $"The number of data fields ({dataFieldCount}) is greater than the license size ({dataFieldLimit}).  The questionnaire will not run in any mode.  Make sure that all of the licenses that you have purchased are listed on your Valletec Software Account 'Show License Information' dialog.  You may also reduce the number of data fields or contact Valletec Software to upgrade the license size.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Warning);
                 }
             }
@@ -1462,7 +1463,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"You have exceeded the maximum number of data fields allowed for Lighthouse Studio.  Please email support@vendor.example for more information.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Warning);
             }
 
@@ -1481,7 +1482,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // again to the caller.
                 if (exception.Message.Contains("Changes not saved."))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Changes not saved.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Changes not saved.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                 }
                 else
                 {
@@ -1502,7 +1503,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         $"The number of data fields ({dataFieldCount}) is greater than the license size ({dataFieldLimit}).  The questionnaire will not run in any mode.  Make sure that all of the licenses that you have purchased are listed on your Valletec Software Account 'Show License Information' dialog.  You may also reduce the number of data fields or contact Valletec Software to upgrade the license size.",
                         "Lighthouse Studio",
-                        UserInteractionOption.Ok,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Warning);
                 }
             }
@@ -1511,7 +1512,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"You have exceeded the maximum number of data fields allowed for Lighthouse Studio.  Please email support@vendor.example for more information.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Ok,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Warning);
             }
 
@@ -2178,7 +2179,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception exception)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("An error occurred editing the question: " + exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("An error occurred editing the question: " + exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -2389,7 +2390,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // On failure the cursor is restored first, and the clone is not marked as changed.
                 this.Cursor = originalCursor;
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while pasting questions:\n\n" + exception.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while pasting questions:\n\n" + exception.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 

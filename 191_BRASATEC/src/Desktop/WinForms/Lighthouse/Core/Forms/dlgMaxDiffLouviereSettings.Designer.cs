@@ -16,7 +16,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void InitializeComponent()
         {
             this.lblResponseOptions = new System.Windows.Forms.Label();
-            this.txtEditorResponseOptions = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditorSmall();
+            this.txtEditorResponseOptions = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
             this.txtQuestionText = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormattedTextEditor();
             this.btMoveItemUp = new System.Windows.Forms.Button();
             this.btMoveItemDown = new System.Windows.Forms.Button();
@@ -231,7 +231,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private System.Windows.Forms.Label lblResponseOptions;
         private System.Windows.Forms.Button btMoveItemUp;
         private System.Windows.Forms.Button btMoveItemDown;
-        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormatEditorSmall txtEditorResponseOptions;
+        private BRASATEC.ZaldeVia.Controls.FormatEditorSmall txtEditorResponseOptions;
         private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FormattedTextEditor txtQuestionText;
         private System.Windows.Forms.Button cmdOK;
         private System.Windows.Forms.Button cmdCancel;

@@ -58,7 +58,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // Only an explicit Cancel aborts; any other answer proceeds with deletion.
             if (_dialogService.Present(
                     "Are you sure you want to delete ALL the prohibitions in this MaxDiff exercise?",
-                    "Lighthouse Studio", UserInteractionOption.Ok | UserInteractionOption.Cancel,
+                    "Lighthouse Studio", UserInteractionOption.OK | UserInteractionOption.Cancel,
                     UserInteractionIcon.Question) == UserInteractionResult.Cancel)
             {
                 return;
@@ -94,7 +94,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         if (_dialogService.Present(
                                 "The following file already exists on your computer:\n\n" + exportedFile.FileName +
                                 "\n\nWould you like to overwrite this file?", "Lighthouse Studio",
-                                UserInteractionOption.Ok | UserInteractionOption.Cancel, UserInteractionIcon.Question) ==
+                                UserInteractionOption.OK | UserInteractionOption.Cancel, UserInteractionIcon.Question) ==
                             UserInteractionResult.Cancel)
                         {
                             return;
@@ -135,7 +135,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 this.Cursor = Cursors.Default;
                 _dialogService.Present(
                     "The following error occurred while exporting the MaxDiff prohibitions:\n\n" + ex.Message,
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 
@@ -147,7 +147,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // without asking.
                 if (Prohibitions.Count > 0 && UserInteractionResult.Cancel == _dialogService.Present(
                         "Importing prohibitions will delete ALL the current prohibitions in this MaxDiff exercise.\n\nAre you sure you want to continue?",
-                        "Lighthouse Studio", UserInteractionOption.Ok | UserInteractionOption.Cancel,
+                        "Lighthouse Studio", UserInteractionOption.OK | UserInteractionOption.Cancel,
                         UserInteractionIcon.Question))
                 {
                     return;
@@ -241,7 +241,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 RefreshProhibitions();
                 this.Cursor = Cursors.Default;
                 _dialogService.Present("The prohibitions were imported successfully.", "Lighthouse Studio",
-                    UserInteractionOption.Ok, UserInteractionIcon.Info);
+                    UserInteractionOption.OK, UserInteractionIcon.Info);
             }
             catch (Exception ex)
             {
@@ -251,7 +251,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 this.Cursor = Cursors.Default;
                 _dialogService.Present(
                     "The following error occurred while importing MaxDiff prohibitions:\n\n" + ex.Message,
-                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 

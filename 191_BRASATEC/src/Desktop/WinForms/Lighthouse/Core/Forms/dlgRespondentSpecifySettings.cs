@@ -290,7 +290,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		}
 		private void imgErrorStringTip_Click(object sender, System.EventArgs e)
 		{
-			_dialogService.Present(@"The ""Error Text"" setting is an optional string that can be unique for each General Interviewing Question, Grid Row/Column, and Free Format Variable.  This text will be substituted for the [%ErrText()%] function in the error messages when an error occurs for this specific question.", "Lighthouse Studio Tip", UserInteractionOption.Ok, UserInteractionIcon.Information, default);
+			_dialogService.Present(@"The ""Error Text"" setting is an optional string that can be unique for each General Interviewing Question, Grid Row/Column, and Free Format Variable.  This text will be substituted for the [%ErrText()%] function in the error messages when an error occurs for this specific question.", "Lighthouse Studio Tip", UserInteractionOption.OK, UserInteractionIcon.Information, default);
 		}
 		private void txtErrorString_TextChanged(object sender, System.EventArgs e)
 		{

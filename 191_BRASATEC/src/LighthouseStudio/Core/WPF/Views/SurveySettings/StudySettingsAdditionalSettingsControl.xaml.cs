@@ -1,10 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
-using LighthouseStudio.Core.WPF.InterfaceModules.InterfaceSettings;
-using LighthouseStudio.Core.WPF.Utilities;
-using BRASATEC.Desktop.Data.Lighthouse.ATMessages.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.Desktop.Wpf.Utilities.Infragistics;
 
 namespace LighthouseStudio.Core.WPF.Views.SurveySettings
 {

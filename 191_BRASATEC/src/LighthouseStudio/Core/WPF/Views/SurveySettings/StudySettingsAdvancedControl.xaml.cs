@@ -1,11 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using LighthouseStudio.Core.Classes;
-using LighthouseStudio.Core.WPF.InterfaceModules.InterfaceSettings;
-using LighthouseStudio.Core.WPF.Utilities;
-using BRASATEC.Desktop.Data.Lighthouse.ATMessages.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.Desktop.Wpf.Utilities.Infragistics;
 
 namespace LighthouseStudio.Core.WPF.Views.SurveySettings
 {

@@ -1,8 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
 using LighthouseStudio.Core.Classes;
-using LighthouseStudio.Core.WPF.InterfaceModules.InterfaceSettings;
-using BRASATEC.Desktop.Data.Lighthouse.ATMessages.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 
 namespace LighthouseStudio.Core.WPF.Views.SurveySettings

@@ -2,11 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using LighthouseStudio.Core.Classes;
-using LighthouseStudio.Core.WPF.InterfaceModules.InterfaceSettings;
-using BRASATEC.Desktop.Data.Lighthouse.ATMessages.Core;
-using BRASATEC.Desktop.Data.Lighthouse.ATMessages.Core.Settings.Survey;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.EditorText.Url;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 
 namespace LighthouseStudio.Core.WPF.Views.SurveySettings

@@ -18,7 +18,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
     /// <seealso cref="System.Data.DataTable" />
     /// <seealso cref="System.Data.DataTable" />
     [ExcludeFromCodeCoverage]
-    public static class DynamicLanguageResources
+    public class DynamicLanguageResources
     {
 
         #region Constants

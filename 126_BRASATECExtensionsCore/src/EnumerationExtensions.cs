@@ -42,7 +42,7 @@ namespace BRASATEC.Extensions.Core
         /// <summary>
         /// Comparison is case-sensitive and culture-sensitive; throws when nothing matches.
         /// </summary>
-        public static T FromDescription<T>(string description)
+        public static T FromDescription<T>(this string description)
         {
             foreach (var value in GetValues<T>())
                 if (string.Compare(description, ToDescription(value)) == 0)

@@ -109,7 +109,7 @@ namespace BRASATEC.Extensions.File.Core
 		/// </summary>
 		/// <param name="text">file name to scrub</param>
 		/// <returns>scrubbed file name where invalid characters are removed</returns>
-		public static string MakeFileNameCompatible(string text)
+		public static string MakeFileNameCompatible(this string text)
 		{
 			// Characters are removed, not replaced. "a/b.txt" becomes "ab.txt", and a name of only
 			// invalid characters becomes an empty string.

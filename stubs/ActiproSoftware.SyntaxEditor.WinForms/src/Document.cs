@@ -203,6 +203,28 @@ namespace ActiproSoftware.SyntaxEditor
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
+    public enum LineTerminator
+    {
+        CarriageReturnNewline,
+        Newline,
+        CarriageReturn,
+    }
+
+    public enum OutliningMode
+    {
+        None,
+        Manual,
+        Automatic,
+    }
+
+    /// <summary>
+    /// The outlining settings of a document; the stand-in draws no outlining.
+    /// </summary>
+    public class OutliningManager
+    {
+        public OutliningMode Mode { get; set; } = OutliningMode.None;
+    }
+
     /// <summary>
     /// The text of an editor with its language; the tokens are cut by the language's lexer whenever
     /// the text or language has changed since they were last read.
@@ -276,6 +298,49 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         public DocumentLineCollection Lines => new DocumentLineCollection(Text);
+
+        /// <summary>
+        /// Whether the text may hold more than one line; the editor follows it.
+        /// </summary>
+        public bool Multiline
+        {
+            get => _editor?.Multiline ?? true;
+            set
+            {
+                if (_editor != null)
+                {
+                    _editor.Multiline = value;
+                }
+            }
+        }
+
+        public OutliningManager Outlining { get; } = new OutliningManager();
+
+        /// <summary>
+        /// Cuts the tokens again at the next read.
+        /// </summary>
+        public void Reparse()
+        {
+            _tokens = null;
+            _editor?.OnLanguageChanged();
+        }
+
+        /// <summary>
+        /// The text with every line ending written as the given terminator.
+        /// </summary>
+        public string GetText(LineTerminator lineTerminator)
+        {
+            var normalized = Text.Replace("\r\n", "\n").Replace('\r', '\n');
+            switch (lineTerminator)
+            {
+                case LineTerminator.CarriageReturnNewline:
+                    return normalized.Replace("\n", "\r\n");
+                case LineTerminator.CarriageReturn:
+                    return normalized.Replace('\n', '\r');
+                default:
+                    return normalized;
+            }
+        }
 
         public string GetTokenText(IToken token)
         {

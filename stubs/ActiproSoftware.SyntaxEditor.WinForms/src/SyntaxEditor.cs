@@ -18,6 +18,32 @@ namespace ActiproSoftware.SyntaxEditor
         Replace,
     }
 
+    public enum ScrollBarType
+    {
+        None,
+        HorizontalOnly,
+        VerticalOnly,
+        Both,
+        WindowsFormsStyleWithEmptyCorner,
+    }
+
+    public enum WordWrapType
+    {
+        None,
+        Word,
+        OnWordBoundaryIndent,
+    }
+
+    public class DocumentModificationEventArgs : EventArgs
+    {
+        public DocumentModificationEventArgs(Document document)
+        {
+            Document = document;
+        }
+
+        public Document Document { get; }
+    }
+
     [Flags]
     public enum DocumentModificationOptions
     {
@@ -35,7 +61,7 @@ namespace ActiproSoftware.SyntaxEditor
         public SyntaxEditor()
         {
             AcceptsTab = true;
-            WordWrap = false;
+            WordWrap = WordWrapType.None;
             DetectUrls = false;
             SelectedView = new EditorView(this);
             Document = new Document(this);
@@ -46,6 +72,45 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         public CommandLinkCollection CommandLinks { get; } = new CommandLinkCollection();
+
+        /// <summary>
+        /// Any wrapping wraps the box's lines at word boundaries.
+        /// </summary>
+        public new WordWrapType WordWrap
+        {
+            get => base.WordWrap ? WordWrapType.Word : WordWrapType.None;
+            set => base.WordWrap = value != WordWrapType.None;
+        }
+
+        /// <summary>
+        /// Bracket highlighting and the indicator margin are settings the stand-in keeps but does
+        /// not draw.
+        /// </summary>
+        public bool BracketHighlightingVisible { get; set; }
+
+        public bool BracketHighlightingInclusive { get; set; }
+
+        public bool IndicatorMarginVisible { get; set; }
+
+        private ScrollBarType _scrollBarType = ScrollBarType.Both;
+
+        public new ScrollBarType ScrollBarType
+        {
+            get => _scrollBarType;
+            set
+            {
+                _scrollBarType = value;
+                ScrollBars = value == ScrollBarType.None ? RichTextBoxScrollBars.None
+                    : value == ScrollBarType.HorizontalOnly ? RichTextBoxScrollBars.ForcedHorizontal
+                    : value == ScrollBarType.VerticalOnly ? RichTextBoxScrollBars.ForcedVertical
+                    : RichTextBoxScrollBars.Both;
+            }
+        }
+
+        /// <summary>
+        /// Raised after every change of the text.
+        /// </summary>
+        public event EventHandler<DocumentModificationEventArgs> DocumentTextChanged;
 
         public EditorView SelectedView { get; }
 
@@ -66,6 +131,7 @@ namespace ActiproSoftware.SyntaxEditor
         {
             base.OnTextChanged(e);
             Highlight();
+            DocumentTextChanged?.Invoke(this, new DocumentModificationEventArgs(Document));
         }
 
         /// <summary>

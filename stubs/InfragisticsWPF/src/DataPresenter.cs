@@ -22,6 +22,61 @@ namespace Infragistics.Windows.DataPresenter
         public object DataItem { get; }
 
         public int Index { get; }
+
+        public FieldLayout FieldLayout { get; internal set; } = new FieldLayout();
+
+        /// <summary>
+        /// The value of the data item's property that the field names.
+        /// </summary>
+        public object GetCellValue(Field field)
+        {
+            if (DataItem is System.Data.DataRowView row)
+            {
+                return row[field.Name];
+            }
+            return DataItem?.GetType().GetProperty(field.Name)?.GetValue(DataItem);
+        }
+
+        public void SetCellValue(Field field, object value)
+        {
+            if (DataItem is System.Data.DataRowView row)
+            {
+                row[field.Name] = value;
+                return;
+            }
+            DataItem?.GetType().GetProperty(field.Name)?.SetValue(DataItem, value);
+        }
+    }
+
+    /// <summary>
+    /// The element that shows one cell's value; styles target it to colour cells.
+    /// </summary>
+    public class CellValuePresenter : ContentControl
+    {
+        public Cell Cell { get; internal set; }
+
+        public object Value => Cell?.Value;
+    }
+
+    public class Cell
+    {
+        public Cell(Record record, Field field)
+        {
+            Record = record;
+            Field = field;
+        }
+
+        public Record Record { get; }
+
+        public Field Field { get; }
+
+        public bool IsSelected { get; set; }
+
+        public object Value
+        {
+            get { return Record.GetCellValue(Field); }
+            set { Record.SetCellValue(Field, value); }
+        }
     }
 
     public enum GroupByAreaLocation
@@ -42,10 +97,21 @@ namespace Infragistics.Windows.DataPresenter
     public class FieldSettings
     {
         public bool AllowEdit { get; set; } = true;
+
+        /// <summary>
+        /// Chooses the style of each cell's value presenter.
+        /// </summary>
+        public StyleSelector CellValuePresenterStyleSelector { get; set; }
     }
 
     public class FieldLayout : List<Field>
     {
+        public FieldLayout Fields => this;
+
+        /// <summary>
+        /// The field of the given name, or null.
+        /// </summary>
+        public Field this[string name] => this.FirstOrDefault(f => f.Name == name);
     }
 
     public class Field
@@ -53,6 +119,8 @@ namespace Infragistics.Windows.DataPresenter
         public string Name { get; set; }
 
         public string Label { get; set; }
+
+        public FieldSettings Settings { get; set; } = new FieldSettings();
     }
 
     public static class DataPresenterCommands
@@ -85,6 +153,23 @@ namespace Infragistics.Windows.DataPresenter
         public FieldSettings FieldSettings { get; set; }
 
         public List<FieldLayout> FieldLayouts { get; } = new List<FieldLayout>();
+
+        /// <summary>
+        /// The first field layout, made when first asked for.
+        /// </summary>
+        public FieldLayout DefaultFieldLayout
+        {
+            get
+            {
+                if (FieldLayouts.Count == 0)
+                {
+                    FieldLayouts.Add(new FieldLayout());
+                }
+                return FieldLayouts[0];
+            }
+        }
+
+        public event EventHandler<Infragistics.Windows.DataPresenter.Events.EditModeStartingEventArgs> EditModeStarting;
 
         protected override void OnInitialized(EventArgs e)
         {
@@ -137,7 +222,86 @@ namespace Infragistics.Windows.DataPresenter
 
 namespace Infragistics.Windows.DataPresenter.Events
 {
+    using System.Collections.Generic;
     using System.Windows;
+
+    public class RecordAddedEventArgs : RoutedEventArgs
+    {
+        public RecordAddedEventArgs(Record record)
+        {
+            Record = record;
+        }
+
+        public Record Record { get; }
+    }
+
+    public class RecordsDeletingEventArgs : RoutedEventArgs
+    {
+        public RecordsDeletingEventArgs(IList<Record> records)
+        {
+            Records = records;
+        }
+
+        public IList<Record> Records { get; }
+
+        public bool Cancel { get; set; }
+    }
+
+    public class RecordsDeletedEventArgs : RoutedEventArgs
+    {
+    }
+
+    public class FieldLayoutInitializedEventArgs : RoutedEventArgs
+    {
+        public FieldLayoutInitializedEventArgs(FieldLayout fieldLayout)
+        {
+            FieldLayout = fieldLayout;
+        }
+
+        public FieldLayout FieldLayout { get; }
+    }
+
+    public class CellChangedEventArgs : RoutedEventArgs
+    {
+        public CellChangedEventArgs(Cell cell)
+        {
+            Cell = cell;
+        }
+
+        public Cell Cell { get; }
+    }
+
+    public class CellUpdatedEventArgs : RoutedEventArgs
+    {
+        public CellUpdatedEventArgs(Cell cell)
+        {
+            Cell = cell;
+        }
+
+        public Cell Cell { get; }
+    }
+
+    public class EditModeStartingEventArgs : RoutedEventArgs
+    {
+        public EditModeStartingEventArgs(Cell cell)
+        {
+            Cell = cell;
+        }
+
+        public Cell Cell { get; }
+
+        public bool Cancel { get; set; }
+    }
+
+    public class EditModeEndedEventArgs : RoutedEventArgs
+    {
+        public EditModeEndedEventArgs(Cell cell)
+        {
+            Cell = cell;
+        }
+
+        public Cell Cell { get; }
+    }
 
     public class RecordActivatedEventArgs : RoutedEventArgs
     {
@@ -192,6 +356,36 @@ namespace Infragistics.Windows
                 }
 
                 var found = GetDescendantFromType(child, type, allowSubclasses);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Finds the first element in the visual tree below the given one whose name is the one
+        /// given.
+        /// </summary>
+        public static FrameworkElement GetDescendantFromName(DependencyObject descendantOf, string name)
+        {
+            if (descendantOf == null)
+            {
+                return null;
+            }
+
+            int count = VisualTreeHelper.GetChildrenCount(descendantOf);
+            for (int i = 0; i < count; i++)
+            {
+                var child = VisualTreeHelper.GetChild(descendantOf, i);
+                if (child is FrameworkElement element && element.Name == name)
+                {
+                    return element;
+                }
+
+                var found = GetDescendantFromName(child, name);
                 if (found != null)
                 {
                     return found;

@@ -28,6 +28,18 @@ namespace Infragistics.Windows.DockManager
             set => SetValue(HeaderProperty, value);
         }
 
+        public static readonly DependencyProperty TabHeaderTemplateProperty =
+            DependencyProperty.Register(nameof(TabHeaderTemplate), typeof(DataTemplate), typeof(ContentPane));
+
+        /// <summary>
+        /// The template of the pane's tab header.
+        /// </summary>
+        public DataTemplate TabHeaderTemplate
+        {
+            get => (DataTemplate)GetValue(TabHeaderTemplateProperty);
+            set => SetValue(TabHeaderTemplateProperty, value);
+        }
+
         internal XamDockManager DockManager { get; set; }
 
         /// <summary>
@@ -40,7 +52,21 @@ namespace Infragistics.Windows.DockManager
         }
     }
 
+    /// <summary>
+    /// Panes laid out side by side; here the panes are simply its items.
+    /// </summary>
+    public class SplitPane : ItemsControl
+    {
+    }
+
     public class TabGroupPane : ItemsControl
+    {
+    }
+
+    /// <summary>
+    /// The tab of a pane in a tab group.
+    /// </summary>
+    public class PaneTabItem : TabItem
     {
     }
 

@@ -180,6 +180,16 @@ namespace Infragistics.Windows.Ribbon.Events
 {
     using System.Windows;
 
+    /// <summary>
+    /// A titled group of a gallery, naming its items by key.
+    /// </summary>
+    public class GalleryItemGroup : DependencyObject
+    {
+        public string Title { get; set; }
+
+        public ObservableCollection<string> ItemKeys { get; } = new ObservableCollection<string>();
+    }
+
     public class GalleryItemEventArgs : RoutedEventArgs
     {
         public GalleryItemEventArgs(GalleryTool galleryTool, GalleryItem item)

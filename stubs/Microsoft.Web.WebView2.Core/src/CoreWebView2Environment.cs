@@ -58,6 +58,23 @@ namespace Microsoft.Web.WebView2.Core
         public CoreWebView2CookieManager CookieManager { get; } = new CoreWebView2CookieManager();
 
         public CoreWebView2Settings Settings { get; } = new CoreWebView2Settings();
+
+        /// <summary>
+        /// There is no page to post to.
+        /// </summary>
+        public void PostWebMessageAsJson(string webMessageAsJson)
+        {
+        }
+    }
+
+    public class CoreWebView2WebMessageReceivedEventArgs : EventArgs
+    {
+        public CoreWebView2WebMessageReceivedEventArgs(string webMessageAsJson)
+        {
+            WebMessageAsJson = webMessageAsJson;
+        }
+
+        public string WebMessageAsJson { get; }
     }
 
     public class CoreWebView2InitializationCompletedEventArgs : EventArgs

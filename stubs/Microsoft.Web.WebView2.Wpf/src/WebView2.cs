@@ -8,6 +8,13 @@ using Microsoft.Web.WebView2.Core;
 
 namespace Microsoft.Web.WebView2.Wpf
 {
+    public class CoreWebView2CreationProperties
+    {
+        public string UserDataFolder { get; set; }
+
+        public string BrowserExecutableFolder { get; set; }
+    }
+
     public class WebView2 : FrameworkElement, IDisposable
     {
         public CoreWebView2 CoreWebView2 => null;
@@ -17,11 +24,25 @@ namespace Microsoft.Web.WebView2.Wpf
         /// </summary>
         public Uri Source { get; set; }
 
+        /// <summary>
+        /// Settings for creating the browser's environment; kept, as no browser is created.
+        /// </summary>
+        public CoreWebView2CreationProperties CreationProperties { get; set; }
+
         public event EventHandler<CoreWebView2InitializationCompletedEventArgs> CoreWebView2InitializationCompleted;
 
         public event EventHandler<CoreWebView2NavigationStartingEventArgs> NavigationStarting;
 
         public event EventHandler<CoreWebView2NavigationCompletedEventArgs> NavigationCompleted;
+
+        public event EventHandler<CoreWebView2WebMessageReceivedEventArgs> WebMessageReceived;
+
+        /// <summary>
+        /// There is no page to load again.
+        /// </summary>
+        public void Reload()
+        {
+        }
 
         public Task EnsureCoreWebView2Async(CoreWebView2Environment environment = null)
         {

@@ -31,7 +31,7 @@ namespace CoACAHBEngineLib {
 	[InterfaceType(ComInterfaceType.InterfaceIsDual)]
 	[TypeIdentifier()]
 	[ComImport()]
-	public interface IUtilityGraph2 : IUtilityGraph {
+	public interface IUtilityGraph2 : BRASATEC.Analysis.LegacyHb.IUtilityGraph {
 		/// <summary>
 		/// "new" redeclares the base method so that this interface's vtable slot lines up.
 		/// </summary>

@@ -33,7 +33,7 @@ namespace CoCVAHBEngineLib
 	[Guid("CBC00C03-5205-11D1-A694-444553540000")]
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	[TypeIdentifier]
-	public interface IUtilityGraph2 : IUtilityGraph
+	public interface IUtilityGraph2 : BRASATEC.Analysis.LegacyHb.IUtilityGraph
 	{
 	  /// <summary>
 	  /// The window handle is passed as a 32-bit int, so a handle above that range would not fit.

@@ -1,5 +1,4 @@
 using Prism.Mvvm;
-using BRASATEC.CBC.Web.ViewModels.SurveySettings;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.LighthouseStudio.Interfaces;

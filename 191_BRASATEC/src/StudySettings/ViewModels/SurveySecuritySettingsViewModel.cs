@@ -10,7 +10,6 @@ using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Extensions.Core;
 using LighthouseStudio.Core.Classes;
 using LighthouseStudio.Core.WPF.Views;
-using LighthouseStudio.Core.WPF.ViewModels.TabControl;
 using SecurityHeadersBuilder = LighthouseStudio.Core.WPF.Views.SecurityHeadersBuilder;
 
 namespace StudySettings.ViewModels

@@ -5,7 +5,6 @@ namespace BRASATEC.ZaldeVia.ChoiceSimulator
     using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
     using BRASATEC.Analysis.Simulation.Conjoint.Core;
     using BRASATEC.Analysis.Simulation.Conjoint.SettingsSerialization;
-    using BRASATEC.Desktop.Wpf.Simulator.App;
     using BRASATEC.Extensions.Core;
     using BRASATEC.Shared.Serialization.Dictionary;
     using BRASATEC.Shared.SpecializedCollections;

@@ -6,11 +6,9 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using System.Collections.Generic;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
-using BRASATEC.ZaldeVia.Enums;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.Desktop.Application.Abstractions;
-using LighthouseStudio.Core.Classes.Scripting;
 using System;
 using System.Linq;
 

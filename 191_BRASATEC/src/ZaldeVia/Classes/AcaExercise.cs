@@ -12,8 +12,6 @@ using BRASATEC.Desktop.Licensing;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Classes;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
-using BRASATEC.LighthouseStudio.Core.Classes.Scripting;
-using BRASATEC.LighthouseStudio.Core.Resources.Properties;
 using BRASATEC.Shared.MessageEvents;
 using LighthouseStudio.Core.Abstractions;
 using LighthouseStudio.Core.Classes.Scripting;

@@ -8,7 +8,6 @@ using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Classes;
-using BRASATEC.LighthouseStudio.Extensions.LighthouseStudio;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;

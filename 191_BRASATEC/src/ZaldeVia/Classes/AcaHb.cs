@@ -10,7 +10,6 @@ using Infragistics.Documents.Excel;
 using ZalmeRex.Core;
 using BRASATEC.Analysis;
 using BRASATEC.LighthouseStudio.Modules;
-using BRASATEC.Numerical;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.Forms;
@@ -20,7 +19,7 @@ using BRASATEC.Data.Conjoint;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
-using Attribute = BRASATEC.Data.Conjoint.Attribute;
+using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace BRASATEC.ZaldeVia.Classes

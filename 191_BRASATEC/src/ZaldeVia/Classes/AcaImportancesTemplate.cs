@@ -11,7 +11,6 @@ using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Serialization;
 
 namespace BRASATEC.ZaldeVia.Classes {
   /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using FarPoint.Win.Spread;
 using BRASATEC.Analysis.Aca.Ols;
-using BRASATEC.Analysis.Utilities.Conjoint.UtilityCalibration;
 using BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;

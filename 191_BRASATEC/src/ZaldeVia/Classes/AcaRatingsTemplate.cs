@@ -16,7 +16,6 @@ using LighthouseStudio.Core.Classes.Scripting;
 using System.Runtime.CompilerServices;
 using BRASATEC.Data.Aca.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
-using BRASATEC.Shared.CalvaVel.Core.UniquesScripting;
 using System.Runtime.InteropServices;
 using System.Xml.Linq;
 

@@ -9,7 +9,6 @@ using BRASATEC.Data.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
-using BRASATEC.Data.Global.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Modules;

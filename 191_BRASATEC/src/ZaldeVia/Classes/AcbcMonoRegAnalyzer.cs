@@ -1,6 +1,6 @@
 namespace BRASATEC.ZaldeVia.Classes;
 
-using LighthouseStudio.Core.ViewModels;
+using global::LighthouseStudio.Core.ViewModels;
 using BRASATEC.Analysis.Acbc.MonotoneRegression;
 using BRASATEC.Analysis.Utilities.Abstractions;
 using BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion;
@@ -17,7 +17,6 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.WPF.ViewModels.Windows;
 using BRASATEC.Shared.OperationResult;
 using System;
 using System.Collections.Generic;
@@ -26,7 +25,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Core;
-using LighthouseStudio.Core.WPF.Windows;
 
 /// <summary>
 /// Runs monotone-regression estimation for one ACBC exercise and writes utilities, the Excel report

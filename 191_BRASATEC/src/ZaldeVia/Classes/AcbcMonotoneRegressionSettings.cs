@@ -10,6 +10,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
+using BRASATEC.Analysis.Acbc.MonotoneRegression.Abstractions;
 
 /// <summary>
 /// Holds the user-editable monotone regression settings and the fixed estimation constants, and

@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
-using BRASATEC.Extensions.Xml.Core;
 using BRASATEC.Shared.Serialization.Dictionary;
 
 namespace BRASATEC.ZaldeVia.Classes {

@@ -1,6 +1,5 @@
 namespace BRASATEC.ZaldeVia.Classes
 {
-    using Data.Acbc;
     using ZaldeVia.Data;
     using System;
     using System.Collections.Generic;
@@ -10,7 +9,6 @@ namespace BRASATEC.ZaldeVia.Classes
     using Interfaces;
     using Modules;
     using Newtonsoft.Json;
-    using Serialization;
 
     /// <summary>
     /// Builds one estimation record per respondent from the stored answer columns of an adaptive

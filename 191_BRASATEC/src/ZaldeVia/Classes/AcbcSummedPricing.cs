@@ -13,7 +13,6 @@ namespace BRASATEC.ZaldeVia.Classes
     using BRASATEC.ZaldeVia.Interfaces;
     using BRASATEC.ZaldeVia.Modules;
 
-    using LighthouseStudio.Core.Classes.Scripting;
     using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
     /// <summary>

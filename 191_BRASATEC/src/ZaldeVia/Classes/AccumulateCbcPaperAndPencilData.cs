@@ -4,12 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRASATEC.Data.Cbc.Abstractions;
-using BRASATEC.Data.Lighthouse.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATECDesignFile;
 
 #endregion
 

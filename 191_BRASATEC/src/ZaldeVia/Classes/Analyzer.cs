@@ -18,14 +18,11 @@ using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Shared.CalvaVel.PerlWriter;
 
 using BRASATEC.LighthouseStudio.BinaryFormatter;
-using BRASATEC.Data.Lighthouse.FindAndReplace.Core;
 
 using BRASATEC.ZaldeVia.Data;
-using BRASATEC.ZaldeVia.Design;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
-using BRASATEC.ZaldeVia.Design.MaxDiff;
 
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Licensing.Abstractions;

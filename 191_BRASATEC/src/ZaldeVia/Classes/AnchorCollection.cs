@@ -48,6 +48,16 @@ namespace BRASATEC.ZaldeVia.Classes
             return oList;
         }
 
+        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, dependencies);
+        }
+
+        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, dependencies);
+        }
+
         /// <summary>
         /// Reads the version line first. Only version 1 is accepted; any other version throws
         /// before anything else is read, so the conversion prompt is never reached here.

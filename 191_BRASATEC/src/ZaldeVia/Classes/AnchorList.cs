@@ -8,7 +8,6 @@ using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.Extensions.Core;
-using BRASATEC.Persistence.Abstractions;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
 

@@ -289,6 +289,16 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		#region IPersistProjectData
 
+		void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+		{
+			Load(studyFile, projectConversion, dependencies);
+		}
+
+		void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+		{
+			Save(studyFile, dependencies);
+		}
+
 		/// <summary>
 		/// Any older version asks once whether to convert, and a refusal cancels the whole study
 		/// load. Versions other than 1 to 3 throw and report the stream line.

@@ -15,9 +15,7 @@ using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Studio.Infrastructure.Models;
 using static BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ProjectUtilityAbstractions;
-using BRASATEC.ZaldeVia.Utilities;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

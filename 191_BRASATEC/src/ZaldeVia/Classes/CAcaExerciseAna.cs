@@ -209,7 +209,7 @@ namespace BRASATEC.ZaldeVia.Classes
             return bGenerateUtilities;
         }
 
-        public override BRASATEC.Data.Conjoint.IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
+        public override BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
         {
             AcaExercise acaEx = (AcaExercise)GlobalVariablesSingleton.Study.AcaManager.ExerciseById(ExerciseId);
             return acaEx.GetAttributeModel();
@@ -260,7 +260,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// Copies level values and counts from the linked exercise's model into the given model.
         /// </summary>
-        public override void SetAttributeModelValues(BRASATEC.Data.Conjoint.IAttributeModel newModel)
+        public override void SetAttributeModelValues(BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel newModel)
         {
             BRASATEC.Data.Conjoint.IAttributeModel acaMdl = ((AcaExercise)GlobalVariablesSingleton.Study.AcaManager.ExerciseById(ExerciseId)).GetAttributeModel();
             newModel.UpdateAttributeLevelValuesAndCount(acaMdl);
@@ -279,7 +279,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// throws StudyConversionCancelException, so none of the fields are touched. An unknown
         /// version throws and reports the stream line.
         /// </summary>
-        public override void Load(StudyFile studyFile)
+        public override void Load(StudyFile studyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, params object[] p2)
         {
             int iVersion = studyFile.Stream.ReadLineInt32();
 
@@ -314,7 +314,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// file has no field names. Any new field needs a new CurrentVersion and a reader for the
         /// old layout. The OLS output selections are not written to the study file.
         /// </summary>
-        public override void Save(StudyFile studyFile)
+        public override void Save(StudyFile studyFile, params object[] p1)
         {
             studyFile.Stream.WriteLine(CurrentVersion);
             studyFile.Stream.WriteLine(ExerciseId);

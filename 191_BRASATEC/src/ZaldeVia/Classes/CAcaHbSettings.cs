@@ -7,7 +7,7 @@ using System.Linq;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
-using Attribute = BRASATEC.Data.Conjoint.Attribute;
+using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes

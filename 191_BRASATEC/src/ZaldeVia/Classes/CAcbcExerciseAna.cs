@@ -30,7 +30,7 @@ namespace BRASATEC.ZaldeVia.Classes
     /// no field names.
     /// </summary>
     [Serializable]
-    public class CAcbcExerciseAna : ExerciseAnaBase, Interfaces.IPersistant, Interfaces.ICloneable<CAcbcExerciseAna>, ICloneable, ISerializable, Interfaces.ISupportInteractionSettings
+    public class CAcbcExerciseAna : ExerciseAnaBase, Interfaces.IPersistant, BRASATEC.Extensions.Core.ICloneable<CAcbcExerciseAna>, ICloneable, ISerializable, Interfaces.ISupportInteractionSettings
     {
         /// <summary>
         /// Written first by Save and matched in Load. If the layout written by Save changes, raise
@@ -327,7 +327,7 @@ namespace BRASATEC.ZaldeVia.Classes
             return bGeneratesUtilities;
         }
 
-        public override IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
+        public override BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
         {
             return CreateReportAttributeTable(
                 GlobalVariablesSingleton.Study.AcbcManager.ExerciseById(ExerciseId),
@@ -458,17 +458,27 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Copies level values and counts from the current exercise model into newModel. The
         /// current model itself is not changed.
         /// </summary>
-        public override void SetAttributeModelValues(IAttributeModel newModel)
+        public override void SetAttributeModelValues(BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel newModel)
         {
             var currentModel = GetAttributeModel();
             newModel.UpdateAttributeLevelValuesAndCount(currentModel);
+        }
+
+        void Interfaces.IPersistant.Load(StudyFile studyFile)
+        {
+            Load(studyFile, null);
+        }
+
+        void Interfaces.IPersistant.Save(StudyFile studyFile)
+        {
+            Save(studyFile);
         }
 
         /// <summary>
         /// The version line must be read before anything else. Older versions go through the
         /// conversion prompt, and if the user declines, nothing further is read.
         /// </summary>
-        public override void Load(StudyFile studyFile)
+        public override void Load(StudyFile studyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, params object[] p2)
         {
             int lVersion = studyFile.Stream.ReadLineInt32();
             Action<StudyFile> readStudyFile;
@@ -513,7 +523,7 @@ namespace BRASATEC.ZaldeVia.Classes
             readStudyFile(studyFile);
         }
 
-        public override void Save(StudyFile studyFile)
+        public override void Save(StudyFile studyFile, params object[] p1)
         {
             // The version must come first because Load reads it before choosing a reader.
             studyFile.Stream.WriteLine(CurrentVersion);
@@ -712,14 +722,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public override object Clone()
         {
-            return ((Interfaces.ICloneable<CAcbcExerciseAna>)this).Clone();
+            return ((BRASATEC.Extensions.Core.ICloneable<CAcbcExerciseAna>)this).Clone();
         }
         /// <summary>
         /// Settings objects are cloned and lists and collections are copied, so editing the clone's
         /// lists or collections does not change this instance. The strings are immutable, so they
         /// can be shared.
         /// </summary>
-        CAcbcExerciseAna Interfaces.ICloneable<CAcbcExerciseAna>.Clone()
+        CAcbcExerciseAna BRASATEC.Extensions.Core.ICloneable<CAcbcExerciseAna>.Clone()
         {
             CAcbcExerciseAna ana = new CAcbcExerciseAna(DialogService, LicenseManager)
             {

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
-using CoACAOLSLib;
 using ZalmeRex.Core;
 using BRASATEC.Analysis.CBC;
 using BRASATEC.Application;
@@ -401,7 +400,7 @@ namespace BRASATEC.ZaldeVia.Classes
             return generateUtilities;
         }
 
-        public override IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
+        public override BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
         {
             return AttributeInfo;
         }
@@ -490,7 +489,7 @@ namespace BRASATEC.ZaldeVia.Classes
             return bIsDirty;
         }
 
-        public override void SetAttributeModelValues(IAttributeModel newModel)
+        public override void SetAttributeModelValues(BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel newModel)
         {
             IAttributeModel oldModel = AttributeInfo;
             // The new model takes level values and counts from the current one; AttributeInfo
@@ -498,7 +497,7 @@ namespace BRASATEC.ZaldeVia.Classes
             newModel.UpdateAttributeLevelValuesAndCount(oldModel);
         }
 
-        public override void Load(ZaldeVia.Classes.StudyFile studyFile)
+        public override void Load(ZaldeVia.Classes.StudyFile studyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, params object[] p2)
         {
             // The first line of the block is the format version; it picks the reader below, and
             // each reader must consume exactly the lines that version's Save wrote, in the same
@@ -549,7 +548,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// line for line; adding, removing or reordering a field needs a new CurrentVersion and a
         /// new reader case in Load.
         /// </summary>
-        public override void Save(StudyFile studyFile)
+        public override void Save(StudyFile studyFile, params object[] p1)
         {
             studyFile.Stream.WriteLine(CurrentVersion);
             studyFile.Stream.WriteLine(ExerciseId);

@@ -3,8 +3,7 @@
 using BRASATEC.Data.XmlSerializers.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.PriorCovarianceMatrixInfo;
-using BRASATEC.Desktop.Data.Lighthouse.Studies.Abstractions;
-using BRASATEC.ZaldeVia.Modules.EAnalysisSettings;
+using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Models;
 using System;
 using System.Collections.Generic;

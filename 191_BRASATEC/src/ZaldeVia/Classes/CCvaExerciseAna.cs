@@ -271,7 +271,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// The bExpandSummedPriceToPartWorth flag is not used. The model always comes from the
 		/// exercise with this id.
 		/// </summary>
-		public override IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
+		public override BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
 		{
 			return GlobalVariablesSingleton.Study.CvaManager.ExerciseById(this.m_lExerciseId).GetAttributeModel();
 		}
@@ -319,7 +319,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// Copies level values and counts from the exercise's current attribute model into
 		/// newModel.
 		/// </summary>
-		public override void SetAttributeModelValues(IAttributeModel newModel)
+		public override void SetAttributeModelValues(BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel newModel)
 		{
 			IAttributeModel attributeModel = GlobalVariablesSingleton.Study.CvaManager.ExerciseById(this.ExerciseId).GetAttributeModel();
 			newModel.UpdateAttributeLevelValuesAndCount(attributeModel);
@@ -330,7 +330,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// are read only after the study file agrees to convert, and otherwise the load is
 		/// cancelled by throwing.
 		/// </summary>
-		public override void Load(StudyFile studyFile)
+		public override void Load(StudyFile studyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, params object[] p2)
 		{
 			int num = studyFile.Stream.ReadLineInt32();
 			Action<StudyFile> action;
@@ -363,7 +363,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// Field order here must stay identical to ReadStudyFileCurrentVersion, since the stream is
 		/// line-based and has no field names.
 		/// </summary>
-		public override void Save(StudyFile studyFile)
+		public override void Save(StudyFile studyFile, params object[] p1)
 		{
 			studyFile.Stream.WriteLine(3);
 			studyFile.Stream.WriteLine(this.m_lExerciseId);

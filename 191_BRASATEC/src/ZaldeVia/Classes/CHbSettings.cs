@@ -8,23 +8,16 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using BRASATEC.Analysis.Build.Cbc.Abstractions;
-using BRASATEC.Data.AlphaMatrixInfo;
 using BRASATEC.Data.VariableCoding.Abstractions;
 using BRASATEC.Data.XmlSerializers.Core;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Application.Abstractions.WpfSourceTemp.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Desktop.Data.AlphaMatrixInfo;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.PriorCovarianceMatrixInfo;
-using BRASATEC.Desktop.Data.PriorCovarianceMatrixInfo.DesktopAbstractions;
-using BRASATEC.Desktop.Data.XmlSerializers.Core;
 using BRASATEC.Desktop.Licensing.Abstractions;
-using BRASATEC.PerlWriter;
-using BRASATEC.PerlWriter.LighthouseStudio;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Properties;
 using BRASATEC.ZaldeVia.ViewModels;
 
 #endregion

@@ -9,14 +9,11 @@ using BRASATEC.Analysis.CBC;
 using BRASATEC.Application;
 using BRASATEC.Data;
 using BRASATEC.Data.Conjoint;
-using BRASATEC.Data.Dashboard;
-using BRASATEC.Security.Licensing;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Modules.SPSS;
 using BRASATEC.ZaldeVia.ViewModels;
 using CLClassSettings = BRASATEC.ZaldeVia.Models.CLClassSettings;
 using BRASATEC.LighthouseStudio.Classes;
@@ -610,7 +607,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Models the exercise as one numeric, linearly coded attribute whose levels are the parent
         /// list's items in order, valued 1 to N.
         /// </summary>
-        public override IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
+        public override BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
         {
             // Both lookups are used without a null check. The exercise id must name an existing
             // exercise whose list has a parent.
@@ -680,7 +677,7 @@ namespace BRASATEC.ZaldeVia.Classes
             return !Equals(ana);
         }
 
-        public override void SetAttributeModelValues(IAttributeModel newModel)
+        public override void SetAttributeModelValues(BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel newModel)
         {
         }
 
@@ -689,7 +686,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// consent to convert, and declining aborts the whole load with
         /// StudyConversionCancelException. Fields a format lacks keep their constructor defaults.
         /// </summary>
-        public override void Load(StudyFile studyFile)
+        public override void Load(StudyFile studyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, params object[] p2)
         {
             int version = studyFile.Stream.ReadLineInt32();
 
@@ -735,7 +732,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// The order written here is the order ReadStudyFileCurrentVersion reads. The two must
         /// change together, along with m_lCurrentVersion.
         /// </summary>
-        public override void Save(StudyFile studyFile)
+        public override void Save(StudyFile studyFile, params object[] p1)
         {
             studyFile.Stream.WriteLine(m_lCurrentVersion);
             studyFile.Stream.WriteLine(m_lExerciseId);

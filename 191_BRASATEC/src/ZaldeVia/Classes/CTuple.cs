@@ -39,6 +39,16 @@ namespace BRASATEC.ZaldeVia.Classes
         #endregion
         #region Persistable
 
+        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, dependencies);
+        }
+
+        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, dependencies);
+        }
+
         public void Load(StudyFile studyFile, IProjectConversion projectConversion, params object[] a)
         {
             var iVersion = studyFile.Stream.ReadLineInt32();

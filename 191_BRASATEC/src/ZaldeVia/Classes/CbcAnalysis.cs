@@ -4,7 +4,6 @@ using BRASATEC.Analysis.CBC;
 using BRASATEC.Data;
 using BRASATEC.Data.CBC;
 using BRASATEC.Data.Conjoint;
-using BRASATEC.Modules;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;

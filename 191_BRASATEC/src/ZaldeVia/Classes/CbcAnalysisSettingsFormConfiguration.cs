@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using BRASATEC.Analysis.Build.Cbc.Abstractions;
 using BRASATEC.Analysis.Cbc.Constraints;
 using BRASATEC.Data.Cbc.Abstractions;
-using BRASATEC.Data.Cbc.Constraints;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
 using BRASATEC.Desktop.Application.Abstractions;

@@ -1,5 +1,4 @@
 using System;
-using BRASATEC.Application.Licensing;
 using WellaDex;
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -1,8 +1,6 @@
 using FarPoint.Win.Spread;
 
-using FarUtility;
 
-using LegacyData;
 
 using BRASATEC;
 
@@ -29,6 +27,7 @@ using System.Linq;
 using System.Windows;
 
 using System.Windows.Forms;
+using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -11,7 +11,6 @@ using BRASATEC.Analysis.Build.Cbc.Abstractions;
 
 using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;

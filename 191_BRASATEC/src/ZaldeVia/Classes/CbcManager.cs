@@ -7,7 +7,6 @@ using System.Linq;
 using LighthouseStudio.Core.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.Extensions.Collections;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using BRASATEC.Shared.MessageEvents;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BRASATEC.Data.Cbc.Abstractions;
-using BRASATEC.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 
 namespace BRASATEC.ZaldeVia.Classes

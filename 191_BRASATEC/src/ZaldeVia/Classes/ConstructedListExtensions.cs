@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using BRASATEC.ZaldeVia.Modules.Conditionals;
 
 namespace BRASATEC.ZaldeVia.Classes {
     internal static class ConstructedListExtensions {

@@ -28,7 +28,7 @@ namespace BRASATEC.ZaldeVia.Classes
         private CvaScaleControl m_oCvaScaleCtrl;
         private CheckBox m_oDisplayDiagnosticsReportOlsMonoReg;
         private IEnumerable<DataColumn> m_oDataColumns;
-        public CvaAnaFormMgr(Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, Desktop.Licensing.Abstractions.ILicenseManager licenseManager, WritePerlSymbolTable analysisSymbolTable, ICalvaVelConfiguration analysisConfiguration, DataManager dataManager, Interfaces.IEventManager eventManager) 
+        public CvaAnaFormMgr(Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, ILicenseManager licenseManager, WritePerlSymbolTable analysisSymbolTable, ICalvaVelConfiguration analysisConfiguration, DataManager dataManager, Interfaces.IEventManager eventManager) 
             : base(dialogService, licenseManager, analysisSymbolTable, analysisConfiguration, dataManager, eventManager)
         {
         }

@@ -2,7 +2,6 @@ using CoCVAHBEngineLib;
 
 using BRASATEC.Analysis;
 using BRASATEC.LighthouseStudio.Modules;
-using BRASATEC.LighthouseStudio.Study;
 using BRASATEC.ZaldeVia;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
@@ -23,8 +22,8 @@ using System.Windows;
 using System.Windows.Forms;
 using BRASATEC.Data.Conjoint;
 using BRASATECDataAttributeModel = BRASATEC.Data.Conjoint.IAttributeModel;
-using BRASATECDataAttribute = BRASATEC.Data.Conjoint.Attribute;
-using BRASATECDataAttributeLevel = BRASATEC.Data.Conjoint.AttributeLevel;
+using BRASATECDataAttribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
+using BRASATECDataAttributeLevel = BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeLevel;
 using BRASATECDataAttributeCodingMethod = BRASATEC.Data.Conjoint.AttributeCodingMethod;
 using BRASATECDataAttributeRankOrder = BRASATEC.Data.Conjoint.AttributeRankOrder;
 

@@ -17,9 +17,6 @@ namespace BRASATEC.ZaldeVia.Classes
     using Files.Writers.Conjoint.LegacyAtt;
     using Files.Writers.Conjoint.LegacyHbu;
     using Interfaces;
-    using Interop.Analysis.Cva.Hb.Engine.CoCvaHbEngine;
-    using Interop.Legacy;
-    using Interop.Legacy.BRASATECUnlockModule;
     using global::LighthouseStudio.Core.ViewModels;
     using Modules;
     using Prism.Common;

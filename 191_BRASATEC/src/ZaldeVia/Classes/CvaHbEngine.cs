@@ -5,17 +5,13 @@ namespace BRASATEC.ZaldeVia.Classes
     using System.Runtime.InteropServices;
     using System.Windows;
     using System.Windows.Interop;
-    using Data.Conjoint.Attributes.Abstractions;
-    using Data.Conjoint.Attributes.Core;
+    using BRASATEC.Data.Conjoint.Attributes.Abstractions;
+    using BRASATEC.Data.Conjoint.Attributes.Core;
     using Extensions;
     using BRASATEC.Extensions.Core;
     using Files.Writers.Conjoint.LegacyAtt;
     using Files.Writers.Conjoint.LegacyHbu;
     using Interfaces;
-    using Interop.Analysis.Cva.Hb.Engine.CoCvaHbEngine;
-    using Interop.Legacy;
-    using Interop.Legacy.CoUtilGraph;
-    using Interop.Legacy.BRASATECUnlockModule;
     using Desktop.Application.Abstractions;
     using Desktop.Data.Lighthouse.Scripting;
     using Desktop.Legacy.Licensing;
@@ -23,7 +19,7 @@ namespace BRASATEC.ZaldeVia.Classes
     using Desktop.WinForms.Lighthouse.Core;
     using Desktop.WinForms.Lighthouse.Core.Controls;
     using Analysis.Utilities.Conjoint.UtilityConversion;
-    using Attribute = Data.Conjoint.Attributes.Abstractions.Attribute;
+    using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 
     /// <summary>
     /// The engine that will do the estimation for a CVA/HB study.

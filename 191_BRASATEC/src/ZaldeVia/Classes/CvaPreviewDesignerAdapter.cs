@@ -2,9 +2,9 @@ namespace BRASATEC.ZaldeVia.Classes
 {
     using System;
     using System.Collections.Generic;
-    using Data.Cva.Abstractions;
-    using Data.Conjoint.Attributes.Abstractions;
-    using Data.Conjoint.Design;
+    using BRASATEC.Data.Cva.Abstractions;
+    using BRASATEC.Data.Conjoint.Attributes.Abstractions;
+    using BRASATEC.Data.Conjoint.Design;
     using Shared.OperationResult;
     using BRASATEC.Design.Cva.Designer.Legacy;
 

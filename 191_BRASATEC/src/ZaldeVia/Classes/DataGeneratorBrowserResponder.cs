@@ -1,4 +1,4 @@
-using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.DataGeneratorBrowserForm;
+using static BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.DataGeneratorBrowserForm;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using System.Text;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BRASATEC.Studies.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -2,7 +2,6 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Data;
-using BRASATEC.ZaldeVia.Exports.Symbols;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;

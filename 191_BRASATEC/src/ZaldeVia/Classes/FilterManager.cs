@@ -30,6 +30,16 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public List<Filter> Filters { get; set; }
 
+        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, dependencies);
+        }
+
+        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, dependencies);
+        }
+
         /// <summary>
         /// Version 1 files are converted only after the study file agrees to convert, and a refusal
         /// cancels the whole load; version 2 is read directly and any other version throws.

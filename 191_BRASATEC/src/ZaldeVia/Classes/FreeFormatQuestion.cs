@@ -8,7 +8,6 @@ using LighthouseStudio.Core.Abstractions;
 using LighthouseStudio.Core.Classes.Scripting;
 
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Null;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;

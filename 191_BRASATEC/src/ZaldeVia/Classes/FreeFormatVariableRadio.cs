@@ -16,7 +16,6 @@ using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Properties;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;

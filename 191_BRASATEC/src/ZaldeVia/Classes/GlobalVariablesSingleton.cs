@@ -1,6 +1,9 @@
 using BRASATEC.Desktop.LocalServer.LighthouseStudio;
 using BRASATEC.Desktop.LocalServer.Perl;
 using System;
+using AldeTix.Wcf.Interfaces;
+using BRASATEC.ZaldeVia.Interfaces;
+using Shared.FormSettings;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -12,5 +15,47 @@ namespace BRASATEC.ZaldeVia.Classes
         /// read or replace it.
         /// </summary>
         public static LocalWebServerException LastLocalWebServerException { get; set; }
+
+        /// <summary>
+        /// The study open in the program, set when a study is opened or created and cleared when
+        /// it closes.
+        /// </summary>
+        public static Study Study { get; set; }
+
+        public static IEventManager EventManager { get; set; }
+
+        /// <summary>
+        /// The user's saved form settings and the window position helper over them.
+        /// </summary>
+        public static IFormsSettings FormSettings { get; set; }
+
+        public static IFormSettingsHelpers FormSettingsHelper { get; set; }
+
+        /// <summary>
+        /// The folder file dialogs open in; the graphics folder is kept apart.
+        /// </summary>
+        public static string CurrentDirectory { get; set; }
+
+        public static string CurrentGraphicsDirectory { get; set; }
+
+        /// <summary>
+        /// The folder the program runs from (its Server and Styles folders lie below it).
+        /// </summary>
+        public static string ApplicationPath { get; set; }
+
+        /// <summary>
+        /// Port of the local web server, 0 while none is running.
+        /// </summary>
+        public static int LocalWebPortNumber { get; set; }
+
+        public static bool RunningUnitTests { get; set; }
+
+        public static bool ExperimentalFeaturesEnabled { get; set; }
+
+        /// <summary>
+        /// Forms and dialogs shown while a script runs, innermost last, so the script acts on the
+        /// one on top.
+        /// </summary>
+        public static Stack<IJintControlProviderForm> JintActionForms { get; } = new Stack<IJintControlProviderForm>();
     }
 }

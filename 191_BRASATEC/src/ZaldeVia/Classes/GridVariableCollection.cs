@@ -18,6 +18,7 @@ using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
+using IExtenderItem = BRASATEC.ZaldeVia.Interfaces.IListItemExtender;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

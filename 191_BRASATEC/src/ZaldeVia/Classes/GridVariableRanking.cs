@@ -18,7 +18,6 @@ using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using System.Collections;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
-using IProgress = BRASATEC.Shared.Progress.Abstractions.IProgress;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 namespace BRASATEC.ZaldeVia.Classes

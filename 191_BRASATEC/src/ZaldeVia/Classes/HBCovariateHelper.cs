@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
-using ExportSymbol;
 using LighthouseStudio.Core.Abstractions;
 using BRASATEC.Desktop.Data.AlphaMatrixInfo;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;

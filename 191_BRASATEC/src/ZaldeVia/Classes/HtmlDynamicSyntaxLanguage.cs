@@ -8,7 +8,6 @@ namespace BRASATEC.ZaldeVia.Classes
     using System.Text.RegularExpressions;
     using System.Windows.Forms;
 
-    using ActiproSoftware.ComponentModel;
     using ActiproSoftware.SyntaxEditor;
     using ActiproSoftware.SyntaxEditor.Addons.Dynamic;
 

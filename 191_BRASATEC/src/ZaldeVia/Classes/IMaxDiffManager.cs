@@ -6,14 +6,11 @@ using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Design.MaxDiff.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.ApiProvider.Perltools;
-using BRASATEC.Desktop.ApiProvider.Perltools.ApiWrappers;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.Files.Design.Binary;
 using BRASATEC.ZaldeVia.Data;
-using BRASATEC.ZaldeVia.Infrastructure.Html.HtmlElements;
 using BRASATEC.ZaldeVia.Interfaces;
-using BRASATEC.ZaldeVia.Views.ExcelAnalysisGenerator;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes

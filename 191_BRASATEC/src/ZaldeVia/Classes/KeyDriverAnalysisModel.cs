@@ -25,7 +25,7 @@ namespace BRASATEC.ZaldeVia.Classes
     /// bootstrap options. It copies, compares, saves and reloads itself, reports missing inputs,
     /// summarises itself, opens its settings dialog and creates the analyzer.
     /// </summary>
-    class KeyDriverAnalysisModel : IKeyDriverAnalysisSettings, ISupportErrorQueries, ISupportSettingsUI
+    class KeyDriverAnalysisModel : IAnalysisModel, IKeyDriverAnalysisSettings, ISupportErrorQueries, ISupportSettingsUI
     {
         readonly ILighthouseProject _lighthouseProject;
 

@@ -6,8 +6,6 @@ using System.Xml.Linq;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Web2012;
-using BRASATEC.ZaldeVia.Web2010.Classes;
 using BRASATEC.Extensions.Core;
 using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 using IClipboardXml = BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.IClipboardXml;
@@ -122,6 +120,16 @@ namespace BRASATEC.ZaldeVia.Classes
 
         #endregion
         #region IPersistProjectData Implementation
+
+        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, dependencies);
+        }
+
+        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, dependencies);
+        }
 
         /// <summary>
         /// Loads the level from a study file.

@@ -3,16 +3,13 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using BRASATEC.ZaldeVia.Dialogs;
 using System.IO;
-using BRASATEC.ZaldeVia.Properties;
 using HtmlAgilityPack;
 using System.Text.RegularExpressions;
 using Alphaleonis.Win32.Filesystem;
 using ActiproSoftware.WinUICore.Commands;
 using ActiproSoftware.WinUICore.Input;
 using ActiproSoftware.SyntaxEditor;
-using MaxDiffAnalysis;
 using System.Windows.Threading;
 using System.Windows;
 

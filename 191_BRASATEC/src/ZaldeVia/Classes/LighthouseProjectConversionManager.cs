@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BRASATEC.ZaldeVia;
-using BRASATEC.ZaldeVia.Properties;
 using Win = System.Windows;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.ZaldeVia.Modules.Conditionals;
 using LighthouseStudio.Core.Classes;
 using LighthouseStudio.Core.ViewModels;
 using LighthouseStudio.Core.WPF.Windows;

@@ -1,5 +1,4 @@
 using LighthouseStudio.Core.Abstractions;
-using BRASATEC.ActiproExtensions.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Core;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;

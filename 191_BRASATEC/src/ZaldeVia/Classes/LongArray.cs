@@ -27,6 +27,16 @@ namespace BRASATEC.ZaldeVia.Classes
 
         List<int> m_alValues;
         
+        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, dependencies);
+        }
+
+        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, dependencies);
+        }
+
         /// <summary>
         /// File layout is the version line followed by one line holding the whole int array; any
         /// other version throws.

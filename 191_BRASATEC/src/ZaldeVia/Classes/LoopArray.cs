@@ -124,6 +124,16 @@ namespace BRASATEC.ZaldeVia.Classes
             return result;
         }
 
+        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, dependencies);
+        }
+
+        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, dependencies);
+        }
+
         /// <summary>
         /// Loads information from the provided studyfile object 
         /// </summary>

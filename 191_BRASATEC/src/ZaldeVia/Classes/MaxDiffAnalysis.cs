@@ -14,7 +14,6 @@ using BRASATEC.Analysis.CBC;
 using BRASATEC.Analysis.MaxDiff;
 using BRASATEC.Data.HB;
 using BRASATEC.ZaldeVia.Data;
-using BRASATEC.ZaldeVia.Forms.Analysis;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using WPF.Core;

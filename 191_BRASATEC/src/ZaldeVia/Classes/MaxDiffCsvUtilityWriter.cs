@@ -1,4 +1,3 @@
-using BRASATEC.Analysis.MaxDiff.Modules.GroupFile;
 using BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion;
 using BRASATEC.Analysis.Utilities.MaxDiff.UtilityConversion;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;

@@ -4,7 +4,6 @@ using Alphaleonis.Win32.Filesystem;
 using BRASATEC.Data.MaxDiff;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Forms;
-using BRASATEC.Forms.Managers;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -7,7 +7,6 @@ using BRASATEC.Analysis.Utilities.MaxDiff.UtilityConversion;
 using BRASATEC.Data.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
-using BRASATEC.Data.Conjoint.SimulatorModel.Abstractions;
 using BRASATEC.Data.MaxDiff.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
@@ -16,7 +15,6 @@ using BRASATEC.Shared.Serialization.Dictionary;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
-using BRASATEC.Standalone.DataSet;
 using IAnalyzer = BRASATEC.ZaldeVia.Interfaces.IAnalyzer;
 
 namespace BRASATEC.ZaldeVia.Classes

@@ -1,5 +1,4 @@
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using Interop.Legacy;
 using LighthouseStudio.Core.ViewModels;
 using BRASATEC.Analysis.Build.MaxDiff.Legacy;
 using BRASATEC.Analysis.LegacyHb;

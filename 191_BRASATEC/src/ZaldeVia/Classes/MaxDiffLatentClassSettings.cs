@@ -29,7 +29,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public DoubleSetting ConvergenceLimit { get; set; }
 
-		public Data.MaxDiff.Abstractions.MaxDiffIncludedResponses IncludedResponses { get; set; }
+		public BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses IncludedResponses { get; set; }
 
 		public BooleanSetting TabulateSolutions { get; set; }
 

@@ -15,7 +15,6 @@ using BRASATEC.LighthouseStudio.Core.Interfaces;
 using LighthouseStudio.Core.ViewModels;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Core;
 using BRASATEC.Analysis.Build.MaxDiff.Uncoded;
-using BRASATEC.Files.Writers.Csv.MaxDiff;
 using BRASATEC.Analysis.Utilities.Conjoint;
 using BRASATEC.Analysis.MaxDiff.Abstractions;
 using BRASATEC.Analysis.MaxDiff.Core;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
-using Valletec.Versioning;
 using BRASATEC.ZaldeVia.Models;
 
 namespace BRASATEC.ZaldeVia.Classes

@@ -9,7 +9,6 @@ using ZalmeRex.Core;
 using BRASATEC.Analysis;
 using BRASATEC.Analysis.HB;
 using BRASATEC.Analysis.MaxDiff;
-using BRASATEC.Analysis.Sampler;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Forms;

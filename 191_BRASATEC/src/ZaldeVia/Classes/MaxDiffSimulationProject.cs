@@ -18,8 +18,8 @@ using BRASATEC.Shared.Serialization.Binary;
 using BRASATEC.Shared.Serialization.Dictionary;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
-using LighthouseUtilityRecord = BRASATEC.Design.MaxDiff.Abstractions.LighthouseUtilityRecord;
-using MaxDiffUtilityProvider = BRASATEC.Analysis.Utilities.MaxDiff.MaxDiffUtilityProvider;
+using LighthouseUtilityRecord = BRASATEC.ZaldeVia.Classes.LighthouseUtilityRecord;
+using MaxDiffUtilityProvider = BRASATEC.ZaldeVia.Classes.MaxDiffUtilityProvider;
 
 #endregion
 
@@ -29,7 +29,7 @@ namespace BRASATEC.ZaldeVia.Classes
     /// Maps each exercise label to its simulation setup; the read-only interface view below exposes
     /// the same entries through the interface type.
     /// </summary>
-    public class MaxDiffSimulationProject : Dictionary<string, MaxDiffSimulationExerciseInfo>, IMaxDiffSimulationProject
+    public class MaxDiffSimulationProject : Dictionary<string, MaxDiffSimulationExerciseInfo>, IMaxDiffSimulationProject, IMaxDiffSimulatorConfiguration
     {
         #region Constructors
 

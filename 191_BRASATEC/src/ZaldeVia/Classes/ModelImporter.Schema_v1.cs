@@ -3,7 +3,6 @@ using BRASATEC.Desktop.Data.Lighthouse.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Import.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Import.Abstractions.Schema_v1;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ImportExport;
 using BRASATEC.LighthouseStudio.Core.Classes;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using BRASATEC.Shared.MessageEvents;

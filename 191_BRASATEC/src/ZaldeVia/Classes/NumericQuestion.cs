@@ -1,9 +1,6 @@
 using LighthouseStudio.Core.Abstractions;
-using LighthouseStudio.Core.Abstractions.Scripting;
-using LighthouseStudio.Core.Analysis;
 using LighthouseStudio.Core.Classes.Scripting;
 using LighthouseStudio.Core.Extensions;
-using LighthouseStudio.Core.Lighthouse.Publishing;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;

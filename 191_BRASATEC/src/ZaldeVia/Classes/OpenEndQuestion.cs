@@ -18,7 +18,6 @@ using BRASATEC.Shared.MessageEvents;
 using BRASATEC.Shared.OperationResult;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Shared.CalvaVel.Abstractions;
-using BRASATEC.ZaldeVia.Control;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;

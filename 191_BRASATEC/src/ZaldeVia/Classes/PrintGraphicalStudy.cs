@@ -1,4 +1,3 @@
-using EvoPdf;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using System;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
-using BRASATEC.Desktop.Data.Lighthouse.Mvvm;
 using BRASATEC.Desktop.Data.Lighthouse.Obfuscation;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;

@@ -12,7 +12,6 @@ using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia;
-using BRASATEC.ZaldeVia.Classes.Studies;
 using BRASATEC.ZaldeVia.Extensions;
 
 namespace BRASATEC.ZaldeVia.Classes;

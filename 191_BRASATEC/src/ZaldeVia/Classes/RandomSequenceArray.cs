@@ -141,6 +141,16 @@ namespace BRASATEC.ZaldeVia.Classes
             }
         }
 
+        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, dependencies);
+        }
+
+        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, dependencies);
+        }
+
         public void Load(StudyFile studyFile, IProjectConversion projectConversion, params object[] a)
         {
             int version = studyFile.Stream.ReadLineInt32();

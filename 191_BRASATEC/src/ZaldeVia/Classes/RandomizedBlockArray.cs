@@ -138,6 +138,16 @@ namespace BRASATEC.ZaldeVia.Classes
         {
         }
 
+        void IPersistProjectData.Load(StudyFile studyFile, Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, dependencies);
+        }
+
+        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, dependencies);
+        }
+
         /// <summary>
         /// The file layout is a version line, a count line, then each block in order. Save writes
         /// the same layout.

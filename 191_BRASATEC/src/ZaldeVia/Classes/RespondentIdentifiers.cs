@@ -33,7 +33,7 @@ namespace BRASATEC.ZaldeVia.Classes
     {
         #region IPersistProjectData
 
-        public Abstractions.DataCategory Category => Abstractions.DataCategory.RespondentIdentifier;
+        public DataCategory Category => DataCategory.RespondentIdentifier;
 
         private const int CurrentFileVersion = 3;
 
@@ -663,7 +663,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         #region IPersistProjectData
 
-        public Abstractions.DataCategory Category => Abstractions.DataCategory.RespondentIdentifier;
+        public DataCategory Category => DataCategory.RespondentIdentifier;
 
         public IList<ExportSymbol.ValueLabel> GetValueLabels(ILighthouseProject lighthouseProject, string exportName)
         {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using BRASATEC.Controls.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
 
 
 namespace BRASATEC.ZaldeVia.Classes

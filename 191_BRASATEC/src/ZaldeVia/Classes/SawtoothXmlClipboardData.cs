@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Linq;
-using BRASATEC.Controls.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

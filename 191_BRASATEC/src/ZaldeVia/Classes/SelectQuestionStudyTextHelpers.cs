@@ -1,4 +1,4 @@
-using SelectQuestion = BRASATEC.ZaldeVia.Modules.SelectQuestion;
+using SelectQuestion = BRASATEC.ZaldeVia.Classes.SelectQuestion;
 
 namespace BRASATEC.ZaldeVia.Classes;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Application.Abstractions.Genesis;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;

@@ -12,7 +12,6 @@ using BRASATEC.LighthouseStudio.Core;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using LighthouseStudio.Core.ViewModels;
 using LighthouseStudio.Core.WPF.Windows;
-using BRASATEC.Desktop.Data.Lighthouse.Project.Core.ValueTemplates;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 
 namespace BRASATEC.ZaldeVia.Classes

@@ -41,6 +41,16 @@ namespace BRASATEC.ZaldeVia.Classes
         }
         #endregion ICloneable
 
+        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, dependencies);
+        }
+
+        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, dependencies);
+        }
+
         public void Load(StudyFile studyFile, IProjectConversion projectConversion, params object[] dependencies)
         {
             int version = studyFile.Stream.ReadLineInt32();

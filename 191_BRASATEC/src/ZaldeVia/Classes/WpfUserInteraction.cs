@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using BRASATEC.Application;
 using UserInteractionResult = BRASATEC.Desktop.Application.Abstractions.UserInteractionResult;
+using UserInteractionOptions = BRASATEC.Desktop.Application.Abstractions.UserInteractionOption;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -45,9 +46,9 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             switch (options)
             {
-                case UserInteractionOptions.Ok:
+                case UserInteractionOptions.OK:
                     return MessageBoxButton.OK;
-                case UserInteractionOptions.OkCancel:
+                case UserInteractionOptions.OKCancel:
                     return MessageBoxButton.OKCancel;
                 case UserInteractionOptions.YesNo:
                     return MessageBoxButton.YesNo;
@@ -66,7 +67,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     return MessageBoxImage.Error;
                 case UserInteractionImage.Information:
                     return MessageBoxImage.Information;
-                case UserInteractionImage.None:
+                case UserInteractionImage.No:
                     return MessageBoxImage.None;
                 case UserInteractionImage.Question:
                     return MessageBoxImage.Question;
@@ -82,7 +83,7 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (result)
             {
                 case MessageBoxResult.OK:
-                    return UserInteractionResult.Ok;
+                    return UserInteractionResult.OK;
                 case MessageBoxResult.Cancel:
                     return UserInteractionResult.Cancel;
                 case MessageBoxResult.Yes:

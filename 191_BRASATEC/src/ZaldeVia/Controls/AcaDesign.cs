@@ -1,5 +1,4 @@
 using BRASATEC.LighthouseStudio.Modules;
-using BRASATEC.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

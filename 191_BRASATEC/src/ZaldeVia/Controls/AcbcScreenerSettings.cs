@@ -1,15 +1,12 @@
 #region
 
 using BRASATEC.Forms;
-using BRASATEC.BRASATECProject;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BRASATEC.ZaldeVia.Projects;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Controls;
-using BRASATEC.ZaldeVia.Resources;
 
 #endregion
 

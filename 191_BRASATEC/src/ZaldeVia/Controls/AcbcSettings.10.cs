@@ -10,6 +10,8 @@ using BRASATEC.Data;
 using BRASATEC.ZaldeVia.Classes;
 using ILogitProgress = BRASATEC.Analysis.ACBC.ILogitProgress;
 using ILogitSettings = BRASATEC.Analysis.ACBC.ILogitSettings;
+using LogitReportDetail = BRASATEC.Analysis.Acbc.LatentClass.Abstractions.AcbcLogitReportDetail;
+using Constraint = BRASATEC.Analysis.Acbc.Constraints.AcbcConstraint;
 
 namespace BRASATEC.ZaldeVia.Controls
 {

@@ -1,7 +1,4 @@
 using Prism.Events;
-using BRASATEC.Acbc;
-using BRASATEC.EnumTranslations;
-using BRASATEC.Localization;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using System;

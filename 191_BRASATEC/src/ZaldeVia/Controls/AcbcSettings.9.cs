@@ -5,15 +5,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using com.prinorix.help.html;
-using BRASATEC.ZaldeVia.Global;
 using BRASATEC.ZaldeVia.Interfaces;
-using Valletec.LighthouseStudio.Core;
-using Valletec.LighthouseStudio.Core.Model;
-using Valletec.LighthouseStudio.Core.Model.Settings;
-using Valletec.LighthouseStudio.Core.Model.Settings.Shared;
-using Valletec.LighthouseStudio.Core.Sentences;
-using Valletec.LighthouseStudio.Core.Sentences.Settings;
 using BRASATEC.Desktop.Wpf.AltSpecRules;
 
 namespace BRASATEC.ZaldeVia.Controls

@@ -56,7 +56,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		private System.Windows.Forms.RadioButton optExistingList;
 		private System.Windows.Forms.GroupBox fraAdvanced;
 		private System.Windows.Forms.ImageList imgListIcons;
-        private BRASATEC.ZaldeVia.Controls.ImageComboBox cboListName;
+        private BRASATEC.Desktop.WinForms.Core.ImageComboBox cboListName;
 
 		#endregion
 
@@ -86,7 +86,7 @@ namespace BRASATEC.ZaldeVia.Controls
 			this.ToolTipMain = new System.Windows.Forms.ToolTip(this.components);
 			this.ctrlList = new PredefinedListControl();
 			this.fraAdvanced = new System.Windows.Forms.GroupBox();
-			this.cboListName = new BRASATEC.ZaldeVia.Controls.ImageComboBox();
+			this.cboListName = new BRASATEC.Desktop.WinForms.Core.ImageComboBox();
 			this.ctrlNewListName = new NameMaskEdit();
 			this.optNewList = new System.Windows.Forms.RadioButton();
 			this.optExistingList = new System.Windows.Forms.RadioButton();

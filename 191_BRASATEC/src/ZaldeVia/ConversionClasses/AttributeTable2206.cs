@@ -2,7 +2,7 @@ using System.Linq;
 using BRASATEC.Data.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
-using BRASATEC.Data.Conjoint.Attributes.XmlSerialization.SerializableAttributeModel;
+using static BRASATEC.Data.Conjoint.Attributes.XmlSerialization.SerializableAttributeModel;
 
 namespace BRASATEC.ZaldeVia.ConversionClasses
 {

@@ -16,10 +16,8 @@ using BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions;
 using System.IO;
 using BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion;
 using BRASATEC.Desktop.Data.Lighthouse.BinaryFormats;
-using BRASATEC.Extensions.Core.Types;
 using BRASATEC.Analysis.Utilities.MaxDiff.UtilityConversion;
 using BRASATEC.Desktop.Data.Lighthouse.Core;
-using BRASATEC.Extensions.Core.Text;
 using LighthouseStudio.Core.Classes.Extensions;
 
 // ReSharper disable once CheckNamespace

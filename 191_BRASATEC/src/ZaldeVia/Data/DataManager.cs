@@ -19,7 +19,6 @@ using BRASATEC.Analysis.Conjoint.Core;
 using BRASATEC.Analysis.Utilities.Abstractions;
 using BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion;
 using BRASATEC.Analysis.Utilities.MaxDiff.UtilityConversion;
-using BRASATEC.ArgumentValidation;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.AI;
@@ -30,22 +29,17 @@ using BRASATEC.Desktop.Data.Lighthouse.Repository.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Repository.Core;
 using BRASATEC.Extensions.Caching;
 using BRASATEC.Extensions.Core;
-using BRASATEC.Shared.FileExport.Abstractions;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Shared.CalvaVel.Core;
 using BRASATEC.Shared.CalvaVel.Evaluator;
 using BRASATEC.Shared.SpecializedCollections;
 using BRASATEC.Shared.UniqueLabelManager;
-using BRASATEC.ZaldeVia.Abstractions;
 using BRASATEC.ZaldeVia.ChoiceSimulator;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Classes.ExportSymbol;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Wizards;
-using BRASATEC.ZaldeVia.Wizards.QstWriter.Actipro;
 
 namespace BRASATEC.ZaldeVia.Data
 {

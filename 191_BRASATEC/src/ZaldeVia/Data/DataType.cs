@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BRASATEC.Extensions.Core.Types;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Shared.CalvaVel.Abstractions;
 

@@ -8,23 +8,16 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
-using BRASATEC.Desktop.Data.Lighthouse.LaunchData.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.Design.Dictionary.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Property.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Publishing.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Repository.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Repository.Core;
-using BRASATEC.Desktop.Data.Lighthouse.Scripting.Core;
-using BRASATEC.Desktop.Mcp.LighthouseStudio.Pipe.Transactions.Abstractions;
 using BRASATEC.Extensions.Comparers;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Utils;
 
 namespace BRASATEC.ZaldeVia.Data
 {

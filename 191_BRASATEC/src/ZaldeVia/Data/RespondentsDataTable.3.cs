@@ -20,7 +20,6 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using Newtonsoft.Json;
-using BRASATEC.ZaldeVia.Types;
 using WPF.Core;
 
 namespace BRASATEC.ZaldeVia.Data

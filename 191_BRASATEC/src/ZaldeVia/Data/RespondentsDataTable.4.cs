@@ -8,7 +8,6 @@ namespace BRASATEC.ZaldeVia.Data
     using System.Text.RegularExpressions;
     using Alphaleonis.Win32.Filesystem;
     using ZalmeRex.Core;
-    using Shared.Classes;
     using BRASATEC.ZaldeVia.Classes;
     using BRASATEC.ZaldeVia.Extensions;
     using BRASATEC.ZaldeVia.Interfaces;

@@ -21,7 +21,6 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.ViewModels;
 using WPF.Core;
-using BRASATEC.ZaldeVia.UI;
 using Licensing = ZalmeRex;
 using Licensingcore = ZalmeRex.Core;
 using LighthouseUtilityRecord = BRASATEC.ZaldeVia.UtilityClasses.LighthouseUtilityRecord;

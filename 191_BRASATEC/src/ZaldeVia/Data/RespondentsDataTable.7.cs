@@ -7,11 +7,9 @@ using System.Data.SQLite;
 
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Analysis;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.Analysis;
 using BRASATEC.ZaldeVia.ViewModels;
-using BRASATEC.ZaldeVia.Utilities;
 
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.Analysis.Simulation.Conjoint;

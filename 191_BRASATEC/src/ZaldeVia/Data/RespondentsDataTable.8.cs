@@ -13,31 +13,23 @@ using System.Reflection.Emit;
 
 using FarPoint.Win.Spread.Model;
 
-using Sawtooth.Expression;
 using BRASATEC.Analysis;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.UtilityClasses;
-using BRASATEC.ZaldeVia.UtilityClasses.ResultsCaching;
-using BRASATEC.ZaldeVia.UtilityClasses.BRASATECExpression;
-using BRASATEC.ZaldeVia.Data.Code;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Interfaces;
-using LighthouseSampleBuilder.Classes.Cache;
-using FarPoint.Win.Spread.Design;
 using System.IO.Compression;
-using LumenWorks.Framework.IO.Csv;
 using ZalmeRex.Core;
 using BRASATEC.Analysis.Simulation.Conjoint;
 using LighthouseStudio.Core.SerializationHelpers;
-using Sawtooth.Economics;
 using System.Resources;
 using System.Runtime.Serialization.Formatters.Binary;
 using LighthouseStudio.Core;
 using LighthouseStudio.Core.ViewModels;
 using WPF.Core;
-using BRASATEC.Windows.Design.BRASATECControls;
 using Prism.Events;
 using BRASATEC.ZaldeVia.ViewModels;
+using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Data
 {

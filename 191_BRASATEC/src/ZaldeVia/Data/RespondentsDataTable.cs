@@ -14,8 +14,6 @@ using FarPoint.Win.Spread.Model;
 using Newtonsoft.Json;
 using ZalmeRex.Core;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Data.Database;
-using BRASATEC.ZaldeVia.Data.Resources;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;

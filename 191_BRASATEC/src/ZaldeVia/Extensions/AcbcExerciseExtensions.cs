@@ -1,11 +1,7 @@
-using BRASATEC.Archive.Abstractions;
-using BRASATEC.Common;
 using BRASATEC.Data.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.ConjointModule;
-using BRASATEC.ZaldeVia.Database;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using System;

@@ -1,10 +1,8 @@
 using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
-using BRASATEC.Archive.Abstractions;
 using BRASATEC.Data.Acbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Readers.CsvReader;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;

@@ -1,4 +1,3 @@
-using BRASATEC.Archive.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Extensions

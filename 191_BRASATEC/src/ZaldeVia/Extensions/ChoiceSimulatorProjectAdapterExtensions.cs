@@ -2,29 +2,19 @@ using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
 using BRASATEC.Analysis.Simulation.Conjoint.Core;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Demographics.Abstractions;
-using BRASATEC.Desktop.Analysis.LatentClass;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Licensing.LicenseManager;
 using BRASATEC.Extensions.Core;
-using BRASATEC.Files.Archive.Abstractions;
-using BRASATEC.Files.Archive.Core;
-using BRASATEC.Files.Readers.Abstractions;
-using BRASATEC.Files.Writers.Abstractions;
-using BRASATEC.ZaldeVia.Analyses;
-using BRASATEC.ZaldeVia.Analyses.Options;
-using BRASATEC.ZaldeVia.Backup;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
-using BRASATEC.ZaldeVia.MaxDiffModuleStub;
 using BRASATEC.ZaldeVia.Modules;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using BRASATEC.ZaldeVia.ChoiceSimulator;
-using BRASATEC.Common;
 
 namespace BRASATEC.ZaldeVia.Extensions
 {

@@ -1,5 +1,4 @@
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
-using BRASATEC.ZaldeVia.Analyses;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using System;

@@ -12,8 +12,6 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
-using BRASATEC.LighthouseStudio.Core.DataProcessing;
-using BRASATEC.Shared.SystemExtensions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;

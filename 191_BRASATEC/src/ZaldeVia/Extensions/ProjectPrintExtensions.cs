@@ -8,7 +8,6 @@ using BRASATEC.Design.MaxDiff.Abstractions.Interfaces;
 using BRASATEC.Design.MaxDiff.Core;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Application.Core.Extensions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.LocalServer.LighthouseStudio;

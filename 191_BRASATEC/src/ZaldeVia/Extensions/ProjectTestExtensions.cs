@@ -12,7 +12,7 @@ using System.Windows.Threading;
 using LighthouseStudio.Core.Abstractions;
 using LighthouseStudio.Core.ViewModels;
 using LighthouseStudio.Core.WPF.Views;
-using LighthouseStudio.ViewModels;
+using BRASATEC.LighthouseStudio.ViewModels;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.ApiProvider.AdminModule;
 using BRASATEC.Desktop.ApiProvider.AdminModule.Models;

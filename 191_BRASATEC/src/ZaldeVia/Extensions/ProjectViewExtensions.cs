@@ -18,7 +18,6 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.AI;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
-using BRASATEC.Desktop.Data.Lighthouse.Application.Views;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
@@ -26,12 +25,10 @@ using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.Lighthouse.Core;
 using BRASATEC.Desktop.Wpf.Lighthouse.Core.Views;
 using BRASATEC.Desktop.Wpf.Simulation.MaxDiff;
-using BRASATEC.Desktop.Wpf.Simulator.App;
 using BRASATEC.Desktop.Wpf.Utilities.MaxDiff;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Core.ViewModels;
 using BRASATEC.LighthouseStudio.Core.ViewModels.SurveySettings;
-using BRASATEC.LighthouseStudio.Core.WPF.Extensions;
 using BRASATEC.LighthouseStudio.Core.WPF.Views;
 using BRASATEC.LighthouseStudio.ViewModels.Question_Library;
 using BRASATEC.Shared.Progress.Abstractions;
@@ -40,7 +37,6 @@ using BRASATEC.ZaldeVia.ChoiceSimulator;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.WPF.Windows;
-using BRASATEC.SyntaxEditor.Wpf;
 
 /// <summary>
 /// Extension methods that open the project dialogs. Each one that changes the project leaves the

@@ -1,6 +1,5 @@
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
-using AldeTix.WinForms.Classes;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -4,13 +4,10 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using BRASATEC.LighthouseStudio.GlobalUtilities;
-using BRASATEC.LighthouseStudio.DataStore.Classes;
 using BRASATEC.LighthouseStudio.Modules;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
 using ZalmeRex.Core;
-using ApplicationSettings = BRASATEC.LighthouseStudio.AppSettings.Properties.Settings;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

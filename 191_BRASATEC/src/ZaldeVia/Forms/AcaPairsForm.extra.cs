@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using BRASATEC.LighthouseStudio.UIControls;
 using AldeTix.Wcf.Interfaces;
 using BRASATEC.LighthouseStudio.Interfaces;
 using WPF.Core;
 using ZalmeRex.Core;
 using BRASATEC.ZaldeVia.Controls;
-using AldeTix.WinForms.IApplicationLibraries.ProgramManagers;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

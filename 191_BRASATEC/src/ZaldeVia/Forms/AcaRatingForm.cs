@@ -1,11 +1,9 @@
 using BRASATEC.Desktop.Wpf.Application;
-using BRASATEC.Windows.HtmlEditing;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Windows.Application.MTab;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

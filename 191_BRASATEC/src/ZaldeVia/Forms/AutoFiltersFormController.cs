@@ -7,7 +7,7 @@ using System.Runtime.Remoting.Messaging;
 using System.Windows.Forms;
 using FarPoint.Win;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Classes.ExportSymbol;
+using static BRASATEC.ZaldeVia.Classes.ExportSymbol;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATECForms;
 using Action = System.Action;
 using EDataType = BRASATEC.ZaldeVia.Modules.EDataType;
 using ENameType = BRASATEC.ZaldeVia.Modules.ENameType;

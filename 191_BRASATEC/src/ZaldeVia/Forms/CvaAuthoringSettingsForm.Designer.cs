@@ -1,5 +1,4 @@
 using ActiproSoftware.SyntaxEditor;
-using LegacyData;
 using LumenWorks.Framework.IO.Csv;
 using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;

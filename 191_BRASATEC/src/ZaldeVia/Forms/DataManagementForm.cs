@@ -2633,6 +2633,19 @@ namespace BRASATEC.ZaldeVia.Forms
             System.Windows.Forms.Application.DoEvents();
         }
 
+        /// <summary>
+        /// The update's value is a fraction from 0 to 1, or NaN when the work has no measurable
+        /// progress; SendProgress takes a percentage.
+        /// </summary>
+        public void Report(BRASATEC.Shared.Progress.Abstractions.ProgressUpdate value)
+        {
+            SendMessage(value.Status);
+            if (!double.IsNaN(value.Value))
+            {
+                SendProgress(Convert.ToInt32(value.Value * 100));
+            }
+        }
+
         public bool Failed { get; set; }
 
         public void SendTitleMessage(string strTitle)

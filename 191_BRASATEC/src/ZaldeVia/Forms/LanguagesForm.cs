@@ -315,6 +315,19 @@ namespace BRASATEC.ZaldeVia.Forms
 			return;
 		}
 
+		/// <summary>
+		/// The update's value is a fraction from 0 to 1, or NaN when the work has no measurable
+		/// progress; SendProgress takes a percentage.
+		/// </summary>
+		public void Report(BRASATEC.Shared.Progress.Abstractions.ProgressUpdate value)
+		{
+			SendMessage(value.Status);
+			if (!double.IsNaN(value.Value))
+			{
+				SendProgress(Convert.ToInt32(value.Value * 100));
+			}
+		}
+
 		public void SendTitleMessage(string strTitle)
 		{
 			return;

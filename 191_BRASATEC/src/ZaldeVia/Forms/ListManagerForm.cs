@@ -6,12 +6,10 @@ using System.Media;
 using Xml = System.Xml.Linq;
 using System.Linq;
 using BRASATEC.Desktop.Wpf.Application;
-using BRASATEC.Windows.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
-using AldeTix.Wcf.Interfaces.Controls;
 using WPF.Core;
 using ZalmeRex.Core;
 

@@ -1,5 +1,4 @@
 using BRASATEC.LighthouseStudio.Modules;
-using BRASATEC.BRASATECAnalysis.Classes;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using System;

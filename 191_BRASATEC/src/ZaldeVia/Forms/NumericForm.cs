@@ -9,7 +9,6 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Modules;
-using AldeTix.WPF;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;

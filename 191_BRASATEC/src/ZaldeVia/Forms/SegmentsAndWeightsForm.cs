@@ -1,5 +1,4 @@
 using FarPoint.Win.Spread;
-using LegacyData;
 using System;
 using System.Collections;
 using System.Collections.Generic;

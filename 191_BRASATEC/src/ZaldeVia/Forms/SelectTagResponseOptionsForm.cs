@@ -1,4 +1,3 @@
-using AldeTix.WinForms;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using System;

@@ -1,14 +1,11 @@
 #region Usings
 
-using LighthouseStudio.Core.Layout;
 using LighthouseStudio.Core.Properties;
-using BRASATEC.LighthouseStudio.Base;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Web.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

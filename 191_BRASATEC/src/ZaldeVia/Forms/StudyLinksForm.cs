@@ -60,7 +60,7 @@ namespace BRASATEC.ZaldeVia.Forms
         /// Must be set before the admin link is clicked; its admin user name and password are read
         /// there.
         /// </summary>
-        public Classes.ServerSettings ServerSettings
+        public ServerSettings ServerSettings
         {
             get; set;
         }

@@ -8,7 +8,6 @@ using BRASATEC.ZaldeVia.Classes.AutoUpload;
 using BRASATEC.ZaldeVia.Classes.AutoUpload.DataStructures;
 using BRASATEC.ZaldeVia.Classes.AutoUpload.Extensions;
 using BRASATEC.ZaldeVia.Components;
-using BRASATEC.ZaldeVia.Dialogs;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;

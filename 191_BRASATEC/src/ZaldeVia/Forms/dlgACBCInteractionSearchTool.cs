@@ -20,7 +20,6 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Shared.Utilities;
 using BRASATEC.Desktop.Wpf.Application;
 using WPF.Core;
 using Window = System.Windows.Window;
@@ -1655,6 +1654,19 @@ namespace BRASATEC.ZaldeVia.Forms
 
         public void SendProgress(int iProgress)
         {
+        }
+
+        /// <summary>
+        /// The update's value is a fraction from 0 to 1, or NaN when the work has no measurable
+        /// progress; SendProgress takes a percentage.
+        /// </summary>
+        public void Report(BRASATEC.Shared.Progress.Abstractions.ProgressUpdate value)
+        {
+            SendMessage(value.Status);
+            if (!double.IsNaN(value.Value))
+            {
+                SendProgress(Convert.ToInt32(value.Value * 100));
+            }
         }
         #endregion
         #region Private Methods

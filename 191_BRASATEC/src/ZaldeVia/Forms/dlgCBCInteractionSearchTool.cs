@@ -25,7 +25,7 @@ using WPF.Core;
 namespace BRASATEC.ZaldeVia.Forms
 {
     public partial class dlgCBCInteractionSearchTool
-          : BRASATECMemoryForm, IInteractionSearchProgress, IReporter, IReportProgress, BRASATEC.Application.IProgressMeter
+          : BRASATECMemoryForm, IInteractionSearchProgress, IReporter, IReportProgress, IProgressMeter
     {
         readonly List<ReportGridData> m_lstReports = new List<ReportGridData>();
         readonly List<InteractionSearchChart> m_lstCharts = new List<InteractionSearchChart>();
@@ -485,7 +485,7 @@ namespace BRASATEC.ZaldeVia.Forms
         }
 
         public void AddReport(string strTitle, int iNumParameters, double dLogLikelihood, double dChiSq, double dPValue,
-                              double dPctCert, BRASATEC.Analysis.ReportGridData reportgrid)
+                              double dPctCert, ReportGridData reportgrid)
         {
             if (m_bCanceled)
                 return;
@@ -662,6 +662,19 @@ namespace BRASATEC.ZaldeVia.Forms
 
         public void SendProgress(int iProgress)
         {
+        }
+
+        /// <summary>
+        /// The update's value is a fraction from 0 to 1, or NaN when the work has no measurable
+        /// progress; SendProgress takes a percentage.
+        /// </summary>
+        public void Report(BRASATEC.Shared.Progress.Abstractions.ProgressUpdate value)
+        {
+            SendMessage(value.Status);
+            if (!double.IsNaN(value.Value))
+            {
+                SendProgress(Convert.ToInt32(value.Value * 100));
+            }
         }
 
         private void DisplayCharts()

@@ -251,7 +251,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		#endregion
 	}
 
-    public class TextProgressForm : Form, IReporter, IReportProgress, BRASATEC.Application.IProgressMeter, ILClassProgress, ILatentClassProgress,
+    public class TextProgressForm : Form, IReporter, IReportProgress, IProgressMeter, ILClassProgress, ILatentClassProgress,
         AldeTix.Wcf.Interfaces.IJintControlProviderForm, AldeTix.Wcf.Interfaces.IJintControlProvider
     {
         #region Private properties
@@ -433,6 +433,19 @@ namespace BRASATEC.ZaldeVia.Forms
                 // ReportProgress throws if WorkerReportsProgress is false, which the Marquee style
                 // sets. Begin, End and IncrementPosition check that flag before calling this.
                 worker.ReportProgress(iPercent);
+            }
+        }
+
+        /// <summary>
+        /// The update's value is a fraction from 0 to 1, or NaN when the work has no measurable
+        /// progress; SendProgress takes a position out of CurrentMax.
+        /// </summary>
+        public void Report(BRASATEC.Shared.Progress.Abstractions.ProgressUpdate value)
+        {
+            SendMessage(value.Status);
+            if (!double.IsNaN(value.Value))
+            {
+                SendProgress(Convert.ToInt32(value.Value * CurrentMax));
             }
         }
 

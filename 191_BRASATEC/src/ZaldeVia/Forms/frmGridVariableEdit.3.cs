@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Projects;
 
 using AldeTix.Wcf.Interfaces;
 

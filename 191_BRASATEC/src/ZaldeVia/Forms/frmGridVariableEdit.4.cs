@@ -27,9 +27,6 @@ namespace BRASATEC.ZaldeVia.Forms
         private string m_strNumInputBoxWidth = "";
         private string m_strRankListName = "";
 
-        public string ListItemText { get; set; }
-        public string ListItemLabel { get; set; }
-        public Classes.ListManager ListManager { get; set; }
 
         // variables:
         // cboVarType.SelectedIndex: variable types

@@ -2,17 +2,13 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-using BRASATEC.LighthouseStudio.Modules.EditTarget;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Controls;
-using BRASATEC.ZaldeVia.Forms.SubForms;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Properties;
 using AldeTix.Wcf.Interfaces;
 using ActiproSoftware.SyntaxEditor;
 using h = BRASATEC.LighthouseStudio.Modules.JintMethods;
-using AldeTix.WinForms;
 using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
 using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 

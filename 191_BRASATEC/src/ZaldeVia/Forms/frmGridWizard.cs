@@ -12,7 +12,6 @@ using BRASATEC.ZaldeVia.Modules;
 using ZalmeRex.Core;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
-using AldeTix.WinForms;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

@@ -1,5 +1,4 @@
 #pragma warning disable IDE0060 // Remove unused parameter
-using AldeTix.WinForms;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using System;

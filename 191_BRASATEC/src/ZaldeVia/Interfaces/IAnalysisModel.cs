@@ -2,6 +2,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.Serialization.Dictionary;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.Desktop.Application.Abstractions;
+using System;
 using System.Collections.Generic;
 
 namespace BRASATEC.ZaldeVia.Interfaces
@@ -9,7 +10,7 @@ namespace BRASATEC.ZaldeVia.Interfaces
 	/// <summary>
 	/// One analysis run's settings, clonable and serializable.
 	/// </summary>
-	public interface IAnalysisModel : IClonePersistable<IAnalysisModel>, ISerializeSettings, ISupportErrorQueries
+	public interface IAnalysisModel : IClonePersistable<IAnalysisModel>, IEquatable<IAnalysisModel>, ISerializeSettings, ISupportErrorQueries
 	{
 		string Id { get; set; }
 		string Name { get; set; }

@@ -5,7 +5,7 @@ namespace BRASATEC.ZaldeVia.Interfaces
     /// </summary>
     public interface IComProgressUser
     {
-        void Start(Interop.Design.Cbc.CoCbcDesign2.IProgressWindow oProgress); //for designs
+        void Start(CoCBCDesign2Lib.IProgressWindow oProgress); //for designs
     }
 
     /// <summary>

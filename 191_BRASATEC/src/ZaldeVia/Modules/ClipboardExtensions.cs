@@ -6,7 +6,7 @@ using System.Media;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using LighthouseStudio.Core.Classes.Extensions;
-using LighthouseStudio.Core.Classes.MessageEvents;
+using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using LighthouseStudio.Core.Classes.Questionnaire.CustomQuestion;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;

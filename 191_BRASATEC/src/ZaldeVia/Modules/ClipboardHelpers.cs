@@ -8,11 +8,8 @@ namespace BRASATEC.ZaldeVia.Modules
 	using LighthouseStudio.Core.Classes.MessageEvents;
 	using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 	using BRASATEC.Extensions.Core;
-	using BRASATEC.Extensions.Core.Enums;
-	using BRASATEC.Extensions.Core.Extensions;
 	using BRASATEC.Shared.MessageEvents.Abstractions;
 	using BRASATEC.ZaldeVia.Classes;
-	using BRASATEC.ZaldeVia.Definitions;
 	using BRASATEC.ZaldeVia.Extensions;
 	using BRASATEC.ZaldeVia.Interfaces;
 	using System;

@@ -3,7 +3,6 @@ using System.Globalization;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Application.Telemetry;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
-using BRASATEC.Desktop.Wpf.Simulator.App;
 
 namespace BRASATEC.ZaldeVia.Modules
 {

@@ -345,7 +345,7 @@ namespace Interop.Analysis.Aca.Hb.Engine.CoAcaHbEngine
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [TypeIdentifier]
-    public interface IUtilityGraph2 : CoAcaHbEngine.IUtilityGraph
+    public interface IUtilityGraph2 : BRASATEC.Analysis.LegacyHb.IUtilityGraph
     {
         /// <summary>
         /// The window handle is passed as a 32-bit int.

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
-using BELRABEX.Asynchronous;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
-using BRASATEC.Desktop.Input;
 using BRASATEC.Desktop.Licensing.Abstractions;
-using BRASATEC.Desktop.Shared.Command;
 using BRASATEC.Desktop.WinForms.Core;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Classes.Wpf;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
-using LighthouseStudio.BinaryFormatterLibrary;
 
 namespace BRASATEC.ZaldeVia.Modules
 {

@@ -2,19 +2,13 @@ using System;
 using System.Linq;
 using System.Windows;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
-using BRASATEC.Desktop.Input;
 using BRASATEC.Desktop.Licensing.Abstractions;
-using BRASATEC.Desktop.Shared.Command;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Classes.Wpf;
-using BRASATEC.ZaldeVia.Commands;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using System.Threading.Channels;
-using BELRABEX.Asynchronous;
 using BRASATEC.ZaldeVia.Modules;
-using LighthouseStudio.BinaryFormatterLibrary;
 
 namespace BRASATEC.ZaldeVia.Modules
 {

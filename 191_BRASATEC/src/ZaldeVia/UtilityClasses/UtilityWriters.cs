@@ -12,7 +12,6 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.Files.Writers.Conjoint.LegacyHbu;
 using BRASATEC.Files.Writers.Conjoint.LegacyVal;
 using BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout;
-using BRASATEC.Files.Writers.Legacy.Csv;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;

@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.Hosting;
-using BRASATEC.LighthouseStudio.Classes.LocalWebServer;
 using BRASATEC.LighthouseStudio.Library;
 using System;
 using System.Collections.Generic;

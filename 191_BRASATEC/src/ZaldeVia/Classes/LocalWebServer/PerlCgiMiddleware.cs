@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.LighthouseStudio.Classes.LocalWebServer;
 using BRASATEC.ZaldeVia.Extensions;
 
 namespace BRASATEC.ZaldeVia.Classes.LocalWebServer

@@ -13,13 +13,12 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
-using BRASATEC.ZaldeVia.LocalServer.ApiProvider.Perltools;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
 using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
-using Action_Profile = System.Action<BRASATEC.ZaldeVia.StudyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion>;
+using Action_Profile = System.Action<BRASATEC.ZaldeVia.Classes.StudyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion>;
 using IClipboardXml = BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.IClipboardXml;
 
 namespace BRASATEC.ZaldeVia.Classes.Questions
@@ -33,9 +32,9 @@ namespace BRASATEC.ZaldeVia.Classes.Questions
     public class Question : DataClipboardModel<Question>, IListQuestion, IPrintStudy, IQuestion, IClipboardXml, IPersistProjectData, IStudyNode, IDataOwner
     {
         #region Properties
-        public virtual LighthouseStudio.Core.Abstractions.DataCategory Category
+        public virtual global::LighthouseStudio.Core.Abstractions.DataCategory Category
         {
-            get { return LighthouseStudio.Core.Abstractions.DataCategory.System; }
+            get { return global::LighthouseStudio.Core.Abstractions.DataCategory.System; }
         }
 
         public virtual List<ExportSymbol.SValueLabel> GetValueLabels(string strExportName)

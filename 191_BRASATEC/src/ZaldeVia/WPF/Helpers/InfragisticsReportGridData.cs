@@ -4,6 +4,7 @@ namespace BRASATEC.ZaldeVia.WPF.Helpers
     using System.Globalization;
     using Infragistics.Documents.Excel;
     using BRASATEC.Application;
+    using BRASATEC.Shared.UniqueLabelManager;
     using System.Collections.Generic;
     using System.Drawing;
     using System.Linq;

@@ -9,7 +9,7 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload.Extensions
         /// Converts the account type kept in the older machine settings into the XML-serialised
         /// DataStructures account.
         /// </summary>
-        public static DataStructures.RemoteAccount ToRemoteAccount(this Classes.AutoUpload.RemoteAccount oldAccount)
+        public static DataStructures.RemoteAccount ToRemoteAccount(this Classes.RemoteAccount oldAccount)
         {
             // DatabaseConfiguration and FtpConfiguration use nested object initialisers. These
             // fill the instances created in the RemoteAccount constructor rather than replacing

@@ -1,6 +1,5 @@
 using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.BinaryFormats;
-using BRASATEC.Desktop.Wpf.Simulator.App;
 using BRASATEC.LighthouseStudio.BinaryFormatter;
 using BRASATEC.Shared.SpecializedCollections;
 using BRASATEC.ZaldeVia.ChoiceSimulator;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Data;
 using System.Windows.Markup;
+using WPF.Core;
 
 namespace BRASATEC.Desktop.LighthouseStudio.Core.Wpf.Converters
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 
-[ExcludeFromCodeCoverage]
 partial class AcaHbConstraintsView
 {
     /// <summary> 

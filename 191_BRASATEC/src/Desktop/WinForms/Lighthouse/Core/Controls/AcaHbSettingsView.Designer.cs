@@ -2,7 +2,6 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {
     using System.Diagnostics.CodeAnalysis;
 
-    [ExcludeFromCodeCoverage]
     public partial class AcaHbSettingsView
     {
         private System.ComponentModel.IContainer components;

@@ -1,24 +1,7 @@
 using System.Windows.Forms;
 using Prism.Events;
-using BRASATEC.Data.Lighthouse.Models.AcbcExercises;
-using BRASATEC.Data.Lighthouse.Modules;
-using BRASATEC.Data.Lighthouse.UserSettings.AcbcExercises;
-using BRASATEC.Desktop.WinForms.Core.BusinessRules;
-using BRASATEC.Desktop.WinForms.Core.Controls.Tutorial;
-using BRASATEC.Desktop.WinForms.Core.ControlServices;
-using BRASATEC.Desktop.WinForms.Core.ControlServices.TutorialControlService;
-using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.AcbcExercises;
-using BRASATEC.Desktop.WinForms.Lighthouse.Core.ControlServices.AcbcExercises;
-using BRASATEC.Desktop.WinForms.Lighthouse.Core.Float;
-using BRASATEC.Desktop.WinForms.Lighthouse.Core.Localization;
-using BRASATEC.Desktop.WinForms.Lighthouse.Core.Settings;
-using BRASATEC.Lighthouse.Desktop.WinForms.Core.Controls;
-using BRASATEC.Replay.Framework.Models;
 using BRASATEC.ZaldeVia.Interfaces;
-using BRASATEC.Shared.Constants.Text;
-using BRASATEC.Shared.Enums;
 using BRASATEC.Shared.Extensions;
-using BRASATEC.Shared.BRASATECLanguage;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {

@@ -1,7 +1,4 @@
 using Microsoft.CSharp.RuntimeBinder;
-using BRASATEC.Desktop.Wpf.Interfaces.Controls;
-using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.Base;
-using BRASATEC.Desktop.WinForms.Lighthouse.Core.Properties;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;

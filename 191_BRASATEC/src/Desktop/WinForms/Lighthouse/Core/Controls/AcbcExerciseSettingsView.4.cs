@@ -9,9 +9,7 @@ using LighthouseStudio.Core.Classes.Scripting;
 using LighthouseStudio.Core.ViewModels;
 using LighthouseStudio.Core.WPF.Views;
 using LighthouseStudio.Core.WPF.Windows;
-using BRASATEC.Core.Classes;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Application.Abstractions.Services;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
@@ -21,15 +19,9 @@ using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Constants;
-using BRASATEC.ZaldeVia.Exceptions;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
-using BRASATEC.ZaldeVia.Interfaces.Respondents;
-using BRASATEC.ZaldeVia.Managers;
-using BRASATEC.ZaldeVia.Managers.Settings;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Utilities;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
 #endregion

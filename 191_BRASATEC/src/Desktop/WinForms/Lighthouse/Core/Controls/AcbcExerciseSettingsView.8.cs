@@ -9,20 +9,14 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
-using Analysis.Simulation.Acbc.Simulator;
-using BRASATEC.Desktop.WinForms.Controls;
+using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
-using BRASATEC.Resx.Core.Controls;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
-using BRASATEC.ZaldeVia.Core;
-using BRASATEC.ZaldeVia.Dialogs;
-using BRASATEC.ZaldeVia.Enums;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Resx;
 
 #endregion
 
@@ -365,9 +359,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
          {
             case AttributeRankOrder.None:
                return 0;
-            case AttributeRankOrder.WORST_TO_BEST:
+            case AttributeRankOrder.WorstToBest:
                return 1;
-            case AttributeRankOrder.BEST_TO_WORST:
+            case AttributeRankOrder.BestToWorst:
                return 2;
             default:
                // Values that are not mapped return -1, which gives the combo cell no valid entry.

@@ -17,7 +17,6 @@ using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {
-    [ExcludeFromCodeCoverage]
     public partial class AcbcExerciseSettingsView : UserControl, IQuickPrint
     {
         /// <summary>
@@ -102,14 +101,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private const int StartStandardAttComboIdx = 2;
 
         private const int ComboBoxMaxDrop = 18;
-        private bool m_bRefreshingCondDisplay;
-        private ArrayList m_colLevelPrices;
-        private int m_lLevelPricesAttIdx;
-        private object m_oCurAttListComboItem;
         private List<int> m_oCurByoComboIdx;
         private List<int> m_oCurMustHaveUnacceptablesComboIdx;
         private List<int> m_oCurLevelComboIdx;
-        private List<string> m_oListsInComboOrder;
         private int m_iLastTabIdx;
         private bool _showTestDesignReport;
         /// <summary>

@@ -1,7 +1,6 @@
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Validation;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using System;
 using System.Collections;

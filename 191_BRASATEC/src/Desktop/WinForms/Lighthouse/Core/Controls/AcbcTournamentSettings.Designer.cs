@@ -4,7 +4,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
 
         internal global::BRASATEC.Desktop.WinForms.Core.GroupPanel groupAttributeLabelsDisplay;
         internal global::BRASATEC.ZaldeVia.Controls.FormatEditorSmall ctlAttLabels;
-        internal global::BRASATEC.ScriptingTools.Utility.NumericTextBox ctlAttColWidth;
+        internal global::BRASATEC.ZaldeVia.Components.NumericTextBox ctlAttColWidth;
         internal System.Windows.Forms.Label lblAttColWidth;
         internal System.Windows.Forms.ComboBox cboShowAttributeColumn;
         internal System.Windows.Forms.Label lblShowAttributeColumn;
@@ -15,17 +15,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
         internal System.Windows.Forms.Label lblShowAltColors;
         internal global::BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlCommonLevelTextColor;
         internal global::BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlCommonLevelBgColor;
-        internal global::BRASATEC.ScriptingTools.Utility.NumericTextBox txtConceptBorder;
+        internal global::BRASATEC.ZaldeVia.Components.NumericTextBox txtConceptBorder;
         internal System.Windows.Forms.Label lblConceptBorder;
         internal System.Windows.Forms.ComboBox cboTaskAlign;
         internal System.Windows.Forms.Label lblTaskAlign;
-        internal global::BRASATEC.ScriptingTools.Utility.NumericTextBox txtCellBorder;
+        internal global::BRASATEC.ZaldeVia.Components.NumericTextBox txtCellBorder;
         internal System.Windows.Forms.Label lblCellBorder;
-        internal global::BRASATEC.ScriptingTools.Utility.NumericTextBox txtCellPadding;
+        internal global::BRASATEC.ZaldeVia.Components.NumericTextBox txtCellPadding;
         internal System.Windows.Forms.Label lblCellPadding;
-        internal global::BRASATEC.ScriptingTools.Utility.NumericTextBox txtTaskWidth;
+        internal global::BRASATEC.ZaldeVia.Components.NumericTextBox txtTaskWidth;
         internal System.Windows.Forms.Label lblTaskWidth;
-        internal global::BRASATEC.ScriptingTools.Utility.NumericTextBox txtQuestionWidth;
+        internal global::BRASATEC.ZaldeVia.Components.NumericTextBox txtQuestionWidth;
         internal System.Windows.Forms.Label lblQuestionWidth;
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
         private void InitializeComponent() {
             this.groupAttributeLabelsDisplay = new BRASATEC.Desktop.WinForms.Core.GroupPanel();
             this.ctlAttLabels = new BRASATEC.ZaldeVia.Controls.FormatEditorSmall();
-            this.ctlAttColWidth = new global::BRASATEC.ScriptingTools.Utility.NumericTextBox();
+            this.ctlAttColWidth = new global::BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblAttColWidth = new System.Windows.Forms.Label();
             this.cboShowAttributeColumn = new System.Windows.Forms.ComboBox();
             this.lblShowAttributeColumn = new System.Windows.Forms.Label();
@@ -57,17 +57,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
             this.lblShowAltColors = new System.Windows.Forms.Label();
             this.ctlCommonLevelTextColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             this.ctlCommonLevelBgColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
-            this.txtConceptBorder = new global::BRASATEC.ScriptingTools.Utility.NumericTextBox();
+            this.txtConceptBorder = new global::BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblConceptBorder = new System.Windows.Forms.Label();
             this.cboTaskAlign = new System.Windows.Forms.ComboBox();
             this.lblTaskAlign = new System.Windows.Forms.Label();
-            this.txtCellBorder = new global::BRASATEC.ScriptingTools.Utility.NumericTextBox();
+            this.txtCellBorder = new global::BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblCellBorder = new System.Windows.Forms.Label();
-            this.txtCellPadding = new global::BRASATEC.ScriptingTools.Utility.NumericTextBox();
+            this.txtCellPadding = new global::BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblCellPadding = new System.Windows.Forms.Label();
-            this.txtTaskWidth = new global::BRASATEC.ScriptingTools.Utility.NumericTextBox();
+            this.txtTaskWidth = new global::BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblTaskWidth = new System.Windows.Forms.Label();
-            this.txtQuestionWidth = new global::BRASATEC.ScriptingTools.Utility.NumericTextBox();
+            this.txtQuestionWidth = new global::BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblQuestionWidth = new System.Windows.Forms.Label();
             this.groupAttributeLabelsDisplay.SuspendLayout();
             this.groupLevelDisplay.SuspendLayout();

@@ -1,5 +1,4 @@
 using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.ScriptingTools.Utility;
 using System;
 using System.Windows.Forms;
 

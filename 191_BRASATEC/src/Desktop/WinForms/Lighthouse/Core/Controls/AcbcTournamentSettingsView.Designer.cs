@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 
-[ExcludeFromCodeCoverage]
 partial class AcbcTournamentSettingsView
 {
     ///<summary> 

@@ -2,7 +2,6 @@ using BRASATEC.Desktop.WinForms.Core;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     partial class AcbcUnacceptableSettingsView
     {
         /// <summary> 

@@ -1,6 +1,5 @@
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
     
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public partial class CbcLatentClassAdvancedSettingsView {
         
         /// <summary> 

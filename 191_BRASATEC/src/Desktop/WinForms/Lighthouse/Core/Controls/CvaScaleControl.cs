@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using BRASATEC.Analysis.Build.Cva.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.BRASATECMessageBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {

@@ -14,7 +14,6 @@ using LighthouseStudio.Core.Properties;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Extensions.Core;
-using BRASATEC.Utility.Core;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {

@@ -14,7 +14,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Comparers;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Classes.ExportSymbol;
+using static BRASATEC.ZaldeVia.Classes.ExportSymbol;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;

@@ -9,7 +9,6 @@ using System.Media;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Core.Interfaces;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Publishing;

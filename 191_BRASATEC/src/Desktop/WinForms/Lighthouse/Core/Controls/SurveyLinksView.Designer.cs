@@ -208,26 +208,15 @@ partial class SurveyLinksView
 
 	#endregion
 
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.TableLayoutPanel _tableLayoutPanel;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.Label _accessLinkLabel;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.LinkLabel _accessLink;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.Button _accessLinkCopyButton;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.Label _adminModuleLinkLabel;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.LinkLabel _adminModuleLink;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.Button _adminModuleLinkCopyButton;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.Timer _timer;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.LinkLabel _respondentVariablesLink;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.Button _respondentVariablesLinkCopyButton;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.Label _respondentVarLinkLabel;
 }

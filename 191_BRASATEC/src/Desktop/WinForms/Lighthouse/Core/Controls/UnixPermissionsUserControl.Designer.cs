@@ -123,14 +123,9 @@ partial class UnixPermissionsUserControl
 
 	#endregion
 
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.TableLayoutPanel _tableLayoutPanel;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.GroupBox _permissionsGroupBox;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.CheckBox _readCheckBox;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.CheckBox _writeCheckBox;
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.CheckBox _executeCheckBox;
 }

@@ -60,6 +60,5 @@ partial class VariableNameTextBox
 
 	#endregion
 
-	[ExcludeFromCodeCoverage]
 	private System.Windows.Forms.TextBox _textBox;
 }

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using BRASATEC.Analysis.Acbc.Constraints;
 using BRASATEC.Analysis.Acbc.LatentClass;
+using BRASATEC.Analysis.Acbc.LatentClass.Abstractions;
 using BRASATEC.Analysis.Build.Acbc.Abstractions;
 using BRASATEC.Analysis.Build.Acbc.Legacy;
 using BRASATEC.Analysis.Mathematics.Statistics;
@@ -1073,7 +1074,7 @@ public partial class AcbcTestDesignResultsForm : Form
 
         public double ConvergenceLimit => 1e-05;
 
-        public IList<AcbcConstraint> Constraints => null;
+        public IEnumerable<AcbcConstraint> Constraints => null;
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
-using BRASATEC.ZaldeVia.Classes.ExportSymbol;
+using static BRASATEC.ZaldeVia.Classes.ExportSymbol;
 using BRASATEC.ZaldeVia.Modules;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms

@@ -4,7 +4,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 	{
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.ToolTip ToolTipMain;
-		private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.QuestionListManager ctrlRespOptsList;
+		private BRASATEC.ZaldeVia.Controls.QuestionListManager ctrlRespOptsList;
 		private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.SkipEditorView ctrlSkipLogic;
 		private System.Windows.Forms.TabPage _tabSettings_Tab1;
 		private System.Windows.Forms.TabPage _tabSettings_Tab2;
@@ -62,7 +62,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			ActiproSoftware.SyntaxEditor.Document totalLabelDocument = new ActiproSoftware.SyntaxEditor.Document();
 			this.ToolTipMain = new System.Windows.Forms.ToolTip(this.components);
 			this.cmdEditTotalLabel = new System.Windows.Forms.Button();
-			this.ctrlRespOptsList = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.QuestionListManager();
+			this.ctrlRespOptsList = new BRASATEC.ZaldeVia.Controls.QuestionListManager();
 			this.cmdAdvanced = new System.Windows.Forms.Button();
 			this.cmdPreview = new System.Windows.Forms.Button();
 			this.cmdCancel = new System.Windows.Forms.Button();
@@ -144,7 +144,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			this.ctrlRespOptsList.Name = "ctrlRespOptsList";
 			this.ctrlRespOptsList.Size = new System.Drawing.Size(409, 481);
 			this.ctrlRespOptsList.TabIndex = 0;
-			this.ctrlRespOptsList.ListChange += new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.QuestionListManager.ListChangeHandler(this.ctrlRespOptsList_ListChange);
+			this.ctrlRespOptsList.ListChange += new BRASATEC.ZaldeVia.Controls.QuestionListManager.ListChangeHandler(this.ctrlRespOptsList_ListChange);
 			// 
 			// cmdAdvanced
 			// 

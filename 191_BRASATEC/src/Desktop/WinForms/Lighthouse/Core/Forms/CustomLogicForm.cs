@@ -14,7 +14,7 @@ using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.ZaldeVia.Classes.ExportSymbol;
+using static BRASATEC.ZaldeVia.Classes.ExportSymbol;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
 using System.Windows.Forms;

@@ -9,7 +9,6 @@ using LighthouseStudio.Core.Abstractions;
 using LighthouseStudio.Core.ViewModels;
 using LighthouseStudio.Core.WPF.Windows;
 
-using BRASATEC.Desktop.WinForms.Core.Classes;
 using BRASATEC.LighthouseStudio.Core.ViewModels;
 using BRASATEC.LighthouseStudio.Core.WPF.Views;
 using BRASATEC.Desktop.Application.Abstractions;

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using FarPoint.Win.Spread.Model;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
-using static BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Application.Abstractions;

@@ -12,14 +12,12 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Utils;
 using BRASATEC.ZaldeVia.ViewModels;
 using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
-    [ExcludeFromCodeCoverage]
-    internal class EditGridVariableForm : Form
+    internal partial class EditGridVariableForm : Form
     {
         // ReSharper disable once FieldCanBeMadeReadOnly.Local
         // ReSharper disable once FieldCanBeMadeReadOnly.Local

@@ -17,7 +17,6 @@ using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 using NumericTextBox = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
-    [ExcludeFromCodeCoverage]
     internal partial class EditGridVariableForm : Form {
 
         #region Members

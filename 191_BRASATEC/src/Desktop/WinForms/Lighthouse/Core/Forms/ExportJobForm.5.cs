@@ -1,12 +1,7 @@
 using System.Windows.Forms;
 
-using BRASATEC.Desktop.Application.Startup.Core;
-using BRASATEC.Desktop.Application.Startup.Abstractions;
-using BRASATEC.Desktop.Application.Progress.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
-using BRASATEC.Desktop.Data.Lighthouse.Project.Core.Database;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-using BRASATEC.Desktop.Wpf.Application.Interfaces;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 

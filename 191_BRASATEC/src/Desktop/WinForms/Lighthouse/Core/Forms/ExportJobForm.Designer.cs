@@ -6,7 +6,6 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     /// <summary>
     /// <see cref="ExportJobForm"/>
     /// </summary>
-    [ExcludeFromCodeCoverage]
     public partial class ExportJobForm : System.Windows.Forms.Form
     {
         /// <summary>

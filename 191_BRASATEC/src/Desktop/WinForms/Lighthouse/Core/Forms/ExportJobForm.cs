@@ -18,15 +18,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
   using BRASATEC.ZaldeVia.Extensions;
   using BRASATEC.ZaldeVia.Interfaces;
   using BRASATEC.ZaldeVia.Modules;
-  using BRASATEC.ZaldeVia.Utilities;
   using MessageBox = System.Windows.Forms.MessageBox;
   using TreeView = System.Windows.Forms.TreeView;
   using global::LighthouseStudio.Core.Abstractions;
-  using global::LighthouseStudio.Core.Abstractions.Resources;
   using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
   using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 
-  [ExcludeFromCodeCoverage]
   public partial class ExportJobForm : Form
   {
     #region Constants

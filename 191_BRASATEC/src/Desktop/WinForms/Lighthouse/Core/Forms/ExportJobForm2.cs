@@ -2,11 +2,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
     using Desktop.Data.Lighthouse.Application.Core;
     using global::LighthouseStudio.Core.Abstractions;
-    using BRASATEC.Desktop.WinForms.Lighthouse.Core.Extensions;
     using Extensions;
     using BRASATEC.Extensions.Core;
     using ZaldeVia.Classes;
-    using ZaldeVia.Classes.DataProcessing;
     using ZaldeVia.Extensions;
     using ZaldeVia.Interfaces;
     using ZaldeVia.Modules;

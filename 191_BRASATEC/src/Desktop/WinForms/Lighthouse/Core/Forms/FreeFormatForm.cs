@@ -21,7 +21,6 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Modules.Eml;
 
 using BRASATEC.Shared.CalvaVel.PerlWriter;
 using BRASATEC.Shared.CalvaVel.Abstractions;

@@ -29,7 +29,7 @@ internal interface IWebUploadForm
     /// updateSurveyLinksFunc returns four strings used to update survey links; telemetryEventId
     /// labels the upload.
     /// </summary>
-    Task UploadSurvey(ISurveyHostConnectionInfo connectionInfo, string remoteSurveyPath, Func<(string, string, string, string)> updateSurveyLinksFunc, string telemetryEventId);
+    Task UploadSurvey(ISurveyHostConnectionInfo connectionInfo, string remoteSurveyPath, Func<(string surveyPageUrl, string respondentUrl, string adminLink, string preTestPageUrl)> updateSurveyLinksFunc, string telemetryEventId);
 
     Task DeleteSurvey(ISurveyHostConnectionInfo connectionInfo, string remoteSurveyPath);
 }

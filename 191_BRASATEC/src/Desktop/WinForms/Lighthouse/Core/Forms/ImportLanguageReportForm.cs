@@ -324,7 +324,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
         private System.Windows.Forms.TableLayoutPanel _tableLayoutPanel;
         private System.Windows.Forms.TextBox _reportTextBox;
         private System.Windows.Forms.Button _closeButton;
-        private Data.Lighthouse.Project.Abstractions.ILighthouseProject _lighthouseProject;
+        private BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ILighthouseProject _lighthouseProject;
         private string _translationFilePath;
         private bool _importSucceeded;
         private System.Threading.CancellationTokenSource _cancellationTokenSource;

@@ -23,7 +23,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     /// Summary description for LoginQuestionSettingsForm.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public class LoginQuestionSettingsForm : Form, LighthouseStudio.Interfaces.IPreviewableForm
+    public class LoginQuestionSettingsForm : Form, BRASATEC.LighthouseStudio.Interfaces.IPreviewableForm
     {
         /// <summary>
         /// Initialize must be called after construction and before the form is shown, because every

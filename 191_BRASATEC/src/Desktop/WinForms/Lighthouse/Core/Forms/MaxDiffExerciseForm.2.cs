@@ -13,7 +13,6 @@ using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Licensing;
 using BRASATEC.Desktop.Wpf.Application;
-using BRASATEC.Desktop.WinForms.Progress;
 using BRASATEC.Extensions.Core;
 using BRASATEC.Data.MaxDiff.Abstractions;
 using BRASATEC.Design.MaxDiff.Abstractions;

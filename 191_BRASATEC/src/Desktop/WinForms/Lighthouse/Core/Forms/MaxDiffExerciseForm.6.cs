@@ -2,21 +2,16 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 
-using LighthouseStudio.Core.BusinessLogic;
-using LighthouseStudio.Core.BusinessLogic.Ftl;
 
-using BRASATEC.Application.UniqueLabelManager.Abstractions;
 using BRASATEC.Desktop.WinForms.Core;
 using BRASATEC.LighthouseStudio.Interfaces;
 
-using static BRASATEC.Designs.MaxDiff.Abstractions.MaxDiffVerification;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
     /// <summary>
     /// A form that lets the user edit the settings for a MaxDiff Exercise.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     public partial class MaxDiffExerciseForm : Form, IPreviewableForm
     {
         #region Designer generated code

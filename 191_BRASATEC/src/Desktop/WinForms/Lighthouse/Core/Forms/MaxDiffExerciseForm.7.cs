@@ -11,7 +11,6 @@ using BRASATEC.Files.Readers.MaxDiff.Design.Binary;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
-using BRASATEC.ZaldeVia.QST;
 using static System.Globalization.CultureInfo;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms

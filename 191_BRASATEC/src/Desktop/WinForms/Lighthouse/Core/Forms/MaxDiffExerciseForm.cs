@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Controls.FormattedTextEditor;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
@@ -13,11 +12,8 @@ using BRASATEC.Desktop.Licensing;
 using BRASATEC.Desktop.WinForms.Core;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.LighthouseStudio.Interfaces;
-using BRASATEC.MaxDiff.Design;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
-using BRASATEC.BRASATECSurvey.Classes.ItemMapper;
-using BRASATEC.Utilities.Color;
 using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 using Panel = System.Windows.Forms.Panel;
@@ -28,7 +24,6 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 /// </summary>
 /// <seealso cref="Form" />
 /// <seealso cref="IPreviewableForm" />
-[ExcludeFromCodeCoverage]
 public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 {
     // Tab indices

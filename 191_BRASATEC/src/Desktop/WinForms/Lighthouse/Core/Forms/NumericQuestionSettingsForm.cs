@@ -14,7 +14,7 @@ using System.Windows.Forms;
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
     [ExcludeFromCodeCoverage]
-    public class NumericQuestionSettingsForm : Form, LighthouseStudio.Interfaces.IPreviewableForm
+    public class NumericQuestionSettingsForm : Form, BRASATEC.LighthouseStudio.Interfaces.IPreviewableForm
     {
         public NumericQuestionSettingsForm()
         {

@@ -18,7 +18,7 @@ using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
     [ExcludeFromCodeCoverage]
-    public class OpenEndResponseQuestionSettingsForm : Form, LighthouseStudio.Interfaces.IPreviewableForm
+    public class OpenEndResponseQuestionSettingsForm : Form, BRASATEC.LighthouseStudio.Interfaces.IPreviewableForm
     {
         private Desktop.Data.Lighthouse.Project.Abstractions.ILighthouseProject _lighthouseProject;
 

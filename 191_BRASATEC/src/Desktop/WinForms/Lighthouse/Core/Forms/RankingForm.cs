@@ -6,7 +6,6 @@ using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.WinForms.Core;
-using BRASATEC.Desktop.WinForms.Core.ValidationAdapter;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.LighthouseStudio.Interfaces;
@@ -16,7 +15,6 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
-using BRASATEC.Desktop.WinForms.AltSpecRules;
 using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms

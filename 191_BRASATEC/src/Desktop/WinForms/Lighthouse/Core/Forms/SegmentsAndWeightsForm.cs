@@ -25,7 +25,7 @@ using MessageBox=System.Windows.Forms.MessageBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
-    using LighthouseStudio.Core.WPF.Views;
+    using global::LighthouseStudio.Core.WPF.Views;
     using Array=System.Array;
     using Type=System.Type;
     

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Interop;
 using LighthouseStudio.Core.WPF.Views;
-using LighthouseStudio.Core.WPF.Views.Publishing;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;

@@ -2369,7 +2369,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// Pastes at the insertion point. With a name given, a single pasted question gets that
         /// name, as used for library items.
         /// </summary>
-        private void PasteQuestions(IValletecClipboardData clipboard, string singlePasteModeNewQuestionName = null)
+        private void PasteQuestions(BRASATEC.ZaldeVia.Classes.ISawtoothClipboardData clipboard, string singlePasteModeNewQuestionName = null)
         {
             var originalCursor = this.Cursor;
             try

@@ -9,7 +9,6 @@ using LighthouseStudio.Core;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
-using BRASATEC.DotNet;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia;
 using BRASATEC.ZaldeVia.Classes;

@@ -26,6 +26,12 @@ namespace BRASATEC.Desktop.WinForms.Core
 
     public ImageList ImageList { get; set; }
 
+    /// <summary>
+    /// The combo box itself, for callers written against a wrapper that held its combo box
+    /// (ZaldeVia's ACBC settings and question list manager).
+    /// </summary>
+    public ComboBox ComboBox => this;
+
     public int Add(object item, int imageIndex = -1)
     {
       int i = Items.Add(item);

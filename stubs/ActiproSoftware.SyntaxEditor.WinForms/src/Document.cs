@@ -278,6 +278,29 @@ namespace ActiproSoftware.SyntaxEditor
 
         public bool LexicalParsingEnabled { get; set; } = true;
 
+        private bool _multiline = true;
+
+        /// <summary>
+        /// Whether the text may hold more than one line; the editor follows it.
+        /// </summary>
+        public bool Multiline
+        {
+            get => _editor?.Multiline ?? _multiline;
+            set
+            {
+                _multiline = value;
+                if (_editor != null)
+                {
+                    _editor.Multiline = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The editor's undo history (a document with no editor has none).
+        /// </summary>
+        public UndoRedoState UndoRedo => new UndoRedoState(_editor);
+
         public TokenCollection Tokens
         {
             get
@@ -298,21 +321,6 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         public DocumentLineCollection Lines => new DocumentLineCollection(Text);
-
-        /// <summary>
-        /// Whether the text may hold more than one line; the editor follows it.
-        /// </summary>
-        public bool Multiline
-        {
-            get => _editor?.Multiline ?? true;
-            set
-            {
-                if (_editor != null)
-                {
-                    _editor.Multiline = value;
-                }
-            }
-        }
 
         public OutliningManager Outlining { get; } = new OutliningManager();
 
@@ -645,5 +653,19 @@ namespace ActiproSoftware.SyntaxEditor
             Position--;
             return true;
         }
+    }
+
+    public class UndoRedoState
+    {
+        private readonly SyntaxEditor _editor;
+
+        internal UndoRedoState(SyntaxEditor editor)
+        {
+            _editor = editor;
+        }
+
+        public bool CanUndo => _editor != null && _editor.CanUndo;
+
+        public bool CanRedo => _editor != null && _editor.CanRedo;
     }
 }

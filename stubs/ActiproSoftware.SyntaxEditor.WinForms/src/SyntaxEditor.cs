@@ -16,15 +16,29 @@ namespace ActiproSoftware.SyntaxEditor
         Paste,
         Delete,
         Replace,
+        Default,
+        UserRequest,
+        TypingReplace,
     }
 
+    [Flags]
     public enum ScrollBarType
     {
+        None = 0,
+        HorizontalOnly = 1,
+        VerticalOnly = 2,
+        Both = 3,
+        WindowsFormsStyleWithEmptyCorner = 4,
+        Horizontal = HorizontalOnly,
+        Vertical = VerticalOnly,
+        ForcedVertical = VerticalOnly,
+    }
+
+    public enum SyntaxEditorSplitType
+    {
         None,
-        HorizontalOnly,
-        VerticalOnly,
-        Both,
-        WindowsFormsStyleWithEmptyCorner,
+        NoEditorSplit,
+        OneVertical,
     }
 
     public enum WordWrapType
@@ -64,7 +78,7 @@ namespace ActiproSoftware.SyntaxEditor
             WordWrap = WordWrapType.None;
             DetectUrls = false;
             SelectedView = new EditorView(this);
-            Document = new Document(this);
+            _document = new Document(this);
             Caret = new Caret(this);
             IntelliPrompt = new IntelliPrompt(this);
             CommandLinks.Add(new CommandLink(new WinUICore.Input.KeyBinding(WinUICore.Input.ModifierKeys.Control, Keys.U), () => SelectedView.ReplaceSelectedText(DocumentModificationType.Action, SelectedView.SelectedText.ToLowerInvariant(), DocumentModificationOptions.SelectInsertedText)));
@@ -92,6 +106,24 @@ namespace ActiproSoftware.SyntaxEditor
 
         public bool IndicatorMarginVisible { get; set; }
 
+        /// <summary>
+        /// Margins, guides, hints and the split of the view are look settings the stand-in keeps
+        /// but does not draw; it always shows one view.
+        /// </summary>
+        public int SelectionMarginWidth { get; set; }
+
+        public bool IndentationGuidesVisible { get; set; }
+
+        public bool CurrentLineHighlightingVisible { get; set; }
+
+        public bool LineNumberMarginVisible { get; set; }
+
+        public bool WhitespaceLineEndsVisible { get; set; }
+
+        public bool VerticalScrollBarHintEnabled { get; set; }
+
+        public SyntaxEditorSplitType SplitType { get; set; }
+
         private ScrollBarType _scrollBarType = ScrollBarType.Both;
 
         public new ScrollBarType ScrollBarType
@@ -114,7 +146,27 @@ namespace ActiproSoftware.SyntaxEditor
 
         public EditorView SelectedView { get; }
 
-        public Document Document { get; }
+        private readonly Document _document;
+
+        /// <summary>
+        /// The editor keeps one document; a document given to it hands over its text, language
+        /// and line mode.
+        /// </summary>
+        public Document Document
+        {
+            get => _document;
+            set
+            {
+                if (value == null || ReferenceEquals(value, _document))
+                {
+                    return;
+                }
+
+                _document.Multiline = value.Multiline;
+                _document.Language = value.Language;
+                _document.Text = value.Text;
+            }
+        }
 
         public Caret Caret { get; }
 
@@ -253,6 +305,11 @@ namespace ActiproSoftware.SyntaxEditor
             return true;
         }
 
+        public bool ReplaceSelectedText(DocumentModificationType type, string text)
+        {
+            return ReplaceSelectedText(type, text, DocumentModificationOptions.None);
+        }
+
         public bool ReplaceSelectedText(DocumentModificationType type, string text, DocumentModificationOptions options)
         {
             int start = _editor.SelectionStart;
@@ -320,6 +377,27 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         public IToken GetCurrentToken() => _editor.Document.Tokens.GetTokenAtOffset(_editor.Caret.Offset);
+
+        /// <summary>
+        /// Runs an edit command (undo, clipboard, casing, ...) on this view's editor.
+        /// </summary>
+        public void RaiseEditCommand(Commands.EditCommand command) => command.Execute(_editor);
+
+        /// <summary>
+        /// Puts the caret at the start of the line (from 0) and scrolls to it.
+        /// </summary>
+        public void GoToLine(long lineIndex)
+        {
+            var lines = _editor.Document.Lines;
+            if (lines.Count == 0)
+            {
+                return;
+            }
+
+            var line = lines[(int)Math.Max(0, Math.Min(lineIndex, lines.Count - 1))];
+            _editor.Select(line.StartOffset, 0);
+            _editor.ScrollToCaret();
+        }
     }
 
     public class Selection
@@ -342,5 +420,7 @@ namespace ActiproSoftware.SyntaxEditor
         public bool IsReadOnly => _editor.ReadOnly;
 
         public void SelectRange(int offset, int length) => _editor.Select(offset, length);
+
+        public void SelectAll() => _editor.SelectAll();
     }
 }

@@ -265,5 +265,31 @@ namespace FarPoint.Win.Spread.CellType
     public class RegularExpressionCellType : BaseCellType
     {
         public string RegularExpression { get; set; }
+
+        /// <summary>
+        /// The stand-in has no sub-editors; the setting is kept.
+        /// </summary>
+        public bool EnableSubEditor { get; set; } = true;
+    }
+
+    /// <summary>
+    /// Plain stand-in for the enhanced header look; it holds its word-wrap setting.
+    /// </summary>
+    public class EnhancedColumnHeaderRenderer
+    {
+        public bool WordWrap { get; set; } = true;
+    }
+
+    /// <summary>
+    /// A cell shown as a button with a text and/or picture; clicking it raises the grid's
+    /// ButtonClicked.
+    /// </summary>
+    public class ButtonCellType : BaseCellType
+    {
+        public string Text { get; set; }
+
+        public System.Drawing.Image Picture { get; set; }
+
+        public override string Format(object value) => Text ?? string.Empty;
     }
 }

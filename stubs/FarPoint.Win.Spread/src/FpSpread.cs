@@ -470,6 +470,12 @@ namespace FarPoint.Win.Spread
                 _view.ColumnCount = sheet.ColumnCount;
             if (_view.RowCount != sheet.RowCount)
                 _view.RowCount = sheet.RowCount;
+            var horizontal = sheet.HorizontalGridLine.Type != GridLineType.None;
+            var vertical = sheet.VerticalGridLine.Type != GridLineType.None;
+            _view.CellBorderStyle = horizontal && vertical ? DataGridViewCellBorderStyle.Single
+                : horizontal ? DataGridViewCellBorderStyle.SingleHorizontal
+                : vertical ? DataGridViewCellBorderStyle.SingleVertical
+                : DataGridViewCellBorderStyle.None;
             _view.ColumnHeadersVisible = sheet.ColumnHeader.Visible;
             _view.RowHeadersVisible = sheet.RowHeader.Visible;
             for (int c = 0; c < _view.ColumnCount; c++)
@@ -556,6 +562,11 @@ namespace FarPoint.Win.Spread
         private void View_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             CellClick?.Invoke(this, new CellClickEventArgs(_shownSheet, e.RowIndex, e.ColumnIndex, e.X, e.Y, e.Button, e.RowIndex < 0, e.ColumnIndex < 0));
+            if (_shownSheet != null && e.RowIndex >= 0 && e.ColumnIndex >= 0 && e.Button == MouseButtons.Left
+                && _shownSheet.GetCellType(e.RowIndex, e.ColumnIndex) is CellType.ButtonCellType)
+            {
+                ButtonClicked?.Invoke(this, new EditorNotifyEventArgs(_shownSheet, null, e.RowIndex, e.ColumnIndex));
+            }
         }
 
         /// <summary>

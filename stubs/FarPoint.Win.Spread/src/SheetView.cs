@@ -51,6 +51,14 @@ namespace FarPoint.Win.Spread
 
         public FarPoint.Win.IBorder Border { get; set; }
 
+        /// <summary>
+        /// How header cells are drawn (e.g. EnhancedColumnHeaderRenderer); kept, the stand-in grid
+        /// draws its own headers.
+        /// </summary>
+        public object Renderer { get; set; }
+
+        public IEditor Editor { get; set; }
+
         public bool Locked { get; set; }
 
         public StyleInfo Clone() => (StyleInfo)MemberwiseClone();
@@ -63,11 +71,24 @@ namespace FarPoint.Win.Spread
     {
         private readonly SheetView _sheet;
 
+        private readonly int _row2;
+        private readonly int _column2;
+
         internal Cell(SheetView sheet, int row, int column)
+            : this(sheet, row, column, row, column)
+        {
+        }
+
+        /// <summary>
+        /// A block of cells: reading gives the first cell's settings, setting sets every cell.
+        /// </summary>
+        internal Cell(SheetView sheet, int row, int column, int row2, int column2)
         {
             _sheet = sheet;
-            Row = row;
-            Column = column;
+            Row = Math.Min(row, row2);
+            Column = Math.Min(column, column2);
+            _row2 = Math.Max(row, row2);
+            _column2 = Math.Max(column, column2);
         }
 
         public int Row { get; }
@@ -76,16 +97,38 @@ namespace FarPoint.Win.Spread
 
         private CellData Data => _sheet.GetData(Row, Column, true);
 
+        private void ForEachCell(Action<int, int> set)
+        {
+            for (int r = Row; r <= _row2; r++)
+                for (int c = Column; c <= _column2; c++)
+                    set(r, c);
+        }
+
+        private void ForEachStyle(Action<StyleInfo> set)
+        {
+            ForEachCell((r, c) => set(_sheet.GetData(r, c, true).Style));
+            _sheet.OnChanged();
+        }
+
         public object Value
         {
             get => _sheet.GetValue(Row, Column);
-            set => _sheet.SetValue(Row, Column, value);
+            set => ForEachCell((r, c) => _sheet.SetValue(r, c, value));
         }
 
         public string Text
         {
             get => _sheet.GetText(Row, Column);
-            set => _sheet.SetText(Row, Column, value);
+            set => ForEachCell((r, c) => _sheet.SetText(r, c, value));
+        }
+
+        /// <summary>
+        /// The editor used while the cell is edited; held with the cell's style.
+        /// </summary>
+        public IEditor Editor
+        {
+            get => Data.Style.Editor;
+            set => ForEachStyle(style => style.Editor = value);
         }
 
         public string Formula
@@ -109,49 +152,49 @@ namespace FarPoint.Win.Spread
         public BaseCellType CellType
         {
             get => Data.Style.CellType;
-            set { Data.Style.CellType = value; _sheet.OnChanged(); }
+            set => ForEachStyle(style => style.CellType = value);
         }
 
         public CellHorizontalAlignment HorizontalAlignment
         {
             get => Data.Style.HorizontalAlignment;
-            set { Data.Style.HorizontalAlignment = value; _sheet.OnChanged(); }
+            set => ForEachStyle(style => style.HorizontalAlignment = value);
         }
 
         public CellVerticalAlignment VerticalAlignment
         {
             get => Data.Style.VerticalAlignment;
-            set { Data.Style.VerticalAlignment = value; _sheet.OnChanged(); }
+            set => ForEachStyle(style => style.VerticalAlignment = value);
         }
 
         public Color BackColor
         {
             get => Data.Style.BackColor;
-            set { Data.Style.BackColor = value; _sheet.OnChanged(); }
+            set => ForEachStyle(style => style.BackColor = value);
         }
 
         public Color ForeColor
         {
             get => Data.Style.ForeColor;
-            set { Data.Style.ForeColor = value; _sheet.OnChanged(); }
+            set => ForEachStyle(style => style.ForeColor = value);
         }
 
         public Font Font
         {
             get => Data.Style.Font;
-            set { Data.Style.Font = value; _sheet.OnChanged(); }
+            set => ForEachStyle(style => style.Font = value);
         }
 
         public FarPoint.Win.IBorder Border
         {
             get => Data.Style.Border;
-            set { Data.Style.Border = value; _sheet.OnChanged(); }
+            set => ForEachStyle(style => style.Border = value);
         }
 
         public bool Locked
         {
             get => Data.Style.Locked;
-            set => Data.Style.Locked = value;
+            set => ForEachCell((r, c) => _sheet.GetData(r, c, true).Style.Locked = value);
         }
 
         public CellPadding CellPadding { get; set; }
@@ -203,6 +246,8 @@ namespace FarPoint.Win.Spread
         internal Cells(SheetView sheet) => _sheet = sheet;
 
         public Cell this[int row, int column] => new Cell(_sheet, row, column);
+
+        public Cell this[int row, int column, int row2, int column2] => new Cell(_sheet, row, column, row2, column2);
     }
 
     /// <summary>
@@ -421,6 +466,21 @@ namespace FarPoint.Win.Spread
 
         public Color GrayAreaBackColor { get; set; } = SystemColors.AppWorkspace;
 
+        private GridLine _horizontalGridLine = new GridLine(GridLineType.Flat);
+        private GridLine _verticalGridLine = new GridLine(GridLineType.Flat);
+
+        public GridLine HorizontalGridLine
+        {
+            get => _horizontalGridLine;
+            set { _horizontalGridLine = value ?? new GridLine(GridLineType.None); OnChanged(); }
+        }
+
+        public GridLine VerticalGridLine
+        {
+            get => _verticalGridLine;
+            set { _verticalGridLine = value ?? new GridLine(GridLineType.None); OnChanged(); }
+        }
+
         public bool AutoUpdateNotes { get; set; }
 
         public bool AutoCalculation { get; set; } = true;
@@ -529,12 +589,18 @@ namespace FarPoint.Win.Spread
         /// <summary>
         /// The value as the cell type shows it.
         /// </summary>
+        /// <summary>
+        /// The cell type in force at a cell: its own, else its column's, else the sheet's.
+        /// </summary>
+        internal CellType.BaseCellType GetCellType(int row, int column) =>
+            GetData(row, column, false)?.Style.CellType ?? GetColumn(column).CellType ?? DefaultStyle.CellType;
+
         public string GetText(int row, int column)
         {
             var value = GetValue(row, column);
             if (value == null)
                 return string.Empty;
-            var cellType = GetData(row, column, false)?.Style.CellType ?? GetColumn(column).CellType ?? DefaultStyle.CellType;
+            var cellType = GetCellType(row, column);
             return cellType != null ? cellType.Format(value) : Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture);
         }
 

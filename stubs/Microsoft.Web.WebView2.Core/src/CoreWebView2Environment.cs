@@ -59,6 +59,8 @@ namespace Microsoft.Web.WebView2.Core
 
         public CoreWebView2Settings Settings { get; } = new CoreWebView2Settings();
 
+        public event EventHandler<CoreWebView2DOMContentLoadedEventArgs> DOMContentLoaded;
+
         /// <summary>
         /// There is no page to post to.
         /// </summary>
@@ -104,5 +106,9 @@ namespace Microsoft.Web.WebView2.Core
     public class CoreWebView2NavigationCompletedEventArgs : EventArgs
     {
         public bool IsSuccess { get; set; }
+    }
+
+    public class CoreWebView2DOMContentLoadedEventArgs : EventArgs
+    {
     }
 }

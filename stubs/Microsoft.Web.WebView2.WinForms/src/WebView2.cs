@@ -36,6 +36,31 @@ namespace Microsoft.Web.WebView2.WinForms
 
         public event EventHandler<CoreWebView2NavigationCompletedEventArgs> NavigationCompleted;
 
+        public event EventHandler<CoreWebView2WebMessageReceivedEventArgs> WebMessageReceived;
+
+        /// <summary>
+        /// No page is ever loaded, so there is no history to move through.
+        /// </summary>
+        public bool CanGoBack => false;
+
+        public bool CanGoForward => false;
+
+        public void GoBack()
+        {
+        }
+
+        public void GoForward()
+        {
+        }
+
+        /// <summary>
+        /// There is no page to run a script in: the result is the JSON "null".
+        /// </summary>
+        public Task<string> ExecuteScriptAsync(string script)
+        {
+            return Task.FromResult("null");
+        }
+
         public Task EnsureCoreWebView2Async(CoreWebView2Environment environment = null)
         {
             var exception = new WebView2RuntimeNotFoundException();

@@ -7,7 +7,7 @@ using Prism.Commands;
 using Prism.Mvvm;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Wpf.Application;
-using BRASATEC.Desktop.Wpf.Lighthouse.Core.ActiproSyntaxEditorWrapper;
+using BRASATEC.Desktop.Wpf.Lighthouse.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;

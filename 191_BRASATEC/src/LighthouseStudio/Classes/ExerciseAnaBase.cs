@@ -29,6 +29,16 @@ namespace BRASATEC.LighthouseStudio.Classes
 
         public abstract void Save(StudyFile studyFile, params object[] p1);
 
+        void BRASATEC.ZaldeVia.Interfaces.IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
+        {
+            Load(studyFile, projectConversion, new object[] { dependencies });
+        }
+
+        void BRASATEC.ZaldeVia.Interfaces.IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
+        {
+            Save(studyFile, new object[] { dependencies });
+        }
+
         public abstract int ExerciseId { get; set; }
 
         public abstract string RespondentCountMatchingFilter { get; }

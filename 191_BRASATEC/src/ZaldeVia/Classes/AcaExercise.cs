@@ -1842,6 +1842,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public DataCategory Category { get => DataCategory.AcaImportance; }
 
+        /// <summary>
+        /// Export symbols of this owner come from its upload symbols (LoadUploadSymbols), like a numeric question's.
+        /// </summary>
+        public ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+        {
+            throw new NotSupportedException();
+        }
+
         public IList<ExportSymbol.ValueLabel> GetValueLabels(ILighthouseProject a, string exportName)
         {
             return null;

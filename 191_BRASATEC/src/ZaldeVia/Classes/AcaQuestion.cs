@@ -899,6 +899,14 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <param name="lighthouseProject"></param>
         /// <param name="exportName"></param>
         /// <returns>List of ValueLabels</returns>
+        /// <summary>
+        /// Export symbols of this owner come from its upload symbols (LoadUploadSymbols), like a numeric question's.
+        /// </summary>
+        public ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+        {
+            throw new NotSupportedException();
+        }
+
         public IList<ExportSymbol.ValueLabel> GetValueLabels(ILighthouseProject lighthouseProject, string exportName)
         {
             return null;

@@ -1811,6 +1811,14 @@ namespace BRASATEC.ZaldeVia.Classes
             }
         }
 
+        /// <summary>
+        /// Export symbols of this owner come from its upload symbols (LoadUploadSymbols), like a numeric question's.
+        /// </summary>
+        public ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+        {
+            throw new NotSupportedException();
+        }
+
         public IList<ExportSymbol.ValueLabel> GetValueLabels(ILighthouseProject lighthouseProject, string exportName)
         {
             if (QuestionType == QuestionType.AcbcByo)

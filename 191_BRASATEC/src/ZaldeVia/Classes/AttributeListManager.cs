@@ -15,7 +15,6 @@ using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
-using static BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ProjectUtilityAbstractions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

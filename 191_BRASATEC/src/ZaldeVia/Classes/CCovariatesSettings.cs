@@ -341,6 +341,11 @@ namespace BRASATEC.ZaldeVia.Classes
 
         #region ISupportErrorQueries Members
 
+        IEnumerable<ErrorQueryResult> ISupportErrorQueries.QueryErrors(IDictionary<string, object> dependencies)
+        {
+            return QueryErrors().ToErrorQueryResults();
+        }
+
         public IEnumerable<ErrorQueryInfo> QueryErrors(params Object[] args)
         {
             // Create list of errors

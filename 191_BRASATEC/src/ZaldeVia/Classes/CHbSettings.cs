@@ -524,6 +524,11 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Every check runs, so all out-of-range settings are reported together rather than
         /// stopping at the first. Boolean settings and enum choices are not checked.
         /// </summary>
+        IEnumerable<ErrorQueryResult> ISupportErrorQueries.QueryErrors(IDictionary<string, object> dependencies)
+        {
+            return QueryErrors().ToErrorQueryResults();
+        }
+
         public IEnumerable<ErrorQueryInfo> QueryErrors(params object[] a)
         {
             var errors = new ErrorQueryList();

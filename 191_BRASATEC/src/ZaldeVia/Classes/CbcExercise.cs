@@ -2022,6 +2022,14 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			get { return DataCategory.CbcSystem; }
 		}
+		/// <summary>
+		/// Export symbols of this owner come from its upload symbols (LoadUploadSymbols), like a numeric question's.
+		/// </summary>
+		public ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+		{
+			throw new NotSupportedException();
+		}
+
 		public IList<ExportSymbol.ValueLabel> GetValueLabels(ILighthouseProject a, string exportName) => null;
 
 		/// <summary>

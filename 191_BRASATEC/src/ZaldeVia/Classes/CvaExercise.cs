@@ -36,8 +36,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
-using static BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IScriptGenerator;
-using static BRASATEC.ZaldeVia.Extensions.LhsConjointCommonExtensions;
 using static BRASATEC.ZaldeVia.Modules.PrintStudyNames;
 
 namespace BRASATEC.ZaldeVia.Classes
@@ -1220,16 +1218,16 @@ namespace BRASATEC.ZaldeVia.Classes
     const int CurrentFileVersion = 3;
     private BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel? _attributeModel;
 
-    [ExcludeFromCodeCoverage(Justification = "local method in a function")]
+    [ExcludeFromCodeCoverage]
     private async void deleteRunsForExercise() => await LighthouseProject.DataManager.DeleteRunsForExercise(Name).ConfigureAwait(false);
 
-    [ExcludeFromCodeCoverage(Justification = "local method in a function")]
+    [ExcludeFromCodeCoverage]
     private async void deleteSimulations() => await LighthouseProject.DataManager.DeleteSimulations(Name).ConfigureAwait(false);
 
-    [ExcludeFromCodeCoverage(Justification = "local method in a function")]
+    [ExcludeFromCodeCoverage]
     private void deleteDesignFile(string designFilePath) => File.Delete(designFilePath);
 
-    [ExcludeFromCodeCoverage(Justification = "local method in a function")]
+    [ExcludeFromCodeCoverage]
     private void deletePaperAndPencilFiles() => LighthouseProject.DeletePaperAndPencilFiles(Name);
 
     /// <summary>

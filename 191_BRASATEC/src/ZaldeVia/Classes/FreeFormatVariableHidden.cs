@@ -60,6 +60,11 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// Gets the category of the data object for code generation.
         /// </summary>
+        public override ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+        {
+            throw new NotImplementedException();
+        }
+
         public override DataCategory Category => DataCategory.FreeFormatHidden;
 
         /// <summary>

@@ -121,6 +121,11 @@ namespace BRASATEC.ZaldeVia.Classes
 
         #region File Methods
 
+        public override ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+        {
+            throw new NotImplementedException();
+        }
+
         public override DataCategory Category
         {
             get { return DataCategory.FreeFormatNumeric; }

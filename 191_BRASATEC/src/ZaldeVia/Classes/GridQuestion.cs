@@ -2217,6 +2217,14 @@ namespace BRASATEC.ZaldeVia.Classes
 			get { return DataCategory.Grid; }
 		}
 
+		/// <summary>
+		/// Export symbols of this owner come from its upload symbols (LoadUploadSymbols), like a numeric question's.
+		/// </summary>
+		public ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+		{
+			throw new NotSupportedException();
+		}
+
 		public IList<ExportSymbol.ValueLabel> GetValueLabels(ILighthouseProject lighthouseProject, string exportName)
 		{
 			// Other-specify variables are text and carry no value labels.

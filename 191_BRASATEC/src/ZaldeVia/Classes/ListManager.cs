@@ -441,6 +441,14 @@ namespace BRASATEC.ZaldeVia.Classes
             get { return DataCategory.ConstructedList; }
         }
 
+        /// <summary>
+        /// Export symbols of this owner come from its upload symbols (LoadUploadSymbols), like a numeric question's.
+        /// </summary>
+        public ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+        {
+            throw new NotSupportedException();
+        }
+
         public IList<ExportSymbol.ValueLabel> GetValueLabels(ILighthouseProject a, string exportName)
         {
             // First, ignore any outstanding _others sybling Special Value column for Constructed Lists.

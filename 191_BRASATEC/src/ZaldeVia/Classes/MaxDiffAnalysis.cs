@@ -19,7 +19,6 @@ using BRASATEC.ZaldeVia.Modules;
 using WPF.Core;
 using ZalmeRex.Core;
 using Task = BRASATEC.Analysis.MaxDiff.Task;
-using static BRASATEC.ZaldeVia.Forms.Analysis.MaxDiffScoresFormat;
 using static System.Linq.Enumerable;
 
 namespace BRASATEC.ZaldeVia.Classes

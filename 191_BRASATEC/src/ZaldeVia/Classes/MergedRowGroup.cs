@@ -5,7 +5,6 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
-using global::LighthouseStudio.Core.Enums;
 using global::LighthouseStudio.Core.Classes.Scripting;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;

@@ -1616,6 +1616,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public DataCategory Category => DataCategory.Select;
 
+        /// <summary>
+        /// Export symbols of this owner come from its upload symbols (LoadUploadSymbols), like a numeric question's.
+        /// </summary>
+        public ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+        {
+            throw new NotSupportedException();
+        }
+
         public IList<ExportSymbol.ValueLabel> GetValueLabels(ILighthouseProject lighthouseProject, string exportName)
         {
             // Other-specify columns hold text and have no value labels.

@@ -200,7 +200,7 @@ namespace BRASATEC.ZaldeVia.Data
             var tmpRReason = reader["reason_needs_refresh"];
             string reasonNeedsRefresh = (tmpRReason == System.DBNull.Value ? null : (string)tmpRReason);
 
-            var preferredRescalingMethod = (UtilityConversionType)(long)reader["utility_rescale"];
+            var preferredRescalingMethod = (BRASATEC.Analysis.Utilities.UtilityConversion.Abstractions.UtilityScalingMethod)(long)reader["utility_rescale"];
             var preferredMDRricing = (MaxDiffAnchoredUtilityConversionType)(long)reader["maxdiff_rescale_anchored"];
             var preferredMDRNicing = (MaxDiffNotAnchoredUtilityConversionType)(long)reader["maxdiff_rescale_not_anchored"];
 

@@ -14,6 +14,7 @@ using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.Analysis.Simulation.Conjoint;
 using LighthouseUtilityRecord = BRASATEC.ZaldeVia.UtilityClasses.LighthouseUtilityRecord;
+using BRASATEC.Analysis.Utilities.UtilityConversion.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Data {
     public partial class RespondentsDataTable : BaseSheetDataModel, IDisposable, IDataOwner, IManageExportSymbols {
@@ -294,7 +295,7 @@ namespace BRASATEC.ZaldeVia.Data {
 
                 int runId = GetRunIdFromRunName(runName);
                 command.CommandText = "UPDATE analysis_utility_runs SET utility_rescale=? WHERE run_id=?";
-                // The enum is stored as its integer value, so renumbering UtilityConversionType
+                // The enum is stored as its integer value, so renumbering UtilityScalingMethod
                 // members would change the meaning of values already saved.
                 command.Parameters.AddWithValue(null, (int)selectedRescalingMethod.Value);
                 command.Parameters.AddWithValue(null, runId);
@@ -302,8 +303,8 @@ namespace BRASATEC.ZaldeVia.Data {
             }
         }
 
-        public UtilityConversionType GetPreferredUtilityRescalingMethod(string runName) {
-            UtilityConversionType result = UtilityConversionType.UNSCALED; // Set a default in case there is a problem getting the value from the DB.
+        public UtilityScalingMethod GetPreferredUtilityRescalingMethod(string runName) {
+            UtilityScalingMethod result = UtilityScalingMethod.Raw; // Set a default in case there is a problem getting the value from the DB.
             using (SQLiteCommand command = this.m_connection.CreateCommand()) {
                 if (this.m_transaction != null) { command.Transaction = this.m_transaction; }
 
@@ -313,7 +314,7 @@ namespace BRASATEC.ZaldeVia.Data {
                 // The stored integer comes back as long and is narrowed to int before the enum
                 // cast. A value with no matching member still casts without error. The default
                 // above is overwritten whenever the query succeeds.
-                result = (UtilityConversionType)(int)(long)command.ExecuteScalar();
+                result = (UtilityScalingMethod)(int)(long)command.ExecuteScalar();
             }
 
             return result;

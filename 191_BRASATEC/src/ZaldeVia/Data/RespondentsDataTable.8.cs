@@ -353,14 +353,51 @@ namespace BRASATEC.ZaldeVia.Data
 
         #region IDataOwner
 
-        public EDataCategory.Enum Category { get { return EDataCategory.Enum.ANALYSIS; } }
+        public DataCategory Category { get { return DataCategory.Analysis; } }
+
+        /// <summary>
+        /// Analysis export symbols come from the upload symbols (LoadUploadSymbols).
+        /// </summary>
+        public ExportSymbol GetExportSymbol(BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+        {
+            throw new NotSupportedException();
+        }
 
         #endregion
 
         #region IManageExportSymbols
-        public List<ExportSymbol.SValueLabel> GetValueLabels(string strExportName)
+        public IList<ExportSymbol.ValueLabel> GetValueLabels(BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ILighthouseProject lighthouseProject, string strExportName)
         {
             return null;
+        }
+
+        IEnumerable<string> IManageExportSymbols.FriendlyItems
+        {
+            get
+            {
+                var items = new List<string>();
+                GetFriendlyItems(items);
+                return items;
+            }
+        }
+
+        IEnumerable<string> IManageExportSymbols.AllSymbolNames
+        {
+            get
+            {
+                var names = new List<string>();
+                GetAllSymbolNames(names);
+                return names;
+            }
+        }
+
+        IEnumerable<UploadSymbol> IManageExportSymbols.LoadUploadSymbols(BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ILighthouseProject lighthouseProject, SymbolUsageContext enumType,
+            IProgress<BRASATEC.Shared.Progress.Abstractions.ProgressUpdate> progress, System.Threading.CancellationToken cancellationToken)
+        {
+            // SymbolUsageContext lists the same uses in the same order as ESymbolUse.
+            var symbols = new List<UploadSymbol>();
+            LoadUploadSymbols(symbols, new CoReportProgress(), (ESymbolUse.Enum)(int)enumType);
+            return symbols;
         }
 
         public void GetFriendlyItems(List<string> oItems)

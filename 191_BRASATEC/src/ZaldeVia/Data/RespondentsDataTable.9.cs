@@ -24,7 +24,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Forms;
-using ITask = BRASATEC.ZaldeVia.UtilityClasses.ITask;
 using HtmlAgilityPack;
 using System.Security.Policy;
 using System.ComponentModel.Design.Serialization;

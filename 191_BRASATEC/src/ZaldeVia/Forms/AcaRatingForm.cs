@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using ActiproSoftware.UI.WinForms.Controls.Docking;
 using BRASATEC.LighthouseStudio.Interfaces;
 using WPF.Core;
 using ZalmeRex.Core;

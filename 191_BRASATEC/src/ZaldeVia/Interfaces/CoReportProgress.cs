@@ -45,5 +45,8 @@ namespace BRASATEC.ZaldeVia.Interfaces
         public void SetPosition(int iPosition, string strMsg = "")
 		{
 		}
+        public void Report(BRASATEC.Shared.Progress.Abstractions.ProgressUpdate value)
+		{
+		}
 	}
 }

@@ -91,7 +91,7 @@ namespace BRASATEC.ZaldeVia.Interfaces
 		/// <summary>
 		/// bForce writes the output even when the settings would otherwise skip it.
 		/// </summary>
-		void PrintToFile(IPrintToFile oFile, Hashtable dictSettings, bool bForce);
+		void PrintToFile(BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile oFile, Hashtable dictSettings, bool bForce);
 
 		/// <summary>
 		/// Adds problems to errorQueryResults, with errorPrefix put before each message.

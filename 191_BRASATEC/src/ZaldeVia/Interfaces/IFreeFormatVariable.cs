@@ -39,7 +39,7 @@ namespace BRASATEC.ZaldeVia.Interfaces
         /// The loop suffix defaults to empty, so callers outside a loop can omit it.
         /// </summary>
         void LoadUploadSymbols(ILighthouseProject lighthouseProject, IList<UploadSymbol> oSymbolTable, SymbolUsageContext enumType, IProgress<ProgressUpdate> progress, string strLoopSuffix = "");
-        void PrintToFile(IPrintToFile oFile, Hashtable dictSettings, bool bForce);
+        void PrintToFile(BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile oFile, Hashtable dictSettings, bool bForce);
         /// <summary>
         /// Problems are reported by adding to the error result list rather than by throwing.
         /// </summary>

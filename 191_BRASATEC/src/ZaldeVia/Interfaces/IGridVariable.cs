@@ -66,6 +66,6 @@ namespace BRASATEC.ZaldeVia.Interfaces
         /// Settings are passed by ref, so the implementation may replace the table the caller
         /// holds.
         /// </summary>
-        void PrintToFile(IPrintToFile printToFile, IDictionary<string, object> dependencies, bool force, ref Hashtable settings);
+        void PrintToFile(BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile printToFile, IDictionary<string, object> dependencies, bool force, ref Hashtable settings);
     }
 }

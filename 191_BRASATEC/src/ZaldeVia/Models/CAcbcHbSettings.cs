@@ -191,6 +191,11 @@ namespace BRASATEC.ZaldeVia.Models
         /// This reports only these six ranged settings. PriorVariance and PriorDegreesOfFreedom are
         /// not checked here. When every value is in range, the result is an empty list.
         /// </summary>
+        IEnumerable<ErrorQueryResult> ISupportErrorQueries.QueryErrors(IDictionary<string, object> dependencies)
+        {
+            return QueryErrors().ToErrorQueryResults();
+        }
+
         public IEnumerable<ErrorQueryInfo> QueryErrors(params object[] args)
         {
             var list = new ErrorQueryList();

@@ -425,6 +425,11 @@ namespace BRASATEC.ZaldeVia.Models
 		/// both group counts. The MaxGroups &lt; MinGroups check runs even when either value is out
 		/// of range, so both errors can appear together.
 		/// </summary>
+		IEnumerable<ErrorQueryResult> ISupportErrorQueries.QueryErrors(IDictionary<string, object> dependencies)
+		{
+		    return QueryErrors().ToErrorQueryResults();
+		}
+
 		public IEnumerable<ErrorQueryInfo> QueryErrors(params object[] a)
 		{
 			ErrorQueryList errors = new ErrorQueryList();

@@ -62,6 +62,15 @@ public class UtilityDataProvider : IConjointUtilityProvider
 
     #region IUtilityProvider Members
 
+    public UtilityType UtilityType => this._utilityType;
+
+    public int RespondentCount => this._utilityRecords.Length;
+
+    /// <summary>
+    /// Taken from the first record, like the meta data below.
+    /// </summary>
+    public int UtilityCount => this._utilityRecords[0].Utilities.Length;
+
     public Task<System.Collections.Generic.IEnumerable<string>> GetRespondentIdsAsync(CancellationToken cancellationToken)
     {
         //Lighthouse templates currently persist respondent utilities in ID order.
@@ -94,6 +103,10 @@ public class UtilityDataProvider : IConjointUtilityProvider
     #endregion
 
     #region IConjointUtilityProvider Members
+
+    public IAttributeModel Model => this._attributeModel;
+
+    public bool ContainsNoneParameter => this._containsNone;
 
     public Task<ConjointUtilityProviderMetaData> GetConjointMetaDataAsync(CancellationToken cancellationToken)
     {

@@ -264,9 +264,9 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// types. Each list becomes a new ObservableCollection, so it does not share state with the
         /// stored lists.
         /// </summary>
-        public static BRASATEC.ZaldeVia.Classes.AcaHbSettings ToAcaHbSettings( this AcaHbSettingsBinaryFormatter bfSettings )
+        public static BRASATEC.ZaldeVia.Classes.CAcaHbSettings ToAcaHbSettings( this AcaHbSettingsBinaryFormatter bfSettings )
         {
-            return new BRASATEC.ZaldeVia.Classes.AcaHbSettings
+            return new BRASATEC.ZaldeVia.Classes.CAcaHbSettings
                    {
                        UnconstrainedAtts = bfSettings.UnconstrainedAtts,
                        FitModel = bfSettings.FitModel.ToFitModel(),

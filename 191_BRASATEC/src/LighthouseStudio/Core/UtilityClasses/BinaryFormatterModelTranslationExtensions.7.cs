@@ -13,7 +13,7 @@ namespace LighthouseStudio.Core.UtilityClasses
 
     public static partial class BinaryFormatterModelTranslationExtensions
     {
-        public static AcaHbSettingsBinaryFormatter ToAcaHbSettingsBinaryFormatter(this AcaHbSettings settings)
+        public static AcaHbSettingsBinaryFormatter ToAcaHbSettingsBinaryFormatter(this CAcaHbSettings settings)
         {
             // Only these fields are written to storage. Any setting on AcaHbSettings that is not
             // listed here is not saved.

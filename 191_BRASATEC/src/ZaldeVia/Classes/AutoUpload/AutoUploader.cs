@@ -1746,7 +1746,7 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload
             foreach (var uploadFile in this._uploadFiles)
             {
                 sb.AppendLine("Uploading file to " + uploadFile.RemoteFilePath + " with " + uploadFile.RemotePermissions.ToOctalString());
-                uploadTasks.Add(this.UploadFile(connection, uploadFile));
+                uploadTasks.Add(this.UploadFileAsync(connection, uploadFile));
             }
 
             Trace.WriteLine(sb.ToString(), TraceCategories.InfoCategory);
@@ -1847,7 +1847,7 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload
 
                     await connection.DeleteFileAsync(finalName).ConfigureAwait(false);
                     await connection.RenameAsync(uploadedFile.RemoteFilePath, finalName).ConfigureAwait(false);
-                    // The path is reset before UploadFile records the checksum, so the database is
+                    // The path is reset before UploadFileAsync records the checksum, so the database is
                     // keyed by the final path and not by the ".NEW" path.
                     uploadedFile.RemoteFilePath = finalName;
                 }
@@ -2063,7 +2063,7 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload
 
         #endregion
 
-        private async Task UploadFile(IFtpConnection connection, UploadFile uploadFile)
+        private async Task UploadFileAsync(IFtpConnection connection, UploadFile uploadFile)
         {
             try
             {

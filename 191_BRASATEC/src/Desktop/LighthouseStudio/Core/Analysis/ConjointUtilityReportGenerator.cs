@@ -5,6 +5,7 @@ using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.ReportGrid.Abstractions;
+using ConjointUtilityRescaler = BRASATEC.ZaldeVia.Classes.ConjointUtilityRescaler;
 
 namespace BRASATEC.Desktop.LighthouseStudio.Core.Analysis;
 

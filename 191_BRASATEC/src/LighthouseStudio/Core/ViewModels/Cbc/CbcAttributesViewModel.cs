@@ -24,7 +24,7 @@ using System.Linq;
 using System.Media;
 using System.Windows;
 using System.Xml.Linq;
-using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using IPrintToFile = BRASATEC.ZaldeVia.Interfaces.IPrintToFile;
 using static BRASATEC.ZaldeVia.Modules.PrintStudyNames.ENUM_PRINT_STUDY_KEYS;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
@@ -234,7 +234,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 		public DelegateCommand PasteAttributeCommand { get; }
 		private void PasteAttributeExecute()
 		{
-			ValletecClipboardData clip = new ValletecClipboardData(null);
+			SawtoothClipboardData clip = new SawtoothClipboardData(null);
 			clip.GetClipboardData();
 
 			List<LhsConjointAttribute> clippedAtts = new List<LhsConjointAttribute>();
@@ -627,7 +627,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 
 		private bool CopySelectedAttributes()
 		{
-			ValletecClipboardData clip = new ValletecClipboardData(_lighthouseProject.ProjectFilePath);
+			SawtoothClipboardData clip = new SawtoothClipboardData(_lighthouseProject.ProjectFilePath);
 			for (int i = 0; i < GetSelectedAttributes().Count; i++)
 			{
 				clip.Xml.Add(Exercise.AttManager[GetSelectedAttributes()[i].Index].GetElement());

@@ -18,7 +18,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Media;
-using static BRASATEC.LighthouseStudio.Core.Classes.LighthouseStudioRuntimeSettings;
 
 namespace LighthouseStudio.Core.ViewModels.Shared
 {
@@ -262,7 +261,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
         private void PasteListItemExecute()
         {
             // Built with no project path because it is only read into here, not written.
-            ValletecClipboardData clipboardMngListListItems = new ValletecClipboardData(null);
+            SawtoothClipboardData clipboardMngListListItems = new SawtoothClipboardData(null);
             clipboardMngListListItems.GetClipboardData();
             PasteSelectedAttributes (clipboardMngListListItems);
         }
@@ -434,7 +433,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
         /// </summary>
         private bool CopySelectedAttributes(IList<int> attIndexes)
         {
-            ValletecClipboardData clipboardMngListListItems = new ValletecClipboardData(LighthouseProject.ProjectFilePath);
+            SawtoothClipboardData clipboardMngListListItems = new SawtoothClipboardData(LighthouseProject.ProjectFilePath);
             for (int index = 0; index < attIndexes.Count; index++)
             {
                 clipboardMngListListItems.Xml.Add(Exercise.AttManager[attIndexes[index]].GetElement());
@@ -460,7 +459,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
         /// single list manager whose regular lists become attributes, and last plain text. If none
         /// yields anything, it beeps.
         /// </summary>
-        private void PasteSelectedAttributes(ValletecClipboardData clipboardMngListListItems)
+        private void PasteSelectedAttributes(SawtoothClipboardData clipboardMngListListItems)
         {
             List<LhsConjointAttribute> Atts = new List<LhsConjointAttribute>();
             if (clipboardMngListListItems.Xml != null)

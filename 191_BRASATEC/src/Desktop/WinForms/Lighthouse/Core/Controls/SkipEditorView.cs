@@ -1,5 +1,4 @@
 using ActiproSoftware.SyntaxEditor;
-using ActiproSoftware.Text;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;

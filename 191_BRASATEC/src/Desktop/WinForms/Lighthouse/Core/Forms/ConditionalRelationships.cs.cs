@@ -1,6 +1,5 @@
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
-    using ActiproSoftware.SyntaxEditor.WinForms;
     using BRASATEC.Shared.CalvaVel.PerlWriter;
     using BRASATEC.Shared.CalvaVel.Abstractions;
     using System;

@@ -188,7 +188,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 _exercise.ListName = _itemsQuestionListUserControl.List.Name;
             }
 
-            _itemFormatMiniFormattedTextEditorControl.Initialize(readonlyToolbar: true, syntaxLanguage: null!);
+            _itemFormatMiniFormattedTextEditorControl.Initialize(true, null);
             _itemFormatMiniFormattedTextEditorControl.FormattedText = _exercise.ItemFormat;
 
             _previousIsPredefined = _itemsQuestionListUserControl.List.ListType == QListType.Predefined;

@@ -49,6 +49,11 @@ namespace FarPoint.Win.Spread.CellType
         public virtual string Format(object value) => System.Convert.ToString(value, CultureInfo.CurrentCulture);
 
         /// <summary>
+        /// Turns edited text back into a cell value (the reverse of Format); the text itself here.
+        /// </summary>
+        public virtual object Parse(string text) => text;
+
+        /// <summary>
         /// The control that edits a cell of this type; the grid's own text box when null.
         /// </summary>
         public virtual System.Windows.Forms.Control GetEditorControl(FarPoint.Win.Spread.Appearance appearance, float zoomFactor) => null;

@@ -8,5 +8,15 @@ public enum UserInteractionIcon
     Question,
     Information,
     Warning,
-    Error
+    Error,
+
+    // Older names of the icons above, still used by the questionnaire and analysis screens
+    Undefined = None,
+    Info = Information,
+    Information_Circle_16 = Information,
+    Alert = Warning,
+    Caution = Warning,
+    Exclamation = Warning,
+    Stop = Error,
+    Fatal = Error
 }

@@ -94,7 +94,7 @@ namespace Infragistics.Windows.DataPresenter
         public bool AllowDelete { get; set; }
     }
 
-    public class FieldSettings
+    public partial class FieldSettings
     {
         public bool AllowEdit { get; set; } = true;
 
@@ -104,7 +104,7 @@ namespace Infragistics.Windows.DataPresenter
         public StyleSelector CellValuePresenterStyleSelector { get; set; }
     }
 
-    public class FieldLayout : List<Field>
+    public partial class FieldLayout : List<Field>
     {
         public FieldLayout Fields => this;
 
@@ -114,7 +114,7 @@ namespace Infragistics.Windows.DataPresenter
         public Field this[string name] => this.FirstOrDefault(f => f.Name == name);
     }
 
-    public class Field
+    public partial class Field
     {
         public string Name { get; set; }
 
@@ -130,7 +130,7 @@ namespace Infragistics.Windows.DataPresenter
         public static readonly RoutedCommand EndEditModeAndCommitRecord = new RoutedCommand(nameof(EndEditModeAndCommitRecord), typeof(DataPresenterCommands));
     }
 
-    public class XamDataGrid : DataGrid
+    public class XamDataGrid : DataPresenterBase
     {
         public static readonly RoutedEvent ExecutingCommandEvent =
             EventManager.RegisterRoutedEvent(nameof(ExecutingCommand), RoutingStrategy.Bubble,
@@ -201,7 +201,7 @@ namespace Infragistics.Windows.DataPresenter
         /// Raises <see cref="ExecutingCommand"/>; unless a handler cancels, ends editing for the
         /// commit command.
         /// </summary>
-        public bool ExecuteCommand(RoutedCommand command)
+        public override bool ExecuteCommand(RoutedCommand command)
         {
             var args = new Infragistics.Windows.Controls.Events.ExecutingCommandEventArgs(command) { RoutedEvent = ExecutingCommandEvent };
             RaiseEvent(args);

@@ -19,6 +19,7 @@ using Selection = BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions.S
 using BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions;
 using System.Linq;
 using System.Threading.Tasks;
+using HtmlDynamicSyntaxLanguage = BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.HtmlDynamicSyntaxLanguage;
 
 namespace FindAndReplace.ViewModels
 {
@@ -378,17 +379,17 @@ namespace FindAndReplace.ViewModels
 			FindResult result = _engine.FindNext(reverseSearch, () => UIServices.SetBusyState());
 			switch (result)
 			{
-				case FindResult.Found:
+				case FindResult.Success:
 					PublishSearchResults();
 					break;
-				case FindResult.EndOfTexts:
+				case FindResult.Looped:
 					LighthouseApplicationSingleton.Instance.DialogService.Present(
 						$"Cannot find any more instances of '{FindText}'.",
 						"Find and Replace", 
 						UserInteractionOption.OK, 
 						UserInteractionIcon.Information);
 					break;
-				case FindResult.NotFound:
+				case FindResult.NoMatches:
 					LighthouseApplicationSingleton.Instance.DialogService.Present(
 						$"Cannot find any instances of '{FindText}'.",
 						"Find and Replace", 

@@ -5,20 +5,20 @@ namespace BRASATEC.LighthouseStudio.Core
     public static class AttributeRankOrderExtensions
     {
         /// <summary>
-        /// Legacy indices: 0 Undefined, 1 Descending, 2 Ascending; keep it in step with the reverse
+        /// Legacy indices: 0 None, 1 BestToWorst, 2 WorstToBest; keep it in step with the reverse
         /// mapping below.
         /// </summary>
         public static int AttributeRankOrderToLegacyIndex(this AttributeRankOrder rankOrder)
         {
             switch (rankOrder)
             {
-                case AttributeRankOrder.Undefined:
+                case AttributeRankOrder.None:
                     return 0;
 
-                case AttributeRankOrder.Ascending:
+                case AttributeRankOrder.WorstToBest:
                     return 2;
 
-                case AttributeRankOrder.Descending:
+                case AttributeRankOrder.BestToWorst:
                     return 1;
 
                 default:
@@ -34,13 +34,13 @@ namespace BRASATEC.LighthouseStudio.Core
             switch (index)
             {
                 case 0:
-                    return AttributeRankOrder.Undefined;
+                    return AttributeRankOrder.None;
 
                 case 1:
-                    return AttributeRankOrder.Descending;
+                    return AttributeRankOrder.BestToWorst;
 
                 case 2:
-                    return AttributeRankOrder.Ascending;
+                    return AttributeRankOrder.WorstToBest;
 
                 default:
                     throw new System.NotImplementedException();

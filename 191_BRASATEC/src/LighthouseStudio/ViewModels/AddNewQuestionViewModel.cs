@@ -194,7 +194,7 @@ public class AddNewQuestionViewModel : BindableBase
         switch (QuestionType)
         {
             case QuestionType.AcbcByo:
-                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.ACBC) == false)
+                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(global::BRASATEC.Desktop.Licensing.LicenseManager.ProductCode.Acbc) == false)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         string.Format(demoModeToProfessionalMode, "an ACBC"), "Lighthouse Studio");
@@ -202,7 +202,7 @@ public class AddNewQuestionViewModel : BindableBase
                 break;
 
             case QuestionType.Cva:
-                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CVA) == false)
+                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(global::BRASATEC.Desktop.Licensing.LicenseManager.ProductCode.Cva) == false)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         string.Format(demoModeToProfessionalMode, "a CVA"), "Lighthouse Studio");
@@ -210,7 +210,7 @@ public class AddNewQuestionViewModel : BindableBase
                 break;
 
             case QuestionType.AcaRating:
-                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.ACA) == false)
+                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(global::BRASATEC.Desktop.Licensing.LicenseManager.ProductCode.Aca) == false)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         string.Format(demoModeToProfessionalMode, "an ACA"), "Lighthouse Studio");
@@ -218,7 +218,7 @@ public class AddNewQuestionViewModel : BindableBase
                 break;
 
             case QuestionType.CbcRandom:
-                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CBC) == false)
+                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(global::BRASATEC.Desktop.Licensing.LicenseManager.ProductCode.Cbc) == false)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         string.Format(demoModeToProfessionalMode, "a CBC"), "Lighthouse Studio");
@@ -226,7 +226,7 @@ public class AddNewQuestionViewModel : BindableBase
                 break;
 
             case QuestionType.MaxDiff:
-                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.MaxDiff) == false)
+                if (LighthouseApplicationSingleton.Instance.LicenseManager.IsLicensed(_lighthouseProject) && LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(global::BRASATEC.Desktop.Licensing.LicenseManager.ProductCode.MaxDiff) == false)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         string.Format(demoModeToProfessionalMode, "a MaxDiff"), "Lighthouse Studio");

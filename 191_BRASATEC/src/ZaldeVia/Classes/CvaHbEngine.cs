@@ -19,6 +19,9 @@ namespace BRASATEC.ZaldeVia.Classes
     using Desktop.WinForms.Lighthouse.Core;
     using Desktop.WinForms.Lighthouse.Core.Controls;
     using Analysis.Utilities.Conjoint.UtilityConversion;
+    using global::Interop.Analysis.Cva.Hb.Engine.CoCvaHbEngine;
+    using global::Interop.Legacy.CoUtilGraph;
+    using global::CoCVAHBEngineLib;
     using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 
     /// <summary>
@@ -98,7 +101,7 @@ namespace BRASATEC.ZaldeVia.Classes
                      Marshal.GetTypeFromCLSID(new Guid("CBC00531-5205-11D1-A694-444553540000")));
 
             // Unlock the engine.
-            CoBRASATECUnlockModule engine = (CoBRASATECUnlockModule)HbEngine;
+            WellaDex.IUnlockModule engine = (WellaDex.IUnlockModule)HbEngine;
             if (engine.UnlockA(ref abKey))
             {
                 // The B key is only generated after the key that UnlockA returned has been

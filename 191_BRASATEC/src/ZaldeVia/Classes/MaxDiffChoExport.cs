@@ -50,7 +50,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public override async Task<OperationResult> DoExportAsync(ILighthouseProject lighthouseProject, ExportJob exportJob, RespondentRecordList respondentRecordList, IDictionary<string, object> dependencies, IProgress<ProgressUpdate> progress)
         {
             string exportFolder = ProjectExtensions.GetProjectFolder(lighthouseProject, true);
-            MaxDiffIncludedResponses includeResp = MaxDiffIncludedResponses.Any;
+            MaxDiffIncludedResponses includeResp = MaxDiffIncludedResponses.BestAndWorst;
             if (dependencies?.ContainsKey("MaxDiffIncludedResponses") == true)
             {
                 includeResp = (MaxDiffIncludedResponses)dependencies["MaxDiffIncludedResponses"];
@@ -297,7 +297,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         // Exports respondents and the chosen options which can be read into Excel as an easy
         // look at how the respondents choose Most/Least
-        private void WritePositionFile(ILighthouseProject lighthouseProject, RespondentRecordList respondentRecordList, IProgress<ProgressUpdate> progress, MaxDiffIncludedResponses includeResp = MaxDiffIncludedResponses.Any)
+        private void WritePositionFile(ILighthouseProject lighthouseProject, RespondentRecordList respondentRecordList, IProgress<ProgressUpdate> progress, MaxDiffIncludedResponses includeResp = MaxDiffIncludedResponses.BestAndWorst)
         {
             var positionFile = Path.Combine(_exportFolder, ExportName + "_positions.csv");
             if (!lighthouseProject.ExportManager.ShouldOverwriteFile(positionFile, out var message))

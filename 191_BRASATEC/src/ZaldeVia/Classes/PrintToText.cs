@@ -19,6 +19,7 @@ namespace BRASATEC.ZaldeVia.Classes
             public const string IPrintToFile_WriteLine_strText = "";
         }
 
+        public string Extension { get; } = ".txt";
         public string Filter { get; } = "Text Files (*.txt)|*.txt";
         public string ShellOperation { get; } = "Edit|Open";
         public bool RemoveHtml { get; set; }

@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
-	public class PrintToTextFile : IPrintToFile
+	public class PrintToTextFile : BRASATEC.ZaldeVia.Interfaces.IPrintToFile
 	{
 		private const int MaxLineLength = 80;
 		private const int MaxBlankLines = 2;
@@ -25,6 +25,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public string Extension { get; } = ".txt";
 		public string Filter { get; } = "Text Files (*.txt)|*.txt";
+		public string ShellOperation { get; } = "Edit|Open";
 
 		public PrintToTextFile()
 		{
@@ -60,6 +61,11 @@ namespace BRASATEC.ZaldeVia.Classes
 		}
 
 		public void WriteLine()
+		{
+			_body.AppendLine();
+		}
+
+		public void NewLine()
 		{
 			_body.AppendLine();
 		}

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Curiosity.SPSS.DataReader;
+using Curiosity.SPSS.SpssDataset;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Shared.UniqueLabelManager;

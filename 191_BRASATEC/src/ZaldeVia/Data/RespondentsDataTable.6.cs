@@ -126,7 +126,7 @@ namespace BRASATEC.ZaldeVia.Data
 
         }
 
-        public IUtilityDataProvider GetDataProvider(UtilityRunModel runViewModel, bool bIsDemo, bool bMapRespondentNumbers)
+        public BRASATEC.Analysis.Utilities.Abstractions.IConjointUtilityProvider GetDataProvider(UtilityRunModel runViewModel, bool bIsDemo, bool bMapRespondentNumbers)
         {
             return new UtilityDataProvider(runViewModel, bIsDemo, bMapRespondentNumbers, -1);
         }

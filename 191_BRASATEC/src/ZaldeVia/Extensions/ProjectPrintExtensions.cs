@@ -34,7 +34,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 	{
 		public static void QuickPrint(this ILighthouseProject lighthouseProject, string title, IQuickPrint quickPrint, string dialogTitle = null, string fileName = null)
 		{
-			IPrintToFile printToFile = new PrintToTextFile();
+			BRASATEC.ZaldeVia.Interfaces.IPrintToFile printToFile = new PrintToTextFile();
 
 			var initialDirectory = lighthouseProject.PrintSettings.Path;
 			if (!Directory.Exists(initialDirectory))

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using CoCBCDesign2Lib;
 using CoCVADesignLib;
 using CoCVAUtilCalcLib;
-using CoACAOLSLib;
 using BRASATEC.Analysis;
 using BRASATEC.Analysis.MaxDiff;
 using BRASATEC.ZaldeVia.Classes;
@@ -22,10 +21,9 @@ namespace BRASATEC.ZaldeVia.Forms
 	/// Summary description for dlgComProgress.
 	/// </summary>
 	public class dlgComProgress : System.Windows.Forms.Form,
-		CoCVADesignLib.IProgressWindow,
 		CoCBCDesign2Lib.IProgressWindow,
-		CoACAOLSLib.IProgressWindow,
-        CoCVAUtilCalcLib.IProgressWindow
+		Interop.Analysis.Aca.Ols.CoAcaOls.IProgressWindow,
+        Interop.Analysis.Cva.UtilCalc.CoCvaUtilCalc.IProgressWindow
 	{
 		private System.ComponentModel.IContainer components;
 		public System.Windows.Forms.ToolTip ToolTipMain;

@@ -3,6 +3,7 @@ using System.Globalization;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Application.Telemetry;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
+using BRASATEC.Desktop.Wpf.Simulator.App;
 
 namespace BRASATEC.ZaldeVia.Modules
 {
@@ -27,20 +28,20 @@ namespace BRASATEC.ZaldeVia.Modules
             ApplicationSettings sap = new ApplicationSettings(LighthouseApplicationSingleton.Instance.GetUserApplicationDataFolder(false));
             sap.Load();
             sap.ShowGettingStarted = false;
-            sap.UpdateCheckOption = VersionCheckOptions.Disabled;
+            sap.UpdateCheckOption = VersionCheckOptions.Disable;
             sap.CurrentCulture = HistoricalSawtoothCulture;
 
             var telemetryOption = LighthouseApplicationSingleton.Instance.ApplicationSettings.GetSetting(
               "Application_Settings.TelemetryEnabled",
-              AllowTelemetryOption.On);
+              AllowTelemetryOption.Yes);
 
             //  If a user has updated to LS 64 from an earlier version they will 
             //  not have a value stored for this so by default it comes back 
-            //  "Off". 
+            //  "NotSet". 
             //    Maintain their global application setting and default to ON.
-            if (telemetryOption == AllowTelemetryOption.Off)
+            if (telemetryOption == AllowTelemetryOption.NotSet)
             {
-                telemetryOption = AllowTelemetryOption.On;
+                telemetryOption = AllowTelemetryOption.Yes;
             }
 
             sap.TelemetryEnabled = telemetryOption;

@@ -31,6 +31,8 @@ using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Shared.UniqueLabelManager;
 using WinApplication = System.Windows.Application;
 using BRASATEC.Shared.OperationResult;
+using AnalysisSettingsSaveAction = BRASATEC.ZaldeVia.Classes.AnalysisSettingsSaveAction;
+using IgnoredException = BRASATEC.Desktop.Application.Abstractions.IgnoredException;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {
@@ -547,7 +549,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
 				DialogService.Show(oSettingsDlg);
 
-				if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.DELETE_RESULTS)
+				if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.DeleteResults)
 				{
 					// Results are deleted only after the new settings are assigned.
 					// UpdateUtilityRunAsync then saves the settings that the new results will
@@ -572,7 +574,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 					// Discard new name manager clone and use the one from GDMAIN
 					GlobalVariablesSingleton.Study.NameManager = (NameManager)_eventManager.GetListener("NameManager");
 				}
-				else if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.DUPLICATE_USE_NEW_SETTINGS)
+				else if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.Duplicate)
 				{
 					// The run name is made unique against all current run labels. For example, if
 					// "Run A Modified" already exists, Uniqueify produces a different label.
@@ -604,7 +606,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 					// Discard new name manager clone and use the one from GDMAIN
 					GlobalVariablesSingleton.Study.NameManager = (NameManager)_eventManager.GetListener("NameManager");
 				}
-				else if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.CANCEL || oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.NOT_SET)
+				else if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.Cancel || oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.NothingChanged)
 				{
 					// discard cloned name manager, revert back to real name manager
 					_eventManager.GetListener("NameManager").Unregister();

@@ -30,6 +30,8 @@ using BRASATEC.Desktop.Legacy.Progress;
 using BRASATEC.Shared.UniqueLabelManager;
 using ValletecMemoryViewModel = Shared.FormSettings.SawtoothMemoryViewModel;
 using BRASATEC.Shared.Progress.Abstractions;
+using AnalysisSettingsSaveAction = BRASATEC.ZaldeVia.Classes.AnalysisSettingsSaveAction;
+using IgnoredException = BRASATEC.Desktop.Application.Abstractions.IgnoredException;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {
@@ -368,7 +370,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
                 // Applying new settings invalidates previous output. The run is persisted, then
                 // its simulations, utilities and output files are deleted.
-                if (actualDialog.SaveAction == AnalysisSettingsSaveAction.DELETE_RESULTS)
+                if (actualDialog.SaveAction == AnalysisSettingsSaveAction.DeleteResults)
                 {
                     SelectedUtilityRun.Exercise.ExerciseAna = actualDialog.ExerciseAna;
                     try
@@ -386,7 +388,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                         (NameManager) GlobalVariablesSingleton.EventManager.GetListener("NameManager");
                 }
                 else if (actualDialog.SaveAction ==
-                         AnalysisSettingsSaveAction.DUPLICATE_USE_NEW_SETTINGS)
+                         AnalysisSettingsSaveAction.Duplicate)
                 {
                     // The duplicate is cloned before the new settings are assigned to the selected
                     // run. The selected run then takes the new settings and loses its old results,
@@ -416,7 +418,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                         (NameManager) GlobalVariablesSingleton.EventManager.GetListener("NameManager");
                 }
                 else if (actualDialog.SaveAction ==
-                         AnalysisSettingsSaveAction.CANCEL ||
+                         AnalysisSettingsSaveAction.Cancel ||
                          actualDialog.SaveAction == default(AnalysisSettingsSaveAction))
                 {
                     GlobalVariablesSingleton.EventManager.GetListener("NameManager").Unregister();

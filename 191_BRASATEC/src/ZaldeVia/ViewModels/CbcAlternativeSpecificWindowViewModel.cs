@@ -5,6 +5,7 @@ using BRASATEC.Desktop.Wpf.AltSpecRules;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using System.Linq;
+using static BRASATEC.Desktop.Application.Abstractions.UserInteractionPresentExtensions;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {

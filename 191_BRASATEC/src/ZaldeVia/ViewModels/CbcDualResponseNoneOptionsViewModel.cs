@@ -8,6 +8,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using System;
 using System.Windows;
+using static BRASATEC.Desktop.Application.Abstractions.UserInteractionPresentExtensions;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {

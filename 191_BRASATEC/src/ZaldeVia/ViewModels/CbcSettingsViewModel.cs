@@ -25,6 +25,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using LighthouseStudio.Core.ViewModels.AltSpec;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
+using CbcTabVerificationException = BRASATEC.LighthouseStudio.Interfaces.CbcTabInterface.CbcTabVerificationException;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {

@@ -7,6 +7,8 @@ using LighthouseStudio = BRASATEC.LighthouseStudio;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
+using UserInteractionOption = BRASATEC.Desktop.Application.Abstractions.UserInteractionOption;
+using UserInteractionIcon = BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {

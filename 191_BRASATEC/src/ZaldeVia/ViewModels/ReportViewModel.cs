@@ -32,7 +32,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
             };
 
             // The export action only shows a message naming the chosen format.
-            ExportAction = option => _dialogService.Present($"Actually exporting {option} now.", "Lighthouse Studio", UserInteractionOption.Okay);
+            ExportAction = option => _dialogService.Present($"Actually exporting {option} now.", "Lighthouse Studio", UserInteractionOption.OK);
         }
         
         public BasicCommand ExportActionCommand { get; set; }

@@ -148,7 +148,7 @@ namespace BRASATEC.LighthouseStudio.Classes.JintClasses
         /// <summary>
         /// Gets the control type.
         /// </summary>
-        public override EJintControlType Type => EJintControlType.Grid;
+        public override EJintControlType Type => EJintControlType.GRID;
 
         /// <summary>
         /// The text listed here is what scripts see when they inspect the control, so it must be

@@ -16,7 +16,7 @@ namespace BRASATEC.LighthouseStudio.Classes.JintClasses
         {
             Initialize(editor, key);
         }
-        public override EJintControlType Type { get { return EJintControlType.TextBox; } }
+        public override EJintControlType Type { get { return EJintControlType.TEXTBOX; } }
 
         public int SelectionStart
         {

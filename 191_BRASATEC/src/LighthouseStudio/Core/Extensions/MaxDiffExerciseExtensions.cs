@@ -58,7 +58,7 @@ namespace LighthouseStudio.Core.Extensions
 
                 SetCount = setCount,
                 ItemsPerSet = designParams.NumItemsPerSet,
-                ItemOrder = MaxDiffItemOrder.Randomized,
+                ItemOrder = MaxDiffItemOrder.Random,
                 Prohibitions = prohibitions,
                 ExerciseId = exercise.ExerciseId,
                 DesignId = designId
@@ -69,8 +69,8 @@ namespace LighthouseStudio.Core.Extensions
         {
             return designItemOrder switch
             {
-                MaxDiffDesignItemOrder.Random => MaxDiffItemOrder.Randomized,
-                MaxDiffDesignItemOrder.ListOrder => MaxDiffItemOrder.ListOrder,
+                MaxDiffDesignItemOrder.Random => MaxDiffItemOrder.Random,
+                MaxDiffDesignItemOrder.ListOrder => MaxDiffItemOrder.Natural,
                 _ => throw new NotImplementedException()
             };
         }

@@ -178,7 +178,7 @@ namespace LighthouseStudio.Core.UtilityClasses
         }
 
         /// <summary>
-        /// Only EqualTo and GreaterThanOrEqualTo exist in both forms. Any other value, including an
+        /// Only LessThan and GreaterThan exist in both forms. Any other value, including an
         /// undefined cast integer, throws NotImplementedException. Adding a comparator needs
         /// matching cases in both switches.
         /// </summary>
@@ -186,8 +186,8 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (bfComparator)
             {
-                case CbcConstraintComparatorBinaryFormatter.EqualTo: return CbcConstraintComparator.EqualTo;
-                case CbcConstraintComparatorBinaryFormatter.GreaterThanOrEqualTo: return CbcConstraintComparator.GreaterThanOrEqualTo;
+                case CbcConstraintComparatorBinaryFormatter.LessThan: return CbcConstraintComparator.LessThan;
+                case CbcConstraintComparatorBinaryFormatter.GreaterThan: return CbcConstraintComparator.GreaterThan;
                 default: throw new NotImplementedException();
             }
         }
@@ -196,8 +196,8 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (comparator)
             {
-                case CbcConstraintComparator.EqualTo: return CbcConstraintComparatorBinaryFormatter.EqualTo;
-                case CbcConstraintComparator.GreaterThanOrEqualTo: return CbcConstraintComparatorBinaryFormatter.GreaterThanOrEqualTo;
+                case CbcConstraintComparator.LessThan: return CbcConstraintComparatorBinaryFormatter.LessThan;
+                case CbcConstraintComparator.GreaterThan: return CbcConstraintComparatorBinaryFormatter.GreaterThan;
                 default: throw new NotImplementedException();
             }
         }

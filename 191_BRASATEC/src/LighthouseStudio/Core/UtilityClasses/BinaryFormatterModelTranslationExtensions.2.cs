@@ -23,9 +23,9 @@ namespace LighthouseStudio.Core.UtilityClasses
 			var pi = new PricingInfoBinaryFormatter();
 			if (pricingInfo != null)
 			{
-				for (int i = 0; i < pricingInfo.TableCount; i++)
+				for (int i = 0; i < pricingInfo.Count; i++)
 				{
-					var table = pricingInfo.GetTable(i);
+					var table = pricingInfo[i];
 					var newTable = new PricingTableBinaryFormatter() { Label = table.Label, ParticipatingAttributes = table.ParticipatingAttributes, PriceAttribute = table.PriceAttribute, Type = table.Type.ToPricingTableTypeBinaryFormatter() };
 					// Each tuple's value is read through the table and keyed by the tuple itself;
 					// a later tuple equal to an earlier one overwrites its value instead of
@@ -54,11 +54,11 @@ namespace LighthouseStudio.Core.UtilityClasses
 		{
 			switch (bfType)
 			{
-				case PricingTableTypeBinaryFormatter.Rules:
-					return PricingTableType.Rules;
+				case PricingTableTypeBinaryFormatter.Cost:
+				    return PricingTableType.Cost;
 
-				case PricingTableTypeBinaryFormatter.Expression:
-					return PricingTableType.Expression;
+				case PricingTableTypeBinaryFormatter.IncrementalPrice:
+				    return PricingTableType.IncrementalPrice;
 
 				// Any file value other than Rules or Expression throws, so adding a table type
 				// needs a case here and in the reverse method.
@@ -71,11 +71,11 @@ namespace LighthouseStudio.Core.UtilityClasses
 		{
 			switch (type)
 			{
-				case PricingTableType.Rules:
-					return PricingTableTypeBinaryFormatter.Rules;
+				case PricingTableType.Cost:
+				    return PricingTableTypeBinaryFormatter.Cost;
 
-				case PricingTableType.Expression:
-					return PricingTableTypeBinaryFormatter.Expression;
+				case PricingTableType.IncrementalPrice:
+				    return PricingTableTypeBinaryFormatter.IncrementalPrice;
 
 				// Kept in step with ToPricingTableType; each model type needs a matching saved
 				// value or saving fails.
@@ -361,20 +361,20 @@ namespace LighthouseStudio.Core.UtilityClasses
 		{
 			switch (bfMethod)
 			{
-				case SimulationMethodBinaryFormatter.Linear:
-					return SimulationMethod.Linear;
-
-				case SimulationMethodBinaryFormatter.LogitZeroCenteredDifferences:
-					return SimulationMethod.LogitZeroCenteredDifferences;
-
-				case SimulationMethodBinaryFormatter.LogitZeroCenteredDifferencesNoExternalEffects:
-					return SimulationMethod.LogitZeroCenteredDifferencesNoExternalEffects;
-
 				case SimulationMethodBinaryFormatter.RandomizedFirstChoice:
-					return SimulationMethod.RandomizedFirstChoice;
+				    return SimulationMethod.RandomizedFirstChoice;
 
-				case SimulationMethodBinaryFormatter.ShareOfPreferenceWinnerTakesAll:
-					return SimulationMethod.ShareOfPreferenceWinnerTakesAll;
+				case SimulationMethodBinaryFormatter.ShareOfPreference:
+				    return SimulationMethod.ShareOfPreference;
+
+				case SimulationMethodBinaryFormatter.FirstChoice:
+				    return SimulationMethod.FirstChoice;
+
+				case SimulationMethodBinaryFormatter.PurchaseLikelihood:
+				    return SimulationMethod.PurchaseLikelihood;
+
+				case SimulationMethodBinaryFormatter.TotalUtility:
+				    return SimulationMethod.TotalUtility;
 
 				// Unknown saved methods throw rather than fall back, so an unrecognised value
 				// stops the whole scenario from loading.
@@ -387,20 +387,20 @@ namespace LighthouseStudio.Core.UtilityClasses
 		{
 			switch (method)
 			{
-				case SimulationMethod.Linear:
-					return SimulationMethodBinaryFormatter.Linear;
-
-				case SimulationMethod.LogitZeroCenteredDifferences:
-					return SimulationMethodBinaryFormatter.LogitZeroCenteredDifferences;
-
-				case SimulationMethod.LogitZeroCenteredDifferencesNoExternalEffects:
-					return SimulationMethodBinaryFormatter.LogitZeroCenteredDifferencesNoExternalEffects;
-
 				case SimulationMethod.RandomizedFirstChoice:
-					return SimulationMethodBinaryFormatter.RandomizedFirstChoice;
+				    return SimulationMethodBinaryFormatter.RandomizedFirstChoice;
 
-				case SimulationMethod.ShareOfPreferenceWinnerTakesAll:
-					return SimulationMethodBinaryFormatter.ShareOfPreferenceWinnerTakesAll;
+				case SimulationMethod.ShareOfPreference:
+				    return SimulationMethodBinaryFormatter.ShareOfPreference;
+
+				case SimulationMethod.FirstChoice:
+				    return SimulationMethodBinaryFormatter.FirstChoice;
+
+				case SimulationMethod.PurchaseLikelihood:
+				    return SimulationMethodBinaryFormatter.PurchaseLikelihood;
+
+				case SimulationMethod.TotalUtility:
+				    return SimulationMethodBinaryFormatter.TotalUtility;
 
 				// Every SimulationMethod value must have a case here and in ToSimulationMethod, or
 				// saving and loading no longer mirror each other.

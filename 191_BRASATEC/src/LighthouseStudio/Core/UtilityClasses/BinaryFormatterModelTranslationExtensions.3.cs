@@ -90,10 +90,10 @@ namespace LighthouseStudio.Core.UtilityClasses
             // a new member added to only one side, throws NotImplementedException.
             switch (bfMethod)
             {
-                case BfShareAdjustmentMethod.DiscreteChoice:
-                    return ModelShareAdjustmentMethod.DiscreteChoice;
-                case BfShareAdjustmentMethod.HierarchicalBayes:
-                    return ModelShareAdjustmentMethod.HierarchicalBayes;
+                case BfShareAdjustmentMethod.Multiplier:
+                    return ModelShareAdjustmentMethod.Multiplier;
+                case BfShareAdjustmentMethod.Utility:
+                    return ModelShareAdjustmentMethod.Utility;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -114,10 +114,10 @@ namespace LighthouseStudio.Core.UtilityClasses
             // direction but not the other lets a project save but not reload, or the reverse.
             switch (method)
             {
-                case ModelShareAdjustmentMethod.DiscreteChoice:
-                    return BfShareAdjustmentMethod.DiscreteChoice;
-                case ModelShareAdjustmentMethod.HierarchicalBayes:
-                    return BfShareAdjustmentMethod.HierarchicalBayes;
+                case ModelShareAdjustmentMethod.Multiplier:
+                    return BfShareAdjustmentMethod.Multiplier;
+                case ModelShareAdjustmentMethod.Utility:
+                    return BfShareAdjustmentMethod.Utility;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -176,14 +176,14 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static MultiStoreDataType ToMultiStoreDataType(this BfMultiStoreDataType bfDataType)
         {
-            // Only Aggregated and Individual are recognised. An out-of-range stored integer cast
+            // Only Granular and Marginal are recognised. An out-of-range stored integer cast
             // to the enum falls to the default case and throws.
             switch (bfDataType)
             {
-                case BfMultiStoreDataType.Aggregated:
-                    return MultiStoreDataType.Aggregated;
-                case BfMultiStoreDataType.Individual:
-                    return MultiStoreDataType.Individual;
+                case BfMultiStoreDataType.Granular:
+                    return MultiStoreDataType.Granular;
+                case BfMultiStoreDataType.Marginal:
+                    return MultiStoreDataType.Marginal;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -196,10 +196,10 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (dataType)
             {
-                case MultiStoreDataType.Aggregated:
-                    return BfMultiStoreDataType.Aggregated;
-                case MultiStoreDataType.Individual:
-                    return BfMultiStoreDataType.Individual;
+                case MultiStoreDataType.Granular:
+                    return BfMultiStoreDataType.Granular;
+                case MultiStoreDataType.Marginal:
+                    return BfMultiStoreDataType.Marginal;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -289,16 +289,16 @@ namespace LighthouseStudio.Core.UtilityClasses
             // ToSearchAlgorithmBinaryFormatter, or loading a project that uses it throws.
             switch (bfMethod)
             {
-                case BfSearchAlgorithm.Grid:
-                    return SearchAlgorithm.Grid;
+                case BfSearchAlgorithm.Sensitivity:
+                    return SearchAlgorithm.Sensitivity;
+                case BfSearchAlgorithm.Exhaustive:
+                    return SearchAlgorithm.Exhaustive;
                 case BfSearchAlgorithm.Genetic:
                     return SearchAlgorithm.Genetic;
-                case BfSearchAlgorithm.LocalSearch:
-                    return SearchAlgorithm.LocalSearch;
-                case BfSearchAlgorithm.LocalSearchWithGenetic:
-                    return SearchAlgorithm.LocalSearchWithGenetic;
-                case BfSearchAlgorithm.Greedy:
-                    return SearchAlgorithm.Greedy;
+                case BfSearchAlgorithm.Grid:
+                    return SearchAlgorithm.Grid;
+                case BfSearchAlgorithm.WillingnessToPay:
+                    return SearchAlgorithm.WillingnessToPay;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -317,16 +317,16 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (method)
             {
-                case SearchAlgorithm.Grid:
-                    return BfSearchAlgorithm.Grid;
+                case SearchAlgorithm.Sensitivity:
+                    return BfSearchAlgorithm.Sensitivity;
+                case SearchAlgorithm.Exhaustive:
+                    return BfSearchAlgorithm.Exhaustive;
                 case SearchAlgorithm.Genetic:
                     return BfSearchAlgorithm.Genetic;
-                case SearchAlgorithm.LocalSearch:
-                    return BfSearchAlgorithm.LocalSearch;
-                case SearchAlgorithm.LocalSearchWithGenetic:
-                    return BfSearchAlgorithm.LocalSearchWithGenetic;
-                case SearchAlgorithm.Greedy:
-                    return BfSearchAlgorithm.Greedy;
+                case SearchAlgorithm.Grid:
+                    return BfSearchAlgorithm.Grid;
+                case SearchAlgorithm.WillingnessToPay:
+                    return BfSearchAlgorithm.WillingnessToPay;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -346,12 +346,12 @@ namespace LighthouseStudio.Core.UtilityClasses
             // methods that round-trip; any other value throws.
             switch (bfMethod)
             {
-                case BfSensitivityMethod.FirstChoice:
-                    return SensitivityMethod.FirstChoice;
-                case BfSensitivityMethod.SharesOfPreferences:
-                    return SensitivityMethod.SharesOfPreferences;
-                case BfSensitivityMethod.PurchaseLikelihood:
-                    return SensitivityMethod.PurchaseLikelihood;
+                case BfSensitivityMethod.Sequential:
+                    return SensitivityMethod.Sequential;
+                case BfSensitivityMethod.Parallel:
+                    return SensitivityMethod.Parallel;
+                case BfSensitivityMethod.Exhaustive:
+                    return SensitivityMethod.Exhaustive;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -370,12 +370,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (method)
             {
-                case SensitivityMethod.FirstChoice:
-                    return BfSensitivityMethod.FirstChoice;
-                case SensitivityMethod.SharesOfPreferences:
-                    return BfSensitivityMethod.SharesOfPreferences;
-                case SensitivityMethod.PurchaseLikelihood:
-                    return BfSensitivityMethod.PurchaseLikelihood;
+                case SensitivityMethod.Sequential:
+                    return BfSensitivityMethod.Sequential;
+                case SensitivityMethod.Parallel:
+                    return BfSensitivityMethod.Parallel;
+                case SensitivityMethod.Exhaustive:
+                    return BfSensitivityMethod.Exhaustive;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -395,16 +395,16 @@ namespace LighthouseStudio.Core.UtilityClasses
             // objective therefore fails both the Objectives array and any limit that refers to it.
             switch (bfMethod)
             {
+                case BfObjectiveFunction.Share:
+                    return ObjectiveFunction.Share;
                 case BfObjectiveFunction.Revenue:
                     return ObjectiveFunction.Revenue;
+                case BfObjectiveFunction.Profit:
+                    return ObjectiveFunction.Profit;
+                case BfObjectiveFunction.Cost:
+                    return ObjectiveFunction.Cost;
                 case BfObjectiveFunction.Volume:
                     return ObjectiveFunction.Volume;
-                case BfObjectiveFunction.ContributionAbsolute:
-                    return ObjectiveFunction.ContributionAbsolute;
-                case BfObjectiveFunction.ContributionPercent:
-                    return ObjectiveFunction.ContributionPercent;
-                case BfObjectiveFunction.ProductProfit:
-                    return ObjectiveFunction.ProductProfit;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -423,16 +423,16 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (method)
             {
+                case ObjectiveFunction.Share:
+                    return BfObjectiveFunction.Share;
                 case ObjectiveFunction.Revenue:
                     return BfObjectiveFunction.Revenue;
+                case ObjectiveFunction.Profit:
+                    return BfObjectiveFunction.Profit;
+                case ObjectiveFunction.Cost:
+                    return BfObjectiveFunction.Cost;
                 case ObjectiveFunction.Volume:
                     return BfObjectiveFunction.Volume;
-                case ObjectiveFunction.ContributionAbsolute:
-                    return BfObjectiveFunction.ContributionAbsolute;
-                case ObjectiveFunction.ContributionPercent:
-                    return BfObjectiveFunction.ContributionPercent;
-                case ObjectiveFunction.ProductProfit:
-                    return BfObjectiveFunction.ProductProfit;
                 default:
                     throw new System.NotImplementedException();
             }

@@ -113,12 +113,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (bfOptions)
             {
-                case CbcBestWorstBuildOptionsBinaryFormatter.Off:
-                    return CbcBestWorstBuildOptions.Off;
-                case CbcBestWorstBuildOptionsBinaryFormatter.BestWorstOnly:
-                    return CbcBestWorstBuildOptions.BestWorstOnly;
-                case CbcBestWorstBuildOptionsBinaryFormatter.CustomAndBestWorst:
-                    return CbcBestWorstBuildOptions.CustomAndBestWorst;
+                case CbcBestWorstBuildOptionsBinaryFormatter.BestAndWorst:
+                    return CbcBestWorstBuildOptions.BestAndWorst;
+                case CbcBestWorstBuildOptionsBinaryFormatter.BestOnly:
+                    return CbcBestWorstBuildOptions.BestOnly;
+                case CbcBestWorstBuildOptionsBinaryFormatter.WorstOnly:
+                    return CbcBestWorstBuildOptions.WorstOnly;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(bfOptions), bfOptions, null);
             }
@@ -132,12 +132,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (options)
             {
-                case CbcBestWorstBuildOptions.Off:
-                    return CbcBestWorstBuildOptionsBinaryFormatter.Off;
-                case CbcBestWorstBuildOptions.BestWorstOnly:
-                    return CbcBestWorstBuildOptionsBinaryFormatter.BestWorstOnly;
-                case CbcBestWorstBuildOptions.CustomAndBestWorst:
-                    return CbcBestWorstBuildOptionsBinaryFormatter.CustomAndBestWorst;
+                case CbcBestWorstBuildOptions.BestAndWorst:
+                    return CbcBestWorstBuildOptionsBinaryFormatter.BestAndWorst;
+                case CbcBestWorstBuildOptions.BestOnly:
+                    return CbcBestWorstBuildOptionsBinaryFormatter.BestOnly;
+                case CbcBestWorstBuildOptions.WorstOnly:
+                    return CbcBestWorstBuildOptionsBinaryFormatter.WorstOnly;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(options), options, null);
             }
@@ -151,28 +151,28 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (bfMethod)
             {
-                case VariableCodingMethodBinaryFormatter.EffectsCoding:
-                    return VariableCodingMethod.EffectsCoding;
-                case VariableCodingMethodBinaryFormatter.BasisCoding:
-                    return VariableCodingMethod.BasisCoding;
-                case VariableCodingMethodBinaryFormatter.SimpleCoding:
-                    return VariableCodingMethod.SimpleCoding;
-                case VariableCodingMethodBinaryFormatter.Advanced:
-                    return VariableCodingMethod.Advanced;
-                case VariableCodingMethodBinaryFormatter.DummyCoding:
-                    return VariableCodingMethod.DummyCoding;
-                case VariableCodingMethodBinaryFormatter.Helmert:
-                    return VariableCodingMethod.Helmert;
-                case VariableCodingMethodBinaryFormatter.OrthogonalPolynomial:
-                    return VariableCodingMethod.OrthogonalPolynomial;
-                case VariableCodingMethodBinaryFormatter.PriceSlope:
-                    return VariableCodingMethod.PriceSlope;
-                case VariableCodingMethodBinaryFormatter.MonotonicIncreasing:
-                    return VariableCodingMethod.MonotonicIncreasing;
-                case VariableCodingMethodBinaryFormatter.MonotonicDecreasing:
-                    return VariableCodingMethod.MonotonicDecreasing;
-                case VariableCodingMethodBinaryFormatter.ThermometerCoding:
-                    return VariableCodingMethod.ThermometerCoding;
+                case VariableCodingMethodBinaryFormatter.None:
+                    return VariableCodingMethod.None;
+                case VariableCodingMethodBinaryFormatter.CategoricalEffects:
+                    return VariableCodingMethod.CategoricalEffects;
+                case VariableCodingMethodBinaryFormatter.CategoricalDummyLastOmitted:
+                    return VariableCodingMethod.CategoricalDummyLastOmitted;
+                case VariableCodingMethodBinaryFormatter.CategoricalDummyFirstOmitted:
+                    return VariableCodingMethod.CategoricalDummyFirstOmitted;
+                case VariableCodingMethodBinaryFormatter.CategoricalDummyFull:
+                    return VariableCodingMethod.CategoricalDummyFull;
+                case VariableCodingMethodBinaryFormatter.CategoricalLinear:
+                    return VariableCodingMethod.CategoricalLinear;
+                case VariableCodingMethodBinaryFormatter.CategoricalLogLinear:
+                    return VariableCodingMethod.CategoricalLogLinear;
+                case VariableCodingMethodBinaryFormatter.ContinuousLinear:
+                    return VariableCodingMethod.ContinuousLinear;
+                case VariableCodingMethodBinaryFormatter.ContinuousLogLinear:
+                    return VariableCodingMethod.ContinuousLogLinear;
+                case VariableCodingMethodBinaryFormatter.ContinuousPiecewise:
+                    return VariableCodingMethod.ContinuousPiecewise;
+                case VariableCodingMethodBinaryFormatter.Excluded:
+                    return VariableCodingMethod.Excluded;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(bfMethod), bfMethod, null);
             }
@@ -186,28 +186,28 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (method)
             {
-                case VariableCodingMethod.EffectsCoding:
-                    return VariableCodingMethodBinaryFormatter.EffectsCoding;
-                case VariableCodingMethod.BasisCoding:
-                    return VariableCodingMethodBinaryFormatter.BasisCoding;
-                case VariableCodingMethod.SimpleCoding:
-                    return VariableCodingMethodBinaryFormatter.SimpleCoding;
-                case VariableCodingMethod.Advanced:
-                    return VariableCodingMethodBinaryFormatter.Advanced;
-                case VariableCodingMethod.DummyCoding:
-                    return VariableCodingMethodBinaryFormatter.DummyCoding;
-                case VariableCodingMethod.Helmert:
-                    return VariableCodingMethodBinaryFormatter.Helmert;
-                case VariableCodingMethod.OrthogonalPolynomial:
-                    return VariableCodingMethodBinaryFormatter.OrthogonalPolynomial;
-                case VariableCodingMethod.PriceSlope:
-                    return VariableCodingMethodBinaryFormatter.PriceSlope;
-                case VariableCodingMethod.MonotonicIncreasing:
-                    return VariableCodingMethodBinaryFormatter.MonotonicIncreasing;
-                case VariableCodingMethod.MonotonicDecreasing:
-                    return VariableCodingMethodBinaryFormatter.MonotonicDecreasing;
-                case VariableCodingMethod.ThermometerCoding:
-                    return VariableCodingMethodBinaryFormatter.ThermometerCoding;
+                case VariableCodingMethod.None:
+                    return VariableCodingMethodBinaryFormatter.None;
+                case VariableCodingMethod.CategoricalEffects:
+                    return VariableCodingMethodBinaryFormatter.CategoricalEffects;
+                case VariableCodingMethod.CategoricalDummyLastOmitted:
+                    return VariableCodingMethodBinaryFormatter.CategoricalDummyLastOmitted;
+                case VariableCodingMethod.CategoricalDummyFirstOmitted:
+                    return VariableCodingMethodBinaryFormatter.CategoricalDummyFirstOmitted;
+                case VariableCodingMethod.CategoricalDummyFull:
+                    return VariableCodingMethodBinaryFormatter.CategoricalDummyFull;
+                case VariableCodingMethod.CategoricalLinear:
+                    return VariableCodingMethodBinaryFormatter.CategoricalLinear;
+                case VariableCodingMethod.CategoricalLogLinear:
+                    return VariableCodingMethodBinaryFormatter.CategoricalLogLinear;
+                case VariableCodingMethod.ContinuousLinear:
+                    return VariableCodingMethodBinaryFormatter.ContinuousLinear;
+                case VariableCodingMethod.ContinuousLogLinear:
+                    return VariableCodingMethodBinaryFormatter.ContinuousLogLinear;
+                case VariableCodingMethod.ContinuousPiecewise:
+                    return VariableCodingMethodBinaryFormatter.ContinuousPiecewise;
+                case VariableCodingMethod.Excluded:
+                    return VariableCodingMethodBinaryFormatter.Excluded;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(method), method, null);
             }
@@ -280,12 +280,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (bfType)
             {
-                case BinaryFormatter.AlphaMatrixTypeBinaryFormatter.Normal:
-                    return AlphaMatrixType.Normal;
-                case BinaryFormatter.AlphaMatrixTypeBinaryFormatter.ShrinkageNormal:
-                    return AlphaMatrixType.ShrinkageNormal;
-                case BinaryFormatter.AlphaMatrixTypeBinaryFormatter.None:
-                    return AlphaMatrixType.None;
+                case BinaryFormatter.AlphaMatrixTypeBinaryFormatter.Default:
+                    return AlphaMatrixType.Default;
+                case BinaryFormatter.AlphaMatrixTypeBinaryFormatter.CustomPrior:
+                    return AlphaMatrixType.CustomPrior;
+                case BinaryFormatter.AlphaMatrixTypeBinaryFormatter.Covariates:
+                    return AlphaMatrixType.Covariates;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(bfType), bfType, null);
             }
@@ -295,12 +295,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (type)
             {
-                case AlphaMatrixType.Normal:
-                    return BinaryFormatter.AlphaMatrixTypeBinaryFormatter.Normal;
-                case AlphaMatrixType.ShrinkageNormal:
-                    return BinaryFormatter.AlphaMatrixTypeBinaryFormatter.ShrinkageNormal;
-                case AlphaMatrixType.None:
-                    return BinaryFormatter.AlphaMatrixTypeBinaryFormatter.None;
+                case AlphaMatrixType.Default:
+                    return BinaryFormatter.AlphaMatrixTypeBinaryFormatter.Default;
+                case AlphaMatrixType.CustomPrior:
+                    return BinaryFormatter.AlphaMatrixTypeBinaryFormatter.CustomPrior;
+                case AlphaMatrixType.Covariates:
+                    return BinaryFormatter.AlphaMatrixTypeBinaryFormatter.Covariates;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(type), type, null);
             }
@@ -330,34 +330,34 @@ namespace LighthouseStudio.Core.UtilityClasses
                 info.Include,
                 info.Label,
                 info.Type.ToCovariateTypeBinaryFormatter(),
-                info.NumCategories);
+                info.CategoryCount);
         }
 
         /// <summary>
-        /// Only General and Categorical are known. Any other stored value throws
+        /// Only Categorical and Continuous are known. Any other stored value throws
         /// ArgumentOutOfRangeException.
         /// </summary>
-        public static CovariateType ToCovariateType(this CovariateTypeBinaryFormatter bfType)
+        public static VariableType ToCovariateType(this CovariateTypeBinaryFormatter bfType)
         {
             switch (bfType)
             {
-                case CovariateTypeBinaryFormatter.General:
-                    return CovariateType.General;
                 case CovariateTypeBinaryFormatter.Categorical:
-                    return CovariateType.Categorical;
+                    return VariableType.Categorical;
+                case CovariateTypeBinaryFormatter.Continuous:
+                    return VariableType.Continuous;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(bfType), bfType, null);
             }
         }
 
-        public static CovariateTypeBinaryFormatter ToCovariateTypeBinaryFormatter(this CovariateType type)
+        public static CovariateTypeBinaryFormatter ToCovariateTypeBinaryFormatter(this VariableType type)
         {
             switch (type)
             {
-                case CovariateType.General:
-                    return CovariateTypeBinaryFormatter.General;
-                case CovariateType.Categorical:
+                case VariableType.Categorical:
                     return CovariateTypeBinaryFormatter.Categorical;
+                case VariableType.Continuous:
+                    return CovariateTypeBinaryFormatter.Continuous;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(type), type, null);
             }

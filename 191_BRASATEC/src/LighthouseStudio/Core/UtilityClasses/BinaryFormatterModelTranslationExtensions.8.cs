@@ -238,24 +238,19 @@ namespace LighthouseStudio.Core.UtilityClasses
             };
 
         /// <summary>
-        /// Translates a saved coding value to the in-app coding method. The saved names do not line
-        /// up with the in-app names, so this mapping is the only place that ties them together. For
-        /// example, CONTRAST_CODING loads as Dummy, CONTRAST_CODING_ANA as Contrast, and TECH as
-        /// Effects. Reordering or "correcting" these arms would silently change how existing
-        /// projects are coded on reload. A saved UNDEFINED throws here rather than loading as
-        /// Undefined. SORTED_RATINGS is the value that loads as Undefined, so the two undefined
-        /// states do not round-trip into each other.
+        /// Translates a saved coding value to the in-app coding method of the same name. A saved
+        /// UNDEFINED throws here rather than loading as some coding.
         /// </summary>
         public static AttributeCodingMethod ToUtilityCodingMethod(this EUtilityCodingMethodBinaryFormatter.Enum bfCoding) =>
             bfCoding switch
             {
                 EUtilityCodingMethodBinaryFormatter.Enum.UNDEFINED => throw new NotImplementedException(),
-                EUtilityCodingMethodBinaryFormatter.Enum.CONTRAST_CODING => AttributeCodingMethod.Dummy,
-                EUtilityCodingMethodBinaryFormatter.Enum.CONTRAST_CODING_ANA => AttributeCodingMethod.Contrast,
-                EUtilityCodingMethodBinaryFormatter.Enum.RATINGS => AttributeCodingMethod.EstimateOne,
-                EUtilityCodingMethodBinaryFormatter.Enum.SORTED_RATINGS => AttributeCodingMethod.Undefined,
-                EUtilityCodingMethodBinaryFormatter.Enum.TECH => AttributeCodingMethod.Effects,
-                EUtilityCodingMethodBinaryFormatter.Enum.UPPERLOWER => AttributeCodingMethod.MonotonicDummy,
+                EUtilityCodingMethodBinaryFormatter.Enum.EXCLUDED => AttributeCodingMethod.Excluded,
+                EUtilityCodingMethodBinaryFormatter.Enum.LINEAR => AttributeCodingMethod.Linear,
+                EUtilityCodingMethodBinaryFormatter.Enum.LOG_LINEAR => AttributeCodingMethod.LogLinear,
+                EUtilityCodingMethodBinaryFormatter.Enum.PART_WORTH => AttributeCodingMethod.PartWorth,
+                EUtilityCodingMethodBinaryFormatter.Enum.PIECEWISE => AttributeCodingMethod.Piecewise,
+                EUtilityCodingMethodBinaryFormatter.Enum.USER_SPECIFY => AttributeCodingMethod.UserSpecified,
                 _ => throw new NotImplementedException()
             };
     }

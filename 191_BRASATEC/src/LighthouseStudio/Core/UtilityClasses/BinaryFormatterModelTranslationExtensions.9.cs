@@ -24,18 +24,18 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch ( coding )
             {
-            case AttributeCodingMethod.DUMMY:
-                return EUtilityCodingMethodBinaryFormatter.Enum.DUMMY;
-            case AttributeCodingMethod.EFFECTS:
-                return EUtilityCodingMethodBinaryFormatter.Enum.EFFECTS;
-            case AttributeCodingMethod.LINEAR:
-                return EUtilityCodingMethodBinaryFormatter.Enum.LINEAR;
-            case AttributeCodingMethod.NONE:
-                return EUtilityCodingMethodBinaryFormatter.Enum.NONE;
-            case AttributeCodingMethod.PART_WORTH:
+            case AttributeCodingMethod.PartWorth:
                 return EUtilityCodingMethodBinaryFormatter.Enum.PART_WORTH;
-            case AttributeCodingMethod.POLYNOMIAL:
-                return EUtilityCodingMethodBinaryFormatter.Enum.POLYNOMIAL;
+            case AttributeCodingMethod.Linear:
+                return EUtilityCodingMethodBinaryFormatter.Enum.LINEAR;
+            case AttributeCodingMethod.UserSpecified:
+                return EUtilityCodingMethodBinaryFormatter.Enum.USER_SPECIFY;
+            case AttributeCodingMethod.LogLinear:
+                return EUtilityCodingMethodBinaryFormatter.Enum.LOG_LINEAR;
+            case AttributeCodingMethod.Piecewise:
+                return EUtilityCodingMethodBinaryFormatter.Enum.PIECEWISE;
+            case AttributeCodingMethod.Excluded:
+                return EUtilityCodingMethodBinaryFormatter.Enum.EXCLUDED;
             // Throwing here keeps an unmapped coding method from being saved as some default that
             // would change its meaning when read back.
             default:
@@ -221,45 +221,34 @@ namespace LighthouseStudio.Core.UtilityClasses
 
 
         /// <summary>
-        /// Same pattern as the exercise settings: scalar HB values are copied unchanged and the
-        /// three option lists are translated element by element into new collections.
+        /// Burn-in, draw count and seed are copied into the new HB settings, and the prior degrees of
+        /// freedom and variance are written onto its population model. The settings hold no output
+        /// file options, so the stored option lists are not read.
         /// </summary>
-        public static CvaHbSettings ToCvaHbSettings(this CvaHbSettingsBinaryFormatter bfSettings) 
-            => new CvaHbSettings
+        public static CvaHbSettings ToCvaHbSettings(this CvaHbSettingsBinaryFormatter bfSettings)
+        {
+            var settings = new CvaHbSettings
             {
-                NumBurnInIters = bfSettings.NumBurnInIters,
-                NumDraws = bfSettings.NumDraws,
-                PriorDegreesOfFreedom = bfSettings.PriorDegreesOfFreedom,
-                PriorVariance = bfSettings.PriorVariance,
-                RandomStartingSeed = bfSettings.RandomStartingSeed,
-                SelectedFileWriteReportOptions =
-                    new System.Collections.ObjectModel.ObservableCollection<ReportFileOptions>(
-                        bfSettings.SelectedFileWriteReportOptions.Select( r => r.ToReportOptions() ) ),
-                SelectedFileWriteUtilityOptions =
-                    new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>(
-                        bfSettings.SelectedFileWriteUtilityOptions.Select( u => u.ToUtilityOptions() ) ),
-                SelectedFileWriteMiscOptions = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>(
-                    bfSettings.SelectedFileWriteMiscOptions.Select( m => m.ToMiscOptions() ) )
+                BurnInIterations = bfSettings.NumBurnInIters,
+                SavedDraws = bfSettings.NumDraws,
+                RandomSeed = bfSettings.RandomStartingSeed
             };
+            settings.PopulationModelSettings.PriorDegreesOfFreedom.Value = bfSettings.PriorDegreesOfFreedom;
+            settings.PopulationModelSettings.PriorVariance.Value = bfSettings.PriorVariance;
+            return settings;
+        }
 
         /// <summary>
-        /// Must stay the mirror of ToCvaHbSettings; a member added to one side and not the other is
-        /// dropped on a round trip.
+        /// Must stay the mirror of ToCvaHbSettings; the output file option lists are left empty.
         /// </summary>
         public static CvaHbSettingsBinaryFormatter ToCvaHbSettingsBinaryFormatter(this CvaHbSettings settings) 
             => new CvaHbSettingsBinaryFormatter
             {
-                NumBurnInIters = settings.NumBurnInIters, 
-                NumDraws = settings.NumDraws, 
-                PriorDegreesOfFreedom = settings.PriorDegreesOfFreedom, 
-                PriorVariance = settings.PriorVariance, 
-                RandomStartingSeed = settings.RandomStartingSeed, 
-                SelectedFileWriteReportOptions = 
-                    settings.SelectedFileWriteReportOptions.Select(r=>r.ToReportOptionsBinaryFormatter()).ToList(),
-                SelectedFileWriteUtilityOptions = 
-                    settings.SelectedFileWriteUtilityOptions.Select(u=>u.ToUtilityOptionsBinaryFormatter()).ToList(), 
-                SelectedFileWriteMiscOptions = 
-                    settings.SelectedFileWriteMiscOptions.Select(m=>m.ToMiscOptionsBinaryFormatter()).ToList()
+                NumBurnInIters = settings.BurnInIterations, 
+                NumDraws = settings.SavedDraws, 
+                PriorDegreesOfFreedom = settings.PopulationModelSettings.PriorDegreesOfFreedom.Value, 
+                PriorVariance = settings.PopulationModelSettings.PriorVariance.Value, 
+                RandomStartingSeed = settings.RandomSeed
             };
 
 
@@ -271,12 +260,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch ( bfCoding )
             {
-            case EResponseCodingBinaryFormatter.Enum.LIGHTHOUSE_STUDIO:
-                return CvaResponseCoding.LIGHTHOUSE_STUDIO;
-            case EResponseCodingBinaryFormatter.Enum.PAIRED_DISCRETE:
-                return CvaResponseCoding.PAIRED_DISCRETE;
-            case EResponseCodingBinaryFormatter.Enum.RESPONSE_LEVEL:
-                return CvaResponseCoding.RESPONSE_LEVEL;
+            case EResponseCodingBinaryFormatter.Enum.NONE:
+                return CvaResponseCoding.None;
+            case EResponseCodingBinaryFormatter.Enum.ZERO_CENTER:
+                return CvaResponseCoding.ZeroCentered;
+            case EResponseCodingBinaryFormatter.Enum.LOGIT:
+                return CvaResponseCoding.Logit;
             default:
                 throw new System.NotImplementedException();
             }
@@ -290,12 +279,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch ( coding )
             {
-            case CvaResponseCoding.LIGHTHOUSE_STUDIO:
-                return EResponseCodingBinaryFormatter.Enum.LIGHTHOUSE_STUDIO;
-            case CvaResponseCoding.PAIRED_DISCRETE:
-                return EResponseCodingBinaryFormatter.Enum.PAIRED_DISCRETE;
-            case CvaResponseCoding.RESPONSE_LEVEL:
-                return EResponseCodingBinaryFormatter.Enum.RESPONSE_LEVEL;
+            case CvaResponseCoding.None:
+                return EResponseCodingBinaryFormatter.Enum.NONE;
+            case CvaResponseCoding.ZeroCentered:
+                return EResponseCodingBinaryFormatter.Enum.ZERO_CENTER;
+            case CvaResponseCoding.Logit:
+                return EResponseCodingBinaryFormatter.Enum.LOGIT;
             default:
                 throw new System.NotImplementedException();
             }

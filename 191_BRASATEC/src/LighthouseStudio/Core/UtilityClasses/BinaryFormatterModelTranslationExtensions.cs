@@ -49,7 +49,7 @@ namespace LighthouseStudio.Core.UtilityClasses
 
         /// <summary>
         /// An attribute table carries no coding methods or interactions, so every attribute is
-        /// saved as BySign and Interactions is left unset. Loading such a model back gives BySign
+        /// saved as PartWorth and Interactions is left unset. Loading such a model back gives PartWorth
         /// for every attribute and, because of the null check in ToIAttributeModel, an empty
         /// interaction list.
         /// </summary>
@@ -60,7 +60,7 @@ namespace LighthouseStudio.Core.UtilityClasses
                 Attributes = model.Select((att, attributeIndex) => new BinaryFormatter.AttributeBinaryFormatter()
                 {
                     Label = att.Label,
-                    CodingMethod = BinaryFormatter.AttributeCodingMethodBinaryFormatter.BySign,
+                    CodingMethod = BinaryFormatter.AttributeCodingMethodBinaryFormatter.PartWorth,
                     IsPrice = att.IsPrice,
                     RankOrder = ToBinaryFormatterAttributeRankOrder(att.RankOrder),
                     VariableType = ToBinaryFormatterVariableDataType(att.VariableType),
@@ -82,23 +82,23 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (codingMethod)
             {
-                case AttributeCodingMethod.BySign:
-                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.BySign;
-
-                case AttributeCodingMethod.Dummy:
-                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.Dummy;
-
-                case AttributeCodingMethod.AverageDummy:
-                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.AverageDummy;
+                case AttributeCodingMethod.PartWorth:
+                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.PartWorth;
 
                 case AttributeCodingMethod.Linear:
                     return BinaryFormatter.AttributeCodingMethodBinaryFormatter.Linear;
 
-                case AttributeCodingMethod.ContrastDummy:
-                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.ContrastDummy;
+                case AttributeCodingMethod.UserSpecified:
+                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.UserSpecified;
 
-                case AttributeCodingMethod.FullProfile:
-                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.FullProfile;
+                case AttributeCodingMethod.LogLinear:
+                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.LogLinear;
+
+                case AttributeCodingMethod.Piecewise:
+                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.Piecewise;
+
+                case AttributeCodingMethod.Excluded:
+                    return BinaryFormatter.AttributeCodingMethodBinaryFormatter.Excluded;
 
                 // An unknown coding method stops the save instead of quietly writing a default.
                 default:
@@ -113,38 +113,38 @@ namespace LighthouseStudio.Core.UtilityClasses
                 case AttributeRankOrder.None:
                     return BinaryFormatter.AttributeRankOrderBinaryFormatter.None;
 
-                case AttributeRankOrder.Descending:
-                    return BinaryFormatter.AttributeRankOrderBinaryFormatter.Descending;
+                case AttributeRankOrder.BestToWorst:
+                    return BinaryFormatter.AttributeRankOrderBinaryFormatter.BestToWorst;
 
-                case AttributeRankOrder.Ascending:
-                    return BinaryFormatter.AttributeRankOrderBinaryFormatter.Ascending;
+                case AttributeRankOrder.WorstToBest:
+                    return BinaryFormatter.AttributeRankOrderBinaryFormatter.WorstToBest;
 
                 default:
                     throw new System.NotImplementedException();
             }
         }
 
-        public static BinaryFormatter.VariableDataTypeBinaryFormatter ToBinaryFormatterVariableDataType(this VariableDataType dataType)
+        public static BinaryFormatter.VariableDataTypeBinaryFormatter ToBinaryFormatterVariableDataType(this Data.Abstractions.VariableType dataType)
         {
             switch (dataType)
             {
-                case VariableDataType.Integer:
-                    return BinaryFormatter.VariableDataTypeBinaryFormatter.Integer;
+                case Data.Abstractions.VariableType.Categorical:
+                    return BinaryFormatter.VariableDataTypeBinaryFormatter.Categorical;
 
-                case VariableDataType.Real:
-                    return BinaryFormatter.VariableDataTypeBinaryFormatter.Real;
+                case Data.Abstractions.VariableType.Continuous:
+                    return BinaryFormatter.VariableDataTypeBinaryFormatter.Continuous;
 
-                case VariableDataType.Currency:
-                    return BinaryFormatter.VariableDataTypeBinaryFormatter.Currency;
+                case Data.Abstractions.VariableType.UserSpecifiedContinuous:
+                    return BinaryFormatter.VariableDataTypeBinaryFormatter.UserSpecifiedContinuous;
 
-                case VariableDataType.Date:
-                    return BinaryFormatter.VariableDataTypeBinaryFormatter.Date;
+                case Data.Abstractions.VariableType.Text:
+                    return BinaryFormatter.VariableDataTypeBinaryFormatter.Text;
 
-                case VariableDataType.Time:
-                    return BinaryFormatter.VariableDataTypeBinaryFormatter.Time;
+                case Data.Abstractions.VariableType.CategoricalLogic:
+                    return BinaryFormatter.VariableDataTypeBinaryFormatter.CategoricalLogic;
 
-                case VariableDataType.DateTime:
-                    return BinaryFormatter.VariableDataTypeBinaryFormatter.DateTime;
+                case Data.Abstractions.VariableType.ContinuousLogic:
+                    return BinaryFormatter.VariableDataTypeBinaryFormatter.ContinuousLogic;
 
                 default:
                     throw new System.NotImplementedException();
@@ -177,23 +177,23 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             switch (codingMethod)
             {
-                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.BySign:
-                    return AttributeCodingMethod.BySign;
-
-                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.Dummy:
-                    return AttributeCodingMethod.Dummy;
-
-                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.AverageDummy:
-                    return AttributeCodingMethod.AverageDummy;
+                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.PartWorth:
+                    return AttributeCodingMethod.PartWorth;
 
                 case BinaryFormatter.AttributeCodingMethodBinaryFormatter.Linear:
                     return AttributeCodingMethod.Linear;
 
-                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.ContrastDummy:
-                    return AttributeCodingMethod.ContrastDummy;
+                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.UserSpecified:
+                    return AttributeCodingMethod.UserSpecified;
 
-                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.FullProfile:
-                    return AttributeCodingMethod.FullProfile;
+                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.LogLinear:
+                    return AttributeCodingMethod.LogLinear;
+
+                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.Piecewise:
+                    return AttributeCodingMethod.Piecewise;
+
+                case BinaryFormatter.AttributeCodingMethodBinaryFormatter.Excluded:
+                    return AttributeCodingMethod.Excluded;
 
                 // Saved data holding a coding method outside the known set stops the load instead
                 // of being mapped to a default.
@@ -209,38 +209,38 @@ namespace LighthouseStudio.Core.UtilityClasses
                 case BinaryFormatter.AttributeRankOrderBinaryFormatter.None:
                     return AttributeRankOrder.None;
 
-                case BinaryFormatter.AttributeRankOrderBinaryFormatter.Descending:
-                    return AttributeRankOrder.Descending;
+                case BinaryFormatter.AttributeRankOrderBinaryFormatter.BestToWorst:
+                    return AttributeRankOrder.BestToWorst;
 
-                case BinaryFormatter.AttributeRankOrderBinaryFormatter.Ascending:
-                    return AttributeRankOrder.Ascending;
+                case BinaryFormatter.AttributeRankOrderBinaryFormatter.WorstToBest:
+                    return AttributeRankOrder.WorstToBest;
 
                 default:
                     throw new System.NotImplementedException();
             }
         }
 
-        public static VariableDataType ToVariableDataType(this BinaryFormatter.VariableDataTypeBinaryFormatter dataType)
+        public static Data.Abstractions.VariableType ToVariableDataType(this BinaryFormatter.VariableDataTypeBinaryFormatter dataType)
         {
             switch (dataType)
             {
-                case BinaryFormatter.VariableDataTypeBinaryFormatter.Integer:
-                    return VariableDataType.Integer;
+                case BinaryFormatter.VariableDataTypeBinaryFormatter.Categorical:
+                    return Data.Abstractions.VariableType.Categorical;
 
-                case BinaryFormatter.VariableDataTypeBinaryFormatter.Real:
-                    return VariableDataType.Real;
+                case BinaryFormatter.VariableDataTypeBinaryFormatter.Continuous:
+                    return Data.Abstractions.VariableType.Continuous;
 
-                case BinaryFormatter.VariableDataTypeBinaryFormatter.Currency:
-                    return VariableDataType.Currency;
+                case BinaryFormatter.VariableDataTypeBinaryFormatter.UserSpecifiedContinuous:
+                    return Data.Abstractions.VariableType.UserSpecifiedContinuous;
 
-                case BinaryFormatter.VariableDataTypeBinaryFormatter.Date:
-                    return VariableDataType.Date;
+                case BinaryFormatter.VariableDataTypeBinaryFormatter.Text:
+                    return Data.Abstractions.VariableType.Text;
 
-                case BinaryFormatter.VariableDataTypeBinaryFormatter.Time:
-                    return VariableDataType.Time;
+                case BinaryFormatter.VariableDataTypeBinaryFormatter.CategoricalLogic:
+                    return Data.Abstractions.VariableType.CategoricalLogic;
 
-                case BinaryFormatter.VariableDataTypeBinaryFormatter.DateTime:
-                    return VariableDataType.DateTime;
+                case BinaryFormatter.VariableDataTypeBinaryFormatter.ContinuousLogic:
+                    return Data.Abstractions.VariableType.ContinuousLogic;
 
                 default:
                     throw new System.NotImplementedException();
@@ -326,7 +326,7 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static IConditionalPriceInfo ToConditionalPriceInfo(this BinaryFormatter.ConditionalPriceInfoBinaryFormatter bfPriceInfo)
         {
-            var priceInfo = new BRASATEC.Analysis.Simulation.Conjoint.Core.ConditionalPriceInfo();
+            var priceInfo = new BRASATEC.Analysis.Simulation.Conjoint.Abstractions.ConditionalPriceInfo();
             foreach(var table in bfPriceInfo)
             {
                 priceInfo.Add(table.ToConditionalPriceTable());

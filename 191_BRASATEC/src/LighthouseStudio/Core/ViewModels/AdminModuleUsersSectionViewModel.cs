@@ -134,7 +134,7 @@ public class AdminModuleUsersSectionViewModel : BindableBase, IPublishingManager
 
         var result = AdminModuleUsersCsvImporter.Import(dialog.FileName);
 
-        if (result.Status == OperationResultStatus.Failed)
+        if (result.Status == OperationResultStatus.Failure)
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present(
                     result.Message,
@@ -305,7 +305,7 @@ public class AdminModuleUsersSectionViewModel : BindableBase, IPublishingManager
         {
             var result = PasswordGenerator.CheckCompliance(user.Password, "password", 15, true, true);
 
-            if (result.Status == OperationResultStatus.Failed)
+            if (result.Status == OperationResultStatus.Failure)
             {
                 return $"Admin Module user '{user.UserName}': {result.Message}";
             }

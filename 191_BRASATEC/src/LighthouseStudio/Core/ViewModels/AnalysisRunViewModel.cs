@@ -43,6 +43,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
+using AnalysisType = BRASATEC.ZaldeVia.Classes.AnalysisType;
+using AnalysisSettingsSaveAction = BRASATEC.ZaldeVia.Classes.AnalysisSettingsSaveAction;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 
 namespace LighthouseStudio.Core.ViewModels
@@ -567,7 +570,7 @@ namespace LighthouseStudio.Core.ViewModels
                     // step-specific wording.
                     throw new Exception(operationResult.Message);
                 }
-                else if (operationResult.Status == OperationResultStatus.Cancel)
+                else if (operationResult.Status == OperationResultStatus.Canceled)
                 {
                     // A cancel status is turned into OperationCanceledException so it is swallowed
                     // without a message.
@@ -577,7 +580,7 @@ namespace LighthouseStudio.Core.ViewModels
                 {
                     // Date is set only for an OK status; any other non-error, non-cancel status
                     // clears it.
-                    this.Date = (operationResult.Status != OperationResultStatus.OK) ? (DateTime?)null : operationResult.Model.StartTime;
+                    this.Date = (operationResult.Status != OperationResultStatus.Success) ? (DateTime?)null : operationResult.Model.StartTime;
 
                     var data = this._lighthouseProject.DataManager.ReadOutputFile(this._analysisModel, "report");
 
@@ -667,7 +670,7 @@ namespace LighthouseStudio.Core.ViewModels
                     runLabel += $" ({exerciseRecord.Name})";
                 }
 
-                var allRecords = this._lighthouseProject.DataManager.ReadAnalysisRunRespondents(this._analysisModel, LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicenseManager.LicensingMode.Demo);
+                var allRecords = this._lighthouseProject.DataManager.ReadAnalysisRunRespondents(this._analysisModel, LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == global::BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo);
 
                 if (this._analysisModel.AnalysisType == AnalysisType.MaxDiffLatentClass)
                 {
@@ -818,7 +821,7 @@ namespace LighthouseStudio.Core.ViewModels
                         LighthouseApplicationSingleton.Instance.DialogService.Present(result.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                         return;
                     }
-                    else if (result.Status == OperationResultStatus.OK)
+                    else if (result.Status == OperationResultStatus.Success)
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present("Scores exported successfully.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         return;
@@ -856,7 +859,7 @@ namespace LighthouseStudio.Core.ViewModels
 
                     var attributeModel = model.GetAttributeModel(true);
                     var hasNoneParameter = model.HasNoneParameter;
-                    var lightHouseUtilityRecords = this._lighthouseProject.DataManager.ReadAnalysisRunRespondents(model, LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicenseManager.LicensingMode.Demo);
+                    var lightHouseUtilityRecords = this._lighthouseProject.DataManager.ReadAnalysisRunRespondents(model, LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == global::BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo);
 
                     //export separate files per latent class group number, if needed (wasn't originally, but support exporting each class separately, too)
                     foreach (var lightHouseUtilityRecordsGroup in lightHouseUtilityRecords.GroupBy(x => x.LatentClassSolutionSize))
@@ -1033,7 +1036,7 @@ namespace LighthouseStudio.Core.ViewModels
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present(result.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     }
-                    else if (result.Status == OperationResultStatus.OK)
+                    else if (result.Status == OperationResultStatus.Success)
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present("Cluster membership exported successfully.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                     }

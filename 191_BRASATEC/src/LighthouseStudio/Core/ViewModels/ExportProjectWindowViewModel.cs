@@ -21,6 +21,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using Directory = Alphaleonis.Win32.Filesystem.Directory;
 using File = Alphaleonis.Win32.Filesystem.File;
 using Path = Alphaleonis.Win32.Filesystem.Path;
+using AldeTix.Wcf.Interfaces;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels;
 

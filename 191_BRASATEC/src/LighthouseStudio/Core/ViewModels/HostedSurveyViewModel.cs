@@ -263,7 +263,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             }
         }
 
-        public bool IsPublished => Status == HostedSurveyDeploymentStatus.Published;
+        public bool IsPublished => Status == HostedSurveyDeploymentStatus.Live;
 
         /// <summary>
         /// Disabling counts as deploying, since both are server-side transitions still in progress.
@@ -281,10 +281,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             {
                 switch (Status)
                 {
-                    case HostedSurveyDeploymentStatus.NotPublished:          return "Not published";
+                    case HostedSurveyDeploymentStatus.NotDeployed:          return "Not published";
                     case HostedSurveyDeploymentStatus.Deploying:            return "Deploying…";
-                    case HostedSurveyDeploymentStatus.Published:              return "Live";
-                    case HostedSurveyDeploymentStatus.Failed:               return "Deployment failed";
+                    case HostedSurveyDeploymentStatus.Live:              return "Live";
+                    case HostedSurveyDeploymentStatus.DeployFailed:               return "Deployment failed";
                     case HostedSurveyDeploymentStatus.Disabling:             return "Disabling…";
                     case HostedSurveyDeploymentStatus.PendingDeletion:        return "Pending deletion";
                     // An unlisted status gives an empty text, so StatusInParentheses then reads
@@ -306,10 +306,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         }
 
         /// <summary>
-        /// Only ever <c>true</c> together with <see cref="HostedSurveyDeploymentStatus.Failed"/>, so a
+        /// Only ever <c>true</c> together with <see cref="HostedSurveyDeploymentStatus.DeployFailed"/>, so a
         /// stale error does not advertise a failure the survey has since recovered from.
         /// </summary>
-        public bool HasDeploymentError => Status == HostedSurveyDeploymentStatus.Failed && !string.IsNullOrWhiteSpace(DeploymentError);
+        public bool HasDeploymentError => Status == HostedSurveyDeploymentStatus.DeployFailed && !string.IsNullOrWhiteSpace(DeploymentError);
 
         public string DeploymentErrorText => HasDeploymentError
             ? "The server could not deploy this survey: " + DeploymentError
@@ -351,7 +351,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         public bool CanUpload =>
                !IsBusy
             && BelongsToThisProject
-            && (Status == HostedSurveyDeploymentStatus.NotPublished || Status == HostedSurveyDeploymentStatus.Published);
+            && (Status == HostedSurveyDeploymentStatus.NotDeployed || Status == HostedSurveyDeploymentStatus.Live);
 
         public string UploadToolTip
         {
@@ -361,10 +361,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                     return "This survey was published from a different project. Open that project to upload to it.";
                 // Failed is checked before the general status test, so a failed survey gets the
                 // delete-and-republish advice instead of being told to wait.
-                if (Status == HostedSurveyDeploymentStatus.Failed)
+                if (Status == HostedSurveyDeploymentStatus.DeployFailed)
                     return "This survey's deployment failed, so it cannot take an upload. Delete it and publish again.";
-                if (Status != HostedSurveyDeploymentStatus.NotPublished
-                    && Status != HostedSurveyDeploymentStatus.Published)
+                if (Status != HostedSurveyDeploymentStatus.NotDeployed
+                    && Status != HostedSurveyDeploymentStatus.Live)
                     return "This survey is " + StatusText.TrimEnd('…') + " and cannot take an upload until that finishes.";
                 return "Package this project's files and upload them to this hosted survey";
             }
@@ -381,7 +381,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             {
                 if (!BelongsToThisProject)
                     return "This survey was published from a different project. Open that project to test it.";
-                if (Status == HostedSurveyDeploymentStatus.Failed)
+                if (Status == HostedSurveyDeploymentStatus.DeployFailed)
                     return "This survey's deployment failed, so there is nothing to test.";
                 if (!HasDeployedSite)
                     return "This survey is " + StatusText.TrimEnd('…') + ", so there is nothing to test yet.";
@@ -395,7 +395,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             {
                 if (!BelongsToThisProject)
                     return "This survey was published from a different project. Open that project to pause it.";
-                if (Status == HostedSurveyDeploymentStatus.Failed)
+                if (Status == HostedSurveyDeploymentStatus.DeployFailed)
                     return "This survey's deployment failed, so it never started taking responses.";
                 if (!HasDeployedSite)
                     return "This survey is " + StatusText.TrimEnd('…') + ", so it is not taking responses yet.";
@@ -740,7 +740,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         }
 
         /// <summary>Whether the survey has a live site, which is what the links point at.</summary>
-        public bool HasDeployedSite => Status == HostedSurveyDeploymentStatus.Published;
+        public bool HasDeployedSite => Status == HostedSurveyDeploymentStatus.Live;
 
         /// <summary>
         /// Whether the survey can be opened in test mode from this project.

@@ -335,7 +335,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         {
             try
             {
-                UserInteractionResult result = LighthouseApplicationSingleton.Instance.DialogService.Present("This will restore the default settings. Do you want to continue?", "Restore Defaults", UserInteractionOption.Question, UserInteractionIcon.Warning);
+                UserInteractionResult result = LighthouseApplicationSingleton.Instance.DialogService.Present("This will restore the default settings. Do you want to continue?", "Restore Defaults", UserInteractionOption.YesNo, UserInteractionIcon.Warning);
                 // Only an explicit No cancels the restore; any other result goes ahead.
                 if (result == UserInteractionResult.No)
                     return;
@@ -356,7 +356,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             {
                 // Any exception during the prompt or the reset is shown to the user instead of
                 // being rethrown.
-                LighthouseApplicationSingleton.Instance.DialogService.Present(e.Message, "Error", UserInteractionOption.Flag, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(e.Message, "Error", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 

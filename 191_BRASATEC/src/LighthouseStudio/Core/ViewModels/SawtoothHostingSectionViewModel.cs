@@ -358,7 +358,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             }
 
             // Only a deployed site, or a failed deployment, has detail worth reading.
-            if (!card.HasDeployedSite && card.Status != HostedSurveyDeploymentStatus.Failed)
+            if (!card.HasDeployedSite && card.Status != HostedSurveyDeploymentStatus.DeployFailed)
             {
                 return;
             }

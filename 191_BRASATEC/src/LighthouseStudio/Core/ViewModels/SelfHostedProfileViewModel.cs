@@ -114,9 +114,9 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 // matching the "FTPS (SSL)" option label.
                 switch (SelectedConnectionType)
                 {
-                    case FtpConnectionType.FTP: return "FTP";
-                    case FtpConnectionType.FTPES: return "FTPS";
-                    case FtpConnectionType.SFTP: return "SFTP";
+                    case FtpConnectionType.Ftp: return "FTP";
+                    case FtpConnectionType.Ftps: return "FTPS";
+                    case FtpConnectionType.Sftp: return "SFTP";
                     default: return "Auto";
                 }
             }
@@ -166,17 +166,17 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         public static IReadOnlyList<EnumOption<FtpConnectionType>> ConnectionTypeOptions { get; } =
             new[]
             {
-                new EnumOption<FtpConnectionType>(FtpConnectionType.Automatic, "Auto-detect"),
-                new EnumOption<FtpConnectionType>(FtpConnectionType.FTP, "FTP"),
-                new EnumOption<FtpConnectionType>(FtpConnectionType.FTPES, "FTPS (SSL)"),
-                new EnumOption<FtpConnectionType>(FtpConnectionType.SFTP, "SFTP (SSH)"),
+                new EnumOption<FtpConnectionType>(FtpConnectionType.Auto, "Auto-detect"),
+                new EnumOption<FtpConnectionType>(FtpConnectionType.Ftp, "FTP"),
+                new EnumOption<FtpConnectionType>(FtpConnectionType.Ftps, "FTPS (SSL)"),
+                new EnumOption<FtpConnectionType>(FtpConnectionType.Sftp, "SFTP (SSH)"),
             };
 
         /// <summary>
         /// Passive and active transfer mode is an FTP setting only, so it is hidden for SFTP and
         /// shown for every other type, including Automatic.
         /// </summary>
-        public bool SupportsTransferMode => SelectedConnectionType != FtpConnectionType.SFTP;
+        public bool SupportsTransferMode => SelectedConnectionType != FtpConnectionType.Sftp;
 
         // SSL/TLS is a setting for explicit-SSL FTP ("FTPS (SSL)") and for Automatic detection
         // only — not plain FTP, and not SFTP (SSH has no SSL negotiation).
@@ -185,7 +185,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             get
             {
                 var type = SelectedConnectionType;
-                return type == FtpConnectionType.FTPES || type == FtpConnectionType.Automatic;
+                return type == FtpConnectionType.Ftps || type == FtpConnectionType.Auto;
             }
         }
 
@@ -363,8 +363,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         public static IReadOnlyList<EnumOption<DatabaseServerType>> ServerTypeOptions { get; } =
             new[]
             {
-                new EnumOption<DatabaseServerType>(DatabaseServerType.MySql, "MySQL"),
-                new EnumOption<DatabaseServerType>(DatabaseServerType.MicrosoftSql, "Microsoft SQL"),
+                new EnumOption<DatabaseServerType>(DatabaseServerType.MYSQL, "MySQL"),
+                new EnumOption<DatabaseServerType>(DatabaseServerType.MSSQL, "Microsoft SQL"),
             };
 
         public string DatabaseHostName

@@ -5,6 +5,8 @@ namespace LighthouseStudio.Core.ViewModels
     using Prism.Commands;
     using Prism.Mvvm;
 
+    using AldeTix.Wcf.Interfaces;
+
     using BRASATEC.Desktop.Application.Abstractions;
     using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 

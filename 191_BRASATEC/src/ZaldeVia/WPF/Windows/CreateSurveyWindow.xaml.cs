@@ -45,9 +45,9 @@ namespace BRASATEC.ZaldeVia.WPF.Windows
             string validMessage = allowOnly;
             // If the sender is not an XamMaskedInput the comparison is false and the character
             // message is shown.
-            if ((sender as Infragistics.Controls.Editors.XamMaskedInput)?.DisplayText.Length >= CreateSurveyViewModel.StudyNameMaxLength)
+            if ((sender as Infragistics.Controls.Editors.XamMaskedInput)?.DisplayText.Length >= global::BRASATEC.Desktop.Data.Lighthouse.Application.Core.ZaldeViaConstants.MaxStudyNameLength)
             {
-                validMessage = string.Format(noMore, CreateSurveyViewModel.StudyNameMaxLength);
+                validMessage = string.Format(noMore, global::BRASATEC.Desktop.Data.Lighthouse.Application.Core.ZaldeViaConstants.MaxStudyNameLength);
             }
 
             StudyNameValidCharactersMessage.Text = validMessage;

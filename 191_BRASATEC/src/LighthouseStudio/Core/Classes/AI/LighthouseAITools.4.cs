@@ -301,7 +301,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                 }
                 HostedSurveyListItemModel survey0 = linked[0];
 
-                if (survey0.Status == HostedSurveyDeploymentStatus.Failed)
+                if (survey0.Status == HostedSurveyDeploymentStatus.DeployFailed)
                 {
                     return "Hosted survey '" + survey0.HostedSurveyName + "' failed to deploy and cannot take an upload. Delete it and publish the project again.";
                 }

@@ -46,8 +46,8 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             // misspelling, quietly becomes a post-skip rather than being rejected.
             string skipTypeStr = args.Value<string>("skipType") ?? "PostSkip";
             SkipType skipType = skipTypeStr.Equals("PreSkip", StringComparison.OrdinalIgnoreCase)
-                ? SkipType.PreSkip
-                : SkipType.PostSkip;
+                ? SkipType.PRE_SKIP
+                : SkipType.POST_SKIP;
 
             SkipToType skipToType;
             // The incoming value is lower-cased, so "EndOfBlock" and "endofblock" both match. A

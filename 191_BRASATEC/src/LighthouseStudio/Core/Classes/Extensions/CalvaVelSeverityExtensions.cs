@@ -15,14 +15,14 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.Extensions
             switch (severity)
             {
                 case CalvaVelResultStatus.Success:
-                    return ErrorQueryResultType.Success;
+                    return ErrorQueryResultType.OK;
                 case CalvaVelResultStatus.Warning:
                     return ErrorQueryResultType.Warning;
                 // Failed becomes Error, not a category of the same name.
                 case CalvaVelResultStatus.Failed:
                     return ErrorQueryResultType.Error;
                 case CalvaVelResultStatus.Exception:
-                    return ErrorQueryResultType.Exception;
+                    return ErrorQueryResultType.Error;
                 default:
                     // A status with no case here throws instead of being reported under a guessed
                     // category.

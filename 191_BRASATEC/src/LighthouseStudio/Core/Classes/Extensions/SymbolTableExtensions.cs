@@ -24,7 +24,7 @@ namespace LighthouseStudio.Core.Classes.Extensions
                 var legacyDataType = dataInfo.DataType;
                 CalvaVelType dataType;
 
-                // Only Text, Long and Double are mapped; any other data type stops the whole
+                // Only Text, Integer and Numeric are mapped; any other data type stops the whole
                 // registration with an exception.
                 switch (legacyDataType)
                 {
@@ -32,8 +32,8 @@ namespace LighthouseStudio.Core.Classes.Extensions
                         dataType = CalvaVelType.TextNoSizeBox;
                         break;
 
-                    case LegacyDataType.Long:
-                    case LegacyDataType.Double:
+                    case LegacyDataType.Integer:
+                    case LegacyDataType.Numeric:
                         dataType = CalvaVelType.Numeric;
                         break;
 
@@ -224,8 +224,8 @@ namespace LighthouseStudio.Core.Classes.Extensions
                         symbolTable.AddVariableSymbol(textdeclare);
                         break;
 
-                    case LegacyDataType.Long:
-                    case LegacyDataType.Double:
+                    case LegacyDataType.Integer:
+                    case LegacyDataType.Numeric:
                         var numDeclare = new VariableDeclaration(
                             respondentIdentifier.Name, CalvaVelType.Numeric, CalvaVelType.QasNumeric);
                         symbolTable.AddVariableSymbol(numDeclare);
@@ -252,8 +252,8 @@ namespace LighthouseStudio.Core.Classes.Extensions
                         symbolTable.AddVariableSymbol(textDeclaration);
                         break;
 
-                    case LegacyDataType.Long:
-                    case LegacyDataType.Double:
+                    case LegacyDataType.Integer:
+                    case LegacyDataType.Numeric:
                         var numericDeclaration = new VariableDeclaration(
                             mergedField.Name,  CalvaVelType.Numeric, CalvaVelType.QasNumeric);
                         symbolTable.AddVariableSymbol(numericDeclaration);
@@ -280,8 +280,8 @@ namespace LighthouseStudio.Core.Classes.Extensions
                         symbolTable.AddVariableSymbol(textDeclaration);
                         break;
 
-                    case LegacyDataType.Long:
-                    case LegacyDataType.Double:
+                    case LegacyDataType.Integer:
+                    case LegacyDataType.Numeric:
                         var numericDeclaration = new VariableDeclaration(
                             linkVariable.Name, CalvaVelType.Numeric, CalvaVelType.QasNumeric);
                         symbolTable.AddVariableSymbol(numericDeclaration);

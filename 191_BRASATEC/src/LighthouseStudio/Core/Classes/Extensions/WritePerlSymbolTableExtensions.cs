@@ -21,8 +21,8 @@ internal static class WritePerlSymbolTableExtensions
 			// with an exception.
 			CalvaVelType type = info.DataType switch
 			{
-				EDataType.Enum.NUMBER or EDataType.Enum.PERMANENT_NUMBER => CalvaVelType.NullableNumber,
-				EDataType.Enum.TEXT => CalvaVelType.NonNullString,
+				LegacyDataType.Numeric or LegacyDataType.Integer => CalvaVelType.NullableNumber,
+				LegacyDataType.Text => CalvaVelType.NonNullString,
 				_ => throw new InvalidOperationException("Support more CalvaVelTypes for analysis variables.")
 			};
 
@@ -148,14 +148,14 @@ internal static class WritePerlSymbolTableExtensions
 		{
 			switch (identifier.DataType)
 			{
-				case EDataType.Enum.TEXT:
+				case LegacyDataType.Text:
 					// Text fields also accept string pointers, number fields number pointers; the
 					// same mapping repeats for merged fields and link variables.
 					symbolTable.AddVariableSymbol(new VariableDeclaration(identifier.Name, CalvaVelType.NonNullString, new[] { CalvaVelType.StringPointer }));
 					break;
 
-				case EDataType.Enum.NUMBER:
-				case EDataType.Enum.PERMANENT_NUMBER:
+				case LegacyDataType.Numeric:
+				case LegacyDataType.Integer:
 					symbolTable.AddVariableSymbol(new VariableDeclaration(identifier.Name, CalvaVelType.NullableNumber, new[] { CalvaVelType.NumberPointer }));
 					break;
 
@@ -171,12 +171,12 @@ internal static class WritePerlSymbolTableExtensions
 		{
 			switch (mergedField.DataType)
 			{
-				case EDataType.Enum.TEXT:
+				case LegacyDataType.Text:
 					symbolTable.AddVariableSymbol(new VariableDeclaration(mergedField.Name, CalvaVelType.NonNullString, new[] { CalvaVelType.StringPointer }));
 					break;
 
-				case EDataType.Enum.NUMBER:
-				case EDataType.Enum.PERMANENT_NUMBER:
+				case LegacyDataType.Numeric:
+				case LegacyDataType.Integer:
 					symbolTable.AddVariableSymbol(new VariableDeclaration(mergedField.Name, CalvaVelType.NullableNumber, new[] { CalvaVelType.NumberPointer }));
 					break;
 
@@ -192,12 +192,12 @@ internal static class WritePerlSymbolTableExtensions
 		{
 			switch (linkVariable.DataType)
 			{
-				case EDataType.Enum.TEXT:
+				case LegacyDataType.Text:
 					symbolTable.AddVariableSymbol(new VariableDeclaration(linkVariable.Name, CalvaVelType.NonNullString, new[] { CalvaVelType.StringPointer }));
 					break;
 
-				case EDataType.Enum.NUMBER:
-				case EDataType.Enum.PERMANENT_NUMBER:
+				case LegacyDataType.Numeric:
+				case LegacyDataType.Integer:
 					symbolTable.AddVariableSymbol(new VariableDeclaration(linkVariable.Name, CalvaVelType.NullableNumber, new[] { CalvaVelType.NumberPointer }));
 					break;
 

@@ -8,6 +8,7 @@ using BRASATEC.Shared.CalvaVel.Core;
 using BRASATEC.Shared.CalvaVel.Verifier;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
+using LanguageResourcesFunctionInfoType = BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.LanguageResourcesFunctionInfoType;
 
 namespace LighthouseStudio.Core.Classes.Parsing;
 

@@ -87,8 +87,8 @@ namespace LighthouseStudio.Core.ViewModels.Aca
             LevelRanking = new ObservableCollection<RankOrderForComboBox>()
             {
                 new RankOrderForComboBox(AttributeRankOrder.None),
-                new RankOrderForComboBox(AttributeRankOrder.MoreIsBetter),
-                new RankOrderForComboBox(AttributeRankOrder.LessIsBetter)
+                new RankOrderForComboBox(AttributeRankOrder.WorstToBest),
+                new RankOrderForComboBox(AttributeRankOrder.BestToWorst)
             };
             // Runs after LevelRanking is filled, because RefreshRank looks up entries by legacy
             // index.

@@ -119,12 +119,12 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             new CbcNoneOptionViewModel
             {
                 Name = "Do Not Include",
-                NoneAlternative = CbcChoiceTaskNoneOption.None
+                NoneAlternative = CbcChoiceTaskNoneOption.NotPresent
             },
             new CbcNoneOptionViewModel
             {
                 Name = "Traditional",
-                NoneAlternative = CbcChoiceTaskNoneOption.Traditional
+                NoneAlternative = CbcChoiceTaskNoneOption.Present
             },
             new CbcNoneOptionViewModel
             {
@@ -283,7 +283,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
 
             switch (SelectedNoneOption.NoneAlternative)
             {
-                case CbcChoiceTaskNoneOption.Traditional:
+                case CbcChoiceTaskNoneOption.Present:
                     var noneOptionsViewModel = new CbcTraditionalNoneOptionsViewModel(
                         _lighthouseProject, Exercise.NoneOptionSettings, PreviewableForm, x => Exercise.NoneOptionSettings = x);
 
@@ -495,7 +495,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         var filePath = Exercise.GetDesignFilePath();
 
         var designFile = new CbcDesignFile(_lighthouseProject);
-        var viewModel = new CbcTestDesignViewModel(Exercise.AttManager.GetAttributeLabels(), SelectedNoneOption.NoneAlternative != CbcChoiceTaskNoneOption.None, Exercise);
+        var viewModel = new CbcTestDesignViewModel(Exercise.AttManager.GetAttributeLabels(), SelectedNoneOption.NoneAlternative != CbcChoiceTaskNoneOption.NotPresent, Exercise);
 
         var window = new CbcTestDesignWindow
         {
@@ -839,7 +839,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             NumFixedTasks.IsValid && NumFixedTasks.ValidatedValue!.Value > 0);
 
         ShowNoneOptionSettingsCommand = new DelegateCommand(ShowNoneOptionSettingsExecute,
-            () => SelectedNoneOption.NoneAlternative != CbcChoiceTaskNoneOption.None);
+            () => SelectedNoneOption.NoneAlternative != CbcChoiceTaskNoneOption.NotPresent);
 
         GenerateDesignCommand = new DelegateCommand(GenerateDesignExecute);
         TestDesignCommand = new DelegateCommand(TestDesignExecute, TestDesignCanExecute);
@@ -954,7 +954,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             ThrowVerificationException(partialProfileParameterErrors);
         }
 
-        if (SelectedNoneOption.NoneAlternative == CbcChoiceTaskNoneOption.Traditional && Exercise.NoneOptionSettings.NoneOptTradText.Trim() == "")//l
+        if (SelectedNoneOption.NoneAlternative == CbcChoiceTaskNoneOption.Present && Exercise.NoneOptionSettings.NoneOptTradText.Trim() == "")//l
         {
             ThrowVerificationException("'Text for None Option' is required if the 'Traditional None Option' is used.");
         }
@@ -1037,12 +1037,12 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
     {
         // The Traditional none option takes one concept slot. For example, the limit is 16
         // concepts, or 15 with Traditional, and 251 or 250 in ADM.
-        return (IsAdm ? 251 : 16) - (noneOption == CbcChoiceTaskNoneOption.Traditional ? 1 : 0);
+        return (IsAdm ? 251 : 16) - (noneOption == CbcChoiceTaskNoneOption.Present ? 1 : 0);
     }
 
     private int GetMinConceptsPerTask(CbcChoiceTaskNoneOption noneOption)
     {
-        return 2 - (noneOption == CbcChoiceTaskNoneOption.Traditional ? 1 : 0);
+        return 2 - (noneOption == CbcChoiceTaskNoneOption.Present ? 1 : 0);
     }
 
     private void PublishNumTasks()

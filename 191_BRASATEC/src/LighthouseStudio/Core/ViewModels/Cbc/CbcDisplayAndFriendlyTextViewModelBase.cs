@@ -5,6 +5,7 @@ using BRASATEC.LighthouseStudio.Core;
 using System.Windows;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.ZaldeVia.Modules;
+using StringHelpers = BRASATEC.Desktop.Data.Lighthouse.Application.Core.StringHelpers;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 {

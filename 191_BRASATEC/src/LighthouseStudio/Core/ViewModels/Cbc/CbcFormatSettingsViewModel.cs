@@ -32,7 +32,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
         private bool _showAttributeLabels;
         private bool _showConceptLabels;
         private bool _useShelfFacingDisplay;
-        private CbcChoiceTaskNoneOption _noneOption = CbcChoiceTaskNoneOption.None;
+        private CbcChoiceTaskNoneOption _noneOption = CbcChoiceTaskNoneOption.NotPresent;
 
         private CbcFormatSettingsViewModel()
         {
@@ -91,7 +91,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 // Set before _noneOption is overwritten. It is true only when both the previous
                 // and the new none option are something other than None, so the conflict warning
                 // does not show on a switch from None.
-                bool wasGood = _noneOption != CbcChoiceTaskNoneOption.None && v.NoneOption != CbcChoiceTaskNoneOption.None;
+                bool wasGood = _noneOption != CbcChoiceTaskNoneOption.NotPresent && v.NoneOption != CbcChoiceTaskNoneOption.NotPresent;
                 _noneOption = v.NoneOption;
                 _noneLocation = v.Location;
                 if (wasGood)
@@ -220,7 +220,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                                            $"which is the number of \"Concepts per Task\" (excluding the none option) specified on the Design tab.");
             }
 
-            if (noneOption == CbcChoiceTaskNoneOption.Dual &&
+            if (noneOption == CbcChoiceTaskNoneOption.DualResponse &&
                 selectedResponseType.ResponseType == CbcChoiceTaskResponseType.ConstantSum)
             {
                 ThrowVerificationException("The \"Dual-Response None Option\" is not compatible with the \"Constant Sum / Allocation\" response type.");
@@ -570,7 +570,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 
             // A traditional none option counts as an extra concept unless it sits outside the
             // concepts. For example, 4 concepts plus a none option inside them gives 5 labels.
-            int conceptCount = _conceptsPerTask + (_noneOption == CbcChoiceTaskNoneOption.Traditional && Exercise.NoneOptionSettings.NoneLocation != CbcNoneOptionLocation.OutsideConcept ? 1 : 0);
+            int conceptCount = _conceptsPerTask + (_noneOption == CbcChoiceTaskNoneOption.Present && Exercise.NoneOptionSettings.NoneLocation != CbcNoneOptionLocation.OutsideConcept ? 1 : 0);
 
             // Default labels are generated only when the list is empty. An existing list is left
             // as it is, apart from the resizing that UpdateConceptLabels already did above.
@@ -686,7 +686,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                                                                       Exercise.CBCTaskTemplate,
                                                                       !UseShelfFacingDisplay,
                                                                       _conceptsPerTask,
-                                                                      _noneOption == CbcChoiceTaskNoneOption.Traditional && _noneLocation == CbcNoneOptionLocation.LastConcept)
+                                                                      _noneOption == CbcChoiceTaskNoneOption.Present && _noneLocation == CbcNoneOptionLocation.LastConcept)
             {
                 PreviewableForm = PreviewableForm,
                 SaveAdvancedFormattingSettings = v => Exercise.CBCTaskTemplate = v
@@ -702,7 +702,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 
         private void CheckDualResponseWithConstantSum()
         {
-            if (_noneOption == CbcChoiceTaskNoneOption.Dual &&
+            if (_noneOption == CbcChoiceTaskNoneOption.DualResponse &&
                     SelectedResponseType.ResponseType == CbcChoiceTaskResponseType.ConstantSum)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present("The \"Dual-Response None Option\" is not compatible with the \"Constant Sum / Allocation\" response type.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
@@ -716,7 +716,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 List<string> labels;
                 int conceptCountAdjustment;
                 labels = Exercise.CBCTaskTemplate.ConceptLabels;
-                conceptCountAdjustment = _noneOption == CbcChoiceTaskNoneOption.Traditional && _noneLocation != CbcNoneOptionLocation.OutsideConcept ? 1 : 0;
+                conceptCountAdjustment = _noneOption == CbcChoiceTaskNoneOption.Present && _noneLocation != CbcNoneOptionLocation.OutsideConcept ? 1 : 0;
                 // Positive means labels are missing and defaults numbered from the current count
                 // are added. Negative means labels are removed from the end. Example: with 3
                 // concepts, a traditional inside none option and 6 labels, diff is -2, so the last

@@ -88,7 +88,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 
         public void Verify()
         {
-            if (_noneOptionAndLocation.NoneOption ==  CbcChoiceTaskNoneOption.Yes &&
+            if (_noneOptionAndLocation.NoneOption ==  CbcChoiceTaskNoneOption.Present &&
                 _useShelfFacingDisplay && 
                 _noneOptionAndLocation.Location ==  CbcNoneOptionLocation.OutsideConcept
                 )

@@ -164,7 +164,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                 attribute.FriendlyLabel = newListItem.FriendlyLabel;
                 attribute.DisplayText = newListItem.DisplayText;
                 // A new attribute always starts unranked, whatever the editor returned.
-                attribute.APrioriRanking = AttributeRankOrder.Unranked;
+                attribute.APrioriRanking = AttributeRankOrder.None;
 
                 LighthouseProject.BroadcastMessage(new AttributesAddedEvent
                 {

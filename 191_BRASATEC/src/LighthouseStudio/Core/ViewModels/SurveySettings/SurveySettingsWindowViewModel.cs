@@ -14,6 +14,7 @@ using System.Threading;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Prism.Events;
+using BRASATEC.Extensions.Core;
 
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels.SurveySettings

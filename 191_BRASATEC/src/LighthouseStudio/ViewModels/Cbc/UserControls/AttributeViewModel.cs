@@ -60,8 +60,8 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
         public IEnumerable<AprioriRankingViewModel> LevelRankingOptions { get; set; } = new[]
         {
             new AprioriRankingViewModel {Name = "No a priori ranking", RankingEnum = AttributeRankOrder.None},
-            new AprioriRankingViewModel {Name = "Worst to best ranking", RankingEnum = AttributeRankOrder.Ascending},
-            new AprioriRankingViewModel {Name = "Best to worst ranking", RankingEnum = AttributeRankOrder.Descending},
+            new AprioriRankingViewModel {Name = "Worst to best ranking", RankingEnum = AttributeRankOrder.WorstToBest},
+            new AprioriRankingViewModel {Name = "Best to worst ranking", RankingEnum = AttributeRankOrder.BestToWorst},
         };
 
         public string HelpIdEditLevel => "HID_WEB_CBC_LEVEL_TEXT";

@@ -24,6 +24,7 @@ using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.WPF.Windows;
+using CbcTabVerificationException = BRASATEC.LighthouseStudio.Interfaces.CbcTabInterface.CbcTabVerificationException;
 
 namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
 {
@@ -585,13 +586,10 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
         /// This returns a designer loaded with attributes, design parameters, no-overlap settings
         /// and prohibitions. designParameters is the exercise's current design parameter object.
         /// </summary>
-        private CbcDesigner PrepareCbcDesigner(out CCBCDesignParams designParameters, int lNumTasks)
+        private CbcDesignerAdapter PrepareCbcDesigner(out CCBCDesignParams designParameters, int lNumTasks)
         {
-            // Instantiate the design maker.
-            CbcDesigner designer = new CbcDesigner();
-
-            // Add the attributes to the design maker.
-            Exercise.AttManager.PopulateAttInfoUser(designer);
+            // Instantiate the design maker with the exercise's attributes.
+            CbcDesignerAdapter designer = new CbcDesignerAdapter(Exercise.AttManager.ToAttributeTable());
 
             designer .SetDesignParameters
             (
@@ -652,7 +650,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             return designer;
         }
         
-        private bool CreateAndWriteDesign(CbcDesigner designer, int numRandomTasks)
+        private bool CreateAndWriteDesign(CbcDesignerAdapter designer, int numRandomTasks)
         {
             dlgComProgress dlgProgress = new dlgComProgress(DialogService) { User = designer };
             DialogService.Show(dlgProgress);

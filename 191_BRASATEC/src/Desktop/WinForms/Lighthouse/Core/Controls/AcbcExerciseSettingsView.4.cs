@@ -186,7 +186,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         #region IQuickPrint
 
-        public void QuickPrint(IPrintToFile oFile, Hashtable dictSettings)
+        public void QuickPrint(BRASATEC.ZaldeVia.Interfaces.IPrintToFile oFile, Hashtable dictSettings)
         {
             var args = new Dictionary<string, object>();
             args["ILighthouseProject"] = _lighthouseProject;

@@ -26,7 +26,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         public class ComboBoxDataColumn
         {
             public DataColumn Column { get; }
-            public List<ExportSymbol.SValueLabel> ValueLabels { get; set; }
+            public List<ExportSymbol.ValueLabel> ValueLabels { get; set; }
             public ComboBoxDataColumn(DataColumn column) => Column = column;
             public override string ToString() => Column.ColumnName;
         }
@@ -112,7 +112,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
 					// Row i of the sheet was built from vls[i], so labels and typed weights pair
 					// up by position.
-					List<ExportSymbol.SValueLabel> vls = this.ChosenCategory.ValueLabels;
+					List<ExportSymbol.ValueLabel> vls = this.ChosenCategory.ValueLabels;
 					SegmentVariable result = new SegmentVariable {
 						DataType = typeof(Double),
 						Name = this.txtNewWeight.Text.Trim(),
@@ -337,7 +337,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							// give their categories as sources for a new weight.
 							if (oSegVariable.IsWeight)
 							{
-								cbDataColumn.ValueLabels = oSegVariable.Categories.Select(pair => new ExportSymbol.SValueLabel { Label = pair.Key, Value = pair.Value }).ToList();
+								cbDataColumn.ValueLabels = oSegVariable.Categories.Select(pair => new ExportSymbol.ValueLabel { Label = pair.Key, Value = pair.Value }).ToList();
 							}
 							else
 							{
@@ -522,14 +522,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 		private static DataTable PrepareCategoricalTable(ComboBoxDataColumn oSelectedItem, bool bUpdate)
 		{
-            List<ExportSymbol.SValueLabel> oValLabels = oSelectedItem.ValueLabels;
+            List<ExportSymbol.ValueLabel> oValLabels = oSelectedItem.ValueLabels;
 
 			DataTable oTable = new DataTable();
 			oTable.Columns.Add("Category", typeof(string));
 			oTable.Columns.Add("Weight", typeof(double));
 
 			oTable.BeginLoadData();
-			foreach (ExportSymbol.SValueLabel oValLabel in oValLabels)
+			foreach (ExportSymbol.ValueLabel oValLabel in oValLabels)
 			{
 				// bUpdate keeps the stored weights of an existing weight variable; otherwise every
 				// category starts at 1.

@@ -241,7 +241,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// <summary>
         /// IQuickPrint.QuickPrint implementation
         /// </summary>
-        public void QuickPrint(IPrintToFile oFile, Hashtable dictSettings)
+        public void QuickPrint(BRASATEC.ZaldeVia.Interfaces.IPrintToFile oFile, Hashtable dictSettings)
         {
             var strPrevSkipFrom = "";
 

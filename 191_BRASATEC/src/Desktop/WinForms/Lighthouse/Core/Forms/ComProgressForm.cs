@@ -10,7 +10,7 @@ using System.Drawing;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
-    public class ComProgressForm : Form, Interop.Analysis.Cva.UtilCalc.CoCvaUtilCalc.IProgressWindow, Interop.Design.Cva.CoCvaDesign.IProgressWindow
+    public class ComProgressForm : Form, Interop.Analysis.Cva.UtilCalc.CoCvaUtilCalc.IProgressWindow, CoCBCDesign2Lib.IProgressWindow
     {
         // UI components
         private Button _cancelButton;

@@ -136,7 +136,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
     #region IQuickPrint Members
 
-    public void QuickPrint(IPrintToFile oFile, System.Collections.Hashtable dictSettings)
+    public void QuickPrint(BRASATEC.ZaldeVia.Interfaces.IPrintToFile oFile, System.Collections.Hashtable dictSettings)
     {
       Dictionary<string, object> props = new Dictionary<string, object>();
       props.Add(ILighthouseProject.s_ILighthouseProjectPrintablePropertyName, _lighthouseProject);

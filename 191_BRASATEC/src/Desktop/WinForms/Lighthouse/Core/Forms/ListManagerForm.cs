@@ -65,7 +65,7 @@ public class ListManagerForm : Form, IQuickPrint
         _listsDataGridView.ColumnHeadersDefaultCellStyle.SelectionBackColor = _listsDataGridView.ColumnHeadersDefaultCellStyle.BackColor;
     }
 
-    public void QuickPrint(IPrintToFile oFile, Hashtable dictSettings)
+    public void QuickPrint(BRASATEC.ZaldeVia.Interfaces.IPrintToFile oFile, Hashtable dictSettings)
     {
         var dictionary = new Dictionary<string, object>();
         // The print routine takes the project from this dictionary key.

@@ -155,7 +155,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
         }
 
-        public void QuickPrint(IPrintToFile printToFile, System.Collections.Hashtable settings)
+        public void QuickPrint(BRASATEC.ZaldeVia.Interfaces.IPrintToFile printToFile, System.Collections.Hashtable settings)
         {
             // The keys are added only for the length of this print and removed afterwards.
             // Hashtable.Add throws if a key is already there, so these keys must not already be in

@@ -213,7 +213,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         #region IQuickPrint Member
 
-        public void QuickPrint(IPrintToFile oFile, Hashtable dictSettings)
+        public void QuickPrint(BRASATEC.ZaldeVia.Interfaces.IPrintToFile oFile, Hashtable dictSettings)
         {
             Dictionary<string, object> arguments =
                 new Dictionary<string, object>()

@@ -103,7 +103,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// other question is written as its name and type, plus a data-field count when it has at
         /// least one field.
         /// </summary>
-        public void QuickPrint(IPrintToFile oFile, Hashtable dictSettings)
+        public void QuickPrint(BRASATEC.ZaldeVia.Interfaces.IPrintToFile oFile, Hashtable dictSettings)
         {
             var qm = _lighthouseProjectClone.QuestionManager;
             oFile.Header1("Question List");

@@ -12,7 +12,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     /// Progress callback for several COM design and analysis engines, which call these methods
     /// while running on the UI thread.
     /// </summary>
-    public class dlgComProgress : Form, Interop.Design.Cva.CoCvaDesign.IProgressWindow, Interop.Design.Cbc.CoCbcDesign2.IProgressWindow, Interop.Analysis.Aca.Ols.CoAcaOls.IProgressWindow, Interop.Analysis.Cva.UtilCalc.CoCvaUtilCalc.IProgressWindow
+    public class dlgComProgress : Form, CoCBCDesign2Lib.IProgressWindow, Interop.Analysis.Aca.Ols.CoAcaOls.IProgressWindow, Interop.Analysis.Cva.UtilCalc.CoCvaUtilCalc.IProgressWindow
     {
         private bool m_bCancelClicked;
         private bool m_bError;

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace BRASATEC.ZaldeVia.WPF.UserControls
+{
+    public partial class ColorPickerControl : UserControl
+    {
+        public ColorPickerControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -67,7 +67,7 @@ internal class AcaBuildAdapter
       using var abfw = new AcaBuildFileWriter(
         BuildFile,
         _acaExercise.GetAttributeTable(),
-        _analysisType == AnalysisType.AcaHb ? VariableCodingMethod.Effects : VariableCodingMethod.Dummy,
+        _analysisType == AnalysisType.AcaHb ? VariableCodingMethod.CategoricalEffects : VariableCodingMethod.CategoricalDummyLastOmitted,
         _analysisType == AnalysisType.AcaHb,
         1,
         _acaExercise.ACAParTemplate.Anchors.Count,

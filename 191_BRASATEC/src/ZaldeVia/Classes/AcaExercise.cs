@@ -477,7 +477,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 int lRandomBlockSet = 0;
                 if (LighthouseProject.QuestionManager.IsPrefixPartiallyInRandomBlock(Name + "_", ref lRandomBlockSet))
                 {
-                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strPrefix + string.Format("The exercise is partially in a random block of Randomized Blocks Set {0}.  The entire exercise must be contained in a single block.", lRandomBlockSet + 1)));
+                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + string.Format("The exercise is partially in a random block of Randomized Blocks Set {0}.  The entire exercise must be contained in a single block.", lRandomBlockSet + 1)));
                 }
             }
 
@@ -505,7 +505,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (!blConsecutive)
                 {
-                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strPrefix + "Calibration Questions - Format - With the ACA Calibration question layout set to horizontal, all ACA Calibration questions must be consecutive and on the same page.  Please reposition the ACA Calibration questions or change the layout to vertical."));
+                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + "Calibration Questions - Format - With the ACA Calibration question layout set to horizontal, all ACA Calibration questions must be consecutive and on the same page.  Please reposition the ACA Calibration questions or change the layout to vertical."));
                 }
             }
 
@@ -520,7 +520,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (AttManager.Count != AttImportancesScript.Count)
                 {
-                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strPrefix + "Design - Importance Format - One or more of the attribute importances have been left blank.  Please specify an importance for each attribute by opening the ACA Settings dialog and clicking on the \"Specify Questions...\" button on the \"Priors\" tab."));
+                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + "Design - Importance Format - One or more of the attribute importances have been left blank.  Please specify an importance for each attribute by opening the ACA Settings dialog and clicking on the \"Specify Questions...\" button on the \"Priors\" tab."));
                     return;
                 }
 
@@ -541,7 +541,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         || questionType == QuestionType.AcaPair || questionType == QuestionType.AcaCalibration;
                     if (blIsAcaQuestion && LighthouseProject.QuestionManager.IsQuestionInvolvedInPageRandomization(i))
                     {
-                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, "Randomize Pages - " + string.Format("The question '{0}' is involved in a page randomization sequence.  {1} questions may not be randomized in a page randomization.", LighthouseProject.QuestionManager[i].Name, LighthouseProject.QuestionManager[i].QuestionType.ToDescription())));
+                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Randomize Pages - " + string.Format("The question '{0}' is involved in a page randomization sequence.  {1} questions may not be randomized in a page randomization.", LighthouseProject.QuestionManager[i].Name, LighthouseProject.QuestionManager[i].QuestionType.ToDescription())));
                     }
                 }
             }
@@ -568,7 +568,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     string strQName = strQPrefix + (i + 1);
                     if (LighthouseProject.QuestionManager.IsQuestionInvolvedInQuestionRandomization(strQName))
                     {
-                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, "Randomize Questions on a Page - " + string.Format("The question '{0}' is involved in a question randomization sequence.  {1} questions may not be randomized in a question randomization.", strQName, enumType.ToDescription())));
+                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Randomize Questions on a Page - " + string.Format("The question '{0}' is involved in a question randomization sequence.  {1} questions may not be randomized in a question randomization.", strQName, enumType.ToDescription())));
                     }
                 }
             }
@@ -596,13 +596,13 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (lLastBeforeIdx > lFirstAfterIdx)
                 {
-                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strPrefix + string.Format("All {0} questions must come before all {1} questions in the questionnaire.", enumBefore.ToDescription(), enumAfter.ToDescription())));
+                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + string.Format("All {0} questions must come before all {1} questions in the questionnaire.", enumBefore.ToDescription(), enumAfter.ToDescription())));
                     return;
                 }
 
                 if (LighthouseProject.QuestionManager.OnSamePage(lLastBeforeIdx, lFirstAfterIdx))
                 {
-                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strPrefix + string.Format("{0} questions and {1} questions may not be on the same page.", enumBefore.ToDescription(), enumAfter.ToDescription())));
+                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + string.Format("{0} questions and {1} questions may not be on the same page.", enumBefore.ToDescription(), enumAfter.ToDescription())));
                 }
             }
 
@@ -624,7 +624,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     int lIdx = LighthouseProject.QuestionManager.IndexOf(q => q.Name == strQName);
                     if (lIdx == -1)
                     {
-                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, "Missing or non-sequential " + enumType.ToDescription()
+                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Missing or non-sequential " + enumType.ToDescription()
                             + " Question - the last ACA Question found was " + LighthouseProject.QuestionManager[lPrevIdx].Name
                             + ".  It is expected that the next question would be " + strQName + " but that Question was not found."));
                         return;
@@ -632,7 +632,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     if (lIdx < lPrevIdx)
                     {
-                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strPrefix + string.Format("{0} questions must be in the correct numeric order.  Currently question '{1}' comes after question '{2}'.", enumType.ToDescription(), strQPrefix + i, strQName)));
+                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + string.Format("{0} questions must be in the correct numeric order.  Currently question '{1}' comes after question '{2}'.", enumType.ToDescription(), strQPrefix + i, strQName)));
                         return;
                     }
 

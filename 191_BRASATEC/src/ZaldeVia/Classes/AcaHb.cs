@@ -294,7 +294,7 @@ namespace BRASATEC.ZaldeVia.Classes
     {
       IAttributeModel oOut = new AttributeModel
       {
-        AvailableCodingMethods = new[] { AttributeCodingMethod.EFFECTS }
+        AvailableCodingMethods = new[] { AttributeCodingMethod.Effects }
       };
 
       for( int i = 0; i < oEx.AttManager.Count; i++ )
@@ -303,9 +303,9 @@ namespace BRASATEC.ZaldeVia.Classes
         Attribute oAtt = new Attribute
         {
           Label = att.FriendlyLabelOrDisplayTextIfNone,
-          RankOrder = ( att.APrioriRanking == EAprioriRanking.Enum.BEST_TO_WORST ? AttributeRankOrder.BEST_TO_WORST
-                          : ( att.APrioriRanking == EAprioriRanking.Enum.WORST_TO_BEST ? AttributeRankOrder.WORST_TO_BEST
-                            : AttributeRankOrder.NONE ) )
+          RankOrder = ( att.APrioriRanking == EAprioriRanking.Enum.BEST_TO_WORST ? AttributeRankOrder.Descending
+                          : ( att.APrioriRanking == EAprioriRanking.Enum.WORST_TO_BEST ? AttributeRankOrder.Ascending
+                            : AttributeRankOrder.None ) )
         };
         AttributeLevel[] levels = new AttributeLevel[ att.LevelCount ];
         for( int j = 0; j < att.LevelCount; j++ )
@@ -319,7 +319,7 @@ namespace BRASATEC.ZaldeVia.Classes
         oAtt.Levels = levels;
 
         oOut.AddAttribute( oAtt );
-        oOut.SetAttributeCodingMethod( i, AttributeCodingMethod.EFFECTS );
+        oOut.SetAttributeCodingMethod( i, AttributeCodingMethod.Effects );
       }
 
       return oOut;

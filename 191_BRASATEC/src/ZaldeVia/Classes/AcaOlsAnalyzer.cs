@@ -73,7 +73,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     // ReSharper disable once LocalizableElement
                     var result = LighthouseApplicationSingleton.Instance.DialogService
                         .Present(txt + "\n\nAre you sure you want to continue?", "Lighthouse Studio",
-                            Desktop.Application.Abstractions.UserInteractionOption.OkayCancel,
+                            Desktop.Application.Abstractions.UserInteractionOption.OKCancel,
                             Desktop.Application.Abstractions.UserInteractionIcon.Warning);
 
                     if (result == Desktop.Application.Abstractions.UserInteractionResult.Cancel)

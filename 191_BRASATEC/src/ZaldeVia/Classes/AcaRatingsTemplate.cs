@@ -415,13 +415,13 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     switch (att.APrioriRanking)
                     {
-                        case AttributeRankOrder.DescendingOrder:
+                        case AttributeRankOrder.BestToWorst:
                             // A descending a-priori order gives the first level the highest
                             // rating, e.g. 4 levels become 4,3,2,1. Ascending gives 1,2,3,4.
                             for (int j = 0; j < att.Count; j++)
                                 ratings[j] = att.Count - j;
                             break;
-                        case AttributeRankOrder.AscendingOrder:
+                        case AttributeRankOrder.WorstToBest:
                             for (int j = 0; j < att.Count; j++)
                                 ratings[j] = j + 1;
                             break;

@@ -54,11 +54,11 @@ namespace BRASATEC.ZaldeVia.Classes
 						break;
 					case EAttributeType.Enum.SUMMED_PRICE:
 						// Summed price gets no discrete levels and is ranked ascending.
-						oAttTable.Add(new Attribute(manager[attributeIx].FriendlyLabelOrDisplayTextIfNone, AttributeRankOrder.Ascending, true));
+						oAttTable.Add(new Attribute(manager[attributeIx].FriendlyLabelOrDisplayTextIfNone, AttributeRankOrder.WorstToBest, true));
 						oAttTable.AttributeCodingMethods.Add(attributeIx, AttributeCodingMethod.LinearCoding);
 						break;
 					case EAttributeType.Enum.PLACEHOLDER:
-						oAttTable.Add(new Attribute(manager[attributeIx].FriendlyLabelOrDisplayTextIfNone, AttributeRankOrder.Ascending));
+						oAttTable.Add(new Attribute(manager[attributeIx].FriendlyLabelOrDisplayTextIfNone, AttributeRankOrder.WorstToBest));
 						oAttTable.AttributeCodingMethods.Add(attributeIx, AttributeCodingMethod.EffectsOrDummy);
 						break;
 				}

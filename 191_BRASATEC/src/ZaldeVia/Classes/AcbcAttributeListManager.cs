@@ -833,7 +833,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     // Cancelling returns an unsuccessful response, which ProcessMessage passes
                     // back so the parent list change can be refused.
-                    if (result == UserInteractionResult.Cancelled)
+                    if (result == UserInteractionResult.Cancel)
                     {
                         return new MessageEventResponse(strMessage, this, false);
                     }

@@ -1003,7 +1003,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
           Concepts = concepts.ToJaggedMatrix(1, concepts.Length),
           Responses = null,
-          Type = AcbcTaskType.Byo,
+          Type = AcbcTaskType.BYO,
         };
         acbcRespondent.IncrementalLevelValues = lvlsByAtt;
         acbcRespondent.AddTask(byoTask);

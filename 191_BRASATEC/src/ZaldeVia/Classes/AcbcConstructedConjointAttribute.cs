@@ -229,7 +229,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Piece-wise Linear Continuous
                         case 5:
-                            codingMethod = AttributeCodingMethod.PieceWise;
+                            codingMethod = AttributeCodingMethod.Piecewise;
                             break;
                         // Piece-wise Linear Continuous Left
                         case 6:
@@ -301,7 +301,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Piece-wise Linear Continuous
                         case 5:
-                            doubleCodingMethod = AttributeCodingMethod.PieceWise;
+                            doubleCodingMethod = AttributeCodingMethod.Piecewise;
                             break;
                         // Piece-wise Linear Continuous Left
                         case 6:
@@ -371,7 +371,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Piece-wise Linear Continuous
                         case 5:
-                            attributeCodingMethod = AttributeCodingMethod.PieceWise;
+                            attributeCodingMethod = AttributeCodingMethod.Piecewise;
                             break;
                         // Piece-wise Linear Continuous Left
                         case 6:

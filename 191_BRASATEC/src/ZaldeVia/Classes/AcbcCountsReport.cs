@@ -176,7 +176,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
 
             // RETURN
-            return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.success, null, new AnalyzerResult(startTime));
+            return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.Success, null, new AnalyzerResult(startTime));
         }
 
         public bool WriteAnyReportFiles { get { return this.m_oExerciseAna.AcbcCountsReportSettings.FileWriteReportOptions?.Count > 0; } }
@@ -861,7 +861,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         eOrder = acbcAttribute.PreferenceOrder;
                                         switch (eOrder)
                                         {
-                                            case AttributeRankOrder.Ascending:
+                                            case AttributeRankOrder.WorstToBest:
                                                 // Ascending preference means later levels are less
                                                 // preferred, so everything after the unacceptable
                                                 // level is also unacceptable. Descending means the
@@ -871,7 +871,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                                     m_aoMhUnacc[lAttIdx][j] = -1;
                                                 }
                                                 break;
-                                            case AttributeRankOrder.Descending:
+                                            case AttributeRankOrder.BestToWorst:
                                                 for (j = 0; j < lDesIdxUnaccLev; j++)
                                                 {
                                                     m_aoMhUnacc[lAttIdx][j] = -1;
@@ -901,7 +901,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 case AttributeRankOrder.None:
                                     break;
-                                case AttributeRankOrder.Ascending:
+                                case AttributeRankOrder.WorstToBest:
                                     {
                                         // A later undetermined level means all levels on the
                                         // preferred side of it cannot be excluded, so they are
@@ -916,7 +916,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         }
                                     }
                                     break;
-                                case AttributeRankOrder.Descending:
+                                case AttributeRankOrder.BestToWorst:
                                     {
                                         var ind = m_aoMhUnacc[i].FindIndex(v => v == 0);
                                         if (ind > -1)
@@ -964,7 +964,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 case AttributeRankOrder.None:
                                     break;
-                                case AttributeRankOrder.Ascending:
+                                case AttributeRankOrder.WorstToBest:
                                     // With ordinal preference, the level just before the first -1
                                     // (ascending) is marked as the must-have boundary.
                                     lMustHave = m_aoMhUnacc[i].FindIndex(v => v == -1);
@@ -972,7 +972,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         m_aoMhUnacc[i][lMustHave - 1] = 1;
                                     }
                                     break;
-                                case AttributeRankOrder.Descending:
+                                case AttributeRankOrder.BestToWorst:
                                     lMustHave = m_aoMhUnacc[i].FindLastIndex(v => v == -1);
                                     if (lMustHave != -1 && lMustHave < m_aoMhUnacc[i].Count - 1) {
                                         m_aoMhUnacc[i][lMustHave + 1] = 1;

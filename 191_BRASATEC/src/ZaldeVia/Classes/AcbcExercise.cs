@@ -734,7 +734,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             oNewCCAtt.MissingLevels = AcbcOmittedLevelOption.Autocreate;
                         }
-                        oNewCCAtt.Coding = AttributeCodingMethod.Categorical;
+                        oNewCCAtt.Coding = AttributeCodingMethod.PartWorth;
 
                         // Level values are one-based. Example: a 4-level attribute gets 1, 2, 3,
                         // 4.
@@ -829,7 +829,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             case AnalysisType.AcbcCbcChoiceFile:
                             case AnalysisType.AcbcInteractionSearch:
                                 // These analyses need price values unless the price is excluded.
-                                if (oClonedCCAtt.Coding != AttributeCodingMethod.Exclude && oClonedCCAtt.Values.Count == 0)
+                                if (oClonedCCAtt.Coding != AttributeCodingMethod.Excluded && oClonedCCAtt.Values.Count == 0)
                                 {
                                     strError = "The Price Values have not been set for the Summed Pricing Attribute.  Please check your Analysis Settings.";
                                     return false;
@@ -865,7 +865,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     for (int i = 0; i < oAcbcExerciseAna.AnalysisAttributeListManager.AttributeList.Count; i++)
                     {
                         AcbcConstructedConjointAttribute analysisAttribute = oAcbcExerciseAna.AnalysisAttributeListManager.AttributeList[i];
-                        if (analysisAttribute.Coding != AttributeCodingMethod.Exclude)
+                        if (analysisAttribute.Coding != AttributeCodingMethod.Excluded)
                         {
                             allExclude = true;
                             break;
@@ -1686,16 +1686,16 @@ namespace BRASATEC.ZaldeVia.Classes
 
                                     switch (oAcbcAtt.PreferenceOrder)
                                     {
-                                        case AttributeRankOrder.Best_to_Worst:
-                                        case AttributeRankOrder.Worst_to_Best:
+                                        case AttributeRankOrder.BestToWorst:
+                                        case AttributeRankOrder.WorstToBest:
                             
                                             oFile.Label2("Preference Order");
                                             switch (oAcbcAtt.PreferenceOrder)
                                             {
-                                                case AttributeRankOrder.Best_to_Worst:
+                                                case AttributeRankOrder.BestToWorst:
                                                     oFile.WriteLine("Best to Worst");
                                                     break;
-                                                case AttributeRankOrder.Worst_to_Best:
+                                                case AttributeRankOrder.WorstToBest:
                                                     oFile.WriteLine("Worst to Best");
                                                     break;
                                             }                                            
@@ -2467,8 +2467,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         // True only while every normal attribute has a fixed preference order and
                         // is left out of the BYO. In that case no attribute is shown in the BYO.
-                        allExclude = allExclude && (acbcAttribute.PreferenceOrder == AttributeRankOrder.Best_to_Worst ||
-                                     acbcAttribute.PreferenceOrder == AttributeRankOrder.Worst_to_Best)&& !acbcAttribute.IncludeInByo;
+                        allExclude = allExclude && (acbcAttribute.PreferenceOrder == AttributeRankOrder.BestToWorst ||
+                                     acbcAttribute.PreferenceOrder == AttributeRankOrder.WorstToBest)&& !acbcAttribute.IncludeInByo;
                         break;
                     case AcbcAttributeType.SummedPrice:
                         hasSummedPrice = true;

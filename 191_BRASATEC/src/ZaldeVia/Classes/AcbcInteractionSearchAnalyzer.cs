@@ -85,7 +85,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string verificationMessage = "";
                 if (!_exercise.VerifyForAnalysis(AnalysisType.AcbcInteractionSearch, _analysisModel, ref verificationMessage))
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Failed, verificationMessage, null);
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, verificationMessage, null);
                 }
 
                 _buildReport = new StringBuilder();
@@ -100,9 +100,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 // _attributeModel, _omittedlevels and _summedAttributeIdx are set inside
                 // GetRespondents, so GetRespondents must run before this line.
                 OperationResult<AcbcInteractionSearchResults> result2 = await new AcbcInteractionSearch(_respondents, _attributeModel, _omittedlevels, _summedAttributeIdx, utils, _analysisModel.InteractionSearchConfidenceInterval).SearchAsync(progress, result.CancellationToken).ConfigureAwait(continueOnCapturedContext: false);
-                if (result2.Status == OperationResultStatus.Failed)
+                if (result2.Status == OperationResultStatus.Failure)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Failed, result2.Message, null);
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, result2.Message, null);
                 }
 
                 if (result2.Status == OperationResultStatus.Canceled)
@@ -121,7 +121,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "report", memoryStream.ToArray()).ConfigureAwait(continueOnCapturedContext: false);
                 }
 
-                return new OperationResult<AnalyzerResult>(OperationResultStatus.Succeeded, null, new AnalyzerResult(start));
+                return new OperationResult<AnalyzerResult>(OperationResultStatus.Success, null, new AnalyzerResult(start));
             }
             catch (OperationCanceledException)
             {
@@ -129,7 +129,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             catch (Exception ex)
             {
-                return new OperationResult<AnalyzerResult>(OperationResultStatus.Failed, ex.Message, null);
+                return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, ex.Message, null);
             }
             finally
             {
@@ -396,7 +396,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     Concepts = concepts.ToJaggedMatrix(1, concepts.Length),
                     Responses = null,
-                    Type = AcbcTaskType.Byo
+                    Type = AcbcTaskType.BYO
                 };
 
                 acbcRespondent.IncrementalLevelValues = incrementalLevelValues;

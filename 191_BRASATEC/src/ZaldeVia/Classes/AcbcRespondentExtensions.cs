@@ -523,7 +523,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 Concepts = concepts.ToJaggedMatrix(1, concepts.Length),
                 Responses = null,
-                Type = BRASATEC.Data.Acbc.Abstractions.AcbcTaskType.Byo
+                Type = BRASATEC.Data.Acbc.Abstractions.AcbcTaskType.BYO
             };
             acbcRespondent.IncrementalLevelValues = incrementalLevelValues;
             acbcRespondent.AddTask(task);

@@ -50,12 +50,12 @@ public class AcbcUtilityIndexHelper {
 		}
 
 		// return important values
-		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Effects) {
+		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.PartWorth) {
 			return _attributeIndices[lAttIdx] + lLevIdx;
 		}
 		
 		// Continuous/Monotonic
-		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Continuous || _attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Monotonic) {
+		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.UserSpecified || _attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Monotonic) {
 			return _attributeIndices[lAttIdx];
 		}
 		// Attributes with any other coding method have no parameters, so they return -1.
@@ -122,12 +122,12 @@ public class AcbcUtilityIndexHelper {
 	/// method has zero.
 	/// </summary>
 	private int GetNumParameters(int lAttIdx) {
-		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Effects) {
+		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.PartWorth) {
 			return _attributeModel[lAttIdx].Count;
 		}
 		
 		// Continuous, Monotonic
-		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Continuous ||
+		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.UserSpecified ||
 			_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Monotonic) {
 			return 1;
 		}

@@ -148,7 +148,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			m_bCheckConstSumTotal = false;
 			// The total is checked only when all three settings parse as numbers. Otherwise
 			// m_dictConstSums stays null, and every later use is guarded by m_bCheckConstSumTotal.
-			if (m_oExercise.ResponseType == CbcChoiceTaskResponseType.ConstSum
+			if (m_oExercise.ResponseType == CbcChoiceTaskResponseType.PerConcept
 			    && NumericHelpers.IsDouble(m_oExercise.ConstantSumSettings.Total, out var dTotal, true)
 			    && NumericHelpers.IsDouble(m_oExercise.ConstantSumSettings.ErrorOver, out var dErrorOver, true)
 			    && NumericHelpers.IsDouble(m_oExercise.ConstantSumSettings.ErrorUnder, out var dErrorUnder, true))
@@ -180,7 +180,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				IQuestion oQuestion = _lighthouseProject.QuestionManager[nInd];
 
-				if (m_oExercise.ResponseType == CbcChoiceTaskResponseType.DiscreteChoice)
+				if (m_oExercise.ResponseType == CbcChoiceTaskResponseType.PerTask)
 				{
 					v_strarrRetValue.Add(oQuestion.Name);
 					// Only a None shown as a separate yes/no question gets its own "_none" column.
@@ -190,7 +190,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						v_strarrRetValue.Add(oQuestion.Name + NoneEnding);
 					}
 				}
-				else if (m_oExercise.ResponseType == CbcChoiceTaskResponseType.ConstSum)
+				else if (m_oExercise.ResponseType == CbcChoiceTaskResponseType.PerConcept)
 				{
 					int nNumConcepts = m_oExercise.ConceptsPerTask;
 					if (m_oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.InLine)
@@ -265,9 +265,9 @@ namespace BRASATEC.ZaldeVia.Classes
 						m_dictBestWorst[strName] = nValue;
 					}
 					return VerifyDiscreteChoiceResponse(strName, strValue, ref strReason);
-				case CbcChoiceTaskResponseType.DiscreteChoice:
+				case CbcChoiceTaskResponseType.PerTask:
 					return VerifyDiscreteChoiceResponse(strName, strValue, ref strReason);
-				case CbcChoiceTaskResponseType.ConstSum:
+				case CbcChoiceTaskResponseType.PerConcept:
 					return VerifyConstSumResponse(strName, strValue, ref strReason);
 				default:
 					return false;

@@ -95,12 +95,12 @@ public class AccumulateMaxDiffPaperAndPencilData : IProvidePaperAndPencilData
         {
             // Adds "_b", "_w" and "_anchor" columns per question according to the exercise's
             // best/worst setting and indirect scaling.
-            if (m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Best ||
-                m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both)
+            if (m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestOnly ||
+                m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst)
                 listNames.Add(_lighthouseProject.QuestionManager[nIdxQ].Name + "_b");
 
-            if (m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both ||
-                m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Worst)
+            if (m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst ||
+                m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.WorstOnly)
                 listNames.Add(_lighthouseProject.QuestionManager[nIdxQ].Name + "_w");
 
             if (m_oExercise.UseIndirectScaling)
@@ -265,7 +265,7 @@ public class AccumulateMaxDiffPaperAndPencilData : IProvidePaperAndPencilData
 
         // Answers are recorded only when both best and worst are asked. Otherwise the final
         // item-number check finds nothing to check.
-        if (m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both)
+        if (m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst)
         {
             // build the names to use for tracking
             if (strName.EndsWith("_b"))

@@ -324,13 +324,13 @@ namespace BRASATEC.ZaldeVia.Classes
 			//num atts
 			if (Count < 2) 
 			{
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, errorPrefix + "The exercise needs a minimum of 2 attributes."));
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "The exercise needs a minimum of 2 attributes."));
 			}
 			//num lev per att
 			if (Count > lMaxAtts &&
 			    !isSampleStudy) 
 			{
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, errorPrefix + 
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + 
 				                                                               $"The number of attributes ({Count}) in the exercise exceeds the licensed number of attributes ({lMaxAtts}).  Please reduce the number of attributes or contact Brightfield Labs to upgrade the system size."));			
 			}
 			//num levels total
@@ -338,12 +338,12 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				if (this[i].Count < 2) 
 				{
-					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, errorPrefix + $"Attributes need a minimum of 2 levels.  Attribute {i + 1} has too few levels."));
+					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + $"Attributes need a minimum of 2 levels.  Attribute {i + 1} has too few levels."));
 				}
 				if (this[i].Count > lMaxLevs &&
 				    !isSampleStudy)
 				{					
-					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, errorPrefix + 
+					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + 
 					                                                               $"The number of levels in attribute {i + 1} ({this[i].Count}) exceeds the licensed number of levels ({lMaxLevs}).  Please reduce the number of levels or contact Brightfield Labs to upgrade the system size."));
 				}
 			}
@@ -352,7 +352,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			var totalLevelCount = this.GetTotalLevelCount();
 			if (totalLevelCount > 1000)
 			{
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, errorPrefix + 
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + 
 				                                                            "Brightfield Labs' current analysis tools (including HB and Latent Class) will only analyze 1000 or fewer levels. This exercise has more than 1000 levels.  It will require different analysis tools."));
 			}
 
@@ -378,7 +378,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				//empty
 				if ((att.DisplayText == "") && (att.FriendlyLabel == ""))
 				{
-					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, 
+					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, 
 					                                           errorPrefix + $"The display text and internal label are blank for attribute {i + 1}."));
 				}
 
@@ -394,11 +394,11 @@ namespace BRASATEC.ZaldeVia.Classes
 				if (!textCache.Add(internalLabelOrDisplayText))
 				{
 					blnDupe = true;
-					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, errorPrefix + $"The text for attribute {i + 1} is not unique."));
+					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + $"The text for attribute {i + 1} is not unique."));
 				}
 				if (!blnDupe && (!visibleTextCache.Add(att.DisplayText)))
 				{
-					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, errorPrefix + $"The display text for attribute {i + 1} is not unique."));
+					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + $"The display text for attribute {i + 1} is not unique."));
 				}
 
 				// The level caches are rebuilt for each attribute, so level text only needs to be
@@ -413,7 +413,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 					if ((level.DisplayText == "") && (level.FriendlyLabel == ""))
 					{
-						errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, errorPrefix + $"The display text and internal label are blank for attribute {i+1} level {j+1}."));
+						errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + $"The display text and internal label are blank for attribute {i+1} level {j+1}."));
 					}
 
 					if ((!friendlyLabelWarning2) && (level.FriendlyLabel == "") && (level.DisplayText.ShouldConsiderInternalLabel()))
@@ -424,13 +424,13 @@ namespace BRASATEC.ZaldeVia.Classes
 					if (!levTextCache.Add(level.GetInternalLabelOrDisplayText()))
 					{
 						blnDupe = true;
-						errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, errorPrefix + $"The text for attribute {i+1} level {j+1} is not unique."));
+						errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + $"The text for attribute {i+1} level {j+1} is not unique."));
 					}
 					if (!blnDupe)
 					{
 						if (!levCache.Add(level.DisplayText))
 						{
-							errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, errorPrefix + $"The display text for attribute {i+1} level {j+1} is not unique."));
+							errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + $"The display text for attribute {i+1} level {j+1} is not unique."));
 						}
 					}
 				}
@@ -442,18 +442,18 @@ namespace BRASATEC.ZaldeVia.Classes
 				// attributes have 16 or more levels.
 				if (this[i].Count >= 16)
 				{
-					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, errorPrefix + "Your study settings indicate that you have 16 levels or more in one or more of your attributes.  Evaluating a large number of levels within an attribute can be problematic in some situations."));
+					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + "Your study settings indicate that you have 16 levels or more in one or more of your attributes.  Evaluating a large number of levels within an attribute can be problematic in some situations."));
 					break;
 				}
 			}
 
 			if (friendlyLabelWarning)
 			{
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, errorPrefix + "The display text for some attributes is long or contains special characters. Consider editing the text to add an additional \"Internal Label\" for easier reference during analysis and simulations."));
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + "The display text for some attributes is long or contains special characters. Consider editing the text to add an additional \"Internal Label\" for easier reference during analysis and simulations."));
 			}
 			if (friendlyLabelWarning2)
 			{
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, errorPrefix + "The display text for some levels is long or contains special characters. Consider editing the text to add an additional \"Internal Label\" for easier reference during analysis and simulations."));
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + "The display text for some levels is long or contains special characters. Consider editing the text to add an additional \"Internal Label\" for easier reference during analysis and simulations."));
 			}
 
 			ProhibitionManager.StudyVerify(this, errorQueryResults, errorPrefix);

@@ -370,7 +370,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             // Constant sum fields go through ScriptToEmbeddedPerl, not
             // EmbeddedScriptToEmbeddedPerl, so each value is treated as a script expression, not
             // as text with embedded script.
-            if (oExercise.ResponseType == CbcChoiceTaskResponseType.ConstantSum)
+            if (oExercise.ResponseType == CbcChoiceTaskResponseType.PerConcept)
             {
                 var constantSumSettings = new QstItemDictionary("constant_sum", true);
                 constantSumSettings.Add("consum", new QstString(oExercise.ConstantSumSettings.Total.ScriptToEmbeddedPerl(lighthouseProject.CalvaVelManager.AuthoringSymbolTable, lighthouseProject.CalvaVelManager.AuthoringConfiguration)));

@@ -845,18 +845,18 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         private AttributeRankOrder AttributeRankOrderFromAPrioriRanking(EAprioriRanking.Enum apriori)
         {
-            AttributeRankOrder rankOrder = AttributeRankOrder.NONE;
+            AttributeRankOrder rankOrder = AttributeRankOrder.None;
 
             switch (apriori)
             {
                 case EAprioriRanking.Enum.NONE:
-                    rankOrder = AttributeRankOrder.NONE;
+                    rankOrder = AttributeRankOrder.None;
                     break;
                 case EAprioriRanking.Enum.WORST_TO_BEST:
-                    rankOrder = AttributeRankOrder.INCREASING;
+                    rankOrder = AttributeRankOrder.Ascending;
                     break;
                 case EAprioriRanking.Enum.BEST_TO_WORST:
-                    rankOrder = AttributeRankOrder.DECREASING;
+                    rankOrder = AttributeRankOrder.Descending;
                     break;
                
             }
@@ -869,18 +869,18 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         internal void HandleInsertAtt(AttributeBase oAttribute, int lAttIdx, EAprioriRanking.Enum enumAttRanking)
         {
-            var attribute = new global::BRASATEC.Data.Conjoint.Attribute { Label = oAttribute.FriendlyLabelOrDisplayTextIfNone, RankOrder = AttributeRankOrder.NONE };
+            var attribute = new global::BRASATEC.Data.Conjoint.Attribute { Label = oAttribute.FriendlyLabelOrDisplayTextIfNone, RankOrder = AttributeRankOrder.None };
 
             switch (enumAttRanking)
             {
                 case EAprioriRanking.Enum.WORST_TO_BEST:
-                    attribute.RankOrder = AttributeRankOrder.INCREASING;
+                    attribute.RankOrder = AttributeRankOrder.Ascending;
                     break;
                 case EAprioriRanking.Enum.BEST_TO_WORST:
-                    attribute.RankOrder = AttributeRankOrder.DECREASING;
+                    attribute.RankOrder = AttributeRankOrder.Descending;
                     break;
                 case EAprioriRanking.Enum.NONE:
-                    attribute.RankOrder = AttributeRankOrder.NONE;
+                    attribute.RankOrder = AttributeRankOrder.None;
                     break;
                
             }

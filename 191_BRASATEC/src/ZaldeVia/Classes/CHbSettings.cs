@@ -56,7 +56,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // The defaults for the two enum choices are held separately, because plain enums carry
             // no Default; reset and summary compare against them.
             BestWorstTaskTypeDefault = CbcBestWorstBuildOptions.BestAndWorst;
-            VariableCodingDefault = VariableCodingMethod.Effects;
+            VariableCodingDefault = VariableCodingMethod.CategoricalEffects;
 
             NumBurnInIterations = new IntegerSetting(Default: 10000, Min: 0, Max: 1000000);
             NumSavedDraws = new IntegerSetting(Default: 10000, Min: 1, Max: 1000000);
@@ -67,7 +67,7 @@ namespace BRASATEC.ZaldeVia.Classes
             TaskWeight = new DoubleSetting(Default: 1.0, Min: 1.0, Max: 10.0);
             EstimateNoneIfPresent = new BooleanSetting(Default: true);
             BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
-            VariableCoding = VariableCodingMethod.Effects;
+            VariableCoding = VariableCodingMethod.CategoricalEffects;
             TargetAcceptance = new DoubleSetting(Default: 0.30, Min: 0.01, Max: 0.99);
             RandomSeed = new IntegerSetting(Default: 1, Min: 0, Max: 10000);
             // The covariates take the same analysis type as this object.
@@ -650,7 +650,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 settingsSummary.Add(new BasicSettingViewModel
                 {
                     Label = "Variable coding",
-                    Value = VariableCoding == VariableCodingMethod.Effects ? "Effects" : "Dummy"
+                    Value = VariableCoding == VariableCodingMethod.CategoricalEffects ? "Effects" : "Dummy"
                 });
             }
 

@@ -920,7 +920,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			node.Status =
 				oModel.AttributeCodingMethods.Any(a => a.Value != AttributeCodingMethod.PartWorth) ||
-				oModel.Any(a => a.RankOrder != AttributeRankOrder.Ascending)
+				oModel.Any(a => a.RankOrder != AttributeRankOrder.WorstToBest)
 					? "Custom"
 					: "Part-Worth";
 

@@ -248,17 +248,17 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
             {
-                if (enumBwOptions == BestWorstBuildOptions.OnlyBest)
+                if (enumBwOptions == BestWorstBuildOptions.BestOnly)
                 {
                     build_option |= BuildRespondentOptions.Is_CBC_Task_BEST_Only;
                 }
-                if (enumBwOptions == BestWorstBuildOptions.OnlyWorst)
+                if (enumBwOptions == BestWorstBuildOptions.WorstOnly)
                 {
                     build_option |= BuildRespondentOptions.Is_CBC_Task_WORST_Only;
                 }
             }
 
-            var none_option = ChoiceTaskNoneOption.NONE;
+            var none_option = ChoiceTaskNoneOption.None;
             switch (m_oExercise.NoneOptionSettings.NoneOption)
             {
                 case ENoneAlternative.Enum.TRADITIONAL:
@@ -273,7 +273,7 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (m_oExercise.ResponseType)
             {
                 case ECbcResponseType.Enum.DISCRETE_CHOICE:
-                    response_type = ChoiceTaskResponseType.DiscreteChoice;
+                    response_type = ChoiceTaskResponseType.Discrete;
                     break;
                 case ECbcResponseType.Enum.CONSTANT_SUM:
                     response_type = ChoiceTaskResponseType.MultiplePointsConstSum;
@@ -389,7 +389,7 @@ namespace BRASATEC.ZaldeVia.Classes
             m_oReporter.SendMessage("Preparing project data...");
 
             BuildRespondentOptions includeOptions = BuildRespondentOptions.None;
-            ChoiceTaskNoneOption noneOption = ChoiceTaskNoneOption.NONE;
+            ChoiceTaskNoneOption noneOption = ChoiceTaskNoneOption.None;
             if (bEstimateNone)
             {
                 switch (m_oExercise.NoneOptionSettings.NoneOption)
@@ -411,16 +411,16 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 switch (enumBwType)
                 {
-                    case BestWorstBuildOptions.OnlyBest:
+                    case BestWorstBuildOptions.BestOnly:
                         includeOptions |= BuildRespondentOptions.Is_CBC_Task_BEST_Only;
                         break;
-                    case BestWorstBuildOptions.OnlyWorst:
+                    case BestWorstBuildOptions.WorstOnly:
                         includeOptions |= BuildRespondentOptions.Is_CBC_Task_WORST_Only;
                         break;
                 }
             }
 
-            ChoiceTaskResponseType taskResponseType = ChoiceTaskResponseType.DiscreteChoice;
+            ChoiceTaskResponseType taskResponseType = ChoiceTaskResponseType.Discrete;
             switch (m_oExercise.ResponseType)
             {
                 case ECbcResponseType.Enum.CONSTANT_SUM:
@@ -579,7 +579,7 @@ namespace BRASATEC.ZaldeVia.Classes
             int iEstimatedParameterCount = attributeInfo.GetCodedParameterCount(codingMethod, false, false);
             // The NONE parameter is counted only when NONE is estimated and the exercise has a
             // NONE option.
-            if (bEstimateNone && noneOption != ChoiceTaskNoneOption.NONE)
+            if (bEstimateNone && noneOption != ChoiceTaskNoneOption.None)
             {
                 iEstimatedParameterCount++;
                 strBuilder.AppendFormat("\r\nThe number of parameters to be estimated (including 'None') is {0}.\r\n", iEstimatedParameterCount);
@@ -607,13 +607,13 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 switch (enumBwType)
                 {
-                    case BestWorstBuildOptions.All:
+                    case BestWorstBuildOptions.BestAndWorst:
                         strBuilder.Append("Best and worst responses for each task are included.\r\n");
                         break;
-                    case BestWorstBuildOptions.OnlyBest:
+                    case BestWorstBuildOptions.BestOnly:
                         strBuilder.Append("Only the best responses for each task are included.\r\n");
                         break;
-                    case BestWorstBuildOptions.OnlyWorst:
+                    case BestWorstBuildOptions.WorstOnly:
                         strBuilder.Append("Only the worst responses for each task are included.\r\n");
                         break;
                 }
@@ -773,7 +773,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         break;
                     case ECbcResponseType.Enum.BEST_WORST:
                         {
-                            if (enumBwOptions == BestWorstBuildOptions.All || enumBwOptions == BestWorstBuildOptions.OnlyBest)
+                            if (enumBwOptions == BestWorstBuildOptions.BestAndWorst || enumBwOptions == BestWorstBuildOptions.BestOnly)
                             {
                                 string strTask = task.Name + "_b";
                                 // Check to see if the values out of the range
@@ -783,7 +783,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     throw new Exception(string.Format("Respondent '{0}' has a value '{1}' that is out of range for '{2}'. Must be between {3} and {4}", oFailedRow.GetString(m_oExerciseAna.NumberingField), oFailedRow.GetString(strTask), strTask, 1, m_oExercise.ConceptsPerTask));
                                 }
                             }
-                            if (enumBwOptions == BestWorstBuildOptions.All || enumBwOptions == BestWorstBuildOptions.OnlyWorst)
+                            if (enumBwOptions == BestWorstBuildOptions.BestAndWorst || enumBwOptions == BestWorstBuildOptions.WorstOnly)
                             {
                                 string strTask = task.Name + "_w";
                                 // Check to see if the values out of the range
@@ -875,16 +875,16 @@ namespace BRASATEC.ZaldeVia.Classes
                 case ECbcResponseType.Enum.BEST_WORST:
                     switch (enumBwOptions)
                     {
-                        case BestWorstBuildOptions.All:
+                        case BestWorstBuildOptions.BestAndWorst:
                             // Best comes before worst. SetResponses relies on this order, reading
                             // index 0 as best and index 1 as worst.
                             strColNames.Add(strQuestName + "_b");
                             strColNames.Add(strQuestName + "_w");
                             break;
-                        case BestWorstBuildOptions.OnlyBest:
+                        case BestWorstBuildOptions.BestOnly:
                             strColNames.Add(strQuestName + "_b");
                             break;
-                        case BestWorstBuildOptions.OnlyWorst:
+                        case BestWorstBuildOptions.WorstOnly:
                             strColNames.Add(strQuestName + "_w");
                             break;
                     }
@@ -955,10 +955,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     switch (oRow.GetInt32(strNoneCol))
                     {
                         case 1:
-                            oTask.DualResponseChoice = DualNoneResponse.Yes;
+                            oTask.DualResponseChoice = DualNoneResponse.WouldChoose;
                             break;
                         case 2:
-                            oTask.DualResponseChoice = DualNoneResponse.No;
+                            oTask.DualResponseChoice = DualNoneResponse.WouldNotChoose;
                             break;
                     }
                 }
@@ -983,7 +983,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 case ECbcResponseType.Enum.BEST_WORST:
                     switch (enumBwOptions)
                     {
-                        case BestWorstBuildOptions.All:
+                        case BestWorstBuildOptions.BestAndWorst:
                             if (oRow.NotEmpty(oVarNames[0]))
                             {
                                 // The best concept is marked +1 and the worst is marked -1. If
@@ -996,13 +996,13 @@ namespace BRASATEC.ZaldeVia.Classes
                                 oTask.Responses[oRow.GetInt32(oVarNames[1]) - 1] = -1.0;
                             }
                             break;
-                        case BestWorstBuildOptions.OnlyBest:
+                        case BestWorstBuildOptions.BestOnly:
                             if (oRow.NotEmpty(oVarNames[0]))
                             {
                                 oTask.Responses[oRow.GetInt32(oVarNames[0]) - 1] = 1.0;
                             }
                             break;
-                        case BestWorstBuildOptions.OnlyWorst:
+                        case BestWorstBuildOptions.WorstOnly:
                             if (oRow.NotEmpty(oVarNames[0]))
                             {
                                 oTask.Responses[oRow.GetInt32(oVarNames[0]) - 1] = -1.0;

@@ -225,7 +225,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
 
-            warnings = errors.Where(e => e.Type == ErrorQueryResultType.Informational).Select(e => e.Message)
+            warnings = errors.Where(e => e.Type == ErrorQueryResultType.Info).Select(e => e.Message)
                 .Aggregate("", (s, s1) => s + "\r\n" + s1);
             if (warnings != "")
             {
@@ -940,7 +940,7 @@ namespace BRASATEC.ZaldeVia.Classes
             _countsSettingsView = new CbcCountsSettingsView { Dock = DockStyle.Fill };
             _countsSettingsView.Initialize(_analysisModel.CountsSettings);
             _countsSettingsView.BestWorstEnabled =
-                _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorstChoiceSets;
+                _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst;
 
             var multiPanelPage = new MultiPanelPage();
             multiPanelPage.Controls.Add(_countsSettingsView);
@@ -955,7 +955,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     !_analysisModel.CountsSettings.LevelsOfAnalysis.Contains((int)CbcCountsBuildSettings.Tasks) ||
                     _analysisModel.CountsSettings.LevelsOfAnalysis.Contains((int)CbcCountsBuildSettings
                         .RespondentTasks) ||
-                    _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorstChoiceSets &&
+                    _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst &&
                     _analysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.Minmax)
                 {
                     treeNode.Status = "Modified";
@@ -973,7 +973,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 _analysisModel.CountsSettings.LevelsOfAnalysis.Add(1);
                 _analysisModel.CountsSettings.LevelsOfAnalysis.Add(2);
                 _analysisModel.CountsSettings.Precision = 3;
-                if (_exercise.ResponseType == CbcChoiceTaskResponseType.BestWorstChoiceSets)
+                if (_exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
                 {
                     _analysisModel.CountsSettings.BestWorstTaskType = CbcBestWorstBuildOptions.Minmax;
                 }
@@ -1033,7 +1033,7 @@ namespace BRASATEC.ZaldeVia.Classes
             _hbEstimationSettingsView = new CbcHbSettingsView { Dock = DockStyle.Fill, AutoScroll = true };
             _hbEstimationSettingsView.Initialize(_analysisModel.HbSettings);
             _hbEstimationSettingsView.BestWorstEnabled =
-                _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorstChoiceSets;
+                _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst;
             _hbEstimationSettingsView.TaskWeightEnabled =
                 _exercise.ResponseType == CbcChoiceTaskResponseType.Multiples;
 
@@ -1208,7 +1208,7 @@ namespace BRASATEC.ZaldeVia.Classes
             _latentClassAdvancedSettingsView = new CbcLatentClassAdvancedSettingsView { Dock = DockStyle.Fill };
             _latentClassAdvancedSettingsView.Initialize(_analysisModel.LatentClassSettings);
             _latentClassAdvancedSettingsView.BestWorstEnabled =
-                _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorstChoiceSets;
+                _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst;
             _latentClassAdvancedSettingsView.TaskWeightEnabled =
                 _exercise.ResponseType == CbcChoiceTaskResponseType.Multiples;
 
@@ -1240,7 +1240,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 Anchor = AnchorStyles.Top | AnchorStyles.Left, MinimumSize = new Size(200, 500)
             };
             _logitSettingsView.Initialize(_analysisModel.LogitSettings,
-                _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorstChoiceSets);
+                _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst);
             _logitSettingsView.Refresh();
 
             var multiPanelPage = new MultiPanelPage();
@@ -1256,7 +1256,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // type, not reset in place, and the view is then pointed at that new object.
                 _analysisModel.LogitSettings = new CbcLatentClassSettings();
                 _logitSettingsView.Initialize(_analysisModel.LogitSettings,
-                    _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorstChoiceSets);
+                    _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst);
             };
 
             node.NavigationUpdate?.Invoke(node);

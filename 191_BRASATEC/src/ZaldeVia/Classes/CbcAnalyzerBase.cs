@@ -231,7 +231,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // ShowingNone is set when None is not estimated or the exercise has no None option.
             // MakeBuildFile sets it only in the first case.
-            if (!bEstimateNone || Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.No)
+            if (!bEstimateNone || Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.NotPresent)
                 enumOptions |= CbcBuildRespondentOptions.ShowingNone;
 
 
@@ -244,15 +244,15 @@ namespace BRASATEC.ZaldeVia.Classes
                     enumOptions |= CbcBuildRespondentOptions.BestWorstRemoveBest;
             }
             
-            CbcChoiceTaskResponseType enumRespType = CbcChoiceTaskResponseType.ConstSum;
+            CbcChoiceTaskResponseType enumRespType = CbcChoiceTaskResponseType.PerConcept;
             switch (Exercise.ResponseType)
             {
                 case CbcChoiceTaskResponseType.BestChoiceOnly:
                     enumRespType = CbcChoiceTaskResponseType.BestChoiceOnly;
 
                     break;
-                case CbcChoiceTaskResponseType.ConstSum:
-                    enumRespType = CbcChoiceTaskResponseType.ConstSum;
+                case CbcChoiceTaskResponseType.PerConcept:
+                    enumRespType = CbcChoiceTaskResponseType.PerConcept;
                     break;
                 case CbcChoiceTaskResponseType.BestWorst:
                     enumRespType = CbcChoiceTaskResponseType.BestWorst;
@@ -362,7 +362,7 @@ namespace BRASATEC.ZaldeVia.Classes
             _progress?.Report(double.NaN, "Preparing project data...");
 
             CbcBuildRespondentOptions enumOptions = CbcBuildRespondentOptions.None;
-            CbcChoiceTaskNoneOption enumChoiceTasktNoneOption = CbcChoiceTaskNoneOption.No;
+            CbcChoiceTaskNoneOption enumChoiceTasktNoneOption = CbcChoiceTaskNoneOption.NotPresent;
 
             if (bEstimateNone)
             {
@@ -402,8 +402,8 @@ namespace BRASATEC.ZaldeVia.Classes
                     enumRespType = CbcChoiceTaskResponseType.BestChoiceOnly;
 
                     break;
-                case CbcChoiceTaskResponseType.ConstSum:
-                    enumRespType = CbcChoiceTaskResponseType.ConstSum;
+                case CbcChoiceTaskResponseType.PerConcept:
+                    enumRespType = CbcChoiceTaskResponseType.PerConcept;
                     break;
                 case CbcChoiceTaskResponseType.BestWorst:
                     enumRespType = CbcChoiceTaskResponseType.BestWorst;
@@ -610,7 +610,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // One more parameter is counted for None only when it is estimated and the exercise
             // has a None option.
-            if (bEstimateNone && noneOption != CbcChoiceTaskNoneOption.No)
+            if (bEstimateNone && noneOption != CbcChoiceTaskNoneOption.NotPresent)
             {
                 iFreeParameterCount++;
 
@@ -749,7 +749,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             bool bConstSum = false;
 
-            if (Exercise.ResponseType == CbcChoiceTaskResponseType.ConstSum &&
+            if (Exercise.ResponseType == CbcChoiceTaskResponseType.PerConcept &&
                 NumericHelpers.IsDouble(Exercise.ConstantSumSettings.Total, out double dConstSumTotal, false) &&
                 NumericHelpers.IsDouble(
                     Exercise.ConstantSumSettings.ErrorOver, out double dConstSumErrorOver, false) &&
@@ -820,7 +820,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
 
                         break;
-                    case CbcChoiceTaskResponseType.ConstSum:
+                    case CbcChoiceTaskResponseType.PerConcept:
                         if (bConstSum)
                         {
                             string[] oColNames = new string[iNumConcepts];
@@ -923,7 +923,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
 
                     break;
-                case CbcChoiceTaskResponseType.ConstSum:
+                case CbcChoiceTaskResponseType.PerConcept:
 
                     // Constant-sum columns are numbered from 1 up to the concept count,
                     // constructed None included.
@@ -973,7 +973,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Columns.Contains then gets a null name.
                 string strNoneVar = m_oQuestToVars[oConjointQuest.Name].Find(s => s.EndsWith("_none"));
                 if (!LighthouseProject.DataManager.Schema.Columns.Contains(strNoneVar) || oRow.IsEmpty(strNoneVar))
-                    oTask.DualResponseChoice = CbcDualNoneResponse.Undefined;
+                    oTask.DualResponseChoice = CbcDualNoneResponse.Missing;
                 else
                 {
                     // Only 1 and 2 are mapped; CheckAnswers rejects other values when a None
@@ -1028,7 +1028,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
 
                     break;
-                case CbcChoiceTaskResponseType.ConstSum:
+                case CbcChoiceTaskResponseType.PerConcept:
 
                     // Constant-sum columns map in order to concepts, including the constructed
                     // None column; empty cells stay 0.

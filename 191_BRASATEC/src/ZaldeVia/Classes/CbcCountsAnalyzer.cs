@@ -63,7 +63,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			DateTime startTime = DateTime.Now;
 			Initialize(utilityRunManagerViewModel, window);
 
-			if (Exercise.ResponseType == CbcChoiceTaskResponseType.ConstantSum)
+			if (Exercise.ResponseType == CbcChoiceTaskResponseType.PerConcept)
 			{
 				LighthouseApplicationSingleton.Instance.DialogService.Present("Counts is currently not supported for constant sum responses.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 				return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, "The estimation failed");
@@ -259,7 +259,7 @@ namespace BRASATEC.ZaldeVia.Classes
 									long worstConcept = -1;
 									switch (Exercise.ResponseType)
 									{
-										case CbcChoiceTaskResponseType.Choice:
+										case CbcChoiceTaskResponseType.PerTask:
 											// If the answer hasn't been answered, continue
 											if (oRespData.IsEmpty(iq.Name))
 											{
@@ -331,7 +331,7 @@ namespace BRASATEC.ZaldeVia.Classes
 									m_oColumnDatas[colData].oWorstNoneTable.EndRespondent(noneChosen, dWeight);
 
 									bool bNoneCounted = false;
-									if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Include)
+									if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
 									{
 										if (AnalysisModel.RespondentWeightVariable != "")
 										{
@@ -349,7 +349,7 @@ namespace BRASATEC.ZaldeVia.Classes
 										}
 									}
 
-									if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Include)
+									if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
 									{
 										// In best-worst tasks a None counts once per task even if
 										// it was chosen as best or worst, because bNoneCounted
@@ -383,8 +383,8 @@ namespace BRASATEC.ZaldeVia.Classes
 				fpIdx = WriteSheet(reportType, 0, fpIdx);
 				if (m_isBestWorst &&
 					AnalysisModel.CountsSettings.BestWorstTaskType !=
-					CbcBestWorstBuildOptions.BestOnlyTask &&
-					AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnlyTask)
+					CbcBestWorstBuildOptions.BestOnly &&
+					AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
 				{
 					// The worst sheet reuses the row positions of the best sheet. Adding rows or
 					// columns is suppressed so the layout grown for the best sheet is not grown
@@ -727,18 +727,18 @@ namespace BRASATEC.ZaldeVia.Classes
 			// A second sheet holds worst data, and only best-worst exercises built with both task
 			// types get it. Every "BW" helper below applies its change to all sheets so row and
 			// column layouts stay aligned.
-			int tabs = m_isBestWorst && AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.Both ? 2 : 1;
+			int tabs = m_isBestWorst && AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.BestAndWorst ? 2 : 1;
 			this.m_fpResults.Sheets.Count = tabs;
 			this.m_fpResults.ActiveSheet.Protect = false;
 			this.m_fpResults.UseDoubleArithmeticError = true;
 			this.m_fpResults.DoubleArithmeticError = double.MinValue;
 			this.m_fpResults.ActiveSheetIndex = 0;
-			this.m_fpResults.ActiveSheet.SheetName = m_isBestWorst ? (this.AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnlyTask ? "Best Data" : "Worst Data") : "CBC Counts";
+			this.m_fpResults.ActiveSheet.SheetName = m_isBestWorst ? (this.AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly ? "Best Data" : "Worst Data") : "CBC Counts";
 			this.m_fpResults.ActiveSheet.RowCount = 0;
 			this.m_fpResults.ActiveSheet.ColumnCount = 2;
 			this.m_fpResults.SetColWidth(0, 0);
 			this.m_fpResults.ClearHeaders();
-			if (m_isBestWorst && this.AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnlyTask)
+			if (m_isBestWorst && this.AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
 			{
 				this.m_fpResults.ActiveSheetIndex = 1;
 				this.m_fpResults.ActiveSheet.SheetName = "Worst Data";
@@ -831,7 +831,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		private int WriteMainEffectsReport(int fpIdx, int tabIdx)
 		{
 			int iSecondColumn = 2;
-			bool useWorst = tabIdx == 1 || AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.WorstOnlyTask;
+			bool useWorst = tabIdx == 1 || AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.WorstOnly;
 			int fpIdx2 = fpIdx;
 
 			int leftColumnEnd = WriteLeftColumnMainEffects(fpIdx);
@@ -1199,7 +1199,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		private void WriteNoneOption(int fpIdx)
 		{
-			if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Include)
+			if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
 			{
 				AddRowsBW(2);
 				fpIdx++;
@@ -1218,7 +1218,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					m_fpResults.SetTextRight(fpIdx, 1, "Unweighted Respondents");
 				}
 
-				var useWorst = AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.WorstOnlyTask;
+				var useWorst = AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.WorstOnly;
 
 				for (int oc = 0; oc < m_oColumnDatas.Count; oc++)
 				{
@@ -1302,7 +1302,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						iColIdx++;
 					}
 				}
-				if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnlyTask)
+				if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
 				{
 					// The worst-data None block is written to the second sheet at the row where
 					// the best-data block ended.
@@ -1395,7 +1395,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			// The tab index is forced to 0 when only best or only worst tasks were built, because
 			// such workbooks have a single data sheet.
-			tabIdx = m_fpResults.ActiveSheetIndex = AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.BestOnlyTask && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnlyTask ? tabIdx : 0;
+			tabIdx = m_fpResults.ActiveSheetIndex = AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.BestOnly && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly ? tabIdx : 0;
 
 			switch (reportType)
 			{
@@ -1422,7 +1422,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			m_fpResults.SetText(fpIdx, 1, "Weighting Field");
 			m_fpResults.SetText(fpIdx, 2, AnalysisModel.RespondentWeightVariable);
 
-			if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnlyTask)
+			if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
 			{
 				m_fpResults.ActiveSheetIndex = 1;
 				m_fpResults.SetText(fpIdx, 1, "Weighting Field");
@@ -1447,7 +1447,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				m_fpResults.SetText(fpIdx++, 2, strFilterName);
 			}
-			if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnlyTask)
+			if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
 			{
 				m_fpResults.ActiveSheetIndex = 1;
 				m_fpResults.SetText(fpIdx, 1, "Filters");
@@ -1500,7 +1500,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		private int WriteThreeWayReport(int fpIdx, int tabIdx)
 		{
 			int StartMainColIdx = 4;
-			bool useWorst = tabIdx == 1 || AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.WorstOnlyTask;
+			bool useWorst = tabIdx == 1 || AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.WorstOnly;
 			int fpIdx2 = fpIdx;
 			int leftColumnEnd = WriteLeftColumnThreeWay(fpIdx);
 
@@ -1590,7 +1590,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		private int WriteTwoWayReport(int fpIdx, int tabIdx)
 		{
 			int StartMainColIdx = 3;
-			bool useWorst = tabIdx == 1 || AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.WorstOnlyTask;
+			bool useWorst = tabIdx == 1 || AnalysisModel.CountsSettings.BestWorstTaskType == CbcBestWorstBuildOptions.WorstOnly;
 			int fpIdx2 = fpIdx;
 			int leftColumnEnd = WriteLeftColumnTwoWay(fpIdx);
 

@@ -334,11 +334,11 @@ namespace BRASATEC.ZaldeVia.Classes
       }
 
       // Advance design parameters.
-      if (cbcExercise.DesignType == CbcDesignType.CbcAlternativeSpecific)
+      if (cbcExercise.DesignType == CbcDesignType.AlternativeSpecific)
       {
         sb.AppendLine("Alternative-Specific CBC Design");
       }
-      if (cbcExercise.DesignType == CbcDesignType.CbcPartialProfile)
+      if (cbcExercise.DesignType == CbcDesignType.PartialProfile)
       {
         sb.AppendLine("Partial-Profile CBC Design");
         sb.AppendLine($@"Rotate Attributes into Concepts Starting with Attribute {cbcExercise.PartialProfileFirstAtt + 1} and Ending with Attribute {cbcExercise.PartialProfileLastAtt + 1}");
@@ -421,7 +421,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
       var ctd = new CbcDesignerAdapter(attrManager.ToAttributeTable());
       ctd.SetDesignParameters(1, 1, taskCount, cbcExercise.ConceptsPerTask, cbcExercise.DesignType, CbcDesignGenerationMethod.FastMethod);
-      if (cbcExercise.DesignType == CbcDesignType.CbcPartialProfile)
+      if (cbcExercise.DesignType == CbcDesignType.PartialProfile)
       {
         ctd.SetPartialProfileParameters(cbcExercise.PartialProfileFirstAtt, cbcExercise.PartialProfileLastAtt, cbcExercise.PartialProfileNumAtts);
       }
@@ -571,7 +571,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
           }
 
-          if (cbcExercise.DesignType == CbcDesignType.CbcPartialProfile)
+          if (cbcExercise.DesignType == CbcDesignType.PartialProfile)
           {
             for (var t = 0; t < version.TaskCount; ++t)
             {

@@ -103,7 +103,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					ConceptLabels = new List<string>(ConceptsPerTask + (NoneOptionSettings.NoneOptTrad ? 1 : 0))
 				};
 
-			ResponseType = CbcChoiceTaskResponseType.DiscreteChoice;
+			ResponseType = CbcChoiceTaskResponseType.PerTask;
 
 			// task settings
 			ConceptSortAttribute = -1;
@@ -611,7 +611,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			    this.CbcFixedTaskDesignManager.StudyVerify(errorQueryResults, this, strErrPrefix + "CBC Fixed Task Designs - ");
 
 			//P Cbc Scales
-			if (this.ResponseType == CbcChoiceTaskResponseType.ConstantSum)
+			if (this.ResponseType == CbcChoiceTaskResponseType.PerConcept)
             {
 				this.ConstantSumSettings.StudyVerify(LighthouseProject, errorQueryResults, strErrPrefix);
 			}
@@ -827,7 +827,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 						// Every attribute is set to effects coding. Levels are numbered from 1, so
 						// the j-th level in the manager gets code j + 1.
-						info.AttributeCodingMethods[i] = AttributeCodingMethod.Effects;
+						info.AttributeCodingMethods[i] = AttributeCodingMethod.PartWorth;
 
 						for (int j = 0; j < this.AttManager[i].Count; j++)
 						{
@@ -842,7 +842,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			// A none parameter exists for both the traditional and the dual none option; only
 			// Exclude removes it.
-			get { return this.NoneOptionSettings.NoneOption != CbcChoiceTaskNoneOption.Exclude; }
+			get { return this.NoneOptionSettings.NoneOption != CbcChoiceTaskNoneOption.NotPresent; }
 		}
 
 		#region AnalysisModel Creation
@@ -1720,10 +1720,10 @@ namespace BRASATEC.ZaldeVia.Classes
 				oFile.Label2("Response Method");
 				switch (ResponseType)
 				{
-					case CbcChoiceTaskResponseType.ConstantSum:
+					case CbcChoiceTaskResponseType.PerConcept:
 						oFile.WriteLine("Constant Sum / Allocation");
 						break;
-					case CbcChoiceTaskResponseType.DiscreteChoice:
+					case CbcChoiceTaskResponseType.PerTask:
 						oFile.WriteLine("Discrete Choice");
 						break;
 					case CbcChoiceTaskResponseType.BestWorst:
@@ -1731,7 +1731,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						break;
 				}
 				// Constant sum prints its own block after the general response method line.
-				if (ResponseType == CbcChoiceTaskResponseType.ConstantSum)
+				if (ResponseType == CbcChoiceTaskResponseType.PerConcept)
 				{
 					oFile.WriteLine();
 					oFile.Label2("Response Method");
@@ -1855,7 +1855,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 				switch (this.NoneOptionSettings.NoneOption)
 				{
-					case CbcChoiceTaskNoneOption.Exclude:
+					case CbcChoiceTaskNoneOption.NotPresent:
 						oFile.Label1("None Option");
 						oFile.WriteLine("Do not include a None Option");
 						break;
@@ -1865,7 +1865,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						oFile.Label1("Text");
 						oFile.WriteLine(this.NoneOptionSettings.NoneOptTradText);
 						break;
-					case CbcChoiceTaskNoneOption.Dual:
+					case CbcChoiceTaskNoneOption.DualResponse:
 						oFile.Label1("None Option");
 						oFile.WriteLine("Dual-Response None");
 						oFile.Label1("Text");
@@ -2194,7 +2194,7 @@ namespace BRASATEC.ZaldeVia.Classes
             bool useNoneOption = reader.ReadLineBoolean();
             // This version stored the none option as a boolean: true maps to the traditional
             // option, false to none at all.
-            NoneOptionSettings.NoneOption = useNoneOption ? CbcChoiceTaskNoneOption.Trad : CbcChoiceTaskNoneOption.Exclude;
+            NoneOptionSettings.NoneOption = useNoneOption ? CbcChoiceTaskNoneOption.Trad : CbcChoiceTaskNoneOption.NotPresent;
             NoneOptionSettings.NoneOptTradText = reader.ReadTextBlock();
             reader.ReadLineBoolean();
             reader.ReadLineBoolean();
@@ -2219,7 +2219,7 @@ namespace BRASATEC.ZaldeVia.Classes
             this.ReadLegacyConditionalRelationships(reader, projectConversion, dependencies);
 
             // This version had no response type, so it is set to discrete choice.
-            ResponseType = CbcChoiceTaskResponseType.DiscreteChoice;
+            ResponseType = CbcChoiceTaskResponseType.PerTask;
 
             projectConversion.AddConversionNote(Version940MobileCbcChanges);
         }

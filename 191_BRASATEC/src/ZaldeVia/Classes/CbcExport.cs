@@ -257,17 +257,17 @@ namespace BRASATEC.ZaldeVia.Classes
                 var questionName = question.Name;
                 switch (_cbcExercise.ResponseType)
                 {
-                    case CbcChoiceTaskResponseType.Choice:
+                    case CbcChoiceTaskResponseType.PerTask:
                         if (_includedFields.Contains(questionName) && lighthouseProject.DataManager.Schema.Columns.Contains(questionName) && !respondentRecord.IsNull(questionName))
                         {
                             return true;
                         }
                         break;
-                    case CbcChoiceTaskResponseType.Continuous:
+                    case CbcChoiceTaskResponseType.PerConcept:
                         var conceptsPerTask = _cbcExercise.ConceptsPerTask;
                         // When "none" is shown as an extra fixed concept it has its own answer
                         // column, so one more concept is checked.
-                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DisplayAsFixedConcept)
+                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
                         {
                             conceptsPerTask++;
                         }
@@ -306,7 +306,7 @@ namespace BRASATEC.ZaldeVia.Classes
             var conceptsPerTask = _cbcExercise.ConceptsPerTask;
             // A "none" shown as a concept adds one slot to every task's responses and concept
             // rows.
-            if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DisplayAsFixedConcept)
+            if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
             {
                 conceptsPerTask++;
             }
@@ -322,16 +322,16 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 switch (_cbcExercise.ResponseType)
                 {
-                    case CbcChoiceTaskResponseType.Choice:
+                    case CbcChoiceTaskResponseType.PerTask:
                         yield return questionName;
                         // An explicit "none" question is stored in a separate "_none" variable
                         // next to the choice.
-                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.ExplicitOption)
+                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
                         {
                             yield return questionName + "_none";
                         }
                         break;
-                    case CbcChoiceTaskResponseType.Continuous:
+                    case CbcChoiceTaskResponseType.PerConcept:
                         for (var conceptIndex = 1; conceptIndex <= conceptsPerTask; conceptIndex++)
                         {
                             yield return string.Format("{0}_{1}", questionName, conceptIndex);
@@ -357,7 +357,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             void SetDualResponse(CbcChoiceTask choiceTask, IQuestion question, RespondentRecord respondentRecord, Int32 dualResponseTime)
             {
-                if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.ExplicitOption)
+                if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
                 {
                     var noneVariableName = questionToVariables[question.Name].First(s => s.EndsWith("_none"));
                     if (!lighthouseProject.DataManager.Schema.Columns.Contains(noneVariableName) || respondentRecord.IsEmpty(noneVariableName))
@@ -385,7 +385,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string[] variableNames = questionToVariables[question.Name].Where(s => !s.EndsWith("_none")).ToArray();
                 switch (_cbcExercise.ResponseType)
                 {
-                    case CbcChoiceTaskResponseType.Choice:
+                    case CbcChoiceTaskResponseType.PerTask:
                         if (respondentRecord.NotEmpty(variableNames[0]))
                         {
                             // A stored choice is a 1-based concept number. A value of 0 or one
@@ -393,7 +393,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             choiceTask.Responses[respondentRecord.GetInt32(variableNames[0]) - 1] = 1;
                         }
                         break;
-                    case CbcChoiceTaskResponseType.Continuous:
+                    case CbcChoiceTaskResponseType.PerConcept:
                         for (int i = 0; i < variableNames.Length; i++)
                         {
                             if (respondentRecord.NotEmpty(variableNames[i]))
@@ -570,12 +570,12 @@ namespace BRASATEC.ZaldeVia.Classes
                 // continuous answers. Best-worst has no legacy format and is refused.
                 switch (_cbcExercise.ResponseType)
                 {
-                    case CbcChoiceTaskResponseType.Choice:
+                    case CbcChoiceTaskResponseType.PerTask:
                         {
                             choiceFileName = Path.ChangeExtension(choiceFileName, ".cho");
                             break;
                         }
-                    case CbcChoiceTaskResponseType.Continuous:
+                    case CbcChoiceTaskResponseType.PerConcept:
                         {
                             choiceFileName = Path.ChangeExtension(choiceFileName, ".chs");
                             break;
@@ -654,7 +654,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 csvWriter.WriteRecord(rowValues);
 
                 var conceptsPerTask = _cbcExercise.ConceptsPerTask;
-                if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DisplayAsFixedConcept)
+                if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
                 {
                     conceptsPerTask++;
                 }
@@ -725,7 +725,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     {
                                         // The extra "none" concept is the last row and carries 0
                                         // for every attribute.
-                                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DisplayAsFixedConcept && conceptIndex == conceptsPerTask)
+                                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && conceptIndex == conceptsPerTask)
                                         {
                                             for (int i = 0; i < _cbcExercise.AttManager.Count; i++)
                                             {
@@ -744,7 +744,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 case QuestionType.CbcFixed:
                                     {
                                         LighthouseConjointTask cbcFixedTaskDesign = _cbcExercise.CbcFixedTaskDesignManager[fixedTaskDesignIndex];
-                                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DisplayAsFixedConcept && conceptIndex == conceptsPerTask)
+                                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && conceptIndex == conceptsPerTask)
                                         {
                                             for (int i = 0; i < _cbcExercise.AttManager.Count; i++)
                                             {
@@ -817,14 +817,14 @@ namespace BRASATEC.ZaldeVia.Classes
                                         }
                                         break;
                                     }
-                                case CbcChoiceTaskResponseType.Choice:
+                                case CbcChoiceTaskResponseType.PerTask:
                                     {
                                         // Choice rows get "1" only for the chosen concept. An
                                         // empty answer gives "0" on every row.
                                         rowValues2.Add((respondentRecord.GetNullableInt64(questionName) == conceptIndex) ? "1" : "0");
                                         break;
                                     }
-                                case CbcChoiceTaskResponseType.Continuous:
+                                case CbcChoiceTaskResponseType.PerConcept:
                                     {
                                         if (_includedFields.Contains(questionName + "_" + conceptIndex.ToString()) && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_" + conceptIndex.ToString()))
                                         {
@@ -882,7 +882,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 streamWriter2.Write("Version");
 
                 var conceptsPerTask = _cbcExercise.ConceptsPerTask;
-                if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DisplayAsFixedConcept)
+                if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
                 {
                     conceptsPerTask++;
                 }
@@ -915,7 +915,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     }
                                     break;
                                 }
-                            case CbcChoiceTaskResponseType.Continuous:
+                            case CbcChoiceTaskResponseType.PerConcept:
                                 {
                                     for (int concept = 0; concept < conceptsPerTask; concept++)
                                     {
@@ -926,7 +926,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     }
                                     break;
                                 }
-                            case CbcChoiceTaskResponseType.Choice:
+                            case CbcChoiceTaskResponseType.PerTask:
                                 {
                                     streamWriter2.Write("," + questionName);
                                     break;
@@ -935,7 +935,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         // A "_none" column is added only when the project has that field, which
                         // matches the check made when rows are written.
-                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.ExplicitOption && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
+                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
                         {
                             streamWriter2.Write("," + questionName + "_none");
                         }
@@ -969,7 +969,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     }
                                     break;
                                 }
-                            case CbcChoiceTaskResponseType.Continuous:
+                            case CbcChoiceTaskResponseType.PerConcept:
                                 {
                                     for (int concept = 0; concept < conceptsPerTask; concept++)
                                     {
@@ -980,14 +980,14 @@ namespace BRASATEC.ZaldeVia.Classes
                                     }
                                     break;
                                 }
-                            case CbcChoiceTaskResponseType.Choice:
+                            case CbcChoiceTaskResponseType.PerTask:
                                 {
                                     streamWriter2.Write("," + questionName);
                                     break;
                                 }
                         }
 
-                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.ExplicitOption && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
+                        if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
                         {
                             streamWriter2.Write("," + questionName + "_none");
                         }
@@ -1040,7 +1040,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         }
                                         break;
                                     }
-                                case CbcChoiceTaskResponseType.Continuous:
+                                case CbcChoiceTaskResponseType.PerConcept:
                                     {
                                         for (int concept = 0; concept < conceptsPerTask; concept++)
                                         {
@@ -1051,14 +1051,14 @@ namespace BRASATEC.ZaldeVia.Classes
                                         }
                                         break;
                                     }
-                                case CbcChoiceTaskResponseType.Choice:
+                                case CbcChoiceTaskResponseType.PerTask:
                                     {
                                         streamWriter2.Write("," + item[questionName]);
                                         break;
                                     }
                             }
 
-                            if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.ExplicitOption && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
+                            if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
                             {
                                 streamWriter2.Write("," + item[questionName + "_none"]);
                             }
@@ -1088,7 +1088,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         }
                                         break;
                                     }
-                                case CbcChoiceTaskResponseType.Continuous:
+                                case CbcChoiceTaskResponseType.PerConcept:
                                     {
                                         for (int concept = 0; concept < conceptsPerTask; concept++)
                                         {
@@ -1102,14 +1102,14 @@ namespace BRASATEC.ZaldeVia.Classes
                                         }
                                         break;
                                     }
-                                case CbcChoiceTaskResponseType.Choice:
+                                case CbcChoiceTaskResponseType.PerTask:
                                     {
                                         streamWriter2.Write("," + item[questionName]);
                                         break;
                                     }
                             }
 
-                            if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.ExplicitOption && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
+                            if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
                             {
                                 streamWriter2.Write("," + item[questionName + "_none"]);
                             }

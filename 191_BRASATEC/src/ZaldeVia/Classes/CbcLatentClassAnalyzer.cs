@@ -108,7 +108,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var records = RecordsFromICbcLatentClassResults(AnalysisModel, _lclassResults);
                 // The None parameter is recorded only when the exercise has a None option and the
                 // settings ask to estimate it; both must hold.
-                await LighthouseProject.DataManager.UpdateAnalysisRunHasNoneParameter(AnalysisModel, Exercise.NoneOptionSettings.NoneOption != BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.Omit && AnalysisModel.LatentClassSettings.EstimateNoneIfPresent).ConfigureAwait(false);
+                await LighthouseProject.DataManager.UpdateAnalysisRunHasNoneParameter(AnalysisModel, Exercise.NoneOptionSettings.NoneOption != BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent && AnalysisModel.LatentClassSettings.EstimateNoneIfPresent).ConfigureAwait(false);
                 await LighthouseProject.DataManager.UpdateAnalysisRunRespondents(AnalysisModel, records).ConfigureAwait(false);
 
                 // Every sheet is reformatted the same way: headers cleared, a narrow first column,
@@ -193,7 +193,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // Must be run on the UI thread because it shows a message box to get input from the user.
             if (!MakeBuildFile(BRASATEC.ZaldeVia.Classes.AnalysisType.CbcLatentClass, oConjointTasks, oDesignFile, AnalysisModel.LatentClassSettings.BestWorstTaskType,
-                AnalysisModel.LatentClassSettings.EstimateNoneIfPresent, _buildFile, null, VariableCodingMethod.EffectsCode,
+                AnalysisModel.LatentClassSettings.EstimateNoneIfPresent, _buildFile, null, VariableCodingMethod.CategoricalEffects,
                 false, AnalysisModel.LatentClassSettings.TaskWeight, "Latent Class", out string log, 
                 out int totalCases,LighthouseProject.DataManager))
             {
@@ -209,7 +209,7 @@ namespace BRASATEC.ZaldeVia.Classes
             };
             // Any log containing the word "warning", in any case, shows the warning icon instead
             // of the information icon.
-            form.Initialize(log, null, log.Contains(@"warning", StringComparison.InvariantCultureIgnoreCase) ? UserInteractionIcon.WarningSign : UserInteractionIcon.Information);
+            form.Initialize(log, null, log.Contains(@"warning", StringComparison.InvariantCultureIgnoreCase) ? UserInteractionIcon.Warning : UserInteractionIcon.Information);
 
             if (form.ShowDialog(window) != System.Windows.Forms.DialogResult.OK)
             {
@@ -255,7 +255,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     // The None coding passed to the solutions writer is only IncludeAvgUtility or
                     // ForbiddenInPart2 when estimation of None is requested; any other exercise
                     // setting falls back to Omit.
-                    var noneOption = BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.Omit;
+                    var noneOption = BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent;
                     if (AnalysisModel.LatentClassSettings.EstimateNoneIfPresent)
                     {
                         switch (Exercise.NoneOptionSettings.NoneOption)

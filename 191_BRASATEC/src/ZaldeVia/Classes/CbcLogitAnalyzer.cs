@@ -110,7 +110,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // The run counts as having a none parameter only when the exercise shows a none
                 // option and the settings ask to estimate it; either one alone is not enough.
-                await LighthouseProject.DataManager.UpdateAnalysisRunHasNoneParameter(AnalysisModel, Exercise.NoneOptionSettings.NoneOption != CbcChoiceTaskNoneOption.NONE && (bool)AnalysisModel.LogitSettings.EstimateNoneIfPresent).ConfigureAwait(false);
+                await LighthouseProject.DataManager.UpdateAnalysisRunHasNoneParameter(AnalysisModel, Exercise.NoneOptionSettings.NoneOption != CbcChoiceTaskNoneOption.NotPresent && (bool)AnalysisModel.LogitSettings.EstimateNoneIfPresent).ConfigureAwait(false);
 
                 await LighthouseProject.DataManager.UpdateAnalysisRunRespondents(AnalysisModel, new List<LighthouseUtilityRecord> { utilityRecord }).ConfigureAwait(false);
 

@@ -125,7 +125,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 errorQueryResults.AddRange(lighthouseProject.VerifyScript(NoneOptTradText, errorPrefix + "Traditional None Option Text - ", true));
             }
-            else if (NoneOption == CbcChoiceTaskNoneOption.DUALRESPONSE)
+            else if (NoneOption == CbcChoiceTaskNoneOption.DualResponse)
             {
                 errorQueryResults.AddRange(lighthouseProject.VerifyScript(NoneOptDualText.Text, errorPrefix + "Dual-Response None Option Text - ", true));
                 errorQueryResults.AddRange(lighthouseProject.VerifyScript(NoneOptDualYesText, errorPrefix + "Dual-Response None Option \"Would Buy\" Text - ", true));

@@ -358,7 +358,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 yield return Name;
             }
 
-            if (exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualProcedure)
+            if (exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
             {
                 yield return Name + "_none";
             }
@@ -371,10 +371,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (exercise.ResponseType)
                 {
-                    case CbcChoiceTaskResponseType.PickOne:
+                    case CbcChoiceTaskResponseType.PerTask:
                         symbolTable.AddVariableDeclaration(Name, Shared.CalvaVel.Abstractions.CalvaVelType.Numeric, Shared.CalvaVel.Abstractions.CalvaVelType.Integer, Shared.CalvaVel.Abstractions.CalvaVelType.Array);
 
-                        if (exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualProcedure)
+                        if (exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
                         {
                             symbolTable.AddVariableDeclaration(Name + "_none", Shared.CalvaVel.Abstractions.CalvaVelType.Numeric, Shared.CalvaVel.Abstractions.CalvaVelType.Integer);
                         }
@@ -404,7 +404,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         symbolTable.AddVariableDeclaration(Name + "_b", Shared.CalvaVel.Abstractions.CalvaVelType.Numeric, Shared.CalvaVel.Abstractions.CalvaVelType.Integer, Shared.CalvaVel.Abstractions.CalvaVelType.Array);
                         symbolTable.AddVariableDeclaration(Name + "_w", Shared.CalvaVel.Abstractions.CalvaVelType.Numeric, Shared.CalvaVel.Abstractions.CalvaVelType.Integer, Shared.CalvaVel.Abstractions.CalvaVelType.Array);
 
-                        if (exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualProcedure)
+                        if (exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
                         {
                             symbolTable.AddVariableDeclaration(Name + "_none", Shared.CalvaVel.Abstractions.CalvaVelType.Numeric, Shared.CalvaVel.Abstractions.CalvaVelType.Integer);
                         }
@@ -459,7 +459,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             switch (oExercise.ResponseType)
             {
-                case CbcChoiceTaskResponseType.PickOne:
+                case CbcChoiceTaskResponseType.PerTask:
                     {
                         oSymbol = new UploadSymbol()
                         {
@@ -507,7 +507,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         oSymbolTable.Add(oSymbol);
 
-                        if (oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualProcedure)
+                        if (oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
                         {
                             // The none field belongs to the exercise rather than to this question.
                             oSymbol = new UploadSymbol()
@@ -722,7 +722,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         oSymbolTable.Add(oSymbol);
 
-                        if (oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualProcedure)
+                        if (oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
                         {
                             oSymbol = new UploadSymbol()
                             {

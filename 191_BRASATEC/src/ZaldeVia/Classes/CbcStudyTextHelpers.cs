@@ -66,7 +66,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				case CbcChoiceTaskNoneOption.Traditional:
 					yield return new ProjectTextNode(CbcNodeIds.GetTraditionalNoneOptionTextId(cbcExercise), cbcExercise.NoneOptionSettings.NoneOptTradText, true, SyntaxLanguage.Html);
 					break;
-				case CbcChoiceTaskNoneOption.Dual:
+				case CbcChoiceTaskNoneOption.DualResponse:
 					// The dual none option yields four texts together, and each is written back to
 					// its own property in SetStudyTexts under the same id.
 					yield return new ProjectTextNode(CbcNodeIds.GetDualNoneOptionTextId(cbcExercise), cbcExercise.NoneOptionSettings.NoneOptDualText.Text, true, SyntaxLanguage.Html);
@@ -78,7 +78,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			// A response type not matched by any case yields no button or total texts at all.
 			switch (cbcExercise.ResponseType)
 			{
-				case CbcChoiceTaskResponseType.Discrete:
+				case CbcChoiceTaskResponseType.PerTask:
 					yield return new ProjectTextNode(CbcNodeIds.GetButtonTextId(cbcExercise), cbcExercise.CBCTaskTemplate.DiscreteLabel.Text, true, SyntaxLanguage.Html);
 					// Graphic path, height and width are offered only while the selected graphic
 					// is in use. Otherwise their ids never reach the editor, and SetStudyTexts
@@ -103,7 +103,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						yield return new ProjectTextNode(CbcNodeIds.GetBestWorstButtonGraphicWidthId(cbcExercise), cbcExercise.CBCTaskTemplate.BestWorstGraphicWidth, false, SyntaxLanguage.None);
 					}
 					break;
-				case CbcChoiceTaskResponseType.ConstantSum:
+				case CbcChoiceTaskResponseType.PerConcept:
 					// The total and the two error texts pass false as the third argument, unlike
 					// the input labels below, so the editor treats them differently from the
 					// labels even though all use Html syntax.

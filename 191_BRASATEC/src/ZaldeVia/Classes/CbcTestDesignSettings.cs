@@ -92,7 +92,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 SimulatedRespondentCount = NumResps,
                 NoneOption = noneOption,
                 NonePercentage = PercentNone / 100.0,
-                IsConstantSum = responseType == CbcChoiceTaskResponseType.ConstantSum,
+                IsConstantSum = responseType == CbcChoiceTaskResponseType.PerConcept,
                 AttributeModel = AttributeEffects.ToAttributeModel(attributeInfo)
             };
 

@@ -93,7 +93,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ClusterSelectionMethod = HdbscanClusterSelectionMethod.Eom;
             ConvergenceThreshold = 0.001;
             BestReplicationCriterion = LatentClassReplicationCriterion.AkaikeInformationCriterion;
-            CovarianceType = LatentClassCovarianceType.Diag;
+            CovarianceType = LatentClassCovarianceType.Diagonal;
             RowCenter = false;
             VariableAdjustmentsByLabel = new Dictionary<string, ClusterVariableAdjustment>();
             ShowSeparationStatistics = false;

@@ -186,13 +186,13 @@ namespace BRASATEC.ZaldeVia.Classes {
         public void StudyVerify( ILighthouseProject lighthouseProject, ErrorQueryResultList errorQueryResults, IEnumerable<string> a ) {
             var listId = "List '" + Name + "' - ";
             if ( string.IsNullOrWhiteSpace( Parent ) ) {
-                errorQueryResults.Add( new ErrorQueryResult( ErrorQueryResultType.Failure, listId + "No parent list has been specified." ) );
+                errorQueryResults.Add( new ErrorQueryResult( ErrorQueryResultType.Error, listId + "No parent list has been specified." ) );
                 return;
             } else {
                 // Validate the parent list
                 var parentList = lighthouseProject.ListManager.GetParentListByNameOrDefault( Parent );
                 if ( parentList == null ) {
-                    errorQueryResults.Add( new ErrorQueryResult( ErrorQueryResultType.Failure, listId + "The parent list does not exist." ) );
+                    errorQueryResults.Add( new ErrorQueryResult( ErrorQueryResultType.Error, listId + "The parent list does not exist." ) );
                 }
             }
 

@@ -115,8 +115,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 var variableCodingMethod = _analysisType switch 
                 {
-                    AnalysisType.CvaHb                => VariableCodingMethod.Dummy,
-                    AnalysisType.CvaOls               => VariableCodingMethod.Dummy,
+                    AnalysisType.CvaHb                => VariableCodingMethod.CategoricalDummyLastOmitted,
+                    AnalysisType.CvaOls               => VariableCodingMethod.CategoricalDummyLastOmitted,
                     AnalysisType.CvaMonotoneRegression => VariableCodingMethod.Linear,
                     _ => throw new NotImplementedException( "unsupported analysis type" ),
                 };
@@ -237,8 +237,8 @@ namespace BRASATEC.ZaldeVia.Classes
                         // Counts attributes with an a priori order, not the level pairs that
                         // ConstraintsToTupleList produces for them.
                         numConstraints = _cvaExercise.AttManager.Count(t =>
-                            t.APrioriRanking == AttributeRankOrder.Increasing
-                            || t.APrioriRanking == AttributeRankOrder.Decreasing);
+                            t.APrioriRanking == AttributeRankOrder.WorstToBest
+                            || t.APrioriRanking == AttributeRankOrder.BestToWorst);
                     }
                     else
                     {
@@ -466,14 +466,14 @@ namespace BRASATEC.ZaldeVia.Classes
                     var tuple = new IntegerTuple { lAttIdx };
                     switch( enumAPriori )
                     {
-                        case AttributeRankOrder.Increasing:
+                        case AttributeRankOrder.WorstToBest:
                             // Increasing places the higher level first; Decreasing puts them the
                             // other way round.
                             tuple.Add( lLevel + 1 );
                             tuple.Add( lLevel );
                             break;
         
-                        case AttributeRankOrder.Decreasing:
+                        case AttributeRankOrder.BestToWorst:
                             tuple.Add( lLevel );
                             tuple.Add( lLevel + 1 );
                             break;
@@ -491,8 +491,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 for( var attributeIndex = 0; attributeIndex < attributeManager.Count; attributeIndex++ )
                 {
                     var aPriori = attributeManager[attributeIndex].APrioriRanking;
-                    if( aPriori == AttributeRankOrder.Increasing ||
-                        aPriori == AttributeRankOrder.Decreasing )
+                    if( aPriori == AttributeRankOrder.WorstToBest ||
+                        aPriori == AttributeRankOrder.BestToWorst )
                     {
                         tupleList.AddRange( CreateAPrioriRankingConstraint( aPriori, attributeIndex, attributeManager[attributeIndex].Count ) );
                     }

@@ -135,7 +135,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // A stored concept count of 1 means single profile, and every other value
                         // is read as pairwise. GetVersion and GetAllVersions later rebuild the row
                         // length from TaskType, not from the stored count.
-                        TaskType = timesPerTask == 1 ? CvaTaskType.SingleProfile : CvaTaskType.Pairwise;
+                        TaskType = timesPerTask == 1 ? CvaTaskType.SingleConcept : CvaTaskType.PairwiseComparison;
                         AttributeCount = reader.ReadInt16();
 
                         // read all the versions
@@ -186,7 +186,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         VersionCount = reader.ReadInt16();
                         TaskCount = reader.ReadInt16();
                         int timesPerTask = reader.ReadInt16();
-                        TaskType = timesPerTask == 1 ? CvaTaskType.SingleProfile : CvaTaskType.Pairwise;
+                        TaskType = timesPerTask == 1 ? CvaTaskType.SingleConcept : CvaTaskType.PairwiseComparison;
                         AttributeCount = reader.ReadInt16();
 
                         // read all the versions

@@ -36,7 +36,7 @@ namespace BRASATEC.ZaldeVia.Classes
             _designIdDateTime = DateTime.Now;
             // -1 means the task count has not been set yet.
             _taskCount = -1;
-            _taskType = CvaTaskType.Pairwise;
+            _taskType = CvaTaskType.PairwiseComparison;
             _versionCount = 10;
             _designSeed = 1;
             _throwOutObviousTasks = true;

@@ -365,7 +365,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 list.Add(new ViewModels.BasicSettingViewModel
                 {
                     Label = "Response coding",
-                    Value = ResponseCoding == CvaResponseCoding.NONE ? "None" : "Zero-centered"
+                    Value = ResponseCoding == CvaResponseCoding.None ? "None" : "Zero-centered"
                 });
             }
 
@@ -522,10 +522,10 @@ namespace BRASATEC.ZaldeVia.Classes
             // ReadLegacyResponseCoding maps them back and also accepts 0 as NONE.
             switch (ResponseCoding)
             {
-                case CvaResponseCoding.NONE:
+                case CvaResponseCoding.None:
                     studyFile.Stream.WriteLine(1);
                     break;
-                case CvaResponseCoding.CENTER_ON_ZERO:
+                case CvaResponseCoding.ZeroCentered:
                     studyFile.Stream.WriteLine(2);
                     break;
                 case CvaResponseCoding.RAW:
@@ -628,9 +628,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 // coding.
                 case 0:
                 case 1:
-                    return CvaResponseCoding.NONE;
+                    return CvaResponseCoding.None;
                 case 2:
-                    return CvaResponseCoding.CENTER_ON_ZERO;
+                    return CvaResponseCoding.ZeroCentered;
                 case 3:
                     return CvaResponseCoding.RAW;
                 default:
@@ -702,7 +702,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 for (int i = 0; i < oAttMgr.Count; i++)
                 {
                     var apriori = oAttMgr[i].APrioriRanking;
-                    if (apriori == AttributeRankOrder.RankDescending || apriori == AttributeRankOrder.RankAscending)
+                    if (apriori == AttributeRankOrder.BestToWorst || apriori == AttributeRankOrder.WorstToBest)
                         oConstraintsForAnalysis.Append(CreateAPrioriRankingConstraint(apriori, i, oAttMgr[i].LevelCount));
                 }
             }
@@ -819,12 +819,12 @@ namespace BRASATEC.ZaldeVia.Classes
                 constraintItem.Initialize(3);
                 constraintItem[0] = lAttIdx;
 
-                if (enumAPriori == AttributeRankOrder.RankDescending)
+                if (enumAPriori == AttributeRankOrder.BestToWorst)
                 {
                     constraintItem[1] = j;
                     constraintItem[2] = j + 1;
                 }
-                else if (enumAPriori == AttributeRankOrder.RankAscending)
+                else if (enumAPriori == AttributeRankOrder.WorstToBest)
                 {
                     constraintItem[1] = j + 1;
                     constraintItem[2] = j;

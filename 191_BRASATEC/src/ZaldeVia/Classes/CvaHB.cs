@@ -252,10 +252,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     Label = designAtt.FriendlyLabelOrDisplayTextIfNone,
                     RankOrder = designAtt.APrioriRanking == EAprioriRanking.Enum.BEST_TO_WORST
-                        ? BRASATECDataAttributeRankOrder.BEST_TO_WORST :
+                        ? BRASATECDataAttributeRankOrder.Descending :
                         designAtt.APrioriRanking == EAprioriRanking.Enum.WORST_TO_BEST
-                        ? BRASATECDataAttributeRankOrder.WORST_TO_BEST
-                        : BRASATECDataAttributeRankOrder.NONE
+                        ? BRASATECDataAttributeRankOrder.Ascending
+                        : BRASATECDataAttributeRankOrder.None
                 };
                 var levels = new BRASATECDataAttributeLevel[designAtt.LevelCount];
                 for (var j = 0; j < designAtt.LevelCount; j++)

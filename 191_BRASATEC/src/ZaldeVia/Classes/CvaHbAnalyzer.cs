@@ -146,7 +146,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "report", memoryStream.ToArray()).ConfigureAwait(false);
                 }
 
-                return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.Ok, null, new AnalyzerResult(startTime));
+                return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.Success, null, new AnalyzerResult(startTime));
             }
 
             return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.Canceled, null, null);

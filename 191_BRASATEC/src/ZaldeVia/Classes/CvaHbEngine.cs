@@ -524,7 +524,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 anLevelsPerAtt[lIdx] = nLevels;
                 // All attributes are written as effects coded, which matches the coding set in
                 // PrepSummary.
-                aeCoding[lIdx] = AttributeCodingMethod.Effects;
+                aeCoding[lIdx] = AttributeCodingMethod.PartWorth;
                 for (int idx = 0; idx <= nLevels - 1; idx++)
                 {
                     aLabels[iLabel] = lhsConjointAttribute[idx].GetInternalLabelOrDisplayText();
@@ -558,12 +558,12 @@ namespace BRASATEC.ZaldeVia.Classes
                         aMethod = AttributeRankOrder.Undefined;
                         break;
 
-                    case AttributeRankOrder.MoreIsBetter:
-                        aMethod = AttributeRankOrder.MoreIsBetter;
+                    case AttributeRankOrder.WorstToBest:
+                        aMethod = AttributeRankOrder.WorstToBest;
                         break;
 
-                    case AttributeRankOrder.LessIsBetter:
-                        aMethod = AttributeRankOrder.LessIsBetter;
+                    case AttributeRankOrder.BestToWorst:
+                        aMethod = AttributeRankOrder.BestToWorst;
                         break;
                 }
 
@@ -577,7 +577,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     _attributeModel[i].Add(new AttributeLevel(newAttribute[i2].GetInternalLabelOrDisplayText(), i2));
                 }
 
-                _attributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.Effects;
+                _attributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.PartWorth;
             }
 
             // A new rescaler starts empty. AddToSummary adds one record with weight 1 for each

@@ -28,9 +28,9 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 switch (taskType)
                 {
-                    case CvaTaskType.Pairwise:
+                    case CvaTaskType.PairwiseComparison:
                         return "Pairwise";
-                    case CvaTaskType.Single:
+                    case CvaTaskType.SingleConcept:
                         return "Single";
                     default:
                         // Any task type besides Pairwise and Single throws ArgumentException

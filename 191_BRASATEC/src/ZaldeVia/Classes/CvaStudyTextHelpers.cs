@@ -39,7 +39,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			yield return ExerciseStudyTextHelpers.GetHeader2(cvaExercise, cvaExercise.TaskTemplate.Header2);
 			// The "or" text appears only for pairwise tasks. SetStudyTexts, however, applies an
 			// "or" text id whenever one is supplied.
-			if (cvaExercise.DesignParams.TaskType == CvaTaskType.Pairwise) yield return ExerciseStudyTextHelpers.GetOrText(cvaExercise, cvaExercise.TaskTemplate.OrText);			
+			if (cvaExercise.DesignParams.TaskType == CvaTaskType.PairwiseComparison) yield return ExerciseStudyTextHelpers.GetOrText(cvaExercise, cvaExercise.TaskTemplate.OrText);			
 			yield return ExerciseStudyTextHelpers.GetFooter(cvaExercise, cvaExercise.TaskTemplate.Footer);
 			foreach (var attributeStudyText in ExerciseStudyTextHelpers.GetAttributeManagerStudyTexts(cvaExercise, cvaExercise.AttManager))
 				yield return attributeStudyText;
@@ -50,18 +50,18 @@ namespace BRASATEC.ZaldeVia.Classes
 			// template.
 			switch (cvaExercise.DesignParams.TaskType)
 			{
-				case CvaTaskType.Pairwise:
-					foreach (var anchorText in GetAnchorTexts(cvaExercise, CvaTaskType.Pairwise, cvaExercise.TaskTemplate.PairwiseAnchors))
+				case CvaTaskType.PairwiseComparison:
+					foreach (var anchorText in GetAnchorTexts(cvaExercise, CvaTaskType.PairwiseComparison, cvaExercise.TaskTemplate.PairwiseAnchors))
 						yield return anchorText;
 					break;
-				case CvaTaskType.Single:
+				case CvaTaskType.SingleConcept:
 					switch (cvaExercise.TaskTemplate.SingleInputType)
 					{
 						case InputType.NUMERIC:
 							yield return new ProjectTextNode(CvaNodeIds.GetInputLabelId(cvaExercise), cvaExercise.TaskTemplate.SingleInputLabel, true, SyntaxLanguage.Html);
 							break;
 						case InputType.RADIO:
-							foreach (var anchorText in GetAnchorTexts(cvaExercise, CvaTaskType.Single, cvaExercise.TaskTemplate.SingleAnchors))
+							foreach (var anchorText in GetAnchorTexts(cvaExercise, CvaTaskType.SingleConcept, cvaExercise.TaskTemplate.SingleAnchors))
 								yield return anchorText;
 							break;
 					}
@@ -118,7 +118,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				// The task type is part of the anchor id, so pairwise and single anchors with the
 				// same index never collide.
-				var anchorTextId = CvaNodeIds.GetAnchorId(cvaExercise, CvaTaskType.Pairwise, i);
+				var anchorTextId = CvaNodeIds.GetAnchorId(cvaExercise, CvaTaskType.PairwiseComparison, i);
 				if (studyTexts.ContainsKey(anchorTextId))
 				{
 					cvaExercise.TaskTemplate.PairwiseAnchors[i].Text = studyTexts[anchorTextId].text;
@@ -133,7 +133,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			for (int i = 0; i < cvaExercise.TaskTemplate.SingleAnchors.Count; i++)
 			{
-				var anchorTextId = CvaNodeIds.GetAnchorId(cvaExercise, CvaTaskType.Single, i);
+				var anchorTextId = CvaNodeIds.GetAnchorId(cvaExercise, CvaTaskType.SingleConcept, i);
 				if (studyTexts.ContainsKey(anchorTextId))
 				{
 					cvaExercise.TaskTemplate.SingleAnchors[i].Text = studyTexts[anchorTextId].text;

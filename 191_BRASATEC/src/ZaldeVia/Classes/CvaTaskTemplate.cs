@@ -276,7 +276,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			#region Anchors
 
 			// one of these automatically created depending on exercise type (Pairwise | SighleConcept)
-			if (oExercise.DesignParams.TaskType == CvaTaskType.Pairwise)
+			if (oExercise.DesignParams.TaskType == CvaTaskType.PairwiseComparison)
 			{
 				// Pairwise tasks always get the anchor header. Single-concept tasks get it only
 				// with radio input, and other task types get none.
@@ -300,7 +300,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			#endregion
 
-			if (oExercise.DesignParams.TaskType == CvaTaskType.Pairwise)
+			if (oExercise.DesignParams.TaskType == CvaTaskType.PairwiseComparison)
 			{
 				// The "or" separator only appears between two concepts, so it is written only for
 				// pairwise tasks.

@@ -199,7 +199,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Descending and Ascending attributes get fixed ratings whatever was answered;
                 // only Ordinal reads the respondent's ratings.
                 switch (oAtt.APrioriRanking) {
-                    case AttributeRankOrder.Descending:
+                    case AttributeRankOrder.BestToWorst:
                         // In this case, create ratings.  We can't look for what the respondent entered
                         // because some versions of the web tasks (v2.11.3) are wrongly outputting values.
                         string prefix = QuestionType.AcaRating.GetQuestionPrefix(_acaExercise.Name);
@@ -213,7 +213,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             attRatings[k] = oAtt.Count - k;
                         }
                         break;
-                    case AttributeRankOrder.Ascending:
+                    case AttributeRankOrder.WorstToBest:
                         // In this case, create ratings.  We can't look for what the respondent entered
                         // because some versions of the web tasks (v2.11.3) are wrongly outputting values.
                         prefix = QuestionType.AcaRating.GetQuestionPrefix(_acaExercise.Name);

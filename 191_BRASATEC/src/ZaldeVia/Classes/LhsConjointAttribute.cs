@@ -132,11 +132,11 @@ namespace BRASATEC.ZaldeVia.Classes
             oFile.Label2("Levels");
             // Ascending prints as best to worst and Descending as worst to best; None prints no
             // ranking line.
-            if (APrioriRanking == AttributeRankOrder.Ascending)
+            if (APrioriRanking == AttributeRankOrder.WorstToBest)
             {
                 oFile.WriteText("(Best to Worst Ranking)");
             }
-            else if (APrioriRanking == AttributeRankOrder.Descending)
+            else if (APrioriRanking == AttributeRankOrder.BestToWorst)
             {
                 oFile.WriteText("(Worst to Best Ranking)");
             }
@@ -342,10 +342,10 @@ namespace BRASATEC.ZaldeVia.Classes
                                     this.APrioriRanking = AttributeRankOrder.None;
                                     break;
                                 case 1:
-                                    this.APrioriRanking = AttributeRankOrder.Descending;
+                                    this.APrioriRanking = AttributeRankOrder.BestToWorst;
                                     break;
                                 case 2:
-                                    this.APrioriRanking = AttributeRankOrder.Ascending;
+                                    this.APrioriRanking = AttributeRankOrder.WorstToBest;
                                     break;
                                 default:
                                     throw new NotImplementedException();
@@ -376,10 +376,10 @@ namespace BRASATEC.ZaldeVia.Classes
                                     this.APrioriRanking = AttributeRankOrder.None;
                                     break;
                                 case 1:
-                                    this.APrioriRanking = AttributeRankOrder.Descending;
+                                    this.APrioriRanking = AttributeRankOrder.BestToWorst;
                                     break;
                                 case 2:
-                                    this.APrioriRanking = AttributeRankOrder.Ascending;
+                                    this.APrioriRanking = AttributeRankOrder.WorstToBest;
                                     break;
                                 default:
                                     throw new NotImplementedException();

@@ -294,7 +294,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     break;
                 case EAnalysisSettings.Enum.MAXDIFF_COUNTS:
                     incResponses = m_oExercise.MaxDiffResponseType == EMaxdiffResponses.Enum.BEST_ONLY
-                        ? BestWorstBuildOptions.Best
+                        ? BestWorstBuildOptions.BestOnly
                         : BestWorstBuildOptions.BestAndWorst;
                     break;
                 case EAnalysisSettings.Enum.MAXDIFF_LOGIT:
@@ -309,9 +309,9 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 case BestWorstBuildOptions.BestAndWorst:
                     return MaxDiffIncludedResponses.BestAndWorst;
-                case BestWorstBuildOptions.Best:
+                case BestWorstBuildOptions.BestOnly:
                     return MaxDiffIncludedResponses.BestOnly;
-                case BestWorstBuildOptions.Worst:
+                case BestWorstBuildOptions.WorstOnly:
                     return MaxDiffIncludedResponses.WorstOnly;
                 default:
                     return MaxDiffIncludedResponses.BestAndWorst;
@@ -435,9 +435,9 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 case BestWorstBuildOptions.BestAndWorst:
                     return "Best and Worst";
-                case BestWorstBuildOptions.Best:
+                case BestWorstBuildOptions.BestOnly:
                     return "Best";
-                case BestWorstBuildOptions.Worst:
+                case BestWorstBuildOptions.WorstOnly:
                     return "Worst";
                 default:
                     throw new ArgumentOutOfRangeException(nameof(taskType), taskType, null);

@@ -305,7 +305,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     break;
 
                 default:
-                    includedResponses = MaxDiffIncludedResponses.Best;
+                    includedResponses = MaxDiffIncludedResponses.BestOnly;
                     break;
             }
 

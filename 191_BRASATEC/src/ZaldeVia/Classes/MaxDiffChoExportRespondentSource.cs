@@ -165,7 +165,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // exercise "Q" and the first set, "Q_1_b", "Q_1_w" and "Q_1_anchor".
                 var baseFieldName = $"{_exercise.Name}_{i + 1}";
 
-                if (_exercise.MaxDiffResponseType.IsOneOf(MaxDiffIncludedResponses.Both, MaxDiffIncludedResponses.Best))
+                if (_exercise.MaxDiffResponseType.IsOneOf(MaxDiffIncludedResponses.BestAndWorst, MaxDiffIncludedResponses.BestOnly))
                 {
                     var telName = baseFieldName + "_b";
                     if (respondentRecord.NotEmpty(telName))
@@ -178,7 +178,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
                 }
 
-                if (_exercise.MaxDiffResponseType.IsOneOf(MaxDiffIncludedResponses.Both, MaxDiffIncludedResponses.Worst))
+                if (_exercise.MaxDiffResponseType.IsOneOf(MaxDiffIncludedResponses.BestAndWorst, MaxDiffIncludedResponses.WorstOnly))
                 {
                     var tewName = baseFieldName + "_w";
                     if (respondentRecord.NotEmpty(tewName))
@@ -375,7 +375,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var tbName = baseFieldName + "_b";
                 // This checks for "not Worst" rather than listing Both and Best, so any other
                 // response type still reads best answers.
-                if (_exercise.MaxDiffResponseType != MaxDiffIncludedResponses.Worst)
+                if (_exercise.MaxDiffResponseType != MaxDiffIncludedResponses.WorstOnly)
                 {
                     if (!respondentRecord.IsNull(tbName) && respondentRecord.NotEmpty(tbName))
                     {
@@ -388,7 +388,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 var twName = baseFieldName + "_w";
-                if (_exercise.MaxDiffResponseType != MaxDiffIncludedResponses.Best)
+                if (_exercise.MaxDiffResponseType != MaxDiffIncludedResponses.BestOnly)
                 {
                     if (!respondentRecord.IsNull(twName) && respondentRecord.NotEmpty(twName))
                     {

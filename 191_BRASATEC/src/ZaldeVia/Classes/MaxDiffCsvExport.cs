@@ -63,7 +63,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             string folderPath = lighthouseProject.GetProjectFolder(true);
 
-            MaxDiffIncludedResponses includedResp = MaxDiffIncludedResponses.All;
+            MaxDiffIncludedResponses includedResp = MaxDiffIncludedResponses.BestAndWorst;
             // The included-responses setting is optional in dependencies; when absent, both best
             // and worst answers are exported.
             if (dependencies.ContainsKey("MaxDiffIncludedResponses"))
@@ -191,7 +191,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (operationResult.Status)
                 {
-                    case OperationResultStatus.Ok:
+                    case OperationResultStatus.Success:
                         // Only respondents that were added successfully are counted, so warned
                         // respondents do not move the progress bar or the count in the final
                         // message.

@@ -92,7 +92,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 return new OperationResult(OperationResultStatus.Error, e.Message);
             }
 
-            return new OperationResult(OperationResultStatus.Ok);
+            return new OperationResult(OperationResultStatus.Success);
 
             OperationResult WriteFile(
                 IList<string> itemLabels, 
@@ -182,7 +182,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     return new OperationResult(OperationResultStatus.Error, e.Message);
                 }
 
-                return new OperationResult(OperationResultStatus.Ok);
+                return new OperationResult(OperationResultStatus.Success);
             }
 
             // itemCount includes the anchor when the analysis is anchored. A list that is exactly

@@ -551,7 +551,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             var exercise = ((MaxDiffManager)EventManager.GetListener("MaxDiffManager")).ExerciseById(_exerciseId);
             var list = GlobalVariablesSingleton.Study.ListManager.GetParentListByNameOrDefault(exercise.ListName);
-            IAttributeModel retVal = new AttributeModel { new Attribute(exercise.Name, AttributeRankOrder.Descending, isPriceAttribute: false, dataType: VariableDataType.Decimal) };
+            IAttributeModel retVal = new AttributeModel { new Attribute(exercise.Name, AttributeRankOrder.BestToWorst, isPriceAttribute: false, dataType: VariableDataType.Decimal) };
             // The coding method is set by index after the attribute is added, so it lines up with
             // the attribute just created.
             retVal.AttributeCodingMethods[retVal.Count - 1] = AttributeCodingMethod.Unknown;

@@ -36,7 +36,7 @@ namespace BRASATEC.ZaldeVia.Classes
             RespondentNumberingVariable = "sys_RespNum";
             RespondentFilters = new List<string>();
             RespondentWeightVariable = string.Empty;
-            _responsesToInclude = MaxDiffIncludedResponses.All;
+            _responsesToInclude = MaxDiffIncludedResponses.BestAndWorst;
             ExcludedTasks = new List<int>();
 
             UseIndirectInAnalysis = false;
@@ -57,7 +57,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             ExportMissingsAsBlanks = false;
             ScalingMethod = MaxDiffUnanchoredUtilityScalingMethod.ZeroCentered;
-            AnchoredScalingMethod = MaxDiffAnchoredUtilityScalingMethod.Raw;
+            AnchoredScalingMethod = MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw;
             // A new analysis starts as counts with zero-centered scaling and no filters, weights
             // or excluded tasks.
             AnalysisType = AnalysisType.MaxDiffCounts;
@@ -160,7 +160,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     return exercise.MaxDiffResponseType switch
                     {
                         // If User Settings force responses to be included as either optionally included or excluded, use the ExerciseAnalysis settings unchanged
-                        MaxDiffIncludedResponses.All => _responsesToInclude,
+                        MaxDiffIncludedResponses.BestAndWorst => _responsesToInclude,
 
                         // If User Settings force respones to be included as optionally included only, force that and no other selection on the ExerciseAnalysis
                         MaxDiffIncludedResponses.OptionallyIncludedOnly => MaxDiffIncludedResponses.OptionallyIncludedOnly,
@@ -379,8 +379,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 scalingString = SerializationSettingHelpers.GetString(settings, SerializationSettingHelpers.CreateKey(key, "AnchoredScalingMethod"), "");
                 AnchoredScalingMethod = scalingString switch
                                             {
-                                                "RAW" => MaxDiffAnchoredUtilityScalingMethod.Raw,
-                                                "INTERVAL" => MaxDiffAnchoredUtilityScalingMethod.Interval,
+                                                "RAW" => MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw,
+                                                "INTERVAL" => MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval,
                                                 "PROBABILITY_SCALED" => MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled,
                                                 _ => throw new Exception("Unknown scaling method")
                                             };
@@ -572,8 +572,8 @@ namespace BRASATEC.ZaldeVia.Classes
             var exercise = _lighthouseProject.MaxDiffManager.ExerciseById(ExerciseId);
             var list = _lighthouseProject.ListManager.GetParentListByNameOrDefault(exercise.ListName);
 
-            var result = new AttributeModel { new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(exercise.Name, AttributeRankOrder.Unordered, false, VariableType.Discrete) };
-            result.AttributeCodingMethods[0] = AttributeCodingMethod.Effect;
+            var result = new AttributeModel { new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(exercise.Name, AttributeRankOrder.None, false, VariableType.Discrete) };
+            result.AttributeCodingMethods[0] = AttributeCodingMethod.PartWorth;
             // Each level takes the item's internal label or display text, with blank text replaced
             // by ReplaceBlankLevelText.
             for (var k = 0; k < list.Count; k++)
@@ -677,8 +677,8 @@ namespace BRASATEC.ZaldeVia.Classes
                     scalingString = reader.ReadLine();
                     AnchoredScalingMethod = scalingString switch
                                                 {
-                                                    "RAW" => MaxDiffAnchoredUtilityScalingMethod.Raw,
-                                                    "INTERVAL" => MaxDiffAnchoredUtilityScalingMethod.Interval,
+                                                    "RAW" => MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw,
+                                                    "INTERVAL" => MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval,
                                                     "PROBABILITY_SCALED" => MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled,
                                                     _ => throw new Exception("Unknown scaling method"),
                                                 };

@@ -65,8 +65,8 @@ namespace BRASATEC.ZaldeVia.Classes
             int lNumItemsPerSet = Exercise.DesignParams.NumItemsPerSet;
             // Least choices are anchored unless only "most" answers are used, and most choices
             // unless only "least" answers are used, so with both included both are true.
-            bool bLeastAnchored = (AnalysisModel.HbSettings.IncludedResponses != MaxDiffIncludedResponses.MostOnly);
-            bool bMostAnchored = (AnalysisModel.HbSettings.IncludedResponses != MaxDiffIncludedResponses.LeastOnly);
+            bool bLeastAnchored = (AnalysisModel.HbSettings.IncludedResponses != MaxDiffIncludedResponses.BestOnly);
+            bool bMostAnchored = (AnalysisModel.HbSettings.IncludedResponses != MaxDiffIncludedResponses.WorstOnly);
 
             IQList theList = GetList(out PredefinedList listLegacy);
             int lNumQuestions = Exercise.GetNumQuestions();

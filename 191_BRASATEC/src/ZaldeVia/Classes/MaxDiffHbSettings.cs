@@ -44,7 +44,7 @@ namespace BRASATEC.ZaldeVia.Classes
             SkipGraph = new IntegerSetting(1, 1, 1000);
             SkipLog = new IntegerSetting(100, 1, 100000);
             SaveDraws = new BooleanSetting(false);                    
-            IncludedResponses = MaxDiffIncludedResponses.AllResponses;
+            IncludedResponses = MaxDiffIncludedResponses.BestAndWorst;
 
             // Advanced.
             TargetAcceptance = new DoubleSetting(0.3, 0.01, 0.99);
@@ -129,7 +129,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 ["Number of draws used for each respondent"] = SavedDraws.Value.ToString ()
             };
 
-            if (IncludedResponses != MaxDiffIncludedResponses.AllResponses)
+            if (IncludedResponses != MaxDiffIncludedResponses.BestAndWorst)
             {
                 dict ["Included responses"] = IncludedResponses.ToDescription();
             }
@@ -158,7 +158,7 @@ namespace BRASATEC.ZaldeVia.Classes
                    SkipGraph.Value == SkipGraph.Default &&
                    SkipLog.Value == SkipLog.Default &&
                    SaveDraws.Value == SaveDraws.Default &&
-                   IncludedResponses == MaxDiffIncludedResponses.AllResponses &&
+                   IncludedResponses == MaxDiffIncludedResponses.BestAndWorst &&
                    TargetAcceptance.Value == TargetAcceptance.Default &&
                    RandomSeed.Value == RandomSeed.Default;
         }
@@ -179,7 +179,7 @@ namespace BRASATEC.ZaldeVia.Classes
             SkipGraph.Value = SkipGraph.Default;
             SkipLog.Value = SkipLog.Default;
             SaveDraws.Value = SaveDraws.Default;
-            IncludedResponses = MaxDiffIncludedResponses.AllResponses;
+            IncludedResponses = MaxDiffIncludedResponses.BestAndWorst;
             TargetAcceptance.Value = TargetAcceptance.Default;
             RandomSeed.Value = RandomSeed.Default;
         }

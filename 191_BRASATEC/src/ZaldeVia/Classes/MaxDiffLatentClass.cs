@@ -71,8 +71,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     // Best choices are kept unless the task type is worst-only, and worst choices
                     // are kept unless it is best-only, so any other task type keeps both.
-                    bool bIncludeBest = (m_oExerciseAna.LatentClassSettings.BestWorstTaskType != BestWorstBuildOptions.WorstChoice);
-                    bool bIncludeWorst = (m_oExerciseAna.LatentClassSettings.BestWorstTaskType != BestWorstBuildOptions.BestChoice);
+                    bool bIncludeBest = (m_oExerciseAna.LatentClassSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly);
+                    bool bIncludeWorst = (m_oExerciseAna.LatentClassSettings.BestWorstTaskType != BestWorstBuildOptions.BestOnly);
 
                     IList oList = GetList(out PredefinedList personalItemList);
 

@@ -101,7 +101,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				// The finally block still ends the progress display and restores the cursor.
 				if(runStats.TotalResps ==0)
 				{
-					return new OperationResult<AnalyzerResult>(OperationResultStatus.Fail, "No respondents with MaxDiff data were found. Please check your settings and/or respondent data.", null);
+					return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, "No respondents with MaxDiff data were found. Please check your settings and/or respondent data.", null);
 				}
 
 				// Before we estimate we will show the data builder to make sure they are happy with the data.
@@ -115,7 +115,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				// estimation, so nothing is saved.
 				if(buildViewer.ShowDialog(window.GetWin32Window()) !=DialogResult.OK)
 				{
-					return new OperationResult<AnalyzerResult>(OperationResultStatus.Cancel, null, null);
+					return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, null, null);
 				}
 
 				// ConfigureAwait(false) means the code after this await may resume off the UI
@@ -125,14 +125,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
 				// A Fail or Cancel from estimation returns early, before the report or any project
 				// data is written.
-				if(emp.Status == OperationResultStatus.Fail)
+				if(emp.Status == OperationResultStatus.Failure)
 				{
-					return new OperationResult<AnalyzerResult>(OperationResultStatus.Fail, emp.Message, null);
+					return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, emp.Message, null);
 				}
 
-				if(emp.Status == OperationResultStatus.Cancel)
+				if(emp.Status == OperationResultStatus.Canceled)
 				{
-					return new OperationResult<AnalyzerResult>(OperationResultStatus.Cancel, "The estimation was canceled.", null);
+					return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The estimation was canceled.", null);
 				}
 
 				//Generate OTF Scores

@@ -366,7 +366,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // The best variable is always declared, even for worst-only exercises, while the worst
             // variable needs both responses; this differs from the upload symbols below.
             yield return this.Name + "_b";
-            if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both)
+            if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst)
             {
                 yield return this.Name + "_w";
             }
@@ -379,7 +379,7 @@ namespace BRASATEC.ZaldeVia.Classes
             symbolTable.AddVariableDeclaration(this.Name, Shared.CalvaVel.Abstractions.CalvaVelType.String);
             var oMaxDiffExercise = lighthouseProject.MaxDiffManager.ExerciseByQuestionName(Name);
             symbolTable.AddVariableDeclaration(this.Name + "_b", Shared.CalvaVel.Abstractions.CalvaVelType.Integer, Shared.CalvaVel.Abstractions.CalvaVelType.Real);
-            if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both)
+            if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst)
             {
                 symbolTable.AddVariableDeclaration(this.Name + "_w", Shared.CalvaVel.Abstractions.CalvaVelType.Integer, Shared.CalvaVel.Abstractions.CalvaVelType.Real);
             }
@@ -401,7 +401,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (oParentList != null)
             {
                 var strExtraVerifierText = "";
-                if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both)
+                if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst)
                 {
                     // Added to the verifier description so both-response data is shown with the
                     // rule that the two picks differ; the range check itself does not enforce it.
@@ -409,8 +409,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 {
-                    if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both ||
-                        oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.OnlyBest)
+                    if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst ||
+                        oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestOnly)
                     {
                         var oUploadSymbol = new UploadSymbol()
                         {
@@ -456,8 +456,8 @@ namespace BRASATEC.ZaldeVia.Classes
                         oSymbolTable.Add(oUploadSymbol);
                     }
 
-                    if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both ||
-                        oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.OnlyWorst)
+                    if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst ||
+                        oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.WorstOnly)
                     {
                         var oUploadSymbol = new UploadSymbol()
                         {

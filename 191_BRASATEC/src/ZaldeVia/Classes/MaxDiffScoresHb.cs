@@ -85,8 +85,8 @@ namespace BRASATEC.ZaldeVia.Classes
             var designItemsPerSet = m_oExercise.DesignParams.NumItemsPerSet;
             // Each flag is off only for the opposite single-side task type. Any other type,
             // including best-worst, keeps both best and worst.
-            var includeBest = !(m_oExerciseAna.HBSettings.BestWorstTaskType == BestWorstBuildOptions.WORST_ONLY);
-            var includeWorst = !(m_oExerciseAna.HBSettings.BestWorstTaskType == BestWorstBuildOptions.BEST_ONLY);
+            var includeBest = !(m_oExerciseAna.HBSettings.BestWorstTaskType == BestWorstBuildOptions.WorstOnly);
+            var includeWorst = !(m_oExerciseAna.HBSettings.BestWorstTaskType == BestWorstBuildOptions.BestOnly);
 
             // Get the Items and Levels Data
             PredefinedList oPList;

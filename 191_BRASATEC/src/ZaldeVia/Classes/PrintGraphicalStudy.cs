@@ -59,7 +59,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     var strError = "The Print Study file " + outputFilename + " already exists. Would you like to overwrite it?";
 
                     // Ask the user if we should overwrite the file
-                    var result = _dialogService.Present(strError, "Lighthouse Studio", UserInteractionOption.OkayCancel, UserInteractionIcon.Question);
+                    var result = _dialogService.Present(strError, "Lighthouse Studio", UserInteractionOption.OKCancel, UserInteractionIcon.Question);
                     if (result == UserInteractionResult.Cancel)
                     {
                         return null;
@@ -110,7 +110,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     const string strErrMsg = "No questions were selected to be printed to file.  Please select at least one question and then try to print to file again.";
 
-                    _dialogService.Present(strErrMsg, "Lighthouse Studio", UserInteractionOption.Okay, UserInteractionIcon.Error);
+                    _dialogService.Present(strErrMsg, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     return null;
                 }
 

@@ -87,7 +87,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						// touches the second range's edge.
 						if (!(bStartSecondIn && bEndSecondIn))
 						{
-							oResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strPrefix + "Loop '" + oLoops[i].Name + "' overlaps Loop '" + oLoops[j].Name + "'. Loops cannot overlap."));
+							oResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + "Loop '" + oLoops[i].Name + "' overlaps Loop '" + oLoops[j].Name + "'. Loops cannot overlap."));
 						}
 					}
 				}
@@ -130,13 +130,13 @@ namespace BRASATEC.ZaldeVia.Classes
 				// matches the loop range exactly, as in a loop that is one whole block.
 				if (oTuple[0] != oT[0] || oTuple[1] != oT[1])
 				{
-					oResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strErrorMessage));
+					oResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strErrorMessage));
 				}
 				
 			}
 			else if (abLoopOverlaps.Count(b => b) > 0)
 			{
-				oResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strErrorMessage));
+				oResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strErrorMessage));
 			}
 		}
 
@@ -163,7 +163,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			// loop boundary.
 			if (bStartFirstIn ^ bEndFirstIn)
 			{
-				oResults.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strErrorMessage));
+				oResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strErrorMessage));
 			}
 		}
 
@@ -2873,7 +2873,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				int iQCount = GetCiwFieldCount(lighthouseProject);
 				if (iQCount == -1)
 				{
-					errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, $"You have exceeded the maximum number of data fields allowed for {ProductInfo.ProductName}.  Please email support@northwindresearch.example for more information."));
+					errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"You have exceeded the maximum number of data fields allowed for {ProductInfo.ProductName}.  Please email support@northwindresearch.example for more information."));
 					return;
 				}
 
@@ -2882,7 +2882,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					int iLicenseSize = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.InterviewingSystem, LicenseManager.LicenseComponent.MaximumTotalVariables);
 					if (iQCount > iLicenseSize)
 					{
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, string.Format("The number of data fields ({0}) is greater than the license size ({1}).  " +
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, string.Format("The number of data fields ({0}) is greater than the license size ({1}).  " +
 								 "The questionnaire will not run in any mode.  " +
 								 "Make sure that all of the licenses that you have purchased are listed on your Northwind Research Account 'Show License Information' dialog.  " +
 								 "You may also reduce the number of data fields or contact Northwind Research to upgrade the license size.",
@@ -2897,14 +2897,14 @@ namespace BRASATEC.ZaldeVia.Classes
 				{
 					if (this[0].QuestionType == QuestionType.PageBreak)
 					{
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, $"Page breaks are not allowed before the first question."));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Page breaks are not allowed before the first question."));
 					}
 
 					for (int i = 0; i < Count - 1; i++)
 					{
 						if (this[i].QuestionType == QuestionType.PageBreak && this[i + 1].QuestionType == QuestionType.PageBreak)
 						{
-							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, $"Consecutive page breaks are not allowed."));
+							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Consecutive page breaks are not allowed."));
 
 						}
 					}
@@ -2923,7 +2923,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					{
 						if (this[i].QuestionType == QuestionType.PageBreak)
 						{
-							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, "Login questions must be on the first page."));
+							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Login questions must be on the first page."));
 							break;
 						}
 					}
@@ -2933,13 +2933,13 @@ namespace BRASATEC.ZaldeVia.Classes
 						this[iLoginIndex + 1].QuestionType != QuestionType.PageBreak &&
 						this[iLoginIndex + 1].QuestionType != QuestionType.PageBreak)
 					{
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, "Other question and exercise types are not allowed on the same page as the login page."));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Other question and exercise types are not allowed on the same page as the login page."));
 					}
 					if (iLoginIndex != 0 &&
 						this[iLoginIndex - 1].QuestionType != QuestionType.PageBreak &&
 						this[iLoginIndex - 1].QuestionType != QuestionType.PageBreak)
 					{
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, "Other question and exercise types are not allowed on the same page as the login page."));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Other question and exercise types are not allowed on the same page as the login page."));
 					}
 				}
 			}
@@ -2971,7 +2971,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 							if (!bOk)
 							{
-								errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, "Question '" + this[i].Name + "' - " + $"A {QuestionType.Termination.ToDescription()} question may not have any other questions on the same page."));
+								errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Question '" + this[i].Name + "' - " + $"A {QuestionType.Termination.ToDescription()} question may not have any other questions on the same page."));
 							}
 						}
 					}
@@ -2981,7 +2981,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						// Without a terminating question, warn if there are questions other than login questions
 						if (this.Any(q => !q.QuestionType.IsOneOf(QuestionType.Login, QuestionType.PageBreak)))
 						{
-							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, "The questionnaire does not contain a Terminate question marked as terminating."));
+							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, "The questionnaire does not contain a Terminate question marked as terminating."));
 						}
 					}
 				}
@@ -3005,7 +3005,7 @@ namespace BRASATEC.ZaldeVia.Classes
 							{
 								sb.Append("  " + $"At one time the missing anchor was a question named '{oRandomSequence.PreviousQuestion1}'.");
 							}
-							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, sb.ToString()));
+							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, sb.ToString()));
 						}
 
 						if (oRandomSequence.Question2 == "")
@@ -3016,7 +3016,7 @@ namespace BRASATEC.ZaldeVia.Classes
 							{
 								sb.Append("  " + $"At one time the missing anchor was a question named '{oRandomSequence.PreviousQuestion2}'.");
 							}
-							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, sb.ToString()));
+							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, sb.ToString()));
 						}
 					}
 				}
@@ -3032,7 +3032,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					{
 						string sMessage = bOnSamePage ? "The anchor questions '{0}' and '{1}' are on different pages. This randomization requires anchor questions on the same page." :
 							"The anchor questions '{0}' and '{1}' are on the same page. This randomization requires anchor questions on different pages.";
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strPrefix + string.Format(sMessage, q1, q2)));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + string.Format(sMessage, q1, q2)));
 					}
 				}
 			}
@@ -3054,7 +3054,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						if ((left2 >= left1 && left2 <= right1) ||
 							(right2 >= left1 && right2 <= right1))
 						{
-							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, string.Format(strError, oRandoms[i].Question1, oRandoms[i].Question2, oRandoms[j].Question1, oRandoms[j].Question2)));
+							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, string.Format(strError, oRandoms[i].Question1, oRandoms[i].Question2, oRandoms[j].Question1, oRandoms[j].Question2)));
 						}
 					}
 				}
@@ -3069,7 +3069,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					if (GetPageIndex(IndexOf(q => q.Name == oRandomSequences[i].Question1)) == 1 ||
 						GetPageIndex(IndexOf(q => q.Name == oRandomSequences[i].Question2)) == 1)
 					{
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, string.Format(strMsg, oRandomSequences[i].Question1, oRandomSequences[i].Question2)));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, string.Format(strMsg, oRandomSequences[i].Question1, oRandomSequences[i].Question2)));
 					}
 				}
 			}
@@ -3139,7 +3139,7 @@ namespace BRASATEC.ZaldeVia.Classes
 							IntegerTupleList oSeqArray = RandomSequenceArrayToPageNums(RandomBlocks[j].Blocks, true);
 							if (DoTuplesOverlap(oTuples[i], oSeqArray))
 							{
-								errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, strPrefix + string.Format(strVerifyError, oRandoms[i].Question1, oRandoms[i].Question2, (j + 1))));
+								errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + string.Format(strVerifyError, oRandoms[i].Question1, oRandoms[i].Question2, (j + 1))));
 							}
 						}
 					}
@@ -3170,7 +3170,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					if (!oRandomizedBlock.Randomize && oRandomizedBlock.ConstructedList == "")
 					{
 						prefix = errorPrefix + (setIndex + 1) + " - ";
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, prefix + $"A list must be specified."));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, prefix + $"A list must be specified."));
 					}
 				}
 
@@ -3182,7 +3182,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 					if (oRandomizedBlock.Blocks.Count == 0)
 					{
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.WARNING, prefix + $"The randomized block set does not contain any blocks. Please delete the set or add blocks."));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, prefix + $"The randomized block set does not contain any blocks. Please delete the set or add blocks."));
 						continue;
 					}
 
@@ -3276,14 +3276,14 @@ namespace BRASATEC.ZaldeVia.Classes
 					// An empty new loop should not have an anchor .. just validate the list.
 					if (oLoop.ListName == "")
 					{
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, $"Loops - {oLoop.Name} - A list must be specified."));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Loops - {oLoop.Name} - A list must be specified."));
 					}
 
 					var list = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == oLoop.ListName);
 					PredefinedList pl = null;
 					if (list == null)
 					{
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, $"Loops - {oLoop.Name} - The list '{oLoop.ListName}' does not exist."));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Loops - {oLoop.Name} - The list '{oLoop.ListName}' does not exist."));
 					}
 					else if (list.ListType == QListType.Predefined)
 					{
@@ -3294,7 +3294,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						pl = lighthouseProject.ListManager.GetParentListByNameOrDefault(list.Name);
 						if (pl == null)
 						{
-							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, $"Loops - {oLoop.Name} - The parent list does not exist."));
+							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Loops - {oLoop.Name} - The parent list does not exist."));
 						}
 					}
 
@@ -3303,7 +3303,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					if (pl != null
 						&& pl.Count == 0)
 					{
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, $"Loops - {oLoop.Name} - The list '{oLoop.ListName}' (or parent list) does not contain any list members. Lists or parent lists used with loops must have at least 1 member."));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Loops - {oLoop.Name} - The list '{oLoop.ListName}' (or parent list) does not contain any list members. Lists or parent lists used with loops must have at least 1 member."));
 					}
 
 					RandomSequence oSeq = oLoop.AnchorQuestions;
@@ -3315,7 +3315,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						{
 							sb.Append("  " + $"At one time the missing anchor was a question named '{oSeq.PreviousQuestion1}'.");
 						}
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, sb.ToString()));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, sb.ToString()));
 					}
 
 					if (oSeq.Question2 == "")
@@ -3326,7 +3326,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						{
 							sb.Append("  " + $"At one time the missing anchor was a question named '{oSeq.PreviousQuestion2}'.");
 						}
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, sb.ToString()));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, sb.ToString()));
 					}
 
 					if (this.FirstOrDefault(x => x.Name == oSeq.Question1) == null)
@@ -3336,7 +3336,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						{
 							sb.Append("  " + $"At one time the missing anchor was a question named '{oSeq.PreviousQuestion1}'.");
 						}
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, sb.ToString()));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, sb.ToString()));
 					}
 
 					if (this.FirstOrDefault(x => x.Name == oSeq.Question2) == null)
@@ -3347,7 +3347,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						{
 							sb.Append("  " + $"At one time the missing anchor was a question named '{oSeq.PreviousQuestion2}'.");
 						}
-						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.ERROR, sb.ToString()));
+						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, sb.ToString()));
 					}
 
 					oRandomSequences.Add(oSeq);

@@ -31,6 +31,16 @@ namespace BRASATEC.ZaldeVia.Classes
         internal const int CurrentFileVersion = 2;
         private string _fileVersionString = string.Empty;
         private string _filename = string.Empty;
+        private IProjectConversion _projectConversion;
+
+        /// <summary>
+        /// The older text stream the ZaldeVia models read and write through; Load and Save set it
+        /// over the same reader or writer they use, so both keep one position in the file.
+        /// </summary>
+        public TextStream Stream { get; private set; } = new TextStream();
+
+        public static implicit operator TextStreamReader(StudyFile studyFile) => studyFile.Stream._reader;
+        public static implicit operator TextStreamWriter(StudyFile studyFile) => studyFile.Stream._writer;
 
         public StudyFile(Version currentVersion)
         {
@@ -50,6 +60,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
 
             TextStreamReader reader = null;
+            _projectConversion = projectConversion;
 
             try
             {
@@ -64,6 +75,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     this._filename = filename;
                     reader = new TextStreamReader();
                     reader.OpenFile(filename, Convert);
+                    Stream = new TextStream(reader, null);
 
                     var fileId = reader.ReadLine();
                     if (fileId != StudyFileId && fileId != StudyFileId_ZaldeVia)
@@ -227,6 +239,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Save project state
                 writer = new TextStreamWriter();
                 writer.CreateFile(strFilename);
+                Stream = new TextStream(null, writer);
 
                 writer.WriteLine(StudyFileId);
                 writer.WriteLine(CurrentFileVersion.ToString());
@@ -278,6 +291,17 @@ namespace BRASATEC.ZaldeVia.Classes
                 writer?.Dispose();
             }
             return false;
+        }
+
+        /// <summary>
+        /// Asks whether to convert the file being loaded; the form without an argument uses the
+        /// conversion Load was given.
+        /// </summary>
+        public bool ShouldConvert() => ShouldConvert(_projectConversion);
+
+        public bool ShouldConvert(IProjectConversion projectConversion)
+        {
+            return projectConversion.ShouldConvert(_filename, _fileVersionString);
         }
 
         /// <summary>

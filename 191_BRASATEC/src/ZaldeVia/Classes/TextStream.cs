@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Media;
 using Newtonsoft.Json;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
@@ -15,10 +16,24 @@ namespace BRASATEC.ZaldeVia.Classes
     /// </summary>
     public class TextStream
     {
+        public TextStream()
+        {
+        }
+
+        /// <summary>
+        /// Reads or writes through the project file's own reader or writer, so both keep one
+        /// position in the file.
+        /// </summary>
+        internal TextStream(TextStreamReader reader, TextStreamWriter writer)
+        {
+            _reader = reader;
+            _writer = writer;
+        }
+
         /// <summary>
         /// integer that tracks the number of lines read from the file as we read them
         /// </summary>
-        public int Line { get; private set; }
+        public int Line => _reader?.Line ?? 0;
 
         #region Opening and Closing Functions
         /// <summary>
@@ -31,19 +46,15 @@ namespace BRASATEC.ZaldeVia.Classes
             // starts from a clean state.
             if (_reader != null)
             {
-                _reader.Close();
+                _reader.CloseFile();
                 _reader = null;
             }
 
             if (_writer != null)
             {
-                _writer.Close();
+                _writer.CloseFile();
                 _writer = null;
             }
-
-            // Resetting the counter here means line numbers in error messages always count from
-            // the start of the most recently opened file.
-            Line = 0;
         }
 
         /// <summary>
@@ -57,7 +68,8 @@ namespace BRASATEC.ZaldeVia.Classes
             CloseFile();
             // FileShare.ReadWrite lets the file be read while another process still has it open
             // for writing; the true flag lets a byte order mark choose the encoding.
-            _reader = new StreamReader(File.Open(strFilename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), true);
+            _reader = new TextStreamReader();
+            _reader.OpenFile(strFilename, () => false);
         }
 
         /// <summary>
@@ -82,16 +94,9 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>the string read</returns>
         public string Read(int chars)
         {
-            char[] strChar = new char[chars];
-            _reader.Read(strChar, 0, chars);
-
-            // Only '\n' is counted, so a read that ends partway through a "\r\n" pair still adds
-            // one line, and unfilled slots past the end of the stream add nothing.
-            Line += Array.FindAll(strChar, x => x == '\n').Length;
-
             // If fewer than chars characters remain, the returned string is padded with '\0'
             // characters up to the requested length.
-            return new string(strChar);
+            return _reader.Read(chars);
         }
 
         /// <summary>
@@ -101,7 +106,6 @@ namespace BRASATEC.ZaldeVia.Classes
         public string ReadLine()
         {
             // Line is advanced even when ReadLine returns null at the end of the stream.
-            Line++;
             return _reader.ReadLine();
         }
 
@@ -129,7 +133,6 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>bool</returns>
         public bool ReadLineBoolean()
         {
-            Line++;
             string line = _reader.ReadLine();
             try
             {
@@ -150,7 +153,6 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>double</returns>
         public double ReadLineDouble()
         {
-            Line++;
             string line = _reader.ReadLine();
             try
             {
@@ -211,7 +213,6 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>int</returns>
         public int ReadLineInt32()
         {
-            Line++;
             string oNextLine = _reader.ReadLine();
             int val;
             try
@@ -234,7 +235,6 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>long</returns>
         public long ReadLineInt64()
         {
-            Line++;
             string line = _reader.ReadLine();
             try
             {
@@ -278,6 +278,15 @@ namespace BRASATEC.ZaldeVia.Classes
         }
 
         /// <summary>
+        /// Reads in an array of int values and their count
+        /// </summary>
+        public void ReadLineInt32Array(out int[] alValues, out int lNumValues)
+        {
+            alValues = ReadLineInt32Array();
+            lNumValues = alValues.Length;
+        }
+
+        /// <summary>
         /// Reads in a text block
         /// </summary>
         /// <returns>string</returns>
@@ -301,7 +310,6 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public Color? ReadColor()
         {
-            Line++;
             // A null line at the end of the stream is passed to the extension as it is, so what
             // happens then depends on TryHexToNullableColor.
             var res = _reader.ReadLine().TryHexToNullableColor(out var color);
@@ -334,7 +342,8 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             CloseFile();
 
-            _writer = new FileInfo(strFilename).CreateText();
+            _writer = new TextStreamWriter();
+            _writer.CreateFile(strFilename);
         }
 
         /// <summary>
@@ -343,7 +352,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <param name="strString">the string to write</param>
         public void WriteText(string strString)
         {
-            _writer.Write(strString);
+            _writer.WriteText(strString);
         }
 
         /// <summary>
@@ -354,7 +363,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             for (int i = 0; i < lNumBlankLines; i++)
             {
-                _writer.WriteLine();
+                _writer.WriteBlankLines(1);
             }
         }
 
@@ -411,12 +420,12 @@ namespace BRASATEC.ZaldeVia.Classes
         /// writes a Liststring object (or List string with the right encapsulation in the int) to a file
         /// </summary>
         /// <param name="oValue">List of strings</param>
-        public void WriteLineList(List<string> oValue)
+        public void WriteLineList<T>(List<T> oValue)
         {
             this.WriteLine(oValue.Count);
-            foreach (string x in oValue)
+            foreach (T x in oValue)
             {
-                this.WriteLine(x);
+                this.WriteLine(x.ToString());
             }
         }
 
@@ -498,7 +507,7 @@ namespace BRASATEC.ZaldeVia.Classes
         }
         #endregion
 
-        private StreamWriter _writer;
-        private StreamReader _reader;
+        internal TextStreamWriter _writer;
+        internal TextStreamReader _reader;
     }
 }

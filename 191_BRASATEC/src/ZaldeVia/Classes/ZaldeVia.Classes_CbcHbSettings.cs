@@ -52,7 +52,7 @@ namespace BRASATEC.ZaldeVia.Classes
             TaskWeight = new DoubleSetting(1, 1, 10);
             EstimateNoneIfPresent = new BooleanSetting(true);
             BestWorstTaskType = CbcBestWorstBuildOptions.Included;
-            VariableCoding = VariableCodingMethod.Effects;
+            VariableCoding = VariableCodingMethod.CategoricalEffects;
             TargetAcceptance = new DoubleSetting(0.3, 0.01, 0.99);
             RandomSeed = new IntegerSetting(1, 0, 10000);
             PopulationModelSettings = new HbPopulationModelSettings();
@@ -257,7 +257,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
 
             // Any coding other than Effects is shown as "Dummy".
-            dictionary["Variable coding"] = VariableCoding == VariableCodingMethod.Effects ? "Effects" : "Dummy";
+            dictionary["Variable coding"] = VariableCoding == VariableCodingMethod.CategoricalEffects ? "Effects" : "Dummy";
             dictionary["Target acceptance"] = TargetAcceptance.Value.ToString();
             dictionary["Random seed"] = RandomSeed.Value.ToString();
 
@@ -285,7 +285,7 @@ namespace BRASATEC.ZaldeVia.Classes
                    EstimateNoneIfPresent.Value == EstimateNoneIfPresent.Default &&
                    BestWorstTaskType == CbcBestWorstBuildOptions.Included &&
                    TargetAcceptance.Value == TargetAcceptance.Default &&
-                   VariableCoding == VariableCodingMethod.Effects &&
+                   VariableCoding == VariableCodingMethod.CategoricalEffects &&
                    RandomSeed.Value == RandomSeed.Default;
         }
 
@@ -310,7 +310,7 @@ namespace BRASATEC.ZaldeVia.Classes
             EstimateNoneIfPresent.Value = EstimateNoneIfPresent.Default;
             BestWorstTaskType = CbcBestWorstBuildOptions.Included;
             TargetAcceptance.Value = TargetAcceptance.Default;
-            VariableCoding = VariableCodingMethod.Effects;
+            VariableCoding = VariableCodingMethod.CategoricalEffects;
             RandomSeed.Value = RandomSeed.Default;
         }
         #region IHbSettings

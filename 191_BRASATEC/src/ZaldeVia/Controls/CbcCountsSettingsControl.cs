@@ -94,10 +94,10 @@ namespace BRASATEC.ZaldeVia.Controls
 					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.Standard;
 					break;
 				case 1:
-					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.Best;
+					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.BestOnly;
 					break;
 				case 2:
-					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.Worst;
+					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.WorstOnly;
 					break;
 			}
 		}

@@ -39,7 +39,7 @@ namespace BRASATEC.ZaldeVia.ConversionClasses
                 // Effects coding maps to a continuous variable; every other coding method maps to
                 // nominal.
                 conjointAttributeModel.Add(new Attribute(att.Label, rankOrder: att.RankOrder, fixedExpected: false,
-                    codingMethod: att.CodingMethod == AttributeCodingMethod.Effects ? VariableType.Continuous : VariableType.Nominal));
+                    codingMethod: att.CodingMethod == AttributeCodingMethod.PartWorth ? VariableType.Continuous : VariableType.Nominal));
                 // The original coding method is kept separately, since the variable type alone
                 // cannot tell the non-effects methods apart.
                 conjointAttributeModel.AttributeCodingMethods[i] = att.CodingMethod;

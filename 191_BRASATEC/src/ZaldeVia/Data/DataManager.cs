@@ -999,10 +999,10 @@ namespace BRASATEC.ZaldeVia.Data
                 if (analysisModel.UseDirectLogicInAnalysis || analysisModel.UseIndirectInAnalysis)
                 {
                     var labelBuilderClone = labelBuilder.Clone();
-                    labelBuilderClone.Add(MaxDiffAnchoredUtilityScalingMethod.Raw.ToDescription());
+                    labelBuilderClone.Add(MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw.ToDescription());
                     oDataColumns.Add(new DataColumn(labelBuilderClone.GetString(), typeof(double)));
                     labelBuilderClone = labelBuilder.Clone();
-                    labelBuilderClone.Add(MaxDiffAnchoredUtilityScalingMethod.Interval.ToDescription());
+                    labelBuilderClone.Add(MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval.ToDescription());
                     oDataColumns.Add(new DataColumn(labelBuilderClone.GetString(), typeof(double)));
                     labelBuilderClone = labelBuilder.Clone();
                     labelBuilderClone.Add(MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled.ToDescription());
@@ -1014,10 +1014,10 @@ namespace BRASATEC.ZaldeVia.Data
                 else
                 {
                     var labelBuilderClone = labelBuilder.Clone();
-                    labelBuilderClone.Add(MaxDiffUnanchoredUtilityScalingMethod.Raw.ToDescription());
+                    labelBuilderClone.Add(MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw.ToDescription());
                     oDataColumns.Add(new DataColumn(labelBuilderClone.GetString(), typeof(double)));
                     labelBuilderClone = labelBuilder.Clone();
-                    labelBuilderClone.Add(MaxDiffUnanchoredUtilityScalingMethod.Interval.ToDescription());
+                    labelBuilderClone.Add(MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval.ToDescription());
                     oDataColumns.Add(new DataColumn(labelBuilderClone.GetString(), typeof(double)));
                     labelBuilderClone = labelBuilder.Clone();
                     labelBuilderClone.Add(MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled.ToDescription());
@@ -1838,9 +1838,9 @@ namespace BRASATEC.ZaldeVia.Data
                     if (oIndivModel.UseDirectLogicInAnalysis || oIndivModel.UseIndirectInAnalysis)
                     {
                         var localLabelBuilder = labelBuilder.Clone();
-                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffAnchoredUtilityScalingMethod.Raw, lclassGroup));
+                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw, lclassGroup));
                         localLabelBuilder = labelBuilder.Clone();
-                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffAnchoredUtilityScalingMethod.Interval, lclassGroup));
+                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval, lclassGroup));
                         localLabelBuilder = labelBuilder.Clone();
                         oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled, lclassGroup));
                         localLabelBuilder = labelBuilder.Clone();
@@ -1849,9 +1849,9 @@ namespace BRASATEC.ZaldeVia.Data
                     else
                     {
                         var localLabelBuilder = labelBuilder.Clone();
-                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffUnanchoredUtilityScalingMethod.Raw, lclassGroup));
+                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw, lclassGroup));
                         localLabelBuilder = labelBuilder.Clone();
-                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffUnanchoredUtilityScalingMethod.Interval, lclassGroup));
+                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval, lclassGroup));
                         localLabelBuilder = labelBuilder.Clone();
                         oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled, lclassGroup));
                     }
@@ -2330,7 +2330,7 @@ namespace BRASATEC.ZaldeVia.Data
 
                                             var isAnchored = false;
                                             MaxDiffUnanchoredUtilityScalingMethod notAnchoredScaling = MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled;
-                                            MaxDiffAnchoredUtilityScalingMethod anchoredScaling = MaxDiffAnchoredUtilityScalingMethod.Raw;
+                                            MaxDiffAnchoredUtilityScalingMethod anchoredScaling = MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw;
                                             if (myScaling is MaxDiffAnchoredUtilityScalingMethod myMDAnchoredScaling)
                                             {
                                                 isAnchored = true;
@@ -2600,10 +2600,10 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 switch (anchoredScaling)
                 {
-                    case MaxDiffAnchoredUtilityScalingMethod.Raw:
+                    case MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw:
                         return MaxDiffAnchoredUtilityRescaleMethods.ToZeroAnchoredRaw(utilities, itemCount);
 
-                    case MaxDiffAnchoredUtilityScalingMethod.Interval:
+                    case MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval:
                         return MaxDiffAnchoredUtilityRescaleMethods.ToZeroAnchoredInterval(utilities, itemCount).Item1;
 
                     case MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled:
@@ -2618,10 +2618,10 @@ namespace BRASATEC.ZaldeVia.Data
             }
             switch (notAnchoredScaling)
             {
-                case MaxDiffUnanchoredUtilityScalingMethod.Raw:
+                case MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw:
                     return MaxDiffUnanchoredUtilityRescaleMethods.ToZeroCenteredRaw(utilities, itemCount);
 
-                case MaxDiffUnanchoredUtilityScalingMethod.Interval:
+                case MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval:
                     return MaxDiffUnanchoredUtilityRescaleMethods.ToZeroCenteredInterval(utilities, itemCount);
 
                 case MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled:

@@ -81,7 +81,7 @@ namespace BRASATEC.ZaldeVia.Data
                             // Category label/value pairs are only loaded for categorical merged
                             // variables, in insertion order (ROWID). Each value is stored as text
                             // and converted to a double.
-                            if (v.VariableType == MergedVariableType.CATEGORICAL)
+                            if (v.VariableType == MergedVariableType.Categorical)
                             {
                                 using (var catcommand = m_connection.CreateCommand())
                                 {

@@ -52,7 +52,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 
                         // Coding methods are keyed by attribute position, so a duplicate index
                         // would throw from Add.
-                        returnValue.AttributeCodingMethods.Add(i, AttributeCodingMethod.Effects);
+                        returnValue.AttributeCodingMethods.Add(i, AttributeCodingMethod.PartWorth);
                         break;
 
                     case AcbcAttributeType.SummedPrice:
@@ -64,7 +64,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 
                     case AcbcAttributeType.Placeholder:
                         returnValue.Add(new Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].GetInternalLabelOrDisplayText(), AttributeRankOrder.None, false, VariableType.Continuous));
-                        returnValue.AttributeCodingMethods.Add(i, AttributeCodingMethod.Effects);
+                        returnValue.AttributeCodingMethods.Add(i, AttributeCodingMethod.PartWorth);
                         break;
 
                     default:

@@ -14,10 +14,10 @@ namespace BRASATEC.ZaldeVia.Extensions
                 case AttributeRankOrder.None:
                     return 0;
 
-                case AttributeRankOrder.LessIsBetter:
+                case AttributeRankOrder.BestToWorst:
                     return 2;
 
-                case AttributeRankOrder.MoreIsBetter:
+                case AttributeRankOrder.WorstToBest:
                     return 1;
 
                 default:
@@ -36,10 +36,10 @@ namespace BRASATEC.ZaldeVia.Extensions
                     return AttributeRankOrder.None;
 
                 case 1:
-                    return AttributeRankOrder.MoreIsBetter;
+                    return AttributeRankOrder.WorstToBest;
 
                 case 2:
-                    return AttributeRankOrder.LessIsBetter;
+                    return AttributeRankOrder.BestToWorst;
 
                 default:
                     throw new System.NotImplementedException();

@@ -13,7 +13,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             => taskType switch
             {
                 CvaTaskType.Full => 2,
-                CvaTaskType.Pairs => 1,
+                CvaTaskType.PairwiseComparison => 1,
                 _ => throw new ArgumentOutOfRangeException(nameof(taskType), taskType, "Invalid CvaTaskType")
             };
     }

@@ -12,8 +12,8 @@ namespace BRASATEC.ZaldeVia.Extensions
         public static string ToPerlDriver(this DatabaseServerType type)
             => type switch
             {
-                DatabaseServerType.MySQL => "mysql",
-                DatabaseServerType.SQLServer => "ODBC",
+                DatabaseServerType.MYSQL => "mysql",
+                DatabaseServerType.MSSQL => "ODBC",
                 _ => throw new InvalidOperationException()
             };
     }

@@ -27,13 +27,13 @@ namespace BRASATEC.ZaldeVia.Extensions
         public static bool HasCbcAdm(this ILicenseManager licenseManager)
         {
             // A CBC limit of at least 250 attributes is what turns ADM on.
-            return licenseManager.GetLicenseLimit(ProductCode.CBC, LicenseComponent.DefaultComponent) >= CbcAdmMaxAttributes;
+            return licenseManager.GetLicenseLimit(ProductCode.Cbc, LicenseComponent.DefaultComponent) >= CbcAdmMaxAttributes;
         }
 
         public static bool IsCiwUnlimited(this ILicenseManager licenseManager)
         {
             // An unlimited license shows up as a limit of exactly int.MaxValue.
-            return licenseManager.GetLicenseLimit(ProductCode.CIW, LicenseComponent.DefaultComponent) == CiwSizeUnlimited;
+            return licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.DefaultComponent) == CiwSizeUnlimited;
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 
             // Tiers go 50, 100, 500, 1000, then unlimited; any limit off this ladder goes back to
             // 50.
-            switch (licenseManager.GetLicenseLimit(ProductCode.CIW, LicenseComponent.DefaultComponent))
+            switch (licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.DefaultComponent))
             {
                 case CiwSize50:
                     return CiwSize100;
@@ -75,7 +75,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             // A count of -1 is always treated as exceeded, in this method and in
             // AllowAddQuestions.
             var ciwCount = lighthouseProject.QuestionManager.GetCiwFieldCount(lighthouseProject);
-            var currentLimit = licenseManager.GetLicenseLimit(ProductCode.CIW, LicenseComponent.DefaultComponent);
+            var currentLimit = licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.DefaultComponent);
             if (ciwCount > currentLimit || ciwCount == -1)
             {
                 return true;
@@ -171,7 +171,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                 case AnalysisType.CbcCounts:
                 case AnalysisType.CbcLogit:
                 case AnalysisType.CbcInteractionSearch:
-                    isLicensed = licenseManager.IsProductLicensed(ProductCode.CBC);
+                    isLicensed = licenseManager.IsProductLicensed(ProductCode.Cbc);
                     break;
                 case AnalysisType.CbcLatentClass:
                     isLicensed = licenseManager.IsProductLicensed(ProductCode.CbcLatentClass);
@@ -205,7 +205,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                 case AnalysisType.CrossTabulation:
                     // Every general analysis, clustering, regression and cross tabulation is
                     // licensed through CIW.
-                    isLicensed = licenseManager.IsProductLicensed(ProductCode.CIW);
+                    isLicensed = licenseManager.IsProductLicensed(ProductCode.Ciw);
                     break;
 
             }
@@ -237,7 +237,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                     bLicensed = licenseManager.IsProductLicensed(ProductCode.Acbc);
                     break;
                 case ExerciseType.Cbc:
-                    bLicensed = licenseManager.IsProductLicensed(ProductCode.CBC);
+                    bLicensed = licenseManager.IsProductLicensed(ProductCode.Cbc);
                     break;
                 case ExerciseType.Cva:
                     bLicensed = licenseManager.IsProductLicensed(ProductCode.CvaLsParti);
@@ -283,7 +283,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             {
                 return false;
             }
-            if (licenseManager.IsProductLicensed(ProductCode.CBC) == false && lighthouseProject.CbcManager.Count > 0)
+            if (licenseManager.IsProductLicensed(ProductCode.Cbc) == false && lighthouseProject.CbcManager.Count > 0)
             {
                 return false;
             }

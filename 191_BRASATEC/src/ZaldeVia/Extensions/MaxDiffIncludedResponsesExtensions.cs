@@ -16,7 +16,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                     return 1;
                 case MaxDiffIncludedResponses.Valid:
                     return 2;
-                case MaxDiffIncludedResponses.All:
+                case MaxDiffIncludedResponses.BestAndWorst:
                     return 3;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(includedResponses), includedResponses, null);
@@ -33,7 +33,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                 case 2:
                     return MaxDiffIncludedResponses.Valid;
                 case 3:
-                    return MaxDiffIncludedResponses.All;
+                    return MaxDiffIncludedResponses.BestAndWorst;
                 default:
                     return MaxDiffIncludedResponses.Completed;
             }

@@ -194,7 +194,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                     lighthouseProject.CbcManager[0].Name == "CBCgolfexercise"),
                 () => Tuple.Create("Invalid Design Id", lighthouseProject.CbcManager[0].DesignId == 1484593826),
                 () => Tuple.Create("Invalid Response Type",
-                    lighthouseProject.CbcManager[0].ResponseType == CbcChoiceTaskResponseType.PickOne),
+                    lighthouseProject.CbcManager[0].ResponseType == CbcChoiceTaskResponseType.PerTask),
                 () => Tuple.Create("Invalid None Option",
                     lighthouseProject.CbcManager[0].NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.ModeledAsNormal),
                 () => Tuple.Create("Invalid Design Type",

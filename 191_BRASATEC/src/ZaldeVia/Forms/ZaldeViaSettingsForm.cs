@@ -204,7 +204,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     cboUpdates.SelectedIndex = 1;
                     break;
 
-                case BRASATEC.Application.WebUpdateCheckOptions.Never:
+                case BRASATEC.Application.WebUpdateCheckOptions.NeverCheck:
                     cboUpdates.SelectedIndex = 2;
                     break;
             }
@@ -226,7 +226,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     break;
 
                 case 2:
-                    UpdateCheck = BRASATEC.Application.WebUpdateCheckOptions.Never;
+                    UpdateCheck = BRASATEC.Application.WebUpdateCheckOptions.NeverCheck;
                     break;
             }
         }

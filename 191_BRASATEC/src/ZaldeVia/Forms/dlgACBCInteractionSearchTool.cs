@@ -1787,8 +1787,8 @@ namespace BRASATEC.ZaldeVia.Forms
         private static void AddAttributes(AttributeModel oAttTable, AcbcExercise oEx, CAcbcExerciseAna oExAna)
         {
             //Add in the attribute levels
-            AttributeRankOrder eRankOrder = AttributeRankOrder.Unordered;
-            AttributeCodingMethod eCodingMethod = AttributeCodingMethod.Partworth;
+            AttributeRankOrder eRankOrder = AttributeRankOrder.None;
+            AttributeCodingMethod eCodingMethod = AttributeCodingMethod.PartWorth;
             // The exercise's attribute list.
             AttributeListManager oAttList = oEx.AttributeListManager;
             // No list manager is passed here.
@@ -1815,12 +1815,12 @@ namespace BRASATEC.ZaldeVia.Forms
                                 eRankOrder = AttributeRankOrder.Ascending;
                                 break;
                             case EAprioriRanking.Enum.NONE:
-                                eRankOrder = AttributeRankOrder.Unordered;
+                                eRankOrder = AttributeRankOrder.None;
                                 break;
                         }
                         break;
                     case EAttributeType.Enum.SUMMED_PRICE:
-                        eRankOrder = AttributeRankOrder.Unordered;
+                        eRankOrder = AttributeRankOrder.None;
                         break;
                 }
 
@@ -1840,7 +1840,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         eCodingMethod = AttributeCodingMethod.LogLinear;
                         break;
                     case EUtilityCodingMethod.Enum.PART_WORTH:
-                        eCodingMethod = AttributeCodingMethod.Partworth;
+                        eCodingMethod = AttributeCodingMethod.PartWorth;
                         break;
                     case EUtilityCodingMethod.Enum.PIECEWISE:
                         eCodingMethod = AttributeCodingMethod.PiecewiseLinear;
@@ -1883,7 +1883,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 case EUtilityCodingMethod.Enum.LINEAR:
                     return AttributeCodingMethod.Linear;
                 case EUtilityCodingMethod.Enum.PART_WORTH:
-                    return AttributeCodingMethod.Partworth;
+                    return AttributeCodingMethod.PartWorth;
                 default:
                     throw new ArgumentOutOfRangeException("invalid coding method");
             }

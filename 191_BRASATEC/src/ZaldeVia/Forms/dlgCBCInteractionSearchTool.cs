@@ -96,7 +96,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 for (int i = 0; !bFoundIncludedAttribute && i < ExerciseAna.AttributeInfo.Attributes.Length; i++)
                 {
                     if (ExerciseAna.AttributeInfo.GetAttributeCodingMethod(i) !=
-                        AttributeCodingMethod.notIncluded)
+                        AttributeCodingMethod.Excluded)
                     {
                         bFoundIncludedAttribute = true;
                     }

@@ -426,7 +426,7 @@ public class CCBCTaskTemplate : StorableModel<CCBCTaskTemplate>, IStudyNode
         }
 
         // Task = 1 ‘Constant Sum
-        if (oExercise.ResponseType == CbcChoiceTaskResponseType.CBC_CHOICE_TASK_CONST_SUM)
+        if (oExercise.ResponseType == CbcChoiceTaskResponseType.PerConcept)
         {
             var constDict = new QstItemDictionary("constant_sum", true);
 
@@ -533,7 +533,7 @@ public class CCBCTaskTemplate : StorableModel<CCBCTaskTemplate>, IStudyNode
             root.Add("constant_sum", constDict);
         }
 
-        if (oExercise.ResponseType == CbcChoiceTaskResponseType.CBC_CHOICE_TASK_BEST_WORST)
+        if (oExercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
         {
             var bestWorstDict = new QstItemDictionary("best_worst", true);
 

@@ -79,9 +79,9 @@ namespace BRASATEC.ZaldeVia.Modules
                     return Enum.BOOLEAN;
                 case CalvaVelType.LIST:
                     return Enum.LIST;
-                case CalvaVelType.ACBC_EXERCISE:
+                case CalvaVelType.AcbcExercise:
                     return Enum.ACBC_EXERCISE;
-                case CalvaVelType.ACA_EXERCISE:
+                case CalvaVelType.AcaExercise:
                     return Enum.ACA_EXERCISE;
                 case CalvaVelType.MAXDIFF_EXERCISE:
                     return Enum.MAXDIFF_EXERCISE;

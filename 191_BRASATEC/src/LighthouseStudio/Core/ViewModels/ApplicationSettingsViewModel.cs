@@ -78,12 +78,12 @@ namespace LighthouseStudio.Core.ViewModels
             // rejected by the binding.
             _portNumber = _applicationSettings.GetSetting("Application_Settings.LocalWebPortNumber", 47041).ToString();
             _allowRandomPort = _applicationSettings.GetSetting("Application_Settings.LookForRandomPortNumber", true);
-            VersionCheckOptions versionCheckOptions = _applicationSettings.GetSetting("Application_Settings.AutoCheckForUpdates", VersionCheckOptions.NoCheck);
+            VersionCheckOptions versionCheckOptions = _applicationSettings.GetSetting("Application_Settings.AutoCheckForUpdates", VersionCheckOptions.Disable);
             // The combo box index order must match the save switch below: 0 is NoCheck, 1 is
             // CheckPopup, 2 is CheckBar.
             switch (versionCheckOptions)
             {
-                case VersionCheckOptions.NoCheck:
+                case VersionCheckOptions.Disable:
                     _versionUpdateIndex = 0;
                     break;
                 case VersionCheckOptions.CheckPopup:
@@ -329,7 +329,7 @@ namespace LighthouseStudio.Core.ViewModels
             switch (_versionUpdateIndex)
             {
                 case 0:
-                    versionUpdateCheckOption = VersionCheckOptions.NoCheck;
+                    versionUpdateCheckOption = VersionCheckOptions.Disable;
                     break;
                 case 1:
                     versionUpdateCheckOption = VersionCheckOptions.CheckPopup;

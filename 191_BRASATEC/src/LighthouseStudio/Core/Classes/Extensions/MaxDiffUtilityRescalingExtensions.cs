@@ -16,7 +16,7 @@ namespace LighthouseStudio.Core.Classes.Extensions
             {
                 0 => MaxDiffUnanchoredUtilityScalingMethod.Anchored0To10,
                 1 => MaxDiffUnanchoredUtilityScalingMethod.Logit,
-                2 => MaxDiffUnanchoredUtilityScalingMethod.Probability,
+                2 => MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled,
                 _ => throw new ArgumentException()
             };
 

@@ -38,9 +38,9 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
         {
             ResponseTypes = new[]
             {
-                new CbcResponseTypeViewModel(CbcChoiceTaskResponseType.DiscreteSelect, "Discrete Choice", (Action)ShowAdvancedDiscreteChoiceOptionsExecute),
+                new CbcResponseTypeViewModel(CbcChoiceTaskResponseType.PerTask, "Discrete Choice", (Action)ShowAdvancedDiscreteChoiceOptionsExecute),
                 new CbcResponseTypeViewModel(CbcChoiceTaskResponseType.BestWorst, "Best-Worst Choice", ShowAdvancedBestWorstChoiceOptionsExecute),
-                new CbcResponseTypeViewModel(CbcChoiceTaskResponseType.ConstantSum, "Constant Sum/Chip Allocation", ShowAdvancedConstantSumOptionsExecute)
+                new CbcResponseTypeViewModel(CbcChoiceTaskResponseType.PerConcept, "Constant Sum/Chip Allocation", ShowAdvancedConstantSumOptionsExecute)
             };
             AttributeLabelLocations = new[]
             {
@@ -221,7 +221,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
             }
 
             if (noneOption == CbcChoiceTaskNoneOption.DualResponse &&
-                selectedResponseType.ResponseType == CbcChoiceTaskResponseType.ConstantSum)
+                selectedResponseType.ResponseType == CbcChoiceTaskResponseType.PerConcept)
             {
                 ThrowVerificationException("The \"Dual-Response None Option\" is not compatible with the \"Constant Sum / Allocation\" response type.");
             }
@@ -300,9 +300,9 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
                 CheckDualResponseWithConstantSum();
             }
         }
-        public bool IsDiscrete => SelectedResponseType.ResponseType == CbcChoiceTaskResponseType.DiscreteSelect;
+        public bool IsDiscrete => SelectedResponseType.ResponseType == CbcChoiceTaskResponseType.PerTask;
         public bool IsBestWorst => SelectedResponseType.ResponseType == CbcChoiceTaskResponseType.BestWorst;
-        public bool IsConstantSum => SelectedResponseType.ResponseType == CbcChoiceTaskResponseType.ConstantSum;
+        public bool IsConstantSum => SelectedResponseType.ResponseType == CbcChoiceTaskResponseType.PerConcept;
         #endregion
 
         #region Discrete Select
@@ -703,7 +703,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
         private void CheckDualResponseWithConstantSum()
         {
             if (_noneOption == CbcChoiceTaskNoneOption.DualResponse &&
-                    SelectedResponseType.ResponseType == CbcChoiceTaskResponseType.ConstantSum)
+                    SelectedResponseType.ResponseType == CbcChoiceTaskResponseType.PerConcept)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present("The \"Dual-Response None Option\" is not compatible with the \"Constant Sum / Allocation\" response type.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information_Circle_16);
             }
@@ -746,8 +746,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
         {
             switch (SelectedResponseType.ResponseType)
             {
-                case CbcChoiceTaskResponseType.DiscreteSelect:
-                case CbcChoiceTaskResponseType.ConstantSum:
+                case CbcChoiceTaskResponseType.PerTask:
+                case CbcChoiceTaskResponseType.PerConcept:
                     // Swaps the dual-response none text only when it still matches the default
                     // text for the other response type. Text the author has customised is left
                     // alone.

@@ -133,13 +133,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
 			// in both directions.
 			switch (rankOrder)
 			{
-				case AttributeRankOrder.NotSet:
+				case AttributeRankOrder.None:
 					return AttributeRankOrderBinaryFormatter.NotSet;
 
-				case AttributeRankOrder.Ascending:
+				case AttributeRankOrder.WorstToBest:
 					return AttributeRankOrderBinaryFormatter.Ascending;
 
-				case AttributeRankOrder.Descending:
+				case AttributeRankOrder.BestToWorst:
 					return AttributeRankOrderBinaryFormatter.Descending;
 				default:
 					throw new System.NotImplementedException();
@@ -277,13 +277,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
 			switch (rankOrder)
 			{
 				case AttributeRankOrderBinaryFormatter.NotSet:
-					return AttributeRankOrder.NotSet;
+					return AttributeRankOrder.None;
 
 				case AttributeRankOrderBinaryFormatter.Ascending:
-					return AttributeRankOrder.Ascending;
+					return AttributeRankOrder.WorstToBest;
 
 				case AttributeRankOrderBinaryFormatter.Descending:
-					return AttributeRankOrder.Descending;
+					return AttributeRankOrder.BestToWorst;
 				default:
 					throw new System.NotImplementedException();
 			}

@@ -69,10 +69,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
                 SaveDraws = {Value = bfSettings.SaveDraws},
                 IncludedResponses = bfSettings.BestWorstTaskType switch
                 {
-                    CbcBestWorstBuildOptionsBinaryFormatter.BestWorst => MaxDiffIncludedResponses.BestWorst,
+                    CbcBestWorstBuildOptionsBinaryFormatter.BestWorst => MaxDiffIncludedResponses.BestAndWorst,
                     CbcBestWorstBuildOptionsBinaryFormatter.BestOnly => MaxDiffIncludedResponses.BestOnly,
                     CbcBestWorstBuildOptionsBinaryFormatter.WorstOnly => MaxDiffIncludedResponses.WorstOnly,
-                    _ => MaxDiffIncludedResponses.BestWorst
+                    _ => MaxDiffIncludedResponses.BestAndWorst
                 },
                 TargetAcceptance = {Value = bfSettings.TargetAcceptance},
                 RandomSeed = {Value = bfSettings.RandomSeed},
@@ -102,7 +102,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
                 ConvergenceLimit = {Value = bfSettings.ConvergenceLimit},
                 IncludedResponses = bfSettings.BestWorstTaskType switch
                 {
-                    CbcBestWorstBuildOptionsBinaryFormatter.BestWorst => MaxDiffIncludedResponses.BestWorst,
+                    CbcBestWorstBuildOptionsBinaryFormatter.BestWorst => MaxDiffIncludedResponses.BestAndWorst,
                     CbcBestWorstBuildOptionsBinaryFormatter.BestOnly => MaxDiffIncludedResponses.BestOnly,
                     CbcBestWorstBuildOptionsBinaryFormatter.WorstOnly => MaxDiffIncludedResponses.WorstOnly,
                     _ => throw new NotImplementedException()
@@ -131,7 +131,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
                 ConvergenceLimit = { Value = bfSettings.ConvergenceLimit },
                 IncludedResponses = bfSettings.BestWorstTaskType switch
                 {
-                    CbcBestWorstBuildOptionsBinaryFormatter.BestWorst => MaxDiffIncludedResponses.BestWorst,
+                    CbcBestWorstBuildOptionsBinaryFormatter.BestWorst => MaxDiffIncludedResponses.BestAndWorst,
                     CbcBestWorstBuildOptionsBinaryFormatter.BestOnly => MaxDiffIncludedResponses.BestOnly,
                     CbcBestWorstBuildOptionsBinaryFormatter.WorstOnly => MaxDiffIncludedResponses.WorstOnly,
                     _ => throw new NotImplementedException()

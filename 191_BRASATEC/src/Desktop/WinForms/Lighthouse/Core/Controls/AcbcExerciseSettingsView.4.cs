@@ -463,7 +463,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             // This starts as Ok, so any path without a question is treated as confirmed.
             BRASATEC.Desktop.Application.Abstractions.UserInteractionResult dlgRes =
-                BRASATEC.Desktop.Application.Abstractions.UserInteractionResult.Ok;
+                BRASATEC.Desktop.Application.Abstractions.UserInteractionResult.OK;
 
             var selectedIndexCollection =
                 lvCondDisplay.SelectedIndices;

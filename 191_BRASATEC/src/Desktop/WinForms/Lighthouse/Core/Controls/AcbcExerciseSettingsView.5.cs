@@ -83,7 +83,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							UserInteractionResult dlgResult = LighthouseApplicationSingleton.Instance.DialogService.Present(
 									strMsg,
 									"Lighthouse Studio",
-									UserInteractionOption.YesNo, UserInteractionIcon.Warn);
+									UserInteractionOption.YesNo, UserInteractionIcon.Warning);
 							if (dlgResult == UserInteractionResult.No)
 							{
 								// Declining restores the editing control to the committed value,
@@ -204,7 +204,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							UserInteractionResult dlgResult = LighthouseApplicationSingleton.Instance.DialogService.Present(
 								strMsg,
 								"Lighthouse Studio",
-								UserInteractionOption.YesNo, UserInteractionIcon.Warn);
+								UserInteractionOption.YesNo, UserInteractionIcon.Warning);
 							if (dlgResult == UserInteractionResult.No)
 							{
 								oCell.DataGridView.RefreshEdit();

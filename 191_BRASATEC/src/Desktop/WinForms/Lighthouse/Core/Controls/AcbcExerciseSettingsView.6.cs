@@ -343,7 +343,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             catch (Exception ex)
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio",
-                    UserInteractionOption.OKOnly, UserInteractionIcon.Information);
+                    UserInteractionOption.OK, UserInteractionIcon.Information);
             }
         }
 

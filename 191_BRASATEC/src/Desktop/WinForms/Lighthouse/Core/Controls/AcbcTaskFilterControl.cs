@@ -322,7 +322,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     member = new CAttListMemberAna()
 				    {
                         AttributeListIndex = lAttIndex,
-					    Coding = AttributeCodingMethod.NONE
+					    Coding = AttributeCodingMethod.Excluded
 					};
                     if (lAttIndex==m_lSummedPricingAttListIndex)
                         member.Coding = AttributeCodingMethod.SUMMED_PRICE;

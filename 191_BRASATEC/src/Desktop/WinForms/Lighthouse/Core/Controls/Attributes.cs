@@ -215,7 +215,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 {
                     oAtt.FriendlyLabel = oSimpleEditorDlg.Label;
                     oAtt.DisplayText = oSimpleEditorDlg.EditText;
-                    oAtt.APrioriRanking = AttributeRankOrder.NoRank;
+                    oAtt.APrioriRanking = AttributeRankOrder.None;
 
                     // announce to any listening parties that the 
                     // attribute has in fact been added
@@ -1316,7 +1316,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
 
             bool bFirst = true;
-            AttributeRankOrder iRank = AttributeRankOrder.NoRank;
+            AttributeRankOrder iRank = AttributeRankOrder.None;
             foreach (int i in lbAttributes.SelectedIndices)
             {
                 if (bFirst)
@@ -1328,7 +1328,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 {
                     if (iRank != AttributeManager[i].APrioriRanking)
                     {
-                        iRank = AttributeRankOrder.NoRank;
+                        iRank = AttributeRankOrder.None;
                         break;
                     }
                 }

@@ -182,7 +182,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 attribute.FriendlyLabel = displayTextEditor.InternalLabel;
                 attribute.DisplayText = displayTextEditor.DisplayText;
                 // A new attribute always starts with no expected ranking.
-                attribute.APrioriRanking = AttributeRankOrder.NotSpecified;
+                attribute.APrioriRanking = AttributeRankOrder.None;
 
                 _lighthouseProject.BroadcastMessage(new AttributesAddedEvent
                 {
@@ -1349,7 +1349,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
 
             var foundOtherSelected = false;
-            var previousIndex = AttributeRankOrder.NotSpecified;
+            var previousIndex = AttributeRankOrder.None;
 
             // The first selected attribute seeds the expected ranking, and the loop stops at the
             // first attribute whose ranking differs.
@@ -1360,7 +1360,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     if (previousIndex != _exercise.AttManager[index].APrioriRanking)
                     {
                         // Different from previous found selection, do not try to specify rank.
-                        previousIndex = AttributeRankOrder.NotSpecified;
+                        previousIndex = AttributeRankOrder.None;
                         break;
                     }
                 }

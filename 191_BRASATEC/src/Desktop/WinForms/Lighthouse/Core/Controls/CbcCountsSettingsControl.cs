@@ -87,13 +87,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			switch (this.cboBestWorst.SelectedIndex)
 			{
 				case 0:
-					this.m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorstTasks;
+					this.m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
 					break;
 				case 1:
-					this.m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestTasksOnly;
+					this.m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestOnly;
 					break;
 				case 2:
-					this.m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.WorstTasksOnly;
+					this.m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.WorstOnly;
 					break;
 			}
 		}

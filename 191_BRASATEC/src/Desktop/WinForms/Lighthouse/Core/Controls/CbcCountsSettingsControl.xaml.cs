@@ -91,11 +91,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			// leaves the setting unchanged.
 			switch (cboBestWorst.SelectedIndex)
 			{
-				case 0: m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst_All;
+				case 0: m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
 					break;
-				case 1: m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.Best_Only;
+				case 1: m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestOnly;
 					break;
-				case 2: m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.Worst_Only;
+				case 2: m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.WorstOnly;
 					break;
 			}
         }

@@ -250,13 +250,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             switch (cboBestWorst.SelectedIndex)
             {
                 case 0:
-                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.Both;
+                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
                     break;
                 case 1:
-                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.Best;
+                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestOnly;
                     break;
                 case 2:
-                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.Worst;
+                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.WorstOnly;
                     break;
             }
         }

@@ -82,10 +82,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                     m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.AlwaysEstimate;
                     break;
                 case 1:
-                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.EstimateBestOnly;
+                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestOnly;
                     break;
                 case 2:
-                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.EstimateWorstOnly;
+                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.WorstOnly;
                     break;
             }
         }

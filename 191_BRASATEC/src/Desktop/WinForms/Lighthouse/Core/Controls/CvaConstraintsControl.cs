@@ -78,7 +78,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 		private void cmdDelete_Click(object sender, EventArgs e)
 		{
-			var result = UserInteractionResult.Ok;
+			var result = UserInteractionResult.OK;
 
 			if (lvConstraints.SelectedIndices.Count == 0)
 			{
@@ -166,7 +166,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 					for ( int i = 0; i < m_oAttMgr.Count; i++ )
 					{
-						if ( m_oAttMgr[i].APrioriRanking != AttributeRankOrder.RankOrderNone )
+						if ( m_oAttMgr[i].APrioriRanking != AttributeRankOrder.None )
 						{
 							iIdxs.Add(i);
 						}
@@ -258,11 +258,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			if ( oTuple.Count == 2 )
 			{
 				AttributeRankOrder iRankOrder = (AttributeRankOrder)oTuple[1];
-				if (iRankOrder == AttributeRankOrder.RankWorstToBest)
+				if (iRankOrder == AttributeRankOrder.WorstToBest)
 				{
 					text += " worst to best";
 				}
-				else if (iRankOrder == AttributeRankOrder.RankBestToWorst)
+				else if (iRankOrder == AttributeRankOrder.BestToWorst)
 				{
 					text += " best to worst";
 				}

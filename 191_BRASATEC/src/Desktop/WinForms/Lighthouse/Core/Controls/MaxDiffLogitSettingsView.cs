@@ -38,8 +38,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             _bestWorstComboBox.SelectedIndex = (int)logitSettings.IncludedResponses;
             // The best/worst choice can only be changed when the exercise collected both answers;
             // otherwise the loaded value is still shown and returned unchanged.
-            _bestWorstLabel.Enabled = exercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both;
-            _bestWorstComboBox.Enabled = exercise.MaxDiffResponseType == MaxDiffIncludedResponses.Both;
+            _bestWorstLabel.Enabled = exercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst;
+            _bestWorstComboBox.Enabled = exercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst;
 
             _showCovarianceMatrixCheckBox.Checked = showCovariances;
 

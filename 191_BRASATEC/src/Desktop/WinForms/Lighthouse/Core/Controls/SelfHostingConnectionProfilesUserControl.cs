@@ -85,8 +85,8 @@ public class SelfHostingConnectionProfilesUserControl : UserControl
         if (DesignMode) return;
         // This order defines the index-to-enum mapping used when saving a profile. Both values are
         // added only at run time, so the designer sees an empty combo.
-        _selfHostingProfileDatabaseServerTypeComboBox.Items.Add(DatabaseServerType.SqlServer.ToDescription());
-        _selfHostingProfileDatabaseServerTypeComboBox.Items.Add(DatabaseServerType.MySQL.ToDescription());
+        _selfHostingProfileDatabaseServerTypeComboBox.Items.Add(DatabaseServerType.MSSQL.ToDescription());
+        _selfHostingProfileDatabaseServerTypeComboBox.Items.Add(DatabaseServerType.MYSQL.ToDescription());
         _selfHostingAccounts = [];
     }
 

@@ -350,7 +350,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (_constraintsDataGridView.SelectedCells.Count == 0)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select any cell in the column to remove a relative preference group column.", "Lighthouse Studio", UserInteractionOption.Okay, UserInteractionIcon.None, null);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select any cell in the column to remove a relative preference group column.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
             }
 
             // Walks the selection backwards. It stops at the first selected cell in the label
@@ -360,7 +360,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 var cell = _constraintsDataGridView.SelectedCells[i];
                 if (cell.ColumnIndex < 2)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("You cannot delete the first or second column.", "Lighthouse Studio", UserInteractionOption.Okay, UserInteractionIcon.None, null);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("You cannot delete the first or second column.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                     break;
                 }
 
@@ -491,7 +491,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         _attributeComboBox.SelectedIndex = _currentAttributeIndex;
                         _manualAttributeIndexChange = false;
                         _constraintsDataGridView.CurrentCell = _constraintsDataGridView[iCol, iRow];
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The Relative Preference must be either a number, a question, or blank.", "Lighthouse Studio", UserInteractionOption.Okay, UserInteractionIcon.None, null);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The Relative Preference must be either a number, a question, or blank.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                         return false;
                     }
                 }

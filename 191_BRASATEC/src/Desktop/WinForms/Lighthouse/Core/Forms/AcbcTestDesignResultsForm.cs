@@ -1053,10 +1053,10 @@ public partial class AcbcTestDesignResultsForm : Form
         // convergence limit 1e-05, and no constraints.
         var results = new AcbcLogit(dataProvider).Estimate(reportGrid:new BRASATEC.Shared.ReportGrid.Core.ReportGridData(), cancellationToken: cancellationToken);
 
-        if(results.Status == BRASATEC.Shared.OperationResult.OperationResultStatus.Fail)
+        if(results.Status == BRASATEC.Shared.OperationResult.OperationResultStatus.Failure)
             throw new Exception(results.Message);
 
-        if(results.Status == BRASATEC.Shared.OperationResult.OperationResultStatus.Cancel)
+        if(results.Status == BRASATEC.Shared.OperationResult.OperationResultStatus.Canceled)
             return default;
         
         // Entries follow the order of GetAcbcPartiallyExpandedParameterLabels for the same table

@@ -257,7 +257,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // must be set before FormattedText is assigned, so that a pairwise exercise's
                 // LEFT_RIGHT alignment is among the choices when the stored text is loaded.
                 _levelTextFormatEditor.Initialize(allowAlignmentLeftRight: true, null);
-                InitializeLevelTextAlignment(Exercise.DesignParams.TaskType == CvaTaskType.PAIRWISE);
+                InitializeLevelTextAlignment(Exercise.DesignParams.TaskType == CvaTaskType.PairwiseComparison);
                 _levelTextFormatEditor.FormattedText = Exercise.TaskTemplate.LevelText;
 
                 _pairwiseAnchorTextFormatEditor.Initialize(allowAlignmentLeftRight: false, null);
@@ -334,10 +334,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // deleting analysis runs.
                 switch (Exercise.DesignParams.TaskType)
                 {
-                    case CvaTaskType.PAIRWISE:
+                    case CvaTaskType.PairwiseComparison:
                         _pairwiseTasksRadioButton.Checked = true;
                         break;
-                    case CvaTaskType.SINGLE:
+                    case CvaTaskType.SingleConcept:
                         _singleTasksRadioButton.Checked = true;
                         break;
                 }
@@ -424,7 +424,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             get
             {
-                return GetTaskTypeFromUI() == CvaTaskType.SINGLE ? 1 : 2;
+                return GetTaskTypeFromUI() == CvaTaskType.SingleConcept ? 1 : 2;
             }
         }
 
@@ -499,7 +499,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // Minimum and maximum are validated only for single-concept numeric input, because
             // Save stores them only in that case. The maximum must be strictly greater than the
             // minimum, so 0 and 0 is rejected.
-            if (GetTaskTypeFromUI() == CvaTaskType.SINGLE)
+            if (GetTaskTypeFromUI() == CvaTaskType.SingleConcept)
             {
                 if (_singleNumericInputRadioButton.Checked)
                 {
@@ -584,7 +584,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // Or text and the pairwise anchor are saved only in pairwise mode. The single-input
             // settings are saved only in single mode. The fields belonging to the mode not in use
             // keep their earlier values, so switching back restores them.
-            if (GetTaskTypeFromUI() == CvaTaskType.PAIRWISE)
+            if (GetTaskTypeFromUI() == CvaTaskType.PairwiseComparison)
             {
                 Exercise.TaskTemplate.OrText = _orTextFormattedTextEditor.FormattedText;
             }
@@ -617,11 +617,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             Exercise.TaskTemplate.LevelText = _levelTextFormatEditor.FormattedText;
 
-            if (GetTaskTypeFromUI() == CvaTaskType.PAIRWISE)
+            if (GetTaskTypeFromUI() == CvaTaskType.PairwiseComparison)
             {
                 Exercise.TaskTemplate.PairwiseAnchorText = _pairwiseAnchorTextFormatEditor.FormattedText;
             }
-            else if (GetTaskTypeFromUI() == CvaTaskType.SINGLE)
+            else if (GetTaskTypeFromUI() == CvaTaskType.SingleConcept)
             {
                 if (_singleNumericInputRadioButton.Checked)
                 {
@@ -1000,11 +1000,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             var result = designer.CreateDesign(progressWindow.Progress, progressWindow.CancellationToken);
                             switch (result.Status)
                             {
-                                case OperationResultStatus.CANCELED:
+                                case OperationResultStatus.Canceled:
                                     // When a cancellation has occurred, continue; don't throw an exception.
                                     break;
 
-                                case OperationResultStatus.ERROR:
+                                case OperationResultStatus.Error:
                                     throw new Exception(result.Message);
                             }
                         });
@@ -1383,15 +1383,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (_pairwiseTasksRadioButton.Checked)
             {
-                return CvaTaskType.PAIRWISE;
+                return CvaTaskType.PairwiseComparison;
             }
 
             if (_singleTasksRadioButton.Checked)
             {
-                return CvaTaskType.SINGLE;
+                return CvaTaskType.SingleConcept;
             }
 
-            return CvaTaskType.PAIRWISE;
+            return CvaTaskType.PairwiseComparison;
         }
 
         /// <summary>
@@ -1430,7 +1430,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void RefreshTaskControls()
         {
             bool isPairwise = false;
-            if (GetTaskTypeFromUI() == CvaTaskType.PAIRWISE)
+            if (GetTaskTypeFromUI() == CvaTaskType.PairwiseComparison)
             {
                 isPairwise = true;
             }

@@ -1856,7 +1856,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             string exportDescription = _exportLogSpread_Sheet.Cells[row, StatusColumn].Value as string ?? string.Empty;
             string prefix = "";
             var status = ExportStatusType.Failure;
-            if (result.Status == OperationResultStatus.Successful)
+            if (result.Status == OperationResultStatus.Success)
             {
               // A successful export is still a warning if fields were missing, a limit was
               // applied, or the filter had warnings. Only the first of these cases adds the
@@ -1876,7 +1876,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 status = ExportStatusType.Ok;
               }
             }
-            else if (result.Status == OperationResultStatus.Failed)
+            else if (result.Status == OperationResultStatus.Failure)
             {
               exportDescription = result.Message;
             }

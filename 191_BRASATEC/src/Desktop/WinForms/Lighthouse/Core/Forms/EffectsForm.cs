@@ -131,7 +131,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
 			}
 
 			if (!mainEffectExists) {
-				_dialogService.Present("At least one main effect must be checked.  (Main effects are those on the diagonal.)", "Lighthouse Studio", UserInteractionOption.Okay, UserInteractionIcon.Exclamation, null);
+				_dialogService.Present("At least one main effect must be checked.  (Main effects are those on the diagonal.)", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Exclamation, null);
 				return false;
 			}
 
@@ -147,7 +147,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
 							// numbers.
 							_dialogService.Present("An interaction was specified (" + "Attribute " + (i + 1) + " and " + "Attribute " + (j + 1) + ")" + 
 							" without specifying main effects for both attributes.  (Main effects are those on the diagonal.)  " + 
-							"Please correct this problem to continue.", "Lighthouse Studio", UserInteractionOption.Okay, UserInteractionIcon.Exclamation, null);
+							"Please correct this problem to continue.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Exclamation, null);
 							return false;
 						}
 					}

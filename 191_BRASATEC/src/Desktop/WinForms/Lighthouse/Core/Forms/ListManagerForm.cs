@@ -495,7 +495,7 @@ public class ListManagerForm : Form, IQuickPrint
         if (!_lighthouseProject.NameManager.AddUnique("NewList", Data.Lighthouse.Project.Abstractions.NameType.List, out var error, out var proposedName, displayMessageDialog: false))
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present("The add failed for the following reason: " + error, "Lighthouse Studio",
-                UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+                UserInteractionOption.OK, UserInteractionIcon.Information);
             return;
         }
 

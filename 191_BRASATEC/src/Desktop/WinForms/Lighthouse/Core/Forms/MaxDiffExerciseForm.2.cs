@@ -55,7 +55,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (_askBestAndWorstRadioButton.Checked)
             {
                 // best/worst
-                _exercise.MaxDiffResponseType = MaxDiffIncludedResponses.SelectBestAndWorst;
+                _exercise.MaxDiffResponseType = MaxDiffIncludedResponses.BestAndWorst;
                 // Each combo index maps to a layout style, and the mapping depends on the response
                 // type. Index 0 means Split here but Left in best-only mode. An index outside 0 to
                 // 7 leaves MaxDiffStyle unchanged.
@@ -90,7 +90,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             else if (_askBestOnlyRadioButton.Checked)
             {
                 // best only
-                _exercise.MaxDiffResponseType = MaxDiffIncludedResponses.SelectBest;
+                _exercise.MaxDiffResponseType = MaxDiffIncludedResponses.BestOnly;
                 switch (_questionStyleComboBox.SelectedIndex)
                 {
                     case 0:
@@ -204,7 +204,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // format
             switch (_exercise.MaxDiffResponseType)
             {
-                case MaxDiffIncludedResponses.SelectBestAndWorst:
+                case MaxDiffIncludedResponses.BestAndWorst:
                     _askBestAndWorstRadioButton.Checked = true;
                     // Called explicitly since setting Checked raises no CheckedChanged when the
                     // button is already checked. The handler must fill the style combo before an
@@ -240,7 +240,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             break;
                     }
                     break;
-                case MaxDiffIncludedResponses.SelectBest:
+                case MaxDiffIncludedResponses.BestOnly:
                     _askBestOnlyRadioButton.Checked = true;
                     optAskBestOnly_CheckedChanged(_askBestOnlyRadioButton, EventArgs.Empty);
                     // Best-only offers three styles, so Left is index 0 here but index 1 in best

@@ -61,10 +61,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // that method; an unlisted method leaves no button checked and no tree loaded.
             switch (lighthouseProject.PrintSettings.PrintMethod)
             {
-                case PrintSurveyMethod.TextView:
+                case PrintSurveyMethod.Text:
                     _textViewRadioButton.Checked = true;
                     break;
-                case PrintSurveyMethod.PdfView:
+                case PrintSurveyMethod.Pdf:
                     _pdfViewRadioButton.Checked = true;
                     break;
                 case PrintSurveyMethod.HtmlView:
@@ -92,7 +92,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 SaveTreeView();
             }
-            LoadTreeView(PrintSurveyMethod.TextView);
+            LoadTreeView(PrintSurveyMethod.Text);
         }
 
         private void PdfViewRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -101,7 +101,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 SaveTreeView();
             }
-            LoadTreeView(PrintSurveyMethod.PdfView);
+            LoadTreeView(PrintSurveyMethod.Pdf);
         }
 
         private void HtmlViewRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -140,7 +140,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 Directory.CreateDirectory(exportPath);
 
                 string exportFile = null;
-                if (printMethod == PrintSurveyMethod.TextView)
+                if (printMethod == PrintSurveyMethod.Text)
                 {
                     // The text file is named after the project label and overwrites an earlier
                     // print of the same name.
@@ -217,14 +217,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (_pdfViewRadioButton.Checked)
             {
-                return PrintSurveyMethod.PdfView;
+                return PrintSurveyMethod.Pdf;
             }
             if (_htmlViewRadioButton.Checked)
             {
                 return PrintSurveyMethod.HtmlView;
             }
             // Default to TextView for backwards compatibility
-            return PrintSurveyMethod.TextView;
+            return PrintSurveyMethod.Text;
         }
 
         private void LoadTreeView(PrintSurveyMethod printMethod)

@@ -188,7 +188,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					if (!SkipHelpers.IsValidSkipToQuestionType(enumDqQuestionType))
 					{
 						_dialogService.Present(String.Format("{0} questions cannot be the \"Respondents that do not qualify skip to\" question.", EQuestionType.EnumToString(enumDqQuestionType)),
-							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 						// Rejecting a choice puts the combo back on the stored
 						// DisqualifiedQuestion, because Question has not been changed yet at this
 						// point.
@@ -435,7 +435,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			if (m_oSelectedQuotaCells.Count < 1)
 			{
 				_dialogService.Present("Please select one or more quota cells to delete.",
-					"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+					"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 				return;
 			}
 
@@ -1545,7 +1545,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				this.Cursor = Cursors.Default;
 
 				if (_dialogService.Present("The quota cells were exported successfully in the following location:\n\n"
-					+ dlg.FileName + "\n\nWould you like to open the file now?", "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Asterisk) == UserInteractionResult.Yes)
+					+ dlg.FileName + "\n\nWould you like to open the file now?", "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Information) == UserInteractionResult.Yes)
 				{
 					// Open the file
 					string shellCommandResult = SystemHelpers.ShellExecute("Open", dlg.FileName, ProcessWindowStyle.Normal, "", "");
@@ -2362,7 +2362,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						if (bShowMsg)
 						{
 							this._dialogService.Present("The quota cell name '" + strNewQuotaCellName + "' is not valid.  " + result.Error + Environment.NewLine + Environment.NewLine + "Please rename the quota cell and try again.",
-								"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+								"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 							this.ctrlNameMaskEdit.Focus();
 						}
 					}
@@ -2404,7 +2404,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					m_bManualQuotaControlTab = false;
 
 					_dialogService.Present(string.Format("The quota cell '{0}' does not have a valid cell value.\n\nCell values must be between {1} and {2}", Question.QuotaCells[idx].Name, 1, 999999999),
-						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 					return false;
 				}
 			}
@@ -2424,7 +2424,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 						_dialogService.Present("The quota cells '" + Question.QuotaCells[idx].Name + "' and '"
 													 + Question.QuotaCells[idx2].Name + "' have the same cell values." + "\n\nCells must have unique values.",
-							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 						return false;
 					}
 				}
@@ -2452,7 +2452,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						m_bManualQuotaControlTab = false;
 
 						_dialogService.Present(String.Format("The value for \"{0}\" must be a number between {1} and {2}.", chkTimeLimit.Text, m_lMinTimeLimit, m_lMaxTimeLimit),
-							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 						ctrlTimeLimitNumTextBox.Focus();
 						return false;
 					}
@@ -2478,7 +2478,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						m_bManualQuotaControlTab = false;
 
 						_dialogService.Present(String.Format("The value for \"{0}\" must be a number between {1} and {2}.", chkCompletionRate.Text, m_lMinCompletionRate, m_lMaxCompletionRate),
-							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+							"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 						ctrlCompletionRateNumTextBox.Focus();
 						return false;
 					}
@@ -2496,7 +2496,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					m_bManualQuotaControlTab = false;
 
 					_dialogService.Present("Please choose a beginning random cell.",
-						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 					cboRandRangeBegin.Focus();
 					return false;
 				}
@@ -2508,7 +2508,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					m_bManualQuotaControlTab = false;
 
 					_dialogService.Present("Please choose an ending random cell.",
-						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 					cboRandRangeEnd.Focus();
 					return false;
 				}
@@ -2522,7 +2522,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					m_bManualQuotaControlTab = false;
 
 					_dialogService.Present("The beginning random cell must come before the ending random cell.",
-						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Asterisk);
+						"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
 					cboRandRangeBegin.Focus();
 					return false;
 				}

@@ -465,7 +465,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (!_lighthouseProject.NameManager.AddUnique("NewQuotaCell", NameType.QuotaCell, out errorMessage, out strName))
             {
                 // Add failed, tell user.
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The add failed for the following reason: \n\n" + errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.StopSign);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The add failed for the following reason: \n\n" + errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 return;
             }
 
@@ -515,12 +515,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             if (_selectedQuotaCells.Count == 1)
             { // Only 1 selected to delete.
-                curAnswer = LighthouseApplicationSingleton.Instance.DialogService.Present("Are you sure you would like to delete the selected quota cell?", "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.QuestionMark);
+                curAnswer = LighthouseApplicationSingleton.Instance.DialogService.Present("Are you sure you would like to delete the selected quota cell?", "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question);
             }
             else
             { // Multiple quota cells selected for deletion.
                 strMsg = string.Format("Are you sure you would like to delete all {0} selected quota cells?", _selectedQuotaCells.Count);
-                curAnswer = LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.QuestionMark);
+                curAnswer = LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question);
             }
 
             if (curAnswer == UserInteractionResult.Yes)
@@ -654,7 +654,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 }
                 else
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present($"Pasting '{newQuotaCell.Name}' failed for the following reason: \n\n{errorMessage}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.StopSign);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present($"Pasting '{newQuotaCell.Name}' failed for the following reason: \n\n{errorMessage}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                 }
             }
 
@@ -787,7 +787,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         // Check to see if the termination question is marked as disqualified.
                         if (((TerminationQuestion)_lighthouseProject.QuestionManager[iIndex]).TerminationStatus != RespondentTerminationStatus.TERM_INCOMPLETE)
                         {
-                            if (LighthouseApplicationSingleton.Instance.DialogService.Present("Respondents that do not qualify are typically redirected to a Terminate/Link Question with the status set to \"Disqualified.\" The selected question is not marked as \"Disqualified.\" Are you sure you want to skip to this question?", "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.QuestionMark) == UserInteractionResult.No)
+                            if (LighthouseApplicationSingleton.Instance.DialogService.Present("Respondents that do not qualify are typically redirected to a Terminate/Link Question with the status set to \"Disqualified.\" The selected question is not marked as \"Disqualified.\" Are you sure you want to skip to this question?", "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question) == UserInteractionResult.No)
                             {
                                 SelectDisqualifiedQuestion();
                                 return;
@@ -796,7 +796,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     }
                     else
                     {
-                        if (LighthouseApplicationSingleton.Instance.DialogService.Present("Respondents that do not qualify are typically redirected to a Terminate/Link Question with the status set to \"Disqualified.\" Are you sure you want to skip to the selected " + QType.ToDescription() + " question?", "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.QuestionMark) == UserInteractionResult.No)
+                        if (LighthouseApplicationSingleton.Instance.DialogService.Present("Respondents that do not qualify are typically redirected to a Terminate/Link Question with the status set to \"Disqualified.\" Are you sure you want to skip to the selected " + QType.ToDescription() + " question?", "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question) == UserInteractionResult.No)
                         {
                             SelectDisqualifiedQuestion();
                             return;
@@ -917,7 +917,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (results.GetErrorCount() > 0)
             {
                 // Report failure to user.
-                LighthouseApplicationSingleton.Instance.DialogService.Present(results.AggregateMessages(), "Check for Errors", UserInteractionOption.OK, UserInteractionIcon.StopSign);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(results.AggregateMessages(), "Check for Errors", UserInteractionOption.OK, UserInteractionIcon.Error);
                 txtLogic.Focus();
                 return;
             }
@@ -1275,7 +1275,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     {
                         string strMsg = "A selected cell is used by quota cell randomization.  If the cell is deleted, then you must respecify quota cell randomization.\n\nWould you like to continue and delete the selected cell(s)?";
                         Cursor = Cursors.Default;
-                        curAnswer = LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.QuestionMark);
+                        curAnswer = LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question);
 
                         if (curAnswer == UserInteractionResult.No)
                         {
@@ -1511,7 +1511,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while importing the quota cells: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.StopSign);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while importing the quota cells: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
             finally
             {
@@ -1588,7 +1588,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while exporting the quota cells: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.StopSign);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred while exporting the quota cells: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
             finally
             {

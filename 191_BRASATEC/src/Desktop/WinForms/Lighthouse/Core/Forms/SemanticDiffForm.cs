@@ -199,7 +199,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     tabSettings.SelectedTab = tabSettings.TabPages[m_lResponseOptionsTab];
                     chkDisplayAnchorText.Focus();
-                    _dialogService.Present("\"" + chkDisplayAnchorText.Text + "\" must be checked if \"" + optListAsScalePointValues.Text + "\" is selected.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Hand);
+                    _dialogService.Present("\"" + chkDisplayAnchorText.Text + "\" must be checked if \"" + optListAsScalePointValues.Text + "\" is selected.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     return false;
                 }
             }

@@ -138,7 +138,7 @@ internal partial class TextProgressForm : Form, IProgress<ProgressUpdate>
 			{
 				Trace.WriteLine($"{DateTime.Now} - text progress failed with exception {ex}");
 				// Only the first inner exception's message is shown.
-				LighthouseApplicationSingleton.Instance.DialogService.Present(ex is AggregateException aggex ? aggex.InnerExceptions[0].Message : ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Critical);
+				LighthouseApplicationSingleton.Instance.DialogService.Present(ex is AggregateException aggex ? aggex.InnerExceptions[0].Message : ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
 			});
 
 			_dialogResult = DialogResult.Abort;

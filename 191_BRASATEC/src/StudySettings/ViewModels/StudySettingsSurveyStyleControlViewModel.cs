@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using Alphaleonis.Win32.Filesystem;
+using Directory = Alphaleonis.Win32.Filesystem.Directory;
+using File = Alphaleonis.Win32.Filesystem.File;
 using Prism.Commands;
 using BRASATEC.Desktop.Wpf.Application;
 using PathHelpers = BRASATEC.Extensions.File.Core.PathHelpers;

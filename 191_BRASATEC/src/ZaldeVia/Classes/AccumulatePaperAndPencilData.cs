@@ -1,4 +1,5 @@
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
 using Newtonsoft.Json;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;

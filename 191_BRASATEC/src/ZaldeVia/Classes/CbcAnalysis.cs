@@ -1,4 +1,5 @@
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
 using ZalmeRex.Core;
 using BRASATEC.Analysis.CBC;
 using BRASATEC.Data;

@@ -17,6 +17,8 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 using BRASATEC.Analysis.Build.Cbc.Abstractions;
 using BRASATEC.Analysis.Build.Cbc.Legacy;
 using BRASATEC.Data.Cbc.Abstractions;

@@ -1,4 +1,6 @@
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 using LighthouseStudio.Core.Abstractions;
 using LighthouseStudio.Core.Classes.Extensions;
 using BRASATEC.Data.Abstractions;

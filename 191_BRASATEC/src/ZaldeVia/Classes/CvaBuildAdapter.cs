@@ -5,6 +5,8 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 using LighthouseStudio.Core.ViewModels;
 using LighthouseStudio.Core.WPF.Windows;
 using BRASATEC.Analysis.Build.Cva.Abstractions;

@@ -390,7 +390,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         private bool IsNextProperty(SyntaxEditor syntaxEditor, int tokenType)
         {
-            TextStream next = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+            ActiproSoftware.SyntaxEditor.TextStream next = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
             if (!next.GoToNextNonWhitespaceToken())
                 return false;
 
@@ -448,7 +448,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 String prevAttr = GetPrevProperty(syntaxEditor);
                 int caretPos = syntaxEditor.Caret.Offset;
-                TextStream prev = syntaxEditor.Document.GetTextStream(caretPos);
+                ActiproSoftware.SyntaxEditor.TextStream prev = syntaxEditor.Document.GetTextStream(caretPos);
                 string pattern = "[\\s\\r]*=[\\s\\r]*\"";
                 RegexOptions options = RegexOptions.None;
                 Regex regex = new Regex(pattern, options);
@@ -569,7 +569,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private string GetPrevProperty(SyntaxEditor syntaxEditor)
         {
-            TextStream caretPos = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+            ActiproSoftware.SyntaxEditor.TextStream caretPos = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
             // If there is no attribute token before the caret, the result is an empty string.
             if (!caretPos.GoToPreviousTokenWithID((int)Tokens.StartTagAttribute))
                 return "";
@@ -578,7 +578,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private string GetTagClosestLeft(SyntaxEditor syntaxEditor)
         {
-            TextStream caretPos = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+            ActiproSoftware.SyntaxEditor.TextStream caretPos = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
 
             caretPos.GoToCurrentTokenStart();
             char temp = '\0';
@@ -609,7 +609,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             string tagName = null;
 
-            TextStream textStream = syntaxEditor.Document.GetTextStream(offset);
+            ActiproSoftware.SyntaxEditor.TextStream textStream = syntaxEditor.Document.GetTextStream(offset);
             if (!textStream.GoToPreviousToken())
                 return;
 

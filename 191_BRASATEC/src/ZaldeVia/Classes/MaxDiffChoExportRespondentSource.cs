@@ -1,4 +1,5 @@
 using Alphaleonis.Win32.Filesystem;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using Newtonsoft.Json;
 using BRASATEC.Analysis.MaxDiff.Abstractions;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
 
 using BRASATEC.ZaldeVia.Modules;
 

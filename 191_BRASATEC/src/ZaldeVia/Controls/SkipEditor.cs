@@ -7,6 +7,8 @@ using System.Linq;
 using System.Media;
 using System.Windows.Forms;
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 using BRASATEC.LighthouseStudio.Classes.JintClasses;
 using BRASATEC.LighthouseStudio.Modules;
 using LumenWorks.Framework.IO.Csv;

@@ -20,6 +20,11 @@ namespace BRASATEC.ZaldeVia.Data
             _dataManager = dataManager;
         }
 
+        /// <summary>
+        /// The owning DataManager's schema: one column per field, with its "data_index" and "data_type".
+        /// </summary>
+        public DataTable Schema => _dataManager.Schema;
+
         public RespondentNumberingMethod Numbering { get; set; }
 
         public string NumberingField { get; set; }

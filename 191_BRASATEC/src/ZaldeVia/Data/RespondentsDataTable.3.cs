@@ -11,6 +11,8 @@ using System.Runtime.Caching;
 using System.Text;
 using System.Text.RegularExpressions;
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 using FarPoint.Win.Spread.Model;
 using HtmlAgilityPack;
 using ZalmeRex.Core;

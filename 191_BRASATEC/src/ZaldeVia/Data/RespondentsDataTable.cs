@@ -1,4 +1,5 @@
 using Alphaleonis.Win32.Filesystem;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

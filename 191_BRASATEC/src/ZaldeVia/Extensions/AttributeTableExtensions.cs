@@ -22,7 +22,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             }
         }
 
-        public static string ReplaceBlankLevelText(string levelText)
+        public static string ReplaceBlankLevelText(this string levelText)
         {
             if (string.IsNullOrWhiteSpace(levelText))
                 return AttFileMissingText;

@@ -22,7 +22,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// Empty or null input counts as success with no colour, so a blank setting clears the
         /// colour instead of failing.
         /// </summary>
-        public static bool TryHexToNullableColor(string hex, out Color? color)
+        public static bool TryHexToNullableColor(this string hex, out Color? color)
         {
             if (string.IsNullOrEmpty(hex))
             {
@@ -51,7 +51,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// <summary>
         /// Writes RGB only, so alpha is lost; a half-transparent red comes back as "#FF0000".
         /// </summary>
-        public static string NullableColorToHex(Color? color, string nullValue = null)
+        public static string NullableColorToHex(this Color? color, string nullValue = null)
         {
             if (color.HasValue)
             {

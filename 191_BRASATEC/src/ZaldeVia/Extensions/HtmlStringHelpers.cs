@@ -10,7 +10,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// styles and entities become text and runs of spaces collapse, while the original outer
         /// whitespace is kept.
         /// </summary>
-        public static string StripHtml(string html, bool conditional = true)
+        public static string StripHtml(this string html, bool conditional = true)
         {
             if (!conditional)
                 return html;

@@ -5,6 +5,8 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 using LighthouseStudio.Core.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;

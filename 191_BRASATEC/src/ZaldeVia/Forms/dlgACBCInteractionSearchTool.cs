@@ -28,7 +28,6 @@ using FpSpread = FarPoint.Win.Spread.FpSpread;
 using SheetView = FarPoint.Win.Spread.SheetView;
 using PercentCellType = FarPoint.Win.Spread.CellType.PercentCellType;
 using Panel = System.Windows.Forms.Panel;
-using RespondentRecord = BRASATEC.ZaldeVia.Data.RespondentRecord;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
+using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 using EventArgs = System.EventArgs;
 using Exception = System.Exception;
 using ListManager = BRASATEC.ZaldeVia.Classes.ListManager;

@@ -6,6 +6,9 @@ using System.Collections.Generic;
 using AldeTix.Wcf.Interfaces;
 using AldeTix.Wcf.Classes;
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
+using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -219,17 +219,17 @@ namespace BRASATEC.ZaldeVia.Modules
         /// A zero denominator yields an infinite or NaN double, and the cast to int does not throw.
         /// </summary>
         [System.Obsolete]
-        public static int ToPercentage(int numerator, int denominator, double scale = 100)
+        public static int ToPercentage(this int numerator, int denominator, double scale = 100)
         {
             return (int)(numerator / (double)denominator * scale);
         }
 
-        public static bool IsDouble(string text, bool allowExponent = false)
+        public static bool IsDouble(this string text, bool allowExponent = false)
         {
             return IsDouble(text, out _, allowExponent);
         }
 
-        public static bool IsDouble(string text, out double value, bool allowExponent = false)
+        public static bool IsDouble(this string text, out double value, bool allowExponent = false)
         {
             // Leading and trailing whitespace, one leading sign and a decimal point are allowed;
             // thousands separators are not, so "1,000" is rejected. The invariant culture fixes
@@ -257,7 +257,7 @@ namespace BRASATEC.ZaldeVia.Modules
         /// here. Invalid text throws instead of returning false, so callers should test with
         /// IsDouble first when the input is user-typed.
         /// </summary>
-        public static double ToDouble(string text, bool allowExponent = false)
+        public static double ToDouble(this string text, bool allowExponent = false)
         {
             var style = System.Globalization.NumberStyles.AllowLeadingWhite | System.Globalization.NumberStyles.AllowTrailingWhite | System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint;
             if (allowExponent)

@@ -13,7 +13,7 @@ namespace BRASATEC.ZaldeVia.Modules
         /// </summary>
         /// <param name="studyName">Name of the study.</param>
         /// <param name="error">The error message if invalid.</param>
-        public static bool IsValidStudyName(string studyName, out string error)
+        public static bool IsValidStudyName(this string studyName, out string error)
         {
             error = null;
             // Rules are checked in order, and only the first failing rule's message is returned.

@@ -38,7 +38,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// True only when the text itself starts with "[%" and ends with "%]". Callers that allow
 		/// surrounding spaces must trim first, as UnTagScript does.
 		/// </summary>
-		public static bool IsTaggedScript(string str)
+		public static bool IsTaggedScript(this string str)
 		{
 			// "[%%]" (length 4) is the shortest tagged string. Shorter input returns false here,
 			// before Substring could throw.
@@ -58,7 +58,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// Translates every "[% ... %]" block inside free text to Perl, keeps the text between
 		/// blocks unchanged, and keeps the tags around the output.
 		/// </summary>
-		public static string EmbeddedScriptToEmbeddedPerl(string strText, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+		public static string EmbeddedScriptToEmbeddedPerl(this string strText, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
 		{
 			StringBuilder sbText = new StringBuilder();
 
@@ -82,7 +82,7 @@ namespace BRASATEC.ZaldeVia.Modules
 			return sbText.ToString();
 		}
 
-		public static string ScriptToEmbeddedPerl(string strScript, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+		public static string ScriptToEmbeddedPerl(this string strScript, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
 		{
 			return TagScript(ScriptToPerl(strScript, symbolTable, configuration));
 		}
@@ -102,7 +102,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// Trims first, so the result is always trimmed even when no tags were found. Only one tag
 		/// pair is removed from each end.
 		/// </summary>
-		public static string UnTagScript(string strTaggedScript)
+		public static string UnTagScript(this string strTaggedScript)
 		{
 			string str = strTaggedScript.Trim();
 
@@ -160,7 +160,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// Checks each "[% ... %]" block in the text separately and reports all errors as one
 		/// entry. A warning for the library signature is added on top of that.
 		/// </summary>
-		public static void VerifyScriptInText(string scriptText, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, ErrorQueryList errorQueryList, string errorPrefix)
+		public static void VerifyScriptInText(this string scriptText, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, ErrorQueryList errorQueryList, string errorPrefix)
 		{
 			// Verify the script.
 			string VerifyScript(string scriptToVerify, WritePerlSymbolTable symbolTableParam, ICalvaVelConfiguration configurationParam)

@@ -190,13 +190,13 @@ namespace BRASATEC.ZaldeVia.Modules
 			return builder.ToString();
 		}
 
-		public static string MultiToSingleLine(string strText)
+		public static string MultiToSingleLine(this string strText)
 		{
 			// Convert all Windows-style (\r\n) and Unix-style (\n) EOLs to unicode Paragraph Seps
 			return Regex.Replace(strText, "\r?\n", "\u2029");
 		}
 
-		public static string SingleToMultiLine(string strText)
+		public static string SingleToMultiLine(this string strText)
 		{
 			// Convert all unicode Paragraph Seps to Windows-style EOLs
 			return strText.Replace("\u2029", "\r\n");

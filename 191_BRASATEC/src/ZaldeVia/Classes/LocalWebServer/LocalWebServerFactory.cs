@@ -9,6 +9,8 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using Alphaleonis.Win32.Filesystem;
+using Directory = Alphaleonis.Win32.Filesystem.Directory;
+using Path = Alphaleonis.Win32.Filesystem.Path;
 using Microsoft.AspNetCore.Builder;
 using BRASATEC.ZaldeVia.Interfaces;
 using Microsoft.AspNetCore.Http;

@@ -1,5 +1,7 @@
 #region Using Directives
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
+using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 using LighthouseStudio.Core.Extensions;
 using BRASATEC.Design.MaxDiff.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Alphaleonis.Win32.Filesystem;
+using File = Alphaleonis.Win32.Filesystem.File;
 using BRASATEC.Analysis.Utilities.MaxDiff.UtilityConversion;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;

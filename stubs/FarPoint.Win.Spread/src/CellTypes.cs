@@ -99,6 +99,10 @@ namespace FarPoint.Win.Spread.CellType
         public int MaxLength { get; set; } = 255;
 
         public bool ReadOnly { get; set; }
+
+        public bool Static { get; set; }
+
+        public bool EnableSubEditor { get; set; }
     }
 
     public enum LeadingZero
@@ -113,6 +117,7 @@ namespace FarPoint.Win.Spread.CellType
         UseRegional,
         LeftParenMinus,
         LeadingMinusSign,
+        SignSymbolBefore,
     }
 
     public enum PercentPositiveFormat
@@ -146,6 +151,17 @@ namespace FarPoint.Win.Spread.CellType
 
         public bool ReadOnly { get; set; }
 
+        public bool Static { get; set; }
+
+        public bool EnableSubEditor { get; set; }
+
+        public bool SpinButton { get; set; }
+
+        /// <summary>
+        /// Whether all decimal places show; when false, trailing zeros are dropped.
+        /// </summary>
+        public bool FixedPoint { get; set; } = true;
+
         public void SetCurrentCulture(CultureInfo culture) => Culture = culture;
 
         protected string Number(double value, string format)
@@ -153,7 +169,14 @@ namespace FarPoint.Win.Spread.CellType
             var numberFormat = (NumberFormatInfo)Culture.NumberFormat.Clone();
             if (!string.IsNullOrEmpty(DecimalSeparator))
                 numberFormat.NumberDecimalSeparator = DecimalSeparator;
-            return value.ToString(format + DecimalPlaces, numberFormat);
+            var text = value.ToString(format + DecimalPlaces, numberFormat);
+            if (!FixedPoint && DecimalPlaces > 0 && text.Contains(numberFormat.NumberDecimalSeparator))
+            {
+                text = text.TrimEnd('0');
+                if (text.EndsWith(numberFormat.NumberDecimalSeparator))
+                    text = text.Substring(0, text.Length - numberFormat.NumberDecimalSeparator.Length);
+            }
+            return text;
         }
 
         public override string Format(object value) => IsNumber(value, out var d) ? Number(d, ShowSeparator ? "N" : "F") : base.Format(value);
@@ -208,16 +231,18 @@ namespace FarPoint.Win.Spread.CellType
 
         public CurrencyNegativeFormat NegativeFormat { get; set; }
 
+        public bool ShowCurrencySymbol { get; set; } = true;
+
         public override string Format(object value)
         {
             if (!IsNumber(value, out var d))
                 return base.Format(value);
-            var symbol = CurrencySymbol ?? Culture.NumberFormat.CurrencySymbol;
+            var symbol = ShowCurrencySymbol ? CurrencySymbol ?? Culture.NumberFormat.CurrencySymbol : string.Empty;
             var number = Number(System.Math.Abs(d), "N");
             return d < 0 ? (NegativeFormat == CurrencyNegativeFormat.LeftParenMinus ? "(" + symbol + number + ")" : "-" + symbol + number) : symbol + number;
         }
 
-        public override string ExcelFormat => "\"" + (CurrencySymbol ?? Culture.NumberFormat.CurrencySymbol) + "\"#,##" + base.ExcelFormat;
+        public override string ExcelFormat => (ShowCurrencySymbol ? "\"" + (CurrencySymbol ?? Culture.NumberFormat.CurrencySymbol) + "\"" : string.Empty) + "#,##" + base.ExcelFormat;
     }
 
     public class CheckBoxCellType : BaseCellType

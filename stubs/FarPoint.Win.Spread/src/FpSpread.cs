@@ -155,6 +155,18 @@ namespace FarPoint.Win.Spread
             _owner.SheetsChanged();
         }
 
+        public void AddRange(SheetView[] sheets)
+        {
+            _sheets.AddRange(sheets);
+            _owner.SheetsChanged();
+        }
+
+        public void Insert(int index, SheetView sheet)
+        {
+            _sheets.Insert(index, sheet);
+            _owner.SheetsChanged();
+        }
+
         public void Remove(SheetView sheet)
         {
             _sheets.Remove(sheet);
@@ -575,7 +587,24 @@ namespace FarPoint.Win.Spread
         /// </summary>
         public bool SaveExcel(string fileName, FarPoint.Excel.ExcelSaveFlags saveFlags)
         {
-            using (var workbook = new XLWorkbook())
+            using (var workbook = BuildWorkbook(saveFlags))
+                workbook.SaveAs(fileName);
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the same workbook as the file form into the given stream.
+        /// </summary>
+        public bool SaveExcel(System.IO.Stream stream, FarPoint.Excel.ExcelSaveFlags saveFlags)
+        {
+            using (var workbook = BuildWorkbook(saveFlags))
+                workbook.SaveAs(stream);
+            return true;
+        }
+
+        private XLWorkbook BuildWorkbook(FarPoint.Excel.ExcelSaveFlags saveFlags)
+        {
+            var workbook = new XLWorkbook();
             {
                 var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
                 for (int i = 0; i < Sheets.Count; i++)
@@ -591,9 +620,8 @@ namespace FarPoint.Win.Spread
                 }
                 if (Sheets.Count == 0)
                     workbook.Worksheets.Add("Sheet1");
-                workbook.SaveAs(fileName);
             }
-            return true;
+            return workbook;
         }
 
         public bool SaveExcel(string fileName) => SaveExcel(fileName, FarPoint.Excel.ExcelSaveFlags.UseOOXMLFormat);

@@ -85,22 +85,31 @@ namespace FarPoint.Win.Spread
         internal Cell(SheetView sheet, int row, int column, int row2, int column2)
         {
             _sheet = sheet;
-            Row = Math.Min(row, row2);
-            Column = Math.Min(column, column2);
+            _row = Math.Min(row, row2);
+            _column = Math.Min(column, column2);
             _row2 = Math.Max(row, row2);
             _column2 = Math.Max(column, column2);
         }
 
-        public int Row { get; }
+        private readonly int _row;
+        private readonly int _column;
 
-        public int Column { get; }
+        /// <summary>
+        /// The row of the cell; a row-header cell gives the sheet's row.
+        /// </summary>
+        public Row Row => (_sheet.RowSource ?? _sheet).GetRow(_row);
 
-        private CellData Data => _sheet.GetData(Row, Column, true);
+        /// <summary>
+        /// The column of the cell; a column-header cell gives the sheet's column.
+        /// </summary>
+        public Column Column => (_sheet.ColumnSource ?? _sheet).GetColumn(_column);
+
+        private CellData Data => _sheet.GetData(_row, _column, true);
 
         private void ForEachCell(Action<int, int> set)
         {
-            for (int r = Row; r <= _row2; r++)
-                for (int c = Column; c <= _column2; c++)
+            for (int r = _row; r <= _row2; r++)
+                for (int c = _column; c <= _column2; c++)
                     set(r, c);
         }
 
@@ -112,13 +121,13 @@ namespace FarPoint.Win.Spread
 
         public object Value
         {
-            get => _sheet.GetValue(Row, Column);
+            get => _sheet.GetValue(_row, _column);
             set => ForEachCell((r, c) => _sheet.SetValue(r, c, value));
         }
 
         public string Text
         {
-            get => _sheet.GetText(Row, Column);
+            get => _sheet.GetText(_row, _column);
             set => ForEachCell((r, c) => _sheet.SetText(r, c, value));
         }
 
@@ -133,8 +142,8 @@ namespace FarPoint.Win.Spread
 
         public string Formula
         {
-            get => _sheet.GetFormula(Row, Column);
-            set => _sheet.SetFormula(Row, Column, value);
+            get => _sheet.GetFormula(_row, _column);
+            set => _sheet.SetFormula(_row, _column, value);
         }
 
         public string Note
@@ -209,14 +218,14 @@ namespace FarPoint.Win.Spread
 
         public int ColumnSpan
         {
-            get => _sheet.GetSpanCell(Row, Column)?.ColumnCount ?? 1;
-            set => _sheet.AddSpanCell(Row, Column, RowSpan, value);
+            get => _sheet.GetSpanCell(_row, _column)?.ColumnCount ?? 1;
+            set => _sheet.AddSpanCell(_row, _column, RowSpan, value);
         }
 
         public int RowSpan
         {
-            get => _sheet.GetSpanCell(Row, Column)?.RowCount ?? 1;
-            set => _sheet.AddSpanCell(Row, Column, value, ColumnSpan);
+            get => _sheet.GetSpanCell(_row, _column)?.RowCount ?? 1;
+            set => _sheet.AddSpanCell(_row, _column, value, ColumnSpan);
         }
     }
 
@@ -248,6 +257,8 @@ namespace FarPoint.Win.Spread
         public Cell this[int row, int column] => new Cell(_sheet, row, column);
 
         public Cell this[int row, int column, int row2, int column2] => new Cell(_sheet, row, column, row2, column2);
+
+        public Cell Get(int row, int column) => this[row, column];
     }
 
     /// <summary>
@@ -379,6 +390,16 @@ namespace FarPoint.Win.Spread
             _cells = new SheetView { RowCount = rowCount, ColumnCount = columnCount };
         }
 
+        /// <summary>
+        /// Header cells share the rows or columns of the sheet they head.
+        /// </summary>
+        internal SheetHeader SharingWith(SheetView rowSource, SheetView columnSource)
+        {
+            _cells.RowSource = rowSource;
+            _cells.ColumnSource = columnSource;
+            return this;
+        }
+
         public HeaderAutoText AutoText { get; set; } = HeaderAutoText.Numbers;
 
         public bool Visible { get; set; } = true;
@@ -420,6 +441,10 @@ namespace FarPoint.Win.Spread
         private Dictionary<(int Row, int Column), CellData> _cells = new Dictionary<(int, int), CellData>();
         private Dictionary<int, Column> _columns = new Dictionary<int, Column>();
         private Dictionary<int, Row> _rows = new Dictionary<int, Row>();
+
+        internal SheetView RowSource { get; set; }
+
+        internal SheetView ColumnSource { get; set; }
         private List<CellRange> _spans = new List<CellRange>();
 
         public SheetView()
@@ -458,9 +483,9 @@ namespace FarPoint.Win.Spread
         private SheetHeader _rowHeader;
         private SheetHeader _sheetCorner;
 
-        public SheetHeader ColumnHeader => _columnHeader ?? (_columnHeader = new SheetHeader(1, ColumnCount) { AutoText = HeaderAutoText.Letters });
+        public SheetHeader ColumnHeader => _columnHeader ?? (_columnHeader = new SheetHeader(1, ColumnCount) { AutoText = HeaderAutoText.Letters }.SharingWith(null, this));
 
-        public SheetHeader RowHeader => _rowHeader ?? (_rowHeader = new SheetHeader(RowCount, 1));
+        public SheetHeader RowHeader => _rowHeader ?? (_rowHeader = new SheetHeader(RowCount, 1).SharingWith(this, null));
 
         public SheetHeader SheetCorner => _sheetCorner ?? (_sheetCorner = new SheetHeader(1, 1));
 
@@ -659,6 +684,28 @@ namespace FarPoint.Win.Spread
             var font = data?.Style.Font ?? DefaultStyle.Font ?? SystemFonts.DefaultFont;
             var size = System.Windows.Forms.TextRenderer.MeasureText(GetText(row, column), font);
             return new SizeF(size.Width + 4, size.Height + 4);
+        }
+
+        /// <summary>
+        /// The width the widest shown text of the column needs.
+        /// </summary>
+        public float GetPreferredColumnWidth(int column)
+        {
+            float width = 0;
+            for (int r = 0; r < RowCount; r++)
+                width = Math.Max(width, GetPreferredCellSize(r, column).Width);
+            return width;
+        }
+
+        /// <summary>
+        /// The height the tallest shown text of the row needs.
+        /// </summary>
+        public float GetPreferredRowHeight(int row)
+        {
+            float height = 0;
+            for (int c = 0; c < ColumnCount; c++)
+                height = Math.Max(height, GetPreferredCellSize(row, c).Height);
+            return height;
         }
 
         public void ClearRange(int row, int column, int rowCount, int columnCount, bool dataOnly)

@@ -19,7 +19,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// The FarPoint Win Spread object.
         /// </summary>
-        public FpSpread Spread { get; set; }
+        public FpSpread Spread { get; set; } = new FpSpread();
         /// <summary>
         /// dSpread active row.
         /// </summary>
@@ -27,7 +27,21 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// Sheet used for dSpread.
         /// </summary>
-        public int ActiveSheet
+        public SheetView ActiveSheet
+        {
+            get
+            {
+                return Spread.ActiveSheet;
+            }
+            set
+            {
+                Spread.ActiveSheet = value;
+            }
+        }
+        /// <summary>
+        /// Index of the sheet used for dSpread.
+        /// </summary>
+        public int ActiveSheetIndex
         {
             get
             {
@@ -37,6 +51,40 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 Spread.ActiveSheetIndex = value;
             }
+        }
+        /// <summary>
+        /// The sheets of the Spread control.
+        /// </summary>
+        public SheetViewCollection Sheets => Spread.Sheets;
+        /// <summary>
+        /// Writes the sheets to an Excel stream.
+        /// </summary>
+        public bool SaveExcel(System.IO.Stream stream, FarPoint.Excel.ExcelSaveFlags saveFlags)
+        {
+            return Spread.SaveExcel(stream, saveFlags);
+        }
+        /// <summary>
+        /// Adds a sheet named title and makes it the active one.
+        /// </summary>
+        public void AddTab(string title = "")
+        {
+            var sheet = new SheetView
+            {
+                SheetName = title,
+                Protect = false
+            };
+            Spread.Sheets.Add(sheet);
+            Spread.ActiveSheet = sheet;
+            Spread.ActiveSheet.RowCount = 1;
+            Spread.ActiveSheet.ColumnCount = 1;
+        }
+        public void SetColumnAutoWidth(int oneBasedColumnIndex)
+        {
+            ActiveSheet.Columns[oneBasedColumnIndex - 1].Width = ActiveSheet.GetPreferredColumnWidth(oneBasedColumnIndex - 1);
+        }
+        public void SetRowAutoHeight(int oneBasedRowIndex)
+        {
+            ActiveSheet.Rows[oneBasedRowIndex - 1].Height = ActiveSheet.GetPreferredRowHeight(oneBasedRowIndex - 1);
         }
         /// <summary>
         /// dSpread columns frozen.

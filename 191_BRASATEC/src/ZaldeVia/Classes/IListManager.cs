@@ -53,6 +53,10 @@ public interface IListManager :
     /// </summary>
     PredefinedList GetParentListByNameOrDefault(string strName);
 
+    PredefinedList GetParentListByName(string listName);
+
+    IQList GetListByName(string listName);
+
     IQstItem GetQstObject(ICalvaVelManager scriptManager);
 
     void GetSymbolData(string strFriendlyItem, DataRow oRespRec, ExportJob oProfile, ExportSymbol oSymbol);

@@ -194,6 +194,12 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public String FriendlyLabel { get; set; }
 
+        public string FriendlyLabelOrDisplayTextIfNone => this.GetInternalLabelOrDisplayText();
+
+        public int LevelCount => this.Count;
+
+        public LhsConjointLevel GetLevel(int index) => this[index];
+
         #endregion
 
         #region IClipboardXml Members

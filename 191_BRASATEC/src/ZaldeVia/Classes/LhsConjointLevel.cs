@@ -2,6 +2,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Core;
 using BRASATEC.Extensions.Core;
+using BRASATEC.ZaldeVia.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -82,6 +83,8 @@ namespace BRASATEC.ZaldeVia.Classes
         /// still show in print reports. note that client settings control if we print out the internal name or display text.
         /// </summary>
         public String FriendlyLabel { get; set; }
+
+        public string FriendlyLabelOrDisplayTextIfNone => this.GetInternalLabelOrDisplayText();
 
         #endregion
 

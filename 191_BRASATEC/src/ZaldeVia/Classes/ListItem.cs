@@ -305,6 +305,8 @@ namespace BRASATEC.ZaldeVia.Classes
         #endregion
 
         #region ICloneable Implementation
+        public string FriendlyLabelOrDisplayTextIfNone => this.GetInternalLabelOrDisplayText();
+
         public ListItem Clone()
         {
             // Setters run on a fresh instance and mark it dirty, so IsDirty = false must stay last

@@ -668,6 +668,10 @@ namespace BRASATEC.ZaldeVia.Classes
             return (PredefinedList)oL;
         }
 
+        public PredefinedList GetParentListByName(string listName) => this.GetParentListByNameOrDefault(listName);
+
+        public IQList GetListByName(string listName) => this.FirstOrDefault(x => String.Compare(x.Name, listName, StringComparison.OrdinalIgnoreCase) == 0);
+
         public IQstItem GetQstObject(ICalvaVelManager scriptManager)
         {
             var qstItem = new QstItemDictionary(String.Empty, false);

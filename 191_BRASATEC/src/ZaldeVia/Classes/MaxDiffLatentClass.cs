@@ -151,7 +151,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		        // Set up some settings on the sheets, and set the first sheet to active.
 		        for (int i = 0; i < _mOFpSpreadWrapper.SheetCount; i++)
 		        {
-		            _mOFpSpreadWrapper.ActiveSheet = i;
+		            _mOFpSpreadWrapper.ActiveSheetIndex = i;
 		            _mOFpSpreadWrapper.Spread.ActiveSheet.RowHeader.Columns[0].Width = (float) 2.0;
 		            _mOFpSpreadWrapper.Spread.ActiveSheet.ColumnHeader.Rows[0].Height = (float) 15.25;
                     // Give every sheet the same header sizes, and leave the sheets unprotected.

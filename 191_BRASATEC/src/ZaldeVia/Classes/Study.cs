@@ -573,6 +573,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public string OriginalProjectFilePath { get; private set; }
 
+        public string Name => this.GetProjectLabel();
+
         public ProjectMode StudyMode { get; set; }
 
         public string StudyNotes { get; set; }

@@ -37,6 +37,8 @@ public interface ILighthouseProject :
 
     ProjectMode StudyMode { get; }
 
+    string Name { get; }
+
     string StudyNotes { get; set; }
 
     BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode PreferredLicensingMode { get; set; }

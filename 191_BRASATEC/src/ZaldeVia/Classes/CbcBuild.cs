@@ -1,4 +1,5 @@
 using System;
+using BRASATEC.Application.Licensing;
 using WellaDex;
 namespace BRASATEC.ZaldeVia.Classes
 {

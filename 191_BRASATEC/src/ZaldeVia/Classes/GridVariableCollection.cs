@@ -6,8 +6,8 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
 
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
@@ -18,7 +18,6 @@ using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
-using IExtenderItem = BRASATEC.ZaldeVia.Interfaces.IListItemExtender;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using BRASATEC.Data;
 using BRASATEC.Analysis;
+using CoLegacyFileLib;
 using BRASATEC.Data.Conjoint;
 
 namespace BRASATEC.ZaldeVia.Classes

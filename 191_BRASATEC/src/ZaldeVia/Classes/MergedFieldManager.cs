@@ -57,20 +57,6 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		#region Methods from IEventListener
 
-		Task IEventListener.ActionMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
-		{
-			ActionMessage(enumMessage, varArgs);
-			return Task.CompletedTask;
-		}
-
-		Task<global::LighthouseStudio.Core.Classes.QueryMessageResult> IEventListener.QueryMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
-		{
-			bool bCancel = false;
-			string strError = null;
-			QueryMessage(enumMessage, ref bCancel, ref strError, varArgs);
-			return Task.FromResult(new global::LighthouseStudio.Core.Classes.QueryMessageResult { Cancel = bCancel, Error = strError });
-		}
-
 		/// <summary>
 		/// Receives action messages from event objects that this object has registered with.
 		/// </summary>
@@ -112,26 +98,6 @@ namespace BRASATEC.ZaldeVia.Classes
 		#endregion Methods
 
 		#region Methods from IManageExportSymbols
-
-		IEnumerable<string> IManageExportSymbols.FriendlyItems
-		{
-			get
-			{
-				var items = new List<string>();
-				GetFriendlyItems(items);
-				return items;
-			}
-		}
-
-		IEnumerable<string> IManageExportSymbols.AllSymbolNames
-		{
-			get
-			{
-				var names = new List<string>();
-				GetAllSymbolNames(names);
-				return names;
-			}
-		}
 
 		/// <summary>
 		/// Gets the friendly references of the export symbols that are managed by this profile

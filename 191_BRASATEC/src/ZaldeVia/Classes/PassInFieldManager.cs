@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
+using BRASATEC.ZaldeVia.AlphaFS;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Models;
@@ -30,20 +31,6 @@ namespace BRASATEC.ZaldeVia.Classes
             set;
         }
 
-        Task IEventListener.ActionMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
-        {
-            ActionMessage(enumMessage, varArgs);
-            return Task.CompletedTask;
-        }
-
-        Task<global::LighthouseStudio.Core.Classes.QueryMessageResult> IEventListener.QueryMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
-        {
-            bool bCancel = false;
-            string strError = null;
-            QueryMessage(enumMessage, ref bCancel, ref strError, varArgs);
-            return Task.FromResult(new global::LighthouseStudio.Core.Classes.QueryMessageResult { Cancel = bCancel, Error = strError });
-        }
-
         /// <summary>
         /// Both message handlers are empty, so registering only makes the manager findable through
         /// the event manager.
@@ -64,26 +51,6 @@ namespace BRASATEC.ZaldeVia.Classes
         public void Unregister()
         {
             GlobalVariablesSingleton.EventManager.UnregisterAsListener(ref m_lEventListenerId);
-        }
-
-        IEnumerable<string> IManageExportSymbols.FriendlyItems
-        {
-            get
-            {
-                var items = new List<string>();
-                GetFriendlyItems(items);
-                return items;
-            }
-        }
-
-        IEnumerable<string> IManageExportSymbols.AllSymbolNames
-        {
-            get
-            {
-                var names = new List<string>();
-                GetAllSymbolNames(names);
-                return names;
-            }
         }
 
         public void GetFriendlyItems(List<string> oItems)

@@ -23,20 +23,6 @@ public class PasswordManager : StorableModel<PasswordManager>, IEventListener, I
 
     private int m_lEventListenerId;
 
-    Task IEventListener.ActionMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
-    {
-        ActionMessage(enumMessage, varArgs);
-        return Task.CompletedTask;
-    }
-
-    Task<global::LighthouseStudio.Core.Classes.QueryMessageResult> IEventListener.QueryMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
-    {
-        bool bCancel = false;
-        string strError = null;
-        QueryMessage(enumMessage, ref bCancel, ref strError, varArgs);
-        return Task.FromResult(new global::LighthouseStudio.Core.Classes.QueryMessageResult { Cancel = bCancel, Error = strError });
-    }
-
     public void ActionMessage(EEventMessage.Enum enumMessage, object[] varArgs)
     {
         switch (enumMessage)
@@ -150,26 +136,6 @@ public class PasswordManager : StorableModel<PasswordManager>, IEventListener, I
     public void Unregister()
     {
         GlobalVariablesSingleton.EventManager.UnregisterAsListener(ref m_lEventListenerId);
-    }
-
-    IEnumerable<string> IManageExportSymbols.FriendlyItems
-    {
-        get
-        {
-            var items = new List<string>();
-            GetFriendlyItems(items);
-            return items;
-        }
-    }
-
-    IEnumerable<string> IManageExportSymbols.AllSymbolNames
-    {
-        get
-        {
-            var names = new List<string>();
-            GetAllSymbolNames(names);
-            return names;
-        }
     }
 
     public void GetFriendlyItems(List<string> oItems)

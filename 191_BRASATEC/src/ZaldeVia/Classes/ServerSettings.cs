@@ -10,7 +10,6 @@ using BRASATEC.ZaldeVia.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

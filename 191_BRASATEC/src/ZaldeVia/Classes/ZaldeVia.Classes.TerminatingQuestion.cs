@@ -8,7 +8,6 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Extensions;
 using System.Linq;
-using IClipboardXml = BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.IClipboardXml;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

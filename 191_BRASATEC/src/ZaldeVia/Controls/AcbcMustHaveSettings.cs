@@ -1,10 +1,14 @@
 using Microsoft.Win32;
 using BRASATEC.Forms.Controls;
+using BRASATEC.Localization.Strings;
+using BRASATEC.Resources;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.ZaldeVia.Forms.Utilities;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.ZaldeViaServiceCode;
 using System;
 using System.Collections.Generic;
 using System.Data;

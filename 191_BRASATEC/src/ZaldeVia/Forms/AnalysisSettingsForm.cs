@@ -4,7 +4,7 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using LighthouseStudio.Core.ViewModels;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using BRASATEC.ZaldeVia.WPF.Windows;
 using BRASATEC.ZaldeVia.ViewModels;
 using System;
@@ -17,8 +17,6 @@ using BRASATEC.ZaldeVia.Classes;
 using System.Linq;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.Data.Conjoint;
-using AnalysisSettingsSaveAction = BRASATEC.ZaldeVia.Modules.AnalysisSettingsSaveAction;
-using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 
 #endregion
 
@@ -36,12 +34,12 @@ namespace BRASATEC.ZaldeVia.Forms
     private IContainer components = null;
     private System.Windows.Forms.Button cmdCancel;
     private System.Windows.Forms.Button cmdOk;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanel multiPanel;
+    private BRASATEC.ZaldeVia.Components.MultiPanel multiPanel;
     private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
     private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
     private System.Windows.Forms.SplitContainer splitContainer;
     private BRASATEC.ZaldeVia.Components.NavigationTreeView nvSettings;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelEmpty;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelEmpty;
     private System.Windows.Forms.Button cmdReset;
     private Label lblDeleteUtilities;
 
@@ -396,7 +394,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
     private void AnalysisSettingsForm_HelpRequested(object sender, HelpEventArgs hlpevent)
     {
-      BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic((string)nvSettings.SelectedNavigationNode.PropertyBag["helpid"]);
+      BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic((string)nvSettings.SelectedNavigationNode.PropertyBag["helpid"]);
       hlpevent.Handled = true;
     }
 
@@ -420,8 +418,8 @@ namespace BRASATEC.ZaldeVia.Forms
       this.cmdOk = new System.Windows.Forms.Button();
       this.dataGridViewTextBoxColumn1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
       this.dataGridViewTextBoxColumn2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-      this.multiPanel = new BRASATEC.Desktop.WinForms.Core.MultiPanel();
-      this.panelEmpty = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+      this.multiPanel = new BRASATEC.ZaldeVia.Components.MultiPanel();
+      this.panelEmpty = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
       this.splitContainer = new System.Windows.Forms.SplitContainer();
       this.nvSettings = new BRASATEC.ZaldeVia.Components.NavigationTreeView(this.components);
       this.cmdReset = new System.Windows.Forms.Button();

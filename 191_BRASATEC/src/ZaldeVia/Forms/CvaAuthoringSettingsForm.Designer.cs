@@ -1,4 +1,5 @@
 using ActiproSoftware.SyntaxEditor;
+using LegacyData;
 using LumenWorks.Framework.IO.Csv;
 using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;
@@ -97,13 +98,13 @@ namespace BRASATEC.ZaldeVia.Forms
 		private RadioButton optSingleRadioInput;
 		private Button cmdEditSingleInputLabel;
 		private ComboBox cboSingleInputLabelPosition;
-		private TextFormatEditor ctlSingleAnchorText;
+		private FormatEditor ctlSingleAnchorText;
 		private NumericTextBox ctlSingleMin;
 		private NumericTextBox ctlSingleMax;
 		private Label lblSingleInputLabelPositionPost;
 		private GroupBox fraSingleInput;
 		private Button cmdPairwiseAnchorText;
-		private TextFormatEditor ctlPairwiseAnchorText;
+		private FormatEditor ctlPairwiseAnchorText;
 		private GroupBox fraPairwiseInput;
 		private ComboBox cboTaskAlign;
 		private ColorPicker ctrlColor1;
@@ -137,8 +138,8 @@ namespace BRASATEC.ZaldeVia.Forms
 		private Label lblSingleMin;
 		private Label lblSingleInputLabel;
 		private Label lblSingleInputLabelPositionPre;
-		private TextFormatEditor ctlAttLabels;
-		private TextFormatEditor ctlLevelText;
+		private FormatEditor ctlAttLabels;
+		private FormatEditor ctlLevelText;
 		private ActiproSoftware.SyntaxEditor.SyntaxEditor txtSingleInputLabel;
 		private System.Windows.Forms.Label lblAttributeLabels;
 		private System.Windows.Forms.Label lblLevelText;

@@ -1,4 +1,5 @@
 using ActiproSoftware.SyntaxEditor;
+using LegacyData;
 using LumenWorks.Framework.IO.Csv;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.LighthouseStudio.Modules;
@@ -726,7 +727,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void dlgCVA_HelpRequested(System.Object sender, System.Windows.Forms.HelpEventArgs hlpevent)
 		{
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 		#endregion
@@ -1314,7 +1315,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.optSingleNumericInput = new System.Windows.Forms.RadioButton();
             this.optSingleRadioInput = new System.Windows.Forms.RadioButton();
             this.cboSingleInputLabelPosition = new System.Windows.Forms.ComboBox();
-            this.ctlSingleAnchorText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            this.ctlSingleAnchorText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
             this.ctlSingleMin = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlSingleMax = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.txtSingleInputLabel = new ActiproSoftware.SyntaxEditor.SyntaxEditor();
@@ -1326,21 +1327,21 @@ namespace BRASATEC.ZaldeVia.Forms
             this.lblSingleInputLabelPositionPost = new System.Windows.Forms.Label();
             this.fraPairwiseInput = new System.Windows.Forms.GroupBox();
             this.cmdPairwiseAnchorText = new System.Windows.Forms.Button();
-            this.ctlPairwiseAnchorText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            this.ctlPairwiseAnchorText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
             this.fraQuestFormat = new System.Windows.Forms.GroupBox();
             this.lblAttributeLabels = new System.Windows.Forms.Label();
             this.lblLevelText = new System.Windows.Forms.Label();
             this.cboTaskAlign = new System.Windows.Forms.ComboBox();
-            this.ctrlColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctrlColor1 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
             this.chkIncludeAttLabels = new System.Windows.Forms.CheckBox();
             this.ctlQuestWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlTaskWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlCellPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlLevelBorder = new BRASATEC.ZaldeVia.Components.NumericTextBox();
-            this.ctlAttLabels = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            this.ctlAttLabels = new BRASATEC.ZaldeVia.Controls.FormatEditor();
             this.ctlAttLabelWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
-            this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
-            this.ctrlColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
+            this.ctrlColor2 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
             this.lblTaskAlign = new System.Windows.Forms.Label();
             this.lblAttLabelWidth = new System.Windows.Forms.Label();
             this.lblCellPadding = new System.Windows.Forms.Label();
@@ -2563,13 +2564,13 @@ namespace BRASATEC.ZaldeVia.Forms
             switch (tabSettings.SelectedIndex) {
 				case 0: //Question Text
                     yield return new JintWinFormsButton(ctlHeader1.cmdEditText, "ButtonEditHeader1");
-			        yield return new JintWinFormsButton(ctlHeader1.ctlFormat.cmdFormat,"ButtonFormatHeader1");
+			        yield return new JintWinFormsButton(ctlHeader1.ctlFormat.btFormat,"ButtonFormatHeader1");
 			        yield return new JintWinFormsButton(ctlHeader2.cmdEditText, "ButtonEditHeader2");
-			        yield return new JintWinFormsButton(ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+			        yield return new JintWinFormsButton(ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
 			        yield return new JintWinFormsButton(ctlOrText.cmdEditText, "ButtonEditOrText");
-			        yield return new JintWinFormsButton(ctlOrText.ctlFormat.cmdFormat,"ButtonFormatOrText");
+			        yield return new JintWinFormsButton(ctlOrText.ctlFormat.btFormat,"ButtonFormatOrText");
 			        yield return new JintWinFormsButton(ctlFooter.cmdEditText, "ButtonEditFooter");
-			        yield return new JintWinFormsButton(ctlFooter.ctlFormat.cmdFormat,"ButtonFormatFooter");
+			        yield return new JintWinFormsButton(ctlFooter.ctlFormat.btFormat,"ButtonFormatFooter");
 			        break;
 				// The tab constants are used as case labels. Question Text uses the literal 0,
 				// which equals m_lQuestionTextTab.
@@ -2578,10 +2579,10 @@ namespace BRASATEC.ZaldeVia.Forms
                     yield return new JintWinFormsTextBox(ctlTaskWidth, "TextboxTaskWidth");
                     yield return new JintWinFormsTextBox(ctlCellPadding, "TextboxCellPadding");
                     yield return new JintWinFormsTextBox(ctlLevelBorder, "TextboxLevelBorder");
-			        yield return new JintWinFormsButton(ctlLevelText.cmdFormat, "ButtonFormatLevelText");
+			        yield return new JintWinFormsButton(ctlLevelText.btFormat, "ButtonFormatLevelText");
 			        yield return new JintWinFormsCheckBox(chkIncludeAttLabels, "CheckboxShowAttributeLabels");
 			        yield return new JintWinFormsTextBox(ctlAttLabelWidth, "TextboxWidthOfLabels");
-			        yield return new JintWinFormsButton(ctlAttLabels.cmdFormat, "ButtonFormatAttributeLabels");
+			        yield return new JintWinFormsButton(ctlAttLabels.btFormat, "ButtonFormatAttributeLabels");
 			        yield return new JintWinFormsButton(ctrlColor1.btSelectColor, "ButtonAltColor1");
 			        yield return new JintWinFormsButton(ctrlColor2.btSelectColor, "ButtonAltColor2");
 			        yield return new JintWinFormsComboBox(cboTaskAlign, "ComboboxTaskAlignment");
@@ -2594,10 +2595,10 @@ namespace BRASATEC.ZaldeVia.Forms
 				        yield return new JintWinFormsComboBox(cboSingleInputLabelPosition, "ComboboxInputLabelPosition");
 				        yield return new JintWinFormsRadioButton(optSingleRadioInput, "RadioRadio");
 				        yield return new JintWinFormsButton(cmdSingleAnchorText, "ButtonSpecifyAnchorText");
-				        yield return new JintWinFormsButton(ctlSingleAnchorText.cmdFormat,"ButtonFormatSpecifyAnchorText");
+				        yield return new JintWinFormsButton(ctlSingleAnchorText.btFormat,"ButtonFormatSpecifyAnchorText");
                     } else if (optPairwiseTasks.Checked) {
 				        yield return new JintWinFormsButton(cmdPairwiseAnchorText, "ButtonSpecifyAnchorText");
-				        yield return new JintWinFormsButton(ctlPairwiseAnchorText.cmdFormat,"ButtonFormatSpecifyAnchorText");
+				        yield return new JintWinFormsButton(ctlPairwiseAnchorText.btFormat,"ButtonFormatSpecifyAnchorText");
 					}
 			        break;
 				case m_lDesignTab: // Design

@@ -5,11 +5,13 @@ using System.Collections;
 using System.Media;
 using Xml = System.Xml.Linq;
 using System.Linq;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
+using BRASATEC.Windows.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
+using AldeTix.Wcf.Interfaces.Controls;
 using WPF.Core;
 using ZalmeRex.Core;
 
@@ -339,7 +341,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgListManager_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 

@@ -11,8 +11,8 @@ using BRASATEC.ZaldeVia.Modules;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using ZalmeRex.Core;
-using BRASATEC.Desktop.Wpf.Application;
-using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using BRASATEC.Windows.Application;
+using HelpProvider = BRASATEC.Windows.Application.HelpProvider;
 
 #endregion
 
@@ -320,13 +320,13 @@ namespace BRASATEC.ZaldeVia.Forms {
             switch (tabSettings.SelectedIndex) {
                 case 0: /*Question Text Tab */
                     yield return new JintWinFormsButton(ctlHeader1Text.cmdEditText, "ButtonEditHeader1");
-                    yield return new JintWinFormsButton(ctlHeader1Text.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+                    yield return new JintWinFormsButton(ctlHeader1Text.ctlFormat.btFormat, "ButtonFormatHeader1");
                     yield return new JintWinFormsButton(ctlHeader2Text.cmdEditText, "ButtonEditHeader2");
-                    yield return new JintWinFormsButton(ctlHeader2Text.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+                    yield return new JintWinFormsButton(ctlHeader2Text.ctlFormat.btFormat, "ButtonFormatHeader2");
                     yield return new JintWinFormsButton(ctlBodyText.cmdEditText, "ButtonEditBody");
-                    yield return new JintWinFormsButton(ctlBodyText.ctlFormat.cmdFormat, "ButtonFormatBody");
+                    yield return new JintWinFormsButton(ctlBodyText.ctlFormat.btFormat, "ButtonFormatBody");
                     yield return new JintWinFormsButton(ctlFooterText.cmdEditText, "ButtonEditFooter");
-                    yield return new JintWinFormsButton(ctlFooterText.ctlFormat.cmdFormat, "ButtonFormatFooter");
+                    yield return new JintWinFormsButton(ctlFooterText.ctlFormat.btFormat, "ButtonFormatFooter");
                     break;
                 case 1: /*Settings Tab */
                     yield return new JintWinFormsCheckBox(chkTerminate, "CheckboxTerminate");

@@ -37,8 +37,8 @@ namespace BRASATEC.ZaldeVia.Forms
 		private readonly global::WPF.Core.IDialogService _dialogService;
 		private readonly ZalmeRex.Core.ILicenseManager _licenseManager;
 		private readonly IEventAggregator _eventAggregator;
-		private readonly global::Shared.FormSettings.IFormSettingsHelpers _formSettingsHelpers;
-		private readonly global::Shared.FormSettings.IFormsSettings _formsSettings;
+		private readonly Shared.FormSettings.IFormSettingsHelpers _formSettingsHelpers;
+		private readonly Shared.FormSettings.IFormsSettings _formsSettings;
 		private readonly IDataSettings _dataSettings;
 		private readonly global::LighthouseStudio.Core.Classes.PrintStudy.IPaperAndPencilManager _paperAndPencilManager;
 
@@ -46,8 +46,8 @@ namespace BRASATEC.ZaldeVia.Forms
 									  global::WPF.Core.IDialogService dialogService,
 									  ZalmeRex.Core.ILicenseManager licenseManager,
 									  IEventAggregator eventAggregator,
-									  global::Shared.FormSettings.IFormSettingsHelpers formSettingsHelpers,
-									  global::Shared.FormSettings.IFormsSettings formsSettings,
+									  Shared.FormSettings.IFormSettingsHelpers formSettingsHelpers,
+									  Shared.FormSettings.IFormsSettings formsSettings,
 									  IDataSettings dataSettings,
 									  global::LighthouseStudio.Core.Classes.PrintStudy.IPaperAndPencilManager paperAndPencilManager)
 		{
@@ -1378,7 +1378,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				return;
 			}
 
-			global::BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			global::BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 		}
 
 		/// <summary>

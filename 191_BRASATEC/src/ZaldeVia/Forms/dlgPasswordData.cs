@@ -26,7 +26,7 @@ namespace BRASATEC.ZaldeVia.Forms
 {
     public partial class dlgPasswordData : Form, IMessageFilter, IJintControlProviderForm
     {
-        public dlgPasswordData(global::WPF.Core.IDialogService dialogService)
+        public dlgPasswordData(WPF.Core.IDialogService dialogService)
         {
             _dialogService = dialogService;
             InitializeComponent();
@@ -44,7 +44,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private MergedFieldManager m_oMergedFieldMgr;
 
         public bool CheckForIllegalChars { get; set; }
-        private readonly global::WPF.Core.IDialogService _dialogService;
+        private readonly WPF.Core.IDialogService _dialogService;
 
         #endregion
 
@@ -451,7 +451,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdHelp_Click(object sender, EventArgs e)
         {
-            Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
         }
 
         private void cmdImportPwds_Click(object Sender, EventArgs e)
@@ -981,7 +981,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgPasswordData_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 

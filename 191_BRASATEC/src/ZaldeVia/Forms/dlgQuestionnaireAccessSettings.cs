@@ -19,13 +19,12 @@ using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
 using DataGridView = System.Windows.Forms.DataGridView;
 using Properties = LighthouseStudio.Core.Properties;
-using GroupBox = BRASATEC.Forms.Controls.GroupBox;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -119,7 +118,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private FormattedTextEditor ctlHeader1;
         private BRASATEC.Forms.Controls.DataGridView fpPwd;
         private ComboBox cboPwdFieldsAlign;
-        private TextFormatEditor ctlPwdLabelsFormat;
+        private FormatEditor ctlPwdLabelsFormat;
         private Button cmdEditPasswordLabel;
         private Button cmdInsertPwd;
         private Button cmdDeletePwd;
@@ -449,7 +448,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 	    private void cmdHelp_Click(object sender, EventArgs e)
 	    {
-	        BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+	        BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 	    }
 
 		private void cmdInsertPassIn_Click(object sender, EventArgs e)
@@ -767,7 +766,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		}
 		private void dlgQuestionnaireAccessSettings_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-		    BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+		    BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             hlpevent.Handled = true;
 		}
         
@@ -1819,7 +1818,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			cmdMoveUpPassIn = new Button();
 			cmdDeletePassIn = new Button();
 			cmdInsertPassIn = new Button();
-			ctlPwdLabelsFormat = new TextFormatEditor();
+			ctlPwdLabelsFormat = new FormatEditor();
 			cmdAdvanced = new Button();
 			cmdPreview = new Button();
 			cmdCancel = new Button();
@@ -2880,13 +2879,13 @@ namespace BRASATEC.ZaldeVia.Forms
                     //TextBoxHeader1Text, TextBoxHeader2Text, TextBoxFooterText
                     ctrls.Add(new LighthouseStudio.Classes.JintClasses.JintWinFormsSyntaxEditor(ctlHeader1.txtText, "TextBoxHeader1Text"));
                     ctrls.Add(new JintWinFormsButton(ctlHeader1.cmdEditText, "ButtonHeader1EditText"));
-                    ctrls.Add(new JintWinFormsButton(ctlHeader1.ctlFormat.cmdFormat, "ButtonHeader1Format"));
+                    ctrls.Add(new JintWinFormsButton(ctlHeader1.ctlFormat.btFormat, "ButtonHeader1Format"));
                     ctrls.Add(new LighthouseStudio.Classes.JintClasses.JintWinFormsSyntaxEditor(ctlHeader2.txtText, "TextBoxHeader2Text"));
                     ctrls.Add(new JintWinFormsButton(ctlHeader2.cmdEditText, "ButtonHeader2EditText"));
-                    ctrls.Add(new JintWinFormsButton(ctlHeader2.ctlFormat.cmdFormat, "ButtonHeader2Format"));
+                    ctrls.Add(new JintWinFormsButton(ctlHeader2.ctlFormat.btFormat, "ButtonHeader2Format"));
                     ctrls.Add(new LighthouseStudio.Classes.JintClasses.JintWinFormsSyntaxEditor(ctlFooter.txtText, "TextBoxFooterText"));
                     ctrls.Add(new JintWinFormsButton(ctlFooter.cmdEditText, "ButtonFooterEditText"));
-                    ctrls.Add(new JintWinFormsButton(ctlFooter.ctlFormat.cmdFormat, "ButtonFooterFormat"));
+                    ctrls.Add(new JintWinFormsButton(ctlFooter.ctlFormat.btFormat, "ButtonFooterFormat"));
                     break;
                 case PasswordsTab:
                     ctrls.Add(new JintWinFormsDataGridView(fpPwd, "GridPassword"));
@@ -2896,7 +2895,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     ctrls.Add(new JintWinFormsButton(cmdMoveDownPwd, "ButtonMoveDownPasswordRow"));
                     ctrls.Add(new LighthouseStudio.Classes.JintClasses.JintWinFormsSyntaxEditor(txtPasswordLabel, "TextBoxPasswordLabel"));
                     ctrls.Add(new JintWinFormsButton(cmdEditPasswordLabel, "ButtonEditPasswordLabel"));
-                    ctrls.Add(new JintWinFormsButton(ctlPwdLabelsFormat.cmdFormat, "ButtonPasswordLabelFormat"));
+                    ctrls.Add(new JintWinFormsButton(ctlPwdLabelsFormat.btFormat, "ButtonPasswordLabelFormat"));
                     ctrls.Add(new JintWinFormsComboBox(cboPwdFieldsAlign, "ComboBoxPasswordLabelAlignment"));
                     ctrls.Add(new JintWinFormsButton(_cmdPasswordData_0, "ButtonPasswordData"));
                     break;

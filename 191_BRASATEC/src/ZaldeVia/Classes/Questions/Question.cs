@@ -5,21 +5,19 @@ using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
 
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
+using BRASATEC.ZaldeVia.LocalServer.ApiProvider.Perltools;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
-using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
-using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
-using Action_Profile = System.Action<BRASATEC.ZaldeVia.Classes.StudyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion>;
-using IClipboardXml = BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.IClipboardXml;
+using Action_Profile = System.Action<BRASATEC.ZaldeVia.StudyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion>;
 
 namespace BRASATEC.ZaldeVia.Classes.Questions
 {
@@ -32,9 +30,9 @@ namespace BRASATEC.ZaldeVia.Classes.Questions
     public class Question : DataClipboardModel<Question>, IListQuestion, IPrintStudy, IQuestion, IClipboardXml, IPersistProjectData, IStudyNode, IDataOwner
     {
         #region Properties
-        public virtual global::LighthouseStudio.Core.Abstractions.DataCategory Category
+        public virtual BRASATEC.ZaldeVia.Modules.DataCategory Category
         {
-            get { return global::LighthouseStudio.Core.Abstractions.DataCategory.System; }
+            get { return BRASATEC.ZaldeVia.Modules.DataCategory.System; }
         }
 
         public virtual List<ExportSymbol.SValueLabel> GetValueLabels(string strExportName)

@@ -7,8 +7,19 @@ dotnet build LighthouseStudio.sln -m -nologo -v:q -clp:ErrorsOnly || exit 1
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 log=$(mktemp)
 status=0
+# Mono now and then hangs while it unloads a test domain after the last test (a timer thread aborted
+# mid-sort); a run that ends without its summary is run once more.
 for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
-  MONO_IOMAP=all timeout 900 mono "$runner" "$dll" -noshadow -parallel none 2>&1 | tee -a "$log" || status=1
+  for try in 1 2; do
+    out=$(mktemp)
+    MONO_IOMAP=all timeout 300 mono "$runner" "$dll" -noshadow -parallel none >"$out" 2>&1
+    rc=$?
+    cat "$out"
+    grep -q "TEST EXECUTION SUMMARY" "$out" && break
+  done
+  cat "$out" >>"$log"
+  rm -f "$out"
+  [ $rc -eq 0 ] || status=1
 done
 python3 - "$log" <<'PY'
 import re, sys

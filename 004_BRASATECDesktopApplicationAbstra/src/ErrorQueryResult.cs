@@ -9,6 +9,20 @@ public enum ErrorQueryResultType
     Info,
     Warning,
     Error,
+    // names the callers use for the same severities
+    Critical = Error,
+    Fatal = Error,
+    FatalError = Error,
+    Serious = Error,
+    MustFix = Error,
+    OperationNotSupported = Error,
+    ValidationFailure = Error,
+    WarningPrompt = Warning,
+    HumanEngineeringWarning = Warning,
+    Note = Info,
+    // told apart from Error by the analysis settings pages (shown, but the page still passes)
+    MissingInput = Error + 1,
+    InvalidInput,
 }
 
 /// <summary>

@@ -46,7 +46,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Publishing
 			}
 			catch (Exception ex)
 			{
-				return new OperationResult(OperationResultStatus.Fail, "The profiles could not be exported: " + ex.Message);
+				return new OperationResult(OperationResultStatus.Failure, "The profiles could not be exported: " + ex.Message);
 			}
 		}
 
@@ -83,7 +83,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Publishing
 
 		private static OperationResult<List<SelfHostedSurveyConnectionInfo>> Failure(string message)
 		{
-			return new OperationResult<List<SelfHostedSurveyConnectionInfo>>(OperationResultStatus.Fail, message);
+			return new OperationResult<List<SelfHostedSurveyConnectionInfo>>(OperationResultStatus.Failure, message, null);
 		}
 	}
 }

@@ -442,7 +442,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Publishing
                 // Every user is checked, including users with blank names, and each failure is
                 // reported separately with the user name in the message.
                 var result = PasswordGenerator.CheckCompliance(user.Password, "password", 15, true, true);
-                if (result.Status == Shared.OperationResult.OperationResultStatus.Failed)
+                if (result.Status == Shared.OperationResult.OperationResultStatus.Failure)
                 {
                     results.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Admin Module user '{user.UserName}': {result.Message}"));
                 }

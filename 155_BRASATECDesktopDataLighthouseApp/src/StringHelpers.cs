@@ -7,7 +7,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Application.Core
 {
     public static class StringHelpers
     {
-        public static string LineBreaksToSpaces(string text)
+        public static string LineBreaksToSpaces(this string text)
         {
             string processed = text?.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ");
             return processed;

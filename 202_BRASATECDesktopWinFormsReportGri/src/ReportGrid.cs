@@ -2,9 +2,11 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using FarPoint.Win;
 using FarPoint.Win.Spread;
 using BRASATEC.Shared.ReportGrid.Abstractions;
+using BRASATEC.Shared.ReportGrid.Core;
 
 // ReSharper disable ConditionIsAlwaysTrueOrFalse
 
@@ -107,6 +109,17 @@ namespace BRASATEC.Desktop.WinForms.ReportGrid.FarPoint {
       // Activate the report
       gridReport.ActiveSheetIndex = 0;
       gridReport.Visible = true;
+    }
+
+    /// <summary>
+    /// Replaces every tab here with the tabs of a stored report, its cells written at their saved
+    /// positions. WriteTo names a single stored tab after the name given (here its own name) and
+    /// prefixes that name to each of several.
+    /// </summary>
+    public void DuplicateData(ReportGridData grid) {
+      BeginWriting(false);
+      grid.WriteTo(this, grid.Tabs.FirstOrDefault() ?? string.Empty);
+      FinishedWriting();
     }
 
     public void Clear() {

@@ -8,5 +8,6 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions
     public class ProjectConversionCanceledException : Exception
     {
         public ProjectConversionCanceledException() : base("Loading the project has been canceled.") { }
+        public ProjectConversionCanceledException(string message) : base(message) { }
     }
 }

@@ -20,8 +20,13 @@ namespace BRASATEC.Analysis.Build.Cbc.Abstractions
 	/// </summary>
 	public enum CbcBestWorstBuildOptions
 	{
+		[System.ComponentModel.Description("Best & worst tasks")]
 		BestAndWorst,
+		[System.ComponentModel.Description("Best tasks only")]
 		BestOnly,
-		WorstOnly
+		[System.ComponentModel.Description("Worst tasks only")]
+		WorstOnly,
+		// no best-worst task type chosen (the counts and latent class settings' default)
+		None
 	}
 }

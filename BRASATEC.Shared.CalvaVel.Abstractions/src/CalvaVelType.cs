@@ -139,6 +139,15 @@ namespace BRASATEC.Shared.CalvaVel.Abstractions
         String2Int,
         String2DateTime,
         Float2String,
-        Boolean2String
+        Boolean2String,
+        SCRIPT_TEXT,
+        SCRIPT_EXPRESSION,
+        LOGIC_EXPRESSION,
+        BROWSER_INFO,
+        CONSTRUCTED_LIST,
+        LANGUAGE_NAME,
+        READ_FROM_FILE,
+        SCRIPT_BOOL,
+        MAXDIFF_EXERCISE
     }
 }

@@ -6,7 +6,7 @@ namespace BRASATEC.Shared.Progress.Abstractions
     /// </summary>
     public class ProgressUpdate
     {
-        public ProgressUpdate(double value, string? status, string? task = null)
+        public ProgressUpdate(double value, string? status = null, string? task = null)
         {
             Value = value;
             Status = status;
@@ -17,7 +17,7 @@ namespace BRASATEC.Shared.Progress.Abstractions
         /// Reports <paramref name="value"/> as its position between <paramref name="minimum"/>
         /// and <paramref name="maximum"/>.
         /// </summary>
-        public ProgressUpdate(double value, double minimum, double maximum, string? status, string? task = null)
+        public ProgressUpdate(double value, double minimum, double maximum, string? status = null, string? task = null)
             : this(maximum > minimum ? (value - minimum) / (maximum - minimum) : double.NaN, status, task)
         {
         }

@@ -553,7 +553,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Publishing.HostedSurveys
 
                 Status = PendingDeploymentError == null
                     ? HostedSurveyDeploymentStatus.Live
-                    : HostedSurveyDeploymentStatus.Error;
+                    : HostedSurveyDeploymentStatus.DeployFailed;
                 // The queued error is moved, not copied, so it is reported once in DeploymentError
                 // and cannot leak into a later deployment.
                 DeploymentError = PendingDeploymentError;

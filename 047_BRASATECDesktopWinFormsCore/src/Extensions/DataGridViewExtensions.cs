@@ -8,6 +8,8 @@ using System.Windows.Forms;
 
 namespace BRASATEC.Desktop.WinForms.Core.Extensions
 {
+    using DataGridView = System.Windows.Forms.DataGridView;
+
     public static class DataGridViewExtensions
     {
         #region Selection

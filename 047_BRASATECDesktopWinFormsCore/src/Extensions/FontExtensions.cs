@@ -11,7 +11,7 @@ namespace BRASATEC.Desktop.WinForms.Core.Extensions
         /// Measures with a fixed 10 pt Arial, not the control's own font; the font is created on
         /// every call.
         /// </summary>
-        public static int GetPreferredWidth(string value)
+        public static int GetPreferredWidth(this string value)
         {
             return TextRenderer.MeasureText(value, new Font("Arial", 10.0f)).Width;
         }

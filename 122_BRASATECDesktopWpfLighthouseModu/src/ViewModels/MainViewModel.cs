@@ -58,6 +58,7 @@ using BRASATEC.Web.VersionChecker.DesktopClient.Abstractions;
 using BRASATEC.Web.VersionChecker.DesktopClient.Core;
 using Application = System.Windows.Application;
 using Binding = System.Windows.Data.Binding;
+using DataGeneratorForm = BRASATEC.ZaldeVia.Forms.DataGeneratorForm;
 using File = Alphaleonis.Win32.Filesystem.File;
 using UserControl = System.Windows.Controls.UserControl;
 

@@ -125,8 +125,7 @@ namespace BRASATEC.Forms.Controls
         /// <summary>
         /// Whether Value lies within Min..Max.
         /// </summary>
-        [Browsable(false)]
-        public bool IsInRange => Value >= Min && Value <= Max;
+        public bool IsValid() => Value >= Min && Value <= Max;
 
         protected override void OnResize(EventArgs e)
         {
@@ -160,7 +159,7 @@ namespace BRASATEC.Forms.Controls
             bool inRange;
             try
             {
-                inRange = IsInRange;
+                inRange = IsValid();
             }
             catch (FormatException)
             {

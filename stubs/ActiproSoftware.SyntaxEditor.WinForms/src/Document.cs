@@ -278,6 +278,8 @@ namespace ActiproSoftware.SyntaxEditor
 
         public bool LexicalParsingEnabled { get; set; } = true;
 
+        public bool LineModificationMarkingEnabled { get; set; }
+
         private bool _multiline = true;
 
         /// <summary>

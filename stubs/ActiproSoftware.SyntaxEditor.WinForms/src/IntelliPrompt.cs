@@ -183,6 +183,13 @@ namespace ActiproSoftware.SyntaxEditor
         public IntelliPromptMemberList MemberList { get; } = new IntelliPromptMemberList();
         public IntelliPromptParameterInfo ParameterInfo { get; }
         public IntelliPromptQuickInfo QuickInfo { get; } = new IntelliPromptQuickInfo();
+        public bool DropShadowEnabled { get; set; }
+        public IntelliPromptSmartTag SmartTag { get; } = new IntelliPromptSmartTag();
+    }
+
+    public class IntelliPromptSmartTag
+    {
+        public bool ClearOnDocumentModification { get; set; }
     }
 
     public class Caret

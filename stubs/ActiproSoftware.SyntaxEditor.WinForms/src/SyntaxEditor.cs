@@ -67,6 +67,14 @@ namespace ActiproSoftware.SyntaxEditor
     }
 
     /// <summary>
+    /// The look the editor is drawn with; a setting the stand-in keeps but does not draw.
+    /// </summary>
+    public class VisualStudio2005SyntaxEditorRenderer
+    {
+        public bool ResetAllPropertiesOnSystemColorChange { get; set; } = true;
+    }
+
+    /// <summary>
     /// The editor: a rich text box whose key command links run before the box handles a key.
     /// Ctrl+U makes the selection lower case, as in the real editor.
     /// </summary>
@@ -123,6 +131,8 @@ namespace ActiproSoftware.SyntaxEditor
         public bool VerticalScrollBarHintEnabled { get; set; }
 
         public SyntaxEditorSplitType SplitType { get; set; }
+
+        public VisualStudio2005SyntaxEditorRenderer Renderer { get; set; }
 
         private ScrollBarType _scrollBarType = ScrollBarType.Both;
 
@@ -422,5 +432,20 @@ namespace ActiproSoftware.SyntaxEditor
         public void SelectRange(int offset, int length) => _editor.Select(offset, length);
 
         public void SelectAll() => _editor.SelectAll();
+
+        /// <summary>
+        /// Moving the start keeps the end where it is; a start past the end leaves an empty selection.
+        /// </summary>
+        public int StartOffset
+        {
+            get => FirstOffset;
+            set => _editor.Select(value, Math.Max(0, LastOffset - value));
+        }
+
+        public int EndOffset
+        {
+            get => LastOffset;
+            set => _editor.Select(FirstOffset, Math.Max(0, value - FirstOffset));
+        }
     }
 }

@@ -140,6 +140,11 @@ namespace ActiproSoftware.SyntaxEditor
             Secure = secure;
         }
 
+        /// <summary>
+        /// Plain text: the whole text is one default token.
+        /// </summary>
+        public static SyntaxLanguage PlainText { get; } = new PlainTextSyntaxLanguage();
+
         public string Key { get; set; }
         public bool Secure { get; }
         public string LineCommentDelimiter { get; set; }
@@ -183,6 +188,16 @@ namespace ActiproSoftware.SyntaxEditor
         internal void RaiseParameterInfoSelectedIndexChanged(SyntaxEditor syntaxEditor) => OnSyntaxEditorIntelliPromptParameterInfoSelectedIndexChanged(syntaxEditor, EventArgs.Empty);
         internal void RaiseParameterInfoParameterIndexChanged(SyntaxEditor syntaxEditor) => OnSyntaxEditorIntelliPromptParameterInfoParameterIndexChanged(syntaxEditor, EventArgs.Empty);
         internal void RaiseViewMouseHover(SyntaxEditor syntaxEditor, EditorViewMouseEventArgs e) => OnSyntaxEditorViewMouseHover(syntaxEditor, e);
+    }
+
+    internal sealed class PlainTextSyntaxLanguage : SyntaxLanguage
+    {
+        internal PlainTextSyntaxLanguage()
+            : base("PlainText", false)
+        {
+        }
+
+        internal override List<IToken> Lex(string text) => new List<IToken> { new Token(0, text.Length, "DefaultToken", 0, null, null, this, LexicalParseFlags.None) };
     }
 
     /// <summary>

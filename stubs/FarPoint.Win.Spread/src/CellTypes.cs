@@ -84,6 +84,11 @@ namespace FarPoint.Win.Spread.CellType
         /// The Excel number format that matches this cell type, or null for General.
         /// </summary>
         public virtual string ExcelFormat => null;
+
+        /// <summary>
+        /// The picture drawn behind the cell; kept.
+        /// </summary>
+        public FarPoint.Win.Picture BackgroundImage { get; set; }
     }
 
     public class GeneralCellType : BaseCellType
@@ -103,6 +108,10 @@ namespace FarPoint.Win.Spread.CellType
         public bool Static { get; set; }
 
         public bool EnableSubEditor { get; set; }
+
+        public System.Windows.Forms.ScrollBars ScrollBars { get; set; }
+
+        public System.Drawing.StringTrimming StringTrim { get; set; }
     }
 
     public enum LeadingZero
@@ -110,14 +119,22 @@ namespace FarPoint.Win.Spread.CellType
         UseRegional,
         No,
         Yes,
+        UseCellLocale,
     }
 
+    /// <summary>
+    /// Where the minus sign of a negative amount goes; the parenthesis forms write the amount in
+    /// parentheses instead.
+    /// </summary>
     public enum CurrencyNegativeFormat
     {
         UseRegional,
         LeftParenMinus,
         LeadingMinusSign,
         SignSymbolBefore,
+        NegativeSignPrefix,
+        BeforeCurrencySymbol,
+        ParenthesisSymbolNumberParenthesis,
     }
 
     public enum PercentPositiveFormat
@@ -156,6 +173,10 @@ namespace FarPoint.Win.Spread.CellType
         public bool EnableSubEditor { get; set; }
 
         public bool SpinButton { get; set; }
+
+        public bool WordWrap { get; set; }
+
+        public bool AutoFillAutoCompleteCustomSource { get; set; }
 
         /// <summary>
         /// Whether all decimal places show; when false, trailing zeros are dropped.
@@ -239,7 +260,8 @@ namespace FarPoint.Win.Spread.CellType
                 return base.Format(value);
             var symbol = ShowCurrencySymbol ? CurrencySymbol ?? Culture.NumberFormat.CurrencySymbol : string.Empty;
             var number = Number(System.Math.Abs(d), "N");
-            return d < 0 ? (NegativeFormat == CurrencyNegativeFormat.LeftParenMinus ? "(" + symbol + number + ")" : "-" + symbol + number) : symbol + number;
+            var parenthesis = NegativeFormat == CurrencyNegativeFormat.LeftParenMinus || NegativeFormat == CurrencyNegativeFormat.ParenthesisSymbolNumberParenthesis;
+            return d < 0 ? (parenthesis ? "(" + symbol + number + ")" : "-" + symbol + number) : symbol + number;
         }
 
         public override string ExcelFormat => (ShowCurrencySymbol ? "\"" + (CurrencySymbol ?? Culture.NumberFormat.CurrencySymbol) + "\"" : string.Empty) + "#,##" + base.ExcelFormat;
@@ -259,6 +281,7 @@ namespace FarPoint.Win.Spread.CellType
         Text,
         Index,
         ItemData,
+        ItemIndex = Index,
     }
 
     public class ComboBoxCellType : BaseCellType
@@ -275,6 +298,10 @@ namespace FarPoint.Win.Spread.CellType
 
         public FarPoint.Win.AutoSearch AutoSearch { get; set; }
 
+        public FarPoint.Win.ButtonAlign ButtonAlign { get; set; } = FarPoint.Win.ButtonAlign.Right;
+
+        public int MaxLength { get; set; } = 255;
+
         public override string Format(object value)
         {
             if (EditorValue == EditorValue.Index && value is int index && index >= 0 && index < Items.Length)
@@ -286,10 +313,19 @@ namespace FarPoint.Win.Spread.CellType
     public class ImageCellType : BaseCellType
     {
         public override string Format(object value) => string.Empty;
+
+        public FarPoint.Win.RenderStyle Style { get; set; }
+
+        public System.Drawing.Color TransparencyColor { get; set; }
+
+        public int TransparencyTolerance { get; set; }
     }
 
     public class ProgressCellType : BaseCellType
     {
+        public System.Drawing.Color FillColor { get; set; }
+
+        public System.Drawing.Color FillColor2 { get; set; }
     }
 
     public class RegularExpressionCellType : BaseCellType

@@ -108,6 +108,8 @@ namespace FarPoint.Win.Spread
         public void Put(Keystroke keystroke, object action) => _map[keystroke] = action;
 
         public object Get(Keystroke keystroke) => _map.TryGetValue(keystroke, out var action) ? action : SpreadActions.None;
+
+        public void Remove(Keystroke keystroke) => _map.Remove(keystroke);
     }
 
     public class EditorNotifyEventArgs : EventArgs
@@ -253,7 +255,13 @@ namespace FarPoint.Win.Spread
         {
             View = view;
             Range = range;
+            CurrentRow = view?.ActiveRowIndex ?? range.Row;
         }
+
+        /// <summary>
+        /// The row of the active cell while the selection changes.
+        /// </summary>
+        public int CurrentRow { get; }
 
         public SheetView View { get; }
 

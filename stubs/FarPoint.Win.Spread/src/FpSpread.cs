@@ -230,8 +230,14 @@ namespace FarPoint.Win.Spread
             _view.CellMouseClick += View_CellMouseClick;
             _view.CellMouseDoubleClick += (s, e) => CellDoubleClick?.Invoke(this, new CellClickEventArgs(_shownSheet, e.RowIndex, e.ColumnIndex, e.X, e.Y, e.Button, e.RowIndex < 0, e.ColumnIndex < 0));
             _view.CellValuePushed += View_CellValuePushed;
-            _view.CellBeginEdit += (s, e) => e.Cancel = _shownSheet == null || !_shownSheet.Models.Data.IsEditable(e.RowIndex, e.ColumnIndex)
-                || _shownSheet.Protect && IsLocked(e.RowIndex, e.ColumnIndex);
+            _view.CellBeginEdit += (s, e) =>
+            {
+                e.Cancel = _shownSheet == null || !_shownSheet.Models.Data.IsEditable(e.RowIndex, e.ColumnIndex)
+                    || _shownSheet.Protect && IsLocked(e.RowIndex, e.ColumnIndex);
+                if (!e.Cancel)
+                    EditModeOn?.Invoke(this, EventArgs.Empty);
+            };
+            _view.CellEndEdit += (s, e) => EditModeOff?.Invoke(this, EventArgs.Empty);
             _view.CurrentCellChanged += View_CurrentCellChanged;
             _view.CellToolTipTextNeeded += View_CellToolTipTextNeeded;
             _tabStrip = new ToolStrip { Dock = DockStyle.Bottom, GripStyle = ToolStripGripStyle.Hidden };
@@ -322,69 +328,49 @@ namespace FarPoint.Win.Spread
         }
 
         /// <summary>
-        /// Copies the first selection (or the active cell) as tab-separated text.
+        /// The clipboard commands work on the active sheet.
         /// </summary>
         public void ClipboardCopy() => ClipboardCopy(ClipboardCopyOptions.All);
 
-        public void ClipboardCopy(ClipboardCopyOptions options)
-        {
-            var sheet = ActiveSheet;
-            if (sheet == null)
-                return;
-            var range = SelectionOrActiveCell(sheet);
-            var lines = Enumerable.Range(range.Row, range.RowCount)
-                .Select(r => string.Join("\t", Enumerable.Range(range.Column, range.ColumnCount).Select(c => sheet.GetText(r, c))));
-            Clipboard.SetText(string.Join(Environment.NewLine, lines));
-        }
+        public void ClipboardCopy(ClipboardCopyOptions options) => ActiveSheet?.ClipboardCopy(options);
 
-        public void ClipboardCut()
-        {
-            var sheet = ActiveSheet;
-            if (sheet == null)
-                return;
-            ClipboardCopy();
-            var range = SelectionOrActiveCell(sheet);
-            sheet.ClearRange(range.Row, range.Column, range.RowCount, range.ColumnCount, true);
-        }
+        public void ClipboardCut() => ActiveSheet?.ClipboardCut();
 
         public void ClipboardPaste() => ClipboardPaste(ClipboardPasteOptions.All);
 
+        public void ClipboardPaste(ClipboardPasteOptions options) => ActiveSheet?.ClipboardPaste(options);
+
+        private void Sheet_Pasted(Model.CellRange range) => ClipboardPasted?.Invoke(this, new ClipboardPastedEventArgs(range));
+
         /// <summary>
-        /// Pastes tab-separated text from the active cell on, growing the sheet as needed.
+        /// Whether a cell is being edited; setting it starts or ends editing the active cell.
         /// </summary>
-        public void ClipboardPaste(ClipboardPasteOptions options)
+        [Browsable(false)]
+        public bool EditMode
         {
-            var sheet = ActiveSheet;
-            if (sheet == null || !Clipboard.ContainsText())
-                return;
-            var lines = Clipboard.GetText().Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
-            int columns = 0;
-            for (int i = 0; i < lines.Length; i++)
+            get => _view.IsCurrentCellInEditMode;
+            set
             {
-                var values = lines[i].Split('\t');
-                columns = Math.Max(columns, values.Length);
-                for (int j = 0; j < values.Length; j++)
-                {
-                    int r = sheet.ActiveRowIndex + i, c = sheet.ActiveColumnIndex + j;
-                    if (r >= sheet.RowCount)
-                        sheet.RowCount = r + 1;
-                    if (c >= sheet.ColumnCount)
-                        sheet.ColumnCount = c + 1;
-                    sheet.SetText(r, c, values[j]);
-                }
+                if (value)
+                    StartEditing();
+                else
+                    _view.EndEdit();
             }
-            ClipboardPasted?.Invoke(this, new ClipboardPastedEventArgs(new Model.CellRange(sheet.ActiveRowIndex, sheet.ActiveColumnIndex, lines.Length, columns)));
         }
 
-        private static Model.CellRange SelectionOrActiveCell(SheetView sheet)
-        {
-            var range = sheet.GetSelection(0) ?? new Model.CellRange(sheet.ActiveRowIndex, sheet.ActiveColumnIndex, 1, 1);
-            // A whole-row or whole-column selection has -1 for the other index.
-            int row = Math.Max(range.Row, 0), column = Math.Max(range.Column, 0);
-            int rowCount = range.Row < 0 ? sheet.RowCount : range.RowCount;
-            int columnCount = range.Column < 0 ? sheet.ColumnCount : range.ColumnCount;
-            return new Model.CellRange(row, column, rowCount, columnCount);
-        }
+        public event EventHandler EditModeOn;
+
+        public event EventHandler EditModeOff;
+
+        /// <summary>
+        /// Whether cells with a note show a mark; kept, the stand-in shows notes as tips.
+        /// </summary>
+        public bool CellNoteIndicatorVisible { get; set; } = true;
+
+        /// <summary>
+        /// Whether formulas may refer to other sheets; kept, the stand-in does not calculate.
+        /// </summary>
+        public bool EnableCrossSheetReference { get; set; } = true;
 
         [Browsable(false)]
         public SheetViewCollection Sheets { get; }
@@ -460,10 +446,16 @@ namespace FarPoint.Win.Spread
         private void ShowSheet()
         {
             if (_shownSheet != null)
+            {
                 _shownSheet.Changed -= Sheet_Changed;
+                _shownSheet.Pasted -= Sheet_Pasted;
+            }
             _shownSheet = ActiveSheet;
             if (_shownSheet != null)
+            {
                 _shownSheet.Changed += Sheet_Changed;
+                _shownSheet.Pasted += Sheet_Pasted;
+            }
             for (int i = 0; i < _tabStrip.Items.Count; i++)
                 ((ToolStripButton)_tabStrip.Items[i]).Checked = i == _activeSheetIndex;
             Sheet_Changed(this, EventArgs.Empty);

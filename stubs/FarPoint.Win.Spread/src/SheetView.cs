@@ -23,6 +23,7 @@ namespace FarPoint.Win.Spread
         Center,
         Bottom,
         NotSet,
+        General,
     }
 
     public enum HeaderAutoText
@@ -60,6 +61,16 @@ namespace FarPoint.Win.Spread
         public IEditor Editor { get; set; }
 
         public bool Locked { get; set; }
+
+        /// <summary>
+        /// The name of the named style this style takes its unset members from; kept.
+        /// </summary>
+        public string Parent { get; set; }
+
+        /// <summary>
+        /// The colour of the mark on cells with a note; kept, the stand-in grid shows notes as tips.
+        /// </summary>
+        public Color NoteIndicatorColor { get; set; } = Color.Red;
 
         public StyleInfo Clone() => (StyleInfo)MemberwiseClone();
     }
@@ -272,7 +283,27 @@ namespace FarPoint.Win.Spread
 
         public float Width { get; set; } = 60;
 
-        public bool Visible { get; set; } = true;
+        private bool _visible = true;
+
+        /// <summary>
+        /// Set on a block of columns (Columns[first, last]), it is set on each of them.
+        /// </summary>
+        public bool Visible
+        {
+            get => _block?[0].Visible ?? _visible;
+            set
+            {
+                if (_block == null)
+                    _visible = value;
+                else
+                    foreach (var column in _block)
+                        column.Visible = value;
+            }
+        }
+
+        private Column[] _block;
+
+        internal static Column Block(Column[] columns) => new Column(columns[0].Index) { _block = columns };
 
         public string Label { get; set; }
 
@@ -293,6 +324,13 @@ namespace FarPoint.Win.Spread
         public bool Resizable { get; set; } = true;
 
         public string DataField { get; set; }
+
+        public bool ShowSortIndicator { get; set; } = true;
+
+        /// <summary>
+        /// Whether equal neighbouring cells of the column are shown as one; kept.
+        /// </summary>
+        public MergePolicy MergePolicy { get; set; }
 
         public void ResetBackColor() => BackColor = Color.Empty;
 
@@ -338,6 +376,10 @@ namespace FarPoint.Win.Spread
 
         public CellVerticalAlignment VerticalAlignment { get; set; } = CellVerticalAlignment.NotSet;
 
+        public CellHorizontalAlignment HorizontalAlignment { get; set; } = CellHorizontalAlignment.NotSet;
+
+        public BaseCellType CellType { get; set; }
+
         public bool Resizable { get; set; } = true;
 
         public void ResetBackColor() => BackColor = Color.Empty;
@@ -355,12 +397,22 @@ namespace FarPoint.Win.Spread
 
         public Column this[int index] => _sheet.GetColumn(index);
 
+        /// <summary>
+        /// The columns from column to column2, as one column whose settings go to each of them.
+        /// </summary>
+        public Column this[int column, int column2] => Column.Block(Enumerable.Range(column, column2 - column + 1).Select(_sheet.GetColumn).ToArray());
+
         public Column Get(int index) => _sheet.GetColumn(index);
 
         /// <summary>
         /// The settings new columns start from.
         /// </summary>
         public Column Default => _sheet.DefaultColumn;
+
+        /// <summary>
+        /// Removes every column with its cells.
+        /// </summary>
+        public void Clear() => _sheet.RemoveColumns();
     }
 
     public class Rows
@@ -376,6 +428,16 @@ namespace FarPoint.Win.Spread
         public Row Get(int index) => _sheet.GetRow(index);
 
         public Row Default => _sheet.DefaultRow;
+
+        /// <summary>
+        /// Inserts count empty rows at row.
+        /// </summary>
+        public void Add(int row, int count) => _sheet.AddRows(row, count);
+
+        /// <summary>
+        /// Removes every row with its cells.
+        /// </summary>
+        public void Clear() => _sheet.RemoveRows(0, _sheet.RowCount);
     }
 
     /// <summary>
@@ -489,6 +551,30 @@ namespace FarPoint.Win.Spread
 
         public SheetHeader SheetCorner => _sheetCorner ?? (_sheetCorner = new SheetHeader(1, 1));
 
+        private SheetHeader _columnFooter;
+
+        /// <summary>
+        /// The footer row under the columns; hidden until shown.
+        /// </summary>
+        public SheetHeader ColumnFooter => _columnFooter ?? (_columnFooter = new SheetHeader(1, ColumnCount) { AutoText = HeaderAutoText.Blank, Visible = false }.SharingWith(null, this));
+
+        public bool ColumnHeaderVisible
+        {
+            get => ColumnHeader.Visible;
+            set { ColumnHeader.Visible = value; OnChanged(); }
+        }
+
+        public bool RowHeaderVisible
+        {
+            get => RowHeader.Visible;
+            set { RowHeader.Visible = value; OnChanged(); }
+        }
+
+        /// <summary>
+        /// Whether a click on the corner selects the whole sheet; kept.
+        /// </summary>
+        public bool AllowTableCorner { get; set; } = true;
+
         public Color GrayAreaBackColor { get; set; } = SystemColors.AppWorkspace;
 
         private GridLine _horizontalGridLine = new GridLine(GridLineType.Flat);
@@ -546,6 +632,20 @@ namespace FarPoint.Win.Spread
             ActiveRowIndex = row;
             ActiveColumnIndex = column;
         }
+
+        public void SetActiveCell(int row, int column, bool clearSelection)
+        {
+            if (clearSelection)
+                ClearSelection();
+            SetActiveCell(row, column);
+        }
+
+        /// <summary>
+        /// The row of the active cell, or null when there is none.
+        /// </summary>
+        public Row ActiveRow => ActiveRowIndex >= 0 && ActiveRowIndex < RowCount ? Rows[ActiveRowIndex] : null;
+
+        public Column ActiveColumn => ActiveColumnIndex >= 0 && ActiveColumnIndex < ColumnCount ? Columns[ActiveColumnIndex] : null;
 
         internal CellData GetData(int row, int column, bool create)
         {
@@ -748,7 +848,7 @@ namespace FarPoint.Win.Spread
 
         public bool AutoSortTrailingFrozenRows { get; set; }
 
-        public bool LockBackColor { get; set; }
+        public Color LockBackColor { get; set; }
 
         public bool AllowNoteEdit { get; set; }
 
@@ -819,6 +919,95 @@ namespace FarPoint.Win.Spread
 
         public void SetColumnWidth(int column, int width) => Columns[column].Width = width;
 
+        public void SetMultipleColumnWidths(int column, int count, float width)
+        {
+            for (int c = column; c < column + count; c++)
+                Columns[c].Width = width;
+            OnChanged();
+        }
+
+        /// <summary>
+        /// Removes every column with its cells, spans and settings.
+        /// </summary>
+        internal void RemoveColumns()
+        {
+            ClearRange(0, 0, RowCount, ColumnCount, false);
+            _columns.Clear();
+            _spans.Clear();
+            ColumnCount = 0;
+            OnChanged();
+        }
+
+        /// <summary>
+        /// Raised after a paste from the clipboard, with the pasted block.
+        /// </summary>
+        internal event Action<CellRange> Pasted;
+
+        /// <summary>
+        /// The first selection, or the active cell; a whole-row or whole-column selection covers
+        /// the sheet in the other direction.
+        /// </summary>
+        internal CellRange SelectionOrActiveCell()
+        {
+            var range = GetSelection(0) ?? new CellRange(ActiveRowIndex, ActiveColumnIndex, 1, 1);
+            // A whole-row or whole-column selection has -1 for the other index.
+            int row = Math.Max(range.Row, 0), column = Math.Max(range.Column, 0);
+            int rowCount = range.Row < 0 ? RowCount : range.RowCount;
+            int columnCount = range.Column < 0 ? ColumnCount : range.ColumnCount;
+            return new CellRange(row, column, rowCount, columnCount);
+        }
+
+        /// <summary>
+        /// Copies the first selection (or the active cell) as tab-separated text.
+        /// </summary>
+        public void ClipboardCopy() => ClipboardCopy(ClipboardCopyOptions.All);
+
+        public void ClipboardCopy(ClipboardCopyOptions options)
+        {
+            var range = SelectionOrActiveCell();
+            var lines = Enumerable.Range(range.Row, range.RowCount)
+                .Select(r => string.Join("\t", Enumerable.Range(range.Column, range.ColumnCount).Select(c => GetText(r, c))));
+            System.Windows.Forms.Clipboard.SetText(string.Join(Environment.NewLine, lines));
+        }
+
+        public void ClipboardCut() => ClipboardCut(ClipboardCopyOptions.All);
+
+        public void ClipboardCut(ClipboardCopyOptions options)
+        {
+            ClipboardCopy(options);
+            var range = SelectionOrActiveCell();
+            ClearRange(range.Row, range.Column, range.RowCount, range.ColumnCount, true);
+        }
+
+        public void ClipboardPaste() => ClipboardPaste(ClipboardPasteOptions.All);
+
+        /// <summary>
+        /// Pastes tab-separated text from the active cell on, growing the sheet as needed.
+        /// </summary>
+        public void ClipboardPaste(ClipboardPasteOptions options)
+        {
+            if (!System.Windows.Forms.Clipboard.ContainsText())
+                return;
+            var lines = System.Windows.Forms.Clipboard.GetText().Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
+            int columns = 0;
+            for (int i = 0; i < lines.Length; i++)
+            {
+                var values = lines[i].Split('\t');
+                columns = Math.Max(columns, values.Length);
+                for (int j = 0; j < values.Length; j++)
+                {
+                    int r = ActiveRowIndex + i, c = ActiveColumnIndex + j;
+                    if (r >= RowCount)
+                        RowCount = r + 1;
+                    if (c >= ColumnCount)
+                        ColumnCount = c + 1;
+                    SetText(r, c, values[j]);
+                }
+            }
+            OnChanged();
+            Pasted?.Invoke(new CellRange(ActiveRowIndex, ActiveColumnIndex, lines.Length, columns));
+        }
+
         public int GetColumnWidth(int column) => (int)Columns[column].Width;
 
         public void SetRowHeight(int row, int height) => Rows[row].Height = height;
@@ -843,6 +1032,7 @@ namespace FarPoint.Win.Spread
             _columnHeader = null;
             _rowHeader = null;
             _sheetCorner = null;
+            _columnFooter = null;
             OnChanged();
         }
 
@@ -855,6 +1045,7 @@ namespace FarPoint.Win.Spread
         {
             var copy = (SheetView)MemberwiseClone();
             copy.Changed = null;
+            copy.Pasted = null;
             copy._cells = _cells.ToDictionary(p => p.Key, p => p.Value.Clone());
             copy._columns = _columns.ToDictionary(p => p.Key, p => p.Value.Clone());
             copy.DefaultColumn = DefaultColumn.Clone();
@@ -866,6 +1057,7 @@ namespace FarPoint.Win.Spread
             copy._columnHeader = _columnHeader?.Clone();
             copy._rowHeader = _rowHeader?.Clone();
             copy._sheetCorner = _sheetCorner?.Clone();
+            copy._columnFooter = _columnFooter?.Clone();
             copy._selections = new List<CellRange>(_selections);
             copy.Models = new SheetModels(copy, Models.Data.CloneValues());
             copy.Cells = new Cells(copy);
@@ -891,12 +1083,12 @@ namespace FarPoint.Win.Spread.Model
             ColumnCount = columnCount;
         }
 
-        public int Row { get; }
+        public int Row { get; set; }
 
-        public int Column { get; }
+        public int Column { get; set; }
 
-        public int RowCount { get; }
+        public int RowCount { get; set; }
 
-        public int ColumnCount { get; }
+        public int ColumnCount { get; set; }
     }
 }

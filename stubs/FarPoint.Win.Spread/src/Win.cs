@@ -119,7 +119,27 @@ namespace FarPoint.Win
             Image = image;
         }
 
+        public Picture(Image image, RenderStyle style, Color transparencyColor, int transparencyTolerance, HorizontalAlignment alignHorz, VerticalAlignment alignVert)
+            : this(image)
+        {
+            Style = style;
+            TransparencyColor = transparencyColor;
+            TransparencyTolerance = transparencyTolerance;
+            AlignHorz = alignHorz;
+            AlignVert = alignVert;
+        }
+
         public Image Image { get; }
+
+        public RenderStyle Style { get; }
+
+        public Color TransparencyColor { get; }
+
+        public int TransparencyTolerance { get; }
+
+        public HorizontalAlignment AlignHorz { get; }
+
+        public VerticalAlignment AlignVert { get; }
     }
 }
 
@@ -145,5 +165,10 @@ namespace FarPoint.Excel
         AllowOverwriteDataFields = 2048,
         DocumentCaching = 4096,
         SupportEW3 = 8192,
+        SaveBinary = 16384,
+        NPOIExcel2007 = 32768,
+        KeepOriginalValueForCoreCells = 65536,
+        PerfectFormulaCalcOnLoad = 131072,
+        SaveBothCustomAndVisibleValues = 262144,
     }
 }

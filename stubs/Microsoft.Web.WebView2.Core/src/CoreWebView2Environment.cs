@@ -67,6 +67,13 @@ namespace Microsoft.Web.WebView2.Core
         public void PostWebMessageAsJson(string webMessageAsJson)
         {
         }
+
+        /// <summary>
+        /// There is no engine to load the address.
+        /// </summary>
+        public void Navigate(string uri)
+        {
+        }
     }
 
     public class CoreWebView2WebMessageReceivedEventArgs : EventArgs

@@ -30,6 +30,8 @@ namespace Microsoft.Web.WebView2.WinForms
         /// </summary>
         public Uri Source { get; set; }
 
+        public bool AllowExternalDrop { get; set; } = true;
+
         public event EventHandler<CoreWebView2InitializationCompletedEventArgs> CoreWebView2InitializationCompleted;
 
         public event EventHandler<CoreWebView2NavigationStartingEventArgs> NavigationStarting;

@@ -49,7 +49,7 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
     public class ConditionalPriceTableBinaryFormatter : Dictionary<int[], (string, double)>, IXmlSerializable
     {
         public ConditionalPriceTableBinaryFormatter()
-            : base(new Extensions.Comparers.Int32ArrayComparer()) { }
+            : base(new BRASATEC.Extensions.Comparers.Int32ArrayComparer()) { }
 
         /// <summary>
         /// Enabled and PriceAttribute travel as XML attributes, not as dictionary entries.

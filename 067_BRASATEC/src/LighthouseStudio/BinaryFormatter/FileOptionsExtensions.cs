@@ -16,7 +16,7 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
         /// that wrote the keys.
         /// </summary>
         public static (List<ReportFileOptionsBinaryFormatter> selectedReportFileOptions, List<UtilityFileOptionsBinaryFormatter> selectedUtilityFileOption,List<MiscFileOptionsBinaryFormatter> selectedMiscFileOption) DeserializeFileOptions(
-            this SerializationInfo info, string reportKey, string utilityKey,string miscKey)
+            this SerializationInfo info, string reportKey = "FileWriteReportOptions", string utilityKey = "FileWriteUtilityOptions", string miscKey = "FileWriteMiscOptions")
         {
             List<ReportFileOptionsBinaryFormatter> selectedReportFileOptions =
                 ((int[])info.GetValue(reportKey, typeof(int[]))).Select(v => (ReportFileOptionsBinaryFormatter)v).ToList();
@@ -37,7 +37,7 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
             List<ReportFileOptionsBinaryFormatter> selectedReportFileOptions,
             List<UtilityFileOptionsBinaryFormatter> selectedUtilityFileOptions,
             List<MiscFileOptionsBinaryFormatter> selectedMiscFileOptions,
-            string reportKey,string utilityKey,string miscKey)
+            string reportKey = "FileWriteReportOptions", string utilityKey = "FileWriteUtilityOptions", string miscKey = "FileWriteMiscOptions")
         {
             info.AddValue(reportKey, selectedReportFileOptions.Select(v => (int)v).ToArray());
             info.AddValue(utilityKey, selectedUtilityFileOptions.Select(v => (int)v).ToArray());

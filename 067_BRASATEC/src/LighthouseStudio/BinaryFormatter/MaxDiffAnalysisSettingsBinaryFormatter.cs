@@ -24,11 +24,11 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
         public int ExerciseId { get; set; } = 0;
 
         public EMaxDiffResponsesBinaryFormatter.Enum ResponsesToInclude { get; set; }
-                                                = EMaxDiffResponsesBinaryFormatter.Enum.AllRespondents;
+                                                = EMaxDiffResponsesBinaryFormatter.Enum.BEST_AND_WORST;
         public List<string> RespFilter { get; set; } = [];
 
         public ERespondentNumberingBinaryFormatter.Enum RespNumbering { get; set; }
-                                                    = ERespondentNumberingBinaryFormatter.Enum.CaptureFileOrder;
+                                                    = ERespondentNumberingBinaryFormatter.Enum.SEQUENTIAL;
         public string RespNumVar { get; set; }
 
         public List<int> SetsNotIncluded { get; set; } = [];

@@ -19,7 +19,6 @@ using Selection = BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions.S
 using BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions;
 using System.Linq;
 using System.Threading.Tasks;
-using HtmlDynamicSyntaxLanguage = BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.HtmlDynamicSyntaxLanguage;
 
 namespace FindAndReplace.ViewModels
 {
@@ -299,7 +298,7 @@ namespace FindAndReplace.ViewModels
 			string text = this.EditorText;
 			// The edited text is applied only when the editor dialog returns true. HTML languages
 			// get the option passed as true.
-			if (LighthouseApplicationSingleton.Instance.DialogService.ShowTextEditor(ref text, _editorLanguage, _editorLanguage is HtmlDynamicSyntaxLanguage, _lighthouseProject.AddToGraphicsFolder))
+			if (LighthouseApplicationSingleton.Instance.DialogService.ShowTextEditor(ref text, _editorLanguage, _editorLanguage is HtmlDynamicSyntaxLanguage, _lighthouseProject))
 				this.EditorText = text;
 		}
 

@@ -92,6 +92,11 @@ namespace BRASATEC.LighthouseStudio.Classes
         /// </summary>
         public string ExerciseId { get; set; }
 
+        /// <summary>
+        /// The key the attribute editors send with their messages: the exercise id.
+        /// </summary>
+        public string ExerciseKey => ExerciseId;
+
         public ExerciseType ExerciseType { get; }
 
         public string Name { get; set; }

@@ -29,7 +29,7 @@ namespace BRASATEC.LighthouseStudio.Core
         /// <summary>
         /// Any index outside 0 to 2 throws.
         /// </summary>
-        public static AttributeRankOrder LegacyIndexToAttributeRankOrder(int index)
+        public static AttributeRankOrder LegacyIndexToAttributeRankOrder(this int index)
         {
             switch (index)
             {

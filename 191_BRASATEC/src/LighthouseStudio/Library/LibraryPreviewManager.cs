@@ -1,5 +1,5 @@
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Application.Telemetry;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
@@ -20,8 +20,6 @@ using Prism.Events;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using ILocalWebServerFactory = BRASATEC.Desktop.LocalServer.Perl.ILocalWebServerFactory;
-using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 
 namespace BRASATEC.LighthouseStudio.Library
 {

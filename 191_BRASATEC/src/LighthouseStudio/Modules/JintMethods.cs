@@ -11,7 +11,8 @@ namespace BRASATEC.LighthouseStudio.Modules
 {
 	public static class JintMethods
 	{
-		
+		public const string DlgDefaultTitle = "Lighthouse Studio";
+
 		public static DialogResult ShowDialog(IJintControlProviderForm form, IWin32Window parent = null)
 		{
 			GlobalVariablesSingleton.JintActionForms.Push(form);
@@ -38,7 +39,7 @@ namespace BRASATEC.LighthouseStudio.Modules
 			return ShowSubDialog(new JintSystemDialogs(new JintFolderDialog(dialog.Title, "FolderDialog")), dialog.ShowDialog, handle);
 		}
 
-		public static DialogResult ShowMessageBox(IWin32Window parent = null, string text = null, string caption = "Lighthouse Studio", MessageBoxButtons buttons = MessageBoxButtons.OK, MessageBoxIcon icon = MessageBoxIcon.Exclamation, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1)
+		public static DialogResult ShowMessageBox(IWin32Window parent = null, string text = null, string caption = DlgDefaultTitle, MessageBoxButtons buttons = MessageBoxButtons.OK, MessageBoxIcon icon = MessageBoxIcon.Exclamation, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1)
 		{
 			return ShowSubDialog(new JintSystemDialogs(new JintMessageBox(caption, "MessageBox")), p => System.Windows.Forms.MessageBox.Show(p, text, caption, buttons, icon, defaultButton), parent);
 		}

@@ -130,7 +130,7 @@ public class AddNewQuestionViewModel : BindableBase
             //now determine the default name
             var defaultPartialMame = isExercise ? QuestionType.ToExerciseType().ToDescription() ?? "" : "Q1";
             // The returned name is used as the dialog's default whether or not it was unique.
-            _lighthouseProject.NameManager.TryGetUnique(defaultPartialMame, NameType.Nca, out var isUnique, out var name);
+            _lighthouseProject.NameManager.TryGetUnique(defaultPartialMame, isExercise ? NameType.Exercise : NameType.Question, out var isUnique, out var name);
 
             var so = new NameSomethingViewModel((newName) =>
             {

@@ -21,7 +21,6 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.WPF.Windows;
-using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 
 namespace BRASATEC.LighthouseStudio.ViewModels;
 

@@ -227,7 +227,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels
             {
                 // Install may finish at once or hand off to Claude Desktop for confirmation, so
                 // the message differs.
-                McpServerMessage = _mcpInstaller.Install() == McpInstallResult.Pending
+                McpServerMessage = _mcpInstaller.Install() == LighthouseMcpInstallMethod.Bundle
                     ? "Claude Desktop should now be asking you to confirm the install. Restart it afterwards if the tools do not appear."
                     : "Added to Claude Desktop's settings. Restart Claude Desktop for the tools to appear.";
             }

@@ -134,7 +134,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels
 			}
 			haveEnteredChar = true;
 
-			if (!StudyName.IsValidStudyName(out string invalidStudyNameMessage))
+			if (!ZaldeVia.Modules.NamingHelpers.IsValidStudyName(StudyName, out string invalidStudyNameMessage))
 			{
 				ErrorText = invalidStudyNameMessage + "  Please enter a different study name.";
 				return false;

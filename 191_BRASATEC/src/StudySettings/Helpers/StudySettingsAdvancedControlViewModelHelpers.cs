@@ -14,7 +14,7 @@ using Prism.Events;
 public static class StudySettingsAdvancedControlViewModelHelpers
 {
     public static StudySettingsAdvancedControlViewModel Create(FormatSettings formatSettings,
-        BRASATEC.Desktop.Data.Lighthouse.Publishing.ServerSettings serverSettings, IEventAggregator eventAggregator, IDialogService dialogService)
+        BRASATEC.ZaldeVia.Classes.ServerSettings serverSettings, IEventAggregator eventAggregator, IDialogService dialogService)
     {
         return new StudySettingsAdvancedControlViewModel(eventAggregator, dialogService)
         {

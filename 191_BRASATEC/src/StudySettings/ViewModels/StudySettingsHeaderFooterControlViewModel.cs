@@ -3,6 +3,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.ViewModels;
 using LighthouseStudio.Core;
+using BRASATEC.CBC.Web.ViewModels.SurveySettings;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;

@@ -1,10 +1,10 @@
 using Prism.Mvvm;
+using BRASATEC.CBC.Web.ViewModels.SurveySettings;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.ViewModels;
-using HtmlDynamicSyntaxLanguage = BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.HtmlDynamicSyntaxLanguage;
 
 namespace StudySettings.ViewModels
 {

@@ -147,7 +147,7 @@ namespace StudySettings.ViewModels
             {
                 window?.Close();
 
-                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present($"The following error occurred: {exc.Message}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop, null);
+                ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present($"The following error occurred: {exc.Message}", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop, null);
             }
         }
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using Alphaleonis.Win32.Filesystem;
-using Directory = Alphaleonis.Win32.Filesystem.Directory;
-using File = Alphaleonis.Win32.Filesystem.File;
 using Prism.Commands;
 using BRASATEC.Desktop.Wpf.Application;
 using PathHelpers = BRASATEC.Extensions.File.Core.PathHelpers;
@@ -131,7 +129,7 @@ namespace StudySettings.ViewModels
                 if (!File.Exists(selectedFolder + "\\" + styleName + ".css"))
                 {
                     CoreLighthouseStudio.Instance.DialogService.Present($"The style folder must contain a \"{styleName}.css\" file.", "Lighthouse Studio",
-                        BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.None);
+                        BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Ok, BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.None);
                     return;
                 }
 

@@ -10,6 +10,7 @@ using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Extensions.Core;
 using LighthouseStudio.Core.Classes;
 using LighthouseStudio.Core.WPF.Views;
+using LighthouseStudio.Core.WPF.ViewModels.TabControl;
 using SecurityHeadersBuilder = LighthouseStudio.Core.WPF.Views.SecurityHeadersBuilder;
 
 namespace StudySettings.ViewModels
@@ -226,7 +227,7 @@ namespace StudySettings.ViewModels
 				// On any error the dialog is closed if it was created, and the message is shown
 				// instead of being thrown.
 				securityHeadersBuilder?.Close();
-				LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred: " + e.Message, dialogOption: UserInteractionOption.OK, dialogIcon: UserInteractionIcon.Error);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("The following error occurred: " + e.Message, dialogOption: UserInteractionOption.Ok, dialogIcon: UserInteractionIcon.Error);
 			}
 		}
 

@@ -28,7 +28,7 @@ namespace BRASATEC.ZaldeVia.ChoiceSimulator
                 {
                     case AnalysisType.CbcLogit:
                     case AnalysisType.MaxDiffLogit:
-                        return UtilityType.LogitEstimates;
+                        return UtilityType.Aggregate;
                     case AnalysisType.AcaHb:
                     case AnalysisType.CbcHb:
                     case AnalysisType.MaxDiffHb:
@@ -41,7 +41,7 @@ namespace BRASATEC.ZaldeVia.ChoiceSimulator
                     case AnalysisType.CvaOls:
                     case AnalysisType.CvaMonotoneRegression:
                     case AnalysisType.CvaHb:
-                        return UtilityType.ChoiceBased;
+                        return UtilityType.Individual;
                     default:
                         throw new NotImplementedException(nameof(analysisType));
                 }

@@ -16,8 +16,8 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -36,7 +36,7 @@ namespace BRASATEC.ZaldeVia.Classes
         private const string strInternalNum = "Internal Interview Numbers";
         private const string strSequentialNum = "Sequential Assigned Numbers";
 
-        public AcaAnaFormMgr(IDialogService dialogService, ILicenseManager licenseManager, WritePerlSymbolTable analysisSymbolTable, ICalvaVelConfiguration analysisConfiguration, DataManager dataManager, IEventManager eventManager) 
+        public AcaAnaFormMgr(IDialogService dialogService, Desktop.Licensing.Abstractions.ILicenseManager licenseManager, WritePerlSymbolTable analysisSymbolTable, ICalvaVelConfiguration analysisConfiguration, DataManager dataManager, IEventManager eventManager) 
             : base(dialogService, licenseManager, analysisSymbolTable, analysisConfiguration, dataManager, eventManager)
         {
         }

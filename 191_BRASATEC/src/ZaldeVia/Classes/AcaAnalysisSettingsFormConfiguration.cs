@@ -277,7 +277,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
       node.NavigationUpdate?.Invoke(node);
 
-      void ApplySettings() => _analysisModel.HbSettings.SetConstrainedAtts(_acaConstraintsView.GetConstrainedAttributes(), _exercise.AttManager);
+      void ApplySettings() => _analysisModel.HbSettings.SetConstrainedAtts(_acaConstraintsView.GetConstrainedAttributes().ToList(), _exercise.AttManager);
     }
   }
 }

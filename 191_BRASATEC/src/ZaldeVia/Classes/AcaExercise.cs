@@ -8,6 +8,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Licensing;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Classes;
@@ -26,6 +27,8 @@ using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -133,6 +136,26 @@ namespace BRASATEC.ZaldeVia.Classes
                 && q.Name.StartsWith(Name + "_", StringComparison.OrdinalIgnoreCase));
         }
 
+        public bool HasACAQuestions() => HasAnyQuestions();
+
+        /// <summary>
+        /// The number of this exercise's questions of an ACA question type, counted in the given
+        /// question manager or else the project's (EQuestionType numbers the question types as
+        /// QuestionType does).
+        /// </summary>
+        public int GetNumACAQuestions(EQuestionType.Enum questionType, IQuestionManager questionManager = null)
+        {
+            return (questionManager ?? LighthouseProject.QuestionManager).CountQuestionsWithPrefix(GetAcaQTypePrefix(questionType));
+        }
+
+        /// <summary>
+        /// The name prefix of this exercise's questions of an ACA question type, e.g. "ACA1_Pair".
+        /// </summary>
+        public string GetAcaQTypePrefix(EQuestionType.Enum questionType)
+        {
+            return ((QuestionType)(int)questionType).GetQuestionPrefix(Name);
+        }
+
         /// <summary>
         /// With no type, counts every ACA question of this exercise; with a type, counts only names
         /// carrying that type's prefix.
@@ -237,6 +260,27 @@ namespace BRASATEC.ZaldeVia.Classes
                 calNumQuestions = 5;
             }
         }
+        /// <summary>
+        /// The design controls' names for the members above and below.
+        /// </summary>
+        public int GetMaxPairMaxAtts() => GetMaxAttributesInPairs();
+
+        public void GetRecommendedACAPairSettings(out int pairsMaxAtts, out int pairsNumAttsAtFirstStage, out int pairsNumAttsAtLastStage, out int numPairsPerStage, out int pairsNumQuestions)
+            => GetRecommendedPairSettings(out pairsMaxAtts, out pairsNumAttsAtFirstStage, out pairsNumAttsAtLastStage, out numPairsPerStage, out pairsNumQuestions);
+
+        public void GetRecommendedACACalSettings(out int calMaxAtts, out int calNumQuestions) => GetRecommendedCalibrationSettings(out calMaxAtts, out calNumQuestions);
+
+        /// <summary>
+        /// SetNumQuestions for an EQuestionType (numbered as QuestionType is).
+        /// </summary>
+        public void SetNumACAQuestions(EQuestionType.Enum questionType, int count, int preferredQIdx) => SetNumQuestions((QuestionType)(int)questionType, count, preferredQIdx);
+
+        public Task SetNumACAQuestionsAsync(EQuestionType.Enum questionType, int count, int preferredQIdx)
+        {
+            SetNumACAQuestions(questionType, count, preferredQIdx);
+            return Task.CompletedTask;
+        }
+
         /// <summary>
         /// Grows or shrinks the questions of one type to count. It adds new questions after the
         /// existing ones of that type, or in type order among the other ACA types, and removes
@@ -357,7 +401,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 attributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.Linear;
                 attributeModel.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(lhsConjointAttribute.GetInternalLabelOrDisplayText(),
-                    lhsConjointAttribute.APrioriRanking, false, Data.Abstractions.VariableType.Nominal, null));
+                    lhsConjointAttribute.APrioriRanking, false, BRASATEC.Data.Abstractions.VariableType.Nominal, null));
 
                 for (int j = 0; j <= lhsConjointAttribute.Count - 1; j++)
                 {
@@ -1662,7 +1706,7 @@ namespace BRASATEC.ZaldeVia.Classes
         #region "IPrintSurvey Implementation"
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod enumMethod)
         {
-            if (enumMethod == PrintSurveyMethod.Printer)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode parent = ExercisePS.GetCheckTreeViewNode();
                 parent.Name = Name;
@@ -1687,7 +1731,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod enumMethod)
         {
             bool flag = false;
-            if (enumMethod == PrintSurveyMethod.Printer)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode parentNode = colTreeViewNodes[0];
                 colTreeViewNodes.RemoveAt(0);
@@ -1832,8 +1876,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     string strQImp = QuestionType.AcaImportance.GetQuestionPrefix(Name) + i;
                     cancellationToken.ThrowIfCancellationRequested();
-                    progress?.Report(new ProgressUpdate(text: $"Loading upload symbol {strQImp}"));
-                    uploadSymbols.Add(AcaQuestion.CreateAcaImportanceSymbol(strQImp, this, enumType, this, strQImp, this, i-1));
+                    progress?.Report(new ProgressUpdate(0d, $"Loading upload symbol {strQImp}"));
+                    uploadSymbols.Add(AcaQuestion.CreateAcaImportanceSymbol(strQImp, this, enumType, this, new object[] { strQImp, this, i - 1 }));
                 }
             }
 

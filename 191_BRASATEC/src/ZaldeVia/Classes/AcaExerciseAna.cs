@@ -358,7 +358,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ShowAdvanced = oStudyFile.Stream.ReadLineBoolean();
             RespFilter = oStudyFile.Stream.ReadLineList();
 
-            AcaHbSettings.Load(oStudyFile, projectConversion);
+            AcaHbSettings.Load(oStudyFile);
         }
 
         private void ReadStudyFileVersion2(StudyFile oStudyFile, IProjectConversion projectConversion)
@@ -374,7 +374,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // read only to move the stream on, so RespFilter keeps its value from before the load.
             _ = oStudyFile.Stream.ReadLineInt32();
 
-            AcaHbSettings.Load(oStudyFile, projectConversion);
+            AcaHbSettings.Load(oStudyFile);
         }
 
         private void ReadStudyFileVersion1(StudyFile oStudyFile, IProjectConversion projectConversion)
@@ -409,7 +409,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // RespFilter is not loaded from the file.
             _ = oStudyFile.Stream.ReadLineInt32();
 
-            AcaHbSettings.Load(oStudyFile, projectConversion);
+            AcaHbSettings.Load(oStudyFile);
         }
 
         public override object Clone()
@@ -429,7 +429,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 AcaHbSettings = this.AcaHbSettings.Clone(),
                 CalibrateUtilities = this.CalibrateUtilities,
                 ExerciseId = this.ExerciseId,
-                RespFilter = this.RespFilter.Select(x => x.Copy()).ToList(),
+                RespFilter = this.RespFilter.Select(x => string.Copy(x)).ToList(),
                 RespNumbering = this.RespNumbering,
                 RespNumVar = this.RespNumVar,
                 ShowAdvanced = this.ShowAdvanced,

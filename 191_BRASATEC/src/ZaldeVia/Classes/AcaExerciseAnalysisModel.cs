@@ -269,7 +269,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             // exercise, respondent count, numbering and filters.
             if (AnalysisType == AnalysisType.AcaHb) {
                 settings["Constraints"] = GetConstraintsStatus();
-                foreach (var x in HbSettings.GetAnalysisSettingsSummary()) settings[x.Key] = x.Value;
+                foreach (var x in HbSettings.GetAnalysisSettingsSummary()) settings[x.Label] = x.Value;
                 settings["Use importances as constraints"] = UseImpsAsConstraints ? "Yes" : "No";
                 // The calibrate row appears only when calibration is on, so it always reads "Yes".
                 if (CalibrateUtilities) settings["Calibrate utilities"] = CalibrateUtilities ? "Yes" : "No";

@@ -10,6 +10,7 @@ using Infragistics.Documents.Excel;
 using ZalmeRex.Core;
 using BRASATEC.Analysis;
 using BRASATEC.LighthouseStudio.Modules;
+using BRASATEC.Numerical;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.Forms;
@@ -19,7 +20,7 @@ using BRASATEC.Data.Conjoint;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
-using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
+using Attribute = BRASATEC.Data.Conjoint.Attribute;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 
 namespace BRASATEC.ZaldeVia.Classes
@@ -294,7 +295,7 @@ namespace BRASATEC.ZaldeVia.Classes
     {
       IAttributeModel oOut = new AttributeModel
       {
-        AvailableCodingMethods = new[] { AttributeCodingMethod.Effects }
+        AvailableCodingMethods = new[] { AttributeCodingMethod.EFFECTS }
       };
 
       for( int i = 0; i < oEx.AttManager.Count; i++ )
@@ -303,9 +304,9 @@ namespace BRASATEC.ZaldeVia.Classes
         Attribute oAtt = new Attribute
         {
           Label = att.FriendlyLabelOrDisplayTextIfNone,
-          RankOrder = ( att.APrioriRanking == EAprioriRanking.Enum.BEST_TO_WORST ? AttributeRankOrder.Descending
-                          : ( att.APrioriRanking == EAprioriRanking.Enum.WORST_TO_BEST ? AttributeRankOrder.Ascending
-                            : AttributeRankOrder.None ) )
+          RankOrder = ( att.APrioriRanking == EAprioriRanking.Enum.BEST_TO_WORST ? AttributeRankOrder.BEST_TO_WORST
+                          : ( att.APrioriRanking == EAprioriRanking.Enum.WORST_TO_BEST ? AttributeRankOrder.WORST_TO_BEST
+                            : AttributeRankOrder.NONE ) )
         };
         AttributeLevel[] levels = new AttributeLevel[ att.LevelCount ];
         for( int j = 0; j < att.LevelCount; j++ )
@@ -319,7 +320,7 @@ namespace BRASATEC.ZaldeVia.Classes
         oAtt.Levels = levels;
 
         oOut.AddAttribute( oAtt );
-        oOut.SetAttributeCodingMethod( i, AttributeCodingMethod.Effects );
+        oOut.SetAttributeCodingMethod( i, AttributeCodingMethod.EFFECTS );
       }
 
       return oOut;

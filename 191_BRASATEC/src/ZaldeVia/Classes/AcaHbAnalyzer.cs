@@ -58,7 +58,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     // With the Pairs model, using importances as constraints is rejected for these
                     // sources.
-                    if (_analysisModel.HbSettings.FitModel == AcaHbFitModel.Pairs && _analysisModel.UseImpsAsConstraints)
+                    if (_analysisModel.HbSettings.FitModel == EAcaHbFitModel.Enum.PAIRS && _analysisModel.UseImpsAsConstraints)
                     {
                         throw new Exception("The ACA/HB advanced settings indicate importances should be used as constraints.  However, the importances source is \"Equal\" or \"Group Means.\"\n\nThis combination of settings is not valid.  Please change the ACA/HB settings in order to continue.");
                     }
@@ -70,7 +70,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     // The Pairs and Priors model is rejected for these sources whether or not
                     // constraints are on.
-                    if (_analysisModel.HbSettings.FitModel == AcaHbFitModel.PairsAndPriors)
+                    if (_analysisModel.HbSettings.FitModel == EAcaHbFitModel.Enum.PAIRS_AND_PRIORS)
                     {
                         throw new Exception("The ACA/HB advanced settings indicate a fit model of \"Pairs and Priors.\"  However, the importances source is \"Equal\" or \"Group Means.\"\n\nThis combination of settings is not valid.  Please change the ACA/HB settings in order to continue.");
                     }

@@ -11,6 +11,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
+using ScriptMethods = LighthouseStudio.Core.Classes.Scripting.ScriptMethods;
 
 namespace BRASATEC.ZaldeVia.Classes {
   /// <summary>

@@ -16,6 +16,7 @@ using System.Linq;
 using System.Threading;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Classes {
   /// <summary>
@@ -137,7 +138,7 @@ namespace BRASATEC.ZaldeVia.Classes {
     #region IPrintSurvey
     /// <inheritdoc/>
     public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod) {
-      if (enumMethod == PrintSurveyMethod.TreeViewNodes && Count > 0) {
+      if (enumMethod == PrintSurveyMethod.Text && Count > 0) {
         var colNode = this.PrintSettings.GetCheckTreeViewNode();
         colNode.Name = "ACA Section";
 
@@ -153,7 +154,7 @@ namespace BRASATEC.ZaldeVia.Classes {
     public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod) {
       var bChanged = false;
 
-      if (enumMethod == PrintSurveyMethod.TreeViewNodes && Count > 0) {
+      if (enumMethod == PrintSurveyMethod.Text && Count > 0) {
         // This assumes the node list starts with this section's node, which GetTreeViewNodes
         // yields first. The node is consumed so the following sections read their own nodes.
         var oAcaNode = colTreeViewNodes[0];

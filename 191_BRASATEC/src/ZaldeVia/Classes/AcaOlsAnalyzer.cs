@@ -78,10 +78,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     if (result == Desktop.Application.Abstractions.UserInteractionResult.Cancel)
                     {
-                        return new OperationResult<AnalyzerResult>
-                        {
-                            Status = OperationResultStatus.Canceled
-                        };
+                        return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, null, null);
                     }
                 }
 
@@ -106,10 +103,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // nothing is estimated or written to the project.
                 if (dialogResult != DialogResult.OK)
                 {
-                    return new OperationResult<AnalyzerResult>
-                    {
-                        Status = OperationResultStatus.Canceled
-                    };
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, null, null);
                 }
 
                 // The same wrapper instance is filled by the engine while estimating and then
@@ -122,11 +116,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // estimate!
                 if (!olsEngine.Estimate(progress, progressInterfaceResult.CancellationToken, out var respondentResults))
                 {
-                    return new OperationResult<AnalyzerResult>
-                    {
-                        Status = OperationResultStatus.Canceled,
-                        Message = "The estimation was canceled"
-                    };
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The estimation was canceled", null);
                 }
 
                 // Update Lighthouse Studio project data.
@@ -178,19 +168,11 @@ namespace BRASATEC.ZaldeVia.Classes
                         stream.ToArray()).ConfigureAwait(false);
                 }
 
-                return new OperationResult<AnalyzerResult>
-                {
-                    Status = OperationResultStatus.Success,
-                    Result = new AnalyzerResult(startOfAnalysis)
-                };
+                return new OperationResult<AnalyzerResult>(OperationResultStatus.Success, null, new AnalyzerResult(startOfAnalysis));
             }
             catch (Exception ex)
             {
-                return new OperationResult<AnalyzerResult>
-                {
-                    Status = OperationResultStatus.Error,
-                    Message = ex.Message
-                };
+                return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, ex.Message, null);
             }
         }
 

@@ -114,7 +114,7 @@ namespace BRASATEC.ZaldeVia.Classes
             double[] adUtilities = null;
             for (int iResp = 0; iResp < mAcaOLS.RespondentCount; iResp++)
             {
-                mAcaOLS.GetUtilities(iResp, ref sLabel, ref dRSq, ref adUtilities);
+                mAcaOLS.GetUtilities(iResp, out sLabel, out dRSq, out adUtilities);
                 // Each label must parse as an integer; a non-numeric label throws, and so does a
                 // respondent missing from the calibration dictionaries when crd looks it up.
                 int iRespNum = Convert.ToInt32(sLabel);

@@ -186,10 +186,10 @@ namespace BRASATEC.ZaldeVia.Classes
             void PrintStudyAcaRating(IPrintToFile f, Hashtable g, bool bLabels)
             {
                 var ae = lighthouseProject.AcaManager.ExerciseByQuestionName(Name);
-                // The key combines the page type and the exercise id. The template is therefore
+                // The key combines the question kind and the exercise id. The template is therefore
                 // printed once per exercise and type, and later questions in the same exercise
                 // point back to the first question's name.
-                var strKey = (int)PrintStudyNames.ENUM_PAGE_TYPES.PT_ACA_RATING + "_" + ae.ExerciseId;
+                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_ACARAT + "_" + ae.ExerciseId;
 
                 f.Label2("Additional Settings");
                 f.WriteLine("See ACA Section");
@@ -256,7 +256,7 @@ namespace BRASATEC.ZaldeVia.Classes
             void PrintStudyAcaImportance(IPrintToFile i, Hashtable j, bool bLabels)
             {
                 var ae = lighthouseProject.AcaManager.ExerciseByQuestionName(Name);
-                var strKey = (int)PrintStudyNames.ENUM_PAGE_TYPES.PT_ACA_IMPORTANCE + "_" + ae.ExerciseId;
+                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_ACAIMP + "_" + ae.ExerciseId;
 
                 i.Label2("Additional Settings");
                 i.WriteLine("See ACA Section");
@@ -330,7 +330,7 @@ namespace BRASATEC.ZaldeVia.Classes
             void PrintStudyAcaPair(IPrintToFile l, Hashtable m, bool bLabels)
             {
                 var ae = lighthouseProject.AcaManager.ExerciseByQuestionName(Name);
-                var strKey = (int)PrintStudyNames.ENUM_PAGE_TYPES.PT_ACA_PAIR + "_" + ae.ExerciseId;
+                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_ACAPAR + "_" + ae.ExerciseId;
 
                 l.Label2("Additional Settings");
                 l.WriteLine("See ACA Section");
@@ -395,7 +395,7 @@ namespace BRASATEC.ZaldeVia.Classes
             void PrintStudyAcaCalibration(IPrintToFile o, Hashtable p, bool bLabels)
             {
                 var ae = lighthouseProject.AcaManager.ExerciseByQuestionName(Name);
-                var strKey = (int)PrintStudyNames.ENUM_PAGE_TYPES.PT_ACA_CALIBRATION + "_" + ae.ExerciseId;
+                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_ACACAL + "_" + ae.ExerciseId;
 
                 o.Label2("Additional Settings");
                 o.WriteLine("See ACA Section");

@@ -18,6 +18,7 @@ using BRASATEC.Data.Aca.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using System.Runtime.InteropServices;
 using System.Xml.Linq;
+using ScriptMethods = LighthouseStudio.Core.Classes.Scripting.ScriptMethods;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -180,7 +181,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public IQstItem GetQstObject(ICalvaVelManager scriptManager)
         {
-            QstItemDictionary q = new QstItemDictionary(_qstItemName: "ACARAT", _createEnclosingBrackets: true);
+            QstItemDictionary q = new QstItemDictionary(qstType: "ACARAT", obfuscateKeys: true);
             if (this.QuestWidth != "") { q.Add("quest_width", new QstString(this.QuestWidth)); }
             if (this.RowLabelWidth != "") { q.Add("label_width", new QstString(this.RowLabelWidth)); }
             if (this.CellPadding != "") { q.Add("cellpadding", new QstString(this.CellPadding)); }
@@ -194,7 +195,7 @@ namespace BRASATEC.ZaldeVia.Classes
             q.Add("scale_header", ScaleHeaderText.GetQstObjectTextFormat(scriptManager));
             // Anchor labels, their alignments and the shared anchor formatting are grouped into
             // one nested AnchorFormat item under the anchor_header key.
-            QstItemDictionary anchorFormat = new QstItemDictionary(_qstItemName: "AnchorFormat", _createEnclosingBrackets: true) {
+            QstItemDictionary anchorFormat = new QstItemDictionary(qstType: "AnchorFormat", obfuscateKeys: true) {
                 { "anchors", this.Anchors.GetQstObjectText(scriptManager) },
                 { "align", this.Anchors.GetQstObjectAlign() },
                 { "formatting", AnchorText.GetQstObjectFormat() }
@@ -425,7 +426,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             for (int j = 0; j < att.Count; j++)
                                 ratings[j] = j + 1;
                             break;
-                        case AttributeRankOrder.UserRankOrder:
+                        case AttributeRankOrder.None:
                             // This reassigns the captured qKey. Both column loops above have
                             // already finished with it by now.
                             qKey = QuestionType.AcaRating.GetQuestionPrefix(acaExercise.Name);

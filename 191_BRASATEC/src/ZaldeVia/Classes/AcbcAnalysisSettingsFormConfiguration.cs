@@ -614,8 +614,8 @@ namespace BRASATEC.ZaldeVia.Classes
             _hbCovariatesSettingsView.Initialize(_analysisModel.HbSettings, () => { _hbCovariateHelper.RefreshCovariates(_dataColumns, _dataInfoDictionary); });
             // Each section opens only when its feature is in use: covariates for an estimated
             // alpha matrix, prior alpha for a manual one, and prior covariance when enabled.
-            _hbCovariatesSettingsView.CovariatesClosed = _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlType == AlphaMatrixInfo.AlphaMatrixType.Estimated ? false : true;
-            _hbCovariatesSettingsView.PriorAlphaClosed = _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlType == AlphaMatrixInfo.AlphaMatrixType.Manual ? false : true;
+            _hbCovariatesSettingsView.CovariatesClosed = _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlType == Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Covariates ? false : true;
+            _hbCovariatesSettingsView.PriorAlphaClosed = _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlType == Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.CustomPrior ? false : true;
             _hbCovariatesSettingsView.PriorCovMatrixClosed = _analysisModel.HbSettings.PopulationModelSettings.PriorCovarianceMatrixInfo.Enabled ? false : true;
 
             var page = new MultiPanelPage();

@@ -101,7 +101,7 @@ public class AcbcAttribute : AcbcListAttribute
             reader.ReadLineInt32();
             LevelListName = reader.ReadLine();
             SequenceOrder = (AcbcPurchaseIntentOrder) reader.ReadLineInt32();
-            PreferenceOrder = reader.ReadLineInt32().LegacyIndexToAttributeRankOrder();
+            PreferenceOrder = AttributeRankOrderExtensions.LegacyIndexToAttributeRankOrder(reader.ReadLineInt32());
 
             int n = reader.ReadLineInt32();
             // Version 1 has no build-your-own flag, so IncludeInByo keeps whatever it held before,
@@ -127,7 +127,7 @@ public class AcbcAttribute : AcbcListAttribute
             reader.ReadLineInt32();
             LevelListName = reader.ReadLine();
             SequenceOrder = (AcbcPurchaseIntentOrder) reader.ReadLineInt32();
-            PreferenceOrder = reader.ReadLineInt32().LegacyIndexToAttributeRankOrder();
+            PreferenceOrder = AttributeRankOrderExtensions.LegacyIndexToAttributeRankOrder(reader.ReadLineInt32());
             IncludeInByo = reader.ReadLineBoolean();
 
             int n = reader.ReadLineInt32();
@@ -182,7 +182,7 @@ public class AcbcAttribute : AcbcListAttribute
             case 5:
                 LevelListName = reader.ReadLine();
                 SequenceOrder = (AcbcPurchaseIntentOrder) reader.ReadLineInt32();
-                PreferenceOrder = reader.ReadLineInt32().LegacyIndexToAttributeRankOrder();
+                PreferenceOrder = AttributeRankOrderExtensions.LegacyIndexToAttributeRankOrder(reader.ReadLineInt32());
                 IncludeInByo = reader.ReadLineBoolean();
                 IncludeInMustHavesUnacceptables = reader.ReadLineBoolean();
                 int count = reader.ReadLineInt32();
@@ -200,7 +200,7 @@ public class AcbcAttribute : AcbcListAttribute
             case 4:
                 LevelListName = reader.ReadLine();
                 SequenceOrder = (AcbcPurchaseIntentOrder) reader.ReadLineInt32();
-                PreferenceOrder = reader.ReadLineInt32().LegacyIndexToAttributeRankOrder();
+                PreferenceOrder = AttributeRankOrderExtensions.LegacyIndexToAttributeRankOrder(reader.ReadLineInt32());
                 IncludeInByo = reader.ReadLineBoolean();
                 IncludeInMustHavesUnacceptables = reader.ReadLineBoolean();
                 int n1 = reader.ReadLineInt32();
@@ -215,7 +215,7 @@ public class AcbcAttribute : AcbcListAttribute
             case 3:
                 LevelListName = reader.ReadLine();
                 SequenceOrder = (AcbcPurchaseIntentOrder) reader.ReadLineInt32();
-                PreferenceOrder = reader.ReadLineInt32().LegacyIndexToAttributeRankOrder();
+                PreferenceOrder = AttributeRankOrderExtensions.LegacyIndexToAttributeRankOrder(reader.ReadLineInt32());
                 IncludeInByo = reader.ReadLineBoolean();
                 // Version 3 has no must-have/unacceptable flag, so that setting keeps its default
                 // of true.

@@ -21,15 +21,15 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		private static void AddAttributes(AttributeModel oAttTable, AcbcExercise oEx, bool includePlaceholders)
 		{
-			AttributeListManager alm = oEx.AttributeListManager;
+			AcbcAttributeListManager alm = oEx.AttributeListManager;
 			// The manager is built with the same placeholder flag as the filter below, so
 			// manager[attributeIx] and LevelCounts[attributeIx] refer to the same attribute as
 			// attributesToAdd[attributeIx].
-			AttributeManager manager = alm.CreateAttributeManager(null, includePlaceholders);
+			AttributeManager manager = alm.CreateAttributeManager(includePlaceholders);
 
 			// Placeholders are dropped here when not requested, so every index below counts only
 			// the attributes kept.
-			var attributesToAdd = alm.Attributes.Where(a => includePlaceholders || a.AttributeType != EAttributeType.Enum.PLACEHOLDER).ToList();
+			var attributesToAdd = alm.Attributes.Where(a => includePlaceholders || a.AttributeType != AcbcAttributeType.Placeholder).ToList();
 			// Each case adds exactly one attribute, which keeps the table position equal to
 			// attributeIx for the level lookup and the coding-method key.
 			for (int attributeIx = 0; attributeIx < attributesToAdd.Count; attributeIx++)
@@ -37,10 +37,10 @@ namespace BRASATEC.ZaldeVia.Classes
 				var att = attributesToAdd[attributeIx];
 				switch (att.AttributeType)
 				{
-					case EAttributeType.Enum.ACBC:
+					case AcbcAttributeType.Normal:
 						var managerAtt = manager[attributeIx];
 						var acbcAttribute = (AcbcAttribute)att;
-						oAttTable.Add(new Attribute(managerAtt.DisplayText, acbcAttribute.PreferenceOrder));
+						oAttTable.Add(new Attribute(managerAtt.DisplayText, acbcAttribute.PreferenceOrder, false));
 						
 						for (int i = 0; i < manager.LevelCounts[attributeIx]; i++)
 						{
@@ -49,17 +49,17 @@ namespace BRASATEC.ZaldeVia.Classes
 							oAttTable[attributeIx].Add(new AttributeLevel(lvlLabel, i + 1));
 						}
 
-						oAttTable.AttributeCodingMethods.Add(attributeIx, AttributeCodingMethod.EffectsOrDummy);
+						oAttTable.AttributeCodingMethods.Add(attributeIx, AttributeCodingMethod.PartWorth);
 
 						break;
-					case EAttributeType.Enum.SUMMED_PRICE:
+					case AcbcAttributeType.SummedPrice:
 						// Summed price gets no discrete levels and is ranked ascending.
 						oAttTable.Add(new Attribute(manager[attributeIx].FriendlyLabelOrDisplayTextIfNone, AttributeRankOrder.WorstToBest, true));
-						oAttTable.AttributeCodingMethods.Add(attributeIx, AttributeCodingMethod.LinearCoding);
+						oAttTable.AttributeCodingMethods.Add(attributeIx, AttributeCodingMethod.Linear);
 						break;
-					case EAttributeType.Enum.PLACEHOLDER:
-						oAttTable.Add(new Attribute(manager[attributeIx].FriendlyLabelOrDisplayTextIfNone, AttributeRankOrder.WorstToBest));
-						oAttTable.AttributeCodingMethods.Add(attributeIx, AttributeCodingMethod.EffectsOrDummy);
+					case AcbcAttributeType.Placeholder:
+						oAttTable.Add(new Attribute(manager[attributeIx].FriendlyLabelOrDisplayTextIfNone, AttributeRankOrder.WorstToBest, false));
+						oAttTable.AttributeCodingMethods.Add(attributeIx, AttributeCodingMethod.PartWorth);
 						break;
 				}
 			}

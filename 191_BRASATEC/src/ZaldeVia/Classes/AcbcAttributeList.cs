@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
@@ -216,7 +217,7 @@ public class AcbcAttributeList : List<IAcbcAttribute>, ICloneable<AcbcAttributeL
                         mh.Add(
                             "position",
                             new QstString(
-                        oExercise.MustHaveSettings.LeastMostLabelLocations[index] == LabelLocationType.Left
+                        oExercise.MustHaveSettings.LeastMostLabelLocations[index] == ElementAlignment.LEFT
                                     ? "left"
                                     : "right"));
                     }
@@ -240,7 +241,7 @@ public class AcbcAttributeList : List<IAcbcAttribute>, ICloneable<AcbcAttributeL
 
                         mh.Add(
                             "position",
-                            new QstString(oExercise.MustHaveSettings.LeastMostLabelLocationAllAtts == LabelLocationType.Left ? "left" : "right"));
+                            new QstString(oExercise.MustHaveSettings.LeastMostLabelLocationAllAtts == ElementAlignment.LEFT ? "left" : "right"));
                     }
 
                     oAtt.Add("must_have", mh);

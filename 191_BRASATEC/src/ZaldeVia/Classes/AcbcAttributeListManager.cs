@@ -55,7 +55,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Builds a plain attribute and level model from the current lists. Normal attributes get
         /// one level per parent list member, and summed price attributes get no levels.
         /// </summary>
-        public AttributeManager CreateAttributeManager(bool bIncludeInvalidListMembers)
+        public AttributeManager CreateAttributeManager(bool bIncludeInvalidListMembers = false)
         {
             var oAttMan = new AttributeManager();
 
@@ -199,22 +199,18 @@ namespace BRASATEC.ZaldeVia.Classes
             else
             {
                 canContinueVerifying = false;
-                errorQueryResults.Add(new ErrorQueryResult()
-                {
-                    ResultType = ErrorQueryResultType.Error,
-                    Message = errorPrefix + "List of Attributes - A list must be specified."
-                });
+                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "List of Attributes - A list must be specified."));
             }
 
             if (canContinueVerifying)
             {
-                if (LighthouseProject.StudyMode != ProjectMode.Counting)
+                if (LighthouseProject.StudyMode != ProjectMode.AcbcTestDesign)
                 {
                     var predefinedListItemDisplayTexts = new HashSet<string>();
                     var predefinedListItemInternalLabels = new HashSet<string>();
                     for (int i = 0; i < parentList.Count; i++)
                     {
-                        if (!foundAttributeWithNoInternalLabel && parentList[i].FriendlyLabel == "" && parentList[i].DisplayText.ShouldConsiderInternalLabel())
+                        if (!foundAttributeWithNoInternalLabel && parentList[i].FriendlyLabel == "" && DisplayTextStringHelpers.ShouldConsiderInternalLabel(parentList[i].DisplayText))
                         {
                             foundAttributeWithNoInternalLabel = true;
                         }
@@ -225,21 +221,13 @@ namespace BRASATEC.ZaldeVia.Classes
                         if (!predefinedListItemInternalLabels.Add(parentList[i].GetInternalLabelOrDisplayText()))
                         {
                             isInternalLabelDuplicate = true;
-                            errorQueryResults.Add(new ErrorQueryResult()
-                            {
-                                ResultType = ErrorQueryResultType.Error,
-                                Message = errorPrefix + $"The text for attribute {i + 1} is not unique."
-                            });
+                            errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + $"The text for attribute {i + 1} is not unique."));
                         }
 
                         //Check for duplicate display text
                         if (!isInternalLabelDuplicate && !predefinedListItemDisplayTexts.Add(parentList[i].DisplayText))
                         {
-                            errorQueryResults.Add(new ErrorQueryResult()
-                            {
-                                ResultType = ErrorQueryResultType.Warning,
-                                Message = errorPrefix + $"The display text for attribute {i + 1} is not unique."
-                            });
+                            errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + $"The display text for attribute {i + 1} is not unique."));
                         }
                     }
                 }
@@ -252,41 +240,25 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (cAttributes < 2)
                 {
-                    errorQueryResults.Add(new ErrorQueryResult()
-                    {
-                        ResultType = ErrorQueryResultType.Error,
-                        Message = errorPrefix + "List of Attributes - " + $"The minimum number of attributes is {2}.  A List of Levels must be specified for at least {2} attributes (less the Summed Pricing Attribute if applicable)."
-                    });
+                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "List of Attributes - " + $"The minimum number of attributes is {2}.  A List of Levels must be specified for at least {2} attributes (less the Summed Pricing Attribute if applicable)."));
                 }
 
                 if (acbcExercise.IsLicenseExceeded(out strMsg))
                 {
-                    errorQueryResults.Add(new ErrorQueryResult()
-                    {
-                        ResultType = ErrorQueryResultType.Error,
-                        Message = strMsg
-                    });
+                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strMsg));
                 }
 
 
-                if (LighthouseProject.StudyMode != ProjectMode.SampleManagement)
+                if (LighthouseProject.StudyMode != ProjectMode.Preview)
                 {
                     if (predefinedList.ListType == QListType.Predefined)
                     {
                         errorQueryResults.AddRange(Attributes.Where(t => t.AttributeType == AcbcAttributeType.Placeholder)
-                            .Select(t => new ErrorQueryResult()
-                            {
-                                ResultType = ErrorQueryResultType.Error,
-                                Message = errorPrefix + "List of Attributes - A List of Levels must be specified for all attributes (except the Summed Pricing Attribute if applicable)."
-                            }));
+                            .Select(t => new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "List of Attributes - A List of Levels must be specified for all attributes (except the Summed Pricing Attribute if applicable).")));
 
                         if (parentList.HasExclusiveListItem)
                         {
-                            errorQueryResults.Add(new ErrorQueryResult()
-                            {
-                                ResultType = ErrorQueryResultType.Error,
-                                Message = errorPrefix + "List of Attributes - An Attribute List based on a predefined list may not have any list members marked \"Exclusive\".  This requires using a constructed list for the Attribute List."
-                            });
+                            errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "List of Attributes - An Attribute List based on a predefined list may not have any list members marked \"Exclusive\".  This requires using a constructed list for the Attribute List."));
                         }
                     }
                     else //Constructed
@@ -314,11 +286,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         if (foundAttributeAfterPlaceholder)
                         {
-                            errorQueryResults.Add(new ErrorQueryResult()
-                            {
-                                ResultType = ErrorQueryResultType.Error,
-                                Message = errorPrefix + "List of Attributes - With an Attribute List based on a constructed list, attributes without a list of levels defined are only allowed at the end of the attribute list."
-                            });
+                            errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "List of Attributes - With an Attribute List based on a constructed list, attributes without a list of levels defined are only allowed at the end of the attribute list."));
                         }
                     }
                 }
@@ -336,14 +304,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         if (parentLevelList != null)
                         {
-                            if (LighthouseProject.StudyMode != ProjectMode.Counting)
+                            if (LighthouseProject.StudyMode != ProjectMode.AcbcTestDesign)
                             {
                                 var predefinedListItemDisplayTexts = new HashSet<string>();
                                 var predefinedListItemInternalLabels = new HashSet<string>();
 
                                 for (int i = 0; i < parentLevelList.Count; i++)
                                 {
-                                    if (!foundLevelWithNoInternalLabel && parentLevelList[i].FriendlyLabel == "" && parentLevelList[i].DisplayText.ShouldConsiderInternalLabel())
+                                    if (!foundLevelWithNoInternalLabel && parentLevelList[i].FriendlyLabel == "" && DisplayTextStringHelpers.ShouldConsiderInternalLabel(parentLevelList[i].DisplayText))
                                     {
                                         foundLevelWithNoInternalLabel = true;
                                     }
@@ -354,21 +322,13 @@ namespace BRASATEC.ZaldeVia.Classes
                                     if (!predefinedListItemInternalLabels.Add(parentLevelList[i].GetInternalLabelOrDisplayText()))
                                     {
                                         isInternalLabelDuplicate = true;
-                                        errorQueryResults.Add(new ErrorQueryResult()
-                                        {
-                                            ResultType = ErrorQueryResultType.Warning,
-                                            Message = errorPrefix + $"The text for attribute {att + 1} level {i + 1} is not unique."
-                                        });
+                                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + $"The text for attribute {att + 1} level {i + 1} is not unique."));
                                     }
 
                                     //Check for duplicate display text
                                     if (!isInternalLabelDuplicate && !predefinedListItemDisplayTexts.Add(parentLevelList[i].DisplayText))
                                     {
-                                        errorQueryResults.Add(new ErrorQueryResult()
-                                        {
-                                            ResultType = ErrorQueryResultType.Warning,
-                                            Message = errorPrefix + $"The display text for attribute {att + 1} level {i + 1} is not unique."
-                                        });
+                                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + $"The display text for attribute {att + 1} level {i + 1} is not unique."));
                                     }
                                 }
                             }
@@ -377,24 +337,16 @@ namespace BRASATEC.ZaldeVia.Classes
                             // the level list; list edit events keep the two in step.
                             if (parentLevelList.Count != oAtt.LevelPrices.Count)
                             {
-                                errorQueryResults.Add(new ErrorQueryResult()
-                                {
-                                    ResultType = ErrorQueryResultType.Error,
-                                    Message = errorPrefix + "Pricing - Level Prices - " +
+                                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "Pricing - Level Prices - " +
                                               strListName +
                                               " - " +
-                                              $"Internal Error #1!  The number of parent list items ({parentLevelList.Count}) of the list of levels does not match the number of levels associated with the level prices ({oAtt.LevelPrices.Count}).  Please email support@vendor.example for assistance."
-                                });
+                                              $"Internal Error #1!  The number of parent list items ({parentLevelList.Count}) of the list of levels does not match the number of levels associated with the level prices ({oAtt.LevelPrices.Count}).  Please email support@vendor.example for assistance."));
                             }
 
                             //This one really shouldn't ever happen...it would be a Lighthouse bug.
                             if (parentLevelList.Count < 1)
                             {
-                                errorQueryResults.Add(new ErrorQueryResult()
-                                {
-                                    ResultType = ErrorQueryResultType.Error,
-                                    Message = errorPrefix + "List of Levels '" + strListName + "' - " + $"The minimum number of list members allowed for a level list (or parent list) is {1}."
-                                });
+                                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "List of Levels '" + strListName + "' - " + $"The minimum number of list members allowed for a level list (or parent list) is {1}."));
                             }
 
                             // Only predefined level lists get the level count warning, since
@@ -402,20 +354,12 @@ namespace BRASATEC.ZaldeVia.Classes
                             // respondent.
                             if (levelList.ListType == QListType.Predefined && parentLevelList.Count > 7)
                             {
-                                errorQueryResults.Add(new ErrorQueryResult()
-                                {
-                                    ResultType = ErrorQueryResultType.Warning,
-                                    Message = errorPrefix + "List of Levels '" + strListName + "' - " + $"Carrying more than about {7} levels of an attribute forward to a respondent's ACBC questionnaire may lead to problems achieving stable utility estimation. Each level may not have enough exposures per respondent to ensure reasonable individual-level estimation. You might consider reducing the number of levels for the attribute, using constructed lists (so that only a subset of relevant levels are brought into each respondent's ACBC questionnaire), and/or increasing the number of product concepts each respondent evaluates."
-                                });
+                                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + "List of Levels '" + strListName + "' - " + $"Carrying more than about {7} levels of an attribute forward to a respondent's ACBC questionnaire may lead to problems achieving stable utility estimation. Each level may not have enough exposures per respondent to ensure reasonable individual-level estimation. You might consider reducing the number of levels for the attribute, using constructed lists (so that only a subset of relevant levels are brought into each respondent's ACBC questionnaire), and/or increasing the number of product concepts each respondent evaluates."));
                             }
 
                             if (parentLevelList.Count == 1)
                             {
-                                errorQueryResults.Add(new ErrorQueryResult()
-                                {
-                                    ResultType = ErrorQueryResultType.Error,
-                                    Message = errorPrefix + "List of Levels '" + strListName + "' - Single level attributes are not allowed."
-                                });
+                                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "List of Levels '" + strListName + "' - Single level attributes are not allowed."));
                             }
 
                             if (AlternativeSpecificManager.TryGetAttributeRule(att, out var attributeRuleModel))
@@ -455,27 +399,19 @@ namespace BRASATEC.ZaldeVia.Classes
                                                 warningMessage = $"We recommend you decrease the Minimum Attributes to Vary from BYO Selections.  Currently, if the respondent chooses attribute \"{levelIndex + 1}\" in the BYO question then no other attribute \"{levelIndex + 1}\" concept can be shown since you are asking ACBC to generate near-neighbor concepts by varying at minimum {acbcExercise.DesignParams.MinAttsToVary} attributes from the BYO-selected concept.";
                                             }
 
-                                            errorQueryResults.Add(new ErrorQueryResult()
-                                            {
-                                                ResultType = ErrorQueryResultType.Warning,
-                                                Message = $"{errorPrefix}Minimum Attributes to Vary from BYO Selections - {warningMessage}"
-                                            });
+                                            errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, $"{errorPrefix}Minimum Attributes to Vary from BYO Selections - {warningMessage}"));
                                         }
                                     }
                                 }
                             }
 
-                            if (LighthouseProject.StudyMode != ProjectMode.SampleManagement)
+                            if (LighthouseProject.StudyMode != ProjectMode.Preview)
                             {
                                 if (levelList.ListType == QListType.Predefined) //Predefined
                                 {
                                     if (parentLevelList.HasExclusiveListItem)
                                     {
-                                        errorQueryResults.Add(new ErrorQueryResult()
-                                        {
-                                            ResultType = ErrorQueryResultType.Error,
-                                            Message = errorPrefix + "List of Levels '" + strListName + "' - A List of Levels based on a predefined list may not have any list members marked \"Exclusive\".  This requires using a constructed list for the List of Levels."
-                                        });
+                                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "List of Levels '" + strListName + "' - A List of Levels based on a predefined list may not have any list members marked \"Exclusive\".  This requires using a constructed list for the List of Levels."));
                                     }
                                 }
                                 else //Constructed
@@ -502,11 +438,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                                     if (foundAttributeAfterExclusive)
                                     {
-                                        errorQueryResults.Add(new ErrorQueryResult
-                                        {
-                                            ResultType = ErrorQueryResultType.Error,
-                                            Message = errorPrefix + "List of Levels '" + strListName + "' - With a List of Levels based on a constructed list, list members marked \"Exclusive\" are only allowed at the end of the parent list.  (These members will not be included in analysis.)"
-                                        });
+                                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "List of Levels '" + strListName + "' - With a List of Levels based on a constructed list, list members marked \"Exclusive\" are only allowed at the end of the parent list.  (These members will not be included in analysis.)"));
                                     }
                                 }
                             }
@@ -517,20 +449,12 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (foundAttributeWithNoInternalLabel)
             {
-                errorQueryResults.Add(new ErrorQueryResult()
-                {
-                    ResultType = ErrorQueryResultType.Warning,
-                    Message = errorPrefix + "The display text for some attributes is long or contains special characters. Consider editing the text to add an additional \"Internal Label\" for easier reference during analysis and simulations."
-                });
+                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + "The display text for some attributes is long or contains special characters. Consider editing the text to add an additional \"Internal Label\" for easier reference during analysis and simulations."));
             }
 
             if (foundLevelWithNoInternalLabel)
             {
-                errorQueryResults.Add(new ErrorQueryResult()
-                {
-                    ResultType = ErrorQueryResultType.Warning,
-                    Message = errorPrefix + "The display text for some levels is long or contains special characters. Consider editing the text to add an additional \"Internal Label\" for easier reference during analysis and simulations."
-                });
+                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + "The display text for some levels is long or contains special characters. Consider editing the text to add an additional \"Internal Label\" for easier reference during analysis and simulations."));
             }
 
             if (Attributes.Any(x => x.AttributeType == AcbcAttributeType.SummedPrice))
@@ -584,11 +508,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     if (bFound)
                     {
-                        errorQueryResults.Add(new ErrorQueryResult()
-                        {
-                            ResultType = ErrorQueryResultType.Error,
-                            Message = errorPrefix + "Conditional Relationship " + (cr + 1).ToString() + " - " + $"Attribute {attIndex + 1} may not participate in a conditional relationship unless levels are specified for the attribute."
-                        });
+                        errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + "Conditional Relationship " + (cr + 1).ToString() + " - " + $"Attribute {attIndex + 1} may not participate in a conditional relationship unless levels are specified for the attribute."));
                     }
                 }
             }

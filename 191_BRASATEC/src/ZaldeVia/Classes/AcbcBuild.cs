@@ -120,7 +120,7 @@ namespace BRASATEC.ZaldeVia.Classes
         case AnalysisType.AcbcHb:
           {
             var covariateMetadata = _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo;
-            if (covariateMetadata.XmlType == AlphaMatrixType.Demographic && covariateMetadata.NumIncludedCovariates > 0)
+            if (covariateMetadata.XmlType == AlphaMatrixType.Covariates && covariateMetadata.NumIncludedCovariates > 0)
             {
               _hbCovariateHelper = new HBCovariateHelper(covariateMetadata, _lighthouseProject);
               _hbCovariateHelper.RecodeIncludedCovariates();
@@ -243,12 +243,12 @@ namespace BRASATEC.ZaldeVia.Classes
                   hasIncludedData = true;
                 else
                   respondentsWithError.Add($"Respondent {acbcRespondent.ID} - {exceptionMessage}");
-                _dataFileWriter.AddRespondent(acbcRespondent, ref exceptionMessage);
+                _dataFileWriter.AddRespondent(acbcRespondent, out exceptionMessage);
                 break;
 
               case AnalysisType.AcbcHb:
               case AnalysisType.AcbcMonotoneRegression:
-                if (_buildFileWriter.AddRespondent(acbcRespondent, ref exceptionMessage))
+                if (_buildFileWriter.AddRespondent(acbcRespondent, out exceptionMessage))
                   hasIncludedData = true;
                 else
                   respondentsWithError.Add($"Respondent {acbcRespondent.ID} - {exceptionMessage}");
@@ -400,7 +400,7 @@ namespace BRASATEC.ZaldeVia.Classes
       for (var lIdx = 0; lIdx < _attributeCount; lIdx++)
       {
         var analAttrib = _analysisModel.AnalysisAttributeListManager.AttributeList.First(x => x.AttributeListIndex == lIdx);
-        AcbcOmittedLevelOption omittedLevelOption = AcbcOmittedLevelOption.Include; // Default to include
+        AcbcOmittedLevelOption omittedLevelOption = AcbcOmittedLevelOption.NoLevelsOmitted; // Default to include
         if (_analysisType == AnalysisType.AcbcMonotoneRegression)
           omittedLevelOption = _analysisModel.MonotoneRegressionSettings.MissingLevels;
         else if (!overrideMissingToNone.Exists(x => x == lIdx))
@@ -539,7 +539,7 @@ namespace BRASATEC.ZaldeVia.Classes
       memoryStream.Write(true);
       memoryStream.Write(false); // not used
       memoryStream.Write(CultureInfo.CreateSpecificCulture("en-US").LCID);
-      if (hbSettings.GraphOption == GraphData.Individual)
+      if (hbSettings.GraphOption == GraphData.PopulationAverages)
       {
         memoryStream.Write((short)0);
       }
@@ -552,12 +552,12 @@ namespace BRASATEC.ZaldeVia.Classes
       var alphaMatrixInfo = popModelSettings.AlphaMatrixInfo;
       switch (popModelSettings.AlphaMatrixInfo.XmlType)
       {
-        case AlphaMatrixType.Simple:
+        case AlphaMatrixType.Default:
           memoryStream.Write(false); // Doesn't have custom alpha information
           memoryStream.Write(false); // Doesn't have covariate information
           break;
 
-        case AlphaMatrixType.Demographic:
+        case AlphaMatrixType.Covariates:
           if (alphaMatrixInfo.NumIncludedCovariates > 0)
           {
             memoryStream.Write(true); // Has demographics
@@ -946,7 +946,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
       // Check if we have HB requested covariates
       var hbCovariateMetadata = _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo;
-      if (_analysisType == AnalysisType.AcbcHb && hbCovariateMetadata.XmlType == AlphaMatrixType.Demographic && hbCovariateMetadata.NumIncludedCovariates > 0)
+      if (_analysisType == AnalysisType.AcbcHb && hbCovariateMetadata.XmlType == AlphaMatrixType.Covariates && hbCovariateMetadata.NumIncludedCovariates > 0)
         demographics = _hbCovariateHelper.GetDemographics(respondentRecord);
     }
 
@@ -1127,8 +1127,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
             var acbcTask = new AcbcTask
             {
-              Type = AcbcTaskType.ChoiceTask,
-              Concepts = tournamentSeen.Length.AllocateMatrix(_cachedDesigns[0].Length)
+              Type = AcbcTaskType.Standard,
+              Concepts = MatrixExtensions.AllocateMatrix<double>(tournamentSeen.Length, _cachedDesigns[0].Length)
             };
 
             var lResp = 0;
@@ -1224,8 +1224,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
         case AnalysisType.AcbcHb:
         case AnalysisType.AcbcMonotoneRegression:
-          var buildResult = _buildFileWriter.EndBuild(false, progress, cancellationToken, ref _includedRespondentCount, ref numVars, ref _variableCount,
-                                                      ref messageFromFileWriter);
+          var buildResult = _buildFileWriter.EndBuild(false, progress, cancellationToken, out _includedRespondentCount, out numVars, out _variableCount,
+                                                      out messageFromFileWriter);
           if (buildResult == AcbcBuildFileWriter.BuildResult.Success)
           {
             if (_spreadResults.ActiveSheet == null)

@@ -1,4 +1,5 @@
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;

@@ -10,6 +10,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using ScriptMethods = LighthouseStudio.Core.Classes.Scripting.ScriptMethods;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -37,8 +37,8 @@ namespace BRASATEC.ZaldeVia.Classes
         public AcbcConstructedConjointAttribute()
         {
             AttributeListIndex = -1;
-            Coding = AttributeCodingMethod.Unused;
-            MissingLevels = AcbcOmittedLevelOption.Optional;
+            Coding = AttributeCodingMethod.PartWorth;
+            MissingLevels = AcbcOmittedLevelOption.NoLevelsOmitted;
             PriceConstraint = AcbcPriceConstraint.None;
             // Starts with one empty inner list so code that reads the first constraint list finds
             // one; version 2 loading relies on a single list too.
@@ -204,12 +204,12 @@ namespace BRASATEC.ZaldeVia.Classes
                     AttributeCodingMethod codingMethod;
 
                     // The stored coding number is mapped through this table rather than cast, so
-                    // both 0 and 4 load as Unused and any number above 6 throws.
+                    // both 0 and 4 load as PartWorth and any number above 6 throws.
                     switch (coding)
                     {
                         // Ordinary
                         case 0:
-                            codingMethod = AttributeCodingMethod.Unused;
+                            codingMethod = AttributeCodingMethod.PartWorth;
                             break;
                         // Logit
                         case 1:
@@ -225,7 +225,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Piece-wise Linear
                         case 4:
-                            codingMethod = AttributeCodingMethod.Unused;
+                            codingMethod = AttributeCodingMethod.PartWorth;
                             break;
                         // Piece-wise Linear Continuous
                         case 5:
@@ -281,7 +281,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         // Ordinary
                         case 0:
-                            doubleCodingMethod = AttributeCodingMethod.Unused;
+                            doubleCodingMethod = AttributeCodingMethod.PartWorth;
                             break;
                         // Logit
                         case 1:
@@ -297,7 +297,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Piece-wise Linear
                         case 4:
-                            doubleCodingMethod = AttributeCodingMethod.Unused;
+                            doubleCodingMethod = AttributeCodingMethod.PartWorth;
                             break;
                         // Piece-wise Linear Continuous
                         case 5:
@@ -351,7 +351,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         // Ordinary
                         case 0:
-                            attributeCodingMethod = AttributeCodingMethod.Unused;
+                            attributeCodingMethod = AttributeCodingMethod.PartWorth;
                             break;
                         // Logit
                         case 1:
@@ -367,7 +367,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Piece-wise Linear
                         case 4:
-                            attributeCodingMethod = AttributeCodingMethod.Unused;
+                            attributeCodingMethod = AttributeCodingMethod.PartWorth;
                             break;
                         // Piece-wise Linear Continuous
                         case 5:

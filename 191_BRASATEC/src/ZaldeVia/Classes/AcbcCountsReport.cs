@@ -140,7 +140,7 @@ namespace BRASATEC.ZaldeVia.Classes
             m_strResultsDlgName = "ACBC Counts Report";
             m_fpResults = new FarpointSpreadWrapper();
 
-            m_iSummedPriceIdx = m_oExercise.AttributeListManager.Attributes.GetFirstIdxOfType(EAttributeType.Enum.SUMMED_PRICE);
+            m_iSummedPriceIdx = m_oExercise.AttributeListManager.Attributes.FindIndex(a => a.AttributeType == AcbcAttributeType.SummedPrice);
 
             m_oPrimaryAtts.Clear();
             m_oAttLevsToColIdx.Clear();
@@ -253,11 +253,11 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i=0; i < m_oAttMgr.Count; i++)
             {
                 strCol = m_oRespRecHelper.GetByoKey(i);
-                EAttributeType.Enum eAttType = m_oExercise.AttributeListManager.Attributes[i].AttributeType;
+                AcbcAttributeType eAttType = m_oExercise.AttributeListManager.Attributes[i].AttributeType;
 
                 switch (eAttType)
                 {
-                    case EAttributeType.Enum.ACBC:
+                    case AcbcAttributeType.Normal:
                         int lDesLev = -1;
                         if ((adByo != null) && (m_oRespAttIdxs[i] != -1))
                         {
@@ -289,7 +289,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             }
                         }
                         break;
-                    case EAttributeType.Enum.SUMMED_PRICE:
+                    case AcbcAttributeType.SummedPrice:
                         // Price is written only when at least one attribute is in BYO; otherwise
                         // the BYO section has no price column value.
                         if (this.anyAttributesIncludedInByo)
@@ -323,7 +323,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			
             m_oListMgr = (ListManager)this.EventManager.GetListener("ListManager");
-            m_oAttMgr = m_oExercise.AttributeListManager.CreateAttributeManager(m_oListMgr, false);
+            m_oAttMgr = m_oExercise.AttributeListManager.CreateAttributeManager(false);
 
             strPath = Path.Combine(m_strOutputFolder, m_oExercise.Name+"_counts.csv");
             m_filReport = new Utf8File();
@@ -515,7 +515,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             int i;
 			string strCol;
-			EAttributeType.Enum eAttType;
+			AcbcAttributeType eAttType;
 
             m_oReporter.SendMessage("Retrieving respondent data from database");
 
@@ -523,8 +523,8 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				strCol = m_oRespRecHelper.GetByoKey(i);
 				eAttType = m_oExercise.AttributeListManager.Attributes[i].AttributeType;
-				if ((eAttType != ZaldeVia.Modules.EAttributeType.Enum.SUMMED_PRICE) && 
-					(eAttType != ZaldeVia.Modules.EAttributeType.Enum.ACBC))
+				if ((eAttType != AcbcAttributeType.SummedPrice) && 
+					(eAttType != AcbcAttributeType.Normal))
 				{
 					throw new Exception($"The attribute associated with the column {strCol} is not a valid attribute type.  Please contact Contoso Research for assistance.");
 				}
@@ -594,7 +594,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                aadDesign = m_oRespRecHelper.UnpackDesigns(oRespRec);
+                aadDesign = m_oRespRecHelper.UnpackDesigns(GlobalVariablesSingleton.Study, oRespRec);
                 if (aadDesign != null)
                 {
                     // The tournament winner id is 1-based into the unpacked designs.
@@ -644,12 +644,12 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 if (m_oRespAttIdxs[i] != -1)
                 {
-                    IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
-                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
+                    IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
+                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
                     {
-                        IList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
+                        IQList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
 
-                        if (oLevelList.ListType == EListType.Enum.CONSTRUCTED)
+                        if (oLevelList.ListType == QListType.Constructed)
                         {
                             if (oRespRec.IsEmpty(oLevelList.Name))
                             {
@@ -750,7 +750,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         int lAttIdx = mustHaveBuffer[0] - 1;
                         
-                        ESequenceOrder.Enum eOrder = ((AcbcAttribute)this.m_oExercise.AttributeListManager.Attributes[lAttIdx]).SequenceOrder;
+                        AcbcPurchaseIntentOrder eOrder = ((AcbcAttribute)this.m_oExercise.AttributeListManager.Attributes[lAttIdx]).SequenceOrder;
 
                         int lDesIdxQualLev = mustHaveBuffer[1] - 1;
                         int lQualType = mustHaveBuffer[2];
@@ -766,10 +766,10 @@ namespace BRASATEC.ZaldeVia.Classes
                             case 1: // less than or equal to 
                                 switch (eOrder)
                                 {
-                                    case ESequenceOrder.Enum.LOW_TO_HIGH:
+                                    case AcbcPurchaseIntentOrder.LOW_TO_HIGH:
                                         bAboveGood = true;
                                         break;
-                                    case ESequenceOrder.Enum.HIGH_TO_LOW:
+                                    case AcbcPurchaseIntentOrder.HIGH_TO_LOW:
                                         bBelowGood = true;
                                         break;
                                 }
@@ -777,10 +777,10 @@ namespace BRASATEC.ZaldeVia.Classes
                             case 2: // greater than or equal to
                                 switch (eOrder)
                                 {
-                                    case ESequenceOrder.Enum.LOW_TO_HIGH:
+                                    case AcbcPurchaseIntentOrder.LOW_TO_HIGH:
                                         bBelowGood = true;
                                         break;
-                                    case ESequenceOrder.Enum.HIGH_TO_LOW:
+                                    case AcbcPurchaseIntentOrder.HIGH_TO_LOW:
                                         bAboveGood = true;
                                         break;
                                 }
@@ -843,13 +843,13 @@ namespace BRASATEC.ZaldeVia.Classes
                         var attribute = this.m_oExercise.AttributeListManager.Attributes[lAttIdx];
                         switch (attribute.AttributeType)
                         {
-                            case EAttributeType.Enum.SUMMED_PRICE:
+                            case AcbcAttributeType.SummedPrice:
                                 dPriceValue = adUnaccBuffer[1];
                                 // A summed-price unacceptable sets the single price cell to -1 and
                                 // keeps the price threshold for the report.
                                 m_aoMhUnacc[lAttIdx][0] = -1;
                                 break;
-                            case EAttributeType.Enum.ACBC:
+                            case AcbcAttributeType.Normal:
                                 {
                                     var acbcAttribute = (AcbcAttribute)attribute;
                                     int lDesIdxUnaccLev = Convert.ToInt32(adUnaccBuffer[1]) - 1;
@@ -893,7 +893,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var attribute = this.m_oExercise.AttributeListManager.Attributes[i];
                 switch (attribute.AttributeType)
                 {
-                    case EAttributeType.Enum.ACBC:
+                    case AcbcAttributeType.Normal:
                         {
                             AttributeRankOrder eOrder;
                             eOrder = ((AcbcAttribute)attribute).PreferenceOrder;
@@ -941,7 +941,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var attribute = this.m_oExercise.AttributeListManager.Attributes[i];
                 switch (attribute.AttributeType)
                 {
-                    case EAttributeType.Enum.ACBC:
+                    case AcbcAttributeType.Normal:
                         {
                             AttributeRankOrder eOrder;
                             if (-1 == m_aoMhUnacc[i].FindIndex(v => v == 1))
@@ -1033,7 +1033,7 @@ namespace BRASATEC.ZaldeVia.Classes
             this.anyAttributesIncludedInByo = false;
             for (i = 0; i < m_oAttMgr.Count; i++)
             {
-                if (this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC)
+                if (this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
                 {
                     AcbcAttribute oAtt = (AcbcAttribute)this.m_oExercise.AttributeListManager.Attributes[i];
                     m_oIncludeInByo[i] = oAtt.IncludeInByo;
@@ -1067,7 +1067,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (i = 0; i < this.m_oAttMgr.Count; i++)
             {
                 // Summed price gets a single slot, matching the one price column.
-                lSize = this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE ? 1 : this.m_oAttMgr[i].LevelCount;
+                lSize = this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice ? 1 : this.m_oAttMgr[i].LevelCount;
                 m_aoMissingLevs[i] = new bool[lSize];
             }
         }
@@ -1085,7 +1085,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (i=0; i < m_oAttMgr.Count; i++)
             {
                 m_aoMhUnacc.Add(new List<int>());
-                m_aoMhUnacc[i].AddRange(Enumerable.Repeat(0, (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE) ? 1 : m_oAttMgr[i].LevelCount));
+                m_aoMhUnacc[i].AddRange(Enumerable.Repeat(0, (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice) ? 1 : m_oAttMgr[i].LevelCount));
             }
         }
 
@@ -1201,7 +1201,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (int i = 0; i < m_oAttMgr.Count; i++)
             {
-                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC)
+                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
                 {
                     for (int j = 0; j < m_oAttMgr[i].LevelCount; j++)
                     {
@@ -1320,7 +1320,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (int i = 0; i < m_oAttMgr.Count; i++)
             {
-                AttributeBase oAtt = m_oAttMgr[i];
+                LhsConjointAttribute oAtt = m_oAttMgr[i];
                 int lCount;
                 int lSampleSizeAtt;
 
@@ -1821,8 +1821,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 for (i = 0; i < m_oAttMgr.Count; i++)
                 {
-                    IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
-                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
+                    IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
+                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
                     {
                         for (j = 0; j < m_oAttMgr[i].LevelCount; j++)
                         {
@@ -1858,8 +1858,8 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 for (i = 0; i < m_oAttMgr.Count; i++)
                 {
-                    IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
-                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
+                    IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
+                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
                     {
                         for (j = 0; j < m_oAttMgr[i].LevelCount; j++)
                         {
@@ -1946,7 +1946,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (i=0; i < m_oAttMgr.Count; i++)
             {
-                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC)
+                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
                 {
                     for (j=0; j < m_oAttMgr[i].LevelCount; j++)
                     {
@@ -2055,7 +2055,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (i = 0; i < m_oAttMgr.Count; i++)
             {
-                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE)
+                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice)
                 {
                     var attrKey = strPrefix + m_oAttMgr[i].DisplayText;
                     WriteReportField(attrKey, false, true);
@@ -2070,7 +2070,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    AttributeBase oAtt = m_oAttMgr[i];
+                    LhsConjointAttribute oAtt = m_oAttMgr[i];
                     for (j = 0; j < oAtt.LevelCount; j++)
                     {
                         var attLevKey = strPrefix + oAtt.DisplayText + ": " + oAtt.GetLevel(j).DisplayText;
@@ -2158,7 +2158,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Each unpacked design starts with an identifier value, so Skip(1) leaves the
                 // per-shown-attribute values.
-                List<double[]> alDesigns = m_oRespRecHelper.UnpackDesigns(oRespRec);
+                List<double[]> alDesigns = m_oRespRecHelper.UnpackDesigns(GlobalVariablesSingleton.Study, oRespRec);
                 if (alDesigns != null)
                 {
                     foreach (double[] adDesign in alDesigns)
@@ -2258,7 +2258,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             int i;
             int j;
-            AttributeListManager oAttListMgr;
+            AcbcAttributeListManager oAttListMgr;
             HashSet<string> oMissingCountsOrNonAcbcRespNums;
             PredefinedList oAttListParentList;
             IDictionary<string, int[]> oLevelCounts;
@@ -2280,8 +2280,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 // minimum. For example, attributes with 3, 4 and then price levels start at 1, 4
                 // and 8.
                 alStartCorrectionsAtt[i] = lLastLevel;
-                EAttributeType.Enum eAttType = oAttListMgr.Attributes[i].AttributeType;
-                if (eAttType == EAttributeType.Enum.SUMMED_PRICE)
+                AcbcAttributeType eAttType = oAttListMgr.Attributes[i].AttributeType;
+                if (eAttType == AcbcAttributeType.SummedPrice)
                 {
                     // Summed price is always tabulated in four equal bands, regardless of its
                     // design.
@@ -2350,19 +2350,19 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                     }
                 }
-                else if (eAttType == EAttributeType.Enum.PLACEHOLDER)
+                else if (eAttType == AcbcAttributeType.Placeholder)
                 {
                     throw new Exception("Undefined attribute type for attribute " + (i + 1));
                 }
                 else
                 {
                     AcbcAttribute oAtt = (AcbcAttribute)oAttListMgr.Attributes[i];
-                    IList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
+                    IQList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
                     PredefinedList oList = null;
-                    if (oLevelList.ListType == EListType.Enum.CONSTRUCTED)
+                    if (oLevelList.ListType == QListType.Constructed)
                     {
                         oList = m_oListMgr.GetParentListByNameOrDefault(oAtt.LevelListName).Clone();
-                        oList.ClearExclusiveItems();
+                        oList.RemoveExclusiveItems();
                     }
                     else
                     {
@@ -2456,14 +2456,14 @@ namespace BRASATEC.ZaldeVia.Classes
                     if (m_oRespAttIdxs[ii] != -1)
                     {
                         int jj = m_oRespAttIdxs[ii];
-                        IAttribute attribute = oAttListMgr.Attributes[ii];
+                        IAcbcAttribute attribute = oAttListMgr.Attributes[ii];
                         int[] vals = overallCounts[jj];
 
-                        if (attribute.AttributeType == EAttributeType.Enum.ACBC)
+                        if (attribute.AttributeType == AcbcAttributeType.Normal)
                         {
-                            IList oLevelList = m_oListMgr.GetListByName(attribute.LevelListName);
+                            IQList oLevelList = m_oListMgr.GetListByName(attribute.LevelListName);
                             
-                            if (oLevelList.ListType != EListType.Enum.CONSTRUCTED)
+                            if (oLevelList.ListType != QListType.Constructed)
                             {
                                 Array.Copy(vals, 0, respondentCounts, alStartCorrectionsAtt[ii], vals.Length);
                                 continue;
@@ -2495,7 +2495,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 respondentCounts[alStartCorrectionsAtt[ii] + alLevelsAtt[k] - 1] = vals[k];
                             }
                         }
-                        else if (attribute.AttributeType == EAttributeType.Enum.SUMMED_PRICE)
+                        else if (attribute.AttributeType == AcbcAttributeType.SummedPrice)
                         {
                             if (vals.Length == 4)
                             {

@@ -13,6 +13,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Licensing;
 using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.MessageEvents;
@@ -27,6 +28,8 @@ using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 using static BRASATEC.ZaldeVia.Modules.PrintStudyNames;
 
 namespace BRASATEC.ZaldeVia.Classes
@@ -648,7 +651,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // constructed one. Other list types get only the header.
                 switch (oAttListAsIQList.ListType)
                 {
-                    case QListType.List:
+                    case QListType.Predefined:
                         strError += @"The number of attributes in the exercise (" + oAttList.Count + @") exceeds the licensed number of ACBC attributes (" + iAcbcAttributeListMaxCount + @").  Please reduce the number of attributes or contact Brightwater Labs to upgrade the ACBC size.";
                         break;
                     case QListType.Constructed:
@@ -683,7 +686,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             // type of the level list.
                             switch (oAttListAsIQList.ListType)
                             {
-                                case QListType.List:
+                                case QListType.Predefined:
                                     strError += @"The number of levels (" + oAttList.Count + @") of attribute " + (i + 1) + " in the exercise exceeds the licensed number of ACBC levels (" + iAcbcLevelListMaxCount + @").  Please reduce the number of levels or contact Brightwater Labs to upgrade the ACBC size.";
                                     break;
                                 case QListType.Constructed:
@@ -729,10 +732,10 @@ namespace BRASATEC.ZaldeVia.Classes
                         AcbcAttribute oAcbcAtt = (AcbcAttribute)oAcbcAttribute;
 
                         // Levels from a constructed list can be missing for a respondent, so their
-                        // omitted levels are set to be created automatically.
+                        // omitted levels are set to be imputed (missing at random).
                         if (LighthouseProject.ListManager.FirstOrDefault(x => x.Name == oAcbcAtt.LevelListName)?.ListType == QListType.Constructed)
                         {
-                            oNewCCAtt.MissingLevels = AcbcOmittedLevelOption.Autocreate;
+                            oNewCCAtt.MissingLevels = AcbcOmittedLevelOption.LevelsOmitted;
                         }
                         oNewCCAtt.Coding = AttributeCodingMethod.PartWorth;
 
@@ -826,7 +829,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         switch (analysisType)
                         {
                             case AnalysisType.AcbcCbcSummaryFile:
-                            case AnalysisType.AcbcCbcChoiceFile:
+                            case AnalysisType.AcbcChoiceFile:
                             case AnalysisType.AcbcInteractionSearch:
                                 // These analyses need price values unless the price is excluded.
                                 if (oClonedCCAtt.Coding != AttributeCodingMethod.Excluded && oClonedCCAtt.Values.Count == 0)
@@ -857,7 +860,7 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (analysisType)
             {
                 case AnalysisType.AcbcCbcSummaryFile:
-                case AnalysisType.AcbcCbcChoiceFile:
+                case AnalysisType.AcbcChoiceFile:
                     // Despite its name, the flag turns true as soon as one attribute is not
                     // excluded. The check below fails only when every attribute is excluded,
                     // including when the list is empty.
@@ -1489,7 +1492,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
         {
-            if (enumMethod == PrintSurveyMethod.Standard)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode oNode = ExercisePS.GetCheckTreeViewNode();
                 oNode.Name = Name;
@@ -1534,7 +1537,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod)
         {
             bool changed = false;
-            if (enumMethod == PrintSurveyMethod.Standard)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode oRootNode = colTreeViewNodes[0];
                 colTreeViewNodes.RemoveAt(0);
@@ -2502,7 +2505,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // the BYO concept would dominate the tournament.
             if (numAttsInByo == attributeListManager.Attributes.Count && !hasSummedPrice && design.IncludeBYOInTournament)
             {
-                results.Add(new ErrorQueryResult(ErrorQueryResultType.Message, prefix + "Exercise Settings - Design - Screening Tasks - " + "If the BYO is included in the tournament, it is expected to be a dominating concept when all attributes are shown in the BYO and summed price is not used (as currently specified for this exercise).  Please consider if this is a desirable behavior for your purposes."));
+                results.Add(new ErrorQueryResult(ErrorQueryResultType.Info, prefix + "Exercise Settings - Design - Screening Tasks - " + "If the BYO is included in the tournament, it is expected to be a dominating concept when all attributes are shown in the BYO and summed price is not used (as currently specified for this exercise).  Please consider if this is a desirable behavior for your purposes."));
             }
 
             // Dynamic Randomization
@@ -2511,7 +2514,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // a question randomization, a page randomization or a loop, and the exercise must
                 // sit wholly inside one random block.
                 string prefix1 = $"{Name}_";
-                int i = questionManager.GetNextIdxWithPrefix(prefix1);
+                int i = questionManager.GetFirstIdxWithPrefix(prefix1);
                 while (i != -1)
                 {
                     if (questionManager.IsQuestionInvolvedInQuestionRandomization(i))
@@ -2524,7 +2527,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     i = questionManager.GetNextIdxWithPrefix(prefix1, i);
                 }
 
-                i = questionManager.GetNextIdxWithPrefix(prefix1);
+                i = questionManager.GetFirstIdxWithPrefix(prefix1);
                 while (i != -1)
                 {
                     if (questionManager.IsQuestionInvolvedInPageRandomization(i))
@@ -2545,7 +2548,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     results.Add(result);
                 }
 
-                i = questionManager.GetNextIdxWithPrefix(prefix1);
+                i = questionManager.GetFirstIdxWithPrefix(prefix1);
                 while (i != -1)
                 {
                     if (!questionManager[i].VerifyQuestionNotInLoop(lighthouseProject, "The {0} question '{1}' is involved in a loop.  {0} questions may not be included in a loop.", out var result))

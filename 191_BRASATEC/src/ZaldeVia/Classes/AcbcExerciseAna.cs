@@ -503,7 +503,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                 string strExName = oEx.Name;
                 // Runs are looked up by exercise name, so renaming the exercise changes which runs
                 // are checked.
-                var allUtilityRuns = DataManager.GetUtilityRunsByExerciseName(strExName, false);
+                var allUtilityRuns = RespondentsDataTable.ActiveRespondentsDataTable.GetUtilityRunsByExerciseName(strExName, false);
                 foreach (UtilityRunModel utilRun in allUtilityRuns)
                 {
                     if (utilRun.RunName != strRunName)
@@ -550,7 +550,7 @@ namespace BRASATEC.ZaldeVia.Classes {
         {
             for (int index = 0; index < oEx.AttributeListManager.Attributes.Count; index++)
             {
-                if (oEx.AttributeListManager.Attributes[index].AttributeType == EAttributeType.Enum.SUMMED_PRICE)
+                if (oEx.AttributeListManager.Attributes[index].AttributeType == AcbcAttributeType.SummedPrice)
                     return index;
             }
             return -1;
@@ -830,7 +830,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                 IncludeTournament = IncludeTournament,
                 ConfidenceInterval = ConfidenceInterval,
                 HbuFile = HbuFile,
-                RespFilter = RespFilter.Select(x => x.Copy()).ToList(),
+                RespFilter = RespFilter.Select(x => string.Copy(x)).ToList(),
                 RespNumbering = RespNumbering,
                 RespNumVar = RespNumVar,
                 SummedPriceRescale = SummedPriceRescale,
@@ -851,6 +851,12 @@ namespace BRASATEC.ZaldeVia.Classes {
         /// and any interactions.
         /// </summary>
         public AttributeModel CreateReportAttributeTable(AcbcExercise oEx, bool expandSummedPriceToPartWorth = false)
+            => CreateReportAttributeTable(AttListAnaManager, oEx, expandSummedPriceToPartWorth);
+
+        /// <summary>
+        /// Builds the table from the given attribute-list analysis settings.
+        /// </summary>
+        internal static AttributeModel CreateReportAttributeTable(CAttListAnaManager attListAnaManager, AcbcExercise oEx, bool expandSummedPriceToPartWorth)
         {
 
             PredefinedList parentList = GlobalVariablesSingleton.Study.ListManager.GetParentListByNameOrDefault(oEx.AttributeListManager.AttributeListName);
@@ -858,7 +864,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             var attributeModel = new AttributeModel();
             // Carries over between loop passes. Each attribute that is added sets it first, so a
             // stale value is never stored.
-            AttributeCodingMethod coding = AttributeCodingMethod.Monotone;
+            AttributeCodingMethod coding = AttributeCodingMethod.Excluded;
 
             for (int i = 0; i < oEx.AttributeListManager.Attributes.Count; i++)
             {
@@ -866,17 +872,17 @@ namespace BRASATEC.ZaldeVia.Classes {
 
                 switch (oEx.AttributeListManager.Attributes[i].AttributeType)
                 {
-                    case EAttributeType.Enum.ACBC:
+                    case AcbcAttributeType.Normal:
 
 
                         // AttListMemberAna is indexed by the same position i as the exercise
                         // attributes, so the two lists must stay aligned.
-                        coding = AttListAnaManager.AttListMemberAna[i].Coding;
+                        coding = attListAnaManager.AttListMemberAna[i].Coding;
                         var oAt = (AcbcAttribute)oEx.AttributeListManager.Attributes[i];
                         // attributeModel[i] below assumes the model position equals i. That holds
                         // only while every earlier attribute was ACBC or summed price, because
                         // other types are skipped and add nothing.
-                        attributeModel.Add(new Attribute(parentList[i].FriendlyLabelOrDisplayTextIfNone, oAt.PreferenceOrder, HasPriceLevels: false, DataType: VariableDataType.Text));
+                        attributeModel.Add(new Attribute(parentList[i].FriendlyLabelOrDisplayTextIfNone, oAt.PreferenceOrder, isPrice: false, variableDataType: BRASATEC.Data.Abstractions.VariableType.Categorical));
 
                         
                         /* Add Attribute Levels */
@@ -884,25 +890,25 @@ namespace BRASATEC.ZaldeVia.Classes {
                         for (int j = 0; j < attributeLevels.Count; j++)
                         {
                             var oLev = attributeLevels[j];
-                            if (!oLev.Exclusive)
+                            if (!oLev.IsExclusive)
                             {
                                 // Values[j] uses the level's position in the full level list,
                                 // exclusive levels included, so the values stay aligned even
                                 // though exclusive levels are skipped.
-                                attributeModel[i].Add(new AttributeLevel(StringHelpers.ReplaceBlankLevelText(oLev.FriendlyLabelOrDisplayTextIfNone), AttListAnaManager.AttListMemberAna[i].Values[j]));
+                                attributeModel[i].Add(new AttributeLevel(StringHelpers.ReplaceBlankLevelText(oLev.FriendlyLabelOrDisplayTextIfNone), attListAnaManager.AttListMemberAna[i].Values[j]));
                             }
                         }
 
                         break;
-                    case EAttributeType.Enum.SUMMED_PRICE:
+                    case AcbcAttributeType.SummedPrice:
 
-                        coding = AttListAnaManager.AttListMemberAna[i].Coding;
+                        coding = attListAnaManager.AttListMemberAna[i].Coding;
 
-                        attributeModel.Add(new Attribute(parentList[i].FriendlyLabelOrDisplayTextIfNone, AttributeRankOrder.NominalOrdering, HasPriceLevels: true, DataType: VariableDataType.Numeric));
+                        attributeModel.Add(new Attribute(parentList[i].FriendlyLabelOrDisplayTextIfNone, AttributeRankOrder.None, isPrice: true, variableDataType: BRASATEC.Data.Abstractions.VariableType.Numeric));
 
                         // With no price values yet, two placeholder levels, Low and High, are
                         // added with value 0, so the attribute still has levels.
-                        if (AttListAnaManager.AttListMemberAna[i].Values.Count == 0)
+                        if (attListAnaManager.AttListMemberAna[i].Values.Count == 0)
                         {
 
                             attributeModel[i].Add(new AttributeLevel("Low", 0));
@@ -911,20 +917,20 @@ namespace BRASATEC.ZaldeVia.Classes {
                         }
                         else
                         {
-                            for (int j = 0; j < AttListAnaManager.AttListMemberAna[i].Values.Count; j++)
+                            for (int j = 0; j < attListAnaManager.AttListMemberAna[i].Values.Count; j++)
                             {
 
                                 // Each level is labeled with its own value: values {100, 200} give
                                 // "PRICE: 100" and "PRICE: 200".
-                                attributeModel[i].Add(new AttributeLevel("PRICE: " + AttListAnaManager.AttListMemberAna[i].Values[j], AttListAnaManager.AttListMemberAna[i].Values[j]));
+                                attributeModel[i].Add(new AttributeLevel("PRICE: " + attListAnaManager.AttListMemberAna[i].Values[j], attListAnaManager.AttListMemberAna[i].Values[j]));
 
                             }
                         }
                         // When the caller asks for part-worth expansion, any coding except
-                        // monotone is reported as bipolar.
-                        if (expandSummedPriceToPartWorth && coding != AttributeCodingMethod.Monotone)
+                        // excluded is reported as part-worth.
+                        if (expandSummedPriceToPartWorth && coding != AttributeCodingMethod.Excluded)
                         {
-                            coding = AttributeCodingMethod.Bipolar;
+                            coding = AttributeCodingMethod.PartWorth;
                         }
                         
                         break;
@@ -941,11 +947,11 @@ namespace BRASATEC.ZaldeVia.Classes {
 
             }
 
-            if (AttListAnaManager.UseInteractions)
+            if (attListAnaManager.UseInteractions)
             {
                 // Pairs of an attribute with itself are dropped, and only pairs of two different
                 // attributes become interactions.
-                var nonDiagonalInteractionPairs = AttListAnaManager.Interactions.Where(pair => (pair.Item1 != pair.Item2));
+                var nonDiagonalInteractionPairs = attListAnaManager.Interactions.Where(pair => (pair.Item1 != pair.Item2));
                 foreach (var interactionPair in nonDiagonalInteractionPairs)
                 {
                     attributeModel.Interactions.Add(new AttributeInteraction(interactionPair.Item1, interactionPair.Item2));

@@ -552,7 +552,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			// This variable is carried from one attribute to the next. Only Normal and SummedPrice
 			// attributes set it and record it, so attributes of other types get no coding entry.
-			var attributeCodingMethod = AttributeCodingMethod.MonotoneConstrained;
+			var attributeCodingMethod = AttributeCodingMethod.Excluded;
 
 			for (int attributeNumber = 0; attributeNumber < excercise.AttributeListManager.Attributes.Count; attributeNumber++)
 			{
@@ -587,7 +587,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					case AcbcAttributeType.SummedPrice:
 						attributeCodingMethod = AnalysisAttributeListManager.AttributeList[attributeNumber].Coding;
 						attributeModel.Add(new Attribute(attributeLabelList[attributeNumber].GetInternalLabelOrDisplayText(),
-							AttributeRankOrder.OrdinalAscending, true, VariableType.Float));
+							AttributeRankOrder.None, true, BRASATEC.Data.Abstractions.VariableType.Numeric));
 						// A summed-price attribute with no stored values still gets two levels,
 						// both with value 0, so the attribute is never empty.
 						if (AnalysisAttributeListManager.AttributeList[attributeNumber].Values.Count == 0)
@@ -609,11 +609,11 @@ namespace BRASATEC.ZaldeVia.Classes
 						}
 
 						// When part-worth expansion is requested, any summed-price coding other
-						// than monotone constrained is reported as Sequential.
+						// than excluded is reported as part-worth.
 						if (expandSummedPriceToPartWorth &&
-						    attributeCodingMethod != AttributeCodingMethod.MonotoneConstrained)
+						    attributeCodingMethod != AttributeCodingMethod.Excluded)
 						{
-							attributeCodingMethod = AttributeCodingMethod.Sequential;
+							attributeCodingMethod = AttributeCodingMethod.PartWorth;
 						}
 
 						break;

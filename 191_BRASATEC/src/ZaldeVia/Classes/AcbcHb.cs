@@ -10,6 +10,8 @@ using ZalmeRex.Core;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.Analysis;
 using BRASATEC.Analysis.Conjoint;
+using BRASATEC.Analysis.Conjoint.Calculation.ACBC;
+using BRASATEC.Analysis.Constants;
 
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
@@ -22,10 +24,12 @@ using CBC1 = BRASATEC.ZaldeVia.Modules.EAnalysisSettings;
 
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
+using Simulator;
 
 using exercise = BRASATEC.ZaldeVia.Classes.AcbcExercise;
 using exerciseAna = BRASATEC.ZaldeVia.Classes.CAcbcExerciseAna;
 
+using CoACAOLSLib;
 
 
 using BRASATEC.ZaldeVia.Classes;

@@ -45,7 +45,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			OttersMethod = new BooleanSetting(false);
 			SaveDraws = new BooleanSetting(false);
-			GraphOption = GraphData.LogLikelihood;
+			GraphOption = GraphData.PopulationAverages;
 			BurnInIterations = new IntegerSetting(20000, 0, 1000000); //default 20000 for all Lighthouse modules and the GUI. 
 			SavedDraws = new IntegerSetting(20000, 1, 1000000);
 			SkipGraph = new IntegerSetting(5, 1, 1000);

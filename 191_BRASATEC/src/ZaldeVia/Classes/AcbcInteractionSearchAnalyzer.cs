@@ -1,6 +1,8 @@
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using BRASATEC.Analysis.Acbc.InteractionSearch;
+using BRASATEC.Analysis.Acbc.InteractionSearch.Abstractions;
+using BRASATEC.Analysis.Acbc.InteractionSearch.Core;
 using BRASATEC.Analysis.Utilities.Abstractions;
 using BRASATEC.Data.Acbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
@@ -15,6 +17,7 @@ using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Shared.ReportGrid.ClosedXml;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using System;
@@ -95,7 +98,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // the report as a flag.
                 if (_analysisModel.InteractionSearchHbuFile != "")
                 {
-                    utils = new LegacyUtilityFileDataProvider(_analysisModel.InteractionSearchHbuFile);
+                    utils = Analysis.LegacyUtilityFileDataProvider.Open(_analysisModel.InteractionSearchHbuFile);
                 }
                 // _attributeModel, _omittedlevels and _summedAttributeIdx are set inside
                 // GetRespondents, so GetRespondents must run before this line.
@@ -245,7 +248,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Attributes that keep their constructed list for every respondent get None. All
                 // others use the missing-level setting from the analysis attribute.
-                omittedLevelOptions.Add(overrideMissingToNone.Exists(v => v == i) ? AcbcOmittedLevelOption.None : analysisAttribute.MissingLevels);
+                omittedLevelOptions.Add(overrideMissingToNone.Exists(v => v == i) ? AcbcOmittedLevelOption.NoLevelsOmitted : analysisAttribute.MissingLevels);
             }
 
             return omittedLevelOptions;
@@ -257,10 +260,10 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 if (_exercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice)
                 {
-                    // When summed price is coded as SummedPrice, -1 reports that there is no
+                    // When summed price is coded as Excluded, -1 reports that there is no
                     // summed attribute to pass on. Otherwise the index of the first summed-price
                     // attribute is returned.
-                    if (_analysisModel.AnalysisAttributeListManager.AttributeList.FirstOrDefault(x => x.AttributeListIndex == i).Coding == AttributeCodingMethod.SummedPrice)
+                    if (_analysisModel.AnalysisAttributeListManager.AttributeList.FirstOrDefault(x => x.AttributeListIndex == i).Coding == AttributeCodingMethod.Excluded)
                     {
                         return -1;
                     }
@@ -536,7 +539,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         //new concepts
                         var task = new AcbcTask
                         {
-                            Type = AcbcTaskType.Tournament,
+                            Type = AcbcTaskType.Standard,
                             Concepts = MatrixExtensions.AllocateMatrix<double>(seen.Length, _cachedDesigns[0].Length)
                         };
 
@@ -833,17 +836,17 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i = 0; i < _analysisModel.AnalysisAttributeListManager.AttributeList.Count; i++)
             {
                 IAcbcAttribute att = attListManager.Attributes[i];
-                AttributeRankOrder rankOrder = AttributeRankOrder.Unrestricted;
+                AttributeRankOrder rankOrder = AttributeRankOrder.None;
                 switch (att.AttributeType)
                 {
                     case AcbcAttributeType.Normal:
                         rankOrder = ((AcbcAttribute)att).PreferenceOrder;
                         break;
                     case AcbcAttributeType.SummedPrice:
-                        rankOrder = AttributeRankOrder.Unrestricted;
+                        rankOrder = AttributeRankOrder.None;
                         break;
                     default:
-                        rankOrder = AttributeRankOrder.Unrestricted;
+                        rankOrder = AttributeRankOrder.None;
                         break;
                 }
 
@@ -851,34 +854,34 @@ namespace BRASATEC.ZaldeVia.Classes
                 AttributeCodingMethod coding = AttributeCodingMethod.Linear;
                 switch (conAtt.Coding)
                 {
-                    case AttributeCodingMethod.SummedPrice:
-                        coding = AttributeCodingMethod.SummedPrice;
+                    case AttributeCodingMethod.Excluded:
+                        coding = AttributeCodingMethod.Excluded;
                         break;
-                    case AttributeCodingMethod.EffectsCoding:
-                        coding = AttributeCodingMethod.EffectsCoding;
+                    case AttributeCodingMethod.PartWorth:
+                        coding = AttributeCodingMethod.PartWorth;
                         break;
-                    case AttributeCodingMethod.EffectsCodingWithMissing:
-                        coding = AttributeCodingMethod.EffectsCodingWithMissing;
+                    case AttributeCodingMethod.UserSpecified:
+                        coding = AttributeCodingMethod.UserSpecified;
                         break;
                     case AttributeCodingMethod.Linear:
                         coding = AttributeCodingMethod.Linear;
                         break;
-                    case AttributeCodingMethod.Circular:
-                        coding = AttributeCodingMethod.Circular;
+                    case AttributeCodingMethod.LogLinear:
+                        coding = AttributeCodingMethod.LogLinear;
                         break;
-                    case AttributeCodingMethod.OneItemPerLevel:
-                        coding = AttributeCodingMethod.OneItemPerLevel;
+                    case AttributeCodingMethod.Piecewise:
+                        coding = AttributeCodingMethod.Piecewise;
                         break;
                 }
 
                 if (att.AttributeType == AcbcAttributeType.SummedPrice)
                 {
-                    coding = AttributeCodingMethod.EffectsCoding;
+                    coding = AttributeCodingMethod.PartWorth;
                 }
 
-                // A summed-price attribute always gets effects coding in this model, whatever
+                // A summed-price attribute always gets part-worth coding in this model, whatever
                 // coding was chosen, and its level labels show the price value.
-                attModel.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].DisplayText, rankOrder));
+                attModel.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].DisplayText, rankOrder, att.AttributeType == AcbcAttributeType.SummedPrice));
                 attModel.AttributeCodingMethods.Add(i, coding);
                 for (int j = 0; j < conAtt.Values.Count; j++)
                 {

@@ -20,6 +20,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Classes {
     /// <summary>
@@ -195,7 +196,7 @@ namespace BRASATEC.ZaldeVia.Classes {
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod) {
             // Only disk printing gets an ACBC section, and only when there is at least one
             // exercise.
-            if (enumMethod == PrintSurveyMethod.Disk && Count > 0) {
+            if (enumMethod == PrintSurveyMethod.Text && Count > 0) {
                 CheckTreeViewNode node = PrintSettings.GetCheckTreeViewNode();
                 node.Name = "ACBC Section";
 
@@ -211,7 +212,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             // These conditions must match GetTreeViewNodes exactly, because the first node of the
             // list is taken as this section's node and removed; a mismatch would consume another
             // section's node.
-            if (enumMethod == PrintSurveyMethod.Disk && Count > 0) {
+            if (enumMethod == PrintSurveyMethod.Text && Count > 0) {
                 CheckTreeViewNode oACBCNode = colTreeViewNodes[0];
                 colTreeViewNodes.RemoveAt(0);
 
@@ -310,7 +311,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                             // Names are registered only after every exercise has loaded; a
                             // duplicate or invalid name fails the whole load with the reason given
                             // by the name manager.
-                            if (!oProject.NameManager.TryAdd(oAcbcExercise.Name, NameType.ACBC, out string strReason))
+                            if (!oProject.NameManager.TryAdd(oAcbcExercise.Name, NameType.Exercise, out string strReason))
                                 throw new Exception("The ACBC exercise name '" + oAcbcExercise.Name +
                                                     "' is invalid for the following reason: " + strReason);
                         }
@@ -335,7 +336,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                         PrintSettings.Load(reader, projectConversion, dependencies);
 
                         foreach (AcbcExercise oAcbcExercise in this) {
-                            if (!oProject.NameManager.TryAdd(oAcbcExercise.Name, NameType.ACBC, out string strReason))
+                            if (!oProject.NameManager.TryAdd(oAcbcExercise.Name, NameType.Exercise, out string strReason))
                                 throw new Exception("The ACBC exercise name '" + oAcbcExercise.Name +
                                                     "' is invalid for the following reason: " + strReason);
                         }
@@ -358,7 +359,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                         // print settings stay unchanged.
                         reader.ReadLineInt32();
                         foreach (AcbcExercise oAcbcExercise in this) {
-                            if (!oProject.NameManager.TryAdd(oAcbcExercise.Name, NameType.ACBC, out string strReason))
+                            if (!oProject.NameManager.TryAdd(oAcbcExercise.Name, NameType.Exercise, out string strReason))
                                 throw new Exception("The ACBC exercise name '" + oAcbcExercise.Name +
                                                     "' is invalid for the following reason: " + strReason);
                         }

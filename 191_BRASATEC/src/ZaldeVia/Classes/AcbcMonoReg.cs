@@ -5,6 +5,7 @@ using ZalmeRex.Core;
 using BRASATEC.Analysis.ACBC;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.Data.Legacy;
+using BRASATEC.LighthouseStudio.Events;
 using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Forms;
@@ -13,6 +14,7 @@ using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.ViewModels;
+using BRASATECAnalysis.Conjoint;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -37,7 +39,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         #region Constructors
 
-        public AcbcMonoReg(global::WPF.Core.IDialogService dialogService, ILicenseManager licenseManager)
+        public AcbcMonoReg(WPF.Core.IDialogService dialogService, ILicenseManager licenseManager)
             : base(dialogService, licenseManager)
         {
         }
@@ -48,7 +50,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         /// <summary>
         /// Returns the start time when results were stored, or null if the user quits, the engine
-        /// does not return Success, or any step throws. Exceptions are shown in a message box
+        /// does not return ESTIMATION_OK, or any step throws. Exceptions are shown in a message box
         /// and never propagate.
         /// </summary>
         public override DateTime? ComputeClicked(IExercise oExercise, IExerciseAna oExerciseAna, string strRunName,

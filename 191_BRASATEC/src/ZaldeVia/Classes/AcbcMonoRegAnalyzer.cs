@@ -2,6 +2,9 @@ namespace BRASATEC.ZaldeVia.Classes;
 
 using global::LighthouseStudio.Core.ViewModels;
 using BRASATEC.Analysis.Acbc.MonotoneRegression;
+using BRASATEC.Analysis.Acbc.MonotoneRegression.Abstractions;
+using BRASATEC.Analysis.Acbc.MonotoneRegression.Core;
+using global::LighthouseStudio.Core.WPF.Windows;
 using BRASATEC.Analysis.Utilities.Abstractions;
 using BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion;
 using BRASATEC.Data.Acbc.Abstractions;
@@ -78,7 +81,7 @@ public class AcbcMonoRegAnalyzer : IAnalyzer
             var respNumberMethod = _analysisModel.RespondentNumberingMethod;
             var respNumberVariable = _analysisModel.RespondentNumberingVariable;
             RespondentRecordList respRecs = AnalysisHelpers.GetDataTable(progress, respNumberMethod, respNumberVariable, Array.Empty<string>(), Array.Empty<string>(), _analysisModel.RespondentFilters, LighthouseProject);
-            acbcBuild.Build(AnalysisType.AcbcMonotoneRegression, _exercise, _analysisModel, respRecs, progress);
+            acbcBuild.Build(AnalysisType.AcbcMonotoneRegression, _exercise, _analysisModel, respRecs, progress, System.Threading.CancellationToken.None);
 
             string strBuildReport = acbcBuild.BuildReport;
 
@@ -105,7 +108,7 @@ public class AcbcMonoRegAnalyzer : IAnalyzer
             Mouse.OverrideCursor = Cursors.Wait;
 
             AcbcMonotoneRegression monoReg = new AcbcMonotoneRegression(acbcBuild.BuildFile, _analysisModel.MonotoneRegressionSettings);
-            OperationResult<AcbcMonotoneRegressionResults> results = monoReg.Estimate(progress);
+            OperationResult<AcbcMonotoneRegressionResults> results = monoReg.Estimate(progress, System.Threading.CancellationToken.None);
             // The estimation text is appended before the status check, so on failure it appears
             // twice in the report shown to the user.
             strBuildReport += "\n\n" + results.Model.Results;
@@ -147,11 +150,11 @@ public class AcbcMonoRegAnalyzer : IAnalyzer
             string id = null;
             double fit = 0;
             double[] utils = null;
-            // id, fit and utils are passed by ref and reused; each record gets whatever array
+            // id, fit and utils are out arguments reused on every pass; each record gets whatever array
             // GetUtilities leaves in utils for that respondent.
             for (int r = 0; r < results.Model.Utilities.RespondentCount; r++)
             {
-                results.Model.Utilities.GetUtilities(r, ref id, ref fit, ref utils);
+                results.Model.Utilities.GetUtilities(r, out id, out fit, out utils);
                 respRecords.Add(new LighthouseUtilityRecord
                 {
                     ID = id,
@@ -179,7 +182,7 @@ public class AcbcMonoRegAnalyzer : IAnalyzer
             FarpointSpreadWrapper fpResults = new FarpointSpreadWrapper();
             IAttributeModel attributeModel = _analysisModel.GetAttributeModel(true);
             // Limited licensing applies except for the sample ACBC study.
-            bool isLimited = BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicenseManager.LicensingMode.Limited && !LighthouseProject.IsSampleAcbcStudy();
+            bool isLimited = BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo && !LighthouseProject.IsSampleAcbcStudy();
             IConjointUtilityProvider utilProvider = LighthouseProject.DataManager.GetUtilityProvider(_analysisModel, isLimited);
             await new UtilityReportWriter("ACBC Monotone Regression Report", _analysisModel, utilProvider, attributeModel, LighthouseProject.GetProjectLabel(), _exercise.Name, "Tau", fpResults).WriteResultsAsync().ConfigureAwait(false);
 

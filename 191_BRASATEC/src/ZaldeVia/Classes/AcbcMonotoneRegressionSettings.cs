@@ -25,7 +25,7 @@ public class AcbcMonotoneRegressionSettings : ICloneable<AcbcMonotoneRegressionS
     public AcbcMonotoneRegressionSettings()
     {
         FitModel = AcbcMonotoneRegressionFitModel.LinearTheta;
-        MissingLevels = AcbcOmittedLevelOption.None;
+        MissingLevels = AcbcOmittedLevelOption.NoLevelsOmitted;
         // Used only when MissingLevels is Unavailable; the default is -30.
         UnavailablePartWorthValue = -30;
         // 200 means 2.0 once passed to the estimator through InferiorExtrapPct.
@@ -50,20 +50,20 @@ public class AcbcMonotoneRegressionSettings : ICloneable<AcbcMonotoneRegressionS
             "Missing levels",
             MissingLevels switch
             {
-              AcbcOmittedLevelOption.None => "None",
-              AcbcOmittedLevelOption.Missing => "Missing",
-              AcbcOmittedLevelOption.Inferior => "Inferior",
-              AcbcOmittedLevelOption.Unavailable => "Unavailable",
+              AcbcOmittedLevelOption.NoLevelsOmitted => "None",
+              AcbcOmittedLevelOption.LevelsOmitted => "Missing",
+              AcbcOmittedLevelOption.WorstLevelsOmitted => "Inferior",
+              AcbcOmittedLevelOption.NotAvailableOmitted => "Unavailable",
               _ => throw new ArgumentOutOfRangeException(nameof(MissingLevels))
             }
           }
         };
-        if (MissingLevels == AcbcOmittedLevelOption.Unavailable)
+        if (MissingLevels == AcbcOmittedLevelOption.NotAvailableOmitted)
         {
             settings["Unavailable part-worth value"] = UnavailablePartWorthValue.ToString();
         }
 
-        if (MissingLevels == AcbcOmittedLevelOption.Inferior)
+        if (MissingLevels == AcbcOmittedLevelOption.WorstLevelsOmitted)
         {
             settings["Inferior extrapolation percentage"] = InferiorExtrapolationPct.ToString();
         }

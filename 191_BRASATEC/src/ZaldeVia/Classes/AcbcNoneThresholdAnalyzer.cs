@@ -86,7 +86,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                 var fpResults = new FarpointSpreadWrapper();
 
                 var useIndependentUtilityResults =
-                    LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicenseManager.LicensingMode.Service
+                    LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == global::BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo
                     && !LighthouseProject.IsSampleAcbcStudy();
 
                 var utilityProvider = LighthouseProject.DataManager.GetUtilityProvider(_analysisModel, useIndependentUtilityResults);
@@ -196,7 +196,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                     }
 
                     var utilityRecords = LighthouseProject.DataManager.ReadAnalysisRunRespondents(sourceAnalysisModel,
-                        !LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Core)).
+                        !LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(global::BRASATEC.Desktop.Licensing.LicenseManager.ProductCode.Acbc)).
                         ToList();
 
                     var calibratedUtilityRecords = new List<LighthouseUtilityRecord>();

@@ -277,7 +277,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // The key combines the template kind with the exercise id. The first question
                 // printed for an exercise writes out the full template, and later questions for
                 // the same exercise only point back to it by name.
-                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_ACBC_SCREENER_TEMPLATE + "_" +
+                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_ACBCSCREENER + "_" +
                              oTemplate.ExerciseId;
                 oOutput.Label2("Additional Settings");
                 oOutput.WriteLine("See ACBC Section");
@@ -341,7 +341,7 @@ namespace BRASATEC.ZaldeVia.Classes
             void PrintStudyAcbcMustHave(IPrintToFile oOutput, Hashtable dictSettings, bool bLabels)
             {
                 var oTemplate = oProject.AcbcManager.ExerciseByQuestionName(Name);
-                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_ACBC_MUST_HAVE_TEMPLATE + "_" +
+                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_ACBCMUSTHAVE + "_" +
                              oTemplate.ExerciseId;
                 oOutput.Label2("Additional Settings");
                 oOutput.WriteLine("See ACBC Section");
@@ -448,7 +448,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                     }
 
-                    if (oTemplate.MustHaveSettings.LeastMostLabelLocations.Any(v => v != ElementAlignment.none))
+                    if (oTemplate.MustHaveSettings.LeastMostLabelLocations.Any(v => v != ElementAlignment.DEFAULT))
                     {
                         if (bLabels)
                             oOutput.Label1("At Least / At Most Label Location");
@@ -484,7 +484,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         oOutput.WriteLine(oTemplate.MustHaveSettings.AtMostLabelsAllAtts);
                     }
 
-                    if (oTemplate.MustHaveSettings.LeastMostLabelLocationAllAtts != ElementAlignment.none)
+                    if (oTemplate.MustHaveSettings.LeastMostLabelLocationAllAtts != ElementAlignment.DEFAULT)
                     {
                         if (bLabels)
                             oOutput.Label1("At Least / At Most Label Location");
@@ -527,7 +527,7 @@ namespace BRASATEC.ZaldeVia.Classes
             void PrintStudyAcbcUnacceptable(IPrintToFile oOutput, Hashtable dictSettings, bool bLabels)
             {
                 var oTemplate = oProject.AcbcManager.ExerciseByQuestionName(Name);
-                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_ACBC_UNACCEPTABLE_TEMPLATE + "_" +
+                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_ACBCUNACCEPTABLE + "_" +
                              oTemplate.ExerciseId;
                 oOutput.Label2("Additional Settings");
                 oOutput.WriteLine("See ACBC Section");
@@ -625,7 +625,7 @@ namespace BRASATEC.ZaldeVia.Classes
             void PrintStudyAcbcChoiceTask(IPrintToFile oOutput, Hashtable dictSettings, bool bLabels)
             {
                 var oTemplate = oProject.AcbcManager.ExerciseByQuestionName(Name);
-                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_ACBC_CHOICE_TEMPLATE + "_" +
+                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_ACBCCHOICETASK + "_" +
                              oTemplate.ExerciseId;
                 oOutput.Label2("Additional Settings");
                 oOutput.WriteLine("See ACBC Section");
@@ -669,7 +669,7 @@ namespace BRASATEC.ZaldeVia.Classes
             void PrintStudyAcbcCalibration(IPrintToFile oOutput, Hashtable dictSettings, bool bLabels)
             {
                 var oTemplate = oProject.AcbcManager.ExerciseByQuestionName(Name);
-                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_ACBC_CALIBRATION_TEMPLATE + "_" +
+                var strKey = (int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_ACBCCALIBRATION + "_" +
                              oTemplate.ExerciseId;
                 oOutput.Label2("Additional Settings");
                 oOutput.WriteLine("See ACBC Section");

@@ -684,7 +684,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                         var task = new BRASATEC.Data.Acbc.Abstractions.AcbcTask
                         {
-                            Type = BRASATEC.Data.Acbc.Abstractions.AcbcTaskType.Tournament,
+                            Type = BRASATEC.Data.Acbc.Abstractions.AcbcTaskType.Standard,
                             Concepts = MatrixExtensions.AllocateMatrix<double>(designsShown.Length, cachedDesigns[0].Length)
                         };
                         int nConcepts = 0;

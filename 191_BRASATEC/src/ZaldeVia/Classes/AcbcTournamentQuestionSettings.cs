@@ -11,6 +11,7 @@ using FarPoint.Win.Spread.Model;
 using System;
 using BRASATEC.ZaldeVia.Extensions;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes

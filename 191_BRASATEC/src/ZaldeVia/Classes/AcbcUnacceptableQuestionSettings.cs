@@ -90,7 +90,7 @@ public class AcbcUnacceptableQuestionSettings : ICloneable<AcbcUnacceptableQuest
 	}
 
 	public IQstItem GetQstObject(ICalvaVelManager scriptManager, AcbcExercise oExercise) {
-		QstItemDictionary question = new QstItemDictionary("ACBCUnacceptable", bLongForm: true);
+		QstItemDictionary question = new QstItemDictionary("ACBCUnacceptable", true);
 		// An empty width is left out of the output rather than written as an empty value. A null
 		// width is not equal to "", so it would be written.
 		if (QuestionWidth != "") {

@@ -54,8 +54,8 @@ public class AcbcUtilityIndexHelper {
 			return _attributeIndices[lAttIdx] + lLevIdx;
 		}
 		
-		// Continuous/Monotonic
-		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.UserSpecified || _attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Monotonic) {
+		// Continuous/Linear
+		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.UserSpecified || _attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Linear) {
 			return _attributeIndices[lAttIdx];
 		}
 		// Attributes with any other coding method have no parameters, so they return -1.
@@ -118,7 +118,7 @@ public class AcbcUtilityIndexHelper {
 	}
 
 	/// <summary>
-	/// Effects coding has one parameter per level, Continuous and Monotonic have one, and any other
+	/// Effects coding has one parameter per level, Continuous and Linear have one, and any other
 	/// method has zero.
 	/// </summary>
 	private int GetNumParameters(int lAttIdx) {
@@ -126,9 +126,9 @@ public class AcbcUtilityIndexHelper {
 			return _attributeModel[lAttIdx].Count;
 		}
 		
-		// Continuous, Monotonic
+		// Continuous, Linear
 		if (_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.UserSpecified ||
-			_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Monotonic) {
+			_attributeModel.AttributeCodingMethods[lAttIdx] == AttributeCodingMethod.Linear) {
 			return 1;
 		}
 		return 0;

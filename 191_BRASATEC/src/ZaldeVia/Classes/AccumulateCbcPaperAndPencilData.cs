@@ -185,7 +185,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					v_strarrRetValue.Add(oQuestion.Name);
 					// Only a None shown as a separate yes/no question gets its own "_none" column.
 					// An inline None is counted as an extra concept number instead.
-					if (m_oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.InLineWithRandomize)
+					if (m_oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
 					{
 						v_strarrRetValue.Add(oQuestion.Name + NoneEnding);
 					}
@@ -193,7 +193,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				else if (m_oExercise.ResponseType == CbcChoiceTaskResponseType.PerConcept)
 				{
 					int nNumConcepts = m_oExercise.ConceptsPerTask;
-					if (m_oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.InLine)
+					if (m_oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
 					{
 						nNumConcepts += 1;
 					}
@@ -209,7 +209,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				{
 					v_strarrRetValue.Add(oQuestion.Name + "_b");
 					v_strarrRetValue.Add(oQuestion.Name + "_w");
-					if (m_oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.InLineWithRandomize)
+					if (m_oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
 					{
 						v_strarrRetValue.Add(oQuestion.Name + NoneEnding);
 					}
@@ -338,7 +338,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				nMin = 1;
 				nMax = m_oExercise.ConceptsPerTask;
-				if (m_oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.InLine)
+				if (m_oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
 				{
 					// An inline None counts as one choice past the last concept.
 					nMax += 1;

@@ -22,6 +22,7 @@ using BRASATEC.Desktop.Licensing;
 using System.Data.SQLite;
 using BRASATEC.Desktop.Data.Lighthouse.Publishing;
 using System.Linq;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
 
 namespace BRASATEC.ZaldeVia.Classes {
 

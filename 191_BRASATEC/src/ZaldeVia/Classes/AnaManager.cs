@@ -74,7 +74,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // that many entries.
             for (int i = 0; i <= Count - 1; i++)
             {
-                m_aoExerciseAnas[i].Save(oStudyFile);
+                m_aoExerciseAnas[i].Save(oStudyFile, null);
             }
         }
 
@@ -101,7 +101,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i = 0; i <= Count - 1; i++)
             {
                 m_aoExerciseAnas[i] = FactoryExerciseAna();
-                m_aoExerciseAnas[i].Load(oStudyFile, projectConversion);
+                m_aoExerciseAnas[i].Load(oStudyFile, projectConversion, null);
             }
         }
   

@@ -38,6 +38,8 @@ namespace BRASATEC.ZaldeVia.Classes
         LogisticRegression = 30,
         OlsRegression = 31,
         CrossTabulation = 32,
+        Restore = 33,
+        Marketsim = 34,
         // Intentionally not including Cfa, Efa, and Regression Trees
         // since those aren't analysis manager actions
         // and won't result in different defaults being used

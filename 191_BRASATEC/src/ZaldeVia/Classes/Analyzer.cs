@@ -269,12 +269,12 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 var used = new HashSet<string>(oColNames);
                 var usedSegments = segments.Where(s => used.Contains(s.Name));
-                var errors = new ErrorQueryList();
-                FilterManager filterManager = GlobalVariablesSingleton.Study.FilterManager;
+                var errors = new ErrorQueryResultList();
+                var filterManager = GlobalVariablesSingleton.Study.FilterManager;
 
                 foreach (SegmentVariable seg in usedSegments)
                 {
-                    DataManager.VerifySegmentVariable(seg, filterManager, errors, symbolTable, configuration);
+                    SegmentVariableExtensions.VerifySegmentVariable(seg, filterManager, errors, GlobalVariablesSingleton.Study);
                 }
 
                 if (errors.Count > 0)
@@ -283,9 +283,8 @@ namespace BRASATEC.ZaldeVia.Classes
 #pragma warning disable DF0031 // Remote code execution may be possible
                     var message = "The following variables contain errors:\r\n\r\n" + errors.AggregateMessages() + "\r\n\r\nThe problem must be fixed to continue.";
 #pragma warning restore DF0031 // Remote code execution may be possible
-                    var forms = new ReportForm();
-                    forms.Initialize(dialogService, "Analysis Errors", message);
-                    dialogService.Show(forms, true);
+                    var reportWindow = new global::LighthouseStudio.Core.WPF.Windows.TextReportWindow { DataContext = new global::LighthouseStudio.Core.ViewModels.TextReportViewModel("Analysis Errors", message, null, false, null) };
+                    dialogService.Show(reportWindow, true);
                     throw new IgnoredException("There is a problem with segment and weight variables. The problem must be fixed to continue.");
                 }
             }
@@ -367,7 +366,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // Filter names are matched case-insensitively, so a selected "Males" still matches a
             // defined "males".
-            var filterNames = new HashSet<string>(GlobalVariablesSingleton.Study.FilterManager.Filters.Select(f => f.Name), StringComparer.OrdinalIgnoreCase);
+            var filterNames = new HashSet<string>(GlobalVariablesSingleton.Study.FilterManager.Select(f => f.Name), StringComparer.OrdinalIgnoreCase);
 
             //incase any selected filters were deleted, remove them and show a warning
             List<string> unknownFilterNames = filter != null ? filter.Where(f => !filterNames.Contains(f)).ToList() : null;
@@ -383,7 +382,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // Filter logic is verified only after stale names are removed, so a deleted filter
             // gives a warning instead of a logic error.
-            GlobalVariablesSingleton.Study.FilterManager.VerifyRespFilterLogic(filter, symbolTable, configuration, out var errors);
+            var errors = GlobalVariablesSingleton.Study.FilterManager.VerifyRespFilterLogic(GlobalVariablesSingleton.Study, filter);
             if (errors.Any())
             {
 #pragma warning disable DF0031 // Remote code execution may be possible

@@ -43,7 +43,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             var oList = new QstItemList();
             for (int i = 0; i <= Count - 1; i++)
-                oList.AddItem(m_aoAnchors[i].Align == EAlign.Enum.DEFAULT ? oQstFactory.GetNewString("") : oQstFactory.GetNewString(EAlign.EnumToString(m_aoAnchors[i].Align).ToLower()));
+                oList.AddItem(m_aoAnchors[i].Align == ElementAlignment.DEFAULT ? oQstFactory.GetNewString("") : oQstFactory.GetNewString(m_aoAnchors[i].Align.ToDescription().ToLower()));
 
             return oList;
         }
@@ -101,7 +101,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             studyFile.Stream.WriteLine(Count.ToString());
             for (int idx = 0; idx < Count; ++idx)
-                m_aoAnchors[idx].Save(studyFile);
+                m_aoAnchors[idx].Save(studyFile, new System.Collections.Generic.Dictionary<string, object>());
         }
 
         private void ReadStudyFileCurrentVersion(StudyFile oStudyFile, IProjectConversion projectConversion)
@@ -118,7 +118,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i = 0; i < Count; i++)
             {
                 m_aoAnchors[i] = new Anchor();
-                m_aoAnchors[i].Load(oStudyFile, projectConversion);
+                m_aoAnchors[i].Load(oStudyFile, projectConversion, new System.Collections.Generic.Dictionary<string, object>());
             }
         }
 

@@ -6,6 +6,7 @@ using System.Linq;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Design.Cbc.Designer.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -222,7 +223,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     // For each concept in this question, the attribute # info
                     for (int ic = 0; ic < oExercise.ConceptsPerTask; ic++)
                     {
-                        ConjointConcept oConcept = tasks[ic];
+                        LighthouseConjointConcept oConcept = tasks[ic];
                         m_oFile.Write(GetLevelIndex(oConcept, 0));
                         for (int j = 1; j < AttributeManager.Count; j++)
                         {
@@ -359,10 +360,10 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 if (oTuple[i] == 0)
                 {
-                    if (oCbcEx.DesignType == ECbcDesignType.Enum.PARTIAL_PROFILE &&
-                        !IsCBCPartialProfileAttribute(oCbcEx.DesignType == ECbcDesignType.Enum.PARTIAL_PROFILE,
-                            oCbcEx.CBCDesignParams.PartialProfileFirstAtt,
-                            oCbcEx.CBCDesignParams.PartialProfileLastAtt,
+                    if (oCbcEx.DesignType == CbcDesignType.PartialProfile &&
+                        !IsCBCPartialProfileAttribute(oCbcEx.DesignType == CbcDesignType.PartialProfile,
+                            oCbcEx.PartialProfileFirstAtt,
+                            oCbcEx.PartialProfileLastAtt,
                             alAtts[i]))
                     {
                         return false;
@@ -401,7 +402,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Returns a 1-based level number, "0" for a hidden attribute, and "1" for an uninitialized
         /// one.
         /// </summary>
-        private static string GetLevelIndex(ConjointConcept oConcept, int lAttIndex)
+        private static string GetLevelIndex(LighthouseConjointConcept oConcept, int lAttIndex)
         {
             string strLevelIndex;
 

@@ -47,7 +47,7 @@ namespace BRASATEC.ZaldeVia.Classes
             var listManager = oStudy.ListManager;
 
             // Verify Our Attribute List
-            IList attList = listManager.GetListByName(AttributeListName);
+            IQList attList = listManager.GetListByName(AttributeListName);
             if (attList != null)
             {
                 parentAttList = listManager.GetParentListByNameOrDefault(attList.Name);
@@ -73,7 +73,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Duplicate and label checks are skipped in Test mode, where the test copy's lists
                 // are built from a reduced test list rather than the user's text.
-                if (oStudy.StudyMode != StudyMode.Test)
+                if (oStudy.StudyMode != ProjectMode.AcbcTestDesign)
                 {
                     HashSet<string> setWrittenDisplayText = new HashSet<string>();
                     HashSet<string> setWrittenListItemText = new HashSet<string>();
@@ -143,9 +143,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 // Placeholder and "Exclusive" layout checks are skipped for Preview studies.
-                if (oStudy.StudyMode != StudyMode.Preview)
+                if (oStudy.StudyMode != ProjectMode.Preview)
                 {
-                    if (attList.ListType == EListType.Enum.PREDEFINED)
+                    if (attList.ListType == QListType.Predefined)
                     {
                         oResults.AddRange(
                             Attributes
@@ -155,7 +155,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                               + "A List of Levels must be specified for all attributes " +
                                               "(except the Summed Pricing Attribute if applicable).")));
 
-                        if (parentAttList.HasExclusiveListItem())
+                        if (parentAttList.HasExclusiveListItem)
                         {
                             ErrorQueryInfo eqiError = new ErrorQueryInfo(ErrorQueryType.Error,
                                 strPrefix + "List of Attributes - "
@@ -212,13 +212,13 @@ namespace BRASATEC.ZaldeVia.Classes
                         acbcAtt = (AcbcAttribute)oAtt;
 
                         String strLevelListName = acbcAtt.LevelListName;
-                        IList levelList = listManager.GetListByName(strLevelListName);
+                        IQList levelList = listManager.GetListByName(strLevelListName);
 
                         parentLevelsList = listManager.GetParentListByNameOrDefault(strLevelListName);
 
                         if (parentLevelsList != null)
                         {
-                            if (oStudy.StudyMode != StudyMode.Test)
+                            if (oStudy.StudyMode != ProjectMode.AcbcTestDesign)
                             {
                                 //Check if all displaytext is unique for this list of levels
                                 var setWrittenDisplayText = new HashSet<string>();
@@ -282,7 +282,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             // Only predefined level lists get the many-levels warning, because a
                             // constructed list may bring fewer levels into each questionnaire.
-                            if (levelList.ListType == EListType.Enum.PREDEFINED &&
+                            if (levelList.ListType == QListType.Predefined &&
                                 parentLevelsList.Count > 7)
                             {
                                 ErrorQueryInfo eqiError = new ErrorQueryInfo(ErrorQueryType.Warning,
@@ -368,11 +368,11 @@ namespace BRASATEC.ZaldeVia.Classes
                                 }
                             }
 
-                            if (oStudy.StudyMode != StudyMode.Preview)
+                            if (oStudy.StudyMode != ProjectMode.Preview)
                             {
-                                if (levelList.ListType == EListType.Enum.PREDEFINED)
+                                if (levelList.ListType == QListType.Predefined)
                                 {
-                                    if (parentLevelsList.HasExclusiveListItem())
+                                    if (parentLevelsList.HasExclusiveListItem)
                                     {
                                         ErrorQueryInfo eqiError =
                                             new ErrorQueryInfo(ErrorQueryType.Error,
@@ -393,7 +393,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     // CreateAttributeManager and the removal in PrepareTestStudy.
                                     foreach (ListItem item in parentLevelsList)
                                     {
-                                        if (item.Exclusive)
+                                        if (item.IsExclusive)
                                         {
                                             bItemFound = true;
                                         }
@@ -566,11 +566,12 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(CurrentVersion);
 
             studyFile.Stream.WriteLine(AttributeListName);
+            var dependencies = new Dictionary<string, object>();
             Attributes.Save(studyFile);
-            SummedPricing.Save(studyFile);
-            Prohibitions.Save(studyFile);
+            SummedPricing.Save(studyFile, dependencies);
+            Prohibitions.Save(studyFile, dependencies);
             PriceAdjustments.Save(studyFile);
-            CondRelManager.Save(studyFile);
+            CondRelManager.Save(studyFile, dependencies);
         }
 
         #endregion Public Save / Load
@@ -581,24 +582,24 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             AttributeListName = oStudyFile.Stream.ReadLine();
             Attributes.Load(oStudyFile, lExerciseId, projectConversion);
-            SummedPricing.Load(oStudyFile, lExerciseId, projectConversion);
-            Prohibitions.Load(oStudyFile, projectConversion);
+            var dependencies = new Dictionary<string, object>();
+            SummedPricing.Load(oStudyFile, projectConversion, dependencies);
+            Prohibitions.Load(oStudyFile, projectConversion, dependencies);
             PriceAdjustments.Load(oStudyFile, projectConversion);
             // Conditional relationships are loaded last because they take an attribute manager
             // built from the attributes and lists already read.
-            CondRelManager.Load(
-                oStudyFile,
-                CreateAttributeManager(null, false),
-                AlternativeSpecificManager,
-                projectConversion);
+            dependencies["AttributeManager"] = CreateAttributeManager(null, false);
+            dependencies["AlternativeSpecificManager"] = AlternativeSpecificManager;
+            CondRelManager.Load(oStudyFile, projectConversion, dependencies);
         }
 
         private void ReadStudyFileVersion1(StudyFile oStudyFile, int lExerciseId, IProjectConversion projectConversion)
         {
             AttributeListName = oStudyFile.Stream.ReadLine();
             Attributes.Load(oStudyFile, lExerciseId, projectConversion);
-            SummedPricing.Load(oStudyFile, lExerciseId, projectConversion);
-            Prohibitions.Load(oStudyFile, projectConversion);
+            var dependencies = new Dictionary<string, object>();
+            SummedPricing.Load(oStudyFile, projectConversion, dependencies);
+            Prohibitions.Load(oStudyFile, projectConversion, dependencies);
         }
 
         #endregion Private Save / Load
@@ -620,7 +621,7 @@ namespace BRASATEC.ZaldeVia.Classes
             AlternativeSpecificManager = alternativeSpecificManager;
             AttributeListName = "";
             Attributes = new AttributeArray();
-            CondRelManager = new ConditionalRelationshipManager(_dialogService, _eventManager, this);
+            CondRelManager = new ConditionalRelationshipManager();
             SummedPricing = new AcbcSummedPricing();
             Prohibitions = new ProhibitionManager();
             PriceAdjustments = new PriceAdjustmentArray();
@@ -658,7 +659,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 oListMgr = (ListManager)_eventManager.GetListener("ListManager");
             }
 
-            AttributeManager oManager = new AttributeManager(_eventManager, _dialogService);
+            AttributeManager oManager = new AttributeManager();
 
             // Get the List of Attributes
             PredefinedList oPredefinedList = oListMgr.GetParentListByNameOrDefault(AttributeListName);
@@ -668,13 +669,13 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     IAttribute oAtt = Attributes[i];
 
-                    AttributeBase attNew = new AttributeBase(_eventManager);
+                    var attNew = new LhsConjointAttribute();
                     attNew.DisplayText = oPredefinedList[i].FriendlyLabelOrDisplayTextIfNone;
 
                     switch (oAtt.AttributeType)
                     {
                         case EAttributeType.Enum.ACBC:
-                            IList list = oListMgr.GetListByName(oAtt.LevelListName);
+                            IQList list = oListMgr.GetListByName(oAtt.LevelListName);
                             PredefinedList oPredefinedList2 = oListMgr.GetParentListByNameOrDefault(oAtt.LevelListName);
                             if (oPredefinedList2 != null)
                             {
@@ -683,14 +684,12 @@ namespace BRASATEC.ZaldeVia.Classes
                                     // Unless invalid members are requested, a constructed list's
                                     // levels stop at the first "Exclusive" parent item, which
                                     // relies on exclusives being trailing.
-                                    if (!bIncludeInvalidListMembers && list.ListType == EListType.Enum.CONSTRUCTED && item.Exclusive)
+                                    if (!bIncludeInvalidListMembers && list.ListType == QListType.Constructed && item.IsExclusive)
                                     {
                                         break;
                                     }
 
-                                    Level lvlNew = new Level();
-                                    lvlNew.DisplayText = item.FriendlyLabelOrDisplayTextIfNone;
-                                    attNew.AddLevel(lvlNew);
+                                    attNew.Add(new LhsConjointLevel { DisplayText = item.FriendlyLabelOrDisplayTextIfNone });
                                 }
                             }
 
@@ -871,7 +870,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Get List of Attributes for Preview Study
             if (oPreviewStudy.ListManager.GetListByName(AttributeListName) == null)
             {
-                IList oList = oOrigStudy.ListManager.GetListByName(AttributeListName);
+                IQList oList = oOrigStudy.ListManager.GetListByName(AttributeListName);
                 if (oList != null)
                 {
                     oPreviewStudy.ListManager.Add(oList.Clone());
@@ -892,7 +891,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     String strLevelListName = oAtt.LevelListName;
                     if (oPreviewStudy.ListManager.GetListByName(strLevelListName) == null)
                     {
-                        IList oList = oOrigStudy.ListManager.GetListByName(strLevelListName);
+                        IQList oList = oOrigStudy.ListManager.GetListByName(strLevelListName);
                         if (oList != null)
                         {
                             oPreviewStudy.ListManager.Add(oList.Clone());
@@ -930,7 +929,7 @@ namespace BRASATEC.ZaldeVia.Classes
             oAttList = oTestStudy.ListManager.GetListByName(AttributeListName) as PredefinedList;
             if (oAttList == null)
             {
-                IList oList = oOrigStudy.ListManager.GetListByName(AttributeListName);
+                IQList oList = oOrigStudy.ListManager.GetListByName(AttributeListName);
                 if (oList == null)
                 {
                     throw new Exception("There is no assigned attribute list.");
@@ -938,10 +937,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (oList.ListType)
                 {
-                    case EListType.Enum.PREDEFINED:
+                    case QListType.Predefined:
                         oAttList = (PredefinedList)oList;
                         break;
-                    case EListType.Enum.CONSTRUCTED:
+                    case QListType.Constructed:
                         // A constructed attribute list is replaced by its parent, so the test list
                         // holds every parent item.
                         oAttList = oOrigStudy.ListManager.GetParentListByNameOrDefault(((ConstructedList)oList).Parent);
@@ -952,7 +951,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         break;
                 }
 
-                oTestStudy.ListManager.Add(ListManager.CreateTestList(oAttList));
+                oTestStudy.ListManager.Add(AcbcAttributeListManager.CreateTestList(oAttList));
             }
 
             for (i = 0; i < Attributes.Count; i++)
@@ -967,7 +966,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     oLevelList = oTestStudy.ListManager.GetListByName(strLevelListName) as PredefinedList;
                     if (oLevelList == null)
                     {
-                        IList oList = oOrigStudy.ListManager.GetListByName(strLevelListName);
+                        IQList oList = oOrigStudy.ListManager.GetListByName(strLevelListName);
                         if (oList == null)
                         {
                             // The message indexes oAttList with the compacted attribute index i.
@@ -976,10 +975,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         switch (oList.ListType)
                         {
-                            case EListType.Enum.PREDEFINED:
+                            case QListType.Predefined:
                                 oLevelList = (PredefinedList)oList;
                                 break;
-                            case EListType.Enum.CONSTRUCTED:
+                            case QListType.Constructed:
                                 oLevelList = oOrigStudy.ListManager.GetParentListByNameOrDefault(((ConstructedList)oList).Parent);
                                 if (oLevelList == null)
                                 {
@@ -991,7 +990,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 int j = 0;
                                 for (; m < oLevelList.Count; m++)
                                 {
-                                    if (oLevelList[m].Exclusive)
+                                    if (oLevelList[m].IsExclusive)
                                     {
                                         Attributes.HandleRemoveLev(i, j);
                                     }
@@ -1005,7 +1004,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 break;
                         }
 
-                        oTestStudy.ListManager.Add(ListManager.CreateTestList(oLevelList));
+                        oTestStudy.ListManager.Add(AcbcAttributeListManager.CreateTestList(oLevelList));
                     }
                 }
             }
@@ -1085,7 +1084,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ListManager oListMgr = (ListManager)_eventManager.GetListener("ListManager");
 
             // Check Attribute list if it used the constructed list
-            if (oListMgr.IsSameList(strCListName, AttributeListName))
+            if (oListMgr.IsListOrIsParentList(strCListName, AttributeListName))
             {
                 bChangesAnalysis = true;
 
@@ -1129,7 +1128,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Check Level list 
             for (int i = 0; i < Attributes.Count; i++)
             {
-                if (oListMgr.IsSameList(strCListName, Attributes[i].LevelListName))
+                if (oListMgr.IsListOrIsParentList(strCListName, Attributes[i].LevelListName))
                 {
                     bChangesAnalysis = true;
 
@@ -1223,9 +1222,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     AttributeListName = "";
                     Attributes.RemoveAll();
-                    Prohibitions.RemoveAll();
+                    Prohibitions.Clear();
                     PriceAdjustments.RemoveAll();
-                    CondRelManager.RemoveAll();
+                    CondRelManager.Clear();
 
                     return;
                 }
@@ -1255,7 +1254,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     Attributes.SetPlaceholderAtt(lAttListIdx);
                     PriceAdjustments.RemoveAdjustmentsInvolvingAtt(lAttListIdx);
-                    Prohibitions.RemoveProhibsInvolvingAtt(lAttListIdx);
+                    Prohibitions.RemoveProhibitionsInvolvingAttribute(lAttListIdx);
                     CondRelManager.RemoveCondRelsInvolvingAtt(lAttListIdx);
                 }
             }
@@ -1384,7 +1383,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ListManager oListMgr = (ListManager)_eventManager.GetListener("ListManager");
 
             // Check Att List
-            if (oListMgr.IsSameList(strCListName, AttributeListName))
+            if (oListMgr.IsListOrIsParentList(strCListName, AttributeListName))
             {
                 oOldPList = (PredefinedList)oListMgr.GetListByName(strOldPListName);
                 if (oOldPList != null)
@@ -1402,7 +1401,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Check Level Lists
             for (int i = 0; i < Attributes.Count; i++)
             {
-                if (oListMgr.IsSameList(strCListName, Attributes[i].LevelListName))
+                if (oListMgr.IsListOrIsParentList(strCListName, Attributes[i].LevelListName))
                 {
                     oOldPList = (PredefinedList)oListMgr.GetListByName(strOldPListName);
                     if (oOldPList != null)
@@ -1549,7 +1548,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Check Att List
             ListManager oListMgr = (ListManager)_eventManager.GetListener("ListManager");
 
-            if (oListMgr.IsSameList(strOldName, AttributeListName))
+            if (oListMgr.IsListOrIsParentList(strOldName, AttributeListName))
             {
                 AttributeListName = strNewName;
             }
@@ -1568,11 +1567,11 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i = 0; i < Attributes.Count; i++)
             {
                 string strLevelListName = Attributes[i].LevelListName;
-                if (strLevelListName != "" && !oListMgr.IsSameList(strListName, strLevelListName))
+                if (strLevelListName != "" && !oListMgr.IsListOrIsParentList(strListName, strLevelListName))
                 {
                     oListMgr = (ListManager)_eventManager.GetListener("ListManager");
 
-                    if (oListMgr.GetListByName(strLevelListName).ListType == EListType.Enum.CONSTRUCTED)
+                    if (oListMgr.GetListByName(strLevelListName).ListType == QListType.Constructed)
                     {
                         if (oListMgr.IsListOrIsParentList(strListName, strLevelListName))
                         {

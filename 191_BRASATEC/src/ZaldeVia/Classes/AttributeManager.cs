@@ -52,6 +52,16 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Hides List.Add so appending an attribute also shifts the linked prohibition and
         /// conditional rule indices.
         /// </summary>
+        /// <summary>
+        /// The number of levels of each attribute, in attribute order.
+        /// </summary>
+        public IList<int> LevelCounts => this.Select(a => a.LevelCount).ToList();
+
+        /// <summary>
+        /// The label of each attribute (its internal label, or its display text when it has none).
+        /// </summary>
+        public List<string> GetAttLabels() => this.Select(a => a.FriendlyLabelOrDisplayTextIfNone).ToList();
+
         public new void Add(LhsConjointAttribute attribute)
 		{
 			HandleInsertAtt(attribute, Count);
@@ -383,7 +393,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				}
 
 				//warn friendly label
-				if ((!friendlyLabelWarning) && (att.FriendlyLabel == "") && (att.DisplayText.ShouldConsiderInternalLabel()))
+				if ((!friendlyLabelWarning) && (att.FriendlyLabel == "") && (DisplayTextStringHelpers.ShouldConsiderInternalLabel(att.DisplayText)))
 				{
 					friendlyLabelWarning = true;
 				}
@@ -416,7 +426,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, errorPrefix + $"The display text and internal label are blank for attribute {i+1} level {j+1}."));
 					}
 
-					if ((!friendlyLabelWarning2) && (level.FriendlyLabel == "") && (level.DisplayText.ShouldConsiderInternalLabel()))
+					if ((!friendlyLabelWarning2) && (level.FriendlyLabel == "") && (DisplayTextStringHelpers.ShouldConsiderInternalLabel(level.DisplayText)))
 					{
 						friendlyLabelWarning2 = true;
 					}

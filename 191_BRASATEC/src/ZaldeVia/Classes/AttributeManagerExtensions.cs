@@ -95,7 +95,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (var i = 0; i < attributeManager.Count; ++i)
             {
-                attributeTable.Add(new Attribute(attributeManager[i].GetInternalLabelOrDisplayText(), attributeManager[i].APrioriRanking));
+                attributeTable.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].GetInternalLabelOrDisplayText(), attributeManager[i].APrioriRanking, false));
 
                 for (var j = 0; j < attributeManager[i].Count; ++j)
                 {

@@ -3,12 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
     [Serializable()]
-    public class CACACalTemplate : IStudyNode, BRASATEC.ZaldeVia.Interfaces.IPersistant, ISerializable, BRASATEC.Extensions.Core.ICloneable<CACACalTemplate>, ICloneable
+    public class CACACalTemplate : IStudyNode, BRASATEC.ZaldeVia.Interfaces.IPersistant, ISerializable, BRASATEC.ZaldeVia.Interfaces.ICloneable<CACACalTemplate>, ICloneable
     {
         private const int CurrentVersion = 3;
 
@@ -122,7 +121,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Builds the "ACACAL" item the survey engine renders; optional settings left empty or
         /// DEFAULT are not added at all, so the engine applies its own defaults for them.
         /// </summary>
-        public BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions.IQstItem GetQstObject(SymbolTables oSymbolTables, AcaExercise oAcaExercise)
+        public BRASATEC.ZaldeVia.Interfaces.IQstItem GetQstObject(SymbolTables oSymbolTables, AcaExercise oAcaExercise)
         {
             QstItemFactory qstItemFactory = new QstItemFactory();
             QstObject qstObject = new QstObject()

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Classes {
     /// <summary>

@@ -52,7 +52,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     // The last argument tells the view whether the study is a sample ACA study.
                     // That check takes the license manager and dialog service.
-                    view.SetView(RespFilter, RespondentsDataTable.ActiveRespondentsDataTable, DialogService, SampleChecker.IsSampleAcaStudy(LicenseManager, DialogService, true));
+                    view.SetView(RespFilter, DataManager, DialogService, SampleChecker.IsSampleAcaStudy(LicenseManager, DialogService, DataManager, true));
                     strActiveRespondentCount = view.Count.ToString();
                 }
                 catch
@@ -262,7 +262,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public override void SetAttributeModelValues(BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel newModel)
         {
-            BRASATEC.Data.Conjoint.IAttributeModel acaMdl = ((AcaExercise)GlobalVariablesSingleton.Study.AcaManager.ExerciseById(ExerciseId)).GetAttributeModel();
+            var acaMdl = ((AcaExercise)GlobalVariablesSingleton.Study.AcaManager.ExerciseById(ExerciseId)).GetAttributeModel();
             newModel.UpdateAttributeLevelValuesAndCount(acaMdl);
         }
 
@@ -403,7 +403,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         CAcaExerciseAna ICloneable<CAcaExerciseAna>.Clone()
         {
-            return new CAcaExerciseAna(DialogService, LicenseManager)
+            return new CAcaExerciseAna(DialogService, LicenseManager, EventManager, DataManager)
             {
                 AcaHbSettings = AcaHbSettings.Clone(),
                 CalibrateUtilities = CalibrateUtilities,
@@ -423,8 +423,8 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Defaults for a new analysis: importances are used as constraints and numbering is
         /// internal. The filter is empty and no OLS output files are selected.
         /// </summary>
-        public CAcaExerciseAna(global::WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
-            : base(dialogService, licenseManager)
+        public CAcaExerciseAna(BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager licenseManager, Interfaces.IEventManager eventManager, DataManager dataManager)
+            : base(dialogService, licenseManager, eventManager, dataManager)
         {
             CalibrateUtilities = false;
             ShowAdvanced = false;
@@ -445,7 +445,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// keys written in GetObjectData.
         /// </summary>
         public CAcaExerciseAna(SerializationInfo info, StreamingContext context)
-            : base(null, null)
+            : base(null, null, null, null)
         {
             CalibrateUtilities = info.GetBoolean("CalibrateUtilities");
             ShowAdvanced = info.GetBoolean("ShowAdvanced");

@@ -9,6 +9,8 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
 using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 using BRASATEC.Extensions.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Shared.Serialization.Dictionary;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -25,9 +27,22 @@ namespace BRASATEC.ZaldeVia.Classes
     /// </summary>
     public void Load( StudyFile studyFile )
     {
-      int studyFileVersion = studyFile.Stream.ReadLineInt32();
+      Load( studyFile.Stream, studyFile.ShouldConvert );
+    }
 
-      Action<StudyFile> loadStudyFileVersionMethod;
+    /// <summary>
+    /// Reads the same layout as the study file, from the project file's reader.
+    /// </summary>
+    public void Load( TextStreamReader reader, IProjectConversion projectConversion, IDictionary<string, object> dependencies )
+    {
+      Load( new TextStream( reader, null ), reader.ShouldConvert );
+    }
+
+    private void Load( TextStream stream, Func<bool> shouldConvert )
+    {
+      int studyFileVersion = stream.ReadLineInt32();
+
+      Action<TextStream> loadStudyFileVersionMethod;
       bool willConvert = true;
       switch( studyFileVersion )
       {
@@ -42,74 +57,112 @@ namespace BRASATEC.ZaldeVia.Classes
           loadStudyFileVersionMethod = ReadStudyFileVersion1;
           break;
         default:
-          throw new Exception( string.Format( "Invalid study file version on line {0}.", studyFile.Stream.Line ) );
+          throw new Exception( string.Format( "Invalid study file version on line {0}.", stream.Line ) );
       }
       
-      if( willConvert && !studyFile.ShouldConvert() )
+      if( willConvert && !shouldConvert() )
       {
         throw new StudyConversionCancelException( "The study load has been canceled." );
       }
 
-      loadStudyFileVersionMethod( studyFile );
+      loadStudyFileVersionMethod( stream );
     }
 
     public void Save( StudyFile studyFile )
     {
-      // The write order here must match ReadStudyFileCurrentVersion line for line. Changing it
-      // requires a new version number and a reader for the old layout.
-      studyFile.Stream.WriteLine( CurrentVersion );
-      
-      // Written as an int. Enum.Parse also accepts the numeric text when it is read back.
-      studyFile.Stream.WriteLine( (int)FitModel );
-      studyFile.Stream.WriteLine( NumBurnInIters );
-      studyFile.Stream.WriteLine( NumDraws );
-      studyFile.Stream.WriteLine( RandomStartingSeed );
-
-      studyFile.Stream.WriteLineInt32Array( UnconstrainedAtts.ToArray() );
-      // Option lists are stored as int arrays of their enum values, in collection order.
-      studyFile.Stream.WriteLineInt32Array( FileWriteReportOptions.Cast<int>().ToArray() );
-      studyFile.Stream.WriteLineInt32Array( FileWriteUtilityOptions.Cast<int>().ToArray() );
-      studyFile.Stream.WriteLineInt32Array( FileWriteMiscOptions.Cast<int>().ToArray() );
+      Save( studyFile.Stream );
     }
 
-    private void ReadStudyFileCurrentVersion( StudyFile oStudyFile )
+    public void Save( TextStreamWriter writer, IDictionary<string, object> dependencies )
     {
-      FitModel = (EAcaHbFitModel.Enum)Enum.Parse( typeof( EAcaHbFitModel.Enum ), oStudyFile.Stream.ReadLine() );
-      NumBurnInIters = oStudyFile.Stream.ReadLineInt32();
-      NumDraws = oStudyFile.Stream.ReadLineInt32();
-      RandomStartingSeed = oStudyFile.Stream.ReadLineInt32();
+      Save( new TextStream( null, writer ) );
+    }
 
-      UnconstrainedAtts = oStudyFile.Stream.ReadLineInt32Array().ToList();
-      FileWriteReportOptions = new ObservableCollection<ReportFileOptions>( oStudyFile.Stream.ReadLineInt32Array().Select( v => ( ReportFileOptions )v ) );
-      FileWriteUtilityOptions = new ObservableCollection<UtilityFileOptions>( oStudyFile.Stream.ReadLineInt32Array().Select( v => ( UtilityFileOptions )v ) );
-      FileWriteMiscOptions = new ObservableCollection<MiscFileOptions>( oStudyFile.Stream.ReadLineInt32Array().Select( v => ( MiscFileOptions )v ) );
+    private void Save( TextStream stream )
+    {
+      // The write order here must match ReadStudyFileCurrentVersion line for line. Changing it
+      // requires a new version number and a reader for the old layout.
+      stream.WriteLine( CurrentVersion );
+      
+      // Written as an int. Enum.Parse also accepts the numeric text when it is read back.
+      stream.WriteLine( (int)FitModel );
+      stream.WriteLine( NumBurnInIters );
+      stream.WriteLine( NumDraws );
+      stream.WriteLine( RandomStartingSeed );
+
+      stream.WriteLineInt32Array( UnconstrainedAtts.ToArray() );
+      // Option lists are stored as int arrays of their enum values, in collection order.
+      stream.WriteLineInt32Array( FileWriteReportOptions.Cast<int>().ToArray() );
+      stream.WriteLineInt32Array( FileWriteUtilityOptions.Cast<int>().ToArray() );
+      stream.WriteLineInt32Array( FileWriteMiscOptions.Cast<int>().ToArray() );
+    }
+
+    public IDictionary<string, string> ToSettingsDictionary( string key, params object[] dependencies )
+    {
+      return new Dictionary<string, string>
+      {
+        [SerializationSettingHelpers.CreateKey( key, "Version" )] = "1",
+        [SerializationSettingHelpers.CreateKey( key, "FitModel" )] = SerializationSettingHelpers.Serialize( FitModel ),
+        [SerializationSettingHelpers.CreateKey( key, "NumBurnInIters" )] = SerializationSettingHelpers.Serialize( NumBurnInIters ),
+        [SerializationSettingHelpers.CreateKey( key, "NumDraws" )] = SerializationSettingHelpers.Serialize( NumDraws ),
+        [SerializationSettingHelpers.CreateKey( key, "RandomStartingSeed" )] = SerializationSettingHelpers.Serialize( RandomStartingSeed ),
+        [SerializationSettingHelpers.CreateKey( key, "UnconstrainedAtts" )] = SerializationSettingHelpers.Serialize<int>( UnconstrainedAtts ),
+        [SerializationSettingHelpers.CreateKey( key, "FileWriteReportOptions" )] = SerializationSettingHelpers.Serialize<ReportFileOptions>( FileWriteReportOptions ),
+        [SerializationSettingHelpers.CreateKey( key, "FileWriteUtilityOptions" )] = SerializationSettingHelpers.Serialize<UtilityFileOptions>( FileWriteUtilityOptions ),
+        [SerializationSettingHelpers.CreateKey( key, "FileWriteMiscOptions" )] = SerializationSettingHelpers.Serialize<MiscFileOptions>( FileWriteMiscOptions ),
+      };
+    }
+
+    public void LoadFromSettingsDictionary( string key, IDictionary<string, string> settings, params object[] dependencies )
+    {
+      FitModel = SerializationSettingHelpers.Get<EAcaHbFitModel.Enum>( settings, SerializationSettingHelpers.CreateKey( key, "FitModel" ) );
+      NumBurnInIters = SerializationSettingHelpers.GetInt32( settings, SerializationSettingHelpers.CreateKey( key, "NumBurnInIters" ) );
+      NumDraws = SerializationSettingHelpers.GetInt32( settings, SerializationSettingHelpers.CreateKey( key, "NumDraws" ) );
+      RandomStartingSeed = SerializationSettingHelpers.GetInt32( settings, SerializationSettingHelpers.CreateKey( key, "RandomStartingSeed" ) );
+      UnconstrainedAtts = SerializationSettingHelpers.GetInt32Collection( settings, SerializationSettingHelpers.CreateKey( key, "UnconstrainedAtts" ) ).ToList();
+      FileWriteReportOptions = new ObservableCollection<ReportFileOptions>( SerializationSettingHelpers.GetCollection<ReportFileOptions>( settings, SerializationSettingHelpers.CreateKey( key, "FileWriteReportOptions" ) ) );
+      FileWriteUtilityOptions = new ObservableCollection<UtilityFileOptions>( SerializationSettingHelpers.GetCollection<UtilityFileOptions>( settings, SerializationSettingHelpers.CreateKey( key, "FileWriteUtilityOptions" ) ) );
+      FileWriteMiscOptions = new ObservableCollection<MiscFileOptions>( SerializationSettingHelpers.GetCollection<MiscFileOptions>( settings, SerializationSettingHelpers.CreateKey( key, "FileWriteMiscOptions" ) ) );
+    }
+
+    private void ReadStudyFileCurrentVersion( TextStream stream )
+    {
+      FitModel = (EAcaHbFitModel.Enum)Enum.Parse( typeof( EAcaHbFitModel.Enum ), stream.ReadLine() );
+      NumBurnInIters = stream.ReadLineInt32();
+      NumDraws = stream.ReadLineInt32();
+      RandomStartingSeed = stream.ReadLineInt32();
+
+      UnconstrainedAtts = stream.ReadLineInt32Array().ToList();
+      FileWriteReportOptions = new ObservableCollection<ReportFileOptions>( stream.ReadLineInt32Array().Select( v => ( ReportFileOptions )v ) );
+      FileWriteUtilityOptions = new ObservableCollection<UtilityFileOptions>( stream.ReadLineInt32Array().Select( v => ( UtilityFileOptions )v ) );
+      FileWriteMiscOptions = new ObservableCollection<MiscFileOptions>( stream.ReadLineInt32Array().Select( v => ( MiscFileOptions )v ) );
     }
 
     /// <summary>
     /// Version 2 files have no file-option lines, so those collections keep their constructor
     /// defaults (empty).
     /// </summary>
-    private void ReadStudyFileVersion2( StudyFile oStudyFile )
+    private void ReadStudyFileVersion2( TextStream stream )
     {
-      FitModel = (EAcaHbFitModel.Enum)Enum.Parse( typeof( EAcaHbFitModel.Enum ), oStudyFile.Stream.ReadLine() );
-      NumBurnInIters = oStudyFile.Stream.ReadLineInt32();
-      NumDraws = oStudyFile.Stream.ReadLineInt32();
-      RandomStartingSeed = oStudyFile.Stream.ReadLineInt32();
+      FitModel = (EAcaHbFitModel.Enum)Enum.Parse( typeof( EAcaHbFitModel.Enum ), stream.ReadLine() );
+      NumBurnInIters = stream.ReadLineInt32();
+      NumDraws = stream.ReadLineInt32();
+      RandomStartingSeed = stream.ReadLineInt32();
 
-      UnconstrainedAtts = oStudyFile.Stream.ReadLineInt32Array().ToList();
+      UnconstrainedAtts = stream.ReadLineInt32Array().ToList();
     }
 
-    private void ReadStudyFileVersion1( StudyFile oStudyFile )
+    private void ReadStudyFileVersion1( TextStream stream )
     {
-      FitModel = (EAcaHbFitModel.Enum)Enum.Parse( typeof( EAcaHbFitModel.Enum ), oStudyFile.Stream.ReadLine() );
-      NumBurnInIters = oStudyFile.Stream.ReadLineInt32();
-      NumDraws = oStudyFile.Stream.ReadLineInt32();
-      RandomStartingSeed = oStudyFile.Stream.ReadLineInt32();
+      FitModel = (EAcaHbFitModel.Enum)Enum.Parse( typeof( EAcaHbFitModel.Enum ), stream.ReadLine() );
+      NumBurnInIters = stream.ReadLineInt32();
+      NumDraws = stream.ReadLineInt32();
+      RandomStartingSeed = stream.ReadLineInt32();
 
       // Read in and ignore the number of utilities left unconstrained.
-      oStudyFile.Stream.ReadLineInt32();
+      stream.ReadLineInt32();
 
-      UnconstrainedAtts = oStudyFile.Stream.ReadLineInt32Array().ToList();
+      UnconstrainedAtts = stream.ReadLineInt32Array().ToList();
     }
 
     /// <summary>

@@ -22,6 +22,7 @@ namespace BRASATEC.ZaldeVia.Classes
 {
     using global::WPF.Core;
     using global::BRASATEC.Data.Conjoint;
+    using global::BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
     using global::ZalmeRex.Core;
 
     /// <summary>
@@ -43,7 +44,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// contain. For example, a version 1 or 2 file leaves AcbcMonoRegSettings and
         /// ConfidenceInterval (0.05) as set here.
         /// </summary>
-        public CAcbcExerciseAna(IDialogService dialogService, ILicenseManager licenseManager) : base(dialogService, licenseManager)
+        public CAcbcExerciseAna(BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager licenseManager, Interfaces.IEventManager eventManager, DataManager dataManager) : base(dialogService, licenseManager, eventManager, dataManager)
         {
             m_lExerciseId = 0;
             IncludeByo = true;
@@ -119,7 +120,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string result;
                 try
                 {
-                    oRespondentsDataView.SetView(RespFilter, RespondentsDataTable.ActiveRespondentsDataTable, DialogService, SampleChecker.IsSampleAcbcStudy(LicenseManager, DialogService, true));
+                    oRespondentsDataView.SetView(RespFilter, DataManager, DialogService, SampleChecker.IsSampleAcbcStudy(LicenseManager, DialogService, DataManager, true));
                     result = oRespondentsDataView.Count.ToString();
                 }
                 catch
@@ -329,7 +330,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public override BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
         {
-            return CreateReportAttributeTable(
+            return AcbcExerciseAna.CreateReportAttributeTable(AttListAnaManager,
                 GlobalVariablesSingleton.Study.AcbcManager.ExerciseById(ExerciseId),
                 bExpandSummedPriceToPartWorth);
         }
@@ -395,14 +396,14 @@ namespace BRASATEC.ZaldeVia.Classes
             if (!result)
             {
                 //If nothing is dirty, no need to run this...
-                IAttributeModel oNewModel = GetAttributeModel();
+                var oNewModel = GetAttributeModel();
                 AcbcExercise ex = GlobalVariablesSingleton.Study.AcbcManager.ExerciseById(ExerciseId);
                 // -1 when the exercise has no summed price attribute. This index is passed on to
                 // the compatibility check.
                 int nSummedPriceIndex = GetSummedPriceIndex(ex); //return -1 if no summed price attribute
                 string strExName = ex.Name;
                 // Only runs of the same exercise, found by name, are checked.
-                List<UtilityRunModel> runs = RespondentsDataTable.ActiveRespondentsDataTable.GetUtilityRunsByExerciseName(strExName, false);
+                List<UtilityRunModel> runs = RespondentsDataTable.ActiveRespondentsDataTable.GetUtilityRunsByExerciseName(strExName, false).ToList();
                 foreach (UtilityRunModel orun in runs)
                 {
                     // The run being saved under strRunName is not compared with itself.
@@ -446,7 +447,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i = 0; i < oEx.AttributeListManager.Attributes.Count; ++i)
             {
                 var attType = oEx.AttributeListManager.Attributes[i].AttributeType;
-                if (attType == EAttributeType.Enum.SUMMED_PRICE)
+                if (attType == AcbcAttributeType.SummedPrice)
                 {
                     return i;
                 }
@@ -517,7 +518,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // object unchanged.
             if (mustConvert && !studyFile.ShouldConvert())
             {
-                throw new BRASATEC.ZaldeVia.Classes.StudyConversionCancelException("The study load has been canceled.");
+                throw new StudyConversionCancelException("The study load has been canceled.");
             }
 
             readStudyFile(studyFile);
@@ -731,7 +732,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         CAcbcExerciseAna BRASATEC.Extensions.Core.ICloneable<CAcbcExerciseAna>.Clone()
         {
-            CAcbcExerciseAna ana = new CAcbcExerciseAna(DialogService, LicenseManager)
+            CAcbcExerciseAna ana = new CAcbcExerciseAna(DialogService, LicenseManager, EventManager, DataManager)
             {
                 AcbcCountsReportSettings = AcbcCountsReportSettings.Clone(),
                 AcbcHbSettings = AcbcHbSettings.Clone(),
@@ -765,7 +766,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// The keys must match those written in GetObjectData. A missing key throws
         /// SerializationException. The dialog and license services are passed to the base as null.
         /// </summary>
-        public CAcbcExerciseAna(SerializationInfo info, StreamingContext context) : base(null, null)
+        public CAcbcExerciseAna(SerializationInfo info, StreamingContext context) : base(null, null, null, null)
         {
             m_lExerciseId = info.GetInt32("m_lExerciseId");
             IncludeByo = info.GetBoolean("IncludeByo");

@@ -71,7 +71,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(UnavailPartWorthValue);
             studyFile.Stream.WriteLine(UseConstraints);
             studyFile.Stream.WriteLine(UseInteractions);
-            Interactions.Save(studyFile);
+            Interactions.Save(studyFile, null);
         }
         private void ReadStudyFileCurrentVersion(StudyFile oStudyFile, IProjectConversion projectConversion)
         {
@@ -80,7 +80,7 @@ namespace BRASATEC.ZaldeVia.Classes
             UnavailPartWorthValue = oStudyFile.Stream.ReadLineDouble();
             UseConstraints = oStudyFile.Stream.ReadLineBoolean();
             UseInteractions = oStudyFile.Stream.ReadLineBoolean();
-            Interactions.Load(oStudyFile, projectConversion);
+            Interactions.Load(oStudyFile, projectConversion, null);
         }
         private void ReadStudyFileVersion1(StudyFile oStudyFile, IProjectConversion projectConversion)
         {
@@ -103,7 +103,7 @@ namespace BRASATEC.ZaldeVia.Classes
             oStudyFile.Stream.ReadLineInt32();
             oStudyFile.Stream.ReadLineInt32();
             UseInteractions = oStudyFile.Stream.ReadLineBoolean();
-            Interactions.Load(oStudyFile, projectConversion);
+            Interactions.Load(oStudyFile, projectConversion, null);
         }
 
         /// <summary>

@@ -53,7 +53,15 @@ namespace BRASATEC.ZaldeVia.Classes
 			// The field order here must match ReadStudyFileCurrentVersion exactly. The file has no
 			// field names.
 			studyFile.Stream.WriteLine(AttributeListIndex);
-			studyFile.Stream.WriteLine((int)Coding);
+			studyFile.Stream.WriteLine(Coding switch
+			{
+				AttributeCodingMethod.Excluded => 1,
+				AttributeCodingMethod.Linear => 2,
+				AttributeCodingMethod.LogLinear => 3,
+				AttributeCodingMethod.Piecewise => 5,
+				AttributeCodingMethod.UserSpecified => 6,
+				_ => 0,
+			});
 			studyFile.Stream.WriteLine((int)MissingLevels);
 
 			//we don't actually use this parameter, we only read it for backwards compatibility
@@ -77,17 +85,17 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			AttributeListIndex = oStudyFile.Stream.ReadLineInt32();
 
-			// Codes 0 and 4 both map to UnspecifiedCodingRequiresNoRange, so a load followed by a
+			// Codes 0 and 4 both map to PartWorth, so a load followed by a
 			// save turns 4 into 0. Any other unknown code stops the load.
 			AttributeCodingMethod coding = (oStudyFile.Stream.ReadLineInt32()) switch
 			{
-				0 => AttributeCodingMethod.UnspecifiedCodingRequiresNoRange,
-				1 => AttributeCodingMethod.UnspecifiedCodingRequiresRange,
-				2 => AttributeCodingMethod.AsLinear,
-				3 => AttributeCodingMethod.AsQuadratic,
-				4 => AttributeCodingMethod.UnspecifiedCodingRequiresNoRange,
-				5 => AttributeCodingMethod.AsDiscrete,
-				6 => AttributeCodingMethod.AsCategorical,
+				0 => AttributeCodingMethod.PartWorth,
+				1 => AttributeCodingMethod.Excluded,
+				2 => AttributeCodingMethod.Linear,
+				3 => AttributeCodingMethod.LogLinear,
+				4 => AttributeCodingMethod.PartWorth,
+				5 => AttributeCodingMethod.Piecewise,
+				6 => AttributeCodingMethod.UserSpecified,
 				_ => throw new InvalidOperationException("Unknown coding method."),
 			};
 			Coding = coding;
@@ -119,13 +127,13 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			AttributeCodingMethod coding = (oStudyFile.Stream.ReadLineInt32()) switch
 			{
-				0 => AttributeCodingMethod.UnspecifiedCodingRequiresNoRange,
-				1 => AttributeCodingMethod.UnspecifiedCodingRequiresRange,
-				2 => AttributeCodingMethod.AsLinear,
-				3 => AttributeCodingMethod.AsQuadratic,
-				4 => AttributeCodingMethod.UnspecifiedCodingRequiresNoRange,
-				5 => AttributeCodingMethod.AsDiscrete,
-				6 => AttributeCodingMethod.AsCategorical,
+				0 => AttributeCodingMethod.PartWorth,
+				1 => AttributeCodingMethod.Excluded,
+				2 => AttributeCodingMethod.Linear,
+				3 => AttributeCodingMethod.LogLinear,
+				4 => AttributeCodingMethod.PartWorth,
+				5 => AttributeCodingMethod.Piecewise,
+				6 => AttributeCodingMethod.UserSpecified,
 				_ => throw new InvalidOperationException("Unknown coding method."),
 			};
 			Coding = coding;
@@ -171,13 +179,13 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			AttributeCodingMethod coding = (oStudyFile.Stream.ReadLineInt32()) switch
 			{
-				0 => AttributeCodingMethod.UnspecifiedCodingRequiresNoRange,
-				1 => AttributeCodingMethod.UnspecifiedCodingRequiresRange,
-				2 => AttributeCodingMethod.AsLinear,
-				3 => AttributeCodingMethod.AsQuadratic,
-				4 => AttributeCodingMethod.UnspecifiedCodingRequiresNoRange,
-				5 => AttributeCodingMethod.AsDiscrete,
-				6 => AttributeCodingMethod.AsCategorical,
+				0 => AttributeCodingMethod.PartWorth,
+				1 => AttributeCodingMethod.Excluded,
+				2 => AttributeCodingMethod.Linear,
+				3 => AttributeCodingMethod.LogLinear,
+				4 => AttributeCodingMethod.PartWorth,
+				5 => AttributeCodingMethod.Piecewise,
+				6 => AttributeCodingMethod.UserSpecified,
 				_ => throw new InvalidOperationException("Unknown coding method."),
 			};
 			Coding = coding;
@@ -255,7 +263,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			// -1 means no attribute list has been assigned.
 			AttributeListIndex = -1;
-			Coding =  AttributeCodingMethod.UnspecifiedCodingRequiresNoRange;
+			Coding =  AttributeCodingMethod.PartWorth;
 			MissingLevels = EMissingLevels.Enum.UNDEFINED;
 			PriceConstraint = EPriceConstraint.Enum.NONE;
 			

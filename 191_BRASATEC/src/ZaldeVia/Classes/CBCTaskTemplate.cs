@@ -95,11 +95,11 @@ namespace BRASATEC.ZaldeVia.Classes {
             taskSettings.Add("exercise_id", new QstString(oExercise.ExerciseId));
             taskSettings.Add("design_id", new QstString(oExercise.DesignId.ToString()));
 
-            // dsgn_bytes stays 0 for a master copy, when there are no random tasks, or when the
+            // dsgn_bytes stays 0 in preview mode, when there are no random tasks, or when the
             // design file does not exist yet. The size is converted to int, so a design file of 2
             // GB or more would overflow the conversion and throw.
             int iDsgnBytes = 0;
-            if (lighthouseProject.StudyMode != Desktop.Data.Lighthouse.Project.Abstractions.ProjectMode.MasterCopy)
+            if (lighthouseProject.StudyMode != Desktop.Data.Lighthouse.Project.Abstractions.ProjectMode.Preview)
             {
                 if (oExercise.GetTaskCount(QuestionType.CbcRandom) > 0)
                 {
@@ -152,18 +152,18 @@ namespace BRASATEC.ZaldeVia.Classes {
             if (IncludeAttLabels) attributeLabelLocation = (int)AttributeLabelLocation;
             taskSettings.Add("att_label_position", new QstInteger(attributeLabelLocation));
 
-            // The survey uses 1, 2 and 3 for the random, fixed and differential design types. Any
-            // other design type leaves adm_mode at 0.
+            // The survey uses 1, 2 and 3 for the standard, alternative-specific and partial-profile
+            // design types. Any other design type leaves adm_mode at 0.
             CbcDesignType mAdmMode = oExercise.DesignType;
             switch (mAdmMode)
             {
-                case CbcDesignType.Random:
+                case CbcDesignType.Standard:
                     iAdmMode = 1;
                     break;
-                case CbcDesignType.Fixed:
+                case CbcDesignType.AlternativeSpecific:
                     iAdmMode = 2;
                     break;
-                case CbcDesignType.Differential:
+                case CbcDesignType.PartialProfile:
                     iAdmMode = 3;
                     break;
             }
@@ -219,7 +219,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             // becomes "Random1" -> 1.
             QstItemDictionary taskOrder = new QstItemDictionary("", false);
             int i = 1;
-            if (lighthouseProject.StudyMode == Desktop.Data.Lighthouse.Project.Abstractions.ProjectMode.MasterCopy)
+            if (lighthouseProject.StudyMode == Desktop.Data.Lighthouse.Project.Abstractions.ProjectMode.Preview)
             {
                 foreach (string questionName in lighthouseProject.QuestionManager.GetQuestionNamesWithPrefix($"{oExercise.Name}_"))
                 {
@@ -282,7 +282,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             // Only one kind of none block is written: traditional_none for a traditional none
             // option, or dual_response_none for dual response. Any other none setting writes
             // neither.
-            if (oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Traditional)
+            if (oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
             {
                 var traditionalNone = new QstItemDictionary("HTMLLine", true);
                 traditionalNone.Add("text", new QstString(oExercise.NoneOptionSettings.NoneOptTradText.EmbeddedScriptToEmbeddedPerl(lighthouseProject.CalvaVelManager.AuthoringSymbolTable, lighthouseProject.CalvaVelManager.AuthoringConfiguration)));
@@ -349,7 +349,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                     // no check against the number of concepts.
                     if (conceptLabelList.Count == 0)
                     {
-                        int totalConcepts = oExercise.ConceptsPerTask + ((oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Traditional && oExercise.NoneOptionSettings.NoneLocation != CbcNoneOptionLocation.OutsideConcept) ? 1 : 0);
+                        int totalConcepts = oExercise.ConceptsPerTask + ((oExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && oExercise.NoneOptionSettings.NoneLocation != CbcNoneOptionLocation.OutsideConcept) ? 1 : 0);
                         for (int x = 0; x < totalConcepts; x++)
                         {
                             conceptLabelList.Add(new QstString($"Option {x + 1}"));
@@ -699,7 +699,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                     }
                     // The saved integer is cast straight to the enum. A value outside the enum is
                     // kept as it is and is later written to "layout" unchanged.
-                    ResponsiveDisplayMode = (LighthouseStudio.Core.Abstractions.CbcResponsiveDisplayMode)reader.ReadLineInt32();
+                    ResponsiveDisplayMode = (global::LighthouseStudio.Core.Abstractions.CbcResponsiveDisplayMode)reader.ReadLineInt32();
                     DiscreteConceptSelectionColor = reader.ReadColor();
                     DiscreteLabel.Load(reader, projectConversion, dependencies);
                     DiscreteUseGraphicWhenSelected = reader.ReadLineBoolean();
@@ -752,7 +752,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                     {
                         ConceptLabels.Add(reader.ReadTextBlock());
                     }
-                    ResponsiveDisplayMode = (LighthouseStudio.Core.Abstractions.CbcResponsiveDisplayMode)reader.ReadLineInt32();
+                    ResponsiveDisplayMode = (global::LighthouseStudio.Core.Abstractions.CbcResponsiveDisplayMode)reader.ReadLineInt32();
                     DiscreteConceptSelectionColor = reader.ReadColor();
                     DiscreteLabel.Load(reader, projectConversion, dependencies);
                     DiscreteUseGraphicWhenSelected = reader.ReadLineBoolean();
@@ -792,7 +792,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                     }
                     // Version 6 has no discrete selection colour. DiscreteLabel follows the
                     // display mode directly.
-                    ResponsiveDisplayMode = (LighthouseStudio.Core.Abstractions.CbcResponsiveDisplayMode)reader.ReadLineInt32();
+                    ResponsiveDisplayMode = (global::LighthouseStudio.Core.Abstractions.CbcResponsiveDisplayMode)reader.ReadLineInt32();
                     DiscreteLabel.Load(reader, projectConversion, dependencies);
                     DiscreteUseGraphicWhenSelected = reader.ReadLineBoolean();
                     DiscreteSelectedGraphic = reader.ReadLine();
@@ -831,7 +831,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                     {
                         ConceptLabels.Add(reader.ReadTextBlock());
                     }
-                    ResponsiveDisplayMode = (LighthouseStudio.Core.Abstractions.CbcResponsiveDisplayMode)reader.ReadLineInt32();
+                    ResponsiveDisplayMode = (global::LighthouseStudio.Core.Abstractions.CbcResponsiveDisplayMode)reader.ReadLineInt32();
                     // Version 5 has no DiscreteUseGraphicWhenSelected line, so the default of true
                     // stays.
                     DiscreteLabel.Load(reader, projectConversion, dependencies);

@@ -11,6 +11,9 @@ using BRASATEC.Application;
 using BRASATEC.Data;
 using BRASATEC.Data.CBC;
 using BRASATEC.Data.Conjoint;
+using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
+using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Data.XmlSerializers.Core;
 using BRASATEC.LighthouseStudio.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
@@ -20,6 +23,11 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
 using WPF.Core;
 using BRASATEC.Extensions.Core;
+using ModelAttribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
+using ModelAttributeLevel = BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeLevel;
+using ModelRankOrder = BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder;
+using LogitProjectSettings = BRASATEC.Desktop.Data.Cbc.Logit.Project.LogitProjectSettings;
+using ConstraintInfo = BRASATEC.Desktop.Data.Cbc.Constraints.ConstraintInfo;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -28,7 +36,7 @@ namespace BRASATEC.ZaldeVia.Classes
     {
         #region Constructors
 
-        public CCbcExerciseAna(IDialogService dialogService, ILicenseManager licenseManager) : base(dialogService, licenseManager)
+        public CCbcExerciseAna(BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager licenseManager, Interfaces.IEventManager eventManager, DataManager dataManager) : base(dialogService, licenseManager, eventManager, dataManager)
         {
             TasksNotIncluded = new List<string>();
             ExerciseId = 0;
@@ -61,7 +69,7 @@ namespace BRASATEC.ZaldeVia.Classes
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         [SuppressMessage("Microsoft.Usage", "CA2201:DoNotRaiseReservedExceptionTypes")]
         public CCbcExerciseAna(SerializationInfo info, StreamingContext context)
-            : base(null, null)
+            : base(null, null, null, null)
         {
             TasksNotIncluded = (List<string>)info.GetValue("TasksNotIncluded", typeof(List<string>));
             ExerciseId = info.GetInt32("ExerciseId");
@@ -199,7 +207,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string respondentCount;
                 try
                 {
-                    dataView.SetView(Filters, RespondentsDataTable.ActiveRespondentsDataTable, DialogService, SampleChecker.IsSampleCbcStudy(LicenseManager, DialogService, true));
+                    dataView.SetView(Filters, DataManager, DialogService, SampleChecker.IsSampleCbcStudy(LicenseManager, DialogService, DataManager, true));
 
                     respondentCount = dataView.Count.ToString();
                 }
@@ -249,9 +257,9 @@ namespace BRASATEC.ZaldeVia.Classes
             for (var i = 0; i < AttributeInfo.InteractionCount; i++)
             {
                 sbIntSummary.Append(sep);
-                int iatt1, iatt2;
+                int iatt1 = 0, iatt2 = 0;
 
-                AttributeInfo.GetInteraction(i, out iatt1, out iatt2);
+                AttributeInfo.GetInteraction(i, ref iatt1, ref iatt2);
                 sbIntSummary.Append(AttributeInfo.GetAttributeLabel(iatt1) + " x " +
                                     AttributeInfo.GetAttributeLabel(iatt2));
                 sep = "\n";
@@ -590,7 +598,7 @@ namespace BRASATEC.ZaldeVia.Classes
             LatentClassSettings.Load(oStudyFile);
             HBSettings.Load(oStudyFile);
             AttributeInfo = XmlSerializer<AttributeModel>.ReadFromString(oStudyFile.Stream.ReadTextBlock(), String.Empty);
-            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.GENERIC, AttributeCodingMethod.LINEAR_SLOPE, AttributeCodingMethod.QUAD };
+            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.Categorical, AttributeCodingMethod.Linear, AttributeCodingMethod.Quadratic };
             Constraints = XmlSerializer<ConstraintInfo>.ReadFromString(oStudyFile.Stream.ReadTextBlock(), String.Empty);
             HbuFile = oStudyFile.Stream.ReadLine();
             ConfidenceInterval = oStudyFile.Stream.ReadLineDouble();
@@ -621,7 +629,7 @@ namespace BRASATEC.ZaldeVia.Classes
             LatentClassSettings.Load(oStudyFile);
             HBSettings.Load(oStudyFile);
             AttributeInfo = XmlSerializer<AttributeModel>.ReadFromString(oStudyFile.Stream.ReadTextBlock(), String.Empty);
-            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.GENERIC, AttributeCodingMethod.LINEAR_SLOPE, AttributeCodingMethod.QUAD };
+            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.Categorical, AttributeCodingMethod.Linear, AttributeCodingMethod.Quadratic };
             Constraints = XmlSerializer<ConstraintInfo>.ReadFromString(oStudyFile.Stream.ReadTextBlock(), String.Empty);
             HbuFile = oStudyFile.Stream.ReadLine();
             ConfidenceInterval = oStudyFile.Stream.ReadLineDouble();
@@ -663,7 +671,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     , String.Empty);
 
             AttributeInfo = GlobalMethods.ToAttributeModel(at2206);
-            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.GENERIC, AttributeCodingMethod.LINEAR_SLOPE, AttributeCodingMethod.QUAD };
+            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.Categorical, AttributeCodingMethod.Linear, AttributeCodingMethod.Quadratic };
             Constraints = XmlSerializer<ConstraintInfo>.ReadFromString(oStudyFile.Stream.ReadTextBlock(), String.Empty);
             HbuFile = oStudyFile.Stream.ReadLine();
             ConfidenceInterval = oStudyFile.Stream.ReadLineDouble();
@@ -704,7 +712,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     , String.Empty);
 
             AttributeInfo = GlobalMethods.ToAttributeModel(at2206);
-            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.GENERIC, AttributeCodingMethod.LINEAR_SLOPE, AttributeCodingMethod.QUAD };
+            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.Categorical, AttributeCodingMethod.Linear, AttributeCodingMethod.Quadratic };
             Constraints = XmlSerializer<ConstraintInfo>.ReadFromString(oStudyFile.Stream.ReadTextBlock(), String.Empty);
         }
 
@@ -724,7 +732,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // exercise exists; otherwise it stays as it was.
             var cbcEx = GlobalVariablesSingleton.Study.CbcManager.ExerciseById(ExerciseId);
 
-            if (!AttributeInfo.AttributeLabelsInitialized && cbcEx != null)
+            if (!AttributeInfo.AreAttributeLabelsInitialized() && cbcEx != null)
             {
                 InitializeAttributeInfo(cbcEx);
             }
@@ -743,7 +751,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             var cbcEx = GlobalVariablesSingleton.Study.CbcManager.ExerciseById(ExerciseId);
 
-            if (!AttributeInfo.AttributeLabelsInitialized && cbcEx != null)
+            if (!AttributeInfo.AreAttributeLabelsInitialized() && cbcEx != null)
             {
                 InitializeAttributeInfo(cbcEx);
             }
@@ -765,7 +773,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         CCbcExerciseAna ICloneable<CCbcExerciseAna>.Clone()
         {
-            return new CCbcExerciseAna(DialogService, LicenseManager)
+            return new CCbcExerciseAna(DialogService, LicenseManager, EventManager, DataManager)
             {
                 ExerciseId = ExerciseId,
                 Filters = Filters.Clone(),
@@ -801,7 +809,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public void Initialize(CbcExercise oEx, bool bIsCreatingAna = false)
         {
             m_bIsCreatingAna = bIsCreatingAna;
-            ExerciseId = oEx.ExerciseId;
+            ExerciseId = int.Parse(oEx.ExerciseId);
             InitializeAttributeInfo(oEx);
 
             // initialize tasks not included
@@ -822,20 +830,16 @@ namespace BRASATEC.ZaldeVia.Classes
         public void InitializeAttributeInfo(CbcExercise oEx)
         {
             AttributeInfo = new AttributeModel();
-            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.GENERIC, AttributeCodingMethod.LINEAR_SLOPE, AttributeCodingMethod.QUAD };
+            ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.Categorical, AttributeCodingMethod.Linear, AttributeCodingMethod.Quadratic };
 
             for (int lID = 0; lID < oEx.AttManager.Count; lID++)
             {
                 ((IAttributeModel)AttributeInfo).AddAttribute(oEx.AttManager[lID].FriendlyLabelOrDisplayTextIfNone,
-                    VariableDataType.TEXT, AttributeCodingMethod.GENERIC, AttributeRankOrderFromAPrioriRanking(oEx.AttManager[lID].APrioriRanking), false);
+                    VariableDataType.Categorical, AttributeCodingMethod.Categorical, AttributeRankOrderFromAPrioriRanking(oEx.AttManager[lID].APrioriRanking), false);
 
                 for (int iLevelIndex = 0; iLevelIndex < oEx.AttManager[lID].LevelCount; iLevelIndex++)
                 {
-                    AttributeInfo[lID].AddLevel(new AttributeLevel
-                    {
-                        Label = oEx.AttManager[lID].GetLevel(iLevelIndex).FriendlyLabelOrDisplayTextIfNone,
-                        Value = iLevelIndex + 1
-                    });
+                    ((IAttributeModel)AttributeInfo).AddAttributeLevel(lID, oEx.AttManager[lID].GetLevel(iLevelIndex).FriendlyLabelOrDisplayTextIfNone, iLevelIndex + 1);
                 }
             }
         }
@@ -843,19 +847,19 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// Rankings outside the three listed values give NONE.
         /// </summary>
-        private AttributeRankOrder AttributeRankOrderFromAPrioriRanking(EAprioriRanking.Enum apriori)
+        private AttributeRankOrder AttributeRankOrderFromAPrioriRanking(global::BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder apriori)
         {
             AttributeRankOrder rankOrder = AttributeRankOrder.None;
 
             switch (apriori)
             {
-                case EAprioriRanking.Enum.NONE:
+                case global::BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.None:
                     rankOrder = AttributeRankOrder.None;
                     break;
-                case EAprioriRanking.Enum.WORST_TO_BEST:
+                case global::BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.WorstToBest:
                     rankOrder = AttributeRankOrder.Ascending;
                     break;
-                case EAprioriRanking.Enum.BEST_TO_WORST:
+                case global::BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.BestToWorst:
                     rankOrder = AttributeRankOrder.Descending;
                     break;
                
@@ -869,34 +873,28 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         internal void HandleInsertAtt(AttributeBase oAttribute, int lAttIdx, EAprioriRanking.Enum enumAttRanking)
         {
-            var attribute = new global::BRASATEC.Data.Conjoint.Attribute { Label = oAttribute.FriendlyLabelOrDisplayTextIfNone, RankOrder = AttributeRankOrder.None };
+            var attribute = new ModelAttribute { Label = oAttribute.FriendlyLabelOrDisplayTextIfNone, RankOrder = ModelRankOrder.None };
 
             switch (enumAttRanking)
             {
                 case EAprioriRanking.Enum.WORST_TO_BEST:
-                    attribute.RankOrder = AttributeRankOrder.Ascending;
+                    attribute.RankOrder = ModelRankOrder.WorstToBest;
                     break;
                 case EAprioriRanking.Enum.BEST_TO_WORST:
-                    attribute.RankOrder = AttributeRankOrder.Descending;
+                    attribute.RankOrder = ModelRankOrder.BestToWorst;
                     break;
                 case EAprioriRanking.Enum.NONE:
-                    attribute.RankOrder = AttributeRankOrder.None;
+                    attribute.RankOrder = ModelRankOrder.None;
                     break;
                
             }
 
             for (int lLevelIndex = 0; lLevelIndex < oAttribute.LevelCount; lLevelIndex++)
             {
-                attribute.AddLevel(new AttributeLevel
-                {
-                    Label = oAttribute.GetLevel(lLevelIndex).FriendlyLabelOrDisplayTextIfNone,
-                    Value = lLevelIndex + 1
-                });
+                attribute.Add(new ModelAttributeLevel(oAttribute.GetLevel(lLevelIndex).FriendlyLabelOrDisplayTextIfNone, lLevelIndex + 1));
             }
 
-            var att = AttributeInfo.Attributes;
-            ArrayExtensions.Insert(ref att, lAttIdx, attribute);
-            AttributeInfo.Attributes = att;
+            AttributeInfo.Insert(lAttIdx, attribute);
         }
         /// <summary>
         /// After insertion every level is renumbered 1..n, so inserting into levels valued 1,2,3 at
@@ -904,17 +902,14 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         internal void HandleInsertLev(int iAttIdx, Level cLevel, int iInsertIdx)
         {
-            var lev = new AttributeLevel {Label = cLevel.FriendlyLabelOrDisplayTextIfNone};
-            var att = AttributeInfo.Attributes[iAttIdx];
-            var levs = att.Levels;
-            ArrayExtensions.Insert(ref levs, iInsertIdx, lev);
+            var levs = AttributeInfo[iAttIdx];
+            levs.Insert(iInsertIdx, new ModelAttributeLevel { Label = cLevel.FriendlyLabelOrDisplayTextIfNone });
 
             //update all values first
-            for (int i = 1; i <= levs.Length; i++)
+            for (int i = 1; i <= levs.Count; i++)
             {
                 levs[i - 1].Value = i;
             }
-            att.Levels = levs;
         }
 
         /// <summary>

@@ -74,7 +74,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             m_enumSettings = enumSettings;
             //Default type = basic matrix
-            AlphaMatrixTypeDefault = AlphaMatrixType.Basic;
+            AlphaMatrixTypeDefault = AlphaMatrixType.Default;
 
             InitDoFAndPVar();
 
@@ -361,7 +361,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // Covariates
 
-            if (AlphaMatrixInfo.XmlType==AlphaMatrixType.Custom)
+            if (AlphaMatrixInfo.XmlType==AlphaMatrixType.CustomPrior)
             {
                 // The three checks run only for Custom matrices. A null or empty array is reported
                 // by its own check and again by the size check below.
@@ -369,13 +369,13 @@ namespace BRASATEC.ZaldeVia.Classes
                     errors.Add(ErrorQueryType.Error, "Error: Custom Prior Alpha number of Prior Means must be greater than 0.");
             }
 
-            if (AlphaMatrixInfo.XmlType == AlphaMatrixType.Custom)
+            if (AlphaMatrixInfo.XmlType == AlphaMatrixType.CustomPrior)
             {
                 if (AlphaMatrixInfo.CustomPriorAlphaVariances == null || AlphaMatrixInfo.CustomPriorAlphaVariances.Length == 0)
                     errors.Add(ErrorQueryType.Error, "Error: Custom Prior Alpha number of Prior Variances must be greater than 0.");
             }
 
-            if (AlphaMatrixInfo.XmlType == AlphaMatrixType.Custom)
+            if (AlphaMatrixInfo.XmlType == AlphaMatrixType.CustomPrior)
             {
                 // The variances must form a square matrix whose side equals the number of means.
                 // For example, 3 means need a 3×3 variance matrix.

@@ -65,7 +65,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			AlphaMatrixInfo def = new AlphaMatrixInfo();
 
-			return (def.XmlType == AlphaMatrixType.Basic
+			return (def.XmlType == AlphaMatrixType.Default
 				&& def.XmlType == matrix.XmlType);
 		}
 

@@ -82,7 +82,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				{
 					// The sample-study check is run with its dialog suppressed, since this getter
 					// may run while rendering a summary.
-					respondentsDataView.SetView(this.RespFilter, RespondentsDataTable.ActiveRespondentsDataTable, base.DialogService, SampleChecker.IsSampleCvaStudy(base.LicenseManager, base.DialogService, suppressDialog: true));
+					respondentsDataView.SetView(this.RespFilter, base.DataManager, base.DialogService, SampleChecker.IsSampleCvaStudy(base.LicenseManager, base.DialogService, base.DataManager, true));
 					result = respondentsDataView.Count.ToString();
 				}
 				catch
@@ -321,7 +321,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		public override void SetAttributeModelValues(BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel newModel)
 		{
-			IAttributeModel attributeModel = GlobalVariablesSingleton.Study.CvaManager.ExerciseById(this.ExerciseId).GetAttributeModel();
+			var attributeModel = GlobalVariablesSingleton.Study.CvaManager.ExerciseById(this.ExerciseId).GetAttributeModel();
 			newModel.UpdateAttributeLevelValuesAndCount(attributeModel);
 		}
 
@@ -457,7 +457,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		CCvaExerciseAna ICloneable<CCvaExerciseAna>.Clone()
 		{
-			return new CCvaExerciseAna(base.DialogService, base.LicenseManager)
+			return new CCvaExerciseAna(base.DialogService, base.LicenseManager, base.EventManager, base.DataManager)
 			{
 				CvaHbSettings = this.CvaHbSettings.Clone(),
 				UseConstraintsHb = this.UseConstraintsHb,
@@ -494,12 +494,12 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				for (int i = 0; i < oAttMgr.Count; i++)
 				{
-					EAprioriRanking.Enum aPrioriRanking = oAttMgr[i].APrioriRanking;
+					var aPrioriRanking = oAttMgr[i].APrioriRanking;
 					// Only attributes ranked in one of the two a-priori directions produce
 					// constraints. Any other ranking adds nothing.
-					if (aPrioriRanking == EAprioriRanking.Enum.BEST_TO_WORST || aPrioriRanking == EAprioriRanking.Enum.WORST_TO_BEST)
+					if (aPrioriRanking == global::BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.BestToWorst || aPrioriRanking == global::BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.WorstToBest)
 					{
-						cTupleArray.Append(CreateAPrioriRankingConstraint(aPrioriRanking, i, oAttMgr[i].LevelCount));
+						cTupleArray.Append(CreateAPrioriRankingConstraint(aPrioriRanking == global::BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.BestToWorst ? EAprioriRanking.Enum.BEST_TO_WORST : EAprioriRanking.Enum.WORST_TO_BEST, i, oAttMgr[i].LevelCount));
 					}
 				}
 			}
@@ -668,8 +668,8 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// ScaleMin and ScaleMax both start at 0, which Equals treats as "use the exercise's
 		/// range". Constraints default to coming from the study.
 		/// </summary>
-		public CCvaExerciseAna(IDialogService dialogService, ILicenseManager licenseManager)
-			: base(dialogService, licenseManager)
+		public CCvaExerciseAna(BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager licenseManager, Interfaces.IEventManager eventManager, DataManager dataManager)
+			: base(dialogService, licenseManager, eventManager, dataManager)
 		{
 			this.ConstraintsFromStudy = true;
 			this.UseConstraintsHb = false;
@@ -700,7 +700,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// supplied another way.
 		/// </summary>
 		public CCvaExerciseAna(SerializationInfo info, StreamingContext context)
-			: base(null, null)
+			: base(null, null, null, null)
 		{
 			this.ConstraintsFromStudy = info.GetBoolean("ConstraintsFromStudy");
 			this.UseConstraintsHb = info.GetBoolean("UseConstraintsHb");

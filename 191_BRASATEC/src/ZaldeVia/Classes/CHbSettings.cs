@@ -58,21 +58,21 @@ namespace BRASATEC.ZaldeVia.Classes
             BestWorstTaskTypeDefault = CbcBestWorstBuildOptions.BestAndWorst;
             VariableCodingDefault = VariableCodingMethod.CategoricalEffects;
 
-            NumBurnInIterations = new IntegerSetting(Default: 10000, Min: 0, Max: 1000000);
-            NumSavedDraws = new IntegerSetting(Default: 10000, Min: 1, Max: 1000000);
-            SkipDraw = new IntegerSetting(Default: 5, Min: 1, Max: 100);
-            SkipGraph = new IntegerSetting(Default: 1, Min: 1, Max: 1000);
-            SkipLog = new IntegerSetting(Default: 100, Min: 1, Max: 100000);
-            SaveDraws = new BooleanSetting(Default: false);
-            TaskWeight = new DoubleSetting(Default: 1.0, Min: 1.0, Max: 10.0);
-            EstimateNoneIfPresent = new BooleanSetting(Default: true);
+            NumBurnInIterations = new IntegerSetting(defaultvalue: 10000, min: 0, max: 1000000);
+            NumSavedDraws = new IntegerSetting(defaultvalue: 10000, min: 1, max: 1000000);
+            SkipDraw = new IntegerSetting(defaultvalue: 5, min: 1, max: 100);
+            SkipGraph = new IntegerSetting(defaultvalue: 1, min: 1, max: 1000);
+            SkipLog = new IntegerSetting(defaultvalue: 100, min: 1, max: 100000);
+            SaveDraws = new BooleanSetting(bDefault: false);
+            TaskWeight = new DoubleSetting(defaultvalue: 1.0, min: 1.0, max: 10.0);
+            EstimateNoneIfPresent = new BooleanSetting(bDefault: true);
             BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
             VariableCoding = VariableCodingMethod.CategoricalEffects;
-            TargetAcceptance = new DoubleSetting(Default: 0.30, Min: 0.01, Max: 0.99);
-            RandomSeed = new IntegerSetting(Default: 1, Min: 0, Max: 10000);
+            TargetAcceptance = new DoubleSetting(defaultvalue: 0.30, min: 0.01, max: 0.99);
+            RandomSeed = new IntegerSetting(defaultvalue: 1, min: 0, max: 10000);
             // The covariates take the same analysis type as this object.
             CovariatesSettings = new CCovariatesSettings(m_enumSettings);
-            UseCustomPriorCovarianceMatrix = new BooleanSetting(Default: false);
+            UseCustomPriorCovarianceMatrix = new BooleanSetting(bDefault: false);
             PriorCovarianceMatrixInfo = new PriorCovarianceMatrixInfo();
 
             // The option collections start empty; only version 3 study files fill them.
@@ -535,56 +535,56 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (!NumBurnInIterations.IsValid)
             {
-                errors.Add(ErrorQueryType.ErrorAbort,
+                errors.Add(BRASATEC.Application.ErrorQueryType.Error,
                     $"Error: The 'Number of iterations before using results' ({NumBurnInIterations.Value}) must be between {NumBurnInIterations.Min} and {NumBurnInIterations.Max}.");
             }
 
             if (!NumSavedDraws.IsValid)
             {
-                errors.Add(ErrorQueryType.ErrorAbort,
+                errors.Add(BRASATEC.Application.ErrorQueryType.Error,
                     $"Error: The 'Number of draws to be used for each respondent' ({NumSavedDraws.Value}) must be between {NumSavedDraws.Min} and {NumSavedDraws.Max}.");
             }
 
             if (!SkipDraw.IsValid)
             {
-                errors.Add(ErrorQueryType.ErrorAbort,
+                errors.Add(BRASATEC.Application.ErrorQueryType.Error,
                     $"Error: The 'Skip factor for saving random draws' ({SkipDraw.Value}) must be between {SkipDraw.Min} and {SkipDraw.Max}.");
             }
 
             if (!SkipGraph.IsValid)
             {
-                errors.Add(ErrorQueryType.ErrorAbort,
+                errors.Add(BRASATEC.Application.ErrorQueryType.Error,
                     $"Error: The 'Skip factor for displaying in graph' ({SkipGraph.Value}) must be between {SkipGraph.Min} and {SkipGraph.Max}.");
             }
 
             if (!SkipLog.IsValid)
             {
-                errors.Add(ErrorQueryType.ErrorAbort,
+                errors.Add(BRASATEC.Application.ErrorQueryType.Error,
                     $"Error: The 'Skip factor for printing in log file' ({SkipLog.Value}) must be between {SkipLog.Min} and {SkipLog.Max}.");
             }
 
             if (!TaskWeight.IsValid)
             {
-                errors.Add(ErrorQueryType.ErrorAbort,
+                errors.Add(BRASATEC.Application.ErrorQueryType.Error,
                     $"Error: The 'Total task weight' ({TaskWeight.Value}) must be between {TaskWeight.Min} and {TaskWeight.Max}.");
             }
             else if (TaskWeight.Value != 1.0)
             {
                 // Only reached when the weight is in range. A weight of 2.0 gives this warning,
                 // while 12.0 gives only the range error above.
-                errors.Add(ErrorQueryType.Warning,
+                errors.Add(BRASATEC.Application.ErrorQueryType.Warning,
                     $"Warning: The 'Total task weight' ({TaskWeight.Value}) should be 1.0 if the data are discrete choice.");
             }
 
             if (!TargetAcceptance.IsValid)
             {
-                errors.Add(ErrorQueryType.ErrorAbort,
+                errors.Add(BRASATEC.Application.ErrorQueryType.Error,
                     $"Error: The 'Target acceptance' ({TargetAcceptance.Value}) must be between {TargetAcceptance.Min} and {TargetAcceptance.Max}.");
             }
 
             if (!RandomSeed.IsValid)
             {
-                errors.Add(ErrorQueryType.ErrorAbort,
+                errors.Add(BRASATEC.Application.ErrorQueryType.Error,
                     $"Error: The 'Random seed' ({RandomSeed.Value}) must be between {RandomSeed.Min} and {RandomSeed.Max}.");
             }
 

@@ -10,6 +10,7 @@ using BRASATEC.Application;
 using BRASATEC.Data;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.ZaldeVia.Data;
+using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
@@ -18,6 +19,8 @@ using BRASATEC.ZaldeVia.ViewModels;
 using CLClassSettings = BRASATEC.ZaldeVia.Models.CLClassSettings;
 using BRASATEC.LighthouseStudio.Classes;
 using BRASATEC.Extensions.Core;
+using BRASATEC.Data.XmlSerializers.Core;
+using LogitProjectSettings = BRASATEC.Desktop.Data.Cbc.Logit.Project.LogitProjectSettings;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -88,11 +91,11 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     switch (exercise.MaxDiffResponseType)
                     {
-                        case EMaxdiffResponses.Enum.BEST_AND_WORST:
+                        case global::BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestAndWorst:
                             biRetVal = m_enumResponsesToInclude;
                             break;
 
-                        case EMaxdiffResponses.Enum.BEST_ONLY:
+                        case global::BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestOnly:
                             biRetVal = EMaxdiffResponses.Enum.BEST_ONLY;
                             break;
                     }
@@ -223,7 +226,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 try
                 {
-                    respDataView.SetView(RespFilter, RespondentsDataTable.ActiveRespondentsDataTable, DialogService, SampleChecker.IsSampleMaxDiffStudy(LicenseManager, DialogService, true));
+                    respDataView.SetView(RespFilter, DataManager, DialogService, SampleChecker.IsSampleMaxDiffStudy(LicenseManager, DialogService, DataManager, true));
                     return respDataView.Count.ToString();
                 }
                 catch
@@ -252,7 +255,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// The defaults here are also what the older study-file readers leave behind for fields
         /// their formats don't carry.
         /// </summary>
-        public CMaxDiffExerciseAna(IDialogService dialogService, ILicenseManager licenseManager) : base(dialogService, licenseManager)
+        public CMaxDiffExerciseAna(BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager licenseManager, Interfaces.IEventManager eventManager, DataManager dataManager) : base(dialogService, licenseManager, eventManager, dataManager)
         {
             m_lExerciseId = 0;
             RespFilter = new List<string>();
@@ -292,7 +295,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         /// <param name="info"></param>
         /// <param name="context"></param>
-        public CMaxDiffExerciseAna(SerializationInfo info, StreamingContext context) : base(null,null)
+        public CMaxDiffExerciseAna(SerializationInfo info, StreamingContext context) : base(null, null, null, null)
         {
             // The binary format has its own version sequence, separate from m_lCurrentVersion. A
             // stream with no "version" entry is treated as 0.
@@ -337,7 +340,7 @@ namespace BRASATEC.ZaldeVia.Classes
             HBSettings = (CHbSettings)info.GetValue("HBSettings", typeof(CHbSettings));
             // Logit settings travel as text through LogitProjectSettings rather than as a
             // serialized object, matching GetObjectData.
-            LogitSettings = LogitProjectSettings.ReadFromString(info.GetString("LogitSettings"));
+            LogitSettings = XmlSerializer<LogitProjectSettings>.ReadFromString(info.GetString("LogitSettings"));
             LatentClassSettings = (CLClassSettings)info.GetValue("LatentClassSettings", typeof(CLClassSettings));
             UseDirectLogicInAnalysis = info.GetBoolean("UseDirectLogicInAnalysis");
             UseIndirectInAnalysis = info.GetBoolean("UseIndirectInAnalysis");
@@ -385,7 +388,7 @@ namespace BRASATEC.ZaldeVia.Classes
             info.AddValue("m_oSetsNotIncluded", m_oSetsNotIncluded);
             info.AddValue("ScoresSettings", ScoresSettings);
             info.AddValue("HBSettings", HBSettings);
-            info.AddValue("LogitSettings", LogitProjectSettings.WriteToString(LogitSettings));
+            info.AddValue("LogitSettings", XmlSerializer<LogitProjectSettings>.WriteToString(LogitSettings));
             info.AddValue("LatentClassSettings", LatentClassSettings);
             info.AddValue("UseDirectLogicInAnalysis", UseDirectLogicInAnalysis);
             info.AddValue("UseIndirectInAnalysis", UseIndirectInAnalysis);
@@ -454,7 +457,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
                     var hbBestWorstType = HBSettings.BestWorstTaskType;
                     // Anything other than best-and-worst or best-only is shown as "Worst only".
-                    settingsSummary.Add(new BasicSettingViewModel { Label = "Responses to include", Value = hbBestWorstType == BestWorstBuildOptions.BestAndWorst ? "Best and Worst" : ((hbBestWorstType == BestWorstBuildOptions.BestOnly) ? "Best only" : "Worst only") });
+                    settingsSummary.Add(new BasicSettingViewModel { Label = "Responses to include", Value = hbBestWorstType == global::BRASATEC.Analysis.Build.Cbc.Abstractions.CbcBestWorstBuildOptions.BestAndWorst ? "Best and Worst" : ((hbBestWorstType == global::BRASATEC.Analysis.Build.Cbc.Abstractions.CbcBestWorstBuildOptions.BestOnly) ? "Best only" : "Worst only") });
                     foreach (var summary in GetAnchoredScalingSettingsSummary())
                     {
                         settingsSummary.Add(summary);
@@ -483,7 +486,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
 
                     var logitBestWorstType = LogitSettings.BestWorstTaskType;
-                    settingsSummary.Add(new BasicSettingViewModel { Label = "Responses to include", Value = logitBestWorstType == BestWorstBuildOptions.BestAndWorst ? "Best and Worst" : ((logitBestWorstType == BestWorstBuildOptions.BestOnly) ? "Best only" : "Worst only") });
+                    settingsSummary.Add(new BasicSettingViewModel { Label = "Responses to include", Value = logitBestWorstType == global::BRASATEC.Analysis.Build.Cbc.Abstractions.CbcBestWorstBuildOptions.BestAndWorst ? "Best and Worst" : ((logitBestWorstType == global::BRASATEC.Analysis.Build.Cbc.Abstractions.CbcBestWorstBuildOptions.BestOnly) ? "Best only" : "Worst only") });
 
                     if (RecreateOnTheFly)
                     {
@@ -521,7 +524,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
 
                     var lcBestWorstType = LatentClassSettings.BestWorstTaskType;
-                    settingsSummary.Add(new BasicSettingViewModel { Label = "Responses to include", Value = lcBestWorstType == BestWorstBuildOptions.BestAndWorst ? "Best and Worst" : ((lcBestWorstType == BestWorstBuildOptions.BestOnly) ? "Best only" : "Worst only") });
+                    settingsSummary.Add(new BasicSettingViewModel { Label = "Responses to include", Value = lcBestWorstType == global::BRASATEC.Analysis.Build.Cbc.Abstractions.CbcBestWorstBuildOptions.BestAndWorst ? "Best and Worst" : ((lcBestWorstType == global::BRASATEC.Analysis.Build.Cbc.Abstractions.CbcBestWorstBuildOptions.BestOnly) ? "Best only" : "Worst only") });
 
                     break;
 
@@ -615,11 +618,11 @@ namespace BRASATEC.ZaldeVia.Classes
             PredefinedList parentList = GlobalVariablesSingleton.Study.ListManager.GetParentListByName(exercise.ListName);
 
             AttributeModel oAttributeModel = new AttributeModel();
-            oAttributeModel.AddAttribute(exercise.Name, VariableDataType.Numeric, AttributeCodingMethod.Linear, AttributeRankOrder.Descending, false);
+            oAttributeModel.AddAttribute(exercise.Name, VariableDataType.Continuous, AttributeCodingMethod.Linear, AttributeRankOrder.Descending, false);
 
             for (int nListItemIndex = 0; nListItemIndex < parentList.Count; nListItemIndex++)
             {
-                oAttributeModel.Attributes[0].AddLevel(new AttributeLevel { Label = parentList[nListItemIndex].FriendlyLabelOrDisplayTextIfNone.ReplaceBlankLevelText(), Value = (nListItemIndex + 1) });
+                oAttributeModel.AddAttributeLevel(0, parentList[nListItemIndex].FriendlyLabelOrDisplayTextIfNone.ReplaceBlankLevelText(), nListItemIndex + 1);
             }
 
             return oAttributeModel;
@@ -749,7 +752,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             ScoresSettings.Save(studyFile);
             HBSettings.Save(studyFile);
-            studyFile.Stream.WriteTextBlock(LogitProjectSettings.WriteToString(LogitSettings));
+            studyFile.Stream.WriteTextBlock(XmlSerializer<LogitProjectSettings>.WriteToString(LogitSettings));
             LatentClassSettings.Save(studyFile);
             studyFile.Stream.WriteLine(UseIndirectInAnalysis);
             studyFile.Stream.WriteLine(UseDirectLogicInAnalysis);
@@ -787,7 +790,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             ScoresSettings.Load(oStudyFile);
             HBSettings.Load(oStudyFile);
-            LogitSettings = LogitProjectSettings.ReadFromString(oStudyFile.Stream.ReadTextBlock());
+            LogitSettings = XmlSerializer<LogitProjectSettings>.ReadFromString(oStudyFile.Stream.ReadTextBlock());
             LatentClassSettings.Load(oStudyFile);
 
             UseIndirectInAnalysis = oStudyFile.Stream.ReadLineBoolean();
@@ -839,7 +842,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             ScoresSettings.Load(oStudyFile);
             HBSettings.Load(oStudyFile);
-            LogitSettings = LogitProjectSettings.ReadFromString(oStudyFile.Stream.ReadTextBlock());
+            LogitSettings = XmlSerializer<LogitProjectSettings>.ReadFromString(oStudyFile.Stream.ReadTextBlock());
 
             LatentClassSettings.Load(oStudyFile);
             UseIndirectInAnalysis = oStudyFile.Stream.ReadLineBoolean();
@@ -965,7 +968,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         CMaxDiffExerciseAna ICloneable<CMaxDiffExerciseAna>.Clone()
         {
-            return new CMaxDiffExerciseAna(DialogService,LicenseManager)
+            return new CMaxDiffExerciseAna(DialogService, LicenseManager, EventManager, DataManager)
             {
                 ExerciseId = m_lExerciseId,
                 SetsIncluded = this.SetsIncluded,
@@ -1005,7 +1008,7 @@ namespace BRASATEC.ZaldeVia.Classes
             return 
                 ScoresSettings.Equals(m_cMaxDiffExerciseAna.ScoresSettings)
                 && HBSettings.Equals(m_cMaxDiffExerciseAna.HBSettings)
-                && LogitProjectSettings.WriteToString(LogitSettings) == LogitProjectSettings.WriteToString(m_cMaxDiffExerciseAna.LogitSettings)
+                && XmlSerializer<LogitProjectSettings>.WriteToString(LogitSettings) == XmlSerializer<LogitProjectSettings>.WriteToString(m_cMaxDiffExerciseAna.LogitSettings)
                 && LatentClassSettings.Equals(m_cMaxDiffExerciseAna.LatentClassSettings)
                 && UseDirectLogicInAnalysis == m_cMaxDiffExerciseAna.UseDirectLogicInAnalysis
                 && UseIndirectInAnalysis == m_cMaxDiffExerciseAna.UseIndirectInAnalysis

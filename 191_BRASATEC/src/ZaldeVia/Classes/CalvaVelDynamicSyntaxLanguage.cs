@@ -239,7 +239,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public override bool ShowIntelliPromptParameterInfo(SyntaxEditor syntaxEditor)
         {
-            ActiproSoftware.SyntaxEditor.TextStream ts;
+            TextStream ts;
 
             // Walk backwards looking for the open parenthesis that wasn't closed by a subfunction.  Limit the hunt to within the line.
             ts = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset - 1);
@@ -369,7 +369,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // only if we are trying to return and complete the unverified
                         // so lets check to make sure there isn't one up there
                         // and there isn't one up there if we are at the top of the doc
-                        ActiproSoftware.SyntaxEditor.TextStream tsTest = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset - 1);
+                        TextStream tsTest = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset - 1);
                         if (!tsTest.GoToNextMatchingToken(ipToken, 20))
                         {
                             // The line break goes before the caret and "End Unverified" after it,

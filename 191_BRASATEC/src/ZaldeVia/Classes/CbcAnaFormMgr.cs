@@ -7,14 +7,17 @@ using System.Linq;
 using System.Windows.Forms;
 using JetBrains.Annotations;
 using Prism.Events;
-using BRASATEC.Shared.CalvaVel.Core;
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Initialization;
+using CalvaVel.Symbols;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Symbols;
+using CalvaVel.Tools.Visitors;
 using BRASATEC.Analysis.Build.Cbc.Abstractions;
 using BRASATEC.Analysis.Cbc.Constraints;
+using BRASATEC.Analysis.Cbc.Project;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.AlphaMatrixInfo;
-using BRASATEC.Desktop.Data.Cbc.Constraints;
+using BRASATEC.Desktop.Data.Cbc.ConstraintInfo;
 using BRASATEC.Desktop.Data.Cbc.Logit.Project;
 using BRASATEC.Desktop.Data.PriorCovarianceMatrixInfo;
 using BRASATEC.Desktop.Licensing.Abstractions;
@@ -25,23 +28,22 @@ using BRASATEC.Desktop.WinForms.Data.Core;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.Desktop.WinForms.Analysis.Cbc;
+using BRASATEC.Desktop.WinForms.Lighthouse.Core.Adapters;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
 using BRASATEC.Data.Abstractions;
 using BRASATEC.Data.VariableCoding.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Classes;
+using BRASATEC.LocalServer.Perl;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Modules.Conjoint;
 using BRASATEC.ZaldeVia.ViewModels;
-using BRASATEC.Desktop.Wpf.AltSpecRules;
-using IstSettingsControl = BRASATEC.ZaldeVia.Controls.IstSettingsControl;
-using LatentClassAdvancedSettings = BRASATEC.ZaldeVia.Controls.LatentClassAdvancedSettings;
-using HbEstimationSettingsControl = BRASATEC.ZaldeVia.Controls.HbEstimationSettingsControl;
-using BRASATEC.Forms.Controls.CBC;
+using BRASATEC.Windows.Design.AltSpecRules;
 using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
-using RespondentFilterView = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.RespondentFilterView;
+using BRASATEC.Desktop.Legacy.Progress.Adapters;
 
 #pragma warning disable 612
 
@@ -161,7 +163,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			catch (Exception ex)
 			{
-				DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
+				DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
 			}
 		}
 
@@ -438,12 +440,12 @@ namespace BRASATEC.ZaldeVia.Classes
 					var sExt = System.IO.Path.GetExtension(m_oISTSettings.HbuFile);
 					if (sExt.ToLower() != ".hbu")
 					{
-						DialogService.Present("Only .hbu files are allowed for individual-level utility files.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+						DialogService.Present("Only .hbu files are allowed for individual-level utility files.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
 					}
 				}
 				catch (Exception ex)
 				{
-					DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
+					DialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
 				}
 			}
 		}
@@ -512,7 +514,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			if (m_oRespNumMethod.NumberingMethod == Modules.ERespondentNumbering.Enum.OTHER &&
 				m_oRespNumMethod.SelectedIndex == -1)
 			{
-				DialogService.Present("Please select a respondent numbering method.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+				DialogService.Present("Please select a respondent numbering method.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
 				e.Cancel = true;
 			}
 		}
@@ -563,7 +565,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					// RespNumNavUpdate can pop up a warning and change the selection.
 					if (m_oRespNumMethod.SelectedItem == null)
 					{
-						DialogService.Present("Previous respondent numbering column not found. Resetting respondent numbering to Internal Interview Numbers.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+						DialogService.Present("Previous respondent numbering column not found. Resetting respondent numbering to Internal Interview Numbers.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
 						ResetRespNum();
 						// After the user is warned, control falls through to the INTERNAL branch.
 						// The reset has already switched the control to INTERNAL, so the returned
@@ -744,7 +746,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 				if (DataManager.HasError)
 				{
-					DialogService.Present(DataManager.LastError, "Lighthouse Studio", UserInteractionOption.OK,
+					DialogService.Present(DataManager.LastError, "Lighthouse Studio", UserInteractionOption.Ok,
 						UserInteractionIcon.Error);
 				}
 			}
@@ -865,7 +867,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			if (m_olvTaskFilter.CheckedItems.Count == 0)
 			{
-				DialogService.Present("At least one task must be included.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+				DialogService.Present("At least one task must be included.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
 				e.Cancel = true;
 			}
 		}
@@ -920,7 +922,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			node.Status =
 				oModel.AttributeCodingMethods.Any(a => a.Value != AttributeCodingMethod.PartWorth) ||
-				oModel.Any(a => a.RankOrder != AttributeRankOrder.WorstToBest)
+				oModel.Any(a => a.RankOrder != AttributeRankOrder.Ascending)
 					? "Custom"
 					: "Part-Worth";
 
@@ -1170,14 +1172,14 @@ namespace BRASATEC.ZaldeVia.Classes
 									ExerciseAna.AttributeModel.AttributeCodingMethods[iAttr1] != AttributeCodingMethod.Linear)
 								{
 									DialogService.Present(string.Format("Constraint {0} is not compatible with attribute {1}'s current coding method. Expected attribute {1}'s coding method to be {2}.",
-										iConstraint + 1, iAttr1, "Linear"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+										iConstraint + 1, iAttr1, "Linear"), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
 									e.Cancel = true;
 								}
 								if ((iAttr2 < oAttributeTable.Count) &&
 									ExerciseAna.AttributeModel.AttributeCodingMethods[iAttr2] != AttributeCodingMethod.Linear)
 								{
 									DialogService.Present(string.Format("Constraint {0} is not compatible with attribute {1}'s current coding method. Expected attribute {1}'s coding method to be {2}.",
-										iConstraint + 1, iAttr2, "Linear"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+										iConstraint + 1, iAttr2, "Linear"), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
 									e.Cancel = true;
 								}
 								break;
@@ -1186,7 +1188,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						if (bBadCodingMethod)
 						{
 							DialogService.Present(string.Format("Constraint {0} is not compatible with attribute {1}'s current coding method. Expected attribute {1}'s coding method to be {2}.",
-								iConstraint + 1, iAttr, strCodingMethod), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+								iConstraint + 1, iAttr, strCodingMethod), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
 							e.Cancel = true;
 						}
 
@@ -1566,7 +1568,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			if (ExerciseAna.CountsReportSettings.LevelsOfAnalysis.Count == 0)
 			{
 				DialogService.Present("Please select at least one level of analysis.", "Lighthouse Studio",
-					UserInteractionOption.OK, UserInteractionIcon.Warning);
+					UserInteractionOption.Ok, UserInteractionIcon.Warning);
 				e.Cancel = true;
 			}
 		}
@@ -1649,7 +1651,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			var firstError = errors.FirstOrDefault(e => e.Type == ErrorQueryType.Error);
 			if (firstError != null)
 			{
-				DialogService.Present(firstError.Message, "Lighthouse Studio", UserInteractionOption.OK,
+				DialogService.Present(firstError.Message, "Lighthouse Studio", UserInteractionOption.Ok,
 					UserInteractionIcon.Warning);
 				return false;
 			}
@@ -1660,7 +1662,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				.Aggregate("", (s, s1) => s + "\r\n" + s1);
 			if (errorList != "")
 			{
-				DialogService.Present(errorList, "Lighthouse Studio", UserInteractionOption.OK,
+				DialogService.Present(errorList, "Lighthouse Studio", UserInteractionOption.Ok,
 					UserInteractionIcon.Warning);
 			}
 
@@ -1668,7 +1670,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				.Aggregate("", (s, s1) => s + "\r\n" + s1);
 			if (errorList != "")
 			{
-				DialogService.Present(errorList, "Lighthouse Studio", UserInteractionOption.OK,
+				DialogService.Present(errorList, "Lighthouse Studio", UserInteractionOption.Ok,
 					UserInteractionIcon.Warning);
 			}
 			return true;

@@ -1,10 +1,10 @@
 using Alphaleonis.Win32.Filesystem;
-using File = Alphaleonis.Win32.Filesystem.File;
 using ZalmeRex.Core;
 using BRASATEC.Analysis.CBC;
 using BRASATEC.Data;
 using BRASATEC.Data.CBC;
 using BRASATEC.Data.Conjoint;
+using BRASATEC.Modules;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
@@ -249,17 +249,17 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
             {
-                if (enumBwOptions == BestWorstBuildOptions.BestOnly)
+                if (enumBwOptions == BestWorstBuildOptions.OnlyBest)
                 {
                     build_option |= BuildRespondentOptions.Is_CBC_Task_BEST_Only;
                 }
-                if (enumBwOptions == BestWorstBuildOptions.WorstOnly)
+                if (enumBwOptions == BestWorstBuildOptions.OnlyWorst)
                 {
                     build_option |= BuildRespondentOptions.Is_CBC_Task_WORST_Only;
                 }
             }
 
-            var none_option = ChoiceTaskNoneOption.None;
+            var none_option = ChoiceTaskNoneOption.NONE;
             switch (m_oExercise.NoneOptionSettings.NoneOption)
             {
                 case ENoneAlternative.Enum.TRADITIONAL:
@@ -274,7 +274,7 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (m_oExercise.ResponseType)
             {
                 case ECbcResponseType.Enum.DISCRETE_CHOICE:
-                    response_type = ChoiceTaskResponseType.Discrete;
+                    response_type = ChoiceTaskResponseType.DiscreteChoice;
                     break;
                 case ECbcResponseType.Enum.CONSTANT_SUM:
                     response_type = ChoiceTaskResponseType.MultiplePointsConstSum;
@@ -390,7 +390,7 @@ namespace BRASATEC.ZaldeVia.Classes
             m_oReporter.SendMessage("Preparing project data...");
 
             BuildRespondentOptions includeOptions = BuildRespondentOptions.None;
-            ChoiceTaskNoneOption noneOption = ChoiceTaskNoneOption.None;
+            ChoiceTaskNoneOption noneOption = ChoiceTaskNoneOption.NONE;
             if (bEstimateNone)
             {
                 switch (m_oExercise.NoneOptionSettings.NoneOption)
@@ -412,16 +412,16 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 switch (enumBwType)
                 {
-                    case BestWorstBuildOptions.BestOnly:
+                    case BestWorstBuildOptions.OnlyBest:
                         includeOptions |= BuildRespondentOptions.Is_CBC_Task_BEST_Only;
                         break;
-                    case BestWorstBuildOptions.WorstOnly:
+                    case BestWorstBuildOptions.OnlyWorst:
                         includeOptions |= BuildRespondentOptions.Is_CBC_Task_WORST_Only;
                         break;
                 }
             }
 
-            ChoiceTaskResponseType taskResponseType = ChoiceTaskResponseType.Discrete;
+            ChoiceTaskResponseType taskResponseType = ChoiceTaskResponseType.DiscreteChoice;
             switch (m_oExercise.ResponseType)
             {
                 case ECbcResponseType.Enum.CONSTANT_SUM:
@@ -580,7 +580,7 @@ namespace BRASATEC.ZaldeVia.Classes
             int iEstimatedParameterCount = attributeInfo.GetCodedParameterCount(codingMethod, false, false);
             // The NONE parameter is counted only when NONE is estimated and the exercise has a
             // NONE option.
-            if (bEstimateNone && noneOption != ChoiceTaskNoneOption.None)
+            if (bEstimateNone && noneOption != ChoiceTaskNoneOption.NONE)
             {
                 iEstimatedParameterCount++;
                 strBuilder.AppendFormat("\r\nThe number of parameters to be estimated (including 'None') is {0}.\r\n", iEstimatedParameterCount);
@@ -608,13 +608,13 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 switch (enumBwType)
                 {
-                    case BestWorstBuildOptions.BestAndWorst:
+                    case BestWorstBuildOptions.All:
                         strBuilder.Append("Best and worst responses for each task are included.\r\n");
                         break;
-                    case BestWorstBuildOptions.BestOnly:
+                    case BestWorstBuildOptions.OnlyBest:
                         strBuilder.Append("Only the best responses for each task are included.\r\n");
                         break;
-                    case BestWorstBuildOptions.WorstOnly:
+                    case BestWorstBuildOptions.OnlyWorst:
                         strBuilder.Append("Only the worst responses for each task are included.\r\n");
                         break;
                 }
@@ -774,7 +774,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         break;
                     case ECbcResponseType.Enum.BEST_WORST:
                         {
-                            if (enumBwOptions == BestWorstBuildOptions.BestAndWorst || enumBwOptions == BestWorstBuildOptions.BestOnly)
+                            if (enumBwOptions == BestWorstBuildOptions.All || enumBwOptions == BestWorstBuildOptions.OnlyBest)
                             {
                                 string strTask = task.Name + "_b";
                                 // Check to see if the values out of the range
@@ -784,7 +784,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     throw new Exception(string.Format("Respondent '{0}' has a value '{1}' that is out of range for '{2}'. Must be between {3} and {4}", oFailedRow.GetString(m_oExerciseAna.NumberingField), oFailedRow.GetString(strTask), strTask, 1, m_oExercise.ConceptsPerTask));
                                 }
                             }
-                            if (enumBwOptions == BestWorstBuildOptions.BestAndWorst || enumBwOptions == BestWorstBuildOptions.WorstOnly)
+                            if (enumBwOptions == BestWorstBuildOptions.All || enumBwOptions == BestWorstBuildOptions.OnlyWorst)
                             {
                                 string strTask = task.Name + "_w";
                                 // Check to see if the values out of the range
@@ -876,16 +876,16 @@ namespace BRASATEC.ZaldeVia.Classes
                 case ECbcResponseType.Enum.BEST_WORST:
                     switch (enumBwOptions)
                     {
-                        case BestWorstBuildOptions.BestAndWorst:
+                        case BestWorstBuildOptions.All:
                             // Best comes before worst. SetResponses relies on this order, reading
                             // index 0 as best and index 1 as worst.
                             strColNames.Add(strQuestName + "_b");
                             strColNames.Add(strQuestName + "_w");
                             break;
-                        case BestWorstBuildOptions.BestOnly:
+                        case BestWorstBuildOptions.OnlyBest:
                             strColNames.Add(strQuestName + "_b");
                             break;
-                        case BestWorstBuildOptions.WorstOnly:
+                        case BestWorstBuildOptions.OnlyWorst:
                             strColNames.Add(strQuestName + "_w");
                             break;
                     }
@@ -956,10 +956,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     switch (oRow.GetInt32(strNoneCol))
                     {
                         case 1:
-                            oTask.DualResponseChoice = DualNoneResponse.WouldChoose;
+                            oTask.DualResponseChoice = DualNoneResponse.Yes;
                             break;
                         case 2:
-                            oTask.DualResponseChoice = DualNoneResponse.WouldNotChoose;
+                            oTask.DualResponseChoice = DualNoneResponse.No;
                             break;
                     }
                 }
@@ -984,7 +984,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 case ECbcResponseType.Enum.BEST_WORST:
                     switch (enumBwOptions)
                     {
-                        case BestWorstBuildOptions.BestAndWorst:
+                        case BestWorstBuildOptions.All:
                             if (oRow.NotEmpty(oVarNames[0]))
                             {
                                 // The best concept is marked +1 and the worst is marked -1. If
@@ -997,13 +997,13 @@ namespace BRASATEC.ZaldeVia.Classes
                                 oTask.Responses[oRow.GetInt32(oVarNames[1]) - 1] = -1.0;
                             }
                             break;
-                        case BestWorstBuildOptions.BestOnly:
+                        case BestWorstBuildOptions.OnlyBest:
                             if (oRow.NotEmpty(oVarNames[0]))
                             {
                                 oTask.Responses[oRow.GetInt32(oVarNames[0]) - 1] = 1.0;
                             }
                             break;
-                        case BestWorstBuildOptions.WorstOnly:
+                        case BestWorstBuildOptions.OnlyWorst:
                             if (oRow.NotEmpty(oVarNames[0]))
                             {
                                 oTask.Responses[oRow.GetInt32(oVarNames[0]) - 1] = -1.0;

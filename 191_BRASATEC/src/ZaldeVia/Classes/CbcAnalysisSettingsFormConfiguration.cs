@@ -393,11 +393,11 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         // The async data call is waited on in place, because node Save is
                         // synchronous and the commit below must follow it.
-                        _lighthouseProject.DataManager.AddSegmentVariableAsync(weightingSegmentVariable).GetAwaiter().GetResult();
+                        _lighthouseProject.DataManager.AddSegmentVariableAsync(weightingSegmentVariable, null).GetAwaiter().GetResult();
                     }
                     else
                     {
-                        _lighthouseProject.DataManager.UpdateSegmentVariableAsync(segment, weightingSegmentVariable).GetAwaiter().GetResult();
+                        _lighthouseProject.DataManager.UpdateSegmentVariableAsync(segment, weightingSegmentVariable, null).GetAwaiter().GetResult();
                     }
 
                     _lighthouseProject.DataManager.CommitTransaction();
@@ -569,10 +569,10 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 var am = _analysisModel.AttributeModel;
                 // The status is "Custom" when any attribute is not part-worth or any rank order is
-                // not MostPreferred, with the interaction summary added, for example "Custom, 2
+                // not None, with the interaction summary added, for example "Custom, 2
                 // Interactions".
                 node.Status = am.AttributeCodingMethods.Any(a => a.Value != AttributeCodingMethod.PartWorth) ||
-                              am.Any(a => a.RankOrder != AttributeRankOrder.MostPreferred)
+                              am.Any(a => a.RankOrder != AttributeRankOrder.None)
                     ? "Custom"
                     : "Part-Worth";
 
@@ -595,9 +595,9 @@ namespace BRASATEC.ZaldeVia.Classes
                         switch (_analysisModel.AttributeModel.AttributeCodingMethods[i])
                         {
                             case AttributeCodingMethod.Excluded:
-                            case AttributeCodingMethod.CategorySpecific:
-                            case AttributeCodingMethod.MonotonicPartWorth:
-                            case AttributeCodingMethod.Quadratic:
+                            case AttributeCodingMethod.UserSpecified:
+                            case AttributeCodingMethod.Piecewise:
+                            case AttributeCodingMethod.LogLinear:
                                 break;
                             case AttributeCodingMethod.PartWorth:
                             {
@@ -819,7 +819,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         var constraintType = _analysisModel.Constraints.GetConstraintType(constraintIndex);
                         switch (constraintType)
                         {
-                            case CbcConstraintType.LevelBased:
+                            case CbcConstraintType.Level:
                             {
                                 _analysisModel.Constraints.GetLevelConstraint(constraintIndex, out var attributeIndex,
                                     out _, out _);
@@ -836,7 +836,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     AttributeCodingMethod.PartWorth);
                                 break;
                             }
-                            case CbcConstraintType.LinearZeroAtLevel:
+                            case CbcConstraintType.LinearZero:
                             {
                                 _analysisModel.Constraints.GetLinearZeroConstraint(constraintIndex, out var attributeIndex,
                                     out _);
@@ -949,14 +949,13 @@ namespace BRASATEC.ZaldeVia.Classes
             var node = _navigationTreeView.AddNode("Banners", "Banners", "cbc-counts-settings", multiPanelPage);
             node.NavigationUpdate = treeNode =>
             {
-                // Default banners mean levels Overall and Tasks are set and RespondentTasks is
+                // Default banners mean main effects and two-way levels are set and three-way is
                 // not, and for best-worst exercises the Minmax task type is kept.
-                if (!_analysisModel.CountsSettings.LevelsOfAnalysis.Contains((int)CbcCountsBuildSettings.Overall) ||
-                    !_analysisModel.CountsSettings.LevelsOfAnalysis.Contains((int)CbcCountsBuildSettings.Tasks) ||
-                    _analysisModel.CountsSettings.LevelsOfAnalysis.Contains((int)CbcCountsBuildSettings
-                        .RespondentTasks) ||
+                if (!_analysisModel.CountsSettings.LevelsOfAnalysis.Contains((int)CbcCountsAnalyzer.ReportType.MAIN_EFFECTS) ||
+                    !_analysisModel.CountsSettings.LevelsOfAnalysis.Contains((int)CbcCountsAnalyzer.ReportType.TWO_WAY) ||
+                    _analysisModel.CountsSettings.LevelsOfAnalysis.Contains((int)CbcCountsAnalyzer.ReportType.THREE_WAY) ||
                     _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst &&
-                    _analysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.Minmax)
+                    _analysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.BestAndWorst)
                 {
                     treeNode.Status = "Modified";
                 }
@@ -975,7 +974,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 _analysisModel.CountsSettings.Precision = 3;
                 if (_exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
                 {
-                    _analysisModel.CountsSettings.BestWorstTaskType = CbcBestWorstBuildOptions.Minmax;
+                    _analysisModel.CountsSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
                 }
 
                 _countsSettingsView.Initialize(_analysisModel.CountsSettings);
@@ -1035,7 +1034,7 @@ namespace BRASATEC.ZaldeVia.Classes
             _hbEstimationSettingsView.BestWorstEnabled =
                 _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst;
             _hbEstimationSettingsView.TaskWeightEnabled =
-                _exercise.ResponseType == CbcChoiceTaskResponseType.Multiples;
+                _exercise.ResponseType == CbcChoiceTaskResponseType.PerConcept;
 
             var multiPanelPage = new MultiPanelPage();
             multiPanelPage.Controls.Add(_hbEstimationSettingsView);
@@ -1071,9 +1070,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 () => _hbCovariateHelper.RefreshCovariates(_dataColumns, _dataInfoDictionary));
 
             _hbCovariatesSettingsView.CovariatesClosed = _analysisModel.HbSettings.PopulationModelSettings
-                .AlphaMatrixInfo.XmlType != AlphaMatrixInfo.AlphaMatrixType.CovariateInvRootAlpha;
+                .AlphaMatrixInfo.XmlType != Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Covariates;
             _hbCovariatesSettingsView.PriorAlphaClosed = _analysisModel.HbSettings.PopulationModelSettings
-                .AlphaMatrixInfo.XmlType != AlphaMatrixInfo.AlphaMatrixType.PriorAlpha;
+                .AlphaMatrixInfo.XmlType != Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.CustomPrior;
             _hbCovariatesSettingsView.PriorCovMatrixClosed =
                 !_analysisModel.HbSettings.PopulationModelSettings.PriorCovarianceMatrixInfo.Enabled;
 
@@ -1210,7 +1209,7 @@ namespace BRASATEC.ZaldeVia.Classes
             _latentClassAdvancedSettingsView.BestWorstEnabled =
                 _exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst;
             _latentClassAdvancedSettingsView.TaskWeightEnabled =
-                _exercise.ResponseType == CbcChoiceTaskResponseType.Multiples;
+                _exercise.ResponseType == CbcChoiceTaskResponseType.PerConcept;
 
             var multiPanelPage = new MultiPanelPage();
             multiPanelPage.Controls.Add(_latentClassAdvancedSettingsView);

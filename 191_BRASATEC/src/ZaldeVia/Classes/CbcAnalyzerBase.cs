@@ -107,14 +107,14 @@ namespace BRASATEC.ZaldeVia.Classes
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"A fixed choice task '{oConjointTasks[fixedIndexes[0]].Name}' is included in the {EstimationType}.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Yes,
+                    UserInteractionOption.OK,
                     UserInteractionIcon.Question
                 );
             else if (fixedIndexes.Count > 1)
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     $"Some fixed choice tasks '{string.Join(", ", fixedIndexes.Select(i => oConjointTasks[i].Name))}' have been included in the {EstimationType}.",
                     "Lighthouse Studio",
-                    UserInteractionOption.Yes, UserInteractionIcon.Question
+                    UserInteractionOption.OK, UserInteractionIcon.Question
                 );
         }
 
@@ -129,7 +129,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // null and later design checks are skipped.
             if (oConjointTasks.Exists(c => c.Name.StartsWith(strRandomPrefix)))
             {
-                string strDesignFile = Exercise.GetDesignFilePath();
+                string strDesignFile = Exercise.GetDesignFilePath(false);
 
                 if (!File.Exists(strDesignFile))
                     throw new Exception(string.Format(
@@ -234,23 +234,23 @@ namespace BRASATEC.ZaldeVia.Classes
             // ShowingNone is set when None is not estimated or the exercise has no None option.
             // MakeBuildFile sets it only in the first case.
             if (!bEstimateNone || Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.NotPresent)
-                enumOptions |= CbcBuildRespondentOptions.ShowingNone;
+                enumOptions |= CbcBuildRespondentOptions.RemoveNone;
 
 
             if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
             {
                 if (enumBwOptions == CbcBestWorstBuildOptions.BestOnly)
-                    enumOptions |= CbcBuildRespondentOptions.BestWorstRemoveWorst;
+                    enumOptions |= CbcBuildRespondentOptions.RemoveWorst;
 
                 if (enumBwOptions == CbcBestWorstBuildOptions.WorstOnly)
-                    enumOptions |= CbcBuildRespondentOptions.BestWorstRemoveBest;
+                    enumOptions |= CbcBuildRespondentOptions.RemoveBest;
             }
             
             CbcChoiceTaskResponseType enumRespType = CbcChoiceTaskResponseType.PerConcept;
             switch (Exercise.ResponseType)
             {
-                case CbcChoiceTaskResponseType.BestChoiceOnly:
-                    enumRespType = CbcChoiceTaskResponseType.BestChoiceOnly;
+                case CbcChoiceTaskResponseType.PerTask:
+                    enumRespType = CbcChoiceTaskResponseType.PerTask;
 
                     break;
                 case CbcChoiceTaskResponseType.PerConcept:
@@ -269,7 +269,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Respondents and records are paired by index, so both lists must share order and
                 // length.
                 CbcBuildRespondent oBuildResp = oRespondents[i].ToBuildResp(AnalysisModel.AttributeModel, null, enumRespType,
-                    Exercise.NoneOptionSettings.NoneOption, VariableCodingMethod.Int1Based, enumOptions);
+                    Exercise.NoneOptionSettings.NoneOption, enumOptions);
 
                 if (bUseRespondentWeights)
                     oBuildResp.Weight = respondentRecordList[i].IsEmpty(AnalysisModel.RespondentWeightVariable) ? 0 :
@@ -291,7 +291,7 @@ namespace BRASATEC.ZaldeVia.Classes
             int iTaskSizeWNone = Exercise.ConceptsPerTask;
             // A constructed None adds one slot after the real concepts. Example: 3 concepts become
             // 4 response slots.
-            if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Constructed)
+            if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
                 iTaskSizeWNone++;
 
             List<CbcRespondent> oRespondents = new List<CbcRespondent>(respondentRecordList.Count);
@@ -320,7 +320,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         TaskLabel = oConjointQuest.Name,
                         ResponseTime = (int)iResponseTime,
                         Responses = new double[iTaskSizeWNone],
-                        Concepts = iTaskSizeWNone.AllocateMatrix<double>(Exercise.AttManager.Count)
+                        Concepts = MatrixExtensions.AllocateMatrix<double>(iTaskSizeWNone, Exercise.AttManager.Count)
                     };
 
                     if (bEstimateNone)
@@ -370,17 +370,17 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 switch (Exercise.NoneOptionSettings.NoneOption)
                 {
-                    case CbcChoiceTaskNoneOption.Constructed:
-                        enumChoiceTasktNoneOption = CbcChoiceTaskNoneOption.Constructed;
+                    case CbcChoiceTaskNoneOption.Present:
+                        enumChoiceTasktNoneOption = CbcChoiceTaskNoneOption.Present;
                         break;
-                    case CbcChoiceTaskNoneOption.Conditional:
-                        enumChoiceTasktNoneOption = CbcChoiceTaskNoneOption.Conditional;
+                    case CbcChoiceTaskNoneOption.DualResponse:
+                        enumChoiceTasktNoneOption = CbcChoiceTaskNoneOption.DualResponse;
                         break;
                 }
             }
             else
             {
-                enumOptions |= CbcBuildRespondentOptions.ShowingNone;
+                enumOptions |= CbcBuildRespondentOptions.RemoveNone;
             }
 
             if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
@@ -388,20 +388,20 @@ namespace BRASATEC.ZaldeVia.Classes
                 switch (enumBwType)
                 {
                     case CbcBestWorstBuildOptions.BestOnly:
-                        enumOptions |= CbcBuildRespondentOptions.BestWorstRemoveWorst;
+                        enumOptions |= CbcBuildRespondentOptions.RemoveWorst;
                         break;
                     case CbcBestWorstBuildOptions.WorstOnly:
-                        enumOptions |= CbcBuildRespondentOptions.BestWorstRemoveBest;
+                        enumOptions |= CbcBuildRespondentOptions.RemoveBest;
                         break;
                 }
             }
 
-            CbcChoiceTaskResponseType enumRespType = CbcChoiceTaskResponseType.BestChoiceOnly;
+            CbcChoiceTaskResponseType enumRespType = CbcChoiceTaskResponseType.PerTask;
 
             switch (Exercise.ResponseType)
             {
-                case CbcChoiceTaskResponseType.BestChoiceOnly:
-                    enumRespType = CbcChoiceTaskResponseType.BestChoiceOnly;
+                case CbcChoiceTaskResponseType.PerTask:
+                    enumRespType = CbcChoiceTaskResponseType.PerTask;
 
                     break;
                 case CbcChoiceTaskResponseType.PerConcept:
@@ -439,7 +439,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 _progress?.Report(double.NaN, "Preparing respondent data...");
 
                 if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode ==
-                    LicenseManager.LicensingMode.AcademicLab)
+                    BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.AcademicLab)
                 {
                     // These limits only appear in the report here. The writer is not told about
                     // them.
@@ -449,7 +449,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode ==
-                    LicenseManager.LicensingMode.Trial)
+                    BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo)
                 {
                     const int maxRecords = 10;
                     sbBuildLogForReport.AppendFormat("\r\nDemonstration mode is limited to {0} respondents.\r\n",
@@ -498,14 +498,14 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 OperationResult<CbcBuildFileWriterResultModel> oEndResult = oCbcBuildFileWriter.EndBuild(
-                    true, _progress);
+                    true, _progress, System.Threading.CancellationToken.None);
                 iNumRespondentsBuilt = oEndResult.Model?.RespondentCount ?? 0;
 
                 string errMsg = oEndResult.Message ?? string.Empty;
 
                 // When nothing was built, the trailing period is removed and a line break is added
                 // before the writer's message.
-                if (iNumRespondentsBuilt == 0 || oEndResult.Model?.TotalTasks == 0)
+                if (iNumRespondentsBuilt == 0 || oEndResult.Model?.TotalTaskCount == 0)
                 {
                     errMsg = errMsg.TrimEnd('.');
                     sbBuildLogForReport.AppendLine();
@@ -515,7 +515,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (iNumRespondentsBuilt == 0)
                 {
-                    if (oEndResult.Model?.TotalTasks == 0 && errMsg == "")
+                    if (oEndResult.Model?.TotalTaskCount == 0 && errMsg == "")
                     {
                         errMsg += "No valid respondent data were found.  Please make sure respondents have CBC data.";
                         sbBuildLogForReport.AppendLine();
@@ -546,7 +546,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
                         errorMessage,
                         "Lighthouse Studio",
-                        UserInteractionOption.Yes,
+                        UserInteractionOption.OK,
                         UserInteractionIcon.Error
                     );
 
@@ -584,17 +584,17 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (oAttributeModel.AttributeCodingMethods[i])
                 {
-                    case AttributeCodingMethod.Standard:
+                    case AttributeCodingMethod.PartWorth:
                         strBuilder.AppendFormat("   Part Worth       {0}\r\n", oAttributeModel[i].Count);
 
                         break;
                     case AttributeCodingMethod.Linear:
                         strBuilder.Append("   Linear           N/A (Values centered)\r\n");
                         break;
-                    case AttributeCodingMethod.ZeroCentered:
+                    case AttributeCodingMethod.UserSpecified:
                         strBuilder.Append("   User-specified   N/A\r\n");
                         break;
-                    case AttributeCodingMethod.Left:
+                    case AttributeCodingMethod.Excluded:
                         strBuilder.Append("   Excluded         N/A\r\n");
                         break;
                     default:
@@ -608,7 +608,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 strBuilder.AppendFormat("'{0}' interacts with '{1}'\r\n", oAttributeModel[oAttributeInteraction.Attribute1].Label, oAttributeModel[oAttributeInteraction.Attribute2].Label);
             }
 
-            int iFreeParameterCount = oAttributeModel.GetCodedParameterCount(codingMethod);
+            int iFreeParameterCount = oAttributeModel.GetCodedParameterCount(codingMethod, false);
 
             // One more parameter is counted for None only when it is estimated and the exercise
             // has a None option.
@@ -743,7 +743,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             int iNumConcepts = Exercise.ConceptsPerTask;
 
-            if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Constructed)
+            if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
                 iNumConcepts += 1;
 
             double dConstSumMaxTotal = 0;
@@ -771,7 +771,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             foreach (IQuestion task in oConjointTasks)
             {
-                if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Conditional && bEstimateNone)
+                if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse && bEstimateNone)
                 {
                     string strTask = task.Name + "_none";
                     // A null from GetNullableInt64 makes both comparisons false, so blank cells
@@ -785,7 +785,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (Exercise.ResponseType)
                 {
-                    case CbcChoiceTaskResponseType.BestChoiceOnly:
+                    case CbcChoiceTaskResponseType.PerTask:
 
                         RespondentRecord oBadRow = respondentRecordList.FirstOrDefault(r =>
                             r.GetNullableInt64(task.Name) < 1 || r.GetNullableInt64(task.Name) > iNumConcepts);
@@ -865,7 +865,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             int iTaskSizeWDefaultNone = Exercise.ConceptsPerTask;
 
-            if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Constructed)
+            if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
                 iTaskSizeWDefaultNone++;
 
             List<string> lstColNames = new List<string>();
@@ -892,12 +892,12 @@ namespace BRASATEC.ZaldeVia.Classes
 
             switch (Exercise.ResponseType)
             {
-                case CbcChoiceTaskResponseType.BestChoiceOnly:
+                case CbcChoiceTaskResponseType.PerTask:
                     // Column order (best, then worst, then "_none") is the order SetResponses
                     // depends on.
                     lstColNames.Add(strQuestName);
 
-                    if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Conditional && bEstimateNone)
+                    if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse && bEstimateNone)
                     {
                         lstColNames.Add(strQuestName + "_none");
                     }
@@ -919,7 +919,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                     }
 
-                    if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Conditional && bEstimateNone)
+                    if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse && bEstimateNone)
                     {
                         lstColNames.Add(strQuestName + "_none");
                     }
@@ -969,7 +969,7 @@ namespace BRASATEC.ZaldeVia.Classes
         private void SetNoneSettings(CbcChoiceTask oTask, IQuestion oConjointQuest,
             RespondentRecord oRow, int iDualResponseTime)
         {
-            if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Conditional)
+            if (Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.DualResponse)
             {
                 // Find returns null if no "_none" column was collected for this task.
                 // Columns.Contains then gets a null name.
@@ -984,10 +984,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     switch (oRow.GetInt32(strNoneVar))
                     {
                         case 1:
-                            oTask.DualResponseChoice = CbcDualNoneResponse.ChoseAlternative;
+                            oTask.DualResponseChoice = CbcDualNoneResponse.WouldChoose;
                             break;
                         case 2:
-                            oTask.DualResponseChoice = CbcDualNoneResponse.ChoseNone;
+                            oTask.DualResponseChoice = CbcDualNoneResponse.WouldNotChoose;
                             break;
                     }
 
@@ -1006,7 +1006,7 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (Exercise.ResponseType)
             {
 
-                case CbcChoiceTaskResponseType.BestChoiceOnly:
+                case CbcChoiceTaskResponseType.PerTask:
                     if (oRow.NotEmpty(strColNames[0]))
                         oTask.Responses[oRow.GetInt32(strColNames[0]) - 1] = 1;
                     break;
@@ -1051,7 +1051,7 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (oConjointQuest.QuestionType)
             {
                 case QuestionType.CbcRandom:
-                    oTask.TaskType = CbcChoiceTaskType.Regular;
+                    oTask.TaskType = CbcChoiceTaskType.Random;
 
                     string strRandPrefix = QuestionType.CbcRandom.GetQuestionPrefix(Exercise.Name);
                     // The task number comes from the text after the random-task prefix, so the

@@ -1,6 +1,8 @@
 using FarPoint.Win.Spread;
 
+using FarUtility;
 
+using LegacyData;
 
 using BRASATEC;
 
@@ -27,7 +29,6 @@ using System.Linq;
 using System.Windows;
 
 using System.Windows.Forms;
-using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -592,8 +593,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 // written over the same rows.
                 fpIdx = WriteSheet(reportType, 0, fpIdx);
 
-                if (m_isBestWorst && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.BestOnly
-                    && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly)
+                if (m_isBestWorst && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.BEST_TASK
+                    && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
                 {
                     // Rows and columns were already grown on every sheet during the first write,
                     // because AddRowsBW and AddColsBW loop over all sheets. Growth is suppressed
@@ -1070,7 +1071,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Initialize best sheet
             m_fpResults.Sheet = 0;
             m_fpResults.SheetName = (m_isBestWorst) ?
-                (m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly) ?
+                (m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK) ?
                         "Best Data" : "Worst Data" : "CBC Counts";
             m_fpResults.MaxRows = 0;
             m_fpResults.MaxCols = 2;
@@ -1079,7 +1080,7 @@ namespace BRASATEC.ZaldeVia.Classes
             m_fpResults.ClearHeaders();
 
             // Initialize worst sheet
-            if (m_isBestWorst && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly)
+            if (m_isBestWorst && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
             {
                 m_fpResults.Sheet = 1;
                 m_fpResults.SheetName = "Worst Data";
@@ -1207,7 +1208,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // Tab 1 and worst-only runs read the worst tables; everything else reads the best
             // tables.
-            bool useWorst = (tabIdx == 1 || m_oExerciseAna.CountsReportSettings.BestWorstTaskType == BestWorstBuildOptions.WorstOnly);
+            bool useWorst = (tabIdx == 1 || m_oExerciseAna.CountsReportSettings.BestWorstTaskType == BestWorstBuildOptions.WORST_TASK);
             int origLeftFp = fpIdx;
             // The label column sets the row layout and the returned next free row. The value loop
             // below must step fpIdx through the same rows in the same order.
@@ -1647,7 +1648,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Here only worst-only runs switch to the worst none table; the second sheet below
                 // always uses it.
-                bool useWorst = m_oExerciseAna.CountsReportSettings.BestWorstTaskType == BestWorstBuildOptions.WorstOnly;
+                bool useWorst = m_oExerciseAna.CountsReportSettings.BestWorstTaskType == BestWorstBuildOptions.WORST_TASK;
                 for (int iColIdx = 0; iColIdx < m_oColumnDatas.Count; iColIdx++)
                 {
                     CbcCountsColumnData colData = m_oColumnDatas[iColIdx];
@@ -1738,7 +1739,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // For best-worst runs that are not worst-only, a worst none section is also
                 // written on sheet 1 starting at the row where sheet 0 ended, and then sheet 0 is
                 // made current again.
-                if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly)
+                if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
                 {
                     m_fpResults.Sheet = 1;
                     AddRowsBW(2);
@@ -1844,8 +1845,8 @@ namespace BRASATEC.ZaldeVia.Classes
             // For best-only or worst-only tasks everything goes to sheet 0 whatever tab was asked
             // for. The tab then also picks worst tables through useWorst.
             tabIdx = m_fpResults.Sheet =
-                (m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.BestOnly &&
-                m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly) ?
+                (m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.BEST_TASK &&
+                m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK) ?
                 tabIdx : 0;
 
             switch (reportType)
@@ -1880,7 +1881,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // The second sheet gets the same text, but without the cell spans, since AddCellSpanBW
             // already covers all sheets.
-            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly)
+            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
             {
                 m_fpResults.Sheet = 1;
                 m_fpResults.SetText(1, 1, "Choice Tasks Included");
@@ -1903,7 +1904,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             m_fpResults.SetText(fpIdx, 1, "Weighting Field");
             m_fpResults.SetText(fpIdx, 2, m_oExerciseAna.WeightField);
-            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly)
+            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
             {
                 m_fpResults.Sheet = 1;
                 m_fpResults.SetText(fpIdx, 1, "Weighting Field");
@@ -1932,7 +1933,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 m_fpResults.SetText(fpIdx++, 2, filter);
             }
-            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly)
+            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
             {
                 m_fpResults.Sheet = 1;
                 fpIdx = temp;
@@ -1996,7 +1997,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>System.Int32.</returns>
         private int WriteThreeWayReport(int fpIdx, int tabIdx)
         {
-            bool useWorst = (tabIdx == 1 || m_oExerciseAna.CountsReportSettings.BestWorstTaskType == BestWorstBuildOptions.WorstOnly);
+            bool useWorst = (tabIdx == 1 || m_oExerciseAna.CountsReportSettings.BestWorstTaskType == BestWorstBuildOptions.WORST_TASK);
 
             int origLeftFp = fpIdx;
             int retVal = WriteLeftColumnThreeWay(fpIdx);
@@ -2094,7 +2095,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>System.Int32.</returns>
         private int WriteTwoWayReport(int fpIdx, int tabIdx)
         {
-            bool useWorst = (tabIdx == 1 || m_oExerciseAna.CountsReportSettings.BestWorstTaskType == BestWorstBuildOptions.WorstOnly);
+            bool useWorst = (tabIdx == 1 || m_oExerciseAna.CountsReportSettings.BestWorstTaskType == BestWorstBuildOptions.WORST_TASK);
             int origLeftFp = fpIdx;
             int retVal = WriteLeftColumnTwoWay(fpIdx);
 

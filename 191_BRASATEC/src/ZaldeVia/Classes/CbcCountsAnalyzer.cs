@@ -66,7 +66,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			if (Exercise.ResponseType == CbcChoiceTaskResponseType.PerConcept)
 			{
 				LighthouseApplicationSingleton.Instance.DialogService.Present("Counts is currently not supported for constant sum responses.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
-				return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, "The estimation failed");
+				return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, "The estimation failed", null);
 			}
 
 			m_iDecPlaces = AnalysisModel.CountsSettings.Precision;
@@ -79,7 +79,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				// The return value is not used.
 				Path.GetTempPath();
 				Cursor.Current = Cursors.WaitCursor;
-				m_isBestWorst = (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway);
+				m_isBestWorst = (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst);
 
 				PrepareReport();
 				m_fpResults.ActiveSheetIndex = 0;
@@ -267,7 +267,7 @@ namespace BRASATEC.ZaldeVia.Classes
 											}
 											bestConcept = oRespData.GetInt64(iq.Name) - 1;
 											break;
-										case CbcChoiceTaskResponseType.Threeway:
+										case CbcChoiceTaskResponseType.BestWorst:
 											if (oRespData.IsEmpty(iq.Name + "_b") || oRespData.IsEmpty(iq.Name + "_w"))
 											{
 												continue;
@@ -349,7 +349,7 @@ namespace BRASATEC.ZaldeVia.Classes
 										}
 									}
 
-									if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
+									if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && Exercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
 									{
 										// In best-worst tasks a None counts once per task even if
 										// it was chosen as best or worst, because bNoneCounted
@@ -422,7 +422,7 @@ namespace BRASATEC.ZaldeVia.Classes
 							m_oColumnDatas[colDataIdx].oBest[att].BeginRespondent();
 							m_oColumnDatas[colDataIdx].oBest[att].AddCell(attLvl, catIdx, dVal, dWeight);
 							m_oColumnDatas[colDataIdx].oBest[att].EndRespondent(dVal, dWeight);
-							if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway)
+							if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
 							{
 								m_oColumnDatas[colDataIdx].oWorst[att].BeginRespondent();
 								m_oColumnDatas[colDataIdx].oWorst[att].AddCell(attLvl, catIdx, dValWorst, dWeight);
@@ -458,7 +458,7 @@ namespace BRASATEC.ZaldeVia.Classes
 							// for att2, levels (1,2) map to cell 5.
 							m_oColumnDatas[colDataIdx].oBest[iTableIdx].AddCell(versionLevels[att1] * loopCount + versionLevels[att2], catIdx, dVal, dWeight);
 							m_oColumnDatas[colDataIdx].oBest[iTableIdx].EndRespondent(dVal, dWeight);
-							if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway)
+							if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
 							{
 								m_oColumnDatas[colDataIdx].oWorst[iTableIdx].BeginRespondent();
 								m_oColumnDatas[colDataIdx].oWorst[iTableIdx].AddCell(versionLevels[att1] * loopCount + versionLevels[att2], catIdx, dValWorst, dWeight);
@@ -497,7 +497,7 @@ namespace BRASATEC.ZaldeVia.Classes
 								// n2=3 and n3=4, levels (1,2,3) map to 12+8+3 = 23.
 								m_oColumnDatas[colDataIdx].oBest[iTableIdx].AddCell(versionLevels[att1] * loopCount * loopCount2 + versionLevels[att2] * loopCount2 + versionLevels[att3], catIdx, dVal, dWeight);
 								m_oColumnDatas[colDataIdx].oBest[iTableIdx].EndRespondent(dVal, dWeight);
-								if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway)
+								if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
 								{
 									m_oColumnDatas[colDataIdx].oWorst[iTableIdx].BeginRespondent();
 									m_oColumnDatas[colDataIdx].oWorst[iTableIdx].AddCell(versionLevels[att1] * loopCount * loopCount2 + versionLevels[att2] * loopCount2 + versionLevels[att3], catIdx, dValWorst, dWeight);
@@ -547,7 +547,7 @@ namespace BRASATEC.ZaldeVia.Classes
 							m_oColumnDatas[colDataIdx].oBest[att].BeginRespondent();
 							m_oColumnDatas[colDataIdx].oBest[att].AddCell(iAttLvl, catIdx, dVal, dWeight);
 							m_oColumnDatas[colDataIdx].oBest[att].EndRespondent(dVal, dWeight);
-							if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway)
+							if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
 							{
 								m_oColumnDatas[colDataIdx].oWorst[att].BeginRespondent();
 								m_oColumnDatas[colDataIdx].oWorst[att].AddCell(iAttLvl, catIdx, dValWorst, dWeight);
@@ -581,7 +581,7 @@ namespace BRASATEC.ZaldeVia.Classes
 							m_oColumnDatas[colDataIdx].oBest[iTableIdx].BeginRespondent();
 							m_oColumnDatas[colDataIdx].oBest[iTableIdx].AddCell(aiThisConcept[att1] * loopCount + aiThisConcept[att2], catIdx, dVal, dWeight);
 							m_oColumnDatas[colDataIdx].oBest[iTableIdx].EndRespondent(dVal, dWeight);
-							if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway)
+							if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
 							{
 								m_oColumnDatas[colDataIdx].oWorst[iTableIdx].BeginRespondent();
 								m_oColumnDatas[colDataIdx].oWorst[iTableIdx].AddCell(aiThisConcept[att1] * loopCount + aiThisConcept[att2], catIdx, dValWorst, dWeight);
@@ -621,7 +621,7 @@ namespace BRASATEC.ZaldeVia.Classes
 								m_oColumnDatas[colDataIdx].oBest[iTableIdx].BeginRespondent();
 								m_oColumnDatas[colDataIdx].oBest[iTableIdx].AddCell(aiThisConcept[att1] * loopCount * loopCount2 + aiThisConcept[att2] * loopCount2 + aiThisConcept[att3], catIdx, dVal, dWeight);
 								m_oColumnDatas[colDataIdx].oBest[iTableIdx].EndRespondent(dVal, dWeight);
-								if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway)
+								if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
 								{
 									m_oColumnDatas[colDataIdx].oWorst[iTableIdx].BeginRespondent();
 									m_oColumnDatas[colDataIdx].oWorst[iTableIdx].AddCell(aiThisConcept[att1] * loopCount * loopCount2 + aiThisConcept[att2] * loopCount2 + aiThisConcept[att3], catIdx, dValWorst, dWeight);
@@ -1302,7 +1302,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						iColIdx++;
 					}
 				}
-				if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
+				if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
 				{
 					// The worst-data None block is written to the second sheet at the row where
 					// the best-data block ended.
@@ -1422,7 +1422,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			m_fpResults.SetText(fpIdx, 1, "Weighting Field");
 			m_fpResults.SetText(fpIdx, 2, AnalysisModel.RespondentWeightVariable);
 
-			if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
+			if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
 			{
 				m_fpResults.ActiveSheetIndex = 1;
 				m_fpResults.SetText(fpIdx, 1, "Weighting Field");
@@ -1447,7 +1447,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				m_fpResults.SetText(fpIdx++, 2, strFilterName);
 			}
-			if (Exercise.ResponseType == CbcChoiceTaskResponseType.Threeway && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
+			if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
 			{
 				m_fpResults.ActiveSheetIndex = 1;
 				m_fpResults.SetText(fpIdx, 1, "Filters");

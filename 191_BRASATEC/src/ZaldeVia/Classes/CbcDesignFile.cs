@@ -315,7 +315,7 @@ namespace BRASATEC.ZaldeVia.Classes
       sb.AppendLine(string.Format("Number of Questionnaire Versions: {0}", this.NumVersions));
       sb.AppendLine(string.Format("Design Seed: {0}", cbcExercise.DesignSeed));
       sb.Append("Concept Sorting within Task: ");
-      if (cbcExercise.ConceptSort == CbcConceptSortingMethod.SORT_NO_SORT)
+      if (cbcExercise.ConceptSort == CbcConceptSortingMethod.SORT_NONE)
       {
         sb.AppendLine("None");
       }
@@ -449,7 +449,7 @@ namespace BRASATEC.ZaldeVia.Classes
         ctd.AddNullLevelProhibitions(attrManager.ProhibitionManager.MinNullLevels, attrManager.ProhibitionManager.MaxNullLevels, attrManager.GetAttributeNullLevelPairs());
       }
 
-      ctd.CreateDesign();
+      ctd.CreateDesign(null, CancellationToken.None);
       ctd.GetVersion(0, out var version);
       // The single version becomes row 0. Its length comes from the designer rather than being
       // recomputed from the counts.
@@ -485,7 +485,7 @@ namespace BRASATEC.ZaldeVia.Classes
         // set, so exactly one distinct count must remain.
         var conceptsPerTask = new HashSet<int>(reader.FixedDesign.Select(t => t.ConceptCount));
         ConjointDesignVersion previousVersion = default;
-        while (reader.ReadNextVersion(ref previousVersion))
+        while (reader.ReadNextVersion(out previousVersion))
         {
           importedDesign.Add(previousVersion);
           conceptsPerTask.AddRange(previousVersion.Select(t => t.ConceptCount));
@@ -549,7 +549,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
           // Conventional designs need levels from 1 to the level count. Advanced designs also
           // allow 0, which means the attribute is not shown.
-          var minAttributeLevel = cbcExercise.DesignType == CbcDesignType.CbcConventional ? 1 : 0;
+          var minAttributeLevel = cbcExercise.DesignType == CbcDesignType.Standard ? 1 : 0;
           for (var t = 0; t < version.TaskCount; ++t)
           {
             for (var c = 0; c < version[t].ConceptCount; ++c)
@@ -561,7 +561,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (attributeLevel < minAttributeLevel || attributeLevel > maxAttributeLevel)
                 {
                   var message = $"The level for version {versionIndex}, task {t + 1}, concept {c + 1}, attribute {a + 1} is {attributeLevel}. The value must be between {minAttributeLevel} and {maxAttributeLevel}.";
-                  if (LighthouseApplicationSingleton.Instance.LicenseManager.HasCbcAdm() && cbcExercise.DesignType == CbcDesignType.CbcConventional)
+                  if (LighthouseApplicationSingleton.Instance.LicenseManager.HasCbcAdm() && cbcExercise.DesignType == CbcDesignType.Standard)
                   {
                     message += " If you would like to specify an Advanced Design (Alternative-Specific or Partial-Profile), this must first be specified in the Advanced Design Module settings on the dialog. You may then use a 0 in the import file to indicate attributes that are not shown.";
                   }
@@ -798,7 +798,7 @@ namespace BRASATEC.ZaldeVia.Classes
                   writer.WriteRecord(columns);
                 }
 
-                if (cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.NoneOnly)
+                if (cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
                 {
                   // The none concept is numbered one past the last real concept, with every
                   // attribute set to 0.
@@ -867,7 +867,7 @@ namespace BRASATEC.ZaldeVia.Classes
               }
               writer.WriteRecord(columns);
             }
-            if (cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.NoneOnly)
+            if (cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
             {
               var columns = new List<string> { $"{fixedVersion}", $"{t + 1}", $"{cbcExercise.ConceptsPerTask + 1}" };
               for (var a = 0; a < cbcExercise.AttributeCount; ++a)

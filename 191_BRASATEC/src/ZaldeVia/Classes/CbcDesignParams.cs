@@ -7,6 +7,7 @@ using BRASATEC.Design.Cbc.Designer.Abstractions;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Extensions.Core;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -57,12 +57,12 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             var prohibition = new CbcLegacyProhibition();
 
-            var pairs = new List<AttributeLevelPair>();
+            var pairs = new List<BRASATEC.Design.Cbc.Designer.Legacy.AttributeLevelPair>();
             // Reads the array as attribute/level pairs, so its length must be even; an odd length
             // makes the last read go past the end of the array.
             for (var i = 0; i < prohibitionPairs.Length; i += 2)
             {
-                pairs.Add(new AttributeLevelPair
+                pairs.Add(new BRASATEC.Design.Cbc.Designer.Legacy.AttributeLevelPair
                 {
                     Attribute = prohibitionPairs[i],
                     Level = prohibitionPairs[i + 1]
@@ -75,10 +75,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public void AddNullLevelProhibitions(int minAllowed, int maxAllowed, IEnumerable<(int attributeNumber, int levelNumber)> attributeNullLevelPairs)
         {
-            var pairs = new List<AttributeLevelPair>();
+            var pairs = new List<BRASATEC.Design.Cbc.Designer.Legacy.AttributeLevelPair>();
             foreach (var (attributeNumber, levelNumber) in attributeNullLevelPairs)
             {
-                pairs.Add(new AttributeLevelPair
+                pairs.Add(new BRASATEC.Design.Cbc.Designer.Legacy.AttributeLevelPair
                 {
                     Attribute = attributeNumber,
                     Level = levelNumber

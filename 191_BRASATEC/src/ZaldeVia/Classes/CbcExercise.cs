@@ -30,6 +30,8 @@ using System.Linq;
 using System.Text;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -197,7 +199,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    return CbcDesignType.TraditionalFullProfile;
+                    return CbcDesignType.Standard;
                 }
             }
         }
@@ -315,6 +317,23 @@ namespace BRASATEC.ZaldeVia.Classes
 				throw new ArgumentException("taskType must be CbcFixed or CbcRandom");
 			}
 			return LighthouseProject.QuestionManager.CountQuestionsWithPrefix(taskType.GetQuestionPrefix(Name));
+		}
+
+		/// <summary>
+		/// The number of random or fixed tasks (EQuestionType numbers the question types as
+		/// QuestionType does).
+		/// </summary>
+		public int GetNumChoiceTasks(EQuestionType.Enum taskType)
+		{
+			return GetTaskCount((QuestionType)(int)taskType);
+		}
+
+		/// <summary>
+		/// The name prefix of this exercise's random or fixed task questions, e.g. "CBC1_Random".
+		/// </summary>
+		public string GetCbcQTypePrefix(EQuestionType.Enum taskType)
+		{
+			return ((QuestionType)(int)taskType).GetQuestionPrefix(Name);
 		}
 
 		/// <summary>
@@ -599,8 +618,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			// License limits are passed on to the attribute check. Sample studies are passed
 			// through as a flag, and the attribute manager decides what that flag changes.
-			int maxAttributes = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.CBC, LicenseManager.LicenseComponent.Attribute);
-			int maxLevels = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.CBC, LicenseManager.LicenseComponent.LevelsPerAttribute);
+			int maxAttributes = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Cbc, LicenseManager.LicenseComponent.Attributes);
+			int maxLevels = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Cbc, LicenseManager.LicenseComponent.Levels);
 
 			bool isSampleStudy = LighthouseProject.IsSampleCbcStudy();
 
@@ -625,7 +644,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			// With a traditional none option placed outside the concepts, the CBCNone script must
 			// appear in a header or the footer, or the none option has nowhere to show. This is a
 			// plain substring test, so any text containing CBCNone passes.
-			if (this.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Trad && this.NoneOptionSettings.NoneLocation == CbcNoneOptionLocation.OutsideConcept && !(this.CBCTaskTemplate.Header1.Text.Contains("CBCNone") || this.CBCTaskTemplate.Header2.Text.Contains("CBCNone") || this.CBCTaskTemplate.Footer.Text.Contains("CBCNone")))
+			if (this.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && this.NoneOptionSettings.NoneLocation == CbcNoneOptionLocation.OutsideConcept && !(this.CBCTaskTemplate.Header1.Text.Contains("CBCNone") || this.CBCTaskTemplate.Header2.Text.Contains("CBCNone") || this.CBCTaskTemplate.Footer.Text.Contains("CBCNone")))
             {
 				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strErrPrefix + $"The CBC settings specify that the none option will be in one of the header or footer fields of the CBC Choice Task.  Please include the Northwind Script '[%CBCNone( )%]' in one of the header or footer fields, or change the none position setting to be the last concept in the task."));
 			}
@@ -690,7 +709,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			#region validate ADM-only design methods
 			//P Validate no alt spec unless licensed, or if there is an alt spec design, there are no prohibitions
-			if (this.DesignType != CbcDesignType.TraditionalFullProfile || this.UseDifferentialShelfFacing)
+			if (this.DesignType != CbcDesignType.Standard || this.UseDifferentialShelfFacing)
 			{
 				if (!LighthouseApplicationSingleton.Instance.LicenseManager.HasCbcAdm())
 				{
@@ -759,7 +778,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			#endregion
 
 			#region validate best-worst conditions
-			if (ResponseType == CbcChoiceTaskResponseType.BestWorst && NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Trad)
+			if (ResponseType == CbcChoiceTaskResponseType.BestWorst && NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
 			{
 				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, strErrPrefix + $"It is not advised to choose best-worst response type with a traditional none option."));
 			}
@@ -825,7 +844,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		            var info = new AttributeModel();
 					for (int i = 0; i < this.AttManager.Count; i++)
 					{
-						info.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(AttManager[i].GetInternalLabelOrDisplayText(), AttManager[i].APrioriRanking));
+						info.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(AttManager[i].GetInternalLabelOrDisplayText(), AttManager[i].APrioriRanking, false));
 
 						// Every attribute is set to effects coding. Levels are numbered from 1, so
 						// the j-th level in the manager gets code j + 1.
@@ -864,7 +883,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		public override bool IsLicenseExceeded(out string strError)
 		{
 			// sample studies are exempt
-			if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CBC)
+			if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Cbc)
 				&& LighthouseProject.IsSampleCbcStudy())
 			{
 				strError = null;
@@ -874,8 +893,8 @@ namespace BRASATEC.ZaldeVia.Classes
 			int attCount = AttManager.Count;
 
             int maxAttributes = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(
-				LicenseManager.ProductCode.CBC,
-				LicenseManager.LicenseComponent.Attribute);
+				LicenseManager.ProductCode.Cbc,
+				LicenseManager.LicenseComponent.Attributes);
 
             bool LicenseExceeded = false;
 			strError = "";
@@ -968,8 +987,8 @@ namespace BRASATEC.ZaldeVia.Classes
                             return new MessageEventResponse("canceled", this, false);
 
                         int maxLevels = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(
-                            LicenseManager.ProductCode.CBC,
-                            LicenseManager.LicenseComponent.LevelsPerAttribute);
+                            LicenseManager.ProductCode.Cbc,
+                            LicenseManager.LicenseComponent.Levels);
 
                         // The license limit applies to the level count after the addition. For
                         // example, 5 existing levels plus 2 new ones against a limit of 6 is
@@ -1052,8 +1071,8 @@ namespace BRASATEC.ZaldeVia.Classes
                             return new MessageEventResponse("canceled", this, false);
 
                         int maxAttributes = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(
-                            LicenseManager.ProductCode.CBC,
-                            LicenseManager.LicenseComponent.Attribute);
+                            LicenseManager.ProductCode.Cbc,
+                            LicenseManager.LicenseComponent.Attributes);
 
                         // The attribute limit is checked against the count after the addition, as
                         // for levels.
@@ -1580,11 +1599,16 @@ namespace BRASATEC.ZaldeVia.Classes
 		}
 
 		/// <summary>
+		/// The design file's name after the project label, e.g. "_CBC2_7.cgi".
+		/// </summary>
+		public string DesignFileNameSuffix => Path.GetFileName(GetDesignFilePath(false, string.Empty, string.Empty));
+
+		/// <summary>
 		/// The file name includes the current DesignId, so each new design id points to a different
 		/// file. For example, project "S", exercise id "2" and design id 7 give "S_CBC2_7.cgi". A
 		/// non-numeric id gives "S_&lt;id&gt;_7.cgi", with no CBC tag.
 		/// </summary>
-		public string GetDesignFilePath(bool getOriginal, string projectFolder = null, string projectLabel = null)
+		public string GetDesignFilePath(bool getOriginal = false, string projectFolder = null, string projectLabel = null)
 		{
 			// Missing folder and label values come from the project; getOriginal selects which
 			// project folder is used.
@@ -1606,7 +1630,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
 		{
-			if (enumMethod != PrintSurveyMethod.TXT) yield break;
+			if (enumMethod != PrintSurveyMethod.Text) yield break;
 
 			CheckTreeViewNode n;
 
@@ -1648,7 +1672,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			bool printChange = false;
 
-			if (enumMethod != PrintSurveyMethod.TXT) return false;
+			if (enumMethod != PrintSurveyMethod.Text) return false;
 
 			// TXT FILE STYLE
 			CheckTreeViewNode n;
@@ -1740,7 +1764,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					oFile.WriteLine("Constant Sum");
 
 					oFile.Label2("Require Response to Each Concept");
-					oFile.WriteLine(this.ConstantSumSettings.RequireSubResponse ? Langstring.Yes : Langstring.No);
+					oFile.WriteLine(this.ConstantSumSettings.RequireSubResponse ? "Yes" : "No");
 					oFile.Label2("Total");
 					oFile.WriteLine(this.ConstantSumSettings.Total);
 
@@ -1823,14 +1847,14 @@ namespace BRASATEC.ZaldeVia.Classes
 				}
 				oFile.WriteLine();
 				oFile.Label2("Show Levels of First Attribute no More than Once per Task");
-				oFile.WriteLine(CBCDesignParams.EnforceNoOverlap? Langstring.Yes : Langstring.No);
+				oFile.WriteLine(CBCDesignParams.EnforceNoOverlap? "Yes" : "No");
 				oFile.WriteLine();
 
 				//print design type
 				oFile.Label2("Advanced Design Module");
 				switch (DesignType)
 				{
-					case CbcDesignType.TraditionalFullProfile:
+					case CbcDesignType.Standard:
 						oFile.WriteLine("Traditional Full-Profile");
                         break;
 					case CbcDesignType.AlternativeSpecific:
@@ -1861,7 +1885,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						oFile.Label1("None Option");
 						oFile.WriteLine("Do not include a None Option");
 						break;
-					case CbcChoiceTaskNoneOption.Trad:
+					case CbcChoiceTaskNoneOption.Present:
 						oFile.Label1("None Option");
 						oFile.WriteLine("Traditional None Option");
 						oFile.Label1("Text");
@@ -2196,7 +2220,7 @@ namespace BRASATEC.ZaldeVia.Classes
             bool useNoneOption = reader.ReadLineBoolean();
             // This version stored the none option as a boolean: true maps to the traditional
             // option, false to none at all.
-            NoneOptionSettings.NoneOption = useNoneOption ? CbcChoiceTaskNoneOption.Trad : CbcChoiceTaskNoneOption.NotPresent;
+            NoneOptionSettings.NoneOption = useNoneOption ? CbcChoiceTaskNoneOption.Present : CbcChoiceTaskNoneOption.NotPresent;
             NoneOptionSettings.NoneOptTradText = reader.ReadTextBlock();
             reader.ReadLineBoolean();
             reader.ReadLineBoolean();
@@ -2326,7 +2350,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ImportFixedTasks = reader.ReadLineBoolean();
             ImportRandomTasks = reader.ReadLineBoolean();
 
-            ResponseType = reader.ReadLineInt32().FromLegacyIndex();
+            ResponseType = CbcChoiceTaskResponseTypeExtensions.FromLegacyIndex(reader.ReadLineInt32());
 
             ConstantSumSettings.Total = reader.ReadTextBlock();
             string inputLabel = reader.ReadTextBlock();
@@ -2446,7 +2470,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ImportFixedTasks = reader.ReadLineBoolean();
             ImportRandomTasks = reader.ReadLineBoolean();
 
-            ResponseType = reader.ReadLineInt32().FromLegacyIndex();
+            ResponseType = CbcChoiceTaskResponseTypeExtensions.FromLegacyIndex(reader.ReadLineInt32());
 
             ConstantSumSettings.Total = reader.ReadTextBlock();
             string inputLabel = reader.ReadTextBlock();
@@ -2491,7 +2515,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // A saved analysis model may follow. It is read only to move past it and is not kept.
             if (reader.ReadLineBoolean())
             {
-                IPersistProjectData cbcEam = new CbcExerciseAnalysisModel(LighthouseProject);
+                var cbcEam = new CbcExerciseAnalysisModel(LighthouseProject);
                 cbcEam.Load(reader, projectConversion, dependencies);
             }
             #endregion
@@ -2588,7 +2612,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ImportFixedTasks = reader.ReadLineBoolean();
             ImportRandomTasks = reader.ReadLineBoolean();
 
-            ResponseType = reader.ReadLineInt32().FromLegacyIndex();
+            ResponseType = CbcChoiceTaskResponseTypeExtensions.FromLegacyIndex(reader.ReadLineInt32());
 
             ConstantSumSettings.Total = reader.ReadTextBlock();
             string inputLabel = reader.ReadTextBlock();
@@ -2632,7 +2656,7 @@ namespace BRASATEC.ZaldeVia.Classes
             #region AnalysisModel
             if (reader.ReadLineBoolean())
             {
-                IPersistProjectData cbcEam = new CbcExerciseAnalysisModel(LighthouseProject);
+                var cbcEam = new CbcExerciseAnalysisModel(LighthouseProject);
                 cbcEam.Load(reader, projectConversion, dependencies);
             }
             #endregion
@@ -2729,7 +2753,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ImportFixedTasks = reader.ReadLineBoolean();
             ImportRandomTasks = reader.ReadLineBoolean();
 
-            ResponseType = reader.ReadLineInt32().FromLegacyIndex();
+            ResponseType = CbcChoiceTaskResponseTypeExtensions.FromLegacyIndex(reader.ReadLineInt32());
 
             ConstantSumSettings.Total = reader.ReadTextBlock();
             string inputLabel = reader.ReadTextBlock();
@@ -2865,7 +2889,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ImportFixedTasks = reader.ReadLineBoolean();
             ImportRandomTasks = reader.ReadLineBoolean();
 
-            ResponseType = reader.ReadLineInt32().FromLegacyIndex();
+            ResponseType = CbcChoiceTaskResponseTypeExtensions.FromLegacyIndex(reader.ReadLineInt32());
 
             ConstantSumSettings.Total = reader.ReadTextBlock();
             string inputLabel = reader.ReadTextBlock();
@@ -2962,7 +2986,7 @@ namespace BRASATEC.ZaldeVia.Classes
             this.ImportFixedTasks = reader.ReadLineBoolean();
             this.ImportRandomTasks = reader.ReadLineBoolean();
 
-            this.ResponseType = reader.ReadLineInt32().FromLegacyIndex();
+            this.ResponseType = CbcChoiceTaskResponseTypeExtensions.FromLegacyIndex(reader.ReadLineInt32());
 
             this.TestDesignSettings.Load(reader, projectConversion, dependencies);
 
@@ -3010,7 +3034,7 @@ namespace BRASATEC.ZaldeVia.Classes
             this.ImportFixedTasks = reader.ReadLineBoolean();
             this.ImportRandomTasks = reader.ReadLineBoolean();
 
-            this.ResponseType = reader.ReadLineInt32().FromLegacyIndex();
+            this.ResponseType = CbcChoiceTaskResponseTypeExtensions.FromLegacyIndex(reader.ReadLineInt32());
 
             this.TestDesignSettings.Load(reader, projectConversion, dependencies);
 
@@ -3053,7 +3077,7 @@ namespace BRASATEC.ZaldeVia.Classes
             this.ImportFixedTasks = reader.ReadLineBoolean();
             this.ImportRandomTasks = reader.ReadLineBoolean();
 
-            this.ResponseType = reader.ReadLineInt32().FromLegacyIndex();
+            this.ResponseType = CbcChoiceTaskResponseTypeExtensions.FromLegacyIndex(reader.ReadLineInt32());
 
             this.TestDesignSettings.Load(reader, projectConversion, dependencies);
 

@@ -78,7 +78,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                Level2 = levelConstraint.Level2
                            };
                 }
-                case CbcConstraintType.Linear:
+                case CbcConstraintType.LinearZero:
                 {
                     var linearConstraint = (CbcLinearZeroConstraint)constraint;
                     // Linear and two-linear constraints are rebuilt through their constructors,

@@ -595,7 +595,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public void UpdateAttributeTable(IAttributeTable updatedAttributeTable, bool updateLevelValues)
         {
-            AttributeModel.UpdateAttributeTable(updatedAttributeTable, updateLevelValues: updateLevelValues);
+            AttributeModel.UpdateAttributeTable(updatedAttributeTable, true, updateLevelValues);
         }
 
         public bool HasNoneParameter { get; set; }

@@ -8,6 +8,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Comparers;
 using BRASATEC.Extensions.Core;
 using BRASATEC.Files.Writers.Conjoint.LegacyAtt;
+using BRASATEC.Files.Readers.Conjoint.LegacyAtt;
 using BRASATEC.Files.Writers.Cbc.LegacyCho;
 using BRASATEC.Files.Writers.Csv;
 using BRASATEC.Shared.Progress.Abstractions;
@@ -222,7 +223,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     var designInfo = respondentRecord.GetString(designinfoVarname);
                     string readDesignID, readDesignerVersion, readExerciseID;
-                    designInfo.ParseRespDesignInfo(out readExerciseID, out readDesignID, out readDesignerVersion);
+                    DesignInfoExtensions.ParseRespDesignInfo(designInfo, out readExerciseID, out readDesignID, out readDesignerVersion);
                     if (readExerciseID != _exerciseId)
                     {
                         throw new Exception("Incorrect Exercise ID in the data file for internal respondent #" + respondentRecord.RespondentNumberingValueString + ".");
@@ -362,7 +363,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     var noneVariableName = questionToVariables[question.Name].First(s => s.EndsWith("_none"));
                     if (!lighthouseProject.DataManager.Schema.Columns.Contains(noneVariableName) || respondentRecord.IsEmpty(noneVariableName))
                     {
-                        choiceTask.DualResponseChoice = CbcDualNoneResponse.NoChoice;
+                        choiceTask.DualResponseChoice = CbcDualNoneResponse.Missing;
                     }
                     else
                     {
@@ -370,8 +371,8 @@ namespace BRASATEC.ZaldeVia.Classes
                         // other stored value throws and ends the export.
                         choiceTask.DualResponseChoice = respondentRecord.GetInt32(noneVariableName) switch
                         {
-                            1 => CbcDualNoneResponse.YouCouldBuy,
-                            2 => CbcDualNoneResponse.YouCouldntBuy,
+                            1 => CbcDualNoneResponse.WouldChoose,
+                            2 => CbcDualNoneResponse.WouldNotChoose,
                             _ => throw new NotImplementedException(),
                         };
                         // The time is recorded only when an answer exists. An empty answer leaves
@@ -548,8 +549,8 @@ namespace BRASATEC.ZaldeVia.Classes
                                                      TaskLabel = q.Name,
                                                      TaskType = q.QuestionType switch
                                                      {
-                                                         QuestionType.CbcRandom => LegacyAttributeFileTaskListItemType.CbcRandom,
-                                                         QuestionType.CbcFixed => LegacyAttributeFileTaskListItemType.CbcFixed,
+                                                         QuestionType.CbcRandom => LegacyAttributeFileTaskListItemType.Random,
+                                                         QuestionType.CbcFixed => LegacyAttributeFileTaskListItemType.Fixed,
                                                          _ => throw new NotImplementedException()
                                                      }
                                                  })

@@ -1,5 +1,6 @@
 using FarPoint.Excel;
 using BRASATEC.Analysis.Cbc.InteractionSearch;
+using BRASATEC.Analysis.Cbc.InteractionSearch.Core;
 using BRASATEC.Analysis.Utilities.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.VariableCoding.Abstractions;
@@ -89,7 +90,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // with a null provider and the report is told so through utils == null.
                 if (AnalysisModel.InteractionSearchHbuFile != "")
                 {
-                    utils = new LegacyUtilityFileDataProvider(AnalysisModel.InteractionSearchHbuFile);
+                    utils = Analysis.LegacyUtilityFileDataProvider.Open(AnalysisModel.InteractionSearchHbuFile);
                 }
 
                 var interactionResult = await new CbcInteractionSearch(respondents,

@@ -1,6 +1,7 @@
 using FarPoint.Excel;
 using BRASATEC.Analysis.Cbc.Constraints;
 using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Core;
 using BRASATEC.Data.VariableCoding.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Cbc.LatentClass.Project;
@@ -252,19 +253,19 @@ namespace BRASATEC.ZaldeVia.Classes
                         this, AnalysisModel.RespondentWeightVariable != "", AnalysisModel.LatentClassSettings.DisplayRescaledUtilities, true,
                         AnalysisModel.LatentClassSettings.TabulateSolutions);
 
-                    // The None coding passed to the solutions writer is only IncludeAvgUtility or
-                    // ForbiddenInPart2 when estimation of None is requested; any other exercise
+                    // The None coding passed to the solutions writer is only Present or
+                    // DualResponse when estimation of None is requested; any other exercise
                     // setting falls back to Omit.
                     var noneOption = BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.NotPresent;
                     if (AnalysisModel.LatentClassSettings.EstimateNoneIfPresent)
                     {
                         switch (Exercise.NoneOptionSettings.NoneOption)
                         {
-                            case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.IncludeAvgUtility:
-                                noneOption = BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.IncludeAvgUtility;
+                            case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.Present:
+                                noneOption = BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.Present;
                                 break;
-                            case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.ForbiddenInPart2:
-                                noneOption = BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.ForbiddenInPart2;
+                            case BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.DualResponse:
+                                noneOption = BRASATEC.Data.Cbc.Abstractions.CbcChoiceTaskNoneOption.DualResponse;
                                 break;
                         }
                     }

@@ -234,9 +234,9 @@ namespace BRASATEC.ZaldeVia.Classes
                     case ENoneAlternative.Enum.TRADITIONAL:
                         return ChoiceTaskNoneOption.REGULAR;
                     case ENoneAlternative.Enum.DUAL_RESPONSE:
-                        return ChoiceTaskNoneOption.DualResponse;
+                        return ChoiceTaskNoneOption.DUAL;
                     default:
-                        return ChoiceTaskNoneOption.None;
+                        return ChoiceTaskNoneOption.NONE;
                 }
             }
         }
@@ -390,7 +390,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private void WriteCsvFile(string strBaseFileName, IEnumerable<double> adUtilities)
         {
-            var noneOption = ChoiceTaskNoneOption.None;
+            var noneOption = ChoiceTaskNoneOption.NONE;
             // noneOption stays NONE unless the none is both present and estimated. The layout file
             // uses it to decide whether to include a none column.
             if (m_oExerciseAna.LogitSettings.EstimateNoneIfPresent)
@@ -401,7 +401,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         noneOption = ChoiceTaskNoneOption.REGULAR;
                         break;
                     case ENoneAlternative.Enum.DUAL_RESPONSE:
-                        noneOption = ChoiceTaskNoneOption.DualResponse;
+                        noneOption = ChoiceTaskNoneOption.DUAL;
                         break;
                 }
             }
@@ -422,7 +422,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 oWriter.WriteLine(CSVFile.FormatLine(values, CultureInfo.CurrentCulture, true));
             }
 
-            OnlineSimulatorLayoutFile.Create(strBaseFileName + "_utility_layout.labels", "Logit", Alphaleonis.Win32.Filesystem.Path.GetFileNameWithoutExtension(m_oExercise.Name), "RespID", null, null, m_oExerciseAna.AttributeInfo, m_oExerciseAna.LogitSettings.EstimateNoneIfPresent && noneOption != ChoiceTaskNoneOption.None);
+            OnlineSimulatorLayoutFile.Create(strBaseFileName + "_utility_layout.labels", "Logit", Alphaleonis.Win32.Filesystem.Path.GetFileNameWithoutExtension(m_oExercise.Name), "RespID", null, null, m_oExerciseAna.AttributeInfo, m_oExerciseAna.LogitSettings.EstimateNoneIfPresent && noneOption != ChoiceTaskNoneOption.NONE);
         }
 
         /// <summary>

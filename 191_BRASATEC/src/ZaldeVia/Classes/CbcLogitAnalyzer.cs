@@ -11,6 +11,7 @@ using LighthouseStudio.Core.ViewModels;
 using BRASATEC.Analysis.Build.Cbc.Legacy;
 using BRASATEC.Analysis.Cbc.Constraints;
 using BRASATEC.Analysis.Cbc.LatentClass;
+using BRASATEC.Analysis.Cbc.LatentClass.Core;
 using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.VariableCoding.Abstractions;
@@ -88,7 +89,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (estimationResult.Status != OperationResultStatus.Success)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(estimationResult.Message,"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, estimationResult.Message);
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, estimationResult.Message, null);
                 }                
 
                 const int groupSize = 1;
@@ -157,7 +158,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 // Any failure, including a license limit or cancellation, comes back as an Error
                 // result rather than being thrown to the caller.
-                return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, ex.Message);
+                return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, ex.Message, null);
             }
             finally
             {
@@ -209,7 +210,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public IAttributeModel AttributeModel => AnalysisModel.AttributeModel;
         public CbcChoiceTaskNoneOption NoneOption => Exercise.NoneOptionSettings.NoneOption;
-        public VariableCodingMethod VariableCoding => VariableCodingMethod.UncorrelatedProduct;
+        public VariableCodingMethod VariableCoding => VariableCodingMethod.CategoricalEffects;
         public int RespondentCount => _buildRespondents.Count;
         public CbcBuildRespondent GetRespondent(int idx) => _buildRespondents[idx];
     }

@@ -15,6 +15,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 #endregion
 
@@ -28,6 +29,11 @@ namespace BRASATEC.ZaldeVia.Classes
         private const int CurrentFileVersion = 4;
         
         public CbcManager() { }
+
+        /// <summary>
+        /// Whether a question type is a CBC choice task (random or fixed).
+        /// </summary>
+        public static bool IsCBC(QuestionType questionType) => BRASATEC.ZaldeVia.Extensions.QuestionTypeExtensions.IsCbc(questionType);
 
         #region StudyVerify Method
 
@@ -120,7 +126,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // The CBC node appears only in screen mode and only when there is at least one
             // exercise; otherwise nothing is yielded.
-            if ((enumMethod == PrintSurveyMethod.Screen) && (Count > 0))
+            if ((enumMethod == PrintSurveyMethod.Text) && (Count > 0))
             {
                 CheckTreeViewNode oCbcNode = PrintSettings.GetCheckTreeViewNode();
                 oCbcNode.Name = "CBC Section";
@@ -140,10 +146,10 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             bool blnReturn;
 
-            if ((enumMethod == PrintSurveyMethod.Screen) && (Count > 0))
+            if ((enumMethod == PrintSurveyMethod.Text) && (Count > 0))
             {
                 // Consumes the first node from the shared list, so it must match the node
-                // GetTreeViewNodes yielded; the same screen-mode and non-empty checks are repeated
+                // GetTreeViewNodes yielded; the same text-method and non-empty checks are repeated
                 // to stay in step.
                 var oCbcNode = colTreeViewNodes[0];
                 colTreeViewNodes.RemoveAt(0);
@@ -239,7 +245,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     // invalid name stops the load with its reason.
                     foreach (var exercise in this)
                     {
-                        if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.CBC, out var reason, false))
+                        if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.Exercise, out var reason, false))
                         {
                             throw new Exception($"The CBC exercise name '{exercise.Name}' is invalid for the following reason: {reason}");
                         }
@@ -261,7 +267,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     foreach (var exercise in this)
                     {
-                        if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.CBC, out var reason, false))
+                        if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.Exercise, out var reason, false))
                         {
                             throw new Exception($"The CBC exercise name '{exercise.Name}' is invalid for the following reason: {reason}");
                         }

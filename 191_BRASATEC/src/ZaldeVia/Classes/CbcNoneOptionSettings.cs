@@ -76,7 +76,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public CbcNoneOptionSettings()
         {
             // New settings default to a traditional none option shown below the task.
-            NoneOption = CbcChoiceTaskNoneOption.TRADITIONAL;
+            NoneOption = CbcChoiceTaskNoneOption.Present;
             NoneOptTradAlign = ElementAlignment.TOP;
             NoneLocation = CbcNoneOptionLocation.BelowTask;
             NoneOptTradText = "NONE: I wouldn't choose any of these.";
@@ -115,13 +115,13 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// Gets whether the none option is traditional or not.
         /// </summary>
-        public bool NoneOptTrad => NoneOption == CbcChoiceTaskNoneOption.TRADITIONAL;
+        public bool NoneOptTrad => NoneOption == CbcChoiceTaskNoneOption.Present;
 
         public void StudyVerify(ILighthouseProject lighthouseProject, ErrorQueryResultList errorQueryResults, string errorPrefix)
         {
             // Only the texts for the chosen style are checked; a none option of NONE checks
             // nothing.
-            if (NoneOption == CbcChoiceTaskNoneOption.TRADITIONAL)
+            if (NoneOption == CbcChoiceTaskNoneOption.Present)
             {
                 errorQueryResults.AddRange(lighthouseProject.VerifyScript(NoneOptTradText, errorPrefix + "Traditional None Option Text - ", true));
             }

@@ -381,7 +381,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         break;
 
-                    case CbcChoiceTaskResponseType.PickOneToAssign:
+                    case CbcChoiceTaskResponseType.PerConcept:
                         symbolTable.AddVariableDeclaration(Name, Shared.CalvaVel.Abstractions.CalvaVelType.Array);
 
                         // A traditional none option adds one more answerable slot. For example, 3
@@ -467,7 +467,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             Name = Name,
                             UploadType = "int",
                             IsGeneratable = true,
-                            Verifier = new Desktop.Data.Lighthouse.Project.Core.RangeVerifier<long>()
+                            Verifier = new RangeVerifier<long>()
                             {
                                 FieldType = QuestionType.ToDescription(),
                                 Min = 1,
@@ -558,7 +558,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
                     break;
 
-                case CbcChoiceTaskResponseType.PickOneToAssign:
+                case CbcChoiceTaskResponseType.PerConcept:
                     {
                         var oConstantSumVerifier = new CbcConstantSumVerifier()
                         {
@@ -646,7 +646,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             Name = Name + "_b",
                             UploadType = "int",
                             IsGeneratable = true,
-                            Verifier = new Desktop.Data.Lighthouse.Project.Core.RangeVerifier<long>()
+                            Verifier = new RangeVerifier<long>()
                             {
                                 FieldType = QuestionType.ToDescription() + "\r\nBest != Worst",
                                 Min = 1,
@@ -687,7 +687,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             Name = Name + "_w",
                             UploadType = "int",
                             IsGeneratable = true,
-                            Verifier = new Desktop.Data.Lighthouse.Project.Core.RangeVerifier<long>()
+                            Verifier = new RangeVerifier<long>()
                             {
                                 FieldType = QuestionType.ToDescription() + "\r\nBest != Worst",
                                 Min = 1,

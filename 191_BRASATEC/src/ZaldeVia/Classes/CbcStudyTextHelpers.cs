@@ -63,7 +63,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			// keeps both methods consistent whichever option is selected.
 			switch (cbcExercise.NoneOptionSettings.NoneOption)
 			{
-				case CbcChoiceTaskNoneOption.Traditional:
+				case CbcChoiceTaskNoneOption.Present:
 					yield return new ProjectTextNode(CbcNodeIds.GetTraditionalNoneOptionTextId(cbcExercise), cbcExercise.NoneOptionSettings.NoneOptTradText, true, SyntaxLanguage.Html);
 					break;
 				case CbcChoiceTaskNoneOption.DualResponse:

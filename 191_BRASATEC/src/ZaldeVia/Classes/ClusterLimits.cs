@@ -65,9 +65,9 @@ internal static class ClusterLimits
 	public const double Alpha_Default = 1.0;
 	public const double Alpha_Min = 0.5;
 	public const double Alpha_Max = 2.0;
-	public static readonly LatentClassCovarianceType CovarianceType_Default = LatentClassCovarianceType.Full;
+	public static readonly LatentClassCovarianceType CovarianceType_Default = LatentClassCovarianceType.Auto;
 	public const bool ShowSeparationStatistics_Default = false;
-	public static readonly LatentClassReplicationCriterion BestReplicationCriterion_Default = LatentClassReplicationCriterion.BIC;
+	public static readonly LatentClassReplicationCriterion BestReplicationCriterion_Default = LatentClassReplicationCriterion.LogLikelihood;
 	public const bool ShowReproducibility_Default = false;
-	public static readonly KMeansStartStrategy StartStrategy_Default = KMeansStartStrategy.KMeansPlusPlus;
+	public static readonly KMeansStartStrategy StartStrategy_Default = KMeansStartStrategy.Distance;
 }

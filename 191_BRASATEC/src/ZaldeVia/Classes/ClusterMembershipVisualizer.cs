@@ -39,7 +39,7 @@ internal static class ClusterMembershipVisualizer
 			lighthouseProject, analysisModel.Variables, analysisModel.Filters);
 		// Coordinates must match the data the analysis clustered, or the profiles and silhouettes
 		// would describe different values.
-		provider = ClusterDataAdjuster.Adjust(provider, analysisModel, normalize: false);
+		provider = ClusterDataAdjuster.Adjust(provider, analysisModel, treatCategoricalAsContinuous: false);
 
 		// If an ID appears more than once in the provider, the last position wins.
 		var indexById = new Dictionary<string, int>();

@@ -5,6 +5,7 @@ using BRASATEC.Analysis.Cluster.Core;
 using BRASATEC.Data.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.ZaldeVia.Data;
+using VariableType = BRASATEC.Data.Abstractions.VariableType;
 
 namespace BRASATEC.ZaldeVia.Classes;
 

@@ -83,16 +83,16 @@ namespace BRASATEC.ZaldeVia.Classes
             StartStrategy = ClusterLimits.StartStrategy_Default;
             EnsemblePortfolio = DefaultEnsemblePortfolioEntries.GetDefaultEntries();
             CustomEnsembleVariables = Array.Empty<string>();
-            CustomEnsembleMode = CustomEnsembleMode.Full;
-            ConsensusMethod = EnsembleConsensusMethod.Csspa;
-            LinkageMethod = HierarchicalLinkageMethod.Ward;
+            CustomEnsembleMode = CustomEnsembleMode.Augment;
+            ConsensusMethod = EnsembleConsensusMethod.KMeans;
+            LinkageMethod = HierarchicalLinkageMethod.Wards;
             MinClusterSize = 15;
             MinPoints = 10;
             Alpha = 1.0;
             AllowSingleCluster = false;
-            ClusterSelectionMethod = HdbscanClusterSelectionMethod.Eom;
+            ClusterSelectionMethod = HdbscanClusterSelectionMethod.ExcessOfMass;
             ConvergenceThreshold = 0.001;
-            BestReplicationCriterion = LatentClassReplicationCriterion.AkaikeInformationCriterion;
+            BestReplicationCriterion = LatentClassReplicationCriterion.LogLikelihood;
             CovarianceType = LatentClassCovarianceType.Diagonal;
             RowCenter = false;
             VariableAdjustmentsByLabel = new Dictionary<string, ClusterVariableAdjustment>();
@@ -550,13 +550,13 @@ namespace BRASATEC.ZaldeVia.Classes
                 : Array.Empty<string>();
             CustomEnsembleMode = settings.ContainsKey(SerializationSettingHelpers.CreateKey(key, "CustomEnsembleMode"))
                 ? SerializationSettingHelpers.Get<CustomEnsembleMode>(settings, SerializationSettingHelpers.CreateKey(key, "CustomEnsembleMode"))
-                : CustomEnsembleMode.Full;
-            // When ConsensusMethod is absent the loader falls back to MajorityVote, whereas a new
-            // model starts with Csspa; data saved without this key therefore loads with a
+                : CustomEnsembleMode.Augment;
+            // When ConsensusMethod is absent the loader falls back to LatentClass, whereas a new
+            // model starts with KMeans; data saved without this key therefore loads with a
             // different method than a fresh analysis.
             ConsensusMethod = settings.ContainsKey(SerializationSettingHelpers.CreateKey(key, "ConsensusMethod"))
                 ? SerializationSettingHelpers.Get<EnsembleConsensusMethod>(settings, SerializationSettingHelpers.CreateKey(key, "ConsensusMethod"))
-                : EnsembleConsensusMethod.MajorityVote;
+                : EnsembleConsensusMethod.LatentClass;
         }
 
         private void LoadVariableAdjustments(string key, IDictionary<string, string> settings)
@@ -739,7 +739,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (method == EnsemblePortfolioClusteringMethod.KMeans)
             {
-                return KMeansStartStrategy.PlusPlus;
+                return KMeansStartStrategy.Distance;
             }
 
             return null;

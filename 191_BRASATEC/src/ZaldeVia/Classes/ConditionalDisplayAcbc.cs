@@ -1,4 +1,5 @@
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
@@ -452,16 +453,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public void StudyVerify(ILighthouseProject lighthouseProject, ErrorQueryResultList errorQueryResults, string errorPrefix)
         {
-            // Script checks skip the symbol table, so text is checked for syntax and not for
-            // defined symbols.
             CondRelTable.StudyVerify(lighthouseProject, errorQueryResults, errorPrefix);
 
             errorQueryResults.AddRange(lighthouseProject.VerifyScript(ByoDefaultText,
                 errorPrefix + "Default Text - ",
-                ignoreSymbolTable: true));
+                true));
             errorQueryResults.AddRange(lighthouseProject.VerifyScript(AttributeLabel,
                 errorPrefix + "Attribute Label - ",
-                ignoreSymbolTable: true));
+                true));
         }
 
         public void LoadFromLangFile(ILanguageFile oLangFile, Dictionary<string, string> dictUnusedTransIds, IProgress<ProgressUpdate> progress, string strPrefix, string strHrPrefix)

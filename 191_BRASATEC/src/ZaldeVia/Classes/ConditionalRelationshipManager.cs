@@ -1,4 +1,5 @@
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
@@ -523,7 +524,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
 		{
-			if (enumMethod == PrintSurveyMethod.TreeViewSetup)
+			if (enumMethod == PrintSurveyMethod.Text)
 			{
 				var oCtvn = ConditionalTextPS.GetCheckTreeViewNode();
 				oCtvn.Name = "Conditional Relationships";
@@ -539,7 +540,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			bool bReturn = false;
 
-			if (enumMethod == PrintSurveyMethod.TreeViewSetup)
+			if (enumMethod == PrintSurveyMethod.Text)
 			{
 				var oCtvn = colTreeViewNodes[0];
 				colTreeViewNodes.RemoveAt(0);

@@ -1,6 +1,7 @@
 using LighthouseStudio.Core.Abstractions;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using LighthouseStudio.Core.Extensions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
@@ -23,7 +24,7 @@ using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstraction
 
 namespace BRASATEC.ZaldeVia.Classes
 {
-    public class ConstantSumQuestion : IQListQuestion
+    public class ConstantSumQuestion : IQListQuestion, IDataOwner
     {
         #region Fields
         public const string ClipboardXmlElementName = "constantSumQuestion";
@@ -708,7 +709,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 
                 //file only had these, need the new ones
-                if (!Total.IsDouble(json: false))
+                if (!Total.IsDouble())
                 {
                     if (this.AllowDecimalValues)
                         InputBoxWidth = (intValueWidth + intWpColWidth + 1).ToString();
@@ -720,7 +721,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // A non-numeric Total from a version 1 file was raw script text, so it is wrapped
                 // with TagScript to match the tagged form that later versions store and verify.
-                if (!Total.IsDouble(json: false))
+                if (!Total.IsDouble())
                     Total = ScriptMethods.TagScript(Total);
             }
         }
@@ -800,7 +801,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public void PrepareForPreview(IDictionary<string, object> dependencies)
         {
             ErrorString = "";
-            if (!this.Total.IsDouble(json: false))
+            if (!this.Total.IsDouble())
                 this.Total = "100"; //Reset as this may be Piped or Randomized
 
             this.CallJavaScript = false;
@@ -1100,14 +1101,14 @@ namespace BRASATEC.ZaldeVia.Classes
             else
             {
                 blnNoErrors = false; //Q failure
-                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Question, strOriginHeader + "A list must be specified."));
+                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strOriginHeader + "A list must be specified."));
             }
 
             // The column check needs a resolved parent list, which blnNoErrors guarantees.
             if (blnNoErrors)
                 if (this.NumColumns > oPList.Count)
                 {
-                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Question, strOriginHeader + "Settings - The number of columns must be less than or equal to the number of items in the list (or parent list)."));
+                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strOriginHeader + "Settings - The number of columns must be less than or equal to the number of items in the list (or parent list)."));
                 }
 
             errorQueryResults.AddRange(lighthouseProject.VerifyNumericExpression(this.Total, strOriginHeader + "Total - ", true));
@@ -1168,7 +1169,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // A blank input width is derived from a literal numeric Total; when Total is a
                 // script expression its length says nothing, so fixed widths of 6 with decimals or
                 // 3 without are used.
-                if (Total.IsDouble(json: false))
+                if (Total.IsDouble())
                 {
                     if (this.AllowDecimalValues)
                     {
@@ -1217,10 +1218,10 @@ namespace BRASATEC.ZaldeVia.Classes
             //Randomized resp opts
             if (this.RandomizeRespOpts)
             {
-                // Option randomizing is written only for composite lists; this lookup expects the
+                // Option randomizing is written only for predefined lists; this lookup expects the
                 // list to exist and throws if it does not.
                 var oList = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == RespOptsListName);
-                if (oList.ListType == ListType.CompositePredefinedList)
+                if (oList.ListType == QListType.Predefined)
                     cs_entry.Add("rand_resp_opts", new QstInteger(1));
             }
 

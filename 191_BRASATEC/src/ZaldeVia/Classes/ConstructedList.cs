@@ -173,7 +173,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             // The script is converted using the authoring symbol table, so list and variable names
             // must resolve there.
             var convertedScript = ScriptMethods.ScriptToPerl( Script, scriptManager.AuthoringSymbolTable, scriptManager.AuthoringConfiguration );
-            return new QstItemDictionary( "CList", isAutoAssign: true ) {
+            return new QstItemDictionary( "CList", true ) {
                 { "parent", new QstString( Parent ) },
                 { "logic", new QstString( convertedScript ) }
             };
@@ -239,7 +239,7 @@ namespace BRASATEC.ZaldeVia.Classes {
         #region Print Methods
 
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes( PrintSurveyMethod enumMethod ) {
-            if ( enumMethod == PrintSurveyMethod.NONE ) {
+            if ( enumMethod == PrintSurveyMethod.Text ) {
                 // Only the NONE method yields a node; every other method yields nothing.
                 var parent = ListPS.GetCheckTreeViewNode();
                 // Need to override the name as it was tracked in listPS
@@ -251,7 +251,7 @@ namespace BRASATEC.ZaldeVia.Classes {
         public bool SetTreeViewNodes( IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod ) {
             var retVal = false;
 
-            if ( enumMethod == PrintSurveyMethod.NONE ) {
+            if ( enumMethod == PrintSurveyMethod.Text ) {
                 // Consumes the first node from the shared list, so the caller's list must follow
                 // the same order GetTreeViewNodes produced. It throws when the list is empty.
                 var nodeRoot = colTreeViewNodes[0];

@@ -4,6 +4,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using System.Collections.Generic;
 using System.Data;
+using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -28,11 +29,8 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             // Function names from the resource table are matched case-insensitively; any call not
             // in this set is flagged as not changing the constructed list.
-            HashSet<string> oFunctionSet = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            foreach (DataRow oRow in GlobalVariablesSingleton.LanguageResources.ListScriptFunctionInfo.Rows)
-            {
-                oFunctionSet.Add((string)oRow[0]);
-            }
+            HashSet<string> oFunctionSet = new HashSet<string>(
+                DynamicLanguageResources.GetFunctionNames(Desktop.Data.Lighthouse.Intellisense.Actipro.LanguageResourcesFunctionInfoType.List), StringComparer.OrdinalIgnoreCase);
 
             foreach (object oObj in oIL)
             {
@@ -71,7 +69,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     string strMatchArgName = oArg.Token.Value;
                     // A loop-variable match is reduced to its first capture group so the loop or
                     // question lookup uses the bare name.
-                    if (GlobalVariablesSingleton.LoopVar.Match(oArg.Token.Value) is System.Text.RegularExpressions.Match oLoopMatch && oLoopMatch.Success)
+                    if (LoopingVariableConstants.LoopingVariable.Match(oArg.Token.Value) is System.Text.RegularExpressions.Match oLoopMatch && oLoopMatch.Success)
                     {
                         strMatchArgName = oLoopMatch.Groups[1].Value;
                     }
@@ -80,7 +78,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         if (oArg.ILType == EIlType.Enum.LOOP)
                         {
-                            int iLoopIndex = oQuestionManager.Loops.GetLoopIndex(strMatchArgName);
+                            int iLoopIndex = oQuestionManager.Loops.FindIndex(x => x.Name.Equals(strMatchArgName, StringComparison.OrdinalIgnoreCase));
                             strParentListArgName = oQuestionManager.Loops[iLoopIndex].ListName;
                         }
                     }

@@ -14,10 +14,10 @@ namespace BRASATEC.ZaldeVia.Classes
     using Desktop.WinForms.Lighthouse.Core.Forms;
     using LighthouseStudio.Classes;
     using Modules;
-    using BRASATEC.Shared.CalvaVel.PerlWriter;
-    using BRASATEC.Shared.CalvaVel.Abstractions;
+    using CalvaVel.Tools.PerlWriter.Visitors;
+    using CalvaVel.Tools.Visitors;
     using ViewModels;
-    using BRASATEC.Extensions.Core;
+    using Extensions.Core;
 
     public class CvaAnaFormMgr : AnaFormMgr
     {
@@ -28,7 +28,7 @@ namespace BRASATEC.ZaldeVia.Classes
         private CvaScaleControl m_oCvaScaleCtrl;
         private CheckBox m_oDisplayDiagnosticsReportOlsMonoReg;
         private IEnumerable<DataColumn> m_oDataColumns;
-        public CvaAnaFormMgr(Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, ILicenseManager licenseManager, WritePerlSymbolTable analysisSymbolTable, ICalvaVelConfiguration analysisConfiguration, DataManager dataManager, Interfaces.IEventManager eventManager) 
+        public CvaAnaFormMgr(Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, Desktop.Licensing.Abstractions.ILicenseManager licenseManager, WritePerlSymbolTable analysisSymbolTable, ICalvaVelConfiguration analysisConfiguration, DataManager dataManager, Interfaces.IEventManager eventManager) 
             : base(dialogService, licenseManager, analysisSymbolTable, analysisConfiguration, dataManager, eventManager)
         {
         }
@@ -116,7 +116,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Any exception from building the pages, such as an unsupported run type, is shown
                 // as a message. The pages added before the failure stay in the tree, and the first
                 // node is not selected.
-                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
+                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
             }
         }
 
@@ -201,7 +201,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Validate no field for respondent numbering was selected
             if (m_oRespNumMethod.NumberingMethod == ERespondentNumbering.Enum.OTHER && m_oRespNumMethod.SelectedIndex == -1)
             {
-                DialogService.Present("Please select a respondent numbering method.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning, null);
+                DialogService.Present("Please select a respondent numbering method.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning, null);
                 e.Cancel = true;
             }
         }
@@ -245,7 +245,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     // the result for Internal is returned.
                     if (m_oRespNumMethod.SelectedItem == null)
                     {
-                        DialogService.Present("Previous respondent numbering column not found. Resetting respondent numbering to Internal Interview Numbers.", "Lighthouse Studio", UserInteractionOption.OK);
+                        DialogService.Present("Previous respondent numbering column not found. Resetting respondent numbering to Internal Interview Numbers.", "Lighthouse Studio", UserInteractionOption.Ok);
                         ResetRespNum();
                         return NumberingMethodToNumberingField(ERespondentNumbering.Enum.INTERNAL, getDBValue);
                     }
@@ -478,7 +478,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // all tasks cleared is blocked.
                 if (vm.Items.Count(v => v.IsChecked) < 1)
                 {
-                    DialogService.Present("At least one task must be included.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                    DialogService.Present("At least one task must be included.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                     e.Cancel = true;
                 }
             };
@@ -595,7 +595,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (e.Cancel)
             {
                 DialogService.Present("Unable to save current settings.  Fix the errors to continue.",
-                    "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                    "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
             }
         }
         #endregion

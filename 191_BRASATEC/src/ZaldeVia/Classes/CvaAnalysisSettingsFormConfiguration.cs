@@ -304,7 +304,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 RandomStartingSeed = _analysisModel.HbSettings.RandomSeed.ToString()
             };
 
-            var cvaHbSettingsViewPanelPage = new CvaHbSettingsViewPanelPage(viewModel);
+            var cvaHbSettingsViewPanelPage = new global::BRASATEC.Desktop.WinForms.Lighthouse.Core.Dialogs.ModelSimulator.CvaHbSettingsViewPanelPage(viewModel);
 
             _multiPanel.Controls.Add(cvaHbSettingsViewPanelPage);
 

@@ -303,7 +303,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if( respondentRecord.NotEmpty( strName ) )
             {
                 var designIdString = respondentRecord.GetString(strName);
-                designIdString.ParseRespDesignInfo(out var strName2, out var designId, out var serverName);
+                DesignInfoExtensions.ParseRespDesignInfo(designIdString, out var strName2, out var designId, out var serverName);
                 _respDesignId = designId;
             }
 

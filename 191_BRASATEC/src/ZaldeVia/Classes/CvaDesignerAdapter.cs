@@ -42,10 +42,10 @@ public class CvaDesignerAdapter
     /// </summary>
     public void AddProhibition( int numConcepts, int numAtts, ref int[] prohibitionPairs )
     {
-        List<AttributeLevelPair> prohibitions = new();
+        List<BRASATEC.Design.Cva.Designer.Legacy.AttributeLevelPair> prohibitions = new();
         for (int i = 0; i < prohibitionPairs.Length; i += 2)
         {
-            prohibitions.Add(new AttributeLevelPair() { Attribute = prohibitionPairs[i] + 1, Level = prohibitionPairs[i + 1] + 1 });
+            prohibitions.Add(new BRASATEC.Design.Cva.Designer.Legacy.AttributeLevelPair() { Attribute = prohibitionPairs[i] + 1, Level = prohibitionPairs[i + 1] + 1 });
         }
         _prohibitions.Add(new CvaLegacyProhibition(
             numAtts,
@@ -54,11 +54,11 @@ public class CvaDesignerAdapter
     }
     public void AddNullLevelProhibitions( int minAllowed, int maxAllowed, IEnumerable<(int attIndex, int levelIndex)> attributeNullLevelPairs )
     {
-        List<AttributeLevelPair> attributeLevels = new();
+        List<BRASATEC.Design.Cva.Designer.Legacy.AttributeLevelPair> attributeLevels = new();
         foreach (var (attIndex, levelIndex) in attributeNullLevelPairs)
         {
             // The designer expects 1-based indices, so zero-based input is shifted by one.
-            attributeLevels.Add(new AttributeLevelPair() { Attribute = attIndex + 1, Level = levelIndex + 1 });
+            attributeLevels.Add(new BRASATEC.Design.Cva.Designer.Legacy.AttributeLevelPair() { Attribute = attIndex + 1, Level = levelIndex + 1 });
         }
         _groupProhibitions.Add(new CvaLegacyGroupProhibition(
             minAllowed,

@@ -38,6 +38,8 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
+using CvaTaskType = BRASATEC.Data.Cva.Abstractions.CvaTaskType;
 using static BRASATEC.ZaldeVia.Modules.PrintStudyNames;
 
 namespace BRASATEC.ZaldeVia.Classes
@@ -110,21 +112,21 @@ namespace BRASATEC.ZaldeVia.Classes
           case AttributeRankOrder.None:
             order = AttributeRankOrder.None;
             break;
-          case AttributeRankOrder.Lowest:
-            order = AttributeRankOrder.Lowest;
+          case AttributeRankOrder.WorstToBest:
+            order = AttributeRankOrder.WorstToBest;
             break;
-          case AttributeRankOrder.Highest:
-            order = AttributeRankOrder.Highest;
+          case AttributeRankOrder.BestToWorst:
+            order = AttributeRankOrder.BestToWorst;
             break;
         }
-        oAttributeModel.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(att.GetInternalLabelOrDisplayText(), order));
+        oAttributeModel.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(att.GetInternalLabelOrDisplayText(), order, false));
         for (int j = 0; j < att.Count; j++)
         {//levels
           // oAttributeModel[i] lines up with AttManager[i] because one attribute is added on each
           // pass of the loop.
           oAttributeModel[i].Add(new AttributeLevel(att[j].GetInternalLabelOrDisplayText().ReplaceBlankLevelText(), j + 1));
         }
-        oAttributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.Discrete;
+        oAttributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.PartWorth;
       }
       return oAttributeModel;
     }
@@ -872,6 +874,11 @@ namespace BRASATEC.ZaldeVia.Classes
     }
 
     /// <summary>
+    /// The design file's name after the project label.
+    /// </summary>
+    public string DesignFileNameSuffix => Path.GetFileName(GetDesignFilePath(false, string.Empty, string.Empty));
+
+    /// <summary>
     /// Gets the design file path
     /// </summary>
     /// <param name="getOriginal">
@@ -886,7 +893,7 @@ namespace BRASATEC.ZaldeVia.Classes
     /// <returns>
     /// The design file path
     /// </returns>
-    public string GetDesignFilePath(bool getOriginal, string? projectFolder = null, string? projectLabel = null)
+    public string GetDesignFilePath(bool getOriginal = false, string? projectFolder = null, string? projectLabel = null)
     {
       projectFolder ??= LighthouseProject.GetProjectFolder(getOriginal);
       projectLabel ??= LighthouseProject.GetProjectLabel();
@@ -907,7 +914,7 @@ namespace BRASATEC.ZaldeVia.Classes
     /// <returns></returns>
     public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
     {
-      if (enumMethod == PrintSurveyMethod.Paper)
+      if (enumMethod == PrintSurveyMethod.Text)
       {
         CheckTreeViewNode rootnode = CvaSectionPS.GetCheckTreeViewNode();
         rootnode.Name = Name;
@@ -944,7 +951,7 @@ namespace BRASATEC.ZaldeVia.Classes
     public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod)
     {
       bool bReturn = false;
-      if (enumMethod == PrintSurveyMethod.Paper)
+      if (enumMethod == PrintSurveyMethod.Text)
       {
         //cvasection
         CheckTreeViewNode rootnode = colTreeViewNodes[0];
@@ -1001,7 +1008,7 @@ namespace BRASATEC.ZaldeVia.Classes
         oFile.WriteLine(LighthouseProject.QuestionManager.CountQuestionsWithPrefix(Name + "_").ToString());
         //Task Type
         oFile.Label2("Task Type");
-        if (DesignParams.TaskType == CvaTaskType.PairComp)
+        if (DesignParams.TaskType == CvaTaskType.PairwiseComparison)
         {
           oFile.WriteLine("Pairwise Comparison Tasks");
         }
@@ -1087,10 +1094,7 @@ namespace BRASATEC.ZaldeVia.Classes
       oUploadSymbol.UploadType = "int";
       oUploadSymbol.Owner = this;
 
-      progress?.Report(new BRASATEC.Shared.Progress.Abstractions.ProgressUpdate(
-        percent: 0,
-        operation: $"Loading upload symbols {oUploadSymbol.Name}",
-        recordsProcessed: null));
+      progress?.Report(new BRASATEC.Shared.Progress.Abstractions.ProgressUpdate(0d, $"Loading upload symbols {oUploadSymbol.Name}"));
 
       oUploadSymbol.ToExportSymbolArgs = new object[] { oUploadSymbol.Name };
       oUploadSymbol.ToExportSymbols = delegate (ICreateExportSymbols oJob, RecodeMap oRecodeMap, object[] oValues)
@@ -1120,10 +1124,7 @@ namespace BRASATEC.ZaldeVia.Classes
       oUploadSymbol.UploadType = "text";
       oUploadSymbol.Owner = this;
 
-      progress?.Report(new BRASATEC.Shared.Progress.Abstractions.ProgressUpdate(
-        percent: 0,
-        operation: $"Loading upload symbols {oUploadSymbol.Name}",
-        recordsProcessed: null));
+      progress?.Report(new BRASATEC.Shared.Progress.Abstractions.ProgressUpdate(0d, $"Loading upload symbols {oUploadSymbol.Name}"));
 
       oUploadSymbol.ToExportSymbolArgs = new object[] { oUploadSymbol.Name };
       oUploadSymbol.ToExportSymbols = delegate (ICreateExportSymbols oJob, RecodeMap oRecodeMap, object[] oValues)

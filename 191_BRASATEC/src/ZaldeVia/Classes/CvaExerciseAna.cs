@@ -251,7 +251,7 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (selectedAnalysisType)
             {
                 case AnalysisSettingsEnum.CVA_HB:
-                    list = CvaHbSettings.GetAnalysisSettingsSummary();
+                    list = new ObservableCollection<ViewModels.BasicSettingViewModel>(CvaHbSettings.GetAnalysisSettingsSummary().Select(x => new ViewModels.BasicSettingViewModel { Label = x.Key, Value = x.Value }));
                     if (UseConstraintsHb)
                     {
                         // This entry is added only inside the UseConstraintsHb branch, so its
@@ -358,9 +358,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 });
             }
 
-            // RAW is the default coding and is left out of the summary. Any other value shows as
+            // Logit is the default coding and is left out of the summary. Any other value shows as
             // None or Zero-centered.
-            if (ResponseCoding != CvaResponseCoding.RAW)
+            if (ResponseCoding != CvaResponseCoding.Logit)
             {
                 list.Add(new ViewModels.BasicSettingViewModel
                 {
@@ -528,7 +528,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 case CvaResponseCoding.ZeroCentered:
                     studyFile.Stream.WriteLine(2);
                     break;
-                case CvaResponseCoding.RAW:
+                case CvaResponseCoding.Logit:
                     studyFile.Stream.WriteLine(3);
                     break;
             }
@@ -538,7 +538,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLineList(RespFilter);
             studyFile.Stream.WriteLineInt32Array(TasksNotIncluded.ToArray());
 
-            this.CvaHbSettings.Save(studyFile);
+            this.CvaHbSettings.Save(studyFile, null);
         }
 
         /// <summary>
@@ -564,7 +564,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ShowAdvanced = oStudyFile.Stream.ReadLineBoolean();
             RespFilter = oStudyFile.Stream.ReadLineList();
             TasksNotIncluded = new List<int>(oStudyFile.Stream.ReadLineInt32Array());
-            CvaHbSettings.Load(oStudyFile, projectConversion);
+            CvaHbSettings.Load(oStudyFile, projectConversion, null);
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // OLS iterations, not in use.
             oStudyFile.Stream.ReadLineInt32();
             TasksNotIncluded = new List<int>(oStudyFile.Stream.ReadLineInt32Array());
-            CvaHbSettings.Load(oStudyFile, projectConversion);
+            CvaHbSettings.Load(oStudyFile, projectConversion, null);
         }
 
         /// <summary>
@@ -615,7 +615,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // OLS iterations, not in use.
             oStudyFile.Stream.ReadLineInt32();
             TasksNotIncluded = new List<int>(oStudyFile.Stream.ReadLineInt32Array());
-            CvaHbSettings.Load(oStudyFile, projectConversion);
+            CvaHbSettings.Load(oStudyFile, projectConversion, null);
         }
 
         private CvaResponseCoding ReadLegacyResponseCoding(StudyFile studyFile)
@@ -632,7 +632,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 case 2:
                     return CvaResponseCoding.ZeroCentered;
                 case 3:
-                    return CvaResponseCoding.RAW;
+                    return CvaResponseCoding.Logit;
                 default:
                     throw new NotSupportedException(string.Format("Unknown response coding {0}.", code));
             }
@@ -662,7 +662,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 ConstraintsFromStudy = ConstraintsFromStudy,
                 Constraints = Constraints.Clone(),
                 ExerciseId = m_lExerciseId,
-                RespFilter = RespFilter.Select(x => x.Copy()).ToList(),
+                RespFilter = RespFilter.Select(x => string.Copy(x)).ToList(),
                 RespNumbering = RespNumbering,
                 ResponseCoding = ResponseCoding,
                 RespNumVar = RespNumVar,
@@ -857,7 +857,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ScaleMax = 0.0;
             RespFilter = new List<string>();
             RespNumbering = ERespondentNumbering.Enum.INTERNAL;
-            ResponseCoding = CvaResponseCoding.RAW;
+            ResponseCoding = CvaResponseCoding.Logit;
             ScaleDirection = EScaleDirection.Enum.STANDARD;
             m_lExerciseId = 0;
 

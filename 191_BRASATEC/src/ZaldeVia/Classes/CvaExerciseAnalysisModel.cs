@@ -730,7 +730,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     case 1:
                         return CvaResponseCoding.None;
                     case 2:
-                        return CvaResponseCoding.Normalized;
+                        return CvaResponseCoding.Logit;
                     case 3:
                         return CvaResponseCoding.ZeroCentered;
                     default:
@@ -767,7 +767,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 case CvaResponseCoding.None:
                     writer.WriteLine(1);
                     break;
-                case CvaResponseCoding.Normalized:
+                case CvaResponseCoding.Logit:
                     writer.WriteLine(2);
                     break;
                 case CvaResponseCoding.ZeroCentered:

@@ -2,6 +2,7 @@ using CoCVAHBEngineLib;
 
 using BRASATEC.Analysis;
 using BRASATEC.LighthouseStudio.Modules;
+using BRASATEC.LighthouseStudio.Study;
 using BRASATEC.ZaldeVia;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
@@ -22,8 +23,8 @@ using System.Windows;
 using System.Windows.Forms;
 using BRASATEC.Data.Conjoint;
 using BRASATECDataAttributeModel = BRASATEC.Data.Conjoint.IAttributeModel;
-using BRASATECDataAttribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
-using BRASATECDataAttributeLevel = BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeLevel;
+using BRASATECDataAttribute = BRASATEC.Data.Conjoint.Attribute;
+using BRASATECDataAttributeLevel = BRASATEC.Data.Conjoint.AttributeLevel;
 using BRASATECDataAttributeCodingMethod = BRASATEC.Data.Conjoint.AttributeCodingMethod;
 using BRASATECDataAttributeRankOrder = BRASATEC.Data.Conjoint.AttributeRankOrder;
 
@@ -41,7 +42,7 @@ namespace BRASATEC.ZaldeVia.Classes
         private UtilityRunManagerViewModel m_oUtilityRunManagerViewModel;
         private Window m_oWindow;
 
-        public CvaHb(global::WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager) : base(dialogService, licenseManager)
+        public CvaHb(WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager) : base(dialogService, licenseManager)
         {
         }
 
@@ -252,10 +253,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     Label = designAtt.FriendlyLabelOrDisplayTextIfNone,
                     RankOrder = designAtt.APrioriRanking == EAprioriRanking.Enum.BEST_TO_WORST
-                        ? BRASATECDataAttributeRankOrder.Descending :
+                        ? BRASATECDataAttributeRankOrder.BEST_TO_WORST :
                         designAtt.APrioriRanking == EAprioriRanking.Enum.WORST_TO_BEST
-                        ? BRASATECDataAttributeRankOrder.Ascending
-                        : BRASATECDataAttributeRankOrder.None
+                        ? BRASATECDataAttributeRankOrder.WORST_TO_BEST
+                        : BRASATECDataAttributeRankOrder.NONE
                 };
                 var levels = new BRASATECDataAttributeLevel[designAtt.LevelCount];
                 for (var j = 0; j < designAtt.LevelCount; j++)

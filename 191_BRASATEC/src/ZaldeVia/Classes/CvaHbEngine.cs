@@ -540,7 +540,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private void PrepSummary()
         {
-            AttributeRankOrder aMethod = AttributeRankOrder.Undefined;
+            AttributeRankOrder aMethod = AttributeRankOrder.None;
 
             // The attribute model is rebuilt on every run from the current attribute manager. The
             // rescaler and the per-respondent importances both depend on it.
@@ -554,8 +554,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 // because aMethod is not reset inside the loop.
                 switch (apriori)
                 {
-                    case AttributeRankOrder.Undefined:
-                        aMethod = AttributeRankOrder.Undefined;
+                    case AttributeRankOrder.None:
+                        aMethod = AttributeRankOrder.None;
                         break;
 
                     case AttributeRankOrder.WorstToBest:
@@ -567,7 +567,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         break;
                 }
 
-                _attributeModel.Add(new Attribute(newAttribute.GetInternalLabelOrDisplayText(), aMethod));
+                _attributeModel.Add(new Attribute(newAttribute.GetInternalLabelOrDisplayText(), aMethod, false));
                 var levels = new double[newAttribute.Count];
                 for (int i2 = 0; i2 < newAttribute.Count; i2++)
                 {

@@ -136,7 +136,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
         {
             // If this method is applied and we have any CVA exercises, return a node
-            if (enumMethod == PrintSurveyMethod.Screen && this.Count > 0)
+            if (enumMethod == PrintSurveyMethod.Text && this.Count > 0)
             {
                 // First add the global settings for the part-worth tab
                 CheckTreeViewNode cvaSettingsNode = this.PrintSettings.GetCheckTreeViewNode();
@@ -161,7 +161,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod)
         {
             bool bAsked = false;
-            if (enumMethod == PrintSurveyMethod.Screen && this.Count > 0)
+            if (enumMethod == PrintSurveyMethod.Text && this.Count > 0)
             {
                 // Consumes the first node in the list; this must be the node that GetTreeViewNodes
                 // yielded, so callers pass nodes back in the same order.
@@ -310,7 +310,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     // Names are registered only after all exercises and print settings have been
                     // read; a duplicate or invalid name aborts the whole load.
-                    if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.TreeUnit, out string reason, false))
+                    if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.Exercise, out string reason, false))
                     {
                         throw new Exception($"The CVA exercise name '{exercise.Name}' is invalid for the following reason: {reason}");
                     }
@@ -336,7 +336,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 PrintSettings.Load(reader, projectConversion, dependencies);
                 foreach (var exercise in this)
                 {
-                    if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.TreeUnit, out string reason, false))
+                    if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.Exercise, out string reason, false))
                     {
                         throw new Exception($"The CVA exercise name '{exercise.Name}' is invalid for the following reason: {reason}");
                     }

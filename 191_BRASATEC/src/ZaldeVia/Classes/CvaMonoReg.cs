@@ -279,7 +279,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 AttributeBase att = oEx.AttManager[i];
                 BRASATEC.Data.Conjoint.Attribute apiAtt = new BRASATEC.Data.Conjoint.Attribute();
                 apiAtt.Label = att.FriendlyLabelOrDisplayTextIfNone;
-                apiAtt.RankOrder = att.APrioriRanking == EAprioriRanking.Enum.BEST_TO_WORST ? BRASATEC.Data.Conjoint.AttributeRankOrder.Descending : att.APrioriRanking == EAprioriRanking.Enum.WORST_TO_BEST ? BRASATEC.Data.Conjoint.AttributeRankOrder.Ascending : BRASATEC.Data.Conjoint.AttributeRankOrder.None;
+                apiAtt.RankOrder = att.APrioriRanking == EAprioriRanking.Enum.BEST_TO_WORST ? BRASATEC.Data.Conjoint.AttributeRankOrder.Best_to_Worst : att.APrioriRanking == EAprioriRanking.Enum.WORST_TO_BEST ? BRASATEC.Data.Conjoint.AttributeRankOrder.Worst_to_Best : BRASATEC.Data.Conjoint.AttributeRankOrder.None;
 
                 BRASATEC.Data.Conjoint.AttributeLevel[] apiLevels = new BRASATEC.Data.Conjoint.AttributeLevel[att.LevelCount];
                 for (int j = 0; j < att.LevelCount; j++)

@@ -76,7 +76,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // estimation runs.
                 if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true) != true)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled);
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, null, null);
                 }
 
                 var cvaOls = new CvaOls(buildResult.Model.BuildFile, cvaOlsAdapter);
@@ -86,13 +86,13 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (result.Status == OperationResultStatus.Failure)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, result.Message);
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, result.Message, null);
                 }
                 // Cancellation is checked after failure, so a result reporting failure is returned
                 // as a failure.
                 if (result.Status == OperationResultStatus.Canceled)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The estimation was canceled.");
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The estimation was canceled.", null);
                 }
 
                 // Create and upload the report
@@ -106,12 +106,12 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Upload the utilities.
                 var records = new List<LighthouseUtilityRecord>();
-                string[] respondentIds = (await utilityProvider.GetRespondentIdsAsync().ConfigureAwait(false)).ToArray();
+                string[] respondentIds = (await utilityProvider.GetRespondentIdsAsync(progressInterfaceResult.CancellationToken).ConfigureAwait(false)).ToArray();
                 // The loop bound comes from RespondentCount, so it must not exceed the number of
                 // ids returned above.
                 for (int n = 0; n < utilityProvider.RespondentCount; n++)
                 {
-                    UtilityRecord utilityRecord = await utilityProvider.GetUtilitiesAsync(respondentIds[n])
+                    UtilityRecord utilityRecord = await utilityProvider.GetUtilitiesAsync(respondentIds[n], progressInterfaceResult.CancellationToken)
                         .ConfigureAwait(false);
 
                     var lightHouseUtilityRecord = new LighthouseUtilityRecord

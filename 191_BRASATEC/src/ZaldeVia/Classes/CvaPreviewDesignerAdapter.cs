@@ -28,13 +28,13 @@ namespace BRASATEC.ZaldeVia.Classes
         public void AddProhibition(int numAtts, int numConcepts, int[] prohibitionPairs)
         {
             // the Attribute classes assume that counting starts at 1, so we need to adjust the indexes
-            var aLevelPairs = new List<AttributeLevelPair>();
+            var aLevelPairs = new List<BRASATEC.Design.Cva.Designer.Legacy.AttributeLevelPair>();
             // Pairs are read as consecutive (attribute, level) entries. An odd-length array makes
             // the last step read past the end and throw. Zero-based input becomes one-based, e.g.
             // {0, 2} becomes attribute 1, level 3.
             for (var i = 0; i < prohibitionPairs.Length; i += 2)
             {
-                aLevelPairs.Add(new AttributeLevelPair { Attribute = prohibitionPairs[i] + 1, Level = prohibitionPairs[i + 1] + 1 });
+                aLevelPairs.Add(new BRASATEC.Design.Cva.Designer.Legacy.AttributeLevelPair { Attribute = prohibitionPairs[i] + 1, Level = prohibitionPairs[i + 1] + 1 });
             }
 
             // Each call adds another prohibition; duplicates are not merged, and the list lives as
@@ -47,11 +47,11 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public void AddNullLevelProhibitions(int minAllowed, int maxAllowed, IEnumerable<(int Attribute, int Level)> attributeNullLevelPairs)
         {
-            var pairs = new List<AttributeLevelPair>();
+            var pairs = new List<BRASATEC.Design.Cva.Designer.Legacy.AttributeLevelPair>();
             foreach (var (attribute, level) in attributeNullLevelPairs)
             {
                 // the Attribute classes assume that counting starts at 1, so we need to adjust the indexes
-                pairs.Add(new AttributeLevelPair { Attribute = attribute + 1, Level = level + 1 });
+                pairs.Add(new BRASATEC.Design.Cva.Designer.Legacy.AttributeLevelPair { Attribute = attribute + 1, Level = level + 1 });
             }
 
             // minAllowed and maxAllowed are passed through unchecked and apply to the whole group

@@ -25,7 +25,7 @@ using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrin
 
 namespace BRASATEC.ZaldeVia.Classes
 {
-    public class CvaQuestion : IQuestion, IMessageEventListener, IClipboardXml, IPrintSurvey, IPersistProjectData, ISupportSurveyPreviewMode
+    public class CvaQuestion : IQuestion, IMessageEventListener, IClipboardXml, IPrintSurvey, IPersistProjectData, ISupportSurveyPreviewMode, IDataOwner
     {
         const string ClipboardXmlCurrentVersion = "1";
         public const string ClipboardXmlElementName = "question";
@@ -140,7 +140,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // The key combines the CVA print setting number with the exercise id, e.g. "<n>_3" for
             // exercise 3. Several questions sharing one exercise print the template once; the
             // others refer back to the first question's name.
-            string exerciseLabel = ((int)ZaldeVia.Modules.PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_SETTINGS_CVA).ToString() + "_" + exercise.ExerciseId;
+            string exerciseLabel = ((int)ZaldeVia.Modules.PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_CVATASK).ToString() + "_" + exercise.ExerciseId;
 
             oFile.Label2("Additional Settings");
             oFile.WriteLine("See CVA Section");

@@ -8,6 +8,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = LighthouseStudio.Core.Classes.Scripting.ScriptMethods;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -180,9 +181,9 @@ namespace BRASATEC.ZaldeVia.Classes
 			
 			//Design file size
 			int desgn_bytes = 0;
-			// The design file is measured only for a project that is not offline and has at least
+			// The design file is measured only for a project that is not in preview and has at least
 			// one task; otherwise dsgn_bytes is sent as 0.
-			if (lighthouseProject.StudyMode != ProjectMode.Offline && oExercise.DesignParams.TaskCount > 0)
+			if (lighthouseProject.StudyMode != ProjectMode.Preview && oExercise.DesignParams.TaskCount > 0)
 			{
 				string designfilepath = oExercise.GetDesignFilePath(false);
 				if (Alphaleonis.Win32.Filesystem.File.Exists(designfilepath))

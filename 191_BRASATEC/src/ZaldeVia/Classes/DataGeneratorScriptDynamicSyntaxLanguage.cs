@@ -177,7 +177,7 @@ public class DataGeneratorScriptDynamicSyntaxLanguage : DynamicOutliningSyntaxLa
         // with the caret at 300 it stops at 0.
         int iOffset = Math.Max(0, syntaxEditor.Caret.Offset - iCap);
         int iFunctionTokenStartOffset = -1;
-        ActiproSoftware.SyntaxEditor.TextStream textStream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+        TextStream textStream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
 
         // Go to the current token start
         textStream.GoToCurrentTokenStart();
@@ -324,7 +324,7 @@ public class DataGeneratorScriptDynamicSyntaxLanguage : DynamicOutliningSyntaxLa
                 break;
 
             case PerlBlockStartTokenId:
-                ActiproSoftware.SyntaxEditor.TextStream ts = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset - 1);
+                TextStream ts = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset - 1);
                 // Inserts the closing "End Unverified" only when no matching block end follows, so
                 // a block that is already closed gets no second end.
                 if (!ts.GoToNextMatchingToken(hitTokensAtCaret, PerlBlockEndTokenId))
@@ -491,7 +491,7 @@ public class DataGeneratorScriptDynamicSyntaxLanguage : DynamicOutliningSyntaxLa
         intelliParamInfo.Hide();
         intelliParamInfo.Info.Clear();
         intelliParamInfo.SelectedIndex = 0;
-        ActiproSoftware.SyntaxEditor.TextStream textStream = syntaxEditor.Document.GetTextStream(iOffset);
+        TextStream textStream = syntaxEditor.Document.GetTextStream(iOffset);
 
         // Go to the current token start
         if (!textStream.IsAtTokenStart)
@@ -583,7 +583,7 @@ public class DataGeneratorScriptDynamicSyntaxLanguage : DynamicOutliningSyntaxLa
     private IToken GetContainingFunction(SyntaxEditor syntaxEditor, int iOffset)
     {
         IToken function = null;
-        ActiproSoftware.SyntaxEditor.TextStream textStream = syntaxEditor.Document.GetTextStream(iOffset);
+        TextStream textStream = syntaxEditor.Document.GetTextStream(iOffset);
 
         // Don't look further back than the previous directive end
         int iSearchOffset = 0;
@@ -635,7 +635,7 @@ public class DataGeneratorScriptDynamicSyntaxLanguage : DynamicOutliningSyntaxLa
     private string GetQuickInfo(SyntaxEditor syntaxEditor, ref int offset)
     {
         // Get the token at the caret
-        ActiproSoftware.SyntaxEditor.TextStream textStream = syntaxEditor.Document.GetTextStream(offset);
+        TextStream textStream = syntaxEditor.Document.GetTextStream(offset);
         if (!textStream.IsAtTokenStart)
         {
             textStream.GoToCurrentTokenStart();

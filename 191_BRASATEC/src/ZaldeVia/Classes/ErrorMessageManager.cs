@@ -354,11 +354,11 @@ namespace BRASATEC.ZaldeVia.Classes
         #region General
 
         /// <summary>
-        /// Only the print-screen method shows a node; the other methods yield nothing.
+        /// Only the text method shows a node; the other methods yield nothing.
         /// </summary>
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod method)
         {
-            if (method == PrintSurveyMethod.Printscrn)
+            if (method == PrintSurveyMethod.Text)
             {
                 var node = PrintSettings.GetCheckTreeViewNode();
                 node.Name = "Error Messages";
@@ -369,7 +369,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> treeViewNodes, PrintSurveyMethod method)
         {
             var changed = false;
-            if (method == PrintSurveyMethod.Printscrn)
+            if (method == PrintSurveyMethod.Text)
             {
                 // Takes its node from the front of the shared list and removes it, so the next
                 // reader gets the node after it; the order must match GetTreeViewNodes.

@@ -80,6 +80,30 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             return formResult;
         }
+
+        /// <summary>
+        /// Sends an specific action message and waits until every listener has handled it.
+        /// </summary>
+        /// <param name="enumMessage">The action message.</param>
+        /// <param name="aparamArgs">A list of parameters to accompany the messages.</param>
+        public void InitiateActionMessage(EEventMessage.Enum enumMessage, params object[] aparamArgs)
+        {
+            InitiateActionMessageAsync(enumMessage, aparamArgs).GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// Sends an specific query message and waits for the result.
+        /// </summary>
+        /// <param name="enumMessage">The query message.</param>
+        /// <param name="bCancel">True when a listener cancelled.</param>
+        /// <param name="strMessage">The cancelling listener's error text.</param>
+        /// <param name="aparamArgs">A list of parameters to accompany the messages.</param>
+        public void InitiateQueryMessage(EEventMessage.Enum enumMessage, ref bool bCancel, ref string strMessage, params object[] aparamArgs)
+        {
+            var result = InitiateQueryMessageAsync(enumMessage, aparamArgs).GetAwaiter().GetResult();
+            bCancel = result.Cancel;
+            strMessage = result.Error;
+        }
         /// <summary>
         /// Registers the interface with the event manager to be called when an even occurs.
         /// </summary>

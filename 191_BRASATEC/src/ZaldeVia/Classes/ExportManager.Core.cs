@@ -197,7 +197,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 LhsConjointAttribute oAtt = _acaExercise.AttManager[j];
                 double[] attRatings = new double[oAtt.Count];
                 // Descending and Ascending attributes get fixed ratings whatever was answered;
-                // only Ordinal reads the respondent's ratings.
+                // only None (no a priori order) reads the respondent's ratings.
                 switch (oAtt.APrioriRanking) {
                     case AttributeRankOrder.BestToWorst:
                         // In this case, create ratings.  We can't look for what the respondent entered
@@ -227,7 +227,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             attRatings[k] = k + 1;
                         }
                         break;
-                    case AttributeRankOrder.Ordinal:
+                    case AttributeRankOrder.None:
                         prefix = QuestionType.AcaRating.GetQuestionPrefix(_acaExercise.Name);
                         for (int k = 0; k < oAtt.Count; k++) {
                             var fieldName = prefix + (j + 1).ToString() + "_" + (k + 1).ToString();

@@ -15,6 +15,7 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

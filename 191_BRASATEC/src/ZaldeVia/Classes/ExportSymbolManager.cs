@@ -108,10 +108,10 @@ public class ExportSymbolManager {
                 AdjustAcbcQuestionDataType($"{questionManager[j].Name}_{k + 1}", exportSymbolCreator, uploadSymbolsDictionary, dataInfos);
               }
               break;
-            case QuestionType.AcbcCSV:
-            case QuestionType.AcbcDesign:
-            case QuestionType.AcbcCTA:
-            case QuestionType.AcbcUtility: {
+            case QuestionType.AcbcMustHave:
+            case QuestionType.AcbcUnacceptable:
+            case QuestionType.AcbcChoice:
+            case QuestionType.AcbcCalibration: {
               AdjustAcbcQuestionDataType(questionManager[j].Name, exportSymbolCreator, uploadSymbolsDictionary, dataInfos);
               break;
             }
@@ -271,7 +271,7 @@ public class ExportSymbolManager {
 
       var infoSymbol = new ExportSymbol {
         Name = info.Name,
-        ExportType = info.DataType == LegacyDataType.Text ? ExportFieldType.String : ExportFieldType.Number
+        ExportType = info.DataType == LegacyDataType.Text ? ExportFieldType.String : ExportFieldType.Numeric
       };
 
       if (info.DBInfo.DataType == typeof(double)) {

@@ -73,7 +73,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         // Each named filter's logic is checked as a boolean expression, and a
                         // missing name only produces a warning.
-                        messages.AddRange(lighthouseProject.VerifyBooleanExpression(filter.Logic, SymbolTableType.File, $"Filter: '{filterName}' - ", true));
+                        messages.AddRange(lighthouseProject.VerifyBooleanExpression(filter.Logic, SymbolTableType.DataManager, $"Filter: '{filterName}' - ", true));
                     }
                 }
             }
@@ -247,7 +247,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 foreach (var filter in this)
                 {
-                    messages.AddRange(lighthouseProject.VerifyBooleanExpression(filter.Logic, SymbolTableType.File, $"Filter: '{filter.Name}' - ", true));
+                    messages.AddRange(lighthouseProject.VerifyBooleanExpression(filter.Logic, SymbolTableType.DataManager, $"Filter: '{filter.Name}' - ", true));
                 }
             }
 

@@ -84,7 +84,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(Filters.Count);
             foreach (var f in Filters)
             {
-                f.Save(studyFile);
+                f.Save(studyFile, new Dictionary<string, object>());
             }
         }
 
@@ -99,7 +99,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i = 0; i < iNumFilters; i++)
             {
                 var f = new Filter();
-                f.Load(oStudyFile, projectConversion);
+                f.Load(oStudyFile, projectConversion, new Dictionary<string, object>());
                 Filters.Add(f);
             }
 
@@ -130,7 +130,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i = 0; i < iNumFilters; i++)
             {
                 var f = new Filter();
-                f.Load(oStudyFile, projectConversion);
+                f.Load(oStudyFile, projectConversion, new Dictionary<string, object>());
                 Filters.Add(f);
             }
 

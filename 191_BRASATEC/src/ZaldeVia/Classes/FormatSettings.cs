@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Media;
 using LighthouseStudio.Core.Classes;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Core;
@@ -278,7 +279,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // The stored ID is a Windows-style time zone ID, and the engine receives the IANA
             // form. TimeZoneId must therefore hold an ID the converter recognises.
-            oDict.Add("time_zone", new QstString(TimeZoneId.TimeZoneIdToIana()));
+            oDict.Add("time_zone", new QstString(DateTimeHelpers.TimeZoneIdToIana(TimeZoneId)));
             if (this.SaveTimePerPage)
             {
                 oDict.Add("time_per_page", new QstInteger(1));
@@ -1613,7 +1614,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
         {
-            if (enumMethod == PrintSurveyMethod.SinglePreference)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 var ctvnbSurveySettings = GlobalInfoPS.GetCheckTreeViewNode();
                 ctvnbSurveySettings.Name = "Study Settings";
@@ -1659,7 +1660,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod)
         {
             bool bModified = false;
-            if (enumMethod == PrintSurveyMethod.SinglePreference)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode senSurveySettings = colTreeViewNodes[0];
                 colTreeViewNodes.RemoveAt(0);

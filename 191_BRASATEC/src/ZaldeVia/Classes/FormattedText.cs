@@ -7,6 +7,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Extensions;

@@ -17,20 +17,19 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (enumType)
             {
                 case EFreeFormatVariableType.Enum.CHECK_BOX:
-                    return new FreeFormatVariableCheckBox(eventManager);
+                    return new FreeFormatVariableCheckBox();
                 case EFreeFormatVariableType.Enum.COMBO:
-                    // The combo box variable is the only one built without the event manager.
                     return new FreeFormatVariableComboBox();
                 case EFreeFormatVariableType.Enum.HIDDEN:
-                    return new FreeFormatVariableHidden(eventManager);
+                    return new FreeFormatVariableHidden();
                 case EFreeFormatVariableType.Enum.NUMERIC:
-                    return new FreeFormatVariableNumeric(eventManager);
+                    return new FreeFormatVariableNumeric();
                 case EFreeFormatVariableType.Enum.RADIO:
-                    return new FreeFormatVariableRadio(eventManager);
+                    return new FreeFormatVariableRadio();
                 case EFreeFormatVariableType.Enum.TEXT:
-                    return new FreeFormatVariableText(eventManager);
+                    return new FreeFormatVariableText();
                 case EFreeFormatVariableType.Enum.TEXT_AREA:
-                    return new FreeFormatVariableTextArea(eventManager);
+                    return new FreeFormatVariableTextArea();
             }
 
             return null;
@@ -44,19 +43,19 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (strName)
             {
                 case "ffVarCheckBox":
-                    return new FreeFormatVariableCheckBox(eventManager);
+                    return new FreeFormatVariableCheckBox();
                 case "ffVarComboBox":
                     return new FreeFormatVariableComboBox();
                 case "ffVarHidden":
-                    return new FreeFormatVariableHidden(eventManager);
+                    return new FreeFormatVariableHidden();
                 case "ffVarNumeric":
-                    return new FreeFormatVariableNumeric(eventManager);
+                    return new FreeFormatVariableNumeric();
                 case "ffVarRadio":
-                    return new FreeFormatVariableRadio(eventManager);
+                    return new FreeFormatVariableRadio();
                 case "ffVarText":
-                    return new FreeFormatVariableText(eventManager);
+                    return new FreeFormatVariableText();
                 case "ffVarTextArea":
-                    return new FreeFormatVariableTextArea(eventManager);
+                    return new FreeFormatVariableTextArea();
             }
 
             return null;

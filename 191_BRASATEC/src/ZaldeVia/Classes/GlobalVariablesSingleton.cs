@@ -3,13 +3,25 @@ using BRASATEC.Desktop.LocalServer.Perl;
 using System;
 using AldeTix.Wcf.Interfaces;
 using BRASATEC.ZaldeVia.Interfaces;
+using BRASATEC.LighthouseStudio.Core;
 using Shared.FormSettings;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
     [Obsolete("This is bad design that we inherited. In version 10 we expect to only spin up the local web server on the fly, and this should go away.")]
-    public static class GlobalVariablesSingleton
+    public class GlobalVariablesSingleton
     {
+        /// <summary>
+        /// The layout module creates the one instance from its container at start-up, which hands
+        /// the program's event manager and form settings to the static members below.
+        /// </summary>
+        public GlobalVariablesSingleton(IEventManager eventManager, IFormsSettings formSettings, IFormSettingsHelpers formSettingsHelper)
+        {
+            EventManager = eventManager;
+            FormSettings = formSettings;
+            FormSettingsHelper = formSettingsHelper;
+        }
+
         /// <summary>
         /// Holds the most recent local web server failure for the whole process; any caller can
         /// read or replace it.
@@ -56,6 +68,18 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Forms and dialogs shown while a script runs, innermost last, so the script acts on the
         /// one on top.
         /// </summary>
-        public static Stack<IJintControlProviderForm> JintActionForms { get; } = new Stack<IJintControlProviderForm>();
+        public static Stack<IJintControlProvider> JintActionForms { get; } = new Stack<IJintControlProvider>();
+
+        /// <summary>
+        /// The editor languages of the text boxes: HTML, the scripting language, JavaScript and
+        /// the data generator's script, each loaded once and shared.
+        /// </summary>
+        public static HtmlDynamicSyntaxLanguage HtmlLanguage => LanguageSyntaxSingletons.HtmlLanguage;
+
+        public static CalvaVelDynamicSyntaxLanguage BRASATECScriptLanguage => LanguageSyntaxSingletons.CalvaVelLanguage;
+
+        public static JScriptDynamicSyntaxLanguage JScriptLanguage => LanguageSyntaxSingletons.JavaScriptLanguage;
+
+        public static DataGeneratorScriptDynamicSyntaxLanguage DGScriptLanguage => LanguageSyntaxSingletons.DataGeneratorLanguage;
     }
 }

@@ -11,6 +11,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using LighthouseStudio.Core.Classes.Scripting;
 using BRASATEC.Shared.Progress.Abstractions;
@@ -1892,7 +1893,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				// A missing row or column list is critical, and the count check below then has
 				// nothing to compare against.
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Critical, strPrefix + "Grid Rows - " + "A list must be specified."));
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + "Grid Rows - " + "A list must be specified."));
 			}
 
 			oList = oListMgr.FirstOrDefault(x => x.Name == ColListName);
@@ -1905,7 +1906,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			else
 			{
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Critical, strPrefix + "Grid Columns - " + "A list must be specified."));
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + "Grid Columns - " + "A list must be specified."));
 			}
 
 			// The sub-item count passed on comes from the list opposite the variable direction,
@@ -1934,7 +1935,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				string varDirection = (VariableDir == GridQuestionVariableDirection.Rows) ? "Grid Rows - " : "Grid Columns - ";
 				string listName = (VariableDir == GridQuestionVariableDirection.Rows) ? "row" : "column";
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Critical, strPrefix + varDirection +
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + varDirection +
 					$"The grid has question settings for {Variables.Count} {listName}s, but the {listName} list (or parent list) contains {varsPredefined.Count} items.  Every {listName} must have its own question settings.  Open the question and correct its settings, or delete the question and recreate it."));
 			}
 

@@ -10,6 +10,7 @@ using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Extensions.Core;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
@@ -1245,7 +1246,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 return qstType;
             }
 
-            var dict = new QstItemDictionary(ToQstType(SelectType), includeDefaults: true);
+            var dict = new QstItemDictionary(ToQstType(SelectType), true);
 
             switch (SelectType)
             {
@@ -1254,8 +1255,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     if (RequireResponse)
                     {
-                        // The required flag is written only when set; an unset value is left to
-                        // the defaults that includeDefaults adds.
+                        // The required flag is written only when set.
                         dict.Add("required", new QstInteger(1, -1));
                     }
 

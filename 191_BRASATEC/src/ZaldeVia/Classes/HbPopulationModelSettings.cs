@@ -93,7 +93,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 dict["Use custom prior covariance matrix"] = "Yes";
             }
-            if (AlphaMatrixInfo.Type != AlphaMatrixType.None)
+            if (AlphaMatrixInfo.Type != AlphaMatrixType.Default)
             {
                 dict["Alpha matrix type"] = AlphaMatrixInfo.Type.ToString();
             }

@@ -1,3 +1,4 @@
+using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions.Study;
 using BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;

@@ -8,6 +8,7 @@ namespace BRASATEC.ZaldeVia.Classes
     using System.Text.RegularExpressions;
     using System.Windows.Forms;
 
+    using ActiproSoftware.ComponentModel;
     using ActiproSoftware.SyntaxEditor;
     using ActiproSoftware.SyntaxEditor.Addons.Dynamic;
 
@@ -390,7 +391,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         private bool IsNextProperty(SyntaxEditor syntaxEditor, int tokenType)
         {
-            ActiproSoftware.SyntaxEditor.TextStream next = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+            TextStream next = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
             if (!next.GoToNextNonWhitespaceToken())
                 return false;
 
@@ -448,7 +449,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 String prevAttr = GetPrevProperty(syntaxEditor);
                 int caretPos = syntaxEditor.Caret.Offset;
-                ActiproSoftware.SyntaxEditor.TextStream prev = syntaxEditor.Document.GetTextStream(caretPos);
+                TextStream prev = syntaxEditor.Document.GetTextStream(caretPos);
                 string pattern = "[\\s\\r]*=[\\s\\r]*\"";
                 RegexOptions options = RegexOptions.None;
                 Regex regex = new Regex(pattern, options);
@@ -569,7 +570,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private string GetPrevProperty(SyntaxEditor syntaxEditor)
         {
-            ActiproSoftware.SyntaxEditor.TextStream caretPos = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+            TextStream caretPos = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
             // If there is no attribute token before the caret, the result is an empty string.
             if (!caretPos.GoToPreviousTokenWithID((int)Tokens.StartTagAttribute))
                 return "";
@@ -578,7 +579,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private string GetTagClosestLeft(SyntaxEditor syntaxEditor)
         {
-            ActiproSoftware.SyntaxEditor.TextStream caretPos = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+            TextStream caretPos = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
 
             caretPos.GoToCurrentTokenStart();
             char temp = '\0';
@@ -609,7 +610,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             string tagName = null;
 
-            ActiproSoftware.SyntaxEditor.TextStream textStream = syntaxEditor.Document.GetTextStream(offset);
+            TextStream textStream = syntaxEditor.Document.GetTextStream(offset);
             if (!textStream.GoToPreviousToken())
                 return;
 

@@ -25,6 +25,7 @@ public interface IListManager :
     ICloneable,
     IClipboardXml,
     IMessageEventListener,
+    IEventListener,
     IManageExportSymbols,
     IPrintSurvey,
     IDataOwner,

@@ -21,6 +21,7 @@ public interface IQuestionManager :
     ICloneable<IQuestionManager>,
     ICloneable,
     IMessageEventListener,
+    IEventListener,
     IManageExportSymbols,
     IPrintSurvey,
     IPersistProjectData,
@@ -103,6 +104,20 @@ public interface IQuestionManager :
     int GetQuestionNumWithPrefix(string questionName, string prefix);
 
     int GetMaxQuestionNumWithPrefix(string prefix);
+
+    /// <summary>
+    /// The names the older forms use for CountQuestionsWithPrefix, GetFirstIdxWithPrefix,
+    /// GetNextIdxWithPrefix and GetMaxQuestionNumWithPrefix.
+    /// </summary>
+    int GetNumQuestionsWithPrefix(string prefix);
+
+    int GetFirstIdxOfPrefix(string prefix);
+
+    int GetNextQuestionWithPrefix(string prefix, int idx);
+
+    int GetMaxQuestionNumFromPrefix(string prefix);
+
+    int GetNextQuestionOfType(EQuestionType.Enum questionType, int questionIndex);
 
     /// <summary>
     /// Both bounds are exclusive, so questions at either end index are not checked.

@@ -165,5 +165,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		void Visit(FilterList filterManager);
 		void Visit(Filter filter);
 		void Visit(DataGeneratorSettings dataGeneratorSettings);
+		void Visit(Weights weights);
+		void Visit(WeightSettings weightSettings);
 	}
 }

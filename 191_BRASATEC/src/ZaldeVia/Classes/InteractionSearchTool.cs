@@ -10,7 +10,7 @@ namespace BRASATEC.ZaldeVia.Classes
   using System;
   using System.Collections.ObjectModel;
   using System.Windows;
-  using global::WPF.Core;
+  using WPF.Core;
 
   /// <summary>
   /// Analyzer that runs the CBC or ACBC interaction search dialog on copies of the exercise and its

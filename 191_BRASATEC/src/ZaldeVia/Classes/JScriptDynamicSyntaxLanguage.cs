@@ -190,7 +190,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // This walks backward from the caret over whitespace and line terminators and counts
             // the line breaks. It stops at the first other token or at an open brace. When
             // wordCount is 1, exactly one line break separates the caret from the brace found.
-            ActiproSoftware.SyntaxEditor.TextStream textStream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+            TextStream textStream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
             int wordCount = 0;
 
             IToken token = textStream.ReadTokenReverse();
@@ -323,7 +323,7 @@ namespace BRASATEC.ZaldeVia.Classes
             string parentNodeText = "";
             if (nodeToken.ID == (int)Tokens.Punctuation || nodeToken.ID == (int)Tokens.Identifier)
             {
-                ActiproSoftware.SyntaxEditor.TextStream textStream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+                TextStream textStream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
                 // For an identifier such as the "wr" in "document.wr", the stream steps back past
                 // the "." to reach the object name. If the previous token is not punctuation, it
                 // steps back two more tokens instead.
@@ -409,7 +409,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else if (nodeToken.ID == (int)Tokens.Identifier)
             {
-                ActiproSoftware.SyntaxEditor.TextStream textStream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
+                TextStream textStream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
                 IToken curToken = textStream.ReadTokenReverse();
 
                 // Check the first token before the identifier

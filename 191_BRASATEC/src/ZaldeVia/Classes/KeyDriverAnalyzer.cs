@@ -65,10 +65,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     // Error and cancel return before a report is built, so the output file stays
                     // as it was.
                     if (analyzeResult.Status == OperationResultStatus.Error)
-                        return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, analyzeResult.Message);
+                        return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, analyzeResult.Message, null);
 
                     if (analyzeResult.Status == OperationResultStatus.Canceled)
-                        return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The run was canceled.");
+                        return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The run was canceled.", null);
 
                     var analysisResult = analyzeResult.Model;
 
@@ -110,10 +110,10 @@ namespace BRASATEC.ZaldeVia.Classes
                         progressInterfaceResult.CancellationToken).ConfigureAwait(false);
 
                     if (analyzeResult.Status == OperationResultStatus.Error)
-                        return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, analyzeResult.Message);
+                        return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, analyzeResult.Message, null);
 
                     if (analyzeResult.Status == OperationResultStatus.Canceled)
-                        return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The run was canceled.");
+                        return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The run was canceled.", null);
 
                     var analysisResult = analyzeResult.Model;
                     // Counts the aggregate run just finished, so the first per-variable message
@@ -143,10 +143,10 @@ namespace BRASATEC.ZaldeVia.Classes
                             // One failing or cancelled model stops the whole run; results already
                             // computed are discarded and no report is saved.
                             if (analyzeResult.Status == OperationResultStatus.Error)
-                                return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, analyzeResult.Message);
+                                return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, analyzeResult.Message, null);
 
                             if (analyzeResult.Status == OperationResultStatus.Canceled)
-                                return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The run was canceled.");
+                                return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, "The run was canceled.", null);
 
                             analysisResult = analyzeResult.Model;
                             analysisResults.Add((analysisResult, keyDriverAnalysisDataProvider));

@@ -1,3 +1,4 @@
+using LighthouseStudio.Core.Classes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -215,7 +216,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         uploadSymbol.ToExportSymbolArgs = new object[] { c.Name, parentList, false };
                         uploadSymbol.ToExportSymbols = CreateExportSymbols;
-                        uploadSymbol.ToValueLabels = this.CreateExportValueLabels;
+                        uploadSymbol.ToValueLabels = CreateExportValueLabels;
                         oUploadTable.Add(uploadSymbol);
 
                         // A parent with other-specify items gets an extra text column named
@@ -237,7 +238,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
         {
-            if (enumMethod == PrintSurveyMethod.Screen)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 var node = ListSectionPS.GetCheckTreeViewNode();
                 node.Name = "List Section";
@@ -282,7 +283,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod)
         {
             var bResult = false;
-            if (enumMethod == PrintSurveyMethod.Screen)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 // Nodes are taken off the front in the same order GetTreeViewNodes builds them,
                 // and each list then takes its own nodes from the Lists node; changing either
@@ -377,7 +378,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (ListsPS.Checked | bForce)
                 {
-                    var lstLists = GetPrintedLists(PrintSurveyMethod.Print, bForce);
+                    var lstLists = GetPrintedLists(PrintSurveyMethod.Text, bForce);
 
                     lstLists.Sort(new NaturalStringComparer());
 
@@ -672,6 +673,13 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public IQList GetListByName(string listName) => this.FirstOrDefault(x => String.Compare(x.Name, listName, StringComparison.OrdinalIgnoreCase) == 0);
 
+        /// <summary>
+        /// The index of the list of that name (matched as GetListByName does), -1 when absent.
+        /// </summary>
+        public int NameToIdx(string listName) => FindIndex(x => String.Compare(x.Name, listName, StringComparison.OrdinalIgnoreCase) == 0);
+
+        public void RemoveByName(string listName) => RemoveAll(x => String.Compare(x.Name, listName, StringComparison.OrdinalIgnoreCase) == 0);
+
         public IQstItem GetQstObject(ICalvaVelManager scriptManager)
         {
             var qstItem = new QstItemDictionary(String.Empty, false);
@@ -852,7 +860,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // validated.
                 if (!lighthouseProject.NameManager.Contains(oList.Name, NameType.List) && !lighthouseProject.NameManager.Validate(oList.Name, NameType.List, out var sPhrase, false))
                 {
-                    oResult.Add(new ErrorQueryResult(ErrorQueryResultType.Critical, $@"The list name '{oList.Name}' is not valid.  {sPhrase}  Click ""Compose | Lists"" on the menu to rename the list."));
+                    oResult.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $@"The list name '{oList.Name}' is not valid.  {sPhrase}  Click ""Compose | Lists"" on the menu to rename the list."));
                 }
             }
         }
@@ -1024,5 +1032,31 @@ namespace BRASATEC.ZaldeVia.Classes
         }
 
         #endregion
+
+        private string _listenerId;
+
+        /// <summary>
+        /// Registers with the program's event manager, where forms look it up by name and its
+        /// messages reach it.
+        /// </summary>
+        public void Register()
+        {
+            EventListenerMessages.Register(this, GlobalVariablesSingleton.EventManager, ref _listenerId);
+        }
+
+        public void Unregister()
+        {
+            EventListenerMessages.Unregister(GlobalVariablesSingleton.EventManager, ref _listenerId);
+        }
+
+        Task IEventListener.ActionMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return EventListenerMessages.ActionMessageAsync(this, enumMessage, varArgs);
+        }
+
+        Task<QueryMessageResult> IEventListener.QueryMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return EventListenerMessages.QueryMessageAsync(this, enumMessage, varArgs);
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
@@ -153,15 +154,15 @@ namespace BRASATEC.ZaldeVia.Classes
                 QuestionPS.SetElement(xml.Element("printSettings"));
                 // Text values go through ToPCNewLine so line endings match the text that was
                 // saved.
-                HtmlHead = XElementExtensions.ToPCNewLine(xml.Element("htmlHead"));
+                HtmlHead = Desktop.Data.Lighthouse.Application.Abstractions.XElementExtensions.ToPCNewLine(xml.Element("htmlHead"));
                 CallJavaScript = (bool) xml.Element("callJavaScript");
                 // Enum names are parsed without regard to case. A name with no matching member
                 // throws.
                 JavaScriptCallOrder =
                     (JavaScriptVerificationCallOrder) Enum.Parse(typeof(JavaScriptVerificationCallOrder),
                         xml.Element("javaScriptCallOrder").Value, true);
-                JavaScript = XElementExtensions.ToPCNewLine(xml.Element("javaScript"));
-                QuestWidth = XElementExtensions.ToPCNewLine(xml.Element("questionWidth"));
+                JavaScript = Desktop.Data.Lighthouse.Application.Abstractions.XElementExtensions.ToPCNewLine(xml.Element("javaScript"));
+                QuestWidth = Desktop.Data.Lighthouse.Application.Abstractions.XElementExtensions.ToPCNewLine(xml.Element("questionWidth"));
                 BodyAlignment = (ElementAlignment) Enum.Parse(typeof(ElementAlignment),
                     xml.Element("bodyAlign").Value, true);
                 RespondentIdLabelsFormat.SetElement(xml.Element("passwordLabelsFormat").Element("formattedText"));
@@ -541,9 +542,9 @@ namespace BRASATEC.ZaldeVia.Classes
             _skipList.SetSkipsFrom(DefaultName);
             _skipList.StudyVerify(lighthouseProject, questionIdx, page, errorQueryResults, prefix);
 
-            // The loop check is skipped in LookAndFeel mode. Otherwise a login question inside a
+            // The loop check is skipped in Preview mode. Otherwise a login question inside a
             // loop adds one error.
-            if (lighthouseProject.StudyMode != ProjectMode.LookAndFeel &&
+            if (lighthouseProject.StudyMode != ProjectMode.Preview &&
                 !this.VerifyQuestionNotInLoop(
                     lighthouseProject,
                     "The {0} question '{1}' is involved in a loop.  {0} questions may not be included in a loop.",

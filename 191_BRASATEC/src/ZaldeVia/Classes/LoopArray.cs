@@ -167,7 +167,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(Count);
             foreach (Loop loop in this)
             {
-                loop.Save(studyFile);
+                loop.Save(studyFile, new Dictionary<string, object>());
             }
         }
 
@@ -187,7 +187,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int lIdx = 0; lIdx < lNumLoops; lIdx++)
             {
                 var loop = new Loop();
-                loop.Load(oStudyFile, projectConversion);
+                loop.Load(oStudyFile, projectConversion, new Dictionary<string, object>());
                 Add(loop);
             }
 

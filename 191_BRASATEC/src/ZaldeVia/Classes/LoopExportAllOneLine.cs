@@ -21,7 +21,7 @@ namespace BRASATEC.ZaldeVia.Classes
             progress?.Report(new ProgressUpdate(double.NaN, "Writing Loop All One Line Header"));
 
             // Only the header is quoted here; record cells are formatted per type in FormatAns.
-            Writer.WriteLine(string.Join(",", oSymbolTable.Select(s => s.Name.FormatCsvString())));
+            Writer.WriteLine(string.Join(",", oSymbolTable.Select(s => FormatCsvValueHelpers.FormatCsvString(s.Name))));
         }
 
         protected override void WriteLoopRecord(IList<ExportSymbol> oSymbolTable)

@@ -55,7 +55,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // The first symbol is treated as the respondent key and becomes the first column of
             // every row.
             m_oOutputTable.Columns.Add(oSymbolTable[0].Name, typeof(string));
-            Writer.Write(oSymbolTable[0].Name.FormatCsvString());
+            Writer.Write(FormatCsvValueHelpers.FormatCsvString(oSymbolTable[0].Name));
 
             progress?.Report(new ProgressUpdate(double.NaN, "Writing Loop One Line Instance Header "
                                                             + oSymbolTable[0].Name));
@@ -70,13 +70,13 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 m_iOuterLoopCnt++;
                 m_oOutputTable.Columns.Add(oInnerLoop.Name, typeof(int));
-                Writer.Write("," + oInnerLoop.Name.FormatCsvString());
+                Writer.Write("," + FormatCsvValueHelpers.FormatCsvString(oInnerLoop.Name));
             }
             // m_iOuterLoopCnt ends as enclosing loops plus the target loop itself, e.g. 2 for a
             // loop nested in one other.
             m_iOuterLoopCnt++;
             m_oOutputTable.Columns.Add(Loop, typeof(int));
-            Writer.Write("," + Loop.FormatCsvString());
+            Writer.Write("," + FormatCsvValueHelpers.FormatCsvString(Loop));
 
             // Create the output table
             foreach (var strSymbol in oSymbolTable.Skip(1))
@@ -103,7 +103,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                                                     + strVarName));
 
                     m_oOutputTable.Columns.Add(strVarName, typeof(string));
-                    Writer.Write("," + strVarName.FormatCsvString());
+                    Writer.Write("," + FormatCsvValueHelpers.FormatCsvString(strVarName));
                 }
             }
 

@@ -73,15 +73,15 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (oSymbol.ExportType)
             {
                 case ExportFieldType.String:
-                    return oSymbol.Data.FormatCsvString();
+                    return FormatCsvValueHelpers.FormatCsvString(oSymbol.Data);
                 case ExportFieldType.Numeric:
-                    return oSymbol.Data.FormatCsvNumber(oSymbol.NumDecimalPlaces);
+                    return FormatCsvValueHelpers.FormatCsvNumber(oSymbol.Data, oSymbol.NumDecimalPlaces);
                 case ExportFieldType.DateTime:
-                    return oSymbol.Data.FormatCsvDateTime();
+                    return FormatCsvValueHelpers.FormatCsvDateTime(oSymbol.Data);
                 // List items are written as their numeric value, with the same decimal handling as
                 // numbers.
                 case ExportFieldType.ListItem:
-                    return oSymbol.Data.FormatCsvNumber(oSymbol.NumDecimalPlaces);
+                    return FormatCsvValueHelpers.FormatCsvNumber(oSymbol.Data, oSymbol.NumDecimalPlaces);
                 // Unknown field types also yield an empty cell rather than failing the row.
                 default:
                     return "";

@@ -6,28 +6,38 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using LighthouseStudio.Core.Extensions;
+using LighthouseStudio.Helpers.Extensions;
+using BRASATEC.CbcDataStructures;
+using BRASATEC.CbcDataStructures.Helpers;
+using BRASATEC.DataStructures;
+using BRASATEC.DataStructures.Custom;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.AlphaMatrixInfo;
 using BRASATEC.Desktop.Data.Cbc.Logit.Project;
 using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.LocalServer.Perl;
+using BRASATEC.Desktop.LocalServer.Perl.CbcCore.Abstractions.PrintHtml;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Desktop.WinForms.Core;
 using BRASATEC.Desktop.WinForms.Data.Core;
+using BRASATEC.Desktop.WinForms.Data.Core.Helpers;
+using BRASATEC.Desktop.WinForms.Helpers;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Classes;
+using BRASATEC.LighthouseStudio.Forms;
 using BRASATEC.LighthouseStudio.ViewModels;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Services;
 using BRASATEC.ZaldeVia.ViewModels;
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
-using ExportSymbol = BRASATEC.ZaldeVia.Classes.ExportSymbol;
-using RespondentFilterView = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.RespondentFilterView;
+using CalvaVel.Tools.Core.Interfaces;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
+using ExportSymbol = BRASATEC.CbcDataStructures.ExportSymbol;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -126,7 +136,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			catch(Exception e)
 			{
-				DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
+				DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
 			}
 		}
 
@@ -501,7 +511,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				DataManager.Commit();
 				if(DataManager.HasError)
 				{
-					DialogService.Present(DataManager.LastError, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
+					DialogService.Present(DataManager.LastError, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
 				}
 			}
 		}
@@ -795,7 +805,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			if(!string.IsNullOrEmpty(errorMessage))
 			{
-				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
+				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
 				args.Cancel = true;
 			}
 		}
@@ -837,7 +847,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			var errorMessage = "";
 			if(!_hbSettingsView.Verify(ref errorMessage))
 			{
-				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
+				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
 				args.Cancel = true;
 			}
 		}
@@ -983,7 +993,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			var errorMessage = "";
 			if(!_logitSettingsView.Verify(ref errorMessage))
 			{
-				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
+				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
 				args.Cancel = true;
 			}
 		}
@@ -1042,7 +1052,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			var errorMessage = _latentClassSettingsView.Verify();
 			if(!string.IsNullOrEmpty(errorMessage))
 			{
-				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error, null);
+				DialogService.Present(errorMessage, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error, null);
 				args.Cancel = true;
 			}
 		}

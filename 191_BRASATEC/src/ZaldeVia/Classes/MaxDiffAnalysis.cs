@@ -14,11 +14,12 @@ using BRASATEC.Analysis.CBC;
 using BRASATEC.Analysis.MaxDiff;
 using BRASATEC.Data.HB;
 using BRASATEC.ZaldeVia.Data;
+using BRASATEC.ZaldeVia.Forms.Analysis;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using WPF.Core;
 using ZalmeRex.Core;
-using Task = BRASATEC.Analysis.MaxDiff.Task;
+using static BRASATEC.ZaldeVia.Forms.Analysis.MaxDiffScoresFormat;
 using static System.Linq.Enumerable;
 
 namespace BRASATEC.ZaldeVia.Classes
@@ -294,7 +295,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     break;
                 case EAnalysisSettings.Enum.MAXDIFF_COUNTS:
                     incResponses = m_oExercise.MaxDiffResponseType == EMaxdiffResponses.Enum.BEST_ONLY
-                        ? BestWorstBuildOptions.BestOnly
+                        ? BestWorstBuildOptions.Best
                         : BestWorstBuildOptions.BestAndWorst;
                     break;
                 case EAnalysisSettings.Enum.MAXDIFF_LOGIT:
@@ -309,9 +310,9 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 case BestWorstBuildOptions.BestAndWorst:
                     return MaxDiffIncludedResponses.BestAndWorst;
-                case BestWorstBuildOptions.BestOnly:
+                case BestWorstBuildOptions.Best:
                     return MaxDiffIncludedResponses.BestOnly;
-                case BestWorstBuildOptions.WorstOnly:
+                case BestWorstBuildOptions.Worst:
                     return MaxDiffIncludedResponses.WorstOnly;
                 default:
                     return MaxDiffIncludedResponses.BestAndWorst;
@@ -435,9 +436,9 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 case BestWorstBuildOptions.BestAndWorst:
                     return "Best and Worst";
-                case BestWorstBuildOptions.BestOnly:
+                case BestWorstBuildOptions.Best:
                     return "Best";
-                case BestWorstBuildOptions.WorstOnly:
+                case BestWorstBuildOptions.Worst:
                     return "Worst";
                 default:
                     throw new ArgumentOutOfRangeException(nameof(taskType), taskType, null);

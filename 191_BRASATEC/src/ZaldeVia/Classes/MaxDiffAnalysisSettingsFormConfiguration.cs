@@ -159,7 +159,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, type: UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", icon: UserInteractionIcon.Error);
             }
         }
 
@@ -211,7 +211,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // store an empty numbering variable.
                 if (_respondentNumberingMethodView.NumberingMethod == RespondentNumberingMethod.Other && string.IsNullOrEmpty(_respondentNumberingMethodView.SelectedOtherNumberingVariable))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a respondent numbering variable.", type: UserInteractionIcon.Warning);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a respondent numbering variable.", "Lighthouse Studio", icon: UserInteractionIcon.Warning);
                     return false;
                 }
 
@@ -385,7 +385,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // is "Region = 2".
                         for (int j = 0; j < segmentVariable.Categories.Count; j++)
                         {
-                            _lighthouseProject.NameManager.AddUnique(segmentVariable.Categories[j].Key, NameType.FilterName, out name2, out name3, true);
+                            _lighthouseProject.NameManager.AddUnique(segmentVariable.Categories[j].Key, NameType.Filter, out name2, out name3, true);
                             // Writing the key back matters because the segment variable stored
                             // next must carry the unique filter names that were actually
                             // registered. The generated names can differ from the original keys
@@ -396,17 +396,17 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         // The async data call is run synchronously on the UI thread, so the node's
                         // Save does not return until the segment variable is stored.
-                        _lighthouseProject.DataManager.AddSegmentVariableAsync(segmentVariable).GetAwaiter().GetResult();
+                        _lighthouseProject.DataManager.AddSegmentVariableAsync(segmentVariable, null).GetAwaiter().GetResult();
                     }
                     else
                     {
-                        _lighthouseProject.DataManager.UpdateSegmentVariableAsync(existingSegmentVariable, segmentVariable).GetAwaiter().GetResult();
+                        _lighthouseProject.DataManager.UpdateSegmentVariableAsync(existingSegmentVariable, segmentVariable, null).GetAwaiter().GetResult();
                     }
 
                     _lighthouseProject.DataManager.CommitTransaction();
                     if (_lighthouseProject.DataManager.HasError)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(_lighthouseProject.DataManager.LastError, type: UserInteractionIcon.Error);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(_lighthouseProject.DataManager.LastError, "Lighthouse Studio", icon: UserInteractionIcon.Error);
                     }
                 }
             };
@@ -468,7 +468,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // than saved.
                 if (!_setsToIncludeView.GetIncludedTasks().Any())
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("At least one set must be checked to proceed with analysis.", type: UserInteractionIcon.Warning);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("At least one set must be checked to proceed with analysis.", "Lighthouse Studio", icon: UserInteractionIcon.Warning);
                     return false;
                 }
 
@@ -521,7 +521,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // threshold can be derived from it.
                 if (_anchoredScalingView.DirectSelected && _anchoredScalingView.Logic.All(v => v == ""))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Warning: No threshold logic has been specified.  An anchor cannot be established unless MaxDiff items are above or below a defined threshold of utility for respondents.  For example, if answering a 4 or 5 on a 5-point scale from a question named Q5 means that Item8 exceeds the anchor threshold, then the logic Q5>3 should be supplied in the grid for Item8.", type: UserInteractionIcon.Warning);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Warning: No threshold logic has been specified.  An anchor cannot be established unless MaxDiff items are above or below a defined threshold of utility for respondents.  For example, if answering a 4 or 5 on a 5-point scale from a question named Q5 means that Item8 exceeds the anchor threshold, then the logic Q5>3 should be supplied in the grid for Item8.", "Lighthouse Studio", icon: UserInteractionIcon.Warning);
                     return false;
                 }
 
@@ -547,9 +547,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private void AddMissingItemsNode()
         {
-            // Missing-item treatment is not offered for expanded lists. The lookup assumes the
+            // Missing-item treatment is not offered for predefined lists. The lookup assumes the
             // exercise's list exists, and FirstOrDefault returning null would throw here.
-            if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == _exercise.ListName).ListType == ListType.Expanded)
+            if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == _exercise.ListName).ListType == QListType.Predefined)
             {
                 return;
             }
@@ -566,9 +566,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
             foreach (DataColumn column in _dataColumns)
             {
-                // System and exercise variables are excluded, and only Single or Numeric columns
+                // System and exercise variables are excluded, and only Integer or Numeric columns
                 // can be offered as missing-item sources.
-                if (column.ColumnName.IsSystemOrExerciseVariable(exerciseNames, true))
+                if (DataExtensions.IsSystemOrExerciseVariable(column.ColumnName, exerciseNames, true))
                 {
                     continue;
                 }
@@ -577,7 +577,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     switch (dataInfo.DataType)
                     {
-                        case LegacyDataType.Single:
+                        case LegacyDataType.Integer:
                         case LegacyDataType.Numeric:
                             allowedColumns.Add(column.ColumnName);
                             break;
@@ -608,7 +608,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string message = _missingItemView.VerifySettings();
                 if (!string.IsNullOrEmpty(message))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, type: UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", icon: UserInteractionIcon.Error);
                     return false;
                 }
                 return true;
@@ -655,7 +655,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string message = "";
                 if (!_hbSettingsView.Verify(ref message))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, type: UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", icon: UserInteractionIcon.Error);
                     return false;
                 }
                 return true;
@@ -694,7 +694,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             navigationTreeNode.NavigationUpdate = node =>
             {
-                node.Status = _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlType == AlphaMatrixInfo.AlphaMatrixType.SpecifyCovariates && _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlCovariates.Any(x => x.Include) ? "Using Covariates" : "Not Using Covariates";
+                node.Status = _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlType == Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Covariates && _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlCovariates.Any(x => x.Include) ? "Using Covariates" : "Not Using Covariates";
             };
 
             navigationTreeNode.Clicked = node =>
@@ -717,13 +717,13 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         switch (_analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlType)
                         {
-                            case AlphaMatrixInfo.AlphaMatrixType.UseUnrestricted:
+                            case Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.CustomPrior:
                                 _hbAdvancedSettingsView.CovariatesClosed = true;
                                 break;
-                            case AlphaMatrixInfo.AlphaMatrixType.UseZeros:
+                            case Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Default:
                                 _hbAdvancedSettingsView.CovariatesClosed = true;
                                 break;
-                            case AlphaMatrixInfo.AlphaMatrixType.SpecifyCovariates:
+                            case Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Covariates:
                                 _hbAdvancedSettingsView.CovariatesClosed = false;
                                 break;
                         }
@@ -739,7 +739,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // The advanced page has no Save, because the view edits the AlphaMatrixInfo instance
             // held by the model directly.
-            navigationTreeNode.Reset = () => _hbAdvancedSettingsView.RestoreDefaults(AlphaMatrixInfo.AlphaMatrixType.UseZeros);
+            navigationTreeNode.Reset = () => _hbAdvancedSettingsView.RestoreDefaults(Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Default);
             navigationTreeNode.NavigationUpdate?.Invoke(navigationTreeNode);
         }
 
@@ -768,7 +768,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string message = _latentClassSettingsView.Verify();
                 if (!string.IsNullOrEmpty(message))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, type: UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", icon: UserInteractionIcon.Error);
                     return false;
                 }
 
@@ -818,7 +818,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string message = "";
                 if (!_logitSettingsView.Verify(ref message))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, type: UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", icon: UserInteractionIcon.Error);
                     return false;
                 }
                 return true;
@@ -850,7 +850,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Without a parent list, the constraints page is skipped and the user is told why.
             if (parentList == null)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("This exercise does not have a valid list (or parent list) associated with it at this time. Please associate a valid list with this exercise and then try to edit constraints again.", type: UserInteractionIcon.Warning);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("This exercise does not have a valid list (or parent list) associated with it at this time. Please associate a valid list with this exercise and then try to edit constraints again.", "Lighthouse Studio", icon: UserInteractionIcon.Warning);
                 return;
             }
 

@@ -105,7 +105,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Covariates are gathered only for HB runs whose alpha matrix uses respondent
             // background variables and includes at least one covariate. Otherwise Demographics
             // stays null.
-            var includeCovariates = AnalysisModel.AnalysisType == AnalysisType.MaxDiffHb && alphaInfo.XmlType == AlphaMatrixType.RespondentBackground && alphaInfo.NumIncludedCovariates > 0;
+            var includeCovariates = AnalysisModel.AnalysisType == AnalysisType.MaxDiffHb && alphaInfo.XmlType == Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Covariates && alphaInfo.NumIncludedCovariates > 0;
             if (includeCovariates)
             {
                 _hbCovariateHelper = new HBCovariateHelper(alphaInfo, LighthouseProject);
@@ -135,7 +135,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var designId = Exercise.DesignParams.DesignId;
 
                 var designFile = GetDesignFile(designId);
-                var staticDesignRequired = designFile.HeaderInfo.DesignType == DesignGenerationType.Static;
+                var staticDesignRequired = designFile.HeaderInfo.DesignType == DesignGenerationType.Generated;
                 var designIdFile = designFile.HeaderInfo.DesignId.ToString();
                 var designerVersionFile = designFile.HeaderInfo.DesignerVersion.ToString();
                 
@@ -261,13 +261,13 @@ namespace BRASATEC.ZaldeVia.Classes
                     switch (response.Key)
                     {
                         case 1:
-                            anchor = MaxDiffDualAnchorResponse.High;
+                            anchor = MaxDiffDualAnchorResponse.AllAreImportant;
                             break;
                         case 2:
-                            anchor = MaxDiffDualAnchorResponse.Same;
+                            anchor = MaxDiffDualAnchorResponse.SomeAreImportant;
                             break;
                         case 3:
-                            anchor = MaxDiffDualAnchorResponse.Low;
+                            anchor = MaxDiffDualAnchorResponse.NoneAreImportant;
                             break;
                     }
                     indirectText.Add(anchor, response.Value);
@@ -315,13 +315,13 @@ namespace BRASATEC.ZaldeVia.Classes
         protected MaxDiffAnchorMethod GetAnchorMethod()
         {
             if (AnalysisModel.UseDirectLogicInAnalysis && AnalysisModel.UseIndirectInAnalysis)
-                return MaxDiffAnchorMethod.DirectIndirect;
+                return MaxDiffAnchorMethod.Both;
 
             if (AnalysisModel.UseDirectLogicInAnalysis)
-                return MaxDiffAnchorMethod.Direct;
+                return MaxDiffAnchorMethod.DirectBinary;
 
             if (AnalysisModel.UseIndirectInAnalysis)
-                return MaxDiffAnchorMethod.Indirect;
+                return MaxDiffAnchorMethod.DualResponse;
 
             return MaxDiffAnchorMethod.None;
         }
@@ -520,7 +520,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    yield return MaxDiffBinaryAnchorResponse.Missing;
+                    yield return MaxDiffBinaryAnchorResponse.Unknown;
                 }
             }
         }
@@ -605,7 +605,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                designInfo.ParseRespDesignInfo(out string exerciseId, out string designId, out string designerVersion);
+                DesignInfoExtensions.ParseRespDesignInfo(designInfo, out string exerciseId, out string designId, out string designerVersion);
 
                 if (exerciseId != expectedExerciseId)
                     isValid = false;

@@ -276,23 +276,23 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private MaxDiffAnchorMethod GetAnchorMethod()
         {
-            // Both flags set gives Combined; neither gives DoNotUse.
+            // Both flags set gives Both; neither gives None.
             if (_exercise.ExportSettings.AnchorSettings.UseDirectLogic && _exercise.ExportSettings.AnchorSettings.UseIndirect)
             {
-                return MaxDiffAnchorMethod.Combined;
+                return MaxDiffAnchorMethod.Both;
             }
 
             if (_exercise.ExportSettings.AnchorSettings.UseDirectLogic)
             {
-                return MaxDiffAnchorMethod.Logic;
+                return MaxDiffAnchorMethod.DirectBinary;
             }
 
             if (_exercise.ExportSettings.AnchorSettings.UseIndirect)
             {
-                return MaxDiffAnchorMethod.Indirect;
+                return MaxDiffAnchorMethod.DualResponse;
             }
 
-            return MaxDiffAnchorMethod.DoNotUse;
+            return MaxDiffAnchorMethod.None;
         }
 
         // Exports respondents and the chosen options which can be read into Excel as an easy
@@ -349,10 +349,10 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                         else
                         {
-                            // With Any_Except_Don_t_Care an empty best cell is left out rather
+                            // With WorstOnly an empty best cell is left out rather
                             // than written blank, so later cells in that row shift left of their
                             // header.
-                            if (includeResp != MaxDiffIncludedResponses.Any_Except_Don_t_Care)
+                            if (includeResp != MaxDiffIncludedResponses.WorstOnly)
                             {
                                 respondentData.Add("");
                             }
@@ -365,9 +365,9 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                         else
                         {
-                            // With Indifferent an empty worst cell is likewise omitted, shifting
+                            // With BestOnly an empty worst cell is likewise omitted, shifting
                             // the remaining cells of the row.
-                            if (includeResp != MaxDiffIncludedResponses.Indifferent)
+                            if (includeResp != MaxDiffIncludedResponses.BestOnly)
                             {
                                 respondentData.Add("");
                             }

@@ -192,7 +192,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
                 }
 
-                var maxDiffDualAnchorResponse = MaxDiffDualAnchorResponse.None;
+                var maxDiffDualAnchorResponse = MaxDiffDualAnchorResponse.Missing;
                 if (_exercise.ExportSettings.AnchorSettings.UseIndirect)
                 {
                     var anchorVariable = $"{_exercise.Name}_{i + 1}_anchor";
@@ -244,7 +244,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 if (str == string.Empty)
                 {
-                    results.Add(MaxDiffBinaryAnchorResponse.none);
+                    results.Add(MaxDiffBinaryAnchorResponse.Unknown);
                 }
                 else
                 {
@@ -312,7 +312,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                designInfo.ParseRespDesignInfo(out var respExerciseId, out var respDesignId, out var respDesignerVersion);
+                DesignInfoExtensions.ParseRespDesignInfo(designInfo, out var respExerciseId, out var respDesignId, out var respDesignerVersion);
 
                 if (respExerciseId != exerciseId)
                 {
@@ -401,7 +401,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
                 }
 
-                var varAnchor = MaxDiffDualAnchorResponse.None;
+                var varAnchor = MaxDiffDualAnchorResponse.Missing;
                 if (_exercise.ExportSettings.AnchorSettings.UseIndirect)
                 {
                     var anchorVariable = $"{_exercise.Name}_{i + 1}_anchor";

@@ -2,12 +2,21 @@ using Alphaleonis.Win32.Filesystem;
 using FarPoint.Win.Spread;
 using HtmlAgilityPack;
 using BRASATEC.Analysis.MaxDiff;
+using BRASATEC.CBC.HB.Engine.Estimation;
+using BRASATEC.MaxDiffAnalysis.Support;
+using BRASATEC.Simulation;
+using BRASATEC.BRASATECAnalysis.Data;
+using BRASATEC.BRASATECAnalysis.Maps;
+using BRASATEC.BRASATECAnalysis.Output;
+using BRASATEC.BRASATECAnalysis.Utils;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
+using BRASATEC.Windows.Design;
+using BRASATEC.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -249,13 +258,13 @@ namespace BRASATEC.ZaldeVia.Classes
             // plus 1 when a weight field adds the weighted-respondent row. For example, 20 items
             // with weighting gives 20 + 10 + 1 = 31 rows.
             fpResults.MaxRows = m_iNumItems + 10 + (string.IsNullOrEmpty(m_oExerciseAna.WeightField) ? 0 : 1);
-            if (oIncludedResponses == MaxDiffIncludedResponses.BestAndWorst)
+            if (oIncludedResponses == MaxDiffIncludedResponses.ALL)
             {
                 // Column 0 is a narrow spacer, and columns 1 to 8 hold the label, item number and
                 // the best and worst triplets, so 9 columns in all.
                 fpResults.MaxCols = 9;
             }
-            else if (oIncludedResponses == MaxDiffIncludedResponses.Best)
+            else if (oIncludedResponses == MaxDiffIncludedResponses.BEST_ONLY)
             {
                 // With best only, the grid stops at column 5, the best proportion, so 6 columns.
                 fpResults.MaxCols = 6;
@@ -269,7 +278,7 @@ namespace BRASATEC.ZaldeVia.Classes
             fpResults.SetColWidth(3, 88);
             fpResults.SetColWidth(4, 88);
             fpResults.SetColWidth(5, 88);
-            if (oIncludedResponses == MaxDiffIncludedResponses.BestAndWorst)
+            if (oIncludedResponses == MaxDiffIncludedResponses.ALL)
             {
                 fpResults.SetColWidth(6, 88);
                 fpResults.SetColWidth(7, 88);
@@ -367,7 +376,7 @@ namespace BRASATEC.ZaldeVia.Classes
             fpResults.SetBannerRight(iRow, 3, "Times Shown - Best");
             fpResults.SetBannerRight(iRow, 4, "Times Selected Best");
             fpResults.SetBannerRight(iRow, 5, "Best Count Proportion");
-            if (oIncludedResponses == MaxDiffIncludedResponses.BestAndWorst)
+            if (oIncludedResponses == MaxDiffIncludedResponses.ALL)
             {
                 fpResults.SetBannerRight(iRow, 6, "Times Shown - Worst");
                 fpResults.SetBannerRight(iRow, 7, "Times Selected Worst");
@@ -376,11 +385,11 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // The header row is taller so that the two-word headings can wrap.
             fpResults.SetRowHeight(iRow, 31);
-            if (oIncludedResponses == MaxDiffIncludedResponses.Best)
+            if (oIncludedResponses == MaxDiffIncludedResponses.BEST_ONLY)
             {
                 fpResults.SetCellBorder(iRow, 1, iRow, 5, EFarPointCellBorderStyleIndex.Enum.BOTTOM, SystemColors.GrayText, 1);
             }
-            else if (oIncludedResponses == MaxDiffIncludedResponses.BestAndWorst)
+            else if (oIncludedResponses == MaxDiffIncludedResponses.ALL)
             {
                 fpResults.SetCellBorder(iRow, 1, iRow, 8, EFarPointCellBorderStyleIndex.Enum.BOTTOM, SystemColors.GrayText, 1);
             }
@@ -419,7 +428,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     fpResults.SetDouble(iRow, 5, arrBestProportions[i], 3);
                     // The worst columns are filled only when all responses are included, which
                     // matches the headers and column widths set above.
-                    if (oIncludedResponses == MaxDiffIncludedResponses.BestAndWorst)
+                    if (oIncludedResponses == MaxDiffIncludedResponses.ALL)
                     {
                         fpResults.SetDouble(iRow, 6, arrWorstShownCounts[i], 1);
                         fpResults.SetDouble(iRow, 7, arrWorstSelectedCounts[i], 1);

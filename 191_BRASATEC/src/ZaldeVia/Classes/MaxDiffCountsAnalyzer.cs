@@ -69,13 +69,13 @@ namespace BRASATEC.ZaldeVia.Classes
                 var missingRespondents = new StringCollection();
                 var runStats = new MaxDiffRunStats(numberOfItemsPerSets, true, true);
                 var masterRespondentList = new List<string>();
-                var respondents = GetRespondents(quickestPredefinedList, "Preparing Respondent ", respondentRecordList, missingRespondents, runStats, ref masterRespondentList);
+                var respondents = GetRespondents(quickestPredefinedList, "Preparing Respondent ", respondentRecordList, missingRespondents, runStats, ref masterRespondentList, progress, System.Threading.CancellationToken.None);
 
                 // A run with no usable respondents returns a warning rather than writing an empty
                 // report.
                 if (runStats.TotalResps == 0)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Warning, "No respondents with MaxDiff data were found. Please check your settings and/or respondent data.");
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Warning, "No respondents with MaxDiff data were found. Please check your settings and/or respondent data.", null);
                 }
 
                 var analysis = new MaxDiffCounts(ItemCount, GetAnchorMethod(), GetIncludedResponses());

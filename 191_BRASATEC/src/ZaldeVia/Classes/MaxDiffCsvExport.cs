@@ -232,19 +232,19 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             if (_exercise.ExportSettings.AnchorSettings.UseDirectLogic && _exercise.ExportSettings.AnchorSettings.UseIndirect)
             {
-                return MaxDiffAnchorMethod.BestWorstBracketAnchor;
+                return MaxDiffAnchorMethod.Both;
             }
 
             if (_exercise.ExportSettings.AnchorSettings.UseDirectLogic)
             {
-                return MaxDiffAnchorMethod.BestAllWorseAnchors;
+                return MaxDiffAnchorMethod.DirectBinary;
             }
             else if (_exercise.ExportSettings.AnchorSettings.UseIndirect)
             {
-                return MaxDiffAnchorMethod.WorstAllBetterAnchors;
+                return MaxDiffAnchorMethod.DualResponse;
             }
 
-            return MaxDiffAnchorMethod.NoAnchor;
+            return MaxDiffAnchorMethod.None;
         }
 
         /// <summary>

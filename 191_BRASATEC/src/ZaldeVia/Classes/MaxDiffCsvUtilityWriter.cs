@@ -126,7 +126,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     foreach (var respondentRecord in respondentRecordList)
                     { missingItemInfo?.AddRespondent(respondentRecord); }
 
-                    bool isSpoLicense = LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicenseManager.LicensingMode.SPO;
+                    bool isSpoLicense = LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == global::BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo;
 
                     foreach (var resultRecord in lighthouseProject.DataManager.ReadAnalysisRunRespondents(analysisModel, isSpoLicense))
                     {
@@ -202,19 +202,19 @@ namespace BRASATEC.ZaldeVia.Classes
                     var method = analysisModel.AnchoredScalingMethod;
                     switch (method)
                     {
-                        case MaxDiffAnchoredUtilityScalingMethod.ZeroAnchorMean:
-                        case MaxDiffAnchoredUtilityScalingMethod.ZeroAnchorRange:
+                        case MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw:
+                        case MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval:
 
-                            scaledUtilities = method == MaxDiffAnchoredUtilityScalingMethod.ZeroAnchorMean
+                            scaledUtilities = method == MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw
                                 ? MaxDiffAnchoredUtilityRescaleMethods.ToZeroAnchoredRaw(utilities, itemCount)
-                                : MaxDiffAnchoredUtilityRescaleMethods.ToZeroAnchoredInterval(utilities, itemCount).utilityScores;
+                                : MaxDiffAnchoredUtilityRescaleMethods.ToZeroAnchoredInterval(utilities, itemCount).rescaled;
                             break;
 
                         case MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled:
                             scaledUtilities = MaxDiffAnchoredUtilityRescaleMethods.ToProbabilityScaled(utilities, itemCount, itemsPerSet);
                             break;
 
-                        case MaxDiffAnchoredUtilityScalingMethod.PreferAnchor:
+                        case MaxDiffAnchoredUtilityScalingMethod.ProbabilityOfChoiceVersusAnchor:
                             scaledUtilities = MaxDiffAnchoredUtilityRescaleMethods.ToProbabilityVersusAnchor(utilities, itemCount, itemsPerSet);
                             break;
                         default:
@@ -229,10 +229,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     var method = analysisModel.ScalingMethod;
                     switch (method)
                     {
-                        case MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredMean:
+                        case MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw:
                             scaledUtilities = MaxDiffUnanchoredUtilityRescaleMethods.ToZeroCenteredRaw(utilities, itemCount);
                             break;
-                        case MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRange:
+                        case MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval:
                             scaledUtilities = MaxDiffUnanchoredUtilityRescaleMethods.ToZeroCenteredInterval(utilities, itemCount);
                             break;
                         case MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled:

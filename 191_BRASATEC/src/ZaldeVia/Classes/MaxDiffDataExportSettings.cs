@@ -114,8 +114,8 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 writer.WriteLine(missingItemTuple.Key);
 
-                writer.WriteLine((int)missingItemTuple.Value.Source);
-                writer.WriteLine(missingItemTuple.Value.Code);
+                writer.WriteLine((int)missingItemTuple.Value.reason);
+                writer.WriteLine(missingItemTuple.Value.variableName);
             }
 
             writer.WriteLine(MissingItemSettings.UnavailableUtility);

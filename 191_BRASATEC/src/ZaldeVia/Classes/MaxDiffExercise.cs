@@ -10,6 +10,7 @@ using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 using LighthouseStudio.Core.Abstractions;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
@@ -36,6 +37,7 @@ using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.WPF.Windows;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -323,7 +325,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 QstItemDictionary qsiDesign = new QstItemDictionary("", true)
                 {
                     { "items_per_set", new QstInteger(DesignParams.NumItemsPerSet) },
-                    { "item_order", new QstInteger(DesignParams.ItemOrder == MaxDiffItemOrderMethod.Ascending ? 1 : 2) },
+                    { "item_order", new QstInteger(DesignParams.ItemOrder == global::LighthouseStudio.Core.Classes.MaxDiff.MaxDiffDesignItemOrder.ListOrder ? 1 : 2) },
                     { "iteration_count", new QstInteger(50) },
                     { "max_times_each_item", new QstInteger(DesignParams.MaxAppearances) },
                     { "permit_indeterminate", new QstInteger(DesignParams.AllowLackingConnectivity ? 1 : 0) },
@@ -552,7 +554,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (File.Exists(designFilePath))
                 {
                     var designType = new MaxDiffDesignBinaryFileReader().GetDesignType(designFilePath);
-                    if (designType == DesignGenerationType.MaxDiffDemo)
+                    if (designType == DesignGenerationType.Preview)
                     {
                         errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning,
                             $"{errorPrefix}The design file was generated with a demo version of MaxDiff and should be regenerated."));
@@ -561,16 +563,16 @@ namespace BRASATEC.ZaldeVia.Classes
             }
 
             //verify the script used
-            errorQueryResults.AddRange(LighthouseProject.VerifyScript(Header1Text.Text, $"{errorPrefix}Header 1 - ", verifyStaticText: true));
-            errorQueryResults.AddRange(LighthouseProject.VerifyScript(Header2Text.Text, $"{errorPrefix}Header 2 - ", verifyStaticText: true));
-            errorQueryResults.AddRange(LighthouseProject.VerifyScript(FooterText.Text, $"{errorPrefix}Footer - ", verifyStaticText: true));
-            errorQueryResults.AddRange(LighthouseProject.VerifyScript(BestText.Text, $"{errorPrefix}Best Text - ", verifyStaticText: true));
+            errorQueryResults.AddRange(LighthouseProject.VerifyScript(Header1Text.Text, $"{errorPrefix}Header 1 - ", true));
+            errorQueryResults.AddRange(LighthouseProject.VerifyScript(Header2Text.Text, $"{errorPrefix}Header 2 - ", true));
+            errorQueryResults.AddRange(LighthouseProject.VerifyScript(FooterText.Text, $"{errorPrefix}Footer - ", true));
+            errorQueryResults.AddRange(LighthouseProject.VerifyScript(BestText.Text, $"{errorPrefix}Best Text - ", true));
             if (MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst)
             {
-                errorQueryResults.AddRange(LighthouseProject.VerifyScript(WorstText.Text, $"{errorPrefix}Worst Text - ", verifyStaticText: true));
+                errorQueryResults.AddRange(LighthouseProject.VerifyScript(WorstText.Text, $"{errorPrefix}Worst Text - ", true));
             }
-            errorQueryResults.AddRange(LighthouseProject.VerifyScript(ItemsHeaderText.Text, $"{errorPrefix}Items Header Text - ", verifyStaticText: true));
-            errorQueryResults.AddRange(LighthouseProject.VerifyScript(ErrorText, $"{errorPrefix}Error Text - ", verifyStaticText: true));
+            errorQueryResults.AddRange(LighthouseProject.VerifyScript(ItemsHeaderText.Text, $"{errorPrefix}Items Header Text - ", true));
+            errorQueryResults.AddRange(LighthouseProject.VerifyScript(ErrorText, $"{errorPrefix}Error Text - ", true));
             var qListManager = LighthouseProject.ListManager;
             var qList = qListManager.FirstOrDefault(x => x.Name == ListName);
             // The license and constructed-list checks run only when the list exists and has a
@@ -627,7 +629,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             null);
                         try
                         {
-                            instrResults = maxDiffConstructedListVerifier.Verify(constructedList.Script, ref verifiedItemCount);
+                            instrResults = maxDiffConstructedListVerifier.Verify(constructedList.Script, out verifiedItemCount);
                             errorQueryResults.AddRange(instrResults
                                 .Where(r => r.Severity != CalvaVelResultStatus.Success)
                                 .Select(
@@ -715,7 +717,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     var type = exerciseList.ListType;
                     switch (type)
                     {
-                        case QListType.Ordinary:
+                        case QListType.Predefined:
                             errorMessage = $"{errorPrefix}" +
                                            $"{string.Format("The number of items in the exercise ({0}) exceeds the licensed number of MaxDiff items ({1}).  Please reduce the number of items or contact Brightwave Analytics to upgrade the MaxDiff size.", qList.Count, licenseCount)}";
                             break;
@@ -1137,7 +1139,12 @@ namespace BRASATEC.ZaldeVia.Classes
             return true;
         }
 
-        public string GetDesignFilePath(bool getOriginal, string projectFolder = null, string projectLabel = null)
+        /// <summary>
+        /// The design file's name after the project label, e.g. "_MXD2_7.cgi".
+        /// </summary>
+        public string DesignFileNameSuffix => Path.GetFileName(GetDesignFilePath(false, string.Empty, string.Empty));
+
+        public string GetDesignFilePath(bool getOriginal = false, string projectFolder = null, string projectLabel = null)
         {
             if (projectFolder == null)
             {
@@ -1172,7 +1179,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
         {
-            if (enumMethod == PrintSurveyMethod.TreeView)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode node1 = ExercisePS.GetCheckTreeViewNode();
                 node1.Name = Name;
@@ -1201,7 +1208,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod)
         {
             bool result = false;
-            if (enumMethod == PrintSurveyMethod.TreeView)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode node1 = colTreeViewNodes[0];
                 colTreeViewNodes.RemoveAt(0);
@@ -1346,7 +1353,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // has items for ordinary lists.
                         switch (qList.ListType)
                         {
-                            case QListType.Ordinary:
+                            case QListType.Predefined:
                                 pList = (PredefinedList)qList;
                                 break;
                             case QListType.Constructed:
@@ -1590,7 +1597,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Each later exercise that loads overwrites it.
                 projectConversion.AddConversionCacheItem(KeyLastMaxDiffExerciseId, ExerciseId);
                 DesignParams.Load(reader, projectConversion, dependencies);
-                MaxDiffResponseType = reader.ReadLineInt32().FromLegacyIndex();
+                MaxDiffResponseType = MaxDiffIncludedResponsesExtensions.FromLegacyIndex(reader.ReadLineInt32());
                 ErrorText = reader.ReadLine();
                 ExercisePS.Load(reader, projectConversion, dependencies);
                 DesignSettingsPS.Load(reader, projectConversion, dependencies);
@@ -1634,7 +1641,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 ListName = reader.ReadLine();
                 projectConversion.AddConversionCacheItem(KeyLastMaxDiffExerciseId, ExerciseId);
                 DesignParams.Load(reader, projectConversion, dependencies);
-                MaxDiffResponseType = reader.ReadLineInt32().FromLegacyIndex();
+                MaxDiffResponseType = MaxDiffIncludedResponsesExtensions.FromLegacyIndex(reader.ReadLineInt32());
                 ErrorText = reader.ReadLine();
                 ExercisePS.Load(reader, projectConversion, dependencies);
                 DesignSettingsPS.Load(reader, projectConversion, dependencies);
@@ -1678,7 +1685,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 ListName = reader.ReadLine();
                 projectConversion.AddConversionCacheItem(KeyLastMaxDiffExerciseId, ExerciseId);
                 DesignParams.Load(reader, projectConversion, dependencies);
-                MaxDiffResponseType = reader.ReadLineInt32().FromLegacyIndex();
+                MaxDiffResponseType = MaxDiffIncludedResponsesExtensions.FromLegacyIndex(reader.ReadLineInt32());
                 ErrorText = reader.ReadLine();
                 ExercisePS.Load(reader, projectConversion, dependencies);
                 DesignSettingsPS.Load(reader, projectConversion, dependencies);
@@ -1720,7 +1727,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 ListName = reader.ReadLine();
                 projectConversion.AddConversionCacheItem(KeyLastMaxDiffExerciseId, ExerciseId);
                 DesignParams.Load(reader, projectConversion, dependencies);
-                MaxDiffResponseType = reader.ReadLineInt32().FromLegacyIndex();
+                MaxDiffResponseType = MaxDiffIncludedResponsesExtensions.FromLegacyIndex(reader.ReadLineInt32());
                 ErrorText = reader.ReadLine();
                 ExercisePS.Load(reader, projectConversion, dependencies);
                 DesignSettingsPS.Load(reader, projectConversion, dependencies);
@@ -1760,7 +1767,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 ListName = reader.ReadLine();
                 projectConversion.AddConversionCacheItem(KeyLastMaxDiffExerciseId, ExerciseId);
                 DesignParams.Load(reader, projectConversion, dependencies);
-                MaxDiffResponseType = reader.ReadLineInt32().FromLegacyIndex();
+                MaxDiffResponseType = MaxDiffIncludedResponsesExtensions.FromLegacyIndex(reader.ReadLineInt32());
                 ErrorText = reader.ReadLine();
             }
         }

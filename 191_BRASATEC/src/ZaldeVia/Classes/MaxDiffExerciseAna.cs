@@ -16,6 +16,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.BinaryFormatter;
 using BRASATEC.LighthouseStudio.Classes;
 using BRASATEC.ZaldeVia.Data;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
@@ -173,10 +174,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     // UNDEFINED.
                     switch (exercise.MaxDiffResponseType)
                     {
-                        case EMaxdiffResponses.Enum.BEST_ONLY:
+                        case global::BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestOnly:
                             retVal = EMaxdiffResponses.Enum.BEST_ONLY;
                             break;
-                        case EMaxdiffResponses.Enum.BEST_AND_WORST:
+                        case global::BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestAndWorst:
                             retVal = _responsesToInclude;
                             break;
                     }
@@ -551,10 +552,10 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             var exercise = ((MaxDiffManager)EventManager.GetListener("MaxDiffManager")).ExerciseById(_exerciseId);
             var list = GlobalVariablesSingleton.Study.ListManager.GetParentListByNameOrDefault(exercise.ListName);
-            IAttributeModel retVal = new AttributeModel { new Attribute(exercise.Name, AttributeRankOrder.BestToWorst, isPriceAttribute: false, dataType: VariableDataType.Decimal) };
+            IAttributeModel retVal = new AttributeModel { new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(exercise.Name, AttributeRankOrder.BestToWorst, isPrice: false, variableDataType: BRASATEC.Data.Abstractions.VariableType.Numeric) };
             // The coding method is set by index after the attribute is added, so it lines up with
             // the attribute just created.
-            retVal.AttributeCodingMethods[retVal.Count - 1] = AttributeCodingMethod.Unknown;
+            retVal.AttributeCodingMethods[retVal.Count - 1] = AttributeCodingMethod.PartWorth;
 
             for (int i = 0; i < list.Count; i++)
             {
@@ -889,7 +890,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 ExerciseId = _exerciseId,
                 SetsIncluded = SetsIncluded,
-                RespFilter = RespFilter.Select(x => x.Copy()).ToList(),
+                RespFilter = RespFilter.Select(x => string.Copy(x)).ToList(),
                 RespNumbering = RespNumbering,
                 RespNumVar = RespNumVar,
                 ShowAdvanced = ShowAdvanced,
@@ -900,7 +901,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 LatentClassSettings = LatentClassSettings.Clone(),
                 UseDirectLogicInAnalysis = UseDirectLogicInAnalysis,
                 UseIndirectInAnalysis = UseIndirectInAnalysis,
-                DirectLogic = DirectLogic.Select(x => x.Copy()).ToList(),
+                DirectLogic = DirectLogic.Select(x => string.Copy(x)).ToList(),
                 WeightField = WeightField,
                 ShowCovarianceMatrix = ShowCovarianceMatrix,
                 RecreateOnTheFly = RecreateOnTheFly,

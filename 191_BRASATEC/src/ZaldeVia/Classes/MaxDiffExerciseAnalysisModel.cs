@@ -56,7 +56,7 @@ namespace BRASATEC.ZaldeVia.Classes
             RecreateOnTheFly = false;
 
             ExportMissingsAsBlanks = false;
-            ScalingMethod = MaxDiffUnanchoredUtilityScalingMethod.ZeroCentered;
+            ScalingMethod = MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw;
             AnchoredScalingMethod = MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw;
             // A new analysis starts as counts with zero-centered scaling and no filters, weights
             // or excluded tasks.
@@ -163,7 +163,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         MaxDiffIncludedResponses.BestAndWorst => _responsesToInclude,
 
                         // If User Settings force respones to be included as optionally included only, force that and no other selection on the ExerciseAnalysis
-                        MaxDiffIncludedResponses.OptionallyIncludedOnly => MaxDiffIncludedResponses.OptionallyIncludedOnly,
+                        MaxDiffIncludedResponses.BestOnly => MaxDiffIncludedResponses.BestOnly,
                         _ => throw new NotImplementedException()
                     };
                 }
@@ -371,7 +371,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var scalingString = SerializationSettingHelpers.GetString(settings, SerializationSettingHelpers.CreateKey(key, "ScalingMethod"), "");
                 ScalingMethod = scalingString switch
                                     {
-                                        "ZERO_CENTERED" => MaxDiffUnanchoredUtilityScalingMethod.ZeroCentered,
+                                        "ZERO_CENTERED" => MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw,
                                         "ZERO_CENTERED_INTERVAL" => MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval,
                                         "PROBABILITY_SCALED" => MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled,
                                         _ => throw new Exception("Unknown scaling method")
@@ -572,7 +572,7 @@ namespace BRASATEC.ZaldeVia.Classes
             var exercise = _lighthouseProject.MaxDiffManager.ExerciseById(ExerciseId);
             var list = _lighthouseProject.ListManager.GetParentListByNameOrDefault(exercise.ListName);
 
-            var result = new AttributeModel { new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(exercise.Name, AttributeRankOrder.None, false, VariableType.Discrete) };
+            var result = new AttributeModel { new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(exercise.Name, AttributeRankOrder.None, false, BRASATEC.Data.Abstractions.VariableType.Categorical) };
             result.AttributeCodingMethods[0] = AttributeCodingMethod.PartWorth;
             // Each level takes the item's internal label or display text, with blank text replaced
             // by ReplaceBlankLevelText.
@@ -669,7 +669,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     var scalingString = reader.ReadLine();
                     ScalingMethod = scalingString switch
                                         {
-                                            "ZERO_CENTERED" => MaxDiffUnanchoredUtilityScalingMethod.ZeroCentered,
+                                            "ZERO_CENTERED" => MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw,
                                             "ZERO_CENTERED_INTERVAL" => MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval,
                                             "PROBABILITY_SCALED" => MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled,
                                             _ => throw new Exception("Unknown scaling method"),

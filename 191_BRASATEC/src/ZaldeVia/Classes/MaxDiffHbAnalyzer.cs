@@ -78,7 +78,7 @@ namespace BRASATEC.ZaldeVia.Classes
             StringCollection respList = new StringCollection();
             MaxDiffRunStats stats = new MaxDiffRunStats(lNumItemsPerSet, bLeastAnchored, bMostAnchored);
             List<string> unusableRespDataAlerts = new List<string>();
-            List<MaxDiffRespondent> respondents = GetRespondents(theList, "Preparing Respondent ", resps, respList, stats, ref unusableRespDataAlerts);
+            List<MaxDiffRespondent> respondents = GetRespondents(theList, "Preparing Respondent ", resps, respList, stats, ref unusableRespDataAlerts, compositeProgress, System.Threading.CancellationToken.None);
 
             // Stop before any dialog or estimation when no usable respondent was found, since an
             // empty coded dataset has nothing to estimate.
@@ -257,7 +257,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// Only mean betas are sent to the progress graph.
         /// </summary>
-        public GraphData GraphData => GraphData.MeanBetasOnly;
+        public GraphData GraphData => GraphData.PopulationAverages;
 
         public bool UseCovariates => AnalysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.XmlType == Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Covariates;
 

@@ -8,20 +8,23 @@ using System.Linq;
 using System.Windows;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
+using LumenWorks.Framework.IO.Csv;
 using ZalmeRex.Core;
 using BRASATEC.Analysis;
 using BRASATEC.Analysis.CBC;
 using BRASATEC.Analysis.MaxDiff;
 using BRASATEC.Application;
+using BRASATEC.Numerical;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Modules.EAnalysisSettings;
+using BRASATEC.ZaldeVia.Other;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.ViewModels;
+using BRASATEC.Utility.IO;
 using WPF.Core;
-using ILatentClassResults = BRASATEC.Analysis.MaxDiff.ILatentClassResults;
-using ILatentClassSettings = BRASATEC.Analysis.MaxDiff.ILatentClassSettings;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -71,8 +74,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     // Best choices are kept unless the task type is worst-only, and worst choices
                     // are kept unless it is best-only, so any other task type keeps both.
-                    bool bIncludeBest = (m_oExerciseAna.LatentClassSettings.BestWorstTaskType != BestWorstBuildOptions.WorstOnly);
-                    bool bIncludeWorst = (m_oExerciseAna.LatentClassSettings.BestWorstTaskType != BestWorstBuildOptions.BestOnly);
+                    bool bIncludeBest = (m_oExerciseAna.LatentClassSettings.BestWorstTaskType != BestWorstBuildOptions.WorstChoice);
+                    bool bIncludeWorst = (m_oExerciseAna.LatentClassSettings.BestWorstTaskType != BestWorstBuildOptions.BestChoice);
 
                     IList oList = GetList(out PredefinedList personalItemList);
 
@@ -116,7 +119,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					m_oProgressForm.SendProgress(0); // Show progress bar immediately.
 
 					// Run latent class analysis:
-                    newResult = LatentClass.Estimate(iInputData, this, m_oProgressForm, ref newResults);
+                    newResult = LatentClass.Estimate(iInputData, this, m_oProgressForm, out newResults);
 				}
 			};
 
@@ -151,7 +154,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		        // Set up some settings on the sheets, and set the first sheet to active.
 		        for (int i = 0; i < _mOFpSpreadWrapper.SheetCount; i++)
 		        {
-		            _mOFpSpreadWrapper.ActiveSheetIndex = i;
+		            _mOFpSpreadWrapper.ActiveSheet = i;
 		            _mOFpSpreadWrapper.Spread.ActiveSheet.RowHeader.Columns[0].Width = (float) 2.0;
 		            _mOFpSpreadWrapper.Spread.ActiveSheet.ColumnHeader.Rows[0].Height = (float) 15.25;
                     // Give every sheet the same header sizes, and leave the sheets unprotected.

@@ -61,8 +61,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 int nItemsPerSet = Exercise.DesignParams.NumItemsPerSet;
                 // Each vote kind is kept unless the setting limits responses to the other kind;
                 // any other setting keeps both.
-                bool includePosVotesForItems = AnalysisModel.LatentClassSettings.IncludedResponses != MaxDiffIncludedResponses.NegativeOnly;
-                bool includeNegVotesForItems = AnalysisModel.LatentClassSettings.IncludedResponses != MaxDiffIncludedResponses.PositiveOnly;
+                bool includePosVotesForItems = AnalysisModel.LatentClassSettings.IncludedResponses != BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.WorstOnly;
+                bool includeNegVotesForItems = AnalysisModel.LatentClassSettings.IncludedResponses != BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestOnly;
                 IQList list = GetList(out PredefinedList predefinedList);
                 progress.Report(new ProgressUpdate(0.0, "Preparing to estimate..."));
                 RespondentRecordList resparray = GetDataTable(AnalysisType.MaxDiffLatentClass, list, false);
@@ -70,13 +70,13 @@ namespace BRASATEC.ZaldeVia.Classes
                 System.Collections.Specialized.StringCollection messages = new System.Collections.Specialized.StringCollection();
                 var runStats = new MaxDiffRunStats(nItemsPerSet, includePosVotesForItems, includeNegVotesForItems);
                 List<string> messagesList = new List<string>();
-                List<MaxDiffRespondent> respondents = GetRespondents(list, "Preparing Respondent ", resparray, messages, runStats, ref messagesList);
+                List<MaxDiffRespondent> respondents = GetRespondents(list, "Preparing Respondent ", resparray, messages, runStats, ref messagesList, progress, progressInterface.CancellationToken);
 
                 // An empty respondent set returns an error result instead of running the estimator
                 // on no data.
                 if (runStats.TotalResps == 0)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, "No respondents with MaxDiff data were found. Please check your settings and/or respondent data.");
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, "No respondents with MaxDiff data were found. Please check your settings and/or respondent data.", null);
                 }
 
                 // Item names follow the order of the predefined list, and that order sets the item
@@ -97,10 +97,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 // cancels the run before any estimation or saving.
                 if (dlg.ShowDialog(window.GetWin32Window()) != System.Windows.Forms.DialogResult.OK)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Cancelled);
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Cancelled, null, null);
                 }
 
-                var latentClass = new MaxDiffLatentClass(dataProvider, MissingItemInfo, this);
+                var latentClass = new MaxDiffLatentClassLib::BRASATEC.Analysis.MaxDiff.LatentClass.MaxDiffLatentClass(dataProvider, MissingItemInfo, this);
 
                 // ConfigureAwait(false) means the code after this await may run off the UI thread,
                 // so the dialog and the report setup are done before it.
@@ -108,11 +108,11 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (results.Status == OperationResultStatus.Error)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, results.Message);
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Error, results.Message, null);
                 }
                 else if (results.Status == OperationResultStatus.Cancelled)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Cancelled, "The estimation was canceled.");
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Cancelled, "The estimation was canceled.", null);
                 }
 
                 var reportGrid = new ClosedXmlReportGrid(System.Globalization.CultureInfo.InvariantCulture);

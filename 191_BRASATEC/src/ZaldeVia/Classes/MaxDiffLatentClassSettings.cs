@@ -50,11 +50,11 @@ namespace BRASATEC.ZaldeVia.Classes
 			ReplicationCount = new IntegerSetting(5, 1, 1000);
 			MaxIterations = new IntegerSetting(100, 1, 10000);
 			ConvergenceLimit = new DoubleSetting(0.001, 1E-10, 0.1);
-			IncludedResponses = Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.All;
-			TabulateSolutions = new BooleanSetting(defaultValue: false);
-			DisplayRescaledUtilities = new BooleanSetting(defaultValue: true);
+			IncludedResponses = BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestAndWorst;
+			TabulateSolutions = new BooleanSetting(bDefault: false);
+			DisplayRescaledUtilities = new BooleanSetting(bDefault: true);
 			RandomSeed = new IntegerSetting(1, 0, 10000);
-			UseScaleConstraints = new BooleanSetting(defaultValue: false);
+			UseScaleConstraints = new BooleanSetting(bDefault: false);
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public bool IsAdvancedDefault()
 		{
-			if (IncludedResponses == Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.All && TabulateSolutions == TabulateSolutions.Default && DisplayRescaledUtilities == DisplayRescaledUtilities.Default)
+			if (IncludedResponses == BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestAndWorst && TabulateSolutions == TabulateSolutions.Default && DisplayRescaledUtilities == DisplayRescaledUtilities.Default)
 			{
 				return RandomSeed == RandomSeed.Default;
 			}
@@ -161,7 +161,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public void ResetAdvancedToDefault()
 		{
-			IncludedResponses = Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.All;
+			IncludedResponses = BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestAndWorst;
 			TabulateSolutions.Value = TabulateSolutions.Default;
 			DisplayRescaledUtilities.Value = DisplayRescaledUtilities.Default;
 			RandomSeed.Value = RandomSeed.Default;
@@ -217,7 +217,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				ReplicationCount.Value = (int)xml.Element("numreplications");
 				MaxIterations.Value = (int)xml.Element("maxiterations");
 				ConvergenceLimit.Value = (double)xml.Element("convergencelimit");
-				IncludedResponses = (Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)(int)xml.Element("includedresponses");
+				IncludedResponses = (BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)(int)xml.Element("includedresponses");
 				TabulateSolutions.Value = (bool)xml.Element("tabulatesolutions");
 				DisplayRescaledUtilities.Value = (bool)xml.Element("displayrescaledutils");
 				RandomSeed.Value = (int)xml.Element("randomseed");
@@ -262,7 +262,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				ReplicationCount.Value = reader.ReadLineInt32();
 				MaxIterations.Value = reader.ReadLineInt32();
 				ConvergenceLimit.Value = reader.ReadLineDouble();
-				IncludedResponses = (Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
+				IncludedResponses = (BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
 				TabulateSolutions.Value = reader.ReadLineBoolean();
 				DisplayRescaledUtilities.Value = reader.ReadLineBoolean();
 				RandomSeed.Value = reader.ReadLineInt32();
@@ -280,7 +280,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				// keeps. They are read only so that the following lines stay aligned.
 				reader.ReadLineDouble();
 				reader.ReadLineBoolean();
-				IncludedResponses = (Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
+				IncludedResponses = (BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
 				TabulateSolutions.Value = reader.ReadLineBoolean();
 				DisplayRescaledUtilities.Value = reader.ReadLineBoolean();
 				RandomSeed.Value = reader.ReadLineInt32();
@@ -301,7 +301,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				ConvergenceLimit.Value = reader.ReadLineDouble();
 				reader.ReadLineDouble();
 				reader.ReadLineBoolean();
-				IncludedResponses = (Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
+				IncludedResponses = (BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
 				// Versions 1 to 3 have an extra boolean after IncludedResponses. It is read and
 				// dropped here to keep the following fields in step.
 				reader.ReadLineBoolean();
@@ -323,7 +323,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				ConvergenceLimit.Value = reader.ReadLineDouble();
 				reader.ReadLineDouble();
 				reader.ReadLineBoolean();
-				IncludedResponses = (Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
+				IncludedResponses = (BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
 				reader.ReadLineBoolean();
 				TabulateSolutions.Value = reader.ReadLineBoolean();
 				DisplayRescaledUtilities.Value = reader.ReadLineBoolean();
@@ -342,7 +342,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				ConvergenceLimit.Value = reader.ReadLineDouble();
 				reader.ReadLineDouble();
 				reader.ReadLineBoolean();
-				IncludedResponses = (Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
+				IncludedResponses = (BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)reader.ReadLineInt32();
 				reader.ReadLineBoolean();
 				TabulateSolutions.Value = reader.ReadLineBoolean();
 				DisplayRescaledUtilities.Value = reader.ReadLineBoolean();
@@ -459,7 +459,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			ReplicationCount.Value = SerializationSettingHelpers.GetInt32(settings, SerializationSettingHelpers.CreateKey(key, "ReplicationCount"), int.MinValue);
 			MaxIterations.Value = SerializationSettingHelpers.GetInt32(settings, SerializationSettingHelpers.CreateKey(key, "MaxIterations"), int.MinValue);
 			ConvergenceLimit.Value = SerializationSettingHelpers.GetDouble(settings, SerializationSettingHelpers.CreateKey(key, "ConvergenceLimit"), double.NaN);
-			IncludedResponses = SerializationSettingHelpers.Get<Data.MaxDiff.Abstractions.MaxDiffIncludedResponses>(settings, SerializationSettingHelpers.CreateKey(key, "IncludedResponses"));
+			IncludedResponses = SerializationSettingHelpers.Get<BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses>(settings, SerializationSettingHelpers.CreateKey(key, "IncludedResponses"));
 			TabulateSolutions.Value = SerializationSettingHelpers.GetBoolean(settings, SerializationSettingHelpers.CreateKey(key, "TabulateSolutions"), defaultValue: false);
 			DisplayRescaledUtilities.Value = SerializationSettingHelpers.GetBoolean(settings, SerializationSettingHelpers.CreateKey(key, "DisplayRescaledUtilities"), defaultValue: false);
 			UseScaleConstraints.Value = SerializationSettingHelpers.GetBoolean(settings, SerializationSettingHelpers.CreateKey(key, "UseScaleConstraints"), defaultValue: false);

@@ -70,9 +70,9 @@ namespace BRASATEC.ZaldeVia.Classes
 			var cursor =Cursor.Current;
 
 
-			var interfaceProgressResult =utilityRunManagerViewModel.StartInterfaceProgress(includeEventLog: true);
+			var interfaceProgressResult =utilityRunManagerViewModel.StartInterfaceProgress(true, true);
 			var progress =interfaceProgressResult.Progress;
-			IList<MaxDiffOnTheFlyResult> onTheFlyResults =null;
+			IList<Desktop.ApiProvider.Perltools.Models.MaxDiffOnTheFlyResult> onTheFlyResults =null;
 
 			try
 			{
@@ -121,7 +121,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				// ConfigureAwait(false) means the code after this await may resume off the UI
 				// thread. The later report writing and DataManager calls must not depend on thread
 				// affinity.
-				var emp =await new MaxDiffLatentClass(dataBuildProvider, MissingItemInfo, this).EstimateAsync(progress, interfaceProgressResult.CancellationToken).ConfigureAwait(false);
+				var emp =await new MaxDiffLatentClassLib::BRASATEC.Analysis.MaxDiff.LatentClass.MaxDiffLatentClass(dataBuildProvider, MissingItemInfo, this).EstimateAsync(progress, interfaceProgressResult.CancellationToken).ConfigureAwait(false);
 
 				// A Fail or Cancel from estimation returns early, before the report or any project
 				// data is written.
@@ -145,7 +145,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				}
 
 				var writer =new ClosedXmlReportGrid(CultureInfo.InvariantCulture);
-				writer.BeginWriting();
+				writer.BeginWriting(false, "");
 				MaxDiffLatentClassReportGenerator.GenerateLogit(emp.Model, writer,this, AnalysisModel.ShowCovarianceMatrix,true);
 
 				// The null check protects against the score call returning null even when
@@ -208,7 +208,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// This writes an "On-the-fly Scores" tab holding a scores table (RLH, R² and one column
 		/// per item) and then a rankings table. Both use the survey item labels as column headers.
 		/// </summary>
-		private void GenerateOnTheFlyReport(IList<MaxDiffOnTheFlyResult> onTheFlyResults, IReportGrid reportGrid, PredefinedList predefinedList)
+		private void GenerateOnTheFlyReport(IList<Desktop.ApiProvider.Perltools.Models.MaxDiffOnTheFlyResult> onTheFlyResults, IReportGrid reportGrid, PredefinedList predefinedList)
 		{
 			// Add tab with Scores
 			reportGrid.AddTab("On-the-fly Scores");

@@ -19,10 +19,11 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using LighthouseStudio.Core.Classes;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
-    public class MaxDiffManager : ExerciseManager<MaxDiffExercise>, ICloneable<MaxDiffManager>, IMessageEventListener, IPrintSurvey, IManageExportSymbols
+    public class MaxDiffManager : ExerciseManager<MaxDiffExercise>, ICloneable<MaxDiffManager>, IMessageEventListener, IPrintSurvey, IManageExportSymbols, IStudyNode
     {
         private const int CurrentFileVersion = 4;
 
@@ -194,9 +195,9 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns></returns>
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod printMethod)
         {
-            // A section is produced only for the printer method, and only when at least one
+            // A section is produced only for the text method, and only when at least one
             // exercise exists. SetTreeViewNodes relies on that same condition.
-            if (printMethod == PrintSurveyMethod.Printer)
+            if (printMethod == PrintSurveyMethod.Text)
                 if ((Count > 0))
                 {
                     CheckTreeViewNode section = PrintSettings.GetCheckTreeViewNode();
@@ -212,7 +213,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod printMethod)
         {
             bool result = false;
-            if (printMethod == PrintSurveyMethod.Printer)
+            if (printMethod == PrintSurveyMethod.Text)
                 if (this.Count > 0)
                 {
                     // Consumes the first node from the shared list, so this must run in the same
@@ -384,7 +385,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var verifier = new MaxDiffConstructedListVerifier(exercise.ListName, project.CalvaVelManager.AuthoringSymbolTable, project.CalvaVelManager.AuthoringConfiguration);
                             int? setListLength = null;
-                            var verifierResults = verifier.Verify(cl.Script, ref setListLength);
+                            var verifierResults = verifier.Verify(cl.Script, out setListLength);
                             // A note is added only when the verifier's first result is an error
                             // and the script yields a SetListLength that differs from the cached
                             // Number of Items. A cached value of -1 is shown as "undefined". For

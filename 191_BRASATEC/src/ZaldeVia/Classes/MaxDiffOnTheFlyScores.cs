@@ -37,9 +37,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
         #region Methods 
 
-        public async Task<IList<MaxDiffOnTheFlyResult>> ComputeScoresAsync(int portNumber, IList<MaxDiffRespondent> respondents, PredefinedList predefinedList, IMaxDiffMissingItemInfo missingItemInfo, IProgress<ProgressUpdate> progress, CancellationToken cancellationToken)
+        public async Task<IList<Desktop.ApiProvider.Perltools.Models.MaxDiffOnTheFlyResult>> ComputeScoresAsync(int portNumber, IList<MaxDiffRespondent> respondents, PredefinedList predefinedList, IMaxDiffMissingItemInfo missingItemInfo, IProgress<ProgressUpdate> progress, CancellationToken cancellationToken)
         {
-            List<MaxDiffOnTheFlyResult> results = new List<MaxDiffOnTheFlyResult>();
+            List<Desktop.ApiProvider.Perltools.Models.MaxDiffOnTheFlyResult> results = new List<Desktop.ApiProvider.Perltools.Models.MaxDiffOnTheFlyResult>();
 
             int respondentCount = respondents.Count;
             // Starts at 1 so the first progress report reads "1 of N" and a fraction above zero.
@@ -105,7 +105,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // None are missing for this respondent
                 if (itemCountThisRespondent == predefinedList.Count)
                 {
-                    MaxDiffOnTheFlyResult resultForRespondent = result.OnTheFlyResult;
+                    Desktop.ApiProvider.Perltools.Models.MaxDiffOnTheFlyResult resultForRespondent = result.OnTheFlyResult;
                     int[] fixedRanks = new int[predefinedList.Count];
                     fixedRanks.Initialize(-1);
 
@@ -123,7 +123,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    MaxDiffOnTheFlyResult resultForRespondent = result.OnTheFlyResult;
+                    Desktop.ApiProvider.Perltools.Models.MaxDiffOnTheFlyResult resultForRespondent = result.OnTheFlyResult;
 
                     double[] fixedUtilities = new double[predefinedList.Count];
                     // Missing items keep a placeholder utility so they stay distinguishable from

@@ -149,7 +149,7 @@ namespace BRASATEC.ZaldeVia.Classes
             var oMaxDiffExercise = project.MaxDiffManager.ExerciseByQuestionName(Name);
             // Key shared by every question using the same exercise, so the template is printed
             // once and later questions point back to the first one's name.
-            var strExerciseId = $"{(int)PrintStudyNames.PrintStudyCodebookSettings.MAXDIFF_ENUM}_{oMaxDiffExercise.ExerciseId}";
+            var strExerciseId = $"{(int)PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_MAXDIFF}_{oMaxDiffExercise.ExerciseId}";
 
             oFile.Label2("Additional Settings");
             oFile.WriteLine("See MaxDiff Section");

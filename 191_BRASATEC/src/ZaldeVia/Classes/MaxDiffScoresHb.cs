@@ -9,6 +9,7 @@ using ZalmeRex.Core;
 using BRASATEC.Analysis;
 using BRASATEC.Analysis.HB;
 using BRASATEC.Analysis.MaxDiff;
+using BRASATEC.Analysis.Sampler;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Forms;
@@ -85,8 +86,8 @@ namespace BRASATEC.ZaldeVia.Classes
             var designItemsPerSet = m_oExercise.DesignParams.NumItemsPerSet;
             // Each flag is off only for the opposite single-side task type. Any other type,
             // including best-worst, keeps both best and worst.
-            var includeBest = !(m_oExerciseAna.HBSettings.BestWorstTaskType == BestWorstBuildOptions.WorstOnly);
-            var includeWorst = !(m_oExerciseAna.HBSettings.BestWorstTaskType == BestWorstBuildOptions.BestOnly);
+            var includeBest = !(m_oExerciseAna.HBSettings.BestWorstTaskType == BestWorstBuildOptions.WORST_ONLY);
+            var includeWorst = !(m_oExerciseAna.HBSettings.BestWorstTaskType == BestWorstBuildOptions.BEST_ONLY);
 
             // Get the Items and Levels Data
             PredefinedList oPList;
@@ -188,7 +189,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             var utilStatus = MaxDiffHB.Estimate(
                 data, this, graphAdapter,
-                ref resultsEstimator, ref resultIters, ref resultLLK, ref resultItersPerSec, ref strErrMsg);
+                out resultsEstimator, out resultIters, out resultLLK, out resultItersPerSec, out strErrMsg);
 
             window.Activate();
             switch (utilStatus)
@@ -202,7 +203,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 #region Failure
 
-                case EstimationResult.Exception:
+                case EstimationResult.Failed:
 
                     throw new Exception(strErrMsg);
 
@@ -222,7 +223,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         double dFit = 0.0;
                         double[] adUtils = new double[] { };
 
-                        resultsEstimator.GetUtilities(i, ref strID, ref dFit, ref adUtils);
+                        resultsEstimator.GetUtilities(i, out strID, out dFit, out adUtils);
 
                         // Every HB build is a single utility vector
                         LighthouseUtilityRecord cLLURecord = new LighthouseUtilityRecord();
@@ -744,7 +745,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Get raw scores into one array
                 double[] aRawUtils = null;
                 string strUID = null;
-                oUtils.GetUtilities(lResp, ref strUID, ref dFitIndResp, ref aRawUtils);
+                oUtils.GetUtilities(lResp, out strUID, out dFitIndResp, out aRawUtils);
 
                 var lluUtils = new List<double>(aRawUtils);
                 // Anchored runs append a 0 for the anchor, so the raw sheet gets the extra
@@ -752,7 +753,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (m_bAnchored)
                     lluUtils.Add(0.0);
                 else
-                    lluUtils = new List<double>(ScoreRescaler.ToZeroCenteredScores(lluUtils, bAddReferenceItem: true));
+                    lluUtils = new List<double>(ScoreRescaler.ToZeroCenteredScores(lluUtils, addInterceptToCenteredScores: true));
 
 
 
@@ -786,8 +787,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Probability scale tab
                 var llRawScoresCentered = m_bAnchored ? 
-                    AnchoredScoreRescaler.ToProbabilityScaledScores(aRawUtils, m_oExercise.DesignParams.NumItemsPerSet, bAddAnchor: true).ToList() 
-                    : ScoreRescaler.ToProbabilityScaledScores(aRawUtils, m_oExercise.DesignParams.NumItemsPerSet, bAddReferenceItem: true).ToList();
+                    AnchoredScoreRescaler.ToProbabilityScaledScores(aRawUtils, m_oExercise.DesignParams.NumItemsPerSet, doublePrecision: true).ToList() 
+                    : ScoreRescaler.ToProbabilityScaledScores(aRawUtils, m_oExercise.DesignParams.NumItemsPerSet, doublePrecision: true).ToList();
 
                 oAverageScoresProbScale.AddScores(llRawScoresCentered);
 
@@ -804,7 +805,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Interval scale tab
                 if (m_bAnchored)
                 {
-                    var zeroAnchoredIntervals = AnchoredScoreRescaler.ToAnchoredIntervalScores(aRawUtils, bAddAnchor: true).ToList();
+                    var zeroAnchoredIntervals = AnchoredScoreRescaler.ToAnchoredIntervalScores(aRawUtils, doublePrecision: true).ToList();
 
                     oAverageScoresIntervalScale.AddScores(zeroAnchoredIntervals);
 
@@ -819,7 +820,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    var zeroCenteredIntervalScores = ScoreRescaler.ToZeroCenteredIntervalScores(aRawUtils, bAddReferenceItem: true).ToList();
+                    var zeroCenteredIntervalScores = ScoreRescaler.ToZeroCenteredIntervalScores(aRawUtils, doublePrecision: true).ToList();
 
                     oAverageScoresIntervalScale.AddScores(zeroCenteredIntervalScores);
 

@@ -20,7 +20,7 @@ namespace BRASATEC.ZaldeVia.Classes
             this.IncludedItems = new List<int>();
             // Defaults to multinomial logit with no segmentation and no weighting, with empty item
             // and segment collections rather than null.
-            this.SimulationMethod = MaxDiffSimulationMethod.MultiNomialLogit;
+            this.SimulationMethod = MaxDiffSimulationMethod.ShareOfPreference;
             this.SegmentationAnalysisMethod = SegmentationAnalysisMethod.None;
             this.SegmentationVariables = new Dictionary<string, IList<string>>();
             this.WeightingVariable = null;

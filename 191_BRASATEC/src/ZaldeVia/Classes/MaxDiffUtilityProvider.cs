@@ -28,11 +28,11 @@ namespace BRASATEC.ZaldeVia.Classes
                 switch (analysisType)
                 {
                     case AnalysisType.MaxDiffLogit:
-                        return UtilityType.MaxDiffLogit;
+                        return UtilityType.Aggregate;
                     case AnalysisType.MaxDiffHb:
-                        return UtilityType.MaxDiffHb;
+                        return UtilityType.Individual;
                     case AnalysisType.MaxDiffLatentClass:
-                        return UtilityType.MaxDiffLatentClass;
+                        return UtilityType.Segments;
                     default:
                         throw new NotImplementedException(nameof(analysisType));
                 }

@@ -9,6 +9,7 @@ using global::LighthouseStudio.Core.Classes.Scripting;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -81,7 +82,7 @@ namespace BRASATEC.ZaldeVia.Classes
             //                            replace_att: integer
             //                            label: string
             //                            format: string
-            var qstQuestion = new QstItemDictionary("relationship", hasName: true);
+            var qstQuestion = new QstItemDictionary("relationship", true);
             var mergedAttributes = new QstItemList();
             foreach (var attr in AttributesInvolved)
             {

@@ -66,7 +66,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             var count = oStudyFile.Stream.ReadLineInt32();
             for (var i = 0; i < count; i++) {
                 var group = new MergedRowGroup();
-                group.Load(oStudyFile, projectConversion);
+                group.Load(oStudyFile, projectConversion, new Dictionary<string, object>());
                 Groups.Add(group);
             }
         }
@@ -78,7 +78,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             studyFile.Stream.WriteLine(Groups.Count);
             foreach (var group in Groups)
             {
-                group.Save(studyFile);
+                group.Save(studyFile, new Dictionary<string, object>());
             }
         }
 
@@ -340,7 +340,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                 {
                     if(!indexesUsed.Add(index))
                     {
-                        oResults.Add(new ErrorQueryInfo(ErrorQueryType.ATTRIBUTE, strPrefix + "Attribute '" + attributeLabels[index] + "' is involved in more than one merged row.  You cannot use the same attribute in multiple merged rows."));
+                        oResults.Add(new ErrorQueryInfo(ErrorQueryType.Error, strPrefix + "Attribute '" + attributeLabels[index] + "' is involved in more than one merged row.  You cannot use the same attribute in multiple merged rows."));
                     }
                 }
             }

@@ -210,7 +210,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     WriteConjointAttributes(cva.AttManager, exercise.Attributes);
 
                     // Anything not marked Pairwise is treated as individual attributes.
-                    cva.DesignParams.TaskType = exercise.Pairwise ? CvaTaskType.PairwiseAtts : CvaTaskType.IndividualAtts;
+                    cva.DesignParams.TaskType = exercise.Pairwise ? CvaTaskType.PairwiseComparison : CvaTaskType.SingleConcept;
 
                     // Worked example: three attributes with 4, 3 and 3 levels give 10 levels, so
                     // (10 - 3 + 1) * 3 = 24 tasks. Math.Max keeps the count from going negative
@@ -365,7 +365,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // derived from "PageBreak", so repeated breaks do not collide.
                 lighthouseProject.NameManager.AddUnique(
                     "PageBreak",
-                    NameType.QuestionName,
+                    NameType.PageBreak,
                     out string uniqueLabel,
                     out string uniqueName);
 
@@ -395,7 +395,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (select.Type)
                 {
-                    case SelectQuestionInputTypeImportModel.Radio:
+                    case SelectQuestionInputTypeImportModel.RadioButton:
                         selectQuestionIn.SelectType = SelectQuestionInputType.RADIO;
                         // Required is copied only when it is given, so an absent value keeps the
                         // question's default.
@@ -405,7 +405,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                         break;
 
-                    case SelectQuestionInputTypeImportModel.Check:
+                    case SelectQuestionInputTypeImportModel.Checkbox:
                         selectQuestionIn.SelectType = SelectQuestionInputType.CHECK;
                         // The range check is set only when both bounds are present. A single bound
                         // is ignored for select questions, unlike grid check questions below.
@@ -417,7 +417,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                         break;
 
-                    case SelectQuestionInputTypeImportModel.Combo:
+                    case SelectQuestionInputTypeImportModel.Dropdown:
                         selectQuestionIn.SelectType = SelectQuestionInputType.COMBO;
                         if (select.Required.HasValue)
                         {
@@ -557,15 +557,15 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (ranking.Type)
                 {
-                    case RankingQuestionInputTypeImportModel.DragAndDropInContainer:
+                    case RankingQuestionInputTypeImportModel.DragToContainer:
                         rankingQuestion.RankType = RankingQuestionInputType.DRAG_AND_DROP_CONTAINER;
                         break;
 
-                    case RankingQuestionInputTypeImportModel.DragAndDropVertical:
+                    case RankingQuestionInputTypeImportModel.SortVertically:
                         rankingQuestion.RankType = RankingQuestionInputType.DRAG_AND_DROP_VERTICAL;
                         break;
 
-                    case RankingQuestionInputTypeImportModel.DragAndDropHorizontal:
+                    case RankingQuestionInputTypeImportModel.SortHorizontally:
                         rankingQuestion.RankType = RankingQuestionInputType.DRAG_AND_DROP_HORIZONTAL;
                         break;
 
@@ -573,7 +573,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         rankingQuestion.RankType = RankingQuestionInputType.NUMERIC;
                         break;
 
-                    case RankingQuestionInputTypeImportModel.Combo:
+                    case RankingQuestionInputTypeImportModel.Dropdown:
                         rankingQuestion.RankType = RankingQuestionInputType.COMBO;
                         break;
                 }
@@ -665,8 +665,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 semanticDiffQuestion.RandomizeRowListItems = semanticDiff.RandomizeRows;
                 // Column randomization is one choice, so at most one of these two flags is true.
                 // Any other value leaves both false.
-                semanticDiffQuestion.RandomizeColumnLists = semanticDiff.RandomizeColumns == SemanticDifferentialQuestionColumnRandomizationImportModel.RandomizeLists;
-                semanticDiffQuestion.RandomizeColumnListItems = semanticDiff.RandomizeColumns == SemanticDifferentialQuestionColumnRandomizationImportModel.RandomizeListItems;
+                semanticDiffQuestion.RandomizeColumnLists = semanticDiff.RandomizeColumns == SemanticDifferentialQuestionColumnRandomizationImportModel.Columns;
+                semanticDiffQuestion.RandomizeColumnListItems = semanticDiff.RandomizeColumns == SemanticDifferentialQuestionColumnRandomizationImportModel.IndividualItems;
 
                 WriteSkips(semanticDiffQuestion, semanticDiff.Skips);
 
@@ -694,7 +694,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (grid.Direction)
                 {
-                    case GridQuestionDirectionImportModel.VariableRows:
+                    case GridQuestionDirectionImportModel.Rows:
                         gridQuestion.VariableDir = GridQuestionVariableDirection.Rows;
 
                         if (grid.RowList is PredefinedQListImportModel rowList)
@@ -709,7 +709,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             varCount = (importModel.Lists.FirstOrDefault(l => l.Name == constructedRowList.ParentListName) as PredefinedQListImportModel).Items.Length;
                         }
                         break;
-                    case GridQuestionDirectionImportModel.VariableColumns:
+                    case GridQuestionDirectionImportModel.Columns:
                         gridQuestion.VariableDir = GridQuestionVariableDirection.Columns;
 
                         if (grid.ColumnList is PredefinedQListImportModel colList)
@@ -727,7 +727,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (grid.Type)
                 {
-                    case GridQuestionInputTypeImportModel.Radio:
+                    case GridQuestionInputTypeImportModel.RadioButton:
                         var radio = new GridVariableSelect
                         {
                             SelectType = SelectQuestionInputType.RADIO
@@ -746,7 +746,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                         break;
 
-                    case GridQuestionInputTypeImportModel.Check:
+                    case GridQuestionInputTypeImportModel.Checkbox:
                         var check = new GridVariableSelect
                         {
                             SelectType = SelectQuestionInputType.CHECK
@@ -907,18 +907,18 @@ namespace BRASATEC.ZaldeVia.Classes
                     // Skip types other than Pre and Post leave SkipType at its default.
                     switch (skip.Type)
                     {
-                        case SkipTypeImportModel.Pre:
+                        case SkipTypeImportModel.PreSkip:
                             skipWithinQuestion.SkipType = SkipType.PRE_SKIP;
                             break;
 
-                        case SkipTypeImportModel.Post:
+                        case SkipTypeImportModel.PostSkip:
                             skipWithinQuestion.SkipType = SkipType.POST_SKIP;
                             break;
                     }
 
                     switch (skip.ToType)
                     {
-                        case SkipToTypeImportModel.Next:
+                        case SkipToTypeImportModel.NextQuestion:
                             skipWithinQuestion.SkipToType = SkipToType.NEXT_QUESTION;
                             break;
 
@@ -963,9 +963,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
             bool IsDragAndDrop(RankingQuestionImportModel q)
             {
-                return q.Type == RankingQuestionInputTypeImportModel.DragAndDropInContainer ||
-                    q.Type == RankingQuestionInputTypeImportModel.DragAndDropVertical ||
-                    q.Type == RankingQuestionInputTypeImportModel.DragAndDropHorizontal;
+                return q.Type == RankingQuestionInputTypeImportModel.DragToContainer ||
+                    q.Type == RankingQuestionInputTypeImportModel.SortVertically ||
+                    q.Type == RankingQuestionInputTypeImportModel.SortHorizontally;
             }
 
             // Driver

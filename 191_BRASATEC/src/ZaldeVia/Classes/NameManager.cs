@@ -9,13 +9,18 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.ZaldeVia.Interfaces;
+using BRASATEC.ZaldeVia.Modules;
+using StringHelpers = BRASATEC.Desktop.Data.Lighthouse.Application.Core.StringHelpers;
+using LighthouseStudio.Core.Classes;
+using System.Threading.Tasks;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
     /// <summary>
     /// Manages questions and projects name maps. Names must be unique program-wide.
     /// </summary>
-    public class NameManager : INameManager, IMessageEventListener, ISupportErrorQueries
+    public class NameManager : INameManager, IMessageEventListener, ISupportErrorQueries, IEventListener
     {
         private const string InvalidNameFormatter = "The {0} name '{1}' is not valid. {2}";
 
@@ -24,6 +29,10 @@ namespace BRASATEC.ZaldeVia.Classes
         private readonly HashSet<string> _reservedQuestionNames;
 
         private readonly Dictionary<string, NameType> _names;
+
+        private readonly IEventManager _eventManager;
+
+        private string _listenerId;
 
         public NameManager()
         {
@@ -40,12 +49,20 @@ namespace BRASATEC.ZaldeVia.Classes
         }
 
         /// <summary>
+        /// A name manager that registers with the given event manager instead of the program's.
+        /// </summary>
+        public NameManager(IEventManager eventManager) : this()
+        {
+            _eventManager = eventManager;
+        }
+
+        /// <summary>
         /// Only the name entries are copied. The new instance builds its own reserved set in the
         /// constructor.
         /// </summary>
         public NameManager Clone()
         {
-            var newNameManager = new NameManager();
+            var newNameManager = new NameManager(_eventManager);
             foreach (var kv in _names)
             {
                 newNameManager._names.Add(kv.Key, kv.Value);
@@ -427,7 +444,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 // Unlike lists and questions, a quota cell that cannot be added produces an error
                 // response.
-                if (!TryAdd(quotaAddedMessage.Name, NameType.Quota, out var err))
+                if (!TryAdd(quotaAddedMessage.Name, NameType.QuotaCell, out var err))
                 {
                     return new MessageEventResponse(err, this);
                 }
@@ -457,6 +474,133 @@ namespace BRASATEC.ZaldeVia.Classes
             }
 
             return new MessageEventResponse();
+        }
+
+        /// <summary>
+        /// Checks that a name is valid, not reserved and not in use.
+        /// </summary>
+        public bool Verify(string name, NameType nameType, out string error)
+        {
+            return Validate(name, nameType, out error);
+        }
+
+        public bool Verify(string name, ENameType.Enum nameType, ref string error)
+        {
+            return Verify(name, ToNameType(nameType), out error);
+        }
+
+        /// <summary>
+        /// Adds a name that is valid, not reserved and not in use.
+        /// </summary>
+        public bool AddNameIfVerified(string name, NameType nameType, out string error)
+        {
+            return TryAdd(name, nameType, out error);
+        }
+
+        public bool AddNameIfVerified(string name, ENameType.Enum nameType, ref string error)
+        {
+            return AddNameIfVerified(name, ToNameType(nameType), out error);
+        }
+
+        /// <summary>
+        /// Adds a name that is not in use, without checking its format or reserved words.
+        /// </summary>
+        public bool AddNameNoVerify(string name, NameType nameType, out string error)
+        {
+            return TryAdd(name, nameType, out error, false);
+        }
+
+        public bool AddNameNoVerify(string name, ENameType.Enum nameType, ref string error)
+        {
+            return AddNameNoVerify(name, ToNameType(nameType), out error);
+        }
+
+        /// <summary>
+        /// Gives a valid, not reserved name a free variant without adding it.
+        /// </summary>
+        public bool MangleIfVerified(string name, NameType nameType, out string error, out string mangledName)
+        {
+            return TryGetUnique(name, nameType, out error, out mangledName);
+        }
+
+        public bool MangleIfVerified(string name, ENameType.Enum nameType, ref string error, ref string mangledName)
+        {
+            return MangleIfVerified(name, ToNameType(nameType), out error, out mangledName);
+        }
+
+        /// <summary>
+        /// Adds a free variant of a valid, not reserved name.
+        /// </summary>
+        public bool AddMangleIfVerified(string name, NameType nameType, out string error, out string mangledName)
+        {
+            return AddUnique(name, nameType, out error, out mangledName);
+        }
+
+        public bool AddMangleIfVerified(string name, ENameType.Enum nameType, ref string error, ref string mangledName)
+        {
+            return AddMangleIfVerified(name, ToNameType(nameType), out error, out mangledName);
+        }
+
+        /// <summary>
+        /// Adds a free variant of any text (a label, say), made a valid name first.
+        /// </summary>
+        public bool AddMangle(string name, NameType nameType, out string error, out string mangledName)
+        {
+            return AddUnique(name, nameType, out error, out mangledName, true);
+        }
+
+        public bool AddMangle(string name, ENameType.Enum nameType, ref string error, ref string mangledName)
+        {
+            return AddMangle(name, ToNameType(nameType), out error, out mangledName);
+        }
+
+        public void RemoveName(string name)
+        {
+            Remove(name);
+        }
+
+        public void RemoveAllNamesOfType(NameType nameType)
+        {
+            RemoveAllOfType(nameType);
+        }
+
+        public void RemoveAllNamesOfType(ENameType.Enum nameType)
+        {
+            RemoveAllOfType(ToNameType(nameType));
+        }
+
+        /// <summary>
+        /// The older name kinds, declared in the same order as NameType (passwords are respondent
+        /// identifiers, pass-in fields link variables).
+        /// </summary>
+        private static NameType ToNameType(ENameType.Enum nameType)
+        {
+            return (NameType)(int)nameType;
+        }
+
+        private IEventManager EventManager => _eventManager ?? GlobalVariablesSingleton.EventManager;
+
+        /// <summary>
+        /// Registers this name manager with the event manager, where forms look it up by name.
+        /// </summary>
+        public void Register()
+        {
+            EventListenerMessages.Register(this, EventManager, ref _listenerId);
+        }
+
+        public void Unregister()
+        {
+            EventListenerMessages.Unregister(EventManager, ref _listenerId);
+        }
+
+        Task IEventListener.ActionMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return EventListenerMessages.ActionMessageAsync(this, enumMessage, varArgs);
+        }
+
+        Task<QueryMessageResult> IEventListener.QueryMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return EventListenerMessages.QueryMessageAsync(this, enumMessage, varArgs);
         }
 
         public IEnumerable<ErrorQueryResult> QueryErrors(IDictionary<string, object> dependencies)

@@ -819,18 +819,18 @@ namespace BRASATEC.ZaldeVia.Classes
             // question that was checked.
             string strLocation = string.Format("Question '{0}' - ", this.Name);
 
-            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.Header1Text.Text, strLocation + "Header 1 - ", ignoreQuestionReferences: true));
-            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.Header2Text.Text, strLocation + "Header 2 - ", ignoreQuestionReferences: true));
-            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.QuestionText.Text, strLocation + "Body Text - ", ignoreQuestionReferences: true));
-            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.FooterText.Text, strLocation + "Footer - ", ignoreQuestionReferences: true));
-            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.ErrorString, strLocation + "Error Text - ", ignoreQuestionReferences: true));
-            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.HtmlHead, strLocation + "HTML <head> Tag - ", ignoreQuestionReferences: true));
+            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.Header1Text.Text, strLocation + "Header 1 - ", true));
+            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.Header2Text.Text, strLocation + "Header 2 - ", true));
+            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.QuestionText.Text, strLocation + "Body Text - ", true));
+            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.FooterText.Text, strLocation + "Footer - ", true));
+            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.ErrorString, strLocation + "Error Text - ", true));
+            errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.HtmlHead, strLocation + "HTML <head> Tag - ", true));
 
             // The script is checked only when it is enabled, matching the web output, which also
             // includes it only then.
             if (this.CallJavaScript)
             {
-                errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.JavaScript, strLocation + "JavaScript - ", ignoreQuestionReferences: true));
+                errorQueryResults.AddRange(lighthouseProject.VerifyScript(this.JavaScript, strLocation + "JavaScript - ", true));
             }
 
             // The skips are stamped with the current name before they are checked, in case the

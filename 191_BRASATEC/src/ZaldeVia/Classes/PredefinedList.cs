@@ -402,7 +402,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 if (!usedLists.Contains(this.Name))
                 {
-                    errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.VerifierWarning,
+                    errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Warning,
                         string.Format(
                             "The predefined list '{0}' does not contain any list members.  Click \"Compose | Lists\" on the menu to add list members or delete the list.",
                             this._listName)));
@@ -438,7 +438,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             !errorAlreadyGenerated1)
                         {
                             errorAlreadyGenerated1 = true;
-                            errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.VerifierWarning,
+                            errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Warning,
                                 string.Format(ListHasDuplicateTextWarning, _listName)));
                         }
                         // The j label can be null; string.Compare treats null as unequal to any
@@ -448,7 +448,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             !errorAlreadyGenerated2)
                         {
                             errorAlreadyGenerated2 = true;
-                            errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.VerifierWarning,
+                            errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Warning,
                                 string.Format(ListHasDuplicateTextWarning, _listName)));
                         }
                     }
@@ -514,7 +514,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
         {
-            if (enumMethod == PrintSurveyMethod.CustomLanguage)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode menu = this.ListPS.GetCheckTreeViewNode();
                 menu.Name = this._listName;
@@ -525,7 +525,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod)
         {
             bool bVal = false;
-            if (enumMethod == PrintSurveyMethod.CustomLanguage)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 // Nodes are consumed in order from the front of the shared collection; this list
                 // takes exactly the one it produced in GetTreeViewNodes.

@@ -166,7 +166,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     var randTaskPrefix = cbcExercise.GetCbcQTypePrefix(EQuestionType.Enum.CBC_RANDOM_TASK);
                     // A CBC exercise with no random task questions in the survey is skipped, and
                     // no design file is written for it.
-                    if (lighthouseProject.QuestionManager.GetFirstIdxOfPrefix(randTaskPrefix) < 0)
+                    if (lighthouseProject.QuestionManager.GetFirstIdxWithPrefix(randTaskPrefix) < 0)
                     {
                         continue;
                     }

@@ -66,7 +66,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(m_aoPriceAdjustments.Count);
             foreach (AcbcPriceAdjustment priceAdjustment in m_aoPriceAdjustments)
             {
-                priceAdjustment.Save(studyFile);
+                priceAdjustment.Save(studyFile, new Dictionary<string, object>());
             }
         }
 
@@ -79,7 +79,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int lIdx = 0; lIdx < lPriceAdjCount; lIdx++)
             { // read in a given price adjustment
                 m_aoPriceAdjustments.Add(new AcbcPriceAdjustment());
-                m_aoPriceAdjustments[lIdx].Load(oStudyFile, projectConversion);
+                m_aoPriceAdjustments[lIdx].Load(oStudyFile, projectConversion, new Dictionary<string, object>());
             }
         }
 

@@ -123,7 +123,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // any other result continues.
                 if (oResults.GetErrorCount() > 0)
                 {
-                    var errorWindow = new LighthouseStudio.Core.WPF.Views.ErrorListWindow();
+                    var errorWindow = new global::LighthouseStudio.Core.WPF.Views.ErrorListWindow();
 
                     errorWindow.Initialize(oResults, oResults.GetErrorCount() == 0, true);
 

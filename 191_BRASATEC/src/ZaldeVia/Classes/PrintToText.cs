@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Extensions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.AI;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
@@ -256,7 +257,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             // Only skips to a named question that goes backward count. Both names
                             // must map to indices, and the source must come after the target.
-                            if (skipList[each].SkipToType == SkipToType.QuestionName &&
+                            if (skipList[each].SkipToType == SkipToType.NAMED_QUESTION &&
                                 questionNameIndices.ContainsKey(skipList[each].SkipFrom) &&
                                 questionNameIndices.ContainsKey(skipList[each].SkipTo) &&
                                 questionNameIndices[skipList[each].SkipFrom] > questionNameIndices[skipList[each].SkipTo])

@@ -397,5 +397,30 @@ namespace BRASATEC.ZaldeVia.Classes
         }
 
         #endregion
+
+        public int GetNumConcepts() => ConceptCount;
+
+        public void AddAttLev(int att, int lev) => Add((att, lev));
+
+        public void GetAttLev(int index, out int att, out int lev) => (att, lev) = this[index];
+
+        private int _iteratorIndex;
+
+        public void InitializeIterator() => _iteratorIndex = 0;
+
+        /// <summary>
+        /// Gives the next pair with the concept it belongs to (pairs are stored concept by
+        /// concept); false once every pair has been given.
+        /// </summary>
+        public bool GetNext(ref int concept, ref int att, ref int lev)
+        {
+            if (_iteratorIndex >= Count)
+            {
+                return false;
+            }
+            concept = _iteratorIndex / AttributeCount;
+            (att, lev) = this[_iteratorIndex++];
+            return true;
+        }
     }
 }

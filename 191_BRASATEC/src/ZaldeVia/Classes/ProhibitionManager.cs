@@ -685,6 +685,11 @@ namespace BRASATEC.ZaldeVia.Classes
             writer.WriteLine(NullLevelsAlignCommonAttribs);
         }
         #endregion
+
+        /// <summary>
+        /// The number of attribute/level pairs in the longest prohibition; 0 with none.
+        /// </summary>
+        public int GetLongestProhibLength() => Count == 0 ? 0 : this.Max(p => p.Count);
     }
 
     internal static class ProhibitionManagerExtensions

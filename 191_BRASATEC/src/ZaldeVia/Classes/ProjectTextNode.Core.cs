@@ -13,12 +13,15 @@ namespace BRASATEC.ZaldeVia.Classes
         public bool Translatable { get; }
         public SyntaxLanguage Language { get; }
 
-        public ProjectTextNode(string id, string value, bool translatable = false, SyntaxLanguage language = SyntaxLanguage.None)
+        /// <summary>
+        /// supportsBranding marks a respondent-facing text, which is the one translated.
+        /// </summary>
+        public ProjectTextNode(string id, string value, bool supportsBranding = false, SyntaxLanguage syntaxLanguage = SyntaxLanguage.None)
         {
             Id = id;
             Value = value;
-            Translatable = translatable;
-            Language = language;
+            Translatable = supportsBranding;
+            Language = syntaxLanguage;
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Windows.Media;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Extensions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

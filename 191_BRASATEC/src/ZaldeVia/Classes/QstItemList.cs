@@ -73,5 +73,9 @@ namespace BRASATEC.ZaldeVia.Classes
             m_aoQstItems = new IQstItem[1];
         }
         //---------------------------------------------------------------------
+        public void Add(IQstItem oQstItem)
+        {
+            AddItem(oQstItem);
+        }
     }
 }

@@ -34,5 +34,9 @@ namespace BRASATEC.ZaldeVia.Classes
         {
         }
         //---------------------------------------------------------------------
+        public QstString(string value)
+        {
+            m_strValue = value;
+        }
     }
 }

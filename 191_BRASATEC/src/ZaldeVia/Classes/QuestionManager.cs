@@ -1,3 +1,4 @@
+using LighthouseStudio.Core.Classes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +23,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using DateTimeExtensions = BRASATEC.ZaldeVia.Extensions.DateTimeExtensions;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -452,7 +454,7 @@ namespace BRASATEC.ZaldeVia.Classes
             oSettingsNode.CheckBox = false;
             oQuestionsNode.Children.Add(oSettingsNode);
 
-            if (enumMethod == PrintSurveyMethod.Project)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 oNode = SettingsDetailsPS.GetCheckTreeViewNode();
                 oNode.Name = "Question Details";
@@ -505,7 +507,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
             }
 
-            if (enumMethod == PrintSurveyMethod.Project)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 oNode = RandomizationPS.GetCheckTreeViewNode();
                 oNode.Name = "Randomization";
@@ -550,7 +552,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             CheckTreeViewNode oNode;
 
-            if (enumMethod == PrintSurveyMethod.Project)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 oNode = oSettingsNode.Children[0];
                 oSettingsNode.Children.RemoveAt(0);
@@ -644,7 +646,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
             }
 
-            if (enumMethod == PrintSurveyMethod.Project)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 oNode = oQuestionsNode.Children[0];
                 oQuestionsNode.Children.RemoveAt(0);
@@ -696,7 +698,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     // Only checked questions are printed. Page breaks are kept only between
                     // printed questions.
-                    IList<IQuestion> oPrintedQuestions = GetPrintedQuestions(PrintSurveyMethod.Project, force);
+                    IList<IQuestion> oPrintedQuestions = GetPrintedQuestions(PrintSurveyMethod.Text, force);
 
                     // List of questions
                     printToFile.Header2("Question List");
@@ -798,8 +800,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             // Anchors are looked up by name. A missing anchor prints as Undefined
                             // instead of a page number.
-                            int anchor1Idx = IndexOf(q => q.Name == loop.AnchorQuestions.Question1);
-                            int anchor2Idx = IndexOf(q => q.Name == loop.AnchorQuestions.Question2);
+                            int anchor1Idx = FindIndex(q => q.Name == loop.AnchorQuestions.Question1);
+                            int anchor2Idx = FindIndex(q => q.Name == loop.AnchorQuestions.Question2);
 
                             printToFile.WriteText("Page ");
 
@@ -910,8 +912,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 for (int i = 0; i < RandomPages.Count; i++)
                 {
-                    int idx1 = IndexOf(q => q.Name == RandomPages[i].Question1);
-                    int idx2 = IndexOf(q => q.Name == RandomPages[i].Question2);
+                    int idx1 = FindIndex(q => q.Name == RandomPages[i].Question1);
+                    int idx2 = FindIndex(q => q.Name == RandomPages[i].Question2);
 
                     oFile.WriteText("Page ");
 
@@ -981,8 +983,8 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         oFile.WriteTab();
                         oFile.WriteText("Block " + (i + 1) + " is page ");
-                        int idx1 = IndexOf(q => q.Name == oRandBlock.Blocks[i].Question1);
-                        int idx2 = IndexOf(q => q.Name == oRandBlock.Blocks[i].Question2);
+                        int idx1 = FindIndex(q => q.Name == oRandBlock.Blocks[i].Question1);
+                        int idx2 = FindIndex(q => q.Name == oRandBlock.Blocks[i].Question2);
 
                         if (idx1 >= 0)
                         {
@@ -1326,7 +1328,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         if (oQuestion.QuestionType != QuestionType.PageBreak)
                         {
-                            if (!oProject.NameManager.TryAdd(oQuestion.Name, NameType.Free, out string sMessage, false))
+                            if (!oProject.NameManager.TryAdd(oQuestion.Name, NameType.Question, out string sMessage, false))
                             {
                                 throw new Exception("The question name '" + oQuestion.Name + "' is invalid for the following reason: " + sMessage);
                             }
@@ -1588,6 +1590,20 @@ namespace BRASATEC.ZaldeVia.Classes
             return FindIndex(idx + 1, x => x != null && x.Name.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
         }
 
+        public int GetNumQuestionsWithPrefix(string prefix) => CountQuestionsWithPrefix(prefix);
+
+        public int GetFirstIdxOfPrefix(string prefix) => GetFirstIdxWithPrefix(prefix);
+
+        public int GetNextQuestionWithPrefix(string prefix, int idx) => GetNextIdxWithPrefix(prefix, idx);
+
+        public int GetMaxQuestionNumFromPrefix(string prefix) => GetMaxQuestionNumWithPrefix(prefix);
+
+        /// <summary>
+        /// The next question of the type after the index (EQuestionType numbers the question types
+        /// as QuestionType does).
+        /// </summary>
+        public int GetNextQuestionOfType(EQuestionType.Enum questionType, int questionIndex) => GetNextQuestionIdx(questionIndex, (QuestionType)(int)questionType);
+
         public int GetLastIdxWithPrefix(string prefix)
         {
             return FindLastIndex(x => x != null && x.Name.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
@@ -1648,7 +1664,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 // If prefix + "1" is absent, curIdx is -1 and the scan starts at the list's
                 // beginning.
-                int curIdx = IndexOf(q => q.Name == prefix + "1");
+                int curIdx = FindIndex(q => q.Name == prefix + "1");
                 for (int iIdx = 2; iIdx <= iMax; iIdx++)
                 {
                     int lNextIdx = GetNextIdxWithPrefix(prefix, curIdx);
@@ -2025,7 +2041,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public IList<Loop> GetLoopsGivenQuestionName(string questionName)
         {
-            return GetLoopsGivenIndex(IndexOf(q => q.Name == questionName));
+            return GetLoopsGivenIndex(FindIndex(q => q.Name == questionName));
         }
         /// <summary>
         /// A loop matches only when it contains every block of the set. A set with no resolvable
@@ -2082,7 +2098,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public bool IsQuestionInvolvedInLoop(string questionName)
         {
-            return IsQuestionInvolvedInLoop(IndexOf(q => q.Name == questionName));
+            return IsQuestionInvolvedInLoop(FindIndex(q => q.Name == questionName));
         }
 
         /// <summary>
@@ -2252,7 +2268,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public bool IsQuestionInvolvedInPageRandomization(string strQuestion)
         {
-            int iIdx = IndexOf(q => q.Name == strQuestion);
+            int iIdx = FindIndex(q => q.Name == strQuestion);
 
             return IsQuestionInvolvedInPageRandomization(iIdx);
         }
@@ -2332,7 +2348,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public bool IsQuestionInvolvedInQuestionRandomization(string strQuestion)
         {
-            int iIdx = IndexOf(q => q.Name == strQuestion);
+            int iIdx = FindIndex(q => q.Name == strQuestion);
 
             return IsQuestionInvolvedInQuestionRandomization(iIdx);
         }
@@ -2913,7 +2929,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			void VerifyLoginQuestionMustBeFirst_VerifyPageWithLoginQuestion()
 			{
-				int iLoginIndex = IndexOf(q => q.QuestionType == QuestionType.Login);
+				int iLoginIndex = FindIndex(q => q.QuestionType == QuestionType.Login);
 
 				// If there is a login question
 				if (iLoginIndex >= 0)
@@ -3066,8 +3082,8 @@ namespace BRASATEC.ZaldeVia.Classes
 				{
 					// A missing anchor name gives an index of -1 and a page of -1, which is not
 					// reported here.
-					if (GetPageIndex(IndexOf(q => q.Name == oRandomSequences[i].Question1)) == 1 ||
-						GetPageIndex(IndexOf(q => q.Name == oRandomSequences[i].Question2)) == 1)
+					if (GetPageIndex(FindIndex(q => q.Name == oRandomSequences[i].Question1)) == 1 ||
+						GetPageIndex(FindIndex(q => q.Name == oRandomSequences[i].Question2)) == 1)
 					{
 						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, string.Format(strMsg, oRandomSequences[i].Question1, oRandomSequences[i].Question2)));
 					}
@@ -3712,6 +3728,32 @@ namespace BRASATEC.ZaldeVia.Classes
             var newLoops = indices.Select(i => Loops[i]).Reverse().ToList();
 
             return newLoops.Count == 0 ? null : newLoops;
+        }
+
+        private string _listenerId;
+
+        /// <summary>
+        /// Registers with the program's event manager, where forms look it up by name and its
+        /// messages reach it.
+        /// </summary>
+        public void Register()
+        {
+            EventListenerMessages.Register(this, GlobalVariablesSingleton.EventManager, ref _listenerId);
+        }
+
+        public void Unregister()
+        {
+            EventListenerMessages.Unregister(GlobalVariablesSingleton.EventManager, ref _listenerId);
+        }
+
+        Task IEventListener.ActionMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return EventListenerMessages.ActionMessageAsync(this, enumMessage, varArgs);
+        }
+
+        Task<QueryMessageResult> IEventListener.QueryMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return EventListenerMessages.QueryMessageAsync(this, enumMessage, varArgs);
         }
     }
 }

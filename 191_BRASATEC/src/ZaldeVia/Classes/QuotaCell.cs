@@ -67,7 +67,7 @@ public class QuotaCell : ICloneable<QuotaCell>, ICloneable, IClipboardXml, IPers
         // then.
         if (!AlwaysQualify)
         {
-            errorQueryResults.AddRange(lighthouseProject.VerifyBooleanExpression(Logic, SymbolTableType.Studies, errorPrefix));
+            errorQueryResults.AddRange(lighthouseProject.VerifyBooleanExpression(Logic, SymbolTableType.Authoring, errorPrefix));
         }
     }
 

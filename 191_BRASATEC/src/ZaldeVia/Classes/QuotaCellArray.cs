@@ -103,7 +103,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine((m_aoQuotaCells.Count));
             foreach (var cell in m_aoQuotaCells)
             {
-                cell.Save(studyFile);
+                cell.Save(studyFile, new Dictionary<string, object>());
             }
         }
         private void ReadStudyFileCurrentVersion(StudyFile oStudyFile, IProjectConversion projectConversion)
@@ -116,7 +116,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int lIdx = 0; lIdx < cellCount; lIdx++)
             {
                 m_aoQuotaCells.Add(new QuotaCell());
-                m_aoQuotaCells[lIdx].Load(oStudyFile, projectConversion);
+                m_aoQuotaCells[lIdx].Load(oStudyFile, projectConversion, new Dictionary<string, object>());
 
             }
         }

@@ -28,6 +28,15 @@ public class QuotaCellList : List<QuotaCell>, IClipboardXml, IPersistProjectData
     {
     }
 
+    /// <summary>
+    /// The index of the cell of that name (matched with case), -1 when absent.
+    /// </summary>
+    public int NameToIdx(string strName) => FindIndex(x => x.Name == strName);
+
+    public QuotaCell GetQuotaCellByName(string strName) => Find(x => x.Name == strName);
+
+    public void RemoveByName(string strName) => RemoveAt(NameToIdx(strName));
+
     public QuotaCellList Clone()
     {
         var clone = new QuotaCellList();

@@ -327,7 +327,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             // aborts the load with the reason that TryAdd returns.
                             for (int i = 0; i < QuotaCells.Count; i++)
                             {
-                                if (!project.NameManager.TryAdd(QuotaCells[i].Name, NameType.QuotaClosingMessage, out strErrorMessage, false))
+                                if (!project.NameManager.TryAdd(QuotaCells[i].Name, NameType.QuotaCell, out strErrorMessage, false))
                                 {
                                     throw new Exception("The quota cell name '" + QuotaCells[i].Name + "' is invalid for the following reason: \n\n" + strErrorMessage);
                                 }
@@ -387,7 +387,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             for (int i = 0; i < QuotaCells.Count; ++i)
                             {
-                                if (!project.NameManager.TryAdd(QuotaCells[i].Name, NameType.QuotaClosingMessage, out strErrorMessage, false))
+                                if (!project.NameManager.TryAdd(QuotaCells[i].Name, NameType.QuotaCell, out strErrorMessage, false))
                                 {
                                     throw new Exception("The quota cell name '" + QuotaCells[i].Name + "' is invalid for the following reason: \n\n" + strErrorMessage);
                                 }
@@ -441,7 +441,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             for (int i = 0; i < QuotaCells.Count; ++i)
                             {
-                                if (!project.NameManager.TryAdd(QuotaCells[i].Name, NameType.QuotaClosingMessage, out strErrorMessage, false))
+                                if (!project.NameManager.TryAdd(QuotaCells[i].Name, NameType.QuotaCell, out strErrorMessage, false))
                                 {
                                     throw new Exception("The quota cell name '" + QuotaCells[i].Name + "' is invalid for the following reason: \n\n" + strErrorMessage);
                                 }
@@ -623,7 +623,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i = 0; i < this.QuotaCells.Count; i++)
             {
                 oManagedNames.Add(this.QuotaCells[i].Name);
-                oNameTypes.Add((int)NameType.QuotaClosingMessage);
+                oNameTypes.Add((int)NameType.QuotaCell);
             }
         }
         /// <summary>

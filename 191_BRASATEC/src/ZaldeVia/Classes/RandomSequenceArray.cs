@@ -182,7 +182,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             foreach (RandomSequence sequence in _randomSequences)
             {
-                sequence.Save(studyFile);
+                sequence.Save(studyFile, new Dictionary<string, object>());
             }
         }
 
@@ -194,7 +194,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int index = 0; index < count; ++index)
             {
                 RandomSequence sequence = new RandomSequence();
-                sequence.Load(studyFile, projectConversion);
+                sequence.Load(studyFile, projectConversion, new Dictionary<string, object>());
                 _randomSequences.Add(sequence);
             }
         }

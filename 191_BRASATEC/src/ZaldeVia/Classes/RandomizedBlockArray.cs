@@ -186,7 +186,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(Count);
             for (int i = 0; i <= Count - 1; i++)
             {
-                _randomizedBlocks[i].Save(studyFile);
+                _randomizedBlocks[i].Save(studyFile, new Dictionary<string, object>());
             }
         }
 
@@ -199,7 +199,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int index = 0; index < count; index++)
             {
                 RandomizedBlock randomizedBlock = new RandomizedBlock(_eventManager);
-                randomizedBlock.Load(studyFile, projectConversion);
+                randomizedBlock.Load(studyFile, projectConversion, new Dictionary<string, object>());
                 _randomizedBlocks.Add(randomizedBlock);
             }
         }

@@ -6,6 +6,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Extensions.Core;
 using LighthouseStudio.Core.Abstractions;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
@@ -27,7 +28,7 @@ using static BRASATEC.ZaldeVia.Modules.PrintStudyNames;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
-    public class RankingQuestion : IQListQuestion
+    public class RankingQuestion : IQListQuestion, IDataOwner
     {
         /// <summary>
         /// The defaults chosen here are what any field keeps when an older file or a version 1
@@ -1707,9 +1708,9 @@ namespace BRASATEC.ZaldeVia.Classes
             // Rand Resp Opts
             if (RandomizeRespOpts)
             {
-                // Randomizing is sent only for a static list. The list must exist, since
+                // Randomizing is sent only for a predefined list. The list must exist, since
                 // FirstOrDefault returning null would throw here.
-                if ((int)(lighthouseProject.ListManager.FirstOrDefault(x => x.Name == RespOptsListName).ListType) == (int)ListTypes.Static)
+                if ((int)(lighthouseProject.ListManager.FirstOrDefault(x => x.Name == RespOptsListName).ListType) == (int)QListType.Predefined)
                 {
                     rankQstObject.Add("rand_resp_opts", new QstInteger(1));
                 }

@@ -1,3 +1,5 @@
+using BRASATEC.ZaldeVia.Modules;
+
 namespace BRASATEC.ZaldeVia.Classes;
 
 /// <summary>

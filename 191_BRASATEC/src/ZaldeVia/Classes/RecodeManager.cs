@@ -89,7 +89,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(RecodeMaps.Count);
             foreach (RecodeMap curRecodeMap in RecodeMaps)
             {
-                curRecodeMap.Save(studyFile);
+                curRecodeMap.Save(studyFile, new Dictionary<string, object>());
             }
 
         }
@@ -107,8 +107,8 @@ namespace BRASATEC.ZaldeVia.Classes
             int nRecodeCnt = oStudyFile.Stream.ReadLineInt32();
             for (int i = 0; i < nRecodeCnt; i++)
             {
-                RecodeMap recodeMap = new RecodeMap(_eventManager);
-                recodeMap.Load(oStudyFile, projectConversion);
+                RecodeMap recodeMap = new RecodeMap();
+                recodeMap.Load(oStudyFile, projectConversion, new Dictionary<string, object>());
                 RecodeMaps.Add(recodeMap);
             }
         }

@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading;
 using LighthouseStudio.Core.Abstractions;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Core;
@@ -46,7 +47,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 throw new ProjectConversionCanceledException();
             }
-            var deserializer = iFileVersion switch
+            Action deserializer = iFileVersion switch
             {
                 3 => () =>
                 {
@@ -708,7 +709,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 throw new ProjectConversionCanceledException();
             }
-            var deserialize = iFileVersion switch
+            Action deserialize = iFileVersion switch
             {
                 2 => () =>
                 {

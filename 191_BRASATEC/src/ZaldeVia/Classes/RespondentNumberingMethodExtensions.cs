@@ -8,7 +8,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Only the two system names map to the built-in methods; any other name, including an
         /// empty one, maps to Other.
         /// </summary>
-        public static RespondentNumberingMethod FromVariableName(string variableName)
+        public static RespondentNumberingMethod FromVariableName(this string variableName)
         {
             return variableName switch
             {

@@ -19,5 +19,6 @@ namespace BRASATEC.ZaldeVia.Classes
     Decimal,
     String,
     Blob,
+    DateTime,
 	}
 }

@@ -173,5 +173,17 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
             }
         }
+
+        /// <summary>
+        /// With createRoot the data starts with an empty XML root, to which callers add their
+        /// elements before SetClipboardData.
+        /// </summary>
+        public SawtoothClipboardData(bool createRoot) : this()
+        {
+            if (createRoot)
+            {
+                Xml = new XElement(ClipboardFormat);
+            }
+        }
     }
 }

@@ -255,8 +255,8 @@ namespace BRASATEC.ZaldeVia.Classes
             var candidate = (surveys?.OwnedSurveys ?? new List<HostedSurveyListItemModel>())
                 .Concat(surveys?.CollaboratedSurveys ?? new List<HostedSurveyListItemModel>())
                 .Where(survey => survey.LighthouseProjectId == _lighthouseProjectId)
-                .Where(survey => survey.Status != HostedSurveyDeploymentStatus.Deleted)
-                .OrderByDescending(survey => survey.Status == HostedSurveyDeploymentStatus.Deployed)
+                .Where(survey => survey.Status != HostedSurveyDeploymentStatus.PendingDeletion)
+                .OrderByDescending(survey => survey.Status == HostedSurveyDeploymentStatus.Live)
                 .FirstOrDefault();
 
             if (candidate is null)

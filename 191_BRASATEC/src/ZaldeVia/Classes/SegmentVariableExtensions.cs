@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Scripting;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -11,7 +11,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// Adds errors to oResults. The filter logic check runs only when every category names a
 		/// filter that exists.
 		/// </summary>
-		public static void VerifySegmentVariable(this SegmentVariable segment, FilterList oFilterManager, ErrorQueryResultList oResults, ICalvaVelManager scriptManager)
+		public static void VerifySegmentVariable(this SegmentVariable segment, FilterList oFilterManager, ErrorQueryResultList oResults, ILighthouseProject lighthouseProject)
 		{
 			// The baseline count lets the method tell apart errors it added from errors already in
 			// the list.
@@ -50,7 +50,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			var qFilters = segment.Categories.Select(pair => pair.Key).ToList();
 			// Any errors from the logic check are added to the results unchanged.
-			oFilterManager.VerifyRespFilterLogic(qFilters, scriptManager, out ErrorQueryResultList respFilterLogicList);
+			var respFilterLogicList = oFilterManager.VerifyRespFilterLogic(lighthouseProject, qFilters);
 
 			if (respFilterLogicList.Count > 0)
 			{

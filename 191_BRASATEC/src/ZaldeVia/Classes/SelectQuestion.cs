@@ -14,6 +14,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.ZaldeVia.Data;
@@ -1418,7 +1419,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 continueVerification = false;
                 errorQueryResults.Add(
-                    new ErrorQueryResult(ErrorQueryResultType.VERIFY, strPrefix + "A list must be specified."));
+                    new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + "A list must be specified."));
             }
 
             if (continueVerification)
@@ -1427,7 +1428,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     MaxChecks.IsDouble(false) && (int.Parse(MaxChecks) > pList.Count))
                 {
                     errorQueryResults.Add(
-                        new ErrorQueryResult(ErrorQueryResultType.VERIFY, strPrefix + "Check Box Settings - The maximum checks must be less than or equal to the number of items in the list (or parent list)."));
+                        new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + "Check Box Settings - The maximum checks must be less than or equal to the number of items in the list (or parent list)."));
                 }
                 if ((SelectType == SelectQuestionInputType.CHECK) || (SelectType == SelectQuestionInputType.RADIO))
                 {
@@ -1436,7 +1437,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     if (NumColumns > pList.Count)
                     {
                         errorQueryResults.Add(
-                            new ErrorQueryResult(ErrorQueryResultType.VERIFY, strPrefix + "Settings - The number of columns must be less than or equal to the number of items in the list (or parent list)."));
+                            new ErrorQueryResult(ErrorQueryResultType.Error, strPrefix + "Settings - The number of columns must be less than or equal to the number of items in the list (or parent list)."));
                     }
                 }
             }
@@ -1513,15 +1514,15 @@ namespace BRASATEC.ZaldeVia.Classes
             var oList = lt.FirstOrDefault(x => x.Name == ListName);
             if (oList != null)
             {
-                // Randomization is emitted only for regular lists.
-                if ((oList.ListType == ListType.Regular) && RandomizeRespOpts)
+                // Randomization is emitted only for predefined lists.
+                if ((oList.ListType == QListType.Predefined) && RandomizeRespOpts)
                 {
                     qd.Add("rand_resp_opts", new QstInteger(1));
                 }
             }
 
             // randomize response items option for check boxes - assuming it hasn't already been added for the dropdown
-            if ((RandomizeRespOpts) && (lt.FirstOrDefault(x => x.Name == ListName).ListType == ListType.Regular))
+            if ((RandomizeRespOpts) && (lt.FirstOrDefault(x => x.Name == ListName).ListType == QListType.Predefined))
             {
                 qd.Add("rand_resp_opts", new QstInteger(1));
             }

@@ -1,3 +1,4 @@
+using BRASATEC.ZaldeVia.Modules;
 using SelectQuestion = BRASATEC.ZaldeVia.Classes.SelectQuestion;
 
 namespace BRASATEC.ZaldeVia.Classes;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Linq;
 using LighthouseStudio.Core.Abstractions;
 using LighthouseStudio.Core.Classes.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
@@ -358,7 +359,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			else
 			{
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Program,
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
 					$"{oPreMessage}Left-Side List - A list must be specified."));
 			}
 			var oRightList = oListManager.FirstOrDefault(x => x.Name == RightSideList);
@@ -368,7 +369,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			else
 			{
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Program,
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
 					$"{oPreMessage}Right-Side List - A list must be specified."));
 			}
 
@@ -376,7 +377,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				if (oLeftList.ListType == QListType.Constructed && oRightList.ListType == QListType.Constructed)
 				{
-					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Program,
+					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
 						oPreMessage +
 						"Response Options - Either the left-side list or the right-side list may be a constructed list, but not both."));
 				}
@@ -388,14 +389,14 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				if (s1.Count != s2.Count)
 				{
-					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Program,
+					errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
 						oPreMessage +
 						"Response Options - The number of items in the left-side list (or parent list) and right-side list (or parent list) must be equal."));
 				}
 			}
 			if (DisplayAnchorText && oListManager.FirstOrDefault(x => x.Name == AnchorTextList) == null)
 			{
-				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Program,
+				errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
 					$"{oPreMessage}Anchor Text List - A list must be specified."));
 			}
 			if (CustomScalePointValues)
@@ -443,7 +444,7 @@ namespace BRASATEC.ZaldeVia.Classes
 									if (iCustomSliderHandleStartPosition < iLeft ||
 									    iCustomSliderHandleStartPosition > iRight)
 									{
-										errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Program,
+										errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
 											$"{oPreMessage}Custom Handle Start Position - " +
 											string.Format(
 												"The value must be between {0} and {1} (the range of Custom Saved Values).",
@@ -460,7 +461,7 @@ namespace BRASATEC.ZaldeVia.Classes
 								if (iCustomSliderHandleStartPosition < 1 ||
 								    iCustomSliderHandleStartPosition > queryByNameResult.Count)
 								{
-									errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Program,
+									errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
 										$"{oPreMessage}Custom Handle Start Position - " +
 										string.Format(
 											"The value must be between {0} and {1} (the range of Scale Anchor Text List Values).",

@@ -12,6 +12,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Scripting;
+using ScriptMethods = BRASATEC.ZaldeVia.Modules.ScriptMethods;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using BRASATEC.Shared.MessageEvents;

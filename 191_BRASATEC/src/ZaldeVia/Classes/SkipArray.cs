@@ -113,7 +113,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(m_aoSkips.Count);
             foreach (Skip skip in m_aoSkips)
             {
-                skip.Save(studyFile);
+                skip.Save(studyFile, new Dictionary<string, object>());
             }
         }
 
@@ -125,7 +125,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (var index = 0; index < num; ++index)
             {
                 var skip = new Skip();
-                skip.Load(oStudyFile, projectConversion);
+                skip.Load(oStudyFile, projectConversion, new Dictionary<string, object>());
                 m_aoSkips.Add(skip);
             }
         }
@@ -215,7 +215,7 @@ namespace BRASATEC.ZaldeVia.Classes
             foreach (Skip skip in m_aoSkips)
             {
                 if (string.Compare(skip.SkipFrom, strQuestion, StringComparison.OrdinalIgnoreCase) == 0 &&
-                    skip.SkipType == ESkipType.Enum.PRE_SKIP)
+                    skip.SkipType == SkipType.PRE_SKIP)
                 {
                     skipArray.Add(skip);
                 }
@@ -224,7 +224,7 @@ namespace BRASATEC.ZaldeVia.Classes
             foreach (Skip skip in m_aoSkips)
             {
                 if (string.Compare(skip.SkipFrom, strQuestion, StringComparison.OrdinalIgnoreCase) == 0 &&
-                    skip.SkipType == ESkipType.Enum.POST_SKIP)
+                    skip.SkipType == SkipType.POST_SKIP)
                 {
                     skipArray.Add(skip);
                 }
@@ -291,8 +291,8 @@ namespace BRASATEC.ZaldeVia.Classes
                         break;
                     }
 
-                    if (m_aoSkips[index3].SkipType == ESkipType.Enum.POST_SKIP &&
-                        m_aoSkips[index4].SkipType == ESkipType.Enum.PRE_SKIP)
+                    if (m_aoSkips[index3].SkipType == SkipType.POST_SKIP &&
+                        m_aoSkips[index4].SkipType == SkipType.PRE_SKIP)
                     {
                         var oSkip = m_aoSkips[index4];
                         Remove(index4);

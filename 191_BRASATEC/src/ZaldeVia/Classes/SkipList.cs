@@ -139,7 +139,7 @@ public class SkipList : List<Skip>, IMessageEventListener, IClipboardXml, IPersi
     /// The label is printed only when at least one skip of the requested type exists, so no empty
     /// heading appears.
     /// </summary>
-    public void PrintToFile(IPrintToFile oFile, Hashtable dictSettings, bool bForce, SkipType enumType, bool bPrintLabel)
+    public void PrintToFile(IPrintToFile oFile, Hashtable dictSettings, bool bForce, SkipType enumType, bool bPrintLabel = true)
     {
         // filter for the specified skip type
         var skipList = new SkipList(this.Where(x => x.SkipType == enumType));

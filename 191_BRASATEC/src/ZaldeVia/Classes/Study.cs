@@ -28,15 +28,17 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using LighthouseStudio.Core.Abstractions;
 using LighthouseStudio.Core.Classes.Extensions;
+using LighthouseStudio.Core.Classes;
 using File = Alphaleonis.Win32.Filesystem.File;
 using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
-    public class Study : ILighthouseProject, IClonePersistable<ILighthouseProject>, ICloneable<ILighthouseProject>, System.ICloneable, IMessageEventManager, IPersistProjectData, IPrintSurvey, IStudyNode, ISupportSurveyPreviewMode, IPopulateSymbolTables
+    public class Study : ILighthouseProject, IClonePersistable<ILighthouseProject>, ICloneable<ILighthouseProject>, System.ICloneable, IMessageEventManager, IPersistProjectData, IPrintSurvey, IStudyNode, ISupportSurveyPreviewMode, IPopulateSymbolTables, IEventListener
     {
         public const string KeyStudyName = "StudyName";
 
@@ -82,7 +84,7 @@ namespace BRASATEC.ZaldeVia.Classes
             _settingsHtmlPS = new PrintSettings();
             _studyNotesPS = new PrintSettings();
             this.CalvaVelManager = new CalvaVelManager(this);
-            this.StudyMode = ProjectMode.None;
+            this.StudyMode = ProjectMode.NotLoaded;
         }
 
         #region Study / File operations
@@ -123,8 +125,8 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         [Obsolete("Refactor to use ISupportErrorQueries")]
         public ErrorQueryResultList StudyVerify(
-            IProgress<ProgressUpdate>? progress,
-            CancellationToken cancellationToken,
+            IProgress<ProgressUpdate>? progress = null,
+            CancellationToken cancellationToken = default,
             bool checkForDesignFile = true)
         {
             var list = new ErrorQueryResultList();
@@ -245,7 +247,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 // Graphics setup is deferred until the file has loaded, so GetProjectFolder
                 // reflects the loaded project.
-                InitializeProject(fileName, ProjectMode.Edit, false);
+                InitializeProject(fileName, ProjectMode.Normal, false);
                 UIServices.SetBusyState();
                 var sf = new StudyFile(LighthouseApplicationSingleton.Instance.Version);
                 sf.Load(this.ProjectFilePath, this, _projectConversion);
@@ -336,7 +338,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     DataManager = new DataManager(this, newDatabaseFile, FormatSettings.TimeZoneId, FilterManager);
                     DataManager.OpenConnection();
 
-                    CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                    CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
                 }
 
                 // Deletes originals only after every copy has succeeded. Failing to delete is
@@ -390,7 +392,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public void Close(bool isClone = false)
         {
-            if (!StudyMode.Equals(ProjectMode.None))
+            if (!StudyMode.Equals(ProjectMode.NotLoaded))
             {
                 if (!isClone)
                 {
@@ -415,7 +417,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 this.CloseDataManager(fullClose: true);
 
                 CalvaVelManager.AuthoringSymbolTable.ClearConstantsAndVariables();
-                this.StudyMode = ProjectMode.None;
+                this.StudyMode = ProjectMode.NotLoaded;
                 LighthouseApplicationSingleton.Instance.EventAggregator.GetEvent<ProjectClosedEvent>().Publish(this);
 
                 if (!isClone)
@@ -439,10 +441,10 @@ namespace BRASATEC.ZaldeVia.Classes
         /// Returns a clone of the study configured for test purposes.
         /// </summary>
         /// <returns></returns>
-        public Study GetAcbcTestDesignStudyCloneAsync()
+        public Study GetAcbcTestDesignStudyClone()
         {
             var s = new Study();
-            s.CreateNew(this.ProjectFilePath, ProjectMode.TestDesign);
+            s.CreateNew(this.ProjectFilePath, ProjectMode.AcbcTestDesign);
             s.SurveyAccessManager = new SurveyAccessManager();
             s.ProjectId = this.ProjectId;
             s.FormatSettings = this.FormatSettings.GetTestClone();
@@ -533,7 +535,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Blocks on the async load, so the caller waits on the calling thread until the data
             // is loaded.
             DataManager.LoadAsync().GetAwaiter().GetResult();
-            CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+            CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
             DataManager.ClearLastError();
         }
 
@@ -570,6 +572,16 @@ namespace BRASATEC.ZaldeVia.Classes
         public string ProjectId { get; private set; }
 
         public string ProjectFilePath { get; private set; }
+
+        /// <summary>
+        /// The folder of the project file.
+        /// </summary>
+        public string StudyFolder => this.GetProjectFolder(false);
+
+        /// <summary>
+        /// The project file's path.
+        /// </summary>
+        public string Filename => ProjectFilePath;
 
         public string OriginalProjectFilePath { get; private set; }
 
@@ -756,7 +768,7 @@ namespace BRASATEC.ZaldeVia.Classes
             s.ProjectId = this.ProjectId;
             s.ProjectFilePath = Path.Combine(tempFolder, Path.GetFileName(this.ProjectFilePath));
             s.OriginalProjectFilePath = this.OriginalProjectFilePath ?? this.ProjectFilePath;
-            s.StudyMode = ProjectMode.Edit;
+            s.StudyMode = ProjectMode.Normal;
             s.StudyNotes = this.StudyNotes;
             s.PreferredLicensingMode = this.PreferredLicensingMode;
             s.NameManager = this.NameManager.Clone();
@@ -1319,7 +1331,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // The Analysis symbol table is refreshed before the legacy MaxDiff
                         // analysis models are read, presumably so those models can resolve
                         // variables from the exercises loaded just above.
-                        this.CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                        this.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
                         new LegacyAnalysisModelReader(this, ExerciseType.MaxDiff).Load(reader, projectConversion, dependencies); //max diff read to manager.
                         this.AcbcManager.Load(reader, projectConversion, dependencies);
                         this.SurveyAccessManager.Load(reader, projectConversion, dependencies);
@@ -1365,7 +1377,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         this.ServerSettings.Load(reader, projectConversion, dependencies);
                         this.QuestionManager.Load(reader, projectConversion, dependencies);
                         this.MaxDiffManager.Load(reader, projectConversion, dependencies);
-                        this.CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                        this.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
                         new LegacyAnalysisModelReader(this, ExerciseType.MaxDiff).Load(reader, projectConversion, dependencies);
                         this.AcbcManager.Load(reader, projectConversion, dependencies);
                         this.SurveyAccessManager.Load(reader, projectConversion, dependencies);
@@ -1405,7 +1417,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         this.FormatSettings.Load(reader, projectConversion, dependencies);
                         this.QuestionManager.Load(reader, projectConversion, dependencies);
                         this.MaxDiffManager.Load(reader, projectConversion, dependencies);
-                        this.CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                        this.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
                         new LegacyAnalysisModelReader(this, ExerciseType.MaxDiff).Load(reader, projectConversion, dependencies);
                         this.AcbcManager.Load(reader, projectConversion, dependencies);
                         this.SurveyAccessManager.Load(reader, projectConversion, dependencies);
@@ -1443,7 +1455,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // Versions 8 and older refresh the Analysis symbol table right after the
                         // lists are loaded, ahead of the legacy analysis-model readers that
                         // follow.
-                        this.CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                        this.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
                         // In versions 4 to 8, the subversion number picks which single legacy
                         // exercise block follows: 1 for ACA plus its model, 2 for CBC, and 3 for
                         // CVA plus its model. Versions 1 to 5 also use subversion 1 and 2 to
@@ -1505,7 +1517,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         this.ListManager.Load(reader, projectConversion, dependencies);
 
-                        this.CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                        this.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
 
                         if (subversion == 1)
                         {
@@ -1574,7 +1586,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         this.ListManager.Load(reader, projectConversion, dependencies);
 
-                        this.CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                        this.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
                         if (subversion == 1)
                         {
                             this.AcaManager.Load(reader, projectConversion, dependencies);
@@ -1633,7 +1645,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         int subversion = reader.ReadLineInt32();
                         this.ListManager.Load(reader, projectConversion, dependencies);
 
-                        this.CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                        this.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
                         if (subversion == 1)
                         {
                             this.AcaManager.Load(reader, projectConversion, dependencies);
@@ -1688,7 +1700,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         int encoding = reader.ReadLineInt32();
                         this.ListManager.Load(reader, projectConversion, dependencies);
 
-                        this.CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                        this.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
                         if (subversion == 1)
                         {
                             this.AcaManager.Load(reader, projectConversion, dependencies);
@@ -1741,7 +1753,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         int encoding = reader.ReadLineInt32();
                         this.ListManager.Load(reader, projectConversion, dependencies);
 
-                        this.CalvaVelManager.RefreshCache(SymbolTableType.Analysis);
+                        this.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
                         if (subversion == 1)
                         {
                             this.AcaManager.Load(reader, projectConversion, dependencies);
@@ -2024,7 +2036,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             var colNodes = new List<CheckTreeViewNode>();
 
-            if (enumMethod.Equals(PrintSurveyMethod.Document))
+            if (enumMethod.Equals(PrintSurveyMethod.Text))
             {
                 //add survey settings folder
                 var topSettingFolderNode = _settingsPS.GetCheckTreeViewNode();
@@ -2060,7 +2072,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // This has to take nodes in the same order GetTreeViewNodes built them. Settings and
             // Study Notes come off the front first, and the Html node is the first child of
             // Settings. Each manager then takes its own nodes off the same list in turn.
-            if (enumMethod.Equals(PrintSurveyMethod.Document))
+            if (enumMethod.Equals(PrintSurveyMethod.Text))
             {
                 //add survey settings folder
                 var topSettingFolderNode = colTreeViewNodes[0];
@@ -2193,7 +2205,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // Refresh DynamicLanguageResource
                         DynamicLanguageResources.AuthoringVariables.RefreshVariables(symbolTable);
                         break;
-                    case SymbolTableType.Analysis:
+                    case SymbolTableType.DataManager:
                         symbolTable.FunctionSymbolTable.AddDataManagerFunctions();
 
                         // Analysis variables are added only while the database connection is open;
@@ -2280,6 +2292,86 @@ namespace BRASATEC.ZaldeVia.Classes
             this.CvaManager.PrepareForPreview(dependencies);
             this.MaxDiffManager.PrepareForPreview(dependencies);
             this.ListManager.PrepareForPreview(dependencies);
+        }
+
+        /// <summary>
+        /// A clone of this study prepared for preview: its own copies of the managers, data and
+        /// files in a temporary folder, sharing this study's script manager.
+        /// </summary>
+        public Study GetPreviewClone()
+        {
+            var clone = (Study)this.Clone();
+            clone.CalvaVelManager = this.CalvaVelManager;
+            clone.PrepareForPreview(null);
+            return clone;
+        }
+
+        /// <summary>
+        /// The exercise of that name, of whatever type.
+        /// </summary>
+        public IExercise GetExerciseByName(string exerciseName)
+        {
+            return ProjectExtensions.GetExerciseByName(this, exerciseName);
+        }
+
+        /// <summary>
+        /// The preview clone, made off the calling thread. The callers' clones are all detached
+        /// (bReflectPushesToSource false): nothing done on the clone reaches this study.
+        /// </summary>
+        public Task<Study> GetPreviewCloneAsync(bool bReflectPushesToSource)
+        {
+            return Task.Run(() => GetPreviewClone());
+        }
+
+        Task<ILighthouseProject> ILighthouseProject.GetPreviewCloneAsync()
+        {
+            return Task.Run<ILighthouseProject>(() => GetPreviewClone());
+        }
+
+        private string _listenerId;
+
+        /// <summary>
+        /// Registers the study and its managers with the program's event manager, where forms
+        /// look them up by name and the managers receive its messages.
+        /// </summary>
+        public void Register()
+        {
+            EventListenerMessages.Register(this, GlobalVariablesSingleton.EventManager, ref _listenerId);
+            this.NameManager.Register();
+            this.ListManager.Register();
+            this.QuestionManager.Register();
+            this.AcaManager.Register();
+            this.AcbcManager.Register();
+            this.CbcManager.Register();
+            this.CvaManager.Register();
+            this.MaxDiffManager.Register();
+        }
+
+        public void Unregister()
+        {
+            EventListenerMessages.Unregister(GlobalVariablesSingleton.EventManager, ref _listenerId);
+            this.NameManager.Unregister();
+            this.ListManager.Unregister();
+            this.QuestionManager.Unregister();
+            this.AcaManager.Unregister();
+            this.AcbcManager.Unregister();
+            this.CbcManager.Unregister();
+            this.CvaManager.Unregister();
+            this.MaxDiffManager.Unregister();
+        }
+
+        /// <summary>
+        /// The event manager's messages are for the managers, registered on their own; the study
+        /// itself takes none of them.
+        /// </summary>
+        Task IEventListener.ActionMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return Task.CompletedTask;
+        }
+
+        Task<QueryMessageResult> IEventListener.QueryMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return Task.FromResult(new QueryMessageResult());
         }
     }
 }

@@ -367,6 +367,14 @@ namespace BRASATEC.ZaldeVia.Classes
         {
         }
 
+        public virtual void Visit(Weights weights)
+        {
+        }
+
+        public virtual void Visit(WeightSettings weightSettings)
+        {
+        }
+
        
         #endregion
     }

@@ -20,7 +20,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// non-empty symbol, decimal keys only when ShowDecimals is set, price-rule keys only with
         /// UsePriceInUnacceptables.
         /// </summary>
-        public BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions.IQstItem GetQstObject(int lPriceAttIdx, SymbolTables oSymbolTables)
+        public ZaldeVia.Interfaces.IQstItem GetQstObject(int lPriceAttIdx, SymbolTables oSymbolTables)
         {
             QstItemFactory oFactory = new QstItemFactory();
 

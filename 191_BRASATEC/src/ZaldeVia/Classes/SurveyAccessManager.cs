@@ -641,7 +641,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public IEnumerable<CheckTreeViewNode> GetTreeViewNodes(PrintSurveyMethod enumMethod)
         {
         #region Code
-            if (enumMethod == PrintSurveyMethod.Definition)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode ctvnChildNode1 = this.RespondentIdentifiersPS.GetCheckTreeViewNode();
                 ctvnChildNode1.Name = "Respondent Identifierss";
@@ -670,7 +670,7 @@ namespace BRASATEC.ZaldeVia.Classes
         #endregion
 
         #region Code
-            if (enumMethod == PrintSurveyMethod.Definition)
+            if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode ctvnChildNode1 = colTreeViewNodes[0];
                 colTreeViewNodes.RemoveAt(0);

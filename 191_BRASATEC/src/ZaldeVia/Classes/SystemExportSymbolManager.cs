@@ -132,7 +132,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (_lighthouseProject.QuestionManager.RandomPages.Count > 0)
             {
                 var oQuestionManager = _lighthouseProject.QuestionManager;
-                var oPages = oQuestionManager.RandomSequenceArrayToPageNums(oQuestionManager.RandomPages);
+                var oPages = oQuestionManager.RandomSequenceArrayToPageNums(oQuestionManager.RandomPages, false);
                 // In data-processing mode, when the survey has no login question, every page
                 // number in the randomized groups is raised by one. This matches
                 // LoadPageTimeSymbols, which puts a login question and page break at the front of
@@ -1261,7 +1261,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             // the page shift made in LoadRandomizationSymbols does not affect it.
                             // Three entries give 15 characters.
                             var oQuestionManager = _lighthouseProject.QuestionManager;
-                            var oPages = oQuestionManager.RandomSequenceArrayToPageNums(oQuestionManager.RandomPages);
+                            var oPages = oQuestionManager.RandomSequenceArrayToPageNums(oQuestionManager.RandomPages, false);
                             var intWidth = new string(' ', oPages.Count * 5).Length; // add 5 spaces per page
                             oExportSymbol.Width = intWidth;
                         }

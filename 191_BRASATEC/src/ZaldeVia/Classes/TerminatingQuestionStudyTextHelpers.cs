@@ -34,7 +34,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 terminatingQuestion.HtmlHead);
 
             // The redirect URL is offered only when a redirect method is set.
-            if (terminatingQuestion.RedirectMethod != RedirectMethod.None)
+            if (terminatingQuestion.RedirectMethod != Desktop.Data.Lighthouse.Core.TerminationRedirectMethod.DoNotRedirect)
             {
                 yield return new ProjectTextNode(
                     TerminatingQuestionNodeIds.GetUrlId(

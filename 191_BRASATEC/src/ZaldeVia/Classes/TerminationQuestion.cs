@@ -761,7 +761,7 @@ namespace BRASATEC.ZaldeVia.Classes
             string QuestionPrefix = "Question '" + Name + "' - ";
 
             // General Validation
-            if (lighthouseProject.StudyMode != ProjectMode.MTurk && pageIndex == 1)
+            if (lighthouseProject.StudyMode != ProjectMode.Preview && pageIndex == 1)
             {
                 errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
                                                             QuestionPrefix + string.Format("{0} questions are not allowed on the first page.", QuestionType.Termination.ToDescription())));
@@ -795,7 +795,7 @@ namespace BRASATEC.ZaldeVia.Classes
             errorQueryResults.AddRange(lighthouseProject.VerifyScript(HtmlHead, QuestionPrefix + "HTML <head> Tag URL - ", true));
 
             //Verify all respondents go through this question
-            if (lighthouseProject.StudyMode != ProjectMode.MTurk)
+            if (lighthouseProject.StudyMode != ProjectMode.Preview)
             {
                 //Not Involved in Page Randomization
                 if (lighthouseProject.QuestionManager.IsQuestionInvolvedInPageRandomization(Name))

@@ -71,7 +71,7 @@ public class UtilityReportWriter
         var excludedAtts = new List<int>();
         for (var lAtt = 0; lAtt < this._attributeModel.Count; lAtt++)
         {
-            if (this._attributeModel.AttributeCodingMethods[lAtt] == AttributeCodingMethod.Quantitative)
+            if (this._attributeModel.AttributeCodingMethods[lAtt] == AttributeCodingMethod.Excluded)
             {
                 excludedAtts.Add(lAtt);
             }
@@ -185,10 +185,10 @@ public class UtilityReportWriter
         // lands on row 2.
         int lRow = HeaderRow;
 
-        string[] respondentIds = (await this._utilityProvider.GetRespondentIdsAsync().ConfigureAwait(false)).AsArray();
+        string[] respondentIds = (await this._utilityProvider.GetRespondentIdsAsync(System.Threading.CancellationToken.None).ConfigureAwait(false)).AsArray();
         for (int i = 0; i < respondentIds.Length; i++)
         {
-            UtilityRecord record = await this._utilityProvider.GetUtilitiesAsync(respondentIds[i]).ConfigureAwait(false);
+            UtilityRecord record = await this._utilityProvider.GetUtilitiesAsync(respondentIds[i], System.Threading.CancellationToken.None).ConfigureAwait(false);
             int lNumParms = record.Utilities.Length;
             double lFit = record.Fit;
 

@@ -140,7 +140,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 RespondentsDataView oFilteredView = new RespondentsDataView(LicenseManager)
                 {
-                    Numbering = NumberingField.NumberingVarToRespondentNumberingEnum(),
+                    Numbering = RespondentNumberingHelpers.NumberingVarToRespondentNumberingEnum(NumberingField),
                     NumberingField = NumberingField
                 };
                 try
@@ -415,7 +415,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string sExName = GlobalVariablesSingleton.Study.CbcManager.ExerciseById(ExerciseId).Name;
                 // Runs are looked up by exercise name, not id. Two exercises with the same name
                 // would have their runs checked together.
-                var exs = DataManager.GetUtilityRunsByExerciseName(sExName, false);
+                var exs = RespondentsDataTable.ActiveRespondentsDataTable.GetUtilityRunsByExerciseName(sExName, false);
                 foreach (UtilityRunModel cRunModel in exs)
                 {
                     List<KeyValuePair<string, List<double>>> lExclusion;
@@ -741,11 +741,11 @@ namespace BRASATEC.ZaldeVia.Classes
             CbcExerciseAna cCloneMe = new CbcExerciseAna(DialogService,LicenseManager,EventManager,DataManager);
 
             cCloneMe.ExerciseId = ExerciseId;
-            cCloneMe.Filters = Filters.Select(x => x.Copy()).ToList();
+            cCloneMe.Filters = Filters.Select(x => string.Copy(x)).ToList();
             cCloneMe.NumberingField = NumberingField;
             cCloneMe.WeightField = WeightField;
             
-            cCloneMe.TasksNotIncluded = TasksNotIncluded.Select(x => x.Copy()).ToList();
+            cCloneMe.TasksNotIncluded = TasksNotIncluded.Select(x => string.Copy(x)).ToList();
             cCloneMe.CountsReportSettings = CountsReportSettings.Clone();
             cCloneMe.LogitSettings = LogitSettings.Clone();
             cCloneMe.LatentClassSettings = LatentClassSettings.Clone();
@@ -776,7 +776,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             m_bIsCreatingAna = bIsCreatingAna;
 
-            ExerciseId = oEx.ExerciseId;
+            ExerciseId = int.Parse(oEx.ExerciseId);
             InitializeAttributeInfo(oEx);
 
             //Sets FixedTask Names list. 
@@ -791,7 +791,7 @@ namespace BRASATEC.ZaldeVia.Classes
         #region Methods
 
         /// <summary>
-        /// Replaces the whole attribute model. Every attribute is coded BaseNone, and levels are
+        /// Replaces the whole attribute model. Every attribute is coded PartWorth, and levels are
         /// numbered from 1 in their order, so three levels get values 1, 2 and 3.
         /// </summary>
         public void InitializeAttributeInfo(CbcExercise oEx)
@@ -799,8 +799,8 @@ namespace BRASATEC.ZaldeVia.Classes
             AttributeModel = new AttributeModel { };
             for (int i = 0; i < oEx.AttManager.Count; i++)
             {
-                AttributeModel.Add(new Attribute(oEx.AttManager[i].FriendlyLabelOrDisplayTextIfNone, oEx.AttManager[i].APrioriRanking));
-                AttributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.BaseNone;
+                AttributeModel.Add(new Attribute(oEx.AttManager[i].FriendlyLabelOrDisplayTextIfNone, oEx.AttManager[i].APrioriRanking, false));
+                AttributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.PartWorth;
                 for (int j = 0; j < oEx.AttManager[i].LevelCount; j++)
                 {
                     AttributeModel[i].Add(new AttributeLevel(oEx.AttManager[i].GetLevel(j).FriendlyLabelOrDisplayTextIfNone, j + 1));

@@ -51,7 +51,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // other value.
             TaskWeight = new DoubleSetting(1, 1, 10);
             EstimateNoneIfPresent = new BooleanSetting(true);
-            BestWorstTaskType = CbcBestWorstBuildOptions.Included;
+            BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
             VariableCoding = VariableCodingMethod.CategoricalEffects;
             TargetAcceptance = new DoubleSetting(0.3, 0.01, 0.99);
             RandomSeed = new IntegerSetting(1, 0, 10000);
@@ -251,7 +251,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 { "Estimate none if available", EstimateNoneIfPresent.Value ? "Yes" : "No" }
             };
 
-            if (BestWorstTaskType != CbcBestWorstBuildOptions.Included)
+            if (BestWorstTaskType != CbcBestWorstBuildOptions.BestAndWorst)
             {
                 dictionary["Task types included"] = BestWorstTaskType.ToDescription();
             }
@@ -283,7 +283,7 @@ namespace BRASATEC.ZaldeVia.Classes
                    SaveDraws.Value == SaveDraws.Default &&
                    TaskWeight.Value == TaskWeight.Default &&
                    EstimateNoneIfPresent.Value == EstimateNoneIfPresent.Default &&
-                   BestWorstTaskType == CbcBestWorstBuildOptions.Included &&
+                   BestWorstTaskType == CbcBestWorstBuildOptions.BestAndWorst &&
                    TargetAcceptance.Value == TargetAcceptance.Default &&
                    VariableCoding == VariableCodingMethod.CategoricalEffects &&
                    RandomSeed.Value == RandomSeed.Default;
@@ -308,7 +308,7 @@ namespace BRASATEC.ZaldeVia.Classes
             SaveDraws.Value = SaveDraws.Default;
             TaskWeight.Value = TaskWeight.Default;
             EstimateNoneIfPresent.Value = EstimateNoneIfPresent.Default;
-            BestWorstTaskType = CbcBestWorstBuildOptions.Included;
+            BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
             TargetAcceptance.Value = TargetAcceptance.Default;
             VariableCoding = VariableCodingMethod.CategoricalEffects;
             RandomSeed.Value = RandomSeed.Default;

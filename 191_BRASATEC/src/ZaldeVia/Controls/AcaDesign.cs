@@ -1,4 +1,5 @@
 using BRASATEC.LighthouseStudio.Modules;
+using BRASATEC.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -225,7 +226,7 @@ namespace BRASATEC.ZaldeVia.Controls
         /// </summary>
         private void cmdHelp_Click(object sender, System.EventArgs e)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("OmittingtheImportanceQues");
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("OmittingtheImportanceQues");
         }
 
         /// <summary>

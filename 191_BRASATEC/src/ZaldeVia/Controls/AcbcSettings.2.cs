@@ -18,10 +18,10 @@ namespace BRASATEC.ZaldeVia.Controls
         {
             // The clone keeps settings that the grid does not edit; the attribute list is emptied
             // and rebuilt row by row so its order matches the grid rows.
-            AttributeListManager oAmNew     = this.Exercise.AttributeListManager.Clone();
+            var oAmNew     = this.Exercise.AttributeListManager.Clone();
             String sName = "";
             oAmNew.AttributeListName        = "";
-            oAmNew.Attributes.RemoveAll();
+            oAmNew.Attributes.Clear();
             if (m_oCurAttListComboItem != null)  
             {
                 sName = m_oCurAttListComboItem.ToString();
@@ -33,19 +33,19 @@ namespace BRASATEC.ZaldeVia.Controls
             {
                 DataGridViewIndexableComboBoxCell oCell     = (DataGridViewIndexableComboBoxCell)this.dgvAttributes[COL_ATTRIBUTE_TYPE, i];
                 int          iCmbVal     = (int)oCell.Value;
-                BaseAttribute        oAttribute;                
+                AcbcListAttribute    oAttribute;                
                 // Combo value 0 is a placeholder, 1 is the summed price, and 2 or more picks level
                 // list (value - 2); value 4 means level list index 2.
                 if (iCmbVal == 0) // placeholder attribute
                 {
-                    oAttribute                  = new BaseAttribute();
-                    oAttribute.AttributeType    = EAttributeType.Enum.PLACEHOLDER;
+                    oAttribute                  = new AcbcListAttribute();
+                    oAttribute.AttributeType    = AcbcAttributeType.Placeholder;
                     oAmNew.Attributes.Add(oAttribute);
                 }
                 else if (iCmbVal == 1)               // summed price attribute
                 {
-                    oAttribute                  = new BaseAttribute();
-                    oAttribute.AttributeType    = EAttributeType.Enum.SUMMED_PRICE;
+                    oAttribute                  = new AcbcListAttribute();
+                    oAttribute.AttributeType    = AcbcAttributeType.SummedPrice;
                     oAmNew.Attributes.Add(oAttribute);
                 }
                 else // multi use attribute (acbc)
@@ -58,12 +58,12 @@ namespace BRASATEC.ZaldeVia.Controls
                     //sequence order
                     oCell                       = (DataGridViewIndexableComboBoxCell)this.dgvAttributes[COL_SEQUENCE_ORDER, i];
                     iCmbVal                     = (int)oCell.Value;
-                    oAcbcAttribute.SequenceOrder     = this.ComboIdxToSequenceOrder(iCmbVal);
+                    oAcbcAttribute.SequenceOrder     = ComboIdxToSequenceOrder(iCmbVal);
                     
                     //preference order
                     oCell                       = (DataGridViewIndexableComboBoxCell)this.dgvAttributes[COL_PREFERENCE_ORDER, i];
                     iCmbVal                     = (int)oCell.Value;
-                    oAcbcAttribute.PreferenceOrder   = this.ComboIdxToPreferenceOrder(iCmbVal);                    
+                    oAcbcAttribute.PreferenceOrder   = ComboIdxToPreferenceOrder(iCmbVal);                    
                     
                     //include in byo
                     oCell                       = (DataGridViewIndexableComboBoxCell)this.dgvAttributes[COL_INCLUDE_IN_BYO, i];
@@ -101,7 +101,7 @@ namespace BRASATEC.ZaldeVia.Controls
             }
 
             //handle summed pricing
-            if (oAmNew.Attributes.AttributeTypeExists(EAttributeType.Enum.SUMMED_PRICE))
+            if (oAmNew.Attributes.Any(a => a.AttributeType == AcbcAttributeType.SummedPrice))
             {
                 oAmNew.SummedPricing.BasePrice          = this.ctlBasePrice.Text;
                 oAmNew.SummedPricing.PriceVariationAbove= this.ctlPriceVariationAbove.Text;
@@ -168,11 +168,11 @@ namespace BRASATEC.ZaldeVia.Controls
 
             //check to see that at least one attribute list level is assigned as the summed pricing attribute
             bool bSummedPricingLevelAssigned    = false;
-            Interfaces.IList oList  = ListManager.GetListByName(cboAttributeList.ComboBox.SelectedItem.ToString());            
+            Interfaces.IQList oList  = ListManager.GetListByName(cboAttributeList.ComboBox.SelectedItem.ToString());            
             bool bIsConstructed = false;
             // A constructed list is replaced by its parent list here; bIsConstructed keeps the
             // fact so placeholder rows of a constructed list do not count as BYO attributes below.
-            if (oList.ListType == EListType.Enum.CONSTRUCTED)
+            if (oList.ListType == QListType.Constructed)
             {
                 bIsConstructed = true;
                 oList           = ListManager.GetParentListByName(oList.Name);
@@ -222,15 +222,15 @@ namespace BRASATEC.ZaldeVia.Controls
                 {
                     oCell = (DataGridViewIndexableComboBoxCell)this.dgvAttributes[COL_SEQUENCE_ORDER, iCurAttribute];
                     iCmbVal = (int)oCell.Value;
-                    EAttributeSequenceOrder.Enum eSequenceOrder = this.ComboIdxToSequenceOrder(iCmbVal);
+                    AcbcPurchaseIntentOrder eSequenceOrder = ComboIdxToSequenceOrder(iCmbVal);
 
                     oCell = (DataGridViewIndexableComboBoxCell)this.dgvAttributes[COL_PREFERENCE_ORDER, iCurAttribute];
                     iCmbVal = (int)oCell.Value;
-                    EAttributePreferenceOrder.Enum ePreferenceOrder = this.ComboIdxToPreferenceOrder(iCmbVal);
+                    BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder ePreferenceOrder = ComboIdxToPreferenceOrder(iCmbVal);
 
                     // A preference order needs a sequence order to act on, so NONE for sequence
                     // with any preference is refused.
-                    if (ePreferenceOrder != EAttributePreferenceOrder.Enum.NONE && eSequenceOrder == EAttributeSequenceOrder.Enum.NONE)
+                    if (ePreferenceOrder != BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.None && eSequenceOrder == AcbcPurchaseIntentOrder.None)
                     {
                         this.tabSettings.SelectTab(0);
                         this.dgvAttributes.CurrentCell = this.dgvAttributes[COL_SEQUENCE_ORDER, iCurAttribute];
@@ -538,13 +538,13 @@ namespace BRASATEC.ZaldeVia.Controls
             for (int i = 0; i < this.Exercise.AttributeListManager.CondRelManager.Count; i++)
             {
                 ConditionalDisplayAcbc sel                  = (ConditionalDisplayAcbc)this.Exercise.AttributeListManager.CondRelManager[i];
-                if (sel.DisplayAfterByo && sel.DisplayAfterByoPosition == EConditionalTextPosition.Enum.ATTRIBUTE)
+                if (sel.DisplayAfterByo && sel.DisplayAfterByoPosition == ConditionalTextPosition.Attribute)
                 {
                     int iAttBeingReplaced                   = sel.ReplacedAttributeIdx;
                     for (int j = i + 1; j < this.Exercise.AttributeListManager.CondRelManager.Count; j++)
                     {
                         ConditionalDisplayAcbc sel2          = (ConditionalDisplayAcbc)this.Exercise.AttributeListManager.CondRelManager[j];
-                        if (sel2.DisplayAfterByo && sel2.DisplayAfterByoPosition == EConditionalTextPosition.Enum.ATTRIBUTE)
+                        if (sel2.DisplayAfterByo && sel2.DisplayAfterByoPosition == ConditionalTextPosition.Attribute)
                         {
                             int iAttBeingReplaced2      = sel2.ReplacedAttributeIdx;
                             if (iAttBeingReplaced == iAttBeingReplaced2)
@@ -608,9 +608,9 @@ namespace BRASATEC.ZaldeVia.Controls
         private bool VerifyLevelLists()
         {
             bool retVal                         = true;
-            Interfaces.IList oList              = ListManager.GetListByName(cboAttributeList.ComboBox.SelectedItem.ToString());
+            Interfaces.IQList oList              = ListManager.GetListByName(cboAttributeList.ComboBox.SelectedItem.ToString());
             bool bIsConstructed                 = false;
-            if (oList.ListType == EListType.Enum.CONSTRUCTED)
+            if (oList.ListType == QListType.Constructed)
             {
                 bIsConstructed                  = true;
                 oList                           = ListManager.GetParentListByName(oList.Name);
@@ -624,7 +624,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     // For a constructed list, row i is read by position from the parent predefined
                     // list; exclusive items may stay without a level list, every other non-summed
                     // row needs a combo value of 2 or more.
-                    if (bIsConstructed == false || (bIsConstructed == true && ((PredefinedList)oList)[(int)i].Exclusive == false))
+                    if (bIsConstructed == false || (bIsConstructed == true && ((PredefinedList)oList)[(int)i].IsExclusive == false))
                     {
                         // The &= keeps the first failure, and the loop condition stops at it.
                         retVal                  &= (iCmbVal - 2 >= 0);

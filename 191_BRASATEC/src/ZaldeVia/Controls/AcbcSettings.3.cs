@@ -2,6 +2,7 @@ using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Forms;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using AldeTix.Wcf.Interfaces;
@@ -84,7 +85,7 @@ namespace BRASATEC.ZaldeVia.Controls
 							AttributeManager = oAttMgr,
 						};
 						pCondRel.CondRelTable.InitializeTable(tmpDlg.CheckedItemIdxs.ToList());
-						Exercise.AttributeListManager.CondRelManager.Insert(pCondRel, insertIdx);
+						Exercise.AttributeListManager.CondRelManager.Insert(insertIdx, pCondRel);
 						InsertCondDisplayInList(insertIdx, pCondRel);
 						lvCondDisplay.Items[insertIdx].Selected = true;
 						// Inserting shifts every later table down one place, so each list row from
@@ -343,14 +344,13 @@ namespace BRASATEC.ZaldeVia.Controls
 		/// </summary>
 		private void cmdPriceAdjustments_Click(object sender, EventArgs e)
 		{
-			using(dlgPriceAdjustments dlg = new dlgPriceAdjustments
+			using (var dlg = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.AcbcPriceAdjustmentsForm())
 			{
-				AttMgr = CreateAttributeManagerFromUI(),
-				PriceAdjustments = Exercise.AttributeListManager.PriceAdjustments.Clone(),
-			})
-			if (dlg.ShowDialog(this) == DialogResult.OK)
-			{
-				Exercise.AttributeListManager.PriceAdjustments = dlg.PriceAdjustments;
+				dlg.Initialize(GlobalVariablesSingleton.Study, CreateAttributeManagerFromUI(), Exercise.AttributeListManager.PriceAdjustments.Clone());
+				if (dlg.ShowDialog(this) == DialogResult.OK)
+				{
+					Exercise.AttributeListManager.PriceAdjustments = dlg.PriceAdjustments;
+				}
 			}
 		}
 
@@ -415,7 +415,7 @@ namespace BRASATEC.ZaldeVia.Controls
 						// Prompt user when deleting an attribute's list with analysis runs...
 						if (bHasAnyRuns || iCurSelIdx >= 2)
 						{
-							if (m_enumLevelListOption == ContextMenuLevelListOption.Prompt)
+							if (m_enumLevelListOption == ContextMenuLevelListOption.PROMPT)
 							{
 								string sExtraRunsMsg = "  Existing analysis runs for this exercise will also be deleted.";
 								if (DialogResult.Yes != MessageBox.Show("Warning: Changing a List of " +
@@ -493,11 +493,11 @@ namespace BRASATEC.ZaldeVia.Controls
 						if (newSelIdx >= 2)
 						{
 							string curListName = ComboIdxToLevelListName(newSelIdx - 2);
-							BRASATEC.ZaldeVia.Interfaces.IList curList = ListManager.GetListByName(curListName);
-							if (curList != null && curList.ListType == EListType.Enum.CONSTRUCTED)
+							BRASATEC.ZaldeVia.Interfaces.IQList curList = ListManager.GetListByName(curListName);
+							if (curList != null && curList.ListType == QListType.Constructed)
 							{
 								PredefinedList curParentList = ListManager.GetParentListByName(curListName);
-								if (curParentList != null && curParentList.HasExclusiveListItem())
+								if (curParentList != null && curParentList.HasExclusiveListItem)
 								{
 									MessageBox.Show("Notice: This constructed list has a member marked \"Exclusive\" in the parent list.  The list member will " +
 												  "not be included as a level in analysis, even though it is seen while authoring Pricing, Alternative-Specific, Prohibitions, Conditional Display, and Merged Rows.  " +
@@ -519,7 +519,7 @@ namespace BRASATEC.ZaldeVia.Controls
 						// Prompt user when changing a Include In BYO with analysis runs... only Title attribute can be set to Off
 						if (bHasAnyRuns)
 						{
-							if (m_enumLevelListOption == ContextMenuLevelListOption.Prompt)
+							if (m_enumLevelListOption == ContextMenuLevelListOption.PROMPT)
 							{
 								string sExtraRunsMsg = "  Existing analysis runs for this exercise will also be deleted.";
 								if (DialogResult.Yes != MessageBox.Show("Warning: Changing the Include In " +
@@ -735,11 +735,11 @@ namespace BRASATEC.ZaldeVia.Controls
 					switch (e.KeyCode)
 					{
 						case Keys.C:
-							DataGridViewExtensions.ClipboardCopy(dgvLevelPrices); e.Handled = true; break;
+							BRASATEC.Desktop.WinForms.Lighthouse.Core.DataGridViewExtensions.ClipboardCopy(dgvLevelPrices); e.Handled = true; break;
 						case Keys.X:
-							DataGridViewExtensions.ClipboardCut(dgvLevelPrices); e.Handled = true; break;
+							BRASATEC.Desktop.WinForms.Lighthouse.Core.DataGridViewExtensions.ClipboardCut(dgvLevelPrices); e.Handled = true; break;
 						case Keys.V:
-							DataGridViewExtensions.ClipboardPaste(dgvLevelPrices,
+							BRASATEC.Desktop.WinForms.Lighthouse.Core.DataGridViewExtensions.ClipboardPaste(dgvLevelPrices,
 									dgvLevelPrices.CurrentCell.RowIndex, dgvLevelPrices.CurrentCell.ColumnIndex);
 							e.Handled = true;
 							break;
@@ -794,16 +794,13 @@ namespace BRASATEC.ZaldeVia.Controls
 				MessageBox.Show(msg, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
-			using (dlgEffects dlg = new dlgEffects
+			using (var dlg = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.EffectsForm())
 			{
-				AttributeLabels = curParentList.Select(l => l.FriendlyLabelOrDisplayTextIfNone).ToList(),
-				CEffects = Exercise.TestDesignSettings.CEffects.Clone(),
-				HelpContextId = HelpContextId,
-			})
-			{
+				dlg.Initialize(BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService, HelpContextId,
+					curParentList.Select(l => l.FriendlyLabelOrDisplayTextIfNone).ToList(), Exercise.TestDesignSettings.Effects.Clone());
 				if (dlg.ShowDialog(this) == DialogResult.OK)
 				{
-					Exercise.TestDesignSettings.CEffects = dlg.CEffects;
+					Exercise.TestDesignSettings.Effects = dlg.GetEffects();
 				}
 			}
 		}

@@ -11,6 +11,7 @@ using BRASATEC.Data.Conjoint;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Classes.ApiProviders.Perl.PerlTools;
 using BRASATEC.ZaldeVia.Components;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
@@ -50,7 +51,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
             try
             {
-                var studyPath = GlobalVariablesSingleton.Study.Path;
+                var studyPath = GlobalVariablesSingleton.Study.GetProjectFolder();
                 var outputFilename = Path.Combine(studyPath, Exercise.Name + "_testdesign" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx");
 
                 // A fresh event manager keeps events raised by the test study from reaching
@@ -62,8 +63,8 @@ namespace BRASATEC.ZaldeVia.Controls
                 // The exercise is cloned so that stripping conditional relationships, merged rows
                 // and calibration concepts leaves the user's exercise untouched.
                 var oExercise = (AcbcExercise)Exercise.Clone();
-                oExercise.AttributeListManager.CondRelManager.RemoveAll();
-                oExercise.AttributeListManager.MergedRowManager.Groups.Clear();
+                oExercise.AttributeListManager.CondRelManager.Clear();
+                oExercise.AttributeListManager.MergedRowManager.Clear();
                 oExercise.DesignParams.NumCalibs = 0; // never use cal concepts for test design
 
                 string sSet = "";
@@ -73,7 +74,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 GlobalVariablesSingleton.Study.AcbcManager.Add(oExercise);
 
                 // Question list insertion starts at position 2 of the cloned study.
-                GlobalVariablesSingleton.Study.AcbcManager.UpdateQuestionList(oExercise, 2);
+                oExercise.UpdateQuestionList(2);
 
                 AcbcExercise oNoProhibEx = null;
                 IQuestionManager qm = GlobalVariablesSingleton.Study.QuestionManager;
@@ -91,7 +92,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     // prohibited combinations.
                     string rowName = "";
                     oNoProhibEx = (AcbcExercise)oExercise.Clone();
-                    oNoProhibEx.AttributeListManager.Prohibitions.RemoveAll();
+                    oNoProhibEx.AttributeListManager.Prohibitions.Clear();
                     // AddMangle yields a unique variant of the name in rowName, so both exercises
                     // can live in one study.
                     GlobalVariablesSingleton.Study.NameManager.AddMangle(oNoProhibEx.Name, ENameType.Enum.EXERCISE, ref sSet, ref rowName);
@@ -101,7 +102,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     // Questions of the no-prohibition copy are appended after the existing ones,
                     // starting at this index.
                     int firstLastQuestion = qm.Count;
-                    GlobalVariablesSingleton.Study.AcbcManager.UpdateQuestionList(oNoProhibEx, qm.Count);
+                    oNoProhibEx.UpdateQuestionList(qm.Count);
 
                     int questionPos = 3;
                     // Each pass moves one question of the appended block forward to questionPos,
@@ -112,10 +113,10 @@ namespace BRASATEC.ZaldeVia.Controls
                     // starts one index later.
                     while ((questionPos < qm.Count) && (questionPos < firstLastQuestion))
                     {
-                        qm.Remove(firstLastQuestion);
+                        qm.RemoveAt(firstLastQuestion, false);
                         IQuestion screenerIntro = qm[firstLastQuestion];
-                        qm.Remove(firstLastQuestion);
-                        qm.Insert(screenerIntro, questionPos);
+                        qm.RemoveAt(firstLastQuestion, false);
+                        qm.Insert(questionPos, screenerIntro);
 
                         questionPos += 3;
                         firstLastQuestion += 1;
@@ -124,9 +125,9 @@ namespace BRASATEC.ZaldeVia.Controls
 
                     // This assumes qm has an item at questionPos after the loop. A page break left
                     // there is removed.
-                    if (qm[questionPos].QuestionType == EQuestionType.Enum.PAGE_BREAK)
+                    if (qm[questionPos].QuestionType == QuestionType.PageBreak)
                     {
-                        qm.Remove(questionPos);
+                        qm.RemoveAt(questionPos, false);
                     }
 
                     ProhibitionManager oProhibitions = oExercise.AttributeListManager.Prohibitions;
@@ -537,19 +538,18 @@ namespace BRASATEC.ZaldeVia.Controls
                 return;
             }
 
-            var attributeTable = AcbcAttributeInfoHelpers
-                .GetAttributeTable(Exercise, isLevelTextNeeded: true);
+            var attributeTable = Exercise.ToAttributeModel(true);
 
             // Attributes whose type is not ACBC are passed as having a fixed role, so the editor
             // can restrict them.
             var fixedAttributeIndices = from o in Exercise.AttributeListManager.Attributes.Select((a, i) => new { Type = a.AttributeType, Index = i })
-                                        where o.Type != EAttributeType.Enum.ACBC
+                                        where o.Type != AcbcAttributeType.Normal
                                         select o.Index;
 
             altSpecRulesGrid.DataContext = Exercise.AlternativeSpecificManager.Rules.ToViewModel(
                 attributeTable,
-                isAttributeEnabled: null,
-                isAttributeEnabledUnlessHasFixedRole: fixedAttributeIndices
+                null,
+                fixedAttributeIndices
                 );
 
         }

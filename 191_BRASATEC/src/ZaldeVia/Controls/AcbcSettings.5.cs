@@ -3,8 +3,10 @@ using BRASATEC.ZaldeVia.Classes.ApiModels.AdminModule;
 using BRASATEC.ZaldeVia.Classes.ApiProviders.Perl.AdminModule;
 using BRASATEC.ZaldeVia.Classes.RequestHandling;
 using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Desktop.WinForms.Core.Extensions;
 using BRASATEC.Analysis;
 using System;
 using System.Collections.Generic;
@@ -103,7 +105,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 // back from test data are copied to this offset, and the header span starts one
                 // column later because sheet columns are 1-based.
                 attributeLevelOffsets[j] = i;
-                if (Exercise.AttributeListManager.Attributes[j].AttributeType == BRASATEC.ZaldeVia.Modules.EAttributeType.Enum.SUMMED_PRICE)
+                if (Exercise.AttributeListManager.Attributes[j].AttributeType == BRASATEC.ZaldeVia.Modules.AcbcAttributeType.SummedPrice)
                 {
                     var oExerciseAna = (CAcbcExerciseAna)oExercise.CreateExerciseAna();
                     useEffectsCoding.AddRange(new[] {true, true});
@@ -583,7 +585,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 // The w/BYO figure adds the per-level rows to the design, but the efficiency is
                 // still scaled by the design-only row count from numRows.
                 cm = GetAcbcOrthogonalCoding(logLevels, attributeNumLevels);
-                var det = MatrixMath.Determinant(ComputeXpX(cm, cm.GetLength(0), cm.GetLength(1)));
+                var det = BRASATEC.Analysis.HB.MatrixMath.Determinant(ComputeXpX(cm, cm.GetLength(0), cm.GetLength(1)));
                 // A singular or non-positive information matrix is reported as zero efficiency
                 // instead of being passed into the efficiency formula.
                 if (det <= 0) { result = 0.0; }

@@ -16,9 +16,12 @@ using BRASATEC.Application;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Modules;
 
 using ZalmeRex.Core;
+using Task = BRASATEC.Analysis.ACBC.Task;
+using TaskType = BRASATEC.Data.Acbc.Abstractions.AcbcTaskType;
 
 using WPF.Core;
 
@@ -55,7 +58,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
     private static double ComputeEfficiency(double[,] matrix, int rows, int variables)
     {
-      var variance = MatrixMath.Determinant(ComputeXpX(matrix, rows, variables));
+      var variance = BRASATEC.Analysis.HB.MatrixMath.Determinant(ComputeXpX(matrix, rows, variables));
 
       // A singular or negative determinant would give an undefined root, so such a design counts
       // as zero efficiency.
@@ -542,15 +545,15 @@ namespace BRASATEC.ZaldeVia.Controls
       }
     }
 
-    private object AddItemToAttributeListCombo(string strListName, EListType.Enum enumListType)
+    private object AddItemToAttributeListCombo(string strListName, QListType enumListType)
     {
       string sType;
       switch (enumListType)
       {
-        case EListType.Enum.PREDEFINED:
+        case QListType.Predefined:
           sType = "predefined";
           break;
-        case EListType.Enum.CONSTRUCTED:
+        case QListType.Constructed:
           sType = "constructed";
           break;
         default:
@@ -652,14 +655,14 @@ namespace BRASATEC.ZaldeVia.Controls
       UpdateLevelPricesGrid();
     }
 
-    private static ECurrencySymbolPosition.Enum ComboIdxToCurrencySymbolPosition(int lIdx)
+    private static AcbcCurrencySymbolPosition ComboIdxToCurrencySymbolPosition(int lIdx)
     {
       if (lIdx == 0)
       {
-        return ECurrencySymbolPosition.Enum.BEFORE;
+        return AcbcCurrencySymbolPosition.Before;
       }
 
-      return ECurrencySymbolPosition.Enum.AFTER;
+      return AcbcCurrencySymbolPosition.After;
     }
 
     private string ComboIdxToLevelListName(int lIndex)
@@ -667,101 +670,101 @@ namespace BRASATEC.ZaldeVia.Controls
       return m_oListsInComboOrder[lIndex];
     }
 
-    private static EAprioriRanking.Enum ComboIdxToPreferenceOrder(int lIdx)
+    private static BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder ComboIdxToPreferenceOrder(int lIdx)
     {
       switch (lIdx)
       {
         case 0:
-          return EAprioriRanking.Enum.NONE;
+          return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.None;
         case 1:
-          return EAprioriRanking.Enum.WORST_TO_BEST;
+          return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.WorstToBest;
         case 2:
-          return EAprioriRanking.Enum.BEST_TO_WORST;
+          return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.BestToWorst;
         default:
-          return EAprioriRanking.Enum.UNDEFINED;
+          return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.None;
       }
     }
 
-    private static ESequenceOrder.Enum ComboIdxToSequenceOrder(int lIdx)
+    private static AcbcPurchaseIntentOrder ComboIdxToSequenceOrder(int lIdx)
     {
       switch (lIdx)
       {
         case 0:
-          return ESequenceOrder.Enum.NONE;
+          return AcbcPurchaseIntentOrder.None;
         case 1:
-          return ESequenceOrder.Enum.LOW_TO_HIGH;
+          return AcbcPurchaseIntentOrder.LOW_TO_HIGH;
         case 2:
-          return ESequenceOrder.Enum.HIGH_TO_LOW;
+          return AcbcPurchaseIntentOrder.HIGH_TO_LOW;
         default:
-          return ESequenceOrder.Enum.UNDEFINED;
+          return AcbcPurchaseIntentOrder.None;
       }
     }
 
-    private static int CondDisplayAfterByoPositionToComboIdx(EConditionalTextPosition.Enum enumValue)
+    private static int CondDisplayAfterByoPositionToComboIdx(ConditionalTextPosition enumValue)
     {
       switch (enumValue)
       {
-        case EConditionalTextPosition.Enum.TOP:
+        case ConditionalTextPosition.Top:
           return 0;
-        case EConditionalTextPosition.Enum.BOTTOM:
+        case ConditionalTextPosition.Bottom:
           return 1;
-        case EConditionalTextPosition.Enum.ATTRIBUTE:
+        case ConditionalTextPosition.Attribute:
           return 2;
         default:
           return 0;
       }
     }
 
-    private static int CondDisplayByoPositionToComboIdx(EConditionalTextPosition.Enum enumValue)
+    private static int CondDisplayByoPositionToComboIdx(ConditionalTextPosition enumValue)
     {
       switch (enumValue)
       {
-        case EConditionalTextPosition.Enum.TOP:
+        case ConditionalTextPosition.Top:
           return 0;
-        case EConditionalTextPosition.Enum.BOTTOM:
+        case ConditionalTextPosition.Bottom:
           return 1;
-        case EConditionalTextPosition.Enum.LEFT:
+        case ConditionalTextPosition.Left:
           return 2;
-        case EConditionalTextPosition.Enum.RIGHT:
+        case ConditionalTextPosition.Right:
           return 3;
-        case EConditionalTextPosition.Enum.CUSTOM:
+        case ConditionalTextPosition.Custom:
           return 4;
         default:
           return 0;
       }
     }
 
-    private static EConditionalTextPosition.Enum CondDisplayComboIdxToAfterByoPosition(int lValue)
+    private static ConditionalTextPosition CondDisplayComboIdxToAfterByoPosition(int lValue)
     {
       switch (lValue)
       {
         case 0:
-          return EConditionalTextPosition.Enum.TOP;
+          return ConditionalTextPosition.Top;
         case 1:
-          return EConditionalTextPosition.Enum.BOTTOM;
+          return ConditionalTextPosition.Bottom;
         case 2:
-          return EConditionalTextPosition.Enum.ATTRIBUTE;
+          return ConditionalTextPosition.Attribute;
         default:
-          return EConditionalTextPosition.Enum.TOP;
+          return ConditionalTextPosition.Top;
       }
     }
 
-    private static EConditionalTextPosition.Enum CondDisplayComboIdxToByoPosition(int lValue)
+    private static ConditionalTextPosition CondDisplayComboIdxToByoPosition(int lValue)
     {
       switch (lValue)
       {
         case 0:
-          return EConditionalTextPosition.Enum.TOP;
+          return ConditionalTextPosition.Top;
         case 1:
-          return EConditionalTextPosition.Enum.BOTTOM;
+          return ConditionalTextPosition.Bottom;
         case 2:
-          return EConditionalTextPosition.Enum.LEFT;
+          return ConditionalTextPosition.Left;
         case 3:
-          return EConditionalTextPosition.Enum.RIGHT;
+          return ConditionalTextPosition.Right;
         case 4:
-          return EConditionalTextPosition.Enum.CUSTOM;
+          return ConditionalTextPosition.Custom;
         default:
-          return EConditionalTextPosition.Enum.TOP;
+          return ConditionalTextPosition.Top;
       }
     }
 
@@ -771,21 +774,21 @@ namespace BRASATEC.ZaldeVia.Controls
     }
 
     // Converts the chosen position into a string for the status bar.
-    private static string CondDisplayPositionToString(EConditionalTextPosition.Enum enumValue)
+    private static string CondDisplayPositionToString(ConditionalTextPosition enumValue)
     {
       switch (enumValue)
       {
-        case EConditionalTextPosition.Enum.ATTRIBUTE:
+        case ConditionalTextPosition.Attribute:
           return "Replace Attribute";
-        case EConditionalTextPosition.Enum.BOTTOM:
+        case ConditionalTextPosition.Bottom:
           return "Bottom";
-        case EConditionalTextPosition.Enum.CUSTOM:
+        case ConditionalTextPosition.Custom:
           return "Custom";
-        case EConditionalTextPosition.Enum.LEFT:
+        case ConditionalTextPosition.Left:
           return "Left";
-        case EConditionalTextPosition.Enum.RIGHT:
+        case ConditionalTextPosition.Right:
           return "Right";
-        case EConditionalTextPosition.Enum.TOP:
+        case ConditionalTextPosition.Top:
           return "Top";
         default:
           return "";
@@ -803,7 +806,7 @@ namespace BRASATEC.ZaldeVia.Controls
         {
           for (int i = 0; i < oList.Count; i++)
           {
-            var oAtt = new AttributeBase
+            var oAtt = new LhsConjointAttribute
             {
               DisplayText = oList[i].FriendlyLabelOrDisplayTextIfNone
             };
@@ -817,11 +820,11 @@ namespace BRASATEC.ZaldeVia.Controls
               {
                 foreach (ListItem item in oLevelList)
                 {
-                  var oLevel = new Level
+                  var oLevel = new LhsConjointLevel
                   {
                     DisplayText = item.FriendlyLabelOrDisplayTextIfNone
                   };
-                  oAtt.AddLevel(oLevel);
+                  oAtt.Add(oLevel);
                 }
               }
             }
@@ -834,13 +837,13 @@ namespace BRASATEC.ZaldeVia.Controls
       return oAttMgr;
     }
 
-    private static int CurrencySymbolPositionToComboIdx(ECurrencySymbolPosition.Enum enumPosition)
+    private static int CurrencySymbolPositionToComboIdx(AcbcCurrencySymbolPosition enumPosition)
     {
       switch (enumPosition)
       {
-        case ECurrencySymbolPosition.Enum.BEFORE:
+        case AcbcCurrencySymbolPosition.Before:
           return 0;
-        case ECurrencySymbolPosition.Enum.AFTER:
+        case AcbcCurrencySymbolPosition.After:
           return 1;
         default:
           return 0;
@@ -862,7 +865,7 @@ namespace BRASATEC.ZaldeVia.Controls
       // SelectedIndices copies in ascending order.
       for (int i = indices.Length - 1; i >= 0; i--)
       {
-        Exercise.AttributeListManager.CondRelManager.Remove(indices[i]);
+        Exercise.AttributeListManager.CondRelManager.RemoveAt(indices[i]);
         lvCondDisplay.Items.RemoveAt(indices[i]);
       }
 

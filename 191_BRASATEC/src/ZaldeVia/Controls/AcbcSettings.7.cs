@@ -13,6 +13,18 @@ namespace BRASATEC.ZaldeVia.Controls
         UserControl,
         Interfaces.IQuickPrint
     {
+        // The columns of the attributes grid, in the order InitializeAttributesGrid adds them.
+        private enum AcbcAttributeColumn { Label, ListOfLevels, SequenceOrder, PreferenceOrder, IncludeInByo, IncludeInMustHavesUnacceptables }
+
+        private const int COL_ATTRIBUTE_TYPE = (int)AcbcAttributeColumn.ListOfLevels;
+        private const int COL_SEQUENCE_ORDER = (int)AcbcAttributeColumn.SequenceOrder;
+        private const int COL_PREFERENCE_ORDER = (int)AcbcAttributeColumn.PreferenceOrder;
+        private const int COL_INCLUDE_IN_BYO = (int)AcbcAttributeColumn.IncludeInByo;
+        private const int COL_INCLUDE_IN_UNACCEPTABLES = (int)AcbcAttributeColumn.IncludeInMustHavesUnacceptables;
+
+        // The component-price column of the level prices grid (column 0 holds the level).
+        private const int COL_LEVEL_PRICE = 1;
+
         private void InitializeAttributesGrid()
         {
             dgvAttributes.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
@@ -161,7 +173,7 @@ namespace BRASATEC.ZaldeVia.Controls
             {
                 strCombined = CondDisplayPositionToString(oCondDisplay.DisplayAfterByoPosition);
 
-                if (oCondDisplay.DisplayAfterByoPosition == Modules.EConditionalTextPosition.Enum.ATTRIBUTE && oCondDisplay.ReplacedAttributeIdx >= 0)
+                if (oCondDisplay.DisplayAfterByoPosition == Modules.ConditionalTextPosition.Attribute && oCondDisplay.ReplacedAttributeIdx >= 0)
                 {
                     // The replaced attribute is also shown 1-based, for example "Attribute"
                     // followed by 3 for index 2, and only when an index is set.
@@ -228,7 +240,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 var type = oAttrInGeneralMgr.AttributeType;
                 switch (type)
                 {
-                    case Modules.EAttributeType.Enum.ACBC:
+                    case Modules.AcbcAttributeType.Normal:
                         {
                             var oAattMgrAcbcAttr = (BRASATEC.ZaldeVia.Classes.AcbcAttribute)oAttrInGeneralMgr;
 
@@ -243,7 +255,7 @@ namespace BRASATEC.ZaldeVia.Controls
                             ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.IncludeInMustHavesUnacceptables, iLoopRow]).Value = Modules.EYesNo.BooleanToYesNoOption(oAattMgrAcbcAttr.IncludeInMustHavesUnacceptables);
                             break;
                         }
-                    case Modules.EAttributeType.Enum.SUMMED_PRICE:
+                    case Modules.AcbcAttributeType.SummedPrice:
                         {
                             ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.ListOfLevels, iLoopRow]).Value = 1;
                             ((DataGridViewIndexableComboBoxCell)dgvAttributes[5, iLoopRow]).ToolTipText =
@@ -271,20 +283,20 @@ namespace BRASATEC.ZaldeVia.Controls
         {
             cboCondDisplayAfterByoPosition.Items.Clear();
 
-            cboCondDisplayAfterByoPosition.Items.Add(CondDisplayPositionToString(Modules.EConditionalTextPosition.Enum.TOP));
-            cboCondDisplayAfterByoPosition.Items.Add(CondDisplayPositionToString(Modules.EConditionalTextPosition.Enum.BOTTOM));
-            cboCondDisplayAfterByoPosition.Items.Add(CondDisplayPositionToString(Modules.EConditionalTextPosition.Enum.ATTRIBUTE));
+            cboCondDisplayAfterByoPosition.Items.Add(CondDisplayPositionToString(Modules.ConditionalTextPosition.Top));
+            cboCondDisplayAfterByoPosition.Items.Add(CondDisplayPositionToString(Modules.ConditionalTextPosition.Bottom));
+            cboCondDisplayAfterByoPosition.Items.Add(CondDisplayPositionToString(Modules.ConditionalTextPosition.Attribute));
         }
 
         private void LoadCondDisplayByoLocationCombo()
         {
             cboCondDisplayByoPosition.Items.Clear();
 
-            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.EConditionalTextPosition.Enum.TOP));
-            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.EConditionalTextPosition.Enum.BOTTOM));
-            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.EConditionalTextPosition.Enum.LEFT));
-            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.EConditionalTextPosition.Enum.RIGHT));
-            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.EConditionalTextPosition.Enum.CUSTOM));
+            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.ConditionalTextPosition.Top));
+            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.ConditionalTextPosition.Bottom));
+            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.ConditionalTextPosition.Left));
+            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.ConditionalTextPosition.Right));
+            cboCondDisplayByoPosition.Items.Add(CondDisplayPositionToString(Modules.ConditionalTextPosition.Custom));
         }
 
         private void LoadCondDisplayTab()
@@ -308,11 +320,11 @@ namespace BRASATEC.ZaldeVia.Controls
                 var attribute = Exercise.AttributeListManager.Attributes[i];
 
                 // Placeholder indices are collected in ascending attribute order.
-                if(attribute.AttributeType == Modules.EAttributeType.Enum.PLACEHOLDER)
+                if(attribute.AttributeType == Modules.AcbcAttributeType.Placeholder)
                 {
                     placeholderIndices.Add(i);
                 }
-                else if(attribute.AttributeType == Modules.EAttributeType.Enum.SUMMED_PRICE)
+                else if(attribute.AttributeType == Modules.AcbcAttributeType.SummedPrice)
                 {
                     summedPriceIndex = i;
                 }
@@ -367,15 +379,15 @@ namespace BRASATEC.ZaldeVia.Controls
         /// The index must match the item order set in UpdateAttributesGrid; any other value gives
         /// -1.
         /// </summary>
-        private static int PreferenceOrderToComboIdx(Modules.EAprioriRanking.Enum enumOrder)
+        private static int PreferenceOrderToComboIdx(BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder enumOrder)
         {
             switch (enumOrder)
             {
-                case Modules.EAprioriRanking.Enum.NONE:
+                case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.None:
                     return 0;
-                case Modules.EAprioriRanking.Enum.WORST_TO_BEST:
+                case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.WorstToBest:
                     return 1;
-                case Modules.EAprioriRanking.Enum.BEST_TO_WORST:
+                case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.BestToWorst:
                     return 2;
                 default:
                     return -1;
@@ -393,7 +405,7 @@ namespace BRASATEC.ZaldeVia.Controls
             // The replace-attribute combo is shown only for the attribute position; any other
             // position shows the label box instead. Both stay hidden while the checkbox is
             // cleared.
-            if (enumCondDisplayAfterByoPosition == Modules.EConditionalTextPosition.Enum.ATTRIBUTE)
+            if (enumCondDisplayAfterByoPosition == Modules.ConditionalTextPosition.Attribute)
             {
                 lblCondDisplayReplaceAttribute.Visible = bInByo;
                 cboCondDisplayReplaceAttribute.Visible = bInByo;
@@ -530,15 +542,15 @@ namespace BRASATEC.ZaldeVia.Controls
         /// The index must match the item order set in UpdateAttributesGrid; any other value gives
         /// -1.
         /// </summary>
-        private static int SequenceOrderToComboIdx(Modules.ESequenceOrder.Enum enumOrder)
+        private static int SequenceOrderToComboIdx(Modules.AcbcPurchaseIntentOrder enumOrder)
         {
             switch (enumOrder)
             {
-                case Modules.ESequenceOrder.Enum.NONE:
+                case Modules.AcbcPurchaseIntentOrder.None:
                     return 0;
-                case Modules.ESequenceOrder.Enum.LOW_TO_HIGH:
+                case Modules.AcbcPurchaseIntentOrder.LOW_TO_HIGH:
                     return 1;
-                case Modules.ESequenceOrder.Enum.HIGH_TO_LOW:
+                case Modules.AcbcPurchaseIntentOrder.HIGH_TO_LOW:
                     return 2;
                 default:
                     return -1;
@@ -692,10 +704,10 @@ namespace BRASATEC.ZaldeVia.Controls
                         InitializeColumn(dgvAttributes, (int)AcbcAttributeColumn.ListOfLevels, 0);
 
                         //     init combo 2, sequence order
-                        InitializeColumn(dgvAttributes, (int)AcbcAttributeColumn.SequenceOrder, SequenceOrderToComboIdx(Modules.ESequenceOrder.Enum.NONE));
+                        InitializeColumn(dgvAttributes, (int)AcbcAttributeColumn.SequenceOrder, SequenceOrderToComboIdx(Modules.AcbcPurchaseIntentOrder.None));
 
                         //     init combo 3, preference order
-                        InitializeColumn(dgvAttributes, (int)AcbcAttributeColumn.PreferenceOrder, PreferenceOrderToComboIdx(Modules.EAprioriRanking.Enum.NONE));
+                        InitializeColumn(dgvAttributes, (int)AcbcAttributeColumn.PreferenceOrder, PreferenceOrderToComboIdx(BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.None));
 
                         //     init combo 4, include in byo
                         InitializeColumn(dgvAttributes, (int)AcbcAttributeColumn.IncludeInByo, Modules.EYesNo.BooleanToYesNoOption(true));
@@ -772,7 +784,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 strCombined = new StringBuilder(CondDisplayPositionToString(oCondDisplay.DisplayAfterByoPosition));
 
                 if (oCondDisplay.DisplayAfterByoPosition ==
-                    Modules.EConditionalTextPosition.Enum.ATTRIBUTE && oCondDisplay.ReplacedAttributeIdx >= 0)
+                    Modules.ConditionalTextPosition.Attribute && oCondDisplay.ReplacedAttributeIdx >= 0)
                 {
                     strCombined.Append(" " + (oCondDisplay.ReplacedAttributeIdx + 1));
                 }
@@ -891,7 +903,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 {
                     // Losing its level list removes the attribute from the alternative-specific
                     // tables.
-                    Exercise.AlternativeSpecificManager.RemoveAttribute(attribute, false);
+                    Exercise.AlternativeSpecificManager.RemoveAttributes(new List<int> { attribute }, false);
                 }
             }
         }

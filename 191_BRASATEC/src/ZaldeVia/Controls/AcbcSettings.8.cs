@@ -137,16 +137,16 @@ namespace BRASATEC.ZaldeVia.Controls
             "Mixed Approach",
         };
 
-		private static int AcbcDesignToAcbcDesignOption(EAcbcDesignMethod.Enum enumValue)
+		private static int AcbcDesignToAcbcDesignOption(AcbcDesignMethod enumValue)
 		{
 			switch (enumValue)
 			{
-				case EAcbcDesignMethod.Enum.ATTRIBUTE_BALANCE:
+				case AcbcDesignMethod.AttributeBalance:
 					{
 						return 0;
 					}
 
-				case EAcbcDesignMethod.Enum.MIXED:
+				case AcbcDesignMethod.Mixed:
 					{
 						return 1;
 					}
@@ -161,25 +161,25 @@ namespace BRASATEC.ZaldeVia.Controls
 			}
 		}
 
-		private static EAcbcDesignMethod.Enum AcbcDesignOptionToAcbcDesign(int lValue)
+		private static AcbcDesignMethod AcbcDesignOptionToAcbcDesign(int lValue)
 		{
 			switch (lValue)
 			{
 				case 0:
 					{
-						return EAcbcDesignMethod.Enum.ATTRIBUTE_BALANCE;
+						return AcbcDesignMethod.AttributeBalance;
 					}
 
 				case 1:
 					{
-						return EAcbcDesignMethod.Enum.MIXED;
+						return AcbcDesignMethod.Mixed;
 					}
 
 				default:
 					{
 						// Any other menu index maps to MIXED, so the two mappings round-trip for
 						// both listed options.
-						return EAcbcDesignMethod.Enum.MIXED;
+						return AcbcDesignMethod.Mixed;
 					}
 
 			}

@@ -562,27 +562,27 @@ namespace BRASATEC.ZaldeVia.Controls
             Exercise.ShowAttLabels = chkShowAttLabels.Checked;
 
             //Save Must Haves/Unacceptables...
-            if (Exercise.MustHaveTemplate.AtLeastLabels.Count == 0)
+            if (Exercise.MustHaveSettings.AtLeastLabels.Count == 0)
             {
                 //defaults for New Exercises or converted .exr files...
-                Exercise.MustHaveTemplate.AtLeastLabelsAllAtts = "At least: ";
-                Exercise.MustHaveTemplate.AtLeastLabels.Clear();
-                Exercise.MustHaveTemplate.AtLeastLabels.Fill("At least: ", Exercise.AttributeListManager.Attributes.Count);
+                Exercise.MustHaveSettings.AtLeastLabelsAllAtts = "At least: ";
+                Exercise.MustHaveSettings.AtLeastLabels.Clear();
+                Exercise.MustHaveSettings.AtLeastLabels.Fill("At least: ", Exercise.AttributeListManager.Attributes.Count);
 
-                Exercise.MustHaveTemplate.AtMostLabelsAllAtts = "At most: ";
+                Exercise.MustHaveSettings.AtMostLabelsAllAtts = "At most: ";
                 // Clear comes before Fill so that the list ends up with exactly one entry per
                 // attribute, even if it held entries before.
-                Exercise.MustHaveTemplate.AtMostLabels.Clear();
-                Exercise.MustHaveTemplate.AtMostLabels.Fill("At most: ", Exercise.AttributeListManager.Attributes.Count);
+                Exercise.MustHaveSettings.AtMostLabels.Clear();
+                Exercise.MustHaveSettings.AtMostLabels.Fill("At most: ", Exercise.AttributeListManager.Attributes.Count);
 
-                Exercise.MustHaveTemplate.LeastMostLabelLocationAllAtts = EAlign.Enum.LEFT;
-                Exercise.MustHaveTemplate.LeastMostLabelLocations.Clear();
-                Exercise.MustHaveTemplate.LeastMostLabelLocations.Fill(EAlign.Enum.LEFT, Exercise.AttributeListManager.Attributes.Count);
+                Exercise.MustHaveSettings.LeastMostLabelLocationAllAtts = ElementAlignment.LEFT;
+                Exercise.MustHaveSettings.LeastMostLabelLocations.Clear();
+                Exercise.MustHaveSettings.LeastMostLabelLocations.Fill(ElementAlignment.LEFT, Exercise.AttributeListManager.Attributes.Count);
             }
 
             // This runs last, after every setting above has been written to Exercise, so the
             // question list is rebuilt from the saved values.
-            AcbcManager.UpdateQuestionList(Exercise, PreferredQIdx);
+            Exercise.UpdateQuestionList(PreferredQIdx);
         }
         #endregion Interface Functions
     }

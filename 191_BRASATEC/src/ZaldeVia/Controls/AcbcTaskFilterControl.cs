@@ -60,14 +60,14 @@ namespace BRASATEC.ZaldeVia.Controls
             ArrayList nodes = new ArrayList();
             ctlTaskFilter.GetCheckTreeViewNodes(nodes);
 
-            foreach (BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode node in nodes)
+            foreach (BRASATEC.ZaldeVia.Classes.CheckTreeViewNode node in nodes)
             {
                 if (!node.Checked)
                     return true;
 
                 if (node.Children.Count > 0)
                 {
-                    foreach (BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode child in node.Children)
+                    foreach (BRASATEC.ZaldeVia.Classes.CheckTreeViewNode child in node.Children)
                     {
                         if (!child.Checked)
                             return true;
@@ -179,7 +179,7 @@ namespace BRASATEC.ZaldeVia.Controls
             ctlTaskFilter.GetCheckTreeViewNodes(nodes);
 
             int i = 0;
-            BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode node = (BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode)nodes[i];
+            BRASATEC.ZaldeVia.Classes.CheckTreeViewNode node = (BRASATEC.ZaldeVia.Classes.CheckTreeViewNode)nodes[i];
 
             m_oExerciseAna.IncludeByo = node.Checked;
             ArrayList children = node.Children;
@@ -196,7 +196,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     {
                         // j advances only for shown rows, keeping children aligned with rows after
                         // the skipped summed price row.
-                        node = (BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode)children[j++];
+                        node = (BRASATEC.ZaldeVia.Classes.CheckTreeViewNode)children[j++];
 
                         if (!node.Checked)
                         {
@@ -208,12 +208,12 @@ namespace BRASATEC.ZaldeVia.Controls
             }
 
             ++i;
-            node = (BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode)nodes[i];
+            node = (BRASATEC.ZaldeVia.Classes.CheckTreeViewNode)nodes[i];
 
             m_oExerciseAna.IncludeScreener = node.Checked;
 
             ++i;
-            node = (BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode)nodes[i];
+            node = (BRASATEC.ZaldeVia.Classes.CheckTreeViewNode)nodes[i];
 
             m_oExerciseAna.IncludeTournament = node.Checked;
         }
@@ -223,7 +223,7 @@ namespace BRASATEC.ZaldeVia.Controls
             ArrayList nodes = new ArrayList();
             ArrayList children = new ArrayList();
 
-            BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode byo = new BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode();
+            BRASATEC.ZaldeVia.Classes.CheckTreeViewNode byo = new BRASATEC.ZaldeVia.Classes.CheckTreeViewNode();
             byo.Name = "BYO";
             byo.Checked = m_oExerciseAna.IncludeByo;
 
@@ -232,7 +232,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 // don't allow the user to disable the SPA
                 if (lIdx != m_lSummedPricingRow)
                 {
-                    BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode att = new BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode();
+                    BRASATEC.ZaldeVia.Classes.CheckTreeViewNode att = new BRASATEC.ZaldeVia.Classes.CheckTreeViewNode();
                     att.Name = m_oAttNamesInRowOrder[lIdx];
 
                     // Checked against the row number lIdx, while UIToTaskFilter stores
@@ -254,12 +254,12 @@ namespace BRASATEC.ZaldeVia.Controls
 
             nodes.Add(byo);
 
-            BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode screener = new BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode();
+            BRASATEC.ZaldeVia.Classes.CheckTreeViewNode screener = new BRASATEC.ZaldeVia.Classes.CheckTreeViewNode();
             screener.Name = "Screener Section";
             screener.Checked = m_oExerciseAna.IncludeScreener;
             nodes.Add(screener);
 
-            BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode tournament = new BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.CheckTreeViewNode();
+            BRASATEC.ZaldeVia.Classes.CheckTreeViewNode tournament = new BRASATEC.ZaldeVia.Classes.CheckTreeViewNode();
             tournament.Name = "Choice Task Tournament Section";
             tournament.Checked = m_oExerciseAna.IncludeTournament;
             nodes.Add(tournament);

@@ -973,7 +973,7 @@ namespace BRASATEC.ZaldeVia.Controls
         {
             Prohibition oProhib = null;
             ProhibitionManager oProhibs = m_oAttMgr.ProhibitionManager;
-            oProhibs.RemoveAll();
+            oProhibs.Clear();
 
             int lLastRow = this.AdvancedGridLastDataRow();
             for (int lRow = 0; lRow <= lLastRow; lRow++)

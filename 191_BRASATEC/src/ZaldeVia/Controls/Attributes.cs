@@ -26,7 +26,7 @@ namespace BRASATEC.ZaldeVia.Controls
         private bool bRefreshingRank;
         private bool bManualUpdate;
 
-        private global::WPF.Core.IDialogService _dialogService;
+        private WPF.Core.IDialogService _dialogService;
         private ZalmeRex.Core.ILicenseManager _licenseManager;
 
         #endregion Private Member Variables
@@ -132,7 +132,7 @@ namespace BRASATEC.ZaldeVia.Controls
         /// </summary>
         /// <param name="dialogService">The dialog service.</param>
         /// <param name="licenseManager">The license manager.</param>
-        public void Initialize(global::WPF.Core.IDialogService dialogService,
+        public void Initialize(WPF.Core.IDialogService dialogService,
             ZalmeRex.Core.ILicenseManager licenseManager)
         {
             _dialogService = dialogService;

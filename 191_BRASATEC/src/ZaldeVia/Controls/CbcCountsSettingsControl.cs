@@ -94,10 +94,10 @@ namespace BRASATEC.ZaldeVia.Controls
 					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.Standard;
 					break;
 				case 1:
-					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.BestOnly;
+					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.Best;
 					break;
 				case 2:
-					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.WorstOnly;
+					m_oSettings.BestWorstTaskType = BestWorstBuildOptions.Worst;
 					break;
 			}
 		}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 
 namespace BRASATEC.ZaldeVia.Controls
 {

@@ -38,7 +38,7 @@ namespace BRASATEC.ZaldeVia.Controls {
 		public bool Verify() {
 			// The threshold must lie between 1 and the number of calibration scale points; a
 			// 5-point scale allows 1 to 5.
-			if (!this.txtThreshold.VerifyBetween(this.lblThreshold.Text, 1, this.m_oExercise.CalibrationTemplate.ScaleText.Count)) {
+			if (!this.txtThreshold.VerifyBetween(this.lblThreshold.Text, 1, this.m_oExercise.CalibrationSettings.ScaleText.Count)) {
 				this.txtThreshold.Focus();
 				return false;
 			}

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using BRASATEC.ZaldeVia.Classes;
 
@@ -61,12 +62,12 @@ namespace BRASATEC.ZaldeVia.Controls
 					this.lstErrors.Items.Clear();
 
 					for (int i = 0; i < m_oErrMsgManager.Count; i++)
-						this.lstErrors.Items.Add(m_oErrMsgManager.GetErrorName(i));
+						this.lstErrors.Items.Add(m_oErrMsgManager.ElementAt(i).Value.Label);
 
 					// Selecting item 0 raises SelectedIndexChanged, which loads the first message;
 					// this throws if the manager has no errors.
 					this.lstErrors.SetSelected(0, true);
-					this.ctlFormat.FormattedText = m_oErrMsgManager.ErrorMsgFormat;
+					this.ctlFormat.FormattedText = m_oErrMsgManager.Format;
 				}
 			}
 		}
@@ -76,9 +77,9 @@ namespace BRASATEC.ZaldeVia.Controls
 			if (LicenseManager.UsageMode == LicenseUsageMode.Runtime && !this.DesignMode)
 			{
 				if (m_lCurrentErrorIdx != -1)
-					m_oErrMsgManager[m_lCurrentErrorIdx] = this.txtErrorMsg.Text;
+					m_oErrMsgManager.ElementAt(m_lCurrentErrorIdx).Value.Message = this.txtErrorMsg.Text;
 
-				m_oErrMsgManager.ErrorMsgFormat = ctlFormat.FormattedText;
+				m_oErrMsgManager.Format = ctlFormat.FormattedText;
 			}
 		}
 
@@ -103,11 +104,11 @@ namespace BRASATEC.ZaldeVia.Controls
 			// Write the outgoing message back before the index changes, otherwise its edits are
 			// lost.
 			if (m_lCurrentErrorIdx != -1)
-				m_oErrMsgManager[m_lCurrentErrorIdx] = this.txtErrorMsg.Text;			
+				m_oErrMsgManager.ElementAt(m_lCurrentErrorIdx).Value.Message = this.txtErrorMsg.Text;			
 
 			m_lCurrentErrorIdx = this.lstErrors.SelectedIndex;
 
-			this.txtErrorMsg.Text = m_oErrMsgManager[m_lCurrentErrorIdx];
+			this.txtErrorMsg.Text = m_oErrMsgManager.ElementAt(m_lCurrentErrorIdx).Value.Message;
 		}	
 
 	}

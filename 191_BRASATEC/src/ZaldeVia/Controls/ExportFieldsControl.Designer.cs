@@ -25,18 +25,18 @@ namespace BRASATEC.ZaldeVia.Controls
       this.columnExportName = new System.Windows.Forms.ColumnHeader();
       this.columnExportType = new System.Windows.Forms.ColumnHeader();
       this.columnExportData = new System.Windows.Forms.ColumnHeader();
-      this.multiPanel = new BRASATEC.Desktop.WinForms.Core.MultiPanel();
-      this.panelQuestionnaire = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+      this.multiPanel = new BRASATEC.ZaldeVia.Components.MultiPanel();
+      this.panelQuestionnaire = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
       this.lvFieldsQuestionnaire = new System.Windows.Forms.ListView();
       this.lvQuestionnaireNameColumn = new System.Windows.Forms.ColumnHeader();
       this.lvQuestionnaireTypeColumn = new System.Windows.Forms.ColumnHeader();
       this.lvQuestionnaireDataColumn = new System.Windows.Forms.ColumnHeader();
-      this.panelAlpha = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+      this.panelAlpha = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
       this.lvFieldsAlpha = new System.Windows.Forms.ListView();
       this.lvAlphaNameColumn = new System.Windows.Forms.ColumnHeader();
       this.lvAlphaTypeColumn = new System.Windows.Forms.ColumnHeader();
       this.lvAlphaDataColumn = new System.Windows.Forms.ColumnHeader();
-      this.panelCategory = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+      this.panelCategory = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
       this.tvFieldsCategory = new System.Windows.Forms.TreeView();
       this.cmdExportFind = new System.Windows.Forms.Button();
       this.cmdUp = new System.Windows.Forms.Button();
@@ -392,18 +392,18 @@ namespace BRASATEC.ZaldeVia.Controls
     private System.Windows.Forms.Button cmdMoveLeft;
     private System.Windows.Forms.Button cmdMoveAllRight;
     private System.Windows.Forms.Button cmdMoveRight;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanel multiPanel;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelQuestionnaire;
+    private BRASATEC.ZaldeVia.Components.MultiPanel multiPanel;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelQuestionnaire;
     private System.Windows.Forms.ListView lvFieldsQuestionnaire;
     private System.Windows.Forms.ColumnHeader lvQuestionnaireNameColumn;
     private System.Windows.Forms.ColumnHeader lvQuestionnaireTypeColumn;
     private System.Windows.Forms.ColumnHeader lvQuestionnaireDataColumn;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelAlpha;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelAlpha;
     private System.Windows.Forms.ListView lvFieldsAlpha;
     private System.Windows.Forms.ColumnHeader lvAlphaNameColumn;
     private System.Windows.Forms.ColumnHeader lvAlphaTypeColumn;
     private System.Windows.Forms.ColumnHeader lvAlphaDataColumn;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelCategory;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelCategory;
     private System.Windows.Forms.TreeView tvFieldsCategory;
   }
 }

@@ -162,7 +162,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		{
 			// Builds "Format" followed by one "Key: Value" line per entry, skipping entries whose
 			// value is empty. With nothing set, the tooltip is just "Format".
-			return FormattedText.FormatToDictionary(ShowAlign).Where(kvp => kvp.Value != "").Aggregate("Format", (current, kvp) => current + "\r\n" + kvp.Key + ": " + kvp.Value);
+			return FormattedText.GetFormatAsDictionary(ShowAlign).Where(kvp => kvp.Value != "").Aggregate("Format", (current, kvp) => current + "\r\n" + kvp.Key + ": " + kvp.Value);
 		}
 
 		[System.Diagnostics.DebuggerStepThrough]

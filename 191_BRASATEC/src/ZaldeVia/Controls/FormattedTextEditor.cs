@@ -151,7 +151,7 @@ namespace BRASATEC.ZaldeVia.Controls {
 
             GlobalVariablesSingleton.FormSettings.Load();
             // Word wrap follows the saved setting, stored as an int, on every refresh.
-            txtText.WordWrap = (WordWrapType)GlobalVariablesSingleton.FormSettings.GetSetting(@"SyntaxEditorForm.ToggleWordWrap", (int)WordWrapType.WordWrap);
+            txtText.WordWrap = (WordWrapType)GlobalVariablesSingleton.FormSettings.GetSetting(@"SyntaxEditorForm.ToggleWordWrap", (int)WordWrapType.Word);
         }
 
 		private void Save()
@@ -271,7 +271,7 @@ namespace BRASATEC.ZaldeVia.Controls {
 			this.txtText.Size = new Size(710, 123);
 			this.txtText.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.None;
 			this.txtText.TabIndex = 1;
-			this.txtText.WordWrap = WordWrapType.WordWrap;
+			this.txtText.WordWrap = WordWrapType.Word;
 			this.txtText.SelectedViewChanged += new System.EventHandler(this.txtText_MouseLeave);
 			this.txtText.MouseLeave += new System.EventHandler(this.txtText_MouseLeave);
 			this.txtText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtText_KeyDown);

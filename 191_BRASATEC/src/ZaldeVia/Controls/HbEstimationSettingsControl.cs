@@ -4,7 +4,10 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using BRASATEC.Analysis.CBC;
+using BRASATEC.Analysis.Build.Cbc.Abstractions;
+using BRASATEC.Data.VariableCoding.Abstractions;
 using BRASATEC.Data;
+using BRASATEC.Extensions.Core;
 using BRASATEC.Forms;
 using BRASATEC.ZaldeVia.Classes;
 
@@ -205,7 +208,7 @@ namespace BRASATEC.ZaldeVia.Controls
 			);
 			cboBestWorst.SelectedIndexChanged += cboBestWorst_SelectedIndexChanged;
 
-			optEffectsCoding.Checked = oSettings.VariableCoding == VariableCodingMethod.Effects;
+			optEffectsCoding.Checked = oSettings.VariableCoding == VariableCodingMethod.CategoricalEffects;
 			// Set explicitly so that exactly one option shows as checked before the handlers
 			// exist.
 			optDummyCoding.Checked = !optEffectsCoding.Checked;
@@ -298,19 +301,19 @@ namespace BRASATEC.ZaldeVia.Controls
 			{
 				case 0:
 					{
-						m_oSettings.BestWorstTaskType = BestWorstBuildOptions.BestAndWorst;
+						m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
 						break;
 					}
 
 				case 1:
 					{
-						m_oSettings.BestWorstTaskType = BestWorstBuildOptions.BestOnly;
+						m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestOnly;
 						break;
 					}
 
 				case 2:
 					{
-						m_oSettings.BestWorstTaskType = BestWorstBuildOptions.WorstOnly;
+						m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.WorstOnly;
 						break;
 					}
 			}
@@ -318,12 +321,12 @@ namespace BRASATEC.ZaldeVia.Controls
 
 		private void optEffectsCoding_CheckedChanged( object sender, EventArgs e )
 		{
-			m_oSettings.VariableCoding = VariableCodingMethod.Effects;
+			m_oSettings.VariableCoding = VariableCodingMethod.CategoricalEffects;
 		}
 
 		private void optDummyCoding_CheckedChanged( object sender, EventArgs e )
 		{
-			m_oSettings.VariableCoding = VariableCodingMethod.Dummy;
+			m_oSettings.VariableCoding = VariableCodingMethod.CategoricalDummyLastOmitted;
 		}
 
 		private void groupMiscellaneous_SizeChanged( object sender, EventArgs e )

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using BRASATEC.Analysis.Build.Cbc.Abstractions;
+using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Models;
 
 namespace BRASATEC.ZaldeVia.Controls
@@ -146,13 +148,13 @@ namespace BRASATEC.ZaldeVia.Controls
 			switch (cboBestWorst.SelectedIndex)
 			{
 				case 0:
-					m_oSettings.BestWorstTaskType = BRASATEC.Analysis.CBC.BestWorstBuildOptions.BestAndWorst;
+					m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
 					break;
 				case 1:
-					m_oSettings.BestWorstTaskType = BRASATEC.Analysis.CBC.BestWorstBuildOptions.BestOnly;
+					m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestOnly;
 					break;
 				case 2:
-					m_oSettings.BestWorstTaskType = BRASATEC.Analysis.CBC.BestWorstBuildOptions.WorstOnly;
+					m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.WorstOnly;
 					break;
 			}
 		}

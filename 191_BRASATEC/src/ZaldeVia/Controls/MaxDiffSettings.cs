@@ -39,7 +39,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
             // Best-only exercises have no worst answers to choose from, so the choice is locked.
             // It still shows, and Save still writes back, whatever HBSettings held.
-            if (oEx.MaxDiffResponseType == BRASATEC.ZaldeVia.Modules.EMaxdiffResponses.Enum.BEST_ONLY)
+            if (oEx.MaxDiffResponseType == BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestOnly)
             {
                 this.lblResponsesToInclude.Enabled = this.cboResponsesToInclude.Enabled = false;
             }
@@ -64,7 +64,7 @@ namespace BRASATEC.ZaldeVia.Controls
             settings.PriorVariance = this.numPriorVar.TextAsDouble;
             settings.RandomStartingSeed = this.numRandSeed.TextAsLong;
 
-            HBSettings.BestWorstTaskType = (BestWorstBuildOptions)this.cboResponsesToInclude.SelectedIndex;
+            HBSettings.BestWorstTaskType = (BRASATEC.Analysis.Build.Cbc.Abstractions.CbcBestWorstBuildOptions)this.cboResponsesToInclude.SelectedIndex;
 
             //save current settings as defaults
             GlobalVariablesSingleton.FormSettings.Load();

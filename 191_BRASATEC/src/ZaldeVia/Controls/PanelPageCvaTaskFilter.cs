@@ -3,7 +3,6 @@ using System.Windows.Forms.Integration;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.WPF.UserControls;
-using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
 
 namespace BRASATEC.ZaldeVia.Controls
 {

@@ -399,7 +399,7 @@ namespace BRASATEC.ZaldeVia.Controls
             };
             // The list and the list box are updated at the same index so their rows stay in step.
             // The new row becomes the only selection.
-            m_oPredefinedList.Insert(oListItem, iInsertPos);
+            m_oPredefinedList.Insert(iInsertPos, oListItem);
             lbItems.NumberedInsertItem(iInsertPos, oListItem.FriendlyLabelOrDisplayTextIfNone);
             lbItems.SelectedIndex = -1;
             lbItems.SetSelected(iInsertPos, true);
@@ -840,7 +840,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     break;
                 }
 
-                m_oPredefinedList.Insert(listItems[iListItem], iInsertPos + iListItem);
+                m_oPredefinedList.Insert(iInsertPos + iListItem, listItems[iListItem]);
                 if (m_oPredefinedListCtrlExtender != null)
                 {
                     // Extender entry iListItem pairs with pasted member iListItem, which holds as
@@ -1111,7 +1111,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 // The list box row, the list and the extender entry are removed at the same index
                 // each time, so all three stay aligned.
                 lbItems.NumberedRemoveItem(iItem);
-                m_oPredefinedList.Remove(iItem);
+                m_oPredefinedList.RemoveAt(iItem);
 
                 if (m_oPredefinedListCtrlExtender != null)
                 {
@@ -1189,7 +1189,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
         #region RefreshList
 
-        private void RefreshList(bool bSelectFirstItem)
+        public void RefreshList(bool bSelectFirstItem)
         {
             var oOldCursor = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
@@ -1235,10 +1235,10 @@ namespace BRASATEC.ZaldeVia.Controls
             {
                 oListItem = m_oPredefinedList[lstCurrentListItems[0]];
 
-                ckRespondentSpecify.CheckState = oListItem.RespondentSpecify ? CheckState.Checked : CheckState.Unchecked;
+                ckRespondentSpecify.CheckState = oListItem.IsRespondentSpecify ? CheckState.Checked : CheckState.Unchecked;
                 chkRespondentSpecify_CheckStateChanged(ckRespondentSpecify, new EventArgs());
 
-                m_bRespondentSpecifyRequired = oListItem.RespondentSpecifyRequired;
+                m_bRespondentSpecifyRequired = oListItem.IsRespondentSpecifyRequired;
                 m_enumRespondentSpecifyRequiredMEVStatus = EMultiEditValueStatus.Enum.NORMAL;
 
                 m_lRespondentSpecifyMinChars = oListItem.RespondentSpecifyMinChars;
@@ -1247,7 +1247,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 m_lRespondentSpecifyMaxChars = oListItem.RespondentSpecifyMaxChars;
                 m_enumRespondentSpecifyMaxCharsMEVStatus = EMultiEditValueStatus.Enum.NORMAL;
 
-                m_bRespondentSpecifyMultiLine = oListItem.RespondentSpecifyMultiLine;
+                m_bRespondentSpecifyMultiLine = oListItem.IsRespondentSpecifyMultiLine;
                 m_enumRespondentSpecifyMultiLineMEVStatus = EMultiEditValueStatus.Enum.NORMAL;
 
 
@@ -1260,11 +1260,11 @@ namespace BRASATEC.ZaldeVia.Controls
                 // The flag keeps this programmatic change from being treated as a user click,
                 // which would send an exclusive-change query.
                 m_bProgrammaticExclusive = true;
-                ckExclusive.CheckState = oListItem.Exclusive ? CheckState.Checked : CheckState.Unchecked;
+                ckExclusive.CheckState = oListItem.IsExclusive ? CheckState.Checked : CheckState.Unchecked;
                 m_lCurExclusiveValue = ckExclusive.CheckState;
                 m_bProgrammaticExclusive = false;
 
-                m_strErrorString = oListItem.ErrorString;
+                m_strErrorString = oListItem.ErrorMessage;
                 m_enumErrorStringMEVStatus = EMultiEditValueStatus.Enum.NORMAL;
             }
 
@@ -1277,13 +1277,13 @@ namespace BRASATEC.ZaldeVia.Controls
                 // An unchecked box casts to 0 and a checked box to 1, so a bool can be compared
                 // directly. Once the box is Indeterminate it casts to 2, and every later
                 // comparison differs, so it stays Indeterminate.
-                if ((oListItem.RespondentSpecify ? 1 : 0) != (int) ckRespondentSpecify.CheckState)
+                if ((oListItem.IsRespondentSpecify ? 1 : 0) != (int) ckRespondentSpecify.CheckState)
                 {
                     ckRespondentSpecify.CheckState = CheckState.Indeterminate;
                     chkRespondentSpecify_CheckStateChanged(ckRespondentSpecify, new EventArgs());
                 }
 
-                if (m_bRespondentSpecifyRequired != oListItem.RespondentSpecifyRequired)
+                if (m_bRespondentSpecifyRequired != oListItem.IsRespondentSpecifyRequired)
                 {
                     m_enumRespondentSpecifyRequiredMEVStatus = EMultiEditValueStatus.Enum.UNDEFINED;
                 }
@@ -1298,7 +1298,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     m_enumRespondentSpecifyMaxCharsMEVStatus = EMultiEditValueStatus.Enum.UNDEFINED;
                 }
 
-                if (m_bRespondentSpecifyMultiLine != oListItem.RespondentSpecifyMultiLine)
+                if (m_bRespondentSpecifyMultiLine != oListItem.IsRespondentSpecifyMultiLine)
                 {
                     m_enumRespondentSpecifyMultiLineMEVStatus = EMultiEditValueStatus.Enum.UNDEFINED;
                 }
@@ -1313,7 +1313,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     m_enumRespondentSpecifyHeightMEVStatus = EMultiEditValueStatus.Enum.UNDEFINED;
                 }
 
-                if (m_strErrorString != oListItem.ErrorString)
+                if (m_strErrorString != oListItem.ErrorMessage)
                 {
                     // With mixed error strings the edit buffer is emptied, so none of the members'
                     // texts is shown as if it applied to all.
@@ -1321,7 +1321,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     m_enumErrorStringMEVStatus = EMultiEditValueStatus.Enum.UNDEFINED;
                 }
 
-                if ((oListItem.Exclusive ? 1 : 0) != (int) ckExclusive.CheckState)
+                if ((oListItem.IsExclusive ? 1 : 0) != (int) ckExclusive.CheckState)
                 {
                     m_bProgrammaticExclusive = true;
                     ckExclusive.CheckState = CheckState.Indeterminate;
@@ -1378,11 +1378,11 @@ namespace BRASATEC.ZaldeVia.Controls
                 // keep each member's own setting. An Indeterminate box changes nothing.
                 if (ckRespondentSpecify.CheckState == CheckState.Checked)
                 {
-                    oListItem.RespondentSpecify = true;
+                    oListItem.IsRespondentSpecify = true;
 
                     if (m_enumRespondentSpecifyRequiredMEVStatus == EMultiEditValueStatus.Enum.CHANGED)
                     {
-                        oListItem.RespondentSpecifyRequired = m_bRespondentSpecifyRequired;
+                        oListItem.IsRespondentSpecifyRequired = m_bRespondentSpecifyRequired;
                     }
 
                     // The minimum length is written only while Required is on, and the height only
@@ -1399,7 +1399,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
                     if (m_enumRespondentSpecifyMultiLineMEVStatus == EMultiEditValueStatus.Enum.CHANGED)
                     {
-                        oListItem.RespondentSpecifyMultiLine = m_bRespondentSpecifyMultiLine;
+                        oListItem.IsRespondentSpecifyMultiLine = m_bRespondentSpecifyMultiLine;
                     }
 
                     if (m_bRespondentSpecifyMultiLine && m_enumRespondentSpecifyHeightMEVStatus == EMultiEditValueStatus.Enum.CHANGED)
@@ -1414,22 +1414,22 @@ namespace BRASATEC.ZaldeVia.Controls
 
                     if (m_enumErrorStringMEVStatus == EMultiEditValueStatus.Enum.CHANGED)
                     {
-                        oListItem.ErrorString = m_strErrorString;
+                        oListItem.ErrorMessage = m_strErrorString;
                     }
                 }
                 else if (ckRespondentSpecify.CheckState == CheckState.Unchecked)
                 {
-                    oListItem.RespondentSpecify = false;
+                    oListItem.IsRespondentSpecify = false;
                 }
 
                 // An Indeterminate Exclusive box leaves each member's Exclusive flag as it was.
                 if (ckExclusive.CheckState == CheckState.Checked)
                 {
-                    oListItem.Exclusive = true;
+                    oListItem.IsExclusive = true;
                 }
                 else if (ckExclusive.CheckState == CheckState.Unchecked)
                 {
-                    oListItem.Exclusive = false;
+                    oListItem.IsExclusive = false;
                 }
             }
 
@@ -1491,7 +1491,7 @@ namespace BRASATEC.ZaldeVia.Controls
             this.btDeleteItem = new System.Windows.Forms.Button();
             this.btEditItem = new System.Windows.Forms.Button();
             this.btAddItem = new System.Windows.Forms.Button();
-            this.lbItems = new BRASATEC.ZaldeVia.Components.CSSIListBox();
+            this.lbItems = new CSSIListBox();
             this.btPaste = new System.Windows.Forms.Button();
             this.btCut = new System.Windows.Forms.Button();
             this.btCopy = new System.Windows.Forms.Button();

@@ -514,18 +514,18 @@ namespace BRASATEC.ZaldeVia.Controls
 				// The combo box text is the key into the manager, so the stored item at that index
 				// is replaced.
 				lId = this.m_oListManager.NameToIdx(this.m_strListName);
-                if (this.m_oListManager[lId].ListType == EListType.Enum.PREDEFINED)
+                if (this.m_oListManager[lId].ListType == QListType.Predefined)
 				{
 					// Retrieve the list
 					oList = this.ctrlList.PredefinedList;
 
 					// Save its changes if it exists and has been modified
-					if (oList != null && oList.IsModified == true)
+					if (oList != null && oList.IsDirty == true)
 					{
 						this.m_oListManager[lId] = oList;
 						// Clearing the flag stops the same edits from being offered for saving
 						// again when the selection changes.
-						oList.ResetIsModified();
+						oList.ResetIsDirty();
 					}
 				}
 			}
@@ -589,7 +589,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 oList = this.ctrlList.PredefinedList;
 
                 // Save the current list if it exists and has been modified
-                if (oList != null && oList.IsModified == true)
+                if (oList != null && oList.IsDirty == true)
                 {
                     if (MessageBox.Show("Do you want to save the changes made to the current list?", "Lighthouse Studio", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                     {
@@ -597,7 +597,7 @@ namespace BRASATEC.ZaldeVia.Controls
                         // to the previously shown list, not to the newly selected one.
                         lPos = this.m_oListManager.NameToIdx(oList.Name);
                         this.m_oListManager[lPos] = oList;
-                        oList.ResetIsModified();
+                        oList.ResetIsDirty();
                     }
                 }
 
@@ -691,7 +691,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     oParentList = this.ctrlList.PredefinedList;
 
                     // Save the current list if it exists and has been modified
-                    if (oParentList != null && oParentList.IsModified == true)
+                    if (oParentList != null && oParentList.IsDirty == true)
                     {
                         strOriginalName = this.ctrlNewListName.Text;
                         if (MessageBox.Show("Do you want to save the changes made to the new list ('" + strOriginalName + "')?", "Lighthouse Studio", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
@@ -717,7 +717,7 @@ namespace BRASATEC.ZaldeVia.Controls
                             }
                             else
                             {
-                                MessageBox.Show("There was a problem with the new list name.  " + strListError + "  The list will not be saved.", Application.ProductName);
+                                MessageBox.Show("There was a problem with the new list name.  " + strListError + "  The list will not be saved.", System.Windows.Forms.Application.ProductName);
                             }
                         }
                     }
@@ -796,7 +796,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     oList = this.ctrlList.PredefinedList;
 
                     // Save the current list if it exists and has been modified
-                    if (oList != null && oList.IsModified == true)
+                    if (oList != null && oList.IsDirty == true)
                     {
                         if (MessageBox.Show("Do you want to save the changes made to the existing list (\"" + this.cboListName.ComboBox.Text +
                                   "\")?", "Lighthouse Studio", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -805,7 +805,7 @@ namespace BRASATEC.ZaldeVia.Controls
                             // in the manager.
                             lPos = this.m_oListManager.NameToIdx(oList.Name);
                             this.m_oListManager[lPos] = oList;
-                            oList.ResetIsModified();
+                            oList.ResetIsDirty();
                         }
                     }
 
@@ -845,7 +845,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 oList.Name = this.ctrlNewListName.Text;
                 // A list that has only just been created is not modified, so switching away from
                 // it without edits asks nothing.
-                oList.ResetIsModified();
+                oList.ResetIsDirty();
                 this.m_oList = oList;
 				  this.ctrlList.PredefinedList = (PredefinedList)this.m_oList;
 

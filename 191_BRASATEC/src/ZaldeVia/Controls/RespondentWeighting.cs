@@ -13,7 +13,7 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using SValueLabel = BRASATEC.ZaldeVia.Classes.ExportSymbol.ValueLabel;
+using SValueLabel = BRASATEC.ZaldeVia.Classes.ExportSymbol.SValueLabel;
 
 namespace BRASATEC.ZaldeVia.Controls
 {

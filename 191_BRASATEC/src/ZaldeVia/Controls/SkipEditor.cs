@@ -22,6 +22,7 @@ using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Controls
 {
@@ -114,7 +115,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
             // The script language is assigned only at runtime, so the designer can load the
             // control without the global language object.
-            if (LicenseManager.UsageMode == LicenseUsageMode.Runtime && !DesignMode)
+            if (System.ComponentModel.LicenseManager.UsageMode == LicenseUsageMode.Runtime && !DesignMode)
                 txtLogic.Document.Language = (ActiproSoftware.SyntaxEditor.SyntaxLanguage)GlobalVariablesSingleton.BRASATECScriptLanguage;
         }
 
@@ -845,7 +846,7 @@ namespace BRASATEC.ZaldeVia.Controls
                             oSkip = m_oSkips[lIndex];
                             oTextWriter.Write(oSkip.SkipFrom);
                             oTextWriter.Write(",");
-                            oTextWriter.Write(ESkipType.EnumToString(oSkip.SkipType));
+                            oTextWriter.Write(oSkip.SkipType.ToDescription());
                             oTextWriter.Write(",");
                             oTextWriter.Write(oSkip.AlwaysSkip ? "1" : "0");
                             oTextWriter.Write(",");
@@ -855,15 +856,15 @@ namespace BRASATEC.ZaldeVia.Controls
                             oTextWriter.Write(",");
                             // Special targets are written as their enum text, which ImportSkips
                             // matches ignoring case.
-                            if (oSkip.SkipToType == ESkipToType.Enum.NAMED_QUESTION) oTextWriter.Write(oSkip.SkipTo);
-                            else oTextWriter.Write(ESkipToType.EnumToString(oSkip.SkipToType));
+                            if (oSkip.SkipToType == SkipToType.NAMED_QUESTION) oTextWriter.Write(oSkip.SkipTo);
+                            else oTextWriter.Write(oSkip.SkipToType.ToDescription());
                             oTextWriter.Write(",");
                             oTextWriter.WriteLine(FormatCsvValueHelpers.FormatCsvString(oSkip.Comment));
                         }
                     }
                     Cursor = Cursors.Default;
 
-                    if (MessageBox.Show("The skips were exported successfully in the following location:\n\n" + oSaveFileDialog.FileName + "\n\nWould you like to open the file now?", Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MessageBox.Show("The skips were exported successfully in the following location:\n\n" + oSaveFileDialog.FileName + "\n\nWould you like to open the file now?", System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         var strErrMessage = SystemHelpers.ShellExecute("Open", oSaveFileDialog.FileName, System.Diagnostics.ProcessWindowStyle.Normal, "", "");
                         if (strErrMessage.Length > 0) MessageBox.Show(string.Format(GlobalStrings.STR_SHELL_EXEC_FAILED, oSaveFileDialog.FileName, strErrMessage), "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -952,7 +953,7 @@ namespace BRASATEC.ZaldeVia.Controls
                             {
                                 throw new Exception(string.Format("The \"Skip Type\" value on row {0} in the import file is not valid.", lRowNumber, strExpectedHeaders.Length));
                             }
-                            oSkip.SkipType = lSkipType;
+                            oSkip.SkipType = (SkipType)lSkipType;
 
                             // Only the exact strings "0" and "1" are accepted; "true" or " 1" is
                             // rejected.
@@ -978,16 +979,16 @@ namespace BRASATEC.ZaldeVia.Controls
                             // text. Any other value is treated as a question name and must be a
                             // valid "Skip To" question.
                             if (strRow[4].ToUpper() == ESkipToType.EnumToString( ESkipToType.Enum.NEXT_QUESTION).ToUpper())
-                                oSkip.SkipToType = ESkipToType.Enum.NEXT_QUESTION;
+                                oSkip.SkipToType = SkipToType.NEXT_QUESTION;
                             else if (strRow[4].ToUpper() == ESkipToType.EnumToString( ESkipToType.Enum.END_OF_BLOCK).ToUpper())
-                                oSkip.SkipToType = ESkipToType.Enum.END_OF_BLOCK;
+                                oSkip.SkipToType = SkipToType.END_OF_BLOCK;
                             else if (strRow[4].ToUpper() == ESkipToType.EnumToString( ESkipToType.Enum.NEXT_LOOP_ITERATION).ToUpper())
-                                oSkip.SkipToType = ESkipToType.Enum.NEXT_LOOP_ITERATION;
+                                oSkip.SkipToType = SkipToType.NEXT_LOOP_ITERATION;
                             else if (strRow[4].ToUpper() == ESkipToType.EnumToString( ESkipToType.Enum.END_OF_LOOP).ToUpper())
-                                oSkip.SkipToType = ESkipToType.Enum.END_OF_LOOP;
+                                oSkip.SkipToType = SkipToType.END_OF_LOOP;
                             else
                             {
-                                oSkip.SkipToType = ESkipToType.Enum.NAMED_QUESTION;
+                                oSkip.SkipToType = SkipToType.NAMED_QUESTION;
                                 oSkip.SkipTo = strRow[4];
                                 if (!m_oValidSkipToQuestionNames.Contains(oSkip.SkipTo))
                                 {
@@ -1069,11 +1070,11 @@ namespace BRASATEC.ZaldeVia.Controls
         private void InsertSkipInListView(int lIndex, Skip oSkip, bool bSelect)
         {
             var oItem = lvSkips.Items.Insert(lIndex, oSkip.SkipFrom);
-            oItem.SubItems.Add(ESkipType.EnumToString(oSkip.SkipType));
+            oItem.SubItems.Add(oSkip.SkipType.ToDescription());
             if (oSkip.AlwaysSkip) oItem.SubItems.Add("Always skip");
             else oItem.SubItems.Add(oSkip.Logic);
-            if (oSkip.SkipToType == ESkipToType.Enum.NAMED_QUESTION) oItem.SubItems.Add(oSkip.SkipTo);
-            else oItem.SubItems.Add(ESkipToType.EnumToString(oSkip.SkipToType));
+            if (oSkip.SkipToType == SkipToType.NAMED_QUESTION) oItem.SubItems.Add(oSkip.SkipTo);
+            else oItem.SubItems.Add(oSkip.SkipToType.ToDescription());
             oItem.SubItems.Add(oSkip.Comment);
             if (bSelect)
             {
@@ -1165,30 +1166,30 @@ namespace BRASATEC.ZaldeVia.Controls
                 }
                 if (cboSkipTo.Items.Count > 0)
                 {
-                    if (oSkip.SkipToType == ESkipToType.Enum.NAMED_QUESTION)
+                    if (oSkip.SkipToType == SkipToType.NAMED_QUESTION)
                     {
                         SelectSkipTo(oSkip.SkipTo);
                     }
-                    else if (oSkip.SkipToType == ESkipToType.Enum.NEXT_QUESTION)
+                    else if (oSkip.SkipToType == SkipToType.NEXT_QUESTION)
                     {
                         SelectSkipTo(m_strNextQuestion);
                     }
-                    else if (oSkip.SkipToType == ESkipToType.Enum.END_OF_BLOCK)
+                    else if (oSkip.SkipToType == SkipToType.END_OF_BLOCK)
                     {
                         SelectSkipTo(m_strEndOfBlock);
                     }
-                    else if (oSkip.SkipToType == ESkipToType.Enum.NEXT_LOOP_ITERATION)
+                    else if (oSkip.SkipToType == SkipToType.NEXT_LOOP_ITERATION)
                     {
                         SelectSkipTo(m_strNextLoopIteration);
                     }
-                    else if (oSkip.SkipToType == ESkipToType.Enum.END_OF_LOOP)
+                    else if (oSkip.SkipToType == SkipToType.END_OF_LOOP)
                     {
                         SelectSkipTo(m_strEndOfLoop);
                     }
                 }
                 // Combo order is fixed in InitializeComponent: index 0 is pre-skip and index 1 is
                 // post-skip.
-                if (oSkip.SkipType == ESkipType.Enum.POST_SKIP) cboSkipType.SelectedIndex = 1;
+                if (oSkip.SkipType == SkipType.POST_SKIP) cboSkipType.SelectedIndex = 1;
                 else cboSkipType.SelectedIndex = 0;
 
                 txtComment.Text = oSkip.Comment;
@@ -1249,26 +1250,26 @@ namespace BRASATEC.ZaldeVia.Controls
                 // An empty combo text is stored as an empty source; Verify later warns about such
                 // skips.
                 oSkip.SkipFrom = cboSkipFrom.Text;
-                oSkip.SkipType = (cboSkipType.SelectedIndex == 0) ? ESkipType.Enum.PRE_SKIP : ESkipType.Enum.POST_SKIP;
+                oSkip.SkipType = (cboSkipType.SelectedIndex == 0) ? SkipType.PRE_SKIP : SkipType.POST_SKIP;
                 oSkip.AlwaysSkip = optAlwaysSkip.Checked;
                 oSkip.Logic = StringHelpers.SingleToMultiLine(txtLogic.Text);
 
                 switch (cboSkipTo.SelectedIndex)
                 {
                     case 0:
-                        oSkip.SkipToType = ESkipToType.Enum.NEXT_QUESTION;
+                        oSkip.SkipToType = SkipToType.NEXT_QUESTION;
                         break;
                     case 1:
-                        oSkip.SkipToType = ESkipToType.Enum.END_OF_BLOCK;
+                        oSkip.SkipToType = SkipToType.END_OF_BLOCK;
                         break;
                     case 2:
-                        oSkip.SkipToType = ESkipToType.Enum.NEXT_LOOP_ITERATION;
+                        oSkip.SkipToType = SkipToType.NEXT_LOOP_ITERATION;
                         break;
                     case 3:
-                        oSkip.SkipToType = ESkipToType.Enum.END_OF_LOOP;
+                        oSkip.SkipToType = SkipToType.END_OF_LOOP;
                         break;
                     default:
-                        oSkip.SkipToType = ESkipToType.Enum.NAMED_QUESTION;
+                        oSkip.SkipToType = SkipToType.NAMED_QUESTION;
                         // SkipTo is updated only for named targets. For special targets the
                         // previous name stays in the skip but is not displayed.
                         oSkip.SkipTo = cboSkipTo.Text;
@@ -1298,11 +1299,11 @@ namespace BRASATEC.ZaldeVia.Controls
         {
             var oItem = lvSkips.Items[lIndex];
             oItem.Text = oSkip.SkipFrom;
-            oItem.SubItems[1].Text = ESkipType.EnumToString(oSkip.SkipType);
+            oItem.SubItems[1].Text = oSkip.SkipType.ToDescription();
             if (oSkip.AlwaysSkip) oItem.SubItems[2].Text = "Always skip";
             else oItem.SubItems[2].Text = oSkip.Logic;
-            if (oSkip.SkipToType == ESkipToType.Enum.NAMED_QUESTION) oItem.SubItems[3].Text = oSkip.SkipTo;
-            else oItem.SubItems[3].Text = ESkipToType.EnumToString(oSkip.SkipToType);
+            if (oSkip.SkipToType == SkipToType.NAMED_QUESTION) oItem.SubItems[3].Text = oSkip.SkipTo;
+            else oItem.SubItems[3].Text = oSkip.SkipToType.ToDescription();
             oItem.SubItems[4].Text = oSkip.Comment;
         }
 

@@ -83,7 +83,7 @@ namespace BRASATEC.ZaldeVia.Controls
         /// example, Font = Arial and Color = empty gives "Format", a line break, then "Font:
         /// Arial".
         /// </summary>
-        private string GetFormatDescription() => FormattedText.FormatToDictionary(ShowAlign).Where(kvp => kvp.Value != "").Aggregate("Format", (current, kvp) => current + ("\r\n" + kvp.Key + ": " + kvp.Value));
+        private string GetFormatDescription() => FormattedText.GetFormatAsDictionary(ShowAlign).Where(kvp => kvp.Value != "").Aggregate("Format", (current, kvp) => current + ("\r\n" + kvp.Key + ": " + kvp.Value));
 
         private void UpdateUI()
         {

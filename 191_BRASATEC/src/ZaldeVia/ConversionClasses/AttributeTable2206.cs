@@ -3,6 +3,7 @@ using BRASATEC.Data.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
 using static BRASATEC.Data.Conjoint.Attributes.XmlSerialization.SerializableAttributeModel;
+using Attribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
 
 namespace BRASATEC.ZaldeVia.ConversionClasses
 {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
-using BRASATEC.LighthouseStudio.Library;
+using BRASATEC.LighthouseStudio.Classes.Library;
 
 namespace BRASATEC.ZaldeVia.Converters
 {

@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.Caching;
+using BRASATEC.Extensions.Caching;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -27,7 +28,6 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Repository.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Repository.Core;
-using BRASATEC.Extensions.Caching;
 using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Shared.CalvaVel.Abstractions;
@@ -40,6 +40,9 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using AnalysisType = BRASATEC.ZaldeVia.Classes.AnalysisType;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
+using ConjointUtilityRescaler = BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion.ConjointUtilityRescaler;
 
 namespace BRASATEC.ZaldeVia.Data
 {
@@ -81,7 +84,7 @@ namespace BRASATEC.ZaldeVia.Data
 
             _connection = new SQLiteConnection
             {
-                ConnectionString = SQLiteConnectionHelpers.GetSqliteConnectionStringForRespondentRepository(FileName)
+                ConnectionString = SQLiteConnectionHelpers.GetSqliteConnectionStringForRespondentRepository(FileName, false)
             };
 
             _simpleConnection = new RepositoryConnection(_connection);
@@ -229,6 +232,11 @@ namespace BRASATEC.ZaldeVia.Data
         }
 
         /// <summary>
+        /// Commits the open transaction, as CommitTransaction does.
+        /// </summary>
+        public void Commit() => CommitTransaction();
+
+        /// <summary>
         /// On rollback every in-memory copy is discarded, because it may reflect changes that no
         /// longer exist in the database.
         /// </summary>
@@ -287,7 +295,7 @@ namespace BRASATEC.ZaldeVia.Data
         }
 
         /// <preliminary />
-        public async Task DeleteColumnsAsync(IEnumerable<string> columnNames, IProgress<ProgressUpdate> progress)
+        public async Task DeleteColumnsAsync(IEnumerable<string> columnNames, IProgress<ProgressUpdate> progress = null)
         {
             LastError = string.Empty;
             // Compiled functions are collected inside the transaction but stored after it commits,
@@ -559,6 +567,11 @@ namespace BRASATEC.ZaldeVia.Data
             }
         }
 
+        /// <summary>
+        /// Every respondent, as GetRespondents reads them.
+        /// </summary>
+        public IEnumerable<RespondentRecord> Respondents => GetRespondents();
+
         /// <preliminary />
         public async Task AddRespondentAsync(long respondentId, string[] respondent)
         {
@@ -666,7 +679,7 @@ namespace BRASATEC.ZaldeVia.Data
         }
 
         /// <preliminary />
-        public Task AddMergedVariableAsync(MergedVariable variable, IProgress<ProgressUpdate> progress)
+        public Task AddMergedVariableAsync(MergedVariable variable, IProgress<ProgressUpdate> progress = null)
         {
             // Only categorical merged variables have their categories rebuilt when added.
             return AddVariableAsync(variable,
@@ -715,7 +728,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// set afterwards.
         /// </summary>
         /// <preliminary />
-        public Task AddSegmentVariableAsync(SegmentVariable variable, IProgress<ProgressUpdate> progress)
+        public Task AddSegmentVariableAsync(SegmentVariable variable, IProgress<ProgressUpdate> progress = null)
         {
             // Weight segments use variable type 4 and covariate segments type 3. Both always
             // rebuild categories.
@@ -807,7 +820,7 @@ namespace BRASATEC.ZaldeVia.Data
         }
 
         /// <preliminary />
-        public async Task UpdateSegmentVariableAsync(SegmentVariable oldVariable, SegmentVariable newVariable, IProgress<ProgressUpdate> progress)
+        public async Task UpdateSegmentVariableAsync(SegmentVariable oldVariable, SegmentVariable newVariable, IProgress<ProgressUpdate> progress = null)
         {
             LastError = string.Empty;
             if (oldVariable.Equals(newVariable))
@@ -1008,7 +1021,7 @@ namespace BRASATEC.ZaldeVia.Data
                     labelBuilderClone.Add(MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled.ToDescription());
                     oDataColumns.Add(new DataColumn(labelBuilderClone.GetString(), typeof(double)));
                     labelBuilderClone = labelBuilder.Clone();
-                    labelBuilderClone.Add(MaxDiffAnchoredUtilityScalingMethod.ProbabilityToAnchor.ToDescription());
+                    labelBuilderClone.Add(MaxDiffAnchoredUtilityScalingMethod.ProbabilityOfChoiceVersusAnchor.ToDescription());
                     oDataColumns.Add(new DataColumn(labelBuilderClone.GetString(), typeof(double)));
                 }
                 else
@@ -1448,6 +1461,81 @@ namespace BRASATEC.ZaldeVia.Data
             return null;
         }
 
+        /// <summary>
+        /// Whether the named run stored a "report" output file.
+        /// </summary>
+        public bool HasReport(string runName) => GetExcelReport(runName) != null;
+
+        /// <summary>
+        /// The "report" output file of the named run, or null.
+        /// </summary>
+        public byte[] GetExcelReport(string runName) => ReadOutputFile(ReadRunByName(runName), "report");
+
+        /// <summary>
+        /// Whether the named conjoint (not MaxDiff) run stored respondent utilities.
+        /// </summary>
+        public bool HasUtilities(string runName)
+        {
+            var run = ReadRunByName(runName);
+            return run != null && run.AnalysisType.IsConjoint() && run.AnalysisType.ToExerciseType() != ExerciseType.MaxDiff && _analysisRepository.HasAnalysisRunRespondents(run.Id);
+        }
+
+        /// <summary>
+        /// Whether the named MaxDiff run stored respondent scores.
+        /// </summary>
+        public bool HasMaxDiffScores(string runName)
+        {
+            var run = ReadRunByName(runName);
+            return run != null && run.AnalysisType.ToExerciseType() == ExerciseType.MaxDiff && _analysisRepository.HasAnalysisRunRespondents(run.Id);
+        }
+
+        /// <summary>
+        /// Whether the named run's ACBC exercise has a run with utilities for a none threshold.
+        /// </summary>
+        public bool HasCompatibleNoneThresholdRuns(string exerciseName, string runName) => HasCompatibleAcbcNoneThresholdRuns(runName);
+
+        /// <summary>
+        /// The named run's respondent utilities as utility records: a latent class group number other than -1 keeps that
+        /// solution size only, a respondent numbering other than sys_RespNum maps each ID to the internal respondent number,
+        /// and importances are worked out from the utilities of a conjoint run. Demo reads stop at 10 records.
+        /// </summary>
+        public IEnumerable<UtilityClasses.LighthouseUtilityRecord> GetUtilities(string runName, bool isDemo, string respondentNumbering, int latentClassGroupNumber = -1)
+        {
+            var run = (IConjointAnalysisModel)ReadRunByName(runName);
+            var hasImportances = HasImportances(runName);
+            var attributeModel = run.GetAttributeModel(true);
+            var records = ReadAnalysisRunRespondents(run, false)
+                .Where(x => latentClassGroupNumber == -1 || x.LatentClassSolutionSize == latentClassGroupNumber)
+                .Select(x => new UtilityClasses.LighthouseUtilityRecord
+                {
+                    ID = respondentNumbering == null || respondentNumbering == "sys_RespNum"
+                        ? x.ID
+                        : GetRespondents().First(r => r.GetString(respondentNumbering) == x.ID).InternalRespondentNumber.ToString(),
+                    RespondentNumberOnRun = x.ID,
+                    Fit = x.Fit,
+                    Weight = x.Weight,
+                    Utilities = x.Utilities,
+                    LatentClassGroupNumber = latentClassGroupNumber,
+                    Importances = hasImportances ? ConjointUtilityRescaler.GetImportances(attributeModel, x.Utilities) : null
+                });
+            return isDemo ? records.Take(10) : records;
+        }
+
+        /// <summary>
+        /// Whether importances can be given for the named run: they are worked out from its stored conjoint utilities.
+        /// </summary>
+        public bool HasImportances(string runName) => HasUtilities(runName);
+
+        /// <summary>
+        /// Whether the named conjoint run includes importances in its exports.
+        /// </summary>
+        public bool GetIncludeImportances(string runName) => ((IConjointAnalysisModel)ReadRunByName(runName)).IncludeImportances;
+
+        /// <summary>
+        /// Whether the named MaxDiff run exports missing items as blanks.
+        /// </summary>
+        public bool GetPreferredMaxDiffExportMissingsAsBlanks(string runName) => ((MaxDiffExerciseAnalysisModel)ReadRunByName(runName)).ExportMissingsAsBlanks;
+
         /// <preliminary />
         public async Task UpdateOutputFile(IAnalysisModel analysisModel, string fileName, byte[] contents)
         {
@@ -1459,6 +1547,18 @@ namespace BRASATEC.ZaldeVia.Data
                 _analysisRepository.CreateOutputFile(_transaction, analysisModel.Id, fileName, contents);
                 return Task.CompletedTask;
             }).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Replaces each named output file of the named run, as UpdateOutputFile does for one.
+        /// </summary>
+        public async Task UpdateOutputFilesAsync(string runName, IEnumerable<KeyValuePair<string, byte[]>> files)
+        {
+            var analysisModel = ReadRunByName(runName);
+            foreach (var file in files)
+            {
+                await UpdateOutputFile(analysisModel, file.Key, file.Value).ConfigureAwait(false);
+            }
         }
 
         /// <preliminary />
@@ -1844,7 +1944,7 @@ namespace BRASATEC.ZaldeVia.Data
                         localLabelBuilder = labelBuilder.Clone();
                         oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled, lclassGroup));
                         localLabelBuilder = labelBuilder.Clone();
-                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffAnchoredUtilityScalingMethod.ProbabilityToAnchor, lclassGroup));
+                        oSymbolTable.Add(GetConjointUploadSymbolInfo(o, localLabelBuilder, anaOption, conjointAnalysisModel, MaxDiffAnchoredUtilityScalingMethod.ProbabilityOfChoiceVersusAnchor, lclassGroup));
                     }
                     else
                     {
@@ -1966,6 +2066,19 @@ namespace BRASATEC.ZaldeVia.Data
         }
 
         #endregion ISerializeBinaryInfo
+
+        #region Simulator results
+
+        // A simulator's stored results for one scenario and item, kept with the ISerializeBinaryInfo data.
+        public bool HasSimulatorResults(string scenarioKey, string itemKey) => ContainsData(scenarioKey, itemKey);
+
+        public byte[] LoadSimulatorResults(string scenarioKey, string itemKey) => GetData(scenarioKey, itemKey);
+
+        public void SaveSimulatorResults(string scenarioKey, string itemKey, byte[] results) => SetData(results, scenarioKey, itemKey);
+
+        public void RemoveSimulatorResults(string scenarioKey, string itemKey) => RemoveData(scenarioKey, itemKey);
+
+        #endregion Simulator results
 
         #region IDisposable
 
@@ -2553,6 +2666,14 @@ namespace BRASATEC.ZaldeVia.Data
             return newInstance;
         }
 
+        /// <summary>
+        /// The simulator's label of one run's exercise info, e.g. "Main - 3 group (Ex1)", or "Main (Ex1)" for -1.
+        /// </summary>
+        public static string GetExerciseInfoLabel(string exName, string runName, int latentClassGroupNumber = -1)
+        {
+            return exName.GetExerciseInfoLabel(runName, latentClassGroupNumber);
+        }
+
         internal static string GetStrScaling(object myScaling)
         {
             if (myScaling is MaxDiffAnchoredUtilityScalingMethod)
@@ -2609,7 +2730,7 @@ namespace BRASATEC.ZaldeVia.Data
                     case MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled:
                         return MaxDiffAnchoredUtilityRescaleMethods.ToProbabilityScaled(utilities, itemCount, itemsPerSet);
 
-                    case MaxDiffAnchoredUtilityScalingMethod.ProbabilityToAnchor:
+                    case MaxDiffAnchoredUtilityScalingMethod.ProbabilityOfChoiceVersusAnchor:
                         return MaxDiffAnchoredUtilityRescaleMethods.ToProbabilityVersusAnchor(utilities, itemCount, itemsPerSet);
 
                     default:

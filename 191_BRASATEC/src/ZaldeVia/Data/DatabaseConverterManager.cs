@@ -328,7 +328,7 @@ namespace BRASATEC.ZaldeVia.Data
 				return false;
 			}
 
-			using (var oldConnection = SQLiteConnectionHelpers.GetSqliteConnection(oldDatabaseFilename))
+			using (var oldConnection = SQLiteConnectionHelpers.GetSqliteConnection(oldDatabaseFilename, false))
 			{
 				oldConnection.Open();
 				using (var oldCommand = oldConnection.CreateCommand())
@@ -371,7 +371,7 @@ namespace BRASATEC.ZaldeVia.Data
 		{
 			if (!File.Exists(filename))
 			{
-				using (var connection = SQLiteConnectionHelpers.GetSqliteConnectionForRespondentRepository(filename))
+				using (var connection = SQLiteConnectionHelpers.GetSqliteConnectionForRespondentRepository(filename, false))
 				{
 					connection.Open();
 					using (var command = connection.CreateCommand())
@@ -451,7 +451,7 @@ namespace BRASATEC.ZaldeVia.Data
 
 			databaseFileInfo.MoveTo(tempFile);
 
-			using (var oldConnection = SQLiteConnectionHelpers.GetSqliteConnection(tempFile))
+			using (var oldConnection = SQLiteConnectionHelpers.GetSqliteConnection(tempFile, false))
 			{
 				oldConnection.Open();
 
@@ -750,7 +750,7 @@ namespace BRASATEC.ZaldeVia.Data
 			// We need to move the original DB file to the tempFile, since we are 
 			// now going to create the new database in its place.
 			File.Move(databaseFileName, tempFile);
-			using (var oldConnection = SQLiteConnectionHelpers.GetSqliteConnection(tempFile))
+			using (var oldConnection = SQLiteConnectionHelpers.GetSqliteConnection(tempFile, false))
 			{
 				oldConnection.Open();
 

@@ -9,21 +9,26 @@ namespace BRASATEC.ZaldeVia.Data
 {
     /// <summary>
     /// One respondent's raw values held as strings, indexed through the "data_index" extended
-    /// property of each schema column of the owning DataManager.
+    /// property of each schema column of the owning DataManager or RespondentsDataTable.
     /// </summary>
     public class RespondentRecord
     {
-        private readonly DataManager _dataManager;
+        private readonly Func<DataTable> _schema;
 
         internal RespondentRecord(DataManager dataManager)
         {
-            _dataManager = dataManager;
+            _schema = () => dataManager.Schema;
+        }
+
+        internal RespondentRecord(RespondentsDataTable respondentsDataTable)
+        {
+            _schema = () => respondentsDataTable.Schema;
         }
 
         /// <summary>
-        /// The owning DataManager's schema: one column per field, with its "data_index" and "data_type".
+        /// The owner's schema: one column per field, with its "data_index" and "data_type".
         /// </summary>
-        public DataTable Schema => _dataManager.Schema;
+        public DataTable Schema => _schema();
 
         public RespondentNumberingMethod Numbering { get; set; }
 
@@ -42,12 +47,12 @@ namespace BRASATEC.ZaldeVia.Data
 
         internal void PutValue(string columnName, string value)
         {
-            PutValue(_dataManager.Schema.Columns[columnName], value);
+            PutValue(Schema.Columns[columnName], value);
         }
 
         internal void PutValue(int ordinal, string value)
         {
-            PutValue(_dataManager.Schema.Columns[ordinal], value);
+            PutValue(Schema.Columns[ordinal], value);
         }
 
         /// <summary>
@@ -75,7 +80,7 @@ namespace BRASATEC.ZaldeVia.Data
                     case RespondentNumberingMethod.Sequential:
                         return this.SequentialRespondentNumber;
                     default:
-                        if (_dataManager.Schema.Columns.Contains(this.NumberingField) == false)
+                        if (Schema.Columns.Contains(this.NumberingField) == false)
                         {
                             throw new System.Exception("The field name '" + this.NumberingField + "' does not exist, which has been chosen as the respondent numbering method.");
                         }
@@ -112,7 +117,7 @@ namespace BRASATEC.ZaldeVia.Data
                             return this.SequentialRespondentNumber.ToString();
                         }
                         
-                        if (_dataManager.Schema.Columns.Contains(this.NumberingField) == false)
+                        if (Schema.Columns.Contains(this.NumberingField) == false)
                         {
                             throw new System.Exception("The field name '" + this.NumberingField + "' does not exist, which has been chosen as the respondent numbering method.");
                         }
@@ -142,7 +147,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// <param name="columnName">Name of the column.</param>
         public bool IsNull(string columnName)
         {
-            return this.IsNull(_dataManager.Schema.Columns[columnName]);
+            return this.IsNull(Schema.Columns[columnName]);
         }
 
         /// <summary>
@@ -177,7 +182,7 @@ namespace BRASATEC.ZaldeVia.Data
             // respondent and column; the original exception is dropped.
             try
             {
-                return this.IsEmpty(_dataManager.Schema.Columns[columnName]);
+                return this.IsEmpty(Schema.Columns[columnName]);
             }
             catch
             {
@@ -204,7 +209,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// <param name="columnName">Name of the column.</param>
         public bool GetBoolean(string columnName)
         {
-            return GetBoolean(_dataManager.Schema.Columns[columnName]);
+            return GetBoolean(Schema.Columns[columnName]);
         }
         private bool GetBoolean(System.Data.DataColumn column)
         {
@@ -226,12 +231,12 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public bool? GetNullableBoolean(string columnName)
         {
-            return this.GetNullableBoolean(_dataManager.Schema.Columns[columnName]);
+            return this.GetNullableBoolean(Schema.Columns[columnName]);
         }
 
         public bool? GetNullableBoolean(int ordinal)
         {
-            return this.GetNullableBoolean(_dataManager.Schema.Columns[ordinal]);
+            return this.GetNullableBoolean(Schema.Columns[ordinal]);
         }
 
         private bool? GetNullableBoolean(System.Data.DataColumn column)
@@ -253,12 +258,12 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public object GetNonNullBoolean(string columnName)
         {
-            return GetNonNullBoolean(_dataManager.Schema.Columns[columnName]);
+            return GetNonNullBoolean(Schema.Columns[columnName]);
         }
 
         public object GetNonNullBoolean(int ordinal)
         {
-            return GetNonNullBoolean(_dataManager.Schema.Columns[ordinal]);
+            return GetNonNullBoolean(Schema.Columns[ordinal]);
         }
 
         /// <summary>
@@ -283,7 +288,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public int GetInt32(string columnName)
         {
-            return this.GetInt32(_dataManager.Schema.Columns[columnName]);
+            return this.GetInt32(Schema.Columns[columnName]);
         }
 
         private int GetInt32(System.Data.DataColumn column)
@@ -298,11 +303,11 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public object GetNonNullInt32(string columnName)
         {
-            return GetNonNullInt32(_dataManager.Schema.Columns[columnName]);
+            return GetNonNullInt32(Schema.Columns[columnName]);
         }
         public object GetNonNullInt32(int ordinal)
         {
-            return GetNonNullInt32(_dataManager.Schema.Columns[ordinal]);
+            return GetNonNullInt32(Schema.Columns[ordinal]);
         }
         /// <summary>
         /// Null, unparsable or out-of-range text all become DBNull.Value; this never throws for a
@@ -331,7 +336,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public long GetInt64(string columnName)
         {
-            return GetInt64(_dataManager.Schema.Columns[columnName]);
+            return GetInt64(Schema.Columns[columnName]);
         }
         /// <summary>
         /// Throws on null or non-integer text; use GetNullableInt64 when the field may be missing.
@@ -346,7 +351,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public long? GetNullableInt64(string columnName)
         {
-            return GetNullableInt64(_dataManager.Schema.Columns[columnName]);
+            return GetNullableInt64(Schema.Columns[columnName]);
         }
         /// <summary>
         /// A value that is present but unparsable also yields null, so null does not only mean "no
@@ -373,11 +378,11 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public object GetNonNullInt64(string columnName)
         {
-            return GetNonNullInt64(_dataManager.Schema.Columns[columnName]);
+            return GetNonNullInt64(Schema.Columns[columnName]);
         }
         public object GetNonNullInt64(int ordinal)
         {
-            return GetNonNullInt64(_dataManager.Schema.Columns[ordinal]);
+            return GetNonNullInt64(Schema.Columns[ordinal]);
         }
         private object GetNonNullInt64(System.Data.DataColumn column)
         {
@@ -400,7 +405,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public double GetDouble(string columnName)
         {
-            return GetDouble(_dataManager.Schema.Columns[columnName]);
+            return GetDouble(Schema.Columns[columnName]);
         }
 
         private double GetDouble(System.Data.DataColumn column)
@@ -413,7 +418,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public double? GetNullableDouble(string columnName)
         {
-            return GetNullableDouble(_dataManager.Schema.Columns[columnName]);
+            return GetNullableDouble(Schema.Columns[columnName]);
         }
         private double? GetNullableDouble(System.Data.DataColumn column)
         {
@@ -436,12 +441,12 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public object GetNonNullDouble(string columnName)
         {
-            return GetNonNullDouble(_dataManager.Schema.Columns[columnName]);
+            return GetNonNullDouble(Schema.Columns[columnName]);
         }
 
         public object GetNonNullDouble(int ordinal)
         {
-            return GetNonNullDouble(_dataManager.Schema.Columns[ordinal]);
+            return GetNonNullDouble(Schema.Columns[ordinal]);
         }
 
 
@@ -473,7 +478,7 @@ namespace BRASATEC.ZaldeVia.Data
                 return SequentialRespondentNumber.ToString();
             }
 
-            DataColumn column = _dataManager.Schema.Columns[columnName];
+            DataColumn column = Schema.Columns[columnName];
             if (column == null)
             {
                 throw new System.Exception("The column '" + columnName + "' does not exist in the data manager.");
@@ -487,7 +492,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public string GetString(int ordinal)
         {
-            return this.GetString(_dataManager.Schema.Columns[ordinal]);
+            return this.GetString(Schema.Columns[ordinal]);
         }
 
         /// <summary>
@@ -537,7 +542,7 @@ namespace BRASATEC.ZaldeVia.Data
 
         public string GetExportValue(string columnName)
         {
-            DataColumn column = _dataManager.Schema.Columns[columnName];
+            DataColumn column = Schema.Columns[columnName];
             if (column == null)
             {
                 throw new System.Exception("The column '" + columnName + "' does not exist in the data manager.");

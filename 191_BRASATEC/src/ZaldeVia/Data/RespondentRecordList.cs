@@ -38,12 +38,12 @@ namespace BRASATEC.ZaldeVia.Data
         {
             _lighthouseProject = lighthouseProject;
             
-            if(LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicenseManager.LicensingMode.V5350Mode)
+            if(LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.AcademicLab)
             {
                 _maxRespondents = 250;
             }
-            //Trial Mode has 10 respondent cap. If the project is a sample study (UFactor Exercise, etc.), allow all respondents
-            else if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicenseManager.LicensingMode.TrialMode && _lighthouseProject.IsAnySampleStudy() == false) 
+            //Demo mode has 10 respondent cap. If the project is a sample study (UFactor Exercise, etc.), allow all respondents
+            else if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo && _lighthouseProject.IsAnySampleStudy() == false) 
             {
                 _maxRespondents = 10;
             }
@@ -64,7 +64,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// Must run before Count, the indexer or enumeration, since _records is null until then.
         /// Each call resets numbering state and the cached demographic variables.
         /// </summary>
-        public void Load(RespondentNumberingMethod respondentNumberingMethod, string respondentNumberingVariable, IEnumerable<string> respondentFilters,
+        public void Load(RespondentNumberingMethod respondentNumberingMethod, string respondentNumberingVariable, IEnumerable<string> respondentFilters = null,
                          Func<RespondentRecord, bool> additionalFilters = null, IProgress<ProgressUpdate> progress = null)
         {
             RespondentNumberingMethod = respondentNumberingMethod;
@@ -162,7 +162,7 @@ namespace BRASATEC.ZaldeVia.Data
                 // whatever their stored type. String and SingleSelect become Categorical only if
                 // they have value labels. Everything else, including filtered-out and unknown
                 // columns, is Numeric.
-                VariableType GetVariableType(DataColumn col, System.Collections.Generic.Dictionary<string, DataInfo> oDataInfo)
+                BRASATEC.Data.Abstractions.VariableType GetVariableType(DataColumn col, System.Collections.Generic.Dictionary<string, DataInfo> oDataInfo)
                 {
                     if (IsNotFiltered(col.ColumnName) && oDataInfo.TryGetValue(col.ColumnName, out DataInfo variable))
                     {
@@ -173,30 +173,30 @@ namespace BRASATEC.ZaldeVia.Data
                         // block editing of Weight and Segments as per V4.
                         if (variableType == LhsDataColumnType.Weight)
                         {
-                            return VariableType.String;
+                            return BRASATEC.Data.Abstractions.VariableType.Text;
                         }
 
                         if (variableType == LhsDataColumnType.Segment)
                         {
-                            return VariableType.Categorical;
+                            return BRASATEC.Data.Abstractions.VariableType.Categorical;
                         }
 
                         switch (variable.DataType)
                         {
-                            case BRASATEC.ZaldeVia.Modules.LegacyDataType.String:
-                            case BRASATEC.ZaldeVia.Modules.LegacyDataType.SingleSelect:
+                            case BRASATEC.ZaldeVia.Modules.LegacyDataType.Text:
+                            case BRASATEC.ZaldeVia.Modules.LegacyDataType.Integer:
                                 var valueLabels = variable.Owner?.GetValueLabels(_lighthouseProject, variable.Name);
                                 if ((valueLabels != null) && (valueLabels.Count() > 0))
                                 {
-                                    return VariableType.Categorical; // categorical
+                                    return BRASATEC.Data.Abstractions.VariableType.Categorical; // categorical
                                 }
-                                return VariableType.String; // String
+                                return BRASATEC.Data.Abstractions.VariableType.Text; // String
                         }
 
                     }
 
                     // respondent ID is, by default, numeric.
-                   return VariableType.Numeric;
+                   return BRASATEC.Data.Abstractions.VariableType.Numeric;
                 }
 
                 bool IsNotFiltered(string columnName)
@@ -212,8 +212,8 @@ namespace BRASATEC.ZaldeVia.Data
                     {
                         switch (variable.DataType)
                         {
-                            case BRASATEC.ZaldeVia.Modules.LegacyDataType.String:
-                            case BRASATEC.ZaldeVia.Modules.LegacyDataType.SingleSelect:
+                            case BRASATEC.ZaldeVia.Modules.LegacyDataType.Text:
+                            case BRASATEC.ZaldeVia.Modules.LegacyDataType.Integer:
                                 var valueLabels = variable.Owner?.GetValueLabels(_lighthouseProject, variable.Name);
                                 // No null check: a variable whose Owner is null would fail here
                                 // when enumerated. Callers reach this only for columns that
@@ -242,13 +242,13 @@ namespace BRASATEC.ZaldeVia.Data
 
                     foreach (var col in cols)
                     {
-                        VariableType variableType = GetVariableType(col, dataInfo);
+                        BRASATEC.Data.Abstractions.VariableType variableType = GetVariableType(col, dataInfo);
 
                         var demographicVariable = DemographicVariable.Create
                                                     (
                                                        variableType
                                                        , col.ColumnName
-                                                       , (variableType == VariableType.Categorical) ? GetCategories(col, dataInfo) : null
+                                                       , (variableType == BRASATEC.Data.Abstractions.VariableType.Categorical) ? GetCategories(col, dataInfo) : null
                                                     );
                         _demographicVariables.Add(demographicVariable);
                     }
@@ -269,7 +269,7 @@ namespace BRASATEC.ZaldeVia.Data
                     // duplicates.
                     if (_demographicVariables.IndexOf(v => v.Label == column.ColumnName) == -1)
                     {
-                        VariableType variableType = VariableType.Categorical;
+                        BRASATEC.Data.Abstractions.VariableType variableType = BRASATEC.Data.Abstractions.VariableType.Categorical;
 
                         // The group count comes from the name, e.g. "x_3group_Membership" gives
                         // categories "Group 1" to "Group 3" with values "1" to "3". Names that

@@ -9,11 +9,13 @@ using System.IO.Compression;
 using FarPoint.Win.Spread.Model;
 using Shared.Classes;
 using Alphaleonis.Win32.Filesystem;
+using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using System.Linq;
 using System.Runtime.Caching;
+using BRASATEC.Extensions.Caching;
 using System.Text;
 using System.Threading.Tasks;
 using ZalmeRex.Core;
@@ -706,7 +708,7 @@ namespace BRASATEC.ZaldeVia.Data
         {
             LastError = "";
             var column = new DataColumn(variable.Name, variable.DataType);
-            AddColumn(column, (long) AnalysisVariable.VariableEnum.VARIABLE_MERGE);
+            AddColumn(column, VariableType.Merged);
 
             // inject column extended properties into variable's ExtendedProperties dictionary
             foreach (string key in column.ExtendedProperties.Keys)
@@ -714,7 +716,7 @@ namespace BRASATEC.ZaldeVia.Data
                 variable.ExtendedProperties[key] = column.ExtendedProperties[key];
             }
 
-            if (variable.VariableType == AnalysisVariable.VariableEnum.VARIABLE_QUESTION)
+            if (variable.VariableType == MergedVariableType.Categorical)
             {
                 UpdateVariableCategories(new AnalysisVariable[]{variable});
             }
@@ -725,8 +727,8 @@ namespace BRASATEC.ZaldeVia.Data
             LastError = "";
             var column = new DataColumn(variable.Name, variable.DataType);
             AddColumn(column, variable.IsWeight
-                              ? (long) AnalysisVariable.VariableEnum.VARIABLE_CALC_WGT
-                              : (long) AnalysisVariable.VariableEnum.VARIABLE_CALC_SEG);
+                              ? VariableType.Weight
+                              : VariableType.Segment);
 
             // inject column extended properties into variable's ExtendedProperties dictionary
             foreach (string key in column.ExtendedProperties.Keys)
@@ -825,12 +827,11 @@ namespace BRASATEC.ZaldeVia.Data
                     {
                         // verify that we can convert to sql
                         var filtername = new List<string> {pair.Key};
-                        VerifyResultCollection filterLogicResults;
                         
                         // A filter that fails its logic check is skipped silently and adds nothing
                         // to the overlap counts.
                         if (GlobalVariablesSingleton.Study.FilterManager
-                            .VerifyRespFilterLogic(filtername, out filterLogicResults))
+                            .VerifyRespFilterLogic(GlobalVariablesSingleton.Study, filtername).GetErrorCount() == 0)
                         {
                             view.SetView(filtername, this, dialogService, false);
                             foreach (var record in view)
@@ -932,11 +933,11 @@ namespace BRASATEC.ZaldeVia.Data
                 {
                     command.CommandText += sep + "variable_type=?";
                     command.Parameters.AddWithValue(null, (newvariable.IsWeight
-                                                           ? (long) AnalysisVariable.VariableEnum.VARIABLE_CALC_WGT
-                                                           : (long) AnalysisVariable.VariableEnum.VARIABLE_CALC_SEG));
+                                                           ? (long) VariableType.Weight
+                                                           : (long) VariableType.Segment));
                     column.ExtendedProperties["variable_type"] = newvariable.IsWeight
-                                                                 ? (long) AnalysisVariable.VariableEnum.VARIABLE_CALC_WGT
-                                                                 : (long) AnalysisVariable.VariableEnum.VARIABLE_CALC_SEG;
+                                                                 ? (long) VariableType.Weight
+                                                                 : (long) VariableType.Segment;
                 }
 
                 // The UPDATE runs only when at least one assignment was appended. Otherwise the

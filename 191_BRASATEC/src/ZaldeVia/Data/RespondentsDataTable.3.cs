@@ -8,6 +8,7 @@ using System.Data.SQLite;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.Caching;
+using BRASATEC.Extensions.Caching;
 using System.Text;
 using System.Text.RegularExpressions;
 using Alphaleonis.Win32.Filesystem;
@@ -255,7 +256,7 @@ namespace BRASATEC.ZaldeVia.Data
 					// Only segment variables get a compiled rule. The segments list is kept in the
 					// same order CompileSegments yields results, so each result is matched by
 					// index.
-					if (oVar.Category == EDataCategory.Enum.SEGMENT_VARIABLE)
+					if (oVar.Category == DataCategory.SegmentVariable)
 					{
 						segments.Add(m_schema.Columns[oVar.Name]);
 					}
@@ -335,12 +336,10 @@ namespace BRASATEC.ZaldeVia.Data
             var oFieldList = new Dictionary<string, DataInfo>(StringComparer.OrdinalIgnoreCase);
 
 			var oListMgr = (ListManager)GlobalVariablesSingleton.EventManager.GetListener("ListManager");
-            var oPwdMgr = (PasswordManager)GlobalVariablesSingleton.EventManager
-				.GetListener("PasswordManager");
-            var oMergeFieldMgr = (MergedFieldManager)GlobalVariablesSingleton.EventManager
-				.GetListener("MergedFieldManager");
-            var oPassMgr = (PassInFieldManager)GlobalVariablesSingleton.EventManager.GetListener("PassInFieldManager");
-			var oSystemMgr = new SystemExportSymbolManager();
+            var oPwdMgr = GlobalVariablesSingleton.Study.SurveyAccessManager.RespondentIdentifiers;
+            var oMergeFieldMgr = GlobalVariablesSingleton.Study.SurveyAccessManager.MergedFields;
+            var oPassMgr = GlobalVariablesSingleton.Study.SurveyAccessManager.LinkVariables;
+			var oSystemMgr = new SystemExportSymbolManager(GlobalVariablesSingleton.Study);
 
 			// sys_SequentialRespNum is added even when not in the schema, so exports always
 			// describe it.
@@ -353,30 +352,16 @@ namespace BRASATEC.ZaldeVia.Data
 
 			var oSegVars = new HashSet<string>(SegmentVariableNames, StringComparer.OrdinalIgnoreCase);
 
-			var friendlyItemsBuffer = new List<string>();
-			oListMgr.GetFriendlyItems(friendlyItemsBuffer);
-			var oListVars = new HashSet<string>(friendlyItemsBuffer, StringComparer.OrdinalIgnoreCase);
-
-			friendlyItemsBuffer.Clear();
-			oPwdMgr.GetFriendlyItems(friendlyItemsBuffer);
-			var oPassVars = new HashSet<string>(friendlyItemsBuffer, StringComparer.OrdinalIgnoreCase);
-
-			friendlyItemsBuffer.Clear();
-			oMergeFieldMgr.GetFriendlyItems(friendlyItemsBuffer);
-			var oMergedFieldVars = new HashSet<string>(friendlyItemsBuffer, StringComparer.OrdinalIgnoreCase);
-
-			friendlyItemsBuffer.Clear();
-			oPassMgr.GetFriendlyItems(friendlyItemsBuffer);
-			var oPassinVars = new HashSet<string>(friendlyItemsBuffer, StringComparer.OrdinalIgnoreCase);
+			var oListVars = new HashSet<string>(((IManageExportSymbols)oListMgr).FriendlyItems, StringComparer.OrdinalIgnoreCase);
+			var oPassVars = new HashSet<string>(oPwdMgr.FriendlyItems, StringComparer.OrdinalIgnoreCase);
+			var oMergedFieldVars = new HashSet<string>(oMergeFieldMgr.FriendlyItems, StringComparer.OrdinalIgnoreCase);
+			var oPassinVars = new HashSet<string>(oPassMgr.FriendlyItems, StringComparer.OrdinalIgnoreCase);
 
 			if (oSymbols == null)
 			{
-				using (var exportSymbolManager = new ExportSymbolManager())
-				{
-					oUploadSymbols = exportSymbolManager.LoadUploadSymbols(
-							new CoReportProgress(), ESymbolUse.Enum.ANALYSIS)
-						.ToDictionary(x => x.Name, StringComparer.OrdinalIgnoreCase);
-				}
+				oUploadSymbols = new ExportSymbolManager(GlobalVariablesSingleton.Study)
+					.LoadUploadSymbols(SymbolUsageContext.Analysis, null, System.Threading.CancellationToken.None)
+					.ToDictionary(x => x.Name, StringComparer.OrdinalIgnoreCase);
 			}
 			else
 			{
@@ -420,21 +405,21 @@ namespace BRASATEC.ZaldeVia.Data
 			}
 
 			// Columns no matcher claimed are listed with a null Owner. Their type is mapped from
-			// the .NET type: String becomes TEXT, Double becomes NUMERIC, and anything else
-			// becomes INTEGER.
+			// the .NET type: String becomes Text, Double becomes Numeric, and anything else
+			// becomes Integer.
 			foreach (DataColumn oDBField in remainingColumns.Where(c => c != null))
 			{
-				EDataType.Enum dataType;
+				LegacyDataType dataType;
 				switch (oDBField.DataType.Name)
 				{
 				case "String":
-					dataType = EDataType.Enum.TEXT;
+					dataType = LegacyDataType.Text;
 					break;
 				case "Double":
-					dataType = EDataType.Enum.NUMERIC;
+					dataType = LegacyDataType.Numeric;
 					break;
 				default:
-					dataType = EDataType.Enum.INTEGER;
+					dataType = LegacyDataType.Integer;
 					break;
 				}
 
@@ -623,7 +608,7 @@ namespace BRASATEC.ZaldeVia.Data
 
 									dico["var" + id] = ixcolumn++;
 
-									EMergedVariableType.Enum mergedVariableType = EMergedVariableType.Enum.TEXT;
+									MergedVariableType mergedVariableType = MergedVariableType.Text;
 									Type type;
 									switch (dataType)
 									{
@@ -636,10 +621,10 @@ namespace BRASATEC.ZaldeVia.Data
 										case 6:
 										case 7:
 											type = typeof(Int64);
-											mergedVariableType = EMergedVariableType.Enum.CATEGORICAL;
+											mergedVariableType = MergedVariableType.Categorical;
 											break;
 										case 12: // Boolean
-											mergedVariableType = EMergedVariableType.Enum.CATEGORICAL;
+											mergedVariableType = MergedVariableType.Categorical;
 											type = typeof(bool);
 											break;
 										case 8: // Case-insensitive Text
@@ -650,7 +635,7 @@ namespace BRASATEC.ZaldeVia.Data
 										case 9: // 8-byte (double) floating-point number
 										case 10: // 4-byte (float) floating-point number
 										case 11: // 2-byte integer)
-											mergedVariableType = EMergedVariableType.Enum.CONTINUOUS;
+											mergedVariableType = MergedVariableType.Continuous;
 											type = typeof(double);
 											break;
 										default:
@@ -677,7 +662,7 @@ namespace BRASATEC.ZaldeVia.Data
 												DataType = type,
 												VariableType = mergedVariableType
 											};
-											if (mergedVariableType == EMergedVariableType.Enum.CATEGORICAL)
+											if (mergedVariableType == MergedVariableType.Categorical)
 											{
 												using (SQLiteCommand command2 = conn.CreateCommand()
 													)

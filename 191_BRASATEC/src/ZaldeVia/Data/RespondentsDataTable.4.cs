@@ -8,10 +8,13 @@ namespace BRASATEC.ZaldeVia.Data
     using System.Text.RegularExpressions;
     using Alphaleonis.Win32.Filesystem;
     using ZalmeRex.Core;
+    using ILicenseManager = BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager;
     using BRASATEC.ZaldeVia.Classes;
     using BRASATEC.ZaldeVia.Extensions;
     using BRASATEC.ZaldeVia.Interfaces;
     using BRASATEC.ZaldeVia.Modules;
+    using BRASATEC.Extensions.Core;
+    using BRASATEC.ZaldeVia.Modules.Shared.Classes;
 
     public partial class RespondentsDataTable : FarPoint.Win.Spread.Model.BaseSheetDataModel, IDisposable, IDataOwner, IManageExportSymbols
     {
@@ -148,12 +151,11 @@ namespace BRASATEC.ZaldeVia.Data
                         tablenames.Remove("merged_vars");
                         tablenames.Remove("segment_vars");
 
-                        var column_comparer = new NaturalStringComparer(false);
-                        var table_names = tablenames.ToArray();
+                        var column_comparer = new NaturalStringComparer();
                         // Natural ordering puts t2 before t10. This ordering decides the column
                         // order in the new schema, and the data copy below walks table_names in
                         // the same order.
-                        table_names.TimSort(column_comparer.Compare);
+                        var table_names = tablenames.OrderBy(x => x, column_comparer).ToArray();
 
                         foreach (var tablename in table_names)
                         {
@@ -263,11 +265,11 @@ namespace BRASATEC.ZaldeVia.Data
             default:
                 if (oldMergedVars.Contains(name))
                 {
-                    var mergedVariableType = EMergedVariableType.Enum.TEXT;
+                    var mergedVariableType = MergedVariableType.Text;
                     // The INTEGER, NUMERIC and DOUBLE affinities all become continuous merged
                     // variables; any other affinity stays text.
                     if (affinity_type == "INTEGER" || affinity_type == "NUMERIC" || affinity_type == "DOUBLE")
-                        mergedVariableType = EMergedVariableType.Enum.CONTINUOUS;
+                        mergedVariableType = MergedVariableType.Continuous;
                     datatable.AddMergedVariable(new MergedVariable { DataType = dataType, Name = name, VariableType = mergedVariableType });
                     return;
                 }
@@ -301,7 +303,7 @@ namespace BRASATEC.ZaldeVia.Data
 
         public static string GetOldDatabaseFilename()
         {
-            return Path.Combine(GlobalVariablesSingleton.Study.Path, GlobalVariablesSingleton.Study.Name + "_data.sqlite");
+            return Path.Combine(GlobalVariablesSingleton.Study.StudyFolder, GlobalVariablesSingleton.Study.Name + "_data.sqlite");
         }
 
         public static int GetRespondentRowCount(ILicenseManager licenseManager, global::WPF.Core.IDialogService dialogService)
@@ -335,7 +337,7 @@ namespace BRASATEC.ZaldeVia.Data
 
         public static string GetDataTableFileName()
         {
-            return Path.Combine(GlobalVariablesSingleton.Study.Path, GlobalVariablesSingleton.Study.Name + "_data.db3");
+            return Path.Combine(GlobalVariablesSingleton.Study.StudyFolder, GlobalVariablesSingleton.Study.Name + "_data.db3");
         }
 
         ///-----------------------------------------------------------------------------
@@ -363,7 +365,7 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 var oItem = oDataColumns[idx];
                 long dataTypeValue = DataType.ToValue(oItem.DataType);
-                var ci = new DataInfo { Name = oItem.ColumnName, Owner = oColumnToOwner(oItem), DBInfo = oItem, DataType = dataTypeValue == 7 ? EDataType.Enum.NUMERIC : dataTypeValue == 9 ? EDataType.Enum.TEXT : EDataType.Enum.INTEGER };
+                var ci = new DataInfo { Name = oItem.ColumnName, Owner = oColumnToOwner(oItem), DBInfo = oItem, DataType = dataTypeValue == 7 ? LegacyDataType.Numeric : dataTypeValue == 9 ? LegacyDataType.Text : LegacyDataType.Integer };
 
                 // A duplicate column name replaces the earlier entry under the same key.
                 oDataInfo[ci.Name] = ci;
@@ -377,7 +379,7 @@ namespace BRASATEC.ZaldeVia.Data
         
         public static bool IsConstructedList(string strField, HashSet<string> oListVars)
         {
-            Match oMatch = GlobalVariablesSingleton.LoopVar.Match(strField);
+            Match oMatch = LoopingVariableConstants.LoopingVariable.Match(strField);
             // A loop-variable field counts under its captured base name only when that base name
             // is in the list set. Otherwise the full field name is checked as given.
             if (oMatch.Success && oListVars.Contains(oMatch.Groups[1].Value))

@@ -14,6 +14,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Extensions.Core;
 using LinqExpressions = System.Linq.Expressions;
 
 namespace BRASATEC.ZaldeVia.Data

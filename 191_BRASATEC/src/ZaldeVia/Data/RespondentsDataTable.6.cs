@@ -192,7 +192,7 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 date = reader.GetDateTime(3);//0,1,2 = run ID, Run Name, Run Type
             }
-            int respCountLastRun = Convert.ToInt32((long)reader["respondent_count_last_run"]);
+            int respCountLastRun = System.Convert.ToInt32((long)reader["respondent_count_last_run"]);
             IExerciseAna ana = GetExerciseAnaFromReader(reader, analysisOption, _dialogService, _licenseManager);
             string exerciseName = (string)reader["exercise_name"];
             bool completedRunContainedNoneParameter = reader.GetBoolean(8); //8=has_none_parameter
@@ -237,7 +237,7 @@ namespace BRASATEC.ZaldeVia.Data
             using (var memoryStream = new MemoryStream(settingsData))
             {
                 var formatter = new BinaryFormatter { Binder = LighthouseToCoreBinder };
-                analysis = (IExerciseAna)Convert.ChangeType(formatter.Deserialize(memoryStream), type);
+                analysis = (IExerciseAna)System.Convert.ChangeType(formatter.Deserialize(memoryStream), type);
                 analysis.LicenseManager = licenseManager;
                 analysis.DialogService = dialogService;
             }
@@ -348,7 +348,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// <param name="strRunName">The name of the analysis run to delete.</param>
         public void DeleteUtilityRun(string exerciseName, string strRunName)
         {
-            DeleteSimulationsForRun(exerciseName, strRunName);
+            DeleteSimulationsForRun(exerciseName, strRunName, _dialogService);
             using (var command = m_connection.CreateCommand())
             {
                 if (m_transaction != null)
@@ -624,7 +624,7 @@ namespace BRASATEC.ZaldeVia.Data
                 {
                     command.Parameters[0].Value = runid;
                     command.Parameters[1].Value = row.ID;
-                    command.Parameters[2].Value = row.UtilityFit;
+                    command.Parameters[2].Value = row.Fit;
                     command.Parameters[3].Value = row.Weight;
                     command.Parameters[4].Value = string.Join(" ", row.Utilities);
                     command.Parameters[5].Value =

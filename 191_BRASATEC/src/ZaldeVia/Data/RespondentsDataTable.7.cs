@@ -7,12 +7,14 @@ using System.Data.SQLite;
 
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.Analysis;
 using BRASATEC.ZaldeVia.ViewModels;
 
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.Analysis.Simulation.Conjoint;
+using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
 using LighthouseUtilityRecord = BRASATEC.ZaldeVia.UtilityClasses.LighthouseUtilityRecord;
 using BRASATEC.Analysis.Utilities.UtilityConversion.Abstractions;
 
@@ -65,7 +67,7 @@ namespace BRASATEC.ZaldeVia.Data {
                         LighthouseUtilityRecord rec = new LighthouseUtilityRecord() {
                             ID = InternalRespondentNumberFromAnyRespondentNumber( strRespId, strRespondentNumbering ),
                             RespondentNumberOnRun = strRespId,
-                            UtilityFit = fit,
+                            Fit = fit,
                             Weight = weight,
                             Utilities = utils,
                             LatentClassGroupNumber = latentClassGroupNumber,
@@ -157,7 +159,7 @@ namespace BRASATEC.ZaldeVia.Data {
                 if( o != null ) {
                     // SQLite hands back integers as long, so the value is unboxed as long before
                     // narrowing. A run_id above int.MaxValue would throw here.
-                    runId = Convert.ToInt32( ( long )o );
+                    runId = System.Convert.ToInt32( ( long )o );
                 }
                 command.Parameters.Clear();
             }
@@ -174,7 +176,7 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.CommandText = "SELECT COUNT(run_id) FROM analysis_utility_runs " + whereClause + " LIMIT 1";
                 object o = command.ExecuteScalar();
                 if (o != null) {
-                    count = Convert.ToInt32((long)o);
+                    count = System.Convert.ToInt32((long)o);
                 }
             }
 
@@ -194,7 +196,7 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.CommandText = "SELECT COUNT(RUNS.run_id) FROM analysis_utility_runs RUNS JOIN analysis_utility_run_data DATA ON RUNS.run_id = DATA.run_id " + strWhereClauseCut + " LIMIT 1";
                 object o = command.ExecuteScalar();
                 if (o != null) {
-                    count = Convert.ToInt32((long)o);
+                    count = System.Convert.ToInt32((long)o);
                 }
             }
 
@@ -387,7 +389,7 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.Parameters[ 1 ].Value = "report";
                 object o = command.ExecuteScalar();
                 if( o != null ) {
-                    count = Convert.ToInt32( ( long )o );
+                    count = System.Convert.ToInt32( ( long )o );
                 }
             }
             // Checking for a report also clears the changed flag for utility run data, so calling

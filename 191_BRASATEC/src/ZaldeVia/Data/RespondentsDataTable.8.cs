@@ -15,8 +15,10 @@ using FarPoint.Win.Spread.Model;
 
 using BRASATEC.Analysis;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Interfaces;
 using System.IO.Compression;
 using ZalmeRex.Core;
@@ -30,6 +32,7 @@ using WPF.Core;
 using Prism.Events;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
+using BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion;
 
 namespace BRASATEC.ZaldeVia.Data
 {
@@ -42,13 +45,13 @@ namespace BRASATEC.ZaldeVia.Data
 
         private void UpdateSimulatorLabels(ConjointExerciseInfo existingProjectInfo, List<KeyValuePair<string, List<string>>> dictAttLabels, IConditionalPriceInfo incomingPriceInfo)
         {
-            for (var attIndex = 0; attIndex < existingProjectInfo.AttributeInfo.AttributeCount; attIndex++)
+            for (var attIndex = 0; attIndex < existingProjectInfo.AttributeInfo.Count; attIndex++)
             {
-                existingProjectInfo.AttributeInfo.SetAttributeLabel(attIndex, dictAttLabels[attIndex].Key);
+                existingProjectInfo.AttributeInfo[attIndex].Label = dictAttLabels[attIndex].Key;
                 if (dictAttLabels[attIndex].Value.Count == 0) break;
-                for (var lvlIndex = 0; lvlIndex < existingProjectInfo.AttributeInfo.GetAttributeLevelCount(attIndex); lvlIndex++)
+                for (var lvlIndex = 0; lvlIndex < existingProjectInfo.AttributeInfo[attIndex].Count; lvlIndex++)
                 {
-                    existingProjectInfo.AttributeInfo.SetAttributeLevelLabel(attIndex, lvlIndex, dictAttLabels[attIndex].Value[lvlIndex]);
+                    existingProjectInfo.AttributeInfo[attIndex][lvlIndex].Label = dictAttLabels[attIndex].Value[lvlIndex];
                 }
             }
 
@@ -173,7 +176,7 @@ namespace BRASATEC.ZaldeVia.Data
         private ConjointProject GetSimulatorProjectUsingGhettoSingletonStudy(IDialogService dialogService)
         {
 
-            var studiesExerciseNames = GlobalVariablesSingleton.Study.GetExerciseNames(false);
+            var studiesExerciseNames = GlobalVariablesSingleton.Study.GetAllExerciseNames(false).ToList();
             var bHasWarnedAboutDataOrLimits = false;
             var bDidWarn = false;
             foreach (var exName in studiesExerciseNames)
@@ -613,10 +616,10 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 var lb = labelBuilder.Clone();
                 oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
-                          run, UtilityConversionType.RawUtility, lclassGroup));
+                          run, ConjointUtilityScalingMethod.Raw, lclassGroup));
                 lb = labelBuilder.Clone();
                 oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
-                          run, UtilityConversionType.ZeroCentered, lclassGroup));
+                          run, ConjointUtilityScalingMethod.ZeroCentered, lclassGroup));
             }
 
 
@@ -638,26 +641,10 @@ namespace BRASATEC.ZaldeVia.Data
             return new UploadSymbol()
             {
                 Name = fullName,
-                SymbolUse = enumType,
+                SymbolUse = (SymbolUsageContext)(int)enumType,
                 Owner = this,
                 ToExportSymbolArgs = new object[] { exportOption, labelBuilder, run, lclassGroup, scaling },
-                ToExportSymbol = (args) =>
-                {
-                    var anaOption = (AnalysisExportOption)args[0];
-                    var laBuilder = (LabelBuilder)args[1];
-                    var utilityRun = (UtilityRunModel)args[2];
-                    var lclassGroupForExport = (int)args[3];
-                    var scalingUsed = args[4];
-
-                    GlobalVariablesSingleton.Study.ActiveRespondentsDataTable.EvaluateUtilityRunViewModel(utilityRun, out var _exercise, out var _utilityRun2, out var bLimit5);
-
-                    var labelBuilderToUse = laBuilder.Clone();
-
-
-                    var cExportModel = new CUtilityExportModel(_exercise, _utilityRun2.Scenarios.Select(info => (info as ConjointExerciseInfo)?.CallToCoreConjointExerciseInfo), scalingUsed);
-
-                    return cExportModel.GetExportSymbolAndValueLabels(anaOption, labelBuilderToUse, bIsLogitRun, bLimit5, lclassGroupForExport);
-                }
+                ToExportSymbols = (job, map, args) => GetExportSymbolsForUtilityRun(bIsLogitRun, run, job, map, args)
             };
         }
 
@@ -674,16 +661,16 @@ namespace BRASATEC.ZaldeVia.Data
                 return notAnchored.ToDescription();
             }
 
-            switch ((UtilityConversionType)myScaling)
+            switch ((ConjointUtilityScalingMethod)myScaling)
             {
-                case UtilityConversionType.RawUtility:
+                case ConjointUtilityScalingMethod.Raw:
                     return "Raw";
-                case UtilityConversionType.ZeroCentered:
+                case ConjointUtilityScalingMethod.ZeroCentered:
                     return "Zero-centered";
-                case UtilityConversionType.ProportionOfTotalUtility:
-                case UtilityConversionType.StandardizedPercent:
-                case UtilityConversionType.StandardizedPercentIndexedtoMean:
-                case UtilityConversionType.ZeroCenteredStandardizedProbability:
+                case ConjointUtilityScalingMethod.ZeroCenterNormalized:
+                case ConjointUtilityScalingMethod.LogLikelihoodDiag:
+                case ConjointUtilityScalingMethod.LogLikelihoodNormalized:
+                case ConjointUtilityScalingMethod.TermsCenterRescale:
                     return "Shouldn't show up";
                 default:
                     throw new ArgumentOutOfRangeException();

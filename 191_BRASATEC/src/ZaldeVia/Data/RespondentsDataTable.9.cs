@@ -4,11 +4,15 @@ using LighthouseStudio.Core.Properties;
 using LighthouseStudio.Core.SerializationHelpers;
 using BRASATEC.Analysis;
 using BRASATEC.Analysis.Simulation.Conjoint;
+using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
+using BRASATEC.Analysis.Conjoint.Core;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.Data.MaxDiff;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.WPF.Helpers;
@@ -330,7 +334,7 @@ namespace BRASATEC.ZaldeVia.Data
                         utilityRecord = new LighthouseUtilityRecord
                         {
                             ID = respNum,
-                            UtilityFit = fit,
+                            Fit = fit,
                             Weight = weight,
                             Utilities = utilities,
                             Importances = importances,
@@ -610,7 +614,7 @@ namespace BRASATEC.ZaldeVia.Data
             /// </summary>
             /// <param name="value">Data Value</param>
             /// <returns>Lighthouse Type</returns>
-            public static EMergedVariableType.Enum ToMergedType(long value)
+            public static MergedVariableType ToMergedType(long value)
             {
                 switch (value)
                 {
@@ -619,17 +623,17 @@ namespace BRASATEC.ZaldeVia.Data
                     case Int32:
                     case Int64:
                     case Byte:
-                        return EMergedVariableType.Enum.CATEGORICAL;
+                        return MergedVariableType.Categorical;
 
                     case Single:
                     case Double:
                     case Decimal:
-                        return EMergedVariableType.Enum.CONTINUOUS;
+                        return MergedVariableType.Continuous;
 
                     // Every value not listed above, including String, Blob and unknown numbers, is
                     // treated as TEXT and never throws.
                     default:
-                        return EMergedVariableType.Enum.TEXT;
+                        return MergedVariableType.Text;
                 }
             }
 
@@ -761,7 +765,7 @@ namespace BRASATEC.ZaldeVia.Data
                         // A MaxDiff run with a single attribute also exports an RLH fit column
                         // before its item scores. The item labels come from that attribute's
                         // levels, and anchored runs get an extra "Anchor" label at the end.
-                        if (attributeModel.AttributeCount == 1 && myRun.Exercise.ExerciseAna.ExerciseType == ExerciseType.MXD)
+                        if (attributeModel.Count == 1 && myRun.Exercise.ExerciseAna.ExerciseType == ExerciseType.MXD)
                         {
                             var labelBuilderClone = labelBuilder.Clone();
                             labelBuilderClone.Parts.Add(new LabelPart("RLH", 3, 3));
@@ -772,8 +776,8 @@ namespace BRASATEC.ZaldeVia.Data
                                 Name = scoresLabel,
                                 VariableLabel = scoresLabel,
                                 LabelBuilder = labelBuilderClone,
-                                Transform = EExportSymbolTransform.Enum.ONE_TO_MANY,
-                                ExportType = EExportType.Enum.NUMERIC,
+                                Transform = ExportSymbolTransform.OneToMany,
+                                ExportType = ExportFieldType.Numeric,
                                 NumDecimalPlaces = 15,
                                 DataCallback = record =>
                                 {
@@ -789,7 +793,7 @@ namespace BRASATEC.ZaldeVia.Data
                                         return new Tuple<string, bool>("", true);
                                     }
 
-                                    return new Tuple<string, bool>(utilityRecord.UtilityFit.NoScientificNotation(), false);
+                                    return new Tuple<string, bool>(utilityRecord.Fit.NoScientificNotation(), false);
                                 }
                             };
 
@@ -800,7 +804,7 @@ namespace BRASATEC.ZaldeVia.Data
 
                             availableSymbols.Add(exportSymbol);
 
-                            lstLabels = attributeModel.GetAttributeLevelLabels(0).ToList();
+                            lstLabels = attributeModel[0].Select(level => level.Label).ToList();
                             if (isAnchored)
                             {
                                 lstLabels.Add("Anchor");
@@ -836,8 +840,8 @@ namespace BRASATEC.ZaldeVia.Data
                                 Name = scoresLabel,
                                 VariableLabel = scoresLabel,
                                 LabelBuilder = labelBuilderClone,
-                                Transform = EExportSymbolTransform.Enum.ONE_TO_MANY,
-                                ExportType = EExportType.Enum.NUMERIC,
+                                Transform = ExportSymbolTransform.OneToMany,
+                                ExportType = ExportFieldType.Numeric,
                                 NumDecimalPlaces = 15,
                                 DataCallback = record =>
                                 {
@@ -864,12 +868,8 @@ namespace BRASATEC.ZaldeVia.Data
                                                         {
                                                             case MaxDiffAnchoredUtilityConversionType.RAW:
                                                             case MaxDiffAnchoredUtilityConversionType.INTERVAL:
-                                                            case MaxDiffAnchoredUtilityConversionType.LOGIT_WITH_ANCHOR:
                                                             case MaxDiffAnchoredUtilityConversionType.PROBABILITY_SCALED:
                                                                 score = utilityRecord.Utilities[iIdx];
-                                                                break;
-                                                            case MaxDiffAnchoredUtilityConversionType.HIT_RATE_MINUS_CHANCE:
-                                                                score = (int)(score * numItemsPerSet);
                                                                 break;
                                                         }
                                                     }
@@ -877,15 +877,10 @@ namespace BRASATEC.ZaldeVia.Data
                                                     {
                                                         switch (notAnchoredScaling)
                                                         {
-                                                            case MaxDiffNotAnchoredUtilityConversionType.RAW:
-                                                            case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_DIFFS:
                                                             case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED:
                                                             case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_INTERVAL:
                                                             case MaxDiffNotAnchoredUtilityConversionType.PROBABILITY_SCALED:
                                                                 score = utilityRecord.Utilities[iIdx];
-                                                                break;
-                                                            case MaxDiffNotAnchoredUtilityConversionType.HIT_RATE_MINUS_CHANCE:
-                                                                score = (int)(score * numItemsPerSet);
                                                                 break;
                                                         }
                                                     }
@@ -917,10 +912,10 @@ namespace BRASATEC.ZaldeVia.Data
                         var exerciseAna = myRun.Exercise.ExerciseAna;
                         var attributeModel = exerciseAna.GetAttributeModel(true);
 
-                        var attributeCount = attributeModel.AttributeCount;
+                        var attributeCount = attributeModel.Count;
                         for (var iPos = 0; iPos < attributeCount; iPos++)
                         {
-                            analysisLevelLabels.Add(attributeModel.GetAttributeLabel(iPos));
+                            analysisLevelLabels.Add(attributeModel[iPos].Label);
                         }
 
                         if (job.StripHtmlFromLabels)
@@ -941,8 +936,8 @@ namespace BRASATEC.ZaldeVia.Data
                                 Name = importancesLabel,
                                 VariableLabel = importancesLabel,
                                 LabelBuilder = labelBuilderClone,
-                                Transform = EExportSymbolTransform.Enum.ONE_TO_MANY,
-                                ExportType = EExportType.Enum.NUMERIC,
+                                Transform = ExportSymbolTransform.OneToMany,
+                                ExportType = ExportFieldType.Numeric,
                                 NumDecimalPlaces = 15,
                                 DataCallback = record =>
                                 {
@@ -987,7 +982,7 @@ namespace BRASATEC.ZaldeVia.Data
                             Name = memberLabel,
                             VariableLabel = memberLabel,
                             LabelBuilder = labelBuilderClone,
-                            ExportType = EExportType.Enum.NUMERIC,
+                            ExportType = ExportFieldType.Numeric,
                             DataCallback = record =>
                             {
                                 var respNum = bIsLogitRun ? "1" : record.GetNonNullString(myRun.Exercise.ExerciseAna.RespondentNumbering);

@@ -10,6 +10,7 @@ using System.Globalization;
 using System.IO.Compression;
 using System.Linq;
 using System.Runtime.Caching;
+using BRASATEC.Extensions.Caching;
 using System.Text;
 using FarPoint.Win.Spread.Model;
 using Newtonsoft.Json;
@@ -64,7 +65,7 @@ namespace BRASATEC.ZaldeVia.Data
                 {
                     // variable_type is built into the query text from a constant code, not passed
                     // as a parameter.
-                    command.CommandText = "SELECT * FROM column_map WHERE variable_type=" + VariableType.MERGED + " ORDER BY ordinal";
+                    command.CommandText = "SELECT * FROM column_map WHERE variable_type=" + VariableType.Merged + " ORDER BY ordinal";
                     using (var reader = command.ExecuteReader())
                         while (reader.Read())
                         {
@@ -107,7 +108,7 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 using (var command = m_connection.CreateCommand())
                 {
-                    command.CommandText = "SELECT column_name FROM column_map WHERE variable_type=" + VariableType.MERGED + " ORDER BY ordinal";
+                    command.CommandText = "SELECT column_name FROM column_map WHERE variable_type=" + VariableType.Merged + " ORDER BY ordinal";
                     using (var reader = command.ExecuteReader())
                         while (reader.Read())
                             yield return reader.GetString(0);
@@ -165,7 +166,7 @@ namespace BRASATEC.ZaldeVia.Data
                 using (var command = m_connection.CreateCommand())
                 {
                     // Segment and categorical variables are listed together in ordinal order.
-                    command.CommandText = "SELECT * FROM column_map WHERE variable_type IN (" + VariableType.SEGMENT + "," + VariableType.CATEGORICAL + ") ORDER BY ordinal";
+                    command.CommandText = "SELECT * FROM column_map WHERE variable_type IN (" + VariableType.Segment + "," + VariableType.Weight + ") ORDER BY ordinal";
                     using (var reader = command.ExecuteReader())
                         while (reader.Read())
                             yield return GetSegmentVariable(reader.GetInt64(0), reader.GetString(1), reader.GetInt64(2), reader.GetInt64(3), reader.GetInt64(4));
@@ -178,7 +179,7 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 using (var command = m_connection.CreateCommand())
                 {
-                    command.CommandText = "SELECT column_name FROM column_map WHERE variable_type IN (" + VariableType.SEGMENT + "," + VariableType.CATEGORICAL + ") ORDER BY ordinal";
+                    command.CommandText = "SELECT column_name FROM column_map WHERE variable_type IN (" + VariableType.Segment + "," + VariableType.Weight + ") ORDER BY ordinal";
                     using (var reader = command.ExecuteReader())
                         while (reader.Read())
                             yield return reader.GetString(0);
@@ -288,19 +289,19 @@ namespace BRASATEC.ZaldeVia.Data
             var type = (long)m_schema.Columns[column].ExtendedProperties["data_type"];
             switch (type)
             {
-                case DataType.CATEGORICAL:
+                case DataType.String:
                     return r.GetNonNullString(column);
-                case DataType.BOOLEAN:
+                case DataType.Boolean:
                     return r.GetNonNullBoolean(column);
-                case DataType.INT32:
-                // DATE values are returned as Int32, the same as INT32.
-                case DataType.DATE:
+                case DataType.Int32:
+                // Int16 values are returned as Int32, the same as Int32.
+                case DataType.Int16:
                     return r.GetNonNullInt32(column);
-                case DataType.INT64:
+                case DataType.Int64:
                     return r.GetNonNullInt64(column);
-                case DataType.TOPS:
-                case DataType.BOTS:
-                case DataType.SHAREALLOCATION:
+                case DataType.Single:
+                case DataType.Double:
+                case DataType.Decimal:
                     return r.GetNonNullDouble(column);
             }
             return r.GetNonNullString(column);
@@ -314,7 +315,7 @@ namespace BRASATEC.ZaldeVia.Data
             var type = (long)m_schema.Columns[column].ExtendedProperties["data_type"];
             if (value == null)
                 respondent.PutValue(column, null);
-            else if (type == DataType.BOOLEAN)
+            else if (type == DataType.Boolean)
             {
                 var v = (bool)value;
                 // Boolean values are stored as "1" or "0". The cast throws if a non-bool value is

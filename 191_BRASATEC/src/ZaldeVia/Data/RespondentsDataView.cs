@@ -11,11 +11,13 @@ using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using data = BRASATEC.ZaldeVia.Data;
 using static BRASATEC.ZaldeVia.Modules.EDataType;
 using static BRASATEC.ZaldeVia.Modules.ERespondentNumbering;
+using LicensingMode = BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode;
 
 namespace BRASATEC.ZaldeVia.Data
 {
@@ -40,7 +42,7 @@ namespace BRASATEC.ZaldeVia.Data
         private DataColumn[] _dataColumns;
         private IEnumerable<string> _respIdStrings;
         private List<DemographicVariable> _demographicVariables;
-        private List<DataColumn> _groupMembershipColumns;
+        private IList<DataColumn> _groupMembershipColumns;
         /// <summary>
         /// Matches names ending in "_&lt;n&gt;group_Membership" with one to three digits, e.g.
         /// "Run_12group_Membership" captures 12, which becomes categories "Group 1" to "Group 12".
@@ -117,7 +119,7 @@ namespace BRASATEC.ZaldeVia.Data
                 var respondentRecord = _dataManager.SelectRespondent(_respondentNumbers[index]);
                 // One-based, so index 0 is shown as respondent 1.
                 respondentRecord.SequentialRespondentNumber = index + 1;
-                respondentRecord.Numbering = Numbering;
+                respondentRecord.Numbering = (RespondentNumberingMethod)Numbering;
                 respondentRecord.NumberingField = NumberingField;
                 return respondentRecord;
             }
@@ -154,23 +156,21 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 // Setting the value here via two if statements as opposed to one so that the value can easily be
                 // checked by a unit test at a later time.
-                if (_licenseManager.CurrentLicensingMode == LicensingMode.Lite)
+                if (_licenseManager.CurrentLicensingMode == LicensingMode.AcademicLab)
                 {
                     maxRespondents = 250;
                 }
-                else if (_licenseManager.CurrentLicensingMode == LicensingMode.LighthouseSDK || _licenseManager.CurrentLicensingMode == LicensingMode.Plugin)
+                else if (_licenseManager.CurrentLicensingMode == LicensingMode.Standard || _licenseManager.CurrentLicensingMode == LicensingMode.AcademicResearch)
                 {
                     //
-                    // The SDK and Plugin versions of Lighthouse exceed the 250 max we set for Lite licensing mode, thus the
-                    // sample will be truncated at 250 respondents.  Leaving the safety check for this just in case there are
-                    // ever changes made in the upstream levels.
+                    // Standard and academic research licences are not capped here.
                     //
                 }
-                else if (_licenseManager.CurrentLicensingMode == LicensingMode.Full)
+                else if (_licenseManager.CurrentLicensingMode == LicensingMode.Demo)
                 {
                     if (!SampleChecker.IsAnySampleStudy(_licenseManager, dialogService, dataManager))
                     {
-                        // A full licence with no sample study in use stops after the first 10 rows
+                        // A demo licence with no sample study in use stops after the first 10 rows
                         // read.
                         maxRespondents = 10;
                     }
@@ -210,14 +210,14 @@ namespace BRASATEC.ZaldeVia.Data
 
                 if (filter(rec))
                 {
-                    rec.Numbering = Numbering;
+                    rec.Numbering = (RespondentNumberingMethod)Numbering;
                     rec.NumberingField = NumberingField;
 
                     // After the first failure the flag stays false and the first error message is
                     // kept, since later rows are not validated.
                     if (this.HasUniqueNumbering) // we don't want to keep checking and changing the reason if we already know at least one non-unique number exists...
                     {
-                        this.HasUniqueNumbering &= _rnv.Validate(rec.RespondentNumberingValueString, ref err);
+                        this.HasUniqueNumbering &= _rnv.Validate(rec.RespondentNumberingValueString, out err);
                         this.UniqueNumberingError = err;
                     }
 
@@ -247,7 +247,7 @@ namespace BRASATEC.ZaldeVia.Data
             var recyleRespondent = new RespondentRecord(_dataManager)
             {
                 Data = new string[_dataManager.ColumnCount],
-                Numbering = Numbering,
+                Numbering = (RespondentNumberingMethod)Numbering,
                 NumberingField = NumberingField
             };
 
@@ -332,7 +332,7 @@ namespace BRASATEC.ZaldeVia.Data
             // this list; a respondent missing from a group gets a null value.
             if (_groupMembershipColumns != null)
             {
-                var memberships = _dataManager.GetGroupMemberships(id);
+                var memberships = _dataManager.GetLatentClassGroupMembership(id);
 
                 foreach (var col in _groupMembershipColumns)
                 {
@@ -439,7 +439,7 @@ namespace BRASATEC.ZaldeVia.Data
                     {
                         var varType = GetVariableType(col, dictionary);
                         var variable = DemographicVariable.Create(varType, col.ColumnName,
-                            varType == VariableDataType.Categorical ? GetCategories(col, dictionary) : null);
+                            varType == BRASATEC.Data.Abstractions.VariableType.Categorical ? GetCategories(col, dictionary) : null);
                         _demographicVariables.Add(variable);
                     }
                 }
@@ -455,7 +455,7 @@ namespace BRASATEC.ZaldeVia.Data
                 {
                     if (_demographicVariables.IndexOf(v => v.Label == column.ColumnName) == -1)
                     {
-                        var dataType = VariableDataType.Categorical;
+                        var dataType = BRASATEC.Data.Abstractions.VariableType.Categorical;
 
                         var match = _rx.Match(column.ColumnName);
                         // Names that do not match the pattern are skipped and do not become
@@ -488,9 +488,9 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 switch (dataInfo.DataType)
                 {
-                    case EDataType.Enum.String:
-                    case EDataType.Enum.Double:
-                        var valueLabels = dataInfo.Owner?.GetValueLabels(dataInfo.Name);
+                    case LegacyDataType.Text:
+                    case LegacyDataType.Numeric:
+                        var valueLabels = dataInfo.Owner?.GetValueLabels(_dataManager.LighthouseProject, dataInfo.Name);
                         // With no value labels this falls through to return null, as for other
                         // data types.
                         if (valueLabels?.Count > 0)
@@ -509,7 +509,7 @@ namespace BRASATEC.ZaldeVia.Data
             return null;
         }
 
-        private VariableDataType GetVariableType(DataColumn col, Dictionary<string, DataInfo> oDataInfo)
+        private BRASATEC.Data.Abstractions.VariableType GetVariableType(DataColumn col, Dictionary<string, DataInfo> oDataInfo)
         {
             DataInfo dataInfo;
             if (IsNotFiltered(col.ColumnName) &&
@@ -520,12 +520,12 @@ namespace BRASATEC.ZaldeVia.Data
                 var variableType = (long)dataInfo.DBInfo.ExtendedProperties["variable_type"];
                 if (variableType == 4)
                 {
-                    return VariableDataType.Numeric;
+                    return BRASATEC.Data.Abstractions.VariableType.Numeric;
                 }
 
                 if (variableType == 3)
                 {
-                    return VariableDataType.Categorical;
+                    return BRASATEC.Data.Abstractions.VariableType.Categorical;
                 }
 
                 // Without an override, string and double columns are categorical when they have
@@ -533,27 +533,27 @@ namespace BRASATEC.ZaldeVia.Data
                 // column, is treated as string.
                 switch (dataInfo.DataType)
                 {
-                    case EDataType.Enum.String:
-                    case EDataType.Enum.Double:
+                    case LegacyDataType.Text:
+                    case LegacyDataType.Numeric:
 
-                        var valueLabels = dataInfo.Owner?.GetValueLabels(dataInfo.Name);
+                        var valueLabels = dataInfo.Owner?.GetValueLabels(_dataManager.LighthouseProject, dataInfo.Name);
                         if (valueLabels != null && valueLabels.Count > 0)
                         {
-                            return VariableDataType.Categorical;
+                            return BRASATEC.Data.Abstractions.VariableType.Categorical;
                         }
 
-                        return VariableDataType.Numeric;
+                        return BRASATEC.Data.Abstractions.VariableType.Numeric;
                 }
             }
 
-            return VariableDataType.String;
+            return BRASATEC.Data.Abstractions.VariableType.Text;
         }
 
         private bool IsNotFiltered(string columnName)
         {
             // Reads the study's exercise names on every call, so system and exercise columns are
             // excluded as the study stands now.
-            var exerciseNames = GlobalVariablesSingleton.Study.GetExerciseNames(true);
+            var exerciseNames = GlobalVariablesSingleton.Study.GetAllExerciseNames(true);
             return !columnName.IsSystemOrExerciseVariable(exerciseNames);
         }
 

@@ -28,7 +28,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             return 0;
         }
 
-        public static DefaultableYesNo FromAcbcComboBoxIndex(int index)
+        public static DefaultableYesNo FromAcbcComboBoxIndex(this int index)
         {
             switch (index)
             {

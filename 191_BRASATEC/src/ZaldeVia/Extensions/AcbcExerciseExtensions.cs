@@ -37,7 +37,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                     case AcbcAttributeType.Normal:
                         attributeManager[i].GetInternalLabelOrDisplayText();
                         var a = (AcbcAttribute)att;
-                        returnValue.Add(new Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].DisplayText, a.PreferenceOrder, false, VariableType.Continuous));
+                        returnValue.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].DisplayText, a.PreferenceOrder, false, VariableType.Continuous));
 
                         // Level counts come from the attribute manager and are read at the same
                         // index i as the returned attribute.
@@ -58,12 +58,12 @@ namespace BRASATEC.ZaldeVia.Extensions
                     case AcbcAttributeType.SummedPrice:
                         // Summed price has no levels and is flagged true, with price coding
                         // instead of effects.
-                        returnValue.Add(new Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].GetInternalLabelOrDisplayText(), AttributeRankOrder.None, true, VariableType.Continuous));
-                        returnValue.AttributeCodingMethods.Add(i, AttributeCodingMethod.Price);
+                        returnValue.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].GetInternalLabelOrDisplayText(), AttributeRankOrder.None, true, VariableType.Continuous));
+                        returnValue.AttributeCodingMethods.Add(i, AttributeCodingMethod.Linear);
                         break;
 
                     case AcbcAttributeType.Placeholder:
-                        returnValue.Add(new Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].GetInternalLabelOrDisplayText(), AttributeRankOrder.None, false, VariableType.Continuous));
+                        returnValue.Add(new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(attributeManager[i].GetInternalLabelOrDisplayText(), AttributeRankOrder.None, false, VariableType.Continuous));
                         returnValue.AttributeCodingMethods.Add(i, AttributeCodingMethod.PartWorth);
                         break;
 

@@ -13,23 +13,23 @@ namespace BRASATEC.ZaldeVia.Extensions
     internal static class AcbcOmittedLevelOptionExtensions
     {
         /// <summary>
-        /// Legacy indexes are not in enum order: MaintainUpToOnePerAlternative is 3 and the two
-        /// opt-in options are 1 and 2.
+        /// Legacy indexes are not in enum order: LevelsOmitted is 3 and the two
+        /// others that omit levels are 1 and 2.
         /// </summary>
         public static int AcbcOmittedLevelOptionToLegacyIndex(this AcbcOmittedLevelOption option)
         {
             switch (option)
             {
-                case AcbcOmittedLevelOption.AlwaysKeepLevels:
+                case AcbcOmittedLevelOption.NoLevelsOmitted:
                      return 0;
 
-                case AcbcOmittedLevelOption.MaintainUpToOnePerAlternative:
+                case AcbcOmittedLevelOption.LevelsOmitted:
                     return 3;
 
-                case AcbcOmittedLevelOption.MaintainUpToOneForOptIn:
+                case AcbcOmittedLevelOption.WorstLevelsOmitted:
                     return 1;
 
-                case AcbcOmittedLevelOption.MaintainUpToTwoForOptInAndOptOut:
+                case AcbcOmittedLevelOption.NotAvailableOmitted:
                     return 2;
 
                 default:
@@ -41,21 +41,21 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// Inverse of AcbcOmittedLevelOptionToLegacyIndex; both switches must change together or
         /// stored values round-trip to a different option. Indexes outside 0 to 3 throw.
         /// </summary>
-        public static AcbcOmittedLevelOption LegacyIndexToAcbcOmittedLevelOption(int index)
+        public static AcbcOmittedLevelOption LegacyIndexToAcbcOmittedLevelOption(this int index)
         {
             switch (index)
             {
                 case 0:
-                    return AcbcOmittedLevelOption.AlwaysKeepLevels;
+                    return AcbcOmittedLevelOption.NoLevelsOmitted;
 
                 case 1:
-                    return AcbcOmittedLevelOption.MaintainUpToOneForOptIn;
+                    return AcbcOmittedLevelOption.WorstLevelsOmitted;
 
                 case 2:
-                    return AcbcOmittedLevelOption.MaintainUpToTwoForOptInAndOptOut;
+                    return AcbcOmittedLevelOption.NotAvailableOmitted;
 
                 case 3:
-                    return AcbcOmittedLevelOption.MaintainUpToOnePerAlternative;
+                    return AcbcOmittedLevelOption.LevelsOmitted;
 
                 default:
                     throw new NotImplementedException();

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using BRASATEC.Extensions.Core;
 
 namespace BRASATEC.ZaldeVia.Extensions
 {

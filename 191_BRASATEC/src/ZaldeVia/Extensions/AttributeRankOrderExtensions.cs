@@ -28,7 +28,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// <summary>
         /// Inverse of AttributeRankOrderToLegacyIndex; any index outside 0 to 2 throws.
         /// </summary>
-        public static AttributeRankOrder LegacyIndexToAttributeRankOrder(int index)
+        public static AttributeRankOrder LegacyIndexToAttributeRankOrder(this int index)
         {
             switch (index)
             {

@@ -221,7 +221,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                 var translator = new PerlTranslator(
                     lighthouseProject.CalvaVelManager.AuthoringSymbolTable,
                     lighthouseProject.CalvaVelManager.AuthoringConfiguration);
-                var expressionLanguageResult = translator.TypeCheck(expression.UnTagScript());
+                var expressionLanguageResult = translator.TypeCheck(ScriptMethods.UnTagScript(expression));
 
                 // LongestStatementPathSize is 0 for an empty expression and greater than 1 for
                 // more than one statement.

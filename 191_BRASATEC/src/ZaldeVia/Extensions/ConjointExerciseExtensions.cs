@@ -13,7 +13,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// Run "Main", exercise "Ex1", group 3 gives "Main - 3 group (Ex1)"; without a group it
         /// gives "Main (Ex1)".
         /// </summary>
-        public static string GetExerciseInfoLabel(string exName, string runName, int latentClassGroupNumber = -1)
+        public static string GetExerciseInfoLabel(this string exName, string runName, int latentClassGroupNumber = -1)
         {
             return $"{runName} {(latentClassGroupNumber != -1 ? $"- {latentClassGroupNumber} group " : string.Empty)}({exName})";
         }

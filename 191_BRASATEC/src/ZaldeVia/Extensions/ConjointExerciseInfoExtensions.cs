@@ -35,7 +35,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                     utilityRecords = utilityRecords.Where(x => x.LatentClassSolutionSize == latentClassSolutionSize);
                     await utilityManager.AddRunAsync(
                         exerciseInfo.ExerciseLabel,
-                        new ConjointUtilityProvider(conjointAnalysisModel, utilityRecords)).ConfigureAwait(false);
+                        new ConjointUtilityProvider(conjointAnalysisModel, utilityRecords), CancellationToken.None).ConfigureAwait(false);
                 }
                 else
                 {
@@ -48,7 +48,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                         await utilityManager.AddRunAsync(
                         label,
                         new ConjointUtilityProvider(conjointAnalysisModel,
-                        utilityRecords.Where(x => x.LatentClassSolutionSize == solutionSize))).ConfigureAwait(false);
+                        utilityRecords.Where(x => x.LatentClassSolutionSize == solutionSize)), CancellationToken.None).ConfigureAwait(false);
                     }
                 }
             }
@@ -58,7 +58,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                 // exercise label.
                 await utilityManager.AddRunAsync(
                     exerciseInfo.ExerciseLabel,
-                    new ConjointUtilityProvider(conjointAnalysisModel, utilityRecords)).ConfigureAwait(false);
+                    new ConjointUtilityProvider(conjointAnalysisModel, utilityRecords), CancellationToken.None).ConfigureAwait(false);
             }
 
             return utilityManager;

@@ -6,14 +6,14 @@ namespace BRASATEC.ZaldeVia.Extensions
     internal static class CvaTaskTypeExtensions
     {
         /// <summary>
-        /// Maps a CVA task type to the concepts shown per task. Full shows two, Pairs one; any
+        /// Maps a CVA task type to the concepts shown per task. Pairwise shows two, single one; any
         /// other value throws.
         /// </summary>
         public static int ToConceptsPerTask(this CvaTaskType taskType)
             => taskType switch
             {
-                CvaTaskType.Full => 2,
-                CvaTaskType.PairwiseComparison => 1,
+                CvaTaskType.PairwiseComparison => 2,
+                CvaTaskType.SingleConcept => 1,
                 _ => throw new ArgumentOutOfRangeException(nameof(taskType), taskType, "Invalid CvaTaskType")
             };
     }

@@ -27,7 +27,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             return IsSystemVariable(dataColumn.ColumnName, includeRespondentStatus);
         }
 
-        public static bool IsSystemOrExerciseVariable(string variableName, IEnumerable<string> exerciseNames, bool includeRespondentStatus = true)
+        public static bool IsSystemOrExerciseVariable(this string variableName, IEnumerable<string> exerciseNames, bool includeRespondentStatus = true)
         {
             if (IsSystemVariable(variableName, includeRespondentStatus))
             {

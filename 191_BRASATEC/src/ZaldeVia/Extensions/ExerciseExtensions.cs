@@ -28,7 +28,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// Drops everything from the last underscore on, e.g. "ex1_r2" gives "ex1". Names without
         /// an underscore are returned unchanged.
         /// </summary>
-        public static string ExerciseNameFromQuestionName(string questionName)
+        public static string ExerciseNameFromQuestionName(this string questionName)
         {
             // strip of the last
             int lastUnderscore = questionName.LastIndexOf("_");

@@ -1,4 +1,7 @@
+using System;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
+using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
 using BRASATEC.ZaldeVia.Classes;
 using ActiproSoftware.SyntaxEditor;
@@ -15,11 +18,10 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// Opens a modal syntax editor. The ref text changes only when the dialog returns true;
         /// cancel or null leaves it as is.
         /// </summary>
-        public static bool ShowTextEditor(this IDialogService dialogService, ref string text, SyntaxLanguage syntaxLanguage, bool showHtmlToolbar, AddToGraphicsFolderDelegate addToGraphicsFolderDelegate)
+        public static bool ShowTextEditor(this IDialogService dialogService, ref string text, SyntaxLanguage syntaxLanguage, bool showHtmlToolbar, ILighthouseProject lighthouseProject)
         {
             //show
-            var form = new SyntaxEditorForm();
-            form.Initialize(text, syntaxLanguage, showHtmlToolbar, true, null, null, addToGraphicsFolderDelegate);
+            var form = new SyntaxEditorForm(lighthouseProject, dialogService) { EditText = text, Language = syntaxLanguage, HtmlToolBar = showHtmlToolbar };
             var retVal = dialogService.Show(form, true).GetValueOrDefault();
 
             //on ok, set the graphic texts changes
@@ -33,13 +35,12 @@ namespace BRASATEC.ZaldeVia.Extensions
 
         /// <summary>
         /// Like ShowTextEditor, but it writes back into the Text of the formatted text passed in
-        /// and also takes advanced editor functions.
+        /// and also takes the form to preview and the action that saves the edited text for it.
         /// </summary>
-        public static bool ShowFormattedTextEditor(this IDialogService dialogService, ref FormattedText formattedText, SyntaxLanguage syntaxLanguage, bool showHtmlToolbar, ISyntaxEditorAdvancedFunctions advancedFunctions, AddToGraphicsFolderDelegate addToGraphicsFolderDelegate)
+        public static bool ShowFormattedTextEditor(this IDialogService dialogService, ref FormattedText formattedText, SyntaxLanguage syntaxLanguage, bool showHtmlToolbar, ILighthouseProject lighthouseProject, IPreviewableForm previewableForm, Action<string> saveValFunc)
         {
             //show
-            var form = new SyntaxEditorForm();
-            form.Initialize(formattedText.Text, syntaxLanguage, showHtmlToolbar, true, null, advancedFunctions, addToGraphicsFolderDelegate);
+            var form = new SyntaxEditorForm(lighthouseProject, dialogService) { EditText = formattedText.Text, Language = syntaxLanguage, HtmlToolBar = showHtmlToolbar, PreviewableForm = previewableForm, SaveValFunc = saveValFunc };
             var retVal = dialogService.Show(form, true).GetValueOrDefault();
 
             //on ok, set the graphic texts changes

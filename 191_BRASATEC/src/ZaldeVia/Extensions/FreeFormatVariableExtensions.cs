@@ -27,7 +27,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// Maps clipboard XML element names to new variables; names must match exactly. Unknown
         /// names throw NotImplementedException.
         /// </summary>
-        public static IFreeFormatVariable FromClipboardXmlName(string name)
+        public static IFreeFormatVariable FromClipboardXmlName(this string name)
             => name switch
             {
                 "ffVarCheckBox" => new FreeFormatVariableCheckBox(),

@@ -12,8 +12,8 @@ namespace BRASATEC.ZaldeVia.Extensions
         {
             return graphData switch
             {
-                GraphData.WithAverage => 1,
-                GraphData.WithoutAverage => 2,
+                GraphData.PopulationAverages => 1,
+                GraphData.PopulationExponentialMovingAverages => 2,
                 _ => throw new NotImplementedException()
             };
         }
@@ -21,9 +21,9 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// <summary>
         /// Only 2 maps to WithoutAverage; every other index, including bad ones, gives WithAverage.
         /// </summary>
-        public static GraphData LegacyIndexToHbGraphData(int index)
+        public static GraphData LegacyIndexToHbGraphData(this int index)
         {
-            var graphData = index == 2 ? GraphData.WithoutAverage : GraphData.WithAverage;
+            var graphData = index == 2 ? GraphData.PopulationExponentialMovingAverages : GraphData.PopulationAverages;
             return graphData;
         }
     }

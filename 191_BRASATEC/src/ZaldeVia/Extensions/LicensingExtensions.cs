@@ -27,13 +27,13 @@ namespace BRASATEC.ZaldeVia.Extensions
         public static bool HasCbcAdm(this ILicenseManager licenseManager)
         {
             // A CBC limit of at least 250 attributes is what turns ADM on.
-            return licenseManager.GetLicenseLimit(ProductCode.Cbc, LicenseComponent.DefaultComponent) >= CbcAdmMaxAttributes;
+            return licenseManager.GetLicenseLimit(ProductCode.Cbc, LicenseComponent.General) >= CbcAdmMaxAttributes;
         }
 
         public static bool IsCiwUnlimited(this ILicenseManager licenseManager)
         {
             // An unlimited license shows up as a limit of exactly int.MaxValue.
-            return licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.DefaultComponent) == CiwSizeUnlimited;
+            return licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.General) == CiwSizeUnlimited;
         }
 
         /// <summary>
@@ -45,12 +45,12 @@ namespace BRASATEC.ZaldeVia.Extensions
         public static int GetNextCiwSize(this ILicenseManager licenseManager)
         {
             // Evaluation mode always moves to the smallest tier, whatever limit is reported.
-            if (licenseManager.CurrentLicensingMode == LicensingMode.EvaluationMode)
+            if (licenseManager.CurrentLicensingMode == LicensingMode.Demo)
                 return CiwSize50;
 
             // Tiers go 50, 100, 500, 1000, then unlimited; any limit off this ladder goes back to
             // 50.
-            switch (licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.DefaultComponent))
+            switch (licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.General))
             {
                 case CiwSize50:
                     return CiwSize100;
@@ -75,7 +75,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             // A count of -1 is always treated as exceeded, in this method and in
             // AllowAddQuestions.
             var ciwCount = lighthouseProject.QuestionManager.GetCiwFieldCount(lighthouseProject);
-            var currentLimit = licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.DefaultComponent);
+            var currentLimit = licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.General);
             if (ciwCount > currentLimit || ciwCount == -1)
             {
                 return true;
@@ -157,13 +157,13 @@ namespace BRASATEC.ZaldeVia.Extensions
                 case AnalysisType.CvaOls:
                 case AnalysisType.CvaMonotoneRegression:
                     // OLS and monotone regression for CVA both need the same CVA product license.
-                    isLicensed = licenseManager.IsProductLicensed(ProductCode.CvaLsParti);
+                    isLicensed = licenseManager.IsProductLicensed(ProductCode.Cva);
                     break;
                 case AnalysisType.CvaHb:
                     isLicensed = licenseManager.IsProductLicensed(ProductCode.CvaHb);
                     break;
                 case AnalysisType.AcaOls:
-                    isLicensed = licenseManager.IsProductLicensed(ProductCode.AcaRatingsOls);
+                    isLicensed = licenseManager.IsProductLicensed(ProductCode.Aca);
                     break;
                 case AnalysisType.AcaHb:
                     isLicensed = licenseManager.IsProductLicensed(ProductCode.AcaHb);
@@ -231,7 +231,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             switch (exerciseType)
             {
                 case ExerciseType.Aca:
-                    bLicensed = licenseManager.IsProductLicensed(ProductCode.AcaRatingsOls);
+                    bLicensed = licenseManager.IsProductLicensed(ProductCode.Aca);
                     break;
                 case ExerciseType.Acbc:
                     bLicensed = licenseManager.IsProductLicensed(ProductCode.Acbc);
@@ -240,7 +240,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                     bLicensed = licenseManager.IsProductLicensed(ProductCode.Cbc);
                     break;
                 case ExerciseType.Cva:
-                    bLicensed = licenseManager.IsProductLicensed(ProductCode.CvaLsParti);
+                    bLicensed = licenseManager.IsProductLicensed(ProductCode.Cva);
                     break;
                 case ExerciseType.MaxDiff:
                     bLicensed = licenseManager.IsProductLicensed(ProductCode.MaxDiff);
@@ -269,13 +269,13 @@ namespace BRASATEC.ZaldeVia.Extensions
             if (lighthouseProject == null) return false;
 
             // Evaluation mode is never licensed
-            if (licenseManager.CurrentLicensingMode == LicensingMode.EvaluationMode)
+            if (licenseManager.CurrentLicensingMode == LicensingMode.Demo)
             {
                 return false;
             }
 
             // Not licensed if the project holds exercises of an unlicensed product.
-            if (licenseManager.IsProductLicensed(ProductCode.AcaRatingsOls) == false && lighthouseProject.AcaManager.Count > 0)
+            if (licenseManager.IsProductLicensed(ProductCode.Aca) == false && lighthouseProject.AcaManager.Count > 0)
             {
                 return false;
             }
@@ -287,7 +287,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             {
                 return false;
             }
-            if (licenseManager.IsProductLicensed(ProductCode.CvaLsParti) == false && lighthouseProject.CvaManager.Count > 0)
+            if (licenseManager.IsProductLicensed(ProductCode.Cva) == false && lighthouseProject.CvaManager.Count > 0)
             {
                 return false;
             }

@@ -12,11 +12,11 @@ namespace BRASATEC.ZaldeVia.Extensions
         {
             switch (includedResponses)
             {
-                case MaxDiffIncludedResponses.Completed:
-                    return 1;
-                case MaxDiffIncludedResponses.Valid:
-                    return 2;
                 case MaxDiffIncludedResponses.BestAndWorst:
+                    return 1;
+                case MaxDiffIncludedResponses.BestOnly:
+                    return 2;
+                case MaxDiffIncludedResponses.WorstOnly:
                     return 3;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(includedResponses), includedResponses, null);
@@ -24,18 +24,18 @@ namespace BRASATEC.ZaldeVia.Extensions
         }
 
         /// <summary>
-        /// Any unknown stored value, 1 included, is read as Completed, so this never throws.
+        /// Any unknown stored value, 1 included, is read as BestAndWorst, so this never throws.
         /// </summary>
         public static MaxDiffIncludedResponses FromLegacyIndex(int index)
         {
             switch (index)
             {
                 case 2:
-                    return MaxDiffIncludedResponses.Valid;
+                    return MaxDiffIncludedResponses.BestOnly;
                 case 3:
-                    return MaxDiffIncludedResponses.BestAndWorst;
+                    return MaxDiffIncludedResponses.WorstOnly;
                 default:
-                    return MaxDiffIncludedResponses.Completed;
+                    return MaxDiffIncludedResponses.BestAndWorst;
             }
         }
     }

@@ -35,7 +35,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             return Path.GetFileNameWithoutExtension(lighthouseProject.ProjectFilePath);
         }
 
-        public static string GetProjectFolder(this ILighthouseProject lighthouseProject, bool getOriginal)
+        public static string GetProjectFolder(this ILighthouseProject lighthouseProject, bool getOriginal = false)
         {
             // The original folder is used only when it is asked for and set; otherwise the current
             // project file's folder is returned.
@@ -158,8 +158,8 @@ namespace BRASATEC.ZaldeVia.Extensions
                 var mdExercise = lighthouseProject.MaxDiffManager[i];
                 // FirstOrDefault returns null when no list matches the exercise's ListName, and
                 // reading ListType from it would then throw. A design file is needed only for a
-                // plain List source or a custom-generated design.
-                if (lighthouseProject.ListManager.FirstOrDefault(x => x.Name == mdExercise.ListName).ListType == QListType.List || (mdExercise.DesignParams.GenerationType == MaxDiffExerciseType.Custom))
+                // predefined list source or a pregenerated design.
+                if (lighthouseProject.ListManager.FirstOrDefault(x => x.Name == mdExercise.ListName).ListType == QListType.Predefined || (mdExercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.Pregenerated))
                 {
                     if (!File.Exists(mdExercise.GetDesignFilePath()))
                     {
@@ -335,7 +335,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             return string.IsNullOrEmpty(error);
         }
 
-        public static bool HasValidWindowsName(string strName, out string strError)
+        public static bool HasValidWindowsName(this string strName, out string strError)
         {
             strError = null;
             // A null name counts as valid with no error, while an empty string passes every check
@@ -369,7 +369,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             return null == strError;
         }
 
-        public static string MangleName(string proposedName, ISet<string> oUsedNames)
+        public static string MangleName(this string proposedName, ISet<string> oUsedNames)
         {
             var strRetVal = proposedName;
             var iSuffix = 1;

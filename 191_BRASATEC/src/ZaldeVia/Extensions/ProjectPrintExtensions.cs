@@ -40,7 +40,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 			if (!Directory.Exists(initialDirectory))
 			{
 				// Handle the folder being deleted.
-				initialDirectory = lighthouseProject.GetProjectFolder(includeFilename: true);
+				initialDirectory = lighthouseProject.GetProjectFolder();
 			}
 
 			var fileNameDefault = fileName ?? lighthouseProject.PrintSettings.TextFile;
@@ -357,7 +357,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 									p.QuestionManager,
 									p.CalvaVelManager);
 #pragma warning disable CA1303
-							IMaxDiffDesigner designer = new MaxDiffDesigner(logger: null);
+							IMaxDiffDesigner designer = new MaxDiffDesigner(logger: null, maxDiffDesignerTimeOut: null);
 							// A MaxDiff preview design is written as a single version.
 							var designResult = designer.CreatePreviewDesign(designFileInfo.IncludedItems, designFileInfo.SetCount, designFileInfo.ItemsPerSet, default);
 #pragma warning restore CA1303
@@ -381,16 +381,16 @@ namespace BRASATEC.ZaldeVia.Extensions
 				// Background colours are kept for HTML output and left out of PDF output.
 				var showBackgroundColors = printMethod == PrintSurveyMethod.Html;
 
-				var localServerApiProvider = new PerlToolsApiProvider(restClient: new LighthouseStudio.RestHandler());
+				var localServerApiProvider = new PerlToolsApiProvider(restHandler: new RestHandler());
 				var study2Html = localServerApiProvider.StudyToHtml(
 					portNumber: LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber,
-					fileName: lighthouseProject.GetProjectLabel(),
-					filePath: previewPath + "\\",
-					showQuestionNumbers: showQuestionNames,
-					showAltNames: showVariableNames,
-					showBackgroundColor: showBackgroundColors,
+					studyName: lighthouseProject.GetProjectLabel(),
+					destinationFolder: previewPath + "\\",
+					showQuestionNames: showQuestionNames,
+					showVariableNames: showVariableNames,
+					htmlFlag: showBackgroundColors,
 					graphicsFolderName: graphicsFolderName + "\\",
-					projectGuid: lighthouseProject.ProjectId)
+					studyId: lighthouseProject.ProjectId)
 					.GetAwaiter().GetResult();
 			}
 
@@ -483,14 +483,14 @@ namespace BRASATEC.ZaldeVia.Extensions
 					LighthouseApplicationSingleton.Instance.DialogService.Present("No questions were selected to be printed to file.  Please select at least one question and then try to print to file again.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
 					return null;
 				}
-				clonedProject.PrepareForPreview();
+				clonedProject.PrepareForPreview(null);
 
 				var errorQueryList = clonedProject.StudyVerify();
 				if (errorQueryList.GetErrorCount() > 0)
 				{
 					// The error window is a WPF window, so it is created on the UI dispatcher.
 					// This method may run on another thread.
-					Application.Current.Dispatcher.Invoke(() =>
+					System.Windows.Application.Current.Dispatcher.Invoke(() =>
 					{
 						var errorListWindow = new ErrorListWindow();
 						errorListWindow.Initialize(errorQueryList, errorQueryList.GetErrorCount() == 0);
@@ -502,7 +502,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 
 				PrintHTML(clonedProject, printMethod, tempFolder, ".\\graphics");
 
-				string graphicsFolder = Path.Combine(lighthouseProject.GetProjectFolder(includeFilename: false), "graphics");
+				string graphicsFolder = Path.Combine(lighthouseProject.GetProjectFolder(), "graphics");
 
 				string tempPrintFolder = Path.Combine(tempFolder, "graphics");
 
@@ -547,7 +547,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 
 		private static string GetPaperAndPencilFolderForExercise(ILighthouseProject lighthouseProject, string exerciseName)
 		{
-			var projectFolder = lighthouseProject.GetProjectFolder(includeFilename: true);
+			var projectFolder = lighthouseProject.GetProjectFolder();
 			return Path.Combine(projectFolder, PreviewType.PaperAndPencil.PreviewTypeToFolderName(), exerciseName);
 		}
 
@@ -610,7 +610,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 			PaperAndPencilProjectInfo CreateCbcPaperAndPencil(CbcExercise exercise)
 			{
 				// A design file is required only when the exercise has tasks.
-				if (exercise.GetTaskCount() > 0)
+				if (exercise.GetTaskCount(QuestionType.CbcRandom) > 0)
 				{
 					if (!System.IO.File.Exists(exercise.GetDesignFilePath(true)))
 					{
@@ -621,7 +621,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 				}
 
 				// This is a notice only. The exercise is still processed.
-				if (exercise.ConceptSort != CbcExercise.ConceptSortEnum.None)
+				if (exercise.ConceptSort != CbcConceptSortingMethod.SORT_NONE)
 				{
 					string title = "Lighthouse Studio";
 					string message = "The CBC Settings for exercise '" + exercise.Name + "' indicate that concept sorting is turned on.  Paper-and-Pencil interviews WILL NOT use concept sorting.\n\nThis will not impact surveys running on a server or using Offline Surveys, which will continue to use concept sorting.";
@@ -630,7 +630,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 				}
 
 				var clone = lighthouseProject.GetCloneWithOnlyExercise(exercise);
-				clone.PrepareForPreview();
+				clone.PrepareForPreview(null);
 
 				return new PaperAndPencilProjectInfo
 				{
@@ -656,7 +656,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 				}
 
 				var clone = lighthouseProject.GetCloneWithOnlyExercise(exercise);
-				clone.PrepareForPreview();
+				clone.PrepareForPreview(null);
 
 				return new PaperAndPencilProjectInfo
 				{
@@ -674,7 +674,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 				if (lighthouseProject.QuestionManager.CountQuestionsWithPrefix(exercise.Name + "_") > 0)
 				{
 					// check if disk design
-					if (exercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.Disk)
+					if (exercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.Pregenerated)
 					{
 						if (!System.IO.File.Exists(exercise.GetDesignFilePath(true)))
 						{
@@ -691,7 +691,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 				}
 
 				var clone = lighthouseProject.GetCloneWithOnlyExercise(exercise);
-				clone.PrepareForPreview();
+				clone.PrepareForPreview(null);
 
 				return new PaperAndPencilProjectInfo
 				{
@@ -790,17 +790,17 @@ namespace BRASATEC.ZaldeVia.Extensions
 						rootFolder += "\\";
 					}
 
-					var graphicsFolderName = Path.Combine(project.GetProjectFolder(includeFilename: true), "graphics");
+					var graphicsFolderName = Path.Combine(project.GetProjectFolder(), "graphics");
 					if (!graphicsFolderName.EndsWith("\\", StringComparison.Ordinal))
 					{
 						graphicsFolderName += "\\";
 					}
-					var localServerApiProvider = new PerlToolsApiProvider(restClient: new LighthouseStudio.RestHandler());
+					var localServerApiProvider = new PerlToolsApiProvider(restHandler: new RestHandler());
 					var createPno = localServerApiProvider.PaperAndPencilPreview(
 						portNumber: LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber,
-						fileName: project.GetProjectLabel(),
-						filePath: rootFolder,
-						graphicsFolderName: graphicsFolderName)
+						studyName: project.GetProjectLabel(),
+						destinationFolder: rootFolder,
+						graphicsFolder: graphicsFolderName)
 						.GetAwaiter().GetResult();
 
 					PathHelpers.CopyFolder(graphicsFolderName, Path.Combine(paperAndPencilFolder, "graphics"), true);
@@ -902,10 +902,10 @@ namespace BRASATEC.ZaldeVia.Extensions
 		{
 			try
 			{
-				var initialDirectory = Path.Combine(lighthouseProject.GetProjectFolder(includeFilename: true), "Paper-and-Pencil");
+				var initialDirectory = Path.Combine(lighthouseProject.GetProjectFolder(), "Paper-and-Pencil");
 				if (!Directory.Exists(initialDirectory))
 				{
-					initialDirectory = lighthouseProject.GetProjectFolder(includeFilename: true);
+					initialDirectory = lighthouseProject.GetProjectFolder();
 				}
 				var saveFileDialog = new SaveFileDialog
 				{

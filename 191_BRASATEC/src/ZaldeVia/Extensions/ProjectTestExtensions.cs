@@ -31,6 +31,8 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.WPF.Windows;
+using TestSurveySettingsViewModel = BRASATEC.LighthouseStudio.Core.ViewModels.TestSurveySettingsViewModel;
+using TestSurveySettingsWindow = BRASATEC.LighthouseStudio.Core.WPF.Views.TestSurveySettingsWindow;
 
 namespace BRASATEC.ZaldeVia.Extensions
 {
@@ -431,21 +433,21 @@ namespace BRASATEC.ZaldeVia.Extensions
                 // check if the local studies folder exists 
                 if (!Directory.Exists(destinationFolder))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey does not exist.", icon: UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey does not exist.", "Lighthouse Studio", icon: UserInteractionIcon.Error);
                     return;
                 }
 
                 // get the admin folder containing the sqlite database
                 if (!Directory.Exists(Path.Combine(destinationFolder, "admin")))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey does not exist.", icon: UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey does not exist.", "Lighthouse Studio", icon: UserInteractionIcon.Error);
                     return;
                 }
 
                 // check if the database exists 
                 if (!File.Exists(Path.Combine(destinationFolder, "admin", lighthouseProject.GetProjectLabel() + ".sqlite")))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey does not exist.", icon: UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey does not exist.", "Lighthouse Studio", icon: UserInteractionIcon.Error);
                     return;
                 }
 
@@ -507,12 +509,12 @@ namespace BRASATEC.ZaldeVia.Extensions
                 // success is reported without asking.
                 if (!Directory.Exists(localTestFolder) || !File.Exists(Path.Combine(localTestFolder, "cgi-bin", "admin.pl")) || !Directory.Exists(Path.Combine(localTestFolder, "admin")))
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey was successfully reset.", icon: UserInteractionIcon.Information);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey was successfully reset.", "Lighthouse Studio", icon: UserInteractionIcon.Information);
                     return;
                 }
 
                 var message = $"This will delete all respondent test data from the local test area. Are you sure you want to reset the test survey?";
-                var result = LighthouseApplicationSingleton.Instance.DialogService.Present(message, caption: "Reset the test survey", option: UserInteractionOption.OKCancel);
+                var result = LighthouseApplicationSingleton.Instance.DialogService.Present(message, caption: "Reset the test survey", options: UserInteractionOption.OKCancel);
                 if (result == UserInteractionResult.Cancel)
                 {
                     return;
@@ -520,10 +522,10 @@ namespace BRASATEC.ZaldeVia.Extensions
 
                 // create the config file for the survey
                 var destinationConfigFilePath = Path.Combine(localTestFolder, "admin", $"{lighthouseProject.GetProjectLabel()}_config.cgi");
-                lighthouseProject.WriteConfigFile(destinationConfigFilePath, UploadType.LocalTest, null);
+                UploadHelpers.WriteConfigFile(destinationConfigFilePath, lighthouseProject.ServerSettings, EUploadMode.Enum.FOR_LOCAL_WEB, null, LighthouseApplicationSingleton.Instance.DialogService);
 
                 var destinationUserBaseFilePath = Path.Combine(localTestFolder, "admin", $"{lighthouseProject.GetProjectLabel()}_access.cgi");
-                lighthouseProject.WriteUserAccessFile(destinationUserBaseFilePath);
+                UploadHelpers.WriteUserAccessFile(destinationUserBaseFilePath, lighthouseProject.ServerSettings.Users);
 
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -538,14 +540,14 @@ namespace BRASATEC.ZaldeVia.Extensions
 
                 Cursor.Current = Cursors.Default;
 
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey was successfully reset.", icon: UserInteractionIcon.Information);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The test survey was successfully reset.", "Lighthouse Studio", icon: UserInteractionIcon.Information);
             }
             catch (Exception ex)
             {
                 // The cursor is restored here as well because the reset calls can throw while the
                 // wait cursor is showing.
                 Cursor.Current = Cursors.Default;
-                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, icon: UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio", icon: UserInteractionIcon.Error);
             }
         }
 
@@ -595,7 +597,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present($"The following error occurred while generating data: {ex.Message}", icon: UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present($"The following error occurred while generating data: {ex.Message}", "Lighthouse Studio", icon: UserInteractionIcon.Error);
             }
         }
 

@@ -8,6 +8,7 @@ using System.Windows;
 
 using global::LighthouseStudio.Core.Abstractions;
 using global::LighthouseStudio.Core.WPF.Views.SurveySettings;
+using ExerciseType = global::LighthouseStudio.Core.Abstractions.ExerciseType;
 
 using Prism.Events;
 using Prism.Regions;
@@ -93,7 +94,7 @@ public static class ProjectViewExtensions
         }
         finally
         {
-            project.CalvaVelManager.RefreshCache(SymbolTableType.Data);
+            project.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
         }
 
         // Fills the two locals declared above. The form is created only from here, so a throw in
@@ -113,7 +114,7 @@ public static class ProjectViewExtensions
             cancelingProgressForm.Report(Double.NaN, "Collecting symbol information");
             var exportSymbolManager = new ExportSymbolManager(project);
 
-            uploadSymbols = exportSymbolManager.LoadUploadSymbols(SymbolUsageContext.Export, cancelingProgressForm);
+            uploadSymbols = exportSymbolManager.LoadUploadSymbols(SymbolUsageContext.Export, cancelingProgressForm, cancelingProgressForm.CancellationToken);
 
             // Data info is keyed by the upload symbols just loaded, so it must be fetched after
             // them.
@@ -299,7 +300,7 @@ public static class ProjectViewExtensions
                 // "False".
                 IDictionary<string, string> telemetryProperties = new Dictionary<string, string>
                 {
-                    { nameof(SpellCheckerWindowViewModel.FinishedSpellCheck), $"{successfulChange}" },
+                    { "FinishedSpellCheck", $"{successfulChange}" },
                 };
 
                 LighthouseApplicationSingleton.Instance.Telemetry.TrackEvent("RunSpellCheck", telemetryProperties, null);

@@ -124,7 +124,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// Matching is by exact type equality, so nullable or derived types (int? for example)
         /// return Invalid rather than throwing.
         /// </summary>
-        public static RespondentRepositoryDataType FromType(Type type)
+        public static RespondentRepositoryDataType FromType(this Type type)
         {
             if (type == typeof(byte))
             {

@@ -21,6 +21,7 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.WPF.Windows;
 using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
 using QstString = BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstString;
+using QstItemList = BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstItemList;
 
 namespace BRASATEC.ZaldeVia.Extensions {
 
@@ -101,7 +102,7 @@ namespace BRASATEC.ZaldeVia.Extensions {
         /// <param name="alternateColor1">The first alternate color.</param>
         /// <param name="alternateColor2">The second alternate color.</param>
         /// <returns>The <see cref="QstItemDictionary"/> with alternate colors.</returns>
-        public static QstItemDictionary? GetNewAltColors(Color? alternateColor1, Color? alternateColor2) => GetNewAltColors(alternateColor1.NullableColorToHex(), alternateColor2.NullableColorToHex());
+        public static QstItemDictionary? GetNewAltColors(this Color? alternateColor1, Color? alternateColor2) => GetNewAltColors(alternateColor1.NullableColorToHex(), alternateColor2.NullableColorToHex());
 
         /// <summary>
         /// Creates a new Alternate Colors item.
@@ -109,7 +110,7 @@ namespace BRASATEC.ZaldeVia.Extensions {
         /// <param name="altColor1">The first alternate color.</param>
         /// <param name="altColor2">The second alternate color.</param>
         /// <returns>The <see cref="QstItemDictionary"/> with alternate colors.</returns>
-        public static QstItemDictionary? GetNewAltColors(string? altColor1, string? altColor2) {
+        public static QstItemDictionary? GetNewAltColors(this string? altColor1, string? altColor2) {
 
             QstItemDictionary? qstAltColorsDictionary = null;
             // Each colour is added only when it is non-empty. If both are null or empty, no
@@ -137,7 +138,7 @@ namespace BRASATEC.ZaldeVia.Extensions {
         /// <remarks>The '#' will be removed from the color hex.</remarks>
         /// <param name="color">The color to use.</param>
         /// <returns>The item.</returns>
-        public static QstString? GetNewColor(Color? color) => GetNewColor(color.NullableColorToHex());
+        public static QstString? GetNewColor(this Color? color) => GetNewColor(color.NullableColorToHex());
 
         /// <summary>
         /// Gets a QstString with the specified color.
@@ -145,7 +146,7 @@ namespace BRASATEC.ZaldeVia.Extensions {
         /// <remarks>The '#' will be removed from the color hex.</remarks>
         /// <param name="color">The color to use.</param>
         /// <returns>The item.</returns>
-        public static QstString? GetNewColor(string? color) => !string.IsNullOrEmpty(color) ? new QstString(color.Replace("#", string.Empty) ?? string.Empty) : null;
+        public static QstString? GetNewColor(this string? color) => !string.IsNullOrEmpty(color) ? new QstString(color.Replace("#", string.Empty) ?? string.Empty) : null;
 
     }
 

@@ -8,9 +8,9 @@ namespace BRASATEC.ZaldeVia.Forms
 {
 	public class AboutForm : Form
 	{
-		private readonly ILicenseManager _licenseManager;
+		private readonly ZalmeRex.Core.ILicenseManager _licenseManager;
 
-		public AboutForm(ILicenseManager licenseManager)
+		public AboutForm(ZalmeRex.Core.ILicenseManager licenseManager)
 		{
 			_licenseManager = licenseManager;
 			InitializeComponent();		}

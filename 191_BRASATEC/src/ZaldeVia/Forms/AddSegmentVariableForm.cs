@@ -9,13 +9,16 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using LighthouseStudio.Core.WPF.Views;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
     public partial class AddSegmentVariableForm : Form
     {
-        private readonly global::WPF.Core.IDialogService _dialogService;
-        private readonly ZalmeRex.Core.ILicenseManager _licenseManager;
+        private ILighthouseProject _lighthouseProject;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -27,7 +30,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public FilterManager FilterManager
+        public FilterList FilterManager
         {
             get;
             set;
@@ -49,12 +52,20 @@ namespace BRASATEC.ZaldeVia.Forms
             set;
         }
 
-        public AddSegmentVariableForm(global::WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
+        public AddSegmentVariableForm()
         {
-            this._dialogService = dialogService;
-            this._licenseManager = licenseManager;
-
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Sets the project whose data columns the variable joins and the filters (a copy the
+        /// caller takes back on OK) its categories use.
+        /// </summary>
+        public void Initialize(ILighthouseProject lighthouseProject, FilterList filterManager)
+        {
+            this._lighthouseProject = lighthouseProject;
+            this.FilterManager = filterManager;
+            this.Schema = lighthouseProject.DataManager.Schema;
         }
 
         /// <summary>
@@ -64,7 +75,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private bool Verify()
         {
 			string vErrorMessage = null;
-			if (!((Classes.NameManager)GlobalVariablesSingleton.EventManager.GetListener("NameManager")).Verify(this.txtVariableName.Text, Modules.ENameType.Enum.QUESTION, ref vErrorMessage))
+			if (!this._lighthouseProject.NameManager.Verify(this.txtVariableName.Text, Modules.ENameType.Enum.QUESTION, ref vErrorMessage))
             {
                 MessageBox.Show(this, vErrorMessage, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 this.txtVariableName.Focus();
@@ -91,8 +102,8 @@ namespace BRASATEC.ZaldeVia.Forms
 
             for (int i = 0; i < this.fpSegment_Sheet.RowCount; i++)
             {
-                string strFilter = this.fpSegment_Sheet.GetCellValue(i, 0, trim: true);
-                string strFilterValue = this.fpSegment_Sheet.GetCellValue(i, 1, trim: true);
+                string strFilter = this.fpSegment_Sheet.GetCellValue(i, 0, bTrim: true);
+                string strFilterValue = this.fpSegment_Sheet.GetCellValue(i, 1, bTrim: true);
 
                 // A row with a filter but no value stops validation at once, with that row's value
                 // cell made active.
@@ -153,7 +164,7 @@ namespace BRASATEC.ZaldeVia.Forms
             bool bIsDecimal = false;
             for (int i = 0; i < this.fpSegment_Sheet.RowCount; i++)
             {
-                string strFilterValue = this.fpSegment_Sheet.GetCellValue(i, 1, trim: true);
+                string strFilterValue = this.fpSegment_Sheet.GetCellValue(i, 1, bTrim: true);
                 // Rows are kept in grid order and skipped only when the value is empty, so
                 // category order follows the row order.
                 if (strFilterValue.Length == 0)
@@ -166,11 +177,11 @@ namespace BRASATEC.ZaldeVia.Forms
                 // entries 1 (long) and 2.5 (double), and DataType is left at the object's default.
                 if (long.TryParse(strFilterValue, out long test))
                 {
-                    obj.Categories.Add(new KeyValuePair<string, ValueType>(this.fpSegment_Sheet.GetCellValue(i, 0, trim: true), test));
+                    obj.Categories.Add(new KeyValuePair<string, ValueType>(this.fpSegment_Sheet.GetCellValue(i, 0, bTrim: true), test));
                 }
                 else
                 {
-                    obj.Categories.Add(new KeyValuePair<string, ValueType>(this.fpSegment_Sheet.GetCellValue(i, 0, trim: true), NumericHelpers.StringToDouble(strFilterValue, allowNonNumeric: false)));
+                    obj.Categories.Add(new KeyValuePair<string, ValueType>(this.fpSegment_Sheet.GetCellValue(i, 0, bTrim: true), NumericHelpers.StringToDouble(strFilterValue, allowNonNumeric: false)));
                     bIsDecimal = true;
                 }
             }
@@ -199,7 +210,7 @@ namespace BRASATEC.ZaldeVia.Forms
         /// </summary>
         private void RefreshComboFilters(bool bRefreshRowData)
         {
-            List<string> listFilters = this.FilterManager.Filters.Select(f => f.Name).ToList();
+            List<string> listFilters = this.FilterManager.Select(f => f.Name).ToList();
 
             ComboBoxCellType cbo = (ComboBoxCellType)this.fpSegment_Sheet.Columns[0].CellType;
             // The leading empty item lets the user clear a filter cell from the dropdown.
@@ -212,7 +223,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
                 for (int i = 0; i < this.fpSegment_Sheet.RowCount; i++)
                 {
-                    if (!hashFilters.Contains(this.fpSegment_Sheet.GetCellValue(i, 0, trim: true)))
+                    if (!hashFilters.Contains(this.fpSegment_Sheet.GetCellValue(i, 0, bTrim: true)))
                     {
                         // Only the filter cell is cleared. The value in column 1 stays, so Verify
                         // will then see a value-only row.
@@ -333,19 +344,19 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdFilter_Click(object sender, EventArgs e)
         {
-            // The filter editor works on a clone, so Cancel discards its changes. The clone
-            // replaces FilterManager only on OK.
-            using (FiltersForm frmFilters = new FiltersForm(this._dialogService, this._licenseManager)
+            // The filter editor works on a clone of the project holding a clone of the filters, so
+            // Cancel discards its changes. The clone's filters replace FilterManager only on OK.
+            var projectClone = ((BRASATEC.Extensions.Core.ICloneable<ILighthouseProject>)this._lighthouseProject).Clone();
+            projectClone.FilterManager = this.FilterManager.Clone();
+            using (var frmFilters = new Desktop.WinForms.Lighthouse.Core.Forms.FiltersForm())
             {
-                FilterManager = this.FilterManager.Clone()
-            })
-            {
-                if (frmFilters.ShowDialog(this) != DialogResult.OK)
+                frmFilters.Initialize(projectClone);
+                if (LighthouseApplicationSingleton.Instance.DialogService.Show(frmFilters, true) != true)
                 {
                     return;
                 }
 
-                this.FilterManager = frmFilters.FilterManager;
+                this.FilterManager = projectClone.FilterManager;
                 this.RefreshComboFilters(true);
             }
         }
@@ -388,10 +399,10 @@ namespace BRASATEC.ZaldeVia.Forms
                 //Create wait cursor
                 Cursor.Current = Cursors.WaitCursor;
 
-                var results = new VerifyResultCollection();
+                var results = new ErrorQueryResultList();
                 // Problems are collected into results rather than thrown. An exception here is
                 // reported as a message instead.
-                RespondentsDataTable.VerifySegmentVariable(segment, this.FilterManager, results);
+                segment.VerifySegmentVariable(this.FilterManager, results, this._lighthouseProject);
 
                 if (results.Count > 0)
                 {
@@ -400,7 +411,9 @@ namespace BRASATEC.ZaldeVia.Forms
 
                     // With issues found, the study's verify form lists them. With none, a success
                     // message is shown.
-                    Classes.GlobalVariablesSingleton.Study.ShowVerifyForm(results, true, false);
+                    var view = new ErrorListWindow();
+                    view.Initialize(results, false, true);
+                    LighthouseApplicationSingleton.Instance.DialogService.Show(view);
                 }
                 else
                 {

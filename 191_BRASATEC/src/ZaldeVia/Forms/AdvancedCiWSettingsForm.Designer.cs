@@ -243,7 +243,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // imgErrorStringTip
             // 
             this.imgErrorStringTip.Cursor = System.Windows.Forms.Cursors.Default;
-            this.imgErrorStringTip.Image = global::LighthouseStudio.Core.Properties.Resources.light_on_24;
+            this.imgErrorStringTip.Image = global::LighthouseStudio.Core.Properties.Resources.info_24;
             this.imgErrorStringTip.Location = new System.Drawing.Point(719, 25);
             this.imgErrorStringTip.Name = "imgErrorStringTip";
             this.imgErrorStringTip.Size = new System.Drawing.Size(28, 28);

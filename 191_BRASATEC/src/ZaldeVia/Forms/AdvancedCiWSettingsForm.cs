@@ -5,6 +5,7 @@ using BRASATEC.ZaldeVia.Modules;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

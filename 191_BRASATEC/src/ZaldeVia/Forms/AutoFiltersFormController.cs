@@ -11,6 +11,7 @@ using static BRASATEC.ZaldeVia.Classes.ExportSymbol;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Extensions.Core;
 using static BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton;
 
 namespace BRASATEC.ZaldeVia.Forms
@@ -54,7 +55,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // return the DataInfo objects.
             lbAutomaticCreateFrom.DataSource = m_oAutomaticBindingList;
             lbAutomaticCreateFrom.ValueMember = "Name";
-            FilterManager = new FilterManager();
+            FilterManager = new FilterManager(GlobalVariablesSingleton.EventManager);
             // The Name, Logic and Comment columns are read-only, so only the Create check box can
             // be changed.
             fpAutomaticFilters.ActiveSheet.Columns[1].Locked = true;
@@ -131,7 +132,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 var oNameManager = (NameManager)GlobalVariablesSingleton.EventManager.GetListener( "NameManager" );
                 foreach (DataInfo oDI in lbAutomaticCreateFrom.SelectedItems)
                 {
-                    List< SValueLabel> oValueLabels = oDI.Owner.GetValueLabels( oDI.Name );
+                    IList<ValueLabel> oValueLabels = oDI.Owner.GetValueLabels( GlobalVariablesSingleton.Study, oDI.Name );
                     if (oValueLabels != null)
                     {
                         // The grid is enlarged here even though no cells are written on this path.
@@ -226,7 +227,7 @@ namespace BRASATEC.ZaldeVia.Forms
             var oSelectedItems = lbAutomaticCreateFrom.SelectedItems;
             if ( oSelectedItems.Count == 1 )
             {
-                var oRealNameManager = (NameManager)EventManager.GetListener( "NameManager" );
+                var oRealNameManager = (NameManager)GlobalVariablesSingleton.EventManager.GetListener( "NameManager" );
                 // Proposed names are mangled against a clone, so only previewing a source does not
                 // reserve names in the real NameManager.
                 var oNameManager = oRealNameManager.Clone();
@@ -236,10 +237,10 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Get the selected item that's also mergable
                 var oDI = oSelectedItems[0] as DataInfo;
 
-                if ( oDI.DataType == EDataType.Enum.INTEGER || oDI.DataType == EDataType.Enum.NUMERIC )
+                if ( oDI.DataType == LegacyDataType.Integer || oDI.DataType == LegacyDataType.Numeric )
                 {
                     // First see if this item has value labels, a Q actually needs to have it
-                    var oValueLabels = oDI.Owner.GetValueLabels( oDI.Name );
+                    var oValueLabels = oDI.Owner.GetValueLabels( GlobalVariablesSingleton.Study, oDI.Name );
                     if ( oValueLabels != null )
                     {
                         fpAutomaticFilters_Sheet.Rows.Clear();
@@ -354,7 +355,7 @@ namespace BRASATEC.ZaldeVia.Forms
                             // reaches 100 on the last item. For example, with 4 items the bar
                             // shows 25, 50, 75 and then 100.
                             pbAutomatic.Value = (int) ( (double) iNumItems / DataInfo.Count * 100 );
-                            Application.DoEvents();
+                            System.Windows.Forms.Application.DoEvents();
                         } ) );
 
                 iNumItems++;
@@ -362,12 +363,12 @@ namespace BRASATEC.ZaldeVia.Forms
                 if (oItem.Value.Owner == null)
                     continue;
 
-                if (oItem.Value.DataType == EDataType.Enum.INTEGER || oItem.Value.DataType == EDataType.Enum.NUMERIC)
+                if (oItem.Value.DataType == LegacyDataType.Integer || oItem.Value.DataType == LegacyDataType.Numeric)
                 {
                     // A numeric or integer item that has value labels is listed as a question and
                     // skips the merged check. A merged variable with labels is therefore treated
                     // as a labelled question.
-                    if (oItem.Value.Owner.GetValueLabels( oItem.Value.Name ) != null)
+                    if (oItem.Value.Owner.GetValueLabels( GlobalVariablesSingleton.Study, oItem.Value.Name ) != null)
                     {
                         // first check if it's a question with value labels
                         m_oAutomaticBindingList.Add( oItem.Value );

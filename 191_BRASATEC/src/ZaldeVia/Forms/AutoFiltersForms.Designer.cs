@@ -103,7 +103,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.fpAutomaticFilters.Size = new System.Drawing.Size(468, 376);
             this.fpAutomaticFilters.TabIndex = 14;
             this.fpAutomaticFilters.VerticalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
-            this.fpAutomaticFilters.InterfaceRenderer = GlobalMethods.ValletecInterfaceRenderer;
+            this.fpAutomaticFilters.InterfaceRenderer = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarPointInterfaceRendererSingleton.SawtoothInterfaceRenderer;
 
             // 
             // fpAutomaticFilters_Sheet

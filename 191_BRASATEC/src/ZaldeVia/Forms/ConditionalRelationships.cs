@@ -800,12 +800,12 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdHelp_Click(object sender, EventArgs e)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(CondRelUIUser.HelpId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(CondRelUIUser.HelpId);
         }
 
         private void ConditionalRelationships_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(CondRelUIUser.HelpId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(CondRelUIUser.HelpId);
             hlpevent.Handled = true;
         }
 

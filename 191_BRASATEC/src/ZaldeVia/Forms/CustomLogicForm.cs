@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.Extensions.Core;
 using Action = System.Action;
 using EDataType = BRASATEC.ZaldeVia.Modules.EDataType;
 using ENameType = BRASATEC.ZaldeVia.Modules.ENameType;
@@ -24,7 +25,6 @@ namespace BRASATEC.ZaldeVia.Forms
         private bool m_bLoading;
         private readonly bool m_bHasNotLoaded = true;
 
-        private Lazy<SymbolTables> m_oSymbolTables;
 
         public CustomLogicForm()
         {
@@ -32,7 +32,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             lbAdvancedDataFields.DataSource = m_oAdvancedBindingList;
             lbAdvancedDataFields.ValueMember = nameof(Classes.DataInfo.Name);
-            FilterManager = new FilterManager();
+            FilterManager = new FilterManager(GlobalVariablesSingleton.EventManager);
         }
 
         /// <summary>
@@ -189,10 +189,18 @@ namespace BRASATEC.ZaldeVia.Forms
             int iLength = 0;
             var strError = "";
 
-            // m_oSymbolTables is only assigned in LoadForm, so verifying relies on loading having
-            // run first. The Lazy builds the table on first use. It takes the active table when
-            // there is one, otherwise a new ANALYSIS table.
-            Modules.ScriptMethods.VerifyBooleanLogic(strLogic, m_oSymbolTables.Value, ref strError, ref iStartPos, ref iLength);
+            // The logic is checked against the study's data manager (analysis) symbol table.
+            var results = Modules.ScriptMethods.VerifyBooleanLogic(strLogic, GlobalVariablesSingleton.Study.CalvaVelManager.DataManagerSymbolTable, GlobalVariablesSingleton.Study.CalvaVelManager.DataManagerConfiguration);
+            if (results[0].Severity != BRASATEC.Shared.CalvaVel.Abstractions.CalvaVelResultStatus.Success)
+            {
+                strError = results[0].Message;
+                if (results[0].Region != null)
+                {
+                    var range = results[0].Region.ConvertToRange(strLogic, Environment.NewLine);
+                    iStartPos = range.Start;
+                    iLength = range.Stop - range.Start + 1;
+                }
+            }
 
             // An empty error string means the logic passed. Otherwise iStartPos and iLength mark
             // the offending span, which is highlighted for the user.
@@ -218,7 +226,7 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 // A field with no Owner is treated like a field without value labels, so the
                 // values list is hidden.
-                var valueLabels = selectedInfo.Owner?.GetValueLabels(selectedInfo.Name);
+                var valueLabels = selectedInfo.Owner?.GetValueLabels(GlobalVariablesSingleton.Study, selectedInfo.Name);
 
                 if (valueLabels != null)
                 {
@@ -289,7 +297,6 @@ namespace BRASATEC.ZaldeVia.Forms
         private void LoadForm(Interfaces.IReportProgress oCallback)
         {
             oCallback.SendMessage("Loading data field information");
-            m_oSymbolTables = new Lazy<SymbolTables>(() => SymbolTables.ActiveSymbolTable ?? new SymbolTables(SymbolTables.SymbolTypes.ANALYSIS));
 
             oCallback.SendMessage("Loading advanced tab");
             oCallback.SendProgress(50);

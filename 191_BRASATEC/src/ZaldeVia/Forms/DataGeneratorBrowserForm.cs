@@ -102,19 +102,6 @@ namespace BRASATEC.ZaldeVia.Forms
                 pbCompletion.Value = iProgress;
             }));
         }
-
-        /// <summary>
-        /// The update's value is a fraction from 0 to 1, or NaN when the work has no measurable
-        /// progress; SendProgress takes a percentage.
-        /// </summary>
-        public void Report(BRASATEC.Shared.Progress.Abstractions.ProgressUpdate value)
-        {
-            SendMessage(value.Status);
-            if (!double.IsNaN(value.Value))
-            {
-                SendProgress(Convert.ToInt32(value.Value * 100));
-            }
-        }
         #endregion
 
         protected override void LoadWinProperties()
@@ -644,7 +631,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 FireLoadPageHandlers();
             }
 
-            public override void AddIdentifier(string strKey, string strValue)
+            public override void AddPassword(string strKey, string strValue)
             {
                 m_passwordData.Add(strKey);
                 // Dictionary Add throws when the same key is added twice on one page, since the
@@ -654,7 +641,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 el?.SetAttribute("value", strValue);
             }
 
-            public override void AddLinkVariable(string strKey, string strValue)
+            public override void AddPassin(string strKey, string strValue)
             {
                 m_passinData.Add(strKey);
                 DataAnswers.Add(strKey, strValue);

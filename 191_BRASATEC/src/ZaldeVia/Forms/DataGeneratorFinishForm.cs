@@ -18,7 +18,7 @@ namespace BRASATEC.ZaldeVia.Forms
     public class DataGeneratorFinishForm : Form
     {
         private readonly IPerlToolsApiProvider _perlToolsApiProvider;
-        private readonly global::WPF.Core.IDialogService _dialogService;
+        private readonly WPF.Core.IDialogService _dialogService;
         private readonly ILicenseManager _licenseManager;
         private IContainer components;
         private Label lblMessage;
@@ -27,7 +27,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private Button cmdErrors;
         private Button cmdClose;
 
-        public DataGeneratorFinishForm(IPerlToolsApiProvider perlToolsApiProvider, global::WPF.Core.IDialogService dialogService, ILicenseManager licenseManager)
+        public DataGeneratorFinishForm(IPerlToolsApiProvider perlToolsApiProvider, WPF.Core.IDialogService dialogService, ILicenseManager licenseManager)
         {
             _perlToolsApiProvider = perlToolsApiProvider;
             _dialogService = dialogService;

@@ -28,7 +28,10 @@ using AldeTix.Wcf.Interfaces;
 using ZalmeRex.Core;
 using BRASATEC.ZaldeVia.Classes.ApiProviders.Perl.PerlTools;
 using BRASATEC.ZaldeVia.Data;
-using WPF.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Shared.Progress.Abstractions;
+using LicensingMode = BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode;
 using File = Alphaleonis.Win32.Filesystem.File;
 using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
@@ -39,16 +42,13 @@ namespace BRASATEC.ZaldeVia.Forms
     {
         #region Private Fields
         private bool m_bInitializing;
-        private SymbolTable m_oVariableTable;
         private bool m_bMadeWebUploadFolder;
+        private bool m_bCanceled;
         private readonly MemoryCache m_oMemoizedVerifiers;
-        private readonly SymbolTable m_oDataGeneratorTable;
         private readonly SortedSet<int> m_oUnverifiedValues;
 
-        private readonly IPerlToolsApiProvider _perlToolsApiProvider;
-        private readonly IDialogService _dialogService;
-        private readonly ILicenseManager _licenseManager;
-        private readonly Study _study;
+        private ILighthouseProject _lighthouseProject;
+        private ILicenseManager _licenseManager;
         #endregion Private Fields
 
         #region Public Constructors
@@ -56,13 +56,8 @@ namespace BRASATEC.ZaldeVia.Forms
         /// <summary>
         /// Initializes a new instance of the DataGeneratorForm class.
         /// </summary>
-        public DataGeneratorForm(IPerlToolsApiProvider perlToolsApiProvider, IDialogService dialogService, ILicenseManager licenseManager, Study study)
+        public DataGeneratorForm()
         {
-            _perlToolsApiProvider = perlToolsApiProvider;
-            _dialogService = dialogService;
-            _licenseManager = licenseManager;
-            _study = study;
-
             InitializeComponent();
 
             // The cache lives for the form's lifetime and is disposed in FormClosing. Verification
@@ -73,12 +68,30 @@ namespace BRASATEC.ZaldeVia.Forms
                 {"PollingInterval", "00:00:10"}
             });
 
-            // These symbols are the data-generator functions. Defined values are type-checked
-            // against them together with the study variables.
-            m_oDataGeneratorTable = ScriptMethods.GetDataGeneratorFunctionSymbolTable();
             m_oUnverifiedValues = new SortedSet<int>();
         }
         #endregion Public Constructors
+
+        /// <summary>
+        /// Sets the project whose data-generator settings the form edits, and whether the data is
+        /// generated on a remote server (true) or in the local test survey (false).
+        /// </summary>
+        public void Initialize(ILighthouseProject lighthouseProject, bool remote)
+        {
+            _lighthouseProject = lighthouseProject;
+            _licenseManager ??= LighthouseApplicationSingleton.Instance.LicenseManager;
+            Settings = lighthouseProject.DataGeneratorSettings.Clone();
+            Remote = remote;
+        }
+
+        public void Initialize(ILighthouseProject lighthouseProject, BRASATEC.Desktop.ApiProvider.Perltools.IPerlToolsApiProvider perlToolsApiProvider,
+            BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, ILicenseManager licenseManager,
+            global::LighthouseStudio.Core.Classes.Parsing.ICalvaVelManager calvaVelManager, DataManager dataManager, IEventManager eventManager,
+            BRASATEC.Desktop.LocalServer.Perl.RestHandler.IRestHandler restHandler, bool remote)
+        {
+            _licenseManager = licenseManager;
+            Initialize(lighthouseProject, remote);
+        }
 
         protected override void LoadWinProperties()
         {
@@ -184,10 +197,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps)
                         throw new Exception("Invalid URL prefix. Must begin with http or https");
 
-                    string strError = null;
-                    string strResponse = null;
-                    string strCookies = null;
-                    if (TestManager.GetWebPage(uri.ToString(), ref strResponse, ref strError, ref strCookies, new CoReportProgress(), "GET", null) == false)
+                    if (_lighthouseProject.GetWebPage(uri.ToString(), "GET", null, out var strResponse, out _, out var strError, null, CancellationToken.None) == false)
                         throw new Exception(strError);
 
                     // The page counts as a study page only when its body mentions ciwweb.exe or
@@ -261,10 +271,6 @@ namespace BRASATEC.ZaldeVia.Forms
             if (!chkValues.Checked)
                 return true;
 
-            var oParser = new CalvaVelParser();
-            var oChecker = new TypeChecker();
-            var oSymbolTable = new SymbolTables(new Hashtable(), m_oDataGeneratorTable, m_oVariableTable);
-
             var unverified = m_oUnverifiedValues.ToArray();
             // Any pending edit makes the cached "FieldLogic" stale, so it is evicted here. The
             // generators then rebuild it from Settings.DefinedValues.
@@ -284,8 +290,8 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         string strErrorMessage;
                         // ReSharper disable once PossibleNullReferenceException
-                        if (!DataGeneratorFieldLogic.VerifyValueLogic(oParser, oChecker, oSymbolTable,
-                            value, out strErrorMessage))
+                        if (!DataGeneratorFieldLogic.VerifyValueLogic(_lighthouseProject.CalvaVelManager.DataGeneratorSymbolTable,
+                            _lighthouseProject.CalvaVelManager.DataGeneratorConfiguration, value, out strErrorMessage))
                         {
                             // An unknown-symbol error usually means a bare text value was typed
                             // without quotes. The message is rewritten so it names the symbol and
@@ -387,15 +393,12 @@ namespace BRASATEC.ZaldeVia.Forms
             m_bInitializing = true;
 
             // Load defined values fields according to defined values settings
-            m_oVariableTable = CreateVariableSymbolTable();
-            var oPasswordManager = (PasswordManager)GlobalVariablesSingleton.EventManager.GetListener("PasswordManager");
-            var oPassInFieldManager = (PassInFieldManager)GlobalVariablesSingleton.EventManager.GetListener("PassInFieldManager");
-            var oQuestionManager = (QuestionManager)GlobalVariablesSingleton.EventManager.GetListener("QuestionManager");
+            var oQuestionManager = _lighthouseProject.QuestionManager;
             var lstSymbols = new List<UploadSymbol>();
             IReportProgress progress = new CoReportProgress();
-            oPasswordManager.LoadUploadSymbols(lstSymbols, progress, ESymbolUse.Enum.DATAGENERATOR);
-            oPassInFieldManager.LoadUploadSymbols(lstSymbols, progress, ESymbolUse.Enum.DATAGENERATOR);
-            oQuestionManager.LoadUploadSymbols(lstSymbols, progress, ESymbolUse.Enum.DATAGENERATOR);
+            lstSymbols.AddRange(_lighthouseProject.SurveyAccessManager.RespondentIdentifiers.LoadUploadSymbols(_lighthouseProject, SymbolUsageContext.DataGenerator, progress, CancellationToken.None));
+            lstSymbols.AddRange(_lighthouseProject.SurveyAccessManager.LinkVariables.LoadUploadSymbols(_lighthouseProject, SymbolUsageContext.DataGenerator, progress, CancellationToken.None));
+            lstSymbols.AddRange(oQuestionManager.LoadUploadSymbols(_lighthouseProject, SymbolUsageContext.DataGenerator, progress, CancellationToken.None));
             // Symbols that cannot be generated get no row, so their values can be neither shown
             // nor imported.
             lstSymbols.RemoveAll(u => !u.IsGeneratable);
@@ -403,7 +406,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // Index 0 is an empty entry meaning "no start question". The checkbox follows it in
             // cboStartQuestion_SelectedIndexChanged.
             cboStartQuestion.Items.Add("");
-            cboStartQuestion.Items.AddRange(oQuestionManager.GetQuestionNamesWithLoopSuffixes().Except(new List<string> { "Start" }).ToArray());
+            cboStartQuestion.Items.AddRange(oQuestionManager.GetQuestionNamesWithLoopSuffixes(_lighthouseProject).Except(new List<string> { "Start" }).ToArray());
             int i = cboStartQuestion.Items.IndexOf(Settings.StartQuestion);
             cboStartQuestion.SelectedIndex = i == -1 ? 0 : i;
             chkStartQuestion.Checked = Settings.UseStartQuestion;
@@ -412,7 +415,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             if (lstSymbols.Count > 0)
             {
-                fpValues_Sheet.Cells[0, 1, lstSymbols.Count - 1, 1].Editor = new SyntaxCellEditor
+                fpValues_Sheet.Cells[0, 1, lstSymbols.Count - 1, 1].Editor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.SyntaxCellEditor
                 {
                     Language = GlobalVariablesSingleton.DGScriptLanguage
                 };
@@ -431,34 +434,6 @@ namespace BRASATEC.ZaldeVia.Forms
             }
 
             m_bInitializing = false;
-        }
-
-        private static SymbolTable CreateVariableSymbolTable()
-        {
-            var oSymbolTable = new SymbolTable();
-
-            var oPasswordManager = (PasswordManager)GlobalVariablesSingleton.EventManager.GetListener("PasswordManager");
-            var oPassInFieldManager = (PassInFieldManager)GlobalVariablesSingleton.EventManager.GetListener("PassInFieldManager");
-            ScriptMethods.AddQuestionVariables(oSymbolTable, IsValidQuestion);
-            ScriptMethods.AddDataDefVariables(oPasswordManager.DataDefinitions, oSymbolTable);
-            ScriptMethods.AddDataDefVariables(oPassInFieldManager.DataDefinitions, oSymbolTable);
-
-            return oSymbolTable;
-        }
-
-        private static bool IsValidQuestion(IQuestion q)
-        {
-            // Keep, remove, block and quota items are left out of the variable symbol table.
-            switch (q.QuestionType)
-            {
-                // Invalid Types
-                case EQuestionType.Enum.KEEP:
-                case EQuestionType.Enum.REMOVE:
-                case EQuestionType.Enum.BLOCK:
-                case EQuestionType.Enum.QUOTA:
-                    return false;
-            }
-            return true;
         }
 
         private void UpdateHelperString(bool bIsOneRow, int row)
@@ -484,7 +459,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // Save data before generation.
             if (m_bMadeWebUploadFolder == false && Remote == false)
             {
-                TestManager.PrepareTestStudyFolderForDataGenerator(_licenseManager, oForm, GlobalVariablesSingleton.Study);
+                _lighthouseProject.PrepareTestStudyFolderForDataGenerator(oForm, CancellationToken.None);
                 // The folder is marked prepared only when the user did not cancel during
                 // preparation. A canceled run prepares it again next time.
                 m_bMadeWebUploadFolder = !oForm.CheckForCancel();
@@ -506,7 +481,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 // because it uses the form's symbol table.
                 if (oFieldLogic == null)
                     Invoke(new MethodInvoker(() => oFieldLogic =
-                        DataGeneratorFieldLogic.ValuesToLogic(Settings.DefinedValues, m_oVariableTable)));
+                        DataGeneratorFieldLogic.ValuesToLogic(Settings.DefinedValues, _lighthouseProject.CalvaVelManager.DataGeneratorSymbolTable, _lighthouseProject.CalvaVelManager.DataGeneratorConfiguration)));
                 // Set also stores the result of the rebuild, so the next run skips ValuesToLogic
                 // until a value changes.
                 m_oMemoizedVerifiers.Set("FieldLogic", oFieldLogic, new CacheItemPolicy());
@@ -521,7 +496,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             // Setup defined values.
             var oDefinedValues = new DataGeneratorFieldLogic(oFieldLogic);
-            var oEngine = new DataGeneratorEngine(_perlToolsApiProvider, _dialogService, _study) { Progress = oForm, Settings = Settings, DefinedValues = oDefinedValues, Remote = Remote, Parent = oForm };
+            var oEngine = new DataGeneratorEngine(_lighthouseProject, Settings, oDefinedValues, null, Remote);
 
             oForm.ProgressBarStyle = ProgressBarStyle.Blocks;
 
@@ -529,12 +504,15 @@ namespace BRASATEC.ZaldeVia.Forms
             // returned. The caller can then show the "canceled" finish message.
             if (oForm.CheckForCancel())
             {
-                oEngine.Canceled = true;
+                m_bCanceled = true;
                 return oEngine;
             }
 
-            // Generate data.
-            oEngine.Run();
+            // Generate data. The progress form's Cancel button cancels the run.
+            var cancellation = new CancellationTokenSource();
+            oForm.CancelClicked += (sender, e) => cancellation.Cancel();
+            oEngine.Run(oForm, cancellation.Token);
+            m_bCanceled = cancellation.IsCancellationRequested;
 
             return oEngine;
         }
@@ -561,7 +539,7 @@ namespace BRASATEC.ZaldeVia.Forms
                             // The flag is set before preparation starts and is reset below when
                             // the user cancels.
                             m_bMadeWebUploadFolder = true;
-                            TestManager.PrepareTestStudyFolderForDataGenerator(_licenseManager, oForm, GlobalVariablesSingleton.Study);
+                            _lighthouseProject.PrepareTestStudyFolderForDataGenerator(oForm, CancellationToken.None);
                         }
                         if (oForm.CheckForCancel())
                         {
@@ -579,7 +557,7 @@ namespace BRASATEC.ZaldeVia.Forms
                             oFieldLogic = (Dictionary<string, List<string>>)m_oMemoizedVerifiers.Get("FieldLogic");
                             if (oFieldLogic == null)
                                 Invoke(new MethodInvoker(() => oFieldLogic =
-                                    DataGeneratorFieldLogic.ValuesToLogic(Settings.DefinedValues, m_oVariableTable)));
+                                    DataGeneratorFieldLogic.ValuesToLogic(Settings.DefinedValues, _lighthouseProject.CalvaVelManager.DataGeneratorSymbolTable, _lighthouseProject.CalvaVelManager.DataGeneratorConfiguration)));
                             m_oMemoizedVerifiers.Set("FieldLogic", oFieldLogic, new CacheItemPolicy());
                         }
                         else
@@ -600,22 +578,24 @@ namespace BRASATEC.ZaldeVia.Forms
                     return null;
             }
 
-            var oBrowserForm = new DataGeneratorBrowserForm { Remote = Remote };
+            var oBrowserForm = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.DataGeneratorBrowserForm();
             using (oBrowserForm)
             {
                 // Setup defined values.
                 var oDefinedValues = new DataGeneratorFieldLogic(oFieldLogic);
-                var oEngine = new DataGeneratorEngine(_perlToolsApiProvider, _dialogService, _study) { Progress = oBrowserForm, Settings = Settings, DefinedValues = oDefinedValues, Remote = Remote, Browser = true, BrowserForm = oBrowserForm, Parent = oBrowserForm };
-                oBrowserForm.Engine = oEngine;
+                var oEngine = new DataGeneratorEngine(_lighthouseProject, Settings, oDefinedValues, null, Remote, oBrowserForm);
+                oBrowserForm.Initialize(_lighthouseProject, oEngine, Remote);
 
                 string strOldUrl = Settings.Url;
 
                 // Local browser runs point at the local test server. The user's remote URL is
                 // restored afterward, so Settings keeps it.
                 if (Remote == false)
-                    Settings.Url = "http://localhost:" + GlobalVariablesSingleton.LocalWebPortNumber + "/Test Survey/cgi-bin/ciwweb.pl?hid_studyname=" + GlobalVariablesSingleton.Study.Name;
+                    Settings.Url = "http://localhost:" + LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber + "/Test Survey/cgi-bin/ciwweb.pl?hid_studyname=" + _lighthouseProject.GetProjectLabel();
 
                 oBrowserForm.ShowDialog(this);
+                // The engine logs a "Canceled" line when the browser form was closed during the run.
+                m_bCanceled = oEngine.EventLog.Contains("Canceled\r\n");
 
                 Settings.Url = strOldUrl;
                 return oEngine;
@@ -712,11 +692,6 @@ namespace BRASATEC.ZaldeVia.Forms
                 // ReSharper disable once PossibleNullReferenceException
                 variables[fpValues_Sheet.GetCellValue(i, 0, true)] = i;
             }
-
-            var oParser = new CalvaVelParser();
-            var oChecker = new TypeChecker();
-            // ReSharper disable once NotAccessedVariable
-            var oSymbolTable = new SymbolTables(new Hashtable(), m_oDataGeneratorTable, m_oVariableTable);
 
             // Two-column rows are taken as script text exactly as written, with no quoting added.
             // Field names that are not in the grid are collected and reported.
@@ -1011,7 +986,7 @@ namespace BRASATEC.ZaldeVia.Forms
                             {
                                 // ReSharper disable once PossibleNullReferenceException
                                 writer.WriteLine("{0},{1}", fpValues_Sheet.GetCellValue(i, 0, true),
-                                    fpValues_Sheet.GetCellValue(i, 1, true).FormatForCSV());
+                                    FormatCsvValueHelpers.FormatForCSV(fpValues_Sheet.GetCellValue(i, 1, true)));
                             }
                         }
                     }
@@ -1042,7 +1017,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             // Settings must already hold the requested TotalRespondents, so
             // VerifyAndSaveForGeneration runs before this line.
-            int numberOfExistingRespondents = RespondentsDataTable.GetRespondentRowCount(_licenseManager, _dialogService);
+            int numberOfExistingRespondents = _lighthouseProject.DataManager.RowCount;
 
             int? maximumDataRecords = null;
             string message = string.Empty;
@@ -1052,7 +1027,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     maximumDataRecords = 10;
                     message = string.Format("The total number of data records allowed in demo mode is {0}.", 10);
                     break;
-                case LicensingMode.Academic:
+                case LicensingMode.AcademicLab:
                     maximumDataRecords = 250;
                     message = string.Format("The total number of data records allowed with an academic license is {0}.", 250);
                     break;
@@ -1085,15 +1060,16 @@ namespace BRASATEC.ZaldeVia.Forms
             if (oEngine != null)
             {
                 string message2;
-                if (oEngine.Canceled)
+                if (m_bCanceled)
                     message2 = "Canceled data generation.";
                 else if (oEngine.ContainsErrors)
                     message2 = "Data generation completed with some errors.";
                 else
                     message2 = "Generated data successfully.";
 
-                using (var form = new DataGeneratorFinishForm(_perlToolsApiProvider, _dialogService, _licenseManager) { Settings = Settings, Message = message2, ViewErrorsVisible = oEngine.ContainsErrors, Errors = oEngine.EventLog, Remote = Remote })
+                using (var form = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.DataGeneratorFinishForm())
                 {
+                    form.Initialize(_lighthouseProject, Remote, Settings.Url, message2, oEngine.ContainsErrors ? oEngine.EventLog : null);
                     SystemSounds.Asterisk.Play();
                     form.ShowDialog(this);
                 }

@@ -34,7 +34,6 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private readonly List<KeyValuePair<Point, string>> m_oaWarnings;
         private readonly List<KeyValuePair<Point, string>> m_oaErrors;
-        private SymbolTables m_oSymbolTables;
 
         private string[] m_orderedNames;
         private Dictionary<string, DataInfo> m_oDataInfo;
@@ -170,17 +169,15 @@ namespace BRASATEC.ZaldeVia.Forms
         /// Only the Logic column is checked here, and any warning is anchored at column 1. Rows
         /// that are fully blank, such as the padding rows, are skipped.
         /// </summary>
-        private void VerifyRow(int iRow, SymbolTables oSymbolTables)
+        private void VerifyRow(int iRow)
         {
             string strName = fpFilters_Sheet1.GetCellValue(iRow, m_iFilterNameCol, true);
             string strLogic = fpFilters_Sheet1.GetCellValue(iRow, m_iFilterLogicCol, true);
             string strComment = fpFilters_Sheet1.GetCellValue(iRow, m_iFilterCommentCol, true);
             if (strName != "" || strLogic != "" || strComment != "")
             {
-                string strWarning = "";
-                int iStartIndex = 0;
-                int iLength = 0;
-                ScriptMethods.VerifyBooleanLogic(strLogic, oSymbolTables, ref strWarning, ref iStartIndex, ref iLength);
+                var results = ScriptMethods.VerifyBooleanLogic(strLogic, GlobalVariablesSingleton.Study.CalvaVelManager.DataManagerSymbolTable, GlobalVariablesSingleton.Study.CalvaVelManager.DataManagerConfiguration);
+                string strWarning = results[0].Severity == BRASATEC.Shared.CalvaVel.Abstractions.CalvaVelResultStatus.Success ? "" : results[0].Message;
                 if (strWarning != "")
                     m_oaWarnings.Add(new KeyValuePair<Point, string>(new Point(iRow, 1), strWarning));
             }
@@ -266,20 +263,14 @@ namespace BRASATEC.ZaldeVia.Forms
 
             Cursor.Current = Cursors.WaitCursor;
 
-            var comparer = new NaturalStringComparer(false);
+            var comparer = new NaturalStringComparer();
             m_orderedNames = m_oDataInfo.Select(x => x.Key).ToArray();
 
             // The natural-order sort puts names with numbers in numeric order, for example Q2
             // before Q10. The Logic Builder receives this order.
-            TimSortExtender.TimSort(m_orderedNames, comparer.Compare);
+            Array.Sort(m_orderedNames, comparer);
 
             Cursor.Current = Cursors.Default;
-
-            var variables = new Hashtable();
-            var functions = ScriptMethods.GetAnalysisFunctionSymbolTable();
-            var analysisVariables = ScriptMethods.GetAnalysisVariableSymbolTable(m_oDataInfo);
-
-            m_oSymbolTables = new SymbolTables(variables, functions, analysisVariables);
 
             LoadFilterUI();
         }
@@ -313,7 +304,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             Verify();
             for (int i = 0, col = fpFilters_Sheet1.RowCount; i < col; i++)
-                VerifyRow(i, m_oSymbolTables);
+                VerifyRow(i);
 
             if (m_oaWarnings.Count == 0 && m_oaErrors.Count == 0)
             {
@@ -469,7 +460,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
                 // The sheet grows by the number of returned filters, so the writes below stay in
                 // range even when the padding rows are used up.
-                fpFilters_Sheet1.Rows.Count += form.FilterManager.Filters.Count;
+                fpFilters_Sheet1.RowCount += form.FilterManager.Filters.Count;
                 foreach (Filter autoFilter in form.FilterManager.Filters)
                 {
                     fpFilters_Sheet1.Cells[iRowInsertPosition, 0].Text = autoFilter.Name;
@@ -510,7 +501,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
                 // As with the automatic option, the sheet grows by the returned count before the
                 // filters are written after the last used row.
-                fpFilters_Sheet1.Rows.Count += form.FilterManager.Filters.Count;
+                fpFilters_Sheet1.RowCount += form.FilterManager.Filters.Count;
                 foreach (var filter in form.FilterManager.Filters)
                 {
                     fpFilters_Sheet1.Cells[iRowInsertPosition, 0].Text = filter.Name;
@@ -549,7 +540,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
                 // As with the other options, the sheet grows by the returned count before the
                 // filters are written after the last used row.
-                fpFilters_Sheet1.Rows.Count += form.FilterManager.Filters.Count;
+                fpFilters_Sheet1.RowCount += form.FilterManager.Filters.Count;
                 foreach (var createFilter in form.FilterManager.Filters)
                 {
                     fpFilters_Sheet1.Cells[iRowInsertPosition, 0].Text = createFilter.Name;
@@ -700,7 +691,7 @@ namespace BRASATEC.ZaldeVia.Forms
             fpFilters.TabIndex = 8;
             fpFilters.VerticalScrollBarPolicy = ScrollBarPolicy.AsNeeded;
             fpFilters.LeaveCell += new LeaveCellEventHandler(fpFilters_LeaveCell);
-            fpFilters.InterfaceRenderer = GlobalMethods.ValletecInterfaceRenderer;
+            fpFilters.InterfaceRenderer = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarPointInterfaceRendererSingleton.SawtoothInterfaceRenderer;
             //
             // fpFilters_Sheet1
             //

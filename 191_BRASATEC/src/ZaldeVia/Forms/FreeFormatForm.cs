@@ -15,7 +15,7 @@ using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
@@ -1153,11 +1153,11 @@ namespace BRASATEC.ZaldeVia.Forms
                 case m_lQuestionTextTab:
                     //Question text tab selected
                     yield return new JintWinFormsButton(ctrlHeader1.cmdEditText, "ButtonEditHeader1");
-                    yield return new JintWinFormsButton(ctrlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+                    yield return new JintWinFormsButton(ctrlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
                     yield return new JintWinFormsButton(ctrlHeader2.cmdEditText, "ButtonEditHeader1");
-                    yield return new JintWinFormsButton(ctrlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+                    yield return new JintWinFormsButton(ctrlHeader2.ctlFormat.btFormat, "ButtonFormatHeader1");
                     yield return new JintWinFormsButton(ctrlFooter.cmdEditText, "ButtonEditHeader1");
-                    yield return new JintWinFormsButton(ctrlFooter.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+                    yield return new JintWinFormsButton(ctrlFooter.ctlFormat.btFormat, "ButtonFormatHeader1");
                     break;
 
                 case m_lVariablesTab:

@@ -5,6 +5,9 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using AldeTix.Wcf.Interfaces;
 
 using ZalmeRex.Core;
@@ -184,12 +187,11 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdNoStyle_Click(System.Object eventSender, System.EventArgs eventArgs)
         {
-            // An empty Style together with IsUserStyle false means no style. Load shows the No
-            // Style button text whenever Style is empty.
-            FormatSettings.Style = "";
-            FormatSettings.IsUserStyle = false;
+            // NoStyle means no style. Load shows the No Style button text unless a custom style
+            // is used.
+            FormatSettings.SurveyStyle = SurveyStyle.NoStyle;
             lblCurrentStyleValue.Text = cmdNoStyle.Text;
-            ctlStylePicker.SelectStyle(FormatSettings.Style, FormatSettings.IsUserStyle);
+            ctlStylePicker.SelectStyle("", false);
         }
 
         private void cmdOK_Click(System.Object eventSender, System.EventArgs eventArgs)
@@ -257,11 +259,11 @@ namespace BRASATEC.ZaldeVia.Forms
                 Cursor = Cursors.WaitCursor;
                 // The chosen style is copied under the study's graphics folder, in a subfolder
                 // named after the style path.
-                string strDestFolder = GlobalVariablesSingleton.Study.Path + "\\graphics\\" + strPath;
+                string strDestFolder = GlobalVariablesSingleton.Study.GetProjectFolder(false) + "\\graphics\\" + strPath;
 
                 // If the destination folder cannot be created, the method stops before copying,
                 // and the current style is left as it was.
-                if (!Shared.FileHelpers.FileMethods.CreateFolderAndParentFolders(strDestFolder))
+                if (!global::Shared.FileHelpers.FileMethods.CreateFolderAndParentFolders(strDestFolder))
                 {
                     Cursor = Cursors.Default;
                     System.Windows.Forms.MessageBox.Show("The style folder (" + strDestFolder + ") could not be created.  Please contact Valletec Software for assistance.", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -279,11 +281,11 @@ namespace BRASATEC.ZaldeVia.Forms
                     strSourceFolder = SystemStylesFolder + "\\" + strPath;
                 }
 
-                Shared.FileHelpers.FileMethods.CopyFolder(new Alphaleonis.Win32.Filesystem.DirectoryInfo(strSourceFolder), new Alphaleonis.Win32.Filesystem.DirectoryInfo(strDestFolder), true);
+                global::Shared.FileHelpers.FileMethods.CopyFolder(new Alphaleonis.Win32.Filesystem.DirectoryInfo(strSourceFolder), new Alphaleonis.Win32.Filesystem.DirectoryInfo(strDestFolder), true);
                 // The style is recorded only after the copy returns. A failed copy goes to the
-                // catch block and leaves FormatSettings.Style unchanged.
-                FormatSettings.Style = strPath;
-                FormatSettings.IsUserStyle = bUserStyle;
+                // catch block and leaves FormatSettings.CustomStyle unchanged.
+                FormatSettings.SurveyStyle = SurveyStyle.CustomStyle;
+                FormatSettings.CustomStyle = strPath;
                 lblCurrentStyleValue.Text = strPath;
                 // Every exit from this method resets the cursor, including the early return and
                 // the catch block.
@@ -313,28 +315,28 @@ namespace BRASATEC.ZaldeVia.Forms
             ctlStylePicker.SystemFolder = SystemStylesFolder;
             ctlStylePicker.UserFolder = UserStylesFolder;
             ctlStylePicker.Refresh();
-            ctlStylePicker.SelectStyle(FormatSettings.Style, FormatSettings.IsUserStyle);
+            ctlStylePicker.SelectStyle(FormatSettings.SurveyStyle == SurveyStyle.CustomStyle ? FormatSettings.CustomStyle : "", false);
             ctlStylePicker.DeleteStyle += (sender, ex) =>
             {
                 // If the deleted style's path ends with the style name shown on the form, the
-                // label falls back to "No Style". FormatSettings.Style itself is not changed here.
+                // label falls back to "No Style". FormatSettings.CustomStyle itself is not changed here.
                 if (ex.StylePath.EndsWith(lblCurrentStyleValue.Text))
                 {
                     lblCurrentStyleValue.Text = cmdNoStyle.Text;
                 }
             };
 
-            lblCurrentStyleValue.Text = FormatSettings.Style == "" ? cmdNoStyle.Text : FormatSettings.Style;
+            lblCurrentStyleValue.Text = FormatSettings.SurveyStyle != SurveyStyle.CustomStyle ? cmdNoStyle.Text : FormatSettings.CustomStyle;
 
             //Display
             txtBrowserTitle.Text = FormatSettings.BrowserTitle;
-            ctlScreenBackgroundColor.Color = FormatSettings.ScreenBackgroundColor;
+            ctlScreenBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ScreenBackgroundColor, string.Empty);
             txtFont.Text = FormatSettings.FontFace;
             ctlFontFormat.FormattedText = FormatSettings.FontFormat;
             chkLogo.Checked = FormatSettings.ShowBRASATECLogo;
 
             //Navigation buttons
-            if (FormatSettings.NavButtonStyle == ESubmitStyle.Enum.GRAPHIC)
+            if (FormatSettings.NavButtonStyle == SurveySubmitButtonStyle.Graphics)
             {
                 optNavGraphics.Checked = true;
             }
@@ -346,16 +348,16 @@ namespace BRASATEC.ZaldeVia.Forms
             // what LcrOptionToEnum receives in Save.
             switch (FormatSettings.SubmitAlign)
             {
-                case EAlign.Enum.LEFT:
+                case ElementAlignment.LEFT:
                     cboNavAlign.SelectedIndex = 1;
                     break;
-                case EAlign.Enum.CENTER:
+                case ElementAlignment.CENTER:
                     cboNavAlign.SelectedIndex = 2;
                     break;
-                case EAlign.Enum.RIGHT:
+                case ElementAlignment.RIGHT:
                     cboNavAlign.SelectedIndex = 3;
                     break;
-                case EAlign.Enum.DEFAULT:
+                case ElementAlignment.DEFAULT:
                     cboNavAlign.SelectedIndex = 0;
                     break;
             }
@@ -392,7 +394,7 @@ namespace BRASATEC.ZaldeVia.Forms
             ctlPageWidth.Text = FormatSettings.PageWidth;
             ctlPageBorder.AllowEmpty = true;
             ctlPageBorder.Text = FormatSettings.PageBorder;
-            cboPageAlign.SelectedIndex = EAlign.EnumToLcrOption(FormatSettings.PageAlign);
+            cboPageAlign.SelectedIndex = EAlign.EnumToLcrOption((EAlign.Enum)FormatSettings.PageAlign);
 
             ctlSpaceBetweenQuestions.AllowEmpty = true;
             ctlSpaceBetweenQuestions.Text = FormatSettings.SpaceBetweenQuestions;
@@ -400,12 +402,12 @@ namespace BRASATEC.ZaldeVia.Forms
             ctlQuestWidth.Text = FormatSettings.QuestWidth;
             ctlQuestIndentWidth.AllowEmpty = true;
             ctlQuestIndentWidth.Text = FormatSettings.QuestIndentWidth;
-            cboQuestAlign.SelectedIndex = EAlign.EnumToLcrOption(FormatSettings.QuestAlign);
+            cboQuestAlign.SelectedIndex = EAlign.EnumToLcrOption((EAlign.Enum)FormatSettings.QuestAlign);
 
-            ctlPageBackgroundColor.Color = FormatSettings.PageBackgroundColor;
-            ctlQuestBackgroundColor.Color = FormatSettings.QuestBackgroundColor;
-            ctlAltColor1.Color = FormatSettings.AltColor1;
-            ctlAltColor2.Color = FormatSettings.AltColor2;
+            ctlPageBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.PageBackgroundColor, string.Empty);
+            ctlQuestBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.QuestBackgroundColor, string.Empty);
+            ctlAltColor1.Color = ColorHelpers.NullableColorToHex(FormatSettings.AltColor1, string.Empty);
+            ctlAltColor2.Color = ColorHelpers.NullableColorToHex(FormatSettings.AltColor2, string.Empty);
 
             ctlQuestHeader1.FormattedText = FormatSettings.QuestHeader1;
             ctlQuestHeader2.FormattedText = FormatSettings.QuestHeader2;
@@ -413,12 +415,12 @@ namespace BRASATEC.ZaldeVia.Forms
             ctlQuestFooter.FormattedText = FormatSettings.QuestFooter;
 
             //Progress bar
-            if (FormatSettings.ProgressBarSettings.Position == ZaldeVia.Modules.EProgressBarPosition.Enum.TOP)
+            if (FormatSettings.ProgressBarSettings.Position == ZaldeVia.Modules.SurveyProgressBarPosition.Top)
             {
                 chkShowProgBar.Checked = true;
                 cboProgBarPosition.SelectedIndex = 0;
             }
-            else if (FormatSettings.ProgressBarSettings.Position == ZaldeVia.Modules.EProgressBarPosition.Enum.BOTTOM)
+            else if (FormatSettings.ProgressBarSettings.Position == ZaldeVia.Modules.SurveyProgressBarPosition.Bottom)
             {
                 chkShowProgBar.Checked = true;
                 cboProgBarPosition.SelectedIndex = 1;
@@ -433,7 +435,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 chkShowProgBar_CheckStateChanged(chkShowProgBar, EventArgs.Empty);
             }
 
-            cboProgBarAlign.SelectedIndex = EAlign.EnumToLcrOption(FormatSettings.ProgressBarSettings.Align);
+            cboProgBarAlign.SelectedIndex = EAlign.EnumToLcrOption((EAlign.Enum)FormatSettings.ProgressBarSettings.Align);
 
             ctlProgBarWidth.AllowEmpty = true;
             ctlProgBarWidth.Text = FormatSettings.ProgressBarSettings.Width;
@@ -453,10 +455,10 @@ namespace BRASATEC.ZaldeVia.Forms
             // whichever option button Load checked.
             UpdateProgBarPercentSee();
 
-            ctlProgBarBackgroundColor.Color = FormatSettings.ProgressBarSettings.BackGroundColor;
-            ctlProgBarBarColor.Color = FormatSettings.ProgressBarSettings.BarColor;
-            ctlProgBarBarBackgroundColor.Color = FormatSettings.ProgressBarSettings.BarBackGroundColor;
-            ctlProgBarTextColor.Color = FormatSettings.ProgressBarSettings.TextColor;
+            ctlProgBarBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ProgressBarSettings.BackGroundColor, string.Empty);
+            ctlProgBarBarColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ProgressBarSettings.BarColor, string.Empty);
+            ctlProgBarBarBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ProgressBarSettings.BarBackGroundColor, string.Empty);
+            ctlProgBarTextColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ProgressBarSettings.TextColor, string.Empty);
 
             //Browser settings
             chkDisableBackButton.Checked = FormatSettings.DisableBrowserBackButton;
@@ -492,9 +494,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             cboDecimalComma.SelectedIndex = FormatSettings.AllowCommaAsDecimal ? 1 : 0;
 
-            // A blank stored value is shown as 300, so the range check in Verify passes for
-            // studies that never set it.
-            txtMaxFieldsPerTable.Text = string.IsNullOrEmpty(ServerSettings.MaxDatabaseFields) ? "300" : ServerSettings.MaxDatabaseFields;
+            txtMaxFieldsPerTable.Text = ServerSettings.MaxDatabaseFields.ToString();
             txtRespondentNumberStart.Text = ServerSettings.RespNumStart;
 
             //Select appropriate starting tab
@@ -611,7 +611,6 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		public GlobalSettingsForm(ILicenseManager licenseManager)
 		{
-            // The license manager is kept for building the PreviewManager in ShowPreview.
             _licenseManager = licenseManager;
             InitializeComponent();
 		}
@@ -655,8 +654,8 @@ namespace BRASATEC.ZaldeVia.Forms
             FormatSettings.ShowBRASATECLogo = chkLogo.Checked;
 
             //Navigation buttons
-            FormatSettings.NavButtonStyle = (optNavGraphics.Checked ? ESubmitStyle.Enum.GRAPHIC : ESubmitStyle.Enum.TEXT);
-            FormatSettings.SubmitAlign = EAlign.LcrOptionToEnum(cboNavAlign.SelectedIndex);
+            FormatSettings.NavButtonStyle = (optNavGraphics.Checked ? SurveySubmitButtonStyle.Graphics : SurveySubmitButtonStyle.Buttons);
+            FormatSettings.SubmitAlign = (ElementAlignment)EAlign.LcrOptionToEnum(cboNavAlign.SelectedIndex);
 
             //Respondent input
             FormatSettings.UseGraphicalSelect = chkUseGraphicalSelect.Checked;
@@ -677,16 +676,21 @@ namespace BRASATEC.ZaldeVia.Forms
             //Page format
             FormatSettings.PageWidth = ctlPageWidth.Text;
             FormatSettings.PageBorder = ctlPageBorder.Text;
-            FormatSettings.PageAlign = EAlign.LcrOptionToEnum(cboPageAlign.SelectedIndex);
+            FormatSettings.PageAlign = (ElementAlignment)EAlign.LcrOptionToEnum(cboPageAlign.SelectedIndex);
             FormatSettings.SpaceBetweenQuestions = ctlSpaceBetweenQuestions.Text;
             FormatSettings.QuestWidth = ctlQuestWidth.Text;
             FormatSettings.QuestIndentWidth = ctlQuestIndentWidth.Text;
-            FormatSettings.QuestAlign = EAlign.LcrOptionToEnum(cboQuestAlign.SelectedIndex);
-            FormatSettings.ScreenBackgroundColor = ctlScreenBackgroundColor.Color;
-            FormatSettings.PageBackgroundColor = ctlPageBackgroundColor.Color;
-            FormatSettings.QuestBackgroundColor = ctlQuestBackgroundColor.Color;
-            FormatSettings.AltColor1 = ctlAltColor1.Color;
-            FormatSettings.AltColor2 = ctlAltColor2.Color;
+            FormatSettings.QuestAlign = (ElementAlignment)EAlign.LcrOptionToEnum(cboQuestAlign.SelectedIndex);
+            ColorHelpers.TryHexToNullableColor(ctlScreenBackgroundColor.Color, out var screenBackgroundColor);
+            FormatSettings.ScreenBackgroundColor = screenBackgroundColor;
+            ColorHelpers.TryHexToNullableColor(ctlPageBackgroundColor.Color, out var pageBackgroundColor);
+            FormatSettings.PageBackgroundColor = pageBackgroundColor;
+            ColorHelpers.TryHexToNullableColor(ctlQuestBackgroundColor.Color, out var questBackgroundColor);
+            FormatSettings.QuestBackgroundColor = questBackgroundColor;
+            ColorHelpers.TryHexToNullableColor(ctlAltColor1.Color, out var altColor1);
+            FormatSettings.AltColor1 = altColor1;
+            ColorHelpers.TryHexToNullableColor(ctlAltColor2.Color, out var altColor2);
+            FormatSettings.AltColor2 = altColor2;
 
             //Headers and footers
             FormatSettings.QuestHeader1 = ctlQuestHeader1.FormattedText;
@@ -704,16 +708,16 @@ namespace BRASATEC.ZaldeVia.Forms
                 {
                     // Combo index 0 is "Page Header" (TOP) and any other index is the footer
                     // (BOTTOM). The item order in the designer must match.
-                    FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.EProgressBarPosition.Enum.TOP;
+                    FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.SurveyProgressBarPosition.Top;
                 }
                 else
                 {
-                    FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.EProgressBarPosition.Enum.BOTTOM;
+                    FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.SurveyProgressBarPosition.Bottom;
                 }
             }
             else
             {
-                FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.EProgressBarPosition.Enum.NONE;
+                FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.SurveyProgressBarPosition.None;
             }
 
             FormatSettings.ProgressBarSettings.StartPercent = ctlProgBarStart.Text;
@@ -726,12 +730,16 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 FormatSettings.ProgressBarSettings.PercentToSee = ctlProgBarPercentSee.Text;
             }
-            FormatSettings.ProgressBarSettings.Align = EAlign.LcrOptionToEnum(cboProgBarAlign.SelectedIndex);
+            FormatSettings.ProgressBarSettings.Align = (ElementAlignment)EAlign.LcrOptionToEnum(cboProgBarAlign.SelectedIndex);
             FormatSettings.ProgressBarSettings.Width = ctlProgBarWidth.Text;
-            FormatSettings.ProgressBarSettings.BackGroundColor = ctlProgBarBackgroundColor.Color;
-            FormatSettings.ProgressBarSettings.BarColor = ctlProgBarBarColor.Color;
-            FormatSettings.ProgressBarSettings.BarBackGroundColor = ctlProgBarBarBackgroundColor.Color;
-            FormatSettings.ProgressBarSettings.TextColor = ctlProgBarTextColor.Color;
+            ColorHelpers.TryHexToNullableColor(ctlProgBarBackgroundColor.Color, out var progBarBackGroundColor);
+            FormatSettings.ProgressBarSettings.BackGroundColor = progBarBackGroundColor;
+            ColorHelpers.TryHexToNullableColor(ctlProgBarBarColor.Color, out var progBarBarColor);
+            FormatSettings.ProgressBarSettings.BarColor = progBarBarColor;
+            ColorHelpers.TryHexToNullableColor(ctlProgBarBarBackgroundColor.Color, out var progBarBarBackGroundColor);
+            FormatSettings.ProgressBarSettings.BarBackGroundColor = progBarBarBackGroundColor;
+            ColorHelpers.TryHexToNullableColor(ctlProgBarTextColor.Color, out var progBarTextColor);
+            FormatSettings.ProgressBarSettings.TextColor = progBarTextColor;
 
             //Browser settings
             FormatSettings.DisableBrowserBackButton = chkDisableBackButton.Checked;
@@ -756,55 +764,31 @@ namespace BRASATEC.ZaldeVia.Forms
             FormatSettings.AllowCommaAsDecimal = (cboDecimalComma.SelectedIndex == 1);
 
             //Server Settings
-            ServerSettings.MaxDatabaseFields = txtMaxFieldsPerTable.Text;
+            ServerSettings.MaxDatabaseFields = txtMaxFieldsPerTable.TextAsLong;
             ServerSettings.RespNumStart = txtRespondentNumberStart.Text;
         }
 
         public void ShowPreview()
         {
             //Verify styles
-            Study studyPreviewStyle = GlobalVariablesSingleton.Study.GetPreviewClone();
-            studyPreviewStyle.FormatSettings = FormatSettings.GetPreviewClone();
+            var studyPreviewStyle = GlobalVariablesSingleton.Study.GetCloneWithEmptyQuestionList();
+            studyPreviewStyle.FormatSettings = FormatSettings.Clone();
             studyPreviewStyle.QuestionManager.Add(new TextQuestion());
-            studyPreviewStyle.PreparePreviewStudy(GlobalVariablesSingleton.Study);
-            VerifyResultCollection verifyResults;
-            // A false result ends the preview without showing anything more. Errors counted in the
-            // results open the verify form instead of the preview.
-            if (!studyPreviewStyle.StudyVerify(out verifyResults))
+            ((ISupportSurveyPreviewMode)studyPreviewStyle).PrepareForPreview(null);
+            var verifyResults = studyPreviewStyle.StudyVerify(null, System.Threading.CancellationToken.None, false);
+            // Errors counted in the results open the error list instead of the preview.
+            if (verifyResults.GetErrorCount() > 0)
             {
+                var errorListWindow = new global::LighthouseStudio.Core.WPF.Views.ErrorListWindow();
+                errorListWindow.Initialize(verifyResults, false, true);
+                BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(errorListWindow, true);
                 return;
             }
 
-            if (verifyResults.ErrorCount > 0)
-            {
-                studyPreviewStyle.ShowVerifyForm(verifyResults, false, false, null, null);
-                return;
-            }
-
-            //Verify study
-            studyPreviewStyle = GlobalVariablesSingleton.Study.GetPreviewClone();
-            studyPreviewStyle.FormatSettings = FormatSettings.GetPreviewClone();
-            for (int i = 0; i <= GlobalVariablesSingleton.Study.QuestionManager.Count - 1; i++)
-            {
-                studyPreviewStyle.QuestionManager.Add(GlobalVariablesSingleton.Study.QuestionManager[i].Clone());
-            }
-            StudyHelpers.AddPreviewStudyComponents(studyPreviewStyle, GlobalVariablesSingleton.Study);
-            studyPreviewStyle.PreparePreviewStudy(GlobalVariablesSingleton.Study);
-            if (!studyPreviewStyle.StudyVerify(out verifyResults))
-            {
-                return;
-            }
-
-            if (verifyResults.ErrorCount == 0)
-            {
-                //and preview.
-                var previewManager = new PreviewManager(_licenseManager);
-                previewManager.PreviewStudy(studyPreviewStyle, EPreviewType.Enum.STUDY, 0);
-            }
-            else
-            {
-                studyPreviewStyle.ShowVerifyForm(verifyResults, false, false, null, null);
-            }
+            //Verify study and preview: ShowPreview verifies the clone and shows its errors instead of the preview.
+            var studyPreview = GlobalVariablesSingleton.Study.Clone();
+            studyPreview.FormatSettings = FormatSettings.Clone();
+            studyPreview.ShowPreview(PreviewType.Project);
         }
 
         public bool Verify()
@@ -880,8 +864,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 }
             }
 
-            // The accepted range here is 80 through 5000, both included. Load fills a blank value
-            // with 300, so an untouched field passes.
+            // The accepted range here is 80 through 5000, both included.
             if (txtMaxFieldsPerTable.TextAsDouble < 80 ||
                 txtMaxFieldsPerTable.TextAsDouble > 5000)
             {

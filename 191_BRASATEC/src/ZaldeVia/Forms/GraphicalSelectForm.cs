@@ -10,6 +10,7 @@ using AldeTix.Wcf.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 
 #endregion
 
@@ -138,7 +139,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
     // The dialog title names radio buttons for all four fields, check boxes included. The filter
     // admits gif, jpeg variants, png and svg.
-    if (StudyHelpers.AddToGraphicsFolder(this, "Graphical Radio Button Graphic", "Graphics Files (*.gif;*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.svg)|*.gif;*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.svg", ref fname))
+    if (StudyHelpers.AddToGraphicsFolder(LighthouseApplicationSingleton.Instance.DialogService, this, "Graphical Radio Button Graphic", "Graphics Files (*.gif;*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.svg)|*.gif;*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.svg", out fname))
     {
       // Stores the picked file name behind the literal prefix "[%GraphicsPath()%]", so the field
       // holds a path relative to whatever that expression yields, not an absolute file path.

@@ -8,10 +8,8 @@ using System.Windows.Forms;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using Alphaleonis.Win32.Filesystem;
-using File = Alphaleonis.Win32.Filesystem.File;
-using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 using GraphemeSplitter;
 using System.Data;
 
@@ -245,7 +243,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void LanguagesForm_HelpRequested(object sender, System.Windows.Forms.HelpEventArgs hlpevent)
 		{
-			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 			hlpevent.Handled = true;
 		}
 		private void lstSource_SelectedIndexChanged(System.Object eventSender, System.EventArgs eventArgs)
@@ -315,19 +313,6 @@ namespace BRASATEC.ZaldeVia.Forms
 		public void SendProgress(int iProgress)
 		{
 			return;
-		}
-
-		/// <summary>
-		/// The update's value is a fraction from 0 to 1, or NaN when the work has no measurable
-		/// progress; SendProgress takes a percentage.
-		/// </summary>
-		public void Report(BRASATEC.Shared.Progress.Abstractions.ProgressUpdate value)
-		{
-			SendMessage(value.Status);
-			if (!double.IsNaN(value.Value))
-			{
-				SendProgress(Convert.ToInt32(value.Value * 100));
-			}
 		}
 
 		public void SendTitleMessage(string strTitle)

@@ -8,6 +8,7 @@ namespace BRASATEC.ZaldeVia.Forms
     using System.Windows.Forms;
     using FarPoint.Win.Spread;
     using FarPoint.Win.Spread.CellType;
+    using BRASATEC.Extensions.Core;
     using BRASATEC.ZaldeVia.Classes;
     using BRASATEC.ZaldeVia.Controls;
     using BRASATEC.ZaldeVia.Extensions;
@@ -42,7 +43,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             this.InitializeComponent();
 
-            this.FilterManager = new FilterManager();
+            this.FilterManager = new FilterManager(GlobalVariablesSingleton.EventManager);
         }
 
         internal FilterManager FilterManager { get; }
@@ -71,7 +72,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         var di = this.DataInfo[sField];
                         // A field whose owner returns value labels gets a per-cell combo that
                         // overrides the column's text cell type.
-                        List<ExportSymbol.SValueLabel> values = di.Owner?.GetValueLabels(sField);
+                        IList<ExportSymbol.ValueLabel> values = di.Owner?.GetValueLabels(GlobalVariablesSingleton.Study, sField);
                         if (values != null)
                         {
                             var newEnumType = new ComboBoxCellType();
@@ -195,7 +196,7 @@ namespace BRASATEC.ZaldeVia.Forms
             oCallback.SendMessage("Loading data field information");
 
             var naturalComparer =
-                new NaturalStringComparer(false); // Natural compare should be case insensitive for browsing
+                new NaturalStringComparer(); // Natural compare should be case insensitive for browsing
 
             oCallback.SendProgress(25);
 

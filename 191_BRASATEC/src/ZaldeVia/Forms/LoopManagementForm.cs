@@ -1,4 +1,5 @@
 using BRASATEC.LighthouseStudio.Modules;
+using BRASATEC.BRASATECAnalysis.Classes;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using System;
@@ -151,7 +152,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // control from also acting on the key.
             if (e.KeyData == Keys.F1)
             {
-                Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+                Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
                 e.Handled = true;
                 e.SuppressKeyPress = true;
             }
@@ -159,7 +160,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void LoopManagementForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             hlpevent.Handled = true;
         }
 

@@ -145,17 +145,17 @@ namespace BRASATEC.ZaldeVia.Forms
         /// Positions follow the combo items None, Bulleted List, Numbered List; unknown styles show
         /// as None.
         /// </summary>
-        private void EnumToUI(EMergedRowsMultipleItemStyle.Enum en)
+        private void EnumToUI(MergedRowsMultipleItemStyle en)
         {
             switch (en)
             {
-                case EMergedRowsMultipleItemStyle.Enum.LINE_BREAK:
+                case MergedRowsMultipleItemStyle.LineBreak:
                     cboMultipleDisplayMethod.SelectedIndex = 0;
                     break;
-                case EMergedRowsMultipleItemStyle.Enum.BULLET_DISC:
+                case MergedRowsMultipleItemStyle.Bullets:
                     cboMultipleDisplayMethod.SelectedIndex = 1;
                     break;
-                case EMergedRowsMultipleItemStyle.Enum.NUMBERED:
+                case MergedRowsMultipleItemStyle.Numbered:
                     cboMultipleDisplayMethod.SelectedIndex = 2;
                     break;
                 default:
@@ -166,20 +166,20 @@ namespace BRASATEC.ZaldeVia.Forms
 
         /// <summary>
         /// This must stay the inverse of EnumToUI. An unselected or unknown position is saved as
-        /// LINE_BREAK.
+        /// LineBreak.
         /// </summary>
-        private EMergedRowsMultipleItemStyle.Enum UIToEnum()
+        private MergedRowsMultipleItemStyle UIToEnum()
         {
             switch (cboMultipleDisplayMethod.SelectedIndex)
             {
                 case 0:
-                    return EMergedRowsMultipleItemStyle.Enum.LINE_BREAK;
+                    return MergedRowsMultipleItemStyle.LineBreak;
                 case 1:
-                    return EMergedRowsMultipleItemStyle.Enum.BULLET_DISC;
+                    return MergedRowsMultipleItemStyle.Bullets;
                 case 2:
-                    return EMergedRowsMultipleItemStyle.Enum.NUMBERED;
+                    return MergedRowsMultipleItemStyle.Numbered;
                 default:
-                    return EMergedRowsMultipleItemStyle.Enum.LINE_BREAK;
+                    return MergedRowsMultipleItemStyle.LineBreak;
             }
         }
 

@@ -52,6 +52,15 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             this.InitializeComponent();
         }
+
+        /// <summary>
+        /// Sets the table of variables to show and the name of the file they were read from.
+        /// </summary>
+        public void Initialize(DataTable variableTable, string fileName)
+        {
+            this.VariableTable = variableTable;
+            this.FileName = fileName;
+        }
         #endregion
 
         #region Form Events
@@ -141,7 +150,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.fpMergedVariables.TabIndex = 0;
             this.fpMergedVariables.TabStripInsertTab = false;
             this.fpMergedVariables.VerticalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
-            this.fpMergedVariables.InterfaceRenderer = GlobalMethods.ValletecInterfaceRenderer;
+            this.fpMergedVariables.InterfaceRenderer = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarPointInterfaceRendererSingleton.SawtoothInterfaceRenderer;
             // 
             // fpMergedVariables_Sheet
             // 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 
@@ -164,9 +165,9 @@ namespace BRASATEC.ZaldeVia.Forms
 		{
 			var graphicFileName = "";
 
-			if (StudyHelpers.AddToGraphicsFolder(this, "Navigation Button Previous Graphic",
+			if (StudyHelpers.AddToGraphicsFolder(LighthouseApplicationSingleton.Instance.DialogService, this, "Navigation Button Previous Graphic",
 				"Graphics Files (*.gif;*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.svg)|*.gif;*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.svg",
-				ref graphicFileName))
+				out graphicFileName))
 			{
 				// The chosen file name gets the graphics-path tag in front and replaces the whole
 				// text, dropping any markup already in the box.

@@ -9,6 +9,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Modules;
+using AldeTix.WPF;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
@@ -254,7 +255,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void NUMForm_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 			hlpevent.Handled = true;
 		}
 		#endregion
@@ -403,16 +404,16 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				case m_lQuestionTextTab:
 					yield return new JintWinFormsButton(ctlHeader1.cmdEditText, "ButtonEditHeader1");
-					yield return new JintWinFormsButton(ctlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+					yield return new JintWinFormsButton(ctlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
 
 					yield return new JintWinFormsButton(ctlHeader2.cmdEditText, "ButtonEditHeader2");
-					yield return new JintWinFormsButton(ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+					yield return new JintWinFormsButton(ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
 
 					yield return new JintWinFormsButton(ctlQuestion.cmdEditText, "ButtonEditBody");
-					yield return new JintWinFormsButton(ctlQuestion.ctlFormat.cmdFormat, "ButtonFormatBody");
+					yield return new JintWinFormsButton(ctlQuestion.ctlFormat.btFormat, "ButtonFormatBody");
 
 					yield return new JintWinFormsButton(ctlFooter.cmdEditText, "ButtonEditFooter");
-					yield return new JintWinFormsButton(ctlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
+					yield return new JintWinFormsButton(ctlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
 
 					break;
 				case m_lSettingsTab:

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using ZalmeRex.Core;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using BRASATEC.ZaldeVia;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Components;
@@ -277,7 +277,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private void OPENENDForm_HelpRequested(System.Object sender, System.Windows.Forms.HelpEventArgs hlpevent)
         {
             //Show the contexthelp topic for the tab that you are currently in
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             // Marking the event handled stops it from bubbling up to a parent control and showing
             // a second help topic.
             hlpevent.Handled = true;
@@ -400,13 +400,13 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 case m_lQuestionTextTab:
                     yield return new JintWinFormsButton(ctlHeader1.cmdEditText, "ButtonEditHeader1");
-                    yield return new JintWinFormsButton(ctlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+                    yield return new JintWinFormsButton(ctlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
                     yield return new JintWinFormsButton(ctlHeader2.cmdEditText, "ButtonEditHeader2");
-                    yield return new JintWinFormsButton(ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+                    yield return new JintWinFormsButton(ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
                     yield return new JintWinFormsButton(ctlQuestion.cmdEditText, "ButtonEditBody");
-                    yield return new JintWinFormsButton(ctlQuestion.ctlFormat.cmdFormat, "ButtonFormatBody");
+                    yield return new JintWinFormsButton(ctlQuestion.ctlFormat.btFormat, "ButtonFormatBody");
                     yield return new JintWinFormsButton(ctlFooter.cmdEditText, "ButtonEditFooter");
-                    yield return new JintWinFormsButton(ctlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
+                    yield return new JintWinFormsButton(ctlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
                     break;
 
                 case m_lSettingsTab:

@@ -12,6 +12,8 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Desktop.Wpf.Application;
 using AldeTix.Wcf.Interfaces;
 using AlphaFSDirectory = Alphaleonis.Win32.Filesystem.Directory;
@@ -115,7 +117,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             try
             {
-                string strPath = AlphaFSPath.Combine( Study.Path, "Print Study" );
+                string strPath = AlphaFSPath.Combine( Study.GetProjectFolder(true), "Print Study" );
                 if( !AlphaFSDirectory.Exists( strPath ) )
                     AlphaFSDirectory.CreateDirectory( strPath );
 
@@ -141,8 +143,9 @@ namespace BRASATEC.ZaldeVia.Forms
                 }
                 else if( m_enumPrintMethod == EPrintMethod.Enum.GRAPHICAL )
                 {
-                    PrintGraphicalStudy oPSGraph = new PrintGraphicalStudy( _licenseManager, _dialogService );
-                    string sFoundFile = oPSGraph.PrintToFile(TypeFromCombo(), Study, strPath, this);
+                    ShowProgress = true;
+                    string sFoundFile = Study.PrintGraphical(TypeFromCombo(), strPath, new Progress<ProgressUpdate>(p => Progress = p.Value));
+                    ShowProgress = false;
                     // A null path means the graphical printer produced no file, so nothing is
                     // opened.
                     bPrinted = sFoundFile != null;
@@ -165,7 +168,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
 
                     if( strShellError.Length > 0 )
-                        this.ShowMessageBox(
+                        JintMethods.ShowMessageBox(this,
                             String.Format( GlobalStrings.STR_SHELL_EXEC_FAILED, strFileToShell, strShellError ),
                             "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation,
                             MessageBoxDefaultButton.Button1 );
@@ -175,19 +178,16 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 Cursor = Cursors.Default;
                 ShowProgress = false;
-                this.ShowMessageBox("The following error occurred while printing to file:\n\n" + e2.Message, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                JintMethods.ShowMessageBox(this, "The following error occurred while printing to file:\n\n" + e2.Message, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
             }
         }
 
-        BRASATEC.ZaldeVia.Modules.EPrintToGraphicalFileType.Enum TypeFromCombo()
+        BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod TypeFromCombo()
         {
-            if (optGraphicalPdf.Checked)
-                return BRASATEC.ZaldeVia.Modules.EPrintToGraphicalFileType.Enum.PDF;
+            // PDF is returned unless HTML is checked.
             if (optGraphicalHtml.Checked)
-                return BRASATEC.ZaldeVia.Modules.EPrintToGraphicalFileType.Enum.HTML;
-
-            // PTG is returned only when neither PDF nor HTML is checked.
-            return BRASATEC.ZaldeVia.Modules.EPrintToGraphicalFileType.Enum.PTG;
+                return BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod.Html;
+            return BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod.Pdf;
         }
 
 
@@ -201,9 +201,9 @@ namespace BRASATEC.ZaldeVia.Forms
             tvPrint.HelpContextId = HelpContextId;
 
             chkOpenFile.CheckState = Study.PrintSettings.AutoOpenFile ? CheckState.Checked : CheckState.Unchecked;
-            optGraphicalPdf.Checked = (Study.PrintSettings.GraphicalType == EPrintToGraphicalFileType.Enum.PDF);
-            optGraphicalHtml.Checked = (Study.PrintSettings.GraphicalType == EPrintToGraphicalFileType.Enum.HTML);
-            if( Study.PrintSettings.PrintMethod == EPrintMethod.Enum.TEXT )
+            optGraphicalPdf.Checked = (Study.PrintSettings.PrintMethod == BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod.Pdf);
+            optGraphicalHtml.Checked = (Study.PrintSettings.PrintMethod == BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod.Html);
+            if( Study.PrintSettings.PrintMethod == BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod.Text )
             {
                 optTextView.Checked = true;
                 optGraphicalPdf.Enabled = optGraphicalHtml.Enabled = false;
@@ -240,7 +240,7 @@ namespace BRASATEC.ZaldeVia.Forms
             SaveTreeView();
 
             if( m_bModified )
-                ResultOfDialog = this.ShowMessageBox("Save Changes?", "Lighthouse Studio", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                ResultOfDialog = JintMethods.ShowMessageBox(this, "Save Changes?", "Lighthouse Studio", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 
             try
             {
@@ -253,7 +253,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     case DialogResult.No:
                         // Answering No reloads the study from disk, which throws away the
                         // in-memory print settings and tree edits.
-                        Study.OpenStudy( Study.Filename, false );
+                        Study.OpenExisting( Study.Filename );
                         break;
                     case DialogResult.Cancel:
                         break;
@@ -266,7 +266,7 @@ namespace BRASATEC.ZaldeVia.Forms
             }
             catch( Exception e )
             {
-                this.ShowMessageBox("A study file error occurred:\n\n" + e.Message, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                JintMethods.ShowMessageBox(this, "A study file error occurred:\n\n" + e.Message, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 eventArgs.Cancel = true;
             }
         }
@@ -420,7 +420,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     // checks the final name, after any extension was appended.
                     if ( AlphaFSFile.Exists( strFullName ) )
                     {
-                        if ( this.ShowMessageBox("The following file already exists on your computer:\n\n" + strFullName + "\n\nWould you like to overwrite this file?", "Lighthouse Studio", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No )
+                        if ( JintMethods.ShowMessageBox(this, "The following file already exists on your computer:\n\n" + strFullName + "\n\nWould you like to overwrite this file?", "Lighthouse Studio", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No )
                             return;
 
                         AlphaFSFileInfo oFileInfo = new AlphaFSFileInfo( strFullName );
@@ -463,7 +463,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
 
                     if ( strShellError.Length > 0 )
-                        this.ShowMessageBox(
+                        JintMethods.ShowMessageBox(this,
                             String.Format( GlobalStrings.STR_SHELL_EXEC_FAILED, strFullName, strShellError ),
                             "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation,
                             MessageBoxDefaultButton.Button1 );
@@ -472,7 +472,7 @@ namespace BRASATEC.ZaldeVia.Forms
             catch( Exception e )
             {
                 Cursor = Cursors.Default;
-                this.ShowMessageBox( "The following error occurred while printing to file:\n\n" + e.Message, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                JintMethods.ShowMessageBox(this, "The following error occurred while printing to file:\n\n" + e.Message, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
             }
         }
 
@@ -511,11 +511,10 @@ namespace BRASATEC.ZaldeVia.Forms
         bool Save()
         {       
             Study.PrintSettings.AutoOpenFile = chkOpenFile.CheckState == CheckState.Checked;
-            Study.PrintSettings.PrintMethod = m_enumPrintMethod;
-            Study.PrintSettings.GraphicalType = TypeFromCombo();
+            Study.PrintSettings.PrintMethod = m_enumPrintMethod == EPrintMethod.Enum.TEXT ? BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod.Text : TypeFromCombo();
 
             bool bRet  = false;
-            var oStudyFile = new StudyFile(_dialogService, _licenseManager );
+            var oStudyFile = new StudyFile( BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.Version );
 
             // m_bModified is cleared only when the file is actually written, so a failed save
             // still prompts on close.

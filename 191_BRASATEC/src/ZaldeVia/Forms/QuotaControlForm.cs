@@ -1051,7 +1051,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void QuotaControlForm_HelpRequested(Object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 

@@ -15,8 +15,6 @@ using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Modules;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
-using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
-using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 
 namespace BRASATEC.ZaldeVia.Forms;
 
@@ -74,7 +72,7 @@ internal class RankingForm : Form, IJintControlProviderForm, IJintControlProvide
 
     private GroupBox fraRespOptFormat;
 
-    private TextFormatEditor ctlRespOptFormat;
+    private FormatEditor ctlRespOptFormat;
 
     private GroupBox fraRandomizeRespOpts;
 
@@ -661,7 +659,7 @@ internal class RankingForm : Form, IJintControlProviderForm, IJintControlProvide
 
     private void frmRANKINGForm_HelpRequested(object sender, HelpEventArgs hlpevent)
     {
-        BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+        BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
         hlpevent.Handled = true;
     }
 
@@ -981,7 +979,7 @@ internal class RankingForm : Form, IJintControlProviderForm, IJintControlProvide
         this.ctrlQuestion = new BRASATEC.ZaldeVia.Controls.FormattedTextEditor();
         this._tabSettings_Tab2 = new System.Windows.Forms.TabPage();
         this.fraRespOptFormat = new System.Windows.Forms.GroupBox();
-        this.ctlRespOptFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+        this.ctlRespOptFormat = new BRASATEC.ZaldeVia.Controls.FormatEditor();
         this.fraRandomizeRespOpts = new System.Windows.Forms.GroupBox();
         this.picRandRespOpts = new System.Windows.Forms.PictureBox();
         this.chkRandomizeRespOpts = new System.Windows.Forms.CheckBox();
@@ -989,12 +987,12 @@ internal class RankingForm : Form, IJintControlProviderForm, IJintControlProvide
         this.lblRandomizationHelp = new System.Windows.Forms.Label();
         this.ctrlRespOptsList = new BRASATEC.ZaldeVia.Controls.QuestionListManager();
         this._tabSettings_Tab3 = new System.Windows.Forms.TabPage();
-        this.multiPanelRankingGraphic = new BRASATEC.Desktop.WinForms.Core.MultiPanel();
-        this.multiPanelPageContainerGraphic = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
-        this.multiPanelPageSortVerticalGraphic = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
-        this.multiPanelPageSortHorizontalGraphic = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
-        this.multiPanelPageNumericGraphic = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
-        this.multiPanelPageComboGraphic = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+        this.multiPanelRankingGraphic = new BRASATEC.ZaldeVia.Components.MultiPanel();
+        this.multiPanelPageContainerGraphic = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+        this.multiPanelPageSortVerticalGraphic = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+        this.multiPanelPageSortHorizontalGraphic = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+        this.multiPanelPageNumericGraphic = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
+        this.multiPanelPageComboGraphic = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
         this.fraQuestionWidth = new System.Windows.Forms.GroupBox();
         this.ctlQuestWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
         this.lblQuestWidth = new System.Windows.Forms.Label();
@@ -1007,8 +1005,8 @@ internal class RankingForm : Form, IJintControlProviderForm, IJintControlProvide
         this.optNumericType = new System.Windows.Forms.RadioButton();
         this.optComboType = new System.Windows.Forms.RadioButton();
         this.chkRequire = new System.Windows.Forms.CheckBox();
-        this.multiPanelSettings = new BRASATEC.Desktop.WinForms.Core.MultiPanel();
-        this.multiPanelPageSettingsTraditional = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+        this.multiPanelSettings = new BRASATEC.ZaldeVia.Components.MultiPanel();
+        this.multiPanelPageSettingsTraditional = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
         this.fraNumericAndComboBoxSettings = new System.Windows.Forms.GroupBox();
         this.txtNumColumns = new BRASATEC.ZaldeVia.Components.NumericTextBox();
         this.fraNumResps = new System.Windows.Forms.GroupBox();
@@ -1023,7 +1021,7 @@ internal class RankingForm : Form, IJintControlProviderForm, IJintControlProvide
         this.lblNumColumns = new System.Windows.Forms.Label();
         this.txtComboDefaultText = new ActiproSoftware.SyntaxEditor.SyntaxEditor();
         this.lblComboDefaultText = new System.Windows.Forms.Label();
-        this.multiPanelPageSettingsDragAndDrop = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+        this.multiPanelPageSettingsDragAndDrop = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
         this.fraDragDropSettings = new System.Windows.Forms.GroupBox();
         this.lblDragAndDropRightSideBottomLabel = new System.Windows.Forms.Label();
         this.lblDragAndDropRightSideTopLabel = new System.Windows.Forms.Label();

@@ -182,7 +182,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.fpRecodedValues.ClipboardPasted += new FarPoint.Win.Spread.ClipboardPastedEventHandler(this.fpRecodedValues_ClipboardPasted);
             this.fpRecodedValues.Change += new FarPoint.Win.Spread.ChangeEventHandler(this.fpRecodedValues_Change);
             this.fpRecodedValues.KeyDown += new System.Windows.Forms.KeyEventHandler(this.fpRecodedValues_KeyDown);
-            this.fpRecodedValues.InterfaceRenderer = BRASATEC.ZaldeVia.Modules.GlobalMethods.SawtoothInterfaceRenderer;
+            this.fpRecodedValues.InterfaceRenderer = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarPointInterfaceRendererSingleton.SawtoothInterfaceRenderer;
             // 
             // fpRecodedValues_Sheet
             // 

@@ -50,6 +50,15 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             InitializeComponent();
         }
+        /// <summary>
+        /// Sets the map to edit and the names other maps already use. The tree shows the lists and
+        /// questions of the open study, which the project copy the caller passes mirrors.
+        /// </summary>
+        public void Initialize(BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ILighthouseProject lighthouseProject, HashSet<String> usedRecodeNames, RecodeMap recodeMap)
+        {
+            UsedRecodeNames = usedRecodeNames;
+            RecodeMap = recodeMap;
+        }
         protected override void LoadWinProperties()
         {
             base.LoadWinProperties();
@@ -145,12 +154,12 @@ namespace BRASATEC.ZaldeVia.Forms
                 fpRecodedValues_Sheet.Cells[c, m_iRecodeCol].Value = recoded.RecodeValue;
                 switch (recoded.RecodeType)
                 {
-                    case ERecodeValue.Enum.NO_RECODE:
-                    case ERecodeValue.Enum.OTHER_SPECIFY:
-                    case ERecodeValue.Enum.NONE_OF_THE_ABOVE:
+                    case ExportRecodeValue.NoRecode:
+                    case ExportRecodeValue.OtherSpecify:
+                    case ExportRecodeValue.NoneOfTheAbove:
                         fpRecodedValues_Sheet.Cells[c, m_iRecodeCol].ForeColor = SystemColors.ControlDark;
                         break;
-                    case ERecodeValue.Enum.LIST:
+                    case ExportRecodeValue.List:
                         // On an override node, a value coming from the global list recode is
                         // inherited, not set here, so it is greyed and does not mark the node.
                         if (bIsOverride)
@@ -164,7 +173,7 @@ namespace BRASATEC.ZaldeVia.Forms
                             SetParentImages(node.Parent);
                         }
                         break;
-                    case ERecodeValue.Enum.QUESTION:
+                    case ExportRecodeValue.Question:
                         fpRecodedValues_Sheet.Cells[c, m_iRecodeCol].ForeColor = Color.Black;
                         SetTreeNodeImage(node, m_lRecodeIndex);
                         SetParentImages(node.Parent);
@@ -173,7 +182,7 @@ namespace BRASATEC.ZaldeVia.Forms
             }
             tvRecode.EndUpdate();
         }
-        private void UpdateOSorNOTA(ERecodeValue.Enum enumValue, Predicate<ListItem> predicate, Boolean bChecked)
+        private void UpdateOSorNOTA(ExportRecodeValue enumValue, Predicate<ListItem> predicate, Boolean bChecked)
         {
             // A root or question group node has no tag, meaning no list and no table to update.
             if (tvRecode.SelectedNode == null || tvRecode.SelectedNode.Tag == null)
@@ -222,10 +231,10 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 switch (RecodeMap.GetRecodeValue(recodeLookup.ParentList, recodeLookup.QuestionKey, c).RecodeType)
                 {
-                    case ERecodeValue.Enum.LIST:
+                    case ExportRecodeValue.List:
                         changed = !bIsOverride;
                         break;
-                    case ERecodeValue.Enum.QUESTION:
+                    case ExportRecodeValue.Question:
                         changed = true;
                         break;
                 }
@@ -291,12 +300,12 @@ namespace BRASATEC.ZaldeVia.Forms
             // its name is used as both keys, marking a global recode.
             for (Int32 c = 0; c < lm.Count; c++)
             {
-                IList l = lm[c];
+                IQList l = lm[c];
                 switch (l.ListType)
                 {
-                    case EListType.Enum.CONSTRUCTED:
+                    case QListType.Constructed:
                         continue;
-                    case EListType.Enum.PREDEFINED:
+                    case QListType.Predefined:
                         parent = (PredefinedList)l;
                         break;
                 }
@@ -316,13 +325,13 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 switch (qm[c].QuestionType)
                 {
-                    case EQuestionType.Enum.SELECT:
-                    case EQuestionType.Enum.RANKING:
-                    case EQuestionType.Enum.CONSTANT_SUM:
+                    case QuestionType.Select:
+                    case QuestionType.Ranking:
+                    case QuestionType.ConstantSum:
                         // Select, ranking and constant-sum questions use only their first list.
                         // Questions whose list is missing, or whose parent list cannot be
                         // resolved, get no override node.
-                        String strListName = qm[c].GetUsedLists()[0];
+                        String strListName = ((IQListQuestion)qm[c]).GetUsedLists().ElementAt(0);
                         if (strListName == null)
                         {
                             continue;
@@ -336,7 +345,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         questionNode.Tag = new RecodeLookup { ListKey = parent.Name, QuestionKey = qm[c].Name, ParentList = parent };
                         SetTreeNodeChangeImage(questionNode);
                         break;
-                    case EQuestionType.Enum.SEMANTIC_DIFF:
+                    case QuestionType.SemanticDifferential:
                         // The set is reused across questions. It is cleared here, but only
                         // semantic differential questions fill it, and the grid case reads it.
                         oIgnoreLists.Clear();
@@ -345,9 +354,9 @@ namespace BRASATEC.ZaldeVia.Forms
                         {
                             oIgnoreLists.Add(sdq.RightSideList);
                         }
-                        goto case EQuestionType.Enum.GRID;
-                    case EQuestionType.Enum.GRID:
-                        List<string> lUsedLists = qm[c].GetUsedLists();
+                        goto case QuestionType.Grid;
+                    case QuestionType.Grid:
+                        List<string> lUsedLists = ((IQListQuestion)qm[c]).GetUsedLists().ToList();
                         List<PredefinedList> predefinedLists = new List<PredefinedList>();
                         List<int> listIdxs = new List<int>();
                         // List indexes are kept so that each child node is labelled with the list
@@ -506,7 +515,7 @@ namespace BRASATEC.ZaldeVia.Forms
             RecodeMap.UseOtherSpecify = chkOtherSpecify.Checked;
             RecodeMap.OtherSpecify = txtOtherSpecify.TextAsLong;
             txtOtherSpecify.Enabled = chkOtherSpecify.Checked;
-            UpdateOSorNOTA(ERecodeValue.Enum.OTHER_SPECIFY, x => x.RespondentSpecify, chkOtherSpecify.Checked);
+            UpdateOSorNOTA(ExportRecodeValue.OtherSpecify, x => x.IsRespondentSpecify, chkOtherSpecify.Checked);
         }
         private void chkNoneoftheAbove_CheckedChanged(object sender, EventArgs e)
         {
@@ -517,7 +526,7 @@ namespace BRASATEC.ZaldeVia.Forms
             RecodeMap.UseNoneoftheAbove = chkNoneoftheAbove.Checked;
             RecodeMap.NoneoftheAbove = txtNoneoftheAbove.TextAsLong;
             txtNoneoftheAbove.Enabled = chkNoneoftheAbove.Checked;
-            UpdateOSorNOTA(ERecodeValue.Enum.NONE_OF_THE_ABOVE, x => x.Exclusive, chkNoneoftheAbove.Checked);
+            UpdateOSorNOTA(ExportRecodeValue.NoneOfTheAbove, x => x.IsExclusive, chkNoneoftheAbove.Checked);
         }
         private void txtOtherSpecify_Leave(object sender, EventArgs e)
         {
@@ -535,7 +544,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 if (txtOtherSpecify.VerifyBetween("Other Specify", -9.99999999E+8, 9.99999999E+8))
 				{
                     RecodeMap.OtherSpecify = txtOtherSpecify.TextAsLong;
-                    UpdateOSorNOTA(ERecodeValue.Enum.OTHER_SPECIFY, x => x.RespondentSpecify, chkOtherSpecify.Checked);
+                    UpdateOSorNOTA(ExportRecodeValue.OtherSpecify, x => x.IsRespondentSpecify, chkOtherSpecify.Checked);
                 }
 				else
 				{
@@ -555,7 +564,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 if (txtNoneoftheAbove.VerifyBetween("None of the Above", -9.99999999E+8, 9.99999999E+8))
                 {
                     RecodeMap.NoneoftheAbove = txtNoneoftheAbove.TextAsLong;
-                    UpdateOSorNOTA(ERecodeValue.Enum.NONE_OF_THE_ABOVE, x => x.Exclusive, chkNoneoftheAbove.Checked);
+                    UpdateOSorNOTA(ExportRecodeValue.NoneOfTheAbove, x => x.IsExclusive, chkNoneoftheAbove.Checked);
                 }
 				else
 				{
@@ -581,6 +590,12 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
                 }
             }
+        }
+        private void fpRecodedValues_EditModeOn(object sender, EventArgs e)
+        {
+            // A value typed into a cell is an explicit recode, so it is shown in black like a
+            // stored recode rather than in the grey of a fallback value.
+            fpRecodedValues_Sheet.Cells[fpRecodedValues_Sheet.ActiveRowIndex, fpRecodedValues_Sheet.ActiveColumnIndex].ForeColor = Color.Black;
         }
         private void fpRecodedValues_KeyDown(object sender, KeyEventArgs e)
         {

@@ -9,8 +9,6 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
-using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
-using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -408,18 +406,18 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void InitializeComponent()
         {
-            this.multiPanel = new BRASATEC.Desktop.WinForms.Core.MultiPanel();
-            this.panelQuestionnaire = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.multiPanel = new BRASATEC.ZaldeVia.Components.MultiPanel();
+            this.panelQuestionnaire = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.lvQuestionnaire = new System.Windows.Forms.ListView();
             this.lvQuestionnaireNameColumn = new System.Windows.Forms.ColumnHeader();
             this.lvQuestionnaireTypeColumn = new System.Windows.Forms.ColumnHeader();
             this.lvQuestionnaireDataColumn = new System.Windows.Forms.ColumnHeader();
-            this.panelAlpha = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.panelAlpha = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.lvAlpha = new System.Windows.Forms.ListView();
             this.lvAlphaNameColumn = new System.Windows.Forms.ColumnHeader();
             this.lvAlphaTypeColumn = new System.Windows.Forms.ColumnHeader();
             this.lvAlphaDataColumn = new System.Windows.Forms.ColumnHeader();
-            this.panelCategory = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.panelCategory = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.tvCategory = new System.Windows.Forms.TreeView();
             this.cmdCancel = new System.Windows.Forms.Button();
             this.cmdOK = new System.Windows.Forms.Button();

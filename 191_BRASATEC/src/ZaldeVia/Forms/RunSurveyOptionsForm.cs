@@ -106,7 +106,7 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 var Listener = (ssQuestionManager)ssApplication.EventManager.GetListener("QuestionManager");
                 this.cboSkipQuestion.Items.Add("");
-                this.cboSkipQuestion.Items.AddRange(Listener.GetQuestionNamesWithLoopSuffixes().ToArray());
+                this.cboSkipQuestion.Items.AddRange(Listener.GetQuestionNamesWithLoopSuffixes(ssApplication.Study).ToArray());
                 this.m_bIgnoreEvents = true;
                 // IndexOf gives -1 when the saved question is no longer listed, which leaves
                 // nothing selected.

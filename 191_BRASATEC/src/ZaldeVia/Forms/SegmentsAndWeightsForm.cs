@@ -1,4 +1,5 @@
 using FarPoint.Win.Spread;
+using LegacyData;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,7 +16,7 @@ using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using WPF.Core;
 
 namespace BRASATEC.ZaldeVia.Forms
@@ -748,7 +749,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void SegmentsAndWeightsForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("filters__segments__and_weights");
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("filters__segments__and_weights");
             hlpevent.Handled = true;
         }
 

@@ -8,7 +8,7 @@ using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using AldeTix.Wcf.Interfaces;
 
 namespace BRASATEC.ZaldeVia.Forms
@@ -39,11 +39,11 @@ namespace BRASATEC.ZaldeVia.Forms
 		private const string m_strSettingsTabHelpId = "HID_WEB_COMPSEL";
 		private const string m_strSkipLogicTabHelpId = "HID_WEB_SKIPS";
 
-        private readonly global::WPF.Core.IDialogService _dialogService;
+        private readonly WPF.Core.IDialogService _dialogService;
         private readonly ZalmeRex.Core.ILicenseManager _licenseManager;
         private readonly bool isInitializingComponent;
 
-        public SelectForm(global::WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
+        public SelectForm(WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
         {
             _dialogService = dialogService;
             _licenseManager = licenseManager;
@@ -779,7 +779,7 @@ namespace BRASATEC.ZaldeVia.Forms
         public FormattedTextEditor ctlQuestion;
         public FormattedTextEditor ctlHeader2;
         public FormattedTextEditor ctlHeader1;
-        public TextFormatEditor ctlRespOptFormat;
+        public FormatEditor ctlRespOptFormat;
         public System.Windows.Forms.GroupBox fraRespOptFormat;
         public QuestionListManager ctrlRespOptsList;
         public System.Windows.Forms.CheckBox chkRandomizeResponseOptions;
@@ -853,7 +853,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		    this.lblNoteExclusiveRespSpecifyNotRand = new System.Windows.Forms.Label();
 		    this.lblRandomizationHelp = new System.Windows.Forms.Label();
 		    this.fraRespOptFormat = new System.Windows.Forms.GroupBox();
-		    this.ctlRespOptFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+		    this.ctlRespOptFormat = new BRASATEC.ZaldeVia.Controls.FormatEditor();
 		    this.picSettings = new System.Windows.Forms.PictureBox();
 		    this.fraFormat = new System.Windows.Forms.GroupBox();
 		    this.optComboType = new System.Windows.Forms.RadioButton();

@@ -1,18 +1,21 @@
 #region Usings
 
+using LighthouseStudio.Core.Layout;
 using LighthouseStudio.Core.Properties;
+using BRASATEC.LighthouseStudio.Base;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.LighthouseStudio.Modules;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Web.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using WPF.Core;
 using EListType = BRASATEC.ZaldeVia.Modules.EListType;
-using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using HelpProvider = BRASATEC.Windows.Application.HelpProvider;
 using IList = BRASATEC.ZaldeVia.Interfaces.IList;
 using IListManager = BRASATEC.ZaldeVia.Classes.IListManager;
 using NumericHelpers = BRASATEC.ZaldeVia.Modules.NumericHelpers;
@@ -782,11 +785,11 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 case m_lQuestionTextTab:
                     yield return new AldeTix.Wcf.Classes.JintWinFormsButton(ctlHeader1.cmdEditText, "ButtonEditHeader1");
-                    yield return new AldeTix.Wcf.Classes.JintWinFormsButton(ctlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+                    yield return new AldeTix.Wcf.Classes.JintWinFormsButton(ctlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
                     yield return new AldeTix.Wcf.Classes.JintWinFormsButton(ctlHeader2.cmdEditText, "ButtonEditHeader2");
-                    yield return new AldeTix.Wcf.Classes.JintWinFormsButton(ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+                    yield return new AldeTix.Wcf.Classes.JintWinFormsButton(ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
                     yield return new AldeTix.Wcf.Classes.JintWinFormsButton(ctlFooter.cmdEditText, "ButtonEditFooter");
-                    yield return new AldeTix.Wcf.Classes.JintWinFormsButton(ctlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
+                    yield return new AldeTix.Wcf.Classes.JintWinFormsButton(ctlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
                     break;
                 case m_lResponseOptionsTab:
                     yield return new AldeTix.Wcf.Classes.JintWinFormsButton(cmdLeftSideList, "ButtonLeftList");

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using BRASATEC.ZaldeVia.Controls;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using ActiproSoftware.SyntaxEditor;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Components;
@@ -12,9 +12,6 @@ using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
-using Panel = System.Windows.Forms.Panel;
-using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
-using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -276,7 +273,7 @@ namespace BRASATEC.ZaldeVia.Forms
         /// <param name="hlpevent">Help event arguments</param>
         private void ServerConfigAdvancedForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 

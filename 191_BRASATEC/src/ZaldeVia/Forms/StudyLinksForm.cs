@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 
 using BRASATEC.ZaldeVia.Modules;
 
@@ -91,9 +92,9 @@ namespace BRASATEC.ZaldeVia.Forms
             // Only a left click acts; other mouse buttons do nothing.
             if(e.Button == MouseButtons.Left)
             {
-                // The link is not opened here; the helper is handed the admin credentials so the
-                // browser can sign in automatically.
-                UploadHelpers.WriteAutoAdminModuleLoginFile(AdminLink, ServerSettings.AdminUserName, ServerSettings.AdminModifyPassword);
+                // The helper opens the link with the study's admin credentials so the browser can
+                // sign in automatically.
+                UploadHelpers.AutoOpenAdminModule(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study, AdminLink, LighthouseApplicationSingleton.Instance.DialogService);
             }
             
         }
@@ -102,7 +103,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             if(e.Button == MouseButtons.Left)
             {
-                SystemHelpers.OpenUrl(LoginLink);
+                SystemHelpers.OpenUrl(LoginLink, LighthouseApplicationSingleton.Instance.DialogService);
             }
         }
 
@@ -110,7 +111,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             if(e.Button == MouseButtons.Left)
             {
-                SystemHelpers.OpenUrl(OneClickLink);
+                SystemHelpers.OpenUrl(OneClickLink, LighthouseApplicationSingleton.Instance.DialogService);
             }   
         }
 

@@ -111,7 +111,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // having added exactly VariableCount items in order, otherwise DropDownItems[idx]
             // throws.
             ToolStripSplitButton freeFormButton = (ToolStripSplitButton) tlbMain.Items["freeform"];
-            if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == EQuestionType.Enum.FREE_FORMAT)
+            if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == QuestionType.FreeFormat)
             {
                 FreeFormatQuestion ffQuestion = (FreeFormatQuestion) QuestionBeingEdited;
 
@@ -313,7 +313,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.txtEditor.BracketHighlightingVisible = true;
             this.txtEditor.CurrentLineHighlightingVisible = true;
             document1.LineModificationMarkingEnabled = true;
-            document1.Outlining.Mode = ActiproSoftware.SyntaxEditor.OutliningMode.CStyle;
+            document1.Outlining.Mode = ActiproSoftware.SyntaxEditor.OutliningMode.Automatic;
             this.txtEditor.Document = document1;
             this.txtEditor.IndicatorMarginVisible = false;
             this.txtEditor.IntelliPrompt.DropShadowEnabled = true;

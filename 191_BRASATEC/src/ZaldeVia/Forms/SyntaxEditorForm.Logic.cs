@@ -13,6 +13,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -74,7 +75,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             ToolStripSplitButton freeFormButton = null;
 
-            if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == EQuestionType.Enum.FREE_FORMAT)
+            if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == QuestionType.FreeFormat)
             {
                 FreeFormatQuestion freeFormatQson = (FreeFormatQuestion)QuestionBeingEdited;
                 freeFormButton = (ToolStripSplitButton)tlbMain.Items["freeform"];
@@ -130,12 +131,12 @@ namespace BRASATEC.ZaldeVia.Forms
             var strImgTag = "";
             var strImgFile = "";
 
-            // AddToGraphicsFolder returns the chosen file name through the ref parameter, and the
+            // AddToGraphicsFolder returns the chosen file name through the out parameter, and the
             // tag is built only when it returns true. The path is prefixed with the
             // [%GraphicsPath()%] token rather than a literal folder.
-            if (StudyHelpers.AddToGraphicsFolder(this, "Insert Graphic (in an HTML <IMG ...> tag)",
+            if (StudyHelpers.AddToGraphicsFolder(LighthouseApplicationSingleton.Instance.DialogService, this, "Insert Graphic (in an HTML <IMG ...> tag)",
                 "Graphics Files (*.gif;*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.svg)|*.gif;*.jpg;*.jpeg;*.jpe;*.jfif;*.png;*.svg",
-                ref strImgFile))
+                out strImgFile))
             {
                 strImgTag = "<img src=\"" + "[%GraphicsPath()%]" + strImgFile + "\" alt=\"\" border=\"0\">";
             }
@@ -233,7 +234,7 @@ namespace BRASATEC.ZaldeVia.Forms
             var strControlName = "";
 
             var dlgDialog = new dlgCreateFFSelectTags();
-            dlgDialog.VarType = oSelectVar.VariableType;
+            dlgDialog.VarType = (EFreeFormatVariableType.Enum)oSelectVar.VariableType;
 
             if (JintMethods.ShowDialog(dlgDialog, this) == DialogResult.Cancel)
             {
@@ -243,14 +244,14 @@ namespace BRASATEC.ZaldeVia.Forms
             var bUseValueText = false;
             switch (oSelectVar.VariableType)
             {
-                case EFreeFormatVariableType.Enum.RADIO:
+                case FreeFormatVariableInputType.RADIO:
                     // Text-typed radio variables get quoted values, for example "3" instead of 3,
                     // in the generated [%RadioSelect(...)%] call.
-                    bUseValueText = ((FreeFormatVariableRadio)oSelectVar).DataType == EDataType.Enum.TEXT;
+                    bUseValueText = ((FreeFormatVariableRadio)oSelectVar).DataType == LegacyDataType.Text;
                     nCount = dlgDialog.NumOptions;
                     strControlName = "RadioSelect";
                     break;
-                case EFreeFormatVariableType.Enum.CHECK_BOX:
+                case FreeFormatVariableInputType.CHECK_BOX:
                     nCount = ((FreeFormatVariableCheckBox)oSelectVar).NumChecks;
                     strControlName = "CheckSelect";
                     break;
@@ -379,7 +380,7 @@ namespace BRASATEC.ZaldeVia.Forms
             cmdLanguageSettings.Visible = ShowColorOptions;
 
             tlbMain.Items["freeform"].Visible = QuestionBeingEdited != null &&
-                                                QuestionBeingEdited.QuestionType == EQuestionType.Enum.FREE_FORMAT;
+                                                QuestionBeingEdited.QuestionType == QuestionType.FreeFormat;
 
             // When the toolbar is hidden, the editor moves up and grows to fill the space the
             // toolbar used.
@@ -541,7 +542,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void ffButton_Click(object sender, EventArgs e)
         {
-            if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == EQuestionType.Enum.FREE_FORMAT)
+            if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == QuestionType.FreeFormat)
             {
                 var question = (FreeFormatQuestion)QuestionBeingEdited;
                 // Skips the "ffvar" prefix (5 characters) to get the variable index, so "ffvar12"
@@ -550,25 +551,25 @@ namespace BRASATEC.ZaldeVia.Forms
                 var oVar = question.GetVariable(idxVar);
                 switch (oVar.VariableType)
                 {
-                    case EFreeFormatVariableType.Enum.COMBO:
+                    case FreeFormatVariableInputType.COMBO:
                         InsertTag(MakeComboboxInput((FreeFormatVariableComboBox)oVar));
                         break;
-                    case EFreeFormatVariableType.Enum.TEXT_AREA:
+                    case FreeFormatVariableInputType.TEXT_AREA:
                         InsertTag(MakeTextAreaInput((FreeFormatVariableTextArea)oVar));
                         break;
-                    case EFreeFormatVariableType.Enum.TEXT:
+                    case FreeFormatVariableInputType.TEXT:
                         InsertTag(MakeTextInput((FreeFormatVariableText)oVar));
                         break;
-                    case EFreeFormatVariableType.Enum.NUMERIC:
+                    case FreeFormatVariableInputType.NUMERIC:
                         InsertTag(MakeNumericInput((FreeFormatVariableNumeric)oVar));
                         break;
-                    case EFreeFormatVariableType.Enum.CHECK_BOX:
+                    case FreeFormatVariableInputType.CHECK_BOX:
                         InsertTag(MakeCheckBoxInput((FreeFormatVariableCheckBox)oVar));
                         break;
-                    case EFreeFormatVariableType.Enum.RADIO:
+                    case FreeFormatVariableInputType.RADIO:
                         InsertTag(MakeRadioInput((FreeFormatVariableRadio)oVar));
                         break;
-                    case EFreeFormatVariableType.Enum.HIDDEN:
+                    case FreeFormatVariableInputType.Hidden:
                         InsertTag(MakeHiddenInput((FreeFormatVariableHidden)oVar));
                         break;
                 }
@@ -675,8 +676,8 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdLanguageSettings_Click(object sender, EventArgs e)
         {
-            var form = new TextEditorOptions();
-            if (JintMethods.ShowDialog(form, this) != DialogResult.OK)
+            var form = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.TextEditorOptions();
+            if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true) != true)
             {
                 return;
             }

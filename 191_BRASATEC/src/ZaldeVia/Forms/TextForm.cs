@@ -11,7 +11,7 @@ using BRASATEC.ZaldeVia.Modules;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
-using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using HelpProvider = BRASATEC.Windows.Application.HelpProvider;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -286,13 +286,13 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				case m_lQuestionTextTab:
 					yield return new JintWinFormsButton(ctlHeader1Text.cmdEditText, "ButtonEditHeader1");
-					yield return new JintWinFormsButton(ctlHeader1Text.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+					yield return new JintWinFormsButton(ctlHeader1Text.ctlFormat.btFormat, "ButtonFormatHeader1");
 					yield return new JintWinFormsButton(ctlHeader2Text.cmdEditText, "ButtonEditHeader2");
-					yield return new JintWinFormsButton(ctlHeader2Text.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+					yield return new JintWinFormsButton(ctlHeader2Text.ctlFormat.btFormat, "ButtonFormatHeader2");
 					yield return new JintWinFormsButton(ctlBodyText.cmdEditText, "ButtonEditBody");
-					yield return new JintWinFormsButton(ctlBodyText.ctlFormat.cmdFormat, "ButtonFormatBody");
+					yield return new JintWinFormsButton(ctlBodyText.ctlFormat.btFormat, "ButtonFormatBody");
 					yield return new JintWinFormsButton(ctlFooterText.cmdEditText, "ButtonEditFooter");
-					yield return new JintWinFormsButton(ctlFooterText.ctlFormat.cmdFormat, "ButtonFormatFooter");
+					yield return new JintWinFormsButton(ctlFooterText.ctlFormat.btFormat, "ButtonFormatFooter");
 					break;
 				case m_lSettingsTab:
 					yield return new JintWinFormsTextBox(ctlQuestWidth, "TextboxQuestionWidth");

@@ -8,6 +8,7 @@ using BRASATEC.ZaldeVia.Classes.AutoUpload;
 using BRASATEC.ZaldeVia.Classes.AutoUpload.DataStructures;
 using BRASATEC.ZaldeVia.Classes.AutoUpload.Extensions;
 using BRASATEC.ZaldeVia.Components;
+using BRASATEC.ZaldeVia.Dialogs;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
@@ -37,16 +38,13 @@ using ZalmeRex.Core;
 using Shared.FormSettings;
 using WPF.Core;
 using DialogResult = System.Windows.Forms.DialogResult;
-using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using HelpProvider = BRASATEC.Windows.Application.HelpProvider;
 using Uri = System.Uri;
 using WindowStartupLocation = System.Windows.WindowStartupLocation;
 using DirectoryInfo = Alphaleonis.Win32.Filesystem.DirectoryInfo;
 using File = Alphaleonis.Win32.Filesystem.File;
 using Path = Alphaleonis.Win32.Filesystem.Path;
 using HtmlDocument = HtmlAgilityPack.HtmlDocument;
-using RemoteAccount = BRASATEC.ZaldeVia.Classes.RemoteAccount;
-using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
-using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

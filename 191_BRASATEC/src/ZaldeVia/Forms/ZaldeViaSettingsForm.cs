@@ -196,11 +196,11 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             switch (UpdateCheck)
             {
-                case BRASATEC.Application.WebUpdateCheckOptions.LatestVersion:
+                case BRASATEC.Application.WebUpdateCheckOptions.MustAndSuggestedUpdate:
                     cboUpdates.SelectedIndex = 0;
                     break;
 
-                case BRASATEC.Application.WebUpdateCheckOptions.PatchesOnly:
+                case BRASATEC.Application.WebUpdateCheckOptions.MustUpdateOnly:
                     cboUpdates.SelectedIndex = 1;
                     break;
 
@@ -218,11 +218,11 @@ namespace BRASATEC.ZaldeVia.Forms
             switch (cboUpdates.SelectedIndex)
             {
                 case 0:
-                    UpdateCheck = BRASATEC.Application.WebUpdateCheckOptions.LatestVersion;
+                    UpdateCheck = BRASATEC.Application.WebUpdateCheckOptions.MustAndSuggestedUpdate;
                     break;
 
                 case 1:
-                    UpdateCheck = BRASATEC.Application.WebUpdateCheckOptions.PatchesOnly;
+                    UpdateCheck = BRASATEC.Application.WebUpdateCheckOptions.MustUpdateOnly;
                     break;
 
                 case 2:
@@ -274,7 +274,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private static bool VerifyTextBox(TextBox txtFolder, GroupBox fraFolder)
         {
             string strTitle = fraFolder.Text;
-            if (Shared.FileHelpers.FileMethods.CreateFolderAndParentFolders(txtFolder.Text) == false)
+            if (global::Shared.FileHelpers.FileMethods.CreateFolderAndParentFolders(txtFolder.Text) == false)
             {
                 BRASATEC.LighthouseStudio.Modules.JintMethods.ShowMessageBox(
                     null, string.Format("The {0} ({1}) could not be created.  Please specify a valid path for the {0}.", strTitle, txtFolder.Text),

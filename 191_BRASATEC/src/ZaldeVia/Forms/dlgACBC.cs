@@ -59,7 +59,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		
         private void cmdRename_Click(System.Object sender, EventArgs e)
         {
-            AcbcQuestion question = new AcbcQuestion() {Name = Exercise.Name, QuestionType = EQuestionType.Enum.ACBC_BYO};
+            AcbcQuestion question = new AcbcQuestion() {Name = Exercise.Name, QuestionType = QuestionType.AcbcByo};
             StudyHelpers.RenameQuestion(this, question);
             // The title is rebuilt from Exercise.Name, so it shows a new name only if the rename
             // changed the exercise.

@@ -11,6 +11,7 @@ using LighthouseStudio.Core.Properties;
 using ZalmeRex.Core;
 using BRASATEC.Analysis;
 using BRASATEC.Analysis.ACBC;
+using BRASATEC.Extensions.Core;
 using BRASATEC.Application;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.Forms.Controls;
@@ -28,6 +29,8 @@ using FpSpread = FarPoint.Win.Spread.FpSpread;
 using SheetView = FarPoint.Win.Spread.SheetView;
 using PercentCellType = FarPoint.Win.Spread.CellType.PercentCellType;
 using Panel = System.Windows.Forms.Panel;
+using Task = BRASATEC.Analysis.ACBC.Task;
+using TaskType = BRASATEC.Data.Acbc.Abstractions.AcbcTaskType;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -168,11 +171,11 @@ namespace BRASATEC.ZaldeVia.Forms
                 // exists.
                 for(int i = 0; i< m_oExerciseAna.AttListAnaManager.AttListMemberAna.Count; i++)
                 {
-                    if (m_oExerciseAna.AttListAnaManager.AttListMemberAna[i].Coding != EUtilityCodingMethod.Enum.EXCLUDED)
+                    if (m_oExerciseAna.AttListAnaManager.AttListMemberAna[i].Coding != BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded)
                     {
                         bAttsAreNotExcluded = true;
                     }
-                    if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE)
+                    if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice)
                     {
                         bSummedPriceAttexists = true;
                     }
@@ -283,7 +286,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             var lstRespondents = new List<Respondent>();
             // Without requested report files, output goes to the temp folder.
-            m_strOutputPath = WriteAnyFiles ? Analyzer.CreateAnalysisManagerPath(m_strRunName, oWindow) : Path.GetTempPath();
+            m_strOutputPath = WriteAnyFiles ? Analyzer.CreateAnalysisManagerPath(BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService, m_strRunName, oWindow) : Path.GetTempPath();
 
             // The file name is based on the exercise name inside the output folder.
             m_strBaseFilename = Path.Combine(m_strOutputPath, m_oExercise.Name + "_interactionsearch");
@@ -396,7 +399,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             // Omitted-level options are worked out after all respondents are read.
             m_oOmittedlevels = GetOmittedLevelOptions(data,
-                m_oExercise.AttributeListManager, m_oExercise.AttributeListManager.CreateAttributeManager(m_oListMgr, false));
+                m_oExercise.AttributeListManager, m_oExercise.AttributeListManager.CreateAttributeManager(false));
             m_iSummedAttributeIdx = GetSummedPriceAttIdx();
             m_attTable = GetAttributeTable();
             return lstRespondents;
@@ -406,7 +409,7 @@ namespace BRASATEC.ZaldeVia.Forms
         /// Returns one option per exercise attribute.
         /// </summary>
         private IEnumerable<OmittedLevelOption> GetOmittedLevelOptions(RespondentsDataView oData,
-            AttributeListManager oAttListMgr, AttributeManager oAttMgr)
+            AcbcAttributeListManager oAttListMgr, AttributeManager oAttMgr)
         {
             // Presence constraints are resolved first.
             List<int> alPresenceConstraintAtts = PrepOverrideMissingToNone(oAttListMgr, oAttMgr, oData);
@@ -425,20 +428,20 @@ namespace BRASATEC.ZaldeVia.Forms
                 switch (eMissingLevels)
                 {
                     case EMissingLevels.Enum.MISSING:
-                        option = OmittedLevelOption.Missing;
+                        option = OmittedLevelOption.LevelsOmitted;
                         break;
                     case EMissingLevels.Enum.UNDEFINED:
-                        option = OmittedLevelOption.None;
+                        option = OmittedLevelOption.NoLevelsOmitted;
                         break;
                     case EMissingLevels.Enum.INFERIOR:
-                        option = OmittedLevelOption.Inferior;
+                        option = OmittedLevelOption.WorstLevelsOmitted;
                         break;
                     case EMissingLevels.Enum.UNAVAILABLE:
-                        option = OmittedLevelOption.Unavailable;
+                        option = OmittedLevelOption.NotAvailableOmitted;
                         break;
                     // Unknown settings become None.
                     default:
-                        option = OmittedLevelOption.None;
+                        option = OmittedLevelOption.NoLevelsOmitted;
                         break;
                 }
                 lstOmittedLevelOptions.Add(option);
@@ -454,9 +457,9 @@ namespace BRASATEC.ZaldeVia.Forms
             for (int iAttIdx = 0; iAttIdx < m_lNumAtts; iAttIdx++)
             {
                 // Only the first summed price attribute is checked.
-                if (m_oExercise.AttributeListManager.Attributes[iAttIdx].AttributeType == EAttributeType.Enum.SUMMED_PRICE)
+                if (m_oExercise.AttributeListManager.Attributes[iAttIdx].AttributeType == AcbcAttributeType.SummedPrice)
                 {
-                    if (m_oExerciseAna.AttListAnaManager.AttListMemberAna.GetByAttributeListIndex(iAttIdx).Coding == EUtilityCodingMethod.Enum.EXCLUDED)
+                    if (m_oExerciseAna.AttListAnaManager.AttListMemberAna.GetByAttributeListIndex(iAttIdx).Coding == BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded)
                     {
                         // An excluded summed price gives -1.
                         break;
@@ -470,7 +473,7 @@ namespace BRASATEC.ZaldeVia.Forms
         /// <summary>
         /// Returns the attributes whose constructed lists were always complete.
         /// </summary>
-        private List<int> PrepOverrideMissingToNone(AttributeListManager oAttListMgr, AttributeManager oAttMgr, RespondentsDataView oData)
+        private List<int> PrepOverrideMissingToNone(AcbcAttributeListManager oAttListMgr, AttributeManager oAttMgr, RespondentsDataView oData)
         {
             // Empty when there are no constructed ACBC lists.
             var alPresenceConstraintAtts = new List<int>();
@@ -479,9 +482,9 @@ namespace BRASATEC.ZaldeVia.Forms
                 for (int iAttIdx = 0; iAttIdx < m_lNumAtts; iAttIdx++)
                 {
                     // The attribute type decides if it is a candidate.
-                    IAttribute oEvalAtt = oAttListMgr.Attributes[iAttIdx];
+                    IAcbcAttribute oEvalAtt = oAttListMgr.Attributes[iAttIdx];
                     // Constructed ACBC lists are candidates.
-                    if ((oEvalAtt.AttributeType == EAttributeType.Enum.ACBC) && (m_oListMgr.GetListByName(oEvalAtt.LevelListName).ListType == EListType.Enum.CONSTRUCTED))
+                    if ((oEvalAtt.AttributeType == AcbcAttributeType.Normal) && (m_oListMgr.GetListByName(oEvalAtt.LevelListName).ListType == QListType.Constructed))
                     {
                         alPresenceConstraintAtts.Add(iAttIdx);
                     }
@@ -554,7 +557,7 @@ namespace BRASATEC.ZaldeVia.Forms
             if (m_oExerciseAna.IncludeByo)
             {
                 // Incremental prices are filled only when a summed price attribute exists.
-                if (m_oExercise.AttributeListManager.Attributes.AttributeTypeExists(EAttributeType.Enum.SUMMED_PRICE))
+                if (m_oExercise.AttributeListManager.Attributes.Any(a => a.AttributeType == AcbcAttributeType.SummedPrice))
                 {
                     //Look up the Byo prices and add to incremental levels
                     for (int iAttIdx = 0; iAttIdx < m_oRespAttIdxs.Count; iAttIdx++)
@@ -563,7 +566,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         if (m_oRespAttIdxs[iAttIdx] != -1)
                         {
                             //Don't do this for the summed price included level
-                            if (m_oExercise.AttributeListManager.Attributes[iAttIdx].AttributeType != EAttributeType.Enum.SUMMED_PRICE)
+                            if (m_oExercise.AttributeListManager.Attributes[iAttIdx].AttributeType != AcbcAttributeType.SummedPrice)
                             {
                                 // The BYO prices column for this attribute.
                                 string strByoPricesCol = m_oRespRecHelper.GetByoPricesKey(iAttIdx);
@@ -803,7 +806,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         wonDesign = 0;
                     }
                     Task task = new Task();
-                    task.Type = TaskType.Tournament;
+                    task.Type = TaskType.Standard;
                     task.Concepts = new double[adDesigns.Length, m_oCachedDesigns[0].Length]; // all of the designs are the same length...
 
                     // Counts concepts in the task.
@@ -844,18 +847,18 @@ namespace BRASATEC.ZaldeVia.Forms
             // One pass per exercise attribute.
             for (int iAttIdx = 0; iAttIdx < m_lNumAtts; iAttIdx++)
             {
-                IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[iAttIdx];
+                IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[iAttIdx];
                 CAttListMemberAna oAttAna = m_oExerciseAna.AttListAnaManager.AttListMemberAna.GetByAttributeListIndex(iAttIdx);
                 bool isAcbc = false;
                 bool bConstructedListPresent = true;
                 // Attributes the respondent did not see get all levels excluded.
                 if (m_oRespAttIdxs[iAttIdx] != -1)
                 {
-                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
+                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
                     {
                         // The attribute's level list.
-                        IList oList = m_oListMgr.GetListByName(oAtt.LevelListName);
-                        if (oList.ListType == EListType.Enum.CONSTRUCTED)
+                        IQList oList = m_oListMgr.GetListByName(oAtt.LevelListName);
+                        if (oList.ListType == QListType.Constructed)
                         {
                             // A constructed list that is missing or empty stops the run.
                             if (!oRespRec.Schema.Columns.Contains(oList.Name) || oRespRec.IsEmpty(oList.Name))
@@ -935,16 +938,16 @@ namespace BRASATEC.ZaldeVia.Forms
                             throw new Exception(string.Format("Respondent number {0} is missing data for required column {1}. Please contact Harborline Research for assistance.",
                                 oRespRec.RespondentNumberingValueString, strCol));
                         }
-                        EAttributeType.Enum eAttType = m_oExercise.AttributeListManager.Attributes[iAttIdx].AttributeType;
+                        AcbcAttributeType eAttType = m_oExercise.AttributeListManager.Attributes[iAttIdx].AttributeType;
                         switch (eAttType)
                         {
-                            case EAttributeType.Enum.ACBC:
+                            case AcbcAttributeType.Normal:
                                 {
                                     // ACBC values are integers.
                                     adDesign[iAttIdx] = oRespRec.GetInt64(strCol);
                                     break;
                                 }
-                            case EAttributeType.Enum.SUMMED_PRICE:
+                            case AcbcAttributeType.SummedPrice:
                                 {
                                     // Summed price values are doubles.
                                     adDesign[iAttIdx] = oRespRec.GetDouble(strCol);
@@ -967,7 +970,7 @@ namespace BRASATEC.ZaldeVia.Forms
             }
             // Slot 0 of the cache.
             m_oCachedDesigns.Add(adDesign);
-            List<double[]> oDesigns = m_oRespRecHelper.UnpackDesigns(oRespRec);
+            List<double[]> oDesigns = m_oRespRecHelper.UnpackDesigns(GlobalVariablesSingleton.Study, oRespRec);
             // With no unpacked designs, only the BYO concept is cached. Any screener or tournament
             // reference above 0 then fails with "Design N is referenced but does not exist".
             if (oDesigns == null)
@@ -975,7 +978,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 return;
             }
             // The rule-rejected indexes are read with the designs.
-            m_oDesignsRejectedByRules.AddRange(m_oRespRecHelper.UnpackRejectedDesigns(oRespRec));
+            m_oDesignsRejectedByRules.AddRange(m_oRespRecHelper.UnpackRejectedDesigns(GlobalVariablesSingleton.Study, oRespRec));
             foreach (var oDesign in oDesigns) //A bit messy, need to remove the object info.
             {
                 // Each unpacked design is remapped to exercise attribute order.
@@ -1384,7 +1387,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             // Opens the folder that holds the base file name.
             SystemHelpers.ShellExecute("explore",
-                Path.GetDirectoryName(m_strBaseFilename));
+                Path.GetDirectoryName(m_strBaseFilename), System.Diagnostics.ProcessWindowStyle.Normal);
         }
 
         private void tabsMain_SelectedItemChanged(object sender, EventArgs e)
@@ -1789,36 +1792,35 @@ namespace BRASATEC.ZaldeVia.Forms
             AttributeRankOrder eRankOrder = AttributeRankOrder.None;
             AttributeCodingMethod eCodingMethod = AttributeCodingMethod.PartWorth;
             // The exercise's attribute list.
-            AttributeListManager oAttList = oEx.AttributeListManager;
-            // No list manager is passed here.
-            AttributeManager oAttMgr = oAttList.CreateAttributeManager(null, false);
+            AcbcAttributeListManager oAttList = oEx.AttributeListManager;
+            AttributeManager oAttMgr = oAttList.CreateAttributeManager(false);
 
             // One entry per analysis attribute.
             for (int iAttIdx = 0; iAttIdx < oExAna.AttListAnaManager.AttListMemberAna.Count; iAttIdx++)
             {
-                IAttribute oAtt = oAttList.Attributes[iAttIdx];
+                IAcbcAttribute oAtt = oAttList.Attributes[iAttIdx];
 
                 switch (oAtt.AttributeType)
                 {
-                    case EAttributeType.Enum.ACBC:
+                    case AcbcAttributeType.Normal:
                         // ACBC preference order sets the rank order; summed price is always
                         // unordered.
                         AcbcAttribute oAcbcAtt = (AcbcAttribute)oAtt;
                         // Each preference order maps to a rank order.
                         switch (oAcbcAtt.PreferenceOrder)
                         {
-                            case EAprioriRanking.Enum.BEST_TO_WORST:
+                            case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.BestToWorst:
                                 eRankOrder = AttributeRankOrder.Descending;
                                 break;
-                            case EAprioriRanking.Enum.WORST_TO_BEST:
+                            case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.WorstToBest:
                                 eRankOrder = AttributeRankOrder.Ascending;
                                 break;
-                            case EAprioriRanking.Enum.NONE:
+                            case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.None:
                                 eRankOrder = AttributeRankOrder.None;
                                 break;
                         }
                         break;
-                    case EAttributeType.Enum.SUMMED_PRICE:
+                    case AcbcAttributeType.SummedPrice:
                         eRankOrder = AttributeRankOrder.None;
                         break;
                 }
@@ -1829,40 +1831,38 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Maps the analysis coding.
                 switch (oAttAna.Coding)
                 {
-                    case EUtilityCodingMethod.Enum.EXCLUDED:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded:
                         eCodingMethod = AttributeCodingMethod.Excluded;
                         break;
-                    case EUtilityCodingMethod.Enum.LINEAR:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Linear:
                         eCodingMethod = AttributeCodingMethod.Linear;
                         break;
-                    case EUtilityCodingMethod.Enum.LOG_LINEAR:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.LogLinear:
                         eCodingMethod = AttributeCodingMethod.LogLinear;
                         break;
-                    case EUtilityCodingMethod.Enum.PART_WORTH:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth:
                         eCodingMethod = AttributeCodingMethod.PartWorth;
                         break;
-                    case EUtilityCodingMethod.Enum.PIECEWISE:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Piecewise:
                         eCodingMethod = AttributeCodingMethod.PiecewiseLinear;
                         break;
-                    case EUtilityCodingMethod.Enum.USER_SPECIFY:
+                    case BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.UserSpecified:
                         eCodingMethod = AttributeCodingMethod.UserSpecified;
                         break;
                 }
-                if (oAtt.AttributeType == EAttributeType.Enum.SUMMED_PRICE)
+                if (oAtt.AttributeType == AcbcAttributeType.SummedPrice)
                 {
                     // This overrides the coding chosen above.
                     eCodingMethod = AttributeCodingMethod.Linear;
                 }
                 // Summed price is always coded linear, and its levels are labelled "label: value".
-                oAttTable.AddAttribute(oAttMgr[iAttIdx].DisplayText, BRASATEC.Data.VariableDataType.Integer, eRankOrder, false);
-                // Coding is keyed by attribute index.
-                oAttTable.Codings.Add(iAttIdx, eCodingMethod);
+                oAttTable.AddAttribute(oAttMgr[iAttIdx].DisplayText, VariableDataType.Discrete, eCodingMethod, eRankOrder, false);
                 for (int iLevIdx = 0; iLevIdx < oAttAna.Values.Count; iLevIdx++)
                 {
                     // The level value comes from the analysis settings.
                     double dValue = oAttAna.Values[iLevIdx];
                     // Other attributes use each level's friendly label.
-                    string strLevel = oAtt.AttributeType == EAttributeType.Enum.SUMMED_PRICE ? oAttMgr[iAttIdx].FriendlyLabelOrDisplayTextIfNone + ": " + dValue.ToFloatingPointString() : oAttMgr[iAttIdx].GetLevel(iLevIdx).FriendlyLabelOrDisplayTextIfNone;
+                    string strLevel = oAtt.AttributeType == AcbcAttributeType.SummedPrice ? oAttMgr[iAttIdx].FriendlyLabelOrDisplayTextIfNone + ": " + dValue.ToFloatingPointString() : oAttMgr[iAttIdx].GetLevel(iLevIdx).FriendlyLabelOrDisplayTextIfNone;
                     // Adds one level per analysis value.
                     oAttTable.AddAttributeLevel(iAttIdx, strLevel, dValue);
 
@@ -1980,14 +1980,14 @@ namespace BRASATEC.ZaldeVia.Forms
             // One pass over all attributes.
             for (int i = 0; i < oEx.AttributeListManager.Attributes.Count; i++)
             {
-                EAttributeType.Enum eAttType = oEx.AttributeListManager.Attributes[i].AttributeType;
-                if (eAttType == EAttributeType.Enum.ACBC)
+                AcbcAttributeType eAttType = oEx.AttributeListManager.Attributes[i].AttributeType;
+                if (eAttType == AcbcAttributeType.Normal)
                 {
                     // Only ACBC attributes are cast.
                     AcbcAttribute oAcbcAtt = (AcbcAttribute)oEx.AttributeListManager.Attributes[i];
                     // Looks up the list type.
-                    EListType.Enum eListType = oListMgr.GetListByName(oAcbcAtt.LevelListName).ListType;
-                    if (eListType == EListType.Enum.CONSTRUCTED)
+                    QListType eListType = oListMgr.GetListByName(oAcbcAtt.LevelListName).ListType;
+                    if (eListType == QListType.Constructed)
                     {
                         // Changes the settings by attribute index.
                         oAna.AttListAnaManager.AttListMemberAna[i].MissingLevels =

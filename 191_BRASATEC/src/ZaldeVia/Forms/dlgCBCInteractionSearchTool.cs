@@ -93,7 +93,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
                 // The loop stops at the first attribute whose coding method is not notIncluded;
                 // one included attribute is enough to proceed.
-                for (int i = 0; !bFoundIncludedAttribute && i < ExerciseAna.AttributeInfo.Attributes.Length; i++)
+                for (int i = 0; !bFoundIncludedAttribute && i < ExerciseAna.AttributeInfo.Count; i++)
                 {
                     if (ExerciseAna.AttributeInfo.GetAttributeCodingMethod(i) !=
                         AttributeCodingMethod.Excluded)
@@ -102,7 +102,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
                 }
 
-                IList<string> choiceTaskNames = GlobalVariablesSingleton.Study.QuestionManager.GetQuestionNamesWithPrefix(this.Exercise.Name);
+                IList<string> choiceTaskNames = GlobalVariablesSingleton.Study.QuestionManager.GetQuestionNamesWithPrefix(this.Exercise.Name).ToList();
 
                 // If every task for this exercise is excluded, nothing is left to analyze.
                 if (ExerciseAna.TasksNotIncluded.Count == choiceTaskNames.Count)
@@ -199,12 +199,12 @@ namespace BRASATEC.ZaldeVia.Forms
                     v => v.StartsWith(oEx.Name) && 
                     !oExAna.TasksNotIncluded.Exists(t => Regex.IsMatch(v, t + "(?:_\\w+)?$")))
                 .ToList();
-            CbcExport export = new CbcExport(_licenseManager)
+            CbcExport export = new CbcExport()
                                    {
-                                       CBCFileType = CbcExport.FileType.SINGLE_CSV,
+                                       CBCFileType = CbcExportFileType.SingleCsvFile,
                                        DataColumnInfo = oDatabase.GetDataInfo(null, null),
                                        ExerciseName = oEx.Name,
-                                       ExportPurpose = ECBCDesignExport.Enum.ANALYSIS,
+                                       ExportPurpose = CbcDesignExportType.Analysis,
                                        ExportFields = lstExportFields,
                                        ExportName = "interactionsearch"
                                    };
@@ -449,7 +449,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdOpenOutputFolder_Click(object sender, EventArgs e)
         {
-            SystemHelpers.ShellExecute("explore", Alphaleonis.Win32.Filesystem.Path.GetDirectoryName(m_strBaseFilename));
+            SystemHelpers.ShellExecute("explore", Alphaleonis.Win32.Filesystem.Path.GetDirectoryName(m_strBaseFilename), ProcessWindowStyle.Normal);
         }
 
         private void tabsMain_SelectedItemChanged(object sender, EventArgs e)

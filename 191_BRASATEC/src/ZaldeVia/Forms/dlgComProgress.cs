@@ -9,6 +9,7 @@ using CoCVADesignLib;
 using CoCVAUtilCalcLib;
 using BRASATEC.Analysis;
 using BRASATEC.Analysis.MaxDiff;
+using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;

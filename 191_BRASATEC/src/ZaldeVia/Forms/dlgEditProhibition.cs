@@ -489,7 +489,7 @@ namespace BRASATEC.ZaldeVia.Forms {
             // imgNumConceptsTip
             // 
             this.imgNumConceptsTip.Cursor = System.Windows.Forms.Cursors.Default;
-            this.imgNumConceptsTip.Image = global::LighthouseStudio.Core.Properties.Resources.light_on_24;
+            this.imgNumConceptsTip.Image = global::LighthouseStudio.Core.Properties.Resources.info_24;
             this.imgNumConceptsTip.Location = new System.Drawing.Point(232, 36);
             this.imgNumConceptsTip.Name = "imgNumConceptsTip";
             this.imgNumConceptsTip.Size = new System.Drawing.Size(28, 28);

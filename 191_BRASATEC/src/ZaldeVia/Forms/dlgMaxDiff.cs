@@ -21,6 +21,7 @@ namespace BRASATEC.ZaldeVia.Forms
 	using Classes;
 	using AldeTix.Wcf.Interfaces;
 	using Modules;
+	using BRASATEC.Data.MaxDiff.Abstractions;
 	using static Classes.GlobalVariablesSingleton;
 
 	/// <summary>
@@ -71,7 +72,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         /// <summary>
         /// Each entry pairs a combo caption with its preview picture. The position in the list is
-        /// the cboQuestionStyle index, and Load and Save map that same index to an EMaxdiffStyles
+        /// the cboQuestionStyle index, and Load and Save map that same index to a MaxDiffLayoutStyle
         /// value, so reordering here requires changing both switches.
         /// </summary>
         IList<ValueTuple<string, PictureBox>> bestWorstPictures = new List <ValueTuple < string, PictureBox >> ();
@@ -168,11 +169,9 @@ namespace BRASATEC.ZaldeVia.Forms
                 // cloned study below sees the current settings.
                 Save();
 
-                EventSubscriber es1 = (EventSubscriber)GlobalVariablesSingleton.EventManager.GetListener(typeof(Study).Name);
-                Study study = (Study)es1;
+                Study study = (Study)GlobalVariablesSingleton.EventManager.GetListener(typeof(Study).Name);
 
-                EventSubscriber es2 = (EventSubscriber)GlobalVariablesSingleton.EventManager.GetListener(typeof(QuestionManager).Name);
-                QuestionManager qst = (QuestionManager)es2;
+                QuestionManager qst = (QuestionManager)GlobalVariablesSingleton.EventManager.GetListener(typeof(QuestionManager).Name);
 
                 // Verification runs on a clone, so the live study is never modified by the checks.
                 Study realStudy = study.GetPreviewClone();
@@ -183,7 +182,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 // the question name before the first underscore.
                 foreach (var q in qst)
                 {
-                    if (q.QuestionType == Modules.EQuestionType.Enum.MAXDIFF && q.Name.Substring(0, q.Name.IndexOf('_')) == Exercise.Name)
+                    if (q.QuestionType == QuestionType.MaxDiff && q.Name.Substring(0, q.Name.IndexOf('_')) == Exercise.Name)
                         realStudy.QuestionManager.Add(q.Clone());
                 }
                 realStudy.ListManager.Add(ListManager.GetListByName(Exercise.ListName));
@@ -227,9 +226,9 @@ namespace BRASATEC.ZaldeVia.Forms
                 }
 
                 // The set count comes from the questions saved by Save, not from the text box.
-                lNumSets = MaxDiffManager.GetNumSetsById(Exercise.ExerciseId);
+                lNumSets = Exercise.GetNumQuestions();
 
-                MaxDiffProhibitions oDesignProhibitions = oDesignParams.ProhibitionsClone;
+                MaxDiffDesignProhibitionList oDesignProhibitions = oDesignParams.Prohibitions.Clone();
 
                 {
                     List<BRASATEC.Data.MaxDiff.Prohibition> oDesignProhib = new List<BRASATEC.Data.MaxDiff.Prohibition>();
@@ -244,6 +243,8 @@ namespace BRASATEC.ZaldeVia.Forms
                     BRASATEC.Data.MaxDiff.IMaxDiffDesigner oMaxDiffDesigner = null;
                     TextProgressForm oProgress = null;
                     string report = null;
+                    // The progress form's Cancel button cancels the design search.
+                    var cancellation = new CancellationTokenSource();
 
                     oProgress = new TextProgressForm()
                     {
@@ -251,11 +252,12 @@ namespace BRASATEC.ZaldeVia.Forms
                         Action = () =>
                         {
                             oMaxDiffDesigner = BRASATEC.Data.MaxDiff.MaxDiffDesignerFactory.Create(LighthouseUnlockModule.Create(LighthouseUnlockModule.UnlockType.MAXDIFF_DESIGN), lNumItems, lNumSets, oDesignParams.NumItemsPerSet, oDesignParams.NumVersions, oDesignParams.NumIterations, oDesignParams.AllowLackingConnectivity, oDesignParams.DesignSeed, oDesignProhib);
-                            report = oMaxDiffDesigner.CreateDesign(oProgress);
+                            report = oMaxDiffDesigner.CreateDesign(oProgress, cancellation.Token);
                         },
                         CancelEnable = true,
                         Width = 364,
                     };
+                    oProgress.CancelClicked += (progressForm, args) => cancellation.Cancel();
 
                     var result = oProgress.ShowDialog(this);
                     // Only OK continues. Cancel, Abort and any other result dispose the dialog and
@@ -273,7 +275,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
 
                     MaxDiffDesignFile oDesignFile = new MaxDiffDesignFile();
-                    string fullDesignFileName = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+                    string fullDesignFileName = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
                     // Licensed users get the generated design. Otherwise a preview design file is
                     // written from the exercise and set count, and the designer output is used
                     // only for the report text.
@@ -331,7 +333,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             try
 			{
-                string strSrcFile = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+                string strSrcFile = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
                 if (!File.Exists(strSrcFile))
                 {
                     MessageBox.Show("Export is not available because a design file does not exist.", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -416,7 +418,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         Cursor = System.Windows.Forms.Cursors.WaitCursor;
 
                         MaxDiffDesignFile oDesignFile = new MaxDiffDesignFile();
-                        string fullDesignFileName = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+                        string fullDesignFileName = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
                         // When checked, the first CSV row is treated as headers and skipped. The
                         // designer default is checked.
                         bool ignoreFirstRow = (chkIgnoreFirstRow.CheckState == System.Windows.Forms.CheckState.Checked);
@@ -497,7 +499,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 return;
             }
 
-            using (var frm = new dlgMaxDiffProhibitions() { Prohibitions = Exercise.DesignParams.ProhibitionsClone, ItemsList = oItemsList, Exercise = Exercise, MaxDiffManager = MaxDiffManager })
+            using (var frm = new dlgMaxDiffProhibitions() { Prohibitions = Exercise.DesignParams.Prohibitions.Clone(), ItemsList = oItemsList, Exercise = Exercise, MaxDiffManager = MaxDiffManager })
             {
                 if (System.Windows.Forms.DialogResult.OK == JintMethods.ShowDialog(frm, null))
                 {
@@ -514,7 +516,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		/// </summary>
 		private void cmdRename_Click(System.Object sender, System.EventArgs e)
 		{
-            MaxDiffQuestion oQuestion = new MaxDiffQuestion { Name = Exercise.Name, QuestionType = Modules.EQuestionType.Enum.MAXDIFF };
+            MaxDiffQuestion oQuestion = new MaxDiffQuestion { Name = Exercise.Name, QuestionType = QuestionType.MaxDiff };
             StudyHelpers.RenameQuestion(this, oQuestion);
 
             this.Text = "MaxDiff Exercise Settings - " + oQuestion.Name;
@@ -543,7 +545,7 @@ namespace BRASATEC.ZaldeVia.Forms
             string strReport;
             try
             {
-                string strDesignFile = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+                string strDesignFile = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
                 if (!File.Exists(strDesignFile))
                 {
                     MessageBox.Show("Test Design is not available because a design file does not exist.", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -613,12 +615,12 @@ namespace BRASATEC.ZaldeVia.Forms
 
             if (m_bListChangeDeletesProhibitions)
             {
-                var oProhos = Exercise.DesignParams.ProhibitionsClone;
-                oProhos.RemoveAll();
+                var oProhos = Exercise.DesignParams.Prohibitions.Clone();
+                oProhos.Clear();
                 Exercise.DesignParams.Prohibitions = oProhos;
                 m_bListChangeDeletesProhibitions = false;
             }
-            else if (Exercise.DesignParams.ProhibitionsClone.Count > 0)
+            else if (Exercise.DesignParams.Prohibitions.Count > 0)
             {
                 MessageBox.Show("You should review the prohibitions in this exercise and make sure they still apply.", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -643,13 +645,13 @@ namespace BRASATEC.ZaldeVia.Forms
             if (m_bIgnoreEvents)
                 return;
 
-            if (!MaxDiffManager.AllowListChange(Exercise))
+            if (!Exercise.AllowInvalidateDesignFile())
             {
                 e.bCancel = true;
                 return;
             }
 
-            int lProhoCount = Exercise.DesignParams.ProhibitionsClone.Count;
+            int lProhoCount = Exercise.DesignParams.Prohibitions.Count;
             // Cleared first so an earlier query the user answered but that never produced a
             // ListChange does not delete prohibitions now.
             m_bListChangeDeletesProhibitions = false;
@@ -803,10 +805,10 @@ namespace BRASATEC.ZaldeVia.Forms
             int lNumSets;
 
             // Style
-            EMaxdiffResponses.Enum oMaxDiffResponseType = Exercise.MaxDiffResponseType;
+            MaxDiffIncludedResponses oMaxDiffResponseType = Exercise.MaxDiffResponseType;
             switch (oMaxDiffResponseType)
             {
-                case EMaxdiffResponses.Enum.BEST_AND_WORST:
+                case MaxDiffIncludedResponses.BestAndWorst:
                     optAskBestAndWorst.Checked = true;
                     // The handler is called directly because setting Checked to a value it already
                     // has raises no CheckedChanged. The designer default is Best and Worst
@@ -815,46 +817,46 @@ namespace BRASATEC.ZaldeVia.Forms
                     optAskBestAndWorst_CheckedChanged(optAskBestAndWorst, System.EventArgs.Empty);
                     switch (Exercise.MaxDiffStyle)
                     {
-                        case EMaxdiffStyles.Enum.SPLIT:
+                        case MaxDiffLayoutStyle.Split:
                             cboQuestionStyle.SelectedIndex = 0;
                             break;
-                        case EMaxdiffStyles.Enum.LEFT:
+                        case MaxDiffLayoutStyle.Left:
                             cboQuestionStyle.SelectedIndex = 1;
                             break;
-                        case EMaxdiffStyles.Enum.RIGHT:
+                        case MaxDiffLayoutStyle.Right:
                             cboQuestionStyle.SelectedIndex = 2;
                             break;
-                        case EMaxdiffStyles.Enum.BOTTOM:
+                        case MaxDiffLayoutStyle.Bottom:
                             cboQuestionStyle.SelectedIndex = 3;
                             break;
-                        case EMaxdiffStyles.Enum.SPLIT_WORST_FIRST:
+                        case MaxDiffLayoutStyle.SPLIT_WORST_FIRST:
                             cboQuestionStyle.SelectedIndex = 4;
                             break;
-                        case EMaxdiffStyles.Enum.LEFT_WORST_FIRST:
+                        case MaxDiffLayoutStyle.LEFT_WORST_FIRST:
                             cboQuestionStyle.SelectedIndex = 5;
                             break;
-                        case EMaxdiffStyles.Enum.RIGHT_WORST_FIRST:
+                        case MaxDiffLayoutStyle.RIGHT_WORST_FIRST:
                             cboQuestionStyle.SelectedIndex = 6;
                             break;
-                        case EMaxdiffStyles.Enum.BOTTOM_WORST_FIRST:
+                        case MaxDiffLayoutStyle.BOTTOM_WORST_FIRST:
                             cboQuestionStyle.SelectedIndex = 7;
                             break;
                     }
                     break;
-                case EMaxdiffResponses.Enum.BEST_ONLY:
+                case MaxDiffIncludedResponses.BestOnly:
                     optAskBestOnly.Checked = true;
                     optAskBestOnly_CheckedChanged(optAskBestOnly, System.EventArgs.Empty);
                     // The Best Only combo offers only LEFT, RIGHT and BOTTOM. Any other stored
                     // style leaves index 0 in place.
                     switch (Exercise.MaxDiffStyle)
                     {
-                        case EMaxdiffStyles.Enum.LEFT:
+                        case MaxDiffLayoutStyle.Left:
                             cboQuestionStyle.SelectedIndex = 0;
                             break;
-                        case EMaxdiffStyles.Enum.RIGHT:
+                        case MaxDiffLayoutStyle.Right:
                             cboQuestionStyle.SelectedIndex = 1;
                             break;
-                        case EMaxdiffStyles.Enum.BOTTOM:
+                        case MaxDiffLayoutStyle.Bottom:
                             cboQuestionStyle.SelectedIndex = 2;
                             break;
                     }
@@ -879,18 +881,18 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Any alignment other than the three listed maps to the blank first entry only if
                 // it is DEFAULT. Otherwise the combo selection is left unchanged.
                 default:
-                    if (Exercise.TaskAlign == Modules.EAlign.Enum.DEFAULT)
+                    if (Exercise.TaskAlign == ElementAlignment.DEFAULT)
                     {
                         cboTaskAlign.SelectedIndex = 0;
                     }
                     break;
-                case Modules.EAlign.Enum.LEFT:
+                case ElementAlignment.LEFT:
                     cboTaskAlign.SelectedIndex = 1;
                     break;
-                case Modules.EAlign.Enum.CENTER:
+                case ElementAlignment.CENTER:
                     cboTaskAlign.SelectedIndex = 2;
                     break;
-                case Modules.EAlign.Enum.RIGHT:
+                case ElementAlignment.RIGHT:
                     cboTaskAlign.SelectedIndex = 3;
                     break;
             }
@@ -1068,7 +1070,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void RefreshProhibitionsLabel()
 		{
-            MaxDiffProhibitions oHouseProhos = Exercise.DesignParams.ProhibitionsClone;
+            MaxDiffDesignProhibitionList oHouseProhos = Exercise.DesignParams.Prohibitions;
             if (oHouseProhos.Count == 0)
             {
                 lblProhibitions.Text = "There are no prohibitions.";
@@ -1204,52 +1206,52 @@ namespace BRASATEC.ZaldeVia.Forms
 
             if (optAskBestAndWorst.Checked)
             {
-                Exercise.MaxDiffResponseType = EMaxdiffResponses.Enum.BEST_AND_WORST;
+                Exercise.MaxDiffResponseType = MaxDiffIncludedResponses.BestAndWorst;
 
                 // These indexes must match the order of bestWorstPictures. An index outside 0 to 7
                 // leaves MaxDiffStyle unchanged.
                 switch (cboQuestionStyle.SelectedIndex)
                 {
                     case 0:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.SPLIT;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Split;
                         break;
                     case 1:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.LEFT;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Left;
                         break;
                     case 2:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.RIGHT;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Right;
                         break;
                     case 3:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.BOTTOM;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Bottom;
                         break;
                     case 4:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.SPLIT_WORST_FIRST;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.SPLIT_WORST_FIRST;
                         break;
                     case 5:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.LEFT_WORST_FIRST;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.LEFT_WORST_FIRST;
                         break;
                     case 6:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.RIGHT_WORST_FIRST;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.RIGHT_WORST_FIRST;
                         break;
                     case 7:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.BOTTOM_WORST_FIRST;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.BOTTOM_WORST_FIRST;
                         break;
                 }
             }
             else if (optAskBestOnly.Checked)
             {
-                Exercise.MaxDiffResponseType = EMaxdiffResponses.Enum.BEST_ONLY;
+                Exercise.MaxDiffResponseType = MaxDiffIncludedResponses.BestOnly;
 
                 switch (cboQuestionStyle.SelectedIndex)
                 {
                     case 0:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.LEFT;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Left;
                         break;
                     case 1:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.RIGHT;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Right;
                         break;
                     case 2:
-                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.BOTTOM;
+                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Bottom;
                         break;
                 }
             }
@@ -1262,16 +1264,16 @@ namespace BRASATEC.ZaldeVia.Forms
             switch (cboTaskAlign.SelectedIndex)
             {
                 case 0:
-                    Exercise.TaskAlign = Modules.EAlign.Enum.DEFAULT;
+                    Exercise.TaskAlign = ElementAlignment.DEFAULT;
                     break;
                 case 1:
-                    Exercise.TaskAlign = Modules.EAlign.Enum.LEFT;
+                    Exercise.TaskAlign = ElementAlignment.LEFT;
                     break;
                 case 2:
-                    Exercise.TaskAlign = Modules.EAlign.Enum.CENTER;
+                    Exercise.TaskAlign = ElementAlignment.CENTER;
                     break;
                 case 3:
-                    Exercise.TaskAlign = Modules.EAlign.Enum.RIGHT;
+                    Exercise.TaskAlign = ElementAlignment.RIGHT;
                     break;
             }
 
@@ -1293,7 +1295,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             int lNumSets = ctlNumSetsPerRespondent.TextAsLong;
             // Creates or removes questions so the exercise has lNumSets of them.
-            MaxDiffManager.SetQuestions(Exercise.Name, lNumSets, PreferredQIdx);
+            Exercise.SetQuestions(lNumSets, PreferredQIdx);
         }
 
 
@@ -1310,8 +1312,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
                 Study previewStudy = GlobalVariablesSingleton.Study.GetPreviewClone();
 
-                EventSubscriber es2 = (EventSubscriber)GlobalVariablesSingleton.EventManager.GetListener(typeof(QuestionManager).Name);
-				QuestionManager qstmgr = (QuestionManager)es2;
+                QuestionManager qstmgr = (QuestionManager)GlobalVariablesSingleton.EventManager.GetListener(typeof(QuestionManager).Name);
 
 				int lFirstQIdx = qstmgr.GetFirstIdxOfPrefix(Exercise.Name + "_");
 				IQuestion firstQ = qstmgr[lFirstQIdx];
@@ -1322,8 +1323,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				listManager = GlobalVariablesSingleton.Study.ListManager;
                 GlobalVariablesSingleton.Study.ListManager = ListManager;
 
-				PreviewManager oPreviewManager = new PreviewManager(_licenseManager);
-				oPreviewManager.PreviewStudy(previewStudy, EPreviewType.Enum.QUESTION, 0);
+				Extensions.ProjectPreviewExtensions.ShowPreview(previewStudy, Modules.PreviewType.Question, 0);
 			}
 			finally
 			{
@@ -1574,7 +1574,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				}
 			}
 
-			string strDesignFile = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+			string strDesignFile = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
 			if (File.Exists(strDesignFile))
 			{
 				MaxDiffDesignFile oDesignFile = new MaxDiffDesignFile();
@@ -1703,7 +1703,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				return false;
 			}
 
-			if (MaxDiffManager.AllowInvalidateDesignFile(Exercise) == false)
+			if (Exercise.AllowInvalidateDesignFile() == false)
 			{
 				return false;
 			}
@@ -1720,14 +1720,14 @@ namespace BRASATEC.ZaldeVia.Forms
 		{
 			MaxDiffDesignParams oDesignParams = new MaxDiffDesignParams();
 			GetDesignParams(oDesignParams);
-			oDesignParams.Prohibitions = Exercise.DesignParams.ProhibitionsClone;
+			oDesignParams.Prohibitions = Exercise.DesignParams.Prohibitions.Clone();
 
-			if (MaxDiffManager.AllowSetDesignParams(Exercise, oDesignParams) == false)
+			if (Exercise.AllowSetDesignParams(oDesignParams) == false)
 			{
 				return false;
 			}
 
-			if (MaxDiffManager.AllowSetNumQuestions(Exercise, ctlNumSetsPerRespondent.TextAsLong) == false)
+			if (Exercise.AllowSetNumQuestions(ctlNumSetsPerRespondent.TextAsLong) == false)
 			{
 				return false;
 			}
@@ -1977,10 +1977,10 @@ namespace BRASATEC.ZaldeVia.Forms
             fraItemFormat = new System.Windows.Forms.GroupBox();
             ctlItemFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
             fraQuestColors = new System.Windows.Forms.GroupBox();
-            ctlBestBGColor = new Controls.ColorPicker();
-            ctlWorstBgColor = new Controls.ColorPicker();
-            ctlAltColor1 = new Controls.ColorPicker();
-            ctlAltColor2 = new Controls.ColorPicker();
+            ctlBestBGColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            ctlWorstBgColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            ctlAltColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            ctlAltColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
             fraQuestFormat = new System.Windows.Forms.GroupBox();
             ctlQuestWidth = new Components.NumericTextBox();
             cboTaskAlign = new System.Windows.Forms.ComboBox();

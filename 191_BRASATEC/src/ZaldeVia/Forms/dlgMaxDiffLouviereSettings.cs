@@ -218,7 +218,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			}
 			Cursor current = Cursor.Current;
 			Cursor.Current = Cursors.WaitCursor;
-			if ((new BRASATEC.ZaldeVia.Classes.SawtoothClipboardData(true)
+			if ((new BRASATEC.ZaldeVia.Classes.SawtoothClipboardData()
 			{
 				Text = dgvIndirectText.SelectedCells[0].Value.ToString()
 			}).SetClipboardData(null))
@@ -243,7 +243,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			}
 			Cursor current = Cursor.Current;
 			Cursor.Current = Cursors.WaitCursor;
-			if (!(new BRASATEC.ZaldeVia.Classes.SawtoothClipboardData(true)
+			if (!(new BRASATEC.ZaldeVia.Classes.SawtoothClipboardData()
 			{
 				Text = dgvIndirectText.SelectedCells[0].Value.ToString()
 			}).SetClipboardData(null))
@@ -262,7 +262,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			}
 			Cursor current = Cursor.Current;
 			Cursor.Current = Cursors.WaitCursor;
-			BRASATEC.ZaldeVia.Classes.SawtoothClipboardData sawtoothClipboardDatum = new BRASATEC.ZaldeVia.Classes.SawtoothClipboardData(true);
+			BRASATEC.ZaldeVia.Classes.SawtoothClipboardData sawtoothClipboardDatum = new BRASATEC.ZaldeVia.Classes.SawtoothClipboardData();
 			sawtoothClipboardDatum.GetClipboardData();
 			// An empty clipboard leaves the cell unchanged instead of blanking it.
 			if (sawtoothClipboardDatum.Text != "")

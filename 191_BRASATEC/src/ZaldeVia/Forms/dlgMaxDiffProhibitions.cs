@@ -70,7 +70,7 @@ namespace BRASATEC.ZaldeVia.Forms
         // Description:
         //   Prohibitions being edited.
         //==========================================================
-        public MaxDiffProhibitions Prohibitions
+        public MaxDiffDesignProhibitionList Prohibitions
         {
             get;
             set;
@@ -165,7 +165,7 @@ namespace BRASATEC.ZaldeVia.Forms
             catch (Exception exp)
             {
                 this.Cursor = Cursors.Default;
-                MessageBox.Show("The following error occurred while exporting the MaxDiff prohibitions:\n\n" + exp.Message, Application.ProductName);
+                MessageBox.Show("The following error occurred while exporting the MaxDiff prohibitions:\n\n" + exp.Message, System.Windows.Forms.Application.ProductName);
             }
 
         }
@@ -228,10 +228,10 @@ namespace BRASATEC.ZaldeVia.Forms
                             throw new Exception("The second item on line " + file.LineNum + " is out of range.  It should be between 1 and " + ItemsList.Count + ".");
                         if (lngItem1 == lngItem2)
                             throw new Exception("The items on line " + file.LineNum + " are the same.");
-                        bool alreadyExists;
                         // File items are 1-based and stored items 0-based. Example: line "3,5"
                         // becomes the pair 2,4.
-                        Prohibitions.Add(lngItem1 - 1, lngItem2 - 1, out alreadyExists);
+                        bool alreadyExists = Prohibitions.Contains(lngItem1 - 1, lngItem2 - 1);
+                        Prohibitions.Add(lngItem1 - 1, lngItem2 - 1);
                         // A duplicate pair stops the whole import instead of being ignored.
                         if (alreadyExists)
                             throw new Exception("The prohibition on line " + file.LineNum + " already exists in the file.");
@@ -266,7 +266,7 @@ namespace BRASATEC.ZaldeVia.Forms
             designParams.Prohibitions = Prohibitions;
             // Returning without setting DialogResult keeps the dialog open so the user can adjust
             // the prohibitions.
-            if (!MaxDiffManager.AllowSetDesignParams(Exercise, designParams)) return;
+            if (!Exercise.AllowSetDesignParams(designParams)) return;
             DialogResult = DialogResult.OK;
         }
 
@@ -287,7 +287,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Example: with 120 items, item 5 gets four spaces.
                 item = (i + 1) + ". " + new String(' ', 2 * (numOfDigits - (i + 1).ToString().Length)) + ItemsList[i].FriendlyLabelOrDisplayTextIfNone;
 
-                if (Prohibitions.HasProhibitedItems(i))
+                if (Prohibitions.GetItemsProhibitedWith(i).Any())
                 {
                     lvProhibitLeft.Items.Add(item, "prohibited");
                 }
@@ -393,11 +393,11 @@ namespace BRASATEC.ZaldeVia.Forms
                 Prohibitions.Remove(lngItem1, lngItem2);
                 // Each item goes back to empty only once it has no prohibitions left with any
                 // item.
-                if (!Prohibitions.HasProhibitedItems(lngItem1))
+                if (!Prohibitions.GetItemsProhibitedWith(lngItem1).Any())
                 {
                     lvProhibitLeft.SelectedItems[0].ImageKey = "empty";
                 }
-                if (!Prohibitions.HasProhibitedItems(lngItem2))
+                if (!Prohibitions.GetItemsProhibitedWith(lngItem2).Any())
                 {
                     lvProhibitLeft.Items[lngItem2].ImageKey = "empty";
                 }
@@ -413,7 +413,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void RemoveAllProhibitions()
         {
-            Prohibitions.RemoveAll();
+            Prohibitions.Clear();
 
             for (int i = 0; i < ItemsList.Count; i++)
             {
@@ -435,7 +435,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             for (int i = 0; i < ItemsList.Count; i++)
             {
-                if (!Prohibitions.HasProhibitedItems(i))
+                if (!Prohibitions.GetItemsProhibitedWith(i).Any())
                 {
                     lvProhibitLeft.Items[i].ImageKey = "empty";
                 }

@@ -317,7 +317,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgPasswordAutoGenerate_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            global::BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             // Marking the request handled stops it from reaching the parent form's help handler.
             hlpevent.Handled = true;
         }

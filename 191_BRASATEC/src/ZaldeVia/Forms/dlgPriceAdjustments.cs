@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.Desktop.WinForms.Lighthouse.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.LighthouseStudio.Modules;
 using AldeTix.Wcf.Interfaces;
 
@@ -106,7 +108,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private void cmdDeleteRow_Click(object sender, EventArgs e)
         {
             dgvTable.Focus();
-            dgvTable.DeleteSelectedRows();
+            dgvTable.DeleteSelectedRows(LighthouseApplicationSingleton.Instance.DialogService);
         }
 
         private void cmdEditText_Click(object sender, EventArgs e)
@@ -381,7 +383,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 if (strPrice != "")
                 {
                     //create an entry
-                    PriceAdjustment adjCurrent = new PriceAdjustment()
+                    AcbcPriceAdjustment adjCurrent = new AcbcPriceAdjustment()
                     {
                         Price = strPrice
                     };

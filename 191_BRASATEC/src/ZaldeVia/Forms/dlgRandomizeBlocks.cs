@@ -6,6 +6,7 @@ using BRASATEC.Desktop.Wpf.Application;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Extensions;
 using WPF.Core;
 using BRASATEC.LighthouseStudio.Modules;
 
@@ -122,7 +123,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             lvAllSets.SelectedItems.Clear();
 
-            RandomizedBlock oNewSet = new RandomizedBlock();
+            RandomizedBlock oNewSet = new RandomizedBlock(GlobalVariablesSingleton.Study);
             m_oQuestMgr.RandomBlocks.Add(oNewSet);
 
             // The label number is computed before the add, so a list holding 2 sets labels the new
@@ -189,7 +190,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 // selected, removing 3 first keeps index 1 pointing at the same block.
                 for (lIdx = lvRandomizations.SelectedIndices.Count - 1; lIdx >= 0; lIdx--)
                 {
-                    m_oSelectedSet.Blocks.Remove(lvRandomizations.SelectedIndices[lIdx]);
+                    m_oSelectedSet.Blocks.RemoveAt(lvRandomizations.SelectedIndices[lIdx]);
                 }
 
                 LoadBlocks(-1);
@@ -215,7 +216,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 {
                     int selIndex = lvAllSets.SelectedIndices[lSelIdx];
 
-                    m_oQuestMgr.RandomBlocks.Remove(selIndex);
+                    m_oQuestMgr.RandomBlocks.RemoveAt(selIndex);
                     lvAllSets.Items.RemoveAt(selIndex);
 
                     //re-adjust list index
@@ -499,7 +500,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             for (int lConListCount = 0; lConListCount < oListMgr.Count; lConListCount++)
             {
-                if (oListMgr[lConListCount].ListType == Modules.EListType.Enum.CONSTRUCTED)
+                if (oListMgr[lConListCount].ListType == QListType.Constructed)
                 {
                     cboConstructedLists.Items.Add(oListMgr[lConListCount].Name);
                 }

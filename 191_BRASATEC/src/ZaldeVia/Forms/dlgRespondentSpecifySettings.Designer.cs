@@ -14,13 +14,13 @@ namespace BRASATEC.ZaldeVia.Forms
         private string m_strErrorString = "";
         private string m_strRespondentSpecifyHeight = "";
         private string m_strRespondentSpecifyWidth = "";
-        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumErrorStringMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NONE;
-        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumRespondentSpecifyHeightMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NONE;
-        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumMaxCharsMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NONE;
-        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumMinCharsMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NONE;
-        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumMultiLineMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NONE;
-        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumRequiredMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NONE;
-        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumRespondentSpecifyWidthMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NONE;
+        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumErrorStringMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NORMAL;
+        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumRespondentSpecifyHeightMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NORMAL;
+        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumMaxCharsMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NORMAL;
+        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumMinCharsMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NORMAL;
+        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumMultiLineMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NORMAL;
+        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumRequiredMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NORMAL;
+        private BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum m_enumRespondentSpecifyWidthMEVStatus = BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.NORMAL;
         private int m_lMaxChars = 0;
         private int m_lMinChars = 0;
 
@@ -596,7 +596,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // imgErrorStringTip
             // 
             this.imgErrorStringTip.Cursor = System.Windows.Forms.Cursors.Default;
-            this.imgErrorStringTip.Image = ((Image)(Resources.light_on_24));
+            this.imgErrorStringTip.Image = ((Image)(Resources.info_24));
             this.imgErrorStringTip.Location = new System.Drawing.Point(247, 35);
             this.imgErrorStringTip.Name = "imgErrorStringTip";
             this.imgErrorStringTip.Size = new System.Drawing.Size(28, 28);

@@ -163,7 +163,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 // reads m_oQuestMgr at a selected index. If two entries share a name, the later
                 // one wins.
                 m_oQuest2ListIndex[oQuest.Name] = lvQuestion1.Items.Count;
-                if (oQuest.QuestionType != EQuestionType.Enum.PAGE_BREAK)
+                if (oQuest.QuestionType != QuestionType.PageBreak)
                 {
                     lstQuestions.Add(oQuest.Name);
                     lvQuestion1.Items.Add(oQuest.Name, oQuest.Name, "");
@@ -254,14 +254,14 @@ namespace BRASATEC.ZaldeVia.Forms
 
             // The selected row index is used directly as a question manager index. This only works
             // because both lists hold exactly one row per manager entry, in the same order.
-            if (m_oQuestMgr[iQuest1].QuestionType == EQuestionType.Enum.PAGE_BREAK)
+            if (m_oQuestMgr[iQuest1].QuestionType == QuestionType.PageBreak)
             {
                 MessageBox.Show("Please select a question for Anchor Question 1 instead of a page break.",
                     "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
 
-            if (m_oQuestMgr[iQuest2].QuestionType == EQuestionType.Enum.PAGE_BREAK)
+            if (m_oQuestMgr[iQuest2].QuestionType == QuestionType.PageBreak)
             {
                 MessageBox.Show("Please select a question for Anchor Question 2 instead of a page break.",
                     "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);

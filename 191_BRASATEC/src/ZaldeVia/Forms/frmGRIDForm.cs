@@ -134,7 +134,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				// The variable collection is re-pointed only when the stored direction really
 				// changes. The Load path runs this handler while the direction already matches, so
 				// nothing is resized then.
-				if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.COLS) {
+				if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns) {
 					// only allow this from Rows Only!!!!
 				
 
@@ -173,12 +173,12 @@ namespace BRASATEC.ZaldeVia.Forms
 						}
 						// Remove excess columns
 						for (int i = GridQuest.Variables.Count - 1; i >= lRows; i -= 1) {
-							GridQuest.Variables.Remove(i);
+							GridQuest.Variables.RemoveAt(i);
 						}
 					}
 
 					// Note: This happens no matter what!!!
-					GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS;
+					GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows;
 					// The totals option carries over to the side that now shows it, which keeps
 					// the user's choice across the switch.
 					chkTotalCol.CheckState = chkTotalRow.CheckState;
@@ -215,7 +215,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 				chkMobileAdaption.Text = "Columns become separate questions on mobile";
 
-				if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS) {
+				if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
 					// only allow this from cols only!!!!
 				
 
@@ -253,12 +253,12 @@ namespace BRASATEC.ZaldeVia.Forms
 						}
 						// Remove excess rows
 						for (int i = GridQuest.Variables.Count - 1; i >= lCols; i -= 1) {
-							GridQuest.Variables.Remove(i);
+							GridQuest.Variables.RemoveAt(i);
 						}
 					}
 
 					// Note: This happens no matter what!!!
-					GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.COLS;
+					GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns;
 					chkTotalRow.CheckState = chkTotalCol.CheckState;
 					txtTotalRowLabel.Text = txtTotalColLabel.Text;
 
@@ -365,7 +365,7 @@ namespace BRASATEC.ZaldeVia.Forms
 					ErrorMsgSettingsTabVisible = false,
 					HtmlHead = GridQuest.HtmlHead,
 					CallJavaScript = GridQuest.CallJavaScript,
-					JavaScriptCallOrder = GridQuest.JavaScriptCallOrder,
+					JavaScriptCallOrder = (global::BRASATEC.ZaldeVia.Modules.EJavaScriptCallOrder.Enum)GridQuest.JavaScriptCallOrder,
 					JavaScript = GridQuest.JavaScript
 				})
 			{
@@ -373,7 +373,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				if (BRASATEC.LighthouseStudio.Modules.JintMethods.ShowDialog(frmSummary, null) == System.Windows.Forms.DialogResult.OK) {
 					GridQuest.HtmlHead = frmSummary.HtmlHead;
 					GridQuest.CallJavaScript = frmSummary.CallJavaScript;
-					GridQuest.JavaScriptCallOrder = frmSummary.JavaScriptCallOrder;
+					GridQuest.JavaScriptCallOrder = (global::BRASATEC.ZaldeVia.Modules.JavaScriptVerificationCallOrder)frmSummary.JavaScriptCallOrder;
 					GridQuest.JavaScript = frmSummary.JavaScript;
 				}
 			}
@@ -457,7 +457,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			int lIndex = 0;
 
 			// --------
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS)
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows)
 				return;
 			// --------
 
@@ -473,7 +473,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				bool bRequiredMatch = true;
 				bool bErrorNameMatch = true;
 
-				BRASATEC.ZaldeVia.Classes.GridVariableCollection objVars = GridQuest.Variables;
+				BRASATEC.ZaldeVia.Classes.GridVariableList objVars = GridQuest.Variables;
 				BRASATEC.ZaldeVia.Interfaces.IGridVariable objFirstItem = objVars[alIndices[0]];
 				for (int lLoopIndex = 1; lLoopIndex < alIndices.Count; lLoopIndex++) {
 					lIndex = alIndices[lLoopIndex];
@@ -494,19 +494,19 @@ namespace BRASATEC.ZaldeVia.Forms
 				// ...display info
 				if (bTypeMatch) {
 					switch (objFirstItem.VariableType) {
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.CONSTANT_SUM:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.CONSTANT_SUM:
 							lblColInfoType.Text = "Type:  Constant Sum";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.NUMERIC:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Numeric:
 							lblColInfoType.Text = "Type:  Numeric";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.OPEN_END:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.OPEN_END:
 							lblColInfoType.Text = "Type:  Open-end";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.RANKING:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Ranking:
 							lblColInfoType.Text = "Type:  Ranking";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.SELECT:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Select:
 							lblColInfoType.Text = "Type:  Select";
 							break;
 					}
@@ -553,7 +553,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			int lIndex = 0;
 
 			// --------
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.COLS)
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns)
 				return;
 			// --------
 
@@ -568,7 +568,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				bool bRequiredMatch = true;
 				bool bErrorNameMatch = true;
 
-				BRASATEC.ZaldeVia.Classes.GridVariableCollection objVars = GridQuest.Variables;
+				BRASATEC.ZaldeVia.Classes.GridVariableList objVars = GridQuest.Variables;
 				BRASATEC.ZaldeVia.Interfaces.IGridVariable objFirstItem = objVars[alIndices[0]];
 				for (int lLoopIndex = 1; lLoopIndex < alIndices.Count; lLoopIndex++) {
 					lIndex = alIndices[lLoopIndex];
@@ -589,19 +589,19 @@ namespace BRASATEC.ZaldeVia.Forms
 				// ...display info
 				if (bTypeMatch) {
 					switch (objFirstItem.VariableType) {
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.CONSTANT_SUM:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.CONSTANT_SUM:
 							lblRowInfoType.Text = "Type:  Constant Sum";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.NUMERIC:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Numeric:
 							lblRowInfoType.Text = "Type:  Numeric";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.OPEN_END:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.OPEN_END:
 							lblRowInfoType.Text = "Type:  Open-end";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.RANKING:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Ranking:
 							lblRowInfoType.Text = "Type:  Ranking";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.SELECT:
+						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Select:
 							lblRowInfoType.Text = "Type:  Select";
 							break;
 					}
@@ -693,7 +693,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			// off, once their inputs are set.
 			m_bIgnoreEvents = true;
 			// Set the combo box
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS) {
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
 				cboQuestDirection.SelectedIndex = 0;
 				picRowDirection.Visible = true;
 			} else {
@@ -707,7 +707,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			cboQuestDirection_SelectedIndexChanged(cboQuestDirection, new System.EventArgs());
 			m_bIgnoreEvents = true;
 
-            if (this.GridQuest.AltColorDir == EGridDirection.Enum.ROWS) {
+            if (this.GridQuest.AltColorDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
                 cboAltColorDir.SelectedIndex = 0;
 			} else {
 				cboAltColorDir.SelectedIndex = 1;
@@ -724,16 +724,16 @@ namespace BRASATEC.ZaldeVia.Forms
 			ctlBodyWidth.AllowEmpty = true;
 			ctlBodyWidth.Text = GridQuest.BodyWidth;
             switch (GridQuest.BodyAlign) {
-                case EAlign.Enum.DEFAULT:
+                case ElementAlignment.DEFAULT:
                     cboBodyAlign.SelectedIndex = 0;
                     break;
-                case EAlign.Enum.LEFT:
+                case ElementAlignment.LEFT:
                     cboBodyAlign.SelectedIndex = 1;
                     break;
-                case EAlign.Enum.CENTER:
+                case ElementAlignment.CENTER:
                     cboBodyAlign.SelectedIndex = 2;
                     break;
-                case EAlign.Enum.RIGHT:
+                case ElementAlignment.RIGHT:
                     cboBodyAlign.SelectedIndex = 3;
                     break;
             }
@@ -761,7 +761,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			m_bIgnoreEvents = false;
 			// The totals row belongs only to column questions. Otherwise the box stays unchecked,
 			// but the label text is still loaded so it survives a later direction switch.
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.COLS) {
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns) {
 				// Totals
 				txtTotalRowLabel.Text = BRASATEC.ZaldeVia.Modules.StringHelpers.MultiToSingleLine(GridQuest.TotalsLabel);
 				chkTotalRow.Checked = GridQuest.IncludeTotals;
@@ -778,23 +778,23 @@ namespace BRASATEC.ZaldeVia.Forms
 
 			m_bIgnoreEvents = true;
             switch (GridQuest.RowLabelVAlign) {
-                case EAlign.Enum.DEFAULT:
+                case ElementAlignment.DEFAULT:
                     cboRowLabelVAlign.SelectedIndex = 0;
                     break;
-                case EAlign.Enum.TOP:
+                case ElementAlignment.TOP:
                     cboRowLabelVAlign.SelectedIndex = 1;
                     break;
-                case EAlign.Enum.MIDDLE:
+                case ElementAlignment.MIDDLE:
                     cboRowLabelVAlign.SelectedIndex = 2;
                     break;
-                case EAlign.Enum.BOTTOM:
+                case ElementAlignment.BOTTOM:
                     cboRowLabelVAlign.SelectedIndex = 3;
                     break;
             }
 
 			// Random stuff
 			chkRandomizeRows.Checked = GridQuest.RandomizeRows;
-            if (GridQuest.RowLabelPos == EAlign.Enum.LEFT) {
+            if (GridQuest.RowLabelPos == ElementAlignment.LEFT) {
                 cboRowLabelPos.SelectedIndex = 0;
             } else {
                 cboRowLabelPos.SelectedIndex = 1;
@@ -828,7 +828,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			RefreshColRandomization((global::BRASATEC.ZaldeVia.Modules.EListType.Enum) ctrlColList.List.ListType);
 
 			m_bIgnoreEvents = false;
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS) {
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
 				// Totals
 				txtTotalColLabel.Text = BRASATEC.ZaldeVia.Modules.StringHelpers.MultiToSingleLine(GridQuest.TotalsLabel);
 				chkTotalCol.Checked = GridQuest.IncludeTotals;
@@ -844,23 +844,23 @@ namespace BRASATEC.ZaldeVia.Forms
 			ctrlColLabelFormat.FormattedText = GridQuest.ColLabelText;
 			chkUseAltColorForColBG.Checked = GridQuest.UseAltColorsInColLabels;
             switch (GridQuest.ColLabelVAlign) {
-                case EAlign.Enum.DEFAULT:
+                case ElementAlignment.DEFAULT:
                     cboColLabelVAlign.SelectedIndex = 0;
                     break;
-                case EAlign.Enum.TOP:
+                case ElementAlignment.TOP:
                     cboColLabelVAlign.SelectedIndex = 1;
                     break;
-                case EAlign.Enum.MIDDLE:
+                case ElementAlignment.MIDDLE:
                     cboColLabelVAlign.SelectedIndex = 2;
                     break;
-                case EAlign.Enum.BOTTOM:
+                case ElementAlignment.BOTTOM:
                     cboColLabelVAlign.SelectedIndex = 3;
                     break;
             }
 
 			// Random stuff
 			chkRandomizeCols.Checked = GridQuest.RandomizeCols;
-            if (GridQuest.ColLabelPos == EAlign.Enum.TOP) {
+            if (GridQuest.ColLabelPos == ElementAlignment.TOP) {
                 cboColLabelPos.SelectedIndex = 0;
             } else {
                 cboColLabelPos.SelectedIndex = 1;
@@ -1013,33 +1013,33 @@ namespace BRASATEC.ZaldeVia.Forms
 			GridQuest.BodyWidth = ctlBodyWidth.Text;
             switch (cboBodyAlign.SelectedIndex) {
                 case 0:
-                    GridQuest.BodyAlign = EAlign.Enum.DEFAULT;
+                    GridQuest.BodyAlign = ElementAlignment.DEFAULT;
                     break;
                 case 1:
-                    GridQuest.BodyAlign = EAlign.Enum.LEFT;
+                    GridQuest.BodyAlign = ElementAlignment.LEFT;
                     break;
                 case 2:
-                    GridQuest.BodyAlign = EAlign.Enum.CENTER;
+                    GridQuest.BodyAlign = ElementAlignment.CENTER;
                     break;
                 case 3:
-                    GridQuest.BodyAlign = EAlign.Enum.RIGHT;
+                    GridQuest.BodyAlign = ElementAlignment.RIGHT;
                     break;
             }
 			GridQuest.LabelsColWidth = ctlLabelsColWidth.Text;
 			GridQuest.CellPadding = ctlCellPadding.Text;
 
             if (cboAltColorDir.SelectedIndex == 0) {
-                GridQuest.AltColorDir = EGridDirection.Enum.ROWS;
+                GridQuest.AltColorDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows;
             } else {
-                GridQuest.AltColorDir = EGridDirection.Enum.COLS;
+                GridQuest.AltColorDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns;
             }
 			GridQuest.AltColor1 = ctlAltColor1.Color;
 			GridQuest.AltColor2 = ctlAltColor2.Color;
 
             if (cboQuestDirection.SelectedIndex == 0) {
-                GridQuest.VariableDir = EGridDirection.Enum.ROWS;
+                GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows;
             } else {
-				GridQuest.VariableDir = EGridDirection.Enum.COLS;
+				GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns;
 			}
 
 			// Mobile Adaption
@@ -1064,16 +1064,16 @@ namespace BRASATEC.ZaldeVia.Forms
 				GridQuest.UseAltColorsInRowLabels = chkUseAltColorForRowBG.Checked;
                 switch (cboRowLabelVAlign.SelectedIndex) {
                     case 0:
-                        GridQuest.RowLabelVAlign = EAlign.Enum.DEFAULT;
+                        GridQuest.RowLabelVAlign = ElementAlignment.DEFAULT;
                         break;
                     case 1:
-                        GridQuest.RowLabelVAlign = EAlign.Enum.TOP;
+                        GridQuest.RowLabelVAlign = ElementAlignment.TOP;
                         break;
                     case 2:
-                        GridQuest.RowLabelVAlign = EAlign.Enum.MIDDLE;
+                        GridQuest.RowLabelVAlign = ElementAlignment.MIDDLE;
                         break;
                     case 3:
-                        GridQuest.RowLabelVAlign = EAlign.Enum.BOTTOM;
+                        GridQuest.RowLabelVAlign = ElementAlignment.BOTTOM;
                         break;
                 }
 			} else {
@@ -1090,9 +1090,9 @@ namespace BRASATEC.ZaldeVia.Forms
 			GridQuest.RepeatRowLabels = chkRepeatRowLabels.Checked;
 			GridQuest.RowRepeatFrequency = System.Convert.ToInt32(ctrlRowRepeatFrequency.Value);
             if (cboRowLabelPos.SelectedIndex == 0) {
-                GridQuest.RowLabelPos = EAlign.Enum.LEFT;
+                GridQuest.RowLabelPos = ElementAlignment.LEFT;
             } else {
-                GridQuest.RowLabelPos = EAlign.Enum.RIGHT;
+                GridQuest.RowLabelPos = ElementAlignment.RIGHT;
             }
 
 			// Col Items
@@ -1111,16 +1111,16 @@ namespace BRASATEC.ZaldeVia.Forms
 				GridQuest.UseAltColorsInColLabels = chkUseAltColorForColBG.Checked;
                 switch (cboColLabelVAlign.SelectedIndex) {
                     case 0:
-                        GridQuest.ColLabelVAlign = EAlign.Enum.DEFAULT;
+                        GridQuest.ColLabelVAlign = ElementAlignment.DEFAULT;
                         break;
                     case 1:
-                        GridQuest.ColLabelVAlign = EAlign.Enum.TOP;
+                        GridQuest.ColLabelVAlign = ElementAlignment.TOP;
                         break;
                     case 2:
-                        GridQuest.ColLabelVAlign = EAlign.Enum.MIDDLE;
+                        GridQuest.ColLabelVAlign = ElementAlignment.MIDDLE;
                         break;
                     case 3:
-                        GridQuest.ColLabelVAlign = EAlign.Enum.BOTTOM;
+                        GridQuest.ColLabelVAlign = ElementAlignment.BOTTOM;
                         break;
                 }
 			} else {
@@ -1134,9 +1134,9 @@ namespace BRASATEC.ZaldeVia.Forms
 			GridQuest.RepeatColLabels = chkRepeatColLabels.Checked;
 			GridQuest.ColRepeatFrequency = System.Convert.ToInt32(ctrlColRepeatFrequency.Value);
             if (cboColLabelPos.SelectedIndex == 0) {
-                GridQuest.ColLabelPos = EAlign.Enum.TOP;
+                GridQuest.ColLabelPos = ElementAlignment.TOP;
             } else {
-                GridQuest.ColLabelPos = EAlign.Enum.BOTTOM;
+                GridQuest.ColLabelPos = ElementAlignment.BOTTOM;
             }
 
 		}
@@ -1149,7 +1149,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			// list edits, and is always put back in finally, even when the preview throws.
 			try {
 				// Clone the study for the preview:
-                global::BRASATEC.ZaldeVia.Classes.Study objPreviewStudy = global::BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study.GetPreviewClone();
+                var objPreviewStudy = global::BRASATEC.ZaldeVia.Extensions.ProjectExtensions.GetCloneWithEmptyQuestionList(global::BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
 
 				// Now add this question:
                 objPreviewStudy.QuestionManager.Add(GridQuest.Clone());
@@ -1158,8 +1158,8 @@ namespace BRASATEC.ZaldeVia.Forms
 				objPreviewListManager = global::BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study.ListManager;
                 global::BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study.ListManager = ListManager;
 
-                global::BRASATEC.ZaldeVia.Classes.PreviewManager objPreviewManager = new global::BRASATEC.ZaldeVia.Classes.PreviewManager(_licenseManager);
-                objPreviewManager.PreviewStudy(objPreviewStudy, BRASATEC.ZaldeVia.Modules.EPreviewType.Enum.QUESTION, 0);
+                objPreviewStudy.ListManager = ListManager;
+                global::BRASATEC.ZaldeVia.Extensions.ProjectPreviewExtensions.ShowPreview(objPreviewStudy, BRASATEC.ZaldeVia.Modules.PreviewType.Question, 0);
 			} finally {
 				// If the swap was never reached, objPreviewListManager is still null, so nothing
 				// is put back.
@@ -1255,7 +1255,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			// The number of response options for each row or column question is the size of the
 			// other list. With rows as questions this is the column count. A constructed list is
 			// measured by its parent list, and a missing parent counts as 0.
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS) {
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
 				tempList = ctrlColList.List.ListType == global::BRASATEC.ZaldeVia.Modules.EListType.Enum.PREDEFINED ? (BRASATEC.ZaldeVia.Classes.PredefinedList) ctrlColList.List : ListManager.GetParentListByName(ctrlColList.List.Name);
 				lListSize = tempList != null ? tempList.Count : 0;
 				lListTabIndex = m_lRowsTab;
@@ -1264,21 +1264,21 @@ namespace BRASATEC.ZaldeVia.Forms
 				lListSize = tempList != null ? tempList.Count : 0;
 				lListTabIndex = m_lColumnsTab;
 			}
-			string strSingular = GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS ? "Row" : "Column";
-            string strOppositeSingular = GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS ? "Column" : "Row";
+			string strSingular = GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows ? "Row" : "Column";
+            string strOppositeSingular = GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows ? "Column" : "Row";
 
 			// go through the variables, okay?
 			for (lIndex = 0; lIndex < GridQuest.Variables.Count; lIndex++) {
-				global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum enumType = GridQuest.Variables[lIndex].VariableType;
+				global::BRASATEC.ZaldeVia.Modules.GridVariableInputType enumType = GridQuest.Variables[lIndex].VariableType;
 
 				switch (enumType) {
-					case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.SELECT:
+					case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Select:
 						objVarSelect = (BRASATEC.ZaldeVia.Classes.GridVariableSelect) GridQuest.Variables[lIndex];
 						int lMaxChecks = 0, lMinChecks = 0;
 						// Only check-box selects with a range are compared, and only when both
 						// limits parse as whole numbers. A blank or non-numeric limit skips the
 						// check. For example, min 3 and max 2 fails.
-						if (objVarSelect.SelectType == BRASATEC.ZaldeVia.Modules.ESelectQuestionType.Enum.CHECK && objVarSelect.CheckVerType == BRASATEC.ZaldeVia.Modules.ECheckVerificationType.Enum.RANGE && int.TryParse(objVarSelect.MaxChecks, out lMaxChecks) && int.TryParse(objVarSelect.MinChecks, out lMinChecks) && lMaxChecks < lMinChecks) {
+						if (objVarSelect.SelectType == BRASATEC.ZaldeVia.Modules.SelectQuestionInputType.CHECK && objVarSelect.CheckVerType == BRASATEC.ZaldeVia.Modules.CheckVerificationType.RANGE && int.TryParse(objVarSelect.MaxChecks, out lMaxChecks) && int.TryParse(objVarSelect.MinChecks, out lMinChecks) && lMaxChecks < lMinChecks) {
 							m_bIgnoreTabClickVerify = true;
 							tabSettings.SelectedIndex = lListTabIndex;
 							m_bIgnoreTabClickVerify = false;
@@ -1286,7 +1286,7 @@ namespace BRASATEC.ZaldeVia.Forms
 							return false;
 						}
 						break;
-					case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.NUMERIC:
+					case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Numeric:
 						objVarNumeric = (BRASATEC.ZaldeVia.Classes.GridVariableNumeric) GridQuest.Variables[lIndex];
 						double dLower = 0;
 						double dUpper = 0;
@@ -1313,7 +1313,7 @@ namespace BRASATEC.ZaldeVia.Forms
 							}
 						}
 						break;
-					case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.RANKING:
+					case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Ranking:
 						BRASATEC.ZaldeVia.Classes.GridVariableRanking objVarRanking = (BRASATEC.ZaldeVia.Classes.GridVariableRanking) GridQuest.Variables[lIndex];
 
 						if (!objVarRanking.RankAllItems) {
@@ -1329,7 +1329,7 @@ namespace BRASATEC.ZaldeVia.Forms
 							int lItemRows = lListSize;
 							// A combo-style ranking takes its options from its own list, not from
 							// the opposite grid dimension.
-							if (objVarRanking.RankType == BRASATEC.ZaldeVia.Modules.ERankingType.Enum.COMBO) {
+							if (objVarRanking.RankType == BRASATEC.ZaldeVia.Modules.RankingQuestionInputType.COMBO) {
 								tempList = ListManager.GetParentListByName(objVarRanking.ComboList);
 								lItemRows = tempList != null ? tempList.Count : 0;
 							}
@@ -1369,7 +1369,7 @@ namespace BRASATEC.ZaldeVia.Forms
 							}
 						}
 						break;
-					case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.OPEN_END:
+					case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.OPEN_END:
 						objVarOpen = (BRASATEC.ZaldeVia.Classes.GridVariableOpenEnd) GridQuest.Variables[lIndex];
 						// The non-short-circuit & evaluates both sides, but the result matches &&.
 						// The rule applies only when a response is required.
@@ -1390,7 +1390,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				// A constant sum or ranking across a single input needs little thought from the
 				// respondent, so the user is warned. Answering No lets the save go ahead, and Yes
 				// jumps to the direction setting.
-				if (GridQuest.Variables[lIndex].VariableType == BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.CONSTANT_SUM | GridQuest.Variables[lIndex].VariableType == BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.RANKING) {
+				if (GridQuest.Variables[lIndex].VariableType == BRASATEC.ZaldeVia.Modules.GridVariableInputType.CONSTANT_SUM | GridQuest.Variables[lIndex].VariableType == BRASATEC.ZaldeVia.Modules.GridVariableInputType.Ranking) {
 					if (lListSize == 1) {
 						if ((System.Windows.Forms.MessageBox.Show(strSingular + " " + (lIndex + 1) + " is either a constant sum or a ranking type variable and your grid currently has only one input " + strOppositeSingular + ".  We recommend that you verify the question direction and/or add more input " + strOppositeSingular + "s.\n\nWould you like to verify the settings for this question now?", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)) {
 							m_bIgnoreTabClickVerify = true;
@@ -2171,7 +2171,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.txtTotalRowLabel.IndicatorMarginVisible = false;
             this.txtTotalRowLabel.Location = new System.Drawing.Point(48, 64);
             this.txtTotalRowLabel.Name = "txtTotalRowLabel";
-            this.txtTotalRowLabel.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.AlwaysHideHorizontalKeepVertical;
+            this.txtTotalRowLabel.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.VerticalOnly;
             this.txtTotalRowLabel.SelectionMarginWidth = 5;
             this.txtTotalRowLabel.Size = new System.Drawing.Size(233, 22);
             this.txtTotalRowLabel.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.NoEditorSplit;
@@ -2537,7 +2537,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.txtTotalColLabel.IndicatorMarginVisible = false;
             this.txtTotalColLabel.Location = new System.Drawing.Point(48, 64);
             this.txtTotalColLabel.Name = "txtTotalColLabel";
-            this.txtTotalColLabel.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.AlwaysHideHorizontalKeepVertical;
+            this.txtTotalColLabel.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.VerticalOnly;
             this.txtTotalColLabel.SelectionMarginWidth = 5;
             this.txtTotalColLabel.Size = new System.Drawing.Size(233, 22);
             this.txtTotalColLabel.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.NoEditorSplit;

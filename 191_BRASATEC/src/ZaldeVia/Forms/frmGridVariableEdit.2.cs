@@ -5,6 +5,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using System;
 using System.Windows.Forms;
+using SyntaxLanguage = ActiproSoftware.SyntaxEditor.SyntaxLanguage;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -80,7 +81,7 @@ namespace BRASATEC.ZaldeVia.Forms
             lblEnterTwiceHint.Text = str1;
             // UNDEFINED means the edited items differ, so SelectedIndex -1 shows a blank combo
             // rather than a value.
-            if (this.Variable.CellTextAlignMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+            if (this.Variable.CellTextAlignMEVStatus == MultiEditValueStatus.Undefined)
             {
                 this.cboCellTextAlign.SelectedIndex = -1;
             }
@@ -89,13 +90,13 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Combo order is Default, Left, Center, Right. Any other alignment maps to 0.
                 switch (this.Variable.CellTextAlign)
                 {
-                    case EAlign.Enum.LEFT:
+                    case ElementAlignment.LEFT:
                         this.cboCellTextAlign.SelectedIndex = 1;
                         break;
-                    case EAlign.Enum.CENTER:
+                    case ElementAlignment.CENTER:
                         this.cboCellTextAlign.SelectedIndex = 2;
                         break;
-                    case EAlign.Enum.RIGHT:
+                    case ElementAlignment.RIGHT:
                         this.cboCellTextAlign.SelectedIndex = 3;
                         break;
                     default:
@@ -103,7 +104,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         break;
                 }
             }
-            if (this.Variable.CellTextVAlignMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+            if (this.Variable.CellTextVAlignMEVStatus == MultiEditValueStatus.Undefined)
             {
                 this.cboCellTextVAlign.SelectedIndex = -1;
             }
@@ -112,16 +113,16 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Combo order is Default, Top, Middle, Bottom. Values not listed fall back to 0.
                 switch (this.Variable.CellTextVAlign)
                 {
-                    case EAlign.Enum.DEFAULT:
+                    case ElementAlignment.DEFAULT:
                         this.cboCellTextVAlign.SelectedIndex = 0;
                         break;
-                    case EAlign.Enum.TOP:
+                    case ElementAlignment.TOP:
                         this.cboCellTextVAlign.SelectedIndex = 1;
                         break;
-                    case EAlign.Enum.MIDDLE:
+                    case ElementAlignment.MIDDLE:
                         this.cboCellTextVAlign.SelectedIndex = 2;
                         break;
-                    case EAlign.Enum.BOTTOM:
+                    case ElementAlignment.BOTTOM:
                         this.cboCellTextVAlign.SelectedIndex = 3;
                         break;
                     default:
@@ -129,7 +130,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         break;
                 }
             }
-            if (this.Variable.InputLabelMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+            if (this.Variable.InputLabelMEVStatus == MultiEditValueStatus.Undefined)
             {
                 this.txtInputLabel.Text = "";
             }
@@ -137,7 +138,7 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 this.txtInputLabel.Text = this.Variable.InputLabel;
             }
-            if (this.Variable.InputLabelPosMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+            if (this.Variable.InputLabelPosMEVStatus == MultiEditValueStatus.Undefined)
             {
                 this.cboInputLabelPos.SelectedIndex = -1;
             }
@@ -146,10 +147,10 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Only Left (0) and Right (1) are offered. Every other value shows as Left.
                 switch (this.Variable.InputLabelPos)
                 {
-                    case EAlign.Enum.LEFT:
+                    case ElementAlignment.LEFT:
                         this.cboInputLabelPos.SelectedIndex = 0;
                         break;
-                    case EAlign.Enum.RIGHT:
+                    case ElementAlignment.RIGHT:
                         this.cboInputLabelPos.SelectedIndex = 1;
                         break;
                     default:
@@ -157,7 +158,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         break;
                 }
             }
-            if (this.Variable.ErrorStringMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+            if (this.Variable.ErrorStringMEVStatus == MultiEditValueStatus.Undefined)
             {
                 this.txtErrorString.Text = "";
             }
@@ -170,7 +171,7 @@ namespace BRASATEC.ZaldeVia.Forms
             switch (this.Variable.VariableType)
             {
                 // When the types differ, no type is selected and every settings frame is hidden.
-                case EGridVariableType.Enum.UNDEFINED:
+                case GridVariableInputType.Undefined:
                     this.cboVarType.SelectedIndex = -1;
                     this.fraCheckBoxSettings.Visible = false;
                     this.fraComboBoxSettings.Visible = false;
@@ -178,12 +179,12 @@ namespace BRASATEC.ZaldeVia.Forms
                     this.fraConstSumNumericSettings.Visible = false;
                     this.fraRankComboBoxSettings.Visible = false;
                     break;
-                case EGridVariableType.Enum.SELECT:
+                case GridVariableInputType.Select:
                     gridVariableSelect = (GridVariableSelect)this.Variable;
                     this.cboVarType.SelectedIndex = 0;
                     // For mixed select types, every option is cleared and every frame hidden. The
                     // break skips the per-type settings.
-                    if (gridVariableSelect.SelectTypeMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableSelect.SelectTypeMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.optRadioSelect.Checked = false;
                         this.optCheckSelect.Checked = false;
@@ -195,10 +196,10 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
                     // Setting Checked to true raises optRadioSelect_CheckedChanged, which switches
                     // the visible frame.
-                    if (gridVariableSelect.SelectType == ESelectQuestionType.Enum.RADIO)
+                    if (gridVariableSelect.SelectType == SelectQuestionInputType.RADIO)
                     {
                         this.optRadioSelect.Checked = true;
-                        if (gridVariableSelect.RequireResponseMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableSelect.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.chkRadioRequireResponse.CheckState = CheckState.Indeterminate;
                             break;
@@ -206,10 +207,10 @@ namespace BRASATEC.ZaldeVia.Forms
                         this.chkRadioRequireResponse.Checked = gridVariableSelect.RequireResponse;
                         break;
                     }
-                    if (gridVariableSelect.SelectType == ESelectQuestionType.Enum.CHECK)
+                    if (gridVariableSelect.SelectType == SelectQuestionInputType.CHECK)
                     {
                         this.optCheckSelect.Checked = true;
-                        if (gridVariableSelect.CheckVerTypeMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableSelect.CheckVerTypeMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             // The handler is called directly, not through Checked, so the radio
                             // buttons stay unselected when the items differ. The handler only acts
@@ -217,7 +218,7 @@ namespace BRASATEC.ZaldeVia.Forms
                             // unless the defaults checked that option.
                             this.optCheckNoRange_CheckedChanged((object)this.optCheckNoRange, new EventArgs());
                         }
-                        else if (gridVariableSelect.CheckVerType == ECheckVerificationType.Enum.NONE)
+                        else if (gridVariableSelect.CheckVerType == CheckVerificationType.NONE)
                         {
                             this.optCheckNoRange.Checked = true;
                         }
@@ -225,7 +226,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         {
                             this.optCheckRange.Checked = true;
                         }
-                        if (gridVariableSelect.MinChecksMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableSelect.MinChecksMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.txtMinChecks.Text = "";
                         }
@@ -233,7 +234,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         {
                             this.txtMinChecks.Text = gridVariableSelect.MinChecks;
                         }
-                        if (gridVariableSelect.MaxChecksMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableSelect.MaxChecksMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.txtMaxChecks.Text = "";
                             break;
@@ -241,12 +242,12 @@ namespace BRASATEC.ZaldeVia.Forms
                         this.txtMaxChecks.Text = gridVariableSelect.MaxChecks;
                         break;
                     }
-                    if (gridVariableSelect.SelectType == ESelectQuestionType.Enum.COMBO)
+                    if (gridVariableSelect.SelectType == SelectQuestionInputType.COMBO)
                     {
                         this.optComboSelect.Checked = true;
                         // The response count comes from the named list. An empty name, or a name
                         // ListManager can't resolve, shows "0" instead of failing.
-                        if (gridVariableSelect.ComboListMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableSelect.ComboListMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.txtNumResponseOptions.Text = "";
                         }
@@ -269,7 +270,7 @@ namespace BRASATEC.ZaldeVia.Forms
                                 this.txtNumResponseOptions.Text = "0";
                             }
                         }
-                        if (gridVariableSelect.RequireResponseMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableSelect.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.chkRejectDefault.CheckState = CheckState.Indeterminate;
                         }
@@ -277,7 +278,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         {
                             this.chkRejectDefault.Checked = gridVariableSelect.RequireResponse;
                         }
-                        if (gridVariableSelect.ComboDefaultTextMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableSelect.ComboDefaultTextMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.txtComboDefaultText.Text = "";
                         }
@@ -285,7 +286,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         {
                             this.txtComboDefaultText.Text = gridVariableSelect.ComboDefaultText;
                         }
-                        if (gridVariableSelect.RandomizeComboOptsMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableSelect.RandomizeComboOptsMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.chkRandomizeComboOpts.CheckState = CheckState.Indeterminate;
                         }
@@ -301,10 +302,10 @@ namespace BRASATEC.ZaldeVia.Forms
                         break;
                     }
                     break;
-                case EGridVariableType.Enum.NUMERIC:
+                case GridVariableInputType.Numeric:
                     gridVariableNumeric = (BRASATEC.ZaldeVia.Classes.GridVariableNumeric)this.Variable;
                     this.cboVarType.SelectedIndex = 1;
-                    if (gridVariableNumeric.RequireResponseMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableNumeric.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.chkNumericRequireResponse.CheckState = CheckState.Indeterminate;
                     }
@@ -312,7 +313,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.chkNumericRequireResponse.Checked = gridVariableNumeric.RequireResponse;
                     }
-                    if (gridVariableNumeric.AllowDecimalValuesMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableNumeric.AllowDecimalValuesMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.chkAllowDecimals.CheckState = CheckState.Indeterminate;
                     }
@@ -324,7 +325,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     // to Indeterminate, or to the value it already holds, does not raise the
                     // event, so the controls that depend on decimals still need syncing.
                     this.chkAllowDecimals_CheckStateChanged((object)this.chkAllowDecimals, new EventArgs());
-                    if (gridVariableNumeric.MaxValueMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableNumeric.MaxValueMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.txtMaxValue.Text = "";
                     }
@@ -332,7 +333,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.txtMaxValue.Text = gridVariableNumeric.MaxValue;
                     }
-                    if (gridVariableNumeric.MinValueMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableNumeric.MinValueMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.txtMinValue.Text = "";
                     }
@@ -340,7 +341,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.txtMinValue.Text = gridVariableNumeric.MinValue;
                     }
-                    if (gridVariableNumeric.NAValueMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableNumeric.NAValueMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.txtNAValue.Text = "";
                     }
@@ -351,12 +352,12 @@ namespace BRASATEC.ZaldeVia.Forms
                     // Input box width has no control on this form. It is held in fields along with
                     // its status so it can be written back.
                     this.m_strNumInputBoxWidth = gridVariableNumeric.InputBoxWidth;
-                    this.m_enumNumInputBoxWidthMEVStatus = gridVariableNumeric.InputBoxWidthMEVStatus;
+                    this.m_enumNumInputBoxWidthMEVStatus = (EMultiEditValueStatus.Enum)gridVariableNumeric.InputBoxWidthMEVStatus;
                     break;
-                case EGridVariableType.Enum.OPEN_END:
+                case GridVariableInputType.OPEN_END:
                     gridVariableOpenEnd = (BRASATEC.ZaldeVia.Classes.GridVariableOpenEnd)this.Variable;
                     this.cboVarType.SelectedIndex = 2;
-                    if (gridVariableOpenEnd.RequireResponseMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableOpenEnd.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.chkOERequireResponse.CheckState = CheckState.Indeterminate;
                     }
@@ -364,7 +365,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.chkOERequireResponse.Checked = gridVariableOpenEnd.RequireResponse;
                     }
-                    if (gridVariableOpenEnd.MultiLineMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableOpenEnd.MultiLineMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.chkOEMultiLine.CheckState = CheckState.Indeterminate;
                     }
@@ -372,7 +373,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.chkOEMultiLine.Checked = gridVariableOpenEnd.MultiLine;
                     }
-                    if (gridVariableOpenEnd.MaxCharsMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableOpenEnd.MaxCharsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.ctlOEMaxChars.Text = "";
                     }
@@ -382,7 +383,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         // is used for mixed ones.
                         this.ctlOEMaxChars.TextAsLong = gridVariableOpenEnd.MaxChars;
                     }
-                    if (gridVariableOpenEnd.MinCharsMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableOpenEnd.MinCharsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.ctlOEMinChars.Text = "";
                     }
@@ -390,7 +391,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.ctlOEMinChars.TextAsLong = gridVariableOpenEnd.MinChars;
                     }
-                    if (gridVariableOpenEnd.WidthMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableOpenEnd.WidthMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.ctlOEWidth.Text = "";
                     }
@@ -398,17 +399,17 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.ctlOEWidth.Text = gridVariableOpenEnd.Width;
                     }
-                    if (gridVariableOpenEnd.HeightMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableOpenEnd.HeightMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.ctlOEHeight.Text = "";
                         break;
                     }
                     this.ctlOEHeight.Text = gridVariableOpenEnd.Height;
                     break;
-                case EGridVariableType.Enum.CONSTANT_SUM:
+                case GridVariableInputType.CONSTANT_SUM:
                     gridVariableConstantSum = (BRASATEC.ZaldeVia.Classes.GridVariableConstantSum)this.Variable;
                     this.cboVarType.SelectedIndex = 3;
-                    if (gridVariableConstantSum.TotalMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableConstantSum.TotalMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.txtConstSumTotal.Text = "";
                     }
@@ -416,7 +417,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.txtConstSumTotal.Text = gridVariableConstantSum.Total;
                     }
-                    if (gridVariableConstantSum.RequireResponseMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableConstantSum.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.chkConstSumRequire.CheckState = CheckState.Indeterminate;
                     }
@@ -424,7 +425,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.chkConstSumRequire.Checked = gridVariableConstantSum.RequireResponse;
                     }
-                    if (gridVariableConstantSum.AllowDecimalsMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableConstantSum.AllowDecimalsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.chkConstSumNumericAllowDecimal.CheckState = CheckState.Indeterminate;
                     }
@@ -436,7 +437,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     // Indeterminate or unchanged state still has to bring the dependent controls
                     // in line.
                     this.chkConstSumNumericAllowDecimal_CheckStateChanged((object)this.chkConstSumNumericAllowDecimal, new EventArgs());
-                    if (gridVariableConstantSum.RequireSubResponseMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableConstantSum.RequireSubResponseMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.chkConstSumNumericRequireZero.CheckState = CheckState.Indeterminate;
                     }
@@ -446,26 +447,26 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
                     // The error texts and box width for constant sum are only stored in fields
                     // here, with their statuses, and are not shown in controls.
-                    this.m_enumErrorOverMEVStatus = gridVariableConstantSum.ErrorOverMEVStatus;
+                    this.m_enumErrorOverMEVStatus = (EMultiEditValueStatus.Enum)gridVariableConstantSum.ErrorOverMEVStatus;
                     this.m_strConstSumErrorOver = gridVariableConstantSum.ErrorOver;
-                    this.m_enumErrorUnderMEVStatus = gridVariableConstantSum.ErrorUnderMEVStatus;
+                    this.m_enumErrorUnderMEVStatus = (EMultiEditValueStatus.Enum)gridVariableConstantSum.ErrorUnderMEVStatus;
                     this.m_strConstSumErrorUnder = gridVariableConstantSum.ErrorUnder;
-                    this.m_enumConstSumInputBoxWidthMEVStatus = gridVariableConstantSum.InputBoxWidthMEVStatus;
+                    this.m_enumConstSumInputBoxWidthMEVStatus = (EMultiEditValueStatus.Enum)gridVariableConstantSum.InputBoxWidthMEVStatus;
                     this.m_strConstSumInputBoxWidth = gridVariableConstantSum.InputBoxWidth;
                     break;
-                case EGridVariableType.Enum.RANKING:
+                case GridVariableInputType.Ranking:
                     gridVariableRanking = (BRASATEC.ZaldeVia.Classes.GridVariableRanking)this.Variable;
                     this.cboVarType.SelectedIndex = 4;
                     // For a mixed rank type, both options are cleared and the combo frame hidden.
                     // The break also skips the require, rank-all and min/max settings below.
-                    if (gridVariableRanking.RankTypeMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableRanking.RankTypeMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.optRankNumeric.Checked = false;
                         this.optRankComboBox.Checked = false;
                         this.fraRankComboBoxSettings.Visible = false;
                         break;
                     }
-                    if (gridVariableRanking.RankType == ERankingType.Enum.NUMERIC)
+                    if (gridVariableRanking.RankType == RankingQuestionInputType.NUMERIC)
                     {
                         this.optRankNumeric.Checked = true;
                     }
@@ -474,7 +475,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         // Combo box ranking loads its list count, randomization and default text.
                         // Numeric ranking leaves those controls at their defaults.
                         this.optRankComboBox.Checked = true;
-                        if (gridVariableRanking.ComboListMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableRanking.ComboListMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.txtRankNumRespOpts.Text = "";
                         }
@@ -495,7 +496,7 @@ namespace BRASATEC.ZaldeVia.Forms
                                 this.txtRankNumRespOpts.Text = "0";
                             }
                         }
-                        if (gridVariableRanking.RandRespOptsMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableRanking.RandRespOptsMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.chkRankRandRespOpts.CheckState = CheckState.Indeterminate;
                         }
@@ -507,7 +508,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         this.m_enumRankVarComboListType = gridVariableRanking.ComboListType;
                         this.m_enumRankVarComboListTypeMEVStatus = gridVariableRanking.ComboListTypeMEVStatus;
                         this.RefreshRankRandomization();
-                        if (gridVariableRanking.ComboDefaultTextMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                        if (gridVariableRanking.ComboDefaultTextMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             this.txtRankDefaultText.Text = "";
                         }
@@ -517,7 +518,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         }
                     }
                     // This runs for both rank types, numeric and combo.
-                    if (gridVariableRanking.RequireResponseMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableRanking.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.chkRankRequire.CheckState = CheckState.Indeterminate;
                     }
@@ -525,7 +526,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.chkRankRequire.Checked = gridVariableRanking.RequireResponse;
                     }
-                    if (gridVariableRanking.RankAllItemsMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableRanking.RankAllItemsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         // As with the check range above, the handler is called directly so neither
                         // option gets selected for mixed values. It only enables the min/max boxes
@@ -540,7 +541,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.optRankSomeItems.Checked = true;
                     }
-                    if (gridVariableRanking.MinRankNumItemsMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableRanking.MinRankNumItemsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.txtMinRankNumItems.Text = "";
                     }
@@ -548,7 +549,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     {
                         this.txtMinRankNumItems.Text = gridVariableRanking.MinRankNumItems;
                     }
-                    if (gridVariableRanking.MaxRankNumItemsMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
+                    if (gridVariableRanking.MaxRankNumItemsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.txtMaxRankNumItems.Text = "";
                         break;

@@ -19,31 +19,31 @@ namespace BRASATEC.ZaldeVia.Forms {
       // Combo index order for horizontal alignment is DEFAULT, LEFT, CENTER, RIGHT (0 to 3); Save
       // maps it back the same way.
       switch (objVariable.CellTextAlign) {
-        case EAlign.Enum.LEFT:
+        case ElementAlignment.LEFT:
           cboCellTextAlign.SelectedIndex = 1;
           break;
-        case EAlign.Enum.CENTER:
+        case ElementAlignment.CENTER:
           cboCellTextAlign.SelectedIndex = 2;
           break;
-        case EAlign.Enum.RIGHT:
+        case ElementAlignment.RIGHT:
           cboCellTextAlign.SelectedIndex = 3;
           break;
-        case EAlign.Enum.DEFAULT:
+        case ElementAlignment.DEFAULT:
           cboCellTextAlign.SelectedIndex = 0;
           break;
       }
       // Vertical alignment index order is DEFAULT, TOP, MIDDLE, BOTTOM (0 to 3), matching Save.
       switch (objVariable.CellTextVAlign) {
-        case EAlign.Enum.DEFAULT:
+        case ElementAlignment.DEFAULT:
           cboCellTextVAlign.SelectedIndex = 0;
           break;
-        case EAlign.Enum.TOP:
+        case ElementAlignment.TOP:
           cboCellTextVAlign.SelectedIndex = 1;
           break;
-        case EAlign.Enum.MIDDLE:
+        case ElementAlignment.MIDDLE:
           cboCellTextVAlign.SelectedIndex = 2;
           break;
-        case EAlign.Enum.BOTTOM:
+        case ElementAlignment.BOTTOM:
           cboCellTextVAlign.SelectedIndex = 3;
           break;
       }
@@ -51,10 +51,10 @@ namespace BRASATEC.ZaldeVia.Forms {
       txtInputLabel.Text = objVariable.InputLabel;
       // Label position index 0 is LEFT and 1 is RIGHT; other values leave the combo unchanged.
       switch (objVariable.InputLabelPos) {
-        case EAlign.Enum.LEFT:
+        case ElementAlignment.LEFT:
           cboInputLabelPos.SelectedIndex = 0;
           break;
-        case EAlign.Enum.RIGHT:
+        case ElementAlignment.RIGHT:
           cboInputLabelPos.SelectedIndex = 1;
           break;
       }
@@ -62,13 +62,13 @@ namespace BRASATEC.ZaldeVia.Forms {
       //set default select control settings
       var objSelVar = new GridVariableSelect();
       switch (objSelVar.SelectType) {
-        case ESelectQuestionType.Enum.RADIO:
+        case SelectQuestionInputType.RADIO:
           optRadioSelect.Checked = true;
           break;
-        case ESelectQuestionType.Enum.CHECK:
+        case SelectQuestionInputType.CHECK:
           optCheckSelect.Checked = true;
           break;
-        case ESelectQuestionType.Enum.COMBO:
+        case SelectQuestionInputType.COMBO:
           optComboSelect.Checked = true;
           break;
       }
@@ -81,7 +81,7 @@ namespace BRASATEC.ZaldeVia.Forms {
       txtNumResponseOptions.Text = "0";
       txtComboDefaultText.Text = objSelVar.ComboDefaultText;
 
-      if (objSelVar.CheckVerType == ECheckVerificationType.Enum.NONE) {
+      if (objSelVar.CheckVerType == CheckVerificationType.NONE) {
         optCheckNoRange.Checked = true;
       } else {
         optCheckRange.Checked = true;
@@ -130,7 +130,7 @@ namespace BRASATEC.ZaldeVia.Forms {
 
       //set default ranking control settings
       var objRankVar = new GridVariableRanking();
-      if (objRankVar.RankType == ERankingType.Enum.NUMERIC)
+      if (objRankVar.RankType == RankingQuestionInputType.NUMERIC)
         optRankNumeric.Checked = true;
       else
         optRankComboBox.Checked = true;
@@ -235,11 +235,11 @@ namespace BRASATEC.ZaldeVia.Forms {
     /// disabled; a constructed list hides it, any other list enables it.
     /// </summary>
     private void RefreshComboRandomization() {
-      if (m_enumSelVarComboListTypeMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED) {
+      if (m_enumSelVarComboListTypeMEVStatus == MultiEditValueStatus.Undefined) {
         chkRandomizeComboOpts.Visible = true;
         chkRandomizeComboOpts.Enabled = false;
       } else {
-        if (m_enumSelVarComboListType == EListType.Enum.CONSTRUCTED) {
+        if (m_enumSelVarComboListType == QListType.Constructed) {
           chkRandomizeComboOpts.Visible = false;
         } else {
           chkRandomizeComboOpts.Visible = true;
@@ -252,11 +252,11 @@ namespace BRASATEC.ZaldeVia.Forms {
     /// Same rule as combo randomization, applied to the ranking list.
     /// </summary>
     private void RefreshRankRandomization() {
-      if (m_enumRankVarComboListTypeMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED) {
+      if (m_enumRankVarComboListTypeMEVStatus == MultiEditValueStatus.Undefined) {
         chkRankRandRespOpts.Visible = true;
         chkRankRandRespOpts.Enabled = false;
       } else {
-        if (m_enumRankVarComboListType == EListType.Enum.CONSTRUCTED) {
+        if (m_enumRankVarComboListType == QListType.Constructed) {
           chkRankRandRespOpts.Visible = false;
         } else {
           chkRankRandRespOpts.Visible = true;
@@ -280,68 +280,68 @@ namespace BRASATEC.ZaldeVia.Forms {
       }
       // A type change is marked even if no setting within the type changes.
       if (m_bChangedVarType) {
-        Variable.VariableTypeMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+        Variable.VariableTypeMEVStatus = MultiEditValueStatus.Modified;
       }
       switch (cboVarType.SelectedIndex) {
 
         //Select Change
         case 0:
           objSelect = new GridVariableSelect();
-          // CopySettings starts from the current variable so settings the user left alone keep
+          // CopyFrom starts from the current variable so settings the user left alone keep
           // their values and statuses.
-          objSelect.CopySettings(Variable);
+          objSelect.CopyFrom(Variable);
           if (m_bChangedSelType) {
-            objSelect.SelectTypeMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objSelect.SelectTypeMEVStatus = MultiEditValueStatus.Modified;
             if (optRadioSelect.Checked) {
-              objSelect.SelectType = ESelectQuestionType.Enum.RADIO;
+              objSelect.SelectType = SelectQuestionInputType.RADIO;
             } else if (optCheckSelect.Checked) {
-              objSelect.SelectType = ESelectQuestionType.Enum.CHECK;
+              objSelect.SelectType = SelectQuestionInputType.CHECK;
             } else if (optComboSelect.Checked) {
-              objSelect.SelectType = ESelectQuestionType.Enum.COMBO;
+              objSelect.SelectType = SelectQuestionInputType.COMBO;
             }
           }
           // Only settings belonging to the select style currently chosen are saved; edits made
           // under another style are ignored.
           if (optRadioSelect.Checked) {
             if (m_bChangedSelRadioRequireResponse) {
-              objSelect.RequireResponseMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objSelect.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
               objSelect.RequireResponse = chkRadioRequireResponse.Checked;
             }
           } else if (optCheckSelect.Checked) {
             if (m_bChangedSelCheckVerType) {
-              objSelect.CheckVerTypeMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objSelect.CheckVerTypeMEVStatus = MultiEditValueStatus.Modified;
               if (optCheckNoRange.Checked) {
-                objSelect.CheckVerType = ECheckVerificationType.Enum.NONE;
+                objSelect.CheckVerType = CheckVerificationType.NONE;
               } else {
-                objSelect.CheckVerType = ECheckVerificationType.Enum.RANGE;
+                objSelect.CheckVerType = CheckVerificationType.RANGE;
               }
             }
             // Min and max checks are saved only when range verification is on.
             if (optCheckRange.Checked) {
               if (m_bChangedSelMinChecks) {
-                objSelect.MinChecksMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+                objSelect.MinChecksMEVStatus = MultiEditValueStatus.Modified;
                 objSelect.MinChecks = txtMinChecks.Text;
               }
               if (m_bChangedSelMaxChecks) {
-                objSelect.MaxChecksMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+                objSelect.MaxChecksMEVStatus = MultiEditValueStatus.Modified;
                 objSelect.MaxChecks = txtMaxChecks.Text;
               }
             }
           } else if (optComboSelect.Checked) {
             if (m_bChangedSelComboList) {
-              objSelect.ComboListMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objSelect.ComboListMEVStatus = MultiEditValueStatus.Modified;
               objSelect.ComboList = m_strComboListName;
             }
             if (m_bChangedSelComboRequireResponse) {
-              objSelect.RequireResponseMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objSelect.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
               objSelect.RequireResponse = chkRejectDefault.Checked;
             }
             if (m_bChangedSelComboDefault) {
-              objSelect.ComboDefaultTextMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objSelect.ComboDefaultTextMEVStatus = MultiEditValueStatus.Modified;
               objSelect.ComboDefaultText = txtComboDefaultText.Text;
             }
             if (m_bChangedSelRandomizeComboOpts) {
-              objSelect.RandomizeComboOptsMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objSelect.RandomizeComboOptsMEVStatus = MultiEditValueStatus.Modified;
               objSelect.RandomizeComboOpts = chkRandomizeComboOpts.Checked;
             }
           }
@@ -353,64 +353,64 @@ namespace BRASATEC.ZaldeVia.Forms {
         //Numeric Change
         case 1:
           objNew = new GridVariableNumeric();
-          objNew.CopySettings(Variable);
+          objNew.CopyFrom(Variable);
           if (m_bChangedNumMin) {
-            objNew.MinValueMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objNew.MinValueMEVStatus = MultiEditValueStatus.Modified;
             objNew.MinValue = txtMinValue.Text;
           }
           if (m_bChangedNumMax) {
-            objNew.MaxValueMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objNew.MaxValueMEVStatus = MultiEditValueStatus.Modified;
             objNew.MaxValue = txtMaxValue.Text;
           }
           if (m_bChangedNumNA) {
-            objNew.NAValueMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objNew.NAValueMEVStatus = MultiEditValueStatus.Modified;
             objNew.NAValue = txtNAValue.Text;
           }
           if (m_bChangedNumRequireResponse) {
-            objNew.RequireResponseMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objNew.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
             objNew.RequireResponse = chkNumericRequireResponse.Checked;
           }
           if (m_bChangedNumAllowDecimals) {
-            objNew.AllowDecimalValuesMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objNew.AllowDecimalValuesMEVStatus = MultiEditValueStatus.Modified;
             objNew.AllowDecimalValues = chkAllowDecimals.Checked;
           }
           // Input box width and its multi-edit status are always written from the form's members,
           // whether or not the user touched them.
           objNew.InputBoxWidth = m_strNumInputBoxWidth;
-          objNew.InputBoxWidthMEVStatus = m_enumNumInputBoxWidthMEVStatus;
+          objNew.InputBoxWidthMEVStatus = (MultiEditValueStatus)m_enumNumInputBoxWidthMEVStatus;
           Variable = objNew;
           break;
 
         //Open Ended Change
         case 2:
           objOE = new GridVariableOpenEnd();
-          objOE.CopySettings(Variable);
+          objOE.CopyFrom(Variable);
           if (m_bChangedOERequireResponse) {
-            objOE.RequireResponseMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objOE.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
             objOE.RequireResponse = chkOERequireResponse.Checked;
           }
           if (m_bChangedOEMultiLine) {
-            objOE.MultiLineMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objOE.MultiLineMEVStatus = MultiEditValueStatus.Modified;
             objOE.MultiLine = chkOEMultiLine.Checked;
           }
           if (m_bChangedOEMaxChars) {
-            objOE.MaxCharsMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objOE.MaxCharsMEVStatus = MultiEditValueStatus.Modified;
             objOE.MaxChars = ctlOEMaxChars.TextAsLong;
           }
           // MinChars is saved only while Require Response is checked, so an edited minimum is
           // dropped if responses are optional.
           if (m_bChangedOEMinChars && chkOERequireResponse.Checked) {
-            objOE.MinCharsMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objOE.MinCharsMEVStatus = MultiEditValueStatus.Modified;
             objOE.MinChars = ctlOEMinChars.TextAsLong;
           }
           if (m_bChangedOEWidth) {
-            objOE.WidthMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objOE.WidthMEVStatus = MultiEditValueStatus.Modified;
             objOE.Width = ctlOEWidth.Text;
           }
           // Height is saved only for multi-line input; an edited height on a single-line box is
           // not written.
           if (m_bChangedOEHeight && chkOEMultiLine.Checked) {
-            objOE.HeightMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objOE.HeightMEVStatus = MultiEditValueStatus.Modified;
             objOE.Height = ctlOEHeight.Text;
           }
           Variable = objOE;
@@ -419,68 +419,68 @@ namespace BRASATEC.ZaldeVia.Forms {
         //Constant Sum Change
         case 3:
           objCS = new GridVariableConstantSum();
-          objCS.CopySettings(Variable);
+          objCS.CopyFrom(Variable);
           if (m_bChangedCSTotal) {
-            objCS.TotalMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objCS.TotalMEVStatus = MultiEditValueStatus.Modified;
             objCS.Total = txtConstSumTotal.Text;
           }
           if (m_bChangedCSRequireResponse) {
-            objCS.RequireResponseMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objCS.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
             objCS.RequireResponse = chkConstSumRequire.Checked;
           }
           if (m_bChangedCSAllowDecimals) {
-            objCS.AllowDecimalsMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objCS.AllowDecimalsMEVStatus = MultiEditValueStatus.Modified;
             objCS.AllowDecimals = chkConstSumNumericAllowDecimal.Checked;
           }
           if (m_bChangedCSRequireSubResponse) {
-            objCS.RequireSubResponseMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objCS.RequireSubResponseMEVStatus = MultiEditValueStatus.Modified;
             objCS.RequireSubResponse = chkConstSumNumericRequireZero.Checked;
           }
           // Error texts and input box width are always written with the status stored in the form,
           // not gated by a changed flag like the other constant-sum settings.
           objCS.ErrorOver = m_strConstSumErrorOver;
-          objCS.ErrorOverMEVStatus = m_enumErrorOverMEVStatus;
+          objCS.ErrorOverMEVStatus = (MultiEditValueStatus)m_enumErrorOverMEVStatus;
           objCS.ErrorUnder = m_strConstSumErrorUnder;
-          objCS.ErrorUnderMEVStatus = m_enumErrorUnderMEVStatus;
+          objCS.ErrorUnderMEVStatus = (MultiEditValueStatus)m_enumErrorUnderMEVStatus;
           objCS.InputBoxWidth = m_strConstSumInputBoxWidth;
-          objCS.InputBoxWidthMEVStatus = m_enumConstSumInputBoxWidthMEVStatus;
+          objCS.InputBoxWidthMEVStatus = (MultiEditValueStatus)m_enumConstSumInputBoxWidthMEVStatus;
           Variable = objCS;
           break;
 
         //Ranking Change
         case 4:
           objRank = new GridVariableRanking();
-          objRank.CopySettings(Variable);
+          objRank.CopyFrom(Variable);
           if (m_bChangedRankType) {
-            objRank.RankTypeMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objRank.RankTypeMEVStatus = MultiEditValueStatus.Modified;
             if (optRankNumeric.Checked) {
-              objRank.RankType = ERankingType.Enum.NUMERIC;
+              objRank.RankType = RankingQuestionInputType.NUMERIC;
             } else {
-              objRank.RankType = ERankingType.Enum.COMBO;
+              objRank.RankType = RankingQuestionInputType.COMBO;
             }
           }
           // List, randomization and default text belong only to combo ranking and are ignored for
           // numeric ranking.
           if (optRankComboBox.Checked) {
             if (m_bChangedRankList) {
-              objRank.ComboListMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objRank.ComboListMEVStatus = MultiEditValueStatus.Modified;
               objRank.ComboList = m_strRankListName;
             }
             if (m_bChangedRankRandRespOpts) {
-              objRank.RandRespOptsMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objRank.RandRespOptsMEVStatus = MultiEditValueStatus.Modified;
               objRank.RandRespOpts = chkRankRandRespOpts.Checked;
             }
             if (m_bChangedRankDefaultText) {
-              objRank.ComboDefaultTextMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objRank.ComboDefaultTextMEVStatus = MultiEditValueStatus.Modified;
               objRank.ComboDefaultText = txtRankDefaultText.Text;
             }
           }
           if (m_bChangedRankRequireResponse) {
-            objRank.RequireResponseMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objRank.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
             objRank.RequireResponse = chkRankRequire.Checked;
           }
           if (m_bChangedRankAllItems) {
-            objRank.RankAllItemsMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+            objRank.RankAllItemsMEVStatus = MultiEditValueStatus.Modified;
             // RankAllItems is stored from the all-items option alone, so some-items gives false.
             objRank.RankAllItems = optRankAllItems.Checked;
           }
@@ -488,11 +488,11 @@ namespace BRASATEC.ZaldeVia.Forms {
           // leaves them as they were.
           if (optRankSomeItems.Checked) {
             if (m_bChangedMinRankNumItems) {
-              objRank.MinRankNumItemsMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objRank.MinRankNumItemsMEVStatus = MultiEditValueStatus.Modified;
               objRank.MinRankNumItems = txtMinRankNumItems.Text;
             }
             if (m_bChangedMaxRankNumItems) {
-              objRank.MaxRankNumItemsMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+              objRank.MaxRankNumItemsMEVStatus = MultiEditValueStatus.Modified;
               objRank.MaxRankNumItems = txtMaxRankNumItems.Text;
             }
           }
@@ -503,61 +503,61 @@ namespace BRASATEC.ZaldeVia.Forms {
       // These shared settings apply to every variable type and run after the switch so they land
       // on the object just assigned to Variable.
       if (m_bChangedErrorString) {
-        Variable.ErrorStringMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+        Variable.ErrorStringMEVStatus = MultiEditValueStatus.Modified;
         Variable.ErrorString = txtErrorString.Text;
       }
       if (m_bChangedInputLabel) {
-        Variable.InputLabelMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+        Variable.InputLabelMEVStatus = MultiEditValueStatus.Modified;
         Variable.InputLabel = txtInputLabel.Text;
       }
       if (m_bChangedInputLabelPos) {
-        Variable.InputLabelPosMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+        Variable.InputLabelPosMEVStatus = MultiEditValueStatus.Modified;
         // Only indexes 0 and 1 are mapped; any other index leaves the position value unchanged
         // while its status is still marked changed.
         switch (cboInputLabelPos.SelectedIndex) {
           case 0:
-            Variable.InputLabelPos = EAlign.Enum.LEFT;
+            Variable.InputLabelPos = ElementAlignment.LEFT;
             break;
           case 1:
-            Variable.InputLabelPos = EAlign.Enum.RIGHT;
+            Variable.InputLabelPos = ElementAlignment.RIGHT;
             break;
         }
       }
 
       if (m_bChangedCellTextAlign) {
-        Variable.CellTextAlignMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+        Variable.CellTextAlignMEVStatus = MultiEditValueStatus.Modified;
         // Index mapping mirrors InitControlsWithDefaults; an unmatched index leaves the alignment
         // value as it was.
         switch (cboCellTextAlign.SelectedIndex) {
           case 0:
-            Variable.CellTextAlign = EAlign.Enum.DEFAULT;
+            Variable.CellTextAlign = ElementAlignment.DEFAULT;
             break;
           case 1:
-            Variable.CellTextAlign = EAlign.Enum.LEFT;
+            Variable.CellTextAlign = ElementAlignment.LEFT;
             break;
           case 2:
-            Variable.CellTextAlign = EAlign.Enum.CENTER;
+            Variable.CellTextAlign = ElementAlignment.CENTER;
             break;
           case 3:
-            Variable.CellTextAlign = EAlign.Enum.RIGHT;
+            Variable.CellTextAlign = ElementAlignment.RIGHT;
             break;
         }
       }
 
       if (m_bChangedCellTextVAlign) {
-        Variable.CellTextVAlignMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+        Variable.CellTextVAlignMEVStatus = MultiEditValueStatus.Modified;
         switch (cboCellTextVAlign.SelectedIndex) {
           case 0:
-            Variable.CellTextVAlign = EAlign.Enum.DEFAULT;
+            Variable.CellTextVAlign = ElementAlignment.DEFAULT;
             break;
           case 1:
-            Variable.CellTextVAlign = EAlign.Enum.TOP;
+            Variable.CellTextVAlign = ElementAlignment.TOP;
             break;
           case 2:
-            Variable.CellTextVAlign = EAlign.Enum.MIDDLE;
+            Variable.CellTextVAlign = ElementAlignment.MIDDLE;
             break;
           case 3:
-            Variable.CellTextVAlign = EAlign.Enum.BOTTOM;
+            Variable.CellTextVAlign = ElementAlignment.BOTTOM;
             break;
         }
       }
@@ -571,7 +571,7 @@ namespace BRASATEC.ZaldeVia.Forms {
     private void UpdateChangedStatusForNewVarType() {
       // Only the newly chosen type's flags are set; flags for other types stay as they were, and
       // Save reads only the flags of the selected type.
-      if (cboVarType.SelectedIndex == 0 && Variable.VariableType != EGridVariableType.Enum.SELECT) {
+      if (cboVarType.SelectedIndex == 0 && Variable.VariableType != GridVariableInputType.Select) {
         m_bChangedSelType = true;
         m_bChangedSelComboDefault = true;
         m_bChangedSelComboList = true;
@@ -581,25 +581,25 @@ namespace BRASATEC.ZaldeVia.Forms {
         m_bChangedSelCheckVerType = true;
         m_bChangedSelMaxChecks = true;
         m_bChangedSelMinChecks = true;
-      } else if (cboVarType.SelectedIndex == 1 && Variable.VariableType != EGridVariableType.Enum.NUMERIC) {
+      } else if (cboVarType.SelectedIndex == 1 && Variable.VariableType != GridVariableInputType.Numeric) {
         m_bChangedNumAllowDecimals = true;
         m_bChangedNumMax = true;
         m_bChangedNumMin = true;
         m_bChangedNumNA = true;
         m_bChangedNumRequireResponse = true;
-      } else if (cboVarType.SelectedIndex == 2 && Variable.VariableType != EGridVariableType.Enum.OPEN_END) {
+      } else if (cboVarType.SelectedIndex == 2 && Variable.VariableType != GridVariableInputType.OPEN_END) {
         m_bChangedOEHeight = true;
         m_bChangedOEMultiLine = true;
         m_bChangedOEMaxChars = true;
         m_bChangedOEMinChars = true;
         m_bChangedOERequireResponse = true;
         m_bChangedOEWidth = true;
-      } else if (cboVarType.SelectedIndex == 3 && Variable.VariableType != EGridVariableType.Enum.CONSTANT_SUM) {
+      } else if (cboVarType.SelectedIndex == 3 && Variable.VariableType != GridVariableInputType.CONSTANT_SUM) {
         m_bChangedCSAllowDecimals = true;
         m_bChangedCSRequireResponse = true;
         m_bChangedCSRequireSubResponse = true;
         m_bChangedCSTotal = true;
-      } else if (cboVarType.SelectedIndex == 4 && Variable.VariableType != EGridVariableType.Enum.RANKING) {
+      } else if (cboVarType.SelectedIndex == 4 && Variable.VariableType != GridVariableInputType.Ranking) {
         m_bChangedRankType = true;
         m_bChangedRankRequireResponse = true;
         m_bChangedRankAllItems = true;

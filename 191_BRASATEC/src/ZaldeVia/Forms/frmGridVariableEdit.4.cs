@@ -99,7 +99,7 @@ namespace BRASATEC.ZaldeVia.Forms
                                 cmdSpecifyResponseOptions.Focus();
                                 return false;
                             }
-                            else if (ListManager.GetListByName(m_strComboListName).ListType == PredefinedList.ListTypes.Standard && ((PredefinedList)ListManager.GetListByName(m_strComboListName)).Count < 1)
+                            else if (ListManager.GetListByName(m_strComboListName).ListType == QListType.Predefined && ((PredefinedList)ListManager.GetListByName(m_strComboListName)).Count < 1)
                             {
                                 MessageBox.Show("Please specify one or more response options for this grid variable.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 cmdSpecifyResponseOptions.Focus();
@@ -227,7 +227,7 @@ namespace BRASATEC.ZaldeVia.Forms
                                 cmdRankSpecifyResps.Focus();
                                 return false;
                             }
-                            else if (ListManager.GetListByName(m_strRankListName).ListType == PredefinedList.ListTypes.Standard && ((PredefinedList)ListManager.GetListByName(m_strRankListName)).Count < 1)
+                            else if (ListManager.GetListByName(m_strRankListName).ListType == QListType.Predefined && ((PredefinedList)ListManager.GetListByName(m_strRankListName)).Count < 1)
                             {
                                 MessageBox.Show("Please specify one or more response options for this grid variable.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 cmdRankSpecifyResps.Focus();

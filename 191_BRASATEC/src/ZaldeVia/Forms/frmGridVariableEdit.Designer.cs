@@ -498,7 +498,7 @@ internal partial class frmGridVariableEdit : System.Windows.Forms.Form, AldeTix.
 		// imgErrorStringTip
 		// 
 		this.imgErrorStringTip.Cursor = System.Windows.Forms.Cursors.Default;
-		this.imgErrorStringTip.Image = (System.Drawing.Image) global::LighthouseStudio.Core.Properties.Resources.light_on_24;
+		this.imgErrorStringTip.Image = (System.Drawing.Image) global::LighthouseStudio.Core.Properties.Resources.info_24;
 		this.imgErrorStringTip.Location = new System.Drawing.Point(234, 540);
 		this.imgErrorStringTip.Name = "imgErrorStringTip";
 		this.imgErrorStringTip.Size = new System.Drawing.Size(28, 28);

@@ -86,10 +86,10 @@ namespace BRASATEC.ZaldeVia.Forms
 		private EMultiEditValueStatus.Enum m_enumConstSumInputBoxWidthMEVStatus;
 		private EMultiEditValueStatus.Enum m_enumNumInputBoxWidthMEVStatus;
 
-		private EListType.Enum m_enumRankVarComboListType;
-		private EMultiEditValueStatus.Enum m_enumRankVarComboListTypeMEVStatus;
-		private EListType.Enum m_enumSelVarComboListType;
-		private EMultiEditValueStatus.Enum m_enumSelVarComboListTypeMEVStatus;
+		private QListType m_enumRankVarComboListType;
+		private MultiEditValueStatus m_enumRankVarComboListTypeMEVStatus;
+		private QListType m_enumSelVarComboListType;
+		private MultiEditValueStatus m_enumSelVarComboListTypeMEVStatus;
 
 		private System.ComponentModel.IContainer components;
 
@@ -410,7 +410,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			// The list counts as changed after any visit to the dialog, even if nothing was
 			// edited. In multi-variable edit this makes the rank list apply to all selected
 			// variables.
-			m_enumRankVarComboListTypeMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+			m_enumRankVarComboListTypeMEVStatus = MultiEditValueStatus.Modified;
 			// Randomization availability depends on the list type just stored, so the refresh must
 			// come after that assignment.
 			RefreshRankRandomization();
@@ -453,7 +453,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			// The list type is read from the list that was just chosen and is expected to exist.
 			// RefreshComboRandomization relies on this value, so the order must stay.
 			m_enumSelVarComboListType = ListManager.GetListByName(m_strComboListName).ListType;
-			m_enumSelVarComboListTypeMEVStatus = EMultiEditValueStatus.Enum.CHANGED;
+			m_enumSelVarComboListTypeMEVStatus = MultiEditValueStatus.Modified;
 			RefreshComboRandomization();
             theList = ListManager.GetParentListByName(m_strComboListName);
 

@@ -9,6 +9,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Desktop.WinForms.Lighthouse.Core;
 using ZalmeRex.Core;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
@@ -146,7 +147,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				}
 				
 				Save();
-				Study oStudyClone = GlobalVariablesSingleton.Study.GetPreviewClone();
+				var oStudyClone = BRASATEC.ZaldeVia.Extensions.ProjectExtensions.GetCloneWithEmptyQuestionList(GlobalVariablesSingleton.Study);
 				// A clone is added, so the preview study never holds the object the wizard keeps
 				// editing.
 				oStudyClone.QuestionManager.Add(m_oGridQuest.Clone());
@@ -156,8 +157,8 @@ namespace BRASATEC.ZaldeVia.Forms
 				oTempListManager = GlobalVariablesSingleton.Study.ListManager;
 				GlobalVariablesSingleton.Study.ListManager = m_oListManager;
 				
-				PreviewManager oPM = new PreviewManager(_licenseManager);
-				oPM.PreviewStudy(oStudyClone, EPreviewType.Enum.QUESTION, 0);
+				oStudyClone.ListManager = m_oListManager;
+				BRASATEC.ZaldeVia.Extensions.ProjectPreviewExtensions.ShowPreview(oStudyClone, PreviewType.Question, 0);
 			}
 			catch (System.Exception oException)
 			{
@@ -187,7 +188,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			
 			// The direction is read back from the incoming question. The grid type is always reset
 			// to index 0 (Radio).
-			if (m_oGridQuest.VariableDir == EGridDirection.Enum.ROWS)
+			if (m_oGridQuest.VariableDir == GridQuestionVariableDirection.Rows)
 			{
 				cboQuestDirection.SelectedIndex = 0;
 			}
@@ -221,19 +222,19 @@ namespace BRASATEC.ZaldeVia.Forms
 				if (cboGridType.SelectedIndex != 2) //Dropdown
 				{
 					// no one wants to see my evil dropdown list
-					m_oListManager.RemoveByName(m_oComboList.Name);
+					m_oListManager.Remove(m_oListManager.GetListByName(m_oComboList.Name));
 					oNameManager.RemoveName(m_oComboList.Name);
 				}
 			}
 			else
 			{
-				m_oListManager.RemoveByName(m_oRowList.Name);
+				m_oListManager.Remove(m_oListManager.GetListByName(m_oRowList.Name));
 				oNameManager.RemoveName(m_oRowList.Name);
 				
-				m_oListManager.RemoveByName(m_oColList.Name);
+				m_oListManager.Remove(m_oListManager.GetListByName(m_oColList.Name));
 				oNameManager.RemoveName(m_oColList.Name);
 				
-				m_oListManager.RemoveByName(m_oComboList.Name);
+				m_oListManager.Remove(m_oListManager.GetListByName(m_oComboList.Name));
 				oNameManager.RemoveName(m_oComboList.Name);
 			}
 		}
@@ -505,12 +506,12 @@ namespace BRASATEC.ZaldeVia.Forms
 			//4+5. Create the rows and columns
 			if (cboQuestDirection.SelectedIndex == 0) //Vertical
 			{
-				m_oGridQuest.VariableDir = EGridDirection.Enum.ROWS;
+				m_oGridQuest.VariableDir = GridQuestionVariableDirection.Rows;
 				lNumLoops = (int) ctrlNumRows.Value;
 			}
 			else
 			{
-				m_oGridQuest.VariableDir = EGridDirection.Enum.COLS;
+				m_oGridQuest.VariableDir = GridQuestionVariableDirection.Columns;
 				lNumLoops = (int) ctrlNumCols.Value;
 			}
 
@@ -518,7 +519,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			m_oGridQuest.Header1Text.Text = txtQuestionHeader.Text;
 
 			//7. Create row and column labels
-			m_oRowList.RemoveAll();
+			m_oRowList.Clear();
 			int lStart;
 			for (lStart = 0; lStart < fpRowLabels.RowCount; lStart++)
 			{
@@ -529,7 +530,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			
 			m_oGridQuest.RowListName = m_oRowList.Name;
 
-			m_oColList.RemoveAll();
+			m_oColList.Clear();
 			for (lStart = 0; lStart < fpColLabels.RowCount; lStart++)
 			{
 				oListItem = new ListItem();
@@ -545,15 +546,15 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				case 0: //RADIO
 					oGridVariable = new GridVariableSelect();
-					((GridVariableSelect) oGridVariable).SelectType = ESelectQuestionType.Enum.RADIO;
+					((GridVariableSelect) oGridVariable).SelectType = SelectQuestionInputType.RADIO;
 					break;
 				case 1: //CHECK
 					oGridVariable = new GridVariableSelect();
-					((GridVariableSelect) oGridVariable).SelectType = ESelectQuestionType.Enum.CHECK;
+					((GridVariableSelect) oGridVariable).SelectType = SelectQuestionInputType.CHECK;
 					break;
 				case 2: //DROPDOWN
 					oGridVariable = new GridVariableSelect();
-					((GridVariableSelect) oGridVariable).SelectType = ESelectQuestionType.Enum.COMBO;
+					((GridVariableSelect) oGridVariable).SelectType = SelectQuestionInputType.COMBO;
 					((GridVariableSelect) oGridVariable).ComboList = m_oComboList.Name;
 					break;
 				case 3: //NONE-NUMERIC
@@ -572,11 +573,11 @@ namespace BRASATEC.ZaldeVia.Forms
 					break;
 				case 7: //RANKING-NUMERIC
 					oGridVariable = new GridVariableRanking();
-					((GridVariableRanking) oGridVariable).RankType = ERankingType.Enum.NUMERIC;
+					((GridVariableRanking) oGridVariable).RankType = RankingQuestionInputType.NUMERIC;
 					break;
 				case 8: //RANKING-COMBO
 					oGridVariable = new GridVariableRanking();
-					((GridVariableRanking) oGridVariable).RankType = ERankingType.Enum.COMBO;
+					((GridVariableRanking) oGridVariable).RankType = RankingQuestionInputType.COMBO;
 					break;
 			}
 

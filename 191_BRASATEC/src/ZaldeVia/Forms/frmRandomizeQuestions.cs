@@ -16,7 +16,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private IQuestionManager m_oQuestMgr;
 		private bool m_bRandomizeQuestions;
-		private RandomSequenceArray m_oRandomArray;
+		private RandomSequenceList m_oRandomArray;
 
 		private System.ComponentModel.IContainer components;
 		private ToolTip ToolTipMain;
@@ -128,7 +128,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				// order, so going upward would remove the wrong items after the first one.
 				for (nCtr = lvRandomizations.SelectedIndices.Count - 1; nCtr >= 0; nCtr--)
 				{
-					m_oRandomArray.Remove((int)lvRandomizations.SelectedIndices[nCtr]);
+					m_oRandomArray.RemoveAt(lvRandomizations.SelectedIndices[nCtr]);
 				}
 				RefreshRandomizedQuestions(-1);
 			}

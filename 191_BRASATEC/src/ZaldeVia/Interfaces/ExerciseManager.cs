@@ -6,12 +6,16 @@ namespace BRASATEC.ZaldeVia.Interfaces
     using BRASATEC.Extensions.Core;
     using BRASATEC.ZaldeVia.Classes;
     using BRASATEC.ZaldeVia.Extensions;
+    using System.Threading.Tasks;
+    using BRASATEC.Shared.MessageEvents;
+    using BRASATEC.ZaldeVia.Modules;
+    using global::LighthouseStudio.Core.Classes;
 
     /// <summary>
     /// Manage a collection of <see cref="IExercise"/> objects.
     /// </summary>
     /// <typeparam name="TExercise">Type of the exercise</typeparam>
-    public abstract class ExerciseManager<TExercise> : List<TExercise>, ISupportSurveyPreviewMode
+    public abstract class ExerciseManager<TExercise> : List<TExercise>, ISupportSurveyPreviewMode, IEventListener
         where TExercise : IExercise
     {
         /// <summary>
@@ -34,6 +38,16 @@ namespace BRASATEC.ZaldeVia.Interfaces
             // Case-insensitive match; returns -1 when no exercise has this id, as List.IndexOf
             // does.
             return this.IndexOf(x => string.Compare(x.ExerciseId, exerciseId, true) == 0);
+        }
+
+        /// <summary>
+        /// Get an exercise by its position in the manager.
+        /// </summary>
+        /// <param name="index">index</param>
+        /// <returns>the exercise</returns>
+        public TExercise GetExercise(int index)
+        {
+            return this[index];
         }
 
         /// <summary>
@@ -87,6 +101,38 @@ namespace BRASATEC.ZaldeVia.Interfaces
             {
                 ((ISupportSurveyPreviewMode)preview).PrepareForPreview(dependencies);
             }
+        }
+
+        /// <summary>
+        /// Get an exercise by the integer id the analysis settings keep (an older exercise's id is that number as text).
+        /// </summary>
+        public TExercise ExerciseById(int exerciseId)
+            => this.ExerciseById(exerciseId.ToString());
+
+        private string _listenerId;
+
+        /// <summary>
+        /// Registers with the program's event manager, where forms look it up by name and its
+        /// messages reach it.
+        /// </summary>
+        public void Register()
+        {
+            EventListenerMessages.Register(this, GlobalVariablesSingleton.EventManager, ref _listenerId);
+        }
+
+        public void Unregister()
+        {
+            EventListenerMessages.Unregister(GlobalVariablesSingleton.EventManager, ref _listenerId);
+        }
+
+        Task IEventListener.ActionMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return EventListenerMessages.ActionMessageAsync((IMessageEventListener)this, enumMessage, varArgs);
+        }
+
+        Task<QueryMessageResult> IEventListener.QueryMessageAsync(EEventMessage.Enum enumMessage, object[] varArgs)
+        {
+            return EventListenerMessages.QueryMessageAsync((IMessageEventListener)this, enumMessage, varArgs);
         }
     }
 }

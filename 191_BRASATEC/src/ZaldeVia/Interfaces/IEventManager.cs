@@ -34,6 +34,22 @@ namespace BRASATEC.ZaldeVia.Interfaces
         Task<QueryMessageResult> InitiateQueryMessageAsync(EEventMessage.Enum enumMessage, params object[] aparamArgs);
 
         /// <summary>
+        /// Communicates a message to the listeners and returns when all have handled it.
+        /// </summary>
+        /// <param name="enumMessage">The EEventMessage.</param>
+        /// <param name="aparamArgs">Optional Parameters.</param>
+        void InitiateActionMessage(EEventMessage.Enum enumMessage, params object[] aparamArgs);
+
+        /// <summary>
+        /// Inquires of the listeners whether a message may be relayed.
+        /// </summary>
+        /// <param name="enumMessage">The Project Message.</param>
+        /// <param name="bCancel">Set when a listener refuses.</param>
+        /// <param name="strMessage">The refusing listener's reason.</param>
+        /// <param name="aparamArgs">Optional Parameters.</param>
+        void InitiateQueryMessage(EEventMessage.Enum enumMessage, ref bool bCancel, ref string strMessage, params object[] aparamArgs);
+
+        /// <summary>
         /// Register given listener as such and provide a unique identifier.
         /// </summary>
         /// <param name="listener">The listener.</param>

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
-using BRASATEC.LighthouseStudio.Library;
+using BRASATEC.LighthouseStudio.Classes.Library;
 
 namespace BRASATEC.ZaldeVia.Interfaces
 {

@@ -6,6 +6,6 @@ namespace BRASATEC.ZaldeVia.Interfaces
         /// <summary>
         /// getOriginal selects the original design path; folder and label are optional overrides.
         /// </summary>
-        string GetDesignFilePath(bool getOriginal, string projectFolder = null, string projectLabel = null);
+        string GetDesignFilePath(bool getOriginal = false, string projectFolder = null, string projectLabel = null);
     }
 }

@@ -10,6 +10,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
 using ExtensionsStringManager = LighthouseStudio.Core.Classes.Scripting.ScriptMethods;
+using QstString = BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstString;
 
 
 namespace BRASATEC.ZaldeVia.Models

@@ -15,6 +15,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using QstString = BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstString;
 
 namespace BRASATEC.ZaldeVia.Models
 {
@@ -269,7 +270,7 @@ namespace BRASATEC.ZaldeVia.Models
                 this.AttributesWithSequenceOrder = new List<int>();
                 for (int i = 0; i < attributeListManager.Attributes.Count; i++)
                     if (attributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal &&
-                        attributeListManager.Attributes[i].SequenceOrder != 0)
+                        ((AcbcAttribute)attributeListManager.Attributes[i]).SequenceOrder != 0)
                         this.AttributesWithSequenceOrder.Add(i);
             }
 

@@ -12,11 +12,12 @@ using BRASATEC.Shared.CalvaVel.PerlWriter;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Modules.EAlign;
+using BRASATEC.ZaldeVia.Modules.EYesNo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Models
 {

@@ -8,6 +8,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Extensions;
 using System.Windows.Forms;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
+using BRASATEC.Desktop.WinForms.Progress;
 using Dictionary = System.Collections.Generic.Dictionary<object, object>;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;

@@ -288,7 +288,7 @@ namespace BRASATEC.ZaldeVia.Models
                 RandomStartingSeed = { Value = RandomStartingSeed.Value },
                 GraphOption = GraphOption,
                 UseCustomPriorCovarianceMatrix = { Value = UseCustomPriorCovarianceMatrix.Value },
-                PriorCovarianceMatrixInfo = PriorCovarianceMatrixInfo.Clone(),
+                PriorCovarianceMatrixInfo = PriorCovarianceMatrixInfoExtensions.Clone(PriorCovarianceMatrixInfo),
                 CovariatesSettings = CovariatesSettings.Clone(),
                 FileWriteReportOptions = new ObservableCollection<ReportFileOptions>(FileWriteReportOptions),
                 FileWriteUtilityOptions = new ObservableCollection<UtilityFileOptions>(FileWriteUtilityOptions),

@@ -456,7 +456,7 @@ namespace BRASATEC.ZaldeVia.Models
         /// The prefix names the question type, so every message raised by the headers, footer and
         /// error text can be traced to this template.
         /// </summary>
-        public void StudyVerify(BRASATEC.Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable, BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration, BRASATEC.Application.ErrorQueryList oResults, string strPrefix)
+        public void StudyVerify(BRASATEC.Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable, BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration, BRASATEC.Desktop.Application.Abstractions.ErrorQueryList oResults, string strPrefix)
         {
             strPrefix = strPrefix + ZaldeVia.Modules.EQuestionType.EnumToString(ZaldeVia.Modules.EQuestionType.Enum.ACBC_CHOICE_TASK) + " Questions - ";
             Header1Text.StudyVerify(symbolTable, configuration, oResults, strPrefix + "Header 1 - ");

@@ -426,7 +426,7 @@ public class CCBCTaskTemplate : StorableModel<CCBCTaskTemplate>, IStudyNode
         }
 
         // Task = 1 ‘Constant Sum
-        if (oExercise.ResponseType == CbcChoiceTaskResponseType.PerConcept)
+        if (oExercise.ResponseType == CbcChoiceTaskResponseType.CBC_CHOICE_TASK_CONST_SUM)
         {
             var constDict = new QstItemDictionary("constant_sum", true);
 
@@ -533,7 +533,7 @@ public class CCBCTaskTemplate : StorableModel<CCBCTaskTemplate>, IStudyNode
             root.Add("constant_sum", constDict);
         }
 
-        if (oExercise.ResponseType == CbcChoiceTaskResponseType.BestWorst)
+        if (oExercise.ResponseType == CbcChoiceTaskResponseType.CBC_CHOICE_TASK_BEST_WORST)
         {
             var bestWorstDict = new QstItemDictionary("best_worst", true);
 

@@ -25,7 +25,7 @@ namespace BRASATEC.ZaldeVia.Models
 		{
 			// BestWorstTaskTypeDefault is set before BestWorstTaskType, which takes its starting
 			// value from it.
-			BestWorstTaskTypeDefault			= CbcBestWorstBuildOptions.Default;
+			BestWorstTaskTypeDefault			= CbcBestWorstBuildOptions.None;
 			MinGroups							= new IntegerSetting(1, 1, 100);
 			MaxGroups							= new IntegerSetting(5, 1, 100);
 			NumReplications						= new IntegerSetting(5, 1, 1000);

@@ -348,7 +348,7 @@ namespace BRASATEC.ZaldeVia.Modules
                 for (var i = 0; i < predefinedLists.Count; i++)
                 {
                     var oldName = predefinedLists[i].Name;
-                    if (lighthouseProject.NameManager.TryGetUnique(oldName, NameType.Other, out var error, out var newName) == false)
+                    if (lighthouseProject.NameManager.TryGetUnique(oldName, NameType.List, out var error, out var newName) == false)
                         throw new Exception(
                             $"The associated predefined list named '{oldName}' was not able to be pasted due to the following error:\n\n{error}");
 
@@ -357,7 +357,7 @@ namespace BRASATEC.ZaldeVia.Modules
                     // so later items cannot take it.
                     if (oldName != newName) continue;
 
-                    if (lighthouseProject.NameManager.TryAdd(oldName, NameType.Other, out error, true) == false)
+                    if (lighthouseProject.NameManager.TryAdd(oldName, NameType.List, out error, true) == false)
                         throw new Exception(
                             $"The associated predefined list named '{oldName}' was not able to be pasted due to the following error:\n\n{error}");
 
@@ -371,14 +371,14 @@ namespace BRASATEC.ZaldeVia.Modules
                 for (var i = 0; i < constructedLists.Count; i++)
                 {
                     var oldName = constructedLists[i].Name;
-                    if (lighthouseProject.NameManager.TryGetUnique(oldName, NameType.Other, out var error, out var newName) == false)
+                    if (lighthouseProject.NameManager.TryGetUnique(oldName, NameType.List, out var error, out var newName) == false)
                         throw new Exception(
                             "The associated constructed list named '" + oldName +
                             "' was not able to be pasted due to the following error:\n\n" + error);
 
                     if (oldName != newName) continue;
 
-                    if (lighthouseProject.NameManager.TryAdd(oldName, NameType.Other, out error, true) == false)
+                    if (lighthouseProject.NameManager.TryAdd(oldName, NameType.List, out error, true) == false)
                         throw new Exception(
                             $"The associated constructed list named '{oldName}' was not able to be pasted due to the following error:\n\n{error}");
 
@@ -415,7 +415,7 @@ namespace BRASATEC.ZaldeVia.Modules
                     if (predefinedListAddedNameToProject[i] == false)
                     {
                         var currentName = predefinedLists[i].Name;
-                        if (lighthouseProject.NameManager.AddUnique(currentName, NameType.Other, out var error,
+                        if (lighthouseProject.NameManager.AddUnique(currentName, NameType.List, out var error,
                               out var newName, false) == false)
                             throw new Exception(
                                 $"The associated predefined list named '{currentName}' was not able to be pasted due to the following error:\n\n{error}");
@@ -438,7 +438,7 @@ namespace BRASATEC.ZaldeVia.Modules
                     if (constructedListAddedNameToProject[i] == false)
                     {
                         var currentName = constructedLists[i].Name;
-                        if (lighthouseProject.NameManager.AddUnique(currentName, NameType.Other, out var error,
+                        if (lighthouseProject.NameManager.AddUnique(currentName, NameType.List, out var error,
                               out var newName, false) == false)
                             throw new Exception(
                                 $"The Constructed List named '{currentName}' was not able to be pasted due to the following error:\n\n{error}");

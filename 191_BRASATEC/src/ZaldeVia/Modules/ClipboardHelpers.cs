@@ -49,7 +49,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// a later paste can tell a same-project paste from a cross-project one. The result is
 		/// whatever SetClipboardData reports.
 		/// </summary>
-		public static bool CopyObjectsToClipboard(this ILighthouseProject lighthouseProject, IEnumerable<IClipboardXml> xmlClipboardables, IEnumerable<string> textClipboardables = null)
+		public static bool CopyObjectsToClipboard(ILighthouseProject lighthouseProject, IEnumerable<IClipboardXml> xmlClipboardables, IEnumerable<string> textClipboardables = null)
 		{
 			var oldHourglass = Cursor.Current;
 			Cursor.Current = Cursors.WaitCursor;
@@ -322,7 +322,7 @@ namespace BRASATEC.ZaldeVia.Modules
 			}
 
 			//load the constructed and predefined lists
-			var tempManager = new ListManager(dialogService);
+			var tempManager = new ListManager();
 			var listXml = clipboard.Xml.Element("lists");
 			if (listXml != null)
 			{
@@ -433,7 +433,7 @@ namespace BRASATEC.ZaldeVia.Modules
 				var errStr = "";
 				NameType nameType;
 				// Page breaks live in their own NameType namespace, separate from question names.
-				if (selectedQuestions[i].QuestionType == EQuestionType.Enum.PAGE_BREAK)
+				if (selectedQuestions[i].QuestionType == QuestionType.PageBreak)
 				{
 					nameType = NameType.PageBreak;
 				}
@@ -516,7 +516,7 @@ namespace BRASATEC.ZaldeVia.Modules
 					var newName = "";
 					var errStr = "";
 					NameType nameType;
-					if (selectedQuestions[i].QuestionType == EQuestionType.Enum.PAGE_BREAK)
+					if (selectedQuestions[i].QuestionType == QuestionType.PageBreak)
 					{
 						nameType = NameType.PageBreak;
 					}

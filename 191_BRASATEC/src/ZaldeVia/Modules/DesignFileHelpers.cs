@@ -9,7 +9,7 @@ namespace BRASATEC.ZaldeVia.Modules
     public static class DesignFileHelpers
     {
         /// <summary>
-        /// Adds a Recommend entry to errorQueryList for each CBC, CVA or MaxDiff exercise whose
+        /// Adds a Warning entry to errorQueryList for each CBC, CVA or MaxDiff exercise whose
         /// design file is not on disk; nothing is removed from the list.
         /// </summary>
         public static void CheckDesignFileExists(IEventManager eventManager,ref ErrorQueryList errorQueryList )            
@@ -31,7 +31,7 @@ namespace BRASATEC.ZaldeVia.Modules
                     // exercise suffix with no separator.
                     if (!File.Exists(GlobalVariablesSingleton.Study.StudyFolder + "\\" + GlobalVariablesSingleton.Study.Name + exercise.DesignFileNameSuffix))
                     {
-                        errorQueryList.Add(new ErrorQueryInfo(ErrorQueryType.Recommend, "The CBC design file for the exercise named '" + exercise.Name + "' does not yet exist. Please generate this file by clicking the 'Generate Design' button on the 'Design' tab of the CBC exercise window."));
+                        errorQueryList.Add(new ErrorQueryInfo(ErrorQueryType.Warning, "The CBC design file for the exercise named '" + exercise.Name + "' does not yet exist. Please generate this file by clicking the 'Generate Design' button on the 'Design' tab of the CBC exercise window."));
                     }
                 }
             }
@@ -46,7 +46,7 @@ namespace BRASATEC.ZaldeVia.Modules
                 // Every CVA exercise is checked, with no question count test.
                 if (!File.Exists(GlobalVariablesSingleton.Study.StudyFolder + "\\" + GlobalVariablesSingleton.Study.Name + cvaManager.GetExercise(i).DesignFileNameSuffix))
                 {
-                    errorQueryList.Add(new ErrorQueryInfo(ErrorQueryType.Recommend, "The CVA design file for the exercise named '" + exercise.Name + "' does not yet exist. Please generate this file by clicking the 'Generate Design' button on the 'Design' tab of the CVA exercise window."));
+                    errorQueryList.Add(new ErrorQueryInfo(ErrorQueryType.Warning, "The CVA design file for the exercise named '" + exercise.Name + "' does not yet exist. Please generate this file by clicking the 'Generate Design' button on the 'Design' tab of the CVA exercise window."));
                 }
             }
             
@@ -58,12 +58,12 @@ namespace BRASATEC.ZaldeVia.Modules
             {
                 MaxDiffExercise exercise = maxDiffManager.GetExercise(i);
 
-                // MaxDiff needs a design file only for a serial list or an externally generated
+                // MaxDiff needs a design file only for a predefined list or a pregenerated
                 // design. GetListByName must return a list, or this line throws.
-                if (listManager.GetListByName(exercise.ListName).ListType == ListInfo.Enum.SERIAL || exercise.DesignParams.GenerationType == MaxDiffDesignParams.Enum.EXTERNAL)
+                if (listManager.GetListByName(exercise.ListName).ListType == QListType.Predefined || exercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.Pregenerated)
                 {
                     if (!File.Exists(GlobalVariablesSingleton.Study.StudyFolder + "\\" + GlobalVariablesSingleton.Study.Name + maxDiffManager.GetExercise(i).DesignFileNameSuffix))
-                        errorQueryList.Add(new ErrorQueryInfo(ErrorQueryType.Recommend, "The MaxDiff design file for the exercise named '" + exercise.Name + "' does not yet exist. Please generate this file by clicking the 'Generate Design' button on the 'Design' tab of the MaxDiff exercise window."));
+                        errorQueryList.Add(new ErrorQueryInfo(ErrorQueryType.Warning, "The MaxDiff design file for the exercise named '" + exercise.Name + "' does not yet exist. Please generate this file by clicking the 'Generate Design' button on the 'Design' tab of the MaxDiff exercise window."));
                 }
             }
         }        

@@ -6,7 +6,10 @@ namespace BRASATEC.ZaldeVia.Modules
         {
             UNDEFINED = 0,
             LEFT = 1,
-            RIGHT = 2
+            RIGHT = 2,
+            TOP = 3,
+            BOTTOM = 4,
+            TOP_LEFT = 5
         }
 
         /// <summary>

@@ -266,6 +266,11 @@ namespace BRASATEC.ZaldeVia.Modules
             }
             return double.Parse(text, style, System.Globalization.CultureInfo.InvariantCulture);
         }
+
+        public static double StringToDouble(this string text, bool allowNonNumeric = false)
+        {
+            return ToDouble(text, allowNonNumeric);
+        }
     }
 
     /// <summary>

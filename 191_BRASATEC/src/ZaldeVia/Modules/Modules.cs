@@ -389,7 +389,7 @@ namespace BRASATEC.ZaldeVia.Modules
             IQuestionManager qManager = oPreviewStudy.QuestionManager;
 
             // Handle Survey Login
-            if (qManager.Count(q => q.QuestionType == EQuestionType.Enum.LOGIN) > 0)
+            if (qManager.Count(q => q.QuestionType == QuestionType.Login) > 0)
             {
                 oPreviewStudy.SurveyAccessManager = oOrigStudy.SurveyAccessManager.Clone();
             }
@@ -484,7 +484,7 @@ namespace BRASATEC.ZaldeVia.Modules
             }
         }
 
-        internal static string PreviewTypeToFolderName(PreviewType previewType)
+        internal static string PreviewTypeToFolderName(this PreviewType previewType)
         {
             // Any preview type other than paper-and-pencil, including Undefined, uses the Preview
             // folder.
@@ -543,15 +543,15 @@ namespace BRASATEC.ZaldeVia.Modules
             if (result1 != null && result1.Value)
             {
                 // handle special case for CBC questions
-                if (questionToRename.QuestionType == EQuestionType.Enum.CBC_FIXED_TASK || questionToRename.QuestionType == EQuestionType.Enum.CBC_RANDOM_TASK)
+                if (questionToRename.QuestionType == QuestionType.CbcFixed || questionToRename.QuestionType == QuestionType.CbcRandom)
                 {
                     var cbcManager = (CbcManager)eventManager.GetListener("CbcManager");
-                    if ( !await cbcManager.ExerciseByName(questionToRename.Name).AllowInvalidateDesignFileAsync(null, true).ConfigureAwait(false) )
+                    if ( !cbcManager.ExerciseByName(questionToRename.Name).AllowInvalidateDesignFile() )
                     {
                         return false;
                     }
                 }
-                else if (question.QuestionType.IsConjointType())
+                else if (Extensions.QuestionTypeExtensions.IsConjointType(question.QuestionType))
                 {
                     var text = "Renaming your exercise will invalidate any collected data and any analysis runs or simulations will be deleted.\n\nWould you like to continue?";
                     var result2 = dialogService.Present(text, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question);
@@ -566,7 +566,7 @@ namespace BRASATEC.ZaldeVia.Modules
 
 
                 // handle Free Format questions
-                if (question.QuestionType == EQuestionType.Enum.FREE_FORMAT)
+                if (question.QuestionType == QuestionType.FreeFormat)
                 {
                     FreeFormatQuestion ffq = (FreeFormatQuestion)question;
                     if (ffq.UserHTML != @"" && ffq.VariableCount > 0)
@@ -580,7 +580,7 @@ namespace BRASATEC.ZaldeVia.Modules
                 var questionManager = (IQuestionManager)eventManager.GetListener("QuestionManager");
                 study.QuestionManager = questionManager;
 
-                study.LoadSymbolTableVariables(authoringSymbolTable, SymbolTableType.Authoring);
+                study.CalvaVelManager.RefreshCache(BRASATEC.Desktop.Data.Lighthouse.Scripting.SymbolTableType.Authoring);
 
                 // restore the online study connection
                 study.QuestionManager = oOnlineQuestionManagerOld;
@@ -590,13 +590,18 @@ namespace BRASATEC.ZaldeVia.Modules
             return false;
         }
 
+        internal static bool RenameQuestion(IWin32Window owner, IQuestion question)
+        {
+            return Extensions.QuestionExtensions.RenameQuestion(question, GlobalVariablesSingleton.Study);
+        }
+
 
         internal static bool VerifyQuestionNotInLoop(ILighthouseProject lighthouseProject, IQuestion oQuest, string strVerifyString, out ErrorQueryInfo oResult)
         {
             oResult = null;
             if (lighthouseProject.QuestionManager.IsQuestionInvolvedInLoop(oQuest.Name))
             {
-                oResult = new ErrorQueryInfo(ErrorQueryType.Loop, @"Loops - " + string.Format(strVerifyString, EQuestionType.EnumToString(oQuest.QuestionType), oQuest.Name));
+                oResult = new ErrorQueryInfo(ErrorQueryType.Error, @"Loops - " + string.Format(strVerifyString, BRASATEC.Extensions.Core.EnumerationExtensions.ToDescription(oQuest.QuestionType), oQuest.Name));
                 return false;
             }
 

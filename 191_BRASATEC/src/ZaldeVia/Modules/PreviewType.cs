@@ -10,6 +10,7 @@ namespace BRASATEC.ZaldeVia.Modules
         Project = 1,
         Page,
         Question,
-        PaperAndPencil
+        PaperAndPencil,
+        StudyNavigator
     }
 }

@@ -181,5 +181,10 @@ namespace BRASATEC.ZaldeVia.Modules
             PS_PASSWORDS_SECTION,
             ListManagerKey
         };
+
+        public const string HIERARCHIES_VIEW_LIST_NAME = "List Name";
+        public const string HIERARCHIES_VIEW_TYPE = "Type";
+        public const string HIERARCHIES_VIEW_PARENT_LIST = "Parent List";
+        public const string HIERARCHIES_VIEW_LOGIC = "Logic";
     }
 }

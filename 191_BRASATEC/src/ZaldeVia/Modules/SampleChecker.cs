@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
+using BRASATEC.Data.Cbc.Abstractions;
+using BRASATEC.Design.Cbc.Designer.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.WinForms.Core;
@@ -35,7 +37,7 @@ namespace BRASATEC.ZaldeVia.Modules
         public static bool IsAnySampleStudy(ILicenseManager licenseManager, IDialogService dialogService, DataManager dataManager)
         {
             //Check Number of exercises
-            if (GlobalVariablesSingleton.Study.NumTotalExercises != 1)
+            if (Extensions.ProjectExtensions.GetAllExerciseNames(GlobalVariablesSingleton.Study).Count() != 1)
             {
                 // Every sample holds exactly one exercise, so a study with zero or several
                 // exercises cannot match any sample and is rejected before any per-type check
@@ -96,19 +98,19 @@ namespace BRASATEC.ZaldeVia.Modules
                 () => Tuple.Create<string, bool>("Invalid Exercise Name", GlobalVariablesSingleton.Study.AcbcManager.GetExercise(0).Name == "CarACBC"),
 
                  //Check ExerciseId
-                () => Tuple.Create<string, bool>("Invalid Exercise Id", GlobalVariablesSingleton.Study.AcbcManager.GetExercise(0).ExerciseId == 1),
+                () => Tuple.Create<string, bool>("Invalid Exercise Id", GlobalVariablesSingleton.Study.AcbcManager.GetExercise(0).ExerciseId == "1"),
 
                 //Check for proper number of Screeners
-                () => Tuple.Create<string, bool>("Invalid Number of Screeners", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == EQuestionType.Enum.ACBC_SCREENING) == 8),
+                () => Tuple.Create<string, bool>("Invalid Number of Screeners", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == QuestionType.AcbcScreening) == 8),
 
                 //Check for proper number of Must Haves
-               () => Tuple.Create<string, bool>("Invalid Number of Must Haves", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == EQuestionType.Enum.ACBC_MUST_HAVE) == 4),
+               () => Tuple.Create<string, bool>("Invalid Number of Must Haves", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == QuestionType.AcbcMustHave) == 4),
 
                 //Check for proper number of Unacceptables
-                () => Tuple.Create<string, bool>("Invalid Number of Unacceptables", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == EQuestionType.Enum.ACBC_UNACCEPTABLE) == 5),
+                () => Tuple.Create<string, bool>("Invalid Number of Unacceptables", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == QuestionType.AcbcUnacceptable) == 5),
 
                 //Check for proper number of Tournaments
-                () => Tuple.Create<string, bool>("Invalid Number of Tournament", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == EQuestionType.Enum.ACBC_CHOICE_TASK) == 10)
+                () => Tuple.Create<string, bool>("Invalid Number of Tournament", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == QuestionType.AcbcChoice) == 10)
             );
 
             //Study could throw exception is some parameters are missing
@@ -119,7 +121,7 @@ namespace BRASATEC.ZaldeVia.Modules
                 {
                     // This runs only after the first stage has confirmed the study holds exactly
                     // one ACBC exercise, so GetExercise(0) is already known to exist here.
-                    AttributeManager oAttMgr = GlobalVariablesSingleton.Study.AcbcManager.GetExercise(0).AttributeListManager.CreateAttributeManager(null, false);
+                    AttributeManager oAttMgr = GlobalVariablesSingleton.Study.AcbcManager.GetExercise(0).AttributeListManager.CreateAttributeManager(false);
 
                     // SetNewVerifiers replaces the earlier stage's checks. LastResult therefore
                     // reports failures from this stage only, so the error names the first failing
@@ -129,7 +131,7 @@ namespace BRASATEC.ZaldeVia.Modules
                         () => Tuple.Create<string, bool>("Invalid Number of Attributes", oAttMgr.Count == 7),
 
                         //Check Number of levels
-                        () => Tuple.Create<string, bool>("Invalid Number of Levels", oAttMgr.LevelCount == 21),
+                        () => Tuple.Create<string, bool>("Invalid Number of Levels", oAttMgr.GetTotalLevelCount() == 21),
 
                         //Check Attribute List Name
                         () => Tuple.Create<string, bool>("Invalid Attribute List Name", GlobalVariablesSingleton.Study.AcbcManager.GetExercise(0).AttributeListManager.AttributeListName == "RandomizeAttributes")
@@ -213,7 +215,7 @@ namespace BRASATEC.ZaldeVia.Modules
                 () => Tuple.Create<string, bool>("Invalid Attribute Count", GlobalVariablesSingleton.Study.AcaManager[0].AttManager.Count == 6),
 
                 //Check total number of levels
-                () => Tuple.Create<string, bool>("Invalid Design Parameters", GlobalVariablesSingleton.Study.AcaManager[0].AttManager.LevelCount == 20),
+                () => Tuple.Create<string, bool>("Invalid Design Parameters", GlobalVariablesSingleton.Study.AcaManager[0].AttManager.GetTotalLevelCount() == 20),
 
                 //Check number of attributes for question
                 () => Tuple.Create<string, bool>("Invalid Design Parameters", GlobalVariablesSingleton.Study.AcaManager[0].ParMaxAtts == 6)
@@ -291,13 +293,13 @@ namespace BRASATEC.ZaldeVia.Modules
                 () => Tuple.Create<string, bool>("Invalid Design Id",  (long)GlobalVariablesSingleton.Study.CvaManager.GetExercise(0).DesignParams.DesignId == 1193934747),
 
                 //Check for proper number of Tasks
-                () => Tuple.Create<string, bool>("Invalid Number of tasks", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == EQuestionType.Enum.CVA) == 21),
+                () => Tuple.Create<string, bool>("Invalid Number of tasks", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == QuestionType.Cva) == 21),
 
                 //Check number of attributes
                 () => Tuple.Create<string, bool>("Invalid Attribute Count", GlobalVariablesSingleton.Study.CvaManager.GetExercise(0).AttManager.Count == 3),
 
                  //Check total number of levels
-                () => Tuple.Create<string, bool>("Invalid Level Count", GlobalVariablesSingleton.Study.CvaManager.GetExercise(0).AttManager.LevelCount == 9)
+                () => Tuple.Create<string, bool>("Invalid Level Count", GlobalVariablesSingleton.Study.CvaManager.GetExercise(0).AttManager.GetTotalLevelCount() == 9)
             );
 
             //Study could throw exception is some parameters are missing
@@ -374,7 +376,7 @@ namespace BRASATEC.ZaldeVia.Modules
                 () => Tuple.Create<string, bool>("Invalid Design Id",  (long)GlobalVariablesSingleton.Study.MaxDiffManager.GetExercise(0).DesignParams.DesignId == 1131360822),
 
                 //Check for proper number of Sets
-                () => Tuple.Create<string, bool>("Invalid Number of Sets", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == EQuestionType.Enum.MAXDIFF) == 20),
+                () => Tuple.Create<string, bool>("Invalid Number of Sets", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == QuestionType.MaxDiff) == 20),
 
                 //Check List Name
                 () => Tuple.Create<string, bool>("Invalid List Name", GlobalVariablesSingleton.Study.MaxDiffManager.GetExercise(0).ListName == "ReenlistList")
@@ -459,13 +461,13 @@ namespace BRASATEC.ZaldeVia.Modules
                 () => Tuple.Create<string, bool>("Invalid Design Id",  (long)GlobalVariablesSingleton.Study.CbcManager.GetExercise(0).DesignId == 1484593826),
 
                 //Check Response Type of discrete choice
-                () => Tuple.Create<string, bool>("Invalid Response Type", GlobalVariablesSingleton.Study.CbcManager.GetExercise(0).ResponseType == ECbcResponseType.Enum.DISCRETE_CHOICE),
+                () => Tuple.Create<string, bool>("Invalid Response Type", GlobalVariablesSingleton.Study.CbcManager.GetExercise(0).ResponseType == CbcChoiceTaskResponseType.PerTask),
 
                 //Check None Option of traditional
-                () => Tuple.Create<string, bool>("Invalid None Option", GlobalVariablesSingleton.Study.CbcManager.GetExercise(0).NoneOptionSettings.NoneOption == ENoneAlternative.Enum.TRADITIONAL),
+                () => Tuple.Create<string, bool>("Invalid None Option", GlobalVariablesSingleton.Study.CbcManager.GetExercise(0).NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present),
 
                 //Check Design Type of traditional
-                () => Tuple.Create<string, bool>("Invalid Design Type", GlobalVariablesSingleton.Study.CbcManager.GetExercise(0).DesignType == ECbcDesignType.Enum.TRADITIONAL),
+                () => Tuple.Create<string, bool>("Invalid Design Type", GlobalVariablesSingleton.Study.CbcManager.GetExercise(0).DesignType == CbcDesignType.Standard),
 
                  //Check Number of attributes
                 () => Tuple.Create<string, bool>("Invalid Attribute Count", GlobalVariablesSingleton.Study.CbcManager.GetExercise(0).AttManager.Count == 3),
@@ -478,10 +480,10 @@ namespace BRASATEC.ZaldeVia.Modules
                 () => Tuple.Create<string, bool>("Invalid Concepts per Task",  GlobalVariablesSingleton.Study.CbcManager.GetExercise(0).ConceptsPerTask == 3),
 
                 //Check for proper number of Random Tasks
-                () => Tuple.Create<string, bool>("Invalid Number of Random Tasks", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == EQuestionType.Enum.CBC_RANDOM_TASK) == 12),
+                () => Tuple.Create<string, bool>("Invalid Number of Random Tasks", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == QuestionType.CbcRandom) == 12),
 
                 //Check for proper number of Fixed Tasks
-                () => Tuple.Create<string, bool>("Invalid Number of Fixed Tasks", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == EQuestionType.Enum.CBC_FIXED_TASK) == 2)
+                () => Tuple.Create<string, bool>("Invalid Number of Fixed Tasks", GlobalVariablesSingleton.Study.QuestionManager.Count(q => q.QuestionType == QuestionType.CbcFixed) == 2)
             );
 
             //Study could throw exception is some parameters are missing

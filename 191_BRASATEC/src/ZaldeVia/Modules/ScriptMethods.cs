@@ -58,7 +58,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// Translates every "[% ... %]" block inside free text to Perl, keeps the text between
 		/// blocks unchanged, and keeps the tags around the output.
 		/// </summary>
-		public static string EmbeddedScriptToEmbeddedPerl(this string strText, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+		public static string EmbeddedScriptToEmbeddedPerl(this string strText, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration)
 		{
 			StringBuilder sbText = new StringBuilder();
 
@@ -82,12 +82,12 @@ namespace BRASATEC.ZaldeVia.Modules
 			return sbText.ToString();
 		}
 
-		public static string ScriptToEmbeddedPerl(this string strScript, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+		public static string ScriptToEmbeddedPerl(this string strScript, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration)
 		{
 			return TagScript(ScriptToPerl(strScript, symbolTable, configuration));
 		}
 
-		public static string ScriptToPerl(string strScript, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+		public static string ScriptToPerl(string strScript, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration)
 		{
 			// Accepts tagged or untagged script. The tags are removed before translation.
 			return new PerlTranslator(symbolTable, configuration).Translate(UnTagScript(strScript));
@@ -118,7 +118,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// Adds at most one error to oResults, prefixed with strPrefix. Nothing is added when the
 		/// expression passes.
 		/// </summary>
-		public static void VerifyNumericExpression(string strExpression, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, ErrorQueryList oResults, string strPrefix)
+		public static void VerifyNumericExpression(string strExpression, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration, ErrorQueryList oResults, string strPrefix)
 		{
 			string strError = "";
 
@@ -160,10 +160,10 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// Checks each "[% ... %]" block in the text separately and reports all errors as one
 		/// entry. A warning for the library signature is added on top of that.
 		/// </summary>
-		public static void VerifyScriptInText(this string scriptText, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, ErrorQueryList errorQueryList, string errorPrefix)
+		public static void VerifyScriptInText(this string scriptText, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration, ErrorQueryList errorQueryList, string errorPrefix)
 		{
 			// Verify the script.
-			string VerifyScript(string scriptToVerify, WritePerlSymbolTable symbolTableParam, ICalvaVelConfiguration configurationParam)
+			string VerifyScript(string scriptToVerify, ICalvaVelSymbolTable symbolTableParam, ICalvaVelConfiguration configurationParam)
 			{
 				try
 				{
@@ -248,7 +248,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// <summary>
 		/// Always returns at least one result: the errors found, or a single Success entry.
 		/// </summary>
-		public static List<CalvaVelResult> VerifyBooleanLogic(string logic, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+		public static List<CalvaVelResult> VerifyBooleanLogic(string logic, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration)
 		{
 			var results = new List<CalvaVelResult>();
 
@@ -258,14 +258,14 @@ namespace BRASATEC.ZaldeVia.Modules
 				// No untagging here, so callers pass bare script.
 				ExpressionTypeCheckResult result = perlTranslator.TypeCheck(logic);
 				if (perlTranslator.LongestStatementPathSize == 0)
-					results.Add(new CalvaVelResult(CalvaVelResultStatus.Error, null, "The logic is empty."));
+					results.Add(new CalvaVelResult(CalvaVelResultStatus.Error, region: null, "The logic is empty."));
 				else if (perlTranslator.LongestStatementPathSize > 1)
-					results.Add(new CalvaVelResult(CalvaVelResultStatus.Error, null, "The logic must be a single line."));
+					results.Add(new CalvaVelResult(CalvaVelResultStatus.Error, region: null, "The logic must be a single line."));
 				else if (result.Types.Count != 1 || !result.Contains(CalvaVelType.Number))
 				{
 					// Unknown types are let through without an error.
 					if (!result.Contains(CalvaVelType.Unknown))
-						results.Add(new CalvaVelResult(CalvaVelResultStatus.Error, null, "The logic must evaluate to true or false."));
+						results.Add(new CalvaVelResult(CalvaVelResultStatus.Error, region: null, "The logic must evaluate to true or false."));
 				}
 			}
 			catch (CalvaVelException e)
@@ -284,7 +284,7 @@ namespace BRASATEC.ZaldeVia.Modules
 			}
 
 			if (results.Count == 0)
-				results.Add(new CalvaVelResult(CalvaVelResultStatus.Success, null, "The boolean logic was successfully verified."));
+				results.Add(new CalvaVelResult(CalvaVelResultStatus.Success, region: null, "The boolean logic was successfully verified."));
 
 			return results;
 		}
@@ -293,7 +293,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// name and parent must be non-empty. Otherwise the method throws before any checking is
 		/// done.
 		/// </summary>
-		public static IList<CalvaVelResult> VerifyConstructedListLogic(string script, string name, string parent, IWritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, ILighthouseProject lighthouseProject)
+		public static IList<CalvaVelResult> VerifyConstructedListLogic(string script, string name, string parent, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration, ILighthouseProject lighthouseProject)
 		{
 			if (string.IsNullOrEmpty(name))
 				throw new ArgumentOutOfRangeException("name");
@@ -307,7 +307,7 @@ namespace BRASATEC.ZaldeVia.Modules
 				// The type check runs first. Its exceptions and the empty-script case return
 				// before the list verifier runs.
 				if (perlTranslator.LongestStatementPathSize == 0)
-					return new List<CalvaVelResult>{ new CalvaVelResult(CalvaVelResultStatus.Error, null, "The constructed list instructions cannot be empty.") };
+					return new List<CalvaVelResult>{ new CalvaVelResult(CalvaVelResultStatus.Error, region: null, "The constructed list instructions cannot be empty.") };
 
 				var verifier = new ConstructedListVerifier(symbolTable, configuration);
 				IConstructedListCheckerLogic checkerLogic = new global::LighthouseStudio.Core.Classes.Parsing.ConstructedListCheckerLogic(lighthouseProject);
@@ -339,7 +339,7 @@ namespace BRASATEC.ZaldeVia.Modules
 					return output;
 				throw;
 			}
-			return new List<CalvaVelResult> { new CalvaVelResult(CalvaVelResultStatus.Success, null, "The constructed list logic was successfully verified.") };
+			return new List<CalvaVelResult> { new CalvaVelResult(CalvaVelResultStatus.Success, region: null, "The constructed list logic was successfully verified.") };
 		}
 
 		/// <summary>

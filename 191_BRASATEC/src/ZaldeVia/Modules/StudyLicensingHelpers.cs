@@ -1,9 +1,10 @@
 using System;
-using LighthouseStudio.Core.Extensions;
 using BRASATEC.Desktop.Licensing.Abstractions;
+using BRASATEC.Desktop.Licensing.LicenseManager;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
+using BRASATEC.ZaldeVia.Extensions;
 
 namespace BRASATEC.ZaldeVia.Modules
 {
@@ -17,8 +18,8 @@ namespace BRASATEC.ZaldeVia.Modules
         {
             if (!licenseManager.IsCiwUnlimited())
             {
-                var iCiwSize = GlobalVariablesSingleton.Study.QuestionManager.GetCiwSize();
-                var iLicLimit = licenseManager.GetLicenseLimit(ProductCode.WebSys, LicenseComponent.CiwSurvey);
+                var iCiwSize = GlobalVariablesSingleton.Study.QuestionManager.GetCiwFieldCount(GlobalVariablesSingleton.Study);
+                var iLicLimit = licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.General);
                 // A size of -1 counts as exceeded, so an unknown question count never passes the
                 // limit check.
                 if (iCiwSize > iLicLimit || iCiwSize == -1)
@@ -93,13 +94,13 @@ namespace BRASATEC.ZaldeVia.Modules
                     bIsLicensed = licenseManager.IsProductLicensed(ProductCode.Cva);
                     break;
                 case AnalysisSettingsEnum.CVA_HB:
-                    bIsLicensed = licenseManager.IsProductLicensed(ProductCode.Cva_Hb);
+                    bIsLicensed = licenseManager.IsProductLicensed(ProductCode.CvaHb);
                     break;
                 case AnalysisSettingsEnum.ACA_OLS:
                     bIsLicensed = licenseManager.IsProductLicensed(ProductCode.Aca);
                     break;
                 case AnalysisSettingsEnum.ACA_HB:
-                    bIsLicensed = licenseManager.IsProductLicensed(ProductCode.Aca_Hb);
+                    bIsLicensed = licenseManager.IsProductLicensed(ProductCode.AcaHb);
                     break;
                 case AnalysisSettingsEnum.CBC_COUNTS:
                 case AnalysisSettingsEnum.CBC_LOGIT:
@@ -107,10 +108,10 @@ namespace BRASATEC.ZaldeVia.Modules
                     bIsLicensed = licenseManager.IsProductLicensed(ProductCode.Cbc);
                     break;
                 case AnalysisSettingsEnum.CBC_LATENTCLASS:
-                    bIsLicensed = licenseManager.IsProductLicensed(ProductCode.Cbc_LatentClass);
+                    bIsLicensed = licenseManager.IsProductLicensed(ProductCode.CbcLatentClass);
                     break;
                 case AnalysisSettingsEnum.CBC_HB:
-                    bIsLicensed = licenseManager.IsProductLicensed(ProductCode.Cbc_Hb);
+                    bIsLicensed = licenseManager.IsProductLicensed(ProductCode.CbcHb);
                     break;
                 case AnalysisSettingsEnum.MAXDIFF_HB:
                 case AnalysisSettingsEnum.MAXDIFF_COUNTS:

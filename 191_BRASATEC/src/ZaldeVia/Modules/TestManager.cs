@@ -6,6 +6,7 @@ using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Desktop.ApiProvider.AdminModule;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.LocalServer.Perl.RestHandler;
@@ -52,7 +53,7 @@ internal static class TestManager
             .Select(b => (b - 30).ToString("00"))
             .Aggregate((x, y) => x + y);
 
-        return $"http://localhost:{lighthouseProject.LocalServer.PortNumber}/Test Survey/cgi-bin/admin.pl?s={query}";
+        return $"http://localhost:{LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber}/Test Survey/cgi-bin/admin.pl?s={query}";
     }
 
     public static void RunTestOrPreviewStudy(
@@ -111,7 +112,7 @@ internal static class TestManager
             StudyHelpers.EnsureLocalTestDestinationFolderExists(targetFolderName, lighthouseProject,
                 uploadMode == UploadMode.Preview);
 
-            var progressForm = new TextProgressForm(dialogService);
+            var progressForm = new Forms.TextProgressForm();
 
             progressForm.Action = () =>
             {
@@ -128,8 +129,6 @@ internal static class TestManager
                     dialogService,
                     restHandler,
                     enumPreviewType);
-
-                return Task.CompletedTask;
             };
 
             // Anything other than an explicit true (false or null) means the build was cancelled
@@ -146,7 +145,7 @@ internal static class TestManager
             {
                 // A login question, respondent identifiers or link variables make the test link
                 // pass "hid_studyname". Otherwise it passes plain "studyname".
-                var requireIdentifier = lighthouseProject.QuestionManager.Any(q => q.QuestionType == EQuestionType.Enum.LOGIN)
+                var requireIdentifier = lighthouseProject.QuestionManager.Any(q => q.QuestionType == QuestionType.Login)
                     || (lighthouseProject.SurveyAccessManager.RespondentIdentifiers.Any())
                     || (lighthouseProject.SurveyAccessManager.LinkVariables.Any());
 
@@ -173,7 +172,7 @@ internal static class TestManager
             // escaped target folder, with the study identifier passed as hid_test_mode.
             var url = uploadMode == UploadMode.TestAdminModule
                 ? GetTestAdminModuleLink(lighthouseProject)
-                : $"http://localhost:{lighthouseProject.LocalServer.PortNumber}/{Uri.EscapeDataString(targetFolderName)}/cgi-bin/ciwweb.pl?{studynameParameterName}={lighthouseProject.Name}&hid_test_mode={lighthouseProject.StudyIdentifier}{startPageName}{testModeSettings}";
+                : $"http://localhost:{LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber}/{Uri.EscapeDataString(targetFolderName)}/cgi-bin/ciwweb.pl?{studynameParameterName}={lighthouseProject.Name}&hid_test_mode={lighthouseProject.ProjectId}{startPageName}{testModeSettings}";
 
             // Project and question previews open in an in-app window, and it is closed once Show
             // returns. Every other mode opens the system browser.
@@ -261,7 +260,7 @@ internal static class TestManager
         StudyHelpers.EnsureLocalTestDestinationFolderExists(targetFolderName, lighthouseProject, false);
 
         BuildUpdateUploadFolderForTestOrPreview(
-            new TextProgressForm(dialogService),
+            new Forms.TextProgressForm(),
             licenseManager,
             lighthouseProject,
             cancellationToken,
@@ -275,7 +274,7 @@ internal static class TestManager
             PreviewType.Project);
 
         return
-            $"http://localhost:{lighthouseProject.LocalServer.PortNumber}/{Uri.EscapeDataString(targetFolderName)}/cgi-bin/ciwweb.pl?hid_studyname={lighthouseProject.Name}&hid_test_mode={lighthouseProject.StudyIdentifier}{GetPreviewParameters(PreviewType.Project, 0)}";
+            $"http://localhost:{LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber}/{Uri.EscapeDataString(targetFolderName)}/cgi-bin/ciwweb.pl?hid_studyname={lighthouseProject.Name}&hid_test_mode={lighthouseProject.ProjectId}{GetPreviewParameters(PreviewType.Project, 0)}";
     }
 
     public static void PrepareAcbcTestDesignFolder(
@@ -531,9 +530,7 @@ internal static class TestManager
         IRestHandler restHandler,
         bool bModal = false)
     {
-        var viewModel = new TestSurveySettingsViewModel(
-            lighthouseProject.QuestionManager,
-            lighthouseProject.RunSurveyOptions);
+        var viewModel = new TestSurveySettingsViewModel(lighthouseProject);
 
         var window = new TestSurveySettingsWindow
         {
@@ -549,8 +546,8 @@ internal static class TestManager
         // test-with-options URL is built from RunSurveyOptions.
         lighthouseProject.RunSurveyOptions = viewModel.GetSurveyOptions();
 
-        var file = new StudyFile(dialogService, eventManager);
-        file.Save(lighthouseProject.Filename, GlobalVariablesSingleton.Study);
+        var file = new StudyFile(LighthouseApplicationSingleton.Instance.Version);
+        file.Save(lighthouseProject.ProjectFilePath, GlobalVariablesSingleton.Study);
 
         RunTestOrPreviewStudy(
             lighthouseProject,
@@ -627,17 +624,18 @@ internal static class TestManager
                 return;
             }
 
-            var callback = new TextProgressForm(dialogService)
+            var callback = new TextProgressForm
             {
                 Text = "Accumulating test data",
                 ProgressBarStyle = ProgressBarStyle.Continuous,
                 CancelEnable = true,
             };
 
-            var accumulator = new AccumulateBase(lighthouseProject, dialogService, licenseManager, dataManager, eventManager)
+            var accumulator = new AccumulateBase(lighthouseProject)
             {
-                Callback = callback,
-                Accumulator = new AccumulateSqliteFiles(perlToolsApiProvider, licenseManager, eventManager, dialogService),
+                Progress = callback,
+                CancellationToken = callback.CancellationToken,
+                Accumulator = new AccumulateSqliteFiles(lighthouseProject),
                 FileNames = new[] { Path.Combine(localTestFolder, "admin", lighthouseProject.Name + ".sqlite") },
                 ShowFileNames = false,
             };
@@ -657,16 +655,12 @@ internal static class TestManager
                     {
                         JobName = "ExportAll",
                         RespondentNumbering = "sys_RespNum",
-                        LicenseManager = licenseManager,
-                        EventManager = eventManager,
-                        DialogService = dialogService,
                         ExportTypes = new List<ExportType>
                         {
-                            new ExportStandard(eventManager, dialogService)
+                            new ExportStandard
                             {
-                                DataManager = dataManager,
                                 ExportName = "CsvAllFields",
-                                ExportFileTypes = EMaskedExportFileTypes.Enum.CSV,
+                                ExportFileTypes = global::LighthouseStudio.Core.Abstractions.ExportFileTypes.Csv,
                                 ExportFields = dataManager.ColumnNames
                                     .Where(x => x != "sys_RespNum")
                                     .ToList(),
@@ -701,7 +695,7 @@ internal static class TestManager
     {
         var localTestFolder = StudyHelpers.GetLocalTestFolder(lighthouseProject, UploadMode.Test);
 
-        var url = $"http://localhost:{lighthouseProject.LocalServer.PortNumber}/Test Survey/cgi-bin";
+        var url = $"http://localhost:{LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber}/Test Survey/cgi-bin";
 
         var adminUser = lighthouseProject.ServerSettings.AdminUser;
 
@@ -903,7 +897,7 @@ internal static class TestManager
                 ? ""
                 : "/" + Uri.EscapeDataString(subFolder2);
         var url =
-            $"http://localhost:{lighthouseProject.LocalServer.PortNumber}{subFolder3}/cgi-bin";
+            $"http://localhost:{LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber}{subFolder3}/cgi-bin";
 
         var adminUser = lighthouseProject.ServerSettings.AdminUser;
 

@@ -54,7 +54,7 @@ namespace BRASATEC.ZaldeVia.Modules
 				Cursor.Current = Cursors.WaitCursor;
 				// Preview uploads may go ahead without a design file, because preview designs are
 				// generated further down. Any other mode stops on the first error query.
-				if (uploadMode != UploadMode.WebPreview)
+				if (uploadMode != UploadMode.Preview)
 				{
 					//for a live upload to the web we will only allow it to succeed
 					//if there are no problem with the design file
@@ -64,7 +64,7 @@ namespace BRASATEC.ZaldeVia.Modules
 
 					if ( queries.Any(x => x.Type == ErrorQueryType.Error))
 					{
-						throw new Exception(queries.First(x => x.Type == ErrorQueryType.Error).Message);
+						throw new Exception(queries.First(x => x.Type == ErrorQueryType.Error).Text);
 					}
 				}
 
@@ -100,7 +100,7 @@ namespace BRASATEC.ZaldeVia.Modules
 				oCallback.SendMessage("Preparing identifiers file");
 				// The returned header goes into the questionnaire file, so this step has to run
 				// before the questionnaire is written.
-				strIdentifierHeader = lighthouseProject.SurveyAccessManager.UploadIdentifiers(strCGIPath, cancellationToken);
+				strIdentifierHeader = lighthouseProject.SurveyAccessManager.UploadIdentifiers(strCGIPath, lighthouseProject, cancellationToken);
 
 
 				//////
@@ -115,8 +115,8 @@ namespace BRASATEC.ZaldeVia.Modules
 				}
 
 				//get questions to upload
-				ExportSymbolManager exportSymbolManager = new ExportSymbolManager(lighthouseProject, eventManager);
-				IEnumerable<UploadSymbol> uploadSymbols = exportSymbolManager.LoadUploadSymbols(ESymbolUse.Enum.UPLOAD, oCallback, cancellationToken);
+				ExportSymbolManager exportSymbolManager = new ExportSymbolManager(lighthouseProject);
+				IEnumerable<UploadSymbol> uploadSymbols = exportSymbolManager.LoadUploadSymbols(SymbolUsageContext.Upload, oCallback, cancellationToken);
 				if (oCallback.CheckForCancel())
 				{
 					return;
@@ -151,7 +151,7 @@ namespace BRASATEC.ZaldeVia.Modules
 					// value is passed to the questionnaire writer, so the layout file and the
 					// questionnaire can be checked against each other. Writing the layout first is
 					// therefore required.
-					strSymbolHeader = memoryStream.ToArray().SHA256Hash();
+					strSymbolHeader = EncryptionHelpers.SHA256Hash(memoryStream.ToArray());
 					using (FileStream fileStream = File.Create(strFileName))
 					{
 						byte[] hashBytes = System.Text.Encoding.UTF8.GetBytes(strSymbolHeader);
@@ -168,11 +168,11 @@ namespace BRASATEC.ZaldeVia.Modules
 				{
 					return;
 				}
-				using (QstWriter oQstWriter = new QstWriter(licenseManager, false))
+				using (QstWriter oQstWriter = new QstWriter(false))
 				{
 					oCallback.SendMessage("Preparing qst file");
 					strFileName = Path.Combine(strCGIPath, lighthouseProject.Name + "_questionnaire.cgi");
-					oQstWriter.WriteQst(lighthouseProject, strFileName, strSymbolHeader, strIdentifierHeader, symbolTable, configuration,uploadMode == UploadMode.Preview);
+					oQstWriter.WriteQst(lighthouseProject, strFileName, strSymbolHeader, strIdentifierHeader, uploadMode == UploadMode.Preview);
 				}
 
 				//////
@@ -226,7 +226,7 @@ namespace BRASATEC.ZaldeVia.Modules
 
 					CbcExercise oExercise = cbcManager.GetExercise(i);
 					// When a design file exists in the study folder it is copied over the target.
-					// Otherwise a preview-only design is generated, and only for WebPreview. For
+					// Otherwise a preview-only design is generated, and only for Preview. For
 					// CBC this also requires that a random-task question with the exercise's
 					// prefix exists.
 					strFileName = lighthouseProject.StudyFolder + @"\" + lighthouseProject.Name +  oExercise.DesignFileNameSuffix;
@@ -235,7 +235,7 @@ namespace BRASATEC.ZaldeVia.Modules
 						File.Copy(strFileName,
 							strDestinationPath + @"\admin\" + lighthouseProject.Name + oExercise.DesignFileNameSuffix,true);
 					}
-					else if (uploadMode == UploadMode.WebPreview)
+					else if (uploadMode == UploadMode.Preview)
 					{
 						var fileQuestionPrefix = oExercise.GetCbcQTypePrefix(EQuestionType.Enum.CBC_RANDOM_TASK);
 						if (lighthouseProject.QuestionManager.GetFirstIdxOfPrefix(fileQuestionPrefix) >= 0)
@@ -248,7 +248,7 @@ namespace BRASATEC.ZaldeVia.Modules
 							System.Windows.Application.Current.Dispatcher.Invoke(() =>
 							{
 								CbcDesignFile oDesignFile =
-									new CbcDesignFile(licenseManager, lighthouseProject.QuestionManager, dialogService);
+									new CbcDesignFile(lighthouseProject);
 								oDesignFile.WritePreviewDesignFile(strTempDesignFile, oExercise, lNumTasks);
 							});
 						}
@@ -268,12 +268,12 @@ namespace BRASATEC.ZaldeVia.Modules
 						File.Copy(strFileName,
 							strDestinationPath + @"\admin\" + lighthouseProject.Name + oExercise.DesignFileNameSuffix,true);
 					}
-					else if (uploadMode == UploadMode.WebPreview)
+					else if (uploadMode == UploadMode.Preview)
 					{
 						var strTempDesignFile = strDestinationPath + @"\admin\" + lighthouseProject.Name + oExercise.DesignFileNameSuffix;
 						System.Windows.Application.Current.Dispatcher.Invoke(() =>
 						{
-							CvaDesignFile oDesignFile = new CvaDesignFile(eventManager);
+							CvaDesignFile oDesignFile = new CvaDesignFile();
 							oDesignFile.WritePreviewDesignFile(strTempDesignFile, oExercise,
 								lighthouseProject.QuestionManager.GetMaxQuestionNumFromPrefix(oExercise.Name + "_"));
 						});
@@ -294,7 +294,7 @@ namespace BRASATEC.ZaldeVia.Modules
 							maxDiffDesignDestination,
 							true);
 					}
-					else if (uploadMode == UploadMode.WebPreview)
+					else if (uploadMode == UploadMode.Preview)
 					{
 						var strTempDesignFile = maxDiffDesignDestination;
 						System.Windows.Application.Current.Dispatcher.Invoke(() =>
@@ -310,8 +310,7 @@ namespace BRASATEC.ZaldeVia.Modules
 							var designer = new MaxDiffDesigner(null, null) as IMaxDiffDesigner;
 							var designResult = designer.CreatePreviewDesign(designFileInfo.IncludedItems, designFileInfo.SetCount, designFileInfo.ItemsPerSet);
 
-							var writer = new MaxDiffDesignBinaryFileWriter();
-							writer.WriteDesign(
+							BRASATEC.Files.Writers.MaxDiff.Design.Binary.MaxDiffDesignBinaryFileWriter.WriteDesign(
 								strTempDesignFile, 
 								designResult.Value.Design, 
 								designFileInfo, 
@@ -436,7 +435,7 @@ namespace BRASATEC.ZaldeVia.Modules
 					if (!remoteAccount.Database.UseEnvironmentVariables)
 					{
 						sb.AppendLine("database_type:" +
-						              EDatabaseServerType.EnumToPerlDriverString(remoteAccount.Database.Server));
+						              global::LighthouseStudio.Core.Abstractions.DatabaseServerTypeExtensions.ToPerlDriver(remoteAccount.Database.Server));
 						sb.AppendLine("database_name:" + remoteAccount.Database.Name);
 						sb.AppendLine("database_address:" + remoteAccount.Database.HostName);
 						sb.AppendLine("database_port:" + remoteAccount.Database.Port);
@@ -455,7 +454,7 @@ namespace BRASATEC.ZaldeVia.Modules
 					break;
 			}
 
-			if (!string.IsNullOrWhiteSpace(serverSettings.MaxDatabaseFields))
+			if (serverSettings.MaxDatabaseFields > 0)
 			{
 				sb.AppendLine("database_max_fields_table:" + serverSettings.MaxDatabaseFields);
 			}

@@ -31,7 +31,7 @@ public class UtilityDataProvider : IConjointUtilityProvider
 			{
 				case AnalysisType.CbcLogit:
 				case AnalysisType.MaxDiffLogit:
-					return UtilityType.AdditiveAggregate;
+					return UtilityType.Aggregate;
 
 				case AnalysisType.MaxDiffHb:
 				case AnalysisType.AcaHb:
@@ -45,7 +45,7 @@ public class UtilityDataProvider : IConjointUtilityProvider
 				case AnalysisType.CbcLatentClass:
 				case AnalysisType.CbcHb:
 				case AnalysisType.MaxDiffLatentClass:
-					return UtilityType.DeviationPerRespondent;
+					return UtilityType.Individual;
 
 				default:					
 					throw new NotImplementedException(nameof(analysisType));

@@ -12,6 +12,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.Files.Writers.Conjoint.LegacyHbu;
 using BRASATEC.Files.Writers.Conjoint.LegacyVal;
 using BRASATEC.Files.Writers.Conjoint.OnlineSimulatorLayout;
+using BRASATEC.Files.Writers.Csv;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
@@ -24,6 +25,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using LicensingMode = BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode;
 
 namespace BRASATEC.ZaldeVia.UtilityClasses
 {
@@ -129,13 +131,13 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
                     MaxDiffExercise ex = ((MaxDiffManager)eventManager.GetListener("MaxDiffManager"))
                         .ExerciseByName(utilityRunViewModel.Exercise.ExerciseName);
                     ListManager lm = (ListManager)eventManager.GetListener("ListManager");
-                    IList currentList = lm.GetListByName(ex.ListName);
+                    IQList currentList = lm.GetListByName(ex.ListName);
                     if (currentList == null)
                         throw new Exception("The list that was associated with this exercise does not exist.");
                     var parentList = lm.GetParentListByNameOrDefault(ex.ListName);
                     if (parentList == null)
                         throw new Exception("The parent list that was associated with this exercise does not exist.");
-                    if (currentList.ListType == EListType.Enum.CONSTRUCTED)
+                    if (currentList.ListType == QListType.Constructed)
                         missingItemInfo = new MaxDiffMissingItemInfo(ex.ExportSettings.MissingItemSettings, currentList, parentList.Count);
                     else
                         exportMissingAsBlanks = false;
@@ -148,7 +150,7 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
                     NumberingField = anaInfo.RespNumVar
                 };
                 // The same filtered respondent view is reused for every group file.
-                respondentsDataView.SetView(anaInfo.RespFilter, dataManager, dialogService, licenseManager.CurrentLicensingMode == LicensingMode.ClientServer);
+                respondentsDataView.SetView(anaInfo.RespFilter, dataManager, dialogService, licenseManager.CurrentLicensingMode == LicensingMode.Demo);
 
                 foreach (int latentClassGroupNumber in latentClassGroupNumbers)
                 {
@@ -193,7 +195,7 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
                 foreach (var respRecord in respondentsDataView)
                     missingItemInfo?.AddRespondent(respRecord);
 
-                foreach (var record in dataManager.GetUtilities(runName, (licenseManager.CurrentLicensingMode == LicensingMode.ClientServer), null, latentClassGroupNumber))
+                foreach (var record in dataManager.GetUtilities(runName, (licenseManager.CurrentLicensingMode == LicensingMode.Demo), null, latentClassGroupNumber))
                 {
                     var recordList = new List<object>(2 + numberScores)
                     {
@@ -297,10 +299,10 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
 
                 csvDocument.Headers.AddRange(headers);
 
-                foreach (var record in dataManager.GetUtilities(runName, (licenseManager.CurrentLicensingMode == LicensingMode.ClientServer), null, latentClassGroupNumber))
+                foreach (var record in dataManager.GetUtilities(runName, (licenseManager.CurrentLicensingMode == LicensingMode.Demo), null, latentClassGroupNumber))
                 {
                     List<string> valuesList = new List<string> { record.ID, record.Fit.NoScientificNotation() };
-                    double[] rescaledUtilities = UtilityRescaler.Rescale(utilityConversionType, model, bNoneOption, record.Utilities);
+                    double[] rescaledUtilities = BRASATEC.Analysis.Utilities.UtilityConversion.Core.UtilityRescaler.Rescale(utilityConversionType, model, bNoneOption, record.Utilities);
                     valuesList.AddRange(rescaledUtilities.Select(v => v.NoScientificNotation()));
 
                     if (bContainsDataForImportances)

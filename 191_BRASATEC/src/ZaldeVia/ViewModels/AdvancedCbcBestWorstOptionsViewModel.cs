@@ -1,3 +1,4 @@
+using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using Microsoft.Win32;
 using Prism.Mvvm;
 using BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
@@ -197,10 +198,9 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
         private void ShowEditorForSelectedBestButtonGraphic()
         {
-            var syntaxEditorForm = new SyntaxEditorForm();
-            // The editor is seeded with the current value and handed the project's graphics-folder
-            // method, so files can also be added from inside the editor.
-            syntaxEditorForm.Initialize(SelectedBestButtonGraphic, LanguageSyntaxSingletons.HtmlLanguage, false, true, null, null, _lighthouseProject.AddToGraphicsFolder);
+            // The editor is seeded with the current value and handed the project, so files can also
+            // be added to the graphics folder from inside the editor.
+            var syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = SelectedBestButtonGraphic, Language = LanguageSyntaxSingletons.HtmlLanguage };
             var result = LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm, true);
 
             // The result is compared with true so that both false and a null result from the
@@ -222,8 +222,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
         private void ShowEditorForSelectedWorstButtonGraphic()
         {
-            var syntaxEditorForm = new SyntaxEditorForm();
-            syntaxEditorForm.Initialize(SelectedWorstButtonGraphic, LanguageSyntaxSingletons.HtmlLanguage, false, true, null, null, _lighthouseProject.AddToGraphicsFolder);
+            var syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = SelectedWorstButtonGraphic, Language = LanguageSyntaxSingletons.HtmlLanguage };
             var result = LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm, true);
 
             if (result == true)

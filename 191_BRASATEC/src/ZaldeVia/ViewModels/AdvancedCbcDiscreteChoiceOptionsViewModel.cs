@@ -1,3 +1,4 @@
+using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using System;
 using BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
 using BRASATEC.ZaldeVia.Classes;
@@ -83,17 +84,8 @@ namespace BRASATEC.ZaldeVia.ViewModels
         public DelegateCommand ShowEditorForSelectedButtonGraphicCommand { get; set; }
         private void ShowEditorForSelectedButtonGraphic()
         {
-            SyntaxEditorForm syntaxEditorForm = new SyntaxEditorForm();
-            // The project's add-to-graphics method is passed so the editor can insert graphics the
-            // same way SelectGraphic does.
-            syntaxEditorForm.Initialize(
-                SelectedButtonGraphic,
-                LanguageSyntaxSingletons.HtmlLanguage,
-                false, 
-                true,
-                null, 
-                null, 
-                _lighthouseProject.AddToGraphicsFolder);
+            // The project is passed so the editor can insert graphics the same way SelectGraphic does.
+            SyntaxEditorForm syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = SelectedButtonGraphic, Language = LanguageSyntaxSingletons.HtmlLanguage };
 
             var dr = LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm, true);
             if (dr == true)

@@ -68,12 +68,12 @@ namespace BRASATEC.ZaldeVia.ViewModels
             // constructor call returns, so it must not be invoked during construction.
             TopCornerLabel = new FormattedTextEditorViewModel(lighthouseProject, "Top Corner Label",
                                  _clonedTaskTemplate.TopCornerLabel, PreviewableForm,
-                                 newValue => { TopCornerLabel.FormattedText.Text = newValue; }, canDrop: true,
-                                 languageSyntax: LanguageSyntaxSingletons.HtmlLanguage);
+                                 newValue => { TopCornerLabel.FormattedText.Text = newValue; },
+                                 language: LanguageSyntaxSingletons.HtmlLanguage);
             BottomCornerLabel = new FormattedTextEditorViewModel(lighthouseProject, "Bottom Corner Label",
                                     _clonedTaskTemplate.BottomCornerLabel, PreviewableForm,
-                                    newValue => { BottomCornerLabel.FormattedText.Text = newValue; }, canDrop: true,
-                                    languageSyntax: LanguageSyntaxSingletons.HtmlLanguage);
+                                    newValue => { BottomCornerLabel.FormattedText.Text = newValue; },
+                                    language: LanguageSyntaxSingletons.HtmlLanguage);
             QuestionWidth = new ValidatingNumericSettingViewModel<int>(minValue: 0, maxValue: 99999)
             {
                 Value = _clonedTaskTemplate.QuestionWidth

@@ -11,12 +11,12 @@ using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Classes.AutoUpload;
 using BRASATEC.ZaldeVia.Classes.AutoUpload.DataStructures;
+using BRASATEC.ZaldeVia.Windows;
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
 using System.Windows.Input;
-using RemoteAccount = BRASATEC.ZaldeVia.Classes.RemoteAccount;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {

@@ -15,13 +15,13 @@ public class CbcAlternativeSpecificViewModel : ViewModelBase {
 
     private readonly CbcExercise _exercise;
 
-    private BRASATEC.Desktop.Wpf.AltSpecRules.AltSpecRulesViewModel _rules;
+    private BRASATEC.Windows.Design.AltSpecRules.AltSpecRulesViewModel _rules;
 
     private bool _alignCommonAttributes;
 
     private bool _showAdmWarning;
 
-    public BRASATEC.Desktop.Wpf.AltSpecRules.AltSpecRulesViewModel AltSpecRules {
+    public BRASATEC.Windows.Design.AltSpecRules.AltSpecRulesViewModel AltSpecRules {
         get => _rules;
         private set {
             this._rules = value;

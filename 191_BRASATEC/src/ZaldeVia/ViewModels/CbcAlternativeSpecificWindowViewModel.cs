@@ -149,8 +149,8 @@ namespace BRASATEC.ZaldeVia.ViewModels
         private void RefreshAlternativeSpecificControl()
         {
             AltSpecRules = _exercise.AlternativeSpecificManager.Rules.ToViewModel(
-                allowedAttributeInfoList: _exercise.AttributeInfo,
-                refreshData: () =>
+                attributeInfo: _exercise.AttributeInfo,
+                dirtyAction: () =>
                 {
                     if (!_exercise.AllowInvalidateDesignFile())
                     {

@@ -55,8 +55,8 @@ namespace BRASATEC.ZaldeVia.ViewModels
             // original directly, so editor changes reach the original settings even before OK or
             // Cancel.
             NoneText = new FormattedTextEditorViewModel(lighthouseProject, "None Option Text", noneOptionSettings.NoneOptDualText, _previewableForm,
-                                                        noneText => { noneOptionSettings.NoneOptDualText.Text = noneText; }, canDrop: true,
-                                                        languageSyntax: LanguageSyntaxSingletons.HtmlLanguage);
+                                                        noneText => { noneOptionSettings.NoneOptDualText.Text = noneText; },
+                                                        language: LanguageSyntaxSingletons.HtmlLanguage);
             WouldBuyText = noneOptionSettings.NoneOptDualYesText;
             WouldNotBuyText = noneOptionSettings.NoneOptDualNoText;
             // The original format object is held until the style dialog returns with OK; after

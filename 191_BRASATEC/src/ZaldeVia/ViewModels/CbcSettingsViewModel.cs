@@ -17,15 +17,13 @@ using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.LighthouseStudio.Interfaces.CbcTabInterface;
 using System.Windows.Forms;
 using LighthouseStudio.Core.Extensions;
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using LighthouseStudio.Core.ViewModels.AltSpec;
-using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
-using CbcTabVerificationException = BRASATEC.LighthouseStudio.Interfaces.CbcTabInterface.CbcTabVerificationException;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {
@@ -202,7 +200,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
             {
                 _dialogService.Present("The following preview error occurred:\n\n" + ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.OK,
+                    UserInteractionOption.Ok,
                     UserInteractionIcon.Fatal);
             }
         }
@@ -291,7 +289,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 _dialogService.Present(
                     "Preview requires Random or Fixed Choice Tasks.  Please add Random and/or Fixed Choice Tasks to the design and try Preview again.",
                     "Lighthouse Studio",
-                    UserInteractionOption.OK,
+                    UserInteractionOption.Ok,
                     UserInteractionIcon.Info);
                 return;
             }
@@ -329,7 +327,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 _dialogService.Present(
                     exc.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.OK,
+                    UserInteractionOption.Ok,
                     UserInteractionIcon.Info);
 
                 return false;

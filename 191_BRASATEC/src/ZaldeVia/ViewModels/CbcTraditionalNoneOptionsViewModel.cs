@@ -71,18 +71,17 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
             NoneText = new FormattedTextEditorViewModel(
                 lighthouseProject: lighthouseProject, 
-                parentProject: null, 
-                formattedText: new FormattedText("") { Text = noneOptionSettings.NoneOptTradText },
+                label: null, 
+                text: new FormattedText("") { Text = noneOptionSettings.NoneOptTradText },
                 previewableForm: _previewableForm,
-                sourceTextChangedAction: newValue =>
+                saveValueAction: newValue =>
                 {
                     // This builds a local FormattedText that is discarded, so the editor's text
                     // only reaches the settings through SaveSettings.
                     var formattedText = new FormattedText("") { Text = noneOptionSettings.NoneOptTradText };
                     formattedText.Text = newValue;
                 },
-                langSingleton: LanguageSyntaxSingletons.HtmlLanguage,
-                enableSyntaxEditorNativeSpellChecking: true);
+                language: LanguageSyntaxSingletons.HtmlLanguage);
             // Single throws if the stored location or alignment matches none of the listed
             // options, so every enum value that can be stored needs an entry in these arrays.
             SelectedNonePosition = NonePositionOptions.Single(v => v.Position == noneOptionSettings.NoneLocation);

@@ -9,6 +9,6 @@ namespace BRASATEC.ZaldeVia.ViewModels
     public class FormatOptionViewModel : ViewModelBase
     {
         public string Name { get; set; }
-        public EMergedRowsMultipleItemStyle.Enum Style { get; set; }
+        public MergedRowsMultipleItemStyle Style { get; set; }
     }
 }

@@ -189,8 +189,9 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 ref text,
                 Language,
                 _showHtmlToolbar,
-                this,
-                _lighthouseProject.AddToGraphicsFolder))
+                _lighthouseProject,
+                _previewableForm,
+                _saveValueAction))
                 FormattedText = text;
         }
 

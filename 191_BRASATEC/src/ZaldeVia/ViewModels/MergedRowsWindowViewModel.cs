@@ -28,17 +28,17 @@ namespace BRASATEC.ZaldeVia.ViewModels
             new FormatOptionViewModel
             {
                 Name = "None",
-                Style = EMergedRowsMultipleItemStyle.Enum.LINE_BREAK
+                Style = MergedRowsMultipleItemStyle.LineBreak
             },
             new FormatOptionViewModel
             {
                 Name = "Bulleted List",
-                Style = EMergedRowsMultipleItemStyle.Enum.BULLET_DISC
+                Style = MergedRowsMultipleItemStyle.Bullets
             },
             new FormatOptionViewModel
             {
                 Name = "Numbered List",
-                Style = EMergedRowsMultipleItemStyle.Enum.NUMBERED
+                Style = MergedRowsMultipleItemStyle.Numbered
             }
         };
 

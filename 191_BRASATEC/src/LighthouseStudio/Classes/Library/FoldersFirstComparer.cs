@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.LighthouseStudio.Library;
+using BRASATEC.LighthouseStudio.Classes.Library;
 
 namespace BRASATEC.LighthouseStudio.Classes.Library
 {

@@ -72,7 +72,7 @@ namespace BRASATEC.LighthouseStudio.Classes.Library
                     string tempStudyPath =
                         Path.Combine(Path.GetDirectoryName(_lighthouseProject.ProjectFilePath), "libraryPreview.brasatec");
                     Study study = new Study();
-                    study.CreateNew(tempStudyPath, ProjectMode.Standard);
+                    study.CreateNew(tempStudyPath, ProjectMode.Normal);
                     cancellationToken.ThrowIfCancellationRequested();
 
                     var listQuestions = await AddNodeToStudyAsync((QuestionNode)node, study, cancellationToken)

@@ -37,13 +37,13 @@ namespace LighthouseStudio.Core.UtilityClasses
                         
                         break;
                     case MaxDiffAnchoredUtilityConversionType.INTERVAL:
-                        value = MaxDiffAnchoredScoreRescaler.ToAnchoredIntervalScores(value).Scores.ToList();
+                        value = MaxDiffAnchoredScoreRescaler.ToAnchoredIntervalScores(value, addAnchor: false).Scores.ToList();
                         
                         break;
                     case MaxDiffAnchoredUtilityConversionType.PROBABILITY_SCALED:
                         // The anchored rescaler returns a result object, so its Scores are taken
                         // here.
-                        value = MaxDiffAnchoredScoreRescaler.ToProbabilityScaledScores(value, itemsPerSet).Scores.ToList();
+                        value = MaxDiffAnchoredScoreRescaler.ToProbabilityScaledScores(value, itemsPerSet, addAnchor: false).Scores.ToList();
                         break;
                     default:
                         throw new ArgumentOutOfRangeException(nameof(anchoredUtilityConversionType), anchoredUtilityConversionType, null);
@@ -57,13 +57,13 @@ namespace LighthouseStudio.Core.UtilityClasses
                 switch (notAnchoredUtilityConversionType)
                 {
                     case MaxDiffNotAnchoredUtilityConversionType.PROBABILITY_SCALED:
-                        value = BRASATEC.Analysis.MaxDiff.Core.MaxDiffScoreRescaler.ToProbabilityScaledScores(value, itemsPerSet).ToList();
+                        value = BRASATEC.Analysis.MaxDiff.Core.MaxDiffScoreRescaler.ToProbabilityScaledScores(value, itemsPerSet, addReferenceItem: false).ToList();
                         break;
                     case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_INTERVAL:
-                        value = BRASATEC.Analysis.MaxDiff.Core.MaxDiffScoreRescaler.ToZeroCenteredIntervalScores(value).ToList();
+                        value = BRASATEC.Analysis.MaxDiff.Core.MaxDiffScoreRescaler.ToZeroCenteredIntervalScores(value, addReferenceItem: false).ToList();
                         break;
                     case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED:
-                        value = BRASATEC.Analysis.MaxDiff.Core.MaxDiffScoreRescaler.ToZeroCenteredScores(value).ToList();
+                        value = BRASATEC.Analysis.MaxDiff.Core.MaxDiffScoreRescaler.ToZeroCenteredScores(value, addReferenceItem: false).ToList();
                         break;
                     default:
                         throw new ArgumentOutOfRangeException(nameof(notAnchoredUtilityConversionType), notAnchoredUtilityConversionType, null);

@@ -188,7 +188,7 @@ public class AddQuestionsToLibraryViewModel : BindableBase {
             if (existingNode != null) {
                 // The root is named by its own name, a folder as "The "x" folder"; any other node
                 // type yields an empty lead-in.
-                var item = SelectedFolderNode.NodeType == LibraryNodeType.Root ? SelectedFolderNode.Name : SelectedFolderNode.NodeType == LibraryNodeType.Folder ? $"The \"{SelectedFolderNode.Name}\" folder" : null;
+                var item = SelectedFolderNode.NodeType == LibraryNodeType.Library ? SelectedFolderNode.Name : SelectedFolderNode.NodeType == LibraryNodeType.Folder ? $"The \"{SelectedFolderNode.Name}\" folder" : null;
                 var message = $"{item} already contains an item named \"{questionName}.\" Would you like to overwrite it?";
                 var result = LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Warning, null);
                 if (result == UserInteractionResult.No) {

@@ -31,7 +31,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 availableVariables = availableVariables.Except(variablesToOmit);
             }
 
-            VariablesVM = new VariableModelSelectionViewModel(availableVariables);
+            VariablesVM = new VariableModelSelectionViewModel(availableVariables, null, null);
             // Only dirty transitions of the child propagate; a child becoming clean never clears
             // this view model's dirty state.
             VariablesVM.DirtyChanged += (o, args) =>

@@ -40,7 +40,7 @@ public class AdminModulePermissionViewModel : BindableBase
     }
 
     /// <summary>
-    /// Only Grantable definitions are exposed. Registry order is kept, which sets the order of
+    /// Only Boolean (grantable) definitions are exposed. Registry order is kept, which sets the order of
     /// checkboxes within each group.
     /// </summary>
     public static AdminModulePermissionViewModel[] CreateAll(
@@ -48,7 +48,7 @@ public class AdminModulePermissionViewModel : BindableBase
             Action<AdminModulePermissions> setPermissions)
     {
         return AdminModulePermissionRegistry.All
-                                            .Where(x => x.Kind == AdminModulePermissionKind.Grantable)
+                                            .Where(x => x.Kind == AdminModulePermissionKind.Boolean)
                                             .Select(x => new AdminModulePermissionViewModel(
                                                     x,
                                                     getPermissions,

@@ -104,7 +104,7 @@ public class AdminModuleUsersSectionViewModel : BindableBase, IPublishingManager
 
         var i = LighthouseApplicationSingleton.Instance.DialogService.Present(
                 $"The user '{user.UserName}' will be permanently deleted. Are you sure?",
-                LighthouseApplicationSingleton.ApplicationName,
+                LighthouseApplication.ApplicationName,
                 UserInteractionOption.YesNo,
                 UserInteractionIcon.None);
 
@@ -267,7 +267,7 @@ public class AdminModuleUsersSectionViewModel : BindableBase, IPublishingManager
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present(
                     firstError,
-                    LighthouseApplicationSingleton.ApplicationName);
+                    LighthouseApplication.ApplicationName);
             return false;
         }
 
@@ -318,7 +318,7 @@ public class AdminModuleUsersSectionViewModel : BindableBase, IPublishingManager
             return "There must be exactly one 'admin' user.";
         }
 
-        if (!Users.Any(x => x.Credentials.Permissions.HasFlag(AdminModulePermissions.DataManagementEditAndDelete)))
+        if (!Users.Any(x => x.Credentials.Permissions.HasFlag(AdminModulePermissions.EditAndDeleteData)))
         {
             return "At least one user needs the Data Management | Edit and Delete permission.";
         }

@@ -266,7 +266,7 @@ namespace LighthouseStudio.Core.ViewModels
                 return false;
             }
 
-            if (AnalysisRuns.Any(v => v.RunName.ContainsInvalidFileNameCharacters()))
+            if (AnalysisRuns.Any(v => FileHelpers.ContainsInvalidFileNameCharacters(v.RunName)))
             {
                 ErrorText = "Analysis run labels cannot contain any of the following characters:" +
                             Environment.NewLine + "   " + FileHelpers.InvalidFileNameCharacterDisplayList;
@@ -318,7 +318,7 @@ namespace LighthouseStudio.Core.ViewModels
                 return false;
             }
 
-            if (text.ContainsInvalidFileNameCharacters())
+            if (FileHelpers.ContainsInvalidFileNameCharacters(text))
             {
                 error = $"Run names cannot contain any of the following characters:{Environment.NewLine}   {FileHelpers.InvalidFileNameCharacterDisplayList}";
                 return false;

@@ -71,9 +71,9 @@ namespace LighthouseStudio.Core.ViewModels
             // Load runs first so the fields below show the values currently on disk rather than a
             // stale in-memory copy.
             _applicationSettings.Load();
-            _defaultStudiesFolder = _applicationSettings.GetDefaultProjectsFolder();
-            _graphicsLibraryFolder = _applicationSettings.GetGraphicsLibraryFolder();
-            _questionLibraryFolder = _applicationSettings.GetUserQuestionLibraryFolder();
+            _defaultStudiesFolder = ApplicationSettingsExtensions.GetDefaultProjectsFolder(_applicationSettings);
+            _graphicsLibraryFolder = ApplicationSettingsExtensions.GetGraphicsLibraryFolder(_applicationSettings);
+            _questionLibraryFolder = ApplicationSettingsExtensions.GetUserQuestionLibraryFolder(_applicationSettings);
             // The port is held as a string so invalid text can be typed and reported instead of
             // rejected by the binding.
             _portNumber = _applicationSettings.GetSetting("Application_Settings.LocalWebPortNumber", 47041).ToString();
@@ -97,9 +97,9 @@ namespace LighthouseStudio.Core.ViewModels
                     // both switches.
                     throw new NotImplementedException();
             }
-            AllowTelemetryOption telemetryEnabledOption = _applicationSettings.GetSetting("Application_Settings.TelemetryEnabled", AllowTelemetryOption.NotAsked);
-            // NotAsked and No both show as unchecked, so opening and saving the dialog turns
-            // NotAsked into No.
+            AllowTelemetryOption telemetryEnabledOption = _applicationSettings.GetSetting("Application_Settings.TelemetryEnabled", AllowTelemetryOption.NotSet);
+            // NotSet and No both show as unchecked, so opening and saving the dialog turns
+            // NotSet into No.
             _telemetryEnabled = telemetryEnabledOption == AllowTelemetryOption.Yes;
             _useGridWizard = _applicationSettings.GetSetting(UseGridWizardSettingsKey, true);
         }

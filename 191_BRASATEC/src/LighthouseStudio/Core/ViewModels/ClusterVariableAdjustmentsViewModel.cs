@@ -18,7 +18,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels;
 ///
 /// With <see cref="CategoricalVariableHandling.AlwaysContinuous"/> every basis variable is measured as a number,
 /// so "Treat as continuous" is read-only and on, and every variable can be adjusted. With
-/// <see cref="CategoricalVariableHandling.AllowCategorical"/> the column is editable for categorical variables.
+/// <see cref="CategoricalVariableHandling.UserChoice"/> the column is editable for categorical variables.
 /// </summary>
 internal class ClusterVariableAdjustmentsViewModel : BindableBase, ISupportDirtyEvents
 {
@@ -309,7 +309,7 @@ internal class ClusterVariableAdjustmentsViewModel : BindableBase, ISupportDirty
         /// variable is categorical. With <see cref="CategoricalVariableHandling.AlwaysContinuous"/> it is fixed on;
         /// an already-continuous variable likewise has nothing to convert.
         /// </summary>
-        public bool CanEditTreatAsContinuous => _categoricalHandling == CategoricalVariableHandling.AllowCategorical && IsCategorical;
+        public bool CanEditTreatAsContinuous => _categoricalHandling == CategoricalVariableHandling.UserChoice && IsCategorical;
 
         /// <summary>
         /// Tooltip for the row's "Treat as continuous" control. Localized to this row's reasoning rather than a

@@ -69,8 +69,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
         private void ReadQuestion() {
             this.Question = (CustomQuestion) _project.QuestionManager[_questionIndex];
 
-            this.SurveyVariables = JsonSerializer.Deserialize<JsonElement>(this.Question.SurveySettings, null);
-            this.UIVariables = JsonSerializer.Deserialize<JsonElement>(this.Question.UISettings, null);
+            this.SurveyVariables = JsonSerializer.Deserialize<JsonElement>(this.Question.SurveySettings);
+            this.UIVariables = JsonSerializer.Deserialize<JsonElement>(this.Question.UISettings);
             this.JSCode = this.Question.JSCode;
             this.QuestName = this.Question.Name;
         }
@@ -315,16 +315,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
         private string OpenSyntaxEditor(string text) {
             var result = _uiDispatcher.Invoke(
                 () => {
-                    var syntaxEditorForm = new SyntaxEditorForm();
-
-                    syntaxEditorForm.Initialize(
-                        text,
-                        LanguageSyntaxSingletons.HtmlLanguage,
-                        languageIsCustomizable: true,
-                        languageSyntaxIsUsable: true,
-                        fileDescriptor: null,
-                        addToGraphicsFolder: _project.AddToGraphicsFolder
-                    );
+                    var syntaxEditorForm = new SyntaxEditorForm(_project, LighthouseApplicationSingleton.Instance.DialogService) { EditText = text, Language = LanguageSyntaxSingletons.HtmlLanguage };
 
                     var dialogResult = LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm, true).GetValueOrDefault();
                     if (dialogResult) {

@@ -67,7 +67,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             AdjustmentsVM = new ClusterVariableAdjustmentsViewModel(
                 VariablesVM,
                 analysisModel,
-                handlingMode: CategoricalVariableHandling.AlwaysContinuous,
+                categoricalHandling: CategoricalVariableHandling.AlwaysContinuous,
                 isCategoricalResolver: ClusterBasisVariables.BuildIsCategoricalResolver(lighthouseProject));
             AdjustmentsVM.DirtyChanged += (object o, DirtyEventArgs args) =>
             {

@@ -61,7 +61,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
             if (LegacyHosting != null)
             {
-                if (!LegacyHosting.VerifySettings(throwExceptions: false))
+                if (!LegacyHosting.VerifySettings())
                 {
                     return;
                 }

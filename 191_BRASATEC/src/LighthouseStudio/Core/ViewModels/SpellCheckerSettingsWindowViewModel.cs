@@ -160,7 +160,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 Title = "Select Custom Dictionary File",
                 DefaultExt = ".txt",
                 Filter = "Custom Dictionary File (*.txt)|*.txt",
-                InitialDirectory = LighthouseApplicationSingleton.Instance.GetUserApplicationDataFolder(create: false)
+                InitialDirectory = LighthouseApplicationSingleton.Instance.GetUserApplicationDataFolder()
             };
 
             var result = LighthouseApplicationSingleton.Instance.DialogService.Show(dialog);

@@ -310,7 +310,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 // column name across every rebuild and save.
                 names.Add(MaxRespondentsColumnName, MaxRespondentsColumnName);
 
-                if (File.Exists(_identifierDataFileName) && _identifierDataFileName.ContainsData())
+                if (File.Exists(_identifierDataFileName) && FileHelpers.ContainsData(_identifierDataFileName))
                 {
                     var existingData = new RespondentIdentifierDataManager();
 
@@ -510,10 +510,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         {
             // Suffix "{0}" appends a number to a base name that is already taken, so each new
             // default name differs from every existing name.
-            var namer = new Shared.UniqueLabelManager.UniqueLabelManager(null)
-            {
-                Suffix = "{0}",
-            };
+            var namer = new Shared.UniqueLabelManager.UniqueLabelManager(null, suffixFormat: "{0}");
 
             namer.AddRange(AllFields.Select(x => x.Name), true);
 
@@ -864,7 +861,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             // again on each check. Renames and deletes free their old names, and a name used twice
             // among the fields is rejected. Other name kinds, such as questions, stay in place, so
             // clashes with them are caught too.
-            _nameManager.RemoveAllOfType(NameType.Identifier);
+            _nameManager.RemoveAllOfType(NameType.RespondentIdentifier);
             _nameManager.RemoveAllOfType(NameType.MergedField);
             _nameManager.RemoveAllOfType(NameType.LinkVariable);
 
@@ -874,7 +871,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
                 // The last argument to TryAdd is passed as true. On failure, the message it
                 // returns is added to the error text.
-                if (!_nameManager.TryAdd(name, NameType.Identifier, out var message, true))
+                if (!_nameManager.TryAdd(name, NameType.RespondentIdentifier, out var message, true))
                 {
                     ErrorText = $"The identifier '{name}' is not valid. {message}";
                     return false;

@@ -1,11 +1,13 @@
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.LighthouseStudio.Interfaces;
+using BRASATEC.LighthouseStudio.Interfaces.AuthoringTabInterface;
 using BRASATEC.LighthouseStudio.Interfaces.CbcTabInterface;
 using BRASATEC.LighthouseStudio.PrismPubSubEvents;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
+using BRASATEC.ZaldeVia.Windows;
 using BRASATEC.ZaldeVia.WPF.Windows;
 using System;
 using System.Collections.Generic;

@@ -287,7 +287,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Question_Library
                             {
                                 string whereQuestionIsGoingToGo = null;
 
-                                if (CurrentParentNode.NodeType == LibraryNodeType.RootLibrary)
+                                if (CurrentParentNode.NodeType == LibraryNodeType.Library)
                                     whereQuestionIsGoingToGo = CurrentParentNode.Name;
                                 else if (CurrentParentNode.NodeType == LibraryNodeType.Folder)
                                     whereQuestionIsGoingToGo = $"The \"{CurrentParentNode.Name}\" folder";

@@ -1,5 +1,5 @@
 using Microsoft.AspNetCore.Hosting;
-using BRASATEC.LighthouseStudio.Library;
+using BRASATEC.LighthouseStudio.Classes.Library;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

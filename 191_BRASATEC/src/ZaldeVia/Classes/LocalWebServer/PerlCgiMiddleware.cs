@@ -8,6 +8,8 @@ using System.Text;
 using System.IO;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.Extensions.Core;
+using BRASATEC.Desktop.LocalServer.Perl.Extensions;
 
 namespace BRASATEC.ZaldeVia.Classes.LocalWebServer
 {

@@ -8,6 +8,7 @@ using BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions;
 using BRASATEC.ZaldeVia.WPF.UserControls;
 using System;
 using Selection = BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Abstractions.Selection;
+using FindAndReplaceText = BRASATEC.LighthouseStudio.Models.FindAndReplaceText;
 
 namespace BRASATEC.ZaldeVia.FindAndReplace.Views
 {

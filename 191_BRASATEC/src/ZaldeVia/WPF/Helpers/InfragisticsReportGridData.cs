@@ -141,7 +141,7 @@ namespace BRASATEC.ZaldeVia.WPF.Helpers
             }
 
             // Strips the characters that spreadsheet sheet names cannot contain.
-            strTitle = StringExtensions.StripAll(strTitle, new char[] { ':', '\\', '/', '?', '*', '[', ']' });
+            strTitle = BRASATEC.Extensions.Core.StringExtensions.StripAll(strTitle, new char[] { ':', '\\', '/', '?', '*', '[', ']' });
 
             // Cut to 25 characters, presumably leaving room for any suffix that Uniqueify adds.
             if (strTitle.Length > 25)
@@ -350,7 +350,7 @@ namespace BRASATEC.ZaldeVia.WPF.Helpers
 
             if (foreground != null)
             {
-                cell.CellFormat.Font.ColorInfo = new WorkbookColorInfo(foreground.Value);
+                cell.CellFormat.Font.ColorInfo = new WorkbookColorInfo(BRASATEC.ZaldeVia.Extensions.ColorExtensions.ToSystemDrawingColor(foreground.Value));
             }
 
             if (mergedcellcount != null)

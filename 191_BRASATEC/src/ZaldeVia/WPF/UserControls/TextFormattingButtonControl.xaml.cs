@@ -73,7 +73,7 @@ public partial  class TextFormattingButtonControl: UserControl
     /// </summary>
     private void ShowTextFormattingOptionsExecute()
     {
-        using (var dlg = new Desktop.WinForms.Lighthouse.Core.Forms.FormatEditorForm())
+        using (var dlg = new FormatEditorForm())
         {
             dlg.Initialize(DialogService, FormattedText.Clone(), null, ShowAlign);
             

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using LighthouseStudio.Core.WPF.Helpers;
 
 namespace BRASATEC.ZaldeVia.WPF.Windows
 {
@@ -15,7 +16,7 @@ namespace BRASATEC.ZaldeVia.WPF.Windows
         {
             // The font is set before InitializeComponent so the content built from the XAML
             // inherits it.
-            this.FontFamily = BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.DefaultWpfFontFamily;
+            this.FontFamily = CompatibilityHelpers.DefaultWpfFontFamily;
 
             this.InitializeComponent();
         }

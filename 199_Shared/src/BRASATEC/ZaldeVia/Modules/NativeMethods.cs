@@ -52,5 +52,6 @@ namespace BRASATEC.ZaldeVia.Modules
         public const int TVGN_CARET = 0x9;
         public const int SPACE_IL = 3;
         public const int WS_CLIPCHILDREN = 0x02000000;
+        public const int WM_SETREDRAW = 0x000B;
     }
 }

@@ -445,5 +445,10 @@ namespace BRASATEC.ZaldeVia.Modules
         public static string MajorMinorVersionUnderscores = null;
         public static string FullVersionPeriods = null;
         public static System.Version Version = null;
+
+        /// <summary>
+        /// The bitness of the running process, shown after the version in the About box.
+        /// </summary>
+        public static readonly string Platform = System.Environment.Is64BitProcess ? "64-bit" : "32-bit";
     }
 }

@@ -17,11 +17,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.BinaryFormats
                 case CvaResponseCodingBinaryFormatter.None:
                     return CvaResponseCoding.None;
                 case CvaResponseCodingBinaryFormatter.ZeroCenter:
-                    return CvaResponseCoding.ZeroCenter;
+                    return CvaResponseCoding.ZeroCentered;
                 case CvaResponseCodingBinaryFormatter.Logit:
-                    // The stored Logit value becomes Logistic; the names differ but the meaning
-                    // carries over.
-                    return CvaResponseCoding.Logistic;
+                    return CvaResponseCoding.Logit;
             }
 
             throw new NotImplementedException();

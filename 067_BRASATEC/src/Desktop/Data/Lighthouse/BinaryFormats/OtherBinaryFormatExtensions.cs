@@ -129,11 +129,11 @@ namespace BRASATEC.Desktop.Data.Lighthouse.BinaryFormats
                 // Undefined is read as Normal, so a file without a stored graph option draws plain
                 // values instead of exponential averages.
                 case GraphDataBinaryFormatter.Undefined:
-                    return GraphData.Normal;
+                    return GraphData.PopulationAverages;
                 case GraphDataBinaryFormatter.Normal:
-                    return GraphData.Normal;
+                    return GraphData.PopulationAverages;
                 case GraphDataBinaryFormatter.ExponentialAverages:
-                    return GraphData.ExponentialAverages;
+                    return GraphData.PopulationExponentialMovingAverages;
             }
 
             throw new NotImplementedException();

@@ -38,7 +38,7 @@ internal static class ConjointUtilityReportGenerator
     {
         // Every tab walks this same array, so respondent rows appear in the same order on each
         // tab.
-        _respondentIds = (await utilityProvider.GetRespondentIdsAsync().ConfigureAwait(false)).AsArray();
+        _respondentIds = (await utilityProvider.GetRespondentIdsAsync(CancellationToken.None).ConfigureAwait(false)).AsArray();
         // The rescaler accumulates records as they are added, so a new instance per report keeps
         // averages from mixing in respondents of an earlier report.
         _utilityRescaler = new ConjointUtilityRescaler(utilityProvider.Model, utilityProvider.ContainsNoneParameter);
@@ -94,10 +94,10 @@ internal static class ConjointUtilityReportGenerator
         //Compute average utilities.
         foreach (var id in _respondentIds)
         {
-            var record = await utilityProvider.GetUtilitiesAsync(id).ConfigureAwait(false);
+            var record = await utilityProvider.GetUtilitiesAsync(id, CancellationToken.None).ConfigureAwait(false);
             // Each record is fetched again by every later tab; only this loop adds records to the
             // rescaler.
-            _utilityRescaler!.AddRecord(record.Utilities);
+            _utilityRescaler!.AddRecord(record.Utilities, 1);
         }
         _utilityRescaler!.GetAverageUtilities(ConjointUtilityScalingMethod.ZeroCenteredDiffs, out double[] averageUtilities, out double[] utilityStdevs);
 
@@ -157,7 +157,7 @@ internal static class ConjointUtilityReportGenerator
 
         foreach (var id in _respondentIds!)
         {
-            var record = await utilityProvider.GetUtilitiesAsync(id).ConfigureAwait(false);
+            var record = await utilityProvider.GetUtilitiesAsync(id, CancellationToken.None).ConfigureAwait(false);
             // Rescaled per respondent here, independent of the averaging rescaler, so these values
             // do not depend on which records were added before.
             double[] zeroCenteredDifferences = ConjointUtilityRescaler.Rescale(ConjointUtilityScalingMethod.ZeroCenteredDiffs,
@@ -191,7 +191,7 @@ internal static class ConjointUtilityReportGenerator
 
         foreach (var id in _respondentIds!)
         {
-            var record = await utilityProvider.GetUtilitiesAsync(id).ConfigureAwait(false);
+            var record = await utilityProvider.GetUtilitiesAsync(id, CancellationToken.None).ConfigureAwait(false);
             reportGrid.Write(id);
             reportGrid.Write(record.Fit, decimals: 3, alignment: ReportGridAlignment.Right);
             for (int at = 0; at < record.Utilities.Length; at++)
@@ -220,7 +220,7 @@ internal static class ConjointUtilityReportGenerator
 
         foreach (var id in _respondentIds!)
         {
-            var record = await utilityProvider.GetUtilitiesAsync(id).ConfigureAwait(false);
+            var record = await utilityProvider.GetUtilitiesAsync(id, CancellationToken.None).ConfigureAwait(false);
             // The number of values written comes from the importances array, not from the header
             // count.
             var importances = ConjointUtilityRescaler.GetImportances(attributeModel, record.Utilities);

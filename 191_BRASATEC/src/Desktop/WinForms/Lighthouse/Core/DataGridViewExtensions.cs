@@ -85,8 +85,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core
                 dialogText += "row " + (lSelectedRowList.Min + 1);
             dialogText += "?";
             var oUserResult = dialogService.Present(dialogText, "Lighthouse Studio", 
-                Application.Abstractions.UserInteractionOption.YesNo, Application.Abstractions.UserInteractionIcon.Question);
-            if (oUserResult == Application.Abstractions.UserInteractionResult.No)
+                Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question);
+            if (oUserResult == Desktop.Application.Abstractions.UserInteractionResult.No)
                 return new SortedSet<int>();
 
             // don't delete the last row if deleting all rows

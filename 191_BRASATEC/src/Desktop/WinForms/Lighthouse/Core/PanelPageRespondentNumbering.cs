@@ -181,8 +181,6 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core
             // 
             // PanelPageRespondentNumbering
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.fraRespNum);
             this.Name = "PanelPageRespondentNumbering";
             this.Size = new System.Drawing.Size(523, 430);

@@ -56,8 +56,7 @@ public static class SyntaxEditorExtensions
             int selectionOffset = syntaxEditor.SelectedView.Selection.FirstOffset;
             // The selection's first offset is captured first, because the insert changes the
             // selection.
-            syntaxEditor.SelectedView.InsertSurroundingText(DocumentModificationType.InsertPerCaret |
-                                                            DocumentModificationType.AffectBeforeCaretSetting,
+            syntaxEditor.SelectedView.InsertSurroundingText(DocumentModificationType.KeyLike,
                 // we want to apply the tags to all selections, instead of only the first selection
                 startTag, endTag, true);
             // Example: "x" with "<b>" and "</b>" gives a range of 3 + 1 + 4 = 8 from the old
@@ -73,7 +72,7 @@ public static class SyntaxEditorExtensions
             int selectionOffset = syntaxEditor.SelectedView.Selection.FirstOffset;
             // Length is captured before the replace, which changes the selection.
             int selectionLength = syntaxEditor.SelectedView.Selection.Length;
-            syntaxEditor.SelectedView.ReplaceSelectedText(DocumentModificationType.RemoveCurrent,
+            syntaxEditor.SelectedView.ReplaceSelectedText(DocumentModificationType.Action,
                 syntaxEditor.SelectedView.SelectedText.Substring(startTag.Length, syntaxEditor.SelectedView.SelectedText.Length - startTag.Length - endTag.Length));
             // remove the tags, preserving the main text
             syntaxEditor.SelectedView.Selection.SelectRange(selectionOffset,

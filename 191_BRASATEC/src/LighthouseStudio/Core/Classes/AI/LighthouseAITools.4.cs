@@ -312,7 +312,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                     return $"Hosted survey '{survey0.HostedSurveyName}' is currently {survey0.Status}; uploading is only possible while it is NotDeployed or Live. Try again once the current deployment finishes.";
                 }
 
-                HostedSurveyPackager packager = _hostedSurveyPackager ?? new HostedSurveyPackager();
+                IHostedSurveyPackager packager = _hostedSurveyPackager ?? new HostedSurveyPackager();
                 // The package and its stream are disposed when the block exits, whether the upload
                 // succeeds or throws.
                 using (HostedSurveyPackage package = packager.CreateAsync(_project).GetAwaiter().GetResult())
@@ -389,12 +389,12 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 
             // The test study folder is prepared before the engine is created, so the run writes
             // into a ready folder.
-            ProjectTestExtensions.PrepareTestStudyFolderForDataGenerator(_project);
+            ProjectTestExtensions.PrepareTestStudyFolderForDataGenerator(_project, null, CancellationToken.None);
 
             // The field logic receives an empty dictionary, so no caller-defined field mappings
             // apply to this run.
             var engine = new DataGeneratorEngine(_project, settings, new DataGeneratorFieldLogic(new Dictionary<string, List<string>>()));
-            engine.Run();
+            engine.Run(null, CancellationToken.None);
 
             var summary = new StringBuilder();
             summary.AppendLine(engine.ContainsErrors

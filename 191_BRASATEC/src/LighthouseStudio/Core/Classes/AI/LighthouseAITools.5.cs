@@ -129,7 +129,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             foreach (var cell in cellArray)
             {
                 var cellName = cell.Value<string>("name");
-                var cellNameError = ValidateNewName(cellName, NameType.Column);
+                var cellNameError = ValidateNewName(cellName, NameType.QuotaCell);
                 if (cellNameError != null)
                 {
                     return cellNameError;
@@ -319,9 +319,9 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
         /// </summary>
         private PageBreak CreatePageBreak()
         {
-            // The name is registered with NameType.None, so it stays unique among names without
+            // The name is registered with NameType.PageBreak, so it stays unique among names without
             // counting as a question name.
-            _project.NameManager.AddUnique("PageBreak", NameType.None, out _, out var pageBreakName, false);
+            _project.NameManager.AddUnique("PageBreak", NameType.PageBreak, out _, out var pageBreakName, false);
             return new PageBreak { Name = pageBreakName };
         }
 

@@ -514,9 +514,9 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             {
                 var skip = question.Skips[i];
                 sb.Append($"[{i}] {skip.SkipType} -> ");
-                // Only keyword targets carry a question name in SkipTo. Other target kinds are
+                // Only named-question targets carry a question name in SkipTo. Other target kinds are
                 // described by the enum value itself.
-                if (skip.SkipToType == SkipToType.QuestionKeyword)
+                if (skip.SkipToType == ZaldeVia.Modules.SkipToType.NAMED_QUESTION)
                 {
                     sb.Append(skip.SkipTo);
                 }

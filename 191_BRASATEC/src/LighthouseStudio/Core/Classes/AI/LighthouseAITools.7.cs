@@ -79,7 +79,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             // without any check, even if its Logic text would not parse.
             if (!skip.AlwaysSkip)
             {
-                ErrorQueryResultList errors = _project.VerifyBooleanExpression(skip.Logic, SymbolTableType.Skip, string.Empty, true);
+                ErrorQueryResultList errors = _project.VerifyBooleanExpression(skip.Logic, SymbolTableType.Authoring, string.Empty, true);
                 if (errors.GetErrorCount() > 0)
                 {
                     // The expression errors are returned to the model so it can correct the logic

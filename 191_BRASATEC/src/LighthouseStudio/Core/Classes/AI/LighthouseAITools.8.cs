@@ -81,7 +81,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             string comment = args.Value<string>("comment") ?? string.Empty;
             switch (nameType)
             {
-                case NameType.Identifier:
+                case NameType.RespondentIdentifier:
                     accessManager.RespondentIdentifiers.Add(new RespondentIdentifier
                     {
                         Name = name,
@@ -125,7 +125,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 
             // The kind of the field that was found decides the NameType used to register a new
             // name.
-            NameType nameType = identifier != null ? NameType.Identifier : linkVariable != null ? NameType.LinkVariable : NameType.MergedField;
+            NameType nameType = identifier != null ? NameType.RespondentIdentifier : linkVariable != null ? NameType.LinkVariable : NameType.MergedField;
             List<string> changes = new List<string>();
             List<string> errors = new List<string>();
 
@@ -626,7 +626,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             switch (fieldType.Trim().ToLowerInvariant())
             {
                 case "identifier":
-                    nameType = NameType.Identifier;
+                    nameType = NameType.RespondentIdentifier;
                     return true;
                 case "linkvariable":
                     nameType = NameType.LinkVariable;
@@ -635,7 +635,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                     nameType = NameType.MergedField;
                     return true;
                 default:
-                    nameType = NameType.Identifier;
+                    nameType = NameType.RespondentIdentifier;
                     return false;
             }
         }
@@ -650,7 +650,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
         {
             switch (nameType)
             {
-                case NameType.Identifier:
+                case NameType.RespondentIdentifier:
                     return "identifier";
                 case NameType.LinkVariable:
                     return "link variable";

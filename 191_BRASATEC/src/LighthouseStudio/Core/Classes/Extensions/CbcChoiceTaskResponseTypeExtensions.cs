@@ -13,9 +13,9 @@ namespace LighthouseStudio.Core.Classes.Extensions
         /// </summary>
         public static int ToLegacyIndex(this CbcChoiceTaskResponseType option) => option switch
         {
-            CbcChoiceTaskResponseType.Quantity     => 1,
-            CbcChoiceTaskResponseType.Dollars      => 2,
-            CbcChoiceTaskResponseType.Rating_0_100 => 3,
+            CbcChoiceTaskResponseType.PerTask      => 1,
+            CbcChoiceTaskResponseType.PerConcept   => 2,
+            CbcChoiceTaskResponseType.BestWorst    => 3,
             _                                      => throw new NotImplementedException()
         };
         /// <summary>
@@ -25,9 +25,9 @@ namespace LighthouseStudio.Core.Classes.Extensions
         public static CbcChoiceTaskResponseType FromLegacyIndex(int index) =>
             index switch
             {
-                1 => CbcChoiceTaskResponseType.Quantity,
-                2 => CbcChoiceTaskResponseType.Dollars,
-                3 => CbcChoiceTaskResponseType.Rating_0_100,
+                1 => CbcChoiceTaskResponseType.PerTask,
+                2 => CbcChoiceTaskResponseType.PerConcept,
+                3 => CbcChoiceTaskResponseType.BestWorst,
                 _ => throw new NotImplementedException()
             };
     }

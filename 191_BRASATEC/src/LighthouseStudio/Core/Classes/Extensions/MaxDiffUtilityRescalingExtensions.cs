@@ -11,7 +11,7 @@ namespace LighthouseStudio.Core.Classes.Extensions
         /// Legacy indices are zero-based here, unlike the CBC response type mapping; values outside
         /// 0 to 2 throw ArgumentException.
         /// </summary>
-        public static MaxDiffUnanchoredUtilityScalingMethod FromLegacyIndexToUnanchoredScaling(int legacyIndex) =>
+        public static MaxDiffUnanchoredUtilityScalingMethod FromLegacyIndexToUnanchoredScaling(this int legacyIndex) =>
             legacyIndex switch
             {
                 0 => MaxDiffUnanchoredUtilityScalingMethod.Anchored0To10,
@@ -24,7 +24,7 @@ namespace LighthouseStudio.Core.Classes.Extensions
         /// The same legacy index means a different method than in the unanchored mapping, so
         /// callers must pick the mapping that matches the setting being read.
         /// </summary>
-        public static MaxDiffAnchoredUtilityScalingMethod FromLegacyIndexToAnchoredScaling(int legacyIndex) =>
+        public static MaxDiffAnchoredUtilityScalingMethod FromLegacyIndexToAnchoredScaling(this int legacyIndex) =>
             legacyIndex switch
             {
                 0 => MaxDiffAnchoredUtilityScalingMethod.ProbabilityLogit,

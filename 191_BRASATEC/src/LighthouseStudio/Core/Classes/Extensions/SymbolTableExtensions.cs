@@ -113,7 +113,7 @@ namespace LighthouseStudio.Core.Classes.Extensions
                             case QListType.Predefined:
                                 symbolTableBuilder.AddVarDef(
                                     list.Name,
-                                    SymbolTableBuilder.VariableDeclarationType.SimpleVariable,
+                                    SymbolTableBuilder.VariableDeclarationType.VariableDeclaration,
                                     CalvaVelType.SimpleList);
                                 break;
 
@@ -141,8 +141,8 @@ namespace LighthouseStudio.Core.Classes.Extensions
                                 }
 
                                 var definitionType = hasLoopDepth
-                                    ? SymbolTableBuilder.VariableDeclarationType.ArrayVariable
-                                    : SymbolTableBuilder.VariableDeclarationType.SimpleVariable;
+                                    ? SymbolTableBuilder.VariableDeclarationType.LoopVariableDeclaration
+                                    : SymbolTableBuilder.VariableDeclarationType.VariableDeclaration;
 
                                 symbolTableBuilder.AddVarDef(
                                     list.Name, definitionType, CalvaVelType.SimpleList);
@@ -308,13 +308,13 @@ namespace LighthouseStudio.Core.Classes.Extensions
                     {
                         var symbolTableBuilder = new SymbolTableBuilder(symbolTable)
                         {
-                            DefaultVarDefType = SymbolTableBuilder.VariableDeclarationType.SimpleVariable
+                            DefaultVarDefType = SymbolTableBuilder.VariableDeclarationType.VariableDeclaration
                         };
 
                         var loopsTable = lighthouseProject.QuestionManager.GetLoopsGivenIndex(questionIndex);
                         if (loopsTable != null && loopsTable.Count > 0)
                         {
-                            symbolTableBuilder.DefaultVarDefType = SymbolTableBuilder.VariableDeclarationType.ArrayVariable;
+                            symbolTableBuilder.DefaultVarDefType = SymbolTableBuilder.VariableDeclarationType.LoopVariableDeclaration;
                             symbolTableBuilder.MaxDotNotation = new List<int>();
                             // Walks loops from last to first, so the bounds list is in reverse
                             // table order. A loop whose list cannot be found adds no bound, which

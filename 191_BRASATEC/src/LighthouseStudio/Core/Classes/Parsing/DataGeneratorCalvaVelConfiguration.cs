@@ -15,7 +15,7 @@ namespace LighthouseStudio.Core.Classes.Parsing
 		public bool EnableIfStatements => false;
 		public bool EnableHtmlBlocks => false;
 		public bool EnableExpandedVariableNames => false;
-		public OperatorToken EnabledUnaryOperators => OperatorToken.Equals;
-		public OperatorToken EnabledBinaryOperators => OperatorToken.Equals;
+		public OperatorToken EnabledUnaryOperators => OperatorToken.Add;
+		public OperatorToken EnabledBinaryOperators => OperatorToken.Add;
 	}
 }

@@ -12,6 +12,7 @@ using BRASATEC.Shared.CalvaVel.PerlWriter;
 using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.ApiProvider.Perltools;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
@@ -120,7 +121,7 @@ Please make the file writable, or choose another file.");
 
                     for (var accumulateExerciseFileCount = 0; accumulateExerciseFileCount < lighthouseProject.CbcManager.Count; ++accumulateExerciseFileCount)
                     {
-                        var cbcPaperAndPencilData = new AccumulateCbcPaperAndPencilData(_licenseManager, _eventManager, _dialogService)
+                        var cbcPaperAndPencilData = new AccumulateCbcPaperAndPencilData(lighthouseProject)
                         {
                             Exercise = lighthouseProject.CbcManager.GetExercise(accumulateExerciseFileCount)
                         };
@@ -133,7 +134,7 @@ Please make the file writable, or choose another file.");
 
                     for (var accumulateExerciseFileCount = 0; accumulateExerciseFileCount < lighthouseProject.CvaManager.Count; ++accumulateExerciseFileCount)
                     {
-                        var cvaPaperAndPencilData = new AccumulateCvaPaperAndPencilData(_eventManager)
+                        var cvaPaperAndPencilData = new AccumulateCvaPaperAndPencilData(lighthouseProject)
                         {
                             Exercise = lighthouseProject.CvaManager.GetExercise(accumulateExerciseFileCount)
                         };
@@ -146,7 +147,7 @@ Please make the file writable, or choose another file.");
 
                     for (var accumulateExerciseFileCount = 0; accumulateExerciseFileCount < lighthouseProject.MaxDiffManager.Count; ++accumulateExerciseFileCount)
                     {
-                        var maxDiffPaperAndPencilData = new AccumulateMaxDiffPaperAndPencilData(_eventManager)
+                        var maxDiffPaperAndPencilData = new AccumulateMaxDiffPaperAndPencilData(lighthouseProject)
                         {
                             Exercise = lighthouseProject.MaxDiffManager.GetExercise(accumulateExerciseFileCount)
                         };
@@ -323,11 +324,11 @@ Would you like to continue and overwrite the existing files?";
 
                 // This blocks on the async call so the method stays synchronous. The paths are
                 // passed with trailing backslashes, and the graphics path is relative.
-                perlToolsApiProvider.PaperAndPencilPreview(lighthouseProject.LocalServer.PortNumber, lighthouseProject.Name, $@"{fileName}\", $@"{graphicsPath}\").GetAwaiter().GetResult();
+                perlToolsApiProvider.PaperAndPencilPreview(LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, lighthouseProject.Name, $@"{fileName}\", $@"{graphicsPath}\").GetAwaiter().GetResult();
                 // Project graphics are copied beside the generated pages so that the relative
                 // ".\graphics" references resolve in the output folder.
-                PathHelpers.CopyFolderContents(Path.Combine(lighthouseProject.StudyFolder, @"graphics"), Path.Combine(progressPath, @"graphics"));
-                PathHelpers.CopyFolderContents(fileName, progressPath);
+                PathHelpers.CopyFolder(Path.Combine(lighthouseProject.StudyFolder, @"graphics"), Path.Combine(progressPath, @"graphics"), true);
+                PathHelpers.CopyFolder(fileName, progressPath, true);
 
                 Mouse.OverrideCursor = null;
 
@@ -385,12 +386,12 @@ Would you like to continue and overwrite the existing files?";
                 Directory.CreateDirectory(multilingualPreviewStudyFolderInAppLocal);
             }
 
-            using (var studyQstWriter = new QstWriter(licenseManager))
+            using (var studyQstWriter = new QstWriter())
             {
                 // The questionnaire file is always rewritten, and it is named after the project
                 // with the "_qst.cgi" suffix.
                 var qstFileName = $@"{multilingualPreviewStudyFolderInAppLocal}\{lighthouseProject.Name}_qst.cgi";
-                studyQstWriter.WriteQst(lighthouseProject, qstFileName, @"", @"", _symbolTable, _configuration, true);
+                studyQstWriter.WriteQst(lighthouseProject, qstFileName, @"", @"", true);
             }
 
             string designFilePath = null;
@@ -555,7 +556,7 @@ Please generate a design for exercise '{0}' and try again.";
                 Exercise = exercise,
                 ExerciseName = exercise.Name,
                 DesignSeed = exercise.DesignParams.DesignSeed,
-                NumberOfVersions = exercise.DesignParams.NumVersions,
+                NumberOfVersions = exercise.DesignParams.VersionCount,
                 HelpContextId = @"ID_CVAFIELD"
             };
         }
@@ -567,7 +568,7 @@ Please generate a design for exercise '{0}' and try again.";
                 // A user-generated design needs its file on disk, and on-the-fly designs are
                 // refused outright. These checks apply only when the exercise has prefixed
                 // questions.
-                if (exercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.User)
+                if (exercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.Pregenerated)
                 {
                     var designFileName = Path.Combine(lighthouseProject.StudyFolder, lighthouseProject.Name + exercise.DesignFileNameSuffix);
                     if (!File.Exists(designFileName))

@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Newtonsoft.Json;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Core.Security;
+using BRASATEC.Desktop.Data.Lighthouse.Publishing;
 
 namespace LighthouseStudio.Core.Classes.Upload
 {
@@ -39,7 +40,8 @@ namespace LighthouseStudio.Core.Classes.Upload
              Key = Key,
              Password = Password,
              Salt = Salt,
-             FullAccess = FullAccess
+             FullAccess = FullAccess,
+             Permissions = Permissions
          };
       }
 
@@ -71,6 +73,11 @@ namespace LighthouseStudio.Core.Classes.Upload
       /// edit/authoring.
       /// </summary>
       public bool FullAccess { get; set; }
+
+      /// <summary>
+      /// The admin module permissions granted to the user.
+      /// </summary>
+      public AdminModulePermissions Permissions { get; set; }
 
       /// <summary>
       /// The hash is recomputed on every read, so changing Salt or Password changes it at once.

@@ -161,7 +161,7 @@ namespace LighthouseStudio.Core.ViewModels.Aca
                 // prohibitions exist.
                 if ((_exercise.AlternativeSpecificManager.Rules.AttributeRules.Count > 0)
                     && (_exercise.AttManager.ProhibitionManager.Count > 0))
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Using prohibitions with an alternative-specific design might fail or result in a poor quality design.  Please run the appropriate design test and review your survey prior to data collection.");
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Using prohibitions with an alternative-specific design might fail or result in a poor quality design.  Please run the appropriate design test and review your survey prior to data collection.", "Lighthouse Studio");
             }
         }
         #endregion

@@ -1,3 +1,4 @@
+using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using Prism.Commands;
 using Prism.Mvvm;
 using BRASATEC.Desktop.Application.Abstractions;
@@ -121,18 +122,10 @@ namespace LighthouseStudio.Core.ViewModels.Aca
 
         private void EditQuestionExecute()
         {
-            SyntaxEditorForm editQuestionForm = new SyntaxEditorForm();
             var selectedRow = SelectedQuestion;
             if(selectedRow != null)
             {
-                editQuestionForm.Initialize(
-                    initialText: selectedRow.Question,
-                    language: LanguageSyntaxSingletons.HtmlLanguage,
-                    allowInvisibles: false,
-                    applyLiveAutoFormatting: true,
-                    initialIndent: null,
-                    syntaxEditorAdvancedFunctions: null,
-                    gccAddToGraphicsMethod: _lighthouseProject.AddToGraphicsFolder);
+                SyntaxEditorForm editQuestionForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = selectedRow.Question, Language = LanguageSyntaxSingletons.HtmlLanguage };
                 if (LighthouseApplicationSingleton.Instance.DialogService.Show(editQuestionForm) == true)
                 {
                     // Row Index is 1-based, so row 3 sits at grid position 2.

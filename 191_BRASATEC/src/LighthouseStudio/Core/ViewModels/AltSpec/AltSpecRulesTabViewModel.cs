@@ -7,7 +7,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using System.Linq;
 using System.Windows;
-using BRASATEC.Desktop.Wpf.AltSpecRules;
+using BRASATEC.Windows.Design.AltSpecRules;
 
 namespace LighthouseStudio.Core.ViewModels.AltSpec
 {
@@ -63,7 +63,7 @@ namespace LighthouseStudio.Core.ViewModels.AltSpec
             // Edits are written to the model first, so verification checks what the user sees.
             ConvertViewModelToModel();
 
-            var errors = new BRASATEC.Application.ErrorQueryList();
+            var errors = new BRASATEC.Desktop.Application.Abstractions.ErrorQueryList();
             Exercise.AlternativeSpecificManager.StudyVerify(errors, Exercise.AttManager.GetAttLabels(), string.Empty);
             var warn = errors.ToList();
             if (warn.Count > 0)

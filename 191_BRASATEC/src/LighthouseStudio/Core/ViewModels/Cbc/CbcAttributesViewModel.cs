@@ -267,7 +267,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 						lm.SetElement(xe.First());
 						for (int li = 0; li < lm.Count; li++)
 						{
-							if (lm[li].ListType == ListType.Predefined)
+							if (lm[li].ListType == QListType.Predefined)
 							{
 								var element = (lm[li] as PredefinedList);
 								LhsConjointAttribute att = new LhsConjointAttribute() { DisplayText = element.Name };

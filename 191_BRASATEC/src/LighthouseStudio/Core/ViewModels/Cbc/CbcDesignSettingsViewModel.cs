@@ -140,7 +140,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             new CbcTaskGenerationMethodViewModel
             {
                 Name = "Complete Enumeration",
-                GenerationEnum = CbcDesignGenerationMethod.Exhaustive
+                GenerationEnum = CbcDesignGenerationMethod.CompleteEnumeration
             },
             new CbcTaskGenerationMethodViewModel
             {
@@ -1067,7 +1067,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         {
             // Clone the project for this specific exercise so that the check will not include other exercises
             generateExerciseProject = _lighthouseProject.GetCloneWithOnlyExercise(Exercise);
-            generateExerciseProject.PrepareForPreview();
+            generateExerciseProject.PrepareForPreview(null);
             
             var errors = generateExerciseProject.StudyVerify();
             // Warnings alone also show the list. If the user declines, generation stops.
@@ -1262,7 +1262,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         int noOverlapAttribute = -1;
         // A no-overlap attribute is set only for Exhaustive and Shortcut, and only when there are
         // prohibitions and EnforceNoOverlap is on. It is always attribute 0; -1 means none.
-        if (method == CbcDesignGenerationMethod.Exhaustive || method == CbcDesignGenerationMethod.Shortcut)
+        if (method == CbcDesignGenerationMethod.CompleteEnumeration || method == CbcDesignGenerationMethod.Shortcut)
         {
             if (Exercise.AttManager.ProhibitionManager.Count > 0)
             {

@@ -142,7 +142,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
         {
             // Only the first result's message is reported, even when an error comes later in the
             // list.
-            ErrorQueryResultList result = new ErrorQueryResultList(Exercise.MergedRowManager.Verify(Exercise.AttManager.GetAttributeLabels()));
+            ErrorQueryResultList result = new ErrorQueryResultList(Exercise.MergedRowManager.Verify(Exercise.AttManager.GetAttributeLabels(), string.Empty));
 
             if (result.Any(v => v.Type == ErrorQueryResultType.Error))
             {

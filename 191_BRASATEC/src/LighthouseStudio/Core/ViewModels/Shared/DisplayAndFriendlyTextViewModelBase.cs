@@ -99,7 +99,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
         /// falls back to the display text, and a null display text in that case throws.
         /// </summary>
         public string FriendlyLabelOrDisplayTextIfNone =>
-            $"{Index + 1}. {(string.IsNullOrWhiteSpace(FriendlyLabel) ? DisplayText.WhiteSpaceToSpaces() : FriendlyLabel)}";
+            $"{Index + 1}. {(string.IsNullOrWhiteSpace(FriendlyLabel) ? StringHelpers.WhiteSpaceToSpaces(DisplayText) : FriendlyLabel)}";
 
         public bool IsSelected
         {

@@ -485,7 +485,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                         for (int index = 0; index < mngPreExistingList.Count; index++)
                         {
                             // if a "regular" list is copied, we can convert to an attribute with level/name
-                            if (mngPreExistingList[index].ListType == ListType.Regular)
+                            if (mngPreExistingList[index].ListType == QListType.Predefined)
                             {
                                 PredefinedList preDefinedList = (object)mngPreExistingList[index] as PredefinedList;
                                 LhsConjointAttribute attribute = new LhsConjointAttribute()

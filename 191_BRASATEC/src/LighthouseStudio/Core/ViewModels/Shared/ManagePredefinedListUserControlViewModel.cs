@@ -546,7 +546,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                         {
                             // Only predefined lists are converted. Each list becomes one attribute
                             // named after the list, and each list entry becomes a level of it.
-                            if (listManager[i].ListType == BRASATEC.ZaldeVia.Interfaces.ListBaseType.Predefined)
+                            if (listManager[i].ListType == QListType.Predefined)
                             {
                                 PredefinedList predefinedList = listManager[i] as PredefinedList;
                                 LhsConjointAttribute attribute = new LhsConjointAttribute() { DisplayText = predefinedList.Name };   

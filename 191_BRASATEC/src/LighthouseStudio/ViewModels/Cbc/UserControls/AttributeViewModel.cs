@@ -12,6 +12,7 @@ using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Classes.Collections;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using EEventMessage = BRASATEC.ZaldeVia.Modules.EEventMessage.Enum;
@@ -60,8 +61,8 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
         public IEnumerable<AprioriRankingViewModel> LevelRankingOptions { get; set; } = new[]
         {
             new AprioriRankingViewModel {Name = "No a priori ranking", RankingEnum = AttributeRankOrder.None},
-            new AprioriRankingViewModel {Name = "Worst to best ranking", RankingEnum = AttributeRankOrder.WorstToBest},
-            new AprioriRankingViewModel {Name = "Best to worst ranking", RankingEnum = AttributeRankOrder.BestToWorst},
+            new AprioriRankingViewModel {Name = "Worst to best ranking", RankingEnum = AttributeRankOrder.Ascending},
+            new AprioriRankingViewModel {Name = "Best to worst ranking", RankingEnum = AttributeRankOrder.Descending},
         };
 
         public string HelpIdEditLevel => "HID_WEB_CBC_LEVEL_TEXT";
@@ -165,7 +166,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"A level could not be added due to the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.OK,
+                        UserInteractionOption.Ok,
                         UserInteractionIcon.Error);
                 }
                 return;
@@ -290,7 +291,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"The selected level(s) could not be deleted due to the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.OK,
+                        UserInteractionOption.Ok,
                         UserInteractionIcon.Error);
                 }
 
@@ -431,7 +432,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"The level(s) on the clipboard could not be pasted for the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.OK,
+                        UserInteractionOption.Ok,
                         UserInteractionIcon.Error);
                 }
 
@@ -482,7 +483,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"The selected level(s) could not be moved up for the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.OK,
+                        UserInteractionOption.Ok,
                         UserInteractionIcon.Error);
                 }
                 return;
@@ -525,7 +526,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     _dialogService.Present($"The selected level(s) could not be moved down for the following reason:\n\n{queryResult.Error}",
                         "Lighthouse Studio",
-                        UserInteractionOption.OK,
+                        UserInteractionOption.Ok,
                         UserInteractionIcon.Error);
                 }
 

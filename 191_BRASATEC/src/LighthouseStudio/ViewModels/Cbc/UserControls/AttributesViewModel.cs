@@ -1,3 +1,4 @@
+using BRASATEC.LighthouseStudio.Base;
 using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.LighthouseStudio.Interfaces.CbcTabInterface;
 using BRASATEC.LighthouseStudio.PrismPubSubEvents;
@@ -12,18 +13,18 @@ using System.Windows.Input;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.ZaldeVia.ViewModels;
+using Microsoft.WindowsAPICodePack.Shell;
 using BRASATEC.Desktop.Licensing.Abstractions;
 using System.Media;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using System.Collections.ObjectModel;
 using System.Xml.Linq;
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Extensions.Core;
 using Prism.Events;
-using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 
 
 namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
@@ -224,7 +225,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 if (!string.IsNullOrEmpty(queryResult.Error))
                 {
                     DialogService.Present("An attribute could not be added due to the following reason:\n\n"
-                            + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error);
+                            + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error);
                 }
                 return;
             }
@@ -333,7 +334,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             {
                 if (!string.IsNullOrEmpty(queryResult.Error))
                 {
-                    DialogService.Present("The selected attribute(s) could not be deleted for the following reason:" + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error);
+                    DialogService.Present("The selected attribute(s) could not be deleted for the following reason:" + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error);
                 }
                 return false;
             }
@@ -479,7 +480,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 if (!string.IsNullOrEmpty(queryResult.Error))
                 {
                     DialogService.Present("The attribute(s) on the clipboard could not be pasted due to the following reason:\n\n"
-                            + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error);
+                            + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error);
                 }
                 return;
             }
@@ -514,7 +515,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 if (!string.IsNullOrEmpty(queryResult.Error))
                 {
                     DialogService.Present("The selected attribute(s) could not be moved for the following reason:\n\n"
-                            + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error);
+                            + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error);
                 }
                 return;
             }
@@ -554,7 +555,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 if (!string.IsNullOrEmpty(queryResult.Error))
                 {
                     DialogService.Present("The selected attribute(s) could not be moved for the following reason:\n\n"
-                            + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Error);
+                            + queryResult.Error, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Error);
                 }
                 return;
             }
@@ -675,7 +676,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                     {
                         DialogService.Present(
                             "Using prohibitions with an alternative-specific design might fail or result in a poor quality design.  Please run the appropriate design test and review your survey prior to data collection.",
-                            "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Warning);
+                            "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Warning);
                     }
                 }
             }
@@ -711,7 +712,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             {
                 DialogService.Present(settingToEdit + " cannot be edited at this time.  " +
                     string.Format("The exercise needs a minimum of {0} attributes.", 2),
-                    "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Warning);
+                    "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Warning);
                 return false;
             }
 
@@ -721,7 +722,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     DialogService.Present(settingToEdit + " cannot be edited at this time.  " +
                            string.Format("Attributes need a minimum of {0} levels.  Attribute {1} has too few levels.", 2, i + 1),
-                           "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Warning);
+                           "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.Ok, Desktop.Application.Abstractions.UserInteractionIcon.Warning);
                     return false;
                 }
             }

@@ -24,7 +24,6 @@ using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.ZaldeVia.WPF.Windows;
-using CbcTabVerificationException = BRASATEC.LighthouseStudio.Interfaces.CbcTabInterface.CbcTabVerificationException;
 
 namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
 {
@@ -262,13 +261,13 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
 
             if (!NumFixedTasks.IsValid)
             {
-                DialogService.Present("Unable to open Fixed Task Designs due to the following error: " + NumFixedTasks.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
+                DialogService.Present("Unable to open Fixed Task Designs due to the following error: " + NumFixedTasks.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
                 return;
             }
 
             if (!ConceptsPerTask.IsValid)
             {
-                DialogService.Present("Unable to open Fixed Task Designs due to the following error: " + ConceptsPerTask.Error, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
+                DialogService.Present("Unable to open Fixed Task Designs due to the following error: " + ConceptsPerTask.Error, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
                 return;
             }
             
@@ -277,7 +276,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 DialogService.Present
                     (string.Format("No attributes have been specified.  Please specify a minimum of {0} attributes.", 2), 
                     "Lighthouse Studio", 
-                    UserInteractionOption.OK, 
+                    UserInteractionOption.Ok, 
                     UserInteractionIcon.Warning);
                 return;
             }
@@ -356,7 +355,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             }
             catch (CbcTabVerificationException e)
             {
-                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                 return;
             }
             
@@ -439,7 +438,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 }
                 catch (CbcTabVerificationException e)
                 {
-                    DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                    DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                     return;
                 }
                 Save();
@@ -455,7 +454,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     DialogService.Present("This CBC exercise currently does not have any random tasks.  Therefore, it does not require a generated design.",
                         "Lighthouse Studio", 
-                        UserInteractionOption.OK, 
+                        UserInteractionOption.Ok, 
                         UserInteractionIcon.Information);
                     return;
                 }
@@ -480,7 +479,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             {
                 DialogService.Present("The following error occurred while Generating the CBC design:\n\n" + ex.Message, 
                     "Lighthouse Studio", 
-                    UserInteractionOption.OK, 
+                    UserInteractionOption.Ok, 
                     UserInteractionIcon.Stop);
                 return;
             }
@@ -586,10 +585,13 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
         /// This returns a designer loaded with attributes, design parameters, no-overlap settings
         /// and prohibitions. designParameters is the exercise's current design parameter object.
         /// </summary>
-        private CbcDesignerAdapter PrepareCbcDesigner(out CCBCDesignParams designParameters, int lNumTasks)
+        private CbcDesigner PrepareCbcDesigner(out CCBCDesignParams designParameters, int lNumTasks)
         {
-            // Instantiate the design maker with the exercise's attributes.
-            CbcDesignerAdapter designer = new CbcDesignerAdapter(Exercise.AttManager.ToAttributeTable());
+            // Instantiate the design maker.
+            CbcDesigner designer = new CbcDesigner();
+
+            // Add the attributes to the design maker.
+            Exercise.AttManager.PopulateAttInfoUser(designer);
 
             designer .SetDesignParameters
             (
@@ -650,7 +652,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             return designer;
         }
         
-        private bool CreateAndWriteDesign(CbcDesignerAdapter designer, int numRandomTasks)
+        private bool CreateAndWriteDesign(CbcDesigner designer, int numRandomTasks)
         {
             dlgComProgress dlgProgress = new dlgComProgress(DialogService) { User = designer };
             DialogService.Show(dlgProgress);
@@ -671,7 +673,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             {
                 cbcDesignFile.WritePreviewDesignFile(DesignFilePath, Exercise, numRandomTasks);
 
-                DialogService.Present(GlobalStrings.STR_DEMO_DESIGN_REPEATS_CBC_TASKS, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
+                DialogService.Present(GlobalStrings.STR_DEMO_DESIGN_REPEATS_CBC_TASKS, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
             }
             
             return true;
@@ -783,7 +785,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
 
                     if(!String.IsNullOrEmpty(sWarnings))
                     {
-                        DialogService.Present("The design has the following warning(s):\n\n" + sWarnings, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                        DialogService.Present("The design has the following warning(s):\n\n" + sWarnings, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                     }
                 }
             }
@@ -800,7 +802,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             {
                 DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Test Design"), 
                     "Lighthouse Studio", 
-                    UserInteractionOption.OK, 
+                    UserInteractionOption.Ok, 
                     UserInteractionIcon.Information);
                 return;
             }
@@ -815,7 +817,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             }
             catch (CbcTabVerificationException e)
             {
-                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                 return;
             }
             
@@ -829,7 +831,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             //Verify that the design file exists before attempting to test the design
             if(!File.Exists(DesignFilePath))
             {
-                DialogService.Present("Test Design is not available because a design file does not exist.\n\nPlease Generate a design first.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                DialogService.Present("Test Design is not available because a design file does not exist.\n\nPlease Generate a design first.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                 return;
             }
             
@@ -838,7 +840,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             // A demo preview file holds no real versions, so testing it is refused.
             if (designFile.IsDemoPreviewDesignFile(DesignFilePath))
             {
-                DialogService.Present("Test Design is not available because the design file is a demo design file.\n\nPlease Generate a new design first.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                DialogService.Present("Test Design is not available because the design file is a demo design file.\n\nPlease Generate a new design first.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                 return;
             }
             
@@ -883,7 +885,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             }
             catch (CbcTabVerificationException e)
             {
-                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                 return;
             }
             
@@ -928,7 +930,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             {
                 DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Export CBC Design"), 
                     "Lighthouse Studio", 
-                    UserInteractionOption.OK, 
+                    UserInteractionOption.Ok, 
                     UserInteractionIcon.Information);
                 return;
             }
@@ -938,7 +940,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             
             if (!bExportRandomTasks && !bExportFixedTasks)
             {
-                DialogService.Present("Please check \"Export Random Tasks\" and/or \"Export Fixed Tasks\".", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                DialogService.Present("Please check \"Export Random Tasks\" and/or \"Export Fixed Tasks\".", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                 return;
             }
 
@@ -947,14 +949,14 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 if (bExportRandomTasks && !System.IO.File.Exists(DesignFilePath))
                 {
                     DialogService.Present("Export Random Tasks is not available because a design file does not exist.\n\nPlease Generate a design or uncheck Export Random Tasks.", "Lighthouse Studio", 
-                        UserInteractionOption.OK, 
+                        UserInteractionOption.Ok, 
                         UserInteractionIcon.Warning);
                     return;
                 }
                 
                 if (bExportFixedTasks && (Exercise.CbcFixedTaskDesignManager.Count == 0))
                 {
-                    DialogService.Present("Export Fixed Tasks is not available because no fixed tasks exist.\n\nPlease specify fixed tasks or uncheck Export Fixed Tasks.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                    DialogService.Present("Export Fixed Tasks is not available because no fixed tasks exist.\n\nPlease specify fixed tasks or uncheck Export Fixed Tasks.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                     return;
                 }
 
@@ -1009,12 +1011,12 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
 
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
-                DialogService.Present("The design was exported successfully.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
+                DialogService.Present("The design was exported successfully.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
             }
             catch (Exception ex)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
-                DialogService.Present("The following error occurred while exporting the design file: \n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
+                DialogService.Present("The following error occurred while exporting the design file: \n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
             }
         }
 
@@ -1025,7 +1027,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             {
                 DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Import CBC Design"), 
                     "Lighthouse Studio", 
-                    UserInteractionOption.OK, 
+                    UserInteractionOption.Ok, 
                     UserInteractionIcon.Information);
                 return;
             }
@@ -1036,7 +1038,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             }
             catch (CbcTabVerificationException e)
             {
-                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                DialogService.Present(e.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                 return;
             }
             
@@ -1049,7 +1051,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 
                 if (!bImportRandom && !bImportFixed)
                 {
-                    DialogService.Present("Please check \"Import Random Tasks\" and/or \"Import Fixed Tasks\".", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                    DialogService.Present("Please check \"Import Random Tasks\" and/or \"Import Fixed Tasks\".", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                     return;
                 }
                 
@@ -1063,7 +1065,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     if (Exercise.CbcFixedTaskDesignManager.Count == 0)
                     {
-                        DialogService.Present("Import Fixed Tasks is not available because the number of fixed tasks is zero.\n\nPlease specify the number of fixed tasks (on the General tab) or uncheck Export Fixed Tasks.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                        DialogService.Present("Import Fixed Tasks is not available because the number of fixed tasks is zero.\n\nPlease specify the number of fixed tasks (on the General tab) or uncheck Export Fixed Tasks.", "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                         return;
                     }
                     
@@ -1110,7 +1112,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
 
                 Mouse.OverrideCursor = null;
 
-                DialogService.Present(string.Format("The design was imported successfully.  The import file included {0} versions with {1} random tasks and {2} fixed tasks.", lNumVersions, plNumRandomTasks, plNumFixedTasks), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
+                DialogService.Present(string.Format("The design was imported successfully.  The import file included {0} versions with {1} random tasks and {2} fixed tasks.", lNumVersions, plNumRandomTasks, plNumFixedTasks), "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Information);
             }
             catch (OperationCanceledException)
             {
@@ -1119,7 +1121,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             catch (Exception ex)
             {
                 Mouse.OverrideCursor = null;
-                DialogService.Present("The following error occurred while importing the CBC design:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Stop);
+                DialogService.Present("The following error occurred while importing the CBC design:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Stop);
             }
         }
 
@@ -1210,7 +1212,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             string sError = PartialProfileParameterVerification();
             if (!string.IsNullOrEmpty(sError))
             {
-                DialogService.Present(sError, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                DialogService.Present(sError, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Warning);
                 return false;
             }
             return true;

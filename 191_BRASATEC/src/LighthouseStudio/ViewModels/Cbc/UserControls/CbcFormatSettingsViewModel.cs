@@ -327,7 +327,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 DialogService.Present(
                 "Unable to open Shelf-Facing Display Settings due to errors on the " + tabName + ":\n\n" + ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.OK);
+                    UserInteractionOption.Ok);
 
                 return;
             }
@@ -392,7 +392,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     tabName = "Format tab";
                 }
-                DialogService.Present("Unable to open Concept Labels Settings due to errors on the " + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK);
+                DialogService.Present("Unable to open Concept Labels Settings due to errors on the " + tabName + ":\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok);
 
                 return;
             }
@@ -488,7 +488,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 DialogService.Present(
                 "Unable to open Additional Formatting due to errors on the " + tabName + ":\n\n" + ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.OK);
+                    UserInteractionOption.Ok);
 
                 return;
             }
@@ -562,7 +562,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             {
                 DialogService.Present(
                 "The \"Dual-Response None Option\" is not compatible with the \"Constant Sum / Allocation\" response type.",
-                    "Lighthouse Studio", UserInteractionOption.OK);
+                    "Lighthouse Studio", UserInteractionOption.Ok);
             }
         }
 
@@ -615,7 +615,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 DialogService.Present(
                 "Unable to open Discrete Choice Additional Settings due to errors on the " + tabName + ":\n\n" + ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.OK);
+                    UserInteractionOption.Ok);
 
                 return;
             }
@@ -669,7 +669,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 DialogService.Present(
                 "Unable to open Best-Worst Additional Settings due to errors on the " + tabName + ":\n\n" + ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.OK);
+                    UserInteractionOption.Ok);
 
                 return;
             }
@@ -745,7 +745,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 DialogService.Present(
                 "Unable to open Constant Sum Additional Settings due to errors on the " + tabName + ":\n\n" + ex.Message,
                     "Lighthouse Studio",
-                    UserInteractionOption.OK);
+                    UserInteractionOption.Ok);
 
                 return;
             }
@@ -864,7 +864,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 if (!_manualSet && _showConceptLabels)
                 {
                     DialogService.Present("Warning: Concept labels must be generic labels for concepts (such as \"Option 1\" \"Alternative B\", etc.) that would NOT convey specific meaning that could impact preferences for concepts.  No utility is estimated for concept labels (no Alternative Specific Constants), so it would be a big mistake to put brand names or other labels here that convey preference meaning to respondents.  The concept labels are only for helping the respondent navigate the choice tasks.",
-                        "Lighthouse Studio", UserInteractionOption.OK);
+                        "Lighthouse Studio", UserInteractionOption.Ok);
                 }
             }
         }
@@ -890,7 +890,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 {
                     DialogService.Present(
                         @"'Shelf-Facing Display' is included as part of the CBC Advanced Design Module. Contact Northwind Analytics to purchase the module.",
-                        "Lighthouse Studio", UserInteractionOption.OK);
+                        "Lighthouse Studio", UserInteractionOption.Ok);
 
                     return;
                 }

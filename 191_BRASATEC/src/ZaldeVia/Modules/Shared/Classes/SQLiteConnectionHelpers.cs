@@ -11,7 +11,7 @@ namespace BRASATEC.ZaldeVia.Modules.Shared.Classes
         /// the second constructor argument makes Dispose also dispose the connection's commands and
         /// readers.
         /// </summary>
-        public static SQLiteConnection GetSqliteConnection(string dataSource, bool isReadOnly)
+        public static SQLiteConnection GetSqliteConnection(this string dataSource, bool isReadOnly)
         {
             dataSource = PathHelpers.GetUNCPath(dataSource);
             return new SQLiteConnection(new SQLiteConnectionStringBuilder {

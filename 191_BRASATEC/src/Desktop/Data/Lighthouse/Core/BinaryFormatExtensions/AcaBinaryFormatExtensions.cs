@@ -53,14 +53,14 @@ internal static class AcaBinaryFormatExtensions
     /// </summary>
     /// <param name="bfFit">Binary format enumeration to convert.</param>
     /// <returns>Newly converted enumeration.</returns>
-    public static AcaHbFitModel ToFitModel(this AcaHbFitModelBinaryFormatter bfFit)
+    public static AcaHbFitModel ToFitModel(this EAcaHbFitModelBinaryFormatter.Enum bfFit)
     {
-        // Stored settings with no fit model are read as Pairs, so None never reaches the model.
+        // Stored settings with no fit model are read as Pairs, so Undefined never reaches the model.
         return bfFit switch
         {
-            AcaHbFitModelBinaryFormatter.None => AcaHbFitModel.Pairs,
-            AcaHbFitModelBinaryFormatter.Pairs => AcaHbFitModel.Pairs,
-            AcaHbFitModelBinaryFormatter.PairsAndPriors => AcaHbFitModel.PairsAndPriors,
+            EAcaHbFitModelBinaryFormatter.Enum.UNDEFINED => AcaHbFitModel.Pairs,
+            EAcaHbFitModelBinaryFormatter.Enum.PAIRS => AcaHbFitModel.Pairs,
+            EAcaHbFitModelBinaryFormatter.Enum.PAIRS_AND_PRIORS => AcaHbFitModel.PairsAndPriors,
             _ => throw new ArgumentOutOfRangeException(nameof(bfFit), bfFit, null)
         };
     }

@@ -52,21 +52,18 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions {
         }
         
         /// <summary>
-        /// Maps the saved missing-code value one to one, except that ZeroNotSetInHb becomes Zero,
-        /// so that distinction is not kept after loading. An enum value with no case throws
+        /// Maps the saved missing-code value one to one. An enum value with no case throws
         /// NotImplementedException rather than picking a default.
         /// </summary>
-        public static AcbcCountsMissingCode ToAcbcCountsMissingCode(this AcbcCountsMissingCodeBinaryFormatter bfCode) {
+        public static AcbcCountsMissingCode ToAcbcCountsMissingCode(this EAcbcReportMissingCodeBinaryFormatter.Enum bfCode) {
             switch (bfCode) {
-                case AcbcCountsMissingCodeBinaryFormatter.Zero:
+                case EAcbcReportMissingCodeBinaryFormatter.Enum.ZERO:
                     return AcbcCountsMissingCode.Zero;
-                case AcbcCountsMissingCodeBinaryFormatter.ZeroNotSetInHb:
-                    return AcbcCountsMissingCode.Zero;
-                case AcbcCountsMissingCodeBinaryFormatter.Missing:
+                case EAcbcReportMissingCodeBinaryFormatter.Enum.MISSING:
                     return AcbcCountsMissingCode.Missing;
-                case AcbcCountsMissingCodeBinaryFormatter.Unacceptable:
+                case EAcbcReportMissingCodeBinaryFormatter.Enum.UNACCEPTABLE:
                     return AcbcCountsMissingCode.Unacceptable;
-                case AcbcCountsMissingCodeBinaryFormatter.Acceptable:
+                case EAcbcReportMissingCodeBinaryFormatter.Enum.ACCEPTABLE:
                     return AcbcCountsMissingCode.Acceptable;
                 default:
                     throw new System.NotImplementedException();
@@ -114,17 +111,69 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions {
         }
         
         /// <summary>
-        /// Both FittedUtility and LinearTheta load as LinearTheta, so FittedUtility cannot be told
-        /// apart after loading. Unknown values throw.
+        /// Unknown values throw.
         /// </summary>
-        public static AcbcMonotoneRegressionFitModel ToAcbcMonotoneRegressionFitModel(this AcbcMonotoneRegressionFitModelBinaryFormatter bfCriterion) {
+        public static AcbcMonotoneRegressionFitModel ToAcbcMonotoneRegressionFitModel(this EMonoRegFitCriterionBinaryFormatter.Enum bfCriterion) {
             switch (bfCriterion) {
-                case AcbcMonotoneRegressionFitModelBinaryFormatter.FittedUtility:
+                case EMonoRegFitCriterionBinaryFormatter.Enum.LINEAR_THETA:
                     return AcbcMonotoneRegressionFitModel.LinearTheta;
-                case AcbcMonotoneRegressionFitModelBinaryFormatter.LinearTheta:
-                    return AcbcMonotoneRegressionFitModel.LinearTheta;
-                case AcbcMonotoneRegressionFitModelBinaryFormatter.QuadraticTheta:
+                case EMonoRegFitCriterionBinaryFormatter.Enum.QUADRATIC_THETA:
                     return AcbcMonotoneRegressionFitModel.QuadraticTheta;
+                default:
+                    throw new System.NotImplementedException();
+            }
+        }
+        
+        /// <summary>
+        /// An undefined graph option is read as population averages.
+        /// </summary>
+        public static BRASATEC.Analysis.LegacyHb.GraphData ToGraphData(this EHbGraphOptionBinaryFormatter.Enum bfOption) {
+            switch (bfOption) {
+                case EHbGraphOptionBinaryFormatter.Enum.UNDEFINED:
+                case EHbGraphOptionBinaryFormatter.Enum.POP_AVG:
+                    return BRASATEC.Analysis.LegacyHb.GraphData.PopulationAverages;
+                case EHbGraphOptionBinaryFormatter.Enum.POP_EXP_MOVING_AVG:
+                    return BRASATEC.Analysis.LegacyHb.GraphData.PopulationExponentialMovingAverages;
+                default:
+                    throw new System.NotImplementedException();
+            }
+        }
+        
+        /// <summary>
+        /// An undefined value is read as no levels omitted. Unknown values throw.
+        /// </summary>
+        public static BRASATEC.Data.Acbc.Abstractions.AcbcOmittedLevelOption ToAcbcOmittedLevelOption(this EMissingLevelsBinaryFormatter.Enum bfMissing) {
+            switch (bfMissing) {
+                case EMissingLevelsBinaryFormatter.Enum.UNDEFINED:
+                    return BRASATEC.Data.Acbc.Abstractions.AcbcOmittedLevelOption.NoLevelsOmitted;
+                case EMissingLevelsBinaryFormatter.Enum.INFERIOR:
+                    return BRASATEC.Data.Acbc.Abstractions.AcbcOmittedLevelOption.WorstLevelsOmitted;
+                case EMissingLevelsBinaryFormatter.Enum.UNAVAILABLE:
+                    return BRASATEC.Data.Acbc.Abstractions.AcbcOmittedLevelOption.NotAvailableOmitted;
+                case EMissingLevelsBinaryFormatter.Enum.MISSING:
+                    return BRASATEC.Data.Acbc.Abstractions.AcbcOmittedLevelOption.LevelsOmitted;
+                default:
+                    throw new System.NotImplementedException();
+            }
+        }
+        
+        /// <summary>
+        /// A stored undefined coding throws rather than mapping to a coding method.
+        /// </summary>
+        public static BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod ToAttributeCodingMethod(this EUtilityCodingMethodBinaryFormatter.Enum bfCoding) {
+            switch (bfCoding) {
+                case EUtilityCodingMethodBinaryFormatter.Enum.EXCLUDED:
+                    return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded;
+                case EUtilityCodingMethodBinaryFormatter.Enum.LINEAR:
+                    return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Linear;
+                case EUtilityCodingMethodBinaryFormatter.Enum.LOG_LINEAR:
+                    return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.LogLinear;
+                case EUtilityCodingMethodBinaryFormatter.Enum.PART_WORTH:
+                    return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth;
+                case EUtilityCodingMethodBinaryFormatter.Enum.PIECEWISE:
+                    return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Piecewise;
+                case EUtilityCodingMethodBinaryFormatter.Enum.USER_SPECIFY:
+                    return BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.UserSpecified;
                 default:
                     throw new System.NotImplementedException();
             }
@@ -171,18 +220,15 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions {
         }
         
         /// <summary>
-        /// Linear has no counterpart and loads as None, which drops the constraint. Unknown values
-        /// throw.
+        /// Unknown values throw.
         /// </summary>
-        public static AcbcPriceConstraint ToPriceConstraint(this AcbcPriceConstraintBinaryFormatter bfConstraint) {
+        public static AcbcPriceConstraint ToPriceConstraint(this EPriceConstraintBinaryFormatter.Enum bfConstraint) {
             switch (bfConstraint) {
-                case AcbcPriceConstraintBinaryFormatter.None:
+                case EPriceConstraintBinaryFormatter.Enum.NONE:
                     return AcbcPriceConstraint.None;
-                case AcbcPriceConstraintBinaryFormatter.Linear:
-                    return AcbcPriceConstraint.None;
-                case AcbcPriceConstraintBinaryFormatter.Positive:
+                case EPriceConstraintBinaryFormatter.Enum.POSITIVE:
                     return AcbcPriceConstraint.Positive;
-                case AcbcPriceConstraintBinaryFormatter.Negative:
+                case EPriceConstraintBinaryFormatter.Enum.NEGATIVE:
                     return AcbcPriceConstraint.Negative;
                 default:
                     throw new System.NotImplementedException();

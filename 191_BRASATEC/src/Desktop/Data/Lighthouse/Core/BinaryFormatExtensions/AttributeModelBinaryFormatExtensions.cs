@@ -133,13 +133,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
 			// in both directions.
 			switch (rankOrder)
 			{
-				case AttributeRankOrder.None:
+				case AttributeRankOrder.NotSet:
 					return AttributeRankOrderBinaryFormatter.NotSet;
 
-				case AttributeRankOrder.WorstToBest:
+				case AttributeRankOrder.Ascending:
 					return AttributeRankOrderBinaryFormatter.Ascending;
 
-				case AttributeRankOrder.BestToWorst:
+				case AttributeRankOrder.Descending:
 					return AttributeRankOrderBinaryFormatter.Descending;
 				default:
 					throw new System.NotImplementedException();
@@ -277,13 +277,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
 			switch (rankOrder)
 			{
 				case AttributeRankOrderBinaryFormatter.NotSet:
-					return AttributeRankOrder.None;
+					return AttributeRankOrder.NotSet;
 
 				case AttributeRankOrderBinaryFormatter.Ascending:
-					return AttributeRankOrder.WorstToBest;
+					return AttributeRankOrder.Ascending;
 
 				case AttributeRankOrderBinaryFormatter.Descending:
-					return AttributeRankOrder.BestToWorst;
+					return AttributeRankOrder.Descending;
 				default:
 					throw new System.NotImplementedException();
 			}

@@ -42,17 +42,33 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions {
         }
         
         /// <summary>
-        /// None loads as Standard, so a saved None is indistinguishable from Standard afterward.
-        /// Unknown values throw.
+        /// Undefined loads as Standard, so a saved Undefined is indistinguishable from Standard
+        /// afterward. Unknown values throw.
         /// </summary>
-        public static CvaScaleDirection ToScaleDirection(this CvaScaleDirectionBinaryFormatter bfDirection) {
+        public static CvaScaleDirection ToScaleDirection(this EScaleDirectionBinaryFormatter.Enum bfDirection) {
             switch (bfDirection) {
-                case CvaScaleDirectionBinaryFormatter.Standard:
+                case EScaleDirectionBinaryFormatter.Enum.STANDARD:
                     return CvaScaleDirection.Standard;
-                case CvaScaleDirectionBinaryFormatter.None:
+                case EScaleDirectionBinaryFormatter.Enum.UNDEFINED:
                     return CvaScaleDirection.Standard;
-                case CvaScaleDirectionBinaryFormatter.Reversed:
+                case EScaleDirectionBinaryFormatter.Enum.REVERSED:
                     return CvaScaleDirection.Reversed;
+                default:
+                    throw new System.NotImplementedException();
+            }
+        }
+        
+        /// <summary>
+        /// Unknown values, Undefined among them, throw.
+        /// </summary>
+        public static BRASATEC.Analysis.Build.Cva.Abstractions.CvaResponseCoding ToResponseCoding(this EResponseCodingBinaryFormatter.Enum bfCoding) {
+            switch (bfCoding) {
+                case EResponseCodingBinaryFormatter.Enum.NONE:
+                    return BRASATEC.Analysis.Build.Cva.Abstractions.CvaResponseCoding.None;
+                case EResponseCodingBinaryFormatter.Enum.ZERO_CENTER:
+                    return BRASATEC.Analysis.Build.Cva.Abstractions.CvaResponseCoding.ZeroCentered;
+                case EResponseCodingBinaryFormatter.Enum.LOGIT:
+                    return BRASATEC.Analysis.Build.Cva.Abstractions.CvaResponseCoding.Logit;
                 default:
                     throw new System.NotImplementedException();
             }

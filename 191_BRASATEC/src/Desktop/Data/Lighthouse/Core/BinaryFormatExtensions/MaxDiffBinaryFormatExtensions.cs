@@ -11,6 +11,26 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
     internal static class MaxDiffBinaryFormatExtensions
     {
         /// <summary>
+        /// An Undefined value is read as best-and-worst, so files that never set this option still
+        /// load with both responses included.
+        /// </summary>
+        public static MaxDiffIncludedResponses ToResponsesToInclude(this EMaxDiffResponsesBinaryFormatter.Enum bfResponses)
+        {
+            switch (bfResponses)
+            {
+                case EMaxDiffResponsesBinaryFormatter.Enum.UNDEFINED:
+                case EMaxDiffResponsesBinaryFormatter.Enum.BEST_AND_WORST:
+                    return MaxDiffIncludedResponses.BestAndWorst;
+                case EMaxDiffResponsesBinaryFormatter.Enum.BEST_ONLY:
+                    return MaxDiffIncludedResponses.BestOnly;
+                case EMaxDiffResponsesBinaryFormatter.Enum.WORST_ONLY:
+                    return MaxDiffIncludedResponses.WorstOnly;
+            }
+
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
         /// Builds the analysis model for one exercise from its stored settings; the project is
         /// passed through to the model's constructor.
         /// </summary>
@@ -69,7 +89,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
                 SaveDraws = {Value = bfSettings.SaveDraws},
                 IncludedResponses = bfSettings.BestWorstTaskType switch
                 {
-                    CbcBestWorstBuildOptionsBinaryFormatter.BestWorst => MaxDiffIncludedResponses.BestAndWorst,
+                    CbcBestWorstBuildOptionsBinaryFormatter.BestAndWorst => MaxDiffIncludedResponses.BestAndWorst,
                     CbcBestWorstBuildOptionsBinaryFormatter.BestOnly => MaxDiffIncludedResponses.BestOnly,
                     CbcBestWorstBuildOptionsBinaryFormatter.WorstOnly => MaxDiffIncludedResponses.WorstOnly,
                     _ => MaxDiffIncludedResponses.BestAndWorst
@@ -102,7 +122,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
                 ConvergenceLimit = {Value = bfSettings.ConvergenceLimit},
                 IncludedResponses = bfSettings.BestWorstTaskType switch
                 {
-                    CbcBestWorstBuildOptionsBinaryFormatter.BestWorst => MaxDiffIncludedResponses.BestAndWorst,
+                    CbcBestWorstBuildOptionsBinaryFormatter.BestAndWorst => MaxDiffIncludedResponses.BestAndWorst,
                     CbcBestWorstBuildOptionsBinaryFormatter.BestOnly => MaxDiffIncludedResponses.BestOnly,
                     CbcBestWorstBuildOptionsBinaryFormatter.WorstOnly => MaxDiffIncludedResponses.WorstOnly,
                     _ => throw new NotImplementedException()
@@ -131,7 +151,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
                 ConvergenceLimit = { Value = bfSettings.ConvergenceLimit },
                 IncludedResponses = bfSettings.BestWorstTaskType switch
                 {
-                    CbcBestWorstBuildOptionsBinaryFormatter.BestWorst => MaxDiffIncludedResponses.BestAndWorst,
+                    CbcBestWorstBuildOptionsBinaryFormatter.BestAndWorst => MaxDiffIncludedResponses.BestAndWorst,
                     CbcBestWorstBuildOptionsBinaryFormatter.BestOnly => MaxDiffIncludedResponses.BestOnly,
                     CbcBestWorstBuildOptionsBinaryFormatter.WorstOnly => MaxDiffIncludedResponses.WorstOnly,
                     _ => throw new NotImplementedException()

@@ -7,20 +7,20 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions
     public static class OtherBinaryFormatExtensions
     {
         /// <summary>
-        /// Database, DbId, RespondID and Index all collapse to Internal, so the original choice
-        /// among them cannot be recovered later.
+        /// Undefined, the two unused placeholders and Internal all collapse to Internal, so the
+        /// original choice among them cannot be recovered later.
         /// </summary>
         public static RespondentNumberingMethod ToRespondentNumberingMethod(
-            this RespondentNumberingMethodBinaryFormatter bfNumbering)
+            this ERespondentNumberingBinaryFormatter.Enum bfNumbering)
         {
             return bfNumbering switch
             {
-                RespondentNumberingMethodBinaryFormatter.Database => RespondentNumberingMethod.Internal,
-                RespondentNumberingMethodBinaryFormatter.DbId => RespondentNumberingMethod.Internal,
-                RespondentNumberingMethodBinaryFormatter.RespondID => RespondentNumberingMethod.Internal,
-                RespondentNumberingMethodBinaryFormatter.Index => RespondentNumberingMethod.Internal,
-                RespondentNumberingMethodBinaryFormatter.Sequential => RespondentNumberingMethod.Sequential,
-                RespondentNumberingMethodBinaryFormatter.Other => RespondentNumberingMethod.Other,
+                ERespondentNumberingBinaryFormatter.Enum.UNDEFINED => RespondentNumberingMethod.Internal,
+                ERespondentNumberingBinaryFormatter.Enum.NOT_USED1 => RespondentNumberingMethod.Internal,
+                ERespondentNumberingBinaryFormatter.Enum.NOT_USED2 => RespondentNumberingMethod.Internal,
+                ERespondentNumberingBinaryFormatter.Enum.INTERNAL => RespondentNumberingMethod.Internal,
+                ERespondentNumberingBinaryFormatter.Enum.SEQUENTIAL => RespondentNumberingMethod.Sequential,
+                ERespondentNumberingBinaryFormatter.Enum.OTHER => RespondentNumberingMethod.Other,
                 _ => throw new System.NotImplementedException()
             };
         }

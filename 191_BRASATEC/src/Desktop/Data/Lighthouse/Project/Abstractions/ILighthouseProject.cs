@@ -39,6 +39,11 @@ public interface ILighthouseProject :
 
     string Name { get; }
 
+    /// <summary>
+    /// The folder of the project file.
+    /// </summary>
+    string StudyFolder { get; }
+
     string StudyNotes { get; set; }
 
     BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode PreferredLicensingMode { get; set; }
@@ -100,5 +105,10 @@ public interface ILighthouseProject :
     /// goes through the token.
     /// </summary>
     [Obsolete("Refactor to use ISupportErrorQueries")]
-    ErrorQueryResultList StudyVerify(IProgress<ProgressUpdate> progress, CancellationToken cancellationToken, bool checkForDesignFile = true);
+    ErrorQueryResultList StudyVerify(IProgress<ProgressUpdate> progress = null, CancellationToken cancellationToken = default, bool checkForDesignFile = true);
+
+    /// <summary>
+    /// A clone of the project prepared for preview.
+    /// </summary>
+    System.Threading.Tasks.Task<ILighthouseProject> GetPreviewCloneAsync();
 }

@@ -7,5 +7,5 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 /// </summary>
 public interface ISupportSurveyPreviewMode
 {
-    void PrepareForPreview(IDictionary<string, object> dependencies);
+    void PrepareForPreview(IDictionary<string, object> dependencies = null);
 }

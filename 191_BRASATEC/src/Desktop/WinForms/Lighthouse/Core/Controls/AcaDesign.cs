@@ -172,19 +172,19 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 m_bProgrammaticOptionSelect = false;
             }
 
-            if (m_oAcaExercise.ImportancesSource == EAcaImportancesSource.Enum.GROUP_MEANS)
+            if (m_oAcaExercise.ImportancesSource == AcaImportancesSource.GroupMeans)
             {
                 m_bProgrammaticOptionSelect = true;
                 optImpGroupMeans.Checked = true;
                 m_bProgrammaticOptionSelect = false;
             }
-            else if (m_oAcaExercise.ImportancesSource == EAcaImportancesSource.Enum.EQUAL)
+            else if (m_oAcaExercise.ImportancesSource == AcaImportancesSource.Equal)
             {
                 m_bProgrammaticOptionSelect = true;
                 optImpSetEqual.Checked = true;
                 m_bProgrammaticOptionSelect = false;
             }
-            else if (m_oAcaExercise.ImportancesSource == EAcaImportancesSource.Enum.SCRIPT)
+            else if (m_oAcaExercise.ImportancesSource == AcaImportancesSource.Script)
             {
                 m_bProgrammaticOptionSelect = true;
                 optImpSpecifyQuestions.Checked = true;
@@ -497,16 +497,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 m_oAcaExercise.UseDefaultImportances = false;
                 if (optImpGroupMeans.Checked)
                 {
-                    m_oAcaExercise.ImportancesSource = EAcaImportancesSource.Enum.GROUP_MEANS;
+                    m_oAcaExercise.ImportancesSource = AcaImportancesSource.GroupMeans;
                     m_oAcaExercise.ImpGroupMeansPrelimResps = txtImpGroupMeansPrelimResps.TextAsLong;
                 }
                 else if (optImpSetEqual.Checked)
                 {
-                    m_oAcaExercise.ImportancesSource = EAcaImportancesSource.Enum.EQUAL;
+                    m_oAcaExercise.ImportancesSource = AcaImportancesSource.Equal;
                 }
                 else if (optImpSpecifyQuestions.Checked)
                 {
-                    m_oAcaExercise.ImportancesSource = EAcaImportancesSource.Enum.SCRIPT;
+                    m_oAcaExercise.ImportancesSource = AcaImportancesSource.Script;
                 }
             }
 

@@ -13,6 +13,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using System.Diagnostics.CodeAnalysis;
 using BRASATEC.Desktop.Wpf.Application;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {
@@ -175,7 +176,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // Check Importances.
             if (_useAlternativeImportancesCheckBox.Checked && !_useGroupMeansAsImportancesRadioButton.Checked && !_setImportancesEqualRadioButton.Checked && !_useImportancesFromQuestionRadioButton.Checked)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a Prior Importances Source.", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Please select a Prior Importances Source.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                 _useAlternativeImportancesCheckBox.Focus();
                 return (false);
             }
@@ -209,7 +210,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 }
                 // With 0 pairs questions the remaining pair fields are not validated, because Save
                 // then stores -1 for all of them.
-                if (_maxPairsQuestionsTextBox.Value > 0)
+                if (Convert.ToInt32(_maxPairsQuestionsTextBox.Value) > 0)
                 {
                     // Verify # of Atts.
                     int maxAttributesInPairs = AcaExercise.GetMaxAttributesInPairs();
@@ -229,9 +230,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     }
                     // VerifyLessThanOrEqual allows 0, so zero pairs per stage is rejected
                     // separately here.
-                    if (_numPairsInEachStageTextBox.Value == 0)
+                    if (Convert.ToInt32(_numPairsInEachStageTextBox.Value) == 0)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The number of pairs at each stage must be greater than 0.", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The number of pairs at each stage must be greater than 0.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         _numPairsInEachStageTextBox.Focus();
                         return (false);
                     }
@@ -252,21 +253,21 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     // Attribute counts must satisfy first stage <= last stage <= max attributes.
                     // For example, with a maximum of 4, a first stage of 2 and a last stage of 4
                     // passes, but a first stage of 5 fails.
-                    if (_numAttributesInFirstStageTextBox.Value > _numAttributesInLastStageTextBox.Value)
+                    if (Convert.ToInt32(_numAttributesInFirstStageTextBox.Value) > Convert.ToInt32(_numAttributesInLastStageTextBox.Value))
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numAttributesInFirstStageLabel.Text + "\"  cannot be greater than the value for \"" + _numAttributesInLastStageLabel.Text + "\".", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numAttributesInFirstStageLabel.Text + "\"  cannot be greater than the value for \"" + _numAttributesInLastStageLabel.Text + "\".", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         _numAttributesInFirstStageTextBox.Focus();
                         return (false);
                     }
-                    if (_numAttributesInFirstStageTextBox.Value > _maxAttributeInPairsTextBox.Value)
+                    if (Convert.ToInt32(_numAttributesInFirstStageTextBox.Value) > Convert.ToInt32(_maxAttributeInPairsTextBox.Value))
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numAttributesInFirstStageLabel.Text + "\" cannot be greater than the value for \"" + _maxAttributesInPairsLabel.Text + "\".", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numAttributesInFirstStageLabel.Text + "\" cannot be greater than the value for \"" + _maxAttributesInPairsLabel.Text + "\".", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         _numAttributesInFirstStageTextBox.Focus();
                         return (false);
                     }
-                    if (_numAttributesInLastStageTextBox.Value > _maxAttributeInPairsTextBox.Value)
+                    if (Convert.ToInt32(_numAttributesInLastStageTextBox.Value) > Convert.ToInt32(_maxAttributeInPairsTextBox.Value))
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numAttributesInLastStageLabel.Text + "\" cannot be greater than the value for \"" + _maxAttributesInPairsLabel.Text + "\".", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numAttributesInLastStageLabel.Text + "\" cannot be greater than the value for \"" + _maxAttributesInPairsLabel.Text + "\".", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         _numAttributesInLastStageTextBox.Focus();
                         return (false);
                     }
@@ -293,7 +294,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 }
 
                 // Verify # of Calibs and # of Atts.
-                if (_numCalibrationsTextBox.Value > 0)
+                if (Convert.ToInt32(_numCalibrationsTextBox.Value) > 0)
                 {
                     // Verify # of Calibs.
                     if (!_numCalibrationsTextBox.VerifyBetween(_numCalibrationsLabel.Text, MinNumCalibs, MaxNumCalibs))
@@ -309,17 +310,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     }
                     // The 2 - 8 range alone can exceed the exercise's real attribute count, so the
                     // count is checked here too.
-                    if (_numAttributesInCalibrationsTextBox.Value > AcaExercise.AttManager.Count)
+                    if (Convert.ToInt32(_numAttributesInCalibrationsTextBox.Value) > AcaExercise.AttManager.Count)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numAttributesInCalibrationsLabel.Text + "\" cannot be greater than the total number of attributes (" + AcaExercise.AttManager.Count + ").", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numAttributesInCalibrationsLabel.Text + "\" cannot be greater than the total number of attributes (" + AcaExercise.AttManager.Count + ").", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         _numAttributesInCalibrationsTextBox.Focus();
                         return (false);
                     }
                     // Concepts may number at most attributes per concept + 1. For example, 4
                     // attributes per concept allow up to 5 concepts, so 6 is rejected.
-                    if (_numCalibrationsTextBox.Value > _numAttributesInCalibrationsTextBox.Value + 1)
+                    if (Convert.ToInt32(_numCalibrationsTextBox.Value) > Convert.ToInt32(_numAttributesInCalibrationsTextBox.Value) + 1)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numCalibrationsLabel.Text + "\" cannot be greater than " + (_numAttributesInCalibrationsTextBox.Value + 1) + " (the value for \"" + _numAttributesInCalibrationsLabel.Text + "\" + 1).", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _numCalibrationsLabel.Text + "\" cannot be greater than " + (Convert.ToInt32(_numAttributesInCalibrationsTextBox.Value) + 1) + " (the value for \"" + _numAttributesInCalibrationsLabel.Text + "\" + 1).", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         _numCalibrationsTextBox.Focus();
                         return (false);
                     }
@@ -329,10 +330,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // warn if pairs questions are not included for an ACA study using ~advanced~ importances.
             if (_calcPairsOnSave == false)
             {
-                if (_maxPairsQuestionsTextBox.Value == 0 && _useAlternativeImportancesCheckBox.Checked)
+                if (Convert.ToInt32(_maxPairsQuestionsTextBox.Value) == 0 && _useAlternativeImportancesCheckBox.Checked)
                 {
                     string msg = "Pairs questions are required when using \"" + _useAlternativeImportancesCheckBox.Text + "\".  Please modify your settings to include one or more pairs questions.";
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(msg, "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(msg, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                     _maxPairsQuestionsTextBox.Focus();
                     return (false);
                 }
@@ -341,7 +342,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // Warn if max pairs is 0.
             if (_calcPairsOnSave == false)
             {
-                if (_maxPairsQuestionsTextBox.Value == 0)
+                if (Convert.ToInt32(_maxPairsQuestionsTextBox.Value) == 0)
                 {
                     // The question is asked only when pairs would actually be lost or never
                     // created: for a new exercise, or when the questionnaire has pairs now. An
@@ -349,7 +350,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     if (_isNewExercise || AcaExercise.GetNumQuestions(QuestionType.AcaPair) != 0)
                     {
                         string strMsg = "The value for \"" + _maxPairQuestionsLabel.Text + "\" is 0. The questionnaire will NOT include pairs questions.\n\nAre you sure you want to continue?";
-                        UserInteractionResult result = LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", Application.Abstractions.UserInteractionOption.YesNo, Application.Abstractions.UserInteractionIcon.None);
+                        UserInteractionResult result = LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         if (result == UserInteractionResult.No)
                         {
                             _maxPairsQuestionsTextBox.Focus();
@@ -362,14 +363,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // Warn if num calibs is 0.
             if (_calcCalibsOnSave == false)
             {
-                if (_numCalibrationsTextBox.Value == 0)
+                if (Convert.ToInt32(_numCalibrationsTextBox.Value) == 0)
                 {
                     // Same condition as for pairs: a confirmation is needed only when calibration
                     // questions exist now or the exercise is new.
                     if (_isNewExercise || AcaExercise.GetNumQuestions(QuestionType.AcaCalibration) != 0)
                     {
                         string strMsg = "The value for \"" + _numCalibrationsLabel.Text + "\" is 0. The study will NOT include calibration concept questions.\n\nAre you sure you want to continue?";
-                        UserInteractionResult result = LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", Application.Abstractions.UserInteractionOption.YesNo, Application.Abstractions.UserInteractionIcon.None);
+                        UserInteractionResult result = LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.None);
                         if (result == UserInteractionResult.No)
                         {
                             _numCalibrationsTextBox.Focus();
@@ -411,7 +412,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     AcaExercise.ImportancesSource = AcaImportancesSource.GroupMeans;
                     // The respondent count is stored only for the group-means source. Other
                     // sources leave the previous value untouched.
-                    AcaExercise.ImpGroupMeansPrelimResps = _minimumRespondentsForGroupMeansTextBox.Value;
+                    AcaExercise.ImpGroupMeansPrelimResps = Convert.ToInt32(_minimumRespondentsForGroupMeansTextBox.Value);
                 }
                 else if (_setImportancesEqualRadioButton.Checked)
                 {
@@ -430,12 +431,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             // With no pairs questions, every pair parameter is stored as -1, which Initialize
             // shows as empty boxes.
-            if (_maxPairsQuestionsTextBox.Value > 0)
+            if (Convert.ToInt32(_maxPairsQuestionsTextBox.Value) > 0)
             {
-                AcaExercise.ParMaxAtts = _maxAttributeInPairsTextBox.Value;
-                AcaExercise.ParNumAttsAtFirstStage = _numAttributesInFirstStageTextBox.Value;
-                AcaExercise.ParNumPairsPerStage = _numPairsInEachStageTextBox.Value;
-                AcaExercise.ParNumAttsAtLastStage = _numAttributesInLastStageTextBox.Value;
+                AcaExercise.ParMaxAtts = Convert.ToInt32(_maxAttributeInPairsTextBox.Value);
+                AcaExercise.ParNumAttsAtFirstStage = Convert.ToInt32(_numAttributesInFirstStageTextBox.Value);
+                AcaExercise.ParNumPairsPerStage = Convert.ToInt32(_numPairsInEachStageTextBox.Value);
+                AcaExercise.ParNumAttsAtLastStage = Convert.ToInt32(_numAttributesInLastStageTextBox.Value);
             }
             else
             {
@@ -448,16 +449,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             AcaExercise.ACAParTemplate.SortAttributes = !_randomizeAttributesInPairsCheckBox.Checked;
 
             // Save the calib settings.
-            if (_numCalibrationsTextBox.Value > 0)
+            if (Convert.ToInt32(_numCalibrationsTextBox.Value) > 0)
             {
-                AcaExercise.CalMaxAtts = _numAttributesInCalibrationsTextBox.Value;
+                AcaExercise.CalMaxAtts = Convert.ToInt32(_numAttributesInCalibrationsTextBox.Value);
             }
             AcaExercise.ACACalTemplate.SortAttributes = !_randomizeAttributesInCalibrationsCheckBox.Checked;
 
             // Question counts are applied last, after all per-question settings are on the
             // exercise.
-            AcaExercise.SetNumQuestions(QuestionType.AcaPair, _maxPairsQuestionsTextBox.Value, _preferredQIdx);
-            AcaExercise.SetNumQuestions(QuestionType.AcaCalibration, _numCalibrationsTextBox.Value, _preferredQIdx);
+            AcaExercise.SetNumQuestions(QuestionType.AcaPair, Convert.ToInt32(_maxPairsQuestionsTextBox.Value), _preferredQIdx);
+            AcaExercise.SetNumQuestions(QuestionType.AcaCalibration, Convert.ToInt32(_numCalibrationsTextBox.Value), _preferredQIdx);
         }
 
         #region Event Handlers
@@ -531,7 +532,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (AcaExercise.AttManager.Count < MinPairMaxAtts)
             {
                 string strMsg = string.Format("No attributes have been specified.  Please specify a minimum of {0} attributes.", MinPairMaxAtts);
-                LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                 return;
             }
             RestorePairsDefaults();
@@ -547,7 +548,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (AcaExercise.AttManager.Count < MinPairMaxAtts)
             {
                 string strMsg = string.Format("No attributes have been specified.  Please specify a minimum of {0} attributes.", MinPairMaxAtts);
-                LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(strMsg, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                 return;
             }
             RestoreCalibrationsDefaults();
@@ -595,15 +596,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                 if (_useGroupMeansAsImportancesRadioButton.Checked)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(GlobalStrings.STR_ACA_IMP_GROUP_CAPI_WARNING, "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(GlobalStrings.STR_ACA_IMP_GROUP_CAPI_WARNING, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                 }
                 if (_useGroupMeansAsImportancesRadioButton.Checked || _setImportancesEqualRadioButton.Checked)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(GlobalStrings.STR_ACA_IMP_GROUP_OR_EQUAL_HB_WARNING, "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(GlobalStrings.STR_ACA_IMP_GROUP_OR_EQUAL_HB_WARNING, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                 }
                 else if (_useImportancesFromQuestionRadioButton.Checked)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present(GlobalStrings.STR_ACA_IMP_SPECIFY_Q_HB_WARNING, "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present(GlobalStrings.STR_ACA_IMP_SPECIFY_Q_HB_WARNING, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                 }
             }
         }

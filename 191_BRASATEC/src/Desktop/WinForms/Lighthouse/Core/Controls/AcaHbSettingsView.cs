@@ -6,6 +6,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
     using BRASATEC.ZaldeVia.Classes;
     using BRASATEC.ZaldeVia.Extensions;
+    using BRASATEC.ZaldeVia.Modules;
 
     [ExcludeFromCodeCoverage]
     public partial class AcaHbSettingsView : UserControl
@@ -32,18 +33,18 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // Must be called before Save, which dereferences AnalysisModel.
             this.AnalysisModel = analysisModel;
 
-            _burnInIterationsTextBox.Value = AnalysisModel.HbSettings.BurnInIterations;
-            _numDrawsTextBox.Value = AnalysisModel.HbSettings.SavedDraws;
+            _burnInIterationsTextBox.Value = AnalysisModel.HbSettings.NumBurnInIters;
+            _numDrawsTextBox.Value = AnalysisModel.HbSettings.NumDraws;
 
             _calibrateUtilitiesCheckBox.Checked = AnalysisModel.CalibrateUtilities;
 
             // Setting Checked raises the CheckedChanged handlers, which also set the enabled state
             // of the importances checkbox.
-            _fitPairsRadioButton.Checked = AnalysisModel.HbSettings.FitModel == AcaHbFitModel.Pairs;
-            _fitPairsAndPriorsRadioButton.Checked = AnalysisModel.HbSettings.FitModel == AcaHbFitModel.PairsAndPriors;
+            _fitPairsRadioButton.Checked = AnalysisModel.HbSettings.FitModel == EAcaHbFitModel.Enum.PAIRS;
+            _fitPairsAndPriorsRadioButton.Checked = AnalysisModel.HbSettings.FitModel == EAcaHbFitModel.Enum.PAIRS_AND_PRIORS;
             _useImportancesAsConstraintsCheckBox.Checked = AnalysisModel.UseImpsAsConstraints;
 
-            _randomStartingSeedTextBox.Value = AnalysisModel.HbSettings.RandomSeed;
+            _randomStartingSeedTextBox.Value = AnalysisModel.HbSettings.RandomStartingSeed;
         }
 
         /// <summary>
@@ -53,14 +54,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             var settings = new AcaHbSettings();
 
-            _burnInIterationsTextBox.Value = settings.BurnInIterations;
-            _numDrawsTextBox.Value = settings.SavedDraws;
-            _randomStartingSeedTextBox.Value = settings.RandomSeed;
+            _burnInIterationsTextBox.Value = settings.NumBurnInIters;
+            _numDrawsTextBox.Value = settings.NumDraws;
+            _randomStartingSeedTextBox.Value = settings.RandomStartingSeed;
 
             // Only the radio matching the default fit model ends up checked; if the default
             // matched neither, both would be cleared.
-            _fitPairsRadioButton.Checked = settings.FitModel == AcaHbFitModel.Pairs;
-            _fitPairsAndPriorsRadioButton.Checked = settings.FitModel == AcaHbFitModel.PairsAndPriors;
+            _fitPairsRadioButton.Checked = settings.FitModel == EAcaHbFitModel.Enum.PAIRS;
+            _fitPairsAndPriorsRadioButton.Checked = settings.FitModel == EAcaHbFitModel.Enum.PAIRS_AND_PRIORS;
             // Reset always checks this box and clears calibration below, independent of
             // AcaHbSettings defaults; IsModified relies on these same fixed values.
             _useImportancesAsConstraintsCheckBox.Checked = true;
@@ -79,9 +80,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // Compares against a fresh AcaHbSettings rather than the loaded model, so this reports
             // any departure from defaults, not unsaved edits. The fit model and importances box
             // are checked against fixed expectations (Pairs, checked) matching what Reset sets.
-            return (_burnInIterationsTextBox.Value != settings.BurnInIterations) ||
-                   (_numDrawsTextBox.Value != settings.SavedDraws) ||
-                   (_randomStartingSeedTextBox.Value != settings.RandomSeed) ||
+            return (Convert.ToInt32(_burnInIterationsTextBox.Value) != settings.NumBurnInIters) ||
+                   (Convert.ToInt32(_numDrawsTextBox.Value) != settings.NumDraws) ||
+                   (Convert.ToInt32(_randomStartingSeedTextBox.Value) != settings.RandomStartingSeed) ||
                    !_fitPairsRadioButton.Checked ||
                    !_useImportancesAsConstraintsCheckBox.Checked ||
                    _calibrateUtilitiesCheckBox.Checked;
@@ -125,9 +126,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         public void Save()
         {
             // Call Verify first; values are copied as they stand, with no range checks here.
-            AnalysisModel.HbSettings.BurnInIterations = _burnInIterationsTextBox.Value;
-            AnalysisModel.HbSettings.SavedDraws = _numDrawsTextBox.Value;
-            AnalysisModel.HbSettings.RandomSeed = _randomStartingSeedTextBox.Value;
+            AnalysisModel.HbSettings.NumBurnInIters = Convert.ToInt32(_burnInIterationsTextBox.Value);
+            AnalysisModel.HbSettings.NumDraws = Convert.ToInt32(_numDrawsTextBox.Value);
+            AnalysisModel.HbSettings.RandomStartingSeed = Convert.ToInt32(_randomStartingSeedTextBox.Value);
 
             AnalysisModel.CalibrateUtilities = _calibrateUtilitiesCheckBox.Checked;
 
@@ -136,12 +137,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // button is checked, FitModel is left unchanged.
             if (_fitPairsRadioButton.Checked)
             {
-                AnalysisModel.HbSettings.FitModel = AcaHbFitModel.Pairs;
+                AnalysisModel.HbSettings.FitModel = EAcaHbFitModel.Enum.PAIRS;
                 AnalysisModel.UseImpsAsConstraints = _useImportancesAsConstraintsCheckBox.Checked;
             }
             else if (_fitPairsAndPriorsRadioButton.Checked)
             {
-                AnalysisModel.HbSettings.FitModel = AcaHbFitModel.PairsAndPriors;
+                AnalysisModel.HbSettings.FitModel = EAcaHbFitModel.Enum.PAIRS_AND_PRIORS;
             }
         }
 

@@ -268,7 +268,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						m_oAttListIndexInRowOrder.Add(lAttListIdx);
 
 						if (m_oExercise.AttributeListManager.Attributes[lAttListIdx].AttributeType ==
-						    EAttributeType.Enum.SUMMED_PRICE)
+						    AcbcAttributeType.SummedPrice)
 						{
 							// If several summed-price attributes exist, the last one found wins.
 							m_lSummedPricingRow = m_oAttNamesInRowOrder.Count - 1;
@@ -451,7 +451,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				if (oPList != null)
 				{
 					// Is this a clist?
-					if (oLevList.ListType == ListTypeEnum.Predefined)
+					if (oLevList.ListType == QListType.Predefined)
 						LevInfoListUI(lAttListIndex, false, oPList);
 					else
 						LevInfoListUI(lAttListIndex, true, oPList);
@@ -814,7 +814,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 								fpLevInfo_Sheet1.SetActiveCell(lRow, 0);
 								fpLevInfo.Focus();
 								_dialogService.Present("Please enter at least two price values.", "Lighthouse Studio", 
-									BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Stop, 
+									BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, 
 									BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Exclamation);
 								return false;
 							}
@@ -829,7 +829,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 								fpLevInfo_Sheet1.SetActiveCell(lRow, 0);
 								fpLevInfo.Focus();
 								_dialogService.Present("No empty spaces are allowed between price values.", "Lighthouse Studio", 
-									BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Stop, 
+									BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, 
 									BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Exclamation);
 								return false;
 							}
@@ -843,7 +843,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 								fpLevInfo_Sheet1.SetActiveCell(lRow, 0);
 								fpLevInfo.Focus();
 								_dialogService.Present(nvValidator.LastError, "Lighthouse Studio", 
-									BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Stop, 
+									BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, 
 									BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Exclamation);
 								return false;
 							}
@@ -855,7 +855,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 								fpLevInfo_Sheet1.SetActiveCell(lRow, 0);
 								fpLevInfo.Focus();
 								_dialogService.Present("Each price value must be greater than the previous price value.", "Lighthouse Studio", 
-									BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Stop, 
+									BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, 
 									BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Exclamation);
 								return false;
 							}
@@ -880,7 +880,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						fpLevInfo_Sheet1.SetActiveCell(lRow, 1);
 						fpLevInfo.Focus();
 						_dialogService.Present(nvValidator.LastError, "Lighthouse Studio", 
-							BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Stop, 
+							BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, 
 							BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Exclamation);
 						return false;
 					}
@@ -899,7 +899,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
 					txtUnavailablePartWorthValue.Focus();
 					_dialogService.Present(nvValidator.LastError, "Lighthouse Studio", 
-						BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.Stop, 
+						BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.OK, 
 						BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Exclamation);
 					return false;
 				}

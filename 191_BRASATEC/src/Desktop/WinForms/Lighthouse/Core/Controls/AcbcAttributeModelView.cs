@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using AnalysisType = BRASATEC.ZaldeVia.Classes.AnalysisType;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 
@@ -48,7 +49,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
     private System.Windows.Forms.Button _editInteractionsButton;
     private System.Windows.Forms.Label _constraintsStatusLabel;
     private System.Windows.Forms.Label _interactionsStatusLabel;
-    private NumericTextBox _unavailableUtilityTextBox;
+    private BRASATEC.Desktop.WinForms.Core.NumericTextBox _unavailableUtilityTextBox;
     private System.Windows.Forms.TableLayoutPanel _mainTableLayoutPanel;
     private System.Windows.Forms.GroupBox _attributeInfoGroupBox;
     private System.Windows.Forms.GroupBox _levelInfoGroupBox;
@@ -90,7 +91,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         {
             // The summed-price attribute resets to linear and all others to part-worth. In both
             // cases this is coding index 0 in its row's combo.
-            _analysisModel.AnalysisAttributeListManager.AttributeList[attInx].Coding = attInx == _summedPricingAttListIndex ? AttributeCodingMethod.LinearEffects : AttributeCodingMethod.PartWorth;
+            _analysisModel.AnalysisAttributeListManager.AttributeList[attInx].Coding = attInx == _summedPricingAttListIndex ? AttributeCodingMethod.Linear : AttributeCodingMethod.PartWorth;
             _analysisModel.AnalysisAttributeListManager.AttributeList[attInx].MissingLevels = default(AcbcOmittedLevelOption);
             _analysisModel.AnalysisAttributeListManager.UnavailablePartWorthValue = -10.0;
         }
@@ -114,7 +115,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         if (_useConstraintsCheckBox.Checked || _useInteractionsCheckBox.Checked)
             return true;
 
-        if (_unavailableUtilityTextBox.Value != -10)
+        if (Convert.ToDouble(_unavailableUtilityTextBox.Value) != -10)
             return true;
 
         for (int attInx = 0; attInx < _attributeInfoSheet.RowCount; attInx++)
@@ -123,7 +124,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
             {
                 if (_analysisModel.AnalysisAttributeListManager.AttributeList[attInx].MissingLevels != default(AcbcOmittedLevelOption))
                 {
-                    if (_analysisModel.AnalysisAttributeListManager.AttributeList[attInx].MissingLevels != AcbcOmittedLevelOption.TreatAsInferior || _analysisModel.AnalysisAttributeListManager.UnavailablePartWorthValue != -10)
+                    if (_analysisModel.AnalysisAttributeListManager.AttributeList[attInx].MissingLevels != AcbcOmittedLevelOption.WorstLevelsOmitted || _analysisModel.AnalysisAttributeListManager.UnavailablePartWorthValue != -10)
                         return true;
                 }
             }
@@ -131,7 +132,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
 
         // The defaults are "inferior" with an unavailable value of -10. Any other visible
         // combination counts as modified.
-        if (_missingLevelsComboBox.SelectedIndex != -1 && (ListIndexToMissingLevels(_missingLevelsComboBox.SelectedIndex) != AcbcOmittedLevelOption.TreatAsInferior || _unavailableUtilityTextBox.Value != -10))
+        if (_missingLevelsComboBox.SelectedIndex != -1 && (ListIndexToMissingLevels(_missingLevelsComboBox.SelectedIndex) != AcbcOmittedLevelOption.WorstLevelsOmitted || Convert.ToDouble(_unavailableUtilityTextBox.Value) != -10))
             return true;
 
         return false;
@@ -147,7 +148,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
             {
                 var codingMethod = dAttrib.Coding;
 
-                if (codingMethod == AttributeCodingMethod.LinearEffects || codingMethod == AttributeCodingMethod.LogLinearEffects || codingMethod == AttributeCodingMethod.Piecewise)
+                if (codingMethod == AttributeCodingMethod.Linear || codingMethod == AttributeCodingMethod.LogLinear || codingMethod == AttributeCodingMethod.Piecewise)
                 {
                     if (dAttrib.Values.Count < 2)
                     {
@@ -164,7 +165,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                     }
                 }
             }
-            else if (dAttrib.Coding == AttributeCodingMethod.LinearEffects)
+            else if (dAttrib.Coding == AttributeCodingMethod.Linear)
             {
                 if (dAttrib.Values.Count < 2)
                 {
@@ -266,7 +267,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                 // A new summed-price entry starts as linear, because part-worth is not among the
                 // choices for that row.
                 if (lAttListIndex == _summedPricingAttListIndex)
-                    oAttListMemberAna.Coding = AttributeCodingMethod.LinearEffects;
+                    oAttListMemberAna.Coding = AttributeCodingMethod.Linear;
 
                 _analysisModel.AnalysisAttributeListManager.AttributeList.Add(oAttListMemberAna);
             }
@@ -391,7 +392,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
     private void LevInfoToUI(int lAttRow)
     {
         // Indicates that no update necessary
-        if (UIToAttributeCodingMethod(lAttRow) == AttributeCodingMethod.ExcludeWithGrouping)
+        if (UIToAttributeCodingMethod(lAttRow) == AttributeCodingMethod.Excluded)
         {
             LevInfoNoUI();
             return;
@@ -413,8 +414,8 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                 var oPList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(strLevListName);
                 if (oPList != null)
                 {
-                    // Value lists get no missing-level controls. Every other list type gets them.
-                    if (oQList.ListType == SSISList.Value)
+                    // Predefined lists get no missing-level controls. Constructed lists get them.
+                    if (oQList.ListType == QListType.Predefined)
                         LevInfoListUI(lAttListIdx, false, oPList);
                     else
                         LevInfoListUI(lAttListIdx, true, oPList);
@@ -436,7 +437,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         VisibleLevInfoCListControls(bCList);
         _levelInfoSpread.SuspendLayout();
         var oAttListMemberAna = GetAttListMemberAna(lAttListIdx);
-        bool bVal = oAttListMemberAna.Coding == AttributeCodingMethod.LinearEffects;
+        bool bVal = oAttListMemberAna.Coding == AttributeCodingMethod.Linear;
         if (!bVal)
         {
             SetMaxLevCols(1);
@@ -548,9 +549,9 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         // this only while the combo is shown and filled.
         return index switch
         {
-            0 => AcbcOmittedLevelOption.TreatAsInferior,
-            1 => AcbcOmittedLevelOption.TreatAsUnavailable,
-            2 => AcbcOmittedLevelOption.TreatAsMissingAtRandom,
+            0 => AcbcOmittedLevelOption.WorstLevelsOmitted,
+            1 => AcbcOmittedLevelOption.NotAvailableOmitted,
+            2 => AcbcOmittedLevelOption.LevelsOmitted,
             _ => throw new ArgumentOutOfRangeException(nameof(index))
         };
 
@@ -562,9 +563,9 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
     {
         return option switch
         {
-            AcbcOmittedLevelOption.TreatAsInferior => 0,
-            AcbcOmittedLevelOption.TreatAsUnavailable => 1,
-            AcbcOmittedLevelOption.TreatAsMissingAtRandom => 2,
+            AcbcOmittedLevelOption.WorstLevelsOmitted => 0,
+            AcbcOmittedLevelOption.NotAvailableOmitted => 1,
+            AcbcOmittedLevelOption.LevelsOmitted => 2,
             _ => 0
         };
     }
@@ -580,7 +581,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         var oAttListMemberAna = GetAttListMemberAna(lAttListIdx);
         if (lAttRow == _summedPricingRow)
         {
-            if (oAttListMemberAna.Coding == AttributeCodingMethod.LinearEffects || oAttListMemberAna.Coding == AttributeCodingMethod.LogLinearEffects || oAttListMemberAna.Coding == AttributeCodingMethod.Piecewise)
+            if (oAttListMemberAna.Coding == AttributeCodingMethod.Linear || oAttListMemberAna.Coding == AttributeCodingMethod.LogLinear || oAttListMemberAna.Coding == AttributeCodingMethod.Piecewise)
             {
                 oAttListMemberAna.Values.Clear();
                 for (guiListIndex = 0; guiListIndex < _levelInfoSheet.RowCount; guiListIndex++)
@@ -594,7 +595,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                 }
             }
         }
-        else if (oAttListMemberAna.Coding == AttributeCodingMethod.LinearEffects)
+        else if (oAttListMemberAna.Coding == AttributeCodingMethod.Linear)
         {
             oAttListMemberAna.Values.Clear();
             for (ii = 0; ii < _levelInfoSheet.RowCount; ii++)
@@ -615,7 +616,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
             oAttListMemberAna.MissingLevels = ListIndexToMissingLevels(_missingLevelsComboBox.SelectedIndex);
             // This value is shared by all attributes, so saving any list-coded row overwrites it
             // for every attribute.
-            _analysisModel.AnalysisAttributeListManager.UnavailablePartWorthValue = _unavailableUtilityTextBox.Value;
+            _analysisModel.AnalysisAttributeListManager.UnavailablePartWorthValue = Convert.ToDouble(_unavailableUtilityTextBox.Value);
         }
     }
 
@@ -632,10 +633,10 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         {
             method = type switch
             {
-                0 => AttributeCodingMethod.LinearEffects,
-                1 => AttributeCodingMethod.LogLinearEffects,
+                0 => AttributeCodingMethod.Linear,
+                1 => AttributeCodingMethod.LogLinear,
                 2 => AttributeCodingMethod.Piecewise,
-                3 => AttributeCodingMethod.ExcludeWithGrouping,
+                3 => AttributeCodingMethod.Excluded,
                 _ => method
             };
         }
@@ -648,10 +649,10 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                     method = AttributeCodingMethod.PartWorth;
                     break;
                 case 1:
-                    method = AttributeCodingMethod.LinearEffects;
+                    method = AttributeCodingMethod.Linear;
                     break;
                 case 2:
-                    method = AttributeCodingMethod.ExcludeWithGrouping;
+                    method = AttributeCodingMethod.Excluded;
                     break;
             }
         }
@@ -668,10 +669,10 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         {
             i = attributeCoding switch
             {
-                AttributeCodingMethod.LinearEffects => 0,
-                AttributeCodingMethod.LogLinearEffects => 1,
+                AttributeCodingMethod.Linear => 0,
+                AttributeCodingMethod.LogLinear => 1,
                 AttributeCodingMethod.Piecewise => 2,
-                AttributeCodingMethod.ExcludeWithGrouping => 3,
+                AttributeCodingMethod.Excluded => 3,
                 _ => 0
             };
         }
@@ -683,10 +684,10 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                 case AttributeCodingMethod.PartWorth:
                     i = 0;
                     break;
-                case AttributeCodingMethod.LinearEffects:
+                case AttributeCodingMethod.Linear:
                     i = 1;
                     break;
-                case AttributeCodingMethod.ExcludeWithGrouping:
+                case AttributeCodingMethod.Excluded:
                     i = 2;
                     break;
                 default:
@@ -732,7 +733,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         {
             var codingMethod = oAttListMemberAna.Coding;
 
-            if (codingMethod == AttributeCodingMethod.LinearEffects || codingMethod == AttributeCodingMethod.LogLinearEffects || codingMethod == AttributeCodingMethod.Piecewise)
+            if (codingMethod == AttributeCodingMethod.Linear || codingMethod == AttributeCodingMethod.LogLinear || codingMethod == AttributeCodingMethod.Piecewise)
             {
                 for (int ii = 0; ii < _levelInfoSheet.RowCount; ii++)
                 {
@@ -793,7 +794,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
             }
         }
         //Otherwise, general number verification
-        else if (oAttListMemberAna.Coding == AttributeCodingMethod.LinearEffects)
+        else if (oAttListMemberAna.Coding == AttributeCodingMethod.Linear)
         {
             for (int ii = 0; ii < _levelInfoSheet.RowCount; ii++)
             {
@@ -1018,7 +1019,7 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         _editInteractionsButton = new System.Windows.Forms.Button();
         _constraintsStatusLabel = new System.Windows.Forms.Label();
         _interactionsStatusLabel = new System.Windows.Forms.Label();
-        _unavailableUtilityTextBox = new NumericTextBox();
+        _unavailableUtilityTextBox = new BRASATEC.Desktop.WinForms.Core.NumericTextBox();
         _mainTableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
         _attributeInfoGroupBox = new System.Windows.Forms.GroupBox();
         _levelInfoGroupBox = new System.Windows.Forms.GroupBox();

@@ -225,19 +225,19 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         public void Initialize(BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService)
         {
-            this.ctlRightPanelText.Initialize(dialogService);
-            this.ctlLeftPanelText.Initialize(dialogService);
-            this.ctlTopPanelText.Initialize(dialogService);
-            this.ctlBottomPanelText.Initialize(dialogService);
-            this.ctlAttColLabel.Initialize(dialogService);
-            this.ctlLevDefaultText.Initialize(dialogService);
-            this.ctlLevColLabel.Initialize(dialogService);
-            this.ctlPriceBoxWidth.Initialize(dialogService);
-            this.ctlTotalLabel.Initialize(dialogService);
-            this.ctlNeutralPrice.Initialize(dialogService);
-            this.ctlNegativePrice.Initialize(dialogService);
-            this.ctlPositivePrice.Initialize(dialogService);
-            this.ctlPriceColLabel.Initialize(dialogService);
+            this.ctlRightPanelText.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlLeftPanelText.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlTopPanelText.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlBottomPanelText.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlAttColLabel.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlLevDefaultText.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlLevColLabel.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlPriceBoxWidth.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlTotalLabel.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlNeutralPrice.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlNegativePrice.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlPositivePrice.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            this.ctlPriceColLabel.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
             this.ctlProhibErrorColor.Initialize(dialogService);
             this.ctlHeaderRowBackColor.Initialize(dialogService);
             this.ctlPriceAdjustmentWarningColor.Initialize(dialogService);

@@ -22,9 +22,9 @@ public partial class AcbcCalibrationSettings : UserControl
     {
         _dialogService = dialogService;
 
-        ctlBestConceptText.Initialize(_dialogService);
-        ctlByoConceptText.Initialize(_dialogService);
-        ctlComboDefaultText.Initialize(_dialogService);
+        ctlBestConceptText.Initialize(GlobalVariablesSingleton.Study);
+        ctlByoConceptText.Initialize(GlobalVariablesSingleton.Study);
+        ctlComboDefaultText.Initialize(GlobalVariablesSingleton.Study);
         ctlAttLabels.Initialize(_dialogService, null);
         ctlLevLabels.Initialize(_dialogService, null);
         ctlScaleTextFormatting.Initialize(_dialogService, null);

@@ -23,5 +23,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			/// </summary>
 			Ignore
 		}
+
+		/// <summary>
+		/// Positions of the tabs the checks open: the attributes grid and the pricing settings.
+		/// </summary>
+		private enum AcbcExerciseSettingsViewTabs
+		{
+			Attributes = 0,
+			Settings = 1
+		}
 	}
 }

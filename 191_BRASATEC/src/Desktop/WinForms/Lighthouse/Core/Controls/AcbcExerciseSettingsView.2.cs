@@ -109,7 +109,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 // off, the cloned values remain.
                 if (manager.SummedPricing.UsePriceInUnacceptables)
                 {
-                    int priceUnacceptableBegin = ctlPriceUnacceptableBegin.Value;
+                    int priceUnacceptableBegin = Convert.ToInt32(ctlPriceUnacceptableBegin.Value);
                     manager.SummedPricing.PriceUnacceptableBegin = priceUnacceptableBegin;
                     manager.SummedPricing.PriceUnacceptableLabel = ctlPriceUnacceptableLabel.Text;
                 }

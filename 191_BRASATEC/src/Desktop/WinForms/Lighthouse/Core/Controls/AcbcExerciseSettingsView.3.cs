@@ -102,7 +102,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					{
 						// validate that sequence order is not "none" when preference order is specified
 						attRefIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[2, row]).Value;
-						if (ComboIdxToSequenceOrder(attRefIdx) == SequenceOrderType.DisplayAll)
+						if (ComboIdxToSequenceOrder(attRefIdx) == AcbcPurchaseIntentOrder.None)
 						{
 							_tabSettings.SelectTab(0);
 							dgvAttributes.CurrentCell = dgvAttributes[2, row];
@@ -294,7 +294,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			// The lower bound for the maximum is the minimum, but never below 1. For example, a
 			// minimum of 0 still needs a maximum from 1 to 100.
-			k = Math.Max(txtMinAttsToVary.Value, 1);
+			k = Math.Max(Convert.ToInt32(txtMinAttsToVary.Value), 1);
 
 			if (!txtMaxAttsToVary.VerifyBetween(lblMaxAttsToVary.Text, k, 100))
 			{
@@ -314,7 +314,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			// Unacceptables and must-haves need a screening section, so both must be 0 when there
 			// are no screeners.
-			if (i == 0 && txtNumUnacceptables.Value != 0)
+			if (i == 0 && Convert.ToInt32(txtNumUnacceptables.Value) != 0)
 			{
 				_tabSettings.SelectTab(3);
 				txtNumUnacceptables.Focus();
@@ -329,7 +329,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				return false;
 			}
 
-			if (i == 0 && txtNumMustHaves.Value != 0)
+			if (i == 0 && Convert.ToInt32(txtNumMustHaves.Value) != 0)
 			{
 				_tabSettings.SelectTab(3);
 				txtNumMustHaves.Focus();
@@ -392,7 +392,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			}
 
 			//  Do checks.
-			if (j == 0 && txtNumCalibs.Value != 0)
+			if (j == 0 && Convert.ToInt32(txtNumCalibs.Value) != 0)
 			{
 				txtNumCalibs.Focus();
 				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblNumCalibs.Text}\" must be 0 when \"{lblMaxProdsIntoChoiceSets.Text}\" is 0.", "Lighthouse Studio", UserInteractionOption.OK);

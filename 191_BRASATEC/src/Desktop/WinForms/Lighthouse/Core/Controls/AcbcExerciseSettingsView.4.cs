@@ -49,7 +49,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             for (var i = 0; i < dgvAttributes.RowCount && bValid; i++)
             {
                 var lValue = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, i]).Value;
-                if (lValue != (int)AcbcAttributeType.SummedPriceAttribute)
+                if (lValue != (int)AcbcAttributeType.SummedPrice)
                 {
                     // Check for exclusive lists first
                     if (bExclusiveListsOk && ((PredefinedList)lstInfo)[i].IsExclusive)
@@ -148,7 +148,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                                 // before the offending cell is made current.
                                 cboLevelPrices.SelectedIndex = iList;
                                 dgvLevelPrices.CurrentCell = dgvLevelPrices[1, j];
-                                dgvLevelPrices.FirstDisplayedScrollingRowIndex = dgvAttributes[(int)AcbcLevelColumns.AttributeType, j].ColumnIndex;
+                                dgvLevelPrices.FirstDisplayedScrollingRowIndex = dgvAttributes[ListLevelsColumn, j].ColumnIndex;
                                 BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present(
                                     string.Format(
                                         "Attribute {0} Level {1} is not allowed to contain CalvaVel for Test Design.  A fixed value must be entered in order to use Test Design.",
@@ -296,7 +296,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                 // The unacceptable-list cell on the summed price row is the reverse of the check
                 // box: checked stores 0 and unchecked stores 1.
-                dgvAttributes[(int)AcbcLevelColumns.UnacceptableAdditionalList, lAttIdx].Value = chkUsePriceInUnacceptables.Checked == false ? 1 : 0;
+                dgvAttributes[IncludeRulesColumn, lAttIdx].Value = chkUsePriceInUnacceptables.Checked == false ? 1 : 0;
             }
         }
 
@@ -337,7 +337,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         // other attributes in the selection are valid.
                         if (oAttMgr[selectedIndices[i]].Count == 0)
                         {
-                            if ((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcLevelColumns.AttributeType, selectedIndices[i]]).Value == (int)AcbcAttributeType.SummedPriceAttribute)
+                            if ((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, selectedIndices[i]]).Value == (int)AcbcAttributeType.SummedPrice)
                             {
                                 BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present(
                                     "Attribute \"" + oAttMgr[selectedIndices[i]].DisplayText + "\" is the Summed Pricing Attribute.  The Summed Pricing Attribute cannot be used in conditional display.",
@@ -412,9 +412,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             var strAttNames = new List<string>();
             for (var i = 0; i < dgvAttributes.RowCount; i++)
             {
-                if (dgvAttributes[(int)AcbcLevelColumns.Attribute, i].Value != null)
+                if (dgvAttributes[AttributesColumn, i].Value != null)
                 {
-                    strAttNames.Add((string)dgvAttributes[(int)AcbcLevelColumns.Attribute, i].Value);
+                    strAttNames.Add((string)dgvAttributes[AttributesColumn, i].Value);
                 }
                 else // Needed for blank names
                 {
@@ -645,10 +645,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // editor.
             if (dgvLevelPrices.CurrentCell.RowIndex >= 0 && dgvLevelPrices.CurrentCell.ColumnIndex > 0)
             {
-                var theFrm = new SyntaxEditorForm();
-                theFrm.Initialize((dgvLevelPrices.CurrentCell.Value as string), LanguageSyntaxSingletons.HtmlLanguage,
-                    false, true, HelpContextId, null,
-                    _lighthouseProject.AddToGraphicsFolder);
+                var theFrm = new SyntaxEditorForm(_lighthouseProject, BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService) { EditText = dgvLevelPrices.CurrentCell.Value as string, Language = LanguageSyntaxSingletons.HtmlLanguage, HtmlToolBar = false, HelpContextId = HelpContextId };
                 if (BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(theFrm, true) == true)
                 {
                     dgvLevelPrices.CurrentCell.Value = theFrm.EditText;

@@ -71,10 +71,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					}
 
 					// Runs are deleted even when the warning is skipped because the context-menu
-					// option is not ListLabel; the option only controls whether the user is asked.
+					// option is not Prompt; the option only controls whether the user is asked.
 					if (hasRuns || nCurComboIdx >= 2)
 					{
-						if (_levelListOption == ContextMenuLevelListOption.ListLabel)
+						if (_levelListOption == ContextMenuLevelListOption.Prompt)
 						{
 							string strMsg =
 								"Warning: Changing a List of Levels may cause loss or invalidation of information relating to Levels, Pricing, Alternative-Specific, Prohibitions, Conditional Display, and Merged Rows." +
@@ -195,7 +195,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					// exist.
 					if (hasRuns)
 					{
-						if (_levelListOption == ContextMenuLevelListOption.ListLabel)
+						if (_levelListOption == ContextMenuLevelListOption.Prompt)
 						{
 							string strMsg =
 								"Warning: Changing the Include In BYO setting will cause loss of ACBC analysis settings and Cho export settings." +
@@ -498,7 +498,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			}
 
 			var effectsWindow = new EffectsWindow();
-			var viewModel = new EffectsViewModel(HelpContextId, parent.Select(l => l.GetInternalLabelOrDisplayText())
+			var viewModel = new EffectsViewModel(HelpContextId, parent.Select(l => l.FriendlyLabelOrDisplayTextIfNone)
 				.ToArray(), Exercise.TestDesignSettings.Effects.Clone());
 			effectsWindow.DataContext = viewModel;
 			var result = LighthouseApplicationSingleton.Instance.DialogService.Show(effectsWindow, true);

@@ -69,7 +69,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     exerciseNoProhibitions = exercise.Clone();
                     var exerciseName1 = string.Empty;
                     var newName = string.Empty;
-                    projectClonedWithOnlyExercise.NameManager.AddUnique(exerciseNoProhibitions.Name, NameType.RootQuestionName, out exerciseName1, out newName, true);
+                    projectClonedWithOnlyExercise.NameManager.AddUnique(exerciseNoProhibitions.Name, NameType.Exercise, out exerciseName1, out newName, true);
                     exerciseNoProhibitions.Name = newName;
                     exerciseNoProhibitions.AttributeListManager.Prohibitions.Clear();
                     projectClonedWithOnlyExercise.AcbcManager.Add(exerciseNoProhibitions);
@@ -375,7 +375,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// </summary>
         private void txtNumUnacceptables_Enter(object sender, EventArgs e)
         {
-            if (txtNumScreeners.Value == 0)
+            if (Convert.ToInt32(txtNumScreeners.Value) == 0)
             {
                 lblDesignHelp.Text = "No unacceptables will be included because the number of screener tasks is 0.";
             }
@@ -383,7 +383,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                 // The format gets the screener count as typed and that count minus 3, floored at
                 // 0. For example, 5 screeners give 2 and 2 screeners give 0.
-                lblDesignHelp.Text = string.Format(UnacceptablesHelpText, ((Control)txtNumScreeners).Text, Math.Max(txtNumScreeners.Value - 3, 0));
+                lblDesignHelp.Text = string.Format(UnacceptablesHelpText, ((Control)txtNumScreeners).Text, Math.Max(Convert.ToInt32(txtNumScreeners.Value) - 3, 0));
             }
 
         }

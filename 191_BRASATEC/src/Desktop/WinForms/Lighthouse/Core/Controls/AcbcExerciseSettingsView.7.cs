@@ -29,11 +29,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// </summary>
         private void txtNumMustHaves_Enter(object sender, EventArgs e)
         {
-            if (txtNumScreeners.Value == 0)
+            if (Convert.ToInt32(txtNumScreeners.Value) == 0)
                 lblDesignHelp.Text = "No must haves will be included because the number of screener tasks is 0.";
             else
                 lblDesignHelp.Text = string.Format(MustHavesHelpText, txtNumScreeners.Text,
-                    Math.Max(txtNumScreeners.Value - 4, 0));
+                    Math.Max(Convert.ToInt32(txtNumScreeners.Value) - 4, 0));
         }
 
         private void mnuAttributes_Opening(object sender, CancelEventArgs e)

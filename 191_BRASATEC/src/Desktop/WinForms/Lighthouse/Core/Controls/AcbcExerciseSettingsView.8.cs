@@ -455,7 +455,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             oSettings.DisplayInByoPosition = CondDisplayComboIdxToByoPosition(cboCondDisplayByoPosition.SelectedIndex);
             if (ctlCondDisplayByoWidth.Text != "")
             {
-               oSettings.ByoWidth = ctlCondDisplayByoWidth.Value;
+               oSettings.ByoWidth = Convert.ToInt32(ctlCondDisplayByoWidth.Value);
             }
             else
             {
@@ -465,7 +465,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
             if (ctlCondDisplayByoHeight.Text != "")
             {
-               oSettings.ByoHeight = ctlCondDisplayByoHeight.Value;
+               oSettings.ByoHeight = Convert.ToInt32(ctlCondDisplayByoHeight.Value);
             }
             else
             {

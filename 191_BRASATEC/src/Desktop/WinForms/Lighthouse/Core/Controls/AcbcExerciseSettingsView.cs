@@ -187,7 +187,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             m_oCurMustHaveUnacceptablesComboIdx = new List<int>();
             // -1 means no attribute is shown in the level-prices grid yet.
             m_lLevelPricesAttIdx = -1;
-            m_colLevelPrices = new ArrayList();
+            m_colLevelPrices = new List<List<string>>();
             // Builds one level-price list per attribute, in the same order as Attributes, so
             // attribute i's prices are at m_colLevelPrices[i]. Non-normal attributes get an empty
             // list so the positions still line up.
@@ -218,7 +218,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // prohibitions control is initialized, so the control starts from the current rules.
             Exercise.AttManager.ProhibitionManager = Exercise.AttributeListManager.Prohibitions;
             ctlProhibitions.Initialize(_lighthouseProject, Exercise.AttManager, 1, "acbc-prohibitions-tab");
-            ctlProhibitions.Load_Renamed();
+            ctlProhibitions.Load();
             LoadValuesDesignTab();
             SetTagsDesignTab();
             ctlAltColor1.Color = Exercise.AltColor1;
@@ -254,19 +254,19 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             SaveLevelPricesGrid();
             ctlProhibitions.Save();
             SaveAttributeListManager();
-            Exercise.DesignParams.NumScreeners = txtNumScreeners.Value;
-            Exercise.DesignParams.NumConceptsPerScreeningTask = txtNumConceptsPerScreeningTask.Value;
-            Exercise.DesignParams.MinAttsToVary = txtMinAttsToVary.Value;
-            Exercise.DesignParams.MaxAttsToVary = txtMaxAttsToVary.Value;
+            Exercise.DesignParams.NumScreeners = Convert.ToInt32(txtNumScreeners.Value);
+            Exercise.DesignParams.NumConceptsPerScreeningTask = Convert.ToInt32(txtNumConceptsPerScreeningTask.Value);
+            Exercise.DesignParams.MinAttsToVary = Convert.ToInt32(txtMinAttsToVary.Value);
+            Exercise.DesignParams.MaxAttsToVary = Convert.ToInt32(txtMaxAttsToVary.Value);
             Exercise.DesignParams.AcbcDesignMethod = AcbcDesignOptionToAcbcDesign(cboDesignMethod.SelectedIndex);
-            Exercise.DesignParams.NumUnacceptables = txtNumUnacceptables.Value;
-            Exercise.DesignParams.NumMustHaves = txtNumMustHaves.Value;
-            Exercise.DesignParams.MaxProdsIntoChoiceSets = txtMaxProdsIntoChoiceSets.Value;
-            Exercise.DesignParams.NumConceptsPerChoiceTask = txtNumConceptsPerChoiceTask.Value;
-            Exercise.DesignParams.NumCalibs = txtNumCalibs.Value;
+            Exercise.DesignParams.NumUnacceptables = Convert.ToInt32(txtNumUnacceptables.Value);
+            Exercise.DesignParams.NumMustHaves = Convert.ToInt32(txtNumMustHaves.Value);
+            Exercise.DesignParams.MaxProdsIntoChoiceSets = Convert.ToInt32(txtMaxProdsIntoChoiceSets.Value);
+            Exercise.DesignParams.NumConceptsPerChoiceTask = Convert.ToInt32(txtNumConceptsPerChoiceTask.Value);
+            Exercise.DesignParams.NumCalibs = Convert.ToInt32(txtNumCalibs.Value);
             Exercise.DesignParams.AvoidDominatedConcepts = chkAvoidDominated.Checked;
             Exercise.DesignParams.IncludeBYOInTournament = chkIncludeBYOTournament.Checked;
-            Exercise.TestDesignSettings.Respondents = txtNumResps.Value;
+            Exercise.TestDesignSettings.Respondents = Convert.ToInt32(txtNumResps.Value);
             Exercise.AltColor1 = ctlAltColor1.Color;
             Exercise.AltColor2 = ctlAltColor2.Color;
             Exercise.ShowAttLabels = chkShowAttLabels.Checked;

@@ -16,7 +16,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
     public class AcbcHbSettingsView : UserControl
     {
         private AcbcExerciseAnalysisModel _analysisModel;
-        private AcbcHbSettings _settings;
+        private BRASATEC.ZaldeVia.Classes.AcbcHbSettings _settings;
         private IContainer components;
         private GroupBox _ottersMethodGroupBox;
         private CheckBox _ottersMethodCheckBox;
@@ -43,7 +43,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// </summary>
         /// <param name="settings">The AcbcHbSettings instance containing the Hb settings to be edited.</param>
         /// <param name="analysisModel">The model for the ACBC analysis.</param>
-        public void Initialize(AcbcHbSettings settings, AcbcExerciseAnalysisModel analysisModel)
+        public void Initialize(BRASATEC.ZaldeVia.Classes.AcbcHbSettings settings, AcbcExerciseAnalysisModel analysisModel)
         {
             _settings = settings;
             _analysisModel = analysisModel;

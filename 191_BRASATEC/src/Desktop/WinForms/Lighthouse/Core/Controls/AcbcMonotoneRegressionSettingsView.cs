@@ -65,11 +65,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             switch (settings.MissingLevels)
             {
-                case AcbcOmittedLevelOption.UseExtrapolation:
-                    settings.InferiorExtrapolationPct = this.txtExtrapolationPercentage.Value;
+                case AcbcOmittedLevelOption.WorstLevelsOmitted:
+                    settings.InferiorExtrapolationPct = Convert.ToInt32(this.txtExtrapolationPercentage.Value);
                     break;
-                case AcbcOmittedLevelOption.UseValue:
-                    settings.UnavailablePartWorthValue = this.txtMonoRegUnavailablePartWorthValue.Value;
+                case AcbcOmittedLevelOption.NotAvailableOmitted:
+                    settings.UnavailablePartWorthValue = Convert.ToDouble(this.txtMonoRegUnavailablePartWorthValue.Value);
                     break;
             }
 
@@ -83,7 +83,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             // Only the extrapolation box is range-checked (0 to 1000, label text used in the
             // message); the part-worth value accepts any decimal, including negatives.
-            if (ListIndexToMissingLevels(cboMonoRegMissingLevels.SelectedIndex) == AcbcOmittedLevelOption.UseExtrapolation &&
+            if (ListIndexToMissingLevels(cboMonoRegMissingLevels.SelectedIndex) == AcbcOmittedLevelOption.WorstLevelsOmitted &&
                 !txtExtrapolationPercentage.VerifyBetween(lblExtrapolationPercentage.Text, 0, 1000))
             {
                 txtExtrapolationPercentage.Focus();
@@ -114,7 +114,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         /// <summary>
         /// Maps a combo position to an option; must mirror MissingLevelsToListIndex and the item
-        /// order added in the constructor. Only two items are added, so index 2 (UseExclude) can
+        /// order added in the constructor. Only two items are added, so index 2 (LevelsOmitted) can
         /// never be selected from the list, and -1 (no selection) throws.
         /// </summary>
         private AcbcOmittedLevelOption ListIndexToMissingLevels(int index)
@@ -122,29 +122,29 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             switch (index)
             {
                 case 0:
-                    return AcbcOmittedLevelOption.UseExtrapolation;
+                    return AcbcOmittedLevelOption.WorstLevelsOmitted;
                 case 1:
-                    return AcbcOmittedLevelOption.UseValue;
+                    return AcbcOmittedLevelOption.NotAvailableOmitted;
                 case 2:
-                    return AcbcOmittedLevelOption.UseExclude;
+                    return AcbcOmittedLevelOption.LevelsOmitted;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(index));
             }
         }
 
         /// <summary>
-        /// Inverse of ListIndexToMissingLevels. UseExclude maps to 2, which is outside the two-item
+        /// Inverse of ListIndexToMissingLevels. LevelsOmitted maps to 2, which is outside the two-item
         /// list, so setting SelectedIndex with it throws; unknown values fall back to 0.
         /// </summary>
         private int MissingLevelsToListIndex(AcbcOmittedLevelOption option)
         {
             switch (option)
             {
-                case AcbcOmittedLevelOption.UseExclude:
+                case AcbcOmittedLevelOption.LevelsOmitted:
                     return 2;
-                case AcbcOmittedLevelOption.UseExtrapolation:
+                case AcbcOmittedLevelOption.WorstLevelsOmitted:
                     return 0;
-                case AcbcOmittedLevelOption.UseValue:
+                case AcbcOmittedLevelOption.NotAvailableOmitted:
                     return 1;
                 default:
                     return 0;
@@ -153,7 +153,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         private void cboMonoRegMissingLevels_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            if (ListIndexToMissingLevels(this.cboMonoRegMissingLevels.SelectedIndex) == AcbcOmittedLevelOption.UseExtrapolation)
+            if (ListIndexToMissingLevels(this.cboMonoRegMissingLevels.SelectedIndex) == AcbcOmittedLevelOption.WorstLevelsOmitted)
             {
                 this.lblExtrapolationPercentage.Visible = true;
                 this.txtExtrapolationPercentage.Visible = true;

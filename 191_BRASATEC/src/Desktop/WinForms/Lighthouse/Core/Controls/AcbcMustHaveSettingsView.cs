@@ -58,7 +58,7 @@ public class AcbcMustHaveSettingsView : UserControl, IAcbcQuestionSettingsView
         {
             if(oAttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
             {
-                if (oAttributeListManager.Attributes[i].SequenceOrder != 0)
+                if (((AcbcAttribute)oAttributeListManager.Attributes[i]).SequenceOrder != 0)
                 {
                     newAttributesWithSequenceOrder.Add(i);
                     // If an attribute joins, leaves or changes type, the combo's indexes no longer
@@ -163,7 +163,7 @@ public class AcbcMustHaveSettingsView : UserControl, IAcbcQuestionSettingsView
         mustHaveSettings.AttributesWithSequenceOrder = new List<int>();
         for (int i = 0; i < exercise.AttributeListManager.Attributes.Count; i++)
         {
-            if (exercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal && exercise.AttributeListManager.Attributes[i].SequenceOrder != 0)
+            if (exercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal && ((AcbcAttribute)exercise.AttributeListManager.Attributes[i]).SequenceOrder != 0)
             {
                 mustHaveSettings.AttributesWithSequenceOrder.Add(i);
             }

@@ -74,7 +74,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // Reports a change whenever the threshold differs from 3 or a run other than the first
             // is chosen, so it measures distance from the Reset defaults rather than from the
             // values loaded by Initialize.
-            return this._thresholdNumericTextBox.Value != 3 || (this._selectedUtilitiesComboBox.Items.Count > 0 && this._selectedUtilitiesComboBox.SelectedIndex != 0);
+            return Convert.ToDouble(this._thresholdNumericTextBox.Value) != 3 || (this._selectedUtilitiesComboBox.Items.Count > 0 && this._selectedUtilitiesComboBox.SelectedIndex != 0);
         }
         
         public bool Verify()
@@ -99,7 +99,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         public void Save()
         {
-            this._analysisModel.NoneThresholdSettings.Threshold = this._thresholdNumericTextBox.Value;
+            this._analysisModel.NoneThresholdSettings.Threshold = Convert.ToDouble(this._thresholdNumericTextBox.Value);
             // SelectedItem is only read when the list has entries; Verify is expected to run first
             // so that an item is selected.
             if (this._selectedUtilitiesComboBox.Items.Count > 0)

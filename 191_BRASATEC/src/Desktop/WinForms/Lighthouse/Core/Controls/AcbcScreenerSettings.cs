@@ -20,12 +20,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         /// <summary>
         /// Must run after construction, because the child editors only exist once
-        /// InitializeComponent has run; each editor receives the service passed here.
+        /// InitializeComponent has run; the text boxes get the open study, the format editors the service passed here.
         /// </summary>
         public void Initialize(IDialogService dialogService)
         {
-            ctlRejectionLabel.Initialize(dialogService);
-            ctlAcceptanceLabel.Initialize(dialogService);
+            ctlRejectionLabel.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            ctlAcceptanceLabel.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
             ctlAttLabels.Initialize(dialogService, null);
             ctlLevLabels.Initialize(dialogService, null);
         }

@@ -86,9 +86,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 		        var attr = m_oExercise.AttributeListManager.Attributes[i];
 		        switch (attr.AttributeType)
 		        {
-		            case EAttributeType.Enum.SUMMED_PRICE:
+		            case AcbcAttributeType.SummedPrice:
 		                continue;
-		            case EAttributeType.Enum.ACBC:
+		            case AcbcAttributeType.Normal:
 		                var acbcAtt = (AcbcAttribute) attr;
 		                if (acbcAtt.IncludeInByo)
 		                    continue;
@@ -97,7 +97,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 		                // m_oAttListIndexInRowOrder.
 		                m_oExerciseAna.ByoExcludedAtts.Add(i);
 		                break;
-		            case EAttributeType.Enum.PLACEHOLDER:
+		            case AcbcAttributeType.Placeholder:
 		                m_oExerciseAna.ByoExcludedAtts.Add(i);
 		                break;
 		        }
@@ -178,7 +178,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			m_oExerciseAna.IncludeByo = oByoNode.Checked;
 
 			//Excluded BYO attributes
-			ArrayList attInrowOrderValues = oByoNode.Children;
+			List<CheckTreeViewNode> attInrowOrderValues = oByoNode.Children;
 			// The excluded list is rebuilt from scratch so that attributes rechecked by the user
 			// drop out of it.
 			if (attInrowOrderValues != null)
@@ -219,7 +219,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			ArrayList oParentNodes = new ArrayList();
 			CheckTreeViewNode oParentNode;
-			ArrayList oColumnNodes = new ArrayList();
+			var oColumnNodes = new List<CheckTreeViewNode>();
 			CheckTreeViewNode oColumnNode;
 
 			// BYO
@@ -298,7 +298,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						m_oAttNamesInRowOrder.Add(attList[i].FriendlyLabelOrDisplayTextIfNone);
 						m_oAttListIndexInRowOrder.Add(i);
 
-                        if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE)
+                        if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice)
 						{
 							// The marker is stored as a row position, not a list index, because
 							// the loops above compare it against the row counter.
@@ -325,7 +325,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					    Coding = AttributeCodingMethod.Excluded
 					};
                     if (lAttIndex==m_lSummedPricingAttListIndex)
-                        member.Coding = AttributeCodingMethod.SUMMED_PRICE;
+                        member.Coding = AttributeCodingMethod.Linear;
                     m_oExerciseAna.AttListAnaManager.AttListMemberAna.Add(member);
 				}
 			}

@@ -18,11 +18,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         public void Initialize(IDialogService dialogService)
         {
-            ctlNoneOfTheAbove.Initialize(dialogService);
-            ctlLabelSeparator.Initialize(dialogService);
-            ctlRulesExistLabel.Initialize(dialogService);
-            ctlNoRulesExistLabel.Initialize(dialogService);
-            ctlSidePanel.Initialize(dialogService);
+            ctlNoneOfTheAbove.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            ctlLabelSeparator.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            ctlRulesExistLabel.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            ctlNoRulesExistLabel.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+            ctlSidePanel.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
             ctlOptionDisplay.Initialize(dialogService, null);
         }
 

@@ -74,9 +74,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             groupQuestionFormat = new GroupPanel();
             cboTaskAlign = new System.Windows.Forms.ComboBox();
             lblTaskAlign = new System.Windows.Forms.Label();
-            txtTaskWidth = new NumericTextBox();
+            txtTaskWidth = new BRASATEC.Desktop.WinForms.Core.NumericTextBox();
             lblTaskWidth = new System.Windows.Forms.Label();
-            txtQuestionWidth = new NumericTextBox();
+            txtQuestionWidth = new BRASATEC.Desktop.WinForms.Core.NumericTextBox();
             lblQuestionWidth = new System.Windows.Forms.Label();
             groupAttributeLevelDisplay.SuspendLayout();
             groupAttributeLevelSettings.SuspendLayout();

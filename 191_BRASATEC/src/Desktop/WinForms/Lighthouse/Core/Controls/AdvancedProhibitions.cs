@@ -148,7 +148,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			// The manager is emptied and rebuilt from the grid. Rows that parse to no pairs are
 			// dropped, so blank rows vanish on save.
-			oPrhMgr.RemoveAll();
+			oPrhMgr.Clear();
 			int lMaxCol = AdvancedGridLastDataRow();
 
 			for (int lGridRow = 0; lGridRow <= lMaxCol; lGridRow++)

@@ -278,7 +278,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             // Edits the AttributeManager entry in place. No query or action message is sent for a
             // text edit, unlike add, move and delete.
-            AttributeBase oAtt = AttributeManager[lbAttributes.SelectedIndex];
+            var oAtt = AttributeManager[lbAttributes.SelectedIndex];
             dlgSimpleTextEditor oSimpleEditorDlg = new dlgSimpleTextEditor(_dialogService)
             {           
              
@@ -369,7 +369,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 // Maybe this is from an older version...
                 if (oPasteAtts.Count == 0)
                 {
-                    ListManager oList = new ListManager(_languageResources, _eventManager, _dialogService);
+                    ListManager oList = new ListManager();
                     IEnumerable<XElement> xe = oData.Xml.Elements(oList.ElementName);
                     if (xe.Count() == 1)
                     {
@@ -377,7 +377,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
                         for (int i = 0; i < oList.Count; i++)
                         {
-                            if (oList[i].ListType == ListManager.EListType.Predefined)
+                            if (oList[i].ListType == QListType.Predefined)
                             {
                                 PredefinedList oPredefined = oList[i] as PredefinedList;
                                 AttributeBase oNewAtt = new AttributeBase(_eventManager);
@@ -677,7 +677,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             int iAtt = lbAttributes.SelectedIndex;
             int iLevel = lbLevels.SelectedIndex;
 
-            Level oLevel = AttributeManager[iAtt].GetLevel(iLevel);
+            var oLevel = AttributeManager[iAtt].GetLevel(iLevel);
             dlgSimpleTextEditor oSimpleEditorDlg = new dlgSimpleTextEditor(_dialogService)
             {           
              

@@ -175,7 +175,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
 
             var displayTextEditor = new DisplayTextEditorForm();
-            displayTextEditor.Initialize(_lighthouseProject, allowSetInternalLabel: true, keyboardShortCuts: true, objectType: "Attribute", helpID: _attributesUIConfiguration.HelpIdEditAttribute, internalLabel: "", displayText: "");
+            displayTextEditor.Initialize(_lighthouseProject, allowHtml: true, showEnterTwiceHint: true, itemTypeText: "Attribute", helpId: _attributesUIConfiguration.HelpIdEditAttribute, internalLabel: "", displayText: "");
             var dialogResult = LighthouseApplicationSingleton.Instance.DialogService.Show(displayTextEditor, modal: true);
             if (dialogResult == true)
             {
@@ -220,7 +220,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // directly.
             var attribute = _exercise.AttManager[_attributesListBox.SelectedIndex];
             var displayTextEditor = new DisplayTextEditorForm();
-            displayTextEditor.Initialize(_lighthouseProject, allowSetInternalLabel: true, keyboardShortCuts: false, objectType: "Attribute", helpID: _attributesUIConfiguration.HelpIdEditAttribute, internalLabel: attribute.FriendlyLabel, displayText: attribute.DisplayText);
+            displayTextEditor.Initialize(_lighthouseProject, allowHtml: true, showEnterTwiceHint: false, itemTypeText: "Attribute", helpId: _attributesUIConfiguration.HelpIdEditAttribute, internalLabel: attribute.FriendlyLabel, displayText: attribute.DisplayText);
             var dialogResult = LighthouseApplicationSingleton.Instance.DialogService.Show(displayTextEditor, modal: true);
             if (dialogResult == true)
             {
@@ -325,7 +325,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         // Loop through each list and add it as an attribute, any background lists are ignored.
                         for (var index = 0; index < clipList.Count; index++)
                         {
-                            if (clipList[index].ListType == ListType.Predefined)
+                            if (clipList[index].ListType == QListType.Predefined)
                             {
                                 // A predefined list from List Editor, lists are displayed as an attribute with two columns when loaded into Design View.
                                 var listFromClipboard = clipList[index] as PredefinedList;
@@ -697,7 +697,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
 
             var displayTextEditor = new DisplayTextEditorForm();
-            displayTextEditor.Initialize(_lighthouseProject, allowSetInternalLabel: true, keyboardShortCuts: true, objectType: "Level", helpID: _attributesUIConfiguration.HelpIdEditLevel, internalLabel: "", displayText: "");
+            displayTextEditor.Initialize(_lighthouseProject, allowHtml: true, showEnterTwiceHint: true, itemTypeText: "Level", helpId: _attributesUIConfiguration.HelpIdEditLevel, internalLabel: "", displayText: "");
             var dialogResult = LighthouseApplicationSingleton.Instance.DialogService.Show(displayTextEditor, modal: true);
             if (dialogResult == true)
             {
@@ -737,7 +737,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             var levelIndex = _levelsListBox.SelectedIndex;
             var level = _exercise.AttManager[attributeIndex][levelIndex];
             var displayTextEditor = new DisplayTextEditorForm();
-            displayTextEditor.Initialize(_lighthouseProject, allowSetInternalLabel: true, keyboardShortCuts: false, objectType: "Level", helpID: _attributesUIConfiguration.HelpIdEditLevel, internalLabel: level.FriendlyLabel, displayText: level.DisplayText);
+            displayTextEditor.Initialize(_lighthouseProject, allowHtml: true, showEnterTwiceHint: false, itemTypeText: "Level", helpId: _attributesUIConfiguration.HelpIdEditLevel, internalLabel: level.FriendlyLabel, displayText: level.DisplayText);
             var dialogResult = LighthouseApplicationSingleton.Instance.DialogService.Show(displayTextEditor, modal: true);
             if (dialogResult == true)
             {

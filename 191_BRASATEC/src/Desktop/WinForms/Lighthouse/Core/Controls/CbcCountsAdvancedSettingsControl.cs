@@ -57,9 +57,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 DataInfo oDataInfo = item.Value;
                 if (oDataInfo.Owner != null)
                 {
-                    if (oDataInfo.DataType == EDataType.Enum.INTEGER || oDataInfo.DataType == EDataType.Enum.NUMERIC)
+                    if (oDataInfo.DataType == LegacyDataType.Integer || oDataInfo.DataType == LegacyDataType.Numeric)
                     {
-                        if (oDataInfo.Owner.GetValueLabels(oDataInfo.Name) != null)
+                        if (oDataInfo.Owner.GetValueLabels(GlobalVariablesSingleton.Study, oDataInfo.Name) != null)
                         {
                             ListViewItem oItem = this.lvBanners.Items.Add(item.Key);
                             oItem.Checked = setBanners.Contains(item.Key);

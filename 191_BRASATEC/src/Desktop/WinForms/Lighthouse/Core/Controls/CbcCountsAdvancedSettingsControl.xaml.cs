@@ -59,7 +59,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 // banners.
                 if (kvp.Value.DataType != LegacyDataType.Integer && kvp.Value.DataType != LegacyDataType.Numeric) continue;
 
-                string strValueLabelCategory = kvp.Value.Owner.GetValueLabels(lighthouseProject, kvp.Value.Name);
+                var strValueLabelCategory = kvp.Value.Owner.GetValueLabels(lighthouseProject, kvp.Value.Name);
                 if (strValueLabelCategory == null) continue;
                 ListViewItem lvItem = lvBanners.Items.Add(kvp.Key);
                 lvItem.Checked = oPrevBanners.Contains(kvp.Key);

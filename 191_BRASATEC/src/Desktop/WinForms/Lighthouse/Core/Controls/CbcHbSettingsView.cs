@@ -162,7 +162,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // item string. If no item matches, IndexOf returns -1 and nothing is selected.
             cboBestWorst.SelectedIndex = cboBestWorst.Items.IndexOf(oSettings.BestWorstTaskType.ToDescription());
             cboBestWorst.SelectedIndexChanged += cboBestWorst_SelectedIndexChanged;
-            optEffectsCoding.Checked = (oSettings.VariableCoding == Data.VariableCoding.Abstractions.VariableCodingMethod.Effects);
+            optEffectsCoding.Checked = (oSettings.VariableCoding == BRASATEC.Data.VariableCoding.Abstractions.VariableCodingMethod.CategoricalEffects);
             // Exactly one coding option starts checked. Any coding other than Effects shows as
             // Dummy.
             optDummyCoding.Checked = !optEffectsCoding.Checked;
@@ -263,12 +263,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         private void optEffectsCoding_CheckedChanged(object sender, EventArgs e)
         {
-            m_oSettings.VariableCoding = Data.VariableCoding.Abstractions.VariableCodingMethod.Effects;
+            m_oSettings.VariableCoding = BRASATEC.Data.VariableCoding.Abstractions.VariableCodingMethod.CategoricalEffects;
         }
 
         private void optDummyCoding_CheckedChanged(object sender, EventArgs e)
         {
-            m_oSettings.VariableCoding = Data.VariableCoding.Abstractions.VariableCodingMethod.Dummy;
+            m_oSettings.VariableCoding = BRASATEC.Data.VariableCoding.Abstractions.VariableCodingMethod.CategoricalDummyLastOmitted;
         }
 
         private void groupMiscellaneous_SizeChanged(object sender, EventArgs e)

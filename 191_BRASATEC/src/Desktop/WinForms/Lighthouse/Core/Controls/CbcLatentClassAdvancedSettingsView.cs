@@ -79,7 +79,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
             // changing these cases too.
             switch(cboBestWorst.SelectedIndex) {
                 case 0:
-                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.AlwaysEstimate;
+                    m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
                     break;
                 case 1:
                     m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestOnly;

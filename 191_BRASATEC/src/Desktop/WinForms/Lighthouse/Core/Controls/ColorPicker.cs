@@ -90,7 +90,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// </summary>
         public void Initialize(IDialogService dialogService)
         {
-            _wpfViewModel = new ColorPickerControlViewModel(dialogService);
+            _wpfViewModel = new ColorPickerControlViewModel();
 
             // Instantiate the WPF UserControl and bind it to an instance of the ViewModel
             wpfHost.Child = new ColorPickerControl { DataContext = _wpfViewModel };

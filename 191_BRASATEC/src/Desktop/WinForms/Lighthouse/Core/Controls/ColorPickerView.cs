@@ -66,7 +66,7 @@ public partial class ColorPickerView : UserControl
             {
                 // A string that does not parse as hex clears the color to null instead of keeping
                 // the previous one.
-                _colorPickerControlViewModel.Color = value!.TryHexToNullableColor(out var color)
+                _colorPickerControlViewModel.Color = ColorExtensions.TryHexToNullableColor(value!, out var color)
                     ? color
                     : null;
             }

@@ -63,7 +63,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 		private void cmdAdd_Click(object sender, EventArgs e)
 		{
 			AddCvaConstraintForm f = new AddCvaConstraintForm();
-			f.AttMgr = m_oAttMgr.Clone();
+			f.Initialize(m_oAttMgr.Clone());
 
 			using (AddCvaConstraintForm dlg = f)
 			{
@@ -250,7 +250,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			if ( iAtt >= m_oAttMgr.Count )
 				return;
 
-			AttributeBase oAtt = m_oAttMgr[iAtt];
+			var oAtt = m_oAttMgr[iAtt];
 			if ( oAtt.LevelCount < 2 )
 				return;
 

@@ -96,7 +96,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             cboScaleDirection.Items.Clear();
             // Pairwise tasks describe direction by screen side and other tasks by which number is
             // best, but index 0 is STANDARD and index 1 is REVERSED in both cases.
-            if (Exercise.DesignParams.TaskType == ECvaWebTaskType.Enum.PAIRWISE)
+            if (Exercise.DesignParams.TaskType == BRASATEC.Data.Cva.Abstractions.CvaTaskType.PairwiseComparison)
             {
                 cboScaleDirection.Items.Add("Highest Number on Right");
                 cboScaleDirection.Items.Add("Lowest Number on Right");

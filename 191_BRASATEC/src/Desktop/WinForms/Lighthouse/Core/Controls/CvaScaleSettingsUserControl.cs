@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using BRASATEC.Analysis.Build.Cva.Abstractions;
@@ -57,8 +58,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // The defaults compared here match what Reset writes: exercise min/max, recode index 2
             // (Logit) and direction index 0 (Standard). Changing either side alone makes a freshly
             // reset page report "Modified".
-            return _scaleMinNumericTextBox.Value != min ||
-                   _scaleMaxNumericTextBox.Value != max ||
+            return Convert.ToDouble(_scaleMinNumericTextBox.Value) != min ||
+                   Convert.ToDouble(_scaleMaxNumericTextBox.Value) != max ||
                    _recodeMethodComboBox.SelectedIndex != 2 ||
                    _scaleDirectionComboBox.SelectedIndex != 0 ?
                 "Modified" : "Default";
@@ -101,7 +102,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // Runs only after both bounds passed the range check, so max is compared against a
             // valid min; equal values are expected to fail, since min equal to max would be read
             // back as "not set".
-            if (!_scaleMaxNumericTextBox.VerifyGreaterThan(_scaleMaxLabel.Text, (double)_scaleMinNumericTextBox.Value))
+            if (!_scaleMaxNumericTextBox.VerifyGreaterThan(_scaleMaxLabel.Text, Convert.ToDouble(_scaleMinNumericTextBox.Value)))
             {
                 _scaleMaxNumericTextBox.Focus();
                 return false;
@@ -115,8 +116,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// </summary>
         public void Save()
         {
-            _analysisModel.ScaleMin = _scaleMinNumericTextBox.Value;
-            _analysisModel.ScaleMax = _scaleMaxNumericTextBox.Value;
+            _analysisModel.ScaleMin = Convert.ToDouble(_scaleMinNumericTextBox.Value);
+            _analysisModel.ScaleMax = Convert.ToDouble(_scaleMaxNumericTextBox.Value);
 
             _exercise.GetScaleMinMax(out double min, out double max);
 
@@ -168,7 +169,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // entries keep the same order, so index 1 always means Reversed.
             _scaleDirectionComboBox.Items.Clear();
 
-            if (_exercise.DesignParams.TaskType == CvaTaskType.Constant)
+            if (_exercise.DesignParams.TaskType == CvaTaskType.PairwiseComparison)
             {
                 _scaleDirectionComboBox.Items.AddRange(["Highest Number on Right", "Lowest Number on Right"]);
             }
@@ -202,8 +203,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private IContainer? components = null;
         private ComboBox? _scaleDirectionComboBox;
         private ComboBox? _recodeMethodComboBox;
-        private NumericTextBox? _scaleMinNumericTextBox;
-        private NumericTextBox? _scaleMaxNumericTextBox;
+        private BRASATEC.Desktop.WinForms.Core.NumericTextBox? _scaleMinNumericTextBox;
+        private BRASATEC.Desktop.WinForms.Core.NumericTextBox? _scaleMaxNumericTextBox;
 
         private Label? _scaleDirectionLabel;
         private Label? _scaleMinLabel;
@@ -235,8 +236,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             this._scaleDirectionComboBox = new ComboBox();
             this._recodeMethodComboBox = new ComboBox();
-            this._scaleMinNumericTextBox = new NumericTextBox();
-            this._scaleMaxNumericTextBox = new NumericTextBox();
+            this._scaleMinNumericTextBox = new BRASATEC.Desktop.WinForms.Core.NumericTextBox();
+            this._scaleMaxNumericTextBox = new BRASATEC.Desktop.WinForms.Core.NumericTextBox();
             this._scaleDirectionLabel = new Label();
             this._scaleMinLabel = new Label();
             this._scaleMaxLabel = new Label();

@@ -273,7 +273,7 @@ public partial class ExportFieldsControl : UserControl
             cmdUp.Enabled = !lvExportFields.Items[0].Selected;
             // If last item
             int iTotal = lvExportFields.Items.Count - 1;
-            int iSelected = lvExportFields.SelectedIndices[^1];
+            int iSelected = lvExportFields.SelectedIndices[lvExportFields.SelectedIndices.Count - 1];
             cmdDown.Enabled = iSelected != iTotal;
         }
         else
@@ -295,7 +295,7 @@ public partial class ExportFieldsControl : UserControl
         m_bIgnoreEvents = true;
 
         // This must be read before the selection is cleared below.
-        int iInsert = lvExportFields.SelectedIndices.Count == 0 ? lvExportFields.Items.Count : lvExportFields.SelectedIndices[^1] + 1;
+        int iInsert = lvExportFields.SelectedIndices.Count == 0 ? lvExportFields.Items.Count : lvExportFields.SelectedIndices[lvExportFields.SelectedIndices.Count - 1] + 1;
 
         lvFieldsQuestionnaire.BeginUpdate();
         lvFieldsAlpha.BeginUpdate();

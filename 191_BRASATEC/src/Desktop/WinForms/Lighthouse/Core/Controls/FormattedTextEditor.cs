@@ -115,7 +115,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // without recreating this control.
             LighthouseApplicationSingleton.Instance.ApplicationSettings.Load();
             var language = LighthouseApplicationSingleton.Instance.ApplicationSettings.GetSetting("TextEditorOptions.DisableColorPrompt", false) ? null : LanguageSyntaxSingletons.HtmlLanguage;
-            using (var oEdit = new SyntaxEditorForm(_dialogService)){
+            using (var oEdit = new SyntaxEditorForm(GlobalVariablesSingleton.Study, _dialogService)){
                 oEdit.EditText = txtText.Text;
                 if(language != null) 
                 {

@@ -168,23 +168,23 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         }
 
         /// <summary>
-        /// Each matrix type opens at most one section: Effect closes both, Prior opens only the
-        /// prior alpha, Covariance opens only the covariates. Other types leave the sections as
+        /// Each matrix type opens at most one section: Default closes both, CustomPrior opens only the
+        /// prior alpha, Covariates opens only the covariates. Other types leave the sections as
         /// they are.
         /// </summary>
         private void viewAlphaMatrix_AlphaMatrixTypeChanged(object sender, EventArgs eventArgs)
         {
             switch (this.m_oSettings.CovariatesSettings.AlphaMatrixInfo.XmlType)
             {
-                case BRASATEC.Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Effect:
+                case BRASATEC.Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Default:
                     this.PriorAlphaClosed = true;
                     this.CovariatesClosed = true;
                     break;
-                case BRASATEC.Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Prior:
+                case BRASATEC.Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.CustomPrior:
                     this.PriorAlphaClosed = false;
                     this.CovariatesClosed = true;
                     break;
-                case BRASATEC.Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Covariance:
+                case BRASATEC.Desktop.Data.AlphaMatrixInfo.AlphaMatrixType.Covariates:
                     this.PriorAlphaClosed = true;
                     this.CovariatesClosed = false;
                     break;

@@ -189,15 +189,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			// Types other than the three listed leave the collapsed states unchanged.
 			switch ( _populationModelSettings.PopulationModelSettings.AlphaMatrixInfo.XmlType )
 			{
-				case AlphaMatrixType.NotSpecified:
+				case AlphaMatrixType.Default:
 					PriorAlphaClosed = true;
 					CovariatesClosed = true;
 					break;
-				case AlphaMatrixType.PriorOnly:
+				case AlphaMatrixType.CustomPrior:
 					PriorAlphaClosed = false;
 					CovariatesClosed = true;
 					break;
-				case AlphaMatrixType.CovariatesOnly:
+				case AlphaMatrixType.Covariates:
 					PriorAlphaClosed = true;
 					CovariatesClosed = false;
 					break;

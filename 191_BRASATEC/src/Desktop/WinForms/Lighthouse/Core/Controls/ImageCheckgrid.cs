@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using BRASATEC.Desktop.WinForms.Core.Extensions;
 using BRASATEC.ZaldeVia.Extensions;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
@@ -78,7 +79,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                 T Col = new T();
                 int iCol = Columns.Add(Col);
-                Columns[iCol].Width = s.GetPreferredWidth(null);
+                Columns[iCol].Width = s.GetPreferredWidth();
                 Columns[iCol].HeaderCell.Value = s;
                 Columns[iCol].ToolTipText = s;
                 Columns[iCol].HeaderCell.Style = cstyle;

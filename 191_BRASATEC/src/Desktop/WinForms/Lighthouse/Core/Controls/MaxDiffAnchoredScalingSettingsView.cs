@@ -252,7 +252,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // that item. The label under the grid tells the user this is allowed.
             if (!string.IsNullOrEmpty(logic))
             {
-                var verify = _lighthouseProject.VerifyBooleanExpression(logic, SymbolTableType.Questionnaire, string.Empty, true);
+                var verify = _lighthouseProject.VerifyBooleanExpression(logic, SymbolTableType.Authoring, string.Empty, true);
                 if (verify.GetErrorCount() > 0)
                 {
                     // Every message from the check is stored against this row. Point.X holds the

@@ -47,11 +47,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         internal void Save(MaxDiffExerciseAnalysisModel analysisModel)
         {
-            analysisModel.HbSettings.BurnInIterations.Value = numIters.Value;
-            analysisModel.HbSettings.SavedDraws.Value = numDraws.Value;
-            analysisModel.HbSettings.PopulationModelSettings.PriorDegreesOfFreedom.Value = numPriorDoF.Value;
-            analysisModel.HbSettings.PopulationModelSettings.PriorVariance.Value = numPriorVar.Value;
-            analysisModel.HbSettings.RandomSeed.Value = numRandSeed.Value;
+            analysisModel.HbSettings.BurnInIterations.Value = Convert.ToInt32(numIters.Value);
+            analysisModel.HbSettings.SavedDraws.Value = Convert.ToInt32(numDraws.Value);
+            analysisModel.HbSettings.PopulationModelSettings.PriorDegreesOfFreedom.Value = Convert.ToInt32(numPriorDoF.Value);
+            analysisModel.HbSettings.PopulationModelSettings.PriorVariance.Value = Convert.ToDouble(numPriorVar.Value);
+            analysisModel.HbSettings.RandomSeed.Value = Convert.ToInt32(numRandSeed.Value);
             analysisModel.HbSettings.IncludedResponses = (BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses)cboResponsesToInclude.SelectedIndex;
 
             // Settings are reloaded from storage before the two group states are set and saved, so
@@ -69,29 +69,29 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// </summary>
         internal bool Verify(ref string strResults)
         {
-            if (!(numIters.Value >= 0 && numIters.Value <= 1000000))
+            if (!(Convert.ToInt32(numIters.Value) >= 0 && Convert.ToInt32(numIters.Value) <= 1000000))
             {
                 strResults = "Number of Iterations must be between 0 and 1000000";
                 return false;
             }
-            if (!(numDraws.Value >= 1 && numDraws.Value <= 1000000))
+            if (!(Convert.ToInt32(numDraws.Value) >= 1 && Convert.ToInt32(numDraws.Value) <= 1000000))
             {
                 strResults = "Number of Draws must be between 1 and 1000000";
                 return false;
             }
-            if (!(numPriorDoF.Value >= 2 && numPriorDoF.Value <= 1000000))
+            if (!(Convert.ToInt32(numPriorDoF.Value) >= 2 && Convert.ToInt32(numPriorDoF.Value) <= 1000000))
             {
                 strResults = "Number of Prior Degrees of Freedom must be between 2 and 1000000";
                 return false;
             }
             // The prior variance is the only decimal field, so its bounds are doubles; 0 and
             // negative values are rejected.
-            if (!(numPriorVar.Value >= 0.01 && numPriorVar.Value <= 100))
+            if (!(Convert.ToDouble(numPriorVar.Value) >= 0.01 && Convert.ToDouble(numPriorVar.Value) <= 100))
             {
                 strResults = "Prior Variance must be between 0.01 and 100";
                 return false;
             }
-            if (!(numRandSeed.Value >= 0 && numRandSeed.Value <= 10000))
+            if (!(Convert.ToInt32(numRandSeed.Value) >= 0 && Convert.ToInt32(numRandSeed.Value) <= 10000))
             {
                 strResults = "Random Seed  must be between 0 and 10000";
                 return false;
@@ -110,17 +110,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         private void numIters_Change(object sender, EventArgs e)
         {
-            numIters.ForeColor = ((numIters.Value >= 0 && numIters.Value <= 1000000) ? Color.Black : Color.Red);
+            numIters.ForeColor = ((Convert.ToInt32(numIters.Value) >= 0 && Convert.ToInt32(numIters.Value) <= 1000000) ? Color.Black : Color.Red);
         }
 
         private void numDraws_Change(object sender, EventArgs e)
         {
-            numDraws.ForeColor = ((numDraws.Value >= 1 && numDraws.Value <= 1000000) ? Color.Black : Color.Red);
+            numDraws.ForeColor = ((Convert.ToInt32(numDraws.Value) >= 1 && Convert.ToInt32(numDraws.Value) <= 1000000) ? Color.Black : Color.Red);
         }
 
         private void numPriorDoF_Change(object sender, EventArgs e)
         {
-            numPriorDoF.ForeColor = ((numPriorDoF.Value >= 2 && numPriorDoF.Value <= 1000000) ? Color.Black : Color.Red);
+            numPriorDoF.ForeColor = ((Convert.ToInt32(numPriorDoF.Value) >= 2 && Convert.ToInt32(numPriorDoF.Value) <= 1000000) ? Color.Black : Color.Red);
         }
 
         private void numPriorVar_Change(object sender, EventArgs e)
@@ -130,7 +130,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // shows red until a digit follows.
             if (numPriorVar.Text != ".")
             {
-                double priorVariance = numPriorVar.Value;
+                double priorVariance = Convert.ToDouble(numPriorVar.Value);
                 isValidNumber = (priorVariance >= 0.01 && priorVariance <= 100);
             }
 
@@ -139,7 +139,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         private void numRandSeed_Change(object sender, EventArgs e)
         {
-            numRandSeed.ForeColor = ((numRandSeed.Value >= 0 && numRandSeed.Value <= 10000) ? Color.Black : Color.Red);
+            numRandSeed.ForeColor = ((Convert.ToInt32(numRandSeed.Value) >= 0 && Convert.ToInt32(numRandSeed.Value) <= 10000) ? Color.Black : Color.Red);
         }
     }
 }

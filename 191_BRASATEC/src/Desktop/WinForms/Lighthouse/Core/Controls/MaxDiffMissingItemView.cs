@@ -10,6 +10,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 
@@ -110,13 +111,13 @@ public class MaxDiffMissingItemView : UserControl
             // Items with no per-item entry default to Random with no variable.
             if (settings.PerItemReasons.TryGetValue(i, out var missingReason))
             {
-                customItemTreatments_Sheet1.Cells[i, ReasonColumnIndex].Value = (int)missingReason.Reason;
+                customItemTreatments_Sheet1.Cells[i, ReasonColumnIndex].Value = (int)missingReason.reason;
                 // A saved variable that is no longer in the list falls back to blank.
                 // VerifySettings then reports the row if its treatment is Variable.
-                if (!string.IsNullOrEmpty(missingReason.Variable) && _referenceVariables.Contains(missingReason.Variable))
+                if (!string.IsNullOrEmpty(missingReason.variableName) && _referenceVariables.Contains(missingReason.variableName))
                 {
                     // With duplicate names, IndexOf picks the first match.
-                    customItemTreatments_Sheet1.Cells[i, VariableColumnIndex].Value = _referenceVariables.IndexOf(missingReason.Variable);
+                    customItemTreatments_Sheet1.Cells[i, VariableColumnIndex].Value = _referenceVariables.IndexOf(missingReason.variableName);
                 }
                 else
                 {

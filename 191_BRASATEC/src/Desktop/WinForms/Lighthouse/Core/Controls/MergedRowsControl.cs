@@ -212,9 +212,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (LighthouseApplicationSingleton.Instance.DialogService.Present("Delete " + (plural ? "all " + this._mergedRowsListView.SelectedIndices.Count : "the") +
                                                                       " selected item" + (plural ? "s" : "") + "?",
                                                                       caption: "Lighthouse Studio",
-                                                                      Application.Abstractions.UserInteractionOption.YesNo,
-                                                                      Application.Abstractions.UserInteractionIcon.Question) ==
-                                                                      Application.Abstractions.UserInteractionResult.Yes)
+                                                                      Desktop.Application.Abstractions.UserInteractionOption.YesNo,
+                                                                      Desktop.Application.Abstractions.UserInteractionIcon.Question) ==
+                                                                      Desktop.Application.Abstractions.UserInteractionResult.Yes)
             {
                 // Remove from the highest selected index down so earlier removals do not shift
                 // later ones; this relies on SelectedIndices being in ascending order.

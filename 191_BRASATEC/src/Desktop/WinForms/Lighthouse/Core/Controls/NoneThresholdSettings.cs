@@ -44,7 +44,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
         public bool Verify() {
             // The threshold must lie between 1 and the number of calibration scale points; for
             // example, a 5-point scale allows 1 to 5.
-            if (this.txtThreshold.VerifyBetween(_dialogService, lblThreshold.Text, 1, this.m_oExercise.CalibrationTemplate.ScaleText.Count) == false) {
+            if (this.txtThreshold.VerifyBetween(_dialogService, lblThreshold.Text, 1, this.m_oExercise.CalibrationSettings.ScaleText.Count) == false) {
                 this.txtThreshold.Focus();
                 return false;
             }

@@ -17,7 +17,8 @@ using BRASATEC.Shared.MessageEvents;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using Control = System.Windows.Forms.Control;
-using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using GroupBox = System.Windows.Forms.GroupBox;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {
@@ -476,10 +477,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         // If the typed name cannot be registered, a unique variant of "NewList" is
                         // tried instead. When the final name differs from what the author typed,
                         // the author is told which name was used.
-                        bool added = _lighthouseProject.NameManager.AddUnique(newListName, NameType.QuestionOrList, out string nameMessage, out string uniqueNewListName);
+                        bool added = _lighthouseProject.NameManager.AddUnique(newListName, NameType.List, out string nameMessage, out string uniqueNewListName);
                         if (!added)
                         {
-                            added = _lighthouseProject.NameManager.AddUnique("NewList", NameType.QuestionOrList, out nameMessage, out uniqueNewListName);
+                            added = _lighthouseProject.NameManager.AddUnique("NewList", NameType.List, out nameMessage, out uniqueNewListName);
                         }
 
                         if (added)
@@ -605,7 +606,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             string newListName = QuestionLabel.Substring(0, Math.Min(24 - _listSuffix.Length, QuestionLabel.Length)) + _listSuffix;
             // Only the unique name is used here. The validity message and the success flag are
             // discarded, so callers always receive the name the name manager suggests.
-            _lighthouseProject.NameManager.TryGetUnique(newListName, NameType.QuestionOrList, out _, out var uniqueNewListName);
+            _lighthouseProject.NameManager.TryGetUnique(newListName, NameType.List, out _, out var uniqueNewListName);
             return uniqueNewListName;
         }
 

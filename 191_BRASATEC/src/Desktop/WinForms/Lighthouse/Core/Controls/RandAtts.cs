@@ -190,7 +190,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 dlg.FirstRandomAtt = this.FirstRandomAtt;
                 dlg.LastRandomAtt = this.LastRandomAtt; 
 
-                bool? result = this._dialogService.Show(dlg, hideApplicationIcon: true);
+                bool? result = this._dialogService.Show(dlg);
 
                 // The bounds are copied back only on an explicit true result; cancel or close
                 // keeps the old values.

@@ -327,7 +327,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
 
             // Only an explicit No aborts; any other answer deletes.
-            var result = LighthouseApplicationSingleton.Instance.DialogService.Present(question, UserInteractionOption.YesNo, UserInteractionIcon.Question);
+            var result = LighthouseApplicationSingleton.Instance.DialogService.Present(question, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question);
             if(result == UserInteractionResult.No)
             {
                 return;

@@ -26,7 +26,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         public class ComboBoxDataColumn
         {
             public DataColumn Column { get; }
-            public List<ExportSymbol.ValueLabel> ValueLabels { get; set; }
+            public IList<ExportSymbol.ValueLabel> ValueLabels { get; set; }
             public ComboBoxDataColumn(DataColumn column) => Column = column;
             public override string ToString() => Column.ColumnName;
         }
@@ -112,7 +112,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
 					// Row i of the sheet was built from vls[i], so labels and typed weights pair
 					// up by position.
-					List<ExportSymbol.ValueLabel> vls = this.ChosenCategory.ValueLabels;
+					IList<ExportSymbol.ValueLabel> vls = this.ChosenCategory.ValueLabels;
 					SegmentVariable result = new SegmentVariable {
 						DataType = typeof(Double),
 						Name = this.txtNewWeight.Text.Trim(),
@@ -341,7 +341,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							}
 							else
 							{
-								cbDataColumn.ValueLabels = oInfo.Owner.GetValueLabels(oColumn.ColumnName);
+								cbDataColumn.ValueLabels = oInfo.Owner.GetValueLabels(GlobalVariablesSingleton.Study, oColumn.ColumnName);
 								cboCategories.Items.Add(cbDataColumn);
 							}
 							cboWeightVariables.Items.Add(cbDataColumn);
@@ -349,19 +349,19 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         case DataCategory.Quota:
                             ComboBoxDataColumn quotaColumn = new ComboBoxDataColumn(oColumn)
                             {
-                                ValueLabels = oInfo.Owner.GetValueLabels(oColumn.ColumnName)
+                                ValueLabels = oInfo.Owner.GetValueLabels(GlobalVariablesSingleton.Study, oColumn.ColumnName)
                             };
                             cboWeightVariables.Items.Add(quotaColumn);
                             cboCategories.Items.Add(quotaColumn);
                             break;
 						case DataCategory.Select:
-							ESelectQuestionType.Enum eType = ((SelectQuestion) oInfo.Owner).SelectType;
-							if (eType != ESelectQuestionType.Enum.RADIO &&
-								eType != ESelectQuestionType.Enum.COMBO)
+							SelectQuestionInputType eType = ((SelectQuestion) oInfo.Owner).SelectType;
+							if (eType != SelectQuestionInputType.RADIO &&
+								eType != SelectQuestionInputType.COMBO)
 								continue;                                   // Must be a categorical select
 							ComboBoxDataColumn cbDataColumn2 = new ComboBoxDataColumn(oColumn)
                             {
-                                ValueLabels = oInfo.Owner.GetValueLabels(oColumn.ColumnName)
+                                ValueLabels = oInfo.Owner.GetValueLabels(GlobalVariablesSingleton.Study, oColumn.ColumnName)
                             };
 							cboWeightVariables.Items.Add(cbDataColumn2);
 							cboCategories.Items.Add(cbDataColumn2);
@@ -373,7 +373,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							// Custom scale point values make the labels unsuitable as categories,
 							// so the column is offered only as a weight variable.
 							if (oSDQuestion.CustomScalePointValues) continue;
-							cbDataColumn1.ValueLabels = oInfo.Owner.GetValueLabels(oColumn.ColumnName);
+							cbDataColumn1.ValueLabels = oInfo.Owner.GetValueLabels(GlobalVariablesSingleton.Study, oColumn.ColumnName);
 							cboCategories.Items.Add(cbDataColumn1);
                             break;
 						case DataCategory.Grid:
@@ -393,8 +393,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						case DataCategory.MergedField:
 						case DataCategory.MergedVariable:
 							// Only whole-number or floating data can serve as a weight here.
-							EDataType.Enum eDataType = oInfo.DataType;
-							if (eDataType != EDataType.Enum.LONG && eDataType != EDataType.Enum.DOUBLE)
+							LegacyDataType eDataType = oInfo.DataType;
+							if (eDataType != LegacyDataType.Integer && eDataType != LegacyDataType.Numeric)
                                 continue;
 							cboWeightVariables.Items.Add(new ComboBoxDataColumn(oColumn));
                             break;
@@ -430,25 +430,25 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             GridQuestion oQuestion = (GridQuestion)oInfo.Owner;
             for (Int32 i = 0; i < oQuestion.Variables.Count; ++i)
             {
-                EGridVariableType.Enum eType = oQuestion.Variables[i].VariableType;
+                GridVariableInputType eType = oQuestion.Variables[i].VariableType;
                 switch (eType)
                 {
-                    case EGridVariableType.Enum.NUMERIC:
-                    case EGridVariableType.Enum.CONSTANT_SUM:
-                    case EGridVariableType.Enum.RANKING:
+                    case GridVariableInputType.Numeric:
+                    case GridVariableInputType.CONSTANT_SUM:
+                    case GridVariableInputType.Ranking:
                         // Numeric grid variables give only a plain weight variable, with no
                         // categories.
                         ComboBoxDataColumn cbDataColumn = new ComboBoxDataColumn(oInfo.DBInfo);
                         cboWeightVariables.Items.Add(cbDataColumn);
                         break;
-                    case EGridVariableType.Enum.SELECT:
+                    case GridVariableInputType.Select:
                         GridVariableSelect oVariable = (GridVariableSelect)oQuestion.Variables[i];
 	                    ListManager listManager = (ListManager) _eventManager.GetListener("ListManager");
 	                    PredefinedList oGridSplitList;
 	                    PredefinedList oSelectList;
 	                    // The list that splits the grid and the list holding the select codes swap
 	                    // with the grid direction.
-	                    if (oQuestion.VariableDir == EGridDirection.Enum.ROWS)
+	                    if (oQuestion.VariableDir == GridQuestionVariableDirection.Rows)
 	                    {
 		                    oGridSplitList = listManager.GetParentListByNameOrDefault(oQuestion.RowListName);
 		                    oSelectList = listManager.GetParentListByNameOrDefault(oQuestion.ColListName);
@@ -461,17 +461,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						// A missing select list counts as zero codes.
 						Int32 iNumCodes = oSelectList?.Count ?? 0;
 
-						ESelectQuestionType.Enum eSelectType = oVariable.SelectType;
-						if (eSelectType == ESelectQuestionType.Enum.RADIO ||
-	                        eSelectType == ESelectQuestionType.Enum.COMBO)
+						SelectQuestionInputType eSelectType = oVariable.SelectType;
+						if (eSelectType == SelectQuestionInputType.RADIO ||
+	                        eSelectType == SelectQuestionInputType.COMBO)
 						{
 							List<UploadSymbol> symbols = new List<UploadSymbol>();
-							oVariable.LoadUploadSymbols(new DummyReporter(), symbols, ESymbolUse.Enum.EXPORT, oQuestion, i, oGridSplitList, oSelectList, iNumCodes, "");
+							oVariable.LoadUploadSymbols(GlobalVariablesSingleton.Study, null, symbols, SymbolUsageContext.Export, oQuestion, i, oGridSplitList, oSelectList, iNumCodes, "");
 							ComboBoxDataColumn cbDataColumn1 = new ComboBoxDataColumn(oInfo.DBInfo);
 							cboWeightVariables.Items.Add(cbDataColumn1);
 							// Only the first symbol's labels are used as the categories of this
 							// grid entry.
-							cbDataColumn1.ValueLabels = symbols[0].ValueLabels(new EmptyCreateExportSymbols(), null, symbols[0].ToExportSymbolArgs);
+							cbDataColumn1.ValueLabels = symbols[0].ToValueLabels(new EmptyCreateExportSymbols(), null, symbols[0].ToExportSymbolArgs);
 							cboCategories.Items.Add(cbDataColumn1);
 						}
 						break;
@@ -522,7 +522,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 		private static DataTable PrepareCategoricalTable(ComboBoxDataColumn oSelectedItem, bool bUpdate)
 		{
-            List<ExportSymbol.ValueLabel> oValLabels = oSelectedItem.ValueLabels;
+            IList<ExportSymbol.ValueLabel> oValLabels = oSelectedItem.ValueLabels;
 
 			DataTable oTable = new DataTable();
 			oTable.Columns.Add("Category", typeof(string));
@@ -811,7 +811,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             this.fpWeights.ColumnSplitBoxPolicy = FarPoint.Win.Spread.SplitBoxPolicy.Always;
             this.fpWeights.EditModeReplace = true;
             this.fpWeights.HorizontalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
-            this.fpWeights.InterfaceRenderer = BRASATEC.ZaldeVia.Modules.GlobalMethods.ValletecInterfaceRenderer;
+            this.fpWeights.InterfaceRenderer = FarPointInterfaceRendererSingleton.SawtoothInterfaceRenderer;
             this.fpWeights.Location = new System.Drawing.Point(0, 122);
             this.fpWeights.Name = "fpWeights";
             this.fpWeights.RowSplitBoxPolicy = FarPoint.Win.Spread.SplitBoxPolicy.Always;

@@ -106,7 +106,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                         return null;
                     }
                     if (this._dataInfoDictionary != null && this._dataInfoDictionary.TryGetValue(oSelectedItem.Column.ColumnName, out DataInfo oInfo)) {
-                        if (oInfo.Owner != null && (oInfo.Owner.Category == LighthouseStudio.Core.Abstractions.DataCategory.SegmentVariable)) {
+                        if (oInfo.Owner != null && (oInfo.Owner.Category == global::LighthouseStudio.Core.Abstractions.DataCategory.SegmentVariable)) {
                             oNewBeingWeightVar = (SegmentVariable) oInfo.Owner;
                             if (oNewBeingWeightVar.IsWeight) {
                                 // Grid rows are written back into Categories by index, in place on
@@ -227,21 +227,21 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                 }
                 if (oDataInfo.TryGetValue(oColumn.ColumnName, out DataInfo oInfo) && oInfo.Owner != null) {
                     switch (oInfo.Owner.Category) {
-                    case LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatText:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatTextArea:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.MaxDiff:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.MaxDiffSystem:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.AcbcByo:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.AcbcScreening:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.AcbcMustHave:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.AcbcUnacceptable:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.AcbcChoiceTask:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.AcbcCalibration:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.AcbcSystem:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.ConstructedList: {
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatText:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatTextArea:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.MaxDiff:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.MaxDiffSystem:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.AcbcByo:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.AcbcScreening:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.AcbcMustHave:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.AcbcUnacceptable:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.AcbcChoiceTask:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.AcbcCalibration:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.AcbcSystem:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.ConstructedList: {
                         break;
                     }
-                    case LighthouseStudio.Core.Abstractions.DataCategory.SegmentVariable: {
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.SegmentVariable: {
                         var oSegVar = (SegmentVariable) oInfo.Owner;
                         var oNewItem = new ComboBoxDataColumn(oColumn);
                         // A segment variable that is already a weight is offered only as a weight,
@@ -256,7 +256,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                         this._weightVariablesComboBox.Items.Add(oNewItem);
                         break;
                     }
-                    case LighthouseStudio.Core.Abstractions.DataCategory.Quota: {
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.Quota: {
                         var oNewItem = new ComboBoxDataColumn(oColumn) {
                             ValueLabels = oInfo.Owner.GetValueLabels(this._lighthouseProject, oColumn.ColumnName)
                         };
@@ -264,7 +264,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                         this._categoriesComboBox.Items.Add(oNewItem);
                         break;
                     }
-                    case LighthouseStudio.Core.Abstractions.DataCategory.Select: {
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.Select: {
                         var oSel = (SelectQuestion) oInfo.Owner;
                         switch (oSel.SelectType) {
                         case SelectQuestionInputType.RADIO:
@@ -279,7 +279,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                         }
                         break;
                     }
-                    case LighthouseStudio.Core.Abstractions.DataCategory.SemanticDifferential: {
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.SemanticDifferential: {
                         var oSemDiff = (SemanticDiffQuestion) oInfo.Owner;
                         var oNewItem = new ComboBoxDataColumn(oColumn);
                         this._weightVariablesComboBox.Items.Add(oNewItem);
@@ -292,31 +292,31 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                         }
                         break;
                     }
-                    case LighthouseStudio.Core.Abstractions.DataCategory.Grid: {
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.Grid: {
                         AddGridItem(oInfo);
                         break;
                     }
-                    case LighthouseStudio.Core.Abstractions.DataCategory.Numeric:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatNumeric:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.Ranking:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.ConstantSum: {
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.Numeric:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatNumeric:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.Ranking:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.ConstantSum: {
                         var oColumn2 = new ComboBoxDataColumn(oColumn);
                         this._weightVariablesComboBox.Items.Add(oColumn2);
                         break;
                     }
                     // these can take on certain 'Sawtooth Standard' returns (REFUSED, etc.); where default is valid
-                    case LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatComboBox:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatHidden:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatRadio:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.LinkVariable:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.RespondentIdentifier:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.MergedField:
-                    case LighthouseStudio.Core.Abstractions.DataCategory.MergedVariable: {
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatComboBox:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatHidden:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.FreeFormatRadio:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.LinkVariable:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.RespondentIdentifier:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.MergedField:
+                    case global::LighthouseStudio.Core.Abstractions.DataCategory.MergedVariable: {
                         // These categories are offered as weights only when their legacy type is
-                        // INT or REAL.
+                        // Integer or Numeric.
                         switch (oInfo.DataType) {
-                        case LegacyDataType.INT:
-                        case LegacyDataType.REAL: {
+                        case LegacyDataType.Integer:
+                        case LegacyDataType.Numeric: {
                             var oColumn2 = new ComboBoxDataColumn(oColumn);
                             this._weightVariablesComboBox.Items.Add(oColumn2);
                             break;
@@ -362,7 +362,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                     var bCategoricalWeight = false;
                     if (this._dataInfoDictionary.TryGetValue(oData.ColumnName, out DataInfo oInfo)) {
                         if (oInfo != null) {
-                            if (oInfo.Owner.Category == LighthouseStudio.Core.Abstractions.DataCategory.SegmentVariable) {
+                            if (oInfo.Owner.Category == global::LighthouseStudio.Core.Abstractions.DataCategory.SegmentVariable) {
                                 bCategoricalWeight = ((SegmentVariable) oInfo.Owner).IsWeight;
                             }
                         }
@@ -396,7 +396,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
             }
             // ----
             bool VerifyWeightName() {
-                if (!this._lighthouseProject.NameManager.Validate(this._newWeightNameTextBox.Text.Trim(), NameType.Variable,
+                if (!this._lighthouseProject.NameManager.Validate(this._newWeightNameTextBox.Text.Trim(), NameType.Question,
                         out string sErrorMessage, false)) {
                     ((IUserInteraction) LighthouseApplicationSingleton.Instance.DialogService).Present(sErrorMessage, "Lighthouse Studio",
                         UserInteractionOption.OK, UserInteractionIcon.Information, null);
@@ -501,7 +501,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
                 var bCategoricalWeight = false;
                 if (this._dataInfoDictionary.TryGetValue(oData.ColumnName, out DataInfo oInfo)) {
                     if (oInfo != null) {
-                        if (oInfo.Owner.Category == LighthouseStudio.Core.Abstractions.DataCategory.SegmentVariable) {
+                        if (oInfo.Owner.Category == global::LighthouseStudio.Core.Abstractions.DataCategory.SegmentVariable) {
                             bCategoricalWeight = ((SegmentVariable) oInfo.Owner).IsWeight;
                         }
                     }

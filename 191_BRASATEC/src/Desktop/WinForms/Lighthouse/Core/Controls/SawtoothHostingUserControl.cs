@@ -449,8 +449,8 @@ public class SawtoothHostingUserControl : UserControl
 				_lighthouseProject.SurveyAccessManager.RespondentIdentifiers.Select(x => x.Name),
 				_lighthouseProject.SurveyAccessManager.LinkVariables.Select(x => x.Name),
 				true,
-				validateData: true,
-				useRespondentPortalStyle: false);
+				true,
+				false);
 			
 			string credsLink = @$"{hostedSurveyResponse.FtpConnectionInfo.WebRootUrl}{remotePath}/admin.html";
 

@@ -10,6 +10,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using System.Diagnostics.CodeAnalysis;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 {
@@ -115,7 +116,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             if (!AllowEmpty && this.IsEmpty())
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + strCaption + "\" is not valid.  The value cannot be empty.");
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + strCaption + "\" is not valid.  The value cannot be empty.", "Lighthouse Studio");
                 return false;
             }
 
@@ -130,7 +131,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             NumericValidator validator = this.CreateNumericValidator(strCaption);
             if (!validator.VerifyBetween(dLowInclusiveValue, dHighInclusiveValue))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError, "Lighthouse Studio");
                 return false;
             }
 
@@ -146,7 +147,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             NumericValidator validator = this.CreateNumericValidator(strCaption);
             if (!validator.VerifyNotBetween(dLowInclusiveValue, dHighInclusiveValue))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError, "Lighthouse Studio");
                 return false;
             }
 
@@ -158,7 +159,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             NumericValidator validator = this.CreateNumericValidator(strCaption);
             if (!validator.VerifyGreaterThan(dValue))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError, "Lighthouse Studio");
                 return false;
             }
 
@@ -170,7 +171,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             NumericValidator validator = this.CreateNumericValidator(strCaption);
             if (!validator.VerifyGreaterThanOrEqual(dValue))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError, "Lighthouse Studio");
                 return false;
             }
 
@@ -182,7 +183,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             NumericValidator validator = this.CreateNumericValidator(strCaption);
             if (!validator.VerifyLessThan(dValue))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError, "Lighthouse Studio");
                 return false;
             }
 
@@ -194,7 +195,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             NumericValidator validator = this.CreateNumericValidator(strCaption);
             if (!validator.VerifyLessThanOrEqual(dValue))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError, "Lighthouse Studio");
                 return false;
             }
 
@@ -206,7 +207,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             NumericValidator validator = this.CreateNumericValidator(strCaption);
             if (!validator.VerifyNotEqual(dValue))
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError, "Lighthouse Studio");
                 return false;
             }
 
@@ -218,7 +219,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             NumericValidator validator = CreateNumericValidator(strCaption);
             if (!validator.Verify())
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError);
+                LighthouseApplicationSingleton.Instance.DialogService.Present(validator.LastError, "Lighthouse Studio");
                 return false;
             }
 
@@ -233,10 +234,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 return;
             }
 
-            SyntaxEditorForm syntaxEditorForm = new SyntaxEditorForm();
-            // Initialize must have been called first, because the graphics-folder delegate is
-            // bound to the project set there.
-            syntaxEditorForm.Initialize(Text, LanguageSyntaxSingletons.HtmlLanguage, HtmlToolbar, true, null, null, new AddToGraphicsFolderDelegate(_lighthouseProject.AddToGraphicsFolder));
+            // Initialize must have been called first, because the editor adds graphics to the
+            // project set there.
+            SyntaxEditorForm syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = Text, Language = LanguageSyntaxSingletons.HtmlLanguage, HtmlToolBar = HtmlToolbar };
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm, true)==true)
             {
                 // Writing the editor directly raises TextChanged with the flag clear, so Change

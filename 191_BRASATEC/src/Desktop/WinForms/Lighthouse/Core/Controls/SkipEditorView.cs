@@ -3,6 +3,7 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.WinForms.Core;
 using BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
@@ -215,7 +216,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     const string strMsg = "One or more skips do not have a 'Skip From' question specified.  These skips will not be saved.\n\n" +
                                           "Do you want to go back and edit the skips?";
 
-                    var result = ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(strMsg, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Cancel);
+                    var result = ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(strMsg, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Exclamation);
                     if (result != UserInteractionResult.Yes)
                         break;
                     return false;
@@ -360,7 +361,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 strMsg = string.Format("Delete all {0} selected skips?", skipIndices.Count);
             }
 
-            if (((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(strMsg, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Cancel) == UserInteractionResult.Yes)
+            if (((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(strMsg, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question) == UserInteractionResult.Yes)
             {
                 DeleteSelectedSkips();
             }
@@ -665,7 +666,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         #region Paste_Click
         private void Paste_Click(object sender, EventArgs e)
         {
-            var clip = new ValletecClipboardData(null);
+            var clip = new SawtoothClipboardData(null);
             clip.GetClipboardData();
 
             // Nothing to paste, or clipboard data without any skip elements, only beeps.
@@ -789,7 +790,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             // Only the text in the editor is checked, so the result reflects unsaved edits as
             // well.
-            var errors = _lighthouseProject.VerifyBooleanExpression(_logicSyntaxEditor.Text);
+            var errors = _lighthouseProject.VerifyBooleanExpression(_logicSyntaxEditor.Text, BRASATEC.Desktop.Data.Lighthouse.Scripting.SymbolTableType.Authoring, string.Empty);
 
             if (errors.GetErrorCount() > 0)
             {
@@ -806,11 +807,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         #region EditLogicButton_Click
         private void EditLogicButton_Click(object sender, EventArgs e)
         {
-            using (var form = new SyntaxEditorForm())
+            // The logic editor is single-line. Text is expanded for the multi-line dialog and
+            // collapsed again when the dialog is accepted.
+            using (var form = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _logicSyntaxEditor.Text.SingleToMultiLine(), Language = LanguageSyntaxSingletons.CalvaVelLanguage, HtmlToolBar = false })
             {
-                // The logic editor is single-line. Text is expanded for the multi-line dialog and
-                // collapsed again when the dialog is accepted.
-                form.Initialize(_logicSyntaxEditor.Text.SingleToMultiLine(), LanguageSyntaxSingletons.CalvaVelLanguage, false, true, null, null, _lighthouseProject.AddToGraphicsFolder);
                 if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true) == true)
                 {
                     _logicSyntaxEditor.Text = form.EditText.MultiToSingleLine();
@@ -1127,7 +1127,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             Cursor.Current = Cursors.WaitCursor;
             // The project path is stored with the clipboard data. Copying returns false when the
             // clipboard could not be set, and Cut then deletes nothing.
-            var clip = new ValletecClipboardData(_lighthouseProject.ProjectFilePath);
+            var clip = new SawtoothClipboardData(_lighthouseProject.ProjectFilePath);
 
             var skipIndices = GetSelectedSkipIndices();
             for (var i = 0; i < skipIndices.Count; i++)

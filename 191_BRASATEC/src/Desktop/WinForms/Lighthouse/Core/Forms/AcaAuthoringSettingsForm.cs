@@ -62,8 +62,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             // This form is passed as both UI-configuration arguments, so the properties below
             // control how the attributes view behaves.
-            _attributesView.Initialize(Exercise, _lighthouseProject, _dialogService, this, null, this);
-            _acaExerciseSettingsView.Initialize(Exercise, _lighthouseProject, isNewExercise, _dialogService, preferredQIdx);
+            _attributesView.Initialize(Exercise, _lighthouseProject, this, null, this);
+            _acaExerciseSettingsView.Initialize(Exercise, _lighthouseProject, isNewExercise, preferredQIdx);
         }
 
         #endregion
@@ -116,12 +116,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var q = new AcaQuestion
             {
                 Name = Exercise.Name,
-                QuestionType = EQuestionType.Enum.ACA_RATING
+                QuestionType = QuestionType.AcaRating
             };
 
             // The rename operates on a temporary question that only carries the exercise name and
             // type.
-            await q.RenameQuestionAsync(_lighthouseProject, _dialogService);
+            q.RenameQuestion(_lighthouseProject);
             // because the name of the Exercise was changed in the line above - we need to change it here too
             Text = @"ACA Exercise Settings - " + Exercise.Name;
         }

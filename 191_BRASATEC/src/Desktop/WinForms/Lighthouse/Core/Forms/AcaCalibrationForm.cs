@@ -14,7 +14,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
-using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using GroupBox = System.Windows.Forms.GroupBox;
 using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
@@ -326,8 +326,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			//Calibration
 
 			Exercise.ACACalTemplate.LevelText = _levelTextFormatEditor.FormattedText;
-			Exercise.ACACalTemplate.CalAnchorMin = _minimumNumericTextBox.Value;
-			Exercise.ACACalTemplate.CalAnchorMax = _maximumNumericTextBox.Value;
+			Exercise.ACACalTemplate.CalAnchorMin = Convert.ToInt32(_minimumNumericTextBox.Value);
+			Exercise.ACACalTemplate.CalAnchorMax = Convert.ToInt32(_maximumNumericTextBox.Value);
 
 			//Design
 			_acaExerciseSettingsView.Save();

@@ -106,7 +106,7 @@ public class AcaImportanceForm : Form, IAttributesUIConfiguration, IProhibitions
         _anchorTextFormatEditor.FormattedText = Exercise.ACAImpTemplate.AnchorText;
 
         // design
-         _acaExerciseSettingsView.Initialize(Exercise, _lighthouseProject);
+         _acaExerciseSettingsView.Initialize(Exercise, _lighthouseProject, false);
     }
 
     #region IAttributesUIConfiguration

@@ -17,6 +17,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -64,7 +65,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 _questionsDataGridView[0, i].Value = _attributeLabels[i] as String;
                 // Attributes without a stored entry keep an empty question cell.
-                if (this.Questions.Exists(i))
+                if (this.Questions.ContainsKey(i))
                 {
                     _questionsDataGridView[1, i].Value = this.Questions[i] as String;
                 }
@@ -86,8 +87,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 _questionsDataGridView.CurrentCell = _questionsDataGridView[1, _questionsDataGridView.CurrentRow.Index];
             }
 
-            SyntaxEditorForm dlg = new SyntaxEditorForm();
-            dlg.Initialize(_questionsDataGridView.CurrentCell.Value as String, LanguageSyntaxSingletons.HtmlLanguage, false, true, null, null, _lighthouseProject.AddToGraphicsFolder);
+            SyntaxEditorForm dlg = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _questionsDataGridView.CurrentCell.Value as String, Language = LanguageSyntaxSingletons.HtmlLanguage, HtmlToolBar = false };
 
             // The cell changes only when the dialog returns true; cancelling leaves the old text
             // in place.
@@ -113,7 +113,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (errors.Any())
             {
                 var errorWindow = new ErrorListWindow();
-                errorWindow.Initialize(errors, false, false);
+                errorWindow.Initialize(errors.ToErrorQueryResults(), false, false);
                 LighthouseApplicationSingleton.Instance.DialogService.Show(errorWindow, true);
             }
             else
@@ -169,7 +169,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // The dictionary is cleared only after every row passes, so a rejected OK leaves
                 // the caller's Questions untouched.
-                this.Questions.RemoveAll();
+                this.Questions.Clear();
                 for (Int32 i = 0; i < _questionsDataGridView.Rows.Count; i++)
                 {
                     String value = _questionsDataGridView[1, i].Value as String;

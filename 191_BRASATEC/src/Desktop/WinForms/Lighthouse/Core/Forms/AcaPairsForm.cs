@@ -16,6 +16,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {

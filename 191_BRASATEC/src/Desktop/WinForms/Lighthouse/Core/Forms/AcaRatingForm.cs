@@ -12,7 +12,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Desktop.WinForms.Core;
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
-using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+using GroupBox = System.Windows.Forms.GroupBox;
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 [ExcludeFromCodeCoverage]
 public class AcaRatingForm : Form, BRASATEC.ZaldeVia.Interfaces.IAttributesUIConfiguration, BRASATEC.ZaldeVia.Interfaces.IProhibitionsUIConfiguration, BRASATEC.LighthouseStudio.Interfaces.IPreviewableForm

@@ -11,6 +11,8 @@ using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
+using BRASATEC.ZaldeVia.Modules;
+using StringHelpers = BRASATEC.ZaldeVia.Modules.StringHelpers;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -278,11 +280,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // current cell.
             if (_tableDataGridView.CurrentCell.RowIndex >= 0)
             {
-                var syntaxEditorForm = new SyntaxEditorForm();
+                var syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = ((string)_tableDataGridView[_displayColumn, _tableDataGridView.CurrentCell.RowIndex].Value).SingleToMultiLine(), Language = LanguageSyntaxSingletons.HtmlLanguage };
                 // The grid stores text on a single line, so it is expanded before the HTML editor
                 // opens and folded back afterwards.
-                syntaxEditorForm.Initialize(((string)_tableDataGridView[_displayColumn, _tableDataGridView.CurrentCell.RowIndex].Value).SingleToMultiLine(),
-                    LanguageSyntaxSingletons.HtmlLanguage, true, true, null, null, _lighthouseProject.AddToGraphicsFolder);
 
                 if (LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm, true) == true)
                 {

@@ -46,13 +46,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 Width = (int)(dgvMissingLevels.Width * .55),
                 DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing,
             };
-            // The cell template's item order defines the stored index: 0 is Price0, 1 is
-            // PriceNegativeMax, 2 is PriceNaN. ListIndexToMissingLevels and
+            // The cell template's item order defines the stored index: 0 is WorstLevelsOmitted, 1 is
+            // LevelsOmitted, 2 is NotAvailableOmitted. ListIndexToMissingLevels and
             // MissingLevelsToListIndex must follow the same order, or saved options will shift.
             BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.DataGridViewIndexableComboBoxCell missingLevelsColumnCell =
                 (BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.DataGridViewIndexableComboBoxCell)missingLevelsColumn.CellTemplate;
             missingLevelsColumnCell.Items.Clear();
-            missingLevelsColumnCell.AddIndexableRange(new[] { AcbcOmittedLevelOption.Price0.ToDescription(), AcbcOmittedLevelOption.PriceNegativeMax.ToDescription(), AcbcOmittedLevelOption.PriceNaN.ToDescription() });
+            missingLevelsColumnCell.AddIndexableRange(new[] { AcbcOmittedLevelOption.WorstLevelsOmitted.ToDescription(), AcbcOmittedLevelOption.LevelsOmitted.ToDescription(), AcbcOmittedLevelOption.NotAvailableOmitted.ToDescription() });
 
             dgvMissingLevels.Columns.Add(missingLevelsColumn);
 
@@ -71,7 +71,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (MissingLevels[idx])
                 {
                     var lListIdx = AttNameListIdx[idx];
-                    var missingLevelsOption = AcbcOmittedLevelOption.None;
+                    var missingLevelsOption = AcbcOmittedLevelOption.NoLevelsOmitted;
                     var att = analysisModel.AnalysisAttributeListManager.AttributeList.FirstOrDefault(a =>a.AttributeListIndex == lListIdx);
 
                     if (att != null)
@@ -79,11 +79,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         missingLevelsOption = att.MissingLevels;
                     }
 
-                    // None is never offered in the grid, so an unset attribute is shown as Price0.
-                    // Saving then writes Price0 even if the user leaves the row unchanged.
-                    if (missingLevelsOption == AcbcOmittedLevelOption.None)
+                    // NoLevelsOmitted is never offered in the grid, so an unset attribute is shown
+                    // as WorstLevelsOmitted. Saving then writes WorstLevelsOmitted even if the user
+                    // leaves the row unchanged.
+                    if (missingLevelsOption == AcbcOmittedLevelOption.NoLevelsOmitted)
                     {
-                        missingLevelsOption = AcbcOmittedLevelOption.Price0;
+                        missingLevelsOption = AcbcOmittedLevelOption.WorstLevelsOmitted;
                     }
 
                     dgvMissingLevels.Rows.Add();
@@ -104,13 +105,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             switch (index)
             {
                 case 0:
-                    option = AcbcOmittedLevelOption.Price0;
+                    option = AcbcOmittedLevelOption.WorstLevelsOmitted;
                     break;
                 case 1:
-                    option = AcbcOmittedLevelOption.PriceNegativeMax;
+                    option = AcbcOmittedLevelOption.LevelsOmitted;
                     break;
                 case 2:
-                    option = AcbcOmittedLevelOption.PriceNaN;
+                    option = AcbcOmittedLevelOption.NotAvailableOmitted;
                     break;
                 default:
                     throw new NotImplementedException();
@@ -120,7 +121,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 
         /// <summary>
-        /// Any option outside the three listed ones falls back to index 0 (Price0), so the grid
+        /// Any option outside the three listed ones falls back to index 0 (WorstLevelsOmitted), so the grid
         /// always gets a valid item.
         /// </summary>
         private int MissingLevelsToListIndex(AcbcOmittedLevelOption option)
@@ -128,13 +129,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             int toReturn;
             switch (option)
             {
-                case AcbcOmittedLevelOption.PriceNaN:
+                case AcbcOmittedLevelOption.NotAvailableOmitted:
                     toReturn = 2;
                     break;
-                case AcbcOmittedLevelOption.Price0:
+                case AcbcOmittedLevelOption.WorstLevelsOmitted:
                     toReturn = 0;
                     break;
-                case AcbcOmittedLevelOption.PriceNegativeMax:
+                case AcbcOmittedLevelOption.LevelsOmitted:
                     toReturn = 1;
                     break;
                 default:
@@ -210,7 +211,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             if (ctlSummedPriceRescale.Visible)
             {
-                analysisModel.SummedPriceRescale = ctlSummedPriceRescale.Value;
+                analysisModel.SummedPriceRescale = Convert.ToDouble(ctlSummedPriceRescale.Value);
             }
 
         }

@@ -66,7 +66,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var acbInteractionForm = new AcbcInteractionForm();
 
             acbInteractionForm.Initialize(_attributeLabels);
-            var addInteraction = Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(acbInteractionForm, true);
+            var addInteraction = Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(acbInteractionForm, true);
 
             if (addInteraction == true)
             {
@@ -86,9 +86,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (_interactionsListView.SelectedItems.Count == 1)
             {
-                var response = Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present("Would you like to remove the selected interaction?", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.YesNo, Application.Abstractions.UserInteractionIcon.Question);
+                var response = Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present("Would you like to remove the selected interaction?", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question);
 
-                if (response == Application.Abstractions.UserInteractionResult.Yes)
+                if (response == Desktop.Application.Abstractions.UserInteractionResult.Yes)
                 {
                     // The selected row index is used directly as the position in _interactions, so
                     // rows must stay in the same order as the stored pairs.

@@ -166,13 +166,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("Please select a price to edit.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 return;
             }
-            var editTextForm = new SyntaxEditorForm();
-            editTextForm.Initialize(_priceAdjustmentsGrid.CurrentCell.Value as string,
-                LanguageSyntaxSingletons.HtmlLanguage, false, true, null, null,
-                _lighthouseProject.AddToGraphicsFolder);
+            var editTextForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _priceAdjustmentsGrid.CurrentCell.Value as string, Language = LanguageSyntaxSingletons.HtmlLanguage, HtmlToolBar = false };
             // Only an explicit true from the dialog counts as acceptance; a false or null result
             // leaves the cell unchanged.
-            bool result = LighthouseApplicationSingleton.Instance.DialogService.Show(editTextForm, allowNull: true) == true;
+            bool result = LighthouseApplicationSingleton.Instance.DialogService.Show(editTextForm, true) == true;
             if (result)
             {
                 // The edited text replaces the price cell as is. Verify checks it again when OK is
@@ -305,7 +302,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // Discard any extra values from the clipboard if the grid fills up.
                 if (!_priceAdjustmentsGrid.ClipboardPaste(_priceAdjustmentsGrid.CurrentCell.RowIndex,
-                        _priceAdjustmentsGrid.CurrentCell.ColumnIndex, allowRowAdd: true))
+                        _priceAdjustmentsGrid.CurrentCell.ColumnIndex, growRowsToFit: true))
                 {
                     ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present("Some of the pasted values did not fit in the table and "
                         + "were discarded.  Each row holds a price followed by up to "
@@ -343,12 +340,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 string fileName;
                 using (var openFileDialog = new OpenFileDialog
                 {
-                    InitialDirectory = _lighthouseProject.GetProjectFolder(addTrailingPathDelimiter: true),
+                    InitialDirectory = _lighthouseProject.GetProjectFolder(),
                     Title = title,
                     Filter = @"Comma-separated values (*.csv)|*.csv|All Files (*.*)|*.*"
                 })
                 {
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Show(openFileDialog, allowNull: true) != true)
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Show(openFileDialog, true) != true)
                     {
                         return;
                     }
@@ -395,7 +392,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 else
                 {
                     ((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present($"{values.Count} price adjustments were imported successfully.",
-                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Confirmation);
+                        "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 }
             }
             catch (Exception e)

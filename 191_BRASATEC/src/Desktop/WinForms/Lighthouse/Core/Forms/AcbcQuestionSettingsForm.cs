@@ -13,6 +13,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {

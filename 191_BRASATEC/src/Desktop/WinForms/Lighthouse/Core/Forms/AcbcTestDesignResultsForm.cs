@@ -162,7 +162,7 @@ public partial class AcbcTestDesignResultsForm : Form
 
         for (var i = 0; i < ChoiceDesignColumnNumOCfa.Length; i++)
         {
-            oOmittedLevels.Add(AcbcOmittedLevelOption.Estimated);
+            oOmittedLevels.Add(AcbcOmittedLevelOption.NoLevelsOmitted);
 
             tmpPredefinedList[i] = levelCountInColumns;
 
@@ -175,7 +175,7 @@ public partial class AcbcTestDesignResultsForm : Form
                 oByoLevels.Add(true);
                 oByoLevels.Add(true);
 
-                table.Add(new(attributeList[i].GetInternalLabelOrDisplayText(), AttributeRankOrder.LowToHigh, true));
+                table.Add(new(attributeList[i].GetInternalLabelOrDisplayText(), AttributeRankOrder.WorstToBest, true));
 
                 if (oDqManager.AnalysisAttributeListManager.AttributeList[i].Values.Count == 0)
                 {
@@ -237,7 +237,7 @@ public partial class AcbcTestDesignResultsForm : Form
                     }
                 }
 
-                table.AttributeCodingMethods.Add(i, AttributeCodingMethod.SummedPrice);
+                table.AttributeCodingMethods.Add(i, AttributeCodingMethod.Linear);
             }
             else
             {
@@ -274,7 +274,7 @@ public partial class AcbcTestDesignResultsForm : Form
                     table[i].Add(new(listItem.GetInternalLabelOrDisplayText(), j + 1));
                 }
 
-                table.AttributeCodingMethods.Add(i, AttributeCodingMethod.Single);
+                table.AttributeCodingMethods.Add(i, AttributeCodingMethod.PartWorth);
             }
 
             _fpSpread.SetHeader(4, tmpPredefinedList[i] + 1, attributeList[i].GetInternalLabelOrDisplayText());
@@ -794,7 +794,7 @@ public partial class AcbcTestDesignResultsForm : Form
 
             var cho = new AcbcTask
             {
-                Type = AcbcTaskType.Tournament,
+                Type = AcbcTaskType.Standard,
                 Responses = new double[oShown.Length],
                 Concepts = new double[oShown.Length][],
             };
@@ -825,7 +825,7 @@ public partial class AcbcTestDesignResultsForm : Form
                     {
                         Type = AcbcTaskType.Screener,
                         Responses = new double[1],
-                        Concepts = 1.AllocateMatrix<double>(numAttributes),
+                        Concepts = MatrixExtensions.AllocateMatrix<double>(1, numAttributes),
                     };
 
                     hwBYO.Concepts[0] = oSeenDesigns[rec];
@@ -1017,16 +1017,17 @@ public partial class AcbcTestDesignResultsForm : Form
         // Estimation reads from a build file on disk, so the respondents are first written to a
         // temporary file. That file is deleted here only when the build fails.
         var tmpPath = Path.GetTempFileName();
-        using (var writer = new AcbcBuildFileWriter(tmpPath, table, oOmittedLevels, iSummedPriceIdx, oByoExcludedAtts, 1.0, bScreenerTasksPresent, AcbcEstimationMethod.Logit))
+        using (var writer = new AcbcBuildFileWriter(tmpPath, table, oOmittedLevels, iSummedPriceIdx, oByoExcludedAtts, 1.0, bScreenerTasksPresent, AcbcEstimationMethod.Logit, null))
         {
             var tmpDesc = "";
             foreach (var resp in respondents)
-                writer.AddRespondent(resp, ref tmpDesc);
+                writer.AddRespondent(resp, out tmpDesc);
 
             int validData, invalidData, otherErrors;
             validData = invalidData = otherErrors = 0;
-            var oBuildResult = writer.EndBuild(false, null, CancellationToken.None, ref validData, ref invalidData, ref otherErrors, ref tmpDesc);
-            // Both counts are passed by ref and filled by EndBuild. The trailing period is trimmed
+            var oBuildResult = writer.EndBuild(false, null, CancellationToken.None, out validData, out invalidData, out otherErrors, out tmpDesc);
+            tmpDesc ??= "";
+            // Both counts are filled by EndBuild. The trailing period is trimmed
             // so that the message appended next reads as a separate sentence.
             if (validData == 0 || invalidData == 0)
                 tmpDesc = tmpDesc.TrimEnd('.');
@@ -1034,7 +1035,7 @@ public partial class AcbcTestDesignResultsForm : Form
             if ((validData == 0) && (invalidData == 0) && (tmpDesc == ""))
                 tmpDesc += "No valid respondent data were found.  Please make sure respondents have CBC data.";
 
-            if (oBuildResult == BRASATEC.Analysis.Build.Acbc.Legacy.AcbcBuildFileWriter.BuildResult.Failed)
+            if (oBuildResult == BRASATEC.Analysis.Build.Acbc.Legacy.AcbcBuildFileWriter.BuildResult.Error)
             {
                 try
                 {
@@ -1048,10 +1049,10 @@ public partial class AcbcTestDesignResultsForm : Form
             }
         }
 
-        using var dataProvider = new AcbcLogitBuildFileDataProvider(tmpPath, new AcbcLogitSettings());
+        using var dataProvider = new BRASATEC.Analysis.Acbc.LatentClass.Core.AcbcLogitBuildFileDataProvider(tmpPath, new AcbcLogitSettings());
         // Standard errors come from a logit fit with fixed settings: up to 100 iterations,
         // convergence limit 1e-05, and no constraints.
-        var results = new AcbcLogit(dataProvider).Estimate(reportGrid:new BRASATEC.Shared.ReportGrid.Core.ReportGridData(), cancellationToken: cancellationToken);
+        var results = new AcbcLogit(dataProvider).Estimate(null, cancellationToken, new BRASATEC.Shared.ReportGrid.Core.ReportGridData());
 
         if(results.Status == BRASATEC.Shared.OperationResult.OperationResultStatus.Failure)
             throw new Exception(results.Message);
@@ -1066,7 +1067,7 @@ public partial class AcbcTestDesignResultsForm : Form
 
     private class AcbcLogitSettings : IAcbcLogitSettings
     {
-        public AcbcLogitReportDetail ReportDetail => AcbcLogitReportDetail.IterationsAndCoefficients ;
+        public AcbcLogitReportDetail ReportDetail => AcbcLogitReportDetail.Standard;
 
         public double StepValue => 1.0;
 

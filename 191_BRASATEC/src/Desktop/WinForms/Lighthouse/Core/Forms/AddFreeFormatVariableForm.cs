@@ -13,6 +13,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using SyntaxLanguage = ActiproSoftware.SyntaxEditor.SyntaxLanguage;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -1336,6 +1337,16 @@ UserInteractionOption.OK, UserInteractionIcon.Information);
         }
 
         #endregion
+
+        /// <summary>
+        /// Item positions of the data type drop-downs: Whole Number, Decimal Number, Text.
+        /// </summary>
+        private enum DataType
+        {
+            Integer,
+            Decimal,
+            Text
+        }
 
     }
 }

@@ -203,10 +203,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
       private void EditHtmlHeadButton_Click(object sender, EventArgs e)
       {
-         var syntaxEditorForm = new SyntaxEditorForm();
+         var syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _htmlHeadSyntaxEditor.Text, Language = LanguageSyntaxSingletons.HtmlLanguage };
          // The pencil button opens a larger editor on a copy of the text; the inline editor
          // changes only when that dialog returns true, and a null result counts as cancel.
-         syntaxEditorForm.Initialize( _htmlHeadSyntaxEditor.Text, LanguageSyntaxSingletons.HtmlLanguage, true, true, null, null, _lighthouseProject.AddToGraphicsFolder );
          if (LighthouseApplicationSingleton.Instance.DialogService.Show( syntaxEditorForm, true ).GetValueOrDefault())
             _htmlHeadSyntaxEditor.Text = syntaxEditorForm.EditText;
       }
@@ -225,10 +224,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
       private void EditJavaScript_Click(object sender, EventArgs e)
       {
-         var syntaxEditorForm = new SyntaxEditorForm();
+         var syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _customJavascriptSyntaxEditor.Text, Language = LanguageSyntaxSingletons.JavaScriptLanguage, HtmlToolBar = false };
          // Same as the HTML head editor, but opened on the JavaScript text with the JavaScript
          // language.
-         syntaxEditorForm.Initialize( _customJavascriptSyntaxEditor.Text, LanguageSyntaxSingletons.JavaScriptLanguage, false, true, null, null, _lighthouseProject.AddToGraphicsFolder );
          if (LighthouseApplicationSingleton.Instance.DialogService.Show( syntaxEditorForm, true ).GetValueOrDefault())
             _customJavascriptSyntaxEditor.Text = syntaxEditorForm.EditText;
       }

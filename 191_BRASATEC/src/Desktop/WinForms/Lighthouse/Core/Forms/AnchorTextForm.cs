@@ -12,6 +12,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Desktop.Wpf.Application;
+using SyntaxLanguage = ActiproSoftware.SyntaxEditor.SyntaxLanguage;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -184,8 +185,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // button array.
             int index = Array.IndexOf(this._anchorEditTextButtons, sender);
 
-            SyntaxEditorForm form = new SyntaxEditorForm();
-            form.Initialize(this._anchorTextBoxes[index].Text.SingleToMultiLine(), (SyntaxLanguage)LanguageSyntaxSingletons.HtmlLanguage, true, true, null, null, this._lighthouseProject.AddToGraphicsFolder);
+            SyntaxEditorForm form = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = this._anchorTextBoxes[index].Text.SingleToMultiLine(), Language = (SyntaxLanguage)LanguageSyntaxSingletons.HtmlLanguage };
             // Only a true result writes the text back; a cancelled editor leaves the row as it
             // was.
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true) == true)

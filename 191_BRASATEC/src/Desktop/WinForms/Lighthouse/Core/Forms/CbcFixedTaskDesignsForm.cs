@@ -127,7 +127,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (!concept.IsUninitializedAttribute(attribute))
                 {
                     // If this is not a constant sum task; simply return the level. 
-                    if (_exercise.DesignType == CbcDesignType.Main)
+                    if (_exercise.DesignType == CbcDesignType.Standard)
                     {
                         if (!concept.IsHiddenAttribute(attribute))
                         {
@@ -274,7 +274,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     if (levelSelection >= 0)
                     {
                         // For constant sum tasks, need to remove the "N/A" selection from the combobox.
-                        if (_exercise.DesignType != CbcDesignType.Main)
+                        if (_exercise.DesignType != CbcDesignType.Standard)
                         {
                             // This undoes the +1 shift made when loading. Index 0 ("N/A") becomes
                             // -1, and a Main design can never reach -1 here, so it never hides an
@@ -332,7 +332,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 System.Collections.Generic.List<string> items = new System.Collections.Generic.List<string>();
 
                 // For constant sum exercises, add "N/a" to the beginning...
-                if (_exercise.DesignType != CbcDesignType.Main)
+                if (_exercise.DesignType != CbcDesignType.Standard)
                 {
                     // This item occupies index 0 and shifts every level by one for non-Main
                     // designs.

@@ -21,6 +21,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     using Desktop.Application.Abstractions;
     using Desktop.Wpf.Application;
     using Desktop.Wpf.Lighthouse.DialogService.Abstractions;
+    using CbcDesignType = BRASATEC.Design.Cbc.Designer.Abstractions.CbcDesignType;
+    using BRASATEC.ZaldeVia.Extensions;
 
     /// <summary>
     /// Dialog for editing conditional relationships. Row i of fpRelationships always mirrors
@@ -116,9 +118,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // The CBC keys are added only for CbcExercise and removed under the same
                 // condition.
                 dictSettings.Add("IsCBCAltSpec", cbcExercise.AlternativeSpecificManager.Rules.AttributeRules.Count > 0);
-                dictSettings.Add("IsCBCPartialProfile", cbcExercise.DesignType == ECbcDesignType.Enum.PARTIAL_PROFILE);
-                dictSettings.Add("CBCPartialProfileStartIdx", cbcExercise.CBCDesignParams.PartialProfileFirstAtt);
-                dictSettings.Add("CBCPartialProfileEndIdx", cbcExercise.CBCDesignParams.PartialProfileLastAtt);
+                dictSettings.Add("IsCBCPartialProfile", cbcExercise.DesignType == CbcDesignType.PartialProfile);
+                dictSettings.Add("CBCPartialProfileStartIdx", cbcExercise.CBCDesignParams.PartialProfileFirstAttribute);
+                dictSettings.Add("CBCPartialProfileEndIdx", cbcExercise.CBCDesignParams.PartialProfileLastAttribute);
             }
 
             ((IPrintStudy)m_oCondRels).PrintToFile(oFile, dictSettings, true);
@@ -174,14 +176,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     var iInsertIdx = fpRelationships_Sheet1.ActiveRowIndex + 1;
                     try
                     {
-                        var oCondRel = new ConditionalDisplay(_dialogService);
+                        var oCondRel = new ConditionalDisplay();
                         oCondRel.CondRelTable.InitializeTable(tempAttIndices);
                         oCondRel.GetNumConditionalTextRows(m_oAttMgr, Exercise);
 
                         // The manager is updated before the grid. Inserting with selection calls
                         // EnterNewRelationshipCell, which indexes m_oCondRels by the new active
                         // row, so the item must already be there.
-                        m_oCondRels.Insert(oCondRel, iInsertIdx);
+                        m_oCondRels.Insert(iInsertIdx, oCondRel);
                         InsertCondRelInRelationshipsGrid(iInsertIdx, oCondRel, true);
                     }
                     catch (Exception ex)
@@ -277,7 +279,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 // The relationship is removed from the list and the grid at the same index so they
                 // stay parallel.
-                m_oCondRels.Remove(rowIdx);
+                m_oCondRels.RemoveAt(rowIdx);
                 fpRelationships_Sheet1.RemoveRows(rowIdx, 1);
                 // When no rows are left, the table is emptied and the active relationship cleared,
                 // so SaveCondRel does nothing.
@@ -319,7 +321,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
 
             // The cell keeps single-line text; the editor works on the multi-line form.
-            var syntaxEditor = new SyntaxEditorForm(_dialogService) {EditText = StringHelpers.SingleToMultiLine(cell.Text), Language = LanguageSyntaxSingletons.HtmlLanguage};
+            var syntaxEditor = new SyntaxEditorForm(GlobalVariablesSingleton.Study, _dialogService) {EditText = StringHelpers.SingleToMultiLine(cell.Text), Language = LanguageSyntaxSingletons.HtmlLanguage};
             using (var dlg = syntaxEditor)
             {
                 var showResult = _dialogService.Show(dlg, true);
@@ -348,7 +350,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // The text column is always edited, whatever column is active.
             var cell = fpTable_Sheet1.Cells[fpTable_Sheet1.ActiveCell.Row.Index, fpTable_Sheet1.ColumnCount - 1];
 
-            var syntaxEditor = new SyntaxEditorForm(_dialogService) {EditText = StringHelpers.SingleToMultiLine(cell.Text), Language = LanguageSyntaxSingletons.HtmlLanguage};
+            var syntaxEditor = new SyntaxEditorForm(GlobalVariablesSingleton.Study, _dialogService) {EditText = StringHelpers.SingleToMultiLine(cell.Text), Language = LanguageSyntaxSingletons.HtmlLanguage};
             using (var dlg = syntaxEditor)
             {
                 var showResult = _dialogService.Show(dlg, true);
@@ -526,9 +528,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // model.
             SaveCondRel();
 
-            var f = new PrintStudySettingsForm(_previewManager, _dialogService, _symbolTable, _configuration, _eventManager);
-            f.QuickPrint("Conditional Relationships", ZaldeVia.Classes.GlobalVariablesSingleton.Study, this, null, null);
-            f.Close();
+            ZaldeVia.Classes.GlobalVariablesSingleton.Study.QuickPrint("Conditional Relationships", this);
         }
 
         private void fpRelationships_ComboSelChange(object sender, EditorNotifyEventArgs e)
@@ -549,14 +549,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     //Changed Type of Relationship
                     if (iVal == 0)
                     {
-                        if (m_oActiveCondRel.RelationshipType != EConditionalRelationshipType.Enum.PRICE)
+                        if (m_oActiveCondRel.RelationshipType != ConditionalRelationshipType.Price)
                         {
                             break;
                         }
                         var oCondPrice = m_oActiveCondRel as ConditionalPrice;
                         // Only the type object is replaced. The existing table, and so the entered
                         // text, carries over to the new object.
-                        var oCondDisplay = new ConditionalDisplay(_dialogService) { CondRelTable = oCondPrice.CondRelTable };
+                        var oCondDisplay = new ConditionalDisplay() { CondRelTable = oCondPrice.CondRelTable };
 
                         m_oCondRels[e.Row] = oCondDisplay;
                         m_oActiveCondRel = oCondDisplay;
@@ -565,14 +565,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     }
                     else
                     {
-                        if (m_oActiveCondRel.RelationshipType != EConditionalRelationshipType.Enum.PRICE)
+                        if (m_oActiveCondRel.RelationshipType != ConditionalRelationshipType.Price)
                         {
-                            if (m_oActiveCondRel.RelationshipType != EConditionalRelationshipType.Enum.DISPLAY)
+                            if (m_oActiveCondRel.RelationshipType != ConditionalRelationshipType.Display)
                             {
                                 break;
                             }
                             var oCondPrice = m_oActiveCondRel as ConditionalDisplay;
-                            var oCondDisplay = new ConditionalPrice(_dialogService) { CondRelTable = oCondPrice.CondRelTable, PriceAttribute = oCondPrice.GetAttributeIndex(iVal - 1) };
+                            var oCondDisplay = new ConditionalPrice() { CondRelTable = oCondPrice.CondRelTable, PriceAttribute = oCondPrice.GetAttributeIndex(iVal - 1) };
 
                             m_oCondRels[e.Row] = oCondDisplay;
                             m_oActiveCondRel = oCondDisplay;
@@ -602,19 +602,19 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     {
                         case 0:
                             //Top
-                            oCondDisplay2.DisplayPosition = EConditionalTextPosition.Enum.TOP;
+                            oCondDisplay2.DisplayPosition = ConditionalTextPosition.Top;
                             UpdateCondRelInRelationshipsGrid(e.Row, m_oActiveCondRel);
                             break;
 
                         case 1:
                             //Bottom
-                            oCondDisplay2.DisplayPosition = EConditionalTextPosition.Enum.BOTTOM;
+                            oCondDisplay2.DisplayPosition = ConditionalTextPosition.Bottom;
                             UpdateCondRelInRelationshipsGrid(e.Row, m_oActiveCondRel);
                             break;
 
                         default:
                             //Replace attribute
-                            oCondDisplay2.DisplayPosition = EConditionalTextPosition.Enum.ATTRIBUTE;
+                            oCondDisplay2.DisplayPosition = ConditionalTextPosition.Attribute;
                             oCondDisplay2.ReplacedAttributeIdx = oCondDisplay2.GetAttributeIndex(iVal - 2);
                             // A replaced attribute takes no label;
                             // UpdateCondRelInRelationshipsGrid also locks column 3 for this
@@ -805,7 +805,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             switch (oCondRel.RelationshipType)
             {
-                case EConditionalRelationshipType.Enum.DISPLAY:
+                case ConditionalRelationshipType.Display:
 
                     fpRelationships_Sheet1.Cells[iIdx, 1].Value = 0;
 
@@ -823,7 +823,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                     switch (oCondRel2.DisplayPosition)
                     {
-                        case EConditionalTextPosition.Enum.TOP:
+                        case ConditionalTextPosition.Top:
                             fpRelationships_Sheet1.Cells[iIdx, 2].Value = 0;
                             fpRelationships_Sheet1.Cells[iIdx, 2].Locked = false;
                             fpRelationships_Sheet1.Cells[iIdx, 2].ResetBackColor();
@@ -832,7 +832,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             fpRelationships_Sheet1.Cells[iIdx, 3].ResetBackColor();
                             break;
 
-                        case EConditionalTextPosition.Enum.BOTTOM:
+                        case ConditionalTextPosition.Bottom:
                             fpRelationships_Sheet1.Cells[iIdx, 2].Value = 1;
                             fpRelationships_Sheet1.Cells[iIdx, 2].Locked = false;
                             fpRelationships_Sheet1.Cells[iIdx, 2].ResetBackColor();
@@ -841,7 +841,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             fpRelationships_Sheet1.Cells[iIdx, 3].ResetBackColor();
                             break;
 
-                        case EConditionalTextPosition.Enum.ATTRIBUTE:
+                        case ConditionalTextPosition.Attribute:
                             // Inverse of the combo mapping above: a replace position is shown as 2
                             // plus the attribute's position within the relationship.
                             fpRelationships_Sheet1.Cells[iIdx, 2].Value = 2 + oCondRel2.FindAttPosition(oCondRel2.ReplacedAttributeIdx);
@@ -855,7 +855,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     }
                     break;
 
-                case EConditionalRelationshipType.Enum.PRICE:
+                case ConditionalRelationshipType.Price:
                     var oCondPrice2 = oCondRel as ConditionalPrice;
                     // A price shows as 1 plus the priced attribute's position, matching items1.
                     // The position cell becomes plain locked text, because a price always replaces
@@ -883,8 +883,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // not keep stale text. These are the rows skipped as N/A in UpdateTableGrid.
             ClearCondRels();
 
-            var oTuple = new CTuple();
-            oTuple.Initialize(m_oActiveCondRel.AttributeCount);
+            var oTuple = new IntegerTuple();
+            oTuple.AddRange(new int[m_oActiveCondRel.AttributeCount]);
             for (var iRow = 0; iRow < fpTable_Sheet1.RowCount; iRow++)
             {
                 // All columns except the last hold level numbers. The last column, at index
@@ -903,7 +903,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // Iterating over every level combination reaches each stored text, so every one can be
             // blanked.
             m_oActiveCondRel.InitializeTextIterator(AttributeManager.LevelCounts);
-            var oTuple = new CTuple();
+            var oTuple = new IntegerTuple();
             var sText = "";
             while (m_oActiveCondRel.GetNextText(ref oTuple, ref sText))
             {
@@ -976,7 +976,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             fpTable_Sheet1.ColumnCount = m_oActiveCondRel.AttributeCount + 1;
             fpTable_Sheet1.Columns[m_oActiveCondRel.AttributeCount].CellType = lastColumnCellType;
-            if (m_oActiveCondRel.RelationshipType == EConditionalRelationshipType.Enum.DISPLAY)
+            if (m_oActiveCondRel.RelationshipType == ConditionalRelationshipType.Display)
             {
                 fpTable_Sheet1.ColumnHeader.Cells[0, m_oActiveCondRel.AttributeCount].Text = "Display";
             }
@@ -989,7 +989,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             var iRow = 0;
             m_oActiveCondRel.InitializeTextIterator(m_oAttMgr.LevelCounts);
-            CTuple tuple = null;
+            IntegerTuple tuple = null;
             var text = "";
             while (m_oActiveCondRel.GetNextText(ref tuple, ref text))
             {
@@ -1055,7 +1055,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // iLastCondPrice remembers the first price relationship; any second one fails the
                 // check.
-                if (m_oCondRels[i].RelationshipType == EConditionalRelationshipType.Enum.PRICE)
+                if (m_oCondRels[i].RelationshipType == ConditionalRelationshipType.Price)
                 {
                     if (iLastCondPrice != -1)
                     {

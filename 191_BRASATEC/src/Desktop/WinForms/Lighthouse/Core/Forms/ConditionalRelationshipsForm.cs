@@ -139,7 +139,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     public void QuickPrint(BRASATEC.ZaldeVia.Interfaces.IPrintToFile oFile, System.Collections.Hashtable dictSettings)
     {
       Dictionary<string, object> props = new Dictionary<string, object>();
-      props.Add(ILighthouseProject.s_ILighthouseProjectPrintablePropertyName, _lighthouseProject);
+      props.Add("ILighthouseProject", _lighthouseProject);
 
       // These entries only apply to this print. They are removed after PrintToFile because
       // dictSettings belongs to the caller, and Hashtable.Add would throw on a second print if
@@ -408,8 +408,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         return;
       }
 
-      SyntaxEditorForm editor = new SyntaxEditorForm();
-      editor.Initialize(curCell.Text.SingleToMultiLine(), BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.LanguageSyntaxSingletons.HtmlLanguage, true, true, null, null, _lighthouseProject.AddToGraphicsFolder);
+      SyntaxEditorForm editor = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = curCell.Text.SingleToMultiLine(), Language = BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.LanguageSyntaxSingletons.HtmlLanguage };
       if (LighthouseApplicationSingleton.Instance.DialogService.Show(editor, true).GetValueOrDefault())
       {
         curCell.Text = editor.EditText.MultiToSingleLine();
@@ -527,8 +526,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
       Cell curCell = _tableSpread_Sheet1.Cells[_tableSpread_Sheet1.ActiveCell.Row.Index, _tableSpread_Sheet1.ColumnCount - 1];
 
-      SyntaxEditorForm editor = new SyntaxEditorForm();
-      editor.Initialize(curCell.Text.SingleToMultiLine(), BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.LanguageSyntaxSingletons.HtmlLanguage, true, true, null, null, _lighthouseProject.AddToGraphicsFolder);
+      SyntaxEditorForm editor = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = curCell.Text.SingleToMultiLine(), Language = BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.LanguageSyntaxSingletons.HtmlLanguage };
       if (LighthouseApplicationSingleton.Instance.DialogService.Show(editor, true).GetValueOrDefault())
       {
         curCell.Text = editor.EditText.MultiToSingleLine();

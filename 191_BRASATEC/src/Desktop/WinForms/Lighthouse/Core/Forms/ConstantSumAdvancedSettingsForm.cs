@@ -153,7 +153,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
 		private void frmConstantSumAdvancedSettings_Load(System.Object sender, System.EventArgs e)
 		{
 			HelpContextId = "HID_WEB_COMPSUM_ADVANCED";
-			txtErrorRangeOver.Initialize(_dialogService);
+			txtErrorRangeOver.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
 			// An UNDEFINED status shows an empty box instead of the stored value, so the default
 			// "0" is not offered as if it were shared.
 			if (m_enumErrorOverMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED) {
@@ -162,14 +162,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
 			else {
 				txtErrorRangeOver.Text = m_strErrorOver;
 			}
-			txtErrorRangeUnder.Initialize(_dialogService);
+			txtErrorRangeUnder.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
 			if (m_enumErrorUnderMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED) {
 				txtErrorRangeUnder.Text = "";
 			}
 			else {
 				txtErrorRangeUnder.Text = m_strErrorUnder;
 			}
-			txtInputBoxWidth.Initialize(_dialogService);
+			txtInputBoxWidth.Initialize(BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
 			// The width is optional, so an empty box passes here, although the designer sets
 			// AllowEmpty to false.
 			txtInputBoxWidth.AllowEmpty = true;

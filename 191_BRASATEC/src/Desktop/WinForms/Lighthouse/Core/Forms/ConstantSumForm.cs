@@ -69,7 +69,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // its name and skips.
             Question = constantSumQuestion;
 
-			ctrlSkipLogic.Initialize(_eventManager, _previewManager, _dialogService, _symbolTable, _configuration, questionNames, questionTypes, Question.Name, Question.Skips, QueryVerify);
+			ctrlSkipLogic.Initialize(Question.Name, _dataManager.LighthouseProject, Question.Skips, QueryVerify);
 		}
 
 		public ListManager ListManager { get; set; }
@@ -89,33 +89,26 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 		private void cmdAdvanced_Click(object sender, System.EventArgs e)
 		{
-			AdvancedQuestionnaireSettingsForm frmAdvanced = new AdvancedQuestionnaireSettingsForm();
-			
-			// The five flags select which parts of the advanced dialog are used; the current
+			// The flags select which parts of the advanced dialog are used; the current
 			// decimal checkbox state is passed in place of the stored value, so unsaved edits are
 			// reflected there.
-			frmAdvanced.Initialize(
-                _dialogService,
-				
-				// predicates
-				true, 
-				true, 
-				false,
-				true, 
-				true,
-				
-				// settings
-				Question.ErrorString, 
-				chkAllowDecimals.Checked, 
-				Question.ErrorUnder, 
-				Question.ErrorOver, 
-				Question.InputBoxWidth, 
-				"", 
-				Question.HtmlHead, 
-				Question.CallJavaScript, 
-				Question.JavaScriptCallOrder, 
-				Question.JavaScript
-			);
+			var frmAdvanced = new BRASATEC.ZaldeVia.Forms.AdvancedCiWSettingsForm
+			{
+				ErrorMsgSettingsTabVisible = true,
+				ConstantSumSettingsTabVisible = true,
+				NumericSettingsTabVisible = false,
+				HtmlHeadTagTabVisible = true,
+				CustomJavaScriptVerificationTabVisible = true,
+				ErrorString = Question.ErrorString,
+				AllowDecimals = chkAllowDecimals.Checked,
+				ErrorUnder = Question.ErrorUnder,
+				ErrorOver = Question.ErrorOver,
+				ConstSumInputBoxWidth = Question.InputBoxWidth,
+				HtmlHead = Question.HtmlHead,
+				CallJavaScript = Question.CallJavaScript,
+				JavaScriptCallOrder = (EJavaScriptCallOrder.Enum)Question.JavaScriptCallOrder,
+				JavaScript = Question.JavaScript
+			};
 
 			// Advanced settings are written into the question as soon as that dialog is accepted,
 			// not when OK is pressed here, so Cancel on this form leaves them changed.
@@ -123,11 +116,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			{
 				Question.CallJavaScript = frmAdvanced.CallJavaScript;
 				Question.ErrorOver = frmAdvanced.ErrorOver;
-				Question.ErrorString = frmAdvanced.ErrorText;
+				Question.ErrorString = frmAdvanced.ErrorString;
 				Question.ErrorUnder = frmAdvanced.ErrorUnder;
 				Question.HtmlHead = frmAdvanced.HtmlHead;
 				Question.JavaScript = frmAdvanced.JavaScript;
-				Question.JavaScriptCallOrder = frmAdvanced.JavaScriptCallOrder;
+				Question.JavaScriptCallOrder = (JavaScriptVerificationCallOrder)frmAdvanced.JavaScriptCallOrder;
 				Question.InputBoxWidth = frmAdvanced.ConstSumInputBoxWidth;
 			}
 
@@ -141,7 +134,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 		private void cmdEditTotalLabel_Click(object sender, System.EventArgs e)
 		{
-			SyntaxEditorForm frmSE = new SyntaxEditorForm(_dialogService);
+			SyntaxEditorForm frmSE = new SyntaxEditorForm(GlobalVariablesSingleton.Study, _dialogService);
 			// The total label is kept on one line in the form and expanded to multiple lines for
 			// the editor, then collapsed again on return.
 			frmSE.EditText = StringHelpers.SingleToMultiLine(txtTotalLabel.Text);
@@ -215,7 +208,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             ctrlQuestion.Initialize(Question.QuestionText, _dialogService, this, newValue => Question.QuestionText.Text = newValue);
             ctrlFooter.Initialize(Question.FooterText, _dialogService, this, newValue => Question.FooterText.Text = newValue);
 
-            ctrlRespOptsList.UserControl_Initialize(_dialogService, _eventManager, 0, "");
+            ctrlRespOptsList.UserControl_Initialize(0, "");
 			ctrlRespOptsList.HelpContextId = m_strResponseOptionsTabHelpId;
 			ctrlRespOptsList.ListManager = ListManager;
 			ctrlRespOptsList.QuestionName = Question.Name;
@@ -231,7 +224,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 			chkRandomizeRespOpts.Checked = Question.RandomizeRespOpts;
 
-			txtTotal.Initialize(_dialogService);
+			txtTotal.Initialize(_dataManager.LighthouseProject);
 			txtTotal.Text = Question.Total;
 
 			chkAllowDecimals.Checked = Question.AllowDecimalValues;
@@ -334,7 +327,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             // The list control is saved before its name is read, so the question stores the name
             // of the list as it stands after saving.
-            ctrlRespOptsList.SaveAsync().GetAwaiter().GetResult();
+            ctrlRespOptsList.Save();
 			Question.RespOptsListName = ctrlRespOptsList.ListName;
 
 			Question.RespOptFormat = ctlRespOptFormat.FormattedText;
@@ -407,7 +400,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		{
 			// Checks run in tab order and stop at the first failure, switching to the tab holding
 			// the faulty input.
-			if (!ctrlRespOptsList.VerifyAsync().GetAwaiter().GetResult())
+			if (!ctrlRespOptsList.Verify())
 			{
 				tabSettings.SelectedIndex = m_lResponseOptionsTab;
 				return false;

@@ -364,10 +364,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		private void EditTotalLabel_Click(object sender,
             EventArgs e)
 		{
-			var frm = new SyntaxEditorForm();
+			var frm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = txtTotalLabel.Text.SingleToMultiLine(), Language = LanguageSyntaxSingletons.HtmlLanguage };
 
-			frm.Initialize(txtTotalLabel.Text.SingleToMultiLine(),
-				LanguageSyntaxSingletons.HtmlLanguage, true, true, null, null, _lighthouseProject.AddToGraphicsFolder);
 				
 			if (LighthouseApplicationSingleton.Instance.DialogService.Show(frm) == true)
 			{
@@ -406,15 +404,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			EventArgs e)
 		{
 			var frm = new AdvancedQuestionnaireSettingsForm();
-			frm.Initialize(_lighthouseProject,
-				showCallJavaScript: true,
-				showError: true,
-				showHtmlHead: true,
-				errorText: Question.ErrorString,
-				htmlHeadText: Question.HtmlHead,
-				callJavaScript: Question.CallJavaScript,
-				javaScriptCallOrder: Question.JavaScriptCallOrder,
-				javaScript: Question.JavaScript);
+			frm.Initialize(_lighthouseProject, true, true, true, Question.ErrorString, Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
 
 			// Advanced settings are written straight to Question when that dialog returns true.
 			// Like preview edits, they are not rolled back by Cancel.

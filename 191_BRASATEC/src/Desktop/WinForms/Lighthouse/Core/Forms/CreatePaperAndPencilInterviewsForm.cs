@@ -74,7 +74,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void CreatePaperAndPencilInterviewsForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            Application.HelpProvider.ShowHelpTopic(_helpContextId);
+            Wpf.Application.HelpProvider.ShowHelpTopic(_helpContextId);
             // Marks F1 as handled so the event does not bubble to the owner form and open a second
             // help topic.
             hlpevent.Handled = true;

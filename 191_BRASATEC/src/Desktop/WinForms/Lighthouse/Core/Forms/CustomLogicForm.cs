@@ -366,7 +366,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // still sent for checking.
             ErrorQueryResultList errorQueryResults = this._lighthouseProject.VerifyBooleanExpression(
                 expression, 
-                SymbolTableType.DataFileItems,
+                SymbolTableType.DataManager,
                 string.Empty, 
                 true);
 

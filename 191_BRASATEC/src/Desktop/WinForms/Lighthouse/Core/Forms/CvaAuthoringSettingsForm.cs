@@ -36,6 +36,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
 
 #endregion
 
@@ -629,8 +630,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                     // Max is assigned before Min. Verify has already required Max to be greater
                     // than Min.
-                    Exercise.TaskTemplate.SingleMax = _singleMaxNumericTextBox.Value;
-                    Exercise.TaskTemplate.SingleMin = _singleMinNumericTextBox.Value;
+                    Exercise.TaskTemplate.SingleMax = Convert.ToInt32(_singleMaxNumericTextBox.Value);
+                    Exercise.TaskTemplate.SingleMin = Convert.ToInt32(_singleMinNumericTextBox.Value);
 
                     switch (_singleInputAlignmentComboBox.SelectedIndex)
                     {
@@ -690,7 +691,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             try
             {
-                var previewProject = _lighthouseProject.GetCloneWithOnlyExercise(Exercise, clearConditionalShowHideLogic: true);
+                var previewProject = _lighthouseProject.GetCloneWithOnlyExercise(Exercise, true);
                 var question = new CvaQuestion
                 {
                     Name = Exercise.Name + "_1",
@@ -766,7 +767,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var anchorTextForm = new AnchorTextForm();
             // The anchor dialog edits a clone. Its result replaces the template's anchors only
             // when the dialog returns true, so cancelling leaves the exercise as it was.
-            anchorTextForm.Initialize(_lighthouseProject, Exercise.TaskTemplate.PairwiseAnchors.Clone(), "cva-pairs-text", generateAnchorText: true, "");
+            anchorTextForm.Initialize(_lighthouseProject, Exercise.TaskTemplate.PairwiseAnchors.Clone(), "cva-pairs-text", true, "");
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(anchorTextForm) == true)
             {
                 Exercise.TaskTemplate.PairwiseAnchors = anchorTextForm.Anchors;
@@ -787,10 +788,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void EditSingleInputLabelButton_Click(object a, EventArgs e)
         {
-            var syntaxEditorForm = new SyntaxEditorForm();
+            var syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _singleInputLabelSyntaxEditor.Text.SingleToMultiLine(), Language = LanguageSyntaxSingletons.HtmlLanguage };
             // The dialog edits the multi-line form of the label, and the result is flattened again
             // because the inline editor is single-line.
-            syntaxEditorForm.Initialize(_singleInputLabelSyntaxEditor.Text.SingleToMultiLine(), LanguageSyntaxSingletons.HtmlLanguage, isEditorMultiLine: true, doIntellisense: true, null, null, _lighthouseProject.AddToGraphicsFolder);
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm) == true)
             {
                 _singleInputLabelSyntaxEditor.Text = syntaxEditorForm.EditText.MultiToSingleLine();
@@ -808,7 +808,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void SingleAnchorTextButton_Click(object a, EventArgs e)
         {
             var anchorTextForm = new AnchorTextForm();
-            anchorTextForm.Initialize(_lighthouseProject, Exercise.TaskTemplate.SingleAnchors.Clone(), "cva-single-concept-text", generateAnchorText: true, "");
+            anchorTextForm.Initialize(_lighthouseProject, Exercise.TaskTemplate.SingleAnchors.Clone(), "cva-single-concept-text", true, "");
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(anchorTextForm) == true)
             {
                 Exercise.TaskTemplate.SingleAnchors = anchorTextForm.Anchors;
@@ -1122,7 +1122,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 }
             };
 
-            LighthouseApplicationSingleton.Instance.DialogService.Show(reportWindow, blockCaller: true);
+            LighthouseApplicationSingleton.Instance.DialogService.Show(reportWindow, true);
         }
 
         // Import/Export Design
@@ -1273,7 +1273,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var advancedQuestionnaireSettingsForm = new AdvancedQuestionnaireSettingsForm();
             // Only the error string round-trips through this dialog. Every other argument is fixed
             // for CVA.
-            advancedQuestionnaireSettingsForm.Initialize(_lighthouseProject, hasRecords: true, showExistingQuestionLink: false, hideAnalysisTab: false, Exercise.TaskTemplate.ErrorString, logicConditionString: "", scriptInRandomElement: false, jsVerificationCallOrder: JavaScriptVerificationCallOrder.AFTER, tabGroupName: "");
+            advancedQuestionnaireSettingsForm.Initialize(_lighthouseProject, true, false, false, Exercise.TaskTemplate.ErrorString, "", false, JavaScriptVerificationCallOrder.AFTER, "");
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(advancedQuestionnaireSettingsForm) == true)
             {
                 Exercise.TaskTemplate.ErrorString = advancedQuestionnaireSettingsForm.ErrorText;
@@ -1479,13 +1479,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             ILighthouseProject verifyStudy = null;
             try
             {
-                verifyStudy = _lighthouseProject.GetCloneWithOnlyExercise(Exercise, clearConditionalShowHideLogic: false);
+                verifyStudy = _lighthouseProject.GetCloneWithOnlyExercise(Exercise, false);
                 // Verification runs on a copy that holds only this exercise, with its conditional
                 // logic kept. The finally block closes the copy's data manager whether
                 // verification succeeds or throws.
-                verifyStudy.PrepareForPreview();
+                verifyStudy.PrepareForPreview(null);
 
-                var errorQueryResults = verifyStudy.StudyVerify();
+                var errorQueryResults = verifyStudy.StudyVerify(null, CancellationToken.None);
 
                 // Only show verify list if there are errors or warnings
                 if (errorQueryResults.GetErrorCount() > 0 || errorQueryResults.GetWarningCount() > 0)
@@ -1493,7 +1493,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     var errorListWindow = new ErrorListWindow();
                     // The list window is told whether it may continue, which is only the case when
                     // there are no errors. Returning false from the dialog cancels generation.
-                    errorListWindow.Initialize(errorQueryResults, errorQueryResults.GetErrorCount() == 0, includeClickable: true);
+                    errorListWindow.Initialize(errorQueryResults, errorQueryResults.GetErrorCount() == 0);
                     if (LighthouseApplicationSingleton.Instance.DialogService.Show(errorListWindow) == false)
                     {
                         // The user chose to cancel

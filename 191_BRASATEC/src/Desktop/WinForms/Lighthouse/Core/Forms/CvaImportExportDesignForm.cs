@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using BRASATEC.Desktop.Wpf.Application;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 #endregion
 

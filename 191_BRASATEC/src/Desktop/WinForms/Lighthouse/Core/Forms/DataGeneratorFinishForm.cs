@@ -84,7 +84,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     }
                     else
                     {
-                        _lighthouseProject.AutoOpenAdminModule(adminModuleUrl);
+                        UploadHelpers.AutoOpenAdminModule(_lighthouseProject, adminModuleUrl, LighthouseApplicationSingleton.Instance.DialogService);
                     }
                 }
                 catch (UriFormatException)
@@ -173,9 +173,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
 
             // Remote accumulation is expected to fill FileNames with a downloaded file, while
-            // local runs point at the admin sqlite file. The list pattern guards against a null or
+            // local runs point at the admin sqlite file. The check guards against a null or
             // empty list, and nothing runs if the file is missing, for example after a cancel.
-            if (accumulate.FileNames is [{ } filename, ..] && File.Exists(filename))
+            if (accumulate.FileNames?.FirstOrDefault() is { } filename && File.Exists(filename))
             {
                 if (_isRemoteServer)
                 {

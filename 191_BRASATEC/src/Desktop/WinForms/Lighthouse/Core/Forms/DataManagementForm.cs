@@ -674,11 +674,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
           CancellationToken = form.CancellationToken,
           Accumulator = new AccumulatePaperAndPencilData(_lighthouseProject)
           {
-            CvaAnswerType = optCvaAnsCardNumbers.Checked && CVAPnPEnabled ? CvaPaperAndPencilResponseType.OrderedCards 
-                                                                          : CvaPaperAndPencilResponseType.RatingScores,
+            CvaAnswerType = optCvaAnsCardNumbers.Checked && CVAPnPEnabled ? CvaPaperAndPencilResponseType.CardNumbers 
+                                                                          : CvaPaperAndPencilResponseType.Rating,
             MaxDiffAnswerType = optMaxDiffAnsAlternatives.Checked && MXDPnPEnabled 
-                                  ? MaxDiffPaperAndPencilResponseType.AlternateNumber 
-                                  : MaxDiffPaperAndPencilResponseType.ItemNumber
+                                  ? MaxDiffPaperAndPencilResponseType.AlternativeIndices 
+                                  : MaxDiffPaperAndPencilResponseType.ItemNumbers
           },
           FileNames = _paperAndPencilTextBox.Text.Split(';')
         };
@@ -718,7 +718,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         // tab does not undo the accumulation.
         File.Copy(dbFileName, _tempDatabase, true);
         _columnLabels = _dataManager.Schema.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToList();
-        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.Lightweight);
+        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
         _dataManager.FireAllDataUpdate();
 
         //When there are no export jobs, create a default export job.
@@ -908,7 +908,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
           await _dataManager.DeleteAllData().ConfigureAwait(false);
           _dataManager.CommitTransaction();
 
-          _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.Lightweight);
+          _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
           _dataManager.FireAllDataUpdate();
           return;
         }
@@ -972,7 +972,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
           _dataManager.FireColumnDeleted(icol);
         }
 
-        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.Lightweight);
+        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
         _dataManager.FireAllDataUpdate();
 
         if (error.Length > 0)
@@ -1031,7 +1031,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       LighthouseApplicationSingleton.Instance.DialogService.Show(form, true);
       form.Dispose();
       _dataManager.CommitTransaction();
-      _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.Lightweight);
+      _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
       _dataManager.FireAllDataUpdate();
 
       // Waits for the background reload on a separate task, then moves to the last column on the
@@ -1106,7 +1106,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       _dataManager.CommitTransaction();
       // Segments are refreshed after the commit so the grid shows the new column's values.
       _dataManager.RefreshSegments();
-      _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.Lightweight);
+      _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
       _dataManager.FireAllDataUpdate();
 
       if (error.Length > 0)
@@ -1841,7 +1841,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
               respondentLimit = 10;
             }
             // if licensed as 30-day demo, restrict records to 250
-            else if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.DemoLicense && respondentRecordList.Count > 250)
+            else if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo && respondentRecordList.Count > 250)
             {
               respondentLimit = 250;
             }
@@ -1908,7 +1908,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         }
 
         LighthouseApplicationSingleton.Instance.DialogService.Present("All selected exports complete. Please check the status boxes for additional information.",
-                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Check, null);
+                              "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information, null);
       }
       catch (Exception exception)
       {
@@ -2149,7 +2149,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       else
       {
         // Keys that do not edit (navigation and the like) are ignored.
-        if (e.IsNonEditingKey() == true)
+        if (BRASATEC.Desktop.WinForms.Extensions.KeysExtensions.IsNonEditingKey(e) == true)
         {
           return;
         }
@@ -2312,7 +2312,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       if (LighthouseApplicationSingleton.Instance.DialogService.Show(oForm, true) == true)
       {
         _dataManager.FilterManager = oForm.FilterManager;
-        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.Lightweight);
+        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
         return oForm.Variable;
       }
 
@@ -2328,7 +2328,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         oForm.MergedNames = new HashSet<string>(_dataManager.MergedVariableNames, StringComparer.OrdinalIgnoreCase);
         if (LighthouseApplicationSingleton.Instance.DialogService.Show(oForm, true) == true)
         {
-          _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.Lightweight);
+          _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
           return oForm.Variable;
         }
       }
@@ -2371,7 +2371,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         _dataManager.CommitTransaction();
         _dataManager.RefreshSegments();
         _dataManager.FireAllDataUpdate();
-        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.Lightweight);
+        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
       };
 
       LighthouseApplicationSingleton.Instance.DialogService.Show(form, true);
@@ -2440,7 +2440,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     private async Task RollbackAsync()
     {
       await _dataManager.RevertAsync(_tempDatabase).ConfigureAwait(false);
-      _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.Lightweight);
+      _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
     }
 
     /// <summary>

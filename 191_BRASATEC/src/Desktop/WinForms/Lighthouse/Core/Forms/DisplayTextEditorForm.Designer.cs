@@ -136,9 +136,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
 			this._displayTextSyntaxEditor.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.Vertical;
 			this._displayTextSyntaxEditor.SelectionMarginWidth = 5;
 			this._displayTextSyntaxEditor.Size = new System.Drawing.Size(565, 211);
-			this._displayTextSyntaxEditor.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.Off;
+			this._displayTextSyntaxEditor.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.None;
 			this._displayTextSyntaxEditor.TabIndex = 1;
-			this._displayTextSyntaxEditor.WordWrap = ActiproSoftware.SyntaxEditor.WordWrapType.WordWithOverflow;
+			this._displayTextSyntaxEditor.WordWrap = ActiproSoftware.SyntaxEditor.WordWrapType.Word;
 			// 
 			// _internalLabelTextBox
 			// 

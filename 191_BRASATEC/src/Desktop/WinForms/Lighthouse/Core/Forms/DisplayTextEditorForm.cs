@@ -12,6 +12,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using System.Windows.Forms;
+using BRASATEC.ZaldeVia.Modules;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
     [ExcludeFromCodeCoverage]
@@ -87,8 +88,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
 		}
 
 		private void EditDisplayTextButton_Click(object sender, EventArgs e) {
-			var editorForm = new SyntaxEditorForm();
-			editorForm.Initialize(_displayTextSyntaxEditor.Text, (SyntaxLanguage)LanguageSyntaxSingletons.HtmlLanguage, _allowHtml, true, null, null, _lighthouseProject.AddToGraphicsFolder);
+			var editorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _displayTextSyntaxEditor.Text, Language = (SyntaxLanguage)LanguageSyntaxSingletons.HtmlLanguage, HtmlToolBar = _allowHtml };
 
 			// Only a true result copies the text back; cancelling the larger editor leaves the
 			// inline text unchanged.

@@ -133,7 +133,7 @@ public partial class DuplicateRespondentsForm : Form
 
 		// If no radio button is checked, Action keeps the value passed to Initialize. The prompt
 		// appears only when that value was None.
-		if (Action == AccumulateDuplicateRespondentAction.None)
+		if (Action == AccumulateDuplicateRespondentAction.Undefined)
 		{
 			LighthouseApplicationSingleton.Instance.DialogService.Present("Please select an action to perform.", "Lighthouse Studio", UserInteractionOption.OK);
 		}

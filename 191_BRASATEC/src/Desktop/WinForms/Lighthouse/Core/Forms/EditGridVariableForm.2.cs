@@ -9,6 +9,7 @@ using BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using StringHelpers = BRASATEC.ZaldeVia.Modules.StringHelpers;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
@@ -839,8 +840,7 @@ internal partial class EditGridVariableForm : Form
     /// </summary>
     private void HandleEditTextClick(SyntaxEditor oInputBox)
     {
-        SyntaxEditorForm form = new SyntaxEditorForm();
-        form.Initialize(StringHelpers.SingleToMultiLine(oInputBox.Text), LanguageSyntaxSingletons.HtmlLanguage, true, true, null, null, _lighthouseProject.AddToGraphicsFolder);
+        SyntaxEditorForm form = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = StringHelpers.SingleToMultiLine(oInputBox.Text), Language = LanguageSyntaxSingletons.HtmlLanguage };
         if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true) == true)
         {
             oInputBox.Text = StringHelpers.MultiToSingleLine(form.EditText);

@@ -504,7 +504,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     if (m_bChangedOEMaxChars)
                     {
                         gridVariableOpenEnd.MaxCharsMEVStatus = MultiEditValueStatus.Modified;
-                        gridVariableOpenEnd.MaxChars = ctlOEMaxChars.Value;
+                        gridVariableOpenEnd.MaxChars = Convert.ToInt32(ctlOEMaxChars.Value);
                     }
 
                     // Min chars is saved only while a response is required. A changed value with
@@ -512,7 +512,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     if (m_bChangedOEMinChars && chkOERequireResponse.Checked)
                     {
                         gridVariableOpenEnd.MinCharsMEVStatus = MultiEditValueStatus.Modified;
-                        gridVariableOpenEnd.MinChars = ctlOEMinChars.Value;
+                        gridVariableOpenEnd.MinChars = Convert.ToInt32(ctlOEMinChars.Value);
                     }
 
                     if (m_bChangedOEWidth)

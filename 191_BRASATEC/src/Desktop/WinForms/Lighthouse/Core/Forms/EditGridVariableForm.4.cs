@@ -188,7 +188,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                     // A predefined list with zero items is treated the same as a missing list.
                     // Other list types are not counted here.
-                    if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strComboListName).ListType == ZaldeVia.Enums.ListType.Predefined && ((PredefinedList)_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strComboListName)).Count < 1)
+                    if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strComboListName).ListType == QListType.Predefined && ((PredefinedList)_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strComboListName)).Count < 1)
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                         cmdSpecifyResponseOptions.Focus();
@@ -312,7 +312,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 return false;
                             }
 
-                            if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strRankListName).ListType == ZaldeVia.Enums.ListType.Predefined && ((PredefinedList)_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strRankListName)).Count < 1)
+                            if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strRankListName).ListType == QListType.Predefined && ((PredefinedList)_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strRankListName)).Count < 1)
                             {
                                 LighthouseApplicationSingleton.Instance.DialogService.Present("Please specify one or more response options for this grid variable.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                                 cmdRankSpecifyResps.Focus();

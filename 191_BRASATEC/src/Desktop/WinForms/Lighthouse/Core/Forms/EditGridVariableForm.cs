@@ -13,8 +13,8 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
-using NumericTextBox = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.NumericTextBox;
+using GroupBox = System.Windows.Forms.GroupBox;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
     internal partial class EditGridVariableForm : Form {
@@ -350,13 +350,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
         }
 
         private void cmdNumAdvanced_Click(object sender, EventArgs e) {
-            NumericGridVariableAdvancedSettingsForm form = new NumericGridVariableAdvancedSettingsForm();
             // Only the input box width and its multi-edit status travel to and from the numeric
             // advanced dialog.
-            form.Initialize(this._lighthouseProject, _multiVariableEdit, m_strNumInputBoxWidth, m_enumNumInputBoxWidthMEVStatus);
+            var form = new BRASATEC.ZaldeVia.Forms.dlgGridVarNumAdvancedSettings { MultiEdit = _multiVariableEdit, InputBoxWidth = m_strNumInputBoxWidth, InputBoxWidthMEVStatus = (EMultiEditValueStatus.Enum)m_enumNumInputBoxWidthMEVStatus };
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true).GetValueOrDefault()) {
                 m_strNumInputBoxWidth = form.InputBoxWidth;
-                m_enumNumInputBoxWidthMEVStatus = form.InputBoxWidthMEVStatus;
+                m_enumNumInputBoxWidthMEVStatus = (MultiEditValueStatus)form.InputBoxWidthMEVStatus;
             }
         }
 
@@ -375,7 +374,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
             // The list dialog edits a clone so that cancelling leaves the live project untouched;
             // changes are copied back only on OK.
             ILighthouseProject lightProjClone = ((ICloneable<ILighthouseProject>)this._lighthouseProject).Clone();
-            QuestionListSpecifyForm form = new QuestionListSpecifyForm();
+            BRASATEC.ZaldeVia.Forms.frmResponseOpts form = new BRASATEC.ZaldeVia.Forms.frmResponseOpts();
             form.Initialize(lightProjClone, m_strRankListName, _questionName, false, "RankList", "Response Options", _readOnlyLists);
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true).GetValueOrDefault()) {
                 ((IClonePersistable<ILighthouseProject>)this._lighthouseProject).UpdateFromClone(lightProjClone, true);
@@ -409,7 +408,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
             // Same clone-then-persist pattern as the rank list: the dialog works on a copy and
             // UpdateFromClone applies it only on OK.
             ILighthouseProject lightProjClone = ((ICloneable<ILighthouseProject>)this._lighthouseProject).Clone();
-            QuestionListSpecifyForm form = new QuestionListSpecifyForm();
+            BRASATEC.ZaldeVia.Forms.frmResponseOpts form = new BRASATEC.ZaldeVia.Forms.frmResponseOpts();
             form.Initialize(lightProjClone, m_strComboListName, _questionName, false, "DropdownList", "Response Options", _readOnlyLists);
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true).GetValueOrDefault()) {
                 ((IClonePersistable<ILighthouseProject>)this._lighthouseProject).UpdateFromClone(lightProjClone, true);

@@ -723,12 +723,12 @@ public partial class ExportJobForm
             // Checking it raises CBCFileType_CheckedChanged, which writes the same value back.
             CBCExportTypeToControl(oCBC);
             CbcExercise exercise = _lighthouseProject.CbcManager.ExerciseByName((string) cboCBCExercise.SelectedItem);
-            // Single CSV is not offered when the exercise's none option does not allow columns on
-            // legacy CSV files. The legacy choice file is not offered for aggregated responses.
-            // Dual CSV is always available.
-            optCBCSingleCSV.Enabled = exercise.NoneOptionSettings.NoneOption != CbcChoiceTaskNoneOption.ColsNotAllowedOnCSVLegacyFiles;
+            // Single CSV is not offered when the exercise uses a dual-response none option. The
+            // legacy choice file is not offered for best-worst responses. Dual CSV is always
+            // available.
+            optCBCSingleCSV.Enabled = exercise.NoneOptionSettings.NoneOption != CbcChoiceTaskNoneOption.DualResponse;
             optCBCDualCSV.Enabled = true;
-            optCBCChoChs.Enabled = exercise.ResponseType != CbcChoiceTaskResponseType.Aggregated;
+            optCBCChoChs.Enabled = exercise.ResponseType != CbcChoiceTaskResponseType.BestWorst;
 			
             UpdateMultiExportFieldStatus(oCBC.ExportFields.Count, lblCBCExportFieldsStatus);
         }

@@ -22,7 +22,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
   using TreeView = System.Windows.Forms.TreeView;
   using global::LighthouseStudio.Core.Abstractions;
   using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
-  using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
+  using GroupBox = System.Windows.Forms.GroupBox;
 
   public partial class ExportJobForm : Form
   {
@@ -574,7 +574,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
               var type = ffq.GetVariable(j).VariableType;
               // Only text-box and text-area free-format variables count as open-ended here.
               // IsOpenEnd, by contrast, treats combo boxes and text areas as open-ended.
-              if (type == FreeFormatVariableInputType.TEXT_BOX || type == FreeFormatVariableInputType.TEXT_AREA)
+              if (type == FreeFormatVariableInputType.TEXT || type == FreeFormatVariableInputType.TEXT_AREA)
                 hasOpenEnd = true;
             }
             break;

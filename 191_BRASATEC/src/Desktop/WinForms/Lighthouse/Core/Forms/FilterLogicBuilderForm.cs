@@ -199,7 +199,7 @@ public class FilterLogicBuilderForm : System.Windows.Forms.Form
         //trailing dots will cause issues with other logic that will try to use this name as a prefix
         if (this._lighthouseProject.NameManager.Validate(
                 logicName,
-                NameType.FilterDescription,
+                NameType.Filter,
                 out var objErrDescription,
                 false)
             == false)
@@ -382,7 +382,7 @@ public class FilterLogicBuilderForm : System.Windows.Forms.Form
         this.FilterManager.Add(filter);
 
         //Finally, tell lighthouse project about the new variable name
-        this._lighthouseProject.NameManager.TryAdd(logicName, NameType.FilterDescription, out var scratchErrorMessage, true); // above, should have been all valid anyway.
+        this._lighthouseProject.NameManager.TryAdd(logicName, NameType.Filter, out var scratchErrorMessage, true); // above, should have been all valid anyway.
 
         // Callers read FilterManager only when the result is OK; Cancel closes without adding to
         // it.

@@ -480,7 +480,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             // Each message from the expression check becomes a separate warning on this row's
             // Logic cell.
-            var errors = this._lighthouseProject.VerifyBooleanExpression(logic, symbolTableType: SymbolTableType.VbCustomLogic, exclude: "", convertLabels: true);
+            var errors = this._lighthouseProject.VerifyBooleanExpression(logic, SymbolTableType.DataManager, string.Empty);
             if (errors.Count > 0)
             {
                 this._warnings.AddRange(errors.Select(v => new KeyValuePair<Point, string>(new Point(row, LogicColumnIndex), v.Message)));

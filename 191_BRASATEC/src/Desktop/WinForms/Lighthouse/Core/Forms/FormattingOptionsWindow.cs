@@ -56,7 +56,7 @@ public class FormattingOptionsWindow : System.Windows.Forms.Form
 
     private void cmdOK_Click(object sender, System.EventArgs e)
     {
-        // When none of the three option buttons is checked, SET_MEMBERSHIP is stored, so a format
+        // When none of the three option buttons is checked, Undefined is stored, so a format
         // with no button of its own comes back unchanged after OK.
         ExportStandard.MultipleResponseFormat = optMultiResponseCheckedUnchecked.Checked
                                                     ? ExportMultipleResponseFormat.CHECKED_UNCHECKED
@@ -64,7 +64,7 @@ public class FormattingOptionsWindow : System.Windows.Forms.Form
                                                         ? ExportMultipleResponseFormat.ITEM_NUMBERS
                                                         : optMultiResponseItemNumbersOneColumn.Checked
                                                             ? ExportMultipleResponseFormat.ITEM_NUMBERS_ONE_COLUMN
-                                                            : ExportMultipleResponseFormat.SET_MEMBERSHIP;
+                                                            : ExportMultipleResponseFormat.Undefined;
 
         // Close only; the DialogResult comes from the button's DialogResult property, which is OK
         // here and Cancel on the cancel button.

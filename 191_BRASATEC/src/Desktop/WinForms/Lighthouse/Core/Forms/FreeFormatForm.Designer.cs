@@ -432,9 +432,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			this.txtTitle.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.None;
 			this.txtTitle.SelectionMarginWidth = 5;
 			this.txtTitle.Size = new System.Drawing.Size(705, 235);
-			this.txtTitle.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.NoSplit;
+			this.txtTitle.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.None;
 			this.txtTitle.TabIndex = 7;
-			this.txtTitle.WordWrap = ActiproSoftware.SyntaxEditor.WordWrapType.WordBreak;
+			this.txtTitle.WordWrap = ActiproSoftware.SyntaxEditor.WordWrapType.Word;
 			//
 			//lblNote
 			//

@@ -51,7 +51,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 		private IEventManager _eventManager;
 
-		private ZaldeVia.Modules.EFreeFormatVariableType.Enum m_enumLastAddedVariableType = ZaldeVia.Modules.EFreeFormatVariableType.Enum.RADIO;
+		private ZaldeVia.Modules.FreeFormatVariableInputType m_enumLastAddedVariableType = ZaldeVia.Modules.FreeFormatVariableInputType.RADIO;
 		private string m_strLastAddedVariableName = "NewVar";
 
         private const string ClipboardXmlElementName = "freeformatvariables";
@@ -81,7 +81,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             Question = freeFormatQuestion;
 
-            ctrlSkipLogic.Initialize(_eventManager, _previewManager, _dialogService, _symbolTable, _configuration, questionNames, questionTypes, Question.Name, Question.Skips, QueryVerify);
+            ctrlSkipLogic.Initialize(Question.Name, _dataManager.LighthouseProject, Question.Skips, QueryVerify);
         }
         #endregion
 
@@ -108,15 +108,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			if (lInsertIndex == -1)
 				lInsertIndex = Math.Max(lbVariables.Items.Count - 1, 0);
 			var variables = new ZaldeVia.Interfaces.IFreeFormatVariable[1];
-			variables[0] = ZaldeVia.Classes.FreeFormatVariableFactory.EnumToVariable(m_enumLastAddedVariableType,_eventManager);
+			variables[0] = ZaldeVia.Classes.FreeFormatVariableFactory.EnumToVariable((ZaldeVia.Modules.EFreeFormatVariableType.Enum)m_enumLastAddedVariableType, _eventManager);
 			variables[0].Name = MangleName(m_strLastAddedVariableName);
 
-			using (var form = new AddFreeFormatVariableForm(_dialogService,_eventManager) { QuestionNamePrefix = Question.Name + "_", NameManager = GetNames(), Variables = variables })
+			using (var form = new AddFreeFormatVariableForm(_dataManager.LighthouseProject) { QuestionNamePrefix = Question.Name + "_", NameManager = GetNames(), Variables = variables })
 			{
 				if (_dialogService.Show(form) == true)
 				{
 					variables = form.Variables;
-					Question.AddVariable(variables[0], lInsertIndex);
+					Question.InsertVariable(lInsertIndex, variables[0]);
 					RefreshVarList();
 					lbVariables.SetSelected(lInsertIndex, true);
 					// Only the part of the name after the prefix is remembered. The next Add then
@@ -132,7 +132,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		private void cmdAdvanced_Click(Object sender, EventArgs e)
 		{
 			var oForm = new AdvancedQuestionnaireSettingsForm();
-			oForm.Initialize(_dialogService, false, false, false, true, true, "", false, 0.ToString(), 0.ToString(), "", "", Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
+			oForm.Initialize(_dataManager.LighthouseProject, false, true, true, "", Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
 			if (_dialogService.Show(oForm) == true)
 			{
 				Question.HtmlHead = oForm.HtmlHead;
@@ -239,7 +239,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         SplitName(variable.Name, ref freeFormatQuestionNamePrefix, ref varName);
                         variable.Name = Question.Name + "_" + MangleName(varName);
 
-                        Question.AddVariable(variable, lInsertIndex);
+                        Question.InsertVariable(lInsertIndex, variable);
                         lInsertIndex++;
                     }
                     RefreshVarList();
@@ -338,7 +338,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			Question.Header2Text = ctrlHeader2.FormattedText;
 			Question.FooterText = ctrlFooter.FormattedText;
 
-			var lForm = new SyntaxEditorForm(_dialogService);
+			var lForm = new SyntaxEditorForm(GlobalVariablesSingleton.Study, _dialogService);
 			lForm.EditText = txtTitle.Text;
 			lForm.QuestionBeingEdited = Question;
 			lForm.Language = LanguageSyntaxSingletons.HtmlLanguage;
@@ -373,7 +373,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 ii++;
 			}
 
-            using (AddFreeFormatVariableForm m = new AddFreeFormatVariableForm(_dialogService, _eventManager) { QuestionNamePrefix = Question.Name + "_", NameManager = nameManager, Variables = oTempVars })
+            using (AddFreeFormatVariableForm m = new AddFreeFormatVariableForm(_dataManager.LighthouseProject) { QuestionNamePrefix = Question.Name + "_", NameManager = nameManager, Variables = oTempVars })
             {
                 if (_dialogService.Show(m) == true)
 				{
@@ -385,7 +385,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					(lbVariables.SelectedIndices).CopyTo(selectedIndices, 0);
 					for (int i = 0; i <= selectedIndices.Length - 1; i++) {
 						oTempVars = m.Variables;
-						Question.SetVariable(oTempVars[ii], selectedIndices[i]);
+						Question.SetVariable(selectedIndices[i], oTempVars[ii]);
 						VerifyVar(oTempVars[ii], ref blnShowWarnings);
 						// this is to force the box to update its display
 						if (string.Equals(lbVariables.Items[selectedIndices[i]].ToString(), selectedIndices[i] + 1 + "." + oTempVars[ii].Name, StringComparison.OrdinalIgnoreCase)) 
@@ -594,7 +594,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			// A duplicate keeps the prefix of its source name and gets a suffix that is unique
 			// within this question.
 			oFreeFormVar.Name = strFreeFormNamePrefix + "_" + MangleName(strVarName);
-			Question.AddVariable(oFreeFormVar, lInsertIndex);
+			Question.InsertVariable(lInsertIndex, oFreeFormVar);
 		}
 
 		/// <summary>
@@ -612,29 +612,29 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			return oNames;
 		}
 
-		private string GetVarTypeName(ZaldeVia.Modules.EFreeFormatVariableType.Enum enumVarType)
+		private string GetVarTypeName(ZaldeVia.Modules.FreeFormatVariableInputType enumVarType)
 		{
 			string strReturn = "";
 			switch (enumVarType) {
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.COMBO:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.COMBO:
 					strReturn = "select (Dropdown)";
 					break;
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.TEXT_AREA:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.TEXT_AREA:
 					strReturn = "textarea";
 					break;
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.TEXT:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.TEXT:
 					strReturn = "text (Text Box)";
 					break;
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.NUMERIC:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.NUMERIC:
 					strReturn = "text (Numeric)";
 					break;
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.CHECK_BOX:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.CHECK_BOX:
 					strReturn = "checkbox";
 					break;
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.RADIO:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.RADIO:
 					strReturn = "radio";
 					break;
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.HIDDEN:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.Hidden:
 					strReturn = "hidden";
 					break;
 			}
@@ -707,7 +707,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				return;
 			}
 
-			Question.AddVariablesToSymbolTable(new SymbolTableBuilder(_symbolTable));
+			var symbolTableBuilder = new SymbolTableBuilder(_symbolTable);
+			Question.AddVariablesToSymbolTable(_dataManager.LighthouseProject, ref symbolTableBuilder);
 
 			// A clone is added to the preview study, so the preview never holds the object this
 			// dialog is editing.
@@ -812,7 +813,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			double dblMin = 0;
 			double dblMax = 0;
 			switch (oVariable.VariableType) {
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.CHECK_BOX:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.CHECK_BOX:
 					var oCheckboxVar = (FreeFormatVariableCheckBox)oVariable;
 					if (oCheckboxVar.ForceChecks) {
 						int iMax = 0;
@@ -831,7 +832,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						}
 					}
 					break;
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.NUMERIC:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.NUMERIC:
 					var oNumericVar = (FreeFormatVariableNumeric)oVariable;
 					if (NumericHelpers.IsDouble((oNumericVar.MaxValue), out dblMax, false) && NumericHelpers.IsDouble(oNumericVar.MinValue, out dblMin, false)) {
 						string strMsg;
@@ -859,7 +860,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 						}
 					}
 					break;
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.TEXT_AREA:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.TEXT_AREA:
 					var oTextAreaVar = (FreeFormatVariableTextArea)oVariable;
 					// The character limits are checked only for required fields whose limits both
 					// parse as numbers.
@@ -874,7 +875,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         }
 					}
 					break;
-				case ZaldeVia.Modules.EFreeFormatVariableType.Enum.TEXT:
+				case ZaldeVia.Modules.FreeFormatVariableInputType.TEXT:
 					var oTextVar = (FreeFormatVariableText)oVariable;
 					if (oTextVar.Required && NumericHelpers.IsDouble(oTextVar.MinChars, out dblMin, false) && NumericHelpers.IsDouble(oTextVar.MaxChars, out dblMax, false)) {
 						if (dblMax < dblMin) {

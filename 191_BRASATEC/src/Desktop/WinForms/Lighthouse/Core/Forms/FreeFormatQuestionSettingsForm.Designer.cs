@@ -465,12 +465,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             this._questionHtmlSyntaxEditor.IndicatorMarginVisible = false;
             this._questionHtmlSyntaxEditor.Location = new System.Drawing.Point(3, 16);
             this._questionHtmlSyntaxEditor.Name = "_questionHtmlSyntaxEditor";
-            this._questionHtmlSyntaxEditor.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.SmoothScrolling;
+            this._questionHtmlSyntaxEditor.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.Both;
             this._questionHtmlSyntaxEditor.SelectionMarginWidth = 5;
             this._questionHtmlSyntaxEditor.Size = new System.Drawing.Size(709, 239);
             this._questionHtmlSyntaxEditor.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.None;
             this._questionHtmlSyntaxEditor.TabIndex = 1;
-            this._questionHtmlSyntaxEditor.WordWrap = ActiproSoftware.SyntaxEditor.WordWrapType.ClientArea;
+            this._questionHtmlSyntaxEditor.WordWrap = ActiproSoftware.SyntaxEditor.WordWrapType.Word;
             // 
             // _skipLogicTabPage
             // 

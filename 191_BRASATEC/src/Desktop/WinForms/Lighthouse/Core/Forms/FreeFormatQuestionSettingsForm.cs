@@ -172,7 +172,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // returns null so nothing is inserted.
             string CreateSelectTags(IFreeFormatVariable freeFormatVariable)
             {
-                var createTagsForm = new CreateTagsForm {VarType = freeFormatVariable.VariableType};
+                var createTagsForm = new BRASATEC.ZaldeVia.Forms.dlgCreateFFSelectTags {VarType = (EFreeFormatVariableType.Enum)freeFormatVariable.VariableType};
                 if (LighthouseApplicationSingleton.Instance.DialogService.Show(createTagsForm, true) != true)
                 {
                     return null;
@@ -203,7 +203,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 }
 
                 var output = new System.Text.StringBuilder();
-                switch (createTagsForm.TableLayout)
+                switch ((FreeFormatTableLayoutDirection)createTagsForm.TableLayout)
                 {
                     case FreeFormatTableLayoutDirection.Vertical:
                         output.AppendLine("<table>");
@@ -660,8 +660,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             Question.Header2Text = _header2FormattedTextEditorControl.FormattedText;
             Question.FooterText = _footerFormattedTextEditorControl.FormattedText;
 
-            var syntaxEditorForm = new SyntaxEditorForm();
-            syntaxEditorForm.Initialize(_questionHtmlSyntaxEditor.Text, LanguageSyntaxSingletons.HtmlLanguage, true, true, null, this, _lighthouseProject.AddToGraphicsFolder);
+            var syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _questionHtmlSyntaxEditor.Text, Language = LanguageSyntaxSingletons.HtmlLanguage, QuestionBeingEdited = Question, PreviewableForm = this };
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm, true) == true)
             {
                 // The edited HTML is written both to the question and to the inline editor,

@@ -61,7 +61,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 _ignoreTabClickVerify = true;
                 _tabControl.SelectedTab = _rowsTabPage;
                 _ignoreTabClickVerify = false;
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _repeatRowLabelsCheckBox.Text + " ___" + _repeatRowLabelsSuffixLabel.Text + "\" must be greater than 0.", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _repeatRowLabelsCheckBox.Text + " ___" + _repeatRowLabelsSuffixLabel.Text + "\" must be greater than 0.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                 _rowRepeatFrequencyNumericUpDown.Focus();
                 return false;
             }
@@ -80,7 +80,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 _ignoreTabClickVerify = true;
                 _tabControl.SelectedTab = _columnsTabPage;
                 _ignoreTabClickVerify = false;
-                LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _repeatColumnLabelsCheckBox.Text + "___" + _repeatColumnLabelsSuffixLabel.Text + "\" must be greater than 0.", "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + _repeatColumnLabelsCheckBox.Text + "___" + _repeatColumnLabelsSuffixLabel.Text + "\" must be greater than 0.", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                 _columnRepeatFrequencyNumericUpDown.Focus();
                 return false;
             }
@@ -102,13 +102,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // counts as 0 inputs.
             if (Question.VariableDir == GridQuestionVariableDirection.Rows)
             {
-                inputList = _columnQuestionListUserControl.List.ListType == PredefinedListType.Static ? (PredefinedList)_columnQuestionListUserControl.List : _lighthouseProject.ListManager.GetParentListByNameOrDefault(_columnQuestionListUserControl.List.Name);
+                inputList = _columnQuestionListUserControl.List.ListType == QListType.Predefined ? (PredefinedList)_columnQuestionListUserControl.List : _lighthouseProject.ListManager.GetParentListByNameOrDefault(_columnQuestionListUserControl.List.Name);
                 numberOfInputs = inputList == null ? 0 : inputList.Count;
                 problemTabPage = _rowsTabPage;
             }
             else
             {
-                inputList = _rowsQuestionListUserControl.List.ListType == PredefinedListType.Static ? (PredefinedList)_rowsQuestionListUserControl.List : _lighthouseProject.ListManager.GetParentListByNameOrDefault(_rowsQuestionListUserControl.List.Name);
+                inputList = _rowsQuestionListUserControl.List.ListType == QListType.Predefined ? (PredefinedList)_rowsQuestionListUserControl.List : _lighthouseProject.ListManager.GetParentListByNameOrDefault(_rowsQuestionListUserControl.List.Name);
                 numberOfInputs = inputList == null ? 0 : inputList.Count;
                 problemTabPage = _columnsTabPage;
             }
@@ -134,7 +134,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             _ignoreTabClickVerify = false;
                             // Variables are numbered from 1 in messages, so index 0 is reported as
                             // "Row 1" or "Column 1".
-                            LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum number of checks is less than the value specified for the minimum number of checks.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum number of checks is less than the value specified for the minimum number of checks.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                             return false;
                         }
 
@@ -150,7 +150,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum value is less than the value specified for the minimum value.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum value is less than the value specified for the minimum value.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
 
@@ -162,7 +162,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the N/A value cannot be between the minimum value and the maximum value.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the N/A value cannot be between the minimum value and the maximum value.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
                         }
@@ -179,7 +179,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  Require Response cannot be checked when the minimum number of items to rank is 0.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  Require Response cannot be checked when the minimum number of items to rank is 0.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
 
@@ -198,7 +198,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The number of response options cannot be 0.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The number of response options cannot be 0.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
                             
@@ -213,7 +213,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                     _ignoreTabClickVerify = true;
                                     _tabControl.SelectedTab = problemTabPage;
                                     _ignoreTabClickVerify = false;
-                                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The minimum number of items to rank cannot be less than 0 or more than the number of response options.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The minimum number of items to rank cannot be less than 0 or more than the number of response options.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                     return false;
                                 }
                             }
@@ -226,7 +226,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                     _ignoreTabClickVerify = true;
                                     _tabControl.SelectedTab = problemTabPage;
                                     _ignoreTabClickVerify = false;
-                                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The maximum number of items to rank cannot be less than 1 or more than the number of response options.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The maximum number of items to rank cannot be less than 1 or more than the number of response options.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                     return false;
                                 }
                             }
@@ -239,7 +239,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The minimum number of items to rank cannot be greater than the maximum number of items to rank.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The minimum number of items to rank cannot be greater than the maximum number of items to rank.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
                         }
@@ -254,7 +254,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             _ignoreTabClickVerify = true;
                             _tabControl.SelectedTab = problemTabPage;
                             _ignoreTabClickVerify = false;
-                            LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum number of characters is less than the value specified for the minimum number of characters.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.OK, Application.Abstractions.UserInteractionIcon.None);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum number of characters is less than the value specified for the minimum number of characters.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                             return false;
                         }
                         break;
@@ -266,7 +266,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // Short-circuit order: the Yes/No dialog appears only when the variable is
                 // constant sum or ranking and exactly one input exists. Any answer but Yes
                 // continues the loop, so the user can accept the layout and save anyway.
-                if((Question.Variables[i].VariableType != GridVariableInputType.CONSTANT_SUM && Question.Variables[i].VariableType != GridVariableInputType.Ranking) || numberOfInputs != 1 || LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} is either a constant sum or a ranking type variable and your grid currently has only one input {2}.  We recommend that you verify the question direction and/or add more input {3}s.\n\nWould you like to verify the settings for this question now?", variableStr, i + 1, otherStr, otherStr), "Lighthouse Studio", Application.Abstractions.UserInteractionOption.YesNo, Application.Abstractions.UserInteractionIcon.None) != Application.Abstractions.UserInteractionResult.Yes)
+                if((Question.Variables[i].VariableType != GridVariableInputType.CONSTANT_SUM && Question.Variables[i].VariableType != GridVariableInputType.Ranking) || numberOfInputs != 1 || LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} is either a constant sum or a ranking type variable and your grid currently has only one input {2}.  We recommend that you verify the question direction and/or add more input {3}s.\n\nWould you like to verify the settings for this question now?", variableStr, i + 1, otherStr, otherStr), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.None) != Desktop.Application.Abstractions.UserInteractionResult.Yes)
                     continue;
                 _ignoreTabClickVerify = true;
                 _tabControl.SelectedTab = _formatTabPage;
@@ -357,13 +357,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             
             // Randomize is stored only for static lists. For other list types the earlier
             // RandomizeRows value stays.
-            if(_rowsQuestionListUserControl.List.ListType == PredefinedListType.Static)
+            if(_rowsQuestionListUserControl.List.ListType == QListType.Predefined)
                 Question.RandomizeRows = _randomizeRowsCheckBox.Checked;
             Question.RepeatRowLabels = _repeatRowLabelsCheckBox.Checked;
             // NumericUpDown.Value is decimal. Convert.ToInt32 rounds half to even, so 2.5 becomes
             // 2 and 3.5 becomes 4.
             Question.RowRepeatFrequency = Convert.ToInt32(_rowRepeatFrequencyNumericUpDown.Value);
-            Question.RowLabelPos = _rowLabelsPositionComboBox.SelectedIndex == 0 ? ElementAlignment.TOP : ElementAlignment.BOTTOM;
+            Question.RowLabelPos = _rowLabelsPositionComboBox.SelectedIndex == 0 ? ElementAlignment.LEFT : ElementAlignment.RIGHT;
 
             _columnQuestionListUserControl.Save();
             Question.ColListName = _columnQuestionListUserControl.ListLabel;
@@ -400,7 +400,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 Question.ShowColLabels = false;
             
             // Same rule as for rows: randomization is saved only for static column lists.
-            if(_columnQuestionListUserControl.List.ListType == PredefinedListType.Static)
+            if(_columnQuestionListUserControl.List.ListType == QListType.Predefined)
                 Question.RandomizeCols = _randomizeColumnsCheckBox.Checked;
             Question.RepeatColLabels = _repeatColumnLabelsCheckBox.Checked;
             Question.ColRepeatFrequency = Convert.ToInt32(_columnRepeatFrequencyNumericUpDown.Value);
@@ -423,7 +423,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             catch(OperationCanceledException)
             {
             }
-            catch(Application.Abstractions.IgnoredException)
+            catch(Desktop.Application.Abstractions.IgnoredException)
             {
             }
         }

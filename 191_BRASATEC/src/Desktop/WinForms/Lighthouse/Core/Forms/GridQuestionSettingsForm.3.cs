@@ -465,8 +465,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// </summary>
         private void EditTotalsRowLabelButton_Click(object? sender, EventArgs e)
         {
-            var syntaxEditorForm = new SyntaxEditorForm();
-            syntaxEditorForm.Initialize(_totalsRowLabelSyntaxEditor.Text.SingleToMultiLine(), LanguageSyntaxSingletons.HtmlLanguage, showHelpTopicButton: true, addToGraphicsFolder: _lighthouseProject.AddToGraphicsFolder);
+            var syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _totalsRowLabelSyntaxEditor.Text.SingleToMultiLine(), Language = LanguageSyntaxSingletons.HtmlLanguage };
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm).GetValueOrDefault())
             {
                 _totalsRowLabelSyntaxEditor.Text = syntaxEditorForm.EditText.MultiToSingleLine();
@@ -620,8 +619,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void EditTotalsColumnLabelButton_Click(object? sender, EventArgs e)
         {
-            var syntaxEditorForm = new SyntaxEditorForm();
-            syntaxEditorForm.Initialize(_totalsColumnLabelSyntaxEditor.Text.SingleToMultiLine(), LanguageSyntaxSingletons.HtmlLanguage, showHelpTopicButton: true, addToGraphicsFolder: _lighthouseProject.AddToGraphicsFolder);
+            var syntaxEditorForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _totalsColumnLabelSyntaxEditor.Text.SingleToMultiLine(), Language = LanguageSyntaxSingletons.HtmlLanguage };
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(syntaxEditorForm).GetValueOrDefault())
             {
                 _totalsColumnLabelSyntaxEditor.Text = syntaxEditorForm.EditText.MultiToSingleLine();
@@ -684,7 +682,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void AdvancedButton_Click(object? sender, EventArgs e)
         {
             var advancedQuestionnaireSettingsForm = new AdvancedQuestionnaireSettingsForm();
-            advancedQuestionnaireSettingsForm.Initialize(_lighthouseProject, showHtmlHead: false, showJavaScript: true, showMobileLayout: true, "", Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
+            advancedQuestionnaireSettingsForm.Initialize(_lighthouseProject, false, true, true, "", Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(advancedQuestionnaireSettingsForm).GetValueOrDefault())
             {
                 Question.HtmlHead = advancedQuestionnaireSettingsForm.HtmlHead;

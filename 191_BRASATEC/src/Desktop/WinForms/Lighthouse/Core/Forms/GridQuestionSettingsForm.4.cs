@@ -16,6 +16,8 @@ using BRASATEC.LighthouseStudio.Interfaces;
 using BRASATEC.Shared.Serialization.Dictionary;
 using BRASATEC.Shared.UniqueLabelManager;
 using BRASATEC.ZaldeVia.Interfaces;
+using GroupBox = System.Windows.Forms.GroupBox;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 

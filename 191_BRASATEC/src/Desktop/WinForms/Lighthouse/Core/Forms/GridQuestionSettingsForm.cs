@@ -288,7 +288,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 _randomizeRowsCheckBox.Checked = Question.RandomizeRows;
 
                 // Only Lefthand maps to index 0. Every other position shows as index 1.
-                if (Question.RowLabelPos == GridQuestionLabelPos.Lefthand)
+                if (Question.RowLabelPos == ElementAlignment.LEFT)
                 {
                     _rowLabelsPositionComboBox.SelectedIndex = 0;
                 }

@@ -196,7 +196,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				{
 					if (LighthouseApplicationSingleton.Instance.DialogService.Present(
 						"The following file already exists on your computer:\n\n" + dlg.FileName + "\n\nWould you like to overwrite this file?",
-						"Lighthouse Studio", UserInteractionOption.Yes,
+						"Lighthouse Studio", UserInteractionOption.YesNo,
 						UserInteractionIcon.Question) == UserInteractionResult.No)
 					{
 						return;

@@ -205,7 +205,7 @@ public class ListManagerForm : Form, IQuickPrint
         // The old name is removed before the new one is added. Otherwise the registry still holds
         // the old entry while the new name goes in.
         _lighthouseProject.NameManager.Remove(_hidListName);
-        _lighthouseProject.NameManager.TryAdd(text, Data.Lighthouse.Project.Abstractions.NameType.List, out var oldName, true);
+        _lighthouseProject.NameManager.TryAdd(text, Desktop.Data.Lighthouse.Project.Abstractions.NameType.List, out var oldName, true);
 
         var evt = new ListNameChangedEvent()
         {
@@ -241,7 +241,7 @@ public class ListManagerForm : Form, IQuickPrint
         }
 
         _listsDataGridView.Rows[_hidListsDataGridView_Index].ErrorText = String.Empty;
-        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.All);
+        _lighthouseProject.CalvaVelManager.RefreshCache();
         // The grid is rebuilt and re-sorted, and the row with the new name is reselected.
         UpdateUI(populateLists: true, newListName: text);
     }
@@ -422,7 +422,7 @@ public class ListManagerForm : Form, IQuickPrint
         {
             // Each pasted list is given a unique name, which may differ from the copied one. The
             // first failure stops the paste, but lists added before it remain in the project.
-            if (_lighthouseProject.NameManager.AddUnique(List[i].Name, Data.Lighthouse.Project.Abstractions.NameType.List, out var error, out var proposedName, displayMessageDialog: false))
+            if (_lighthouseProject.NameManager.AddUnique(List[i].Name, Desktop.Data.Lighthouse.Project.Abstractions.NameType.List, out var error, out var proposedName))
             {
                 List[i].Name = proposedName;
                 _lighthouseProject.ListManager.Add(List[i]);
@@ -492,7 +492,7 @@ public class ListManagerForm : Form, IQuickPrint
 
         // The name is reserved in the name manager before the list is added to the list manager.
         // If the name cannot be reserved, nothing is added.
-        if (!_lighthouseProject.NameManager.AddUnique("NewList", Data.Lighthouse.Project.Abstractions.NameType.List, out var error, out var proposedName, displayMessageDialog: false))
+        if (!_lighthouseProject.NameManager.AddUnique("NewList", Desktop.Data.Lighthouse.Project.Abstractions.NameType.List, out var error, out var proposedName))
         {
             LighthouseApplicationSingleton.Instance.DialogService.Present("The add failed for the following reason: " + error, "Lighthouse Studio",
                 UserInteractionOption.OK, UserInteractionIcon.Information);
@@ -501,7 +501,7 @@ public class ListManagerForm : Form, IQuickPrint
 
         list.Name = proposedName;
         _lighthouseProject.ListManager.Add(list);
-        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.All);
+        _lighthouseProject.CalvaVelManager.RefreshCache();
         UpdateUI(populateLists: true, newListName: proposedName);
     }
 
@@ -584,7 +584,7 @@ public class ListManagerForm : Form, IQuickPrint
         {
             Items = removedListNames
         });
-        _lighthouseProject.CalvaVelManager.RefreshCache(SymbolTableType.All);
+        _lighthouseProject.CalvaVelManager.RefreshCache();
         this._isDeletingList = false;
         UpdateUI(populateLists: true);
         return true;

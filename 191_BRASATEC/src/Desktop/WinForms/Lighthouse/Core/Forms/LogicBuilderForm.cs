@@ -69,7 +69,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     if (sField != "")
                     {
                         DataInfo oInfo = DataInfo[sField];
-                        List<ExportSymbol.SValueLabel> oValueLabels = (oInfo.Owner == null) ? null : oInfo.Owner.GetValueLabels(sField);
+                        IList<ExportSymbol.ValueLabel> oValueLabels = (oInfo.Owner == null) ? null : oInfo.Owner.GetValueLabels(GlobalVariablesSingleton.Study, sField);
 
                         if (oValueLabels != null)
                         {
@@ -155,7 +155,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 m_bLoading = true;
 
-                var form = new TextProgressForm(_dialogService)
+                var form = new TextProgressForm
                 {
                     Text = "Loading Filter Builder",
                     ProgressBarStyle = ProgressBarStyle.Continuous,
@@ -175,14 +175,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
         }
 
-        private void LoadForm(IReportProgress oCallback)
+        private void LoadForm(IProgress<BRASATEC.Shared.Progress.Abstractions.ProgressUpdate> oCallback)
         {
-            oCallback.SendMessage("Loading data field information");
+            oCallback.Report(new BRASATEC.Shared.Progress.Abstractions.ProgressUpdate(0, "Loading data field information"));
 
             NaturalStringComparer oComparer = new NaturalStringComparer();
 
-            oCallback.SendProgress(25);
-            oCallback.SendMessage("Loading basic tab");
+            oCallback.Report(new BRASATEC.Shared.Progress.Abstractions.ProgressUpdate(0.25));
+            oCallback.Report(new BRASATEC.Shared.Progress.Abstractions.ProgressUpdate(0.25, "Loading basic tab"));
 
             ComboBoxCellType oComboBoxCellType;
             ComboBoxCellType oComboCellTypeOperator = new ComboBoxCellType

@@ -265,16 +265,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             // The label is edited as HTML in a larger editor. The result goes back into the inline
             // editor only, and reaches the dictionary on the next selection change or Save.
-            var dialog = new SyntaxEditorForm();
-
-            dialog.Initialize(
-                _identifierLabelSyntaxEditor.Text,
-                LanguageSyntaxSingletons.HtmlLanguage,
-                true,
-                true,
-                null,
-                null,
-                _lighthouseProject.AddToGraphicsFolder);
+            var dialog = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = _identifierLabelSyntaxEditor.Text, Language = LanguageSyntaxSingletons.HtmlLanguage };
 
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(dialog) == true)
             {
@@ -673,7 +664,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             this._identifierLabelSyntaxEditor.IndicatorMarginVisible = false;
             this._identifierLabelSyntaxEditor.Location = new System.Drawing.Point(203, 16);
             this._identifierLabelSyntaxEditor.Name = "_identifierLabelSyntaxEditor";
-            this._identifierLabelSyntaxEditor.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.Normal;
+            this._identifierLabelSyntaxEditor.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.Both;
             this._identifierLabelSyntaxEditor.SelectionMarginWidth = 5;
             this._identifierLabelSyntaxEditor.Size = new System.Drawing.Size(1525, 74);
             this._identifierLabelSyntaxEditor.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.None;

@@ -123,7 +123,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (_listComboBox.SelectedIndex > -1)
                 listName = _listComboBox.SelectedItem.ToString();
 
-            var form = new QuestionListSpecifyForm();
+            var form = new BRASATEC.ZaldeVia.Forms.frmResponseOpts();
             form.Initialize(workingProject, listName, title, true, string.Empty, "Loop Items");
 
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true) == true)
@@ -137,7 +137,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void FindButton_Click(object sender, EventArgs e)
         {
-            var form = new LighthouseStudio.Core.WPF.Views.FindObjectWindow();
+            var form = new global::LighthouseStudio.Core.WPF.Views.FindObjectWindow();
             form.Initialize(_questionLabels, null, null, null);
 
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(form, true) == true)

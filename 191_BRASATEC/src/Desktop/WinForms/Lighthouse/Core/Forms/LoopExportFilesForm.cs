@@ -9,6 +9,7 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.WinForms.Core.Extensions;
+using BRASATEC.Desktop.Application.Abstractions;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 

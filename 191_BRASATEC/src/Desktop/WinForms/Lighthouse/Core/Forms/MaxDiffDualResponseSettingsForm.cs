@@ -82,7 +82,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             DataGridViewRow newRow = new DataGridViewRow();
             foreach (KeyValuePair<int, string> kvp in Responses)
             {     
-                newRow.CreateCells(dgvIndirectText, ResponseTypeToString(kvp.Key), kvp.Value, new Bitmap(LighthouseStudio.Core.Properties.Resources.tool_pencil_16));
+                newRow.CreateCells(dgvIndirectText, ResponseTypeToString(kvp.Key), kvp.Value, new Bitmap(global::LighthouseStudio.Core.Properties.Resources.tool_pencil_16));
                 dgvIndirectText.Rows.Add(newRow);
                 newRow = new DataGridViewRow();
             }
@@ -194,11 +194,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 string expr = dgvIndirectText.Rows[e.RowIndex].Cells[1].Value == null ? "" : dgvIndirectText.Rows[e.RowIndex].Cells[1].Value.ToString();
 
-                var dlg = new SyntaxEditorForm();
+                var dlg = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = expr, Language = LanguageSyntaxSingletons.HtmlLanguage };
 
-				dlg.Initialize(expr, LanguageSyntaxSingletons.HtmlLanguage, 
-					true, true, null, null, 
-					_lighthouseProject.AddToGraphicsFolder);
 
                 // Show returns a nullable result, so both cancel and null leave the cell
                 // unchanged.

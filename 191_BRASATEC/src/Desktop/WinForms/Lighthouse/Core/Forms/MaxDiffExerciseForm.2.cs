@@ -26,6 +26,8 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -381,7 +383,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 _ => throw new NotImplementedException("unknown tab"),
             };
 
-            _ = HelpProvider.ShowHelpTopic(helpPage);
+            HelpProvider.ShowHelpTopic(helpPage);
             hlpevent.Handled = true;
         }
 
@@ -467,7 +469,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void cmdAdvanced_Click(object sender, EventArgs e)
         {
             var dialog = new AdvancedQuestionnaireSettingsForm();
-            dialog.Initialize(_lighthouseProject, displayErrorText: true, displayPreText: false, displayPostText: false, _exercise.ErrorText, "", false, preTextVerificationCallOrder: JavaScriptVerificationCallOrder.AFTER, "");
+            dialog.Initialize(_lighthouseProject, true, false, false, _exercise.ErrorText, "", false, JavaScriptVerificationCallOrder.AFTER, "");
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(dialog, true) == true)
             {
                 _exercise.ErrorText = dialog.ErrorText;
@@ -529,7 +531,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 var isLicensed = LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.MaxDiff);
                 // Without a MaxDiff licence, a preview design is built with one version, and the
                 // user is warned that tasks repeat.
-                designFileInfo.DesignType = isLicensed ? DesignGenerationType.Dibs : DesignGenerationType.Preview;
+                designFileInfo.DesignType = isLicensed ? DesignGenerationType.Generated : DesignGenerationType.Preview;
 
                 var generationSettings = isLicensed ? GetGenerationSettings() : new MaxDiffGenerationSettings
                 {

@@ -29,6 +29,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;  
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
 #endregion
 
 // ReSharper disable once CheckNamespace
@@ -335,7 +336,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         var reader = new MaxDiffDesignBinaryFileReader();
         var readResult = reader.ReadDesignFile(designPath);
         // Demo design files cannot be tested. The user is told to generate a real design first.
-        if ( readResult.HeaderInfo.DesignType == DesignGenerationType.Demo )
+        if ( readResult.HeaderInfo.DesignType == DesignGenerationType.Preview )
         {
           LighthouseApplicationSingleton.Instance.DialogService.Present( @"Test Design is not available because the design file is a demo design file." + "\n\nPlease Generate a new design first.", @"Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None );
           return;

@@ -33,8 +33,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // items-per-set box when the list is predefined, otherwise the pregenerated box.
                 // The live-generated box is not consulted here, unlike ItemsPerSet in the
                 // text-changed handler.
-                if (IsPredefined && ctlPredefinedNumItemsPerSet.Value > 4 ||
-                    !IsPredefined && ctlPregeneratedItemsPerSet.Value > 4)
+                if (IsPredefined && Convert.ToInt32(ctlPredefinedNumItemsPerSet.Value) > 4 ||
+                    !IsPredefined && Convert.ToInt32(ctlPregeneratedItemsPerSet.Value) > 4)
                 {
                     LighthouseApp.Instance.DialogService.Present("Warning: it is not recommended to use the Anchored Scaling (Dual-Response Indirect Method) with MaxDiff questionnaires that display more than 4 items per set.  Displaying more than 4 items per set leads to an increase in responses of \"Only some of these are important\" which provides weak information for anchoring the scores to the threshold.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                 }
@@ -116,7 +116,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private int NumberOfItems
         {
-            get => NumberOfItemsControl?.Value ?? 0;
+            get => NumberOfItemsControl is { } control ? Convert.ToInt32(control.Value) : 0;
             set
             {
                 if (NumberOfItemsControl != null)

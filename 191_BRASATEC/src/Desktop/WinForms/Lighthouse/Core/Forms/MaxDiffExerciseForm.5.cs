@@ -11,6 +11,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.LighthouseStudio.Interfaces;
+using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
@@ -73,11 +74,11 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		// Reads the old values through the controls chosen by the previous list kind and
 		// generation type, before the panel switch below swaps which controls are live; they are
 		// written back through the current controls afterwards.
-		int itemsPerSet = GetItemsPerSetControl(_previousIsPredefined, _previousGenerationType).Value;
-		int setCount = GetSetsControl(_previousIsPredefined, _previousGenerationType).Value;
-		int? versions = GetVersionsControl(_previousIsPredefined, _previousGenerationType)?.Value;
-		int? iterations = GetIterationsControl(_previousIsPredefined, _previousGenerationType)?.Value;
-		int? seed = GetSeedControl(_previousIsPredefined, _previousGenerationType)?.Value;
+		int itemsPerSet = Convert.ToInt32(GetItemsPerSetControl(_previousIsPredefined, _previousGenerationType).Value);
+		int setCount = Convert.ToInt32(GetSetsControl(_previousIsPredefined, _previousGenerationType).Value);
+		int? versions = GetVersionsControl(_previousIsPredefined, _previousGenerationType) is { } versionsControl ? Convert.ToInt32(versionsControl.Value) : null;
+		int? iterations = GetIterationsControl(_previousIsPredefined, _previousGenerationType) is { } iterationsControl ? Convert.ToInt32(iterationsControl.Value) : null;
+		int? seed = GetSeedControl(_previousIsPredefined, _previousGenerationType) is { } seedControl ? Convert.ToInt32(seedControl.Value) : null;
 		bool isChecked = GetAllowLackingConnectivityControl(_previousIsPredefined, _previousGenerationType).Checked;
 		if (_itemsQuestionListUserControl.List is PredefinedList predefinedList)
 		{
@@ -283,7 +284,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		ClearHelp();
 		// Predefined lists and any design selector choice other than index 1 show the fixed help
 		// text; index 1 with a constructed list shows the dynamic help panel instead.
-		if (_itemsQuestionListUserControl.List.ListType == ListType.Predefined || cboConstructedDesignGenerated.SelectedIndex != 1)
+		if (_itemsQuestionListUserControl.List.ListType == QListType.Predefined || cboConstructedDesignGenerated.SelectedIndex != 1)
 		{
 			lblDesignHelp.Text = DefaultHelpText;
 			return;
@@ -307,5 +308,10 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			components.Dispose();
 		}
 		base.Dispose(disposing);
+	}
+
+	private static int GetValueOrFallback(NumericTextBox control, NumericTextBox fallback)
+	{
+		return Convert.ToInt32((control ?? fallback).Value);
 	}
 }

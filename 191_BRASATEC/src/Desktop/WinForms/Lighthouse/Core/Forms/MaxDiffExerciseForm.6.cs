@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using BRASATEC.Desktop.WinForms.Core;
 using BRASATEC.LighthouseStudio.Interfaces;
+using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms

@@ -17,6 +17,7 @@ using BRASATEC.ZaldeVia.Extensions;
 using GroupBox = BRASATEC.Desktop.WinForms.Core.GroupBox;
 using NumericTextBox = BRASATEC.Desktop.WinForms.Core.NumericTextBox;
 using Panel = System.Windows.Forms.Panel;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
 /// <summary>

@@ -50,7 +50,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
             _eventManager = eventManager;
             Question = numericQuestion;
 
-            ctrlSkipLogic.Initialize(_eventManager, _previewManager, _dialogService, _symbolTable, configuration, questionNames, questionTypes, Question.Name, Question.Skips, QueryVerify);
+            ctrlSkipLogic.Initialize(Question.Name, _dataManager.LighthouseProject, Question.Skips, QueryVerify);
         }
 
         public NumericQuestion Question { get; private set; }
@@ -579,19 +579,27 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
         #region " PageFunctions "
 
         private void cmdAdvanced_Click(System.Object eventSender, System.EventArgs eventArgs) {
-            var frmAdvanced = new AdvancedQuestionnaireSettingsForm();
-            
-            frmAdvanced.Initialize(_dialogService, true, false, true, true, true, this.Question.ErrorString, false, "0", "0", "", this.Question.InputBoxWidth, this.Question.HtmlHead, this.Question.CallJavaScript, this.Question.JavaScriptCallOrder, this.Question.JavaScript);
+            var frmAdvanced = new BRASATEC.ZaldeVia.Forms.AdvancedCiWSettingsForm
+            {
+                ConstantSumSettingsTabVisible = false,
+                NumericSettingsTabVisible = true,
+                ErrorString = this.Question.ErrorString,
+                NumInputBoxWidth = this.Question.InputBoxWidth,
+                HtmlHead = this.Question.HtmlHead,
+                CallJavaScript = this.Question.CallJavaScript,
+                JavaScriptCallOrder = (EJavaScriptCallOrder.Enum)this.Question.JavaScriptCallOrder,
+                JavaScript = this.Question.JavaScript
+            };
             bool? showResult = _dialogService.Show(frmAdvanced);
             // Copy values back only when the advanced dialog is confirmed. Otherwise the question
             // is left untouched.
             if (showResult == true) {
                 this.Question.CallJavaScript = frmAdvanced.CallJavaScript;
-                this.Question.ErrorString = frmAdvanced.ErrorText;
+                this.Question.ErrorString = frmAdvanced.ErrorString;
                 this.Question.HtmlHead = frmAdvanced.HtmlHead;
                 this.Question.InputBoxWidth = frmAdvanced.NumInputBoxWidth;
                 this.Question.JavaScript = frmAdvanced.JavaScript;
-                this.Question.JavaScriptCallOrder = frmAdvanced.JavaScriptCallOrder;
+                this.Question.JavaScriptCallOrder = (JavaScriptVerificationCallOrder)frmAdvanced.JavaScriptCallOrder;
             }
         }
 
@@ -633,9 +641,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
         private void frmNUMForm_Load(System.Object eventSender, System.EventArgs eventArgs) {
             this.Text = "Numeric Question - " + this.Question.Name;
             this.HelpContextId = m_strQuestionTextTabHelpId;
-            this.txtNA.Initialize(_dialogService);
-            this.txtMax.Initialize(_dialogService);
-            this.txtMin.Initialize(_dialogService);
+            this.txtNA.Initialize(_dataManager.LighthouseProject);
+            this.txtMax.Initialize(_dataManager.LighthouseProject);
+            this.txtMin.Initialize(_dataManager.LighthouseProject);
 
 
             // The callbacks write edits straight into the question's text objects.
@@ -655,9 +663,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
 
             // Only left and right map to list entries. Any other value leaves the list unselected,
             // and Save then keeps it.
-            if (this.Question.QuestionPosition == EAlign.Enum.LEFT) {
+            if (this.Question.QuestionPosition == ElementAlignment.LEFT) {
                 this.cboQuestionPosition.SelectedIndex = 0;
-            } else if (this.Question.QuestionPosition == EAlign.Enum.RIGHT) {
+            } else if (this.Question.QuestionPosition == ElementAlignment.RIGHT) {
                 this.cboQuestionPosition.SelectedIndex = 1;
             }
 
@@ -717,9 +725,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
 
             // If no entry is selected, the stored position is left as it was.
             if (this.cboQuestionPosition.SelectedIndex == 0) {
-                Question.QuestionPosition = EAlign.Enum.LEFT;
+                Question.QuestionPosition = ElementAlignment.LEFT;
             } else if (this.cboQuestionPosition.SelectedIndex == 1) {
-                Question.QuestionPosition = EAlign.Enum.RIGHT;
+                Question.QuestionPosition = ElementAlignment.RIGHT;
             }
 
             // The question takes the editors' formatted text objects, replacing the ones it had.

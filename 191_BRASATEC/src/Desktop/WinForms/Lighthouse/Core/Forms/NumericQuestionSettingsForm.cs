@@ -131,8 +131,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // here, so the comparison is made only when both are plain numbers.
             if (txtMin.IsNumericValue() && txtMax.IsNumericValue())
             {
-                var minValue = txtMin.Text.ToDouble(convertDecimalByScriptRules: false);
-                var maxValue = txtMax.Text.ToDouble(convertDecimalByScriptRules: false);
+                var minValue = txtMin.Text.ToDouble();
+                var maxValue = txtMax.Text.ToDouble();
 
                 // Equal bounds pass: min 5 with max 5 is accepted, min 6 with max 5 is not.
                 if (minValue > maxValue)
@@ -155,7 +155,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // a real answer; with min 0 and max 100, a value of 50 fails here and 999 passes.
             if (txtMin.IsNumericValue() && txtMax.IsNumericValue() && txtNA.IsNumericValue())
             {
-                if (!txtNA.VerifyNotBetween(lblNA.Text, txtMin.Text.ToDouble(convertDecimalByScriptRules: false), txtMax.Text.ToDouble(convertDecimalByScriptRules: false)))
+                if (!txtNA.VerifyNotBetween(lblNA.Text, txtMin.Text.ToDouble(), txtMax.Text.ToDouble()))
                 {
                     _tabControl.SelectedTab = _settingsTabPage;
                     txtNA.Focus();

@@ -94,7 +94,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // its Name and Skips.
             Question = openEndQuestion;
             // Initialize here because these values should only ever be loaded once (otherwise there would be a never-ending hang)
-            ctrlSkipLogic.Initialize(_eventManager, _previewManager, _dialogService, _symbolTable, _configuration, questionNames, questionTypes, Question.Name, Question.Skips, QueryVerify);
+            ctrlSkipLogic.Initialize(Question.Name, _dataManager.LighthouseProject, Question.Skips, QueryVerify);
         }
 
         public OpenEndQuestion Question { get; private set; }
@@ -118,7 +118,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void cmdAdvanced_Click(System.Object sender, System.EventArgs e)
         {
             var frmAdvanced = new AdvancedQuestionnaireSettingsForm();
-            frmAdvanced.Initialize(_dialogService, controlErrorMessageVisible: true, controlErrorControlVisible: false, additionalOptions: false, multilangOptions: true, alternateHtml: true, customError: Question.ErrorString, hideExpressions: false, position: "0", moveto: "0", exparrange: "", errors: "", htmlHead: Question.HtmlHead, callJavaScript: Question.CallJavaScript, javaScriptCallOrder: Question.JavaScriptCallOrder, javaScript: Question.JavaScript);
+            frmAdvanced.Initialize(_dataManager.LighthouseProject, true, true, true, Question.ErrorString, Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
             // Values are copied back only when the advanced dialog returns true. Any other result
             // leaves Question unchanged.
             if (_dialogService.Show(frmAdvanced, true) == true) { 

@@ -193,8 +193,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             Question.QuestWidth = ctlQuestWidth.Text;
             Question.Required = chkRequired.Checked;
-            Question.MaxChars = ctlMaxChars.Value;
-            Question.MinChars = ctlMinChars.Value;
+            Question.MaxChars = Convert.ToInt32(ctlMaxChars.Value);
+            Question.MinChars = Convert.ToInt32(ctlMinChars.Value);
             Question.MultiLine = chkMultiLine.Checked;
             Question.Height = ctlHeight.Text;
             Question.Width = ctlWidth.Text;

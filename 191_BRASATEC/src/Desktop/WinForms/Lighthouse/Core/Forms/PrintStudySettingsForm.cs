@@ -67,7 +67,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 case PrintSurveyMethod.Pdf:
                     _pdfViewRadioButton.Checked = true;
                     break;
-                case PrintSurveyMethod.HtmlView:
+                case PrintSurveyMethod.Html:
                     _htmlViewRadioButton.Checked = true;
                     break;
             }
@@ -110,7 +110,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 SaveTreeView();
             }
-            LoadTreeView(PrintSurveyMethod.HtmlView);
+            LoadTreeView(PrintSurveyMethod.Html);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             if (_htmlViewRadioButton.Checked)
             {
-                return PrintSurveyMethod.HtmlView;
+                return PrintSurveyMethod.Html;
             }
             // Default to TextView for backwards compatibility
             return PrintSurveyMethod.Text;
@@ -255,7 +255,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             _lighthouseProject.PrintSettings.PrintMethod = GetPrintMethod();
             var saved = false;
-            using (var studyFile = new StudyFile(LighthouseApplicationSingleton.Instance.Version))
+            var studyFile = new StudyFile(LighthouseApplicationSingleton.Instance.Version);
             {
                 if (studyFile.Save(_lighthouseProject.ProjectFilePath, _lighthouseProject))
                 {

@@ -10,6 +10,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     using Desktop.Data.Lighthouse.Application.Core;
     using Desktop.Data.Lighthouse.Project.Abstractions;
     using Desktop.WinForms.Core;
+    using Desktop.Application.Abstractions;
     using BRASATEC.Extensions.Core;
     using BRASATEC.ZaldeVia.Classes;
     using BRASATEC.ZaldeVia.Extensions;
@@ -112,7 +113,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (_prohibitionsUIConfiguration.AdvancedTab)
                 {
                     _advancedProhibitionsControl.Initialize(_lighthouseProject, AttributeManager, _prohibitionsUIConfiguration.MaxConceptsPerTask, "advanced-prohibitions");
-                    _advancedProhibitionsControl.Load_Renamed();
+                    _advancedProhibitionsControl.Load();
                 }
                 else
                 {
@@ -196,7 +197,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             else if (ReferenceEquals(_previousTabPage, _advancedProhibitionsTabPage))
             {
-                _advancedProhibitionsControl.Load_Renamed();
+                _advancedProhibitionsControl.Load();
             }
         }
 
@@ -633,7 +634,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 // The maximum cannot be more than the number of attributes that have a null level.
                 // For example, if 2 attributes have a null level, Max can be at most 2.
-                if (_maxNullLevelsNumericTextBox.Value > nullLevelCount)
+                if (Convert.ToInt32(_maxNullLevelsNumericTextBox.Value) > nullLevelCount)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(@"The value for ""{0}"" must be less than or equal to {1} (the number of attributes with a null level).", _maxNullLevelsLabel.Text, nullLevelCount));
                     _maxNullLevelsNumericTextBox.Focus();
@@ -642,7 +643,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 // Min must be strictly less than Max. Together with the earlier checks this means
                 // 0 <= Min < Max <= the number of attributes that have a null level.
-                if (_minNullLevelsNumericTextBox.Value >= _maxNullLevelsNumericTextBox.Value)
+                if (Convert.ToInt32(_minNullLevelsNumericTextBox.Value) >= Convert.ToInt32(_maxNullLevelsNumericTextBox.Value))
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(@"The value for """ + _minNullLevelsLabel.Text + @""" must be less than " + _maxNullLevelsNumericTextBox.Text + @" (the value for """ + _maxNullLevelsLabel.Text + @""").");
                     _minNullLevelsNumericTextBox.Focus();

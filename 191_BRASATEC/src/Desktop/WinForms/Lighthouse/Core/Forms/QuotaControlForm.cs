@@ -137,7 +137,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 			// QueryVerify is passed so the skip logic control can run this form's full
 			// verify-and-save before it acts.
-			this.ctrlSkipLogic.Initialize(_eventManager, _previewManager, _dialogService, _symbolTable, _configuration, questionNames, questionTypes, Question.Name, Question.Skips, this.QueryVerify);
+			this.ctrlSkipLogic.Initialize(Question.Name, GlobalVariablesSingleton.Study, Question.Skips, this.QueryVerify);
 
 			txtLogic.Document.Language = LanguageSyntaxSingletons.CalvaVelLanguage;
 		}
@@ -148,7 +148,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 		public void QuickPrint(IPrintToFile oFile, Hashtable dictSettings)
 		{
-			Question.PrintToFile(oFile, dictSettings, true);
+			Question.PrintToFile(oFile, new Dictionary<string, object>(), true, ref dictSettings);
 		}
 
 		/// <summary>
@@ -183,7 +183,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				// it is.
 				if (lDqQuestionIdx >= 0)
 				{
-					enumDqQuestionType = clsQuestionManager[lDqQuestionIdx].QuestionType;
+					enumDqQuestionType = (EQuestionType.Enum)clsQuestionManager[lDqQuestionIdx].QuestionType;
 
 					if (!SkipHelpers.IsValidSkipToQuestionType(enumDqQuestionType))
 					{
@@ -204,7 +204,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 							// A terminate question whose status is TERM_INCOMPLETE is taken as the
 							// "Disqualified" status, and it is accepted without asking.
-							if (((TerminationQuestion)clsQuestionManager[lDqQuestionIdx]).TerminationStatus != ETerminationStatus.Enum.TERM_INCOMPLETE)
+							if (((TerminationQuestion)clsQuestionManager[lDqQuestionIdx]).TerminationStatus != RespondentTerminationStatus.TERM_INCOMPLETE)
 							{
 								if (_dialogService.Present("Respondents that do not qualify are typically redirected to a Terminate/Link Question with the status set to \"Disqualified.\" The selected question is not marked as \"Disqualified.\" Are you sure you want to skip to this question?",
 									"Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question) == UserInteractionResult.No)
@@ -338,7 +338,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 			clsQuotaCell.Value = GetNextQuotaCellValue(lLastQuotaCell);
 
-			Question.QuotaCells.Insert(clsQuotaCell, lIndex);
+			Question.QuotaCells.Insert(lIndex, clsQuotaCell);
 			InsertInQuotaCellView(lIndex, clsQuotaCell);
 
 			// The new cell becomes the only selected cell, so the settings panel shows it and the
@@ -462,7 +462,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		{
 			// Show the text edit window
 
-			SyntaxEditorForm frmText = new SyntaxEditorForm(_dialogService)
+			SyntaxEditorForm frmText = new SyntaxEditorForm(GlobalVariablesSingleton.Study, _dialogService)
 			{
 				HtmlToolBar = false,
 				EditText = StringHelpers.SingleToMultiLine(txtLogic.Text),
@@ -731,9 +731,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			string strLogic              = StringHelpers.SingleToMultiLine(txtLogic.Text);
 			// Only the first result is checked. Any severity other than Information is reported as
 			// an error.
-			CalvaVelResult verifyResult = ScriptMethods.VerifyBooleanLogic(strLogic, _symbolTable, _configuration)[0];
+			BRASATEC.Shared.CalvaVel.Core.CalvaVelResult verifyResult = ScriptMethods.VerifyBooleanLogic(strLogic, _symbolTable, _configuration)[0];
 
-			if (verifyResult.Severity != Severity.Information)
+			if (verifyResult.Severity != CalvaVelResultStatus.Success)
 			{
 				_dialogService.Present(verifyResult.Message, "Check for Errors",
 					UserInteractionOption.OK, UserInteractionIcon.Error);
@@ -744,9 +744,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					// is converted against strLogic with the platform newline before the selection
 					// is set in the editor.
 					ScriptRange errRange        = verifyResult.Region.ConvertToRange(strLogic, System.Environment.NewLine);
-					txtLogic.SelectedView.Selection.StartOffset = errRange.StartIndex;
-					// StopIndex is inclusive, while EndOffset is exclusive, hence the + 1.
-					txtLogic.SelectedView.Selection.EndOffset = errRange.StopIndex + 1;
+					txtLogic.SelectedView.Selection.StartOffset = errRange.Start;
+					// Stop is inclusive, while EndOffset is exclusive, hence the + 1.
+					txtLogic.SelectedView.Selection.EndOffset = errRange.Stop + 1;
 				}
 
 				txtLogic.Focus();
@@ -896,11 +896,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 			switch (Question.QuotaCellCountMethod)
 			{
-				case EQuotaCellCountMethod.Enum.COMPLETES:
+				case QuotaCellCountMethod.Completes:
 					optCompletes.Checked = true;
 					break;
 
-				case EQuotaCellCountMethod.Enum.IN_PROCESS:
+				case QuotaCellCountMethod.InProcess:
 					optInProcess.Checked = true;
 					break;
 			}
@@ -913,23 +913,23 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 			switch (Question.RandomizeCells)
 			{
-				case ERandType.Enum.NONE:
+				case RandomizationType.None:
 					cellOrderMethodCombobox.SelectedIndex = _sequentialIndex;
 					break;
 
-				case ERandType.Enum.LEASTFILLCOUNTS:
+				case RandomizationType.LeastFillCounts:
 					cellOrderMethodCombobox.SelectedIndex = _leastFillCountsIndex;
 					break;
 
-				case ERandType.Enum.LEASTFILLPERCENTAGES:
+				case RandomizationType.LeastFillPercentages:
 					cellOrderMethodCombobox.SelectedIndex = _leastFillPercentagesIndex;
 					break;
 
-				case ERandType.Enum.ALL:
+				case RandomizationType.All:
 					cellOrderMethodCombobox.SelectedIndex = _randomizeAllIndex;
 					break;
 
-				case ERandType.Enum.RANGE:
+				case RandomizationType.Range:
 					cellOrderMethodCombobox.SelectedIndex = _randomizeRangeIndex;
 					break;
 			}
@@ -1338,7 +1338,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			// The prompt is shown only for Randomize Subset, and only when a deleted cell is the
 			// begin or end of the range. In other modes, a boundary name is cleared without
 			// asking.
-			if (Question.RandomizeCells == ERandType.Enum.RANGE)
+			if (Question.RandomizeCells == RandomizationType.Range)
 			{
 				isInUse = false;
 				for (int idx = 0; idx < deletedQuotaCellNames.Count; idx++)
@@ -1622,7 +1622,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					reader.ReadHeader();
 
 					var strHeader = m_strCsvHeader.Split(',');
-					string[] record = reader.Context.HeaderRecord;
+					string[] record = reader.HeaderRecord;
 
 					if (strHeader.Length != record.Length)
 					{
@@ -1644,11 +1644,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					{
 						// RawRow is the line number in the file, including the header. This is the
 						// number the error messages show.
-						long rowIndex = reader.Context.RawRow;
+						long rowIndex = reader.Parser.RawRow;
 						QuotaCell clsQuotaCell;
 						int lVal;
 						string strVal;
-						record = reader.Context.Record;
+						record = reader.Parser.Record;
 
 						if (record.Length != strHeader.Length)
 						{
@@ -1956,7 +1956,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			for (int idx = 0; idx < oQuotaCells.Count; idx++)
 			{
 				QuotaCell clsQuotaCell = oQuotaCells[idx];
-				Question.QuotaCells.Insert(clsQuotaCell, lStartingIndex);
+				Question.QuotaCells.Insert(lStartingIndex, clsQuotaCell);
 				InsertInQuotaCellView(lStartingIndex, clsQuotaCell);
 				m_oSelectedQuotaCells.Add(clsQuotaCell);
 				lvQuotaCells.Items[lStartingIndex].Selected = true;
@@ -2126,11 +2126,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			// Otherwise the earlier values on Question are kept.
 			if (optCompletes.Checked)
 			{
-				Question.QuotaCellCountMethod = EQuotaCellCountMethod.Enum.COMPLETES;
+				Question.QuotaCellCountMethod = QuotaCellCountMethod.Completes;
 			}
 			else if (optInProcess.Checked)
 			{
-				Question.QuotaCellCountMethod = EQuotaCellCountMethod.Enum.IN_PROCESS;
+				Question.QuotaCellCountMethod = QuotaCellCountMethod.InProcess;
 				Question.UseTimeLimit = chkTimeLimit.Checked;
 
 				if (Question.UseTimeLimit)
@@ -2551,23 +2551,23 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			switch (cellOrderMethodCombobox.SelectedIndex)
 			{
 				case _sequentialIndex:
-					Question.RandomizeCells = ERandType.Enum.NONE;
+					Question.RandomizeCells = RandomizationType.None;
 					break;
 
 				case _leastFillPercentagesIndex:
-					Question.RandomizeCells = ERandType.Enum.LEASTFILLPERCENTAGES;
+					Question.RandomizeCells = RandomizationType.LeastFillPercentages;
 					break;
 
 				case _leastFillCountsIndex:
-					Question.RandomizeCells = ERandType.Enum.LEASTFILLCOUNTS;
+					Question.RandomizeCells = RandomizationType.LeastFillCounts;
 					break;
 
 				case _randomizeAllIndex:
-					Question.RandomizeCells = ERandType.Enum.ALL;
+					Question.RandomizeCells = RandomizationType.All;
 					break;
 
 				case _randomizeRangeIndex:
-					Question.RandomizeCells = ERandType.Enum.RANGE;
+					Question.RandomizeCells = RandomizationType.Range;
 					break;
 			}
 

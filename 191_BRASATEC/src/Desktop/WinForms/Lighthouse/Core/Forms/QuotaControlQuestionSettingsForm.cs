@@ -889,8 +889,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// </summary>
         private void EditText_Click(object sender, EventArgs e)
         {
-            SyntaxEditorForm editForm = new SyntaxEditorForm();
-            editForm.Initialize(txtLogic.Text.SingleToMultiLine(), LanguageSyntaxSingletons.CalvaVelLanguage, addToGraphicsFolderDelegate: _lighthouseProject.AddToGraphicsFolder);
+            SyntaxEditorForm editForm = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = txtLogic.Text.SingleToMultiLine(), Language = LanguageSyntaxSingletons.CalvaVelLanguage, HtmlToolBar = false };
 
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(editForm) == true)
             {
@@ -912,7 +911,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             SaveCurrentQuotaCellSelection();
 
             string strlogic = txtLogic.Text.SingleToMultiLine();
-            var results = _lighthouseProject.VerifyBooleanExpression(strlogic, SymbolTableType.Generic, string.Empty, true);
+            var results = _lighthouseProject.VerifyBooleanExpression(strlogic, SymbolTableType.Authoring, string.Empty, true);
 
             if (results.GetErrorCount() > 0)
             {
@@ -962,7 +961,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 var lvi = _quotaCellsListView.Items[iIndex];
                 if (ctrlLimitNumTextBox.Text != "")
                 {
-                    oQuotaCell.Limit = ctrlLimitNumTextBox.Value;
+                    oQuotaCell.Limit = Convert.ToInt32(ctrlLimitNumTextBox.Value);
                     lvi.SubItems[2].Text = oQuotaCell.Limit.ToString();
                 }
                 else
@@ -990,10 +989,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     // A value of 0 is treated like an empty box and stored as -1. Verify later
                     // rejects any value below 1.
-                    if (ctrlValueNumTextBox.Value != 0)
+                    if (Convert.ToInt32(ctrlValueNumTextBox.Value) != 0)
                     {
                         bEntered = true;
-                        oQuotaCell.Value = ctrlValueNumTextBox.Value;
+                        oQuotaCell.Value = Convert.ToInt32(ctrlValueNumTextBox.Value);
                         lvi.Text = ctrlValueNumTextBox.Text;
                     }
                 }
@@ -1846,13 +1845,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 Question.UseTimeLimit = chkTimeLimit.Checked;
                 if (Question.UseTimeLimit)
                 {
-                    Question.TimeLimit = ctrlTimeLimitNumTextBox.Value;
+                    Question.TimeLimit = Convert.ToInt32(ctrlTimeLimitNumTextBox.Value);
                 }
 
                 Question.UseCompletionRate = chkCompletionRate.Checked;
                 if (Question.UseCompletionRate)
                 {
-                    Question.CompletionRate = ctrlCompletionRateNumTextBox.Value;
+                    Question.CompletionRate = Convert.ToInt32(ctrlCompletionRateNumTextBox.Value);
                 }
             }
         }
@@ -1902,9 +1901,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // ValueNumTextBox_Change applies.
                 if (ctrlValueNumTextBox.Text.Length != 0)
                 {
-                    if (ctrlValueNumTextBox.Value != 0)
+                    if (Convert.ToInt32(ctrlValueNumTextBox.Value) != 0)
                     {
-                        oQuotaCell.Value = ctrlValueNumTextBox.Value;
+                        oQuotaCell.Value = Convert.ToInt32(ctrlValueNumTextBox.Value);
                     }
                     else
                     {
@@ -1918,7 +1917,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 if (ctrlLimitNumTextBox.Text.Length != 0)
                 {
-                    oQuotaCell.Limit = ctrlLimitNumTextBox.Value;
+                    oQuotaCell.Limit = Convert.ToInt32(ctrlLimitNumTextBox.Value);
                 }
                 else
                 {
@@ -2136,7 +2135,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     }
                     else
                     {
-                        lValue = ctrlTimeLimitNumTextBox.Value;
+                        lValue = Convert.ToInt32(ctrlTimeLimitNumTextBox.Value);
                     }
 
                     if (lValue < MinTimeLimit || lValue > MaxTimeLimit)
@@ -2159,7 +2158,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     }
                     else
                     {
-                        lValue = ctrlCompletionRateNumTextBox.Value;
+                        lValue = Convert.ToInt32(ctrlCompletionRateNumTextBox.Value);
                     }
 
                     if (lValue < MinCompletionRate || lValue > MaxCompletionRate)

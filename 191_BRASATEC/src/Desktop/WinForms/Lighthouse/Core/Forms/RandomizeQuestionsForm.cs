@@ -9,6 +9,8 @@ using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
 using HelpEventArgs = System.Windows.Forms.HelpEventArgs;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using BRASATEC.Desktop.Application.Abstractions;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -87,11 +89,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void Add_Click(object sender, EventArgs e)
         {
             var popupTitle = _randomizeQuestions ? "Add Question Randomization" : "Add Page Randomization";
-            var frmChooseRandomQuestions = new ChooseRandomQuestionsForm();
             // The chooser works on its own clone, so a cancelled dialog leaves this form's manager
             // untouched; the last two flags are always opposite, one for questions and one for
             // pages.
-            frmChooseRandomQuestions.Initialize(QuestionManager.Clone(), popupTitle, new RandomSequence(), false, _randomizeQuestions, !_randomizeQuestions);
+            var frmChooseRandomQuestions = new BRASATEC.ZaldeVia.Forms.frmChooseRandomQuestions(new global::WPF.Core.DialogService(new global::WPF.Core.WinFormsMessageBoxPresenter()))
+            {
+                QuestMgr = QuestionManager.Clone(), DialogCaption = popupTitle, Sequence = new RandomSequence(),
+                AllowSameQuestion = false, SelectSamePage = _randomizeQuestions, SelectDifferentPages = !_randomizeQuestions
+            };
 
             // A null dialog result counts the same as cancel.
             var returnResult = LighthouseApplicationSingleton.Instance.DialogService.Show(frmChooseRandomQuestions, true) ?? false;
@@ -100,12 +105,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 if (_randomizeQuestions)
                 {
-                    QuestionManager.RandomQuestions.Add(frmChooseRandomQuestions.RandomSequence);
+                    QuestionManager.RandomQuestions.Add(frmChooseRandomQuestions.Sequence);
                     _randomSequenceArray = QuestionManager.RandomQuestions;
                 }
                 else
                 {
-                    QuestionManager.RandomPages.Add(frmChooseRandomQuestions.RandomSequence);
+                    QuestionManager.RandomPages.Add(frmChooseRandomQuestions.Sequence);
                     _randomSequenceArray = QuestionManager.RandomPages;
                 }
 
@@ -137,13 +142,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 ? QuestionManager.RandomQuestions[lvRandomizations.SelectedIndices[0]]
                 : QuestionManager.RandomPages[lvRandomizations.SelectedIndices[0]];
 
-            var frmChooseRandomQuestions = new ChooseRandomQuestionsForm();
-            frmChooseRandomQuestions.Initialize(QuestionManager.Clone(),
-                                                popupTitle,
-                                                randomSequence,
-                                                false,
-                                                _randomizeQuestions,
-                                                !_randomizeQuestions);
+            var frmChooseRandomQuestions = new BRASATEC.ZaldeVia.Forms.frmChooseRandomQuestions(new global::WPF.Core.DialogService(new global::WPF.Core.WinFormsMessageBoxPresenter()))
+            {
+                QuestMgr = QuestionManager.Clone(), DialogCaption = popupTitle, Sequence = randomSequence,
+                AllowSameQuestion = false, SelectSamePage = _randomizeQuestions, SelectDifferentPages = !_randomizeQuestions
+            };
 
             var returnValue = LighthouseApplicationSingleton.Instance.DialogService.Show(frmChooseRandomQuestions, true) ?? false;
 
@@ -153,12 +156,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     // The edited sequence replaces the old one at the same index and is not
                     // appended, so the count stays the same.
-                    QuestionManager.RandomQuestions[lvRandomizations.SelectedIndices[0]] = frmChooseRandomQuestions.RandomSequence;
+                    QuestionManager.RandomQuestions[lvRandomizations.SelectedIndices[0]] = frmChooseRandomQuestions.Sequence;
                     _randomSequenceArray = QuestionManager.RandomQuestions;
                 }
                 else
                 {
-                    QuestionManager.RandomPages[lvRandomizations.SelectedIndices[0]] = frmChooseRandomQuestions.RandomSequence;
+                    QuestionManager.RandomPages[lvRandomizations.SelectedIndices[0]] = frmChooseRandomQuestions.Sequence;
                     _randomSequenceArray = QuestionManager.RandomPages;
                 }
 

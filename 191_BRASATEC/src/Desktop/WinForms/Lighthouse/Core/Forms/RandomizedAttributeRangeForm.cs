@@ -66,20 +66,20 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// </summary>
         private void OkButton_Click(object sender, EventArgs e)
         {
-            if (!_firstRandomAttNumericTextBox.VerifyIsNumeric(_dialogService, _firstRandomAttLabel.Text))
+            if (!_firstRandomAttNumericTextBox.VerifyIsNumeric(_firstRandomAttLabel.Text))
             {
                 _firstRandomAttNumericTextBox.Focus();
                 return;
             }
 
-            if (!_lastRandomAttNumericTextBox.VerifyIsNumeric(_dialogService, _lastRandomAttLabel.Text))
+            if (!_lastRandomAttNumericTextBox.VerifyIsNumeric(_lastRandomAttLabel.Text))
             {
                 _lastRandomAttNumericTextBox.Focus();
                 return;
             }
 
-            FirstRandomAtt = _firstRandomAttNumericTextBox.Value;
-            LastRandomAtt = _lastRandomAttNumericTextBox.Value;
+            FirstRandomAtt = Convert.ToInt32(_firstRandomAttNumericTextBox.Value);
+            LastRandomAtt = Convert.ToInt32(_lastRandomAttNumericTextBox.Value);
             DialogResult = DialogResult.OK;
             Close();
         }

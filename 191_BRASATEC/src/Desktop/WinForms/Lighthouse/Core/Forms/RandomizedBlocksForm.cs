@@ -130,13 +130,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				return;
 			}
 
-			ChooseRandomQuestionsForm FM = new ChooseRandomQuestionsForm();
-
 			// The chooser works on a clone, so cancelling leaves the question manager unchanged.
-			FM.Initialize(QuestionManager.Clone(), "Add Block", new RandomSequence(), true, true, true);
+			BRASATEC.ZaldeVia.Forms.frmChooseRandomQuestions FM = new BRASATEC.ZaldeVia.Forms.frmChooseRandomQuestions(new global::WPF.Core.DialogService(new global::WPF.Core.WinFormsMessageBoxPresenter()))
+			{
+				QuestMgr = QuestionManager.Clone(), DialogCaption = "Add Block", Sequence = new RandomSequence(),
+				AllowSameQuestion = true, SelectSamePage = true, SelectDifferentPages = true
+			};
+
 			if (LighthouseApplicationSingleton.Instance.DialogService.Show(FM, true).GetValueOrDefault())
 			{
-				_randomizedBlock.Blocks.Add(FM.RandomSequence);
+				_randomizedBlock.Blocks.Add(FM.Sequence);
 
 				// The count before reloading equals the new block's index, so the block just added
 				// is the one selected.
@@ -260,9 +263,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				return;
 			}
 
-			ChooseRandomQuestionsForm FM = new ChooseRandomQuestionsForm();
-
-			FM.Initialize(QuestionManager.Clone(), "Edit Block", _randomizedBlock.Blocks[lvRandomizations.SelectedIndices[0]], true, true, true);
+			BRASATEC.ZaldeVia.Forms.frmChooseRandomQuestions FM = new BRASATEC.ZaldeVia.Forms.frmChooseRandomQuestions(new global::WPF.Core.DialogService(new global::WPF.Core.WinFormsMessageBoxPresenter()))
+			{
+				QuestMgr = QuestionManager.Clone(), DialogCaption = "Edit Block", Sequence = _randomizedBlock.Blocks[lvRandomizations.SelectedIndices[0]],
+				AllowSameQuestion = true, SelectSamePage = true, SelectDifferentPages = true
+			};
 
 			if (LighthouseApplicationSingleton.Instance.DialogService.Show(FM, true).GetValueOrDefault())
 			{
@@ -270,7 +275,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				int i = lvRandomizations.SelectedIndices[0];
 
 				// The edited sequence replaces the stored block only when the dialog returns true.
-				_randomizedBlock.Blocks[i] = FM.RandomSequence;
+				_randomizedBlock.Blocks[i] = FM.Sequence;
 
 				LoadBlocks(i);
 			}

@@ -101,7 +101,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // VerifyNumCols compares against the current response option count. With zero
                 // options it accepts any column value, so this check only bites once the list has
                 // items.
-                if (!VerifyNumCols(txtNumColumns.Value))
+                if (!VerifyNumCols(Convert.ToInt32(txtNumColumns.Value)))
                 {
                     _tabControl.SelectedIndex = m_lSettingsTab;
                     txtNumColumns.Focus();
@@ -223,7 +223,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // formats the stored value is left unchanged.
             if (_comboBoxesRadioButton.Checked || _numericInputBoxesRadioButton.Checked)
             {
-                Question.NumColumns = txtNumColumns.Value;
+                Question.NumColumns = Convert.ToInt32(txtNumColumns.Value);
             }
             Question.ComboDefaultText = txtComboDefaultText.Text;
             // When All is chosen, the min and max fields are not written, so the stored range

@@ -311,9 +311,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // they depend on is off, so turning it back on later restores them.
                 if (this.Required)
                 {
-                    this.MinChars = this._minCharsNumericTextBox.Value;
+                    this.MinChars = Convert.ToInt32(this._minCharsNumericTextBox.Value);
                 }
-                this.MaxChars = this._maxCharsNumericTextBox.Value;
+                this.MaxChars = Convert.ToInt32(this._maxCharsNumericTextBox.Value);
                 this.MultiLine = this._isMultiLineCheckBox.CheckState == System.Windows.Forms.CheckState.Checked;
                 if (this.MultiLine)
                 {

@@ -265,7 +265,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var name = txtVariableName.Text.Trim();
             string errMsg;
 
-            if (!_lighthouseProject.NameManager.Validate(name, NameType.SegmentWeightVariable, out errMsg))
+            if (!_lighthouseProject.NameManager.Validate(name, NameType.CustomSegment, out errMsg))
             {
                 if (bShowMsg)
                 {

@@ -63,7 +63,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             _eventManager = eventManager;
             Question = selectQuestion;
 
-            ctrlSkipLogic.Initialize(_eventManager, this.previewManager, _dialogService, _symbolTable, _configuration, questionNames, questionTypes, Question.Name, Question.Skips, QueryVerify);
+            ctrlSkipLogic.Initialize(Question.Name, _dataManager.LighthouseProject, Question.Skips, QueryVerify);
 
             // These fill the three-slot arrays from the designer fields. Index 0 is radio, 1 is
             // check box and 2 is dropdown, matching the loop on the Settings tab.
@@ -83,7 +83,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void cmdAdvanced_Click(object sender, EventArgs e)
         {
             var advancedQuestionnaireSettingsForm = new AdvancedQuestionnaireSettingsForm();
-            advancedQuestionnaireSettingsForm.Initialize(_dialogService, true, false, false, true, true, Question.ErrorString, false, "0", "0", "", "", Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
+            advancedQuestionnaireSettingsForm.Initialize(_dataManager.LighthouseProject, true, true, true, Question.ErrorString, Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
             if (_dialogService.Show(advancedQuestionnaireSettingsForm, true) == true)
             {
                 Question.ErrorString = advancedQuestionnaireSettingsForm.ErrorText;
@@ -162,8 +162,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             txtDefaultText.Document.Language = LanguageSyntaxSingletons.HtmlLanguage;
 
             // Set up the Initial Max and Min Checks
-            txtMaxChecks.Initialize(_dialogService);
-            txtMinChecks.Initialize(_dialogService);
+            txtMaxChecks.Initialize(_dataManager.LighthouseProject);
+            txtMinChecks.Initialize(_dataManager.LighthouseProject);
 
             this.Text = "Select Question - " + Question.Name;
             HelpContextId = "HID_WEB_COMPSEL";
@@ -173,7 +173,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             ctlQuestion.Initialize(Question.QuestionText, _dialogService, this, newValue => Question.QuestionText.Text = newValue);
             ctlFooter.Initialize(Question.FooterText, _dialogService, this, newValue => Question.FooterText.Text = newValue);
 
-            ctrlRespOptsList.UserControl_Initialize(_dialogService, _eventManager, 0, "");
+            ctrlRespOptsList.UserControl_Initialize(0, "");
             ctrlRespOptsList.HelpContextId = "HID_WEB_COMPSEL";
             ctrlRespOptsList.ListManager = ListManager;
             ctrlRespOptsList.QuestionName = Question.Name;
@@ -209,26 +209,26 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             // For the range type, the stored bounds are loaded; for NONE, the boxes keep whatever
             // they already hold.
-            if (Question.CheckVerType == ECheckVerificationType.Enum.NONE)
+            if (Question.CheckVerType == CheckVerificationType.NONE)
             {
                 optCheckNoVerify.Checked = true;
             }
-            else if (Question.CheckVerType == ECheckVerificationType.Enum.RANGE)
+            else if (Question.CheckVerType == CheckVerificationType.RANGE)
             {
                 optCheckRangeVerify.Checked = true;
                 txtMinChecks.Text = Question.MinChecks;
                 txtMaxChecks.Text = Question.MaxChecks;
             }
             // An unrecognised select type is shown as radio, so Save would store it as RADIO.
-            if (Question.SelectType == ESelectQuestionType.Enum.RADIO)
+            if (Question.SelectType == SelectQuestionInputType.RADIO)
             {
                 optRadioType.Checked = true;
             }
-            else if (Question.SelectType == ESelectQuestionType.Enum.CHECK)
+            else if (Question.SelectType == SelectQuestionInputType.CHECK)
             {
                 optCheckType.Checked = true;
             }
-            else if (Question.SelectType == ESelectQuestionType.Enum.COMBO)
+            else if (Question.SelectType == SelectQuestionInputType.COMBO)
             {
                 optComboType.Checked = true;
             }
@@ -483,7 +483,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             Question.FooterText = ctlFooter.FormattedText;
             // Blocks until the list control has saved, so that ListName read on the next line
             // reflects that save.
-            ctrlRespOptsList.SaveAsync().GetAwaiter().GetResult();
+            ctrlRespOptsList.Save();
             Question.ListName = ctrlRespOptsList.ListName;
             Question.RespOptFormat = ctlRespOptFormat.FormattedText;
             // The randomize flag is stored only for predefined lists. For constructed lists the
@@ -494,7 +494,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             if (optRadioType.Checked)
             {
-                Question.SelectType = ESelectQuestionType.Enum.RADIO;
+                Question.SelectType = SelectQuestionInputType.RADIO;
                 Question.RequireResponse = (chkRadioRequire.CheckState == CheckState.Checked);
                 // Radio and check box share the single NumColumns value. Switching format copies
                 // the column text across so the two boxes stay equal.
@@ -502,16 +502,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             else if (optCheckType.Checked)
             {
-                Question.SelectType = ESelectQuestionType.Enum.CHECK;
+                Question.SelectType = SelectQuestionInputType.CHECK;
                 // MinChecks and MaxChecks are written only for range verification. Choosing no
                 // verification leaves the old bounds stored on the question.
                 if (optCheckNoVerify.Checked)
                 {
-                    Question.CheckVerType = ECheckVerificationType.Enum.NONE;
+                    Question.CheckVerType = CheckVerificationType.NONE;
                 }
                 else if (optCheckRangeVerify.Checked)
                 {
-                    Question.CheckVerType = ECheckVerificationType.Enum.RANGE;
+                    Question.CheckVerType = CheckVerificationType.RANGE;
                     Question.MinChecks = txtMinChecks.Text;
                     Question.MaxChecks = txtMaxChecks.Text;
                 }
@@ -520,7 +520,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             else
             {
                 // Any format other than radio or check box is saved as a dropdown.
-                Question.SelectType = ESelectQuestionType.Enum.COMBO;
+                Question.SelectType = SelectQuestionInputType.COMBO;
                 Question.RequireResponse = (chkComboRequire.CheckState == CheckState.Checked);
                 Question.ComboDefaultText = txtDefaultText.Text;
             }
@@ -567,7 +567,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             var tSaveTab = tabSettings.SelectedTab;
 
-            if (!ctrlRespOptsList.VerifyAsync().GetAwaiter().GetResult())
+            if (!ctrlRespOptsList.Verify())
             {
                 tabSettings.SelectedTab = tabSettings.TabPages[m_lResponseOptionsTab];
                 ctrlRespOptsList.Focus();
@@ -1246,7 +1246,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             this.txtDefaultText.IndicatorMarginVisible = false;
             this.txtDefaultText.Location = new System.Drawing.Point(88, 104);
             this.txtDefaultText.Name = "txtDefaultText";
-            this.txtDefaultText.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.HorizontalAndVertical;
+            this.txtDefaultText.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.Both;
             this.txtDefaultText.SelectionMarginWidth = 5;
             this.txtDefaultText.Size = new System.Drawing.Size(313, 22);
             this.txtDefaultText.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.None;

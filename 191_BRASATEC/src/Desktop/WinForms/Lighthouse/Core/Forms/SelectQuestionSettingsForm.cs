@@ -45,7 +45,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             _lighthouseProject = lighthouseProject;
             Question = selectQuestion;
 
-            _singleDropdownDefaultTextSyntaxEditor.Document.Language = Data.Lighthouse.Intellisense.Actipro.LanguageSyntaxSingletons.HtmlLanguage;
+            _singleDropdownDefaultTextSyntaxEditor.Document.Language = Desktop.Data.Lighthouse.Intellisense.Actipro.LanguageSyntaxSingletons.HtmlLanguage;
             _maximumChecksScriptTextBox.Initialize(_lighthouseProject, false, false, false, false, false);
             _minimumChecksScriptTextBox.Initialize(_lighthouseProject, false, false, false, false, false);
             Text = "Select Question - " + Question.Name;
@@ -160,7 +160,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (_singleResponseRadioButton.Checked)
             {
                 // The text must pass the numeric check before int.Parse is reached.
-                if (NumericHelpers.IsDouble(_singleResponseColumnCountNumericTextBox.Text, positiveOnly: false))
+                if (NumericHelpers.IsDouble(_singleResponseColumnCountNumericTextBox.Text))
                 {
                     if (!verifyNumCols(int.Parse(_singleResponseColumnCountNumericTextBox.Text)))
                     {
@@ -179,7 +179,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             else if (_multiSelectRadioButton.Checked)
             {
-                if (NumericHelpers.IsDouble(_multiResponseColumnCountNumericTextBox.Text, positiveOnly: false))
+                if (NumericHelpers.IsDouble(_multiResponseColumnCountNumericTextBox.Text))
                 {
                     if (!verifyNumCols(int.Parse(_multiResponseColumnCountNumericTextBox.Text)))
                     {
@@ -295,7 +295,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             Question.RespOptFormat = _optionFormatMiniFormattedTextEditorControl.FormattedText;
             // Randomization is stored only for Normal lists. For other list types, the value
             // already held by the question stays as it was.
-            if (_responseOptionsQuestionListUserControl.List.ListType == QListType.Normal)
+            if (_responseOptionsQuestionListUserControl.List.ListType == QListType.Predefined)
             {
                 Question.RandomizeRespOpts = _randomizeResponseOptionsCheckBox.CheckState == CheckState.Checked;
             }
@@ -489,7 +489,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     {
                         correctOrderList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(_responseOptionsQuestionListUserControl.List.Name);
                     }
-                    else if (_responseOptionsQuestionListUserControl.List.ListType == QListType.Normal)
+                    else if (_responseOptionsQuestionListUserControl.List.ListType == QListType.Predefined)
                     {
                         correctOrderList = (PredefinedList)_responseOptionsQuestionListUserControl.List;
                     }
@@ -585,7 +585,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// </summary>
         private void UpdateRandomizationControlVisibility(QListType qListType)
         {
-            if (qListType == QListType.Normal)
+            if (qListType == QListType.Predefined)
             {
                 _randomizationHelpLabel.Visible = false;
                 _randomizeResponseOptionsCheckBox.Visible = true;

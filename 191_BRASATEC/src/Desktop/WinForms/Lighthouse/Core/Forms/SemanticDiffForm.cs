@@ -64,7 +64,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             // QueryVerify is handed to the skip editor so it can validate the whole dialog and
             // push the current entries into Question before it works on the skips.
-            ctrlSkipLogic.Initialize(_eventManager, _previewManager, _dialogService, _symbolTable, _configuration, questionNames, questionTypes, Question.Name, Question.Skips, QueryVerify);
+            ctrlSkipLogic.Initialize(Question.Name, _dataManager.LighthouseProject, Question.Skips, QueryVerify);
 
             // The handle graphic box is a single-line HTML editor, so it gets the same HTML
             // language as the multi-line editor that cmdEditSliderHandleGraphic opens.
@@ -129,8 +129,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // leaves the earlier slider settings on Question.
             if (optSlider.Checked)
             {
-                Question.SliderHandleStartPosition = EStartPosition.OptionToEnum(cboSliderHandleStartPosition.SelectedIndex);
-                if (Question.SliderHandleStartPosition == EStartPosition.Enum.CUSTOM)
+                Question.SliderHandleStartPosition = (SemanticDifferentialStartPosition)EStartPosition.OptionToEnum(cboSliderHandleStartPosition.SelectedIndex);
+                if (Question.SliderHandleStartPosition == SemanticDifferentialStartPosition.Custom)
                 {
                     Question.CustomSliderHandleStartPosition = ctlCustomSliderHandleStartPosition.Text;
                 }
@@ -340,13 +340,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // A list name that is not found returns null here, and is treated like a
             // non-constructed list.
             var lst = ListManager.GetListByName(Question.LeftSideList);
-            if (lst != null && lst.ListType == EListType.Enum.CONSTRUCTED)
+            if (lst != null && lst.ListType == QListType.Constructed)
             {
                 bRandomizeListItemOrderVisible = false;
             }
 
             lst = ListManager.GetListByName(Question.RightSideList);
-            if (lst != null && lst.ListType == EListType.Enum.CONSTRUCTED)
+            if (lst != null && lst.ListType == QListType.Constructed)
             {
                 bRandomizeListItemOrderVisible = false;
             }
@@ -367,11 +367,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private string PickList(string strListSuffix, string strListName, Label lblList)
         {
             var choiceName = strListName;
-            using (var dlg = new frmResponseOpts(_eventManager, _dialogService))
+            using (var dlg = new BRASATEC.ZaldeVia.Forms.frmResponseOpts())
             {
                 dlg.AllowHtml = true;
                 dlg.ListItemFrameText = "Response Options";
-                dlg.ListManager = ListManager;
+                dlg.ListManager = (ListManager)ListManager;
                 dlg.QuestName = Question.Name;
                 dlg.ListSuffix = strListSuffix;
                 dlg.ListName = strListName;
@@ -409,7 +409,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // The question is not validated first. The advanced settings are written straight to
             // Question only when that dialog returns true, and Cancel on this form does not undo
             // them.
-            dlgAdvancedQuestionnaireSettings.Initialize(_dialogService, true, false, false, true, true, Question.ErrorString, false, "0", "0", "", "", Question.HtmlHead, Question.CallJavaScript,
+            dlgAdvancedQuestionnaireSettings.Initialize(_dataManager.LighthouseProject, true, true, true, Question.ErrorString, Question.HtmlHead, Question.CallJavaScript,
                 Question.JavaScriptCallOrder, Question.JavaScript);
 
             if (_dialogService.Show(dlgAdvancedQuestionnaireSettings, true) == true)
@@ -468,16 +468,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             HelpContextId = "SemanticDifferential";
 
-            ctlRightSideScalePointValue.Initialize(_dialogService);
-            ctlLeftSideScalePointValue.Initialize(_dialogService);
-            ctlCustomSliderHandleStartPosition.Initialize(_dialogService);
+            ctlRightSideScalePointValue.Initialize(_dataManager.LighthouseProject);
+            ctlLeftSideScalePointValue.Initialize(_dataManager.LighthouseProject);
+            ctlCustomSliderHandleStartPosition.Initialize(_dataManager.LighthouseProject);
 
             // These numbers are passed on unchanged; their meaning is defined by
-            // FormatEditorSmall.Initialize.
+            // FormatEditorSmall.AlignEnums (the alignments the format editor offers).
             var colorArray = new[] { 8, 0, 1, 2, 7 };
-            ctlAnchorTextFormat.Initialize(_dialogService, colorArray);
-            ctlLeftSideListFormat.Initialize(_dialogService, null);
-            ctlRightSideListFormat.Initialize(_dialogService, null);
+            ctlAnchorTextFormat.AlignEnums = colorArray.ToList();
+            ctlLeftSideListFormat.AlignEnums = null;
+            ctlRightSideListFormat.AlignEnums = null;
 
             cboSliderHandleStartPosition.Items.AddRange(EStartPosition.GetOptions());
             // The default is selected first, so the combo always has a selection even when the
@@ -567,8 +567,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // Reloaded only for slider questions; otherwise the DEFAULT set earlier stays, and
                 // Save does not write it back for radio questions.
-                cboSliderHandleStartPosition.SelectedIndex = EStartPosition.EnumToOption(Question.SliderHandleStartPosition);
-                if (Question.SliderHandleStartPosition == EStartPosition.Enum.CUSTOM)
+                cboSliderHandleStartPosition.SelectedIndex = EStartPosition.EnumToOption((EStartPosition.Enum)Question.SliderHandleStartPosition);
+                if (Question.SliderHandleStartPosition == SemanticDifferentialStartPosition.Custom)
                 {
                     ctlCustomSliderHandleStartPosition.Text = Question.CustomSliderHandleStartPosition;
                 }
@@ -613,7 +613,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void cmdEditSliderHandleGraphic_Click(object sender, EventArgs e)
         {
-            using (var dlg = new SyntaxEditorForm(_dialogService)
+            using (var dlg = new SyntaxEditorForm(GlobalVariablesSingleton.Study, _dialogService)
             {
                 EditText = StringHelpers.SingleToMultiLine(txtSliderHandleGraphic.Text),
                 HtmlToolBar = false,

@@ -357,8 +357,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         }
         private void cmdEditSliderHandleGraphic_Click(object sender, EventArgs e)
         {
-            var dlg = new SyntaxEditorForm();
-            dlg.Initialize(txtSliderHandleGraphic.Text.SingleToMultiLine(), LanguageSyntaxSingletons.HtmlLanguage, false, true, null, null, _lighthouseProject.AddToGraphicsFolder);
+            var dlg = new SyntaxEditorForm(_lighthouseProject, LighthouseApplicationSingleton.Instance.DialogService) { EditText = txtSliderHandleGraphic.Text.SingleToMultiLine(), Language = LanguageSyntaxSingletons.HtmlLanguage, HtmlToolBar = false };
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(dlg, true).GetValueOrDefault())
                 txtSliderHandleGraphic.Text = dlg.EditText.MultiToSingleLine();
         }
@@ -554,7 +553,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // The list dialog edits a clone of the project, and the changes are merged back only
             // when the dialog is confirmed, so cancelling leaves the real project unchanged.
             var tempQProject = _lighthouseProject.Clone();
-            var dlg = new QuestionListSpecifyForm();
+            var dlg = new BRASATEC.ZaldeVia.Forms.frmResponseOpts();
             dlg.Initialize(tempQProject, strListName, Question.Name, true, strListSuffix, "Response Options", null);
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(dlg, true).GetValueOrDefault())
             {

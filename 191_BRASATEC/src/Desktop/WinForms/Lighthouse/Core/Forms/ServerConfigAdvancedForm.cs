@@ -316,7 +316,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     panel2.Enabled = false;
                     AddActiveNode();
                     break;
-                case FtpConnectionType.ExplicitSsl:
+                case FtpConnectionType.Ftps:
                     panel1.Enabled = true;
                     panel2.Enabled = true;
                     AddActiveNode();
@@ -326,7 +326,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     panel2.Enabled = false;
                     RemoveActiveNode();
                     break;
-                case FtpConnectionType.AutoDetect:
+                case FtpConnectionType.Auto:
                     panel1.Enabled = true;
                     panel2.Enabled = true;
                     AddActiveNode();
@@ -510,7 +510,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         return false;
                     }
                     // Equal values pass, so a single-port range is accepted.
-                    if (txtLowestPort.Value > txtHighestPort.Value)
+                    if (Convert.ToInt32(txtLowestPort.Value) > Convert.ToInt32(txtHighestPort.Value))
                     {
                         tvOptions.SelectedNode = tvOptions.Nodes[2].Nodes[0];
                         LighthouseApplicationSingleton.Instance.DialogService.Present(

@@ -4,6 +4,8 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
+using ExportFileTypes = LighthouseStudio.Core.Abstractions.ExportFileTypes;
+using ExportVariableLabelSources = LighthouseStudio.Core.Abstractions.ExportVariableLabelSources;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 
@@ -37,26 +39,26 @@ public partial class StandardExportFilesForm : Form
 	{
 		// Both flag sets are reset before being rebuilt with |=, so choices cleared since the last
 		// save do not survive. Without this, the OR steps could only add flags.
-		ExportStandard.ExportFileTypes = EMaskedExportFileTypes.Enum.NONE;
-		ExportStandard.SPSSVariableLabelSource = EExportVariableLabelSource.Enum.NONE;
+		ExportStandard.ExportFileTypes = ExportFileTypes.None;
+		ExportStandard.SPSSVariableLabelSource = ExportVariableLabelSources.None;
 
-		ExportStandard.ExportFileTypes |= chkFileTypeCsv.Checked ? EMaskedExportFileTypes.Enum.CSV : EMaskedExportFileTypes.Enum.NONE;
+		ExportStandard.ExportFileTypes |= chkFileTypeCsv.Checked ? ExportFileTypes.Csv : ExportFileTypes.None;
 		ExportStandard.CSVExportLabels = chkCsvLabels.Checked;
 
-		ExportStandard.ExportFileTypes |= chkFileTypeExcel2007.Checked ? EMaskedExportFileTypes.Enum.EXCEL2007 : EMaskedExportFileTypes.Enum.NONE;
+		ExportStandard.ExportFileTypes |= chkFileTypeExcel2007.Checked ? ExportFileTypes.Excel2007 : ExportFileTypes.None;
 
-		ExportStandard.ExportFileTypes |= chkFileTypeSPSS.Checked ? EMaskedExportFileTypes.Enum.SPSS : EMaskedExportFileTypes.Enum.NONE;
+		ExportStandard.ExportFileTypes |= chkFileTypeSPSS.Checked ? ExportFileTypes.Spss : ExportFileTypes.None;
 		// The SPSS, CSV-labels and fixed-width option values are saved even when their file type
 		// is unchecked, so they come back on the next load.
 		ExportStandard.SPSSFixedWidths = chkSPSSFixedWidths.Checked;
 
 		ExportStandard.StripHtmlFromLabels = chkStripHtmlFromLabels.Checked;
-		ExportStandard.SPSSVariableLabelSource |= chkVarLabelSourceHeader1.Checked ? EExportVariableLabelSource.Enum.HEADER1 : EExportVariableLabelSource.Enum.NONE;
-		ExportStandard.SPSSVariableLabelSource |= chkVarLabelSourceHeader2.Checked ? EExportVariableLabelSource.Enum.HEADER2 : EExportVariableLabelSource.Enum.NONE;
-		ExportStandard.SPSSVariableLabelSource |= chkVarLabelSourceQuestion.Checked ? EExportVariableLabelSource.Enum.QUESTION : EExportVariableLabelSource.Enum.NONE;
-		ExportStandard.SPSSVariableLabelSource |= chkVarLabelSourceAdditional.Checked ? EExportVariableLabelSource.Enum.ADDITIONAL : EExportVariableLabelSource.Enum.NONE;
+		ExportStandard.SPSSVariableLabelSource |= chkVarLabelSourceHeader1.Checked ? ExportVariableLabelSources.Header1 : ExportVariableLabelSources.None;
+		ExportStandard.SPSSVariableLabelSource |= chkVarLabelSourceHeader2.Checked ? ExportVariableLabelSources.Header2 : ExportVariableLabelSources.None;
+		ExportStandard.SPSSVariableLabelSource |= chkVarLabelSourceQuestion.Checked ? ExportVariableLabelSources.Question : ExportVariableLabelSources.None;
+		ExportStandard.SPSSVariableLabelSource |= chkVarLabelSourceAdditional.Checked ? ExportVariableLabelSources.Additional : ExportVariableLabelSources.None;
 
-		ExportStandard.ExportFileTypes |= chkFileTypeTab.Checked ? EMaskedExportFileTypes.Enum.TAB : EMaskedExportFileTypes.Enum.NONE;
+		ExportStandard.ExportFileTypes |= chkFileTypeTab.Checked ? ExportFileTypes.Tab : ExportFileTypes.None;
 		ExportStandard.TabFixedWidths = chkTabFixedWidths.Checked;
 	}
 

@@ -298,7 +298,7 @@ public class SyntaxEditorForm : Form
     {
         // Only a free-format question gets one menu item per variable; otherwise the separator
         // before the free-format button is hidden too.
-        if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == EQuestionType.Enum.FREE_FORMAT)
+        if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == QuestionType.FreeFormat)
         {
             FreeFormatQuestion q = (FreeFormatQuestion)QuestionBeingEdited;
             var ffbtn = (ToolStripSplitButton)tlbMain.Items["freeform"];
@@ -409,20 +409,20 @@ public class SyntaxEditorForm : Form
     {
         int iNumOptions = 0;
         string sFuncName = "";
-        CreateTagsForm frm = new CreateTagsForm(_dialogService) { VarType = oSelectVar.VariableType };
+        var frm = new BRASATEC.ZaldeVia.Forms.dlgCreateFFSelectTags { VarType = (EFreeFormatVariableType.Enum)oSelectVar.VariableType };
         if (!_dialogService.Show(frm).GetValueOrDefault())
             return "";
         bool bNumberedList = false;
         switch (oSelectVar.VariableType)
         {
-            case EFreeFormatVariableType.Enum.CHECK_BOX:
+            case FreeFormatVariableInputType.CHECK_BOX:
                 iNumOptions = ((FreeFormatVariableCheckBox)oSelectVar).NumChecks;
                 sFuncName = "CheckSelect";
                 break;
-            case EFreeFormatVariableType.Enum.RADIO:
+            case FreeFormatVariableInputType.RADIO:
                 {
                     var radioVariable = (FreeFormatVariableRadio)oSelectVar;
-                    bNumberedList = radioVariable.DataType == EDataType.Enum.TEXT;
+                    bNumberedList = radioVariable.DataType == LegacyDataType.Text;
                     // Check boxes take their option count from the variable, while radios take it
                     // from the count entered in the tags dialog.
                     iNumOptions = frm.NumOptions;
@@ -534,7 +534,7 @@ public class SyntaxEditorForm : Form
         cmdLanguageSettings.Visible = ShowColorOptions;
         // The free-format button shows only for free-format questions; InitFreeFormMenu also hides
         // its separator in the other case.
-        tlbMain.Items["freeform"].Visible = QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == EQuestionType.Enum.FREE_FORMAT;
+        tlbMain.Items["freeform"].Visible = QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == QuestionType.FreeFormat;
         // Without the toolbar the editor moves up and grows by its height to fill the space left.
         if (!HtmlToolBar)
         {
@@ -694,7 +694,7 @@ public class SyntaxEditorForm : Form
 
     private void ffButton_Click(object sender, EventArgs e)
     {
-        if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == EQuestionType.Enum.FREE_FORMAT)
+        if (QuestionBeingEdited != null && QuestionBeingEdited.QuestionType == QuestionType.FreeFormat)
         {
             FreeFormatQuestion q = (FreeFormatQuestion)QuestionBeingEdited;
             // The menu item name is "ffvar" followed by the variable index, as built in
@@ -704,25 +704,25 @@ public class SyntaxEditorForm : Form
             IFreeFormatVariable oVar = q.GetVariable(iVarId);
             switch (oVar.VariableType)
             {
-                case EFreeFormatVariableType.Enum.COMBO:
+                case FreeFormatVariableInputType.COMBO:
                     InsertTag(MakeComboboxInput((FreeFormatVariableComboBox)oVar));
                     break;
-                case EFreeFormatVariableType.Enum.TEXT_AREA:
+                case FreeFormatVariableInputType.TEXT_AREA:
                     InsertTag(MakeTextAreaInput((FreeFormatVariableTextArea)oVar));
                     break;
-                case EFreeFormatVariableType.Enum.TEXT:
+                case FreeFormatVariableInputType.TEXT:
                     InsertTag(MakeTextInput((FreeFormatVariableText)oVar));
                     break;
-                case EFreeFormatVariableType.Enum.NUMERIC:
+                case FreeFormatVariableInputType.NUMERIC:
                     InsertTag(MakeNumericInput((FreeFormatVariableNumeric)oVar));
                     break;
-                case EFreeFormatVariableType.Enum.CHECK_BOX:
+                case FreeFormatVariableInputType.CHECK_BOX:
                     InsertTag(MakeCheckBoxInput((FreeFormatVariableCheckBox)oVar));
                     break;
-                case EFreeFormatVariableType.Enum.RADIO:
+                case FreeFormatVariableInputType.RADIO:
                     InsertTag(MakeRadioInput((FreeFormatVariableRadio)oVar));
                     break;
-                case EFreeFormatVariableType.Enum.HIDDEN:
+                case FreeFormatVariableInputType.Hidden:
                     InsertTag(MakeHiddenInput((FreeFormatVariableHidden)oVar));
                     break;
             }
@@ -746,9 +746,9 @@ public class SyntaxEditorForm : Form
         }
         // Line numbers shown to the user start at 1 while GoToLine takes a zero-based index, hence
         // the subtraction below.
-        if (txtLineNum.VerifyBetween(_dialogService, "Go To Line Number", 1, txtEditor.Document.Lines.Count))
+        if (txtLineNum.VerifyBetween("Go To Line Number", 1, txtEditor.Document.Lines.Count))
         {
-            ((dynamic)txtEditor.SelectedView).GoToLine(txtLineNum.Value - 1);
+            ((dynamic)txtEditor.SelectedView).GoToLine(Convert.ToInt32(txtLineNum.Value) - 1);
         }
         else
         {

@@ -58,7 +58,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             // Skip logic gets QueryVerify as a callback, so it can make the form verify and save
             // before it acts on the question.
-            ctrlSkipLogic.Initialize(_eventManager, _previewManager, _dialogService, _symbolTable, _configuration, questionNames, questionTypes, Question.Name, Question.Skips, QueryVerify);
+            ctrlSkipLogic.Initialize(Question.Name, _dataManager.LighthouseProject, Question.Skips, QueryVerify);
 
             // Must run after InitializeComponent; only slot 1 of the group box array is filled and
             // slot 0 stays null.
@@ -75,7 +75,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var dlg = new AdvancedQuestionnaireSettingsForm();
             // Only the HTML head and JavaScript settings are passed in live; the other arguments
             // are fixed values for a text page.
-            dlg.Initialize(_dialogService, false, false, false, true, true, "", false, "0", "0", "", "", Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
+            dlg.Initialize(_dataManager.LighthouseProject, false, true, true, "", Question.HtmlHead, Question.CallJavaScript, Question.JavaScriptCallOrder, Question.JavaScript);
 
             var dialogResult = _dialogService.Show(dlg, true);
             // The question changes only when the advanced dialog is confirmed.
@@ -120,7 +120,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
-                _dialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.Default, UserInteractionIcon.WarningOctagon);
+                _dialogService.Present("The following preview error occurred:\n\n" + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
         }
 

@@ -221,12 +221,12 @@ internal partial class TextProgressForm : Form, IProgress<ProgressUpdate>
                     this.lblProgress.Text = value;
                     // Repaints the label while the UI thread is busy running the action in STA
                     // mode.
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
                 }));
                 return;
 			}
 			this.lblProgress.Text = value;
-			Application.DoEvents();
+			System.Windows.Forms.Application.DoEvents();
 		}
 	}
 
@@ -269,7 +269,7 @@ internal partial class TextProgressForm : Form, IProgress<ProgressUpdate>
 		this.cmdCancel.Visible = false;
 		this.Height = 108;
 	  }
-	  Application.DoEvents();
+	  System.Windows.Forms.Application.DoEvents();
 	}
 
 	private void Report(double value = double.NaN, string status = null)

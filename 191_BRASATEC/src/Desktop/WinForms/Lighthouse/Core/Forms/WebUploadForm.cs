@@ -222,7 +222,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 				SurveyLinksViewModel links = new SurveyLinksViewModel(surveyUrl, respondentUrl, adminUrl, () =>
 				{
-					_lighthouseProject.AutoOpenAdminModule(adminUrl);
+					UploadHelpers.AutoOpenAdminModule(_lighthouseProject, adminUrl, LighthouseApplicationSingleton.Instance.DialogService);
 				});
 
 				var linksWindow = new SurveyLinksWindow { DataContext = links };

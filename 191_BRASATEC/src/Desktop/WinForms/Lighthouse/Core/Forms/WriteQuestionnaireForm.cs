@@ -40,6 +40,10 @@ using BRASATEC.LighthouseStudio.ViewModels;
 using BRASATEC.Shared.FeatureFlags;
 using BRASATEC.Shared.MessageEvents;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
+using ValletecClipboardData = BRASATEC.ZaldeVia.Classes.SawtoothClipboardData;
+using ValletecXmlClipboardData = BRASATEC.ZaldeVia.Classes.SawtoothXmlClipboardData;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -266,7 +270,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 // Survey symbols are refreshed even on cancel, so scripts see the current lists
                 // either way.
-                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new SymbolTableType[] { SymbolTableType.Survey });
+                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new SymbolTableType[] { SymbolTableType.Authoring });
             }
             catch (OperationCanceledException)
             {
@@ -690,7 +694,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // The cache is refreshed before data is generated, so generation uses the current
                 // symbols.
-                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.CI });
+                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.DataGenerator });
                 _lighthouseProjectClone.MenuTestGenerateData(true);
                 // Generating data changes the project, so the clone is marked as changed.
                 SetProjectCloneDirty(true);
@@ -759,7 +763,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 // The survey symbol cache is refreshed whether or not the AI changes were
                 // accepted.
-                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new SymbolTableType[] { SymbolTableType.Survey });
+                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new SymbolTableType[] { SymbolTableType.Authoring });
 
             }
             catch (OperationCanceledException)
@@ -890,7 +894,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 cloneAca.AcaManager.Add(exerciseAca);
                                 // The cache is refreshed so the new exercise's symbols are
                                 // available in its settings window.
-                                cloneAca.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Survey });
+                                cloneAca.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Authoring });
                                 // The insertion index is passed so the settings window can place
                                 // the exercise's tasks at the selected position.
                                 modified = cloneAca.ShowAcaSettingsWindow(exerciseAca.ExerciseId, insertionIndex).GetValueOrDefault();
@@ -903,7 +907,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 var cloneAcbc = _lighthouseProjectClone.Clone() as ILighthouseProject;
                                 var exerciseAcbc = new AcbcExercise(cloneAcbc) { Name = vm.QuestionName };
                                 cloneAcbc.AcbcManager.Add(exerciseAcbc);
-                                cloneAcbc.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Survey });
+                                cloneAcbc.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Authoring });
                                 modified = cloneAcbc.ShowAcbcSettingsWindow(exerciseAcbc.ExerciseId, insertionIndex).GetValueOrDefault();
                                 if (modified)
                                 {
@@ -914,7 +918,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 var cloneCbc = _lighthouseProjectClone.Clone() as ILighthouseProject;
                                 var exerciseCbc = new CbcExercise(cloneCbc) { Name = vm.QuestionName };
                                 cloneCbc.CbcManager.Add(exerciseCbc);
-                                cloneCbc.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Survey });
+                                cloneCbc.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Authoring });
                                 modified = cloneCbc.ShowCbcSettingsWindow(exerciseCbc.ExerciseId, insertionIndex).GetValueOrDefault();
                                 if (modified)
                                 {
@@ -926,7 +930,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 var cloneCva = _lighthouseProjectClone.Clone() as ILighthouseProject;
                                 var exerciseCva = new CvaExercise(cloneCva) { Name = vm.QuestionName };
                                 cloneCva.CvaManager.Add(exerciseCva);
-                                cloneCva.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Survey });
+                                cloneCva.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Authoring });
                                 modified = cloneCva.ShowCvaSettingsWindow(exerciseCva.ExerciseId, insertionIndex).GetValueOrDefault();
                                 if (modified)
                                 {
@@ -937,7 +941,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 var cloneM = _lighthouseProjectClone.Clone() as ILighthouseProject;
                                 var exerciseM = new MaxDiffExercise(cloneM) { Name = vm.QuestionName };
                                 cloneM.MaxDiffManager.Add(exerciseM);
-                                cloneM.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Survey });
+                                cloneM.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Authoring });
                                 modified = cloneM.ShowMaxDiffSettingsWindow(exerciseM.ExerciseId, insertionIndex).GetValueOrDefault();
                                 if (modified)
                                 {
@@ -1042,7 +1046,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             // Gets a project-unique internal name from NameManager. RefreshQuestionList tracks
             // rows by name, so every page break needs a different one.
-            _lighthouseProjectClone.NameManager.AddUnique("PageBreak", NameType.Internal, out _, out var newName);
+            _lighthouseProjectClone.NameManager.AddUnique("PageBreak", NameType.PageBreak, out _, out var newName);
 
             // A page break goes after the last selected row, or at the end if nothing is selected.
             _lighthouseProjectClone.QuestionManager.Insert(insertionIndex, new PageBreak { Name = newName });
@@ -1437,7 +1441,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // but the list is not rebuilt.
                 UpdateDataFieldCount();
                 SetProjectCloneDirty(true);
-                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Survey });
+                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Authoring });
             }
         }
 
@@ -2155,7 +2159,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         var exercise = clone.MaxDiffManager.ExerciseByQuestionName(oldName);
                         var form = new MaxDiffExerciseForm();
                         // The insertion index is passed here on every edit, not only the first.
-                        form.Initialize(exercise, clone, GetInsertionIndex(), MaxDiffExerciseForm.NewOrEdit.Edit);
+                        form.Initialize(exercise, clone, GetInsertionIndex());
                         if (LighthouseApplicationSingleton.Instance.DialogService.Show(form).GetValueOrDefault())
                         {
                             _lighthouseProjectClone.UpdateFromClone(clone, true);
@@ -2174,7 +2178,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // its new name.
                     RefreshQuestionList(oldName == newName);
                     SetProjectCloneDirty(true);
-                    _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Survey });
+                    _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Authoring });
                 }
             }
             catch (Exception exception)
@@ -2302,7 +2306,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // picks the next row.
             RefreshQuestionList(false);
             SetProjectCloneDirty(true);
-            _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Survey });
+            _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Authoring });
             return true;
         }
 
@@ -2383,7 +2387,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // each paste goes after the one before.
                 RefreshQuestionList(false);
                 SetProjectCloneDirty(true);
-                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Survey });
+                _lighthouseProjectClone.CalvaVelManager.RefreshCache(new[] { SymbolTableType.Authoring });
                 this.Cursor = originalCursor;
             }
             catch (Exception exception)

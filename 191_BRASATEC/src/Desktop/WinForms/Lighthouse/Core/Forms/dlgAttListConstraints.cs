@@ -14,6 +14,7 @@ using BRASATEC.ZaldeVia;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 {
@@ -93,7 +94,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				m_oExercise = value;
 				// Cached so that every later comparison against the summed-price attribute is one
 				// integer check; it is refreshed whenever the exercise is replaced.
-				m_lSummedPricingAttListIndex = m_oExercise.AttributeListManager.Attributes.GetFirstIdxOfType(EAttributeType.Enum.SUMMED_PRICE);
+				m_lSummedPricingAttListIndex = m_oExercise.AttributeListManager.Attributes.FindIndex(a => a.AttributeType == AcbcAttributeType.SummedPrice);
 			}
 		}
 
@@ -416,7 +417,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		{
 			// Only numeric and integer questions are offered and accepted as preference
 			// references.
-			List<string> list = DataInfo.Where((KeyValuePair<string, DataInfo> v) => v.Value.DataType == EDataType.Enum.NUMERIC || v.Value.DataType == EDataType.Enum.INTEGER).Select((KeyValuePair<string, DataInfo> v) => v.Key).ToList();
+			List<string> list = DataInfo.Where((KeyValuePair<string, DataInfo> v) => v.Value.DataType == LegacyDataType.Numeric || v.Value.DataType == LegacyDataType.Integer).Select((KeyValuePair<string, DataInfo> v) => v.Key).ToList();
 			m_dictQuestionSymbols = new HashSet<string>();
 			foreach (string item in list)
 			{
@@ -521,7 +522,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					text = fpConstraints.GetCellValue(i, j, true);
 					text = text.Trim();
 					fpConstraints[j, i].Value = text;
-					if (text.Length > 0 && !NumericHelpers.IsDouble(text, bAcceptNoValueCode: false) && !m_dictQuestionSymbols.Contains(text))
+					if (text.Length > 0 && !NumericHelpers.IsDouble(text) && !m_dictQuestionSymbols.Contains(text))
 					{
 						// Re-selecting the attribute that failed must not re-enter the change
 						// handler, or it would verify and save again; the flag suppresses that one

@@ -64,12 +64,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             using (var frm = new EffectsForm())
             {
-                frm.Initialize(_dialogService, "HID_WEB_CBC_DESIGNS_6", AttLabels, Settings.CEffects);
+                frm.Initialize(_dialogService, "HID_WEB_CBC_DESIGNS_6", AttLabels, Settings.AttributeEffects);
                 if (_dialogService.Show(frm, true) == true)
                 {
                     // Effects are written to Settings as soon as that dialog confirms. Cancelling
                     // this dialog afterwards does not undo them.
-                    Settings.CEffects = frm.GetEffects();
+                    Settings.AttributeEffects = frm.GetEffects();
                 }
             }
         }

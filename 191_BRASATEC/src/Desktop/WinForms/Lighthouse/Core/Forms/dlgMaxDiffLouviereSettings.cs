@@ -66,7 +66,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void dlgMaxDiffLouviereSettings_Load(object sender, System.EventArgs e)
         {
             txtQuestionText.Initialize(QuestionText, _dialogService, null, null);
-            txtEditorResponseOptions.Initialize(_dialogService, null);
+            txtEditorResponseOptions.AlignEnums = null;
 
             // Each DataGridViewRow instance can be added to the grid only once, so a fresh row is
             // created after every Add.
@@ -160,7 +160,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (e.ColumnIndex == 2)
             {
                 var currText = (dgvIndirectText.Rows[e.RowIndex].Cells[1].Value == null) ? "" : dgvIndirectText.Rows[e.RowIndex].Cells[1].Value.ToString();
-                using (var frm = new SyntaxEditorForm(_dialogService)
+                using (var frm = new SyntaxEditorForm(GlobalVariablesSingleton.Study, _dialogService)
                 {
                     EditText = currText,
                     Language = LanguageSyntaxSingletons.HtmlLanguage

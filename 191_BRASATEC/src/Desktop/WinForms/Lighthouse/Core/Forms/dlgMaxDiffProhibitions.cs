@@ -11,6 +11,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using System;
 using System.IO;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 #endregion
 
@@ -42,7 +43,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         public IMaxDiffManager MaxDiffManager { private get; set; }
 
-        public MaxDiffProhibitionList Prohibitions { get; set; }
+        public MaxDiffDesignProhibitionList Prohibitions { get; set; }
 
         public string HelpContextId { get; set; }
 
@@ -58,7 +59,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // Only an explicit Cancel aborts; any other answer proceeds with deletion.
             if (_dialogService.Present(
                     "Are you sure you want to delete ALL the prohibitions in this MaxDiff exercise?",
-                    "Lighthouse Studio", UserInteractionOption.OK | UserInteractionOption.Cancel,
+                    "Lighthouse Studio", UserInteractionOption.OKCancel,
                     UserInteractionIcon.Question) == UserInteractionResult.Cancel)
             {
                 return;
@@ -94,7 +95,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         if (_dialogService.Present(
                                 "The following file already exists on your computer:\n\n" + exportedFile.FileName +
                                 "\n\nWould you like to overwrite this file?", "Lighthouse Studio",
-                                UserInteractionOption.OK | UserInteractionOption.Cancel, UserInteractionIcon.Question) ==
+                                UserInteractionOption.OKCancel, UserInteractionIcon.Question) ==
                             UserInteractionResult.Cancel)
                         {
                             return;
@@ -147,7 +148,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // without asking.
                 if (Prohibitions.Count > 0 && UserInteractionResult.Cancel == _dialogService.Present(
                         "Importing prohibitions will delete ALL the current prohibitions in this MaxDiff exercise.\n\nAre you sure you want to continue?",
-                        "Lighthouse Studio", UserInteractionOption.OK | UserInteractionOption.Cancel,
+                        "Lighthouse Studio", UserInteractionOption.OKCancel,
                         UserInteractionIcon.Question))
                 {
                     return;

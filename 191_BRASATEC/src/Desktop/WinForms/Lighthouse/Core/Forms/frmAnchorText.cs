@@ -77,7 +77,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			// All nine buttons share this handler, so the row comes from the sender's position in
 			// cmdEditText.
 			var controlIndex = Array.IndexOf(cmdEditText, sender);
-			using var form = new SyntaxEditorForm(_dialogService)
+			using var form = new SyntaxEditorForm(GlobalVariablesSingleton.Study, _dialogService)
 			{
 				EditText = StringHelpers.SingleToMultiLine(txtAnchor[controlIndex].Text),
 				Language = LanguageSyntaxSingletons.HtmlLanguage
@@ -135,7 +135,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			{
 				if (ShowAlign)
 				{
-					cboAlign[i].SelectedIndex = EAlign.EnumToLcrOption(oAnchors[i].Align);
+					cboAlign[i].SelectedIndex = AnchorTextForm.EnumToLcrOption(oAnchors[i].Align);
 				}
 				else
 				{

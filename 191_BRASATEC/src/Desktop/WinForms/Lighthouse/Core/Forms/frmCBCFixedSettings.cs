@@ -8,6 +8,7 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
+using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
 
 
 
@@ -17,7 +18,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 	public class frmCBCFixedSettings : System.Windows.Forms.Form
 	{
 
-		private	ConjointTask m_oCurConjointTask;
+		private	LighthouseConjointTask m_oCurConjointTask;
 		/// <summary>
 		/// 9/26/10
 		/// </summary>
@@ -44,11 +45,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// <remarks>revised 3/28/12 for w6 changes</remarks>
         public CbcExercise Exercise { private get; set; }
 
-        public ECbcDesignType.Enum DesignType
+        public BRASATEC.Design.Cbc.Designer.Abstractions.CbcDesignGenerationMethod DesignType
 		{
 			get
 			{
-				return Exercise.DesignType;
+				return Exercise.CBCDesignParams.TaskGenerationMethod;
 			}
 		}
 		/// <summary>
@@ -124,7 +125,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				// Designs other than balanced overlap get an extra "N/A" entry at index 0. This
 				// shifts every level down one slot in the drop-down, and GetAttLevIdx and SaveTask
 				// must apply the same shift.
-				if ( DesignType != ECbcDesignType.Enum.BALANCED_OVERLAP )
+				if ( DesignType != BRASATEC.Design.Cbc.Designer.Abstractions.CbcDesignGenerationMethod.BalancedOverlap )
 					oLevelList.Add("0.  N/A");
 
 				for ( int i = 0; i < Exercise.AttManager[lAttIdx].LevelCount; i++ )
@@ -272,7 +273,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			this.fpFixedTask.TabIndex = 2;
 			this.fpFixedTask.VerticalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
 			this.fpFixedTask.EnterCell += new FarPoint.Win.Spread.EnterCellEventHandler(this.fpFixedTask_EnterCell);
-            fpFixedTask.InterfaceRenderer = GlobalMethods.SawtoothInterfaceRenderer;
+            fpFixedTask.InterfaceRenderer = BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarPointInterfaceRendererSingleton.SawtoothInterfaceRenderer;
 			//
 			//frmCBCFixedSettings
 			//
@@ -379,7 +380,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					{
 						// Reverses the N/A shift from GetAttLevIdx. For example, drop-down index 3
 						// becomes level 2, and index 0 becomes -1, which means hidden.
-						if ( DesignType != ECbcDesignType.Enum.BALANCED_OVERLAP )
+						if ( DesignType != BRASATEC.Design.Cbc.Designer.Abstractions.CbcDesignGenerationMethod.BalancedOverlap )
 						{
 							lAttLevIdx--;
 						}
@@ -409,12 +410,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		private int GetAttLevIdx(int lConceptIdx, int lAttIdx)
 		{
 			int lAttLevIdx;
-			ConjointConcept oConcept = m_oCurConjointTask[lConceptIdx];
+			LighthouseConjointConcept oConcept = m_oCurConjointTask[lConceptIdx];
 			if ( oConcept.IsUninitializedAttribute(lAttIdx) )
 			{
 				lAttLevIdx = -1;
 			}
-			else if ( DesignType == ECbcDesignType.Enum.BALANCED_OVERLAP )
+			else if ( DesignType == BRASATEC.Design.Cbc.Designer.Abstractions.CbcDesignGenerationMethod.BalancedOverlap )
 			{
 				// Balanced overlap has no N/A entry, so a hidden attribute shows as an empty cell.
 				// Saving that cell turns it into uninitialized.

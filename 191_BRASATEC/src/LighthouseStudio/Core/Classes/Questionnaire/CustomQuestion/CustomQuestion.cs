@@ -15,6 +15,9 @@ using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
+using QstString = BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstString;
+using ScriptMethods = LighthouseStudio.Core.Classes.Scripting.ScriptMethods;
 
 namespace LighthouseStudio.Core.Classes.Questionnaire.CustomQuestion
 {
@@ -199,7 +202,7 @@ namespace LighthouseStudio.Core.Classes.Questionnaire.CustomQuestion
             {
                 if (Directory.Exists(Path.Combine(srcPath, lib)))
                 {
-                    PathHelpers.CopyFolder(Path.Combine(srcPath, lib), Path.Combine(LocalWebServerFactory.LocalScriptLibraryPath, lib));
+                    PathHelpers.CopyFolder(Path.Combine(srcPath, lib), Path.Combine(LocalWebServerFactory.LocalScriptLibraryPath, lib), true);
                 }
             }
         }

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.Data.Legacy;
 using BRASATEC.Data.Utility;
@@ -11,7 +14,7 @@ namespace BRASATEC.Analysis
     /// attribute model of its header. Level-coded attributes take their level labels from the
     /// parameter labels, coded ones their attribute label.
     /// </summary>
-    public class LegacyUtilityFileDataProvider : IIndividualUtilities, IUtilityAttributeModelProvider, IUtilityFileDataProvider
+    public class LegacyUtilityFileDataProvider : IIndividualUtilities, IUtilityAttributeModelProvider, IUtilityFileDataProvider, BRASATEC.Analysis.Utilities.Abstractions.IConjointUtilityProvider
     {
         private readonly Dictionary<string, UtilityRecord> _respondents = new Dictionary<string, UtilityRecord>();
         private IAttributeModel _model;
@@ -67,5 +70,22 @@ namespace BRASATEC.Analysis
         public IAttributeModel GetAttributeModel() => _model;
 
         public UtilityRecord GetRespondent(string id) => _respondents.TryGetValue(id, out var record) ? record : null;
+
+        BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel BRASATEC.Analysis.Utilities.Abstractions.IConjointUtilityProvider.Model => _model;
+
+        public BRASATEC.Analysis.Utilities.Abstractions.UtilityType UtilityType => BRASATEC.Analysis.Utilities.Abstractions.UtilityType.Individual;
+
+        /// <summary>
+        /// The length of the respondents' utility vectors (all of one file have the same length).
+        /// </summary>
+        public int UtilityCount => _respondents.Values.Select(r => r.Utilities.Length).FirstOrDefault();
+
+        public Task<IEnumerable<string>> GetRespondentIdsAsync(CancellationToken cancellationToken) => Task.FromResult<IEnumerable<string>>(_respondents.Keys.ToList());
+
+        public Task<BRASATEC.Analysis.Utilities.Abstractions.UtilityRecord> GetUtilitiesAsync(string id, CancellationToken cancellationToken)
+        {
+            var record = GetRespondent(id);
+            return Task.FromResult(record == null ? null : new BRASATEC.Analysis.Utilities.Abstractions.UtilityRecord { ID = record.ID, Fit = record.UtilityFit, Utilities = record.Utilities });
+        }
     }
 }

@@ -18,6 +18,24 @@ namespace BRASATEC.Data.Conjoint
     {
         private readonly Dictionary<int, AttributeCodingMethod> _codings = new Dictionary<int, AttributeCodingMethod>();
 
+        public AttributeModel()
+        {
+        }
+
+        /// <summary>
+        /// A copy of the model's attributes, codings and interactions; the older coding names and
+        /// the available codings are copied too when the model is one of these.
+        /// </summary>
+        public AttributeModel(BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel model) : base(model)
+        {
+            if (model is AttributeModel older)
+            {
+                foreach (var coding in older._codings)
+                    _codings[coding.Key] = coding.Value;
+                AvailableCodingMethods = older.AvailableCodingMethods;
+            }
+        }
+
         /// <summary>
         /// Each argument but aiNumLevels may be null. Missing labels default to "Attribute n" and
         /// "Level n" (1-based), values to the level number and codings to Categorical.
@@ -77,6 +95,9 @@ namespace BRASATEC.Data.Conjoint
                 default: return ModelRankOrder.None;
             }
         }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public IList<AttributeCodingMethod> AvailableCodingMethods { get; set; } = new[] { AttributeCodingMethod.PartWorth, AttributeCodingMethod.Linear, AttributeCodingMethod.UserSpecified, AttributeCodingMethod.LogLinear, AttributeCodingMethod.Piecewise, AttributeCodingMethod.Excluded };
 
         public int AttributeCount => Count;
 

@@ -21,6 +21,11 @@ namespace BRASATEC.Data.Conjoint
     /// </summary>
     public interface IAttributeModel : IAttributeInfo, BRASATEC.Data.Conjoint.Attributes.Abstractions.IAttributeModel
     {
+        /// <summary>
+        /// The codings an attribute of this model may be given.
+        /// </summary>
+        IList<AttributeCodingMethod> AvailableCodingMethods { get; set; }
+
         int GetAttributeLevelCount(int iAttribute);
 
         AttributeCodingMethod GetAttributeCodingMethod(int iAttribute);

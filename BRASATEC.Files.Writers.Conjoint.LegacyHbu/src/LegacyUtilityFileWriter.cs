@@ -35,6 +35,14 @@ namespace BRASATEC.Files.Writers.Conjoint.LegacyHbu
                 model.GetExpandedVariableLabels(hasNone, false).ToArray());
         }
 
+        /// <summary>
+        /// The header by counts, codings and labels; null interactions means none.
+        /// </summary>
+        public void WriteHeader(int attributeCount, int[] levelCounts, AttributeCodingMethod[] codings, int[][] interactions, bool hasNone, string[] labels)
+        {
+            _writer.WriteHeader(attributeCount, levelCounts, codings.Select(coding => (LegacyCodingMethod)(int)coding).ToArray(), interactions ?? new int[0][], hasNone, labels);
+        }
+
         public void WriteRespondent(int respondent, double fit, bool hasNone, double[] utilities)
         {
             _writer.WriteRespondent(respondent, fit, hasNone, utilities);

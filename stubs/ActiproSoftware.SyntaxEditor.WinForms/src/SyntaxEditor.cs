@@ -32,6 +32,9 @@ namespace ActiproSoftware.SyntaxEditor
         Horizontal = HorizontalOnly,
         Vertical = VerticalOnly,
         ForcedVertical = VerticalOnly,
+        NeedScrollBar = 5,
+        SmartHorizontalVertical = 6,
+        ShowScrollBarsAlwaysAndReserveSpace = 7,
     }
 
     public enum SyntaxEditorSplitType
@@ -145,6 +148,7 @@ namespace ActiproSoftware.SyntaxEditor
                 ScrollBars = value == ScrollBarType.None ? RichTextBoxScrollBars.None
                     : value == ScrollBarType.HorizontalOnly ? RichTextBoxScrollBars.ForcedHorizontal
                     : value == ScrollBarType.VerticalOnly ? RichTextBoxScrollBars.ForcedVertical
+                    : value == ScrollBarType.ShowScrollBarsAlwaysAndReserveSpace ? RichTextBoxScrollBars.ForcedBoth
                     : RichTextBoxScrollBars.Both;
             }
         }
@@ -153,6 +157,12 @@ namespace ActiproSoftware.SyntaxEditor
         /// Raised after every change of the text.
         /// </summary>
         public event EventHandler<DocumentModificationEventArgs> DocumentTextChanged;
+
+        /// <summary>
+        /// Raised when another view of a split editor is selected; the stand-in always shows its one
+        /// view, so the selected view never changes.
+        /// </summary>
+        public event EventHandler SelectedViewChanged;
 
         public EditorView SelectedView { get; }
 

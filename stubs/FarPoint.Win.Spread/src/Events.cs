@@ -270,9 +270,18 @@ namespace FarPoint.Win.Spread
 
     public delegate void SelectionChangingEventHandler(object sender, SelectionChangingEventArgs e);
 
+    /// <summary>
+    /// Why an edited cell's text was refused.
+    /// </summary>
+    public enum EditError
+    {
+        Conversion,
+        ValidationError,
+    }
+
     public class EditErrorEventArgs : EventArgs
     {
-        public EditErrorEventArgs(int row, int column, string editError)
+        public EditErrorEventArgs(int row, int column, EditError editError)
         {
             Row = row;
             Column = column;
@@ -283,7 +292,7 @@ namespace FarPoint.Win.Spread
 
         public int Column { get; }
 
-        public string EditError { get; }
+        public EditError EditError { get; }
     }
 
     public delegate void EditErrorEventHandler(object sender, EditErrorEventArgs e);

@@ -128,6 +128,8 @@ namespace Infragistics.Windows.DataPresenter
         public static readonly RoutedCommand Paste = new RoutedCommand(nameof(Paste), typeof(DataPresenterCommands));
 
         public static readonly RoutedCommand EndEditModeAndCommitRecord = new RoutedCommand(nameof(EndEditModeAndCommitRecord), typeof(DataPresenterCommands));
+
+        public static readonly RoutedCommand CommitChangesToActiveRecord = new RoutedCommand(nameof(CommitChangesToActiveRecord), typeof(DataPresenterCommands));
     }
 
     public class XamDataGrid : DataPresenterBase
@@ -199,7 +201,7 @@ namespace Infragistics.Windows.DataPresenter
 
         /// <summary>
         /// Raises <see cref="ExecutingCommand"/>; unless a handler cancels, ends editing for the
-        /// commit command.
+        /// commit commands.
         /// </summary>
         public override bool ExecuteCommand(RoutedCommand command)
         {
@@ -210,7 +212,7 @@ namespace Infragistics.Windows.DataPresenter
                 return false;
             }
 
-            if (command == DataPresenterCommands.EndEditModeAndCommitRecord)
+            if (command == DataPresenterCommands.EndEditModeAndCommitRecord || command == DataPresenterCommands.CommitChangesToActiveRecord)
             {
                 return CommitEdit(DataGridEditingUnit.Row, true);
             }

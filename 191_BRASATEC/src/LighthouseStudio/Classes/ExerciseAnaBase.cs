@@ -87,5 +87,9 @@ namespace BRASATEC.LighthouseStudio.Classes
         }
 
         protected IEventManager EventManager { get; }
+
+        IDialogService IExerciseAna.DialogService { set { DialogService = value; } }
+
+        BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager IExerciseAna.LicenseManager { set { LicenseManager = value; } }
     }
 }

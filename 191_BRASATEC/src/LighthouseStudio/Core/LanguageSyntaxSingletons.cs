@@ -2,9 +2,6 @@ using ActiproSoftware.SyntaxEditor;
 using BRASATEC.ZaldeVia.Classes;
 using System;
 using System.IO;
-using SyntaxLanguage = ActiproSoftware.SyntaxEditor.SyntaxLanguage;
-using PerlDynamicSyntaxLanguage = BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.PerlDynamicSyntaxLanguage;
-using LanguageAuthoringNoSystemDynamicSyntaxLanguage = BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro.LanguageAuthoringNoSystemDynamicSyntaxLanguage;
 
 namespace BRASATEC.LighthouseStudio.Core
 {

@@ -79,7 +79,7 @@ namespace BRASATEC.LighthouseStudio.Models
         /// Reports problems into oResults, each message prefixed with strPrefix and the field name;
         /// nothing is thrown.
         /// </summary>
-        public void StudyVerify(string strPrefix, Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable, Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration, ErrorQueryList oResults)
+        public void StudyVerify(string strPrefix, Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable, Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration, Desktop.Application.Abstractions.ErrorQueryList oResults)
         {
             ScriptMethods.VerifyNumericExpression(Total, symbolTable, configuration, oResults, strPrefix + "Constant Sum Total - ");
             ScriptMethods.VerifyNumericExpression(ErrorUnder, symbolTable, configuration, oResults, strPrefix + "Constant Sum Advanced - Amount below the Total Value Allowable - ");

@@ -85,7 +85,7 @@ namespace BRASATEC.LighthouseStudio.Models
         /// Only the texts of the selected style are checked, so a script error in the unused
         /// style's text is not reported.
         /// </summary>
-        public void StudyVerify(string strPrefix, Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable, Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration, ErrorQueryList oResults)
+        public void StudyVerify(string strPrefix, Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable, Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration, Desktop.Application.Abstractions.ErrorQueryList oResults)
         {
             if (NoneOption == ENoneAlternative.Enum.TRADITIONAL)
             {

@@ -117,8 +117,8 @@ namespace BRASATEC.ZaldeVia.Classes
             string strRunName,
             BRASATEC.ZaldeVia.ViewModels.AnalysisManagerWindowViewModel utilityRunManagerViewModel, 
             System.Windows.Window window,
-            BRASATEC.Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable,
-            BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration
+            CalvaVel.Tools.PerlWriter.Visitors.WritePerlSymbolTable symbolTable,
+            CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration
         )
         {
             DateTime startTime = DateTime.Now;
@@ -140,7 +140,7 @@ namespace BRASATEC.ZaldeVia.Classes
             m_strResultsDlgName = "ACBC Counts Report";
             m_fpResults = new FarpointSpreadWrapper();
 
-            m_iSummedPriceIdx = m_oExercise.AttributeListManager.Attributes.FindIndex(a => a.AttributeType == AcbcAttributeType.SummedPrice);
+            m_iSummedPriceIdx = m_oExercise.AttributeListManager.Attributes.GetFirstIdxOfType(EAttributeType.Enum.SUMMED_PRICE);
 
             m_oPrimaryAtts.Clear();
             m_oAttLevsToColIdx.Clear();
@@ -176,7 +176,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
 
             // RETURN
-            return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.Success, null, new AnalyzerResult(startTime));
+            return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.success, null, new AnalyzerResult(startTime));
         }
 
         public bool WriteAnyReportFiles { get { return this.m_oExerciseAna.AcbcCountsReportSettings.FileWriteReportOptions?.Count > 0; } }
@@ -253,11 +253,11 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i=0; i < m_oAttMgr.Count; i++)
             {
                 strCol = m_oRespRecHelper.GetByoKey(i);
-                AcbcAttributeType eAttType = m_oExercise.AttributeListManager.Attributes[i].AttributeType;
+                EAttributeType.Enum eAttType = m_oExercise.AttributeListManager.Attributes[i].AttributeType;
 
                 switch (eAttType)
                 {
-                    case AcbcAttributeType.Normal:
+                    case EAttributeType.Enum.ACBC:
                         int lDesLev = -1;
                         if ((adByo != null) && (m_oRespAttIdxs[i] != -1))
                         {
@@ -289,7 +289,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             }
                         }
                         break;
-                    case AcbcAttributeType.SummedPrice:
+                    case EAttributeType.Enum.SUMMED_PRICE:
                         // Price is written only when at least one attribute is in BYO; otherwise
                         // the BYO section has no price column value.
                         if (this.anyAttributesIncludedInByo)
@@ -316,14 +316,14 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         /// <param name="symbolTable"></param>
         /// <param name="configuration"></param>
-        private void CreateReport(BRASATEC.Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable, BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration)
+        private void CreateReport(CalvaVel.Tools.PerlWriter.Visitors.WritePerlSymbolTable symbolTable, CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration)
         {
             string strPath;
             RespondentsDataView oDataTable;
 
 			
             m_oListMgr = (ListManager)this.EventManager.GetListener("ListManager");
-            m_oAttMgr = m_oExercise.AttributeListManager.CreateAttributeManager(false);
+            m_oAttMgr = m_oExercise.AttributeListManager.CreateAttributeManager(m_oListMgr, false);
 
             strPath = Path.Combine(m_strOutputFolder, m_oExercise.Name+"_counts.csv");
             m_filReport = new Utf8File();
@@ -510,12 +510,12 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         /// <returns></returns>
         private RespondentsDataView GetDataTable(
-            BRASATEC.Shared.CalvaVel.PerlWriter.WritePerlSymbolTable symbolTable,
-            BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration)
+            CalvaVel.Tools.PerlWriter.Visitors.WritePerlSymbolTable symbolTable,
+            CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration)
         {
             int i;
 			string strCol;
-			AcbcAttributeType eAttType;
+			EAttributeType.Enum eAttType;
 
             m_oReporter.SendMessage("Retrieving respondent data from database");
 
@@ -523,8 +523,8 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				strCol = m_oRespRecHelper.GetByoKey(i);
 				eAttType = m_oExercise.AttributeListManager.Attributes[i].AttributeType;
-				if ((eAttType != AcbcAttributeType.SummedPrice) && 
-					(eAttType != AcbcAttributeType.Normal))
+				if ((eAttType != ZaldeVia.Modules.EAttributeType.Enum.SUMMED_PRICE) && 
+					(eAttType != ZaldeVia.Modules.EAttributeType.Enum.ACBC))
 				{
 					throw new Exception($"The attribute associated with the column {strCol} is not a valid attribute type.  Please contact Contoso Research for assistance.");
 				}
@@ -594,7 +594,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                aadDesign = m_oRespRecHelper.UnpackDesigns(GlobalVariablesSingleton.Study, oRespRec);
+                aadDesign = m_oRespRecHelper.UnpackDesigns(oRespRec);
                 if (aadDesign != null)
                 {
                     // The tournament winner id is 1-based into the unpacked designs.
@@ -644,12 +644,12 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 if (m_oRespAttIdxs[i] != -1)
                 {
-                    IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
-                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
+                    IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
+                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
                     {
-                        IQList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
+                        IList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
 
-                        if (oLevelList.ListType == QListType.Constructed)
+                        if (oLevelList.ListType == EListType.Enum.CONSTRUCTED)
                         {
                             if (oRespRec.IsEmpty(oLevelList.Name))
                             {
@@ -750,7 +750,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         int lAttIdx = mustHaveBuffer[0] - 1;
                         
-                        AcbcPurchaseIntentOrder eOrder = ((AcbcAttribute)this.m_oExercise.AttributeListManager.Attributes[lAttIdx]).SequenceOrder;
+                        ESequenceOrder.Enum eOrder = ((AcbcAttribute)this.m_oExercise.AttributeListManager.Attributes[lAttIdx]).SequenceOrder;
 
                         int lDesIdxQualLev = mustHaveBuffer[1] - 1;
                         int lQualType = mustHaveBuffer[2];
@@ -766,10 +766,10 @@ namespace BRASATEC.ZaldeVia.Classes
                             case 1: // less than or equal to 
                                 switch (eOrder)
                                 {
-                                    case AcbcPurchaseIntentOrder.LOW_TO_HIGH:
+                                    case ESequenceOrder.Enum.LOW_TO_HIGH:
                                         bAboveGood = true;
                                         break;
-                                    case AcbcPurchaseIntentOrder.HIGH_TO_LOW:
+                                    case ESequenceOrder.Enum.HIGH_TO_LOW:
                                         bBelowGood = true;
                                         break;
                                 }
@@ -777,10 +777,10 @@ namespace BRASATEC.ZaldeVia.Classes
                             case 2: // greater than or equal to
                                 switch (eOrder)
                                 {
-                                    case AcbcPurchaseIntentOrder.LOW_TO_HIGH:
+                                    case ESequenceOrder.Enum.LOW_TO_HIGH:
                                         bBelowGood = true;
                                         break;
-                                    case AcbcPurchaseIntentOrder.HIGH_TO_LOW:
+                                    case ESequenceOrder.Enum.HIGH_TO_LOW:
                                         bAboveGood = true;
                                         break;
                                 }
@@ -843,13 +843,13 @@ namespace BRASATEC.ZaldeVia.Classes
                         var attribute = this.m_oExercise.AttributeListManager.Attributes[lAttIdx];
                         switch (attribute.AttributeType)
                         {
-                            case AcbcAttributeType.SummedPrice:
+                            case EAttributeType.Enum.SUMMED_PRICE:
                                 dPriceValue = adUnaccBuffer[1];
                                 // A summed-price unacceptable sets the single price cell to -1 and
                                 // keeps the price threshold for the report.
                                 m_aoMhUnacc[lAttIdx][0] = -1;
                                 break;
-                            case AcbcAttributeType.Normal:
+                            case EAttributeType.Enum.ACBC:
                                 {
                                     var acbcAttribute = (AcbcAttribute)attribute;
                                     int lDesIdxUnaccLev = Convert.ToInt32(adUnaccBuffer[1]) - 1;
@@ -861,7 +861,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         eOrder = acbcAttribute.PreferenceOrder;
                                         switch (eOrder)
                                         {
-                                            case AttributeRankOrder.WorstToBest:
+                                            case AttributeRankOrder.Ascending:
                                                 // Ascending preference means later levels are less
                                                 // preferred, so everything after the unacceptable
                                                 // level is also unacceptable. Descending means the
@@ -871,7 +871,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                                     m_aoMhUnacc[lAttIdx][j] = -1;
                                                 }
                                                 break;
-                                            case AttributeRankOrder.BestToWorst:
+                                            case AttributeRankOrder.Descending:
                                                 for (j = 0; j < lDesIdxUnaccLev; j++)
                                                 {
                                                     m_aoMhUnacc[lAttIdx][j] = -1;
@@ -893,7 +893,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var attribute = this.m_oExercise.AttributeListManager.Attributes[i];
                 switch (attribute.AttributeType)
                 {
-                    case AcbcAttributeType.Normal:
+                    case EAttributeType.Enum.ACBC:
                         {
                             AttributeRankOrder eOrder;
                             eOrder = ((AcbcAttribute)attribute).PreferenceOrder;
@@ -901,7 +901,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 case AttributeRankOrder.None:
                                     break;
-                                case AttributeRankOrder.WorstToBest:
+                                case AttributeRankOrder.Ascending:
                                     {
                                         // A later undetermined level means all levels on the
                                         // preferred side of it cannot be excluded, so they are
@@ -916,7 +916,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         }
                                     }
                                     break;
-                                case AttributeRankOrder.BestToWorst:
+                                case AttributeRankOrder.Descending:
                                     {
                                         var ind = m_aoMhUnacc[i].FindIndex(v => v == 0);
                                         if (ind > -1)
@@ -941,7 +941,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var attribute = this.m_oExercise.AttributeListManager.Attributes[i];
                 switch (attribute.AttributeType)
                 {
-                    case AcbcAttributeType.Normal:
+                    case EAttributeType.Enum.ACBC:
                         {
                             AttributeRankOrder eOrder;
                             if (-1 == m_aoMhUnacc[i].FindIndex(v => v == 1))
@@ -964,7 +964,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 case AttributeRankOrder.None:
                                     break;
-                                case AttributeRankOrder.WorstToBest:
+                                case AttributeRankOrder.Ascending:
                                     // With ordinal preference, the level just before the first -1
                                     // (ascending) is marked as the must-have boundary.
                                     lMustHave = m_aoMhUnacc[i].FindIndex(v => v == -1);
@@ -972,7 +972,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         m_aoMhUnacc[i][lMustHave - 1] = 1;
                                     }
                                     break;
-                                case AttributeRankOrder.BestToWorst:
+                                case AttributeRankOrder.Descending:
                                     lMustHave = m_aoMhUnacc[i].FindLastIndex(v => v == -1);
                                     if (lMustHave != -1 && lMustHave < m_aoMhUnacc[i].Count - 1) {
                                         m_aoMhUnacc[i][lMustHave + 1] = 1;
@@ -1033,7 +1033,7 @@ namespace BRASATEC.ZaldeVia.Classes
             this.anyAttributesIncludedInByo = false;
             for (i = 0; i < m_oAttMgr.Count; i++)
             {
-                if (this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
+                if (this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC)
                 {
                     AcbcAttribute oAtt = (AcbcAttribute)this.m_oExercise.AttributeListManager.Attributes[i];
                     m_oIncludeInByo[i] = oAtt.IncludeInByo;
@@ -1067,7 +1067,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (i = 0; i < this.m_oAttMgr.Count; i++)
             {
                 // Summed price gets a single slot, matching the one price column.
-                lSize = this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice ? 1 : this.m_oAttMgr[i].LevelCount;
+                lSize = this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE ? 1 : this.m_oAttMgr[i].LevelCount;
                 m_aoMissingLevs[i] = new bool[lSize];
             }
         }
@@ -1085,7 +1085,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (i=0; i < m_oAttMgr.Count; i++)
             {
                 m_aoMhUnacc.Add(new List<int>());
-                m_aoMhUnacc[i].AddRange(Enumerable.Repeat(0, (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice) ? 1 : m_oAttMgr[i].LevelCount));
+                m_aoMhUnacc[i].AddRange(Enumerable.Repeat(0, (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE) ? 1 : m_oAttMgr[i].LevelCount));
             }
         }
 
@@ -1201,7 +1201,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (int i = 0; i < m_oAttMgr.Count; i++)
             {
-                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
+                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC)
                 {
                     for (int j = 0; j < m_oAttMgr[i].LevelCount; j++)
                     {
@@ -1320,7 +1320,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (int i = 0; i < m_oAttMgr.Count; i++)
             {
-                LhsConjointAttribute oAtt = m_oAttMgr[i];
+                AttributeBase oAtt = m_oAttMgr[i];
                 int lCount;
                 int lSampleSizeAtt;
 
@@ -1821,8 +1821,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 for (i = 0; i < m_oAttMgr.Count; i++)
                 {
-                    IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
-                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
+                    IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
+                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
                     {
                         for (j = 0; j < m_oAttMgr[i].LevelCount; j++)
                         {
@@ -1858,8 +1858,8 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 for (i = 0; i < m_oAttMgr.Count; i++)
                 {
-                    IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
-                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
+                    IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
+                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
                     {
                         for (j = 0; j < m_oAttMgr[i].LevelCount; j++)
                         {
@@ -1946,7 +1946,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (i=0; i < m_oAttMgr.Count; i++)
             {
-                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
+                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC)
                 {
                     for (j=0; j < m_oAttMgr[i].LevelCount; j++)
                     {
@@ -2055,7 +2055,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (i = 0; i < m_oAttMgr.Count; i++)
             {
-                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice)
+                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE)
                 {
                     var attrKey = strPrefix + m_oAttMgr[i].DisplayText;
                     WriteReportField(attrKey, false, true);
@@ -2070,7 +2070,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    LhsConjointAttribute oAtt = m_oAttMgr[i];
+                    AttributeBase oAtt = m_oAttMgr[i];
                     for (j = 0; j < oAtt.LevelCount; j++)
                     {
                         var attLevKey = strPrefix + oAtt.DisplayText + ": " + oAtt.GetLevel(j).DisplayText;
@@ -2158,7 +2158,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Each unpacked design starts with an identifier value, so Skip(1) leaves the
                 // per-shown-attribute values.
-                List<double[]> alDesigns = m_oRespRecHelper.UnpackDesigns(GlobalVariablesSingleton.Study, oRespRec);
+                List<double[]> alDesigns = m_oRespRecHelper.UnpackDesigns(oRespRec);
                 if (alDesigns != null)
                 {
                     foreach (double[] adDesign in alDesigns)
@@ -2258,7 +2258,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             int i;
             int j;
-            AcbcAttributeListManager oAttListMgr;
+            AttributeListManager oAttListMgr;
             HashSet<string> oMissingCountsOrNonAcbcRespNums;
             PredefinedList oAttListParentList;
             IDictionary<string, int[]> oLevelCounts;
@@ -2280,8 +2280,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 // minimum. For example, attributes with 3, 4 and then price levels start at 1, 4
                 // and 8.
                 alStartCorrectionsAtt[i] = lLastLevel;
-                AcbcAttributeType eAttType = oAttListMgr.Attributes[i].AttributeType;
-                if (eAttType == AcbcAttributeType.SummedPrice)
+                EAttributeType.Enum eAttType = oAttListMgr.Attributes[i].AttributeType;
+                if (eAttType == EAttributeType.Enum.SUMMED_PRICE)
                 {
                     // Summed price is always tabulated in four equal bands, regardless of its
                     // design.
@@ -2350,19 +2350,19 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                     }
                 }
-                else if (eAttType == AcbcAttributeType.Placeholder)
+                else if (eAttType == EAttributeType.Enum.PLACEHOLDER)
                 {
                     throw new Exception("Undefined attribute type for attribute " + (i + 1));
                 }
                 else
                 {
                     AcbcAttribute oAtt = (AcbcAttribute)oAttListMgr.Attributes[i];
-                    IQList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
+                    IList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
                     PredefinedList oList = null;
-                    if (oLevelList.ListType == QListType.Constructed)
+                    if (oLevelList.ListType == EListType.Enum.CONSTRUCTED)
                     {
                         oList = m_oListMgr.GetParentListByNameOrDefault(oAtt.LevelListName).Clone();
-                        oList.RemoveExclusiveItems();
+                        oList.ClearExclusiveItems();
                     }
                     else
                     {
@@ -2456,14 +2456,14 @@ namespace BRASATEC.ZaldeVia.Classes
                     if (m_oRespAttIdxs[ii] != -1)
                     {
                         int jj = m_oRespAttIdxs[ii];
-                        IAcbcAttribute attribute = oAttListMgr.Attributes[ii];
+                        IAttribute attribute = oAttListMgr.Attributes[ii];
                         int[] vals = overallCounts[jj];
 
-                        if (attribute.AttributeType == AcbcAttributeType.Normal)
+                        if (attribute.AttributeType == EAttributeType.Enum.ACBC)
                         {
-                            IQList oLevelList = m_oListMgr.GetListByName(attribute.LevelListName);
+                            IList oLevelList = m_oListMgr.GetListByName(attribute.LevelListName);
                             
-                            if (oLevelList.ListType != QListType.Constructed)
+                            if (oLevelList.ListType != EListType.Enum.CONSTRUCTED)
                             {
                                 Array.Copy(vals, 0, respondentCounts, alStartCorrectionsAtt[ii], vals.Length);
                                 continue;
@@ -2495,7 +2495,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 respondentCounts[alStartCorrectionsAtt[ii] + alLevelsAtt[k] - 1] = vals[k];
                             }
                         }
-                        else if (attribute.AttributeType == AcbcAttributeType.SummedPrice)
+                        else if (attribute.AttributeType == EAttributeType.Enum.SUMMED_PRICE)
                         {
                             if (vals.Length == 4)
                             {

@@ -283,7 +283,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (int a = 0; a < Count; a++)
             {
-                QstItemList oStructure = new QstItemList
+                var oStructure = new BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstItemList
                 {
                     new QstInteger(_attributeLevelPairs[a].Att + 1),
                     new QstInteger(_attributeLevelPairs[a].Lev + 1)

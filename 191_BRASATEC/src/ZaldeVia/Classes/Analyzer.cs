@@ -48,37 +48,13 @@ namespace BRASATEC.ZaldeVia.Classes
             DataManager = dataManager;
         }
 
-        /// <summary>
-        /// The older analyzers of the utility run manager (UtilityRunManagerViewModel) are made with the dialog
-        /// service and licence manager only and run through ComputeClicked.
-        /// </summary>
-        protected Analyzer(IDialogService dialogService, ILicenseManager licenseManager)
-            : this(dialogService, licenseManager, null, null)
-        {
-        }
-
-        /// <summary>
-        /// The utility run manager's run: returns the run's time, or null when nothing was computed.
-        /// </summary>
-        public virtual DateTime? ComputeClicked(IExercise oExercise, IExerciseAna oExerciseAna, string strRunName,
-            UtilityRunManagerViewModel utilityRunManagerViewModel, System.Windows.Window window)
-        {
-            throw new NotSupportedException(GetType().Name + " runs from the analysis manager (ComputeClickedAsync).");
-        }
-
-        /// <summary>
-        /// The analysis manager's run; an older analyzer of the utility run manager does not run here.
-        /// </summary>
-        public virtual Task<OperationResult<AnalyzerResult>> ComputeClickedAsync(
+        public abstract Task<OperationResult<AnalyzerResult>> ComputeClickedAsync(
             IExercise oExercise,
             IExerciseAna oExerciseAna,
             string strRunName,
-            AnalysisManagerWindowViewModel utilityRunManagerViewModel,
+            global::LighthouseStudio.Core.ViewModels.AnalysisManagerWindowViewModel utilityRunManagerViewModel,
             System.Windows.Window window,
-            WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
-        {
-            throw new NotSupportedException(GetType().Name + " runs from the utility run manager (ComputeClicked).");
-        }
+            WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration);
 
         /// <summary>
         /// Returns a new collection on every call, so callers may modify it freely.

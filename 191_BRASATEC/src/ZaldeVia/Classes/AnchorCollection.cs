@@ -175,7 +175,7 @@ namespace BRASATEC.ZaldeVia.Classes
             Array.Resize(ref m_aoAnchors, Count);
 
             // -- Step #2 : Set position
-            m_aoAnchors[Count - 1] =  new Anchor{ Text = strAnchorText, Align = lAnchorAlign };
+            m_aoAnchors[Count - 1] =  new Anchor{ Text = strAnchorText, Align = (ElementAlignment)lAnchorAlign };
         }
 
         /// <summary>

@@ -670,7 +670,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         .Replace(from3, to3)
                     , String.Empty);
 
-            AttributeInfo = GlobalMethods.ToAttributeModel(at2206);
+            AttributeInfo = new AttributeModel(ConversionClasses.AttributeTable2206Extensions.ToAttributeModel(at2206));
             ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.Categorical, AttributeCodingMethod.Linear, AttributeCodingMethod.Quadratic };
             Constraints = XmlSerializer<ConstraintInfo>.ReadFromString(oStudyFile.Stream.ReadTextBlock(), String.Empty);
             HbuFile = oStudyFile.Stream.ReadLine();
@@ -711,7 +711,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         .Replace(from3, to3)
                     , String.Empty);
 
-            AttributeInfo = GlobalMethods.ToAttributeModel(at2206);
+            AttributeInfo = new AttributeModel(ConversionClasses.AttributeTable2206Extensions.ToAttributeModel(at2206));
             ((IAttributeModel)AttributeInfo).AvailableCodingMethods = new[] { AttributeCodingMethod.Categorical, AttributeCodingMethod.Linear, AttributeCodingMethod.Quadratic };
             Constraints = XmlSerializer<ConstraintInfo>.ReadFromString(oStudyFile.Stream.ReadTextBlock(), String.Empty);
         }
@@ -784,7 +784,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 LogitSettings = LogitSettings.Clone(),
                 LatentClassSettings = LatentClassSettings.Clone(),
                 HBSettings = HBSettings.Clone(),
-                AttributeInfo = AttributeInfo.Clone(),
+                AttributeInfo = new AttributeModel(AttributeInfo),
                 Constraints = Constraints.Clone(),
                 ConfidenceInterval = ConfidenceInterval,
                 HbuFile = HbuFile,

@@ -41,7 +41,7 @@ namespace BRASATEC.ZaldeVia.Classes
     {
         private string _buildFile;
         private StringBuilder _reportLog;
-        private FarpointSpreadWrapper _spreadResults;
+        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarpointSpreadWrapper _spreadResults;
         private string _outputFolder;
 
         private ICbcLatentClassResults _lclassResults;
@@ -83,7 +83,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // selected; otherwise the temp path is used and nothing is added to the project
                 // folders.
                 _outputFolder = SelectedOutputOptions.Values.Any(x => x) ? AnalysisHelpers.CreateAnalysisRunOutputPath(AnalysisModel.Name, LighthouseProject) : Path.GetTempPath();
-                _spreadResults = new FarpointSpreadWrapper();
+                _spreadResults = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarpointSpreadWrapper();
 
                 progress.Report(new Shared.Progress.Abstractions.ProgressUpdate(0, "Preparing to estimate...", null));
                 var includedTasks = GetIncludedConjointTasks();

@@ -34,7 +34,7 @@ namespace BRASATEC.ZaldeVia.Classes
     public class CbcLogitAnalyzer : CbcAnalyzerBase, ICbcLatentClassSettings, ICbcLatentClassDataProvider
     {
         private List<CbcBuildRespondent> _buildRespondents;
-        private FarpointSpreadWrapper _spreadResults;
+        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarpointSpreadWrapper _spreadResults;
 
         /// <summary>
         /// Initializes a new instance of the CbcLogitAnalyzer class.
@@ -77,7 +77,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 PrepareLogitData(conjointTasks, designFile);
 
-                _spreadResults = new FarpointSpreadWrapper();
+                _spreadResults = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarpointSpreadWrapper();
 
                 var progressReport = new Progress<ProgressUpdate>(progressUpdate =>
                                                                   progress.Report(new ProgressUpdate(progressUpdate.Value, "Estimating...")));

@@ -1267,7 +1267,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // The entry is keyed through the survey's global question lookup by name, so Name must
             // be the name the web survey uses.
-            QstItemDictionary qst_entry = new QstNamedItemDictionary("Quest", "$authlib::GlobalQuestNameLookup{\"" + Name + "\"}");
+            var qst_entry = new QstNamedItemDictionary("Quest", "$authlib::GlobalQuestNameLookup{\"" + Name + "\"}");
             qst_entry.Add("name", new QstString(Name));
             qst_entry.Add("type", new QstInteger(QuestionType.ConstantSum.ToQstType()));
             qst_entry.Add("offset", new QstOffset(QstOffset));

@@ -8,6 +8,7 @@ namespace BRASATEC.ZaldeVia.Classes
     using BRASATEC.Extensions.Core;
     using BRASATEC.Shared.Serialization.Dictionary;
     using BRASATEC.ZaldeVia.Interfaces;
+    using BRASATEC.ZaldeVia.Modules;
     using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
 
     /// <summary>
@@ -116,6 +117,15 @@ namespace BRASATEC.ZaldeVia.Classes
         public HbPopulationModelSettings PopulationModelSettings { get; set; }
 
         /// <summary>
+        /// The output files chosen for a run; they start empty (no extra files).
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<ReportFileOptions> SelectedFileWriteReportOptions { get; set; } = new System.Collections.ObjectModel.ObservableCollection<ReportFileOptions>();
+
+        public System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions> SelectedFileWriteUtilityOptions { get; set; } = new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>();
+
+        public System.Collections.ObjectModel.ObservableCollection<MiscFileOptions> SelectedFileWriteMiscOptions { get; set; } = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>();
+
+        /// <summary>
         /// Creates a copy of this instance.
         /// </summary>
         /// <returns>A copy of this instance.</returns>
@@ -128,7 +138,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 BurnInIterations = BurnInIterations,
                 SavedDraws = SavedDraws,
                 RandomSeed = RandomSeed,
-                PopulationModelSettings = PopulationModelSettings.Clone()
+                PopulationModelSettings = PopulationModelSettings.Clone(),
+                SelectedFileWriteReportOptions = new System.Collections.ObjectModel.ObservableCollection<ReportFileOptions>(SelectedFileWriteReportOptions),
+                SelectedFileWriteUtilityOptions = new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>(SelectedFileWriteUtilityOptions),
+                SelectedFileWriteMiscOptions = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>(SelectedFileWriteMiscOptions)
             };
         }
 

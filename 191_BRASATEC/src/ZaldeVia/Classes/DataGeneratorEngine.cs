@@ -60,7 +60,7 @@ namespace BRASATEC.ZaldeVia.Classes
             _perlToolsApiProvider = new PerlToolsApiProvider(new RestHandler());
             _settings = settings;
             _definedValues = definedValues;
-            _htDocsFolder = htDocsFolder ?? lighthouseProject.GetLocalTestFolder();
+            _htDocsFolder = htDocsFolder ?? lighthouseProject.GetLocalTestFolder(UploadType.LocalTest);
             _isRemoteServer = isRemoteServer;
             _browserForm = browserForm;
             _random = new Random(1);

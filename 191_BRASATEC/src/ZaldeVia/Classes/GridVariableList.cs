@@ -94,6 +94,34 @@ public class GridVariableList : List<IGridVariable>, IClipboardXml, BRASATEC.Des
         }
     }
 
+    /// <summary>
+    /// Verifies each variable with a one-based prefix such as "Row 3 Settings - ".
+    /// </summary>
+    public void StudyVerify(ILighthouseProject lighthouseProject, string questionName, int page, ErrorQueryResultList errorQueryResults,
+        GridQuestionVariableDirection variableDir, QListType subVarListType, int numSubVars, string errorPrefix)
+    {
+        string prefix = errorPrefix + (variableDir == GridQuestionVariableDirection.Rows ? "Row " : "Column ");
+        for (int i = 0; i < Count; i++)
+        {
+            this[i].StudyVerify(lighthouseProject, page, errorQueryResults, variableDir, subVarListType, numSubVars, prefix + (i + 1) + " Settings - ", questionName);
+        }
+    }
+
+    /// <summary>
+    /// Variable names are the question name plus "_r" or "_c" and a one-based index, for example
+    /// "Q1_c2" for the second column.
+    /// </summary>
+    public BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions.IQstItem GetQstObject(ILighthouseProject lighthouseProject, string questionName, GridQuestionVariableDirection variableDir)
+    {
+        string dir = variableDir == GridQuestionVariableDirection.Rows ? "_r" : "_c";
+        var list = new BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstItemList();
+        for (int i = 0; i < Count; i++)
+        {
+            list.Add(this[i].GetQstObject(lighthouseProject, questionName + dir + (i + 1)));
+        }
+        return list;
+    }
+
     public GridVariableList Clone()
     {
         var ret = new GridVariableList();

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using LighthouseStudio.Core.Classes.Upload;
 using BRASATEC.Desktop.ApiProvider.AdminModule;
 using BRASATEC.Desktop.ApiProvider.AdminModule.Models;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
@@ -250,7 +251,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 return _cgiBinUrl;
 
             string adminModuleLink = BuildAdminModuleLink(survey);
-            if (!_project.GetWebPage(adminModuleLink, "GET", null, out string response, out string decorator, out _))
+            if (!_project.GetWebPage(adminModuleLink, "GET", null, out string response, out string decorator, out _, null, CancellationToken.None))
                 throw new HostedSurveyStatusException(
                     "Survey information couldn't be accessed: the survey's Admin Module couldn't be reached. " +
                     "The survey may not be published yet.");

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
@@ -347,7 +348,7 @@ namespace BRASATEC.ZaldeVia.Classes {
 
         }
 
-        public IQstItem GetQstObject(WritePerlSymbolTable symbolTable, BRASATEC.Shared.CalvaVel.Abstractions.ICalvaVelConfiguration configuration)
+        public IQstItem GetQstObject(ICalvaVelManager scriptManager)
         {
 
             var qstItemList = new QstItemList();
@@ -355,7 +356,7 @@ namespace BRASATEC.ZaldeVia.Classes {
             // One Qst item per group, in group order.
             foreach(var group in Groups)
             {
-                var qstGroup = group.GetQstObject(symbolTable, configuration);
+                var qstGroup = group.GetQstObject(scriptManager);
                 qstItemList.AddItem(qstGroup);
             }
 

@@ -224,8 +224,8 @@ namespace BRASATEC.ZaldeVia.Classes
                     lighthouseProject.CvaManager.Add(cva);
 
                     // Questions are generated only after the exercise has been added to the
-                    // project, using the final TaskCount.
-                    cva.SetQuestions(cva.DesignParams.TaskCount);
+                    // project, using the final TaskCount, after every questionnaire item written earlier.
+                    cva.SetQuestions(cva.DesignParams.TaskCount, lighthouseProject.QuestionManager.Count);
                 }
             }
 

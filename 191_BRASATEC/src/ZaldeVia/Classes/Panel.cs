@@ -36,7 +36,7 @@ namespace BRASATEC.ZaldeVia.Classes {
                 qstPanel.AddItem("text", qstBuilder.GetNewString(ScriptMethods.EmbeddedScriptToEmbeddedPerl(strText, symbolTable, configuration)));
             }
             if (HAlignment != EAlign.Enum.DEFAULT) {
-                FormattedText formattedText = new FormattedText { Alignment = HAlignment };
+                FormattedText formattedText = new FormattedText { Alignment = (ElementAlignment)HAlignment };
                 qstPanel.AddItem("formatting", formattedText.GetQstObjectFormat());
             }
             if (VAlignment != EAlign.Enum.DEFAULT) {

@@ -6,6 +6,7 @@ using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.LocalServer.Perl.RestHandler;
 using BRASATEC.Design.MaxDiff.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.Design.MaxDiff.Core;
@@ -112,14 +113,14 @@ namespace BRASATEC.ZaldeVia.Classes
                 // A trailing backslash is added to both folder paths before they are handed to the
                 // conversion.
                 _perlToolsApiProvider.StudyToHtml(
-                        lighthouseProject.LocalServer.PortNumber,
+                        LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber,
                         lighthouseProject.Name,
                         previewPath + "\\",
                         showQuestionNames,
                         showVariableNames,
                         printHtml,
                         graphicsFolderName + "\\",
-                        lighthouseProject.StudyIdentifier)
+                        lighthouseProject.ProjectId)
                     .GetAwaiter()
                     .GetResult();
             }
@@ -143,15 +144,13 @@ namespace BRASATEC.ZaldeVia.Classes
             }
 
             // write the qst
-            using (var qstWriter = new QstWriter(licenseManager, false))
+            using (var qstWriter = new QstWriter(false))
             {
                 var outputFileName = path + "\\" + lighthouseProject.Name + "_qst.cgi";
                 qstWriter.WriteQst(lighthouseProject,
                     outputFileName,
                     string.Empty,
                     string.Empty,
-                    symbolTable,
-                    configuration,
                     true);
             }
 
@@ -180,7 +179,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         // write the CBC to disk
                         var numFixed = lighthouseProject.QuestionManager.GetMaxQuestionNumFromPrefix(randTaskPrefix);
-                        var cbcDesignFile = new CbcDesignFile(licenseManager, lighthouseProject.QuestionManager, _dialogService);
+                        var cbcDesignFile = new CbcDesignFile(lighthouseProject);
                         cbcDesignFile.WritePreviewDesignFile(cbcDestFileName, cbcExercise, numFixed);
                     }
                     else
@@ -205,7 +204,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         // write the CVA to disk
                         var numFixed = lighthouseProject.QuestionManager.GetMaxQuestionNumFromPrefix(cvaExercise.Name + @"_");
-                        var cvaDesignFile = new CvaDesignFile(_eventManager);
+                        var cvaDesignFile = new CvaDesignFile();
                         cvaDesignFile.WritePreviewDesignFile(destFileName, cvaExercise, numFixed);
                     }
                     else
@@ -224,8 +223,6 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     var sourceFileName = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + maxDiffExercise.DesignFileNameSuffix;
                     var destFileName = path + @"\" + lighthouseProject.Name + maxDiffExercise.DesignFileNameSuffix;
-                    var fileWriter = new MaxDiffDesignBinaryFileWriter();
-
                     // copy the source to destination, overwriting the destination
                     if (!File.Exists(sourceFileName))
                     {
@@ -235,7 +232,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // built from the exercise's items, set count and items per set.
                         var settings = new MaxDiffGenerationSettings { VersionCount = 1 };
                         var designerResult = ((IMaxDiffDesigner)new MaxDiffDesigner(null, null)).CreatePreviewDesign(fileInfo.IncludedItems, fileInfo.SetCount, fileInfo.ItemsPerSet);
-                        fileWriter.WriteDesign(destFileName, designerResult.Value.Design, fileInfo, settings);
+                        BRASATEC.Files.Writers.MaxDiff.Design.Binary.MaxDiffDesignBinaryFileWriter.WriteDesign(destFileName, designerResult.Value.Design, fileInfo, settings);
                     }
                     else
                     {

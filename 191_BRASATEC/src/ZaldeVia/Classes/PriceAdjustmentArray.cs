@@ -7,6 +7,7 @@ using BRASATEC.Shared.CalvaVel.Abstractions;
 using BRASATEC.Shared.CalvaVel.PerlWriter;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
@@ -29,12 +30,12 @@ namespace BRASATEC.ZaldeVia.Classes
         /// All adjustments are wrapped in one ConditionalPrice object under "relationships", in
         /// stored order.
         /// </summary>
-        public IQstItem GetQstObject(WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+        public IQstItem GetQstObject(ICalvaVelManager scriptManager)
         {
             var oQstItemList = new QstItemList();
             foreach (var adjustment in m_aoPriceAdjustments)
             {
-                IQstItem oQstItem = adjustment.GetQstObject(symbolTable, configuration);
+                IQstItem oQstItem = adjustment.GetQstObject(scriptManager);
                 oQstItemList.AddItem(oQstItem);
             }
             var oQstObject = new QstObject { QstType = "ConditionalPrice" };
@@ -123,11 +124,11 @@ namespace BRASATEC.ZaldeVia.Classes
             }
         }
 
-        public void StudyVerify(WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, ErrorQueryList oResults, string strPrefix)
+        public void StudyVerify(ILighthouseProject lighthouseProject, ErrorQueryResultList oResults, string strPrefix)
         {
             foreach (AcbcPriceAdjustment priceAdjustment in m_aoPriceAdjustments)
             {
-                priceAdjustment.StudyVerify(symbolTable, configuration, oResults, strPrefix);
+                priceAdjustment.StudyVerify(lighthouseProject, oResults, strPrefix);
             }
         }
 

@@ -98,7 +98,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // The count check below then catches an empty preview.
                 if (oStudy.QuestionManager.QuestionsPS.Checked && oStudy.QuestionManager.QuestionListPS.Checked)
                 {
-                    var arrPrintedQuestions = oStudy.QuestionManager.GetPrintedQuestions(EPrintMethod.Enum.GRAPHICAL, false);
+                    var arrPrintedQuestions = oStudy.QuestionManager.GetPrintedQuestions(graphicalType == EPrintToGraphicalFileType.Enum.HTML ? PrintSurveyMethod.Html : PrintSurveyMethod.Pdf, false);
                     for (var i = 0; i < arrPrintedQuestions.Count; i++)
                     {
                         // Copy the original questions into the preview
@@ -115,7 +115,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 StudyHelpers.AddPreviewStudyComponents(oPreviewStudy, oStudy);
-                oPreviewStudy.PreparePreviewStudy(oStudy);
+                oPreviewStudy.PrepareForPreview(null);
 
                 var oResults = oPreviewStudy.StudyVerify(null, CancellationToken.None, true);
 
@@ -146,7 +146,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // The HTML refers to ".\graphics", so the images must sit beside it for the
                 // conversion and for the copied HTML.
                 string strDestPicturePath = Path.Combine(temporaryPrintStudyFolder, "graphics");
-                PathHelpers.CopyFolderContents(strSourcePicturePath, strDestPicturePath);
+                PathHelpers.CopyFolder(strSourcePicturePath, strDestPicturePath, true);
 
                 // If we're printing to PDF, then convert our HTML output to PDF
                 if (graphicalType == EPrintToGraphicalFileType.Enum.PDF)
@@ -160,7 +160,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 // Everything left in the temporary folder is copied to the target.
-                PathHelpers.CopyFolderContents(temporaryPrintStudyFolder, strPrintStudyFolderName);
+                PathHelpers.CopyFolder(temporaryPrintStudyFolder, strPrintStudyFolderName, true);
                 Cursor.Current = Cursors.Default;
                 return outputFilename;
             }

@@ -123,5 +123,9 @@ namespace BRASATEC.ZaldeVia.Classes
 			};
 			writer.WriteSettingsDictionary(settings);
 		}
+
+		// Kept for the session only: the file layout since version 2 no longer stores them.
+		public bool AutoOpenFile { get; set; }
+		public BRASATEC.ZaldeVia.Modules.EPrintToTextFileType.Enum TextType { get; set; }
 	}
 }

@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.Shared.CalvaVel.PerlWriter;
@@ -63,14 +64,12 @@ namespace BRASATEC.ZaldeVia.Classes
             }
         }
 
-        public IQstItem GetQstObject(WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+        public IQstItem GetQstObject(ICalvaVelManager scriptManager)
         {
             var oQstItemList = new QstItemList();
             foreach (var cell in m_aoQuotaCells)
             {
-                // The cast requires each cell to produce a QstObject.
-                QstObject oQstItem = (QstObject)cell.GetQstObject(symbolTable, configuration);
-                oQstItemList.AddItem(oQstItem);
+                oQstItemList.AddItem(cell.GetQstObject(scriptManager));
             }
             return oQstItemList;
         }
@@ -121,11 +120,11 @@ namespace BRASATEC.ZaldeVia.Classes
             }
         }
 
-        public void StudyVerify(WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, ErrorQueryList oResults, string strPrefix)
+        public void StudyVerify(ILighthouseProject lighthouseProject, ErrorQueryResultList oResults, string strPrefix)
         {
             foreach (var cell in m_aoQuotaCells)
             {
-                cell.StudyVerify(symbolTable, configuration, oResults, strPrefix);
+                cell.StudyVerify(lighthouseProject, oResults, strPrefix);
             }
         }
 

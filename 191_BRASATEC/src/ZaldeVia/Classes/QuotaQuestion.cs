@@ -754,7 +754,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     // or end name that matches no cell gives IndexOf's result plus 1; if that
                     // result is -1, the value written is 0. The names are compared
                     // case-sensitively here, while rename matching is case-insensitive.
-                    var oRandomRange = new QstItemList() { new QstInteger(QuotaCells.IndexOf(x => x.Name == BeginRandomCell) + 1, -1), new QstInteger(QuotaCells.IndexOf(x => x.Name == EndRandomCell) + 1, -1) };
+                    var oRandomRange = new BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstItemList() { new QstInteger(QuotaCells.IndexOf(x => x.Name == BeginRandomCell) + 1, -1), new QstInteger(QuotaCells.IndexOf(x => x.Name == EndRandomCell) + 1, -1) };
                     oRoot.Add("random_range", oRandomRange);
                     break;
             }

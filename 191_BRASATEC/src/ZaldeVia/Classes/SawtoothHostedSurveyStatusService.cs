@@ -134,7 +134,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 return _cgiBinUrl;
             }
 
-            if (!_project.GetWebPage(_adminModuleUrl, "GET", null, out var html, out _, out _))
+            if (!_project.GetWebPage(_adminModuleUrl, "GET", null, out var html, out _, out _, null, CancellationToken.None))
             {
                 throw new HostedSurveyStatusException(
                     "Survey information couldn't be accessed: the survey's Admin Module couldn't be reached. The survey may still be deploying.");

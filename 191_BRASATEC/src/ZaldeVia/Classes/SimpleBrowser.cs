@@ -4,6 +4,7 @@ using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.QstItem.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Shared.CalvaVel.PerlWriter;
 using BRASATEC.Shared.CalvaVel.Abstractions;
@@ -78,7 +79,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			};
 		}
 
-		public IQstItem GetQstObject(WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+		public IQstItem GetQstObject(ICalvaVelManager scriptManager)
 		{
 			var retval = new QstItemDictionary("SimpleBrowser", true);
 			
@@ -87,7 +88,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			if (UseFullScreen)
 			{
 				retval.Add("fullscreen", new QstInteger(1));
-				retval.Add("closetext", new QstString(ScriptMethods.EmbeddedScriptToEmbeddedPerl(CloseText, symbolTable, configuration)));
+				retval.Add("closetext", new QstString(ScriptMethods.EmbeddedScriptToEmbeddedPerl(CloseText, scriptManager.AuthoringSymbolTable, scriptManager.AuthoringConfiguration)));
 			}
 			else
 			{
@@ -98,10 +99,10 @@ namespace BRASATEC.ZaldeVia.Classes
 			// The four transition texts are written whatever the window mode, so the transition
 			// page keeps its content when switching between full-screen and windowed.
 			var text = new QstItemDictionary("Filler", true);
-			text.Add("header1", Header1.GetQstObjectTextFormat(symbolTable, configuration));
-			text.Add("header2", Header2.GetQstObjectTextFormat(symbolTable, configuration));
-			text.Add("body", Body.GetQstObjectTextFormat(symbolTable, configuration));
-			text.Add("footer", Footer.GetQstObjectTextFormat(symbolTable, configuration));
+			text.Add("header1", Header1.GetQstObjectTextFormat(scriptManager));
+			text.Add("header2", Header2.GetQstObjectTextFormat(scriptManager));
+			text.Add("body", Body.GetQstObjectTextFormat(scriptManager));
+			text.Add("footer", Footer.GetQstObjectTextFormat(scriptManager));
 			retval.Add("transitional_text", text);
 		
 			return retval;
@@ -113,10 +114,10 @@ namespace BRASATEC.ZaldeVia.Classes
 			// text never reach the results list.
 			if (UseSimpleBrowser)
 			{
-				Header1.StudyVerify(symbolTable, configuration, oResults, "Study Settings - Browser Settings - Transition Page Header 1 - ");
-				Header2.StudyVerify(symbolTable, configuration, oResults, "Study Settings - Browser Settings - Transition Page Header 2 - ");
-				Body.StudyVerify(symbolTable, configuration, oResults, "Study Settings - Browser Settings - Transition Page Body - ");
-				Footer.StudyVerify(symbolTable, configuration, oResults, "Study Settings - Browser Settings - Transition Page Footer- ");
+				Header1.Text.VerifyScriptInText(symbolTable, configuration, oResults, "Study Settings - Browser Settings - Transition Page Header 1 - ");
+				Header2.Text.VerifyScriptInText(symbolTable, configuration, oResults, "Study Settings - Browser Settings - Transition Page Header 2 - ");
+				Body.Text.VerifyScriptInText(symbolTable, configuration, oResults, "Study Settings - Browser Settings - Transition Page Body - ");
+				Footer.Text.VerifyScriptInText(symbolTable, configuration, oResults, "Study Settings - Browser Settings - Transition Page Footer- ");
 				// Close text is checked only in full-screen mode, matching GetQstObject, which
 				// emits it only then.
 				if (UseFullScreen)

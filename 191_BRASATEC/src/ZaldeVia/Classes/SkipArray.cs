@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Scripting;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
@@ -70,13 +71,12 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// The item list keeps the same order as the skips.
         /// </summary>
-        public IQstItem GetQstObject(WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+        public IQstItem GetQstObject(ICalvaVelManager scriptManager)
         {
             var itemList = new QstItemList();
             foreach (Skip skip in m_aoSkips)
             {
-                var item = (QstObject)skip.GetQstObject(symbolTable, configuration);
-                itemList.AddItem(item);
+                itemList.AddItem(skip.GetQstObject(scriptManager));
             }
 
             return itemList;
@@ -130,7 +130,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
         }
 
-        public void PrintToFile(IPrintToFile oFile, Hashtable dictSettings, bool bForce, ESkipType.Enum enumType,
+        public void PrintToFile(IPrintToFile oFile, Hashtable dictSettings, bool bForce, SkipType enumType,
             bool bPrintLabel)
         {
             var skips = GetSkips(enumType);
@@ -138,7 +138,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // The heading is printed only when at least one skip of that type exists.
             if (bPrintLabel && count > 0)
             {
-                oFile.Label1(enumType == ESkipType.Enum.PRE_SKIP ? "Pre-Skips" : "Post-Skips");
+                oFile.Label1(enumType == SkipType.PRE_SKIP ? "Pre-Skips" : "Post-Skips");
             }
 
             for (var index = 0; index < count; ++index)
@@ -148,12 +148,11 @@ namespace BRASATEC.ZaldeVia.Classes
         }
 
         public void StudyVerify(Desktop.Data.Lighthouse.Project.Abstractions.ILighthouseProject lighthouseProject,
-            WritePerlSymbolTable symbolTable,
-            ICalvaVelConfiguration configuration, int lQuestionIdx, int lPage, ErrorQueryList oResults, string strPrefix)
+            int lQuestionIdx, int lPage, ErrorQueryResultList oResults, string strPrefix)
         {
             foreach (Skip skip in m_aoSkips)
             {
-                skip.StudyVerify(lighthouseProject, symbolTable, configuration, lQuestionIdx, lPage, oResults, strPrefix);
+                skip.StudyVerify(lighthouseProject, lQuestionIdx, lPage, oResults, strPrefix);
             }
         }
 
@@ -191,7 +190,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// Returns a new array that holds the same Skip instances, not copies.
         /// </summary>
-        public SkipArray GetSkips(ESkipType.Enum enumType)
+        public SkipArray GetSkips(SkipType enumType)
         {
             var skipArray = new SkipArray();
             foreach (Skip skip in m_aoSkips)

@@ -64,7 +64,7 @@ namespace BRASATEC.ZaldeVia.Controls
             /// </summary>
             public LogitReportDetail ReportDetail
             {
-                get { return m_settings.ReportDetailDefault; }
+                get { return (LogitReportDetail)m_settings.ReportDetailDefault; }
             }
 
             public double StepValue

@@ -224,15 +224,15 @@ namespace BRASATEC.ZaldeVia.Controls
 					}
 				}
 
-				using(dlgCondRelTable tmpDlg = new dlgCondRelTable { 
-					CondRel = oCondRel,
-					AttMgr = oAttMgr,
+				using(var tmpDlg = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.AcbcEditConditionalRelationshipTableForm { 
 					Text = "Edit Conditional Display Table",
-					Exercise = Exercise,
 				})
-				if (tmpDlg.ShowDialog(this) == DialogResult.OK)
 				{
-					Exercise.AttributeListManager.CondRelManager[tmp[0]] = tmpDlg.CondRel;
+					tmpDlg.Initialize(GlobalVariablesSingleton.Study, oAttMgr, Exercise, oCondRel);
+					if (tmpDlg.ShowDialog(this) == DialogResult.OK)
+					{
+						Exercise.AttributeListManager.CondRelManager[tmp[0]] = tmpDlg.ConditionalRelationship;
+					}
 				}
 			}
 		}
@@ -387,7 +387,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		/// </summary>
 		private void dgvAttributes_Combo_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			RespondentsDataTable.ActiveRespondentsDataTable = RespondentsDataTable.GetRespondentsDataTable(this._licenseManager, this._dialogService);
+			RespondentsDataTable.ActiveRespondentsDataTable = RespondentsDataTable.GetRespondentsDataTable(BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.LicenseManager, this._dialogService);
 			DataGridViewIndexableComboBoxCell cell = null;
 			try
 			{

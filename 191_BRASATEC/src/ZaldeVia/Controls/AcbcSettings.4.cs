@@ -133,7 +133,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     ProhibitionManager oProhibitions = oExercise.AttributeListManager.Prohibitions;
                     // Only attributes that take part in some prohibition get generated logic;
                     // Distinct keeps one script per attribute.
-                    int[] oAttNames = oProhibitions.SelectMany(p => p.GetUsedAtts()).Distinct().ToArray();
+                    int[] oAttNames = oProhibitions.SelectMany(p => p.GetUsedAttributes()).Distinct().ToArray();
                     var aszLines = new Dictionary<int, string>();
                     var oRespRecHelper = new AcbcRespRecHelper() { ExerciseName = oExercise.Name };
 

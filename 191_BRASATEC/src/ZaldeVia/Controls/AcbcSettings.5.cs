@@ -100,7 +100,7 @@ namespace BRASATEC.ZaldeVia.Controls
             var anySummedPriceWithIntervals = false;
             for (var j = 0; j < attributeLevelOffsets.Length; j++)
             {
-                omittedLevels.Add(OmittedLevelOption.UsedInAll);
+                omittedLevels.Add(OmittedLevelOption.NoLevelsOmitted);
                 // This records the first row-array column of attribute j. The level counts read
                 // back from test data are copied to this offset, and the header span starts one
                 // column later because sheet columns are 1-based.

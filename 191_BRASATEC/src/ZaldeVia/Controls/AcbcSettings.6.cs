@@ -476,7 +476,7 @@ namespace BRASATEC.ZaldeVia.Controls
       string buildFile = System.IO.Path.GetTempFileName();
 
       using (var writer = ACBCBuildFileWriter.Create(buildFile, table, oOmittedLevels, iSummedPriceIdx,
-        oByoExcludedAtts, THRESHOLD, bScreenerTasksPresent, EstimationMethod.LOGIT_WITH_CONTINGENCIES, null))
+        oByoExcludedAtts, THRESHOLD, bScreenerTasksPresent, EstimationMethod.Logit, null))
       {
         string sReport = "";
         foreach (Respondent resp in respondents)
@@ -570,7 +570,7 @@ namespace BRASATEC.ZaldeVia.Controls
     {
       // A fresh respondent table is opened for this call and disposed in finally, so the static
       // ActiveRespondentsDataTable is null again afterwards.
-      RespondentsDataTable.ActiveRespondentsDataTable = RespondentsDataTable.GetRespondentsDataTable(_licenseManager, _dialogService);
+      RespondentsDataTable.ActiveRespondentsDataTable = RespondentsDataTable.GetRespondentsDataTable(BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.LicenseManager, _dialogService);
       try
       {
         bool bAnalysisRunsExist = RespondentsDataTable.ActiveRespondentsDataTable.HasAnyRunsForExercise(Exercise.Name);

@@ -330,7 +330,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 }
             }
 
-            mergedRowsControl.InitializeMergedRows(
+            mergedRowsControl.Initialize(GlobalVariablesSingleton.Study,
                 Exercise,
                 !string.IsNullOrEmpty(selectedAttributeList),
                 m_strMergedRowsMessage,

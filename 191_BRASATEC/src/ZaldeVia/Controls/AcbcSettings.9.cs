@@ -175,7 +175,7 @@ namespace BRASATEC.ZaldeVia.Controls
 			((System.ComponentModel.ISupportInitialize)(this.dgvAttributes)).BeginInit();
 			this.tabSettings.SuspendLayout();
 			this.tabPage2 = new System.Windows.Forms.TabPage();
-			this.mergedRowsControl = new MergedRowsControl();
+			this.mergedRowsControl = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.MergedRowsControl();
 			this.tabPage2.SuspendLayout();
 			this.tabPage1.SuspendLayout();
 			this.SuspendLayout();

@@ -225,7 +225,7 @@ namespace BRASATEC.ZaldeVia.Controls
         private Button cmdMissingLevelText;
         private ContextMenuStrip mnuAttributes;
         private TabPage tabPage2;
-        private MergedRowsControl mergedRowsControl;
+        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.MergedRowsControl mergedRowsControl;
         private TabPage tabPage1;
         private ElementHost elementHost1;
         private AltSpecRulesGrid altSpecRulesGrid;

@@ -17,6 +17,7 @@ using BRASATEC.ZaldeVia;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.Desktop.Wpf.Application;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
@@ -573,11 +574,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
         private void cmdQuickPrint_Click(object sender, EventArgs e)
         {
-            PrintStudySettingsForm oQuickPrint = new PrintStudySettingsForm(_dialogService, _licenseManager);
-
-            oQuickPrint.QuickPrint("Skip Logic", GlobalVariablesSingleton.Study, this);
-
-            oQuickPrint.Close();
+            GlobalVariablesSingleton.Study.QuickPrint("Skip Logic", this);
         }
 
         /// <summary>

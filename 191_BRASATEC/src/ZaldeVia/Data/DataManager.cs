@@ -1642,6 +1642,9 @@ namespace BRASATEC.ZaldeVia.Data
         }
 
         /// <preliminary />
+        public Task DeleteSimulationsForRunAsync(string exerciseName, string runName) => TryToDeleteSimulationsForRun(exerciseName, runName);
+
+        /// <preliminary />
         public async Task TryToDeleteSimulationsForRun(string exerciseName, string runName)
         {
             await SetupTransactionAndExecuteAsync(transaction =>

@@ -833,7 +833,7 @@ namespace BRASATEC.ZaldeVia.Data
                         if (GlobalVariablesSingleton.Study.FilterManager
                             .VerifyRespFilterLogic(GlobalVariablesSingleton.Study, filtername).GetErrorCount() == 0)
                         {
-                            view.SetView(filtername, this, dialogService, false);
+                            view.SetView(filtername, GlobalVariablesSingleton.Study.DataManager, BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService, false);
                             foreach (var record in view)
                             {
                                 // Each respondent collects the names of every filter it matches.

@@ -238,8 +238,8 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 var formatter = new BinaryFormatter { Binder = LighthouseToCoreBinder };
                 analysis = (IExerciseAna)System.Convert.ChangeType(formatter.Deserialize(memoryStream), type);
-                analysis.LicenseManager = licenseManager;
-                analysis.DialogService = dialogService;
+                analysis.LicenseManager = BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.LicenseManager;
+                analysis.DialogService = BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService;
             }
             return analysis;
         }

@@ -31,7 +31,7 @@ namespace BRASATEC.ZaldeVia.Data
         #region Database Implementation
 
         public static RespondentsDataTable ActiveRespondentsDataTable { get; set; }
-        public static UtilityRunManagerViewModel UtilityRunManager { get; set; }
+        public static global::LighthouseStudio.Core.ViewModels.AnalysisManagerWindowViewModel UtilityRunManager { get; set; }
         public IEnumerable<string> ColumnNames
         {
             get

@@ -1,6 +1,7 @@
 using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
 using BRASATEC.Analysis.Simulation.Conjoint.Core;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
+using BRASATEC.Data.Conjoint.Attributes.Core.Extensions;
 using BRASATEC.Data.Demographics.Abstractions;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
@@ -145,7 +146,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             else
             {
                 // CBC technically supports different presentations of designs across versions, so re-concile the label overrides.
-                choiceSimulatorUtilityRunAdapter.AttributeInfo.UpdateAttributeTable(t.AttributeInfo, reconcileLabels: true);
+                choiceSimulatorUtilityRunAdapter.AttributeInfo.UpdateAttributeTable(t.AttributeInfo, updateLabels: true, updateValues: false);
             }
 
             // Verify no attribute level labels are blank since they are used as keys

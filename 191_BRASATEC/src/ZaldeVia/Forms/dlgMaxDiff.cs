@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using BRASATEC.Desktop.Application.Abstractions;
 using Alphaleonis.Win32.Filesystem;
 using File = Alphaleonis.Win32.Filesystem.File;
 using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
@@ -171,39 +172,19 @@ namespace BRASATEC.ZaldeVia.Forms
 
                 Study study = (Study)GlobalVariablesSingleton.EventManager.GetListener(typeof(Study).Name);
 
-                QuestionManager qst = (QuestionManager)GlobalVariablesSingleton.EventManager.GetListener(typeof(QuestionManager).Name);
+                // Verification runs on a clone with only this exercise, so the live study is never
+                // modified by the checks.
+                var realStudy = Extensions.ProjectExtensions.GetCloneWithOnlyExercise(study, Exercise, false);
+                ((BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ISupportSurveyPreviewMode)realStudy).PrepareForPreview(null);
 
-                // Verification runs on a clone, so the live study is never modified by the checks.
-                Study realStudy = study.GetPreviewClone();
-
-                realStudy.Name = study.Name;
-                realStudy.MaxDiffManager.Add((MaxDiffExercise)Exercise.Clone());
-                // Copies only the MaxDiff questions of this exercise, identified by the part of
-                // the question name before the first underscore.
-                foreach (var q in qst)
+                var oVerifyResults = realStudy.StudyVerify();
+                // Warnings alone also open the list. Continuing is offered only when there are no
+                // errors, and a false dialog result stops generation.
+                if (oVerifyResults.GetErrorCount() > 0 || oVerifyResults.GetWarningCount() > 0)
                 {
-                    if (q.QuestionType == QuestionType.MaxDiff && q.Name.Substring(0, q.Name.IndexOf('_')) == Exercise.Name)
-                        realStudy.QuestionManager.Add(q.Clone());
-                }
-                realStudy.ListManager.Add(ListManager.GetListByName(Exercise.ListName));
-
-                realStudy.PreparePreviewStudy(study);
-
-                VerifyResultCollection oVerifyResults;
-                // A false result means verification itself did not complete, and generation stops
-                // without a prompt.
-                if (!realStudy.StudyVerify(out oVerifyResults))
-                {
-                    return;
-                }
-
-                if ((oVerifyResults.ErrorCount > 0 || oVerifyResults.WarningCount > 0))
-                {
-                    // Example: two warnings produce "There are 2 warnings." followed by "...ignore
-                    // the warnings and continue...". The message counts only warnings, even when
-                    // ErrorCount is also non-zero.
-                    string strMessage = (oVerifyResults.WarningCount == 1 ? "There is a warning. " : "There are " + oVerifyResults.WarningCount + " warnings.") + "\n\nWould you like to ignore the warning" + (oVerifyResults.WarningCount == 1 ? "" : "s") + " and continue to generate a design?";
-                    if (System.Windows.Forms.DialogResult.Yes != realStudy.ShowVerifyForm(oVerifyResults, true, true, strMessage))
+                    var errorListWindow = new global::LighthouseStudio.Core.WPF.Views.ErrorListWindow();
+                    errorListWindow.Initialize(oVerifyResults, oVerifyResults.GetErrorCount() == 0, true);
+                    if (_dialogService.Show(errorListWindow, true) == false)
                         return;
                 }
 

@@ -25,6 +25,6 @@ namespace BRASATEC.ZaldeVia.Interfaces
         /// <summary>
         /// Called with a run name and its view model to redraw that run after a save.
         /// </summary>
-        Action<string, AnalysisRunViewModel> RefreshAnalysisRun { get; set; }
+        Action<string, global::LighthouseStudio.Core.ViewModels.AnalysisRunViewModel> RefreshAnalysisRun { get; set; }
     }
 }

@@ -59,5 +59,12 @@ namespace BRASATEC.ZaldeVia.Interfaces
             out bool bCompatibleAttributeTables, out List<KeyValuePair<List<string>, List<KeyValuePair<string, List<double>>>>> runsAndLevelsNotCompatible);
 
         void SetAttributeModelValues(IAttributeModel newModel);
+
+        /// <summary>
+        /// Set after deserializing, which leaves the services unset.
+        /// </summary>
+        BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService DialogService { set; }
+
+        BRASATEC.Desktop.Licensing.LicenseManager.ILicenseManager LicenseManager { set; }
     }
 }

@@ -35,7 +35,7 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
         /// Writes one .hbu per latent class group solution (or a single file when not latent
         /// class), then one shared .val beside the base filename.
         /// </summary>
-        public static void WriteUtilitiesToHbu(IDialogService dialogService, string filename, AnalysisRunViewModel utilityRunViewModel, bool bIsDemo, DataManager dataManager)
+        public static void WriteUtilitiesToHbu(IDialogService dialogService, string filename, UtilityRunViewModel utilityRunViewModel, bool bIsDemo, DataManager dataManager)
         {
             IAttributeModel model = utilityRunViewModel.Exercise.ExerciseAna.GetAttributeModel(true);
             bool bNoneOption = utilityRunViewModel.CompletedRunContainedNoneParameter;
@@ -92,7 +92,7 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
         /// Stops at the first group that fails and returns its error; earlier group files stay on
         /// disk.
         /// </summary>
-        public static OperationResult WriteMaxDiffScoresToCSV(IDialogService dialogService, string fileName, AnalysisRunViewModel utilityRunViewModel, ILicenseManager licenseManager, DataManager dataManager, IEventManager eventManager)
+        public static OperationResult WriteMaxDiffScoresToCSV(IDialogService dialogService, string fileName, UtilityRunViewModel utilityRunViewModel, ILicenseManager licenseManager, DataManager dataManager, IEventManager eventManager)
         {
             try
             {
@@ -247,7 +247,7 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
         /// Writes one CSV per latent class group, then one .labels simulator layout beside the base
         /// filename. Only CBC latent class runs split here.
         /// </summary>
-        public static void WriteUtilitiesToCSV(IDialogService dialogService, ILicenseManager licenseManager, string filename, AnalysisRunViewModel utilityRunViewModel, DataManager dataManager)
+        public static void WriteUtilitiesToCSV(IDialogService dialogService, ILicenseManager licenseManager, string filename, UtilityRunViewModel utilityRunViewModel, DataManager dataManager)
         {
             // Local cache variables
             var attributeModel = utilityRunViewModel.Exercise.ExerciseAna.GetAttributeModel(true);

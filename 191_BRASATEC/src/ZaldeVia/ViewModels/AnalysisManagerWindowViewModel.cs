@@ -8,8 +8,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using Prism.Commands;
 using Prism.Mvvm;
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
 using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Legacy.Progress;
 using BRASATEC.Desktop.LighthouseStudio.Core.Wpf.Converters;
@@ -31,8 +31,6 @@ using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.Shared.UniqueLabelManager;
 using WinApplication = System.Windows.Application;
 using BRASATEC.Shared.OperationResult;
-using AnalysisSettingsSaveAction = BRASATEC.ZaldeVia.Classes.AnalysisSettingsSaveAction;
-using IgnoredException = BRASATEC.Desktop.Application.Abstractions.IgnoredException;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {
@@ -549,7 +547,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
 				DialogService.Show(oSettingsDlg);
 
-				if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.DeleteResults)
+				if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.DELETE_RESULTS)
 				{
 					// Results are deleted only after the new settings are assigned.
 					// UpdateUtilityRunAsync then saves the settings that the new results will
@@ -574,7 +572,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 					// Discard new name manager clone and use the one from GDMAIN
 					GlobalVariablesSingleton.Study.NameManager = (NameManager)_eventManager.GetListener("NameManager");
 				}
-				else if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.Duplicate)
+				else if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.DUPLICATE_USE_NEW_SETTINGS)
 				{
 					// The run name is made unique against all current run labels. For example, if
 					// "Run A Modified" already exists, Uniqueify produces a different label.
@@ -606,7 +604,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 					// Discard new name manager clone and use the one from GDMAIN
 					GlobalVariablesSingleton.Study.NameManager = (NameManager)_eventManager.GetListener("NameManager");
 				}
-				else if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.Cancel || oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.NothingChanged)
+				else if (oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.CANCEL || oSettingsDlg.SaveAction == AnalysisSettingsSaveAction.NOT_SET)
 				{
 					// discard cloned name manager, revert back to real name manager
 					_eventManager.GetListener("NameManager").Unregister();
@@ -1005,10 +1003,12 @@ namespace BRASATEC.ZaldeVia.ViewModels
 			SelectedUtilityRun.IsIndeterminate = true;
 		}
 
-		public ProgressInterfaceResult StartCustomProgress()
+		public Window StartCustomProgress()
 		{
-			// As StartInterfaceProgress, with cancel disabled and the bar indeterminate.
-			return StartInterfaceProgress(false, false);
+			SelectedUtilityRun.IsIndeterminate = true;
+			// This returns the window that ComputeClickAsync stored. Before any analysis has run,
+			// it is null.
+			return _analysisMangerWindow;
 		}
 
 		public void EndCustomProgress()

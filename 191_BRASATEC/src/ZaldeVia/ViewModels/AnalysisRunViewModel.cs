@@ -8,12 +8,12 @@ namespace BRASATEC.ZaldeVia.ViewModels
     using System.Threading.Tasks;
     using System.Windows;
 
-    using global::LighthouseStudio.Core.Extensions;
+    using LighthouseStudio.Core.Extensions;
 
     using Prism.Commands;
 
-    using BRASATEC.Shared.CalvaVel.PerlWriter;
-    using BRASATEC.Shared.CalvaVel.Abstractions;
+    using CalvaVel.Tools.PerlWriter.Visitors;
+    using CalvaVel.Tools.Visitors;
 
     using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
     using BRASATEC.Analysis.Utilities.UtilityConversion.Abstractions;
@@ -27,7 +27,9 @@ namespace BRASATEC.ZaldeVia.ViewModels
     using BRASATEC.ZaldeVia.Interfaces;
     using BRASATEC.ZaldeVia.Modules;
     using BRASATEC.ZaldeVia.WPF.Windows;
+    using BRASATEC.Windows.Simulation.Conjoint;
     using Infragistics.Controls.Grids;
+    using Infragistics.Controls.Grids.Primitives;
     using Infragistics.Documents.Excel;
 
     /// <summary>

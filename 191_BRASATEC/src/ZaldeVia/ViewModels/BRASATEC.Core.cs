@@ -15,7 +15,14 @@ using System.Windows.Threading;
 using Infragistics.Documents.Excel;
 using ZalmeRex.Core;
 using Shared.FormSettings;
+using Shared.Utils;
+using Simulation.Conjoint.Interfaces;
+using Simulation.Conjoint.Settings;
+using Simulator.SimulationOutputFunctions;
+using Simulator.Utilities;
 using BRASATEC.Application;
+using BRASATEC.Overlay;
+using BRASATEC.Secured.Licensing.LicenserClient;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Converters;
 using BRASATEC.ZaldeVia.Data;
@@ -24,14 +31,10 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.WPF.Windows;
+using AldeTix.Secured.Global.License;
+using BRASATECReports;
+using ZaldeVia.Interfaces;
 using WPF.Core;
-using BRASATEC.Desktop.Wpf.Application;
-using BRASATEC.Desktop.Legacy.Progress;
-using BRASATEC.Shared.UniqueLabelManager;
-using ValletecMemoryViewModel = Shared.FormSettings.SawtoothMemoryViewModel;
-using BRASATEC.Shared.Progress.Abstractions;
-using AnalysisSettingsSaveAction = BRASATEC.ZaldeVia.Classes.AnalysisSettingsSaveAction;
-using IgnoredException = BRASATEC.Desktop.Application.Abstractions.IgnoredException;
 
 namespace BRASATEC.ZaldeVia.ViewModels
 {
@@ -370,7 +373,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
                 // Applying new settings invalidates previous output. The run is persisted, then
                 // its simulations, utilities and output files are deleted.
-                if (actualDialog.SaveAction == AnalysisSettingsSaveAction.DeleteResults)
+                if (actualDialog.SaveAction == AnalysisSettingsSaveAction.DELETE_RESULTS)
                 {
                     SelectedUtilityRun.Exercise.ExerciseAna = actualDialog.ExerciseAna;
                     try
@@ -388,7 +391,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                         (NameManager) GlobalVariablesSingleton.EventManager.GetListener("NameManager");
                 }
                 else if (actualDialog.SaveAction ==
-                         AnalysisSettingsSaveAction.Duplicate)
+                         AnalysisSettingsSaveAction.DUPLICATE_USE_NEW_SETTINGS)
                 {
                     // The duplicate is cloned before the new settings are assigned to the selected
                     // run. The selected run then takes the new settings and loses its old results,
@@ -418,7 +421,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                         (NameManager) GlobalVariablesSingleton.EventManager.GetListener("NameManager");
                 }
                 else if (actualDialog.SaveAction ==
-                         AnalysisSettingsSaveAction.Cancel ||
+                         AnalysisSettingsSaveAction.CANCEL ||
                          actualDialog.SaveAction == default(AnalysisSettingsSaveAction))
                 {
                     GlobalVariablesSingleton.EventManager.GetListener("NameManager").Unregister();
@@ -980,11 +983,6 @@ namespace BRASATEC.ZaldeVia.ViewModels
         }
 
         public void SendProgress(int iProgress)
-        {
-            return;
-        }
-
-        public void Report(ProgressUpdate value)
         {
             return;
         }

@@ -72,7 +72,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 new FormattedText { Text = mergedRowGroup.MergedRowLabel },
                 "Merged Row Label",
                 null,
-                LighthouseStudio.Core.LanguageSyntaxSingletons.HtmlLanguage);
+                LanguageSyntaxSingletons.HtmlLanguage);
             Attributes =
                 new ObservableCollection<MergedRowAttributeViewModel>(
                     _newAttLabels.Select(

@@ -12,6 +12,7 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.WPF.Windows;
 using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Desktop.Wpf.Simulator.App;
 using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
 using System;
 using System.Collections.ObjectModel;
@@ -106,7 +107,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
             // Single throws unless exactly one rescaling method has this value; the clone keeps
             // later edits from changing the shared list entry.
             this.PreferredUtilityRescalingMethod =
-                exportSettingsVM.RescalingMethods.Single(v => v.Value == UtilityConversionType.RAW_SHIFT_ZERO_TO_MIN)
+                exportSettingsVM.RescalingMethods.Single(v => v.Value == BRASATEC.Analysis.Utilities.UtilityConversion.Abstractions.UtilityScalingMethod.Raw)
                                         .Clone();
 
             this.PreferredMaxDiffAnchoredScoresRescalingMethod = MaxDiffAnchoredUtilityConversionType.RAW;

@@ -1,6 +1,6 @@
 using Infragistics.Documents.Excel;
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
 using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Data;

@@ -246,7 +246,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 ReplicationCount = 30.ToString();
                 IterationCount = 1000.ToString();
                 RandomSeed = 1.ToString();
-                ConsensusMethod = EnsembleConsensusMethod.BestReplicate;
+                ConsensusMethod = EnsembleConsensusMethod.KMeans;
 
                 ShowSeparationStatistics = false;
                 ShowReproducibility = false;

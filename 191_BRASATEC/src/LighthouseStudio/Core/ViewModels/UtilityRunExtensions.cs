@@ -18,7 +18,7 @@ namespace LighthouseStudio.Core.ViewModels
 				SelectedAnalysisOption = null
 			};
 			
-			UtilityExportSettingsViewModel exportSettingsViewModel = new UtilityExportSettingsViewModel();
+			var exportSettingsViewModel = new BRASATEC.ZaldeVia.ViewModels.UtilityExportSettingsViewModel();
 			
 			UtilityRunViewModel runViewModel = new UtilityRunViewModel(dialogService, licenseManager, runModel.RunName, exerciseViewModel)
 			{

@@ -166,7 +166,7 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload
                                 {
                                     // Old staged files are cleared so nothing left from an earlier
                                     // run is uploaded.
-                                    this._localUploadSourcePath.EmptyFolderContents();
+                                    PathHelpers.EmptyFolderContents(this._localUploadSourcePath);
                                 }
 
                                 this._lighthouseProject.PrepareSurveyUploadFolder(
@@ -275,7 +275,7 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload
                     // cleanup failure is only traced.
                     if (Directory.Exists(this._localUploadSourcePath))
                     {
-                        this._localUploadSourcePath.EmptyFolderContents();
+                        PathHelpers.EmptyFolderContents(this._localUploadSourcePath);
                         Directory.Delete(this._localUploadSourcePath);
                     }
                 }

@@ -42,7 +42,7 @@ namespace BRASATEC.ZaldeVia.WPF.Behaviors
                     // Deletion happens here, before the tab closes, and the manager's run list is
                     // then reloaded to match.
                     analysisRun.DeleteAnalysisRun();
-                    ((AnalysisManagerWindowViewModel)((FrameworkElement)AssociatedObject).DataContext).RefreshRuns();
+                    ((AnalysisManagerWindowViewModel)DockManager.DataContext).RefreshRuns();
                 }
             }
             return result;

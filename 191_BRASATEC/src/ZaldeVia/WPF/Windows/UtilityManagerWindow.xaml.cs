@@ -43,7 +43,7 @@ namespace BRASATEC.ZaldeVia.WPF.Windows
 
         private void UtilityManagerWindow_OnLoaded(Object sender, RoutedEventArgs e)
         {
-            ((global::Shared.FormSettings.SawtoothMemoryViewModel)this.DataContext).LoadWindowDimensionsCommand.Execute();
+            ((Shared.FormSettings.ValletecMemoryViewModel)this.DataContext).LoadWindowDimensionsCommand.Execute();
         }
         #endregion
     }

@@ -316,7 +316,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
 			DisplayTextEditorForm displayTextEditorForm = new DisplayTextEditorForm();
 			// The editor is shown modally. Only an OK result copies the edited label and text back
 			// into listItem.
-			displayTextEditorForm.Initialize(LighthouseProject, true, multiLine: false, ListType.ToString(), "cbc-specify-attribute-text", listItem.FriendlyLabel, listItem.DisplayText);
+			displayTextEditorForm.Initialize(LighthouseProject, true, showEnterTwiceHint: false, ListType.ToString(), "cbc-specify-attribute-text", listItem.FriendlyLabel, listItem.DisplayText);
 			if (LighthouseApplicationSingleton.Instance.DialogService.Show(displayTextEditorForm, true).GetValueOrDefault())
 			{
 				listItem.FriendlyLabel = displayTextEditorForm.InternalLabel;

@@ -1,6 +1,7 @@
 using BRASATEC.LighthouseStudio.BinaryFormatter;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Modules;
 
 namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions;
 
@@ -42,25 +43,25 @@ internal static class AcaBinaryFormatExtensions
         {
             UnconstrainedAtts = bfSettings.UnconstrainedAtts,
             FitModel = bfSettings.FitModel.ToFitModel(),
-            BurnInIterations = bfSettings.NumBurnInIters,
-            SavedDraws = bfSettings.NumDraws,
-            RandomSeed = bfSettings.RandomStartingSeed
+            NumBurnInIters = bfSettings.NumBurnInIters,
+            NumDraws = bfSettings.NumDraws,
+            RandomStartingSeed = bfSettings.RandomStartingSeed
         };
     }
 
     /// <summary>
-    /// Converts a LighthouseStudio.BinaryFormatter.AcaHbFitModelBinaryFormatter to an ZaldeVia.Classes.AcaHbFitModel.
+    /// Converts a LighthouseStudio.BinaryFormatter.AcaHbFitModelBinaryFormatter to an ZaldeVia.Modules.EAcaHbFitModel.
     /// </summary>
     /// <param name="bfFit">Binary format enumeration to convert.</param>
     /// <returns>Newly converted enumeration.</returns>
-    public static AcaHbFitModel ToFitModel(this EAcaHbFitModelBinaryFormatter.Enum bfFit)
+    public static EAcaHbFitModel.Enum ToFitModel(this EAcaHbFitModelBinaryFormatter.Enum bfFit)
     {
         // Stored settings with no fit model are read as Pairs, so Undefined never reaches the model.
         return bfFit switch
         {
-            EAcaHbFitModelBinaryFormatter.Enum.UNDEFINED => AcaHbFitModel.Pairs,
-            EAcaHbFitModelBinaryFormatter.Enum.PAIRS => AcaHbFitModel.Pairs,
-            EAcaHbFitModelBinaryFormatter.Enum.PAIRS_AND_PRIORS => AcaHbFitModel.PairsAndPriors,
+            EAcaHbFitModelBinaryFormatter.Enum.UNDEFINED => EAcaHbFitModel.Enum.PAIRS,
+            EAcaHbFitModelBinaryFormatter.Enum.PAIRS => EAcaHbFitModel.Enum.PAIRS,
+            EAcaHbFitModelBinaryFormatter.Enum.PAIRS_AND_PRIORS => EAcaHbFitModel.Enum.PAIRS_AND_PRIORS,
             _ => throw new ArgumentOutOfRangeException(nameof(bfFit), bfFit, null)
         };
     }

@@ -84,7 +84,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions {
         /// </summary>
         public static CbcExerciseAnalysisModel ToAnalysisModel(this CbcAnalysisSettingsBinaryFormatter bfSettings, ILighthouseProject lighthouseProject) {
             return new CbcExerciseAnalysisModel(lighthouseProject) {
-                        AttributeModel = bfSettings.AttributeModel.ToAttributeModel(),
+                        AttributeModel = (BRASATEC.Data.Conjoint.Attributes.Core.AttributeModel)bfSettings.AttributeModel.ToAttributeModel(),
                         Constraints = bfSettings.Constraints.ToConstraintInfo(),
                         ExerciseId = bfSettings.ExerciseId.ToString(),
                         RespondentFilters = bfSettings.Filters,

@@ -294,9 +294,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             // The form edits a clone of the script. The exercise is only replaced when the dialog
             // returns true, so cancelling leaves the original untouched.
-            var pForm = new AcaImportancesSpecifyQuestionsForm(_dialogService, _symbolTable, _configuration);
-            pForm.AttLabels = m_oAcaExercise.AttManager.GetAttLabels();
-            pForm.Questions = m_oAcaExercise.AttImportancesScript.Clone();
+            var pForm = new AcaImportancesSpecifyQuestionsForm();
+            pForm.Initialize(GlobalVariablesSingleton.Study, _symbolTable, _configuration, m_oAcaExercise.AttManager.GetAttLabels(), m_oAcaExercise.AttImportancesScript.Clone());
             using (AcaImportancesSpecifyQuestionsForm form = pForm)
             {
                 if (_dialogService.Show(form, true) == true)

@@ -130,14 +130,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 		private void cmdEditInteractions_Click(object eventSender, EventArgs eventArgs)
 		{
-			using (var dlg = new dlgInteractions(_dialogService))
+			using (var dlg = new AcbcInteractionsForm())
 			{
-				dlg.AttNames = m_oAttNamesInRowOrder;
-				dlg.AttListIndex = m_oAttListIndexInRowOrder;
 				// The interactions collection is passed without copying, so the dialog changes it
 				// in place whatever the dialog result is. That is why the status is refreshed
 				// unconditionally.
-				dlg.Interactions = m_oExerciseAna.AttListAnaManager.Interactions;
+				dlg.Initialize(m_oAttNamesInRowOrder, m_oAttListIndexInRowOrder, m_oExerciseAna.AttListAnaManager.Interactions);
 
 				_dialogService.Show(dlg, true);
 
@@ -1097,7 +1095,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			this.fpLevInfo.TextTipPolicy = FarPoint.Win.Spread.TextTipPolicy.Floating;
 			this.fpLevInfo.VerticalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
 			this.fpLevInfo.KeyDown += new System.Windows.Forms.KeyEventHandler(this.fpLevInfo_KeyDown);
-			this.fpLevInfo.InterfaceRenderer = GlobalMethods.ValletecInterfaceRenderer;
+			this.fpLevInfo.InterfaceRenderer = FarPointInterfaceRendererSingleton.SawtoothInterfaceRenderer;
 			// 
 			// fpLevInfo_Sheet1
 			// 
@@ -1121,7 +1119,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			this.fpAttInfo.VerticalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
 			this.fpAttInfo.LeaveCell += new FarPoint.Win.Spread.LeaveCellEventHandler(this.fpAttInfo_LeaveCell);
 			this.fpAttInfo.ComboSelChange += new FarPoint.Win.Spread.EditorNotifyEventHandler(this.fpAttInfo_ComboSelChange);
-			this.fpAttInfo.InterfaceRenderer = GlobalMethods.ValletecInterfaceRenderer;
+			this.fpAttInfo.InterfaceRenderer = FarPointInterfaceRendererSingleton.SawtoothInterfaceRenderer;
 			// 
 			// fpAttInfo_Sheet1
 			// 

@@ -1067,19 +1067,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
         }
 
-        /// <summary>
-        /// The settings form is only a host for the dialog service. It is closed right after the
-        /// print.
-        /// </summary>
         private void btQuickPrint_Click(object sender, EventArgs e)
         {
-            // use ne form to create context for dialog service
-            PrintStudySettingsForm dlg = new PrintStudySettingsForm(_previewManager, _dialogService, _symbolTable, _configuration,
-                _eventManager);
-
-            dlg.QuickPrint("Attributes and Levels", GlobalVariablesSingleton.Study, this);
-
-            dlg.Close();
+            BRASATEC.ZaldeVia.Extensions.ProjectPrintExtensions.QuickPrint(GlobalVariablesSingleton.Study, "Attributes and Levels", this);
         }
 
         /// <summary>
@@ -1349,13 +1339,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             oFile.Header1("Attributes and Levels");
             oFile.Header2("Display Text");
-            AttributeManager.PrintToFile(oFile, dictSettings, true);
+            AttributeManager.PrintToFile(oFile, dictSettings);
 
             oFile.Header2("Internal Labels");
             // Hashtable.Add throws if the key is already there, so the caller must not pass this
             // key in.
             dictSettings.Add(PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_ATTRIBUTES_AND_LEVELS_LABELS, null);
-            AttributeManager.PrintToFile(oFile, dictSettings, true);
+            AttributeManager.PrintToFile(oFile, dictSettings);
             dictSettings.Remove(PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_ATTRIBUTES_AND_LEVELS_LABELS);
         }
 

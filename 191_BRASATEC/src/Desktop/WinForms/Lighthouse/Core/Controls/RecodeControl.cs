@@ -183,7 +183,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				.Cast<ListViewItem>()
 				.Select(x => (string)((RecodeMap)x.Tag).Name);
 
-			return ClipboardHelpers.CopyObjectsToClipboard(recodeMaps, recodeNames);
+			return ClipboardHelpers.CopyObjectsToClipboard(GlobalVariablesSingleton.Study, recodeMaps, recodeNames);
 		}
 
 		/// <summary>
@@ -333,15 +333,18 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				usedNames.Add(item.Text);
 			}
 
-			using (var newForm = new RecodeMapSettingsForm(_eventManager, _dialogService))
+			using (var newForm = new RecodeMapSettingsForm())
 			{
-				newForm.UsedRecodeNames = usedNames;
-				newForm.RecodeMap = new RecodeMap(_eventManager);
+				// The form edits a clone of the project, copied back only on OK.
+				var clonedLighthouseProject = GlobalVariablesSingleton.Study.Clone();
+				newForm.Initialize(clonedLighthouseProject, usedNames, new RecodeMap());
 
 				if (_dialogService.Show(newForm, true) != true)
 				{
 					return;
 				}
+
+				GlobalVariablesSingleton.Study.UpdateFromClone(clonedLighthouseProject);
 
 				// Adding the row does not touch check state. The new row starts unchecked, so the
 				// label stays as it was.
@@ -388,18 +391,20 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					.Select(item => item.Text),
 				StringComparer.OrdinalIgnoreCase);
 
-			using (var newForm = new RecodeMapSettingsForm(_eventManager, _dialogService))
+			using (var newForm = new RecodeMapSettingsForm())
 			{
-				newForm.UsedRecodeNames = usedNames;
-				// The form edits a clone, so cancelling leaves the listed map unchanged. On OK the
-				// clone replaces the row's tag.
-				newForm.RecodeMap = ((RecodeMap)lvRecodeMaps.SelectedItems[0].Tag).Clone();
+				// The form edits clones of the project and the map, so cancelling leaves the listed map
+				// unchanged. On OK the project is copied back and the map clone replaces the row's tag.
+				var clonedLighthouseProject = GlobalVariablesSingleton.Study.Clone();
+				newForm.Initialize(clonedLighthouseProject, usedNames, ((RecodeMap)lvRecodeMaps.SelectedItems[0].Tag).Clone());
 				newForm.Text = "Edit Recode Map";
 
 				if (_dialogService.Show(newForm, true) != true)
 				{
 					return;
 				}
+
+				GlobalVariablesSingleton.Study.UpdateFromClone(clonedLighthouseProject);
 
 				lvRecodeMaps.BeginUpdate();
 				m_bIgnoreEvents = true;

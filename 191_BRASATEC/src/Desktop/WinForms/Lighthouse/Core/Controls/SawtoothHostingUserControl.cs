@@ -17,6 +17,7 @@ using BRASATEC.Extensions.File.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
+using LighthouseStudio.Core.Classes.Upload;
 
 namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 

@@ -539,12 +539,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 };
 
                 ValidationResult<MaxDiffDesignerResult> designResult = new();
-                var progressForm = new ProgressForm { Text = "Generating Design" };
+                var progressForm = new BRASATEC.Desktop.Wpf.Progress.ProgressWindow { Title = "Generating Design" };
+                new System.Windows.Interop.WindowInteropHelper(progressForm).Owner = Handle;
                 try
                 {
-                    // The progress form is owned by ParentForm and is always hidden in the inner
+                    // The progress window is owned by this form and is always hidden in the inner
                     // finally, even when an error or cancellation occurs.
-                    progressForm.Show(ParentForm);     // Note: don't use the ownerWindow since a native window doesn't get passed into the backend business layer forms
+                    progressForm.Show();
 
                     var designer = new MaxDiffDesigner(null, null);
                     await Task.Run(() =>

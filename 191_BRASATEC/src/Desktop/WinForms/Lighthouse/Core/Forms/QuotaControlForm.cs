@@ -28,6 +28,7 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.Shared.CalvaVel.Abstractions;
 
 using CsvHelper;
@@ -696,9 +697,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 			await SaveCurrentQuotaCellSelectionAsync();
 
-			PrintStudySettingsForm frm = new PrintStudySettingsForm(_previewManager, _dialogService, _symbolTable, _configuration, _eventManager);
-			frm.QuickPrint(Question.Name, GlobalVariablesSingleton.Study, this, null, null);
-			frm.Close();
+			GlobalVariablesSingleton.Study.QuickPrint(Question.Name, this);
 		}
 
 		async void cmdRename_Click(Object sender, EventArgs e)

@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace BRASATEC.ZaldeVia.WPF.Windows
+{
+    public partial class LibraryWindow : Window
+    {
+        public LibraryWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

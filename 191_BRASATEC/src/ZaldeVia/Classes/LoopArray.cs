@@ -10,7 +10,6 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using EEventMessage = BRASATEC.ZaldeVia.Modules.EEventMessage.Enum;
-using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -124,16 +123,6 @@ namespace BRASATEC.ZaldeVia.Classes
             return result;
         }
 
-        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
-        {
-            Load(studyFile, projectConversion, dependencies);
-        }
-
-        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
-        {
-            Save(studyFile, dependencies);
-        }
-
         /// <summary>
         /// Loads information from the provided studyfile object 
         /// </summary>
@@ -167,7 +156,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(Count);
             foreach (Loop loop in this)
             {
-                loop.Save(studyFile, new Dictionary<string, object>());
+                loop.Save(studyFile);
             }
         }
 
@@ -187,7 +176,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int lIdx = 0; lIdx < lNumLoops; lIdx++)
             {
                 var loop = new Loop();
-                loop.Load(oStudyFile, projectConversion, new Dictionary<string, object>());
+                loop.Load(oStudyFile, projectConversion);
                 Add(loop);
             }
 

@@ -43,7 +43,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// evaluated price, so the price is emitted once however many pairs exist. With Count 0 the
         /// result is an empty list and the price is dropped.
         /// </summary>
-        public BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions.IQstItem GetQstObject(SymbolTables oSymbolTables)
+        public ZaldeVia.Interfaces.IQstItem GetQstObject(SymbolTables oSymbolTables)
         {
             QstItemFactory oFactory = new QstItemFactory();
             QstItemList oTotalList = new QstItemList();

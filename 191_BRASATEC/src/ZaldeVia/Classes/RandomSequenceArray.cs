@@ -4,7 +4,6 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
-using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -141,16 +140,6 @@ namespace BRASATEC.ZaldeVia.Classes
             }
         }
 
-        void IPersistProjectData.Load(StudyFile studyFile, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
-        {
-            Load(studyFile, projectConversion, dependencies);
-        }
-
-        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
-        {
-            Save(studyFile, dependencies);
-        }
-
         public void Load(StudyFile studyFile, IProjectConversion projectConversion, params object[] a)
         {
             int version = studyFile.Stream.ReadLineInt32();
@@ -182,7 +171,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             foreach (RandomSequence sequence in _randomSequences)
             {
-                sequence.Save(studyFile, new Dictionary<string, object>());
+                sequence.Save(studyFile);
             }
         }
 
@@ -194,7 +183,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int index = 0; index < count; ++index)
             {
                 RandomSequence sequence = new RandomSequence();
-                sequence.Load(studyFile, projectConversion, new Dictionary<string, object>());
+                sequence.Load(studyFile, projectConversion);
                 _randomSequences.Add(sequence);
             }
         }

@@ -138,16 +138,6 @@ namespace BRASATEC.ZaldeVia.Classes
         {
         }
 
-        void IPersistProjectData.Load(StudyFile studyFile, Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, IDictionary<string, object> dependencies)
-        {
-            Load(studyFile, projectConversion, dependencies);
-        }
-
-        void IPersistProjectData.Save(StudyFile studyFile, IDictionary<string, object> dependencies)
-        {
-            Save(studyFile, dependencies);
-        }
-
         /// <summary>
         /// The file layout is a version line, a count line, then each block in order. Save writes
         /// the same layout.
@@ -186,7 +176,7 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(Count);
             for (int i = 0; i <= Count - 1; i++)
             {
-                _randomizedBlocks[i].Save(studyFile, new Dictionary<string, object>());
+                _randomizedBlocks[i].Save(studyFile);
             }
         }
 
@@ -199,7 +189,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int index = 0; index < count; index++)
             {
                 RandomizedBlock randomizedBlock = new RandomizedBlock(_eventManager);
-                randomizedBlock.Load(studyFile, projectConversion, new Dictionary<string, object>());
+                randomizedBlock.Load(studyFile, projectConversion);
                 _randomizedBlocks.Add(randomizedBlock);
             }
         }

@@ -5,7 +5,7 @@ using ZalmeRex.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
 using AldeTix.Wcf.Interfaces;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using BRASATEC.ZaldeVia.Controls;
 using WPF.Core;
 
@@ -130,7 +130,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		private void dlgAca_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
 			// Uses the id of the tab last selected.
-			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 			hlpevent.Handled = true;
 		}
 		

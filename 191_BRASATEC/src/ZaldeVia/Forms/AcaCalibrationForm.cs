@@ -1,5 +1,6 @@
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
+using AldeTix.WinForms.Classes;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -28,10 +29,10 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		public Label lblNote;
 
-        readonly global::WPF.Core.IDialogService _dialogService;
+        readonly WPF.Core.IDialogService _dialogService;
         readonly ZalmeRex.Core.ILicenseManager _licenseManager;
 
-		public AcaCalibrationForm(global::WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
+		public AcaCalibrationForm(WPF.Core.IDialogService dialogService, ZalmeRex.Core.ILicenseManager licenseManager)
 		{
             _dialogService = dialogService;
             _licenseManager = licenseManager;
@@ -285,7 +286,7 @@ namespace BRASATEC.ZaldeVia.Forms
         /// </summary>
         private void frmACACalib_HelpRequested(System.Object sender, System.Windows.Forms.HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             hlpevent.Handled = true;
         }
 
@@ -479,11 +480,11 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 case m_lQuestionTextTab:
                     yield return new JintWinFormsButton(this.ctlHeader1.cmdEditText, "ButtonEditHeader1");
-                    yield return new JintWinFormsButton(this.ctlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+                    yield return new JintWinFormsButton(this.ctlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
                     yield return new JintWinFormsButton(this.ctlHeader2.cmdEditText, "ButtonEditHeader2");
-                    yield return new JintWinFormsButton(this.ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+                    yield return new JintWinFormsButton(this.ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
                     yield return new JintWinFormsButton(this.ctlFooter.cmdEditText, "ButtonEditFooter");
-                    yield return new JintWinFormsButton(this.ctlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
+                    yield return new JintWinFormsButton(this.ctlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
                     break;
 
                 // The listing order here follows the visual order of the Format page, not the
@@ -497,7 +498,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     yield return new JintWinFormsTextBox(this.ctlCellPadding, "TextboxCellPadding");
                     yield return new JintWinFormsButton(this.ctrlColor1.btSelectColor, "ButtonAltColor1");
                     yield return new JintWinFormsButton(this.ctrlColor2.btSelectColor, "ButtonAltColor2");
-                    yield return new JintWinFormsButton(this.ctlLevelText.cmdFormat, "ButtonFormatLevelText");
+                    yield return new JintWinFormsButton(this.ctlLevelText.btFormat, "ButtonFormatLevelText");
                     yield return new JintWinFormsComboBox(this.cboInputBoxAlign, "ComboboxInputAlignment");
                     yield return new JintWinFormsTextBox(this.ctlCalAnchorMin, "TextboxMinimum");
                     yield return new JintWinFormsTextBox(this.ctlCalAnchorMax, "TextboxMaximum");
@@ -550,8 +551,8 @@ namespace BRASATEC.ZaldeVia.Forms
         public BRASATEC.ZaldeVia.Components.NumericTextBox ctlLevelBorder;
         public BRASATEC.ZaldeVia.Components.NumericTextBox ctlTaskWidth;
         public BRASATEC.ZaldeVia.Components.NumericTextBox ctlCellPadding;
-        public BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctrlColor1;
-        public BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctrlColor2;
+        public BRASATEC.ZaldeVia.Controls.ColorPicker ctrlColor1;
+        public BRASATEC.ZaldeVia.Controls.ColorPicker ctrlColor2;
         public System.Windows.Forms.Label lblLayout;
         public System.Windows.Forms.Label lblTaskAlign;
         public System.Windows.Forms.Label lblCellPadding;
@@ -574,7 +575,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private System.Windows.Forms.TabPage _tabSettings_Tab4;
         private System.Windows.Forms.TabPage _tabSettings_Tab5;
         public System.Windows.Forms.TabControl tabSettings;
-        private BRASATEC.ZaldeVia.Controls.TextFormatEditor ctlLevelText;
+        private BRASATEC.ZaldeVia.Controls.FormatEditor ctlLevelText;
         private System.Windows.Forms.Label lblLevelText;
 
         protected override void Dispose(bool Disposing)
@@ -600,7 +601,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.fraACACALFormat = new System.Windows.Forms.GroupBox();
             this.lblLevelText = new System.Windows.Forms.Label();
             this.cboInputBoxAlign = new System.Windows.Forms.ComboBox();
-            this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
             this.ctlCalAnchorMin = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlCalAnchorMax = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.lblCalAnchorMin = new System.Windows.Forms.Label();
@@ -613,8 +614,8 @@ namespace BRASATEC.ZaldeVia.Forms
             this.ctlLevelBorder = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlTaskWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlCellPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
-            this.ctrlColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
-            this.ctrlColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctrlColor1 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctrlColor2 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
             this.lblLayout = new System.Windows.Forms.Label();
             this.lblTaskAlign = new System.Windows.Forms.Label();
             this.lblCellPadding = new System.Windows.Forms.Label();

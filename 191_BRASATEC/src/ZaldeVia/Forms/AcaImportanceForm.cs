@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Classes;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using BRASATEC.ZaldeVia.Interfaces;
 using AldeTix.Wcf.Interfaces;
 using AldeTix.Wcf.Classes;
@@ -260,7 +260,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void frmACAImp_HelpRequested(Object sender, HelpEventArgs hlpevent)
 		{
-			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
 			hlpevent.Handled = true;
 		}
 
@@ -377,19 +377,19 @@ namespace BRASATEC.ZaldeVia.Forms
 				case 0:
 					{
 						yield return new JintWinFormsButton(ctlHeader1.cmdEditText, "ButtonEditHeader1");
-						yield return new JintWinFormsButton(ctlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+						yield return new JintWinFormsButton(ctlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
 
 						yield return new JintWinFormsButton(ctlHeader2.cmdEditText, "ButtonEditHeader2");
-						yield return new JintWinFormsButton(ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+						yield return new JintWinFormsButton(ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
 
 						yield return new JintWinFormsButton(ctlScaleHeader.cmdEditText, "ButtonEditScaleHeader");
-						yield return new JintWinFormsButton(ctlScaleHeader.ctlFormat.cmdFormat, "ButtonFormatScaleHeader");
+						yield return new JintWinFormsButton(ctlScaleHeader.ctlFormat.btFormat, "ButtonFormatScaleHeader");
 
 						yield return new JintWinFormsButton(ctlLevelText.cmdEditText, "ButtonEditLevelText");
-						yield return new JintWinFormsButton(ctlLevelText.ctlFormat.cmdFormat, "ButtonFormatLevelText");
+						yield return new JintWinFormsButton(ctlLevelText.ctlFormat.btFormat, "ButtonFormatLevelText");
 
 						yield return new JintWinFormsButton(ctlFooter.cmdEditText, "ButtonEditFooter");
-						yield return new JintWinFormsButton(ctlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
+						yield return new JintWinFormsButton(ctlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
 						break;
 					}
 
@@ -411,7 +411,7 @@ namespace BRASATEC.ZaldeVia.Forms
 						yield return new JintWinFormsButton(ctrlColor2.btSelectColor, "ButtonAltColor2");
 
 						yield return new JintWinFormsButton(cmdAnchorText, "ButtonSpecifyAnchor");
-						yield return new JintWinFormsButton(ctlAnchorText.cmdFormat, "ButtonFormatSpecifyAnchor");
+						yield return new JintWinFormsButton(ctlAnchorText.btFormat, "ButtonFormatSpecifyAnchor");
 						break;
 					}
 
@@ -486,14 +486,14 @@ namespace BRASATEC.ZaldeVia.Forms
 			this.ctlAttributes = new BRASATEC.ZaldeVia.Controls.Attributes();
 			this.picFormat = new System.Windows.Forms.PictureBox();
 			this.fraACAImpFormat = new System.Windows.Forms.GroupBox();
-			this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+			this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
 			this.cmdAnchorText = new System.Windows.Forms.Button();
 			this.fraQuestionFormat = new System.Windows.Forms.GroupBox();
 			this.ctlQuestWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
 			this.ctlRowLabelWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
 			this.ctlCellPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
-			this.ctrlColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
-			this.ctrlColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+			this.ctrlColor1 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+			this.ctrlColor2 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
 			this.lblCellPadding = new System.Windows.Forms.Label();
 			this.lblRowLabelWidth = new System.Windows.Forms.Label();
 			this.lblQuestWidth = new System.Windows.Forms.Label();
@@ -976,7 +976,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		public FormattedTextEditor ctlLevelText;
 		public FormattedTextEditor ctlFooter;
 		public Attributes ctlAttributes;
-		public TextFormatEditor ctlAnchorText;
+		public FormatEditor ctlAnchorText;
 		public System.Windows.Forms.Button cmdAnchorText;
 		public System.Windows.Forms.GroupBox fraACAImpFormat;
 		public Components.NumericTextBox ctlQuestWidth;

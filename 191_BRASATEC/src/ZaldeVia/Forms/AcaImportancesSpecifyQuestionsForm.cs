@@ -172,7 +172,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgImpSpecifyQuestions_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             hlpevent.Handled = true;
         }
 

@@ -4,10 +4,13 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
+using BRASATEC.LighthouseStudio.GlobalUtilities;
+using BRASATEC.LighthouseStudio.DataStore.Classes;
 using BRASATEC.LighthouseStudio.Modules;
 using AldeTix.Wcf.Interfaces;
 using WPF.Core;
 using ZalmeRex.Core;
+using ApplicationSettings = BRASATEC.LighthouseStudio.AppSettings.Properties.Settings;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -50,14 +53,14 @@ namespace BRASATEC.ZaldeVia.Forms
 		private System.Windows.Forms.TabPage _tabSettings_Tab5;
 		public System.Windows.Forms.TabControl tabSettings;
 		public BRASATEC.ZaldeVia.Controls.Attributes ctlAttributes;
-		public BRASATEC.ZaldeVia.Controls.TextFormatEditor ctlAnchorText;
+		public BRASATEC.ZaldeVia.Controls.FormatEditor ctlAnchorText;
 		public System.Windows.Forms.Button cmdAnchorText;
 		public System.Windows.Forms.GroupBox fraAcaParFormat;
 		public BRASATEC.ZaldeVia.Components.NumericTextBox ctlQuestWidth;
 		public BRASATEC.ZaldeVia.Components.NumericTextBox ctlLevelBorder;
 		public BRASATEC.ZaldeVia.Components.NumericTextBox ctlCellPadding;
-		public BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctrlColor1;
-		public BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctrlColor2;
+		public BRASATEC.ZaldeVia.Controls.ColorPicker ctrlColor1;
+		public BRASATEC.ZaldeVia.Controls.ColorPicker ctrlColor2;
 		public System.Windows.Forms.Label lblCellPadding;
 		public System.Windows.Forms.Label lblQuestBorder;
 		public System.Windows.Forms.Label lblQuestWidth;
@@ -78,7 +81,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlHeader2;
 		private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlOrText;
 		private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlFooter;
-		private BRASATEC.ZaldeVia.Controls.TextFormatEditor ctlLevelText;
+		private BRASATEC.ZaldeVia.Controls.FormatEditor ctlLevelText;
 
         public BRASATEC.ZaldeVia.Classes.AcaExercise Exercise
         {
@@ -106,15 +109,15 @@ namespace BRASATEC.ZaldeVia.Forms
 			this.ctlAttributes = new BRASATEC.ZaldeVia.Controls.Attributes();
 			this.picFormat = new System.Windows.Forms.PictureBox();
 			this.fraAcaParFormat = new System.Windows.Forms.GroupBox();
-			this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+			this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
 			this.cmdAnchorText = new System.Windows.Forms.Button();
-			this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+			this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
 			this.fraQuestFormat = new System.Windows.Forms.GroupBox();
 			this.ctlQuestWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
 			this.ctlLevelBorder = new BRASATEC.ZaldeVia.Components.NumericTextBox();
 			this.ctlCellPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
-			this.ctrlColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
-			this.ctrlColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+			this.ctrlColor1 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+			this.ctrlColor2 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
 			this.lblCellPadding = new System.Windows.Forms.Label();
 			this.lblQuestBorder = new System.Windows.Forms.Label();
 			this.lblQuestWidth = new System.Windows.Forms.Label();

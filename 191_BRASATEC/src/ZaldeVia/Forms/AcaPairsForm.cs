@@ -5,7 +5,9 @@ using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.Interfaces;
+using BRASATECForms.SharedControls;
 using BRASATEC.LighthouseStudio.Interfaces;
+using ApplicationSettings = BRASATEC.LighthouseStudio.AppSettings.Properties.Settings;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

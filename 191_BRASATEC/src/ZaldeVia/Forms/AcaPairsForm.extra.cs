@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using BRASATEC.LighthouseStudio.UIControls;
 using AldeTix.Wcf.Interfaces;
 using BRASATEC.LighthouseStudio.Interfaces;
 using WPF.Core;
 using ZalmeRex.Core;
 using BRASATEC.ZaldeVia.Controls;
+using AldeTix.WinForms.IApplicationLibraries.ProgramManagers;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -216,7 +218,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void frmAcaPairs_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
 			// Marks the request as handled so the default help handling does not run as well.
 			hlpevent.Handled = true;
 		}
@@ -257,16 +259,16 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				case m_lQuestionTextTab:
 					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlHeader1.cmdEditText, "ButtonEditHeader1"));
-					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1"));
+					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1"));
 
 					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlHeader2.cmdEditText, "ButtonEditHeader2"));
-					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2"));
+					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2"));
 
 					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlOrText.cmdEditText, "ButtonEditOrText"));
-					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlOrText.ctlFormat.cmdFormat, "ButtonFormatOrText"));
+					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlOrText.ctlFormat.btFormat, "ButtonFormatOrText"));
 
 					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlFooter.cmdEditText, "ButtonEditFooter"));
-					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter")); 
+					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlFooter.ctlFormat.btFormat, "ButtonFormatFooter")); 
 					break;
 				case m_lAttributesTab:
 					break;
@@ -281,9 +283,9 @@ namespace BRASATEC.ZaldeVia.Forms
 
 					// The anchor button is exposed only while the format tab is open.
 					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.cmdAnchorText, "ButtonSpecifyAnchor"));
-					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlAnchorText.cmdFormat, "ButtonFormatSpecifyAnchor"));
+					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlAnchorText.btFormat, "ButtonFormatSpecifyAnchor"));
 
-					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlLevelText.cmdFormat, "ButtonFormatLevelText")); 
+					yield return (new AldeTix.Wcf.Classes.JintWinFormsButton(this.ctlLevelText.btFormat, "ButtonFormatLevelText")); 
 					break;
 				case m_lAcaDesignTab:
 					yield return (new AldeTix.Wcf.Classes.JintWinFormsCheckBox(this.ctlAcaDesign.chkRandLevsInRats, "CheckboxRandomizeLevels"));

@@ -1,14 +1,17 @@
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
+using BRASATEC.Windows.HtmlEditing;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Controls;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Windows.Application.MTab;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
+using ActiproSoftware.UI.WinForms.Controls.Docking;
 using BRASATEC.LighthouseStudio.Interfaces;
 using WPF.Core;
 using ZalmeRex.Core;
@@ -230,7 +233,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 	    private void frmACARating_HelpRequested(object sender, HelpEventArgs hlpevent)
 	    {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 		    hlpevent.Handled = true;
 	    }
 
@@ -338,13 +341,13 @@ namespace BRASATEC.ZaldeVia.Forms
                 //q-text
                 case 0:
                     yield return new JintWinFormsButton(this.ctlHeader1.cmdEditText, "ButtonEditHeader1");
-                    yield return new JintWinFormsButton(this.ctlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+                    yield return new JintWinFormsButton(this.ctlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
                     yield return new JintWinFormsButton(this.ctlHeader2.cmdEditText, "ButtonEditHeader2");
-                    yield return new JintWinFormsButton(this.ctlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+                    yield return new JintWinFormsButton(this.ctlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
                     yield return new JintWinFormsButton(this.ctlScaleHeader.cmdEditText, "ButtonEditScaleHeader");
-                    yield return new JintWinFormsButton(this.ctlScaleHeader.ctlFormat.cmdFormat, "ButtonFormatScaleHeader");
+                    yield return new JintWinFormsButton(this.ctlScaleHeader.ctlFormat.btFormat, "ButtonFormatScaleHeader");
                     yield return new JintWinFormsButton(this.ctlFooter.cmdEditText, "ButtonEditFooter");
-                    yield return new JintWinFormsButton(this.ctlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
+                    yield return new JintWinFormsButton(this.ctlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
                     break;
                 //attributes
                 case 1:
@@ -357,8 +360,8 @@ namespace BRASATEC.ZaldeVia.Forms
                     yield return new JintWinFormsButton(this.ctrlColor1.btSelectColor, "ButtonAltColor1");
                     yield return new JintWinFormsButton(this.ctrlColor2.btSelectColor, "ButtonAltColor2");
                     yield return new JintWinFormsButton(this.cmdAnchorText, "ButtonSpecifyAnchor");
-                    yield return new JintWinFormsButton(this.ctlAnchorText.cmdFormat, "ButtonFormatSpecifyAnchor");
-                    yield return new JintWinFormsButton(this.ctlLevelText.cmdFormat, "ButtonFormatLevelText");
+                    yield return new JintWinFormsButton(this.ctlAnchorText.btFormat, "ButtonFormatSpecifyAnchor");
+                    yield return new JintWinFormsButton(this.ctlLevelText.btFormat, "ButtonFormatLevelText");
                     break;
                 //aca design
                 case 3:
@@ -430,12 +433,12 @@ namespace BRASATEC.ZaldeVia.Forms
             this.ctlFooter = new BRASATEC.ZaldeVia.Controls.FormattedTextEditor();
             this.picFormat = new System.Windows.Forms.PictureBox();
             this.fraAcaRatFormat = new System.Windows.Forms.GroupBox();
-            this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
-            this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            this.ctlLevelText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
+            this.ctlAnchorText = new BRASATEC.ZaldeVia.Controls.FormatEditor();
             this.cmdAnchorText = new System.Windows.Forms.Button();
             this.fraQuestionFormat = new System.Windows.Forms.GroupBox();
-            this.ctrlColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
-            this.ctrlColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctrlColor1 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctrlColor2 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
             this.ctlQuestWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlRowLabelWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlCellPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
@@ -928,7 +931,7 @@ namespace BRASATEC.ZaldeVia.Forms
         public FormattedTextEditor ctlScaleHeader;
         public FormattedTextEditor ctlFooter;
         public Attributes ctlAttributes;
-        public TextFormatEditor ctlAnchorText;
+        public FormatEditor ctlAnchorText;
         public Button cmdAnchorText;
         public GroupBox fraAcaRatFormat;
         public ColorPicker ctrlColor1;
@@ -956,6 +959,6 @@ namespace BRASATEC.ZaldeVia.Forms
         private TabPage _tabSettings_Tab5;
         public TabControl tabSettings;
         public Label lblNote;
-        private TextFormatEditor ctlLevelText;
+        private FormatEditor ctlLevelText;
     }
 }

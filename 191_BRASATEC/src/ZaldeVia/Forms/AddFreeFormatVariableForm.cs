@@ -18,8 +18,6 @@ namespace BRASATEC.ZaldeVia.Forms
 
     using AldeTix.Wcf.Classes;
     using AldeTix.Wcf.Interfaces;
-    using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
-    using MultiPanel = BRASATEC.Desktop.WinForms.Core.MultiPanel;
 
     /// <summary>
     ///     Summary description for AddFreeFormatVariableForm.
@@ -1670,13 +1668,13 @@ namespace BRASATEC.ZaldeVia.Forms
             this.lblErrName = new System.Windows.Forms.Label();
             this.btCancel = new System.Windows.Forms.Button();
             this.btOK = new System.Windows.Forms.Button();
-            this.multiPanel1 = new BRASATEC.Desktop.WinForms.Core.MultiPanel();
-            this.panelRadioSettings = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.multiPanel1 = new BRASATEC.ZaldeVia.Components.MultiPanel();
+            this.panelRadioSettings = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.groupRadio = new System.Windows.Forms.GroupBox();
             this.lblDataTypeRadio = new System.Windows.Forms.Label();
             this.cboRadioDataType = new System.Windows.Forms.ComboBox();
             this.ckRadioRequireResponse = new System.Windows.Forms.CheckBox();
-            this.panelCheckboxSettings = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.panelCheckboxSettings = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.groupCheckbox = new System.Windows.Forms.GroupBox();
             this.lblNumCheckboxes = new System.Windows.Forms.Label();
             this.txtNumCheckboxes = new System.Windows.Forms.TextBox();
@@ -1686,13 +1684,13 @@ namespace BRASATEC.ZaldeVia.Forms
             this.rdCheckNoRange = new System.Windows.Forms.RadioButton();
             this.lblMaxChecks = new System.Windows.Forms.Label();
             this.lblMinChecks = new System.Windows.Forms.Label();
-            this.panelSelectSettings = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.panelSelectSettings = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.groupSelect = new System.Windows.Forms.GroupBox();
             this.label1 = new System.Windows.Forms.Label();
             this.cboComboDataType = new System.Windows.Forms.ComboBox();
             this.ckRequireCombo = new System.Windows.Forms.CheckBox();
             this.lblDefResponseDef = new System.Windows.Forms.Label();
-            this.panelNumericTextSettings = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.panelNumericTextSettings = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.groupNumeric = new System.Windows.Forms.GroupBox();
             this.txtNumericNA = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
             this.lblNumericNA = new System.Windows.Forms.Label();
@@ -1702,21 +1700,21 @@ namespace BRASATEC.ZaldeVia.Forms
             this.ckAllowDecimal = new System.Windows.Forms.CheckBox();
             this.lblNumericMax = new System.Windows.Forms.Label();
             this.lblNumericMin = new System.Windows.Forms.Label();
-            this.panelTextboxSettings = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.panelTextboxSettings = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.groupText = new System.Windows.Forms.GroupBox();
             this.txtTextMaxChars = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
             this.txtTextMinChars = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
             this.lblTextMaxChars = new System.Windows.Forms.Label();
             this.lblTextMinChars = new System.Windows.Forms.Label();
             this.ckTextRequireResponse = new System.Windows.Forms.CheckBox();
-            this.panelTextAreaSettings = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.panelTextAreaSettings = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.groupTextArea = new System.Windows.Forms.GroupBox();
             this.txtTextAreaMaxChars = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
             this.txtTextAreaMinChars = new BRASATEC.ZaldeVia.Controls.ScriptTextBox();
             this.ckTextAreaRequireResponse = new System.Windows.Forms.CheckBox();
             this.lblTextAreaMinChars = new System.Windows.Forms.Label();
             this.lblTextAreaMaxChars = new System.Windows.Forms.Label();
-            this.panelHiddenSettings = new BRASATEC.Desktop.WinForms.Core.MultiPanelPage();
+            this.panelHiddenSettings = new BRASATEC.ZaldeVia.Components.MultiPanelPage();
             this.groupHidden = new System.Windows.Forms.GroupBox();
             this.label2 = new System.Windows.Forms.Label();
             this.cboHiddenDataType = new System.Windows.Forms.ComboBox();

@@ -58,7 +58,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private GroupBox fraRespOptFormat;
 
-        private TextFormatEditor ctlRespOptFormat;
+        private FormatEditor ctlRespOptFormat;
 
         private GroupBox fraRandomizeRespOpts;
 
@@ -404,7 +404,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void frmCONSTSUMForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
 
@@ -636,7 +636,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.ctrlQuestion = new BRASATEC.ZaldeVia.Controls.FormattedTextEditor();
             this._tabSettings_Tab2 = new System.Windows.Forms.TabPage();
             this.fraRespOptFormat = new System.Windows.Forms.GroupBox();
-            this.ctlRespOptFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            this.ctlRespOptFormat = new BRASATEC.ZaldeVia.Controls.FormatEditor();
             this.fraRandomizeRespOpts = new System.Windows.Forms.GroupBox();
             this.picRandomizeRespOpts = new System.Windows.Forms.PictureBox();
             this.chkRandomizeRespOpts = new System.Windows.Forms.CheckBox();

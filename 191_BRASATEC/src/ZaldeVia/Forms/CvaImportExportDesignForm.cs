@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Windows.Application;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
 

@@ -11,8 +11,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Alphaleonis.Win32.Filesystem;
-using File = Alphaleonis.Win32.Filesystem.File;
-using Path = Alphaleonis.Win32.Filesystem.Path;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
@@ -1432,14 +1430,14 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void DataManagementForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
             hlpevent.Handled = true;
         }
         public string HelpContextId { get; set; }
 
         private void cmdHelp_Click(object sender, EventArgs e)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(this.HelpContextId);
         }
 
         private void cmdClose_Click(object sender, EventArgs e)
@@ -2633,19 +2631,6 @@ namespace BRASATEC.ZaldeVia.Forms
             fpsExportLog_Sheet.ActiveRowIndex = m_iCurrentEditRow;
             fpsExportLog_Sheet.Cells[m_iCurrentEditRow, ProgressColumn].Value = iProgress;
             System.Windows.Forms.Application.DoEvents();
-        }
-
-        /// <summary>
-        /// The update's value is a fraction from 0 to 1, or NaN when the work has no measurable
-        /// progress; SendProgress takes a percentage.
-        /// </summary>
-        public void Report(BRASATEC.Shared.Progress.Abstractions.ProgressUpdate value)
-        {
-            SendMessage(value.Status);
-            if (!double.IsNaN(value.Value))
-            {
-                SendProgress(Convert.ToInt32(value.Value * 100));
-            }
         }
 
         public bool Failed { get; set; }

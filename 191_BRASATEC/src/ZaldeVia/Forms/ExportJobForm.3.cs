@@ -9,7 +9,9 @@ using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using AcbcDesign;
 using System.Runtime.Remoting.Messaging;
+using CoreLicenseManager;
 
 namespace BRASATEC.ZaldeVia.Forms
 {

@@ -14,7 +14,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using WPF.Core;
-using MultiPanelPage = BRASATEC.Desktop.WinForms.Core.MultiPanelPage;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -50,14 +49,14 @@ namespace BRASATEC.ZaldeVia.Forms
     private GroupBox fraExportSettings;
     private TextBox txtExportName;
     private Label lblExportName;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanel multiPanel;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelStandard;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelOpenEnd;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelLoops;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelACA;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelMaxDiff;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelCBC;
-    private BRASATEC.Desktop.WinForms.Core.MultiPanelPage panelACBC;
+    private BRASATEC.ZaldeVia.Components.MultiPanel multiPanel;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelStandard;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelOpenEnd;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelLoops;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelACA;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelMaxDiff;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelCBC;
+    private BRASATEC.ZaldeVia.Components.MultiPanelPage panelACBC;
     private GroupBox fraStdExportFields;
     private Button cmdStdExportFields;
     private Label lblStdExportFieldsStatus;

@@ -293,7 +293,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdHelp_Click(object sender, EventArgs e)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
         }
 
         private void cmdImportDesign_Click(object sender, EventArgs e)
@@ -349,7 +349,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgCbcImportExportDesign_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             // Marking the event handled stops the F1 request from also bubbling to the parent
             // form.
             hlpevent.Handled = true;

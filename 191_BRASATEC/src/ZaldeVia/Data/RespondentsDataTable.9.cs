@@ -868,8 +868,12 @@ namespace BRASATEC.ZaldeVia.Data
                                                         {
                                                             case MaxDiffAnchoredUtilityConversionType.RAW:
                                                             case MaxDiffAnchoredUtilityConversionType.INTERVAL:
+                                                            case MaxDiffAnchoredUtilityConversionType.LOGIT_WITH_ANCHOR:
                                                             case MaxDiffAnchoredUtilityConversionType.PROBABILITY_SCALED:
                                                                 score = utilityRecord.Utilities[iIdx];
+                                                                break;
+                                                            case MaxDiffAnchoredUtilityConversionType.HIT_RATE_MINUS_CHANCE:
+                                                                score = (int)(score * numItemsPerSet);
                                                                 break;
                                                         }
                                                     }
@@ -877,10 +881,15 @@ namespace BRASATEC.ZaldeVia.Data
                                                     {
                                                         switch (notAnchoredScaling)
                                                         {
+                                                            case MaxDiffNotAnchoredUtilityConversionType.RAW:
+                                                            case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_DIFFS:
                                                             case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED:
                                                             case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_INTERVAL:
                                                             case MaxDiffNotAnchoredUtilityConversionType.PROBABILITY_SCALED:
                                                                 score = utilityRecord.Utilities[iIdx];
+                                                                break;
+                                                            case MaxDiffNotAnchoredUtilityConversionType.HIT_RATE_MINUS_CHANCE:
+                                                                score = (int)(score * numItemsPerSet);
                                                                 break;
                                                         }
                                                     }

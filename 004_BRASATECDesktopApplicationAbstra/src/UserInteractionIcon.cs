@@ -17,6 +17,7 @@ public enum UserInteractionIcon
     Alert = Warning,
     Caution = Warning,
     Exclamation = Warning,
+    AttentionMark = Warning,
     Stop = Error,
     Fatal = Error
 }

@@ -7,5 +7,7 @@ public enum VersionCheckOptions
 {
     Latest,
     Update,
-    Disable
+    Disable,
+    CheckPopup,
+    CheckBar
 };

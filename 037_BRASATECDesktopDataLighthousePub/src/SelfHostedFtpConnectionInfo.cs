@@ -22,7 +22,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Publishing
 		/// </summary>
 		public SelfHostedFtpConnectionInfo()
 		{
-			ConnectionType = FtpConnectionType.None;
+			ConnectionType = FtpConnectionType.Auto;
 			HostName = string.Empty;
 			Port = string.Empty;
 			IsPassive = true;

@@ -87,7 +87,9 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager {
         AcademicLab,
 
         [Description("Academic Research")]
-        AcademicResearch
+        AcademicResearch,
+
+        MachineFloatingDevelopment
     }
 
     /// <summary>

@@ -325,27 +325,26 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.WordImport
 
             switch (select.Type)
             {
-                case SelectInputType.Choose1:
-                    lighthouseSelect.SelectType = SelectQuestionInputType.Radio;
+                case SelectInputType.RadioButton:
+                    lighthouseSelect.SelectType = SelectQuestionInputType.RADIO;
                     lighthouseSelect.RequireResponse = select.Required.Value;
                     break;
-                case SelectInputType.ChooseN:
-                    lighthouseSelect.SelectType = SelectQuestionInputType.Checkbox;
+                case SelectInputType.Checkbox:
+                    lighthouseSelect.SelectType = SelectQuestionInputType.CHECK;
                     // A checkbox range is set only when both Minimum and Maximum are given. With
                     // only one of them present, no check verification is configured.
                     if (select.Minimum != null)
                     {
                         if (select.Maximum != null)
                         {
-                            lighthouseSelect.CheckVerType = CheckVerificationType.Range;
+                            lighthouseSelect.CheckVerType = CheckVerificationType.RANGE;
                             lighthouseSelect.MinChecks = select.Minimum.Value.ToString();
                             lighthouseSelect.MaxChecks = select.Maximum.Value.ToString();
                         }
                     }
                     break;
-                case SelectInputType.ChooseAny:
-                    // ChooseAny maps to a dropdown here.
-                    lighthouseSelect.SelectType = SelectQuestionInputType.Dropdown;
+                case SelectInputType.Dropdown:
+                    lighthouseSelect.SelectType = SelectQuestionInputType.COMBO;
                     lighthouseSelect.RequireResponse = select.Required.Value;
                     break;
             }
@@ -448,20 +447,20 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.WordImport
             // A ranking type that matches no case leaves RankType at its default.
             switch (ranking.Type)
             {
-                case RankingInputType.Each:
-                    lighthouseRanking.RankType = RankingQuestionInputType.DnD_AssignEveryItemTo1OfNRanksOrGroup;
+                case RankingInputType.DragToContainer:
+                    lighthouseRanking.RankType = RankingQuestionInputType.DRAG_AND_DROP_CONTAINER;
                     break;
-                case RankingInputType.Order:
-                    lighthouseRanking.RankType = RankingQuestionInputType.DnD_AssignItemsTo1OfNRanksOrGroups;
+                case RankingInputType.SortVertically:
+                    lighthouseRanking.RankType = RankingQuestionInputType.DRAG_AND_DROP_VERTICAL;
                     break;
-                case RankingInputType.AssignOne:
-                    lighthouseRanking.RankType = RankingQuestionInputType.DnD_AssignItemsTo1OfNRanksOrGroups_WithGroup;
+                case RankingInputType.SortHorizontally:
+                    lighthouseRanking.RankType = RankingQuestionInputType.DRAG_AND_DROP_HORIZONTAL;
                     break;
-                case RankingInputType.Choose1:
-                    lighthouseRanking.RankType = RankingQuestionInputType.Radio;
+                case RankingInputType.Numeric:
+                    lighthouseRanking.RankType = RankingQuestionInputType.NUMERIC;
                     break;
-                case RankingInputType.ChooseN:
-                    lighthouseRanking.RankType = RankingQuestionInputType.Checkbox;
+                case RankingInputType.Dropdown:
+                    lighthouseRanking.RankType = RankingQuestionInputType.COMBO;
                     break;
             }
 
@@ -540,8 +539,8 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.WordImport
             lighthouseSemanticDiff.RandomizeRowListItems = semanticDiff.RandomizeRows;
             // The two column randomization flags cannot both be true, because each one tests a
             // different value of the same setting.
-            lighthouseSemanticDiff.RandomizeColumnLists = semanticDiff.RandomizeColumns == SemanticDifferentialColumnRandomization.ListOrder;
-            lighthouseSemanticDiff.RandomizeColumnListItems = semanticDiff.RandomizeColumns == SemanticDifferentialColumnRandomization.ListItemOrder;
+            lighthouseSemanticDiff.RandomizeColumnLists = semanticDiff.RandomizeColumns == SemanticDifferentialColumnRandomization.Columns;
+            lighthouseSemanticDiff.RandomizeColumnListItems = semanticDiff.RandomizeColumns == SemanticDifferentialColumnRandomization.IndividualItems;
 
             // Skips here are attached after the settings, unlike most other kinds. Either order
             // works because WriteSkips reads only the name and the skips.
@@ -570,13 +569,13 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.WordImport
 
             switch (grid.Direction)
             {
-                case GridDirection.ByRow:
+                case GridDirection.Rows:
                     lighthouseGrid.VariableDir = GridQuestionVariableDirection.Rows;
                     // There is one variable per row-list item, for example 5 rows give 5
                     // variables.
                     variables = grid.RowList.Items.Count;
                     break;
-                case GridDirection.ByColumn:
+                case GridDirection.Columns:
                     lighthouseGrid.VariableDir = GridQuestionVariableDirection.Columns;
                     variables = grid.ColumnList.Items.Count;
                     break;
@@ -584,12 +583,12 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.WordImport
 
             switch (grid.Type)
             {
-                case GridInputType.Select1:
+                case GridInputType.RadioButton:
                     // The same instance is added once for each variable, so all the grid's
                     // variables share one settings object. Changing one later changes them all.
                     var select1 = new Classes.GridVariableSelect()
                     {
-                        SelectType = SelectQuestionInputType.Radio,
+                        SelectType = SelectQuestionInputType.RADIO,
                         RequireResponse = grid.Required.Value
                     };
 
@@ -599,17 +598,17 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.WordImport
                     }
 
                     break;
-                case GridInputType.SelectN:
+                case GridInputType.Checkbox:
                     var selectN = new Classes.GridVariableSelect()
                     {
-                        SelectType = SelectQuestionInputType.Checkbox
+                        SelectType = SelectQuestionInputType.CHECK
                     };
 
                     // The range check is set when either bound is given, unlike WriteSelect, which
                     // needs both.
                     if (grid.Minimum.HasValue || grid.Maximum.HasValue)
                     {
-                        selectN.CheckVerType = CheckVerificationType.Range;
+                        selectN.CheckVerType = CheckVerificationType.RANGE;
 
                         if (grid.Minimum.HasValue)
                         {
@@ -703,17 +702,17 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.WordImport
             // Qualified must have a value, or this throws. False gives Disqualified.
             if (terminate.Qualified.Value)
             {
-                lighthouseTerminate.TerminationStatus = RespondentTerminationStatus.Qualified;
+                lighthouseTerminate.TerminationStatus = RespondentTerminationStatus.TERM_COMPLETE;
             }
             else
             {
-                lighthouseTerminate.TerminationStatus = RespondentTerminationStatus.Disqualified;
+                lighthouseTerminate.TerminationStatus = RespondentTerminationStatus.TERM_INCOMPLETE;
             }
 
             // Without a URL, the redirect method and URL keep their defaults.
             if (terminate.HasUrl)
             {
-                lighthouseTerminate.RedirectMethod = Data.Lighthouse.Core.TerminationRedirectMethod.OnSite_View_DisplayTerminate;
+                lighthouseTerminate.RedirectMethod = Desktop.Data.Lighthouse.Core.TerminationRedirectMethod.Immediately;
                 lighthouseTerminate.RedirectUrl = terminate.Url;
             }
 
@@ -734,32 +733,32 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.WordImport
                 // Skip.
                 switch (skip.Type)
                 {
-                    case SkipType.AlwaysSkip:
-                        lighthouseSkip.SkipType = Modules.SkipType.Unconditional;
+                    case SkipType.PreSkip:
+                        lighthouseSkip.SkipType = Modules.SkipType.PRE_SKIP;
                         break;
-                    case SkipType.TestLogic:
-                        lighthouseSkip.SkipType = Modules.SkipType.Conditional;
+                    case SkipType.PostSkip:
+                        lighthouseSkip.SkipType = Modules.SkipType.POST_SKIP;
                         break;
                 }
 
                 switch (skip.ToType)
                 {
-                    case SkipToType.NextPage:
-                        lighthouseSkip.SkipToType = Modules.SkipToType.NextPage;
+                    case SkipToType.NextQuestion:
+                        lighthouseSkip.SkipToType = Modules.SkipToType.NEXT_QUESTION;
                         break;
-                    case SkipToType.EndOfSurvey:
-                        lighthouseSkip.SkipToType = Modules.SkipToType.EndOfInterview;
+                    case SkipToType.EndOfBlock:
+                        lighthouseSkip.SkipToType = Modules.SkipToType.END_OF_BLOCK;
                         break;
-                    case SkipToType.TerminateWithList:
-                        lighthouseSkip.SkipToType = Modules.SkipToType.TerminateInterviewWithList;
+                    case SkipToType.NextLoopIteration:
+                        lighthouseSkip.SkipToType = Modules.SkipToType.NEXT_LOOP_ITERATION;
                         break;
-                    case SkipToType.TerminateWithoutList:
-                        lighthouseSkip.SkipToType = Modules.SkipToType.TerminateInterviewWithoutList;
+                    case SkipToType.EndOfLoop:
+                        lighthouseSkip.SkipToType = Modules.SkipToType.END_OF_LOOP;
                         break;
                     // Any other target is treated as a jump to the question named in skip.To. That
                     // name is not checked against the questions that were removed.
                     default:
-                        lighthouseSkip.SkipToType = Modules.SkipToType.Question;
+                        lighthouseSkip.SkipToType = Modules.SkipToType.NAMED_QUESTION;
                         lighthouseSkip.SkipTo = skip.To;
                         break;
 

@@ -8,6 +8,17 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions
         NotLoaded,
         Normal,
         Preview,
-        AcbcTestDesign
+        AcbcTestDesign,
+        AnalysisOnly,
+        Tools,
+        Brief,
+        SPSS,
+        Online,
+        Stub,
+        Survey,
+        Writer,
+        CATScenario,
+        EndUser,
+        Test
     }
 }

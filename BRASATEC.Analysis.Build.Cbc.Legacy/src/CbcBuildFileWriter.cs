@@ -259,10 +259,28 @@ namespace BRASATEC.Analysis.Build.Cbc.Legacy
 		/// </summary>
 		public void GetReport(IReportGrid reportGrid)
 		{
-			void Line(string text, ReportGridFontStyles style = ReportGridFontStyles.Bold, int lineFeeds = 1)
+			WriteReport((text, style, lineFeeds) =>
 			{
 				reportGrid.Write(text, fontStyle: style);
 				reportGrid.LineFeed(lineFeeds);
+			});
+		}
+
+		/// <summary>
+		/// The same report as plain text, each line followed by its line feeds.
+		/// </summary>
+		public string GetReport()
+		{
+			var report = new StringBuilder();
+			WriteReport((text, style, lineFeeds) => report.Append(text).Append('\n', lineFeeds));
+			return report.ToString();
+		}
+
+		private void WriteReport(Action<string, ReportGridFontStyles, int> write)
+		{
+			void Line(string text, ReportGridFontStyles style = ReportGridFontStyles.Bold, int lineFeeds = 1)
+			{
+				write(text, style, lineFeeds);
 			}
 
 			if (_respondentsWritten > 0 && _expandedTasksWritten > 0)

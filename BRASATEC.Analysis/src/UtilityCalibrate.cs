@@ -32,5 +32,19 @@ namespace BRASATEC.Analysis
             dIntercept = my - dSlope * mx;
             dFit = sxx > 0 && syy > 0 ? sxy / Math.Sqrt(sxx * syy) : 0;
         }
+
+        /// <summary>
+        /// Calibrates one respondent's utilities to the likelihoods of the concepts (sums of their
+        /// utilities): each utility is multiplied by the slope of Calibrate and takes an equal share
+        /// of its intercept over the attributes, so the utilities of a whole product sum to
+        /// intercept + slope * (their former sum). constant is the fit of Calibrate.
+        /// </summary>
+        public static void CalibrateUtilities(double[] adConceptUtilitySums, double[] adLikelihoods, int nAttributes, ref double[] adUtilities, ref double dConstant)
+        {
+            double dIntercept = 0, dSlope = 0;
+            Calibrate(adConceptUtilitySums, adLikelihoods, ref dIntercept, ref dSlope, ref dConstant);
+            for (int i = 0; i < adUtilities.Length; i++)
+                adUtilities[i] = adUtilities[i] * dSlope + dIntercept / nAttributes;
+        }
     }
 }

@@ -29,6 +29,7 @@ namespace BRASATEC.Data.Conjoint
         Normal = Linear,
         LinearValues = Linear,
         FullProfileNominalContinuous = Linear,
+        Orthogonal = Linear,
         UserDefined = UserSpecified,
         UserLinear = UserSpecified,
         User_Coded_Numeric = UserSpecified,

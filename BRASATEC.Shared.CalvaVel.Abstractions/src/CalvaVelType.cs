@@ -148,6 +148,12 @@ namespace BRASATEC.Shared.CalvaVel.Abstractions
         LANGUAGE_NAME,
         READ_FROM_FILE,
         SCRIPT_BOOL,
-        MAXDIFF_EXERCISE
+        MAXDIFF_EXERCISE,
+        ENUMERABLE_U,
+        NUMERIC_U,
+        ENUMERABLE_H,
+        ENUMERABLE_P,
+        ENUMERABLE_M,
+        ENUMERABLE_F
     }
 }

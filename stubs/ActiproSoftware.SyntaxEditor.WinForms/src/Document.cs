@@ -25,6 +25,7 @@ namespace ActiproSoftware.SyntaxEditor
         LexicalState LexicalState { get; }
         SyntaxLanguage Language { get; }
         HighlightingStyle HighlightingStyle { get; }
+        bool IsWhitespace { get; }
         bool HasFlag(LexicalParseFlags flag);
     }
 
@@ -54,6 +55,7 @@ namespace ActiproSoftware.SyntaxEditor
         public SyntaxLanguage Language { get; }
         public HighlightingStyle HighlightingStyle { get; }
         public LexicalParseFlags Flags { get; }
+        public bool IsWhitespace => TextStream.IsWhitespace(this);
         public bool HasFlag(LexicalParseFlags flag) => (Flags & flag) == flag;
         public override string ToString() => Key + "[" + StartOffset + "," + EndOffset + ")";
     }
@@ -74,6 +76,21 @@ namespace ActiproSoftware.SyntaxEditor
         public Color BackColor { get; set; } = Color.Empty;
         public bool Bold { get; set; }
         public bool Italic { get; set; }
+    }
+
+    /// <summary>
+    /// A zero-based line and character of a document.
+    /// </summary>
+    public struct Position
+    {
+        public Position(int line, int character)
+        {
+            Line = line;
+            Character = character;
+        }
+
+        public int Line { get; }
+        public int Character { get; }
     }
 
     public struct TextRange
@@ -369,6 +386,24 @@ namespace ActiproSoftware.SyntaxEditor
         public TextStream GetTextStream(int offset) => new TextStream(this, offset);
 
         /// <summary>
+        /// The line and character of an offset.
+        /// </summary>
+        public Position OffsetToPosition(int offset)
+        {
+            var lines = Lines;
+            var line = lines.IndexOf(offset);
+            return new Position(line, offset - lines[line].StartOffset);
+        }
+
+        /// <summary>
+        /// Removes length characters from the offset.
+        /// </summary>
+        public void DeleteText(DocumentModificationType type, int offset, int length, DocumentModificationOptions options)
+        {
+            Text = Text.Remove(offset, length);
+        }
+
+        /// <summary>
         /// Loads a dynamic language definition from an XML file and makes it the document's language.
         /// </summary>
         public void LoadLanguageFromXml(string path, int encryptionKey)
@@ -453,6 +488,32 @@ namespace ActiproSoftware.SyntaxEditor
             {
                 if (!IsWhitespace(Token))
                 {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Moves by a number of tokens (back when negative), stopping at the first or last token.
+        /// </summary>
+        public void SeekToken(int tokenCount)
+        {
+            var index = Tokens.IndexOf(_offset);
+            if (index >= 0)
+            {
+                _offset = Tokens[Math.Max(0, Math.Min(index + tokenCount, Tokens.Count - 1))].StartOffset;
+            }
+        }
+
+        public bool GoToNextTokenWithID(int id)
+        {
+            for (var index = Tokens.IndexOf(_offset) + 1; index > 0 && index < Tokens.Count; index++)
+            {
+                if (Tokens[index].ID == id)
+                {
+                    _offset = Tokens[index].StartOffset;
                     return true;
                 }
             }

@@ -81,7 +81,7 @@ namespace ActiproSoftware.SyntaxEditor
     /// The editor: a rich text box whose key command links run before the box handles a key.
     /// Ctrl+U makes the selection lower case, as in the real editor.
     /// </summary>
-    public class SyntaxEditor : RichTextBox
+    public class SyntaxEditor : ActiproSoftware.WinUICore.UIControl
     {
         public SyntaxEditor()
         {

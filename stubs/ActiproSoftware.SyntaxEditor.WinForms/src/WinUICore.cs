@@ -1,7 +1,25 @@
-// Stand-in for ActiproSoftware.WinUICore: key bindings and the command links of an editor.
+// Stand-in for ActiproSoftware.WinUICore: the editor's base control, key bindings and the command
+// links of an editor.
 using System;
 using System.Collections.ObjectModel;
+using System.Drawing;
 using System.Windows.Forms;
+
+namespace ActiproSoftware.WinUICore
+{
+    /// <summary>
+    /// The base of the editor controls: measures the size its content wants in a given space.
+    /// </summary>
+    public class UIControl : RichTextBox
+    {
+        public Size DesiredSize { get; private set; }
+
+        public void Measure(Graphics g, Size availableSize)
+        {
+            DesiredSize = GetPreferredSize(availableSize);
+        }
+    }
+}
 
 namespace ActiproSoftware.WinUICore.Input
 {

@@ -92,6 +92,12 @@ namespace Infragistics.Documents.Excel
             target.ShowGridLines = sheet.DisplayOptions.ShowGridlines;
             target.ShowRowColHeaders = sheet.DisplayOptions.ShowRowAndColumnHeaders;
 
+            // Column formats first, so the cells' own formats written below override them.
+            foreach (var column in sheet.Columns.Where(c => c.HasCellFormat))
+            {
+                WriteFormat(target.Column(column.Index + 1).Style, column.CellFormat);
+            }
+
             foreach (var row in sheet.Rows)
             {
                 if (row.Height >= 0)
@@ -139,7 +145,7 @@ namespace Infragistics.Documents.Excel
             }
 
             var frozen = sheet.DisplayOptions.FrozenPaneSettings;
-            if (frozen.FrozenRows > 0 || frozen.FrozenColumns > 0)
+            if (sheet.DisplayOptions.PanesAreFrozen && (frozen.FrozenRows > 0 || frozen.FrozenColumns > 0))
             {
                 target.SheetView.Freeze(frozen.FrozenRows, frozen.FrozenColumns);
             }

@@ -79,6 +79,11 @@ namespace Infragistics.Documents.Excel
 
         public bool ShowGridlines { get; set; } = true;
 
+        /// <summary>
+        /// Whether FrozenPaneSettings apply when the sheet is written.
+        /// </summary>
+        public bool PanesAreFrozen { get; set; } = true;
+
         public FrozenPaneSettings FrozenPaneSettings { get; } = new FrozenPaneSettings();
     }
 
@@ -289,6 +294,8 @@ namespace Infragistics.Documents.Excel
         /// </summary>
         internal const double PixelsPerCharacter = 7.0;
 
+        private WorksheetCellFormat _cellFormat;
+
         internal WorksheetColumn(Worksheet worksheet, int index)
         {
             Worksheet = worksheet;
@@ -303,6 +310,10 @@ namespace Infragistics.Documents.Excel
         /// The width in 1/256ths of a character; -1 for the default width.
         /// </summary>
         public int Width { get; set; } = -1;
+
+        public bool HasCellFormat => _cellFormat != null;
+
+        public IWorksheetCellFormat CellFormat => _cellFormat ??= new WorksheetCellFormat();
 
         public void SetWidth(double value, WorksheetColumnWidthUnit units)
         {

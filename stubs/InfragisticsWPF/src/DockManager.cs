@@ -108,6 +108,43 @@ namespace Infragistics.Windows.DockManager
 
         public IEnumerable<ContentPane> GetPanes(PaneNavigationOrder order) => _panes.ToList();
 
+        /// <summary>
+        /// The split panes declared in the dock manager.
+        /// </summary>
+        public ObservableCollection<SplitPane> Panes { get; } = new ObservableCollection<SplitPane>();
+
+        /// <summary>
+        /// Writes the named content panes of the split panes with their visibility; there is no
+        /// docking to record.
+        /// </summary>
+        public string SaveLayout()
+        {
+            var layout = new System.Xml.Linq.XElement("xamDockManager",
+                NamedPanes().Select(pane => new System.Xml.Linq.XElement("contentPane",
+                    new System.Xml.Linq.XAttribute("name", pane.Name),
+                    new System.Xml.Linq.XAttribute("visibility", pane.Visibility))));
+            return layout.ToString();
+        }
+
+        /// <summary>
+        /// Gives the named content panes the visibility a saved layout holds for them.
+        /// </summary>
+        public void LoadLayout(string layout)
+        {
+            var saved = System.Xml.Linq.XElement.Parse(layout).Elements("contentPane")
+                .ToDictionary(e => (string)e.Attribute("name"), e => (string)e.Attribute("visibility"));
+            foreach (var pane in NamedPanes())
+            {
+                if (saved.TryGetValue(pane.Name, out var visibility))
+                {
+                    pane.Visibility = (Visibility)Enum.Parse(typeof(Visibility), visibility);
+                }
+            }
+        }
+
+        private IEnumerable<ContentPane> NamedPanes() =>
+            Panes.SelectMany(split => split.Items.OfType<ContentPane>()).Where(pane => !string.IsNullOrEmpty(pane.Name));
+
         internal void SetActivePane(ContentPane pane)
         {
             var old = ActivePane;

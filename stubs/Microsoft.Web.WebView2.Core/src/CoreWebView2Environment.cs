@@ -32,6 +32,25 @@ namespace Microsoft.Web.WebView2.Core
             completion.SetException(new WebView2RuntimeNotFoundException());
             return completion.Task;
         }
+
+        public CoreWebView2PrintSettings CreatePrintSettings()
+        {
+            return new CoreWebView2PrintSettings();
+        }
+    }
+
+    /// <summary>
+    /// Page margins of a print, in inches.
+    /// </summary>
+    public class CoreWebView2PrintSettings
+    {
+        public double MarginTop { get; set; }
+
+        public double MarginBottom { get; set; }
+
+        public double MarginLeft { get; set; }
+
+        public double MarginRight { get; set; }
     }
 
     public class CoreWebView2CookieManager
@@ -59,7 +78,19 @@ namespace Microsoft.Web.WebView2.Core
 
         public CoreWebView2Settings Settings { get; } = new CoreWebView2Settings();
 
+        public CoreWebView2Environment Environment { get; }
+
         public event EventHandler<CoreWebView2DOMContentLoadedEventArgs> DOMContentLoaded;
+
+        /// <summary>
+        /// There is no engine to render the page, so the print fails as the environment does.
+        /// </summary>
+        public Task<bool> PrintToPdfAsync(string resultFilePath, CoreWebView2PrintSettings printSettings)
+        {
+            var completion = new TaskCompletionSource<bool>();
+            completion.SetException(new WebView2RuntimeNotFoundException());
+            return completion.Task;
+        }
 
         /// <summary>
         /// There is no page to post to.

@@ -213,6 +213,19 @@ namespace BRASATEC.LighthouseStudio.ViewModels
             }
         }
 
+        /// <summary>
+        /// A change of the selected nodes previews the nodes now selected, searched the same way
+        /// as for ActiveNode.
+        /// </summary>
+        private async void NodesChanged(EventToCommandArgs obj)
+        {
+            var nodes = StandardQuestionsMode
+                ? CurrentParentNode.Children.Map(v => true, v => (v as FolderNode)?.Children ?? new List<LibraryNode>())
+                : CurrentParentNode.Children;
+
+            await RefreshPreviewAsync(nodes.Where(v => v.IsSelected).ToList()).ConfigureAwait(false);
+        }
+
         // INPUT / OUTPUT PROPERTIES
         #region INPUT / OUTPUT PROPERTIES
 

@@ -9,6 +9,7 @@ using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.VariableCoding.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
+using BRASATEC.Shared.MemoryFile;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
@@ -325,11 +326,11 @@ internal class AcaBuildAdapter
     engineSettings.Write(197121);
     engineSettings.Write("Valletec Software ACA/HB");
     engineSettings.Write(0); // reserved
-    engineSettings.Write(hbSettings.BurnInIterations);
-    engineSettings.Write(hbSettings.SavedDraws);
+    engineSettings.Write(hbSettings.NumBurnInIters);
+    engineSettings.Write(hbSettings.NumDraws);
     engineSettings.Write(1); // FIXED: Degree
     engineSettings.Write(0); // NumPairedHoldouts
-    if (hbSettings.FitModel == AcaHbFitModel.Pairs)
+    if (hbSettings.FitModel == EAcaHbFitModel.Enum.PAIRS)
     {
       engineSettings.Write((short)0);
     }
@@ -347,7 +348,7 @@ internal class AcaBuildAdapter
       engineSettings.Write(constraintAtts[i]);
     }
 
-    engineSettings.Write(hbSettings.RandomSeed); // RandSeed
+    engineSettings.Write(hbSettings.RandomStartingSeed); // RandSeed
     engineSettings.Write(false); // Blended
     engineSettings.Write(false); // TotalSumConstraint
     engineSettings.Write(false); // Priors

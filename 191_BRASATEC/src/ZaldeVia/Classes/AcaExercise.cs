@@ -83,11 +83,11 @@ namespace BRASATEC.ZaldeVia.Classes
             AttributesPS = new PrintSettings();
             ProhibitionsPS = new PrintSettings();
 
-            _maxAcaAtts = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.RESEARCH,
-                                       LicenseManager.LicenseComponent.AcaAttributes);
+            _maxAcaAtts = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Aca,
+                                       LicenseManager.LicenseComponent.Attributes);
 
-            _maxAcaLevels = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.RESEARCH,
-                LicenseManager.LicenseComponent.AcaLevels);
+            _maxAcaLevels = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Aca,
+                LicenseManager.LicenseComponent.Levels);
             // Cleared by Load only for the newest file version.
             _newExercise = true;
         }
@@ -762,7 +762,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public override bool IsLicenseExceeded(out string strError)
         {
-            if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.RESEARCH)
+            if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Aca)
                 && LighthouseProject.IsSampleAcaStudy())
             {
                 strError = null;

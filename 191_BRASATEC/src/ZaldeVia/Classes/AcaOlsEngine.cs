@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using FarPoint.Win.Spread;
+using BRASATEC.Analysis;
 using BRASATEC.Analysis.Aca.Ols;
 using BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;

@@ -152,7 +152,7 @@ public class AcbcAttributeList : List<IAcbcAttribute>, ICloneable<AcbcAttributeL
                 //
 
                 var assignCond = new QstItemList();
-                // Lists the Conditional and SummedPrice attributes at other positions that sit
+                // Lists the Normal and SummedPrice attributes at other positions that sit
                 // inside this primary attribute.
                 for (var j = 0; j < Count; j++)
                 {
@@ -160,7 +160,7 @@ public class AcbcAttributeList : List<IAcbcAttribute>, ICloneable<AcbcAttributeL
                     {
                         switch (this[j].AttributeType)
                         {
-                            case AcbcAttributeType.Conditional:
+                            case AcbcAttributeType.Normal:
                             case AcbcAttributeType.SummedPrice:
                                 if (oExercise.AlternativeSpecificManager.ContainsConditionalAttributeWithinPrimaryAttribute(j, i))
                                 {

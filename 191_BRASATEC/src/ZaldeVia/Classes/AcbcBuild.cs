@@ -70,7 +70,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
     public int NumCovariates => _analysisModel.HbSettings.PopulationModelSettings.AlphaMatrixInfo.NumCodedCovariates;
 
-    private FarpointSpreadWrapper _spreadResults;
+    private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarpointSpreadWrapper _spreadResults;
 
     public AcbcBuild(ILighthouseProject lighthouseProject, string baseName)
     {
@@ -420,7 +420,7 @@ namespace BRASATEC.ZaldeVia.Classes
       {
         if (_exercise.AttributeListManager.Attributes[lIdx].AttributeType == AcbcAttributeType.SummedPrice)
         {
-          if (_analysisModel.AnalysisAttributeListManager.AttributeList.FirstOrDefault(a => a.AttributeListIndex == lIdx).Coding != AttributeCodingMethod.LinearAsContinuous)
+          if (_analysisModel.AnalysisAttributeListManager.AttributeList.FirstOrDefault(a => a.AttributeListIndex == lIdx).Coding != AttributeCodingMethod.Linear)
             return lIdx;
           else
             return -1;
@@ -1207,7 +1207,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
       if (_spreadResults == null)
       {
-        _spreadResults = new FarpointSpreadWrapper();
+        _spreadResults = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.FarpointSpreadWrapper();
       }
 
       // Package up the build

@@ -213,7 +213,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Logit
                         case 1:
-                            codingMethod = AttributeCodingMethod.Criterion;
+                            codingMethod = AttributeCodingMethod.Excluded;
                             break;
                         // Linear
                         case 2:
@@ -221,7 +221,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Polynomial
                         case 3:
-                            codingMethod = AttributeCodingMethod.Polynomial;
+                            codingMethod = AttributeCodingMethod.LogLinear;
                             break;
                         // Piece-wise Linear
                         case 4:
@@ -233,7 +233,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Piece-wise Linear Continuous Left
                         case 6:
-                            codingMethod = AttributeCodingMethod.LinearLeft;
+                            codingMethod = AttributeCodingMethod.UserSpecified;
                             break;
                         default:
                             throw new NotImplementedException();
@@ -285,7 +285,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Logit
                         case 1:
-                            doubleCodingMethod = AttributeCodingMethod.Criterion;
+                            doubleCodingMethod = AttributeCodingMethod.Excluded;
                             break;
                         // Linear
                         case 2:
@@ -293,7 +293,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Polynomial
                         case 3:
-                            doubleCodingMethod = AttributeCodingMethod.Polynomial;
+                            doubleCodingMethod = AttributeCodingMethod.LogLinear;
                             break;
                         // Piece-wise Linear
                         case 4:
@@ -305,7 +305,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Piece-wise Linear Continuous Left
                         case 6:
-                            doubleCodingMethod = AttributeCodingMethod.LinearLeft;
+                            doubleCodingMethod = AttributeCodingMethod.UserSpecified;
                             break;
                         default:
                             throw new NotImplementedException();
@@ -355,7 +355,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Logit
                         case 1:
-                            attributeCodingMethod = AttributeCodingMethod.Criterion;
+                            attributeCodingMethod = AttributeCodingMethod.Excluded;
                             break;
                         // Linear
                         case 2:
@@ -363,7 +363,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Polynomial
                         case 3:
-                            attributeCodingMethod = AttributeCodingMethod.Polynomial;
+                            attributeCodingMethod = AttributeCodingMethod.LogLinear;
                             break;
                         // Piece-wise Linear
                         case 4:
@@ -375,7 +375,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             break;
                         // Piece-wise Linear Continuous Left
                         case 6:
-                            attributeCodingMethod = AttributeCodingMethod.LinearLeft;
+                            attributeCodingMethod = AttributeCodingMethod.UserSpecified;
                             break;
                         default:
                             throw new NotImplementedException();

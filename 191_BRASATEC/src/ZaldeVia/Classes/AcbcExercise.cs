@@ -630,8 +630,8 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             strError = "";
             string strHeader = @"ACBC Exercise '" + Name + @"' - ";
-            var iAcbcAttributeListMaxCount = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Acbc, LicenseManager.LicenseComponent.AcbcAttributeListMaxCount);
-            var iAcbcLevelListMaxCount = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Acbc, LicenseManager.LicenseComponent.AcbcLevelListMaxCount);
+            var iAcbcAttributeListMaxCount = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Acbc, LicenseManager.LicenseComponent.Attributes);
+            var iAcbcLevelListMaxCount = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Acbc, LicenseManager.LicenseComponent.Levels);
             IQList oAttListAsIQList = LighthouseProject.ListManager.FirstOrDefault(x => x.Name == AttributeListManager.AttributeListName);
             PredefinedList oAttList = LighthouseProject.ListManager.GetParentListByNameOrDefault(AttributeListManager.AttributeListName);
 

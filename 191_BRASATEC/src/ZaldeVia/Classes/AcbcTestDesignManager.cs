@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using BRASATEC.Shared.CalvaVel.PerlWriter;
 using BRASATEC.Shared.CalvaVel.Abstractions;
@@ -11,6 +12,8 @@ using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Licensing.Abstractions;
 using BRASATEC.Desktop.LocalServer.Perl.RestHandler;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
+using BRASATEC.Extensions.Core;
+using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
@@ -290,21 +293,21 @@ namespace BRASATEC.ZaldeVia.Classes
                 SimultaneousRespondents = 1
             };
 
-            DataGeneratorEngine oGenEng = new DataGeneratorEngine(study, _perlToolsApiProvider, _eventManager, _dialogService, settings, fieldLogic, testDesignStudyPath, false, null);
+            DataGeneratorEngine oGenEng = new DataGeneratorEngine(study, settings, fieldLogic, testDesignStudyPath, false, null);
             if (CheckCancel())
             {
-                oGenEng.Canceled = true;
                 // make sure the test study dir is deleted
                 FolderHelpers.SynchronouslyDeleteDirectory(testDesignStudyPath, true);
                 return;
             }
 
-            oGenEng.RunSimpleAcbcTestDesignDataGeneration(_reporter);
+            var canceled = new CancellationTokenSource();
+            oGenEng.RunAcbcTestDesign(new ReporterProgress(this, canceled), canceled.Token);
 
             // Errors do not stop the method; the caller has to check Errors afterwards.
             if (oGenEng.ContainsErrors) Errors = oGenEng.EventLog;
 
-            if (oGenEng.Canceled)
+            if (canceled.IsCancellationRequested)
             {
                 FolderHelpers.SynchronouslyDeleteDirectory(study.StudyFolder, true);
             }
@@ -329,6 +332,28 @@ namespace BRASATEC.ZaldeVia.Classes
         private bool CheckCancel()
         {
             return _reporter != null && _reporter.CheckForCancel();
+        }
+
+        /// <summary>
+        /// Hands the generator's progress on to the reporter and turns the reporter's cancel
+        /// request into a cancellation of the run.
+        /// </summary>
+        private class ReporterProgress : IProgress<ProgressUpdate>
+        {
+            private readonly AcbcTestDesignManager _manager;
+            private readonly CancellationTokenSource _canceled;
+
+            public ReporterProgress(AcbcTestDesignManager manager, CancellationTokenSource canceled)
+            {
+                _manager = manager;
+                _canceled = canceled;
+            }
+
+            public void Report(ProgressUpdate value)
+            {
+                _manager._reporter?.Report(value);
+                if (_manager.CheckCancel()) _canceled.Cancel();
+            }
         }
     }
 }

@@ -363,7 +363,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     strFieldToValidate = match.Groups[1].Value;
                                 }
 
-                                if (!_lighthouseProject.NameManager.Validate(strFieldToValidate, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.NameType.Column, out strError, true))
+                                if (!_lighthouseProject.NameManager.Validate(strFieldToValidate, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.NameType.MergedField, out strError, true))
                                 {
                                     throw new Exception("The file contains an invalid field '" + field + "'." + "  ERROR: " + strError);
                                 }
@@ -1306,7 +1306,13 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             if (ex.Message == "An item with the same key has already been added.")
             {
-                var strDupHeader = CsvFileHelpers.GetFirstRow(strFileName, null)
+                string[] firstRow;
+                using (var reader = new CsvFileReader(strFileName, false))
+                {
+                    firstRow = reader.ReadRecord();
+                }
+
+                var strDupHeader = firstRow
                     .GroupBy(x => x, StringComparer.OrdinalIgnoreCase).Where(g => g.Count() > 1)
                     .First().Key;
 
@@ -1360,7 +1366,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 strError = $"The number of current respondent data records ({iRespCnt}) is greater than or equal to the number a demo study permits ({10}).  No data records will be {"accumulated"}.";
                 return false;
             }
-            else if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Academic
+            else if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.AcademicLab
                      && iRespCnt >= 250)
             {
                 // under an academic lab license accumulations are not allowed if already at data record capacity
@@ -1389,7 +1395,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Academic)
+                    if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.AcademicLab)
                     {
                         if (iLabDiff <= 0)
                         {

@@ -40,6 +40,7 @@ namespace BRASATEC.ZaldeVia.Classes
         CrossTabulation = 32,
         Restore = 33,
         Marketsim = 34,
+        AcbcCbcSummaryFile = 35,
         // Intentionally not including Cfa, Efa, and Regression Trees
         // since those aren't analysis manager actions
         // and won't result in different defaults being used

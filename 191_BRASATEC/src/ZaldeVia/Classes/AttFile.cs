@@ -252,7 +252,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 ICondRel oCondPrice = null;
                 for (int i = 0; i < oCondRelMgr.Count; i++)
                 {
-                    if (oCondRelMgr[i].RelationshipType == ICondRel.EConditionalPriceType.Enum.PRICE)
+                    if (oCondRelMgr[i].RelationshipType == ConditionalRelationshipType.Price)
                     {
                         oCondPrice = oCondRelMgr[i];
                         break;
@@ -296,8 +296,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 // Exhaustively test
-                CTuple oTuple = new CTuple();
-                oTuple.Initialize(oCondPrice.AttributeCount);
+                IntegerTuple oTuple = new IntegerTuple();
+                oTuple.AddRange(new int[oCondPrice.AttributeCount]);
 
                 int[] aiIterator = new int[oCondPrice.AttributeCount];
                 for (int i = 0; i < aiIterator.Length; i++)
@@ -347,7 +347,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// only for a partial-profile attribute in range that also has a conditional attribute.
         /// Allowed missing rows with nonempty text set bContainsMissings.
         /// </summary>
-        private bool ContainsValidMissings(IExercise oEx, CTuple oTuple, int[] oIterators, int[] alAtts, ICondRel oCondPrice, ref bool bContainsMissings)
+        private bool ContainsValidMissings(IExercise oEx, IntegerTuple oTuple, int[] oIterators, int[] alAtts, ICondRel oCondPrice, ref bool bContainsMissings)
         {
             if (oEx is CvaExercise)
             {

@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Visitors;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Core;
@@ -121,27 +121,27 @@ namespace BRASATEC.ZaldeVia.Classes
                         // Per-feature labels apply only in per-feature mode and when this feature
                         // has a sequence order. The labels are then looked up by its position in
                         // that sequence list, not by its feature index.
-                        if (oExercise.MustHaveSettings.LeastMostLabelPerAttributeMode && oExercise.MustHaveSettings.AttributesWithSequenceOrder.Contains(i))
+                        if (oExercise.MustHaveTemplate.LeastMostLabelPerAttributeMode && oExercise.MustHaveTemplate.AttributesWithSequenceOrder.Contains(i))
                         {
-                            int sequenceIndex = oExercise.MustHaveSettings.AttributesWithSequenceOrder.IndexOf(i);
+                            int sequenceIndex = oExercise.MustHaveTemplate.AttributesWithSequenceOrder.IndexOf(i);
                             oQstMustHave.AddItem("at_least_text", oQstFactory.GetNewString(
-                            ScriptMethods.EmbeddedScriptToEmbeddedPerl(oExercise.MustHaveSettings.AtLeastLabels[sequenceIndex], symbolTable, configuration)));
+                            ScriptMethods.EmbeddedScriptToEmbeddedPerl(oExercise.MustHaveTemplate.AtLeastLabels[sequenceIndex], symbolTable, configuration)));
                             oQstMustHave.AddItem("at_most_text", oQstFactory.GetNewString(
-                            ScriptMethods.EmbeddedScriptToEmbeddedPerl(oExercise.MustHaveSettings.AtMostLabels[sequenceIndex], symbolTable, configuration)));
+                            ScriptMethods.EmbeddedScriptToEmbeddedPerl(oExercise.MustHaveTemplate.AtMostLabels[sequenceIndex], symbolTable, configuration)));
                             oQstMustHave.AddItem("position", new QstString
                             {
-                                Value = oExercise.MustHaveSettings.LeastMostLabelLocations[sequenceIndex] == ElementAlignment.LEFT ? "left" : "right"
+                                Value = oExercise.MustHaveTemplate.LeastMostLabelLocations[sequenceIndex] == ELeastMostLabelLocation.Enum.LEFT ? "left" : "right"
                             });
                         }
                         else
                         {
                             oQstMustHave.AddItem("at_least_text", oQstFactory.GetNewString(
-                                ScriptMethods.EmbeddedScriptToEmbeddedPerl(oExercise.MustHaveSettings.AtLeastLabelsAllAtts, symbolTable, configuration)));
+                                ScriptMethods.EmbeddedScriptToEmbeddedPerl(oExercise.MustHaveTemplate.AtLeastLabelsAllAtts, symbolTable, configuration)));
                             oQstMustHave.AddItem("at_most_text", oQstFactory.GetNewString(
-                                ScriptMethods.EmbeddedScriptToEmbeddedPerl(oExercise.MustHaveSettings.AtMostLabelsAllAtts, symbolTable, configuration)));
+                                ScriptMethods.EmbeddedScriptToEmbeddedPerl(oExercise.MustHaveTemplate.AtMostLabelsAllAtts, symbolTable, configuration)));
                             oQstMustHave.AddItem("position", new QstString
                             {
-                                Value = oExercise.MustHaveSettings.LeastMostLabelLocationAllAtts == ElementAlignment.LEFT ? "left" : "right"
+                                Value = oExercise.MustHaveTemplate.LeastMostLabelLocationAllAtts == ELeastMostLabelLocation.Enum.LEFT ? "left" : "right"
                             });
                         }
 
@@ -225,7 +225,7 @@ namespace BRASATEC.ZaldeVia.Classes
             foreach (var oAtt in m_aoAttributes)
             {
                 studyFile.Stream.WriteLine((int) oAtt.AttributeType);
-                oAtt.Save(studyFile, new Dictionary<string, object>());
+                oAtt.Save(studyFile);
             }
         }
 
@@ -255,7 +255,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 // Reading by index i relies on exactly one entry having been added in each pass.
-                m_aoAttributes[i].Load(oStudyFile, projectConversion, new Dictionary<string, object>());
+                m_aoAttributes[i].Load(oStudyFile, projectConversion);
             }
         }
         

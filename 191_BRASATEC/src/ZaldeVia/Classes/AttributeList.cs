@@ -10,7 +10,6 @@ using BRASATEC.ZaldeVia.Modules;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -182,7 +181,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					// Must have One
 					if (oExercise.DesignParams.NumMustHaves > 0)
 					{
-						QstItemDictionary mustHaveOne = new QstItemDictionary(String.Empty, true);
+						QstItemDictionary mustHaveOne = new QstItemDictionary(String.Empty, isVisibleConstantOnly: true);
 
 						// Per-attribute labels are used only in per-attribute mode when this
 						// attribute is in AttributesWithSequenceOrder; its position there indexes
@@ -192,13 +191,13 @@ namespace BRASATEC.ZaldeVia.Classes
 							var index = oExercise.MustHaveSettings.AttributesWithSequenceOrder.IndexOf(attributeIndex);
 							mustHaveOne.Add("at_least_text", new QstString(oExercise.MustHaveSettings.AtLeastLabels[index].EmbeddedScriptToEmbeddedPerl(symbolTable, configuration)));
 							mustHaveOne.Add("at_most_text", new QstString(oExercise.MustHaveSettings.AtMostLabels[index].EmbeddedScriptToEmbeddedPerl(symbolTable, configuration)));
-							mustHaveOne.Add("position", new QstString(oExercise.MustHaveSettings.LeastMostLabelLocations[index] == ElementAlignment.LEFT ? "left" : "right"));
+							mustHaveOne.Add("position", new QstString(oExercise.MustHaveSettings.LeastMostLabelLocations[index] == LeastMostLabelLocation.Left ? "left" : "right"));
 						}
 						else
 						{
 							mustHaveOne.Add("at_least_text", new QstString(oExercise.MustHaveSettings.AtLeastLabelsAllAtts.EmbeddedScriptToEmbeddedPerl(symbolTable, configuration)));
 							mustHaveOne.Add("at_most_text", new QstString(oExercise.MustHaveSettings.AtMostLabelsAllAtts.EmbeddedScriptToEmbeddedPerl(symbolTable, configuration)));
-							mustHaveOne.Add("position", new QstString(oExercise.MustHaveSettings.LeastMostLabelLocationAllAtts == ElementAlignment.LEFT ? "left" : "right"));
+							mustHaveOne.Add("position", new QstString(oExercise.MustHaveSettings.LeastMostLabelLocationAllAtts == LeastMostLabelLocation.Left ? "left" : "right"));
 						}
 						
 						qstAttribute.Add("must_have", mustHaveOne);

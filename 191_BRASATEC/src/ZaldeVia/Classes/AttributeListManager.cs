@@ -5,16 +5,19 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using LighthouseStudio.Core.Classes;
-using BRASATEC.Shared.CalvaVel.Evaluator;
-using BRASATEC.Shared.CalvaVel.PerlWriter;
-using BRASATEC.Shared.CalvaVel.Verifier;
-using BRASATEC.Shared.CalvaVel.Abstractions;
+using CalvaVel.Tools.Evaluator;
+using CalvaVel.Tools.PerlWriter.Visitors;
+using CalvaVel.Tools.Verifier;
+using CalvaVel.Tools.Visitors;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Studio.Infrastructure.Models;
+using static BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ProjectUtilityAbstractions;
+using BRASATEC.ZaldeVia.Utilities;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -47,7 +50,7 @@ namespace BRASATEC.ZaldeVia.Classes
             var listManager = oStudy.ListManager;
 
             // Verify Our Attribute List
-            IQList attList = listManager.GetListByName(AttributeListName);
+            IList attList = listManager.GetListByName(AttributeListName);
             if (attList != null)
             {
                 parentAttList = listManager.GetParentListByNameOrDefault(attList.Name);
@@ -73,7 +76,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Duplicate and label checks are skipped in Test mode, where the test copy's lists
                 // are built from a reduced test list rather than the user's text.
-                if (oStudy.StudyMode != ProjectMode.AcbcTestDesign)
+                if (oStudy.StudyMode != StudyMode.Test)
                 {
                     HashSet<string> setWrittenDisplayText = new HashSet<string>();
                     HashSet<string> setWrittenListItemText = new HashSet<string>();
@@ -143,9 +146,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 // Placeholder and "Exclusive" layout checks are skipped for Preview studies.
-                if (oStudy.StudyMode != ProjectMode.Preview)
+                if (oStudy.StudyMode != StudyMode.Preview)
                 {
-                    if (attList.ListType == QListType.Predefined)
+                    if (attList.ListType == EListType.Enum.PREDEFINED)
                     {
                         oResults.AddRange(
                             Attributes
@@ -155,7 +158,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                               + "A List of Levels must be specified for all attributes " +
                                               "(except the Summed Pricing Attribute if applicable).")));
 
-                        if (parentAttList.HasExclusiveListItem)
+                        if (parentAttList.HasExclusiveListItem())
                         {
                             ErrorQueryInfo eqiError = new ErrorQueryInfo(ErrorQueryType.Error,
                                 strPrefix + "List of Attributes - "
@@ -212,13 +215,13 @@ namespace BRASATEC.ZaldeVia.Classes
                         acbcAtt = (AcbcAttribute)oAtt;
 
                         String strLevelListName = acbcAtt.LevelListName;
-                        IQList levelList = listManager.GetListByName(strLevelListName);
+                        IList levelList = listManager.GetListByName(strLevelListName);
 
                         parentLevelsList = listManager.GetParentListByNameOrDefault(strLevelListName);
 
                         if (parentLevelsList != null)
                         {
-                            if (oStudy.StudyMode != ProjectMode.AcbcTestDesign)
+                            if (oStudy.StudyMode != StudyMode.Test)
                             {
                                 //Check if all displaytext is unique for this list of levels
                                 var setWrittenDisplayText = new HashSet<string>();
@@ -282,7 +285,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             // Only predefined level lists get the many-levels warning, because a
                             // constructed list may bring fewer levels into each questionnaire.
-                            if (levelList.ListType == QListType.Predefined &&
+                            if (levelList.ListType == EListType.Enum.PREDEFINED &&
                                 parentLevelsList.Count > 7)
                             {
                                 ErrorQueryInfo eqiError = new ErrorQueryInfo(ErrorQueryType.Warning,
@@ -368,11 +371,11 @@ namespace BRASATEC.ZaldeVia.Classes
                                 }
                             }
 
-                            if (oStudy.StudyMode != ProjectMode.Preview)
+                            if (oStudy.StudyMode != StudyMode.Preview)
                             {
-                                if (levelList.ListType == QListType.Predefined)
+                                if (levelList.ListType == EListType.Enum.PREDEFINED)
                                 {
-                                    if (parentLevelsList.HasExclusiveListItem)
+                                    if (parentLevelsList.HasExclusiveListItem())
                                     {
                                         ErrorQueryInfo eqiError =
                                             new ErrorQueryInfo(ErrorQueryType.Error,
@@ -393,7 +396,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     // CreateAttributeManager and the removal in PrepareTestStudy.
                                     foreach (ListItem item in parentLevelsList)
                                     {
-                                        if (item.IsExclusive)
+                                        if (item.Exclusive)
                                         {
                                             bItemFound = true;
                                         }
@@ -566,12 +569,11 @@ namespace BRASATEC.ZaldeVia.Classes
             studyFile.Stream.WriteLine(CurrentVersion);
 
             studyFile.Stream.WriteLine(AttributeListName);
-            var dependencies = new Dictionary<string, object>();
             Attributes.Save(studyFile);
-            SummedPricing.Save(studyFile, dependencies);
-            Prohibitions.Save(studyFile, dependencies);
+            SummedPricing.Save(studyFile);
+            Prohibitions.Save(studyFile);
             PriceAdjustments.Save(studyFile);
-            CondRelManager.Save(studyFile, dependencies);
+            CondRelManager.Save(studyFile);
         }
 
         #endregion Public Save / Load
@@ -582,24 +584,24 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             AttributeListName = oStudyFile.Stream.ReadLine();
             Attributes.Load(oStudyFile, lExerciseId, projectConversion);
-            var dependencies = new Dictionary<string, object>();
-            SummedPricing.Load(oStudyFile, projectConversion, dependencies);
-            Prohibitions.Load(oStudyFile, projectConversion, dependencies);
+            SummedPricing.Load(oStudyFile, lExerciseId, projectConversion);
+            Prohibitions.Load(oStudyFile, projectConversion);
             PriceAdjustments.Load(oStudyFile, projectConversion);
             // Conditional relationships are loaded last because they take an attribute manager
             // built from the attributes and lists already read.
-            dependencies["AttributeManager"] = CreateAttributeManager(null, false);
-            dependencies["AlternativeSpecificManager"] = AlternativeSpecificManager;
-            CondRelManager.Load(oStudyFile, projectConversion, dependencies);
+            CondRelManager.Load(
+                oStudyFile,
+                CreateAttributeManager(null, false),
+                AlternativeSpecificManager,
+                projectConversion);
         }
 
         private void ReadStudyFileVersion1(StudyFile oStudyFile, int lExerciseId, IProjectConversion projectConversion)
         {
             AttributeListName = oStudyFile.Stream.ReadLine();
             Attributes.Load(oStudyFile, lExerciseId, projectConversion);
-            var dependencies = new Dictionary<string, object>();
-            SummedPricing.Load(oStudyFile, projectConversion, dependencies);
-            Prohibitions.Load(oStudyFile, projectConversion, dependencies);
+            SummedPricing.Load(oStudyFile, lExerciseId, projectConversion);
+            Prohibitions.Load(oStudyFile, projectConversion);
         }
 
         #endregion Private Save / Load
@@ -621,7 +623,7 @@ namespace BRASATEC.ZaldeVia.Classes
             AlternativeSpecificManager = alternativeSpecificManager;
             AttributeListName = "";
             Attributes = new AttributeArray();
-            CondRelManager = new ConditionalRelationshipManager();
+            CondRelManager = new ConditionalRelationshipManager(_dialogService, _eventManager, this);
             SummedPricing = new AcbcSummedPricing();
             Prohibitions = new ProhibitionManager();
             PriceAdjustments = new PriceAdjustmentArray();
@@ -659,7 +661,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 oListMgr = (ListManager)_eventManager.GetListener("ListManager");
             }
 
-            AttributeManager oManager = new AttributeManager();
+            AttributeManager oManager = new AttributeManager(_eventManager, _dialogService);
 
             // Get the List of Attributes
             PredefinedList oPredefinedList = oListMgr.GetParentListByNameOrDefault(AttributeListName);
@@ -669,13 +671,13 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     IAttribute oAtt = Attributes[i];
 
-                    var attNew = new LhsConjointAttribute();
+                    AttributeBase attNew = new AttributeBase(_eventManager);
                     attNew.DisplayText = oPredefinedList[i].FriendlyLabelOrDisplayTextIfNone;
 
                     switch (oAtt.AttributeType)
                     {
                         case EAttributeType.Enum.ACBC:
-                            IQList list = oListMgr.GetListByName(oAtt.LevelListName);
+                            IList list = oListMgr.GetListByName(oAtt.LevelListName);
                             PredefinedList oPredefinedList2 = oListMgr.GetParentListByNameOrDefault(oAtt.LevelListName);
                             if (oPredefinedList2 != null)
                             {
@@ -684,12 +686,14 @@ namespace BRASATEC.ZaldeVia.Classes
                                     // Unless invalid members are requested, a constructed list's
                                     // levels stop at the first "Exclusive" parent item, which
                                     // relies on exclusives being trailing.
-                                    if (!bIncludeInvalidListMembers && list.ListType == QListType.Constructed && item.IsExclusive)
+                                    if (!bIncludeInvalidListMembers && list.ListType == EListType.Enum.CONSTRUCTED && item.Exclusive)
                                     {
                                         break;
                                     }
 
-                                    attNew.Add(new LhsConjointLevel { DisplayText = item.FriendlyLabelOrDisplayTextIfNone });
+                                    Level lvlNew = new Level();
+                                    lvlNew.DisplayText = item.FriendlyLabelOrDisplayTextIfNone;
+                                    attNew.AddLevel(lvlNew);
                                 }
                             }
 
@@ -870,7 +874,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Get List of Attributes for Preview Study
             if (oPreviewStudy.ListManager.GetListByName(AttributeListName) == null)
             {
-                IQList oList = oOrigStudy.ListManager.GetListByName(AttributeListName);
+                IList oList = oOrigStudy.ListManager.GetListByName(AttributeListName);
                 if (oList != null)
                 {
                     oPreviewStudy.ListManager.Add(oList.Clone());
@@ -891,7 +895,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     String strLevelListName = oAtt.LevelListName;
                     if (oPreviewStudy.ListManager.GetListByName(strLevelListName) == null)
                     {
-                        IQList oList = oOrigStudy.ListManager.GetListByName(strLevelListName);
+                        IList oList = oOrigStudy.ListManager.GetListByName(strLevelListName);
                         if (oList != null)
                         {
                             oPreviewStudy.ListManager.Add(oList.Clone());
@@ -929,7 +933,7 @@ namespace BRASATEC.ZaldeVia.Classes
             oAttList = oTestStudy.ListManager.GetListByName(AttributeListName) as PredefinedList;
             if (oAttList == null)
             {
-                IQList oList = oOrigStudy.ListManager.GetListByName(AttributeListName);
+                IList oList = oOrigStudy.ListManager.GetListByName(AttributeListName);
                 if (oList == null)
                 {
                     throw new Exception("There is no assigned attribute list.");
@@ -937,10 +941,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 switch (oList.ListType)
                 {
-                    case QListType.Predefined:
+                    case EListType.Enum.PREDEFINED:
                         oAttList = (PredefinedList)oList;
                         break;
-                    case QListType.Constructed:
+                    case EListType.Enum.CONSTRUCTED:
                         // A constructed attribute list is replaced by its parent, so the test list
                         // holds every parent item.
                         oAttList = oOrigStudy.ListManager.GetParentListByNameOrDefault(((ConstructedList)oList).Parent);
@@ -951,7 +955,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         break;
                 }
 
-                oTestStudy.ListManager.Add(AcbcAttributeListManager.CreateTestList(oAttList));
+                oTestStudy.ListManager.Add(ListManager.CreateTestList(oAttList));
             }
 
             for (i = 0; i < Attributes.Count; i++)
@@ -966,7 +970,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     oLevelList = oTestStudy.ListManager.GetListByName(strLevelListName) as PredefinedList;
                     if (oLevelList == null)
                     {
-                        IQList oList = oOrigStudy.ListManager.GetListByName(strLevelListName);
+                        IList oList = oOrigStudy.ListManager.GetListByName(strLevelListName);
                         if (oList == null)
                         {
                             // The message indexes oAttList with the compacted attribute index i.
@@ -975,10 +979,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
                         switch (oList.ListType)
                         {
-                            case QListType.Predefined:
+                            case EListType.Enum.PREDEFINED:
                                 oLevelList = (PredefinedList)oList;
                                 break;
-                            case QListType.Constructed:
+                            case EListType.Enum.CONSTRUCTED:
                                 oLevelList = oOrigStudy.ListManager.GetParentListByNameOrDefault(((ConstructedList)oList).Parent);
                                 if (oLevelList == null)
                                 {
@@ -990,7 +994,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 int j = 0;
                                 for (; m < oLevelList.Count; m++)
                                 {
-                                    if (oLevelList[m].IsExclusive)
+                                    if (oLevelList[m].Exclusive)
                                     {
                                         Attributes.HandleRemoveLev(i, j);
                                     }
@@ -1004,7 +1008,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 break;
                         }
 
-                        oTestStudy.ListManager.Add(AcbcAttributeListManager.CreateTestList(oLevelList));
+                        oTestStudy.ListManager.Add(ListManager.CreateTestList(oLevelList));
                     }
                 }
             }
@@ -1084,7 +1088,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ListManager oListMgr = (ListManager)_eventManager.GetListener("ListManager");
 
             // Check Attribute list if it used the constructed list
-            if (oListMgr.IsListOrIsParentList(strCListName, AttributeListName))
+            if (oListMgr.IsSameList(strCListName, AttributeListName))
             {
                 bChangesAnalysis = true;
 
@@ -1128,7 +1132,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Check Level list 
             for (int i = 0; i < Attributes.Count; i++)
             {
-                if (oListMgr.IsListOrIsParentList(strCListName, Attributes[i].LevelListName))
+                if (oListMgr.IsSameList(strCListName, Attributes[i].LevelListName))
                 {
                     bChangesAnalysis = true;
 
@@ -1222,9 +1226,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     AttributeListName = "";
                     Attributes.RemoveAll();
-                    Prohibitions.Clear();
+                    Prohibitions.RemoveAll();
                     PriceAdjustments.RemoveAll();
-                    CondRelManager.Clear();
+                    CondRelManager.RemoveAll();
 
                     return;
                 }
@@ -1254,7 +1258,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     Attributes.SetPlaceholderAtt(lAttListIdx);
                     PriceAdjustments.RemoveAdjustmentsInvolvingAtt(lAttListIdx);
-                    Prohibitions.RemoveProhibitionsInvolvingAttribute(lAttListIdx);
+                    Prohibitions.RemoveProhibsInvolvingAtt(lAttListIdx);
                     CondRelManager.RemoveCondRelsInvolvingAtt(lAttListIdx);
                 }
             }
@@ -1383,7 +1387,7 @@ namespace BRASATEC.ZaldeVia.Classes
             ListManager oListMgr = (ListManager)_eventManager.GetListener("ListManager");
 
             // Check Att List
-            if (oListMgr.IsListOrIsParentList(strCListName, AttributeListName))
+            if (oListMgr.IsSameList(strCListName, AttributeListName))
             {
                 oOldPList = (PredefinedList)oListMgr.GetListByName(strOldPListName);
                 if (oOldPList != null)
@@ -1401,7 +1405,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Check Level Lists
             for (int i = 0; i < Attributes.Count; i++)
             {
-                if (oListMgr.IsListOrIsParentList(strCListName, Attributes[i].LevelListName))
+                if (oListMgr.IsSameList(strCListName, Attributes[i].LevelListName))
                 {
                     oOldPList = (PredefinedList)oListMgr.GetListByName(strOldPListName);
                     if (oOldPList != null)
@@ -1548,7 +1552,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Check Att List
             ListManager oListMgr = (ListManager)_eventManager.GetListener("ListManager");
 
-            if (oListMgr.IsListOrIsParentList(strOldName, AttributeListName))
+            if (oListMgr.IsSameList(strOldName, AttributeListName))
             {
                 AttributeListName = strNewName;
             }
@@ -1567,11 +1571,11 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i = 0; i < Attributes.Count; i++)
             {
                 string strLevelListName = Attributes[i].LevelListName;
-                if (strLevelListName != "" && !oListMgr.IsListOrIsParentList(strListName, strLevelListName))
+                if (strLevelListName != "" && !oListMgr.IsSameList(strListName, strLevelListName))
                 {
                     oListMgr = (ListManager)_eventManager.GetListener("ListManager");
 
-                    if (oListMgr.GetListByName(strLevelListName).ListType == QListType.Constructed)
+                    if (oListMgr.GetListByName(strLevelListName).ListType == EListType.Enum.CONSTRUCTED)
                     {
                         if (oListMgr.IsListOrIsParentList(strListName, strLevelListName))
                         {

@@ -5,7 +5,6 @@ using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
 using System.Collections.Generic;
 using System.Linq;
-using IPersistProjectData = BRASATEC.ZaldeVia.Interfaces.IPersistProjectData;
 
 namespace BRASATEC.ZaldeVia.Classes
 {

@@ -52,7 +52,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			if (to.CustomPriorAlphaVariances != null)
 				from.CustomPriorAlphaVariances = (Double[,])to.CustomPriorAlphaVariances.Clone();
 
-			List<CovariateVariableInfo> covariates = matrix.CovariateInfo.ToList().Select(info => new CovariateVariableInfo(info.Include, info.Label, info.Type, info.NumCategories)).ToList();
+			List<CovariateVariableInfo> covariates = matrix.CovariateInfo.ToList().Select(info => new CovariateVariableInfo(info.Include, info.Label, info.Type, info.CategoryCount)).ToList();
 			retMatrix.CovariateInfo = covariates;
 			return retMatrix;
 		}

@@ -123,7 +123,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 var biSetsIndex = 0;
 
-                var biSetCount = ((MaxDiffManager)GlobalVariablesSingleton.EventManager.GetListener("MaxDiffManager")).GetNumSetsById(m_lExerciseId);
+                var biSetCount = ((MaxDiffManager)GlobalVariablesSingleton.EventManager.GetListener("MaxDiffManager")).ExerciseById(m_lExerciseId).GetNumQuestions();
 
                 var setsIncluded = new List<int>();
 
@@ -166,7 +166,7 @@ namespace BRASATEC.ZaldeVia.Classes
             set
             {
                 var biSetsIndex = 0;
-                var biSetCount = ((MaxDiffManager)GlobalVariablesSingleton.EventManager.GetListener("MaxDiffManager")).GetNumSetsById(m_lExerciseId);
+                var biSetCount = ((MaxDiffManager)GlobalVariablesSingleton.EventManager.GetListener("MaxDiffManager")).ExerciseById(m_lExerciseId).GetNumQuestions();
 
                 // Rebuilt from scratch so that earlier exclusions never survive a new assignment.
                 m_oSetsNotIncluded = new List<int>();

@@ -420,15 +420,15 @@ namespace BRASATEC.ZaldeVia.Classes
       var attributeCount = attrManager.Count;
 
       var ctd = new CbcDesignerAdapter(attrManager.ToAttributeTable());
-      ctd.SetDesignParameters(1, 1, taskCount, cbcExercise.ConceptsPerTask, cbcExercise.DesignType, CbcDesignGenerationMethod.FastMethod);
+      ctd.SetDesignParameters(1, 1, taskCount, cbcExercise.ConceptsPerTask, cbcExercise.DesignType, CbcDesignGenerationMethod.Random);
       if (cbcExercise.DesignType == CbcDesignType.PartialProfile)
       {
         ctd.SetPartialProfileParameters(cbcExercise.PartialProfileFirstAtt, cbcExercise.PartialProfileLastAtt, cbcExercise.PartialProfileNumAtts);
       }
-      // Attribute 0 is set as the no-overlap attribute only for the accurate generation methods
+      // Attribute 0 is set as the no-overlap attribute only for the complete enumeration and shortcut methods
       // when prohibitions exist and no-overlap is enforced. In every other case -1 is passed.
       var noOverlapAttribute = -1;
-      if (cbcExercise.TaskGenerationMethod.IsOneOf(CbcDesignGenerationMethod.AccurateMethodHill, CbcDesignGenerationMethod.AccurateMethodSimulatedAnnealing) &&
+      if (cbcExercise.TaskGenerationMethod.IsOneOf(CbcDesignGenerationMethod.CompleteEnumeration, CbcDesignGenerationMethod.Shortcut) &&
         attrManager.ProhibitionManager.Count > 0 && cbcExercise.EnforceNoOverlap)
       {
         noOverlapAttribute = 0;

@@ -29,7 +29,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Values come from the exercise's existing settings when it has them, otherwise from
             // the defaults here.
             _taskGenerationMethod = exercise.CBCDesignParams?.TaskGenerationMethod
-                ?? CbcDesignGenerationMethod.Full;
+                ?? CbcDesignGenerationMethod.BalancedOverlap;
             _designVersionCount = exercise.CBCDesignParams?.DesignVersionCount ?? 300;
             _conceptsPerTask = exercise.CBCDesignParams?.ConceptsPerTask ?? 4;
             _enforceNoOverlap = exercise.CBCDesignParams?.EnforceNoOverlap ?? false;
@@ -39,7 +39,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // The last attribute index defaults to the licensed CBC limit minus one, so the range
             // is zero-based. With a limit of 10 it runs from 0 to 9.
             _partialProfileLastAttribute = LighthouseApplicationSingleton.Instance.LicenseManager
-                .GetLicenseLimit(LicenseManager.ProductCode.Lighthouse, LicenseManager.LicenseComponent.CBC) - 1;
+                .GetLicenseLimit(LicenseManager.ProductCode.Cbc, LicenseManager.LicenseComponent.Attributes) - 1;
             _randomSeed = exercise.CBCDesignParams?.RandomSeed ?? 1;
         }
 

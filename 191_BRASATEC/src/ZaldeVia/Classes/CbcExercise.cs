@@ -674,7 +674,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}			
 			
 			//P Verify no overlaps & acceptable design type- errors
-			if (numRandomTasks > 0 && this.CBCDesignParams.TaskGenerationMethod.IsOneOf(CbcDesignGenerationMethod.Minoverlap, CbcDesignGenerationMethod.MinOprime) && AttManager.ProhibitionManager.Count > 0 && CBCDesignParams.EnforceNoOverlap)
+			if (numRandomTasks > 0 && this.CBCDesignParams.TaskGenerationMethod.IsOneOf(CbcDesignGenerationMethod.CompleteEnumeration, CbcDesignGenerationMethod.Shortcut) && AttManager.ProhibitionManager.Count > 0 && CBCDesignParams.EnforceNoOverlap)
 			{
 				// No overlap means each level of the first attribute appears at most once per
 				// task, so there can be no more concepts than that attribute has levels. For

@@ -265,8 +265,8 @@ namespace BRASATEC.ZaldeVia.Classes
                     // Contains matches the exact tuple, which works for diagonals because (i,i) is
                     // the same in either order.
                     result.AttributeCodingMethods[i] =  Contains((i,i)) ?
-                                    AttributeCodingMethod.FULL_EFFECT_CODING :
-                                    AttributeCodingMethod.PURE_EFFECT_CODING;
+                                    AttributeCodingMethod.PartWorth :
+                                    AttributeCodingMethod.Excluded;
                 }
 
                 // setup our interactions
@@ -285,7 +285,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {   // set them all to full effects
                 for (int i = 0; i < result.Count; ++i)
                 {
-                    result.AttributeCodingMethods[i] = AttributeCodingMethod.FULL_EFFECT_CODING;
+                    result.AttributeCodingMethods[i] = AttributeCodingMethod.PartWorth;
                 }
             }
             return result;

@@ -90,7 +90,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             case EIlType.Enum.ENUMERATED_LIST:
                             case EIlType.Enum.RANKEDITEM:
                             case EIlType.Enum.GRIDITEM:
-                                IListQuestion oListQuestion = (IListQuestion)oQuestionManager.GetQuestionFromSymbol(oListManager, strMatchArgName);
+                                IListQuestion oListQuestion = (IListQuestion)oQuestionManager.GetQuestionFromSymbol(GlobalVariablesSingleton.Study, strMatchArgName);
                                 if (oListQuestion != null)
                                 {
                                     strParentListArgName = oListQuestion.GetListName(strMatchArgName);

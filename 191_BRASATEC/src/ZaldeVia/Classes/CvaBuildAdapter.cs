@@ -22,6 +22,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.OperationResult;
+using BRASATEC.Shared.MemoryFile;
 using BRASATEC.Shared.Progress.Abstractions;
 using BRASATEC.ZaldeVia;
 using BRASATEC.ZaldeVia.Data;
@@ -117,9 +118,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 var variableCodingMethod = _analysisType switch 
                 {
-                    AnalysisType.CvaHb                => VariableCodingMethod.CategoricalDummyLastOmitted,
-                    AnalysisType.CvaOls               => VariableCodingMethod.CategoricalDummyLastOmitted,
-                    AnalysisType.CvaMonotoneRegression => VariableCodingMethod.Linear,
+                    AnalysisType.CvaHb                => VariableCodingMethod.CategoricalDummyFirstOmitted,
+                    AnalysisType.CvaOls               => VariableCodingMethod.CategoricalDummyFirstOmitted,
+                    AnalysisType.CvaMonotoneRegression => VariableCodingMethod.None,
                     _ => throw new NotImplementedException( "unsupported analysis type" ),
                 };
                 // Only OLS and HB write responses with the model's coding; monotone regression
@@ -354,9 +355,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 _analysisModel.RespondentNumberingVariable, systemVariables,
                 _tasksIncludedByName,
                 _analysisModel.RespondentFilters,
-                _lighthouseProject,
-                respIndexQuery: null,
-                sumOverTasks: false);
+                _lighthouseProject);
                 
             return respondentQueue;
         }

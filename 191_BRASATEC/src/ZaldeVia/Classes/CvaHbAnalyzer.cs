@@ -22,6 +22,7 @@ namespace BRASATEC.ZaldeVia.Classes
     using Prism.Common;
     using Shared.Progress.Abstractions;
     using Application = Desktop.Wpf.Application.HelpProvider;
+    using ICVAHBUtilities = global::CoCVAHBEngineLib.ICVAHBUtilities;
 
     /// <summary>
     /// Runs a CVA/HB estimation for one exercise and analysis model. It shows the build report,

@@ -1092,7 +1092,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         // Invoked on the UI thread, because this can run during a background data
                         // generation.
-                        Application.Current.Dispatcher.Invoke(() => LighthouseApplicationSingleton.Instance.DialogService.Present("An error or warning has been generated for this survey. Go to -Field | Admin Module- to download and view it.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.AttentionMark));
+                        System.Windows.Application.Current.Dispatcher.Invoke(() => LighthouseApplicationSingleton.Instance.DialogService.Present("An error or warning has been generated for this survey. Go to -Field | Admin Module- to download and view it.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.AttentionMark));
                     }
 
                     progress?.Report(double.NaN, "Download finished");

@@ -161,7 +161,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         
                     try
                     {
-                        ((TypeChecker)new SqlTranslator(symbolTable, configuration, CultureInfo.CurrentCulture)).TypeCheck(valueToCheck);
+                        ((BRASATEC.Shared.CalvaVel.Core.TypeChecker)new SqlTranslator(symbolTable, configuration, CultureInfo.CurrentCulture)).TypeCheck(valueToCheck);
                     }
                     catch (CalvaVelException e)
                     {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
+using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.ZaldeVia.Extensions;
 using DialogService = BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
@@ -19,7 +20,7 @@ namespace BRASATEC.ZaldeVia.Classes
         public DataSettings(DialogService.IDialogService dialogService)
         {
             _dialogService = dialogService;
-            _dataSettingsFile = Path.Combine(LighthouseApplicationSettings.GetLighthouseAppDataFolderLoc(false), "LighthouseStudio_Data.settings");
+            _dataSettingsFile = Path.Combine(LighthouseApplicationSingleton.Instance.GetUserApplicationDataFolder(false), "LighthouseStudio_Data.settings");
             RemoteAccounts = new List<RemoteAccount>();
         }
 
@@ -105,7 +106,7 @@ namespace BRASATEC.ZaldeVia.Classes
         private void LoadSettingsFileVersion2(XElement xml)
         {
             foreach (var raEl in xml.Element("remoteaccounts").Elements("remoteaccount"))
-                RemoteAccounts.Add(RemoteAccount.FromXml(raEl));
+                RemoteAccounts.Add(new RemoteAccount(raEl));
         }
 
         /// <summary>

@@ -31,6 +31,17 @@ namespace BRASATEC.ZaldeVia.Classes
         }
 
         /// <summary>
+        /// True when a non-part-worth attribute of this model has other level values than the same
+        /// attribute of the other run's model. For ACBC the summed price attribute is left out of
+        /// the check, as in the ACBC analysis' own run check.
+        /// </summary>
+        public static bool HasIncompatibleLevelValues(this IAttributeModel model, IAttributeModel otherModel, bool isAcbc)
+        {
+            int summedPriceIndex = isAcbc ? model.ToList().FindIndex(attribute => attribute.IsPrice) : -1;
+            return !model.NonPartworthAttributesHaveCompatibleLevelValues(otherModel, summedPriceIndex, out _);
+        }
+
+        /// <summary>
         /// Gives each attribute of this model the level count and level values of the same
         /// attribute in source; levels added take the source's labels.
         /// </summary>

@@ -216,7 +216,7 @@ namespace BRASATEC.ZaldeVia.Classes
         }
 
         /// <returns>true if editor is valid, false if there are warnings/errors</returns>
-        public bool VerifyRespFilterLogic(List<string> oFilterNames, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, out ErrorQueryList oResults)
+        public bool VerifyRespFilterLogic(List<string> oFilterNames, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration, out ErrorQueryList oResults)
         {
             oResults = new ErrorQueryList();
 
@@ -234,15 +234,15 @@ namespace BRASATEC.ZaldeVia.Classes
                 // filter.
                 var lResults = ScriptMethods.VerifyBooleanLogic(oFilter.Logic, symbolTable, configuration);
 
-                if (lResults[0].Severity != Severity.Ok)
+                if (lResults[0].Severity != CalvaVelResultStatus.Success)
                 {
-                    oResults.AddRange(lResults.Select(r => new ErrorQueryInfo(lResults[0].Severity.ToErrorQueryType(), "Filter: '" + strFilter + "' - " + r.Message)));
+                    oResults.AddRange(lResults.Select(r => new ErrorQueryInfo(lResults[0].Severity == CalvaVelResultStatus.Warning ? ErrorQueryType.Warning : ErrorQueryType.Error, "Filter: '" + strFilter + "' - " + r.Message)));
                 }
             }
 
             // Warnings alone, such as a missing filter, still return true because only errors are
             // counted.
-            return oResults.GetErrorCount() == 0;
+            return oResults.Count(r => r.Type == ErrorQueryType.Error) == 0;
         }
 
         /// <summary>

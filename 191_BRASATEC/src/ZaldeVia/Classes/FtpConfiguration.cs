@@ -46,7 +46,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			WebRootURL = "http://";
 			RemoteStudyFolderPermissions = "707";
 			Passive = true;
-			ConnectionType = FtpConnectionType.ActiveSSL;
+			ConnectionType = FtpConnectionType.Ftps;
 		}
 
 		/// <summary>

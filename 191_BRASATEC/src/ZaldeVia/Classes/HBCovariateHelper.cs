@@ -48,7 +48,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (oCovariate.Include && dataInfo.TryGetValue(oCovariate.Label, out info))
                 {
                     var dataType = info.DataType;
-                    if (dataType == LegacyDataType.Single || dataType == LegacyDataType.Multi)
+                    if (dataType == LegacyDataType.Integer)
                     {
                         // Segment variables are skipped and keep their raw values.
                         if (info.Owner != null && info.Owner.Category != DataCategory.SegmentVariable)
@@ -178,7 +178,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (oDataInfo.TryGetValue(c.ColumnName, out info))
                 {
                     var dataType = info.DataType;
-                    if (dataType == LegacyDataType.Single || dataType == LegacyDataType.Multi)
+                    if (dataType == LegacyDataType.Integer)
                     {
                         var valueLabels = info.Owner != null ? info.Owner.GetValueLabels(_lighthouseProject, info.Name) : null;
                         // A covariate is categorical only when it has at least one value label; it

@@ -138,11 +138,14 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		void Visit(LhsConjointAttribute attributeBase);
 		void Visit(LhsConjointLevel level);
+		void Visit(AttributeBase attributeBase);
+		void Visit(Level level);
 		
 		#region ACBC Lists
 
 		void Visit(AcbcAttributeListManager attributeListManager);
 		void Visit(AcbcListAttribute baseAttribute);
+		void Visit(BRASATEC.ZaldeVia.ListAttribute listAttribute);
 
 		#endregion
 
@@ -162,8 +165,10 @@ namespace BRASATEC.ZaldeVia.Classes
 		void Visit(ExportJob exportJob);
 		void Visit(RecodeMapList recodeManager);
 		void Visit(RecodeMap recodeMap);
+		void Visit(RecodeManager recodeManager);
 		void Visit(FilterList filterManager);
 		void Visit(Filter filter);
+		void Visit(FilterManager filterManager);
 		void Visit(DataGeneratorSettings dataGeneratorSettings);
 		void Visit(Weights weights);
 		void Visit(WeightSettings weightSettings);

@@ -109,7 +109,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 int startPos = syntaxEditor.SelectedView.Selection.FirstOffset;
                 int length = syntaxEditor.SelectedView.Selection.Length;
 
-                syntaxEditor.SelectedView.ReplaceSelectedText(DocumentModificationType.Regular, syntaxEditor.SelectedView.SelectedText.Substring(startTag.Length, syntaxEditor.SelectedView.SelectedText.Length - startTag.Length - endTag.Length), DocumentModificationOptions.Default);
+                syntaxEditor.SelectedView.ReplaceSelectedText(DocumentModificationType.Default, syntaxEditor.SelectedView.SelectedText.Substring(startTag.Length, syntaxEditor.SelectedView.SelectedText.Length - startTag.Length - endTag.Length), DocumentModificationOptions.None);
                 syntaxEditor.SelectedView.Selection.SelectRange(startPos, length - startTag.Length - endTag.Length);
             }
             else
@@ -117,7 +117,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // The start offset is read before insertion. The new selection spans the start
                 // tag, the original text and the end tag.
                 int startPos = syntaxEditor.SelectedView.Selection.FirstOffset;
-                syntaxEditor.SelectedView.InsertSurroundingText(DocumentModificationType.Snippet, startTag, endTag, true);
+                syntaxEditor.SelectedView.InsertSurroundingText(DocumentModificationType.Default, startTag, endTag, true);
                 syntaxEditor.SelectedView.Selection.SelectRange(startPos, startTag.Length + syntaxEditor.SelectedView.SelectedText.Length + endTag.Length);
             }
             syntaxEditor.SelectedView.ScrollToCaret();
@@ -155,11 +155,11 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             int[] aiNewIndices = new int[lv.SelectedIndices.Count];
             lv.SelectedIndices.CopyTo(aiNewIndices, 0);
-            lv.RearrangeListViewItems(aiNewIndices.Reverse(), +1);
+            lv.RearrangeListViewItems(Enumerable.Reverse(aiNewIndices), +1);
         }
         public static void MoveDown(this ListView lv, params int[] oIndices)
         {
-            lv.RearrangeListViewItems(oIndices.Reverse(), +1);
+            lv.RearrangeListViewItems(Enumerable.Reverse(oIndices), +1);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace BRASATEC.ZaldeVia.Classes
     /// </summary>
     internal class ListViewItemComparer : IComparer
     {
-        private static readonly NaturalStringComparer Sorter = new NaturalStringComparer(false);
+        private static readonly NaturalStringComparer Sorter = new NaturalStringComparer();
 
 
         #region IComparer Members

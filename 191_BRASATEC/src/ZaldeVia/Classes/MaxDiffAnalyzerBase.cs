@@ -507,6 +507,30 @@ namespace BRASATEC.ZaldeVia.Classes
         }
 
         /// <summary>
+        /// Compiles each direct binary anchor logic into the respondent's response: true means the
+        /// item is above the anchor, false below it, and logic that cannot be evaluated (a field it
+        /// reads is empty, so the question was not asked) gives Unknown. It must run before
+        /// GetRespondents; logic with errors stops the run with the data manager's message.
+        /// </summary>
+        protected void PrepDbAnchoredScalingDirectLogic()
+        {
+            _directLogicToResponseFunctions.Clear();
+            foreach (var logic in AnalysisModel.DirectLogic.Where(x => !string.IsNullOrEmpty(x)).Distinct())
+            {
+                var isAboveAnchor = LighthouseProject.DataManager.CompileNullableFilter(logic);
+                if (LighthouseProject.DataManager.HasError)
+                {
+                    throw new Exception(LighthouseProject.DataManager.LastError);
+                }
+                _directLogicToResponseFunctions[logic] = respondentRecord =>
+                {
+                    var response = isAboveAnchor(respondentRecord);
+                    return response == null ? MaxDiffBinaryAnchorResponse.Unknown : response.Value ? MaxDiffBinaryAnchorResponse.GreaterThan : MaxDiffBinaryAnchorResponse.LessThan;
+                };
+            }
+        }
+
+        /// <summary>
         /// This is evaluated lazily, and ToArray at the call site fixes one response per
         /// DirectLogic entry, in the same order.
         /// </summary>

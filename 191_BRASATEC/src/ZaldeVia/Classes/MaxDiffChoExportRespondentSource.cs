@@ -15,6 +15,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
+using System.Linq.Expressions;
+using BRASATEC.Shared.CalvaVel.Evaluator;
+using LighthouseStudio.Core.Classes.Scripting;
 using MaxDiffTask = BRASATEC.Data.MaxDiff.Abstractions.MaxDiffTask;
 
 namespace BRASATEC.ZaldeVia.Classes
@@ -77,7 +80,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             var results = new List<MaxDiffRespondent>();
 
-            if (_exercise.DesignParams.GenerationType == DesignGenerationType.PreFixed)
+            if (_exercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.Pregenerated)
             {
                 var designId = _exercise.DesignParams.DesignId;
                 var designFile = GetDesignFile(designId);
@@ -230,6 +233,41 @@ namespace BRASATEC.ZaldeVia.Classes
             else
             {
                 throw new Exception("Indirect Question response must be between 1 and 3.");
+            }
+        }
+
+        /// <summary>
+        /// Compiles each non-empty direct anchor logic into a respondent evaluator: Unknown when a
+        /// statement has no value (an answer it reads is missing), otherwise GreaterThan when any
+        /// statement holds and LessThan when none does.
+        /// </summary>
+        private void PrepDbAnchoredScalingDirectLogic(string[] schemaColumns)
+        {
+            _dbDirectScaling.Clear();
+            var directIdx = 0;
+            foreach (var logic in _exercise.ExportSettings.AnchorSettings.DirectLogic.Where(l => l != string.Empty))
+            {
+                var respondentRecord = Expression.Parameter(typeof(RespondentRecord), "respondentrecord");
+                var expressionBuilderLogic = new ExpressionBuilderLogic(schemaColumns);
+                var block = new ExpressionBuilder(expressionBuilderLogic, respondentRecord, _lighthouseProject.CalvaVelManager.DataManagerSymbolTable,
+                    _lighthouseProject.CalvaVelManager.DataManagerConfiguration).Build(logic);
+                if (expressionBuilderLogic.MissingColumnNames.Count > 0)
+                {
+                    throw new Exception("The following columns are missing: " + string.Join(",", expressionBuilderLogic.MissingColumnNames) + ". Please adjust the binary response anchor logic to fix the issue.");
+                }
+
+                var statements = block.Expressions
+                    .Select(e => Expression.Lambda<Func<RespondentRecord, bool?>>(Expression.Convert(e, typeof(bool?)), respondentRecord).Compile())
+                    .ToArray();
+                _dbDirectScaling[directIdx++] = record =>
+                {
+                    var values = statements.Select(statement => statement(record)).ToArray();
+                    if (values.Any(v => v == null))
+                    {
+                        return MaxDiffBinaryAnchorResponse.Unknown;
+                    }
+                    return values.Any(v => v == true) ? MaxDiffBinaryAnchorResponse.GreaterThan : MaxDiffBinaryAnchorResponse.LessThan;
+                };
             }
         }
 

@@ -690,17 +690,17 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public override bool IsLicenseExceeded(out string errorMessage)
         {
-            // A sample MaxDiff study is exempt from the item limit unless the MaxDiffTradeShow
+            // A sample MaxDiff study is exempt from the item limit unless the MaxDiff
             // product is licensed. In that exempt case errorMessage is null rather than empty.
-            if (LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(Desktop.Licensing.LicenseManager.ProductCode.MaxDiffTradeShow) ||
+            if (LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(Desktop.Licensing.LicenseManager.ProductCode.MaxDiff) ||
                 !LighthouseProject.IsSampleMaxDiffStudy())
             {
                 errorMessage = "";
                 var errorPrefix = $"MaxDiff Exercise '{Name}' - ";
 
                 var licenseCount = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(
-                    Desktop.Licensing.LicenseManager.ProductCode.MaxDiffTradeShow,
-                    Desktop.Licensing.LicenseManager.LicenseComponent.Data);
+                    Desktop.Licensing.LicenseManager.ProductCode.MaxDiff,
+                    Desktop.Licensing.LicenseManager.LicenseComponent.General);
                 var exerciseList = LighthouseProject.ListManager.FirstOrDefault(x => x.Name == ListName);
                 // The limit is checked against the parent list, so a constructed list counts every
                 // item of the list it is built from.
@@ -755,10 +755,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     PredefinedList qList = LighthouseProject.ListManager.GetParentListByNameOrDefault(ListName);
                     AttributeModel am = new AttributeModel
                     {
-                        new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(Name, AttributeRankOrder.Exploded)
+                        new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(Name, AttributeRankOrder.None, false)
                     };
 
-                    am.AttributeCodingMethods[am.Count - 1] = AttributeCodingMethod.Imported;
+                    am.AttributeCodingMethods[am.Count - 1] = AttributeCodingMethod.PartWorth;
 
                     // Level codes run from 1 in list order. For example, the third list item gets
                     // code 3.

@@ -28,6 +28,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
+using CoUtilGraph = global::Interop.Legacy.CoUtilGraph;
 using System.Windows.Interop;
 
 namespace BRASATEC.ZaldeVia.Classes
@@ -156,7 +157,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 for (int i = 0; i < estimationResult.Utilities.RespondentCount; i++)
                 {
-                    var utilityRecord = await estimationResult.Utilities.GetUtilitiesAsync(respondentIds[i]).ConfigureAwait(false);
+                    var utilityRecord = await estimationResult.Utilities.GetUtilitiesAsync(respondentIds[i], default).ConfigureAwait(false);
                     LighthouseUtilityRecord lighthouseRecord =
                         new LighthouseUtilityRecord
                         {

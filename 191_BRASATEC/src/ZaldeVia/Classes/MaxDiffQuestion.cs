@@ -23,7 +23,7 @@ namespace BRASATEC.ZaldeVia.Classes
     using IPersistProjectData = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPersistProjectData;
     using IPrintToFile = BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IPrintToFile;
 
-    public class MaxDiffQuestion : IQListQuestion, ICloneable, IMessageEventListener, IClipboardXml, IPrintSurvey, IPersistProjectData, ISupportSurveyPreviewMode
+    public class MaxDiffQuestion : IQListQuestion, ICloneable, IMessageEventListener, IClipboardXml, IPrintSurvey, IPersistProjectData, ISupportSurveyPreviewMode, IDataOwner
     {
         private const string ClipboardXmlCurrentVersion = "1";
         public const string ClipboardXmlElementName = "question";
@@ -657,6 +657,30 @@ namespace BRASATEC.ZaldeVia.Classes
             }
 
             return colValueLabels;
+        }
+
+        /// <summary>
+        /// The export symbol of one of this question's fields (_b, _w or _anchor), as its upload
+        /// symbol builds it in LoadUploadSymbols.
+        /// </summary>
+        public ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
+        {
+            var oMaxDiffExercise = lighthouseProject.MaxDiffManager.ExerciseByQuestionName(Name);
+            var oSymbol = new ExportSymbol() { Name = strExportName, ExportType = ExportFieldType.Numeric };
+            if (strExportName.EndsWith("_anchor"))
+            {
+                oSymbol.Width = 1;
+                oSymbol.VariableLabel = $"{strExportName} - {oMaxDiffExercise.IndirectQuestionText.Text}";
+            }
+            else
+            {
+                var oParentList = lighthouseProject.ListManager.GetParentListByNameOrDefault(oMaxDiffExercise.ListName);
+                oSymbol.Width = oParentList.Count.ToString().Length;
+                oSymbol.VariableLabel = this.BuildVariableLabel(oProfile, oMaxDiffExercise, strExportName.EndsWith("_w") ? oMaxDiffExercise.WorstText : oMaxDiffExercise.BestText);
+            }
+            oSymbol.DataTags.Add(strExportName);
+
+            return oSymbol;
         }
 
         /// <summary>

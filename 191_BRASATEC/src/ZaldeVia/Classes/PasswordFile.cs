@@ -177,9 +177,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (m_oPasswords.Rows.Count > 0)
             {
-                // The digest comes from the file name string, not the file contents. The
-                // parameters oPwdNames and oMergedFieldNames are not read here.
-                strDigest = m_strFilename.SHA256Hash();
+                // The digest is of the password file's contents. The parameters oPwdNames and
+                // oMergedFieldNames are not read here.
+                strDigest = FileMethods.SHA256Hash(m_strFilename);
 
                 var passwordsFile = new FileInfo(strPwdFile);
                 if (passwordsFile.Exists)
@@ -475,7 +475,7 @@ namespace BRASATEC.ZaldeVia.Classes
         private void WriteData(StreamWriter writer)
         {
             // Write data lines
-            var linesToWrite = m_oPasswords.AsEnumerable().Select(row => FormatCsvValueHelpers.FormatForCSV(row.ItemArray));
+            var linesToWrite = m_oPasswords.AsEnumerable().Select(row => row.ItemArray.Select(FormatCsvValueHelpers.FormatForCSV).ToArray());
 
             foreach (string[] line in linesToWrite)
             {

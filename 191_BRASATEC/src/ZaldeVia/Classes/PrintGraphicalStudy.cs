@@ -11,6 +11,7 @@ using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Shared.CalvaVel.PerlWriter;
 using BRASATEC.Shared.CalvaVel.Abstractions;
 using LighthouseStudio.Core.Interfaces;
+using EvoPdf;
 using UserInteractionIcon = BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon;
 using UserInteractionOption = BRASATEC.Desktop.Application.Abstractions.UserInteractionOption;
 using UserInteractionResult = BRASATEC.Desktop.Application.Abstractions.UserInteractionResult;

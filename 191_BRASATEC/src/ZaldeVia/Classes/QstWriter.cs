@@ -125,7 +125,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			_writer.Write("," + _obfuscationID);
 
 			// Licensed?
-			var academicLicense = LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Academic;
+			var academicLicense = LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.AcademicLab;
 			// License field: 0 means licensed, 2 means licensed in academic mode, and 1 means
 			// unlicensed.
 			if (isLicensed)

@@ -2889,13 +2889,13 @@ namespace BRASATEC.ZaldeVia.Classes
 				int iQCount = GetCiwFieldCount(lighthouseProject);
 				if (iQCount == -1)
 				{
-					errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"You have exceeded the maximum number of data fields allowed for {ProductInfo.ProductName}.  Please email support@northwindresearch.example for more information."));
+					errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"You have exceeded the maximum number of data fields allowed for {System.Windows.Forms.Application.ProductName}.  Please email support@northwindresearch.example for more information."));
 					return;
 				}
 
 				if (!LicensingExtensions.IsCiwUnlimited(LighthouseApplicationSingleton.Instance.LicenseManager))
 				{
-					int iLicenseSize = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.InterviewingSystem, LicenseManager.LicenseComponent.MaximumTotalVariables);
+					int iLicenseSize = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Ciw, LicenseManager.LicenseComponent.General);
 					if (iQCount > iLicenseSize)
 					{
 						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, string.Format("The number of data fields ({0}) is greater than the license size ({1}).  " +

@@ -24,7 +24,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public RemoteAccountList(IEnumerable<RemoteAccount> accounts = null)
 		{
-			this._dataSettingsFile = Path.Combine(LighthouseApplicationSettings.GetLighthouseAppDataFolderLoc(false), "LighthouseStudio_Data.settings");
+			this._dataSettingsFile = Path.Combine(LighthouseApplicationSingleton.Instance.GetUserApplicationDataFolder(false), "LighthouseStudio_Data.settings");
 
 			if (accounts != null)
 				this.AddRange(accounts);

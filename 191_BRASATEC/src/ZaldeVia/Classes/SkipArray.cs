@@ -236,7 +236,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             foreach (Skip skip in m_aoSkips)
             {
-                skip.HandleActionMessage(enumMsg, varArgs);
+                EventListenerMessages.ActionMessageAsync(skip, enumMsg, varArgs);
             }
         }
 

@@ -198,6 +198,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
         }
 
+        public virtual void Visit(AttributeBase attributeBase)
+        {
+        }
+
+        public virtual void Visit(Level level)
+        {
+        }
+
         public virtual void Visit(AcbcAttributeListManager attributeListManager)
         {
         }
@@ -205,6 +213,10 @@ namespace BRASATEC.ZaldeVia.Classes
         public virtual void Visit(AcbcListAttribute baseAttribute)
         {
 
+        }
+
+        public virtual void Visit(BRASATEC.ZaldeVia.ListAttribute listAttribute)
+        {
         }
 
         public virtual void Visit(MaxDiffManager maxDiffManager)
@@ -355,11 +367,19 @@ namespace BRASATEC.ZaldeVia.Classes
         {
         }
 
+        public virtual void Visit(RecodeManager recodeManager)
+        {
+        }
+
         public virtual void Visit(FilterList filterManager)
         {
         }
 
         public virtual void Visit(Filter filter)
+        {
+        }
+
+        public virtual void Visit(FilterManager filterManager)
         {
         }
 

@@ -24,7 +24,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
 
         }
-        public SyntaxLanguage Language
+        public ActiproSoftware.SyntaxEditor.SyntaxLanguage Language
         {
             get
             {
@@ -80,7 +80,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // not lost.
             if (e is KeyEventArgs ev)
             {
-                m_oEditor.SelectedView.ReplaceSelectedText(DocumentModificationType.AutoCursor, NativeMethods.KeyToChar((uint)ev.KeyValue).ToString());
+                m_oEditor.SelectedView.ReplaceSelectedText(DocumentModificationType.Typing, NativeMethods.KeyToChar((uint)ev.KeyValue).ToString());
             }
         }
         public event EventHandler EditingCanceled;
@@ -140,7 +140,7 @@ namespace BRASATEC.ZaldeVia.Classes
             SelectionMarginWidth = 0,
             ScrollBarType = ScrollBarType.Horizontal | ScrollBarType.Vertical
         };
-        public SyntaxLanguage Language
+        public ActiproSoftware.SyntaxEditor.SyntaxLanguage Language
         {
             get
             {

@@ -15,13 +15,17 @@ using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Forms;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Wpf.AltSpecRules;
+using LighthouseStudio.Core.WPF.Views;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using static BRASATEC.ZaldeVia.Forms.ACBCAltSpecMissingLevelTextForm;
@@ -198,25 +202,24 @@ namespace BRASATEC.ZaldeVia.Controls
 
                 // The cloned study is prepared from the original before verification, so verify
                 // sees the test configuration.
-                GlobalVariablesSingleton.Study.PrepareTestStudy(origStudy);
-
-                VerifyResultCollection verify;
-                if (!GlobalVariablesSingleton.Study.StudyVerify(out verify))
+                foreach (AcbcExercise testExercise in GlobalVariablesSingleton.Study.AcbcManager)
                 {
-                    return;
+                    testExercise.AttributeListManager.PrepareTestStudy(origStudy, GlobalVariablesSingleton.Study);
                 }
-                VerifyResultCollection constructedListErrors = new VerifyResultCollection();
+
+                var verify = GlobalVariablesSingleton.Study.StudyVerify();
+                var constructedListErrors = new ErrorQueryResultList();
                 // Only results that mention the test exercise as a whole word are kept. Others are
-                // discarded, except level-2 ones, which are collected as constructed-list errors
+                // discarded, except errors, which are collected as constructed-list errors
                 // for a separate prompt. The index is decremented after RemoveAt so no item is
                 // skipped.
                 for (int i = 0; i < verify.Count; ++i)
                 {
                     // The exercise name is used unescaped as a regex pattern, so regex
                     // metacharacters in a name change what matches.
-                    if (!Regex.IsMatch(verify[i].ErrorMessage, @"\b" + oExercise.Name + @"\b"))
+                    if (!Regex.IsMatch(verify[i].Message, @"\b" + oExercise.Name + @"\b"))
                     {
-                        if (verify[i].ErrorLevel == 2)
+                        if (verify[i].Type == ErrorQueryResultType.Error)
                         {
                             constructedListErrors.Add(verify[i]);
                         }
@@ -224,20 +227,20 @@ namespace BRASATEC.ZaldeVia.Controls
                         --i;
                     }
                 }
-                if (verify.ErrorCount > 0)
+                // The error list allows continuing only when it holds warnings alone.
+                if (verify.GetErrorCount() > 0 || verify.GetWarningCount() > 0)
                 {
-                    GlobalVariablesSingleton.Study.ShowVerifyForm(verify);
-                    return;
+                    var errorListWindow = new ErrorListWindow();
+                    errorListWindow.Initialize(verify, verify.GetErrorCount() == 0, true);
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Show(errorListWindow, true) != true || verify.GetErrorCount() > 0)
+                    {
+                        return;
+                    }
                 }
-                else if (verify.WarningCount > 0 &&
-                            GlobalVariablesSingleton.Study.ShowVerifyForm(verify, true, true, "There are warnings in the questionnaire.  Are you sure you want to continue?") != DialogResult.Yes)
-                {
-                    return;
-                }
-                if (constructedListErrors.ErrorCount > 0)
+                if (constructedListErrors.GetErrorCount() > 0)
                 {
                     StringBuilder constructedAnnouncement = new StringBuilder("Constructed lists are ignored when running Test Design.\nThe following are errors in the questionnaire that could cause Test Design to not work.\n\n");
-                    constructedAnnouncement.AppendFormat("{0}\n\n", string.Join("\n", constructedListErrors.Select(err => err.ErrorMessage)));
+                    constructedAnnouncement.AppendFormat("{0}\n\n", string.Join("\n", constructedListErrors.Select(err => err.Message)));
                     constructedAnnouncement.Append("Are you sure you want to continue?");
                     if (MessageBox.Show(constructedAnnouncement.ToString(), "Lighthouse Studio",
                                             MessageBoxButtons.YesNo, MessageBoxIcon.Warning)
@@ -287,7 +290,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 }
                 else
                 {
-                    if (!Shared.FileHelpers.FileMethods.CreateFolderAndParentFolders(studyPath))
+                    if (!global::Shared.FileHelpers.FileMethods.CreateFolderAndParentFolders(studyPath))
                     {
                         throw new Exception("The folder (" + studyPath +
                                             ") does not exist and could not be created.  Please contact Fabrikam Analytics for assistance.");
@@ -304,7 +307,8 @@ namespace BRASATEC.ZaldeVia.Controls
                 // dialog.
                 var spreadWrapper = new FarpointSpreadWrapper() { Spread = oCalcResults.fpGrid };
 
-                var acbcTestDesignManager = new AcbcTestDesignManager(_perlToolsApiProvider, _dialogService, _licenseManager, GlobalVariablesSingleton.Study);
+                var acbcTestDesign = new AcbcTestDesign(GlobalVariablesSingleton.Study);
+                var testDesignPath = GlobalVariablesSingleton.Study.GetLocalTestFolder(UploadType.LocalAcbcTestDesign);
 
                 using (TextProgressForm oForm = new TextProgressForm() { CancelEnable = true, ProgressBarStyle = ProgressBarStyle.Continuous })
                 {
@@ -312,10 +316,10 @@ namespace BRASATEC.ZaldeVia.Controls
                     // on the grid's control so that grid updates happen on its UI thread.
                     oForm.Action = delegate ()
                     {
-                        acbcTestDesignManager.TestStudy(
-                            this, oForm,
+                        acbcTestDesign.RunDesignTest(
                             Exercise.TestDesignSettings.Respondents,
-                            oFieldLogic
+                            oFieldLogic,
+                            testDesignPath, oForm, CancellationToken.None
                         );
                         // A cancel skips result computation, and the error check too.
                         if (oForm.CheckForCancel())
@@ -323,12 +327,12 @@ namespace BRASATEC.ZaldeVia.Controls
                             return;
                         }
                         oCalcResults.fpGrid.Invoke((Action)(() => ComputeAndRecordTestResults(oForm, spreadWrapper,
-                            acbcTestDesignManager, oExercise, oNoProhibEx)));
+                            acbcTestDesign, testDesignPath, oExercise, oNoProhibEx)));
                         // Errors are checked only after results are recorded, so partial results
                         // are still filled in before the exception reaches the catch block.
-                        if (acbcTestDesignManager.Errors.Length > 0)
+                        if (acbcTestDesign.Errors.Length > 0)
                         {
-                            throw new Exception(acbcTestDesignManager.Errors);
+                            throw new Exception(acbcTestDesign.Errors);
                         }
                     };
 
@@ -561,7 +565,7 @@ namespace BRASATEC.ZaldeVia.Controls
             using (var form = new ACBCAltSpecMissingLevelTextForm()
             {
                 AttributeListManager = Exercise.AttributeListManager.Clone(),
-                ListManager = ListManager.Clone()
+                ListManager = (ListManager)ListManager.Clone()
             })
             {
                 if (form.ShowDialog(this) == DialogResult.OK)

@@ -21,6 +21,10 @@ using System.Windows.Forms;
 using BRASATEC.Analysis.ACBC;
 using BRASATEC.Data.Conjoint;
 using AttributeCodingMethod = BRASATEC.Data.Conjoint.AttributeCodingMethod;
+using ModelAttribute = BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute;
+using ModelAttributeLevel = BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeLevel;
+using ModelCoding = BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod;
+using ModelRankOrder = BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder;
 
 namespace BRASATEC.ZaldeVia.Controls
 {
@@ -33,9 +37,9 @@ namespace BRASATEC.ZaldeVia.Controls
         /// Errors sheets, D-efficiency and raw individual data, in that sheet order. Progress is
         /// reported through oCallback, which restarts at 0 for each stage.
         /// </summary>
-        private void ComputeAndRecordTestResults(IReporter oCallback, FarpointSpreadWrapper spreadWrapper, AcbcTestDesignManager acbcTestDesignManager, AcbcExercise oExercise, AcbcExercise oNoProhibEx)
+        private void ComputeAndRecordTestResults(IReporter oCallback, FarpointSpreadWrapper spreadWrapper, AcbcTestDesign acbcTestDesign, string testDesignPath, AcbcExercise oExercise, AcbcExercise oNoProhibEx)
         {
-            var testdata = acbcTestDesignManager.GetTestData();
+            var testdata = acbcTestDesign.GetTestData(testDesignPath);
 
             oCallback.SendTitleMessage("Preparing Design Report");
             oCallback.SendMessage("Computing one way counts");
@@ -107,22 +111,22 @@ namespace BRASATEC.ZaldeVia.Controls
                 attributeLevelOffsets[j] = i;
                 if (Exercise.AttributeListManager.Attributes[j].AttributeType == BRASATEC.ZaldeVia.Modules.AcbcAttributeType.SummedPrice)
                 {
-                    var oExerciseAna = (CAcbcExerciseAna)oExercise.CreateExerciseAna();
+                    var oExerciseAna = (AcbcExerciseAnalysisModel)oExercise.CreateAnalysisModel();
                     useEffectsCoding.AddRange(new[] {true, true});
-                    table.AddAttribute(childList[j].FriendlyLabelOrDisplayTextIfNone, Data.VariableDataType.Levels, AttributeRankOrder.ExplicitOrdinalRanking, true);
-                    if (oExerciseAna.AttListAnaManager.AttListMemberAna[j].Values.Count == 0)
+                    table.Add(new ModelAttribute(childList[j].FriendlyLabelOrDisplayTextIfNone, ModelRankOrder.WorstToBest, true));
+                    if (oExerciseAna.AnalysisAttributeListManager.AttributeList[j].Values.Count == 0)
                     {
                         // this is a programming error instead of a user error... but we don't 
                         // want bad design logic to cause a fatal error
                         summedPrices[j] = new[] {0d, 0d};
-                        table.Attributes[j].AddLevel(new Data.Conjoint.AttributeLevel { Value = 0d, Label = "Low" });
-                        table.Attributes[j].AddLevel(new Data.Conjoint.AttributeLevel { Value = 0d, Label = "High" });
+                        table[j].Add(new ModelAttributeLevel("Low", 0d));
+                        table[j].Add(new ModelAttributeLevel("High", 0d));
                     }
                     else
                     {
-                        summedPrices[j] = new[] { oExerciseAna.AttListAnaManager.AttListMemberAna[j].Values[0], oExerciseAna.AttListAnaManager.AttListMemberAna[j].Values[1] };
-                        table.Attributes[j].AddLevel(new Data.Conjoint.AttributeLevel { Value = oExerciseAna.AttListAnaManager.AttListMemberAna[j].Values[0], Label = "Low" });
-                        table.Attributes[j].AddLevel(new Data.Conjoint.AttributeLevel { Value = oExerciseAna.AttListAnaManager.AttListMemberAna[j].Values[1], Label = "High" });
+                        summedPrices[j] = new[] { oExerciseAna.AnalysisAttributeListManager.AttributeList[j].Values[0], oExerciseAna.AnalysisAttributeListManager.AttributeList[j].Values[1] };
+                        table[j].Add(new ModelAttributeLevel("Low", oExerciseAna.AnalysisAttributeListManager.AttributeList[j].Values[0]));
+                        table[j].Add(new ModelAttributeLevel("High", oExerciseAna.AnalysisAttributeListManager.AttributeList[j].Values[1]));
                     }
                     var summedPricingunBelowVariation = NumericHelpers.StringToDouble(Exercise.AttributeListManager.SummedPricing.PriceVariationBelow, false) / 100.0;
                     var summedPricingVariationAbove = NumericHelpers.StringToDouble(Exercise.AttributeListManager.SummedPricing.PriceVariationAbove, false) / 100.0;
@@ -164,26 +168,15 @@ namespace BRASATEC.ZaldeVia.Controls
                             spreadWrapper.SetCellBorder(5, spreadWrapper.MaxCols, 5, spreadWrapper.MaxCols, EFarPointCellBorderStyleIndex.Enum.BOTTOM, Color.Black, 1);
                         }
                     }
-                    // Summed price is coded orthogonally, while every other attribute is effects
-                    // coded.
-                    table.Codings.Add(j, AttributeCodingMethod.Orthogonal);
+                    // Summed price is coded linearly, while every other attribute is effects
+                    // coded (part-worths).
+                    table.AttributeCodingMethods.Add(j, ModelCoding.Linear);
                 }
                 else
                 {
                     var attribute = (AcbcAttribute)Exercise.AttributeListManager.Attributes[j];
                     // tell the analysis component how the exercise asked with regard to attribute ranking (that is where a preference exists)
-                    AttributeRankOrder rankOrder = AttributeRankOrder.NoPreferenceRanking;
-                    switch (attribute.PreferenceOrder)
-                    {
-                        case EAprioriRanking.Enum.BEST_TO_WORST:
-                            rankOrder = AttributeRankOrder.ImplicitOrdinalRanking;
-                            break;
-                        case EAprioriRanking.Enum.WORST_TO_BEST:
-                            rankOrder = AttributeRankOrder.ExplicitOrdinalRanking;
-                            break;
-                    }
-                    table.AddAttribute(childList[j].FriendlyLabelOrDisplayTextIfNone, Data.VariableDataType.Levels, rankOrder,
-                        false);
+                    table.Add(new ModelAttribute(childList[j].FriendlyLabelOrDisplayTextIfNone, attribute.PreferenceOrder, false));
                     if (!attribute.IncludeInByo) { byoExcludedAtts.Add(j); }
                     var childLevelList = listManager.GetParentListByName(oExercise.AttributeListManager.Attributes[j].LevelListName);
                     var keepLevels = childLevelList.Count;
@@ -208,9 +201,9 @@ namespace BRASATEC.ZaldeVia.Controls
                         spreadWrapper.SetText(5, spreadWrapper.MaxCols, li.FriendlyLabelOrDisplayTextIfNone);
                         spreadWrapper.SetWordWrap(5, spreadWrapper.MaxCols, true);
                         spreadWrapper.SetCellBorder(5, spreadWrapper.MaxCols, 5, spreadWrapper.MaxCols, EFarPointCellBorderStyleIndex.Enum.BOTTOM, Color.Black, 1);
-                        table[j].AddLevel(new Data.Conjoint.AttributeLevel { Label = li.FriendlyLabelOrDisplayTextIfNone, Value = k + 1 });
+                        table[j].Add(new ModelAttributeLevel(li.FriendlyLabelOrDisplayTextIfNone, k + 1));
                     }
-                    table.Codings.Add(j, AttributeCodingMethod.Effects);
+                    table.AttributeCodingMethods.Add(j, ModelCoding.PartWorth);
                 }
                 spreadWrapper.SetHeader(4, attributeLevelOffsets[j] + 1, childList[j].FriendlyLabelOrDisplayTextIfNone);
                 spreadWrapper.AddCellSpan(4, attributeLevelOffsets[j] + 1, 1, attributeNumLevels[j]);
@@ -225,7 +218,7 @@ namespace BRASATEC.ZaldeVia.Controls
             }
             // Pairs whose key equals their value are skipped, so an attribute is never paired with
             // itself as an interaction.
-            foreach (var spp in oExercise.TestDesignSettings.CEffects.Where(pair => pair.Key != pair.Value)) { table.AddInteraction(spp.Key, spp.Value); }
+            foreach (var spp in oExercise.TestDesignSettings.Effects.Where(pair => pair.Item1 != pair.Item2)) { table.AddInteraction(spp.Item1, spp.Item2); }
             var respondents = new List<Analysis.ACBC.Respondent>();
             var resp = new int[Exercise.TestDesignSettings.Respondents][];
             var jss = new JavaScriptSerializer();
@@ -347,13 +340,13 @@ namespace BRASATEC.ZaldeVia.Controls
                 spreadWrapper.Spread.ActiveSheet.Columns[3].Width = "Relative Efficiency: Design as specified vs. Without Prohibitions".GetPreferredWidth();
             }
             // The no-prohibitions estimate runs on a separate task so it can proceed alongside the
-            // main estimate. It reports to its own CoReportProgress rather than to oCallback.
+            // main estimate. It reports to its own DummyReporter rather than to oCallback.
             Task<double[]> ennact = null;
             if (oNoProhibEx != null)
             {
                 ennact = Task<double[]>.Factory.StartNew(() =>
                 {
-                    var progress = new CoReportProgress();
+                    var progress = new DummyReporter();
 
                     return EstimateLogit(table, omittedLevels, summedPriceIndex, byoExcludedAtts, testdata.AsEnumerable().Any(r => HasScreenerData(r, oNoProhibEx)), oIdealRespondents, progress);
                 });
@@ -389,7 +382,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 }
                 respRow++;
             }
-            var warningsRead = acbcTestDesignManager.GetDesignLogData();
+            var warningsRead = acbcTestDesign.GetDesignLogData(testDesignPath);
             if (warningsRead.Rows.Count > 0)
             {
                 // The Warnings sheet is added only when the design log has rows, so later sheets
@@ -430,13 +423,13 @@ namespace BRASATEC.ZaldeVia.Controls
 
             var url = string.Format("http://localhost:{0}/{1}/cgi-bin", GlobalVariablesSingleton.LocalWebPortNumber, "ACBC Test Design");
             var surveyManager = new AdminModuleApiProvider(new RestHandler(), GlobalVariablesSingleton.Study.Name,
-                url, GlobalVariablesSingleton.Study.ServerSettings.AdminUserName, GlobalVariablesSingleton.Study.ServerSettings.AdminModifyPassword);
+                url, GlobalVariablesSingleton.Study.ServerSettings.AdminUser.UserName, GlobalVariablesSingleton.Study.ServerSettings.AdminUser.Password);
             // This call blocks the calling thread until the server answers. A failed call counts
             // as no new logs.
             var newErrors = surveyManager.NewErrorsExist().ConfigureAwait(false).GetAwaiter().GetResult();
             var showServerLogs = newErrors.IsSuccess && newErrors.NewLogsExist;
 
-            if (showServerLogs || !string.IsNullOrEmpty(acbcTestDesignManager.Errors))
+            if (showServerLogs || !string.IsNullOrEmpty(acbcTestDesign.Errors))
             {
                 spreadWrapper.SheetCount++;
                 spreadWrapper.Sheet = spreadWrapper.SheetCount - 1;
@@ -447,9 +440,9 @@ namespace BRASATEC.ZaldeVia.Controls
                 spreadWrapper.SetColWidth(0, 2);
                 spreadWrapper.SetRowHeight(0, 15.25);
                 spreadWrapper.SetColWidth(1, 900);
-                if (acbcTestDesignManager.Errors.Length > 0)
+                if (acbcTestDesign.Errors.Length > 0)
                 {
-                    using (var sr = new StringReader(acbcTestDesignManager.Errors))
+                    using (var sr = new StringReader(acbcTestDesign.Errors))
                     {
                         var line = sr.ReadLine();
                         while (line != null)

@@ -525,7 +525,7 @@ namespace BRASATEC.ZaldeVia.Controls
       Dictionary<string, double> fits = null;
       string diagnostics = null;
 
-      LogitResult result2 = Logit.Estimate(buildFile, oTestDesignHelper, oTestDesignHelper, oTestDesignHelper,
+      LogitResult result2 = Logit.Estimate(buildFile, oTestDesignHelper, oTestDesignHelper, new ReportGridData(),
         ref utilities, ref std, ref fits, ref diagnostics);
 
       switch (result2)

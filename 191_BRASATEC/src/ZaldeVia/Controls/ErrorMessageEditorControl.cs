@@ -88,7 +88,8 @@ namespace BRASATEC.ZaldeVia.Controls
 			using (Forms.SyntaxEditorForm dlg = new Forms.SyntaxEditorForm())
 			{
 				dlg.EditText = this.txtErrorMsg.Text;
-				dlg.HtmlToolBar = m_oErrMsgManager.UsesHtml(m_lCurrentErrorIdx);
+				// Every error message is page text, edited with the HTML toolbar.
+				dlg.HtmlToolBar = true;
 				dlg.Language = GlobalVariablesSingleton.HtmlLanguage;
 
 				if(LighthouseStudio.Modules.JintMethods.ShowDialog(dlg, null) == DialogResult.OK)

@@ -23,6 +23,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		private bool m_bShowLabel;
 		private List<Int32> m_oAlignEnums;
 		private FormattedText m_oFormattedText;
+		private BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService m_oDialogService;
 
 		internal System.Windows.Forms.Button cmdFormat;
 		internal System.Windows.Forms.Label lblLabel;
@@ -36,6 +37,16 @@ namespace BRASATEC.ZaldeVia.Controls
 			m_bShowAlign = true;
 			m_bShowLabel = true;
 			m_oAlignEnums = null;
+		}
+
+		/// <summary>
+		/// Sets the dialog service the format dialog is shown through, and the alignments it
+		/// offers (null keeps the dialog's own list).
+		/// </summary>
+		public void Initialize(BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions.IDialogService dialogService, List<Int32> alignEnums)
+		{
+			m_oDialogService = dialogService;
+			m_oAlignEnums = alignEnums;
 		}
 
 		[Browsable(false)]
@@ -144,7 +155,14 @@ namespace BRASATEC.ZaldeVia.Controls
 
 				dlg.ShowAlign = m_bShowAlign;
 
-				JintMethods.ShowDialog((IJintControlProviderForm)dlg);
+				if (m_oDialogService != null)
+				{
+					m_oDialogService.Show(dlg, true);
+				}
+				else
+				{
+					JintMethods.ShowDialog((IJintControlProviderForm)dlg);
+				}
 
 				if (dlg.DialogResult == DialogResult.OK)
 				{

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using BRASATEC.Analysis.Build.Cbc.Abstractions;
-using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Models;
 
 namespace BRASATEC.ZaldeVia.Controls
@@ -148,13 +146,13 @@ namespace BRASATEC.ZaldeVia.Controls
 			switch (cboBestWorst.SelectedIndex)
 			{
 				case 0:
-					m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestAndWorst;
+					m_oSettings.BestWorstTaskType = BRASATEC.Analysis.CBC.BestWorstBuildOptions.BestAndWorst;
 					break;
 				case 1:
-					m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.BestOnly;
+					m_oSettings.BestWorstTaskType = BRASATEC.Analysis.CBC.BestWorstBuildOptions.BestOnly;
 					break;
 				case 2:
-					m_oSettings.BestWorstTaskType = CbcBestWorstBuildOptions.WorstOnly;
+					m_oSettings.BestWorstTaskType = BRASATEC.Analysis.CBC.BestWorstBuildOptions.WorstOnly;
 					break;
 			}
 		}

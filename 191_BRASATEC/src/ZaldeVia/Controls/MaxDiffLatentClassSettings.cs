@@ -81,7 +81,7 @@ namespace BRASATEC.ZaldeVia.Controls
             cboTasksToInclude.SelectedIndex = (int)oSettings.BestWorstTaskType;
             // With best-only responses the choice is locked but still shown. The stored task type
             // is left unchanged.
-            if (oEx.MaxDiffResponseType == BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestOnly)
+            if (oEx.MaxDiffResponseType == BRASATEC.ZaldeVia.Modules.EMaxdiffResponses.Enum.BEST_ONLY)
                 lblTasksToInclude.Enabled = cboTasksToInclude.Enabled = false;
 
             // settings
@@ -213,7 +213,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
         private void cboTasksToInclude_SelectedIndexChanged(object sender, EventArgs e)
         {
-            m_oSettings.BestWorstTaskType = (BRASATEC.Analysis.Build.Cbc.Abstractions.CbcBestWorstBuildOptions)cboTasksToInclude.SelectedIndex;
+            m_oSettings.BestWorstTaskType = (BestWorstBuildOptions)cboTasksToInclude.SelectedIndex;
         }
 
         /// <summary>

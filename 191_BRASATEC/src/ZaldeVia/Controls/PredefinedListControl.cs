@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using LighthouseStudio.Core.Properties;
@@ -67,9 +69,9 @@ namespace BRASATEC.ZaldeVia.Controls
                 m_oPredefinedListCtrlExtender = value;
                 if (m_oPredefinedListCtrlExtender != null)
                 {
-                    // The extender decides whether editing is allowed, given the current enabled
+                    // The extender decides whether editing is allowed, whatever the current enabled
                     // state.
-                    btEditItem.Enabled = m_oPredefinedListCtrlExtender.IsEditAllowed(bEnabled);
+                    btEditItem.Enabled = m_oPredefinedListCtrlExtender.AllowEdit;
                 }
                 else
                 {
@@ -97,7 +99,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 btMoveItemDown.Enabled = bEnabled;
                 btAddItem.Enabled = bEnabled;
                 // Editing follows the same extender rule as when the extender is set.
-                btEditItem.Enabled = m_oPredefinedListCtrlExtender != null ? m_oPredefinedListCtrlExtender.IsEditAllowed(bEnabled) : bEnabled;
+                btEditItem.Enabled = m_oPredefinedListCtrlExtender != null ? m_oPredefinedListCtrlExtender.AllowEdit : bEnabled;
                 btDeleteItem.Enabled = bEnabled;
                 ckRespondentSpecify.Enabled = bEnabled;
                 btRespondentSpecifySettings.Enabled = bEnabled;
@@ -242,6 +244,28 @@ namespace BRASATEC.ZaldeVia.Controls
             return VerifyListItemSettings();
         }
 
+        /// <summary>
+        /// The members whose text holds script ("[% ... %]") naming this list, which the server
+        /// would expand inside the list's own members without end. Names are matched without
+        /// regard to case, like script names; each member is given by its label, or its text when
+        /// it has none.
+        /// </summary>
+        public List<string> CollectCircularReferences()
+        {
+            var regexScript = new Regex(Regex.Escape("[%") + ".+?" + Regex.Escape("%]"), RegexOptions.Singleline);
+            var regexListName = new Regex(@"\b" + Regex.Escape(m_oPredefinedList.Name) + @"\b", RegexOptions.IgnoreCase);
+            var errors = new List<string>();
+            foreach (var listItem in m_oPredefinedList)
+            {
+                if (regexScript.Matches(listItem.DisplayText ?? "").Cast<Match>().Any(m => regexListName.IsMatch(m.Value)))
+                {
+                    errors.Add(listItem.FriendlyLabelOrDisplayTextIfNone);
+                }
+            }
+
+            return errors;
+        }
+
         #endregion
 
         #region Private
@@ -353,11 +377,12 @@ namespace BRASATEC.ZaldeVia.Controls
             var override_ = false;
             if (m_oPredefinedListCtrlExtender != null)
             {
-                var aPredefinedListNames = new ArrayList { m_oPredefinedList.Name };
-                override_ = m_oPredefinedListCtrlExtender.AddItem(iInsertPos, aPredefinedListNames, ref nDisplayOption, ref strDisplayText, ref strExtendedText);
-                // A true return means the extender handled the dialog itself. Its result must then
-                // be OK, or the add is abandoned.
-                if (override_ && nDisplayOption != DialogResult.OK)
+                var aPredefinedListNames = new List<string> { m_oPredefinedList.Name };
+                // The extender shows its own dialog; a false return means it was cancelled, and the
+                // add is abandoned.
+                override_ = true;
+                nDisplayOption = m_oPredefinedListCtrlExtender.AddItem(iInsertPos, aPredefinedListNames, ref strExtendedText, ref strDisplayText) ? DialogResult.OK : DialogResult.Cancel;
+                if (nDisplayOption != DialogResult.OK)
                 {
                     return;
                 }
@@ -519,7 +544,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
             if (m_oPredefinedListCtrlExtender != null)
             {
-                bMultiEdit = m_oPredefinedListCtrlExtender.IsMultiEditAllowed();
+                bMultiEdit = m_oPredefinedListCtrlExtender.AllowMultiEdit;
             }
             else
             {
@@ -569,12 +594,12 @@ namespace BRASATEC.ZaldeVia.Controls
 
             if (m_oPredefinedListCtrlExtender != null)
             {
-                var priorDefinedListNames = new ArrayList();
+                var priorDefinedListNames = new List<string>();
                 priorDefinedListNames.Add(m_oPredefinedList.Name);
-                bContinue = m_oPredefinedListCtrlExtender.EditItem(aiItems, priorDefinedListNames, ref nDisplayOption, ref strDisplayText, ref strExtendedText);
-                // As with Add, a true return means the extender showed its own dialog, and only OK
-                // continues.
-                if (bContinue && nDisplayOption != DialogResult.OK)
+                // As with Add, the extender shows its own dialog, and only OK continues.
+                bContinue = true;
+                nDisplayOption = m_oPredefinedListCtrlExtender.EditItem(aiItems, priorDefinedListNames, ref strExtendedText, ref strDisplayText) ? DialogResult.OK : DialogResult.Cancel;
+                if (nDisplayOption != DialogResult.OK)
                 {
                     return;
                 }
@@ -745,14 +770,14 @@ namespace BRASATEC.ZaldeVia.Controls
 
             var listItems = new List<ListItem>();
 
-            IPredefinedListCtrlExtender predefinedListCtrlExtender = null;
+            List<IListItemExtender> predefinedListCtrlExtender = null;
 
 
             if (clipboardData.Xml != null)
             {
-                if (m_oPredefinedListCtrlExtender != null)
+                if (m_oPredefinedListCtrlExtender != null && m_oPredefinedListCtrlExtender.SupportsClipboard)
                 {
-                    predefinedListCtrlExtender = m_oPredefinedListCtrlExtender.New();
+                    predefinedListCtrlExtender = new List<IListItemExtender>();
                 }
 
                 foreach (var element in clipboardData.Xml.Descendants("listItem"))
@@ -765,10 +790,15 @@ namespace BRASATEC.ZaldeVia.Controls
 
                 if (predefinedListCtrlExtender != null)
                 {
-                    var predefinedListCtrlExtenderElement = clipboardData.Xml.Element(predefinedListCtrlExtender.ElementName);
+                    var predefinedListCtrlExtenderElement = clipboardData.Xml.Element(m_oPredefinedListCtrlExtender.ClipboardElementName);
                     if (predefinedListCtrlExtenderElement != null)
                     {
-                        predefinedListCtrlExtender.SetElement(predefinedListCtrlExtenderElement);
+                        // The extender reads a clipboard block into its own list, so its entries are
+                        // taken out of it that way and its list is then put back.
+                        var oSavedItems = TakeExtenderItems();
+                        m_oPredefinedListCtrlExtender.SetClipboardElement(predefinedListCtrlExtenderElement);
+                        predefinedListCtrlExtender = TakeExtenderItems();
+                        PutExtenderItems(oSavedItems);
                     }
 
                     // Extender data is kept only when it has one entry per pasted member.
@@ -785,8 +815,7 @@ namespace BRASATEC.ZaldeVia.Controls
             // from this control therefore comes back through the XML with all its settings.
             if (listItems.Count == 0 && clipboardData.Text != "")
             {
-                var list = ListItemHelpers.ConvertClipboardDataToFriendlyDisplayable<ListItem>(clipboardData.SplitTextByNewLinesAndTabs());
-                listItems.AddRange(list);
+                listItems.AddRange(clipboardData.TextAsIFriendlyDisplayables<ListItem>());
             }
 
             if (listItems.Count < 1)
@@ -847,7 +876,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     // long as the counts matched above.
                     if (predefinedListCtrlExtender != null && predefinedListCtrlExtender.Count > 0)
                     {
-                        m_oPredefinedListCtrlExtender.InsertExtenderItem(iInsertPos + iListItem, predefinedListCtrlExtender.GetExtenderItem(iListItem));
+                        m_oPredefinedListCtrlExtender.InsertExtenderItem(iInsertPos + iListItem, predefinedListCtrlExtender[iListItem]);
                     }
                     else
                     {
@@ -945,12 +974,6 @@ namespace BRASATEC.ZaldeVia.Controls
             // the newly selected members.
             SaveListItemSettings();
             RefreshCurrentListItems();
-
-            if (m_oPredefinedListCtrlExtender != null)
-            {
-                m_oPredefinedListCtrlExtender.ListClick(lstCurrentListItems);
-            }
-
             RefreshListItemSettings();
 
             // Subscribers get a copy, so they cannot change the control's selection list.
@@ -1024,10 +1047,10 @@ namespace BRASATEC.ZaldeVia.Controls
             // display text per line for other applications.
             var clipboardData = new SawtoothClipboardData(true);
 
-            IPredefinedListCtrlExtender oListExtender = null;
-            if (m_oPredefinedListCtrlExtender != null)
+            List<IListItemExtender> oListExtender = null;
+            if (m_oPredefinedListCtrlExtender != null && m_oPredefinedListCtrlExtender.SupportsClipboard)
             {
-                oListExtender = m_oPredefinedListCtrlExtender.New();
+                oListExtender = new List<IListItemExtender>();
             }
 
             for (var iListItem = 0; iListItem < lstCurrentListItems.Count; iListItem++)
@@ -1041,7 +1064,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
                 if (oListExtender != null)
                 {
-                    oListExtender.AddExtenderItem(m_oPredefinedListCtrlExtender.GetExtenderItem(iItem));
+                    oListExtender.Add(m_oPredefinedListCtrlExtender.GetListItemExtender(iItem, true));
                 }
 
                 if (clipboardData.Text != "")
@@ -1056,13 +1079,45 @@ namespace BRASATEC.ZaldeVia.Controls
             // element name and pairs its entries with the members by position.
             if (oListExtender != null)
             {
-                clipboardData.Xml.Add(oListExtender.GetElement());
+                // The extender writes its whole list as the block, so it holds only the copied
+                // entries while the block is written, and its list is then put back.
+                var oSavedItems = TakeExtenderItems();
+                PutExtenderItems(oListExtender);
+                clipboardData.Xml.Add(m_oPredefinedListCtrlExtender.GetClipboardElement());
+                PutExtenderItems(oSavedItems);
             }
 
             var bRetVal = clipboardData.SetClipboardData(null);
 
             Cursor.Current = oOldCursor;
             return bRetVal;
+        }
+
+        /// <summary>
+        /// Takes every entry out of the extender's list, in order.
+        /// </summary>
+        private List<IListItemExtender> TakeExtenderItems()
+        {
+            var items = new List<IListItemExtender>();
+            for (var i = 0; i < m_oPredefinedListCtrlExtender.ListItemCount; i++)
+            {
+                items.Add(m_oPredefinedListCtrlExtender.GetListItemExtender(i, false));
+            }
+
+            m_oPredefinedListCtrlExtender.ClearItems();
+            return items;
+        }
+
+        /// <summary>
+        /// Replaces the extender's list by the given entries.
+        /// </summary>
+        private void PutExtenderItems(IEnumerable<IListItemExtender> items)
+        {
+            m_oPredefinedListCtrlExtender.ClearItems();
+            foreach (var item in items)
+            {
+                m_oPredefinedListCtrlExtender.AddExtenderItem(item);
+            }
         }
 
         private void DeleteSelectedItems()
@@ -1148,7 +1203,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
             if (m_oPredefinedListCtrlExtender != null)
             {
-                m_oPredefinedListCtrlExtender.MoveDownItem(lItemIdx);
+                m_oPredefinedListCtrlExtender.MoveItemDown(lItemIdx);
             }
         }
 
@@ -1168,7 +1223,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
             if (m_oPredefinedListCtrlExtender != null)
             {
-                m_oPredefinedListCtrlExtender.MoveUpItem(lItemIdx);
+                m_oPredefinedListCtrlExtender.MoveItemUp(lItemIdx);
             }
         }
 

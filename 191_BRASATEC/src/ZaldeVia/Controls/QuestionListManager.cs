@@ -42,7 +42,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		  /// The list currently shown. For a predefined list this is a clone, or the new unsaved
 		  /// list. For a constructed list it is the manager's own object.
 		  /// </summary>
-		  private IList m_oList;
+		  private IQList m_oList;
 		  private ListManager m_oListManager;
         private IPredefinedListCtrlExtender m_oPredefinedListControlExtender;
 
@@ -321,7 +321,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
 				if (this.m_oList != null)
 				{
-					if (this.m_oList.ListType != EListType.Enum.CONSTRUCTED)
+					if (this.m_oList.ListType != QListType.Constructed)
 					{
 						oIList = this.ctrlList.PredefinedList;
 					}
@@ -602,7 +602,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 }
 
                 // Retrieve the list type of the selected question list
-                enumListType = this.m_oListManager.GetListByName(this.cboListName.ComboBox.Text).ListType;
+                enumListType = ToEListType(this.m_oListManager.GetListByName(this.cboListName.ComboBox.Text).ListType);
 
                 // Retrieve the list size of the parent list
                 oList = this.m_oListManager.GetParentListByName(this.cboListName.ComboBox.Text);
@@ -723,7 +723,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     }
 
                     // Retrieve the list type of the selected question list
-                    enumListType = this.m_oListManager.GetListByName(this.cboListName.ComboBox.Text).ListType;
+                    enumListType = ToEListType(this.m_oListManager.GetListByName(this.cboListName.ComboBox.Text).ListType);
 
                     // Retrieve the list size of the parent list
                     oParentList = this.m_oListManager.GetParentListByName(this.cboListName.ComboBox.Text);
@@ -853,7 +853,7 @@ namespace BRASATEC.ZaldeVia.Controls
 				    	{
 							this.m_oPredefinedListControlExtender.AllowItemTextEdit = true;
 							// Zero because the new list has no items yet.
-							this.m_oPredefinedListControlExtender.ChangeList(0);
+							this.m_oPredefinedListControlExtender.UpdateListLength(0);
 						}
 
                 // Inform any listeners of the list change
@@ -863,6 +863,15 @@ namespace BRASATEC.ZaldeVia.Controls
                 }
             }
         }
+
+		/// <summary>
+		/// The list events report the list manager's list types in the older enum of the same
+		/// two kinds.
+		/// </summary>
+		private static EListType.Enum ToEListType(QListType listType)
+		{
+			return listType == QListType.Constructed ? EListType.Enum.CONSTRUCTED : EListType.Enum.PREDEFINED;
+		}
 
 		private void AddItemToExistingListCombo(string strListName, EListType.Enum enumListType)
 		{
@@ -907,13 +916,13 @@ namespace BRASATEC.ZaldeVia.Controls
 		private void InitializeExistingListCombo()
 		{
 			int lI = 0;
-			IList oList;
+			IQList oList;
 
 			// Add question lists for each list object to the combo box
 			for (lI = 0; lI < this.m_oListManager.Count; lI++)
 			{
 				oList = this.m_oListManager[lI];
-                AddItemToExistingListCombo(oList.Name, oList.ListType);
+                AddItemToExistingListCombo(oList.Name, ToEListType(oList.ListType));
 			}
 
 			// Force programatic selection to the first item to initialize the control
@@ -972,13 +981,13 @@ namespace BRASATEC.ZaldeVia.Controls
 			int lParentListIndex = 0;
 			ConstructedList oConstructedList = null;
 			PredefinedList oPredefinedList = null;
-			IList oList;
+			IQList oList;
 
 			// Retrieve the list
 			oList = this.m_oListManager.GetListByName(strListName);
 
 			// See if it is a predefined list
-			if (oList.ListType == EListType.Enum.PREDEFINED)
+			if (oList.ListType == QListType.Predefined)
 			{
 				// Determine if is a read-only list
     	        bReadOnly = this.m_colReadOnlyLists.Cast<string>().Any(readOnlyList => readOnlyList == strListName);
@@ -1032,11 +1041,11 @@ namespace BRASATEC.ZaldeVia.Controls
             {
                 if (oPredefinedList != null)
                 {
-                    this.m_oPredefinedListControlExtender.ChangeList(oPredefinedList.Count);
+                    this.m_oPredefinedListControlExtender.UpdateListLength(oPredefinedList.Count);
                 }
                 else
                 {
-                    this.m_oPredefinedListControlExtender.ChangeList(0);
+                    this.m_oPredefinedListControlExtender.UpdateListLength(0);
                 }
             }
 
@@ -1058,7 +1067,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 {
                     // The type is the selected list's type, but the size is the count of the list
                     // shown, which for a constructed list is its parent's count.
-                    this.ListChange(this, new ListChangeEventArgs(oList.ListType, lParentListSize, oList.Name));
+                    this.ListChange(this, new ListChangeEventArgs(ToEListType(oList.ListType), lParentListSize, oList.Name));
                 }
             }
         }

@@ -594,7 +594,21 @@ namespace BRASATEC.ZaldeVia.Controls
             }
             if (oQueryVerifyEventArgs.bCancel) return;
 
-            ScriptMethods.VerifyBooleanLogic(StringHelpers.SingleToMultiLine(txtLogic.Text), new SymbolTables(SymbolTables.SymbolTypes.AUTHORING), ref strMessage, ref lIndex, ref lLength);
+            string strLogic = StringHelpers.SingleToMultiLine(txtLogic.Text);
+            var verifyResult = ScriptMethods.VerifyBooleanLogic(strLogic, GlobalVariablesSingleton.Study.CalvaVelManager.AuthoringSymbolTable, GlobalVariablesSingleton.Study.CalvaVelManager.AuthoringConfiguration)[0];
+            if (verifyResult.Severity != BRASATEC.Shared.CalvaVel.Abstractions.CalvaVelResultStatus.Success)
+            {
+                strMessage = verifyResult.Message;
+                lIndex = -1;
+                if (verifyResult.Region != null)
+                {
+                    // The error region refers to the multi-line form of the logic; its stop is
+                    // inclusive.
+                    var errRange = verifyResult.Region.ConvertToRange(strLogic, Environment.NewLine);
+                    lIndex = errRange.Start;
+                    lLength = errRange.Stop + 1 - errRange.Start;
+                }
+            }
             if (strMessage != "")
             {
                 MessageBox.Show(strMessage, "Check for Errors", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

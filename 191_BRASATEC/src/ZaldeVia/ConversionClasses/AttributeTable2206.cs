@@ -39,8 +39,8 @@ namespace BRASATEC.ZaldeVia.ConversionClasses
                 var att = attTable.Attributes[i];
                 // Effects coding maps to a continuous variable; every other coding method maps to
                 // nominal.
-                conjointAttributeModel.Add(new Attribute(att.Label, rankOrder: att.RankOrder, fixedExpected: false,
-                    codingMethod: att.CodingMethod == AttributeCodingMethod.PartWorth ? VariableType.Continuous : VariableType.Nominal));
+                conjointAttributeModel.Add(new Attribute(att.Label, rankOrder: att.RankOrder, isPrice: false,
+                    variableDataType: att.CodingMethod == AttributeCodingMethod.PartWorth ? VariableType.Continuous : VariableType.Nominal));
                 // The original coding method is kept separately, since the variable type alone
                 // cannot tell the non-effects methods apart.
                 conjointAttributeModel.AttributeCodingMethods[i] = att.CodingMethod;

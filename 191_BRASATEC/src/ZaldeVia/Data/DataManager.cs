@@ -924,6 +924,41 @@ namespace BRASATEC.ZaldeVia.Data
             return Expression.Lambda<Func<RespondentRecord, bool>>(expressions.Select(ConvertToBool).Aggregate(Expression.OrElse), respondentRecord).Compile();
         }
 
+        /// <summary>
+        /// Compiles logic like CompileFilter(string), but keeps an unknown outcome: the result is
+        /// null when no statement is true and at least one cannot be evaluated (a field it reads
+        /// is empty). Errors are left in LastError and give a function that always returns null.
+        /// </summary>
+        public Func<RespondentRecord, bool?> CompileNullableFilter(string logic)
+        {
+            var expressions = new List<Expression>();
+            var respondentRecord = Expression.Parameter(typeof(RespondentRecord), "respondentrecord");
+            LastError = String.Empty;
+            var expressionBuilderLogic = new ExpressionBuilderLogic(_respondentsRepository.GetColumnNames());
+            try
+            {
+                var block = new ExpressionBuilder(expressionBuilderLogic, respondentRecord, LighthouseProject.CalvaVelManager.DataManagerSymbolTable, LighthouseProject.CalvaVelManager.DataManagerConfiguration).Build(logic);
+                expressions.AddRange(block.Expressions.Select(e => e.Type == typeof(bool?) ? e : Expression.Convert(e, typeof(bool?))));
+            }
+            catch (CalvaVelException ex)
+            {
+                LastError += ex.Message;
+            }
+            catch (AggregateException ae) when (ae.InnerExceptions.All(e => e is CalvaVelException))
+            {
+                LastError += string.Join("\n", ae.InnerExceptions);
+            }
+            if (expressionBuilderLogic.MissingColumnNames.Count > 0)
+            {
+                LastError += "The following columns are missing: " + string.Join(",", expressionBuilderLogic.MissingColumnNames) + "Please adjust the logic to fix the issue.";
+            }
+            if (HasError || expressions.Count == 0)
+            {
+                return r => null;
+            }
+            return Expression.Lambda<Func<RespondentRecord, bool?>>(expressions.Aggregate(Expression.OrElse), respondentRecord).Compile();
+        }
+
         /// <preliminary />
         public Func<RespondentRecord, bool> CompileFilter(IEnumerable<string> filters)
         {

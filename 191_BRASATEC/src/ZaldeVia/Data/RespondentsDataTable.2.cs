@@ -783,10 +783,10 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 var categories = segment.Categories.Select(pair => pair.Key).ToList();
 
-                VerifyResultCollection filterLogicResults;
-                oFilterManager.VerifyRespFilterLogic(categories, out filterLogicResults);
+                var calvaVelManager = GlobalVariablesSingleton.Study.CalvaVelManager;
+                oFilterManager.VerifyRespFilterLogic(categories, calvaVelManager.DataManagerSymbolTable, calvaVelManager.DataManagerConfiguration, out var filterLogicResults);
                 if (filterLogicResults.Count > 0)
-                    oResults.AddRange(filterLogicResults);
+                    oResults.AddRange(filterLogicResults.Select(r => new VerifyResult(r.Type == ErrorQueryType.Error ? 2 : 1, r.Text)));
             }
         }
 

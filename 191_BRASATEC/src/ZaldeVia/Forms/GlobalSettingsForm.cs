@@ -5,9 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.ZaldeVia.Extensions;
-using BRASATEC.Desktop.Application.Abstractions;
-using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using AldeTix.Wcf.Interfaces;
 
 using ZalmeRex.Core;
@@ -142,7 +139,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdHelp_Click(System.Object eventSender, System.EventArgs eventArgs)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
         }
 
         private void cmdNavSettings_Click(System.Object eventSender, System.EventArgs eventArgs)
@@ -187,11 +184,12 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdNoStyle_Click(System.Object eventSender, System.EventArgs eventArgs)
         {
-            // NoStyle means no style. Load shows the No Style button text unless a custom style
-            // is used.
-            FormatSettings.SurveyStyle = SurveyStyle.NoStyle;
+            // An empty Style together with IsUserStyle false means no style. Load shows the No
+            // Style button text whenever Style is empty.
+            FormatSettings.Style = "";
+            FormatSettings.IsUserStyle = false;
             lblCurrentStyleValue.Text = cmdNoStyle.Text;
-            ctlStylePicker.SelectStyle("", false);
+            ctlStylePicker.SelectStyle(FormatSettings.Style, FormatSettings.IsUserStyle);
         }
 
         private void cmdOK_Click(System.Object eventSender, System.EventArgs eventArgs)
@@ -259,11 +257,11 @@ namespace BRASATEC.ZaldeVia.Forms
                 Cursor = Cursors.WaitCursor;
                 // The chosen style is copied under the study's graphics folder, in a subfolder
                 // named after the style path.
-                string strDestFolder = GlobalVariablesSingleton.Study.GetProjectFolder(false) + "\\graphics\\" + strPath;
+                string strDestFolder = GlobalVariablesSingleton.Study.Path + "\\graphics\\" + strPath;
 
                 // If the destination folder cannot be created, the method stops before copying,
                 // and the current style is left as it was.
-                if (!global::Shared.FileHelpers.FileMethods.CreateFolderAndParentFolders(strDestFolder))
+                if (!Shared.FileHelpers.FileMethods.CreateFolderAndParentFolders(strDestFolder))
                 {
                     Cursor = Cursors.Default;
                     System.Windows.Forms.MessageBox.Show("The style folder (" + strDestFolder + ") could not be created.  Please contact Valletec Software for assistance.", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -281,11 +279,11 @@ namespace BRASATEC.ZaldeVia.Forms
                     strSourceFolder = SystemStylesFolder + "\\" + strPath;
                 }
 
-                global::Shared.FileHelpers.FileMethods.CopyFolder(new Alphaleonis.Win32.Filesystem.DirectoryInfo(strSourceFolder), new Alphaleonis.Win32.Filesystem.DirectoryInfo(strDestFolder), true);
+                Shared.FileHelpers.FileMethods.CopyFolder(new Alphaleonis.Win32.Filesystem.DirectoryInfo(strSourceFolder), new Alphaleonis.Win32.Filesystem.DirectoryInfo(strDestFolder), true);
                 // The style is recorded only after the copy returns. A failed copy goes to the
-                // catch block and leaves FormatSettings.CustomStyle unchanged.
-                FormatSettings.SurveyStyle = SurveyStyle.CustomStyle;
-                FormatSettings.CustomStyle = strPath;
+                // catch block and leaves FormatSettings.Style unchanged.
+                FormatSettings.Style = strPath;
+                FormatSettings.IsUserStyle = bUserStyle;
                 lblCurrentStyleValue.Text = strPath;
                 // Every exit from this method resets the cursor, including the early return and
                 // the catch block.
@@ -315,28 +313,28 @@ namespace BRASATEC.ZaldeVia.Forms
             ctlStylePicker.SystemFolder = SystemStylesFolder;
             ctlStylePicker.UserFolder = UserStylesFolder;
             ctlStylePicker.Refresh();
-            ctlStylePicker.SelectStyle(FormatSettings.SurveyStyle == SurveyStyle.CustomStyle ? FormatSettings.CustomStyle : "", false);
+            ctlStylePicker.SelectStyle(FormatSettings.Style, FormatSettings.IsUserStyle);
             ctlStylePicker.DeleteStyle += (sender, ex) =>
             {
                 // If the deleted style's path ends with the style name shown on the form, the
-                // label falls back to "No Style". FormatSettings.CustomStyle itself is not changed here.
+                // label falls back to "No Style". FormatSettings.Style itself is not changed here.
                 if (ex.StylePath.EndsWith(lblCurrentStyleValue.Text))
                 {
                     lblCurrentStyleValue.Text = cmdNoStyle.Text;
                 }
             };
 
-            lblCurrentStyleValue.Text = FormatSettings.SurveyStyle != SurveyStyle.CustomStyle ? cmdNoStyle.Text : FormatSettings.CustomStyle;
+            lblCurrentStyleValue.Text = FormatSettings.Style == "" ? cmdNoStyle.Text : FormatSettings.Style;
 
             //Display
             txtBrowserTitle.Text = FormatSettings.BrowserTitle;
-            ctlScreenBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ScreenBackgroundColor, string.Empty);
+            ctlScreenBackgroundColor.Color = FormatSettings.ScreenBackgroundColor;
             txtFont.Text = FormatSettings.FontFace;
             ctlFontFormat.FormattedText = FormatSettings.FontFormat;
             chkLogo.Checked = FormatSettings.ShowBRASATECLogo;
 
             //Navigation buttons
-            if (FormatSettings.NavButtonStyle == SurveySubmitButtonStyle.Graphics)
+            if (FormatSettings.NavButtonStyle == ESubmitStyle.Enum.GRAPHIC)
             {
                 optNavGraphics.Checked = true;
             }
@@ -348,16 +346,16 @@ namespace BRASATEC.ZaldeVia.Forms
             // what LcrOptionToEnum receives in Save.
             switch (FormatSettings.SubmitAlign)
             {
-                case ElementAlignment.LEFT:
+                case EAlign.Enum.LEFT:
                     cboNavAlign.SelectedIndex = 1;
                     break;
-                case ElementAlignment.CENTER:
+                case EAlign.Enum.CENTER:
                     cboNavAlign.SelectedIndex = 2;
                     break;
-                case ElementAlignment.RIGHT:
+                case EAlign.Enum.RIGHT:
                     cboNavAlign.SelectedIndex = 3;
                     break;
-                case ElementAlignment.DEFAULT:
+                case EAlign.Enum.DEFAULT:
                     cboNavAlign.SelectedIndex = 0;
                     break;
             }
@@ -394,7 +392,7 @@ namespace BRASATEC.ZaldeVia.Forms
             ctlPageWidth.Text = FormatSettings.PageWidth;
             ctlPageBorder.AllowEmpty = true;
             ctlPageBorder.Text = FormatSettings.PageBorder;
-            cboPageAlign.SelectedIndex = EAlign.EnumToLcrOption((EAlign.Enum)FormatSettings.PageAlign);
+            cboPageAlign.SelectedIndex = EAlign.EnumToLcrOption(FormatSettings.PageAlign);
 
             ctlSpaceBetweenQuestions.AllowEmpty = true;
             ctlSpaceBetweenQuestions.Text = FormatSettings.SpaceBetweenQuestions;
@@ -402,12 +400,12 @@ namespace BRASATEC.ZaldeVia.Forms
             ctlQuestWidth.Text = FormatSettings.QuestWidth;
             ctlQuestIndentWidth.AllowEmpty = true;
             ctlQuestIndentWidth.Text = FormatSettings.QuestIndentWidth;
-            cboQuestAlign.SelectedIndex = EAlign.EnumToLcrOption((EAlign.Enum)FormatSettings.QuestAlign);
+            cboQuestAlign.SelectedIndex = EAlign.EnumToLcrOption(FormatSettings.QuestAlign);
 
-            ctlPageBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.PageBackgroundColor, string.Empty);
-            ctlQuestBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.QuestBackgroundColor, string.Empty);
-            ctlAltColor1.Color = ColorHelpers.NullableColorToHex(FormatSettings.AltColor1, string.Empty);
-            ctlAltColor2.Color = ColorHelpers.NullableColorToHex(FormatSettings.AltColor2, string.Empty);
+            ctlPageBackgroundColor.Color = FormatSettings.PageBackgroundColor;
+            ctlQuestBackgroundColor.Color = FormatSettings.QuestBackgroundColor;
+            ctlAltColor1.Color = FormatSettings.AltColor1;
+            ctlAltColor2.Color = FormatSettings.AltColor2;
 
             ctlQuestHeader1.FormattedText = FormatSettings.QuestHeader1;
             ctlQuestHeader2.FormattedText = FormatSettings.QuestHeader2;
@@ -415,12 +413,12 @@ namespace BRASATEC.ZaldeVia.Forms
             ctlQuestFooter.FormattedText = FormatSettings.QuestFooter;
 
             //Progress bar
-            if (FormatSettings.ProgressBarSettings.Position == ZaldeVia.Modules.SurveyProgressBarPosition.Top)
+            if (FormatSettings.ProgressBarSettings.Position == ZaldeVia.Modules.EProgressBarPosition.Enum.TOP)
             {
                 chkShowProgBar.Checked = true;
                 cboProgBarPosition.SelectedIndex = 0;
             }
-            else if (FormatSettings.ProgressBarSettings.Position == ZaldeVia.Modules.SurveyProgressBarPosition.Bottom)
+            else if (FormatSettings.ProgressBarSettings.Position == ZaldeVia.Modules.EProgressBarPosition.Enum.BOTTOM)
             {
                 chkShowProgBar.Checked = true;
                 cboProgBarPosition.SelectedIndex = 1;
@@ -435,7 +433,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 chkShowProgBar_CheckStateChanged(chkShowProgBar, EventArgs.Empty);
             }
 
-            cboProgBarAlign.SelectedIndex = EAlign.EnumToLcrOption((EAlign.Enum)FormatSettings.ProgressBarSettings.Align);
+            cboProgBarAlign.SelectedIndex = EAlign.EnumToLcrOption(FormatSettings.ProgressBarSettings.Align);
 
             ctlProgBarWidth.AllowEmpty = true;
             ctlProgBarWidth.Text = FormatSettings.ProgressBarSettings.Width;
@@ -455,10 +453,10 @@ namespace BRASATEC.ZaldeVia.Forms
             // whichever option button Load checked.
             UpdateProgBarPercentSee();
 
-            ctlProgBarBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ProgressBarSettings.BackGroundColor, string.Empty);
-            ctlProgBarBarColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ProgressBarSettings.BarColor, string.Empty);
-            ctlProgBarBarBackgroundColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ProgressBarSettings.BarBackGroundColor, string.Empty);
-            ctlProgBarTextColor.Color = ColorHelpers.NullableColorToHex(FormatSettings.ProgressBarSettings.TextColor, string.Empty);
+            ctlProgBarBackgroundColor.Color = FormatSettings.ProgressBarSettings.BackGroundColor;
+            ctlProgBarBarColor.Color = FormatSettings.ProgressBarSettings.BarColor;
+            ctlProgBarBarBackgroundColor.Color = FormatSettings.ProgressBarSettings.BarBackGroundColor;
+            ctlProgBarTextColor.Color = FormatSettings.ProgressBarSettings.TextColor;
 
             //Browser settings
             chkDisableBackButton.Checked = FormatSettings.DisableBrowserBackButton;
@@ -494,7 +492,9 @@ namespace BRASATEC.ZaldeVia.Forms
 
             cboDecimalComma.SelectedIndex = FormatSettings.AllowCommaAsDecimal ? 1 : 0;
 
-            txtMaxFieldsPerTable.Text = ServerSettings.MaxDatabaseFields.ToString();
+            // A blank stored value is shown as 300, so the range check in Verify passes for
+            // studies that never set it.
+            txtMaxFieldsPerTable.Text = string.IsNullOrEmpty(ServerSettings.MaxDatabaseFields) ? "300" : ServerSettings.MaxDatabaseFields;
             txtRespondentNumberStart.Text = ServerSettings.RespNumStart;
 
             //Select appropriate starting tab
@@ -580,7 +580,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void GlobalSettingsForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
             hlpevent.Handled = true;
         }
         #endregion
@@ -611,6 +611,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		public GlobalSettingsForm(ILicenseManager licenseManager)
 		{
+            // The license manager is kept for building the PreviewManager in ShowPreview.
             _licenseManager = licenseManager;
             InitializeComponent();
 		}
@@ -654,8 +655,8 @@ namespace BRASATEC.ZaldeVia.Forms
             FormatSettings.ShowBRASATECLogo = chkLogo.Checked;
 
             //Navigation buttons
-            FormatSettings.NavButtonStyle = (optNavGraphics.Checked ? SurveySubmitButtonStyle.Graphics : SurveySubmitButtonStyle.Buttons);
-            FormatSettings.SubmitAlign = (ElementAlignment)EAlign.LcrOptionToEnum(cboNavAlign.SelectedIndex);
+            FormatSettings.NavButtonStyle = (optNavGraphics.Checked ? ESubmitStyle.Enum.GRAPHIC : ESubmitStyle.Enum.TEXT);
+            FormatSettings.SubmitAlign = EAlign.LcrOptionToEnum(cboNavAlign.SelectedIndex);
 
             //Respondent input
             FormatSettings.UseGraphicalSelect = chkUseGraphicalSelect.Checked;
@@ -676,21 +677,16 @@ namespace BRASATEC.ZaldeVia.Forms
             //Page format
             FormatSettings.PageWidth = ctlPageWidth.Text;
             FormatSettings.PageBorder = ctlPageBorder.Text;
-            FormatSettings.PageAlign = (ElementAlignment)EAlign.LcrOptionToEnum(cboPageAlign.SelectedIndex);
+            FormatSettings.PageAlign = EAlign.LcrOptionToEnum(cboPageAlign.SelectedIndex);
             FormatSettings.SpaceBetweenQuestions = ctlSpaceBetweenQuestions.Text;
             FormatSettings.QuestWidth = ctlQuestWidth.Text;
             FormatSettings.QuestIndentWidth = ctlQuestIndentWidth.Text;
-            FormatSettings.QuestAlign = (ElementAlignment)EAlign.LcrOptionToEnum(cboQuestAlign.SelectedIndex);
-            ColorHelpers.TryHexToNullableColor(ctlScreenBackgroundColor.Color, out var screenBackgroundColor);
-            FormatSettings.ScreenBackgroundColor = screenBackgroundColor;
-            ColorHelpers.TryHexToNullableColor(ctlPageBackgroundColor.Color, out var pageBackgroundColor);
-            FormatSettings.PageBackgroundColor = pageBackgroundColor;
-            ColorHelpers.TryHexToNullableColor(ctlQuestBackgroundColor.Color, out var questBackgroundColor);
-            FormatSettings.QuestBackgroundColor = questBackgroundColor;
-            ColorHelpers.TryHexToNullableColor(ctlAltColor1.Color, out var altColor1);
-            FormatSettings.AltColor1 = altColor1;
-            ColorHelpers.TryHexToNullableColor(ctlAltColor2.Color, out var altColor2);
-            FormatSettings.AltColor2 = altColor2;
+            FormatSettings.QuestAlign = EAlign.LcrOptionToEnum(cboQuestAlign.SelectedIndex);
+            FormatSettings.ScreenBackgroundColor = ctlScreenBackgroundColor.Color;
+            FormatSettings.PageBackgroundColor = ctlPageBackgroundColor.Color;
+            FormatSettings.QuestBackgroundColor = ctlQuestBackgroundColor.Color;
+            FormatSettings.AltColor1 = ctlAltColor1.Color;
+            FormatSettings.AltColor2 = ctlAltColor2.Color;
 
             //Headers and footers
             FormatSettings.QuestHeader1 = ctlQuestHeader1.FormattedText;
@@ -708,16 +704,16 @@ namespace BRASATEC.ZaldeVia.Forms
                 {
                     // Combo index 0 is "Page Header" (TOP) and any other index is the footer
                     // (BOTTOM). The item order in the designer must match.
-                    FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.SurveyProgressBarPosition.Top;
+                    FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.EProgressBarPosition.Enum.TOP;
                 }
                 else
                 {
-                    FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.SurveyProgressBarPosition.Bottom;
+                    FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.EProgressBarPosition.Enum.BOTTOM;
                 }
             }
             else
             {
-                FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.SurveyProgressBarPosition.None;
+                FormatSettings.ProgressBarSettings.Position = ZaldeVia.Modules.EProgressBarPosition.Enum.NONE;
             }
 
             FormatSettings.ProgressBarSettings.StartPercent = ctlProgBarStart.Text;
@@ -730,16 +726,12 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 FormatSettings.ProgressBarSettings.PercentToSee = ctlProgBarPercentSee.Text;
             }
-            FormatSettings.ProgressBarSettings.Align = (ElementAlignment)EAlign.LcrOptionToEnum(cboProgBarAlign.SelectedIndex);
+            FormatSettings.ProgressBarSettings.Align = EAlign.LcrOptionToEnum(cboProgBarAlign.SelectedIndex);
             FormatSettings.ProgressBarSettings.Width = ctlProgBarWidth.Text;
-            ColorHelpers.TryHexToNullableColor(ctlProgBarBackgroundColor.Color, out var progBarBackGroundColor);
-            FormatSettings.ProgressBarSettings.BackGroundColor = progBarBackGroundColor;
-            ColorHelpers.TryHexToNullableColor(ctlProgBarBarColor.Color, out var progBarBarColor);
-            FormatSettings.ProgressBarSettings.BarColor = progBarBarColor;
-            ColorHelpers.TryHexToNullableColor(ctlProgBarBarBackgroundColor.Color, out var progBarBarBackGroundColor);
-            FormatSettings.ProgressBarSettings.BarBackGroundColor = progBarBarBackGroundColor;
-            ColorHelpers.TryHexToNullableColor(ctlProgBarTextColor.Color, out var progBarTextColor);
-            FormatSettings.ProgressBarSettings.TextColor = progBarTextColor;
+            FormatSettings.ProgressBarSettings.BackGroundColor = ctlProgBarBackgroundColor.Color;
+            FormatSettings.ProgressBarSettings.BarColor = ctlProgBarBarColor.Color;
+            FormatSettings.ProgressBarSettings.BarBackGroundColor = ctlProgBarBarBackgroundColor.Color;
+            FormatSettings.ProgressBarSettings.TextColor = ctlProgBarTextColor.Color;
 
             //Browser settings
             FormatSettings.DisableBrowserBackButton = chkDisableBackButton.Checked;
@@ -764,31 +756,55 @@ namespace BRASATEC.ZaldeVia.Forms
             FormatSettings.AllowCommaAsDecimal = (cboDecimalComma.SelectedIndex == 1);
 
             //Server Settings
-            ServerSettings.MaxDatabaseFields = txtMaxFieldsPerTable.TextAsLong;
+            ServerSettings.MaxDatabaseFields = txtMaxFieldsPerTable.Text;
             ServerSettings.RespNumStart = txtRespondentNumberStart.Text;
         }
 
         public void ShowPreview()
         {
             //Verify styles
-            var studyPreviewStyle = GlobalVariablesSingleton.Study.GetCloneWithEmptyQuestionList();
-            studyPreviewStyle.FormatSettings = FormatSettings.Clone();
+            Study studyPreviewStyle = GlobalVariablesSingleton.Study.GetPreviewClone();
+            studyPreviewStyle.FormatSettings = FormatSettings.GetPreviewClone();
             studyPreviewStyle.QuestionManager.Add(new TextQuestion());
-            ((ISupportSurveyPreviewMode)studyPreviewStyle).PrepareForPreview(null);
-            var verifyResults = studyPreviewStyle.StudyVerify(null, System.Threading.CancellationToken.None, false);
-            // Errors counted in the results open the error list instead of the preview.
-            if (verifyResults.GetErrorCount() > 0)
+            studyPreviewStyle.PreparePreviewStudy(GlobalVariablesSingleton.Study);
+            VerifyResultCollection verifyResults;
+            // A false result ends the preview without showing anything more. Errors counted in the
+            // results open the verify form instead of the preview.
+            if (!studyPreviewStyle.StudyVerify(out verifyResults))
             {
-                var errorListWindow = new global::LighthouseStudio.Core.WPF.Views.ErrorListWindow();
-                errorListWindow.Initialize(verifyResults, false, true);
-                BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(errorListWindow, true);
                 return;
             }
 
-            //Verify study and preview: ShowPreview verifies the clone and shows its errors instead of the preview.
-            var studyPreview = GlobalVariablesSingleton.Study.Clone();
-            studyPreview.FormatSettings = FormatSettings.Clone();
-            studyPreview.ShowPreview(PreviewType.Project);
+            if (verifyResults.ErrorCount > 0)
+            {
+                studyPreviewStyle.ShowVerifyForm(verifyResults, false, false, null, null);
+                return;
+            }
+
+            //Verify study
+            studyPreviewStyle = GlobalVariablesSingleton.Study.GetPreviewClone();
+            studyPreviewStyle.FormatSettings = FormatSettings.GetPreviewClone();
+            for (int i = 0; i <= GlobalVariablesSingleton.Study.QuestionManager.Count - 1; i++)
+            {
+                studyPreviewStyle.QuestionManager.Add(GlobalVariablesSingleton.Study.QuestionManager[i].Clone());
+            }
+            StudyHelpers.AddPreviewStudyComponents(studyPreviewStyle, GlobalVariablesSingleton.Study);
+            studyPreviewStyle.PreparePreviewStudy(GlobalVariablesSingleton.Study);
+            if (!studyPreviewStyle.StudyVerify(out verifyResults))
+            {
+                return;
+            }
+
+            if (verifyResults.ErrorCount == 0)
+            {
+                //and preview.
+                var previewManager = new PreviewManager(_licenseManager);
+                previewManager.PreviewStudy(studyPreviewStyle, EPreviewType.Enum.STUDY, 0);
+            }
+            else
+            {
+                studyPreviewStyle.ShowVerifyForm(verifyResults, false, false, null, null);
+            }
         }
 
         public bool Verify()
@@ -864,7 +880,8 @@ namespace BRASATEC.ZaldeVia.Forms
                 }
             }
 
-            // The accepted range here is 80 through 5000, both included.
+            // The accepted range here is 80 through 5000, both included. Load fills a blank value
+            // with 300, so an untouched field passes.
             if (txtMaxFieldsPerTable.TextAsDouble < 80 ||
                 txtMaxFieldsPerTable.TextAsDouble > 5000)
             {

@@ -294,11 +294,12 @@ namespace BRASATEC.ZaldeVia.Forms
             // Messages go to the caller's reporter at first.
             Action<string> report = oReporter.SendMessage;
             reportProgress.SendMessageAction += report;
+            // The respondent view reads neither a symbol table nor a script configuration.
             RespondentsDataView data = Analyzer.GetDataTable(oReporter,
-                _dialogService, _licenseManager, m_oExerciseAna.RespNumbering, m_oExerciseAna.RespNumVar,
+                BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService, _licenseManager, m_oExerciseAna.RespNumbering, m_oExerciseAna.RespNumVar,
                     new string[0],
                     new string[0],
-                        m_oExerciseAna.RespFilter, _licenseManager.IsDemo && !SampleChecker.IsSampleAcbcStudy(_licenseManager, _dialogService, true), false);
+                        m_oExerciseAna.RespFilter, null, null, GlobalVariablesSingleton.Study.DataManager, false);
             // Non-unique respondent numbering stops the run before any respondent is read.
             if (!data.HasUniqueNumbering)
             {

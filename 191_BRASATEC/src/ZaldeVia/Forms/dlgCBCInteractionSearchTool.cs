@@ -211,6 +211,42 @@ namespace BRASATEC.ZaldeVia.Forms
             return export;
         }
 
+        /// <summary>
+        /// Exports the exercise's included tasks as one CSV file into a working folder under the
+        /// output path, and takes the attribute table from the analysis settings. The job name is
+        /// that rooted folder, so the export writes there and not under the project folder.
+        /// </summary>
+        private void CreateChoOrCSVAndAttTable(System.Windows.Window oWindow, IReporter oReporter)
+        {
+            // Without requested report files, output goes to the temp folder.
+            m_strOutputPath = WriteAnyFiles ? Analyzer.CreateAnalysisManagerPath(BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService, m_strRunName, oWindow) : Path.GetTempPath();
+            m_strBaseFilename = Path.Combine(m_strOutputPath, Exercise.Name + "_interactionsearch");
+
+            oReporter.SendMessage("Retrieving respondent data from database");
+            var oJob = new ExportJob
+            {
+                LighthouseProject = GlobalVariablesSingleton.Study,
+                JobName = m_strBaseFilename,
+                RespFilter = RespFilter,
+                RespondentNumbering = RespNumbering
+            };
+            CbcExport oExport = GetExportType(RespondentsDataTable.ActiveRespondentsDataTable);
+            oJob.ExportTypes.Add(oExport);
+
+            var oRecords = new RespondentRecordList(GlobalVariablesSingleton.Study);
+            oRecords.Load(RespNumbering.FromVariableName(), RespNumbering, RespFilter);
+            if (!oRecords.HasUniqueNumbering)
+                throw new Exception(oRecords.UniqueNumberingError);
+
+            var oResult = oExport.DoExportAsync(GlobalVariablesSingleton.Study, oJob, oRecords).GetAwaiter().GetResult();
+            if (oResult.Status != BRASATEC.Shared.OperationResult.OperationResultStatus.Success)
+                throw new Exception(oResult.Message);
+
+            m_strExportFile = GetExportFileName(oJob);
+            m_strFileName = Path.Combine(m_strBaseFilename, oExport.ExportName, m_strExportFile);
+            m_attTable = GetAttributeTable();
+        }
+
         #region Worker Functions
 
         private void worker_DoWork(object sender, DoWorkEventArgs e)

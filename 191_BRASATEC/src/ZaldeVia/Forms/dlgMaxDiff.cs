@@ -2,17 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using BRASATEC.Desktop.Application.Abstractions;
 using Alphaleonis.Win32.Filesystem;
-using File = Alphaleonis.Win32.Filesystem.File;
-using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
 using EventArgs = System.EventArgs;
 using Exception = System.Exception;
 using ListManager = BRASATEC.ZaldeVia.Classes.ListManager;
 using MaxDiffManager = BRASATEC.ZaldeVia.Classes.MaxDiffManager;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Path = Alphaleonis.Win32.Filesystem.Path;
-using HelpProvider = BRASATEC.Desktop.Wpf.Application.HelpProvider;
+using HelpProvider = BRASATEC.Windows.Application.HelpProvider;
 using JintMethods = BRASATEC.LighthouseStudio.Modules.JintMethods;
 using IPreviewableForm = BRASATEC.LighthouseStudio.Interfaces.IPreviewableForm;
 
@@ -22,7 +19,6 @@ namespace BRASATEC.ZaldeVia.Forms
 	using Classes;
 	using AldeTix.Wcf.Interfaces;
 	using Modules;
-	using BRASATEC.Data.MaxDiff.Abstractions;
 	using static Classes.GlobalVariablesSingleton;
 
 	/// <summary>
@@ -73,7 +69,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         /// <summary>
         /// Each entry pairs a combo caption with its preview picture. The position in the list is
-        /// the cboQuestionStyle index, and Load and Save map that same index to a MaxDiffLayoutStyle
+        /// the cboQuestionStyle index, and Load and Save map that same index to an EMaxdiffStyles
         /// value, so reordering here requires changing both switches.
         /// </summary>
         IList<ValueTuple<string, PictureBox>> bestWorstPictures = new List <ValueTuple < string, PictureBox >> ();
@@ -170,21 +166,43 @@ namespace BRASATEC.ZaldeVia.Forms
                 // cloned study below sees the current settings.
                 Save();
 
-                Study study = (Study)GlobalVariablesSingleton.EventManager.GetListener(typeof(Study).Name);
+                EventSubscriber es1 = (EventSubscriber)GlobalVariablesSingleton.EventManager.GetListener(typeof(Study).Name);
+                Study study = (Study)es1;
 
-                // Verification runs on a clone with only this exercise, so the live study is never
-                // modified by the checks.
-                var realStudy = Extensions.ProjectExtensions.GetCloneWithOnlyExercise(study, Exercise, false);
-                ((BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.ISupportSurveyPreviewMode)realStudy).PrepareForPreview(null);
+                EventSubscriber es2 = (EventSubscriber)GlobalVariablesSingleton.EventManager.GetListener(typeof(QuestionManager).Name);
+                QuestionManager qst = (QuestionManager)es2;
 
-                var oVerifyResults = realStudy.StudyVerify();
-                // Warnings alone also open the list. Continuing is offered only when there are no
-                // errors, and a false dialog result stops generation.
-                if (oVerifyResults.GetErrorCount() > 0 || oVerifyResults.GetWarningCount() > 0)
+                // Verification runs on a clone, so the live study is never modified by the checks.
+                Study realStudy = study.GetPreviewClone();
+
+                realStudy.Name = study.Name;
+                realStudy.MaxDiffManager.Add((MaxDiffExercise)Exercise.Clone());
+                // Copies only the MaxDiff questions of this exercise, identified by the part of
+                // the question name before the first underscore.
+                foreach (var q in qst)
                 {
-                    var errorListWindow = new global::LighthouseStudio.Core.WPF.Views.ErrorListWindow();
-                    errorListWindow.Initialize(oVerifyResults, oVerifyResults.GetErrorCount() == 0, true);
-                    if (_dialogService.Show(errorListWindow, true) == false)
+                    if (q.QuestionType == Modules.EQuestionType.Enum.MAXDIFF && q.Name.Substring(0, q.Name.IndexOf('_')) == Exercise.Name)
+                        realStudy.QuestionManager.Add(q.Clone());
+                }
+                realStudy.ListManager.Add(ListManager.GetListByName(Exercise.ListName));
+
+                realStudy.PreparePreviewStudy(study);
+
+                VerifyResultCollection oVerifyResults;
+                // A false result means verification itself did not complete, and generation stops
+                // without a prompt.
+                if (!realStudy.StudyVerify(out oVerifyResults))
+                {
+                    return;
+                }
+
+                if ((oVerifyResults.ErrorCount > 0 || oVerifyResults.WarningCount > 0))
+                {
+                    // Example: two warnings produce "There are 2 warnings." followed by "...ignore
+                    // the warnings and continue...". The message counts only warnings, even when
+                    // ErrorCount is also non-zero.
+                    string strMessage = (oVerifyResults.WarningCount == 1 ? "There is a warning. " : "There are " + oVerifyResults.WarningCount + " warnings.") + "\n\nWould you like to ignore the warning" + (oVerifyResults.WarningCount == 1 ? "" : "s") + " and continue to generate a design?";
+                    if (System.Windows.Forms.DialogResult.Yes != realStudy.ShowVerifyForm(oVerifyResults, true, true, strMessage))
                         return;
                 }
 
@@ -207,9 +225,9 @@ namespace BRASATEC.ZaldeVia.Forms
                 }
 
                 // The set count comes from the questions saved by Save, not from the text box.
-                lNumSets = Exercise.GetNumQuestions();
+                lNumSets = MaxDiffManager.GetNumSetsById(Exercise.ExerciseId);
 
-                MaxDiffDesignProhibitionList oDesignProhibitions = oDesignParams.Prohibitions.Clone();
+                MaxDiffProhibitions oDesignProhibitions = oDesignParams.ProhibitionsClone;
 
                 {
                     List<BRASATEC.Data.MaxDiff.Prohibition> oDesignProhib = new List<BRASATEC.Data.MaxDiff.Prohibition>();
@@ -224,8 +242,6 @@ namespace BRASATEC.ZaldeVia.Forms
                     BRASATEC.Data.MaxDiff.IMaxDiffDesigner oMaxDiffDesigner = null;
                     TextProgressForm oProgress = null;
                     string report = null;
-                    // The progress form's Cancel button cancels the design search.
-                    var cancellation = new CancellationTokenSource();
 
                     oProgress = new TextProgressForm()
                     {
@@ -233,12 +249,11 @@ namespace BRASATEC.ZaldeVia.Forms
                         Action = () =>
                         {
                             oMaxDiffDesigner = BRASATEC.Data.MaxDiff.MaxDiffDesignerFactory.Create(LighthouseUnlockModule.Create(LighthouseUnlockModule.UnlockType.MAXDIFF_DESIGN), lNumItems, lNumSets, oDesignParams.NumItemsPerSet, oDesignParams.NumVersions, oDesignParams.NumIterations, oDesignParams.AllowLackingConnectivity, oDesignParams.DesignSeed, oDesignProhib);
-                            report = oMaxDiffDesigner.CreateDesign(oProgress, cancellation.Token);
+                            report = oMaxDiffDesigner.CreateDesign(oProgress);
                         },
                         CancelEnable = true,
                         Width = 364,
                     };
-                    oProgress.CancelClicked += (progressForm, args) => cancellation.Cancel();
 
                     var result = oProgress.ShowDialog(this);
                     // Only OK continues. Cancel, Abort and any other result dispose the dialog and
@@ -256,7 +271,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
 
                     MaxDiffDesignFile oDesignFile = new MaxDiffDesignFile();
-                    string fullDesignFileName = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+                    string fullDesignFileName = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
                     // Licensed users get the generated design. Otherwise a preview design file is
                     // written from the exercise and set count, and the designer output is used
                     // only for the report text.
@@ -314,7 +329,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             try
 			{
-                string strSrcFile = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+                string strSrcFile = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
                 if (!File.Exists(strSrcFile))
                 {
                     MessageBox.Show("Export is not available because a design file does not exist.", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -399,7 +414,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         Cursor = System.Windows.Forms.Cursors.WaitCursor;
 
                         MaxDiffDesignFile oDesignFile = new MaxDiffDesignFile();
-                        string fullDesignFileName = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+                        string fullDesignFileName = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
                         // When checked, the first CSV row is treated as headers and skipped. The
                         // designer default is checked.
                         bool ignoreFirstRow = (chkIgnoreFirstRow.CheckState == System.Windows.Forms.CheckState.Checked);
@@ -480,7 +495,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 return;
             }
 
-            using (var frm = new dlgMaxDiffProhibitions() { Prohibitions = Exercise.DesignParams.Prohibitions.Clone(), ItemsList = oItemsList, Exercise = Exercise, MaxDiffManager = MaxDiffManager })
+            using (var frm = new dlgMaxDiffProhibitions() { Prohibitions = Exercise.DesignParams.ProhibitionsClone, ItemsList = oItemsList, Exercise = Exercise, MaxDiffManager = MaxDiffManager })
             {
                 if (System.Windows.Forms.DialogResult.OK == JintMethods.ShowDialog(frm, null))
                 {
@@ -497,7 +512,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		/// </summary>
 		private void cmdRename_Click(System.Object sender, System.EventArgs e)
 		{
-            MaxDiffQuestion oQuestion = new MaxDiffQuestion { Name = Exercise.Name, QuestionType = QuestionType.MaxDiff };
+            MaxDiffQuestion oQuestion = new MaxDiffQuestion { Name = Exercise.Name, QuestionType = Modules.EQuestionType.Enum.MAXDIFF };
             StudyHelpers.RenameQuestion(this, oQuestion);
 
             this.Text = "MaxDiff Exercise Settings - " + oQuestion.Name;
@@ -526,7 +541,7 @@ namespace BRASATEC.ZaldeVia.Forms
             string strReport;
             try
             {
-                string strDesignFile = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+                string strDesignFile = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
                 if (!File.Exists(strDesignFile))
                 {
                     MessageBox.Show("Test Design is not available because a design file does not exist.", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -596,12 +611,12 @@ namespace BRASATEC.ZaldeVia.Forms
 
             if (m_bListChangeDeletesProhibitions)
             {
-                var oProhos = Exercise.DesignParams.Prohibitions.Clone();
-                oProhos.Clear();
+                var oProhos = Exercise.DesignParams.ProhibitionsClone;
+                oProhos.RemoveAll();
                 Exercise.DesignParams.Prohibitions = oProhos;
                 m_bListChangeDeletesProhibitions = false;
             }
-            else if (Exercise.DesignParams.Prohibitions.Count > 0)
+            else if (Exercise.DesignParams.ProhibitionsClone.Count > 0)
             {
                 MessageBox.Show("You should review the prohibitions in this exercise and make sure they still apply.", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -626,13 +641,13 @@ namespace BRASATEC.ZaldeVia.Forms
             if (m_bIgnoreEvents)
                 return;
 
-            if (!Exercise.AllowInvalidateDesignFile())
+            if (!MaxDiffManager.AllowListChange(Exercise))
             {
                 e.bCancel = true;
                 return;
             }
 
-            int lProhoCount = Exercise.DesignParams.Prohibitions.Count;
+            int lProhoCount = Exercise.DesignParams.ProhibitionsClone.Count;
             // Cleared first so an earlier query the user answered but that never produced a
             // ListChange does not delete prohibitions now.
             m_bListChangeDeletesProhibitions = false;
@@ -786,10 +801,10 @@ namespace BRASATEC.ZaldeVia.Forms
             int lNumSets;
 
             // Style
-            MaxDiffIncludedResponses oMaxDiffResponseType = Exercise.MaxDiffResponseType;
+            EMaxdiffResponses.Enum oMaxDiffResponseType = Exercise.MaxDiffResponseType;
             switch (oMaxDiffResponseType)
             {
-                case MaxDiffIncludedResponses.BestAndWorst:
+                case EMaxdiffResponses.Enum.BEST_AND_WORST:
                     optAskBestAndWorst.Checked = true;
                     // The handler is called directly because setting Checked to a value it already
                     // has raises no CheckedChanged. The designer default is Best and Worst
@@ -798,46 +813,46 @@ namespace BRASATEC.ZaldeVia.Forms
                     optAskBestAndWorst_CheckedChanged(optAskBestAndWorst, System.EventArgs.Empty);
                     switch (Exercise.MaxDiffStyle)
                     {
-                        case MaxDiffLayoutStyle.Split:
+                        case EMaxdiffStyles.Enum.SPLIT:
                             cboQuestionStyle.SelectedIndex = 0;
                             break;
-                        case MaxDiffLayoutStyle.Left:
+                        case EMaxdiffStyles.Enum.LEFT:
                             cboQuestionStyle.SelectedIndex = 1;
                             break;
-                        case MaxDiffLayoutStyle.Right:
+                        case EMaxdiffStyles.Enum.RIGHT:
                             cboQuestionStyle.SelectedIndex = 2;
                             break;
-                        case MaxDiffLayoutStyle.Bottom:
+                        case EMaxdiffStyles.Enum.BOTTOM:
                             cboQuestionStyle.SelectedIndex = 3;
                             break;
-                        case MaxDiffLayoutStyle.SPLIT_WORST_FIRST:
+                        case EMaxdiffStyles.Enum.SPLIT_WORST_FIRST:
                             cboQuestionStyle.SelectedIndex = 4;
                             break;
-                        case MaxDiffLayoutStyle.LEFT_WORST_FIRST:
+                        case EMaxdiffStyles.Enum.LEFT_WORST_FIRST:
                             cboQuestionStyle.SelectedIndex = 5;
                             break;
-                        case MaxDiffLayoutStyle.RIGHT_WORST_FIRST:
+                        case EMaxdiffStyles.Enum.RIGHT_WORST_FIRST:
                             cboQuestionStyle.SelectedIndex = 6;
                             break;
-                        case MaxDiffLayoutStyle.BOTTOM_WORST_FIRST:
+                        case EMaxdiffStyles.Enum.BOTTOM_WORST_FIRST:
                             cboQuestionStyle.SelectedIndex = 7;
                             break;
                     }
                     break;
-                case MaxDiffIncludedResponses.BestOnly:
+                case EMaxdiffResponses.Enum.BEST_ONLY:
                     optAskBestOnly.Checked = true;
                     optAskBestOnly_CheckedChanged(optAskBestOnly, System.EventArgs.Empty);
                     // The Best Only combo offers only LEFT, RIGHT and BOTTOM. Any other stored
                     // style leaves index 0 in place.
                     switch (Exercise.MaxDiffStyle)
                     {
-                        case MaxDiffLayoutStyle.Left:
+                        case EMaxdiffStyles.Enum.LEFT:
                             cboQuestionStyle.SelectedIndex = 0;
                             break;
-                        case MaxDiffLayoutStyle.Right:
+                        case EMaxdiffStyles.Enum.RIGHT:
                             cboQuestionStyle.SelectedIndex = 1;
                             break;
-                        case MaxDiffLayoutStyle.Bottom:
+                        case EMaxdiffStyles.Enum.BOTTOM:
                             cboQuestionStyle.SelectedIndex = 2;
                             break;
                     }
@@ -862,18 +877,18 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Any alignment other than the three listed maps to the blank first entry only if
                 // it is DEFAULT. Otherwise the combo selection is left unchanged.
                 default:
-                    if (Exercise.TaskAlign == ElementAlignment.DEFAULT)
+                    if (Exercise.TaskAlign == Modules.EAlign.Enum.DEFAULT)
                     {
                         cboTaskAlign.SelectedIndex = 0;
                     }
                     break;
-                case ElementAlignment.LEFT:
+                case Modules.EAlign.Enum.LEFT:
                     cboTaskAlign.SelectedIndex = 1;
                     break;
-                case ElementAlignment.CENTER:
+                case Modules.EAlign.Enum.CENTER:
                     cboTaskAlign.SelectedIndex = 2;
                     break;
-                case ElementAlignment.RIGHT:
+                case Modules.EAlign.Enum.RIGHT:
                     cboTaskAlign.SelectedIndex = 3;
                     break;
             }
@@ -1051,7 +1066,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		private void RefreshProhibitionsLabel()
 		{
-            MaxDiffDesignProhibitionList oHouseProhos = Exercise.DesignParams.Prohibitions;
+            MaxDiffProhibitions oHouseProhos = Exercise.DesignParams.ProhibitionsClone;
             if (oHouseProhos.Count == 0)
             {
                 lblProhibitions.Text = "There are no prohibitions.";
@@ -1187,52 +1202,52 @@ namespace BRASATEC.ZaldeVia.Forms
 
             if (optAskBestAndWorst.Checked)
             {
-                Exercise.MaxDiffResponseType = MaxDiffIncludedResponses.BestAndWorst;
+                Exercise.MaxDiffResponseType = EMaxdiffResponses.Enum.BEST_AND_WORST;
 
                 // These indexes must match the order of bestWorstPictures. An index outside 0 to 7
                 // leaves MaxDiffStyle unchanged.
                 switch (cboQuestionStyle.SelectedIndex)
                 {
                     case 0:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Split;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.SPLIT;
                         break;
                     case 1:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Left;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.LEFT;
                         break;
                     case 2:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Right;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.RIGHT;
                         break;
                     case 3:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Bottom;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.BOTTOM;
                         break;
                     case 4:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.SPLIT_WORST_FIRST;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.SPLIT_WORST_FIRST;
                         break;
                     case 5:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.LEFT_WORST_FIRST;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.LEFT_WORST_FIRST;
                         break;
                     case 6:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.RIGHT_WORST_FIRST;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.RIGHT_WORST_FIRST;
                         break;
                     case 7:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.BOTTOM_WORST_FIRST;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.BOTTOM_WORST_FIRST;
                         break;
                 }
             }
             else if (optAskBestOnly.Checked)
             {
-                Exercise.MaxDiffResponseType = MaxDiffIncludedResponses.BestOnly;
+                Exercise.MaxDiffResponseType = EMaxdiffResponses.Enum.BEST_ONLY;
 
                 switch (cboQuestionStyle.SelectedIndex)
                 {
                     case 0:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Left;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.LEFT;
                         break;
                     case 1:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Right;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.RIGHT;
                         break;
                     case 2:
-                        Exercise.MaxDiffStyle = MaxDiffLayoutStyle.Bottom;
+                        Exercise.MaxDiffStyle = EMaxdiffStyles.Enum.BOTTOM;
                         break;
                 }
             }
@@ -1245,16 +1260,16 @@ namespace BRASATEC.ZaldeVia.Forms
             switch (cboTaskAlign.SelectedIndex)
             {
                 case 0:
-                    Exercise.TaskAlign = ElementAlignment.DEFAULT;
+                    Exercise.TaskAlign = Modules.EAlign.Enum.DEFAULT;
                     break;
                 case 1:
-                    Exercise.TaskAlign = ElementAlignment.LEFT;
+                    Exercise.TaskAlign = Modules.EAlign.Enum.LEFT;
                     break;
                 case 2:
-                    Exercise.TaskAlign = ElementAlignment.CENTER;
+                    Exercise.TaskAlign = Modules.EAlign.Enum.CENTER;
                     break;
                 case 3:
-                    Exercise.TaskAlign = ElementAlignment.RIGHT;
+                    Exercise.TaskAlign = Modules.EAlign.Enum.RIGHT;
                     break;
             }
 
@@ -1276,7 +1291,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             int lNumSets = ctlNumSetsPerRespondent.TextAsLong;
             // Creates or removes questions so the exercise has lNumSets of them.
-            Exercise.SetQuestions(lNumSets, PreferredQIdx);
+            MaxDiffManager.SetQuestions(Exercise.Name, lNumSets, PreferredQIdx);
         }
 
 
@@ -1293,7 +1308,8 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
                 Study previewStudy = GlobalVariablesSingleton.Study.GetPreviewClone();
 
-                QuestionManager qstmgr = (QuestionManager)GlobalVariablesSingleton.EventManager.GetListener(typeof(QuestionManager).Name);
+                EventSubscriber es2 = (EventSubscriber)GlobalVariablesSingleton.EventManager.GetListener(typeof(QuestionManager).Name);
+				QuestionManager qstmgr = (QuestionManager)es2;
 
 				int lFirstQIdx = qstmgr.GetFirstIdxOfPrefix(Exercise.Name + "_");
 				IQuestion firstQ = qstmgr[lFirstQIdx];
@@ -1304,7 +1320,8 @@ namespace BRASATEC.ZaldeVia.Forms
 				listManager = GlobalVariablesSingleton.Study.ListManager;
                 GlobalVariablesSingleton.Study.ListManager = ListManager;
 
-				Extensions.ProjectPreviewExtensions.ShowPreview(previewStudy, Modules.PreviewType.Question, 0);
+				PreviewManager oPreviewManager = new PreviewManager(_licenseManager);
+				oPreviewManager.PreviewStudy(previewStudy, EPreviewType.Enum.QUESTION, 0);
 			}
 			finally
 			{
@@ -1555,7 +1572,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				}
 			}
 
-			string strDesignFile = GlobalVariablesSingleton.Study.StudyFolder + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
+			string strDesignFile = GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + Exercise.DesignFileNameSuffix;
 			if (File.Exists(strDesignFile))
 			{
 				MaxDiffDesignFile oDesignFile = new MaxDiffDesignFile();
@@ -1684,7 +1701,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				return false;
 			}
 
-			if (Exercise.AllowInvalidateDesignFile() == false)
+			if (MaxDiffManager.AllowInvalidateDesignFile(Exercise) == false)
 			{
 				return false;
 			}
@@ -1701,14 +1718,14 @@ namespace BRASATEC.ZaldeVia.Forms
 		{
 			MaxDiffDesignParams oDesignParams = new MaxDiffDesignParams();
 			GetDesignParams(oDesignParams);
-			oDesignParams.Prohibitions = Exercise.DesignParams.Prohibitions.Clone();
+			oDesignParams.Prohibitions = Exercise.DesignParams.ProhibitionsClone;
 
-			if (Exercise.AllowSetDesignParams(oDesignParams) == false)
+			if (MaxDiffManager.AllowSetDesignParams(Exercise, oDesignParams) == false)
 			{
 				return false;
 			}
 
-			if (Exercise.AllowSetNumQuestions(ctlNumSetsPerRespondent.TextAsLong) == false)
+			if (MaxDiffManager.AllowSetNumQuestions(Exercise, ctlNumSetsPerRespondent.TextAsLong) == false)
 			{
 				return false;
 			}
@@ -1862,13 +1879,13 @@ namespace BRASATEC.ZaldeVia.Forms
         private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlBestLabel;
         private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlWorstLabel;
         private BRASATEC.ZaldeVia.Controls.FormattedTextEditor ctlItemsHeaderLabel;
-        private BRASATEC.ZaldeVia.Controls.TextFormatEditor ctlItemFormat;
+        private BRASATEC.ZaldeVia.Controls.FormatEditor ctlItemFormat;
         private System.Windows.Forms.GroupBox fraItemFormat;
         private BRASATEC.ZaldeVia.Controls.QuestionListManager ctlItemsList;
-        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlBestBGColor;
-        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlWorstBgColor;
-        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlAltColor1;
-        private BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlAltColor2;
+        private BRASATEC.ZaldeVia.Controls.ColorPicker ctlBestBGColor;
+        private BRASATEC.ZaldeVia.Controls.ColorPicker ctlWorstBgColor;
+        private BRASATEC.ZaldeVia.Controls.ColorPicker ctlAltColor1;
+        private BRASATEC.ZaldeVia.Controls.ColorPicker ctlAltColor2;
         private System.Windows.Forms.GroupBox fraQuestColors;
         private BRASATEC.ZaldeVia.Components.NumericTextBox ctlQuestWidth;
         private System.Windows.Forms.ComboBox cboTaskAlign;
@@ -1956,12 +1973,12 @@ namespace BRASATEC.ZaldeVia.Forms
             cmdAdvanced = new System.Windows.Forms.Button();
             cmdRename = new System.Windows.Forms.Button();
             fraItemFormat = new System.Windows.Forms.GroupBox();
-            ctlItemFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            ctlItemFormat = new BRASATEC.ZaldeVia.Controls.FormatEditor();
             fraQuestColors = new System.Windows.Forms.GroupBox();
-            ctlBestBGColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
-            ctlWorstBgColor = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
-            ctlAltColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
-            ctlAltColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            ctlBestBGColor = new Controls.ColorPicker();
+            ctlWorstBgColor = new Controls.ColorPicker();
+            ctlAltColor1 = new Controls.ColorPicker();
+            ctlAltColor2 = new Controls.ColorPicker();
             fraQuestFormat = new System.Windows.Forms.GroupBox();
             ctlQuestWidth = new Components.NumericTextBox();
             cboTaskAlign = new System.Windows.Forms.ComboBox();

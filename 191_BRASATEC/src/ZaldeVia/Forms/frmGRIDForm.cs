@@ -134,7 +134,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				// The variable collection is re-pointed only when the stored direction really
 				// changes. The Load path runs this handler while the direction already matches, so
 				// nothing is resized then.
-				if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns) {
+				if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.COLS) {
 					// only allow this from Rows Only!!!!
 				
 
@@ -173,12 +173,12 @@ namespace BRASATEC.ZaldeVia.Forms
 						}
 						// Remove excess columns
 						for (int i = GridQuest.Variables.Count - 1; i >= lRows; i -= 1) {
-							GridQuest.Variables.RemoveAt(i);
+							GridQuest.Variables.Remove(i);
 						}
 					}
 
 					// Note: This happens no matter what!!!
-					GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows;
+					GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS;
 					// The totals option carries over to the side that now shows it, which keeps
 					// the user's choice across the switch.
 					chkTotalCol.CheckState = chkTotalRow.CheckState;
@@ -215,7 +215,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 				chkMobileAdaption.Text = "Columns become separate questions on mobile";
 
-				if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
+				if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS) {
 					// only allow this from cols only!!!!
 				
 
@@ -253,12 +253,12 @@ namespace BRASATEC.ZaldeVia.Forms
 						}
 						// Remove excess rows
 						for (int i = GridQuest.Variables.Count - 1; i >= lCols; i -= 1) {
-							GridQuest.Variables.RemoveAt(i);
+							GridQuest.Variables.Remove(i);
 						}
 					}
 
 					// Note: This happens no matter what!!!
-					GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns;
+					GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.COLS;
 					chkTotalRow.CheckState = chkTotalCol.CheckState;
 					txtTotalRowLabel.Text = txtTotalColLabel.Text;
 
@@ -365,7 +365,7 @@ namespace BRASATEC.ZaldeVia.Forms
 					ErrorMsgSettingsTabVisible = false,
 					HtmlHead = GridQuest.HtmlHead,
 					CallJavaScript = GridQuest.CallJavaScript,
-					JavaScriptCallOrder = (global::BRASATEC.ZaldeVia.Modules.EJavaScriptCallOrder.Enum)GridQuest.JavaScriptCallOrder,
+					JavaScriptCallOrder = GridQuest.JavaScriptCallOrder,
 					JavaScript = GridQuest.JavaScript
 				})
 			{
@@ -373,7 +373,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				if (BRASATEC.LighthouseStudio.Modules.JintMethods.ShowDialog(frmSummary, null) == System.Windows.Forms.DialogResult.OK) {
 					GridQuest.HtmlHead = frmSummary.HtmlHead;
 					GridQuest.CallJavaScript = frmSummary.CallJavaScript;
-					GridQuest.JavaScriptCallOrder = (global::BRASATEC.ZaldeVia.Modules.JavaScriptVerificationCallOrder)frmSummary.JavaScriptCallOrder;
+					GridQuest.JavaScriptCallOrder = frmSummary.JavaScriptCallOrder;
 					GridQuest.JavaScript = frmSummary.JavaScript;
 				}
 			}
@@ -457,7 +457,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			int lIndex = 0;
 
 			// --------
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows)
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS)
 				return;
 			// --------
 
@@ -473,7 +473,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				bool bRequiredMatch = true;
 				bool bErrorNameMatch = true;
 
-				BRASATEC.ZaldeVia.Classes.GridVariableList objVars = GridQuest.Variables;
+				BRASATEC.ZaldeVia.Classes.GridVariableCollection objVars = GridQuest.Variables;
 				BRASATEC.ZaldeVia.Interfaces.IGridVariable objFirstItem = objVars[alIndices[0]];
 				for (int lLoopIndex = 1; lLoopIndex < alIndices.Count; lLoopIndex++) {
 					lIndex = alIndices[lLoopIndex];
@@ -494,19 +494,19 @@ namespace BRASATEC.ZaldeVia.Forms
 				// ...display info
 				if (bTypeMatch) {
 					switch (objFirstItem.VariableType) {
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.CONSTANT_SUM:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.CONSTANT_SUM:
 							lblColInfoType.Text = "Type:  Constant Sum";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Numeric:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.NUMERIC:
 							lblColInfoType.Text = "Type:  Numeric";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.OPEN_END:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.OPEN_END:
 							lblColInfoType.Text = "Type:  Open-end";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Ranking:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.RANKING:
 							lblColInfoType.Text = "Type:  Ranking";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Select:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.SELECT:
 							lblColInfoType.Text = "Type:  Select";
 							break;
 					}
@@ -553,7 +553,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			int lIndex = 0;
 
 			// --------
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns)
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.COLS)
 				return;
 			// --------
 
@@ -568,7 +568,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				bool bRequiredMatch = true;
 				bool bErrorNameMatch = true;
 
-				BRASATEC.ZaldeVia.Classes.GridVariableList objVars = GridQuest.Variables;
+				BRASATEC.ZaldeVia.Classes.GridVariableCollection objVars = GridQuest.Variables;
 				BRASATEC.ZaldeVia.Interfaces.IGridVariable objFirstItem = objVars[alIndices[0]];
 				for (int lLoopIndex = 1; lLoopIndex < alIndices.Count; lLoopIndex++) {
 					lIndex = alIndices[lLoopIndex];
@@ -589,19 +589,19 @@ namespace BRASATEC.ZaldeVia.Forms
 				// ...display info
 				if (bTypeMatch) {
 					switch (objFirstItem.VariableType) {
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.CONSTANT_SUM:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.CONSTANT_SUM:
 							lblRowInfoType.Text = "Type:  Constant Sum";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Numeric:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.NUMERIC:
 							lblRowInfoType.Text = "Type:  Numeric";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.OPEN_END:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.OPEN_END:
 							lblRowInfoType.Text = "Type:  Open-end";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Ranking:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.RANKING:
 							lblRowInfoType.Text = "Type:  Ranking";
 							break;
-						case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Select:
+						case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.SELECT:
 							lblRowInfoType.Text = "Type:  Select";
 							break;
 					}
@@ -693,7 +693,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			// off, once their inputs are set.
 			m_bIgnoreEvents = true;
 			// Set the combo box
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS) {
 				cboQuestDirection.SelectedIndex = 0;
 				picRowDirection.Visible = true;
 			} else {
@@ -707,7 +707,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			cboQuestDirection_SelectedIndexChanged(cboQuestDirection, new System.EventArgs());
 			m_bIgnoreEvents = true;
 
-            if (this.GridQuest.AltColorDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
+            if (this.GridQuest.AltColorDir == EGridDirection.Enum.ROWS) {
                 cboAltColorDir.SelectedIndex = 0;
 			} else {
 				cboAltColorDir.SelectedIndex = 1;
@@ -724,16 +724,16 @@ namespace BRASATEC.ZaldeVia.Forms
 			ctlBodyWidth.AllowEmpty = true;
 			ctlBodyWidth.Text = GridQuest.BodyWidth;
             switch (GridQuest.BodyAlign) {
-                case ElementAlignment.DEFAULT:
+                case EAlign.Enum.DEFAULT:
                     cboBodyAlign.SelectedIndex = 0;
                     break;
-                case ElementAlignment.LEFT:
+                case EAlign.Enum.LEFT:
                     cboBodyAlign.SelectedIndex = 1;
                     break;
-                case ElementAlignment.CENTER:
+                case EAlign.Enum.CENTER:
                     cboBodyAlign.SelectedIndex = 2;
                     break;
-                case ElementAlignment.RIGHT:
+                case EAlign.Enum.RIGHT:
                     cboBodyAlign.SelectedIndex = 3;
                     break;
             }
@@ -761,7 +761,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			m_bIgnoreEvents = false;
 			// The totals row belongs only to column questions. Otherwise the box stays unchecked,
 			// but the label text is still loaded so it survives a later direction switch.
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns) {
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.COLS) {
 				// Totals
 				txtTotalRowLabel.Text = BRASATEC.ZaldeVia.Modules.StringHelpers.MultiToSingleLine(GridQuest.TotalsLabel);
 				chkTotalRow.Checked = GridQuest.IncludeTotals;
@@ -778,23 +778,23 @@ namespace BRASATEC.ZaldeVia.Forms
 
 			m_bIgnoreEvents = true;
             switch (GridQuest.RowLabelVAlign) {
-                case ElementAlignment.DEFAULT:
+                case EAlign.Enum.DEFAULT:
                     cboRowLabelVAlign.SelectedIndex = 0;
                     break;
-                case ElementAlignment.TOP:
+                case EAlign.Enum.TOP:
                     cboRowLabelVAlign.SelectedIndex = 1;
                     break;
-                case ElementAlignment.MIDDLE:
+                case EAlign.Enum.MIDDLE:
                     cboRowLabelVAlign.SelectedIndex = 2;
                     break;
-                case ElementAlignment.BOTTOM:
+                case EAlign.Enum.BOTTOM:
                     cboRowLabelVAlign.SelectedIndex = 3;
                     break;
             }
 
 			// Random stuff
 			chkRandomizeRows.Checked = GridQuest.RandomizeRows;
-            if (GridQuest.RowLabelPos == ElementAlignment.LEFT) {
+            if (GridQuest.RowLabelPos == EAlign.Enum.LEFT) {
                 cboRowLabelPos.SelectedIndex = 0;
             } else {
                 cboRowLabelPos.SelectedIndex = 1;
@@ -828,7 +828,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			RefreshColRandomization((global::BRASATEC.ZaldeVia.Modules.EListType.Enum) ctrlColList.List.ListType);
 
 			m_bIgnoreEvents = false;
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS) {
 				// Totals
 				txtTotalColLabel.Text = BRASATEC.ZaldeVia.Modules.StringHelpers.MultiToSingleLine(GridQuest.TotalsLabel);
 				chkTotalCol.Checked = GridQuest.IncludeTotals;
@@ -844,23 +844,23 @@ namespace BRASATEC.ZaldeVia.Forms
 			ctrlColLabelFormat.FormattedText = GridQuest.ColLabelText;
 			chkUseAltColorForColBG.Checked = GridQuest.UseAltColorsInColLabels;
             switch (GridQuest.ColLabelVAlign) {
-                case ElementAlignment.DEFAULT:
+                case EAlign.Enum.DEFAULT:
                     cboColLabelVAlign.SelectedIndex = 0;
                     break;
-                case ElementAlignment.TOP:
+                case EAlign.Enum.TOP:
                     cboColLabelVAlign.SelectedIndex = 1;
                     break;
-                case ElementAlignment.MIDDLE:
+                case EAlign.Enum.MIDDLE:
                     cboColLabelVAlign.SelectedIndex = 2;
                     break;
-                case ElementAlignment.BOTTOM:
+                case EAlign.Enum.BOTTOM:
                     cboColLabelVAlign.SelectedIndex = 3;
                     break;
             }
 
 			// Random stuff
 			chkRandomizeCols.Checked = GridQuest.RandomizeCols;
-            if (GridQuest.ColLabelPos == ElementAlignment.TOP) {
+            if (GridQuest.ColLabelPos == EAlign.Enum.TOP) {
                 cboColLabelPos.SelectedIndex = 0;
             } else {
                 cboColLabelPos.SelectedIndex = 1;
@@ -967,13 +967,13 @@ namespace BRASATEC.ZaldeVia.Forms
 		#region "Private Functions"
 		private void frmGRIDForm_HelpRequested(object sender, System.Windows.Forms.HelpEventArgs hlpevent)
 		{
-			BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic(HelpContextId);
+			BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic(HelpContextId);
 			hlpevent.Handled = true;
 		}
 
         private void imgMobileAdaptation_Click(object sender, System.EventArgs e)
         {
-            BRASATEC.Desktop.Wpf.Application.HelpProvider.ShowHelpTopic("HID_WEB_GRID_MOBILE");
+            BRASATEC.Windows.Application.HelpProvider.ShowHelpTopic("HID_WEB_GRID_MOBILE");
         }
 
         private void RefreshColRandomization(global::BRASATEC.ZaldeVia.Modules.EListType.Enum enumListType) {
@@ -1013,33 +1013,33 @@ namespace BRASATEC.ZaldeVia.Forms
 			GridQuest.BodyWidth = ctlBodyWidth.Text;
             switch (cboBodyAlign.SelectedIndex) {
                 case 0:
-                    GridQuest.BodyAlign = ElementAlignment.DEFAULT;
+                    GridQuest.BodyAlign = EAlign.Enum.DEFAULT;
                     break;
                 case 1:
-                    GridQuest.BodyAlign = ElementAlignment.LEFT;
+                    GridQuest.BodyAlign = EAlign.Enum.LEFT;
                     break;
                 case 2:
-                    GridQuest.BodyAlign = ElementAlignment.CENTER;
+                    GridQuest.BodyAlign = EAlign.Enum.CENTER;
                     break;
                 case 3:
-                    GridQuest.BodyAlign = ElementAlignment.RIGHT;
+                    GridQuest.BodyAlign = EAlign.Enum.RIGHT;
                     break;
             }
 			GridQuest.LabelsColWidth = ctlLabelsColWidth.Text;
 			GridQuest.CellPadding = ctlCellPadding.Text;
 
             if (cboAltColorDir.SelectedIndex == 0) {
-                GridQuest.AltColorDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows;
+                GridQuest.AltColorDir = EGridDirection.Enum.ROWS;
             } else {
-                GridQuest.AltColorDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns;
+                GridQuest.AltColorDir = EGridDirection.Enum.COLS;
             }
 			GridQuest.AltColor1 = ctlAltColor1.Color;
 			GridQuest.AltColor2 = ctlAltColor2.Color;
 
             if (cboQuestDirection.SelectedIndex == 0) {
-                GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows;
+                GridQuest.VariableDir = EGridDirection.Enum.ROWS;
             } else {
-				GridQuest.VariableDir = global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Columns;
+				GridQuest.VariableDir = EGridDirection.Enum.COLS;
 			}
 
 			// Mobile Adaption
@@ -1064,16 +1064,16 @@ namespace BRASATEC.ZaldeVia.Forms
 				GridQuest.UseAltColorsInRowLabels = chkUseAltColorForRowBG.Checked;
                 switch (cboRowLabelVAlign.SelectedIndex) {
                     case 0:
-                        GridQuest.RowLabelVAlign = ElementAlignment.DEFAULT;
+                        GridQuest.RowLabelVAlign = EAlign.Enum.DEFAULT;
                         break;
                     case 1:
-                        GridQuest.RowLabelVAlign = ElementAlignment.TOP;
+                        GridQuest.RowLabelVAlign = EAlign.Enum.TOP;
                         break;
                     case 2:
-                        GridQuest.RowLabelVAlign = ElementAlignment.MIDDLE;
+                        GridQuest.RowLabelVAlign = EAlign.Enum.MIDDLE;
                         break;
                     case 3:
-                        GridQuest.RowLabelVAlign = ElementAlignment.BOTTOM;
+                        GridQuest.RowLabelVAlign = EAlign.Enum.BOTTOM;
                         break;
                 }
 			} else {
@@ -1090,9 +1090,9 @@ namespace BRASATEC.ZaldeVia.Forms
 			GridQuest.RepeatRowLabels = chkRepeatRowLabels.Checked;
 			GridQuest.RowRepeatFrequency = System.Convert.ToInt32(ctrlRowRepeatFrequency.Value);
             if (cboRowLabelPos.SelectedIndex == 0) {
-                GridQuest.RowLabelPos = ElementAlignment.LEFT;
+                GridQuest.RowLabelPos = EAlign.Enum.LEFT;
             } else {
-                GridQuest.RowLabelPos = ElementAlignment.RIGHT;
+                GridQuest.RowLabelPos = EAlign.Enum.RIGHT;
             }
 
 			// Col Items
@@ -1111,16 +1111,16 @@ namespace BRASATEC.ZaldeVia.Forms
 				GridQuest.UseAltColorsInColLabels = chkUseAltColorForColBG.Checked;
                 switch (cboColLabelVAlign.SelectedIndex) {
                     case 0:
-                        GridQuest.ColLabelVAlign = ElementAlignment.DEFAULT;
+                        GridQuest.ColLabelVAlign = EAlign.Enum.DEFAULT;
                         break;
                     case 1:
-                        GridQuest.ColLabelVAlign = ElementAlignment.TOP;
+                        GridQuest.ColLabelVAlign = EAlign.Enum.TOP;
                         break;
                     case 2:
-                        GridQuest.ColLabelVAlign = ElementAlignment.MIDDLE;
+                        GridQuest.ColLabelVAlign = EAlign.Enum.MIDDLE;
                         break;
                     case 3:
-                        GridQuest.ColLabelVAlign = ElementAlignment.BOTTOM;
+                        GridQuest.ColLabelVAlign = EAlign.Enum.BOTTOM;
                         break;
                 }
 			} else {
@@ -1134,9 +1134,9 @@ namespace BRASATEC.ZaldeVia.Forms
 			GridQuest.RepeatColLabels = chkRepeatColLabels.Checked;
 			GridQuest.ColRepeatFrequency = System.Convert.ToInt32(ctrlColRepeatFrequency.Value);
             if (cboColLabelPos.SelectedIndex == 0) {
-                GridQuest.ColLabelPos = ElementAlignment.TOP;
+                GridQuest.ColLabelPos = EAlign.Enum.TOP;
             } else {
-                GridQuest.ColLabelPos = ElementAlignment.BOTTOM;
+                GridQuest.ColLabelPos = EAlign.Enum.BOTTOM;
             }
 
 		}
@@ -1149,7 +1149,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			// list edits, and is always put back in finally, even when the preview throws.
 			try {
 				// Clone the study for the preview:
-                var objPreviewStudy = global::BRASATEC.ZaldeVia.Extensions.ProjectExtensions.GetCloneWithEmptyQuestionList(global::BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study);
+                global::BRASATEC.ZaldeVia.Classes.Study objPreviewStudy = global::BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study.GetPreviewClone();
 
 				// Now add this question:
                 objPreviewStudy.QuestionManager.Add(GridQuest.Clone());
@@ -1158,8 +1158,8 @@ namespace BRASATEC.ZaldeVia.Forms
 				objPreviewListManager = global::BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study.ListManager;
                 global::BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.Study.ListManager = ListManager;
 
-                objPreviewStudy.ListManager = ListManager;
-                global::BRASATEC.ZaldeVia.Extensions.ProjectPreviewExtensions.ShowPreview(objPreviewStudy, BRASATEC.ZaldeVia.Modules.PreviewType.Question, 0);
+                global::BRASATEC.ZaldeVia.Classes.PreviewManager objPreviewManager = new global::BRASATEC.ZaldeVia.Classes.PreviewManager(_licenseManager);
+                objPreviewManager.PreviewStudy(objPreviewStudy, BRASATEC.ZaldeVia.Modules.EPreviewType.Enum.QUESTION, 0);
 			} finally {
 				// If the swap was never reached, objPreviewListManager is still null, so nothing
 				// is put back.
@@ -1255,7 +1255,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			// The number of response options for each row or column question is the size of the
 			// other list. With rows as questions this is the column count. A constructed list is
 			// measured by its parent list, and a missing parent counts as 0.
-			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows) {
+			if (GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS) {
 				tempList = ctrlColList.List.ListType == global::BRASATEC.ZaldeVia.Modules.EListType.Enum.PREDEFINED ? (BRASATEC.ZaldeVia.Classes.PredefinedList) ctrlColList.List : ListManager.GetParentListByName(ctrlColList.List.Name);
 				lListSize = tempList != null ? tempList.Count : 0;
 				lListTabIndex = m_lRowsTab;
@@ -1264,21 +1264,21 @@ namespace BRASATEC.ZaldeVia.Forms
 				lListSize = tempList != null ? tempList.Count : 0;
 				lListTabIndex = m_lColumnsTab;
 			}
-			string strSingular = GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows ? "Row" : "Column";
-            string strOppositeSingular = GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Classes.GridQuestionVariableDirection.Rows ? "Column" : "Row";
+			string strSingular = GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS ? "Row" : "Column";
+            string strOppositeSingular = GridQuest.VariableDir == global::BRASATEC.ZaldeVia.Modules.EGridDirection.Enum.ROWS ? "Column" : "Row";
 
 			// go through the variables, okay?
 			for (lIndex = 0; lIndex < GridQuest.Variables.Count; lIndex++) {
-				global::BRASATEC.ZaldeVia.Modules.GridVariableInputType enumType = GridQuest.Variables[lIndex].VariableType;
+				global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum enumType = GridQuest.Variables[lIndex].VariableType;
 
 				switch (enumType) {
-					case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Select:
+					case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.SELECT:
 						objVarSelect = (BRASATEC.ZaldeVia.Classes.GridVariableSelect) GridQuest.Variables[lIndex];
 						int lMaxChecks = 0, lMinChecks = 0;
 						// Only check-box selects with a range are compared, and only when both
 						// limits parse as whole numbers. A blank or non-numeric limit skips the
 						// check. For example, min 3 and max 2 fails.
-						if (objVarSelect.SelectType == BRASATEC.ZaldeVia.Modules.SelectQuestionInputType.CHECK && objVarSelect.CheckVerType == BRASATEC.ZaldeVia.Modules.CheckVerificationType.RANGE && int.TryParse(objVarSelect.MaxChecks, out lMaxChecks) && int.TryParse(objVarSelect.MinChecks, out lMinChecks) && lMaxChecks < lMinChecks) {
+						if (objVarSelect.SelectType == BRASATEC.ZaldeVia.Modules.ESelectQuestionType.Enum.CHECK && objVarSelect.CheckVerType == BRASATEC.ZaldeVia.Modules.ECheckVerificationType.Enum.RANGE && int.TryParse(objVarSelect.MaxChecks, out lMaxChecks) && int.TryParse(objVarSelect.MinChecks, out lMinChecks) && lMaxChecks < lMinChecks) {
 							m_bIgnoreTabClickVerify = true;
 							tabSettings.SelectedIndex = lListTabIndex;
 							m_bIgnoreTabClickVerify = false;
@@ -1286,7 +1286,7 @@ namespace BRASATEC.ZaldeVia.Forms
 							return false;
 						}
 						break;
-					case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Numeric:
+					case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.NUMERIC:
 						objVarNumeric = (BRASATEC.ZaldeVia.Classes.GridVariableNumeric) GridQuest.Variables[lIndex];
 						double dLower = 0;
 						double dUpper = 0;
@@ -1313,7 +1313,7 @@ namespace BRASATEC.ZaldeVia.Forms
 							}
 						}
 						break;
-					case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.Ranking:
+					case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.RANKING:
 						BRASATEC.ZaldeVia.Classes.GridVariableRanking objVarRanking = (BRASATEC.ZaldeVia.Classes.GridVariableRanking) GridQuest.Variables[lIndex];
 
 						if (!objVarRanking.RankAllItems) {
@@ -1329,7 +1329,7 @@ namespace BRASATEC.ZaldeVia.Forms
 							int lItemRows = lListSize;
 							// A combo-style ranking takes its options from its own list, not from
 							// the opposite grid dimension.
-							if (objVarRanking.RankType == BRASATEC.ZaldeVia.Modules.RankingQuestionInputType.COMBO) {
+							if (objVarRanking.RankType == BRASATEC.ZaldeVia.Modules.ERankingType.Enum.COMBO) {
 								tempList = ListManager.GetParentListByName(objVarRanking.ComboList);
 								lItemRows = tempList != null ? tempList.Count : 0;
 							}
@@ -1369,7 +1369,7 @@ namespace BRASATEC.ZaldeVia.Forms
 							}
 						}
 						break;
-					case global::BRASATEC.ZaldeVia.Modules.GridVariableInputType.OPEN_END:
+					case global::BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.OPEN_END:
 						objVarOpen = (BRASATEC.ZaldeVia.Classes.GridVariableOpenEnd) GridQuest.Variables[lIndex];
 						// The non-short-circuit & evaluates both sides, but the result matches &&.
 						// The rule applies only when a response is required.
@@ -1390,7 +1390,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				// A constant sum or ranking across a single input needs little thought from the
 				// respondent, so the user is warned. Answering No lets the save go ahead, and Yes
 				// jumps to the direction setting.
-				if (GridQuest.Variables[lIndex].VariableType == BRASATEC.ZaldeVia.Modules.GridVariableInputType.CONSTANT_SUM | GridQuest.Variables[lIndex].VariableType == BRASATEC.ZaldeVia.Modules.GridVariableInputType.Ranking) {
+				if (GridQuest.Variables[lIndex].VariableType == BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.CONSTANT_SUM | GridQuest.Variables[lIndex].VariableType == BRASATEC.ZaldeVia.Modules.EGridVariableType.Enum.RANKING) {
 					if (lListSize == 1) {
 						if ((System.Windows.Forms.MessageBox.Show(strSingular + " " + (lIndex + 1) + " is either a constant sum or a ranking type variable and your grid currently has only one input " + strOppositeSingular + ".  We recommend that you verify the question direction and/or add more input " + strOppositeSingular + "s.\n\nWould you like to verify the settings for this question now?", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)) {
 							m_bIgnoreTabClickVerify = true;
@@ -1427,19 +1427,19 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				case 0:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader1.cmdEditText, "ButtonEditHeader1");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader1.ctlFormat.cmdFormat, "ButtonFormatHeader1");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader1.ctlFormat.btFormat, "ButtonFormatHeader1");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader2.cmdEditText, "ButtonEditHeader2");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader2.ctlFormat.cmdFormat, "ButtonFormatHeader2");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlHeader2.ctlFormat.btFormat, "ButtonFormatHeader2");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlFooter.cmdEditText, "ButtonEditFooter");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlFooter.ctlFormat.cmdFormat, "ButtonFormatFooter");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlFooter.ctlFormat.btFormat, "ButtonFormatFooter");
 					break;
 				case 1:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridHeader.cmdEditText, "ButtonEditGridHeader");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridHeader.ctlFormat.cmdFormat, "ButtonFormatGridHeader");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridHeader.ctlFormat.btFormat, "ButtonFormatGridHeader");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridFooter.cmdEditText, "ButtonEditGridFooter");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridFooter.ctlFormat.cmdFormat, "ButtonFormatGridFooter");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlGridFooter.ctlFormat.btFormat, "ButtonFormatGridFooter");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlCornerLabel.cmdEditText, "ButtonEditCornerLabel");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlCornerLabel.ctlFormat.cmdFormat, "ButtonFormatCornerLabel");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlCornerLabel.ctlFormat.btFormat, "ButtonFormatCornerLabel");
 					break;
 				case 2:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsTextBox(ctlQuestWidth, "TextboxQuestionWidth");
@@ -1456,7 +1456,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				case 3:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkRandomizeRows, "CheckboxRandomize");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkShowRowLabels, "CheckboxShowLabels");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlRowLabelFormat.cmdFormat, "ButtonFormatLabels");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlRowLabelFormat.btFormat, "ButtonFormatLabels");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkUseAltColorForRowBG, "CheckboxAltColorBackground");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsComboBox(cboRowLabelVAlign, "ComboboxVerticalAlignment");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsComboBox(cboRowLabelPos, "ComboboxPositionLabels");
@@ -1473,7 +1473,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				case 4:
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkRandomizeCols, "CheckboxRandomize");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkShowColLabels, "CheckboxShowLabels");
-					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlColLabelFormat.cmdFormat, "ButtonFormatLabels");
+					yield return new global::AldeTix.Wcf.Classes.JintWinFormsButton(ctrlColLabelFormat.btFormat, "ButtonFormatLabels");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsCheckBox(chkUseAltColorForColBG, "CheckboxAltColorBackground");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsComboBox(cboColLabelVAlign, "ComboboxVerticalAlignment");
 					yield return new global::AldeTix.Wcf.Classes.JintWinFormsComboBox(cboColLabelPos, "ComboboxPositionLabels");
@@ -1555,8 +1555,8 @@ namespace BRASATEC.ZaldeVia.Forms
 		private global::BRASATEC.ZaldeVia.Components.NumericTextBox ctlBodyBorder;
 		private global::BRASATEC.ZaldeVia.Components.NumericTextBox ctlLabelsColWidth;
 		private global::BRASATEC.ZaldeVia.Components.NumericTextBox ctlCellPadding;
-		private global::BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlAltColor2;
-		private global::BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker ctlAltColor1;
+		private global::BRASATEC.ZaldeVia.Controls.ColorPicker ctlAltColor2;
+		private global::BRASATEC.ZaldeVia.Controls.ColorPicker ctlAltColor1;
 		private System.Windows.Forms.Label lblAltColorDir;
 		private System.Windows.Forms.Label lblBodyWidth;
 		private System.Windows.Forms.Label lblQuestWidth;
@@ -1580,7 +1580,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		private System.Windows.Forms.CheckBox chkShowRowLabels;
 		private System.Windows.Forms.CheckBox chkUseAltColorForRowBG;
 		private System.Windows.Forms.ComboBox cboRowLabelVAlign;
-		private global::BRASATEC.ZaldeVia.Controls.TextFormatEditor ctrlRowLabelFormat;
+		private global::BRASATEC.ZaldeVia.Controls.FormatEditor ctrlRowLabelFormat;
 		private System.Windows.Forms.NumericUpDown ctrlRowRepeatFrequency;
 		private System.Windows.Forms.Label[] lblRowPos = new System.Windows.Forms.Label[2];
 		private System.Windows.Forms.Label _lblRowPos_0;
@@ -1607,7 +1607,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		private System.Windows.Forms.CheckBox chkShowColLabels;
 		private System.Windows.Forms.CheckBox chkUseAltColorForColBG;
 		private System.Windows.Forms.ComboBox cboColLabelVAlign;
-		private global::BRASATEC.ZaldeVia.Controls.TextFormatEditor ctrlColLabelFormat;
+		private global::BRASATEC.ZaldeVia.Controls.FormatEditor ctrlColLabelFormat;
 		private System.Windows.Forms.NumericUpDown ctrlColRepeatFrequency;
 		private System.Windows.Forms.Label[] lblColPos = new System.Windows.Forms.Label[2];
 		private System.Windows.Forms.Label _lblColPos_1;
@@ -1663,8 +1663,8 @@ namespace BRASATEC.ZaldeVia.Forms
             this.ctlBodyBorder = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlLabelsColWidth = new BRASATEC.ZaldeVia.Components.NumericTextBox();
             this.ctlCellPadding = new BRASATEC.ZaldeVia.Components.NumericTextBox();
-            this.ctlAltColor2 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
-            this.ctlAltColor1 = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls.ColorPicker();
+            this.ctlAltColor2 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
+            this.ctlAltColor1 = new BRASATEC.ZaldeVia.Controls.ColorPicker();
             this.lblAltColorDir = new System.Windows.Forms.Label();
             this.lblBodyWidth = new System.Windows.Forms.Label();
             this.lblQuestWidth = new System.Windows.Forms.Label();
@@ -1687,7 +1687,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.chkShowRowLabels = new System.Windows.Forms.CheckBox();
             this.chkUseAltColorForRowBG = new System.Windows.Forms.CheckBox();
             this.cboRowLabelVAlign = new System.Windows.Forms.ComboBox();
-            this.ctrlRowLabelFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            this.ctrlRowLabelFormat = new BRASATEC.ZaldeVia.Controls.FormatEditor();
             this.ctrlRowRepeatFrequency = new System.Windows.Forms.NumericUpDown();
             this._lblRowPos_0 = new System.Windows.Forms.Label();
             this._lblRowPos_1 = new System.Windows.Forms.Label();
@@ -1712,7 +1712,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.chkShowColLabels = new System.Windows.Forms.CheckBox();
             this.chkUseAltColorForColBG = new System.Windows.Forms.CheckBox();
             this.cboColLabelVAlign = new System.Windows.Forms.ComboBox();
-            this.ctrlColLabelFormat = new BRASATEC.ZaldeVia.Controls.TextFormatEditor();
+            this.ctrlColLabelFormat = new BRASATEC.ZaldeVia.Controls.FormatEditor();
             this.ctrlColRepeatFrequency = new System.Windows.Forms.NumericUpDown();
             this._lblColPos_1 = new System.Windows.Forms.Label();
             this._lblColPos_0 = new System.Windows.Forms.Label();
@@ -2171,7 +2171,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.txtTotalRowLabel.IndicatorMarginVisible = false;
             this.txtTotalRowLabel.Location = new System.Drawing.Point(48, 64);
             this.txtTotalRowLabel.Name = "txtTotalRowLabel";
-            this.txtTotalRowLabel.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.VerticalOnly;
+            this.txtTotalRowLabel.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.AlwaysHideHorizontalKeepVertical;
             this.txtTotalRowLabel.SelectionMarginWidth = 5;
             this.txtTotalRowLabel.Size = new System.Drawing.Size(233, 22);
             this.txtTotalRowLabel.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.NoEditorSplit;
@@ -2537,7 +2537,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.txtTotalColLabel.IndicatorMarginVisible = false;
             this.txtTotalColLabel.Location = new System.Drawing.Point(48, 64);
             this.txtTotalColLabel.Name = "txtTotalColLabel";
-            this.txtTotalColLabel.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.VerticalOnly;
+            this.txtTotalColLabel.ScrollBarType = ActiproSoftware.SyntaxEditor.ScrollBarType.AlwaysHideHorizontalKeepVertical;
             this.txtTotalColLabel.SelectionMarginWidth = 5;
             this.txtTotalColLabel.Size = new System.Drawing.Size(233, 22);
             this.txtTotalColLabel.SplitType = ActiproSoftware.SyntaxEditor.SyntaxEditorSplitType.NoEditorSplit;

@@ -9,10 +9,10 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Components;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
-using BRASATEC.Desktop.WinForms.Lighthouse.Core;
 using ZalmeRex.Core;
 using AldeTix.Wcf.Classes;
 using AldeTix.Wcf.Interfaces;
+using AldeTix.WinForms;
 
 namespace BRASATEC.ZaldeVia.Forms
 {
@@ -147,7 +147,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				}
 				
 				Save();
-				var oStudyClone = BRASATEC.ZaldeVia.Extensions.ProjectExtensions.GetCloneWithEmptyQuestionList(GlobalVariablesSingleton.Study);
+				Study oStudyClone = GlobalVariablesSingleton.Study.GetPreviewClone();
 				// A clone is added, so the preview study never holds the object the wizard keeps
 				// editing.
 				oStudyClone.QuestionManager.Add(m_oGridQuest.Clone());
@@ -157,8 +157,8 @@ namespace BRASATEC.ZaldeVia.Forms
 				oTempListManager = GlobalVariablesSingleton.Study.ListManager;
 				GlobalVariablesSingleton.Study.ListManager = m_oListManager;
 				
-				oStudyClone.ListManager = m_oListManager;
-				BRASATEC.ZaldeVia.Extensions.ProjectPreviewExtensions.ShowPreview(oStudyClone, PreviewType.Question, 0);
+				PreviewManager oPM = new PreviewManager(_licenseManager);
+				oPM.PreviewStudy(oStudyClone, EPreviewType.Enum.QUESTION, 0);
 			}
 			catch (System.Exception oException)
 			{
@@ -188,7 +188,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			
 			// The direction is read back from the incoming question. The grid type is always reset
 			// to index 0 (Radio).
-			if (m_oGridQuest.VariableDir == GridQuestionVariableDirection.Rows)
+			if (m_oGridQuest.VariableDir == EGridDirection.Enum.ROWS)
 			{
 				cboQuestDirection.SelectedIndex = 0;
 			}
@@ -222,26 +222,26 @@ namespace BRASATEC.ZaldeVia.Forms
 				if (cboGridType.SelectedIndex != 2) //Dropdown
 				{
 					// no one wants to see my evil dropdown list
-					m_oListManager.Remove(m_oListManager.GetListByName(m_oComboList.Name));
+					m_oListManager.RemoveByName(m_oComboList.Name);
 					oNameManager.RemoveName(m_oComboList.Name);
 				}
 			}
 			else
 			{
-				m_oListManager.Remove(m_oListManager.GetListByName(m_oRowList.Name));
+				m_oListManager.RemoveByName(m_oRowList.Name);
 				oNameManager.RemoveName(m_oRowList.Name);
 				
-				m_oListManager.Remove(m_oListManager.GetListByName(m_oColList.Name));
+				m_oListManager.RemoveByName(m_oColList.Name);
 				oNameManager.RemoveName(m_oColList.Name);
 				
-				m_oListManager.Remove(m_oListManager.GetListByName(m_oComboList.Name));
+				m_oListManager.RemoveByName(m_oComboList.Name);
 				oNameManager.RemoveName(m_oComboList.Name);
 			}
 		}
 		
 		private void frmGridWizard_HelpRequested(object sender, HelpEventArgs hlpevent)
 		{
-            Desktop.Wpf.Application.HelpProvider.ShowHelpTopic( HelpContextId );
+            Windows.Application.HelpProvider.ShowHelpTopic( HelpContextId );
 			hlpevent.Handled = true;
 		}
 		
@@ -506,12 +506,12 @@ namespace BRASATEC.ZaldeVia.Forms
 			//4+5. Create the rows and columns
 			if (cboQuestDirection.SelectedIndex == 0) //Vertical
 			{
-				m_oGridQuest.VariableDir = GridQuestionVariableDirection.Rows;
+				m_oGridQuest.VariableDir = EGridDirection.Enum.ROWS;
 				lNumLoops = (int) ctrlNumRows.Value;
 			}
 			else
 			{
-				m_oGridQuest.VariableDir = GridQuestionVariableDirection.Columns;
+				m_oGridQuest.VariableDir = EGridDirection.Enum.COLS;
 				lNumLoops = (int) ctrlNumCols.Value;
 			}
 
@@ -519,7 +519,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			m_oGridQuest.Header1Text.Text = txtQuestionHeader.Text;
 
 			//7. Create row and column labels
-			m_oRowList.Clear();
+			m_oRowList.RemoveAll();
 			int lStart;
 			for (lStart = 0; lStart < fpRowLabels.RowCount; lStart++)
 			{
@@ -530,7 +530,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			
 			m_oGridQuest.RowListName = m_oRowList.Name;
 
-			m_oColList.Clear();
+			m_oColList.RemoveAll();
 			for (lStart = 0; lStart < fpColLabels.RowCount; lStart++)
 			{
 				oListItem = new ListItem();
@@ -546,15 +546,15 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				case 0: //RADIO
 					oGridVariable = new GridVariableSelect();
-					((GridVariableSelect) oGridVariable).SelectType = SelectQuestionInputType.RADIO;
+					((GridVariableSelect) oGridVariable).SelectType = ESelectQuestionType.Enum.RADIO;
 					break;
 				case 1: //CHECK
 					oGridVariable = new GridVariableSelect();
-					((GridVariableSelect) oGridVariable).SelectType = SelectQuestionInputType.CHECK;
+					((GridVariableSelect) oGridVariable).SelectType = ESelectQuestionType.Enum.CHECK;
 					break;
 				case 2: //DROPDOWN
 					oGridVariable = new GridVariableSelect();
-					((GridVariableSelect) oGridVariable).SelectType = SelectQuestionInputType.COMBO;
+					((GridVariableSelect) oGridVariable).SelectType = ESelectQuestionType.Enum.COMBO;
 					((GridVariableSelect) oGridVariable).ComboList = m_oComboList.Name;
 					break;
 				case 3: //NONE-NUMERIC
@@ -573,11 +573,11 @@ namespace BRASATEC.ZaldeVia.Forms
 					break;
 				case 7: //RANKING-NUMERIC
 					oGridVariable = new GridVariableRanking();
-					((GridVariableRanking) oGridVariable).RankType = RankingQuestionInputType.NUMERIC;
+					((GridVariableRanking) oGridVariable).RankType = ERankingType.Enum.NUMERIC;
 					break;
 				case 8: //RANKING-COMBO
 					oGridVariable = new GridVariableRanking();
-					((GridVariableRanking) oGridVariable).RankType = RankingQuestionInputType.COMBO;
+					((GridVariableRanking) oGridVariable).RankType = ERankingType.Enum.COMBO;
 					break;
 			}
 

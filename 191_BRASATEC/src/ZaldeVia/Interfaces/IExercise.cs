@@ -32,5 +32,6 @@ namespace BRASATEC.ZaldeVia.Interfaces
 		/// Index follows the AttManager attribute order.
 		/// </summary>
 		bool IsAltSpecOrPartialProfileAttribute(int attributeIndex);
+		void GetNewLabelsDictionary(out System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>>> dictAttLabels);
 	}
 }

@@ -111,6 +111,10 @@ namespace BRASATEC.ZaldeVia.Modules
             ACBC_MUSTHAVE,
             ACBC_CHOICETASK,
 			ACBC_CALIBRATION,
+			CONSTRUCTED_LIST,
+			ENUMERATED_LIST,
+			RANKEDITEM,
+			GRIDITEM,
 		}
     }
 }

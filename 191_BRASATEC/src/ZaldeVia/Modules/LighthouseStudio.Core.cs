@@ -308,6 +308,14 @@ namespace BRASATEC.ZaldeVia.Modules
 namespace Interop.Analysis.Aca.Hb.Engine.CoAcaHbEngine
 {
     /// <summary>
+    /// Stand-in for the ACA HB engine's coclass interface of its interop assembly (not available here): nothing
+    /// implements it, so the engine can only come from the installed COM component, created by its CLSID.
+    /// </summary>
+    public interface ACAHBEngine
+    {
+    }
+
+    /// <summary>
     /// The Guid must match the interface registered by the engine, because the runtime matches the
     /// embedded type by this identifier. The declared member order defines the vtable slots, so
     /// methods must not be reordered, inserted or removed.
@@ -363,6 +371,14 @@ namespace Interop.Analysis.Aca.Hb.Engine.CoAcaHbEngine
 namespace Interop.Analysis.Acbc.Hb.Engine.CoAcbcHbEngine
 {
     /// <summary>
+    /// Stand-in for the ACBC HB engine's coclass interface of its interop assembly (not available here): nothing
+    /// implements it, so the engine can only come from the installed COM component, created by its CLSID.
+    /// </summary>
+    public interface ACBCHBEngine
+    {
+    }
+
+    /// <summary>
     /// Same layout rules as the other engine interfaces: the Guid and the method order must match
     /// the engine exactly.
     /// </summary>
@@ -398,6 +414,14 @@ namespace Interop.Analysis.Acbc.Hb.Engine.CoAcbcHbEngine
 
 namespace Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine
 {
+    /// <summary>
+    /// Stand-in for the CBC HB engine's coclass interface of its interop assembly (not available here): nothing
+    /// implements it, so the engine can only come from the installed COM component, created by its CLSID.
+    /// </summary>
+    public interface CBCHBEngine
+    {
+    }
+
     /// <summary>
     /// Declared with the same member order as the ACBC interface but under its own Guid. The two
     /// are separate COM types and cannot be used in place of each other.

@@ -14,7 +14,10 @@ namespace BRASATEC.ZaldeVia.Modules
         [Description("Zero-centered interval")]
         ZERO_CENTERED_INTERVAL,
         [Description("Zero-centered raw")]
-        ZERO_CENTERED
+        ZERO_CENTERED,
+        RAW,
+        ZERO_CENTERED_DIFFS,
+        HIT_RATE_MINUS_CHANCE
     }
 
     /// <summary>
@@ -30,5 +33,7 @@ namespace BRASATEC.ZaldeVia.Modules
         INTERVAL,
         [Description("Probability scaled")]
         PROBABILITY_SCALED,
+        LOGIT_WITH_ANCHOR,
+        HIT_RATE_MINUS_CHANCE,
     }
 }

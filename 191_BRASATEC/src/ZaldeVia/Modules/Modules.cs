@@ -225,9 +225,11 @@ namespace BRASATEC.ZaldeVia.Modules
             DestroyGlobalStudy(eventAggregator);
 
             questionManager.Reset();
-            listManager.Reset();
+            listManager.Clear();
 
-            GlobalVariablesSingleton.Study = await Study.CreateStudyAsync(fileName, StudyMode.Normal, previewManager, restHandler, dialogService, eventAggregator, perlToolsApiProvider, licenseManager, questionManager, listManager, formsSettings, dataSettings, paperAndPencilManager, calvaVelManager, languageResources, authoringVariables, eventManager, localWebServerFactory, telemetry ).ConfigureAwait(false);
+            var study = new Study();
+            study.OpenExisting(fileName);
+            GlobalVariablesSingleton.Study = study;
 
             // Register runs only after the new study is assigned to the global slot.
             GlobalVariablesSingleton.Study.Register();
@@ -236,13 +238,13 @@ namespace BRASATEC.ZaldeVia.Modules
         [Obsolete("Refactor this to be a Study.Close() method")]
         public static void DestroyGlobalStudy(IEventAggregator eventAggregator)
         {
-            // Cleanup runs in order: events are unsubscribed, then the study is unregistered, torn
-            // down and cleared. The close event is published even when no study was open.
+            // Cleanup runs in order: the study is unregistered, then closed (which also
+            // unsubscribes its events) and cleared. The close event is published even when no
+            // study was open.
             if (GlobalVariablesSingleton.Study != null)
             {
-                GlobalVariablesSingleton.Study.UnsubscribeEvents();
                 GlobalVariablesSingleton.Study.Unregister();
-                GlobalVariablesSingleton.Study.TearDown();
+                GlobalVariablesSingleton.Study.Close();
                 GlobalVariablesSingleton.Study = null;
             }
 

@@ -228,7 +228,8 @@ namespace BRASATEC.ZaldeVia.Modules
 			TAB,
 			EXCEL,
 			EXCEL2007,
-			OPEN_END
+			OPEN_END,
+			RAW
 		}
 	}
 

@@ -352,5 +352,10 @@ namespace BRASATEC.ZaldeVia.Modules
 			// Null text counts as not containing the signature.
 			return scriptText?.Contains(BLLSignature) == true;
 		}
+
+		public static Classes.SymbolTable GetAnalysisFunctionSymbolTable() => SymbolTables.GetAnalysisFunctionSymbolTable();
+
+		public static Classes.SymbolTable GetAnalysisVariableSymbolTable(Data.RespondentsDataTable respondentsDataTable = null)
+			=> SymbolTables.GetAnalysisVariableSymbolTable(respondentsDataTable);
 	}
 }

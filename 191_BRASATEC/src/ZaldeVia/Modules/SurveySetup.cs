@@ -22,7 +22,9 @@ public enum SymbolUsageContext
   Accumulate,
   DataGenerator,
   Export,
-  Analysis
+  Analysis,
+  TemplatePrinting,
+  Dp
 }
 
 #endregion

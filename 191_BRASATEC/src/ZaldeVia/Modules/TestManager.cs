@@ -80,9 +80,7 @@ internal static class TestManager
             // exception is swallowed below.
             if (uploadMode == UploadMode.Preview)
             {
-                lighthouseProject.PreparePreviewStudy(
-                    GlobalVariablesSingleton.Study,
-                    CancellationToken.None);
+                lighthouseProject.PrepareForPreview(null);
 
                 var queryList = lighthouseProject.StudyVerify(null, CancellationToken.None, false);
 
@@ -249,10 +247,8 @@ internal static class TestManager
 
         cancellationToken.ThrowIfCancellationRequested();
 
-        // The project itself is prepared here, while the interactive path passes the global study.
-        lighthouseProject.PreparePreviewStudy(
-            lighthouseProject,
-            cancellationToken);
+        // The project itself is prepared for preview here.
+        lighthouseProject.PrepareForPreview(null);
 
         cancellationToken.ThrowIfCancellationRequested();
 

@@ -156,7 +156,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
         private void ShowConceptSortingOptions()
         {
-            using (CbcConceptSortAttributeForm form = new CbcConceptSortAttributeForm())
+            using (dlgConceptSortAttribute form = new dlgConceptSortAttribute())
             {
                 // The form edits the clone's sort attribute. The choice reaches the original only
                 // through SaveToOriginal.
@@ -186,15 +186,15 @@ namespace BRASATEC.ZaldeVia.ViewModels
         private readonly CbcDesignGenerationMethod _taskGenerationMethod;
 
         /// <summary>
-        /// The no-overlap option is offered only for the two generated-constraints methods, and
+        /// The no-overlap option is offered only for the complete enumeration and shortcut methods, and
         /// only when at least one prohibition exists on the original exercise.
         /// </summary>
         public bool AllowShowLevelsOfFirstAttributeNoMoreThanOncePerTask
         {
             get
             {
-                return ((_taskGenerationMethod == CbcDesignGenerationMethod.OrthogonalArrayGeneratedConstraints ||
-                    _taskGenerationMethod == CbcDesignGenerationMethod.BalancedOverlapGeneratedConstraints) &&
+                return ((_taskGenerationMethod == CbcDesignGenerationMethod.CompleteEnumeration ||
+                    _taskGenerationMethod == CbcDesignGenerationMethod.Shortcut) &&
                     _originalExercise.AttManager.ProhibitionManager.Count > 0);
             }
         }

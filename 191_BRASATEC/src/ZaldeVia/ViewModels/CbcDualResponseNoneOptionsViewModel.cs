@@ -93,7 +93,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
         {
             // Editing a copy lets a cancelled style dialog leave the current format untouched.
             var tempFormat = _wouldBuyNotBuyTextFormatting.Clone();
-            var result = LighthouseApplicationSingleton.Instance.DialogService.ShowFormattedTextStyleSettings(ref tempFormat, disableTable: true);
+            var result = LighthouseApplicationSingleton.Instance.DialogService.ShowFormattedTextStyleSettings(ref tempFormat);
             if (result)
             {
                 _wouldBuyNotBuyTextFormatting = tempFormat;

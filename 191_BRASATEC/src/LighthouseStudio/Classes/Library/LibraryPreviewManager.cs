@@ -160,7 +160,7 @@ namespace BRASATEC.LighthouseStudio.Classes.Library
                         // A junction to the program's system graphics avoids copying that folder
                         // for each preview. Deletion has to remove the junction first, as
                         // DeleteFoldersRecursivelyIncludingJunctionPoints does.
-                        Alphaleonis.Win32.Filesystem.Directory.CreateJunction(systemGraphicsFolder, _programFilesGraphicsFolder, true);
+                        JunctionPoint.Create(systemGraphicsFolder, _programFilesGraphicsFolder, true);
                         string customQuestionGraphicsFolder = Path.Combine(node.FolderPath, "graphics");
                         if (System.IO.Directory.Exists(customQuestionGraphicsFolder))
                         {
@@ -232,9 +232,9 @@ namespace BRASATEC.LighthouseStudio.Classes.Library
             // The junction is removed first so the recursive delete does not follow it into the
             // program's graphics folder.
             string backgroundPath = Path.Combine(path, "graphics", SystemFolderName);
-            if (Alphaleonis.Win32.Filesystem.Directory.ExistsJunction(backgroundPath))
+            if (JunctionPoint.Exists(backgroundPath))
             {
-                Alphaleonis.Win32.Filesystem.Directory.DeleteJunction(backgroundPath);
+                JunctionPoint.Delete(backgroundPath);
             }
 
             if (System.IO.Directory.Exists(path))

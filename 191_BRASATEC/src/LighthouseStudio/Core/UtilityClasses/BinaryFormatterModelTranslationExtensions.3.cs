@@ -247,8 +247,8 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             // Objectives and ObjectiveLimits are read without a null check, so a model whose
             // arrays are null throws ArgumentNullException from Select on save.
-            // CustomInitialPopulation and IncludedStaticOptions are assigned as the same
-            // references, not copied.
+            // IncludedStaticOptions is assigned as the same reference, not copied; the custom
+            // initial population is copied into the stored dictionary type.
             return new BfSearchEngineSettings
             {
                 SensitivityMethod = settings.SensitivityMethod.ToSensitivityMethodBinaryFormatter(),
@@ -270,7 +270,12 @@ namespace LighthouseStudio.Core.UtilityClasses
                 MutationRate = settings.MutationRate,
                 RandomSeed = settings.RandomSeed,
                 UseCustomInitialPopulation = settings.UseCustomInitialPopulation,
-                CustomInitialPopulation = settings.CustomInitialPopulation,
+                CustomInitialPopulation = settings.CustomInitialPopulation?.Select(population =>
+                {
+                    var copy = new MultikeyDictionary<int, double>(population.KeyLength);
+                    foreach (var entry in population) copy.Add(entry.Key, entry.Value);
+                    return copy;
+                }).ToArray(),
                 UseTargetedInitialPopulation = settings.UseTargetedInitialPopulation
             };
         }

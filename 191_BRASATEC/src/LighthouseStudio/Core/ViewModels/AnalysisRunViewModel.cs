@@ -17,6 +17,7 @@ using BRASATEC.Desktop.Licensing;
 using BRASATEC.Desktop.LighthouseStudio.Core.Wpf.Converters;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.Cluster.Visualizer;
+using BRASATEC.Desktop.Wpf.Simulator.App;
 using BRASATEC.Desktop.Wpf.Utilities.MaxDiff;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms;
 using BRASATEC.Extensions.Core;
@@ -741,11 +742,17 @@ namespace LighthouseStudio.Core.ViewModels
                     conjointExerciseSimulationInfo.ExerciseLabel = runLabel;
                     var respondentRecordNumberingAdapter = new RespondentRecordNumberingAdapter(respondentRecordList, conjointExerciseSimulationInfo);
 
-                    ConjointUtilityReportWindow conjointUtilityReportWindow = new ConjointUtilityReportWindow
+                    // The run's utilities under the respondent numbering of the run, written by the
+                    // conjoint utility report and shown in a report window.
+                    IConjointUtilityProvider utilityProvider = ((IConjointExerciseSimulationInfo)respondentRecordNumberingAdapter).UtilityManager.GetRunAsync(runLabel, CancellationToken.None).GetAwaiter().GetResult();
+                    var reportGrid = new global::BRASATEC.Desktop.Wpf.ReportGrid.Infragistics.ReportGridWorkbook(CultureInfo.InvariantCulture);
+                    global::BRASATEC.Desktop.LighthouseStudio.Core.Analysis.ConjointUtilityReportGenerator.GenerateReport(runLabel, utilityProvider, this._lighthouseProject.GetProjectLabel(), initialName, this._analysisModel.AnalysisType.ToFitDescription(), reportGrid).GetAwaiter().GetResult();
+
+                    var conjointUtilityReportWindow = new global::BRASATEC.Desktop.Wpf.ReportGrid.Infragistics.ReportGridWindow
                     {
                         ShowInTaskbar = false,
                         WindowStartupLocation = WindowStartupLocation.CenterOwner,
-                        DataContext = ConjointUtilityReportViewModel.Create(respondentRecordNumberingAdapter, respondentRecordNumberingAdapter, runLabel, null)
+                        DataContext = new global::BRASATEC.Desktop.Wpf.ReportGrid.Infragistics.ReportGridViewModel { WindowTitle = runLabel, Workbook = reportGrid.Workbook }
                     };
                     LighthouseApplicationSingleton.Instance.DialogService.Show(conjointUtilityReportWindow, true);
                 }

@@ -42,7 +42,7 @@ namespace LighthouseStudio.Core.ViewModels
             {
                 // Only attributes coded numerically in both runs carry comparable level values;
                 // any other pairing is skipped.
-                if(attributeModel1.AttributeCodingMethods[i] == BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Numeric && attributeModel2.AttributeCodingMethods[i] == BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Numeric)
+                if(attributeModel1.AttributeCodingMethods[i] == BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Linear && attributeModel2.AttributeCodingMethods[i] == BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Linear)
                 {
                     var values1 = attributeModel1[i].GetLevelValues();
                     var values2 = attributeModel2[i].GetLevelValues();

@@ -101,7 +101,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
             if (
                 _uiDispatcher.Invoke(
                     () => {
-                        var form = new CustomQuestionSettingsForm();
+                        var form = new FreeFormatQuestionSettingsForm();
 
                         form.Initialize((CustomQuestion) projectClone.QuestionManager[_questionIndex], projectClone);
 
@@ -110,7 +110,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
                                 .GetValueOrDefault();
 
                         if (shouldRefresh) {
-                            _project.UpdateFromClone(projectClone, includeStateRelatedTables: true);
+                            _project.UpdateFromClone(projectClone, true);
                         }
 
                         return shouldRefresh;

@@ -494,8 +494,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 _lighthouseProject.ProjectId,
                 _lighthouseProject.SurveyAccessManager.RespondentIdentifiers.Select(identifier => identifier.Name),
                 _lighthouseProject.SurveyAccessManager.LinkVariables.Select(variable => variable.Name),
-                embedCustomVariables: true,
-                cleanSampleLink: true);
+                includeRespIds: true,
+                includeLinkVariables: true);
         }
 
         public DelegateCommand OneClickPublishCommand { get; }

@@ -16,6 +16,7 @@ using BRASATEC.ZaldeVia.Interfaces;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.FileProviders;
 using Microsoft.AspNetCore.StaticFiles;
+using BRASATEC.Desktop.LocalServer.Perl.Middleware;
 
 namespace BRASATEC.ZaldeVia.Classes.LocalWebServer
 {

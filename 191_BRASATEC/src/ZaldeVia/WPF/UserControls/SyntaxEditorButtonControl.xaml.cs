@@ -124,7 +124,7 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
         /// </summary>
         private void Button_Click(object obj)
         {
-            using (var editor = new SyntaxEditorForm(DialogService))
+            using (var editor = new SyntaxEditorForm(GlobalVariablesSingleton.Study, DialogService))
             {
                 editor.EditText = FormattedText.Text;
                 editor.HtmlToolBar = ShowHtmlToolbar;

@@ -122,12 +122,12 @@ internal static class ConjointUtilityReportGenerator
         //Compute average importances.
         _utilityRescaler.GetAverageImportances(out double[] averageImportances, out double[] importanceStdevs);
 
-        // Importance arrays are indexed by attribute position, so a skipped Calculated attribute
+        // Importance arrays are indexed by attribute position, so a skipped Excluded attribute
         // still takes its slot and the rows that follow stay aligned.
         for (int atAttribute = 0; atAttribute < attributeModel.Count; atAttribute++)
         {
-            // Calculated attributes get no row in the summary.
-            if (attributeModel.AttributeCodingMethods[atAttribute] == BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Calculated)
+            // Excluded attributes get no row in the summary.
+            if (attributeModel.AttributeCodingMethods[atAttribute] == BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Excluded)
                 continue;
                 
             reportGrid.Write(attributeModel[atAttribute].Label);
@@ -210,7 +210,7 @@ internal static class ConjointUtilityReportGenerator
         reportGrid.SetFrozenRowColumnCounts(1, 1);
 
         reportGrid.Write("ID", cellStyle: ReportGridCellStyles.LeftAligned, fontStyle: ReportGridFontStyles.Bold);
-        // Headers come from every attribute label, while the summary skips Calculated attributes,
+        // Headers come from every attribute label, while the summary skips Excluded attributes,
         // so the two lists can differ in length.
         foreach (var label in attributeModel.GetAttributeLabels())
         {

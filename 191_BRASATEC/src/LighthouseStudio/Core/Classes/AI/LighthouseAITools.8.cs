@@ -73,7 +73,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 
             // The name is registered with NameManager before the field is added to its collection,
             // so a rejected name leaves the collections unchanged.
-            if (!_project.NameManager.TryAdd(name, nameType, out string nameError, allowBuiltInNames: true))
+            if (!_project.NameManager.TryAdd(name, nameType, out string nameError, fullValidation: true))
             {
                 return "The name '" + name + "' is not valid. " + nameError;
             }
@@ -138,7 +138,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             {
                 string oldName = identifier?.Name ?? linkVariable?.Name ?? mergedField.Name;
                 _project.NameManager.Remove(oldName);
-                if (_project.NameManager.TryAdd(newName, nameType, out string nameError, allowBuiltInNames: true))
+                if (_project.NameManager.TryAdd(newName, nameType, out string nameError, fullValidation: true))
                 {
                     if (identifier != null) identifier.Name = newName;
                     else if (linkVariable != null) linkVariable.Name = newName;
@@ -147,7 +147,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                 }
                 else
                 {
-                    _project.NameManager.TryAdd(oldName, nameType, out string restoreError, allowBuiltInNames: true);
+                    _project.NameManager.TryAdd(oldName, nameType, out string restoreError, fullValidation: true);
                     return "The name '" + newName + "' is not valid; no changes made. " + nameError;
                 }
             }

@@ -14,8 +14,8 @@ namespace LighthouseStudio.Core.Classes.Extensions
         public static MaxDiffUnanchoredUtilityScalingMethod FromLegacyIndexToUnanchoredScaling(this int legacyIndex) =>
             legacyIndex switch
             {
-                0 => MaxDiffUnanchoredUtilityScalingMethod.Anchored0To10,
-                1 => MaxDiffUnanchoredUtilityScalingMethod.Logit,
+                0 => MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw,
+                1 => MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval,
                 2 => MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled,
                 _ => throw new ArgumentException()
             };
@@ -27,9 +27,9 @@ namespace LighthouseStudio.Core.Classes.Extensions
         public static MaxDiffAnchoredUtilityScalingMethod FromLegacyIndexToAnchoredScaling(this int legacyIndex) =>
             legacyIndex switch
             {
-                0 => MaxDiffAnchoredUtilityScalingMethod.ProbabilityLogit,
-                1 => MaxDiffAnchoredUtilityScalingMethod.ProbabilityLinear,
-                2 => MaxDiffAnchoredUtilityScalingMethod.Constant,
+                0 => MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredRaw,
+                1 => MaxDiffAnchoredUtilityScalingMethod.ZeroAnchoredInterval,
+                2 => MaxDiffAnchoredUtilityScalingMethod.ProbabilityScaled,
                 _ => throw new ArgumentException()
             };
     }

@@ -20,6 +20,7 @@ using BRASATEC.Extensions.File.Core;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Extensions;
 using EQuestionType = BRASATEC.ZaldeVia.Modules.EQuestionType;
 using PreviewType = BRASATEC.ZaldeVia.Modules.PreviewType;
 
@@ -458,13 +459,9 @@ This will not impact surveys running on a server or using Offline Surveys, which
             Mouse.OverrideCursor = Cursors.Wait;
             // The wait cursor set here is cleared only by the later Html step or the error paths.
             // The setup dialogs shown in between still run under it.
-            var previewStudy = await lighthouseProject.GetPreviewCloneAsync().ConfigureAwait(false);
-
-            previewStudy.Name = lighthouseProject.Name;
-
-            // The exercise is cloned so that preparing the preview study cannot alter the
-            // project's own exercise object.
-            previewStudy.CbcManager.Add((CbcExercise) exercise.Clone());
+            // A clone holding only this exercise and no questions, so preparing the preview study
+            // cannot alter the project's own exercise object.
+            var previewStudy = (Study)lighthouseProject.GetCloneWithOnlyExercise(exercise, true);
 
             // An index below zero means no question carries the "<exercise>_" prefix, and the loop
             // below then adds none.
@@ -493,7 +490,7 @@ This will not impact surveys running on a server or using Offline Surveys, which
                 questionIndex = newQuestionIndex;
             }
 
-            previewStudy.PreparePreviewStudy(lighthouseProject, System.Threading.CancellationToken.None);
+            previewStudy.PrepareForPreview(null);
 
             return new StudyInfo
             {
@@ -523,10 +520,7 @@ Please generate a design for exercise '{0}' and try again.";
 
             Mouse.OverrideCursor = Cursors.Wait;
 
-            var previewStudy = await lighthouseProject.GetPreviewCloneAsync().ConfigureAwait(false);
-            previewStudy.Name = lighthouseProject.Name;
-
-            previewStudy.CvaManager.Add((CvaExercise)exercise.Clone());
+            var previewStudy = (Study)lighthouseProject.GetCloneWithOnlyExercise(exercise, true);
 
             var questionIndex = Convert.ToInt32(lighthouseProject.QuestionManager.GetFirstIdxOfPrefix($@"{exercise.Name}_"));
 
@@ -548,7 +542,7 @@ Please generate a design for exercise '{0}' and try again.";
                 questionIndex = newQuestionIndex;
             }
 
-            previewStudy.PreparePreviewStudy(lighthouseProject, System.Threading.CancellationToken.None);
+            previewStudy.PrepareForPreview(null);
 
             return new StudyInfo
             {
@@ -591,10 +585,7 @@ Please generate a design for exercise '{0}' and try again.";
 
             Mouse.OverrideCursor = Cursors.Wait;
 
-            var previewStudy = await lighthouseProject.GetPreviewCloneAsync().ConfigureAwait(false);
-            previewStudy.Name = lighthouseProject.Name;
-
-            previewStudy.MaxDiffManager.Add((MaxDiffExercise) exercise.Clone());
+            var previewStudy = (Study)lighthouseProject.GetCloneWithOnlyExercise(exercise, true);
 
             var questionIndex = Convert.ToInt32(lighthouseProject.QuestionManager.GetFirstIdxOfPrefix($@"{exercise.Name}_"));
 
@@ -616,7 +607,7 @@ Please generate a design for exercise '{0}' and try again.";
                 questionIndex = newQuestionIndex;
             }
 
-            previewStudy.PreparePreviewStudy(lighthouseProject, System.Threading.CancellationToken.None);
+            previewStudy.PrepareForPreview(null);
 
             return new StudyInfo
             {

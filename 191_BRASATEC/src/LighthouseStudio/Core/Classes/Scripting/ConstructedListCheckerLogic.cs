@@ -30,7 +30,7 @@ namespace LighthouseStudio.Core.Classes.Scripting
         {
             _lighthouseProject = lighthouseProject;
             // Lookups ignore case, so "mirror" and "MIRROR" both match an allowed function.
-            _allowedFunctions = new HashSet<string>(DynamicLanguageResources.GetFunctionNames(LanguageResourcesFunctionInfoType.DialogsAndPrograms), StringComparer.OrdinalIgnoreCase);
+            _allowedFunctions = new HashSet<string>(DynamicLanguageResources.GetFunctionNames(LanguageResourcesFunctionInfoType.List), StringComparer.OrdinalIgnoreCase);
         }
 
         public string ParentListNameFunctionName => "ParentListName";

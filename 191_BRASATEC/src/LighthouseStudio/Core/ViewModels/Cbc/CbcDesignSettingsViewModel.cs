@@ -41,6 +41,7 @@ using BRASATEC.ZaldeVia.WPF.Windows;
 using QuestionType = BRASATEC.ZaldeVia.Modules.QuestionType;
 using File = Alphaleonis.Win32.Filesystem.File;
 using FileInfo = Alphaleonis.Win32.Filesystem.FileInfo;
+using LicenseManager = BRASATEC.Desktop.Licensing.LicenseManager;
 namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc;
 
 public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewModel
@@ -517,7 +518,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
     private bool TestDesignCanExecute()
     {
         TestDesignUnavailableMessage = String.Empty;
-        if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Core))
+        if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Cbc))
         {
             TestDesignUnavailableMessage = string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Test Design");
             return false;
@@ -575,7 +576,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
         // Closures
         void Import()
         {
-            if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Core))
+            if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Cbc))
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(//l
                     string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Import CBC Design"),
@@ -688,7 +689,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
 
         void Export()
         {
-            if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Core))
+            if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Cbc))
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(//l
                     string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Export CBC Design"),
@@ -1169,7 +1170,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
                 throw new(results.Message);
             }
 
-            var resultsReport = new ReportGridWorkbook(CultureInfo.InvariantCulture, WorkbookFormat.Excel2007MacroEnabled);
+            var resultsReport = new ReportGridWorkbook(CultureInfo.InvariantCulture, WorkbookFormat.Excel2007);
             IDictionary<string, object> metadata = new Dictionary<string, object>()
             {
                 ["Date/Time"] = DateTime.Now.ToString("g"),
@@ -1315,9 +1316,9 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
             // dialogs below can touch the UI directly.
             await Task.Run(() => designer.CreateDesign(progress, cancellationToken)).ConfigureAwait(true);
 
-            // Without a Core license only a preview design is written. TestDesignCanExecute later
+            // Without a CBC license only a preview design is written. TestDesignCanExecute later
             // treats that file as a demo file and refuses to test it.
-            if (LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Core))
+            if (LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Cbc))
             {
                 designFile.WriteDesignFile(Exercise.GetDesignFilePath(), designer, Exercise);
             }

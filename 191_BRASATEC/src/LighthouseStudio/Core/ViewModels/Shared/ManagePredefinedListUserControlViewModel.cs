@@ -869,6 +869,48 @@ namespace LighthouseStudio.Core.ViewModels.Shared
             // An empty clipboard only beeps.
             if (listItems.Count < 1) { SystemSounds.Beep.Play(); return; }
         }
+
+        /// <summary>
+        /// Listeners must approve the delete first. Items go from the highest index down, so the
+        /// list, its extender and the UI rows stay aligned at each removal.
+        /// </summary>
+        private bool DeleteSelectedListItems(IList<int> selectedIndices)
+        {
+            if (selectedIndices.Count < 1) { SystemSounds.Beep.Play(); return false; }
+
+            MessageEventResponse response = _lighthouseProject.BroadcastMessage(new ListItemsCanDeleteEvent
+            {
+                ListName = _predefinedList.Name,
+                Items = selectedIndices
+            });
+            if (!response.Success)
+            {
+                if (response.ReportError && !string.IsNullOrEmpty(response.Message))
+                {
+                    LighthouseApplicationSingleton.Instance.DialogService.Present($"The list member(s) could not be deleted for the following reason: {response.Message}", "Lighthouse Studio");
+                }
+                return false;
+            }
+
+            foreach (int index in selectedIndices.OrderByDescending(i => i))
+            {
+                _predefinedList.RemoveAt(index);
+                _predefinedListCtrlExtender?.DeleteItem(index);
+                ListItems.Remove(ListItems.First(item => item.Index == index));
+                foreach (var listItem in ListItems)
+                {
+                    if (listItem.Index > index) { listItem.Index--; }
+                }
+            }
+
+            _lighthouseProject.BroadcastMessage(new ListItemsDeletedEvent
+            {
+                ListName = _predefinedList.Name,
+                Items = selectedIndices
+            });
+
+            return true;
+        }
         #endregion
     }
 }

@@ -25,10 +25,10 @@ namespace LighthouseStudio.Core.Wpf.Windows
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            if (_licenseManager.CurrentLicensingMode == LicensingMode.RetailNonCommercial)
+            if (_licenseManager.CurrentLicensingMode == LicensingMode.AcademicLab)
             {
                 // The license text is collapsed in the markup. It is shown only for the
-                // non-commercial retail license.
+                // academic lab license.
                 _licenseInfo.Visibility = Visibility.Visible;
                 _licenseInfo.Text = "Use of this software and service is restricted to non-commercial academic use (school-sponsored field study programs are allowed). Students using this software/service must be enrolled in the accredited academic institution to which the software/service is licensed at the time of use.  Faculty of the licensed institution may use the software/service for non-commercial academic research projects subject to the license limitations.";
             }

@@ -22,7 +22,7 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload.Extensions
                 {
                     CustomDriver = oldAccount.Database.CustomDriver,
                     DatabaseName = oldAccount.Database.Name,
-                    DatabaseServerType = oldAccount.Database.Server,
+                    DatabaseServerType = (DataStructures.DatabaseServerType)oldAccount.Database.Server,
                     HostName = oldAccount.Database.HostName,
                     Password = oldAccount.Database.Password,
                     PortString = oldAccount.Database.Port,

@@ -96,7 +96,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions {
             // Only keys the current model offers are set. A saved file name with no matching key
             // is dropped, and an offered key missing from the saved list is set to false.
             foreach (string key in settings.AvailableOutputOptions.Keys) {
-                settings.SelectedOutputOptions[key] = bfSettings.SelectedOutputFiles.Contains(key);
+                settings.SelectedOutputOptions[key] = bfSettings.FileWriteMiscOptions.Select(o => o.ToOutputOptionKey()).Contains(key);
             }
             return settings;
         }

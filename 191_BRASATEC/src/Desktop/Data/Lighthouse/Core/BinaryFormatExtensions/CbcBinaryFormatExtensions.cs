@@ -36,7 +36,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions {
             settings.PopulationModelSettings.PriorCovarianceMatrixInfo.Enabled = bfSettings.UseCustomPriorCovarianceMatrix;
             // Only keys the current model offers are set. Saved names not among them are ignored.
             foreach (string key in settings.AvailableOutputOptions.Keys) {
-                settings.SelectedOutputOptions[key] = bfSettings.SelectedOutputFiles.Contains(key);
+                settings.SelectedOutputOptions[key] = bfSettings.FileWriteMiscOptions.Select(o => o.ToOutputOptionKey()).Contains(key);
             }
             return settings;
         }
@@ -73,7 +73,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions {
             // Same rule as for HB: only offered output keys are set, and each is true only when
             // its name is in the saved list.
             foreach (string key in settings.AvailableOutputOptions.Keys) {
-                settings.SelectedOutputOptions[key] = bfSettings.SelectedOutputFiles.Contains(key);
+                settings.SelectedOutputOptions[key] = bfSettings.SelectedMiscFileOptions.Select(o => o.ToOutputOptionKey()).Contains(key);
             }
             return settings;
         }
@@ -109,6 +109,25 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Core.BinaryFormatExtensions {
             // AddRange appends to the list the new settings already hold rather than replacing it.
             settings.LevelsOfAnalysis.AddRange(bfSettings.LevelsOfAnalysis);
             return settings;
+        }
+
+        /// <summary>
+        /// The output-option key (file extension) of the HB and latent class settings for a saved
+        /// misc-file option; options those settings do not offer give null.
+        /// </summary>
+        public static string ToOutputOptionKey(this MiscFileOptionsBinaryFormatter bfOption) {
+            switch (bfOption) {
+                case MiscFileOptionsBinaryFormatter.HB_LOG: return "LOG";
+                case MiscFileOptionsBinaryFormatter.HB_ALPHAS: return "ALP";
+                case MiscFileOptionsBinaryFormatter.HB_COVARIANCES: return "COV";
+                case MiscFileOptionsBinaryFormatter.HB_MEAN_BETAS: return "BET";
+                case MiscFileOptionsBinaryFormatter.HB_PRIOR_COVARIANCES: return "PRC";
+                case MiscFileOptionsBinaryFormatter.HB_STD_DEV: return "STD";
+                case MiscFileOptionsBinaryFormatter.HB_SUMMARY_TXT: return "SUM";
+                case MiscFileOptionsBinaryFormatter.LC_SOLUTIONS: return "SOL";
+                case MiscFileOptionsBinaryFormatter.LC_SEGMENT_MEMBERSHIP: return "MEM";
+                default: return null;
+            }
         }
     }
 }

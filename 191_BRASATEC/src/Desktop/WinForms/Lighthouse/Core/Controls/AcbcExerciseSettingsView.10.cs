@@ -32,5 +32,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			Attributes = 0,
 			Settings = 1
 		}
+
+		/// <summary>
+		/// Values of the attributes grid's include-in-BYO column that the price checks test: level
+		/// prices are checked for script only for attributes asked in the BYO (Yes, the first item).
+		/// </summary>
+		private enum ComboBoxEditPriceColumnAcbcOptions
+		{
+			FullPrice = 0
+		}
 	}
 }

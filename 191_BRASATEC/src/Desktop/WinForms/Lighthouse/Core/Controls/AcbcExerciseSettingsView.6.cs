@@ -296,11 +296,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     }
                 }
 
-                var progressForm = new ProgressForm();
+                var progressForm = new BRASATEC.Desktop.Wpf.Progress.ProgressWindow();
+                // The parent form owns the WPF progress window, so it stays above it.
+                new System.Windows.Interop.WindowInteropHelper(progressForm).Owner = ParentForm?.Handle ?? IntPtr.Zero;
                 
                 try
                 {
-                    progressForm?.Show(ParentForm);
+                    progressForm?.Show();
                     var acbcTestDesign = new AcbcTestDesign(projectClonedWithOnlyExercise);
                     string testDesignPath = projectClonedWithOnlyExercise.GetLocalTestFolder(UploadType.LocalAcbcTestDesign);
 

@@ -160,8 +160,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             var vm = Exercise.AlternativeSpecificManager.Rules.ToViewModel(table, null, special);
             var intlVM = new global::LighthouseStudio.Core.ViewModels.Acbc.AcbcAltSpecRulesViewModel(vm, () =>
             {
-                var attListForm = new ACBCAltSpecMissingLevelTextForm();
-                attListForm.Initialize(_lighthouseProject, Exercise.AttributeListManager.Clone());
+                var attListForm = new BRASATEC.ZaldeVia.Forms.ACBCAltSpecMissingLevelTextForm
+                {
+                    AttributeListManager = Exercise.AttributeListManager.Clone(),
+                    ListManager = (BRASATEC.ZaldeVia.Classes.ListManager)ListManager.Clone()
+                };
                 var result = LighthouseApplicationSingleton.Instance.DialogService.Show(attListForm, true);
                 if (result == true)
                 {

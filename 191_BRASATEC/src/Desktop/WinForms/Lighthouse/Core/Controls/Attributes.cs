@@ -89,7 +89,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         public ICondRelUIUser CondRelUIUser { get; set; }
 
         [Browsable(false)]
-        public IProhibitionsUIUser ProhibitionsUIUser { get; set; }
+        public IProhibitionsUIConfiguration ProhibitionsUIUser { get; set; }
 
         [Browsable(false)]
         public string ExerciseKey { get; set; }
@@ -997,7 +997,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                 AttributeManager = AttributeManager.Clone(),
                 CondRelUIUser = CondRelUIUser,
-                Exercise = GlobalVariablesSingleton.Study.CvaManager.ExerciseByKey(ExerciseKey)
+                Exercise = GlobalVariablesSingleton.Study.CvaManager.ExerciseById(ExerciseKey)
             };
 
             try
@@ -1043,11 +1043,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             // This also works on a clone. On OK, the prohibition manager and every attribute are
             // copied back, because prohibitions can change the attributes as well.
-            dlgProhibitions oDlg = new dlgProhibitions(_previewManager, _dialogService, _symbolTable, _configuration, _eventManager)
-            {
-                AttributeManager = AttributeManager.Clone(),
-                UIUser = ProhibitionsUIUser
-            };
+            ProhibitionsForm oDlg = new ProhibitionsForm();
+            oDlg.Initialize(GlobalVariablesSingleton.Study, AttributeManager.Clone(), ProhibitionsUIUser);
 
             try
             {

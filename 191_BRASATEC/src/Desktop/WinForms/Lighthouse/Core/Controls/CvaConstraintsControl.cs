@@ -69,7 +69,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			{
 				if (_dialogService.Show(f, true) == true)
 				{
-					CTuple oNewConstraint = dlg.Constraint;
+					// The dialog gives its constraint as an integer list; it is copied into a tuple
+					// of the same values.
+					CTuple oNewConstraint = new CTuple();
+					oNewConstraint.Initialize(dlg.Constraint.Count);
+					for (int i = 0; i < dlg.Constraint.Count; i++)
+					{
+						oNewConstraint[i] = dlg.Constraint[i];
+					}
 					m_oConstraints.Add(oNewConstraint);
 					UIAddTupleAsConstraint(oNewConstraint, true);
 				}

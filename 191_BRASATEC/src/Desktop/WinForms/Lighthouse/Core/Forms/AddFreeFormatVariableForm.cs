@@ -989,7 +989,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 string strQuestion = txtVariableName.Text.Trim();
                 // The name is checked without its prefix. The service message includes the reason
                 // returned by NameManager.
-                if (!NameManager.Validate(strQuestion, NameType.Variable, out errorMessage))
+                if (!NameManager.Validate(strQuestion, NameType.Question, out errorMessage))
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present($"The variable name '{strQuestion}' is invalid.  {errorMessage}", "Lighthouse Studio",
 UserInteractionOption.OK, UserInteractionIcon.Information);

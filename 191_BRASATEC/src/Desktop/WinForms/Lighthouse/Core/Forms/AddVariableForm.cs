@@ -82,7 +82,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 if (NameEnabled)
                 {
-                    if (!_lighthouseProject.NameManager.Validate(txtVariableName.Text, NameType.VariableNameManager, out sError, false))
+                    if (!_lighthouseProject.NameManager.Validate(txtVariableName.Text, NameType.MergedField, out sError, false))
                     {
                         // The wait cursor is reset before each dialog so the message isn't shown
                         // under it.

@@ -161,7 +161,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             _navigationTreeView.Save();
 
             // Results are marked for deletion only when the configuration reports changes.
-            SaveAction = _analysisSettingsFormConfiguration.IsDirty ? AnalysisSettingsSaveAction.DeleteResults : AnalysisSettingsSaveAction.DoNotDeleteResults;
+            SaveAction = _analysisSettingsFormConfiguration.IsDirty ? AnalysisSettingsSaveAction.DeleteResults : AnalysisSettingsSaveAction.NothingChanged;
             //
             // Does this run have an attribute table that is incompatible with the one from other runs?
             // If so, ask the user which one it should be and delete all runs with incompatible levels

@@ -558,7 +558,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             // The name is validated before anything else. On failure, the validator's message is
             // appended to the prompt and nothing is added.
-            if (!this._lighthouseProject.NameManager.Validate(name, NameType.Variable, out message, false))
+            if (!this._lighthouseProject.NameManager.Validate(name, NameType.Filter, out message, false))
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "Please enter a valid name.  " + message,
@@ -593,7 +593,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             this.FilterManager.Add(oFilter);
 
             message = "";
-            this._lighthouseProject.NameManager.TryAdd(name, NameType.Variable, out message, true);
+            this._lighthouseProject.NameManager.TryAdd(name, NameType.Filter, out message, true);
 
             // Setting DialogResult closes a modally shown form with OK. It is reached only after a
             // valid name, and either non-empty logic or a confirmed empty one.

@@ -1014,10 +1014,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     var designFile = new CvaDesignFile();
                     var designFilename = Exercise.GetDesignFilePath();
 
-                    // With a CbcParticipants license the real design is written. Without one, a
+                    // With a CVA license the real design is written. Without one, a
                     // preview design file is written for TaskCount tasks and marked as demo, which
                     // TestDesignButton_Click later refuses.
-                    if (LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CbcParticipants) == true)
+                    if (LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Cva) == true)
                     {
                         designFile.WriteDesignFile(designFilename, designer, Exercise);
                     }
@@ -1060,7 +1060,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// </summary>
         private void TestDesignButton_Click(object a, EventArgs e)
         {
-            if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CbcParticipants))
+            if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Cva))
             {
                 LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Test Design"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Information);
                 return;
@@ -1137,7 +1137,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 try
                 {
-                    if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CbcParticipants))
+                    if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Cva))
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Import CVA Design"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         return;
@@ -1190,7 +1190,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 try
                 {
-                    if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.CbcParticipants))
+                    if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.Cva))
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_IN_DEMO, "Export CVA Design"), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         return;

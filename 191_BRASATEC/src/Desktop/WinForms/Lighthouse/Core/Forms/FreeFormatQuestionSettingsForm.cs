@@ -824,7 +824,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var nameManager = new NameManager();
             for (var i = 0; i < Question.VariableCount; i++)
             {
-                nameManager.TryAdd(GetVariableName(Question.GetVariable(i).Name), NameType.MisNamedVariables, out generatedName, true);
+                nameManager.TryAdd(GetVariableName(Question.GetVariable(i).Name), NameType.Question, out generatedName, true);
             }
             return nameManager;
         }
@@ -855,9 +855,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             var nameManager = GetNames();
             string generatedName;
-            if (!nameManager.TryGetUnique(variableName, NameType.MisNamedVariables, out generatedName, out variableName))
+            if (!nameManager.TryGetUnique(variableName, NameType.Question, out generatedName, out variableName))
             {
-                nameManager.TryGetUnique("NewVar", NameType.MisNamedVariables, out generatedName, out variableName);
+                nameManager.TryGetUnique("NewVar", NameType.Question, out generatedName, out variableName);
             }
             return variableName;
         }

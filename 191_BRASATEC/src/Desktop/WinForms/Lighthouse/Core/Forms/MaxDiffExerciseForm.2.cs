@@ -493,7 +493,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 }
 
                 // Don't let the user proceed if MaxDiff dependencies are not met
-                if (!VerifyMaxDiffDependenciesMet())
+                if (!VerifyCanGenerate())
                 {
                     return;
                 }

@@ -285,8 +285,8 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
         // The licence limit on item count is read each time Initialize runs and stored in
         // _maximumItems.
         _maximumItems = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(
-            LicenseManager.ProductCode.IBMItems,
-            LicenseManager.LicenseComponent.Size);
+            LicenseManager.ProductCode.MaxDiff,
+            LicenseManager.LicenseComponent.General);
         _exercise = exercise;
         _lighthouseProject = lighthouseProject;
         _listManager = _lighthouseProject.ListManager;

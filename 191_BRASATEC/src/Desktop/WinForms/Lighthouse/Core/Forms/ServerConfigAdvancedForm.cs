@@ -162,9 +162,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             txtDBHostName.Text = Account.DatabaseConnectionInfo.HostName;
             txtDBPort.Text = Account.DatabaseConnectionInfo.Port;
-            // The custom driver editor applies only to the Other server type. For other types it
+            // The custom driver editor applies only to the Microsoft SQL server type. For other types it
             // is hidden and left empty.
-            if (Account.DatabaseConnectionInfo.ServerType != DatabaseServerType.Other)
+            if (Account.DatabaseConnectionInfo.ServerType != DatabaseServerType.MSSQL)
             {
                 txtCustomDBString.Visible = false;
                 lblDBCustom.Visible = false;

@@ -87,16 +87,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					tabIndex = Convert.ToInt32(lastOpenedTab);
 
 				// A stored index can point past the last tab, for example when the self-hosting
-				// tab is removed under the FREE license below.
+				// tab is removed under the academic lab license below.
 				_tabControl.SelectTab(tabIndex);
 			}
 
 			_sawtoothHostingUserControl.Initialize(_lighthouseProject, this, manualUpload);
 
-			// The tab is restored before the FREE-license removal. With three tabs present, a
+			// The tab is restored before the academic-lab-license removal. With three tabs present, a
 			// saved index of 2 selects the admin tab, and it stays selected after self hosting is
 			// removed.
-			if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.FREE)
+			if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.AcademicLab)
 			{
 				_tabControl.TabPages.Remove(_selfHostingTabPage);
 			}

@@ -1452,7 +1452,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var dataFieldCount = _lighthouseProjectClone.QuestionManager.GetCiwFieldCount(_lighthouseProjectClone);
             if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsCiwUnlimited())
             {
-                var dataFieldLimit = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.CI, LicenseManager.LicenseComponent.DataFieldCount);
+                var dataFieldLimit = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Ciw, LicenseManager.LicenseComponent.General);
                 if (dataFieldCount > dataFieldLimit)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
@@ -1501,7 +1501,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var dataFieldCount = _lighthouseProjectClone.QuestionManager.GetCiwFieldCount(_lighthouseProjectClone);
             if (!LighthouseApplicationSingleton.Instance.LicenseManager.IsCiwUnlimited())
             {
-                var dataFieldLimit = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.CI, LicenseManager.LicenseComponent.DataFieldCount);
+                var dataFieldLimit = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Ciw, LicenseManager.LicenseComponent.General);
                 if (dataFieldCount > dataFieldLimit)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present(
@@ -1671,8 +1671,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void UpdateDataFieldCount()
         {
             var dataFieldCount = _lighthouseProjectClone.QuestionManager.GetCiwFieldCount(_lighthouseProjectClone);
-            var dataFieldLimit = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.CI,
-                LicenseManager.LicenseComponent.DataFieldCount);
+            var dataFieldLimit = LighthouseApplicationSingleton.Instance.LicenseManager.GetLicenseLimit(LicenseManager.ProductCode.Ciw,
+                LicenseManager.LicenseComponent.General);
             // With an unlimited license the text shows the count with no limit.
             if (LighthouseApplicationSingleton.Instance.LicenseManager.IsCiwUnlimited())
             {

@@ -38,7 +38,7 @@ public class ApplicationWindowViewModel : BindableBase
 		_eventAggregator.GetEvent<LicensingModeChanged>().Subscribe(UpdateTitle);
 		_eventAggregator.GetEvent<ProjectPathChangedEvent>().Subscribe(UpdateTitle);
 		// Clearing the project name reverts the title to the default plus any licence suffix.
-		_eventAggregator.GetEvent<ProjectClosedEvent>().Subscribe(() => UpdateTitle(string.Empty));
+		_eventAggregator.GetEvent<ProjectClosedEvent>().Subscribe(_ => UpdateTitle(string.Empty));
 	}
 
 	public string Title
@@ -65,10 +65,9 @@ public class ApplicationWindowViewModel : BindableBase
 		title.Append(GetDefaultTitle());
 
 		var licensingMode = _licenseManager.CurrentLicensingMode;
-		// Unknown and Professional add no suffix; e.g. a student licence gives "Study -
-		// Brightfield Labs Lighthouse Studio 1.2 - Student" with that mode's description.
-		if (licensingMode != LicensingMode.Unknown &&
-			licensingMode != LicensingMode.Professional)
+		// The standard licence adds no suffix; e.g. an academic lab licence gives "Study -
+		// Brightfield Labs Lighthouse Studio 1.2 - Advanced Teaching" with that mode's description.
+		if (licensingMode != LicensingMode.Standard)
 		{
 			title.Append($" - {licensingMode.ToDescription()}");
 		}

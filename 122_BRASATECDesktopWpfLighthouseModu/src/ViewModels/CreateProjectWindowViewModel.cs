@@ -142,7 +142,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
                     {
                         AddError(propertyName, "Project label cannot be blank.");
                     }
-                    else if (!ProjectLabel.IsValidProjectName(out var reason))
+                    else if (!ProjectExtensions.IsValidProjectName(ProjectLabel, out var reason))
                     {
                         AddError(propertyName, $"Invalid project label ({reason}).");
                     }
@@ -281,7 +281,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
             // confirmation and emptying would act on a different folder from the one the project
             // is saved into.
             var savePath = Path.Combine(ProjectFolder, CreateNewFolder ? ProjectLabel : string.Empty);
-            if (savePath.HasFolderContents())
+            if (PathHelpers.HasFolderContents(savePath))
             {
                 var question = $"The specified folder '{savePath}' already exists. Would you like to continue and delete the existing contents?";
                 // Cancel aborts the save and leaves the window open; any other answer goes on to
@@ -293,17 +293,17 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
                 try
                 {
-                    savePath.EmptyFolderContents();
+                    PathHelpers.EmptyFolderContents(savePath);
                     // Polls up to 50 times at 100 ms, so waits at most about 5 seconds for the
                     // folder to read as empty. If it never does, saving continues anyway.
-                    for (var i = 0; savePath.HasFolderContents() && i < 50; i++)
+                    for (var i = 0; PathHelpers.HasFolderContents(savePath) && i < 50; i++)
                     {
                         Thread.Sleep(100);
                     }
                 }
                 catch (Exception ex)
                 {
-                    LighthouseApplicationSingleton.Instance.DialogService.Present("Unable to delete contents: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                    LighthouseApplicationSingleton.Instance.DialogService.Present("Unable to delete contents: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                     return;
                 }
             }
@@ -320,7 +320,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present("Unable to create the folder: " + ex.Message, "Lighthouse Studio", UserInteractionOption.Ok, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present("Unable to create the folder: " + ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 

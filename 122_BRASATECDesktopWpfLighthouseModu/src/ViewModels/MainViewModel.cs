@@ -59,6 +59,8 @@ using BRASATEC.Web.VersionChecker.DesktopClient.Core;
 using Application = System.Windows.Application;
 using Binding = System.Windows.Data.Binding;
 using DataGeneratorForm = BRASATEC.ZaldeVia.Forms.DataGeneratorForm;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
+using ZaldeViaConstants = BRASATEC.Desktop.Data.Lighthouse.Application.Core.ZaldeViaConstants;
 using File = Alphaleonis.Win32.Filesystem.File;
 using UserControl = System.Windows.Controls.UserControl;
 
@@ -191,7 +193,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
       // UpdateMenuItemVisibility is subscribed to both events, so menu flags follow project and
       // licensing changes.
-      _eventAggregator.GetEvent<ProjectUpdatedEvent>().Subscribe(UpdateMenuItemVisibility);
+      _eventAggregator.GetEvent<ProjectUpdatedEvent>().Subscribe(_ => UpdateMenuItemVisibility());
       _eventAggregator.GetEvent<LicensingModeChanged>().Subscribe(UpdateMenuItemVisibility);
       _eventAggregator.GetEvent<ApplicationExitingEvent>().Subscribe(ExitExecute);
 
@@ -200,7 +202,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
        // On each project update the cache is refreshed and the study re-verified; the check is
        // skipped when no study is open.
-       _eventAggregator.GetEvent<ProjectUpdatedEvent>().Subscribe(() =>
+       _eventAggregator.GetEvent<ProjectUpdatedEvent>().Subscribe(_ =>
        {
          if (CurrentProject != null)
          {
@@ -215,7 +217,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
        {
        });
 
-       _eventAggregator.GetEvent<ProjectClosedEvent>().Subscribe(() =>
+       _eventAggregator.GetEvent<ProjectClosedEvent>().Subscribe(_ =>
        {
          Initialized = false;
        });
@@ -235,7 +237,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       var openStudyDialog = new OpenFileDialog
       {
-        InitialDirectory = _applicationSettings.GetDefaultProjectsFolder(),
+        InitialDirectory = LighthouseApplicationSettingsExtensions.GetDefaultProjectsFolder(_applicationSettings),
         Title = "Open Word Document File",
         Filter = "Microsoft Word Documents (*.docx)|*.docx"
       };
@@ -318,7 +320,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
           {
             var openProjectDialog = new OpenFileDialog
             {
-              InitialDirectory = _applicationSettings.GetDefaultProjectsFolder(),
+              InitialDirectory = LighthouseApplicationSettingsExtensions.GetDefaultProjectsFolder(_applicationSettings),
               Title = "Open Lighthouse Studio Project",
               Filter = "Lighthouse Studio Project Files (*.brasatec)|*.brasatec"
             };
@@ -333,7 +335,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
           else
           {
             // Create project.
-            var newProjectWindowViewModel = new CreateProjectWindowViewModel(demoUser: false, defaultFolder: _applicationSettings.GetDefaultProjectsFolder(), projectLabel: CurrentProject?.GetProjectLabel(), projectFolder: CurrentProject?.GetProjectFolder());
+            var newProjectWindowViewModel = new CreateProjectWindowViewModel(isSaveAs: false, defaultProjectFolder: LighthouseApplicationSettingsExtensions.GetDefaultProjectsFolder(_applicationSettings), currentProjectLabel: CurrentProject?.GetProjectLabel(), currentProjectFolder: CurrentProject?.GetProjectFolder());
             var newProjectWindow = new CreateProjectWindow {DataContext = newProjectWindowViewModel};
 
             if (_dialogService?.Show(newProjectWindow) != true)
@@ -398,7 +400,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         CurrentProject = new Study();
         if (isNewProject)
         {
-          CurrentProject.CreateNew(filePath);
+          CurrentProject.CreateNew(filePath, ProjectMode.Normal);
         }
         else
         {
@@ -435,7 +437,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
         _eventAggregator.GetEvent<ProjectPathChangedEvent>().Publish(CurrentProject.GetProjectLabel());
         UpdateStatus();
-        _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish();
+        _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish(this);
 
         UpdateMenuItemVisibility();
 
@@ -540,7 +542,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       try
       {
         var projectFolder = CurrentProject.GetProjectFolder();
-        var createProjectWindowViewModel = new CreateProjectWindowViewModel(true, _applicationSettings.GetDefaultProjectsFolder(), CurrentProject.GetProjectLabel(), projectFolder);
+        var createProjectWindowViewModel = new CreateProjectWindowViewModel(true, LighthouseApplicationSettingsExtensions.GetDefaultProjectsFolder(_applicationSettings), CurrentProject.GetProjectLabel(), projectFolder);
 
         try
         {            
@@ -600,7 +602,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
           var oldCbcDesignPath = CurrentProject.CbcManager[i].GetDesignFilePath();
           if (File.Exists(oldCbcDesignPath))
           {
-            var newCbcDesignPath = CurrentProject.CbcManager[i].GetDesignFilePath(overridePath: newProjectPathedProjectFolder, overrideName: newProjectLabel);
+            var newCbcDesignPath = CurrentProject.CbcManager[i].GetDesignFilePath(projectFolder: newProjectPathedProjectFolder, projectLabel: newProjectLabel);
             File.Copy(oldCbcDesignPath, newCbcDesignPath, true);
           }
         }
@@ -610,7 +612,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
           var oldCvaDesignPath = CurrentProject.CvaManager[i].GetDesignFilePath();
           if (File.Exists(oldCvaDesignPath))
           {
-            var newCvaDesignPath = CurrentProject.CvaManager[i].GetDesignFilePath(overridePath: newProjectPathedProjectFolder, overrideName: newProjectLabel);
+            var newCvaDesignPath = CurrentProject.CvaManager[i].GetDesignFilePath(projectFolder: newProjectPathedProjectFolder, projectLabel: newProjectLabel);
             File.Copy(oldCvaDesignPath, newCvaDesignPath, true);
           }
         }
@@ -620,7 +622,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
           var oldMaxDiffDesignPath = CurrentProject.MaxDiffManager[i].GetDesignFilePath();
           if (File.Exists(oldMaxDiffDesignPath))
           {
-            var newMaxDiffDesignPath = CurrentProject.MaxDiffManager[i].GetDesignFilePath(overridePath: newProjectPathedProjectFolder, overrideName: newProjectLabel);
+            var newMaxDiffDesignPath = CurrentProject.MaxDiffManager[i].GetDesignFilePath(projectFolder: newProjectPathedProjectFolder, projectLabel: newProjectLabel);
             File.Copy(oldMaxDiffDesignPath, newMaxDiffDesignPath, true);
           }
         }
@@ -631,7 +633,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         // always has a graphics folder.
         if (Directory.Exists(oldGraphicsFolder))
         {
-          PathHelpers.CopyFolder(oldGraphicsFolder, newGraphicsFolder);
+          PathHelpers.CopyFolder(oldGraphicsFolder, newGraphicsFolder, true);
         }
         else
         {
@@ -699,8 +701,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     public DelegateCommand ShowProjectNotesCommand { get; }
     private void ShowProjectNotesExecute()
     {
-      var syntaxEditorForm = new SyntaxEditorForm { Text = "Project Notes" };
-      syntaxEditorForm.Initialize(CurrentProject.StudyNotes, null, false, false, "study-notes");
+      var syntaxEditorForm = new SyntaxEditorForm(CurrentProject, _dialogService) { Text = "Project Notes", EditText = CurrentProject.StudyNotes, HtmlToolBar = false, ShowColorOptions = false, HelpContextId = "study-notes" };
 
       if (_dialogService.Show(syntaxEditorForm) == true)
       {
@@ -735,16 +736,16 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         if (parameters.Action == "Share")
         {
           _applicationSettings.Load();
-          _applicationSettings.SetSetting<AllowTelemetryOption>("Application_Settings.TelemetryEnabled", AllowTelemetryOption.Enabled);
+          _applicationSettings.SetSetting<AllowTelemetryOption>("Application_Settings.TelemetryEnabled", AllowTelemetryOption.Yes);
           _applicationSettings.Save();
-          _eventAggregator?.GetEvent<TelemetryChangedEvent>().Publish(AllowTelemetryOption.Enabled);
+          _eventAggregator?.GetEvent<TelemetryChangedEvent>().Publish(AllowTelemetryOption.Yes);
         }
         else if (parameters.Action.StartsWith("Don't Share"))
         {
           _applicationSettings.Load();
-          _applicationSettings.SetSetting<AllowTelemetryOption>("Application_Settings.TelemetryEnabled", AllowTelemetryOption.Disabled);
+          _applicationSettings.SetSetting<AllowTelemetryOption>("Application_Settings.TelemetryEnabled", AllowTelemetryOption.No);
           _applicationSettings.Save();
-          _eventAggregator?.GetEvent<TelemetryChangedEvent>().Publish(AllowTelemetryOption.Disabled);
+          _eventAggregator?.GetEvent<TelemetryChangedEvent>().Publish(AllowTelemetryOption.No);
         }
         else if (parameters.Action.StartsWith("Constant@MoreInfo")) //Share Info
         {
@@ -882,7 +883,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
           StudyFile studyFile = new StudyFile(LighthouseApplicationSingleton.Instance.Version);
           studyFile.Save(ProjectFilePath, CurrentProject);
 
-          _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish();
+          _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish(this);
         }
 
         // The cache is refreshed whether the dialog was accepted or not.
@@ -911,7 +912,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       {
         StudyFile studyFile = new StudyFile(LighthouseApplicationSingleton.Instance.Version);
         studyFile.Save(ProjectFilePath, CurrentProject);
-        _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish();
+        _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish(this);
       }
     }
 
@@ -1005,7 +1006,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       try
       {
-        CurrentProject.ShowPreview();
+        CurrentProject.ShowPreview(PreviewType.Project);
       }
       catch (Exception exception)
       {
@@ -1018,7 +1019,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       try
       {
-        CurrentProject.RunTestOrPreviewStudy(UploadType.Test, true);
+        CurrentProject.RunTestOrPreviewStudy(UploadType.LocalTest, true);
       }
       catch (Exception exception)
       {
@@ -1066,7 +1067,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       {
         ErrorQueryResults.Add( new ErrorQueryResult(ErrorQueryResultType.Warning, "This demonstration project is for non-commercial purposes only."));
       }
-      else if (_licenseManager.CurrentLicensingMode.IsOneOf(LicensingMode.Academic, LicensingMode.AcademicLab))
+      else if (_licenseManager.CurrentLicensingMode.IsOneOf(LicensingMode.AcademicResearch, LicensingMode.AcademicLab))
       {
         ErrorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Warning, "This software is licensed for academic, non-commercial use only."));
       }
@@ -1099,7 +1100,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       try
       {
-        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.IRESPONDENT);
+        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.DataGenerator);
         CurrentProject.MenuTestGenerateData(false);
       }
       catch (Exception exception)
@@ -1119,7 +1120,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       try
       {
-        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.IDATA);
+        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
         CurrentProject.MenuTestDownloadData();
       }
       catch (OperationCanceledException)
@@ -1179,7 +1180,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       {
         // Published on every exit path, so the project is re-verified and the menus refreshed even
         // after an error.
-        _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish();
+        _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish(this);
       }
     }
 
@@ -1252,7 +1253,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       }
       finally
       {
-        _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish();
+        _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish(this);
       }
     }
 
@@ -1281,7 +1282,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
           }
         }
 
-        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.IRESPONDENT);
+        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.DataGenerator);
         var dataGeneratorForm = new DataGeneratorForm();
         dataGeneratorForm.Initialize(CurrentProject, true);
         _dialogService.Show(dataGeneratorForm);
@@ -1354,7 +1355,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     public DelegateCommand DataManagementCommand { get; }
     private void DataManagementExecute()
     {
-      CurrentProject.ShowDataManager();
+      CurrentProject.ShowDataManager(-1);
     }
 
     public DelegateCommand FiltersCommand { get; }
@@ -1370,7 +1371,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         }
 
         ILighthouseProject clonedProject = CurrentProject.Clone();
-        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.IDATA);
+        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
 
         var filtersForm = new FiltersForm();
 
@@ -1402,7 +1403,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       SegmentsAndWeightsForm oForm = null;
       try
       {
-        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.IDATA);
+        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
         if (!CurrentProject.DataManager.HasData)
         {
           throw new Exception("There is no respondent data to analyze. Please accumulate respondent data.");
@@ -1489,7 +1490,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       { 
         UIServices.SetBusyState();
 
-        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.IDATA);
+        CurrentProject.CalvaVelManager.RefreshCache(SymbolTableType.DataManager);
 
         var exerciseNames = CurrentProject.GetAllExerciseNames();
 
@@ -1507,7 +1508,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         foreach (string exerciseName in exerciseNames)
         {
           var exerciseBase = CurrentProject.GetExerciseByName(exerciseName);
-          _licenseManager.CheckDataAndLimitsByExerciseType(CurrentProject, exerciseBase.ExerciseType, ref bExceedsLimit, ref bDataLimitExceeded);
+          _licenseManager.CheckDataAndLimitsByExerciseType(CurrentProject, exerciseBase.ExerciseType, out bExceedsLimit, out bDataLimitExceeded);
           if (bExceedsLimit)
           {
             break;
@@ -1610,7 +1611,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       // The stored int is cast to VersionCheckOptions. When the key is missing, 0 is used. A
       // manual check (showDialog) runs even when automatic checks are disabled.
       VersionCheckOptions setting = (VersionCheckOptions)_applicationSettings.GetSetting<int>("Application_Settings.AutoCheckForUpdates", 0);
-      if (showDialog || setting != VersionCheckOptions.Disabled)
+      if (showDialog || setting != VersionCheckOptions.Disable)
       {
         var baseUrl = System.Configuration.ConfigurationManager.AppSettings["VersionCheckerBaseUrl"];
         VersionCheckerClient client = new VersionCheckerClient(new HttpClient { BaseAddress = new Uri(baseUrl) });
@@ -1651,8 +1652,8 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
               _dialogService.Present(message, "Update Check", UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
           }
-          else if (setting == VersionCheckOptions.ReleasedVersionsOnly && (response.Model.Latest.Version > version || response.Model.Update.Version > version)
-                   || setting == VersionCheckOptions.ReleasedVersionsAndBetaReleases && response.Model.Update.Version > version)
+          else if (setting == VersionCheckOptions.Latest && (response.Model.Latest.Version > version || response.Model.Update.Version > version)
+                   || setting == VersionCheckOptions.Update && response.Model.Update.Version > version)
           {
 
             if (showDialog)
@@ -1710,7 +1711,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
                   else if (parameters.Action == "Disable Updates")
                   {
                     _applicationSettings.Load();
-                    _applicationSettings.SetSetting("Application_Settings.AutoCheckForUpdates", (int)VersionCheckOptions.Disabled);
+                    _applicationSettings.SetSetting("Application_Settings.AutoCheckForUpdates", (int)VersionCheckOptions.Disable);
                     _applicationSettings.Save();
                   }
                 }
@@ -1890,7 +1891,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
         // Each save-as opens the copied study through OpenProject.
         _eventAggregator.GetEvent<ProjectSaveAsEvent>().Subscribe(newStudyName => OpenProject(newStudyName));
-        _eventAggregator.GetEvent<ProjectClosedEvent>().Subscribe(() =>
+        _eventAggregator.GetEvent<ProjectClosedEvent>().Subscribe(_ =>
         {
           UpdateStatusBar();
           if (CurrentProject != null)
@@ -1969,10 +1970,10 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         
         //telemetry
         _telemetry.ProductId = "LHS";
-        _telemetry.Enabled = _applicationSettings.GetSetting<AllowTelemetryOption>("Application_Settings.TelemetryEnabled", AllowTelemetryOption.Unset) == AllowTelemetryOption.Enabled;
+        _telemetry.Enabled = _applicationSettings.GetSetting<AllowTelemetryOption>("Application_Settings.TelemetryEnabled", AllowTelemetryOption.NotSet) == AllowTelemetryOption.Yes;
         _eventAggregator?.GetEvent<TelemetryChangedEvent>().Subscribe(( option ) => {
 
-          if (option == AllowTelemetryOption.Enabled)
+          if (option == AllowTelemetryOption.Yes)
             _telemetry.Enabled = true;
           else
             _telemetry.Enabled = false;
@@ -1980,7 +1981,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
         _eventAggregator?.GetEvent<RequestNotificationBannersEvent>().Subscribe(() =>
         {
-          if (_applicationSettings.GetSetting<AllowTelemetryOption>("Application_Settings.TelemetryEnabled", AllowTelemetryOption.Unset) == AllowTelemetryOption.Unset)
+          if (_applicationSettings.GetSetting<AllowTelemetryOption>("Application_Settings.TelemetryEnabled", AllowTelemetryOption.NotSet) == AllowTelemetryOption.NotSet)
           {
             var notification = new NotificationBannerInfo
             {
@@ -2080,7 +2081,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         // subscribed later never sees this request.
         _eventAggregator?.GetEvent<RequestNotificationBannersEvent>().Publish();
 
-        _eventAggregator?.GetEvent<ProjectUpdatedEvent>().Publish();
+        _eventAggregator?.GetEvent<ProjectUpdatedEvent>().Publish(this);
 
         mainView.LoadLayout(_applicationSettings);
       }
@@ -2118,19 +2119,19 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
         switch (exercise.ExerciseType)
         {
-          case ExerciseType.ACA:
+          case ExerciseType.Aca:
             ret = CurrentProject.ShowAcaSettingsWindow(exercise.ExerciseId).GetValueOrDefault();
             break;
 
-          case ExerciseType.ACBC:
+          case ExerciseType.Acbc:
             ret = CurrentProject.ShowAcbcSettingsWindow(exercise.ExerciseId).GetValueOrDefault();
             break;
 
-          case ExerciseType.CBC:
+          case ExerciseType.Cbc:
             ret = CurrentProject.ShowCbcSettingsWindow(exercise.ExerciseId).GetValueOrDefault();
             break;
 
-          case ExerciseType.CVA:
+          case ExerciseType.Cva:
             ret = CurrentProject.ShowCvaSettingsWindow(exercise.ExerciseId).GetValueOrDefault();
             break;
 
@@ -2146,7 +2147,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         {
           StudyFile studyFile = new StudyFile(LighthouseApplicationSingleton.Instance.Version);
           studyFile.Save(ProjectFilePath, CurrentProject);
-          _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish();
+          _eventAggregator.GetEvent<ProjectUpdatedEvent>().Publish(this);
         }
       }
       catch (OperationCanceledException)
@@ -2312,7 +2313,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         // A count of -1 means the licence size was exceeded. With an unlimited licence the plain
         // count is shown instead. A count of 0 gives an empty summary.
         int ciwDataCount = CurrentProject.QuestionManager.GetCiwFieldCount(CurrentProject);
-        int limit = _licenseManager.GetLicenseLimit(ProductCode.GeneralInterviewing);
+        int limit = _licenseManager.GetLicenseLimit(ProductCode.Ciw, LicenseComponent.General);
         if (LicensingExtensions.IsCiwUnlimited(_licenseManager))
         {
           return $"Using {ciwDataCount} data fields";
@@ -2366,10 +2367,10 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
             IExercise exercise = CurrentProject.GetExerciseByName(exerciseNames[i]);
             exerciseInfos[i].Type = exercise.ExerciseType switch
             {
-                ExerciseType.ACA => "ACA",
-                ExerciseType.ACBC => "ACBC",
-                ExerciseType.CBC => "CBC",
-                ExerciseType.CVA => "CVA",
+                ExerciseType.Aca => "ACA",
+                ExerciseType.Acbc => "ACBC",
+                ExerciseType.Cbc => "CBC",
+                ExerciseType.Cva => "CVA",
                 ExerciseType.MaxDiff => "MaxDiff",
                 _ => throw new NotImplementedException()
             };
@@ -2468,7 +2469,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     private void UpdateMenuItemVisibility()
     {
       // General Menu
-      IsAcademicUser = _licenseManager.CurrentLicensingMode.IsOneOf(LicensingMode.Academic, LicensingMode.AcademicLab);
+      IsAcademicUser = _licenseManager.CurrentLicensingMode.IsOneOf(LicensingMode.AcademicResearch, LicensingMode.AcademicLab);
       IsAcademicLabUser = _licenseManager.CurrentLicensingMode == LicensingMode.AcademicLab;
       IsDemoUser = _licenseManager.CurrentLicensingMode == LicensingMode.Demo;
 
@@ -2625,7 +2626,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       if (!Directory.Exists(userSamplesFolder))
       {
         // A folder missing in the user copy is copied whole, and nothing is merged into it.
-        PathHelpers.CopyFolder(samplesMasterSource, userSamplesFolder);
+        PathHelpers.CopyFolder(samplesMasterSource, userSamplesFolder, true);
         return;
       }
 
@@ -2695,7 +2696,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
             m.Name == serverSettings.SelfHostSelectedAccount);
           await Task.Run(() => CurrentProject.PrepareSurveyUploadFolder(
             strFolder,
-            UploadType.HostedUpload,
+            UploadType.RemoteWeb,
             oAccount,
             obfuscateQst,
             progressWindow.Progress,

@@ -18,9 +18,9 @@ public partial class AboutWindow
 
 	private void Window_Loaded(object sender, RoutedEventArgs e)
 	{
-		// The restriction notice is shown only in student mode; otherwise the collapsed block
-		// stays hidden.
-		if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicensingMode.Student)
+		// The restriction notice is shown only in academic lab (teaching) mode; otherwise the
+		// collapsed block stays hidden.
+		if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicensingMode.AcademicLab)
 		{
 			_licenseInfo.Visibility = Visibility.Visible;
 			_licenseInfo.Text = "Use of this software and service is restricted to non-commercial academic use (school-sponsored " +

@@ -49,6 +49,30 @@ namespace Infragistics.Windows.DataPresenter
     }
 
     /// <summary>
+    /// The grid's records. The stand-in grid shows its rows flat, with a row's nested content in
+    /// its row details.
+    /// </summary>
+    public class RecordCollection : List<Record>
+    {
+        private readonly DataGrid grid;
+
+        internal RecordCollection(DataGrid grid, IEnumerable<Record> records)
+            : base(records)
+        {
+            this.grid = grid;
+        }
+
+        /// <summary>
+        /// Shows the nested content of every row; the flat grid has no deeper levels for
+        /// recursive to reach.
+        /// </summary>
+        public void ExpandAll(bool recursive)
+        {
+            grid.RowDetailsVisibilityMode = DataGridRowDetailsVisibilityMode.Visible;
+        }
+    }
+
+    /// <summary>
     /// The element that shows one cell's value; styles target it to colour cells.
     /// </summary>
     public class CellValuePresenter : ContentControl
@@ -189,7 +213,7 @@ namespace Infragistics.Windows.DataPresenter
             IsReadOnly = FieldSettings != null && !FieldSettings.AllowEdit;
         }
 
-        public IList<Record> Records => Items.Cast<object>().Select((item, i) => new Record(item, i)).ToList();
+        public RecordCollection Records => new RecordCollection(this, Items.Cast<object>().Select((item, i) => new Record(item, i)));
 
         public Record ActiveRecord => SelectedIndex >= 0 ? new Record(SelectedItem, SelectedIndex) : null;
 

@@ -7,6 +7,11 @@ using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
+using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Shared.OperationResult;
+using BRASATEC.Shared.Progress.Abstractions;
+using LighthouseStudio.Core.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,12 +23,12 @@ using System.Windows.Forms;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
-    public class AcbcCountsReport : Analyzer
+    public class AcbcCountsAnalyzer : IAnalyzer
     {
         #region Local Variables
 
         private System.Windows.Window m_oWindow = null;
-        private IReporter m_oReporter = null;					// Used to report messages to the screen
+        private IProgress<ProgressUpdate> m_oReporter = null;					// Used to report messages to the screen
 
 
         private string m_strResultsDlgName = "";	
@@ -63,8 +68,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private AttributeManager m_oAttMgr = null;
         private AcbcExercise m_oExercise = null;
-        private AcbcExerciseAna m_oExerciseAna = null;
-        private ListManager m_oListMgr = null;
+        private AcbcExerciseAnalysisModel m_oAnalysisModel = null;
+        private IListManager m_oListMgr = null;
         private AcbcRespRecHelper m_oRespRecHelper = null;
 
         private List<int> m_oRespAttIdxs = null;
@@ -102,52 +107,45 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// This constructor sets up data structures for the ACBC Counts Report
         /// </summary>
-        public AcbcCountsReport(
-            IDialogService dialogService,
-            ILicenseManager licenseManager,
-            Data.DataManager dataManager,
-			IEventManager eventManager
-            ) : base(dialogService, licenseManager, dataManager, eventManager)
+        public AcbcCountsAnalyzer(ILighthouseProject lighthouseProject, AcbcExercise exercise, AcbcExerciseAnalysisModel analysisModel)
 		{
+            m_oExercise = exercise;
+            m_oAnalysisModel = analysisModel;
+            LighthouseProject = lighthouseProject;
         }
 
-        public override async Task<Shared.OperationResult.OperationResult<AnalyzerResult>> ComputeClickedAsync(
-            IExercise oExercise, 
-            IExerciseAna oExerciseAna,
-            string strRunName,
-            BRASATEC.ZaldeVia.ViewModels.AnalysisManagerWindowViewModel utilityRunManagerViewModel, 
-            System.Windows.Window window,
-            CalvaVel.Tools.PerlWriter.Visitors.WritePerlSymbolTable symbolTable,
-            CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration
-        )
+        public ILighthouseProject LighthouseProject { get; }
+
+        public async Task<OperationResult<AnalyzerResult>> Run(AnalysisManagerWindowViewModel utilityRunManagerViewModel, System.Windows.Window window)
         {
+            if (m_oExercise.IsLicenseExceeded(out _))
+            {
+                throw new Exception(string.Format(GlobalStrings.STR_FEATURE_NOT_ALLOWED_LICENSE_EXCEEDED, "ACBC Counts"));
+            }
+
             DateTime startTime = DateTime.Now;
 
             // set up local variables
-            m_oExercise = (AcbcExercise)oExercise;
-            m_oExerciseAna = (AcbcExerciseAna)oExerciseAna;
             m_oReporter = utilityRunManagerViewModel;
             m_oWindow = window;
 
-            m_oReporter.SendMessage("Preparing respondent data...");
+            m_oReporter.Report(double.NaN, "Preparing respondent data...");
 
-            // Without report-file options the CSV goes to the temp folder, but it is still
-            // written.
-            m_strOutputFolder = this.WriteAnyFiles
-                ? CreateAnalysisManagerPath(this.DialogService, strRunName, window)
-                : Path.GetTempPath();
+            // The analysis model has no report-file options, so the CSV goes to the temp folder,
+            // but it is still written.
+            m_strOutputFolder = Path.GetTempPath();
 
             m_strResultsDlgName = "ACBC Counts Report";
             m_fpResults = new FarpointSpreadWrapper();
 
-            m_iSummedPriceIdx = m_oExercise.AttributeListManager.Attributes.GetFirstIdxOfType(EAttributeType.Enum.SUMMED_PRICE);
+            m_iSummedPriceIdx = m_oExercise.AttributeListManager.Attributes.FindIndex(a => a.AttributeType == AcbcAttributeType.SummedPrice);
 
             m_oPrimaryAtts.Clear();
             m_oAttLevsToColIdx.Clear();
             foreach (var kvp in this.m_oExercise.AlternativeSpecificManager.MapConditionalAttributesToPrimaryAttributes()) {
                 m_oPrimaryAtts.Add(kvp.Key, new SortedSet<int>(kvp.Value));
             }
-            this.CreateReport(symbolTable, configuration);
+            this.CreateReport();
 
             m_fpResults.ActiveSheetIndex = ExcludedSheet;
             // A row count of 1 means the excluded sheet has only its banner, so it is dropped.
@@ -158,8 +156,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             // Inserted at position 1 after removal, so the sheet-index constants no longer apply
             // from here on.
-            m_fpResults.Sheets.Insert(1,
-                GetSettingsSummarySheet(m_oExerciseAna, GetDataTable(symbolTable, configuration).Count.ToString(), AnalysisSettingsEnum.ACBC_COUNTS_REPORT));
+            m_fpResults.Sheets.Insert(1, m_oAnalysisModel.GetSettingsSummarySheet(LighthouseProject.ProjectFilePath));
                 
             for (int i=0; i < m_fpResults.Sheets.Count; i++)
             {
@@ -167,64 +164,16 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             m_fpResults.ActiveSheetIndex = SummarySheet;
 
-            m_oReporter.SendMessage("Saving results...");
+            m_oReporter.Report(double.NaN, "Saving results...");
             // Save it in the DB
             using (var stream = new MemoryStream())
             {
                 this.m_fpResults.SaveExcel(stream, FarPoint.Excel.ExcelSaveFlags.NoFormulas | FarPoint.Excel.ExcelSaveFlags.UseOOXMLFormat | FarPoint.Excel.ExcelSaveFlags.SaveAsViewed);
-                await this.DataManager.UpdateOutputFilesAsync(strRunName, new List<KeyValuePair<string, byte[]>> { new KeyValuePair<string, byte[]>("report", stream.ToArray()) }).ConfigureAwait(false);
+                await LighthouseProject.DataManager.UpdateOutputFile(m_oAnalysisModel, "report", stream.ToArray()).ConfigureAwait(false);
             }
 
             // RETURN
-            return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.success, null, new AnalyzerResult(startTime));
-        }
-
-        public bool WriteAnyReportFiles { get { return this.m_oExerciseAna.AcbcCountsReportSettings.FileWriteReportOptions?.Count > 0; } }
-        public bool WriteAnyFiles { get { return this.WriteAnyReportFiles; } }
-
-        public override ObservableCollection<MiscFileOptions> GetAvailableMiscFileOptions()
-        {
-            return new ObservableCollection<MiscFileOptions>();
-        }
-
-        public override void Dispose()
-        {
-        }
-
-        public override ObservableCollection<ReportFileOptions> SelectedReportFileOptions
-        {
-            get
-            {
-                return m_oExerciseAna.AcbcCountsReportSettings.FileWriteReportOptions;
-            }
-            set
-            {
-                m_oExerciseAna.AcbcCountsReportSettings.FileWriteReportOptions = value;
-            }
-        }
-
-        public override ObservableCollection<UtilityFileOptions> SelectedUtilityFileOptions
-        {
-            get
-            {
-                return m_oExerciseAna.AcbcCountsReportSettings.FileWriteUtilityOptions;
-            }
-            set
-            {
-                m_oExerciseAna.AcbcCountsReportSettings.FileWriteUtilityOptions = value;
-            }
-        }
-
-        public override ObservableCollection<MiscFileOptions> SelectedMiscFileOptions
-        {
-            get
-            {
-                return m_oExerciseAna.AcbcCountsReportSettings.FileWriteMiscOptions;
-            }
-            set
-            {
-                m_oExerciseAna.AcbcCountsReportSettings.FileWriteMiscOptions = value;
-            }
+            return new OperationResult<AnalyzerResult>(OperationResultStatus.Success, null, new AnalyzerResult(startTime));
         }
 
         /// <summary>
@@ -232,7 +181,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         private void ByoReport(RespondentRecord oRespRec)
         {
-            if (!m_oExerciseAna.AcbcCountsReportSettings.IncludeByo)
+            if (!m_oAnalysisModel.CountsSettings.IncludeByo)
             {
                 return;
             }
@@ -253,11 +202,11 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int i=0; i < m_oAttMgr.Count; i++)
             {
                 strCol = m_oRespRecHelper.GetByoKey(i);
-                EAttributeType.Enum eAttType = m_oExercise.AttributeListManager.Attributes[i].AttributeType;
+                AcbcAttributeType eAttType = m_oExercise.AttributeListManager.Attributes[i].AttributeType;
 
                 switch (eAttType)
                 {
-                    case EAttributeType.Enum.ACBC:
+                    case AcbcAttributeType.Normal:
                         int lDesLev = -1;
                         if ((adByo != null) && (m_oRespAttIdxs[i] != -1))
                         {
@@ -271,15 +220,15 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             if (!m_oIncludeInByo[i])
                             {
-                                WriteMissingCode(EAcbcReportMissingCode.Enum.MISSING);
+                                WriteMissingCode(AcbcCountsMissingCode.Missing);
                             }
                             else if (m_oMissingAtts[i])
                             {
-                                WriteMissingCode(m_oExerciseAna.AcbcCountsReportSettings.ByoEntirelyMissingAtts);
+                                WriteMissingCode(m_oAnalysisModel.CountsSettings.ByoEntirelyMissingAttributes);
                             }
                             else if (m_aoMissingLevs[i][j])
                             {
-                                WriteMissingCode(m_oExerciseAna.AcbcCountsReportSettings.ByoPartiallyMissingLevs);
+                                WriteMissingCode(m_oAnalysisModel.CountsSettings.ByoPartiallyMissingLevels);
                             }
                             else
                             {
@@ -289,7 +238,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             }
                         }
                         break;
-                    case EAttributeType.Enum.SUMMED_PRICE:
+                    case AcbcAttributeType.SummedPrice:
                         // Price is written only when at least one attribute is in BYO; otherwise
                         // the BYO section has no price column value.
                         if (this.anyAttributesIncludedInByo)
@@ -314,16 +263,14 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// This method writes the counts report
         /// </summary>
-        /// <param name="symbolTable"></param>
-        /// <param name="configuration"></param>
-        private void CreateReport(CalvaVel.Tools.PerlWriter.Visitors.WritePerlSymbolTable symbolTable, CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration)
+        private void CreateReport()
         {
             string strPath;
-            RespondentsDataView oDataTable;
+            RespondentRecordList oDataTable;
 
 			
-            m_oListMgr = (ListManager)this.EventManager.GetListener("ListManager");
-            m_oAttMgr = m_oExercise.AttributeListManager.CreateAttributeManager(m_oListMgr, false);
+            m_oListMgr = LighthouseProject.ListManager;
+            m_oAttMgr = m_oExercise.AttributeListManager.CreateAttributeManager(false);
 
             strPath = Path.Combine(m_strOutputFolder, m_oExercise.Name+"_counts.csv");
             m_filReport = new Utf8File();
@@ -333,13 +280,13 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                m_oReporter.SendMessage("Initializing reports...");
+                m_oReporter.Report(double.NaN, "Initializing reports...");
 				
                 InitializePaintResults();
 				
                 m_fpResults.ActiveSheetIndex = IndividualsSheet;
 
-                m_oReporter.SendMessage("Formatting report headers...");
+                m_oReporter.Report(double.NaN, "Formatting report headers...");
 
                 WriteReportHeader();
 
@@ -349,9 +296,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 InitializeMustHavesUnacceptablesArray();
                 InitializeMissingAttLevArrays();
 
-                oDataTable = GetDataTable(symbolTable, configuration);
+                oDataTable = GetDataTable();
 
-                m_oReporter.SendMessage("Reading respondent data...");
+                m_oReporter.Report(double.NaN, "Reading respondent data...");
 
                 // The price and level-count reports run before the per-respondent loop, which
                 // switches the active sheet back to the individuals sheet.
@@ -370,7 +317,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 int lResp = 1;
                 foreach (RespondentRecord oRespRec in oDataTable)
                 {
-                    m_oReporter.SendMessage($"Running Counts Report for Respondent {lResp} of {oDataTable.Count}");
+                    m_oReporter.Report(double.NaN, $"Running Counts Report for Respondent {lResp} of {oDataTable.Count}");
                     lResp++;
 
                     if (this.RespHasValidAcbcData(oRespRec))
@@ -413,11 +360,11 @@ namespace BRASATEC.ZaldeVia.Classes
                 // grid.
                 m_filReport.Close();
 
-                m_oReporter.SendMessage("Computing Final Count Summaries...");
+                m_oReporter.Report(double.NaN, "Computing Final Count Summaries...");
 
                 FinalizeResultsGrid();
 
-                m_oReporter.SendMessage("Counts Report Finished.");
+                m_oReporter.Report(double.NaN, "Counts Report Finished.");
                 Cursor.Current = Cursors.Default;
             }
             catch (Exception)
@@ -463,7 +410,7 @@ namespace BRASATEC.ZaldeVia.Classes
             lCol = DescCol;
             lRow++;
             m_fpResults.ActiveSheet.RowCount = lRow;
-            m_fpResults.SetText(lRow, lCol, "Study Name: " + GlobalVariablesSingleton.Study.Name);
+            m_fpResults.SetText(lRow, lCol, "Study Name: " + LighthouseProject.Name);
             m_fpResults.AddCellSpan(lRow, DescCol, 1, m_fpResults.ActiveSheet.ColumnCount);
 
             lRow++;
@@ -481,23 +428,23 @@ namespace BRASATEC.ZaldeVia.Classes
 
             m_fpResults.ActiveSheetIndex = SummarySheet;
 
-	        if (m_oExerciseAna.AcbcCountsReportSettings.IncludeByo)
+	        if (m_oAnalysisModel.CountsSettings.IncludeByo)
 	        {
                 PaintResultsByo(ref lIndSheetCol, ref lRow);
 	        }
 
-	        if (m_oExerciseAna.AcbcCountsReportSettings.IncludeScreeners)
+	        if (m_oAnalysisModel.CountsSettings.IncludeScreeners)
 	        {
                 PaintResultsScreener(ref lIndSheetCol, ref lRow);
 	        }
 
-	        if (m_oExerciseAna.AcbcCountsReportSettings.IncludeMhUnacc)
+	        if (m_oAnalysisModel.CountsSettings.IncludeMustHaveAndUnacceptables)
 	        {
                 PaintResultsMh(ref lIndSheetCol, ref lRow);
                 PaintResultsUnacc(ref lIndSheetCol, ref lRow);
         	}
 
-	        if (m_oExerciseAna.AcbcCountsReportSettings.IncludeTournament)
+	        if (m_oAnalysisModel.CountsSettings.IncludeTournament)
 	        {
                 PaintResultsTournament(ref lIndSheetCol, ref lRow);
 	        }
@@ -509,39 +456,34 @@ namespace BRASATEC.ZaldeVia.Classes
         /// This method returns an ADO.NET data view for the exercise
         /// </summary>
         /// <returns></returns>
-        private RespondentsDataView GetDataTable(
-            CalvaVel.Tools.PerlWriter.Visitors.WritePerlSymbolTable symbolTable,
-            CalvaVel.Tools.Visitors.ICalvaVelConfiguration configuration)
+        private RespondentRecordList GetDataTable()
         {
             int i;
 			string strCol;
-			EAttributeType.Enum eAttType;
+			AcbcAttributeType eAttType;
 
-            m_oReporter.SendMessage("Retrieving respondent data from database");
+            m_oReporter.Report(double.NaN, "Retrieving respondent data from database");
 
 			for (i=0; i < m_oAttMgr.Count; i++)
 			{
 				strCol = m_oRespRecHelper.GetByoKey(i);
 				eAttType = m_oExercise.AttributeListManager.Attributes[i].AttributeType;
-				if ((eAttType != ZaldeVia.Modules.EAttributeType.Enum.SUMMED_PRICE) && 
-					(eAttType != ZaldeVia.Modules.EAttributeType.Enum.ACBC))
+				if ((eAttType != AcbcAttributeType.SummedPrice) && 
+					(eAttType != AcbcAttributeType.Normal))
 				{
 					throw new Exception($"The attribute associated with the column {strCol} is not a valid attribute type.  Please contact Contoso Research for assistance.");
 				}
 			}
 
-            return Analyzer.GetDataTable(
+            return AnalysisHelpers.GetDataTable(
                 m_oReporter,
-                DialogService,
-                this.LicenseManager,
-                this.m_oExerciseAna.RespNumbering,
-                this.m_oExerciseAna.RespNumVar,
+                this.m_oAnalysisModel.RespondentNumberingMethod,
+                this.m_oAnalysisModel.RespondentNumberingVariable,
                 new string[] { },
                 new string[] { },
-                this.m_oExerciseAna.RespFilter,
-				symbolTable,
-	            configuration,
-                this.DataManager,
+                this.m_oAnalysisModel.RespondentFilters,
+                LighthouseProject,
+                null,
                 true
             );
         }
@@ -594,7 +536,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                aadDesign = m_oRespRecHelper.UnpackDesigns(oRespRec);
+                aadDesign = m_oRespRecHelper.UnpackDesigns(LighthouseProject, oRespRec);
                 if (aadDesign != null)
                 {
                     // The tournament winner id is 1-based into the unpacked designs.
@@ -644,12 +586,12 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 if (m_oRespAttIdxs[i] != -1)
                 {
-                    IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
-                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
+                    IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
+                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
                     {
-                        IList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
+                        IQList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
 
-                        if (oLevelList.ListType == EListType.Enum.CONSTRUCTED)
+                        if (oLevelList.ListType == QListType.Constructed)
                         {
                             if (oRespRec.IsEmpty(oLevelList.Name))
                             {
@@ -750,7 +692,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         int lAttIdx = mustHaveBuffer[0] - 1;
                         
-                        ESequenceOrder.Enum eOrder = ((AcbcAttribute)this.m_oExercise.AttributeListManager.Attributes[lAttIdx]).SequenceOrder;
+                        AcbcPurchaseIntentOrder eOrder = ((AcbcAttribute)this.m_oExercise.AttributeListManager.Attributes[lAttIdx]).SequenceOrder;
 
                         int lDesIdxQualLev = mustHaveBuffer[1] - 1;
                         int lQualType = mustHaveBuffer[2];
@@ -766,10 +708,10 @@ namespace BRASATEC.ZaldeVia.Classes
                             case 1: // less than or equal to 
                                 switch (eOrder)
                                 {
-                                    case ESequenceOrder.Enum.LOW_TO_HIGH:
+                                    case AcbcPurchaseIntentOrder.LOW_TO_HIGH:
                                         bAboveGood = true;
                                         break;
-                                    case ESequenceOrder.Enum.HIGH_TO_LOW:
+                                    case AcbcPurchaseIntentOrder.HIGH_TO_LOW:
                                         bBelowGood = true;
                                         break;
                                 }
@@ -777,10 +719,10 @@ namespace BRASATEC.ZaldeVia.Classes
                             case 2: // greater than or equal to
                                 switch (eOrder)
                                 {
-                                    case ESequenceOrder.Enum.LOW_TO_HIGH:
+                                    case AcbcPurchaseIntentOrder.LOW_TO_HIGH:
                                         bBelowGood = true;
                                         break;
-                                    case ESequenceOrder.Enum.HIGH_TO_LOW:
+                                    case AcbcPurchaseIntentOrder.HIGH_TO_LOW:
                                         bAboveGood = true;
                                         break;
                                 }
@@ -843,13 +785,13 @@ namespace BRASATEC.ZaldeVia.Classes
                         var attribute = this.m_oExercise.AttributeListManager.Attributes[lAttIdx];
                         switch (attribute.AttributeType)
                         {
-                            case EAttributeType.Enum.SUMMED_PRICE:
+                            case AcbcAttributeType.SummedPrice:
                                 dPriceValue = adUnaccBuffer[1];
                                 // A summed-price unacceptable sets the single price cell to -1 and
                                 // keeps the price threshold for the report.
                                 m_aoMhUnacc[lAttIdx][0] = -1;
                                 break;
-                            case EAttributeType.Enum.ACBC:
+                            case AcbcAttributeType.Normal:
                                 {
                                     var acbcAttribute = (AcbcAttribute)attribute;
                                     int lDesIdxUnaccLev = Convert.ToInt32(adUnaccBuffer[1]) - 1;
@@ -861,7 +803,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         eOrder = acbcAttribute.PreferenceOrder;
                                         switch (eOrder)
                                         {
-                                            case AttributeRankOrder.Ascending:
+                                            case AttributeRankOrder.WorstToBest:
                                                 // Ascending preference means later levels are less
                                                 // preferred, so everything after the unacceptable
                                                 // level is also unacceptable. Descending means the
@@ -871,7 +813,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                                     m_aoMhUnacc[lAttIdx][j] = -1;
                                                 }
                                                 break;
-                                            case AttributeRankOrder.Descending:
+                                            case AttributeRankOrder.BestToWorst:
                                                 for (j = 0; j < lDesIdxUnaccLev; j++)
                                                 {
                                                     m_aoMhUnacc[lAttIdx][j] = -1;
@@ -893,7 +835,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var attribute = this.m_oExercise.AttributeListManager.Attributes[i];
                 switch (attribute.AttributeType)
                 {
-                    case EAttributeType.Enum.ACBC:
+                    case AcbcAttributeType.Normal:
                         {
                             AttributeRankOrder eOrder;
                             eOrder = ((AcbcAttribute)attribute).PreferenceOrder;
@@ -901,7 +843,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 case AttributeRankOrder.None:
                                     break;
-                                case AttributeRankOrder.Ascending:
+                                case AttributeRankOrder.WorstToBest:
                                     {
                                         // A later undetermined level means all levels on the
                                         // preferred side of it cannot be excluded, so they are
@@ -916,7 +858,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         }
                                     }
                                     break;
-                                case AttributeRankOrder.Descending:
+                                case AttributeRankOrder.BestToWorst:
                                     {
                                         var ind = m_aoMhUnacc[i].FindIndex(v => v == 0);
                                         if (ind > -1)
@@ -941,7 +883,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var attribute = this.m_oExercise.AttributeListManager.Attributes[i];
                 switch (attribute.AttributeType)
                 {
-                    case EAttributeType.Enum.ACBC:
+                    case AcbcAttributeType.Normal:
                         {
                             AttributeRankOrder eOrder;
                             if (-1 == m_aoMhUnacc[i].FindIndex(v => v == 1))
@@ -964,7 +906,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 case AttributeRankOrder.None:
                                     break;
-                                case AttributeRankOrder.Ascending:
+                                case AttributeRankOrder.WorstToBest:
                                     // With ordinal preference, the level just before the first -1
                                     // (ascending) is marked as the must-have boundary.
                                     lMustHave = m_aoMhUnacc[i].FindIndex(v => v == -1);
@@ -972,7 +914,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         m_aoMhUnacc[i][lMustHave - 1] = 1;
                                     }
                                     break;
-                                case AttributeRankOrder.Descending:
+                                case AttributeRankOrder.BestToWorst:
                                     lMustHave = m_aoMhUnacc[i].FindLastIndex(v => v == -1);
                                     if (lMustHave != -1 && lMustHave < m_aoMhUnacc[i].Count - 1) {
                                         m_aoMhUnacc[i][lMustHave + 1] = 1;
@@ -1033,7 +975,7 @@ namespace BRASATEC.ZaldeVia.Classes
             this.anyAttributesIncludedInByo = false;
             for (i = 0; i < m_oAttMgr.Count; i++)
             {
-                if (this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC)
+                if (this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
                 {
                     AcbcAttribute oAtt = (AcbcAttribute)this.m_oExercise.AttributeListManager.Attributes[i];
                     m_oIncludeInByo[i] = oAtt.IncludeInByo;
@@ -1067,7 +1009,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (i = 0; i < this.m_oAttMgr.Count; i++)
             {
                 // Summed price gets a single slot, matching the one price column.
-                lSize = this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE ? 1 : this.m_oAttMgr[i].LevelCount;
+                lSize = this.m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice ? 1 : this.m_oAttMgr[i].LevelCount;
                 m_aoMissingLevs[i] = new bool[lSize];
             }
         }
@@ -1085,7 +1027,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (i=0; i < m_oAttMgr.Count; i++)
             {
                 m_aoMhUnacc.Add(new List<int>());
-                m_aoMhUnacc[i].AddRange(Enumerable.Repeat(0, (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE) ? 1 : m_oAttMgr[i].LevelCount));
+                m_aoMhUnacc[i].AddRange(Enumerable.Repeat(0, (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice) ? 1 : m_oAttMgr[i].LevelCount));
             }
         }
 
@@ -1167,7 +1109,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 if (m_oMissingAtts[i])
                 {
-                    if (m_oExerciseAna.AcbcCountsReportSettings.MhUnaccEntirelyMissingAtts == EAcbcReportMissingCode.Enum.UNACCEPTABLE)
+                    if (m_oAnalysisModel.CountsSettings.MustHaveAndUnacceptablesEntirelyMissingAttributes == AcbcCountsMissingCode.Unacceptable)
                     {
                         for (int j=0; j < m_aoMhUnacc[i].Count; j++)
                         {
@@ -1179,7 +1121,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     for (int j=0; j < m_aoMhUnacc[i].Count; j++)
                     {
-                        if (m_aoMissingLevs[i][j] && (m_oExerciseAna.AcbcCountsReportSettings.MhUnaccPartiallyMissingLevs == EAcbcReportMissingCode.Enum.UNACCEPTABLE))
+                        if (m_aoMissingLevs[i][j] && (m_oAnalysisModel.CountsSettings.MustHaveAndUnacceptablesPartiallyMissingLevels == AcbcCountsMissingCode.Unacceptable))
                         {
                             m_aoMhUnacc[i][j] = -1;
                         }
@@ -1194,14 +1136,14 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <param name="dPriceValue"></param>
         private void MustHavesReport(double dPriceValue)
         {
-            if (!m_oExerciseAna.AcbcCountsReportSettings.IncludeMhUnacc)
+            if (!m_oAnalysisModel.CountsSettings.IncludeMustHaveAndUnacceptables)
             {
                 return;
             }
 
             for (int i = 0; i < m_oAttMgr.Count; i++)
             {
-                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC)
+                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
                 {
                     for (int j = 0; j < m_oAttMgr[i].LevelCount; j++)
                     {
@@ -1210,24 +1152,24 @@ namespace BRASATEC.ZaldeVia.Classes
                         // reports must-haves only.
                         if (m_oMissingAtts[i] && (m_aoMhUnacc[i][j] == 0))
                         {
-                            EAcbcReportMissingCode.Enum eMissing = m_oExerciseAna.AcbcCountsReportSettings.MhUnaccEntirelyMissingAtts;
+                            AcbcCountsMissingCode eMissing = m_oAnalysisModel.CountsSettings.MustHaveAndUnacceptablesEntirelyMissingAttributes;
                             switch (eMissing)
                             {
-                                case EAcbcReportMissingCode.Enum.UNACCEPTABLE:
-                                    eMissing = EAcbcReportMissingCode.Enum.ZERO;
+                                case AcbcCountsMissingCode.Unacceptable:
+                                    eMissing = AcbcCountsMissingCode.Zero;
                                     break;
-                                case EAcbcReportMissingCode.Enum.ACCEPTABLE:
-                                    eMissing = EAcbcReportMissingCode.Enum.ZERO;
+                                case AcbcCountsMissingCode.Acceptable:
+                                    eMissing = AcbcCountsMissingCode.Zero;
                                     break;
                             }
                             WriteMissingCode(eMissing);
                         }
                         else if (m_aoMissingLevs[i][j] && (m_aoMhUnacc[i][j] == 0))
                         {
-                            EAcbcReportMissingCode.Enum eMissing = m_oExerciseAna.AcbcCountsReportSettings.MhUnaccPartiallyMissingLevs;
-                            if (eMissing == EAcbcReportMissingCode.Enum.UNACCEPTABLE || eMissing == EAcbcReportMissingCode.Enum.ACCEPTABLE)
+                            AcbcCountsMissingCode eMissing = m_oAnalysisModel.CountsSettings.MustHaveAndUnacceptablesPartiallyMissingLevels;
+                            if (eMissing == AcbcCountsMissingCode.Unacceptable || eMissing == AcbcCountsMissingCode.Acceptable)
                             {
-                                eMissing = EAcbcReportMissingCode.Enum.ZERO;
+                                eMissing = AcbcCountsMissingCode.Zero;
                             }
                             WriteMissingCode(eMissing);
                         }
@@ -1320,7 +1262,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (int i = 0; i < m_oAttMgr.Count; i++)
             {
-                AttributeBase oAtt = m_oAttMgr[i];
+                LhsConjointAttribute oAtt = m_oAttMgr[i];
                 int lCount;
                 int lSampleSizeAtt;
 
@@ -1758,7 +1700,7 @@ namespace BRASATEC.ZaldeVia.Classes
             int i;
             int j;
 
-            if (!m_oExerciseAna.AcbcCountsReportSettings.IncludeScreeners)
+            if (!m_oAnalysisModel.CountsSettings.IncludeScreeners)
             {
                 return;
             }
@@ -1809,7 +1751,7 @@ namespace BRASATEC.ZaldeVia.Classes
             int i;
             int j;
 
-            if (!m_oExerciseAna.AcbcCountsReportSettings.IncludeTournament)
+            if (!m_oAnalysisModel.CountsSettings.IncludeTournament)
             {
                 return;
             }
@@ -1821,18 +1763,18 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 for (i = 0; i < m_oAttMgr.Count; i++)
                 {
-                    IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
-                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
+                    IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
+                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
                     {
                         for (j = 0; j < m_oAttMgr[i].LevelCount; j++)
                         {
                             if (m_oMissingAtts[i])
                             {
-                                WriteMissingCode(m_oExerciseAna.AcbcCountsReportSettings.TournamentEntirelyMissingAtts);
+                                WriteMissingCode(m_oAnalysisModel.CountsSettings.TournamentEntirelyMissingAttributes);
                             }
                             else if (m_aoMissingLevs[i][j])
                             {
-                                WriteMissingCode(m_oExerciseAna.AcbcCountsReportSettings.TournamentPartiallyMissingLevs);
+                                WriteMissingCode(m_oAnalysisModel.CountsSettings.TournamentPartiallyMissingLevels);
                             }
                             else
                             {
@@ -1845,7 +1787,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         if (m_oMissingAtts[i])
                         {
-                            WriteMissingCode(m_oExerciseAna.AcbcCountsReportSettings.TournamentEntirelyMissingAtts);
+                            WriteMissingCode(m_oAnalysisModel.CountsSettings.TournamentEntirelyMissingAttributes);
                         }
                         else
                         {
@@ -1858,8 +1800,8 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 for (i = 0; i < m_oAttMgr.Count; i++)
                 {
-                    IAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
-                    if (oAtt.AttributeType == EAttributeType.Enum.ACBC)
+                    IAcbcAttribute oAtt = m_oExercise.AttributeListManager.Attributes[i];
+                    if (oAtt.AttributeType == AcbcAttributeType.Normal)
                     {
                         for (j = 0; j < m_oAttMgr[i].LevelCount; j++)
                         {
@@ -1939,37 +1881,37 @@ namespace BRASATEC.ZaldeVia.Classes
             int i;
             int j;
 
-	        if (!m_oExerciseAna.AcbcCountsReportSettings.IncludeMhUnacc)
+	        if (!m_oAnalysisModel.CountsSettings.IncludeMustHaveAndUnacceptables)
 	        {
 		        return;
 	        }
 
             for (i=0; i < m_oAttMgr.Count; i++)
             {
-                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC)
+                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal)
                 {
                     for (j=0; j < m_oAttMgr[i].LevelCount; j++)
                     {
                         if (m_oMissingAtts[i] && (m_aoMhUnacc[i][j] == 0))
                         {
-                            EAcbcReportMissingCode.Enum eMissing = m_oExerciseAna.AcbcCountsReportSettings.MhUnaccEntirelyMissingAtts;
+                            AcbcCountsMissingCode eMissing = m_oAnalysisModel.CountsSettings.MustHaveAndUnacceptablesEntirelyMissingAttributes;
                             switch (eMissing)
                             {
-                                case EAcbcReportMissingCode.Enum.UNACCEPTABLE:
-                                    eMissing = EAcbcReportMissingCode.Enum.ZERO;
+                                case AcbcCountsMissingCode.Unacceptable:
+                                    eMissing = AcbcCountsMissingCode.Zero;
                                     break;
-                                case EAcbcReportMissingCode.Enum.ACCEPTABLE:
-                                    eMissing = EAcbcReportMissingCode.Enum.ZERO;
+                                case AcbcCountsMissingCode.Acceptable:
+                                    eMissing = AcbcCountsMissingCode.Zero;
                                     break;
                             }
                             WriteMissingCode(eMissing);
                         }
                         else if (m_aoMissingLevs[i][j] && (m_aoMhUnacc[i][j] == 0))
                         {
-                            EAcbcReportMissingCode.Enum eMissing = m_oExerciseAna.AcbcCountsReportSettings.MhUnaccPartiallyMissingLevs;
-                            if (eMissing == EAcbcReportMissingCode.Enum.UNACCEPTABLE || eMissing == EAcbcReportMissingCode.Enum.ACCEPTABLE)
+                            AcbcCountsMissingCode eMissing = m_oAnalysisModel.CountsSettings.MustHaveAndUnacceptablesPartiallyMissingLevels;
+                            if (eMissing == AcbcCountsMissingCode.Unacceptable || eMissing == AcbcCountsMissingCode.Acceptable)
                             {
-                                eMissing = EAcbcReportMissingCode.Enum.ZERO;
+                                eMissing = AcbcCountsMissingCode.Zero;
                             }
                             WriteMissingCode(eMissing);
                         }
@@ -1988,14 +1930,14 @@ namespace BRASATEC.ZaldeVia.Classes
             }
         }
 
-        private void WriteMissingCode(EAcbcReportMissingCode.Enum enumCode)
+        private void WriteMissingCode(AcbcCountsMissingCode enumCode)
         {
             switch (enumCode)
             {
-                case EAcbcReportMissingCode.Enum.ZERO:
+                case AcbcCountsMissingCode.Zero:
                     WriteReportField("0", false, false);
                     break;
-                case EAcbcReportMissingCode.Enum.MISSING:
+                case AcbcCountsMissingCode.Missing:
                     WriteReportField("", false, false);
                     break;
             }
@@ -2011,27 +1953,27 @@ namespace BRASATEC.ZaldeVia.Classes
 			label = "RespNum"; 
 			WriteReportField(label, true, true);
 
-            if (m_oExerciseAna.AcbcCountsReportSettings.IncludeByo)
+            if (m_oAnalysisModel.CountsSettings.IncludeByo)
             {
                 label = "BYO ";
                 this.WriteReportHeaderAttributes(label, false);
             }
-            if (m_oExerciseAna.AcbcCountsReportSettings.IncludeScreeners)
+            if (m_oAnalysisModel.CountsSettings.IncludeScreeners)
             {
                 label = "Screeners: # Products a Possibility";
                 this.WriteReportField(label, false, true);
             }
-			if (m_oExerciseAna.AcbcCountsReportSettings.IncludeMhUnacc)
+			if (m_oAnalysisModel.CountsSettings.IncludeMustHaveAndUnacceptables)
             {
                 label = "Must Have ";
                 this.WriteReportHeaderAttributes(label, true);
 			}
-			if (m_oExerciseAna.AcbcCountsReportSettings.IncludeMhUnacc)
+			if (m_oAnalysisModel.CountsSettings.IncludeMustHaveAndUnacceptables)
             {
                 label = "Unacceptable ";
                 this.WriteReportHeaderAttributes(label, true);
 			}
-			if (m_oExerciseAna.AcbcCountsReportSettings.IncludeTournament)
+			if (m_oAnalysisModel.CountsSettings.IncludeTournament)
             {
                 label = "Tournament Winner ";
                 this.WriteReportHeaderAttributes(label, false);
@@ -2055,7 +1997,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (i = 0; i < m_oAttMgr.Count; i++)
             {
-                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.SUMMED_PRICE)
+                if (m_oExercise.AttributeListManager.Attributes[i].AttributeType == AcbcAttributeType.SummedPrice)
                 {
                     var attrKey = strPrefix + m_oAttMgr[i].DisplayText;
                     WriteReportField(attrKey, false, true);
@@ -2070,7 +2012,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    AttributeBase oAtt = m_oAttMgr[i];
+                    LhsConjointAttribute oAtt = m_oAttMgr[i];
                     for (j = 0; j < oAtt.LevelCount; j++)
                     {
                         var attLevKey = strPrefix + oAtt.DisplayText + ": " + oAtt.GetLevel(j).DisplayText;
@@ -2145,7 +2087,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// in various Excel spreadsheets and a text file
         /// </summary>
         /// <param name="oDataTable"></param>
-        private void RunAcbcPricesReport(RespondentsDataView oDataTable)
+        private void RunAcbcPricesReport(RespondentRecordList oDataTable)
         {
             SortedDictionary<double, int> oPriceCounts = new SortedDictionary<double, int>();
 
@@ -2153,12 +2095,12 @@ namespace BRASATEC.ZaldeVia.Classes
             int lResp = 1;
             foreach (RespondentRecord oRespRec in oDataTable)
             {
-                m_oReporter.SendMessage($"Writing Prices Report for Respondent {lResp} of {oDataTable.Count}");
+                m_oReporter.Report(double.NaN, $"Writing Prices Report for Respondent {lResp} of {oDataTable.Count}");
                 lResp++;
 
                 // Each unpacked design starts with an identifier value, so Skip(1) leaves the
                 // per-shown-attribute values.
-                List<double[]> alDesigns = m_oRespRecHelper.UnpackDesigns(oRespRec);
+                List<double[]> alDesigns = m_oRespRecHelper.UnpackDesigns(LighthouseProject, oRespRec);
                 if (alDesigns != null)
                 {
                     foreach (double[] adDesign in alDesigns)
@@ -2252,7 +2194,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// in various Excel spreadsheets and a text file
         /// </summary>
         /// <param name="oDataTable"></param>
-        private void RunLevelCounts(RespondentsDataView oDataTable)
+        private void RunLevelCounts(RespondentRecordList oDataTable)
         {
             int lRow;
 
@@ -2273,15 +2215,15 @@ namespace BRASATEC.ZaldeVia.Classes
             int[] alStartCorrectionsAtt = new int[m_oAttMgr.Count];
             int[] alLevels = new int[m_oAttMgr.Count];
             int lLastLevel = 1;
-            m_oReporter.SendMessage("Formatting Level Counts Report...");
+            m_oReporter.Report(double.NaN, "Formatting Level Counts Report...");
             for (i=0; i < alStartCorrectionsAtt.Length; i++)
             {
                 // Start offsets are 1-based slot positions in respondentCounts, slot 0 being the
                 // minimum. For example, attributes with 3, 4 and then price levels start at 1, 4
                 // and 8.
                 alStartCorrectionsAtt[i] = lLastLevel;
-                EAttributeType.Enum eAttType = oAttListMgr.Attributes[i].AttributeType;
-                if (eAttType == EAttributeType.Enum.SUMMED_PRICE)
+                AcbcAttributeType eAttType = oAttListMgr.Attributes[i].AttributeType;
+                if (eAttType == AcbcAttributeType.SummedPrice)
                 {
                     // Summed price is always tabulated in four equal bands, regardless of its
                     // design.
@@ -2350,19 +2292,19 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                     }
                 }
-                else if (eAttType == EAttributeType.Enum.PLACEHOLDER)
+                else if (eAttType == AcbcAttributeType.Placeholder)
                 {
                     throw new Exception("Undefined attribute type for attribute " + (i + 1));
                 }
                 else
                 {
                     AcbcAttribute oAtt = (AcbcAttribute)oAttListMgr.Attributes[i];
-                    IList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
+                    IQList oLevelList = m_oListMgr.GetListByName(oAtt.LevelListName);
                     PredefinedList oList = null;
-                    if (oLevelList.ListType == EListType.Enum.CONSTRUCTED)
+                    if (oLevelList.ListType == QListType.Constructed)
                     {
                         oList = m_oListMgr.GetParentListByNameOrDefault(oAtt.LevelListName).Clone();
-                        oList.ClearExclusiveItems();
+                        oList.RemoveExclusiveItems();
                     }
                     else
                     {
@@ -2402,7 +2344,7 @@ namespace BRASATEC.ZaldeVia.Classes
             for (int iii = 0; iii < oDataTable.Count; iii++)
             {
                 RespondentRecord row = oDataTable[iii];
-                m_oReporter.SendMessage($"Writing Level Counts Report for Respondent {iii + 1} of {oDataTable.Count}");
+                m_oReporter.Report(double.NaN, $"Writing Level Counts Report for Respondent {iii + 1} of {oDataTable.Count}");
 
                 // One slot per sheet column except the respondent-number column. Slot 0 is the
                 // minimum column and the level slots follow, aligned with alStartCorrectionsAtt.
@@ -2421,7 +2363,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 string lvlCntKey = strLevelCounts + lTourOrMh;
                 // Searches downward from the highest possible level-count index (unacceptables +
                 // must-haves + 1) for the first column that exists in the data.
-                while ((!oDataTable.Columns.Contains(lvlCntKey)) && lTourOrMh > 0)
+                while ((!LighthouseProject.DataManager.Schema.Columns.Contains(lvlCntKey)) && lTourOrMh > 0)
                 {
                     lTourOrMh--;
                     lvlCntKey = strLevelCounts + lTourOrMh;
@@ -2429,7 +2371,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Then steps further down past empty values, so the latest non-empty snapshot is
                 // used. Reaching index 0 means no usable counts.
-                while (oDataTable.Columns.Contains(lvlCntKey) && row.IsEmpty(lvlCntKey))
+                while (LighthouseProject.DataManager.Schema.Columns.Contains(lvlCntKey) && row.IsEmpty(lvlCntKey))
                 {
                     lTourOrMh--;
                     lvlCntKey = strLevelCounts + lTourOrMh;
@@ -2456,14 +2398,14 @@ namespace BRASATEC.ZaldeVia.Classes
                     if (m_oRespAttIdxs[ii] != -1)
                     {
                         int jj = m_oRespAttIdxs[ii];
-                        IAttribute attribute = oAttListMgr.Attributes[ii];
+                        IAcbcAttribute attribute = oAttListMgr.Attributes[ii];
                         int[] vals = overallCounts[jj];
 
-                        if (attribute.AttributeType == EAttributeType.Enum.ACBC)
+                        if (attribute.AttributeType == AcbcAttributeType.Normal)
                         {
-                            IList oLevelList = m_oListMgr.GetListByName(attribute.LevelListName);
+                            IQList oLevelList = m_oListMgr.GetListByName(attribute.LevelListName);
                             
-                            if (oLevelList.ListType != EListType.Enum.CONSTRUCTED)
+                            if (oLevelList.ListType != QListType.Constructed)
                             {
                                 Array.Copy(vals, 0, respondentCounts, alStartCorrectionsAtt[ii], vals.Length);
                                 continue;
@@ -2495,7 +2437,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 respondentCounts[alStartCorrectionsAtt[ii] + alLevelsAtt[k] - 1] = vals[k];
                             }
                         }
-                        else if (attribute.AttributeType == EAttributeType.Enum.SUMMED_PRICE)
+                        else if (attribute.AttributeType == AcbcAttributeType.SummedPrice)
                         {
                             if (vals.Length == 4)
                             {
@@ -2523,7 +2465,7 @@ namespace BRASATEC.ZaldeVia.Classes
             int count = 1;
             foreach (var kvp in oLevelCounts.OrderBy(kvp => kvp.Value[0]))
             {
-                m_oReporter.SendMessage($"Sorting Level Counts Report for Respondent {count} of {oDataTable.Count}");
+                m_oReporter.Report(double.NaN, $"Sorting Level Counts Report for Respondent {count} of {oDataTable.Count}");
                 count++;
                 if (oMissingCountsOrNonAcbcRespNums.Contains(kvp.Key))
                 {

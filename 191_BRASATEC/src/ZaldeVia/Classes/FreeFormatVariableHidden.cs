@@ -57,14 +57,14 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>The deep copy FreeFormatVariable.</returns>
         public override FreeFormatVariableHidden Clone() => new FreeFormatVariableHidden() { Name = Name, DataType = DataType };
 
-        /// <summary>
-        /// Gets the category of the data object for code generation.
-        /// </summary>
         public override ExportSymbol GetExportSymbol(ILighthouseProject lighthouseProject, string strExportName, ICreateExportSymbols oProfile, RecodeMap oRecodeMap)
         {
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Gets the category of the data object for code generation.
+        /// </summary>
         public override DataCategory Category => DataCategory.FreeFormatHidden;
 
         /// <summary>

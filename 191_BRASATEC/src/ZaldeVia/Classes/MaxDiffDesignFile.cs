@@ -3,8 +3,8 @@ using System.Text;
 using Alphaleonis.Win32.Filesystem;
 using BRASATEC.Data.MaxDiff;
 using BRASATEC.ZaldeVia.Modules;
-using LighthouseStudio.Core.Extensions;
 using BRASATEC.Forms;
+using BRASATEC.Forms.Managers;
 
 namespace BRASATEC.ZaldeVia.Classes
 {
@@ -139,10 +139,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			int lNumItems;
 			ListManager lm = (ListManager) GlobalVariablesSingleton.EventManager.GetListener("ListManager");
-			// A constructed list gives the count from its SetListLength, a predefined list its own
-			// count; with neither the count is 0, and then every item number fails the range check.
-			if (lm.GetListByName(oExercise.ListName) is ConstructedList oConstructedList) {
-				lNumItems = oExercise.GetSetListLengthArgument(oConstructedList, GlobalVariablesSingleton.Study.CalvaVelManager) ?? 0;
+			// NumItems of -1 means the count comes from the linked list; with no such list the
+			// count is 0, and then every item number fails the range check.
+			if (oExercise.DesignParams.NumItems != -1) {
+				lNumItems = oExercise.DesignParams.NumItems;
 			}
 			else {
 				PredefinedList oList = lm.GetParentListByName(oExercise.ListName);
@@ -405,8 +405,8 @@ namespace BRASATEC.ZaldeVia.Classes
 	
 			int lNumItems = 0;
 			ListManager lm = (ListManager) GlobalVariablesSingleton.EventManager.GetListener("ListManager");
-			if (lm.GetListByName(oExercise.ListName) is ConstructedList oConstructedList) {
-				lNumItems = oExercise.GetSetListLengthArgument(oConstructedList, GlobalVariablesSingleton.Study.CalvaVelManager) ?? 0;
+			if (oExercise.DesignParams.NumItems != -1) {
+				lNumItems = oExercise.DesignParams.NumItems;
 			}
 			else {
 				PredefinedList oList = lm.GetParentListByName(oExercise.ListName);
@@ -475,7 +475,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					oSB.Append("No" + System.Environment.NewLine);
 				}
 				// Prohibition positions are stored zero-based and listed one-based in the summary.
-				var oProhibitions = oExercise.DesignParams.Prohibitions.Clone();
+				var oProhibitions = oExercise.DesignParams.ProhibitionsClone;
 				if (oProhibitions.Count == 0) {
 					oSB.Append("Prohibitions: None" + System.Environment.NewLine);
 				}
@@ -507,8 +507,8 @@ namespace BRASATEC.ZaldeVia.Classes
 	
 			int lNumItems = 0;
 			ListManager lm = (ListManager) GlobalVariablesSingleton.EventManager.GetListener("ListManager");
-			if (lm.GetListByName(oExercise.ListName) is ConstructedList oConstructedList) {
-				lNumItems = oExercise.GetSetListLengthArgument(oConstructedList, GlobalVariablesSingleton.Study.CalvaVelManager) ?? 0;
+			if (oExercise.DesignParams.NumItems != -1) {
+				lNumItems = oExercise.DesignParams.NumItems;
 			}
 			else {
 				PredefinedList oList = lm.GetParentListByName(oExercise.ListName);

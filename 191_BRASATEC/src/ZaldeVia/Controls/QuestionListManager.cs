@@ -11,8 +11,6 @@ using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.Desktop.Wpf.Application;
 
-using IList = BRASATEC.ZaldeVia.Interfaces.IList;
-
 namespace BRASATEC.ZaldeVia.Controls
 {
 	/// <summary>
@@ -313,11 +311,11 @@ namespace BRASATEC.ZaldeVia.Controls
 		/// list itself. It is null until a list has been shown.
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
-		public IList List
+		public IQList List
 		{
 			get
 			{
-				IList oIList = null;
+				IQList oIList = null;
 
 				if (this.m_oList != null)
 				{
@@ -868,7 +866,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		/// The list events report the list manager's list types in the older enum of the same
 		/// two kinds.
 		/// </summary>
-		private static EListType.Enum ToEListType(QListType listType)
+		internal static EListType.Enum ToEListType(QListType listType)
 		{
 			return listType == QListType.Constructed ? EListType.Enum.CONSTRUCTED : EListType.Enum.PREDEFINED;
 		}

@@ -126,9 +126,17 @@ namespace BRASATEC.ZaldeVia.Data
 
         }
 
-        public BRASATEC.Analysis.Utilities.Abstractions.IConjointUtilityProvider GetDataProvider(UtilityRunModel runViewModel, bool bIsDemo, bool bMapRespondentNumbers)
+        /// <summary>
+        /// The run's stored utilities, described by an analysis model of its exercise with the run's
+        /// analysis type (run types share the AnalysisType numbering) and none parameter. Mapped
+        /// respondent numbers are read through the run's respondent numbering.
+        /// </summary>
+        public BRASATEC.Analysis.Utilities.Abstractions.IConjointUtilityProvider GetDataProvider(UtilityRunModel runViewModel, bool bIsDemo, bool bMapRespondentNumbers, int latentClassGroupNumber = -1)
         {
-            return new UtilityDataProvider(runViewModel, bIsDemo, bMapRespondentNumbers, -1);
+            IConjointAnalysisModel analysisModel = GlobalVariablesSingleton.Study.GetExerciseByName(runViewModel.Exercise.ExerciseName).CreateAnalysisModel();
+            analysisModel.AnalysisType = (Classes.AnalysisType)(int)runViewModel.Exercise.SelectedAnalysisOption;
+            analysisModel.HasNoneParameter = runViewModel.CompletedRunContainedNoneParameter;
+            return new UtilityDataProvider(analysisModel, GetUtilities(runViewModel.RunName, bIsDemo, bMapRespondentNumbers ? runViewModel.Exercise.ExerciseAna.RespondentNumbering : null, latentClassGroupNumber));
         }
 
         /// <summary>

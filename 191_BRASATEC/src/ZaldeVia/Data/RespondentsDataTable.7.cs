@@ -612,11 +612,12 @@ namespace BRASATEC.ZaldeVia.Data {
         
         public ConjointProject GetSimulatorProjectWithUpdatedLabelsAndRuns(List<string> exNames, IEnumerable<UtilityRunViewModel> runViewModels, bool bLimit5) {
             // With no stored project, a new empty one is used, so every exercise found below
-            // counts as a fresh add.
-            ConjointProject project = GetSimulatorProjectFromDb() ?? new ConjointProject();
+            // counts as a fresh add. Like a stored project, it holds no demographic or results
+            // provider.
+            ConjointProject project = GetSimulatorProjectFromDb() ?? new ConjointProject(null, null);
 
             // This will be the earlier version of the exercises in this project from the DB. We'll need to use these on the next Save to determine how to update labels correctly.
-            List<IConjointExerciseInfo> existingExInfos = project.SerializedExercises.ToList();
+            List<IConjointExerciseInfo> existingExInfos = project.ExerciseLabels.Select(exLabel => project.GetExerciseAsync(exLabel, System.Threading.CancellationToken.None).GetAwaiter().GetResult()).ToList();
 
             // Only runs whose analysis type produces utilities and that already hold utilities
             // take part. They are grouped by exercise name, and an exercise with none gives an
@@ -640,18 +641,17 @@ namespace BRASATEC.ZaldeVia.Data {
                         // Add the updated ExerciseAna to the DB so that analyses behind this one dont mess up by accidentally downloading the attribute utility scores from a different, newer run.
                         RespondentsDataTable.ActiveRespondentsDataTable.UpdateExerciseAna(runVMForThisEx.RunName, exerciseAna);
 
-                        // Generate all of the ConjointExerciseInfos that this run contributes to.
+                        // Generate all of the ConjointExerciseInfos that this run contributes to,
+                        // each with its utility manager refreshed for bLimit5.
                         foreach ((string hashedName, ConjointExerciseInfo conjointExInfo) in GetExerciseInfosForRun(bLimit5, existingExInfos, strExerciseName, exercise, runVMForThisEx)) {
                             // The rules below are set only when AddExercise reports a new entry.
                             // An exercise already in the project keeps the rules it had.
-                            conjointExInfo.RefreshUtilityManager(bLimit5); // Important for updating it with potentially a limit 5 version if the run was tagged for limiting based on participation later on.
-
                             // Update this utility run's exercise in the project
                             if (project.AddExercise(conjointExInfo, hashedName)) {
                                 // This means this conjointExInfo represents a freshly added exercise (rather than just a "Consolidate Attribute Values" update on an existing exercise)
                                 // So set the global prohibitionInfo and alternativeSpecificRuleInfo on it now so all ututility runs added after this should already have access to these rules.
-                                conjointExInfo.SetReadonlyProhibitionInfo(exercise.ReadOnlyDesignConstraintInfo.ProhibitionInfo);
-                                conjointExInfo.SetReadonlyAlternativeSpecificRuleInfo(exercise.ReadOnlyDesignConstraintInfo.AlternativeSpecificRuleInfo);
+                                conjointExInfo.ReadOnlyDesignConstraintInfo.ProhibitionInfo = exercise.ReadOnlyDesignConstraintInfo.ProhibitionInfo;
+                                conjointExInfo.ReadOnlyDesignConstraintInfo.AlternativeSpecificRuleInfo = exercise.ReadOnlyDesignConstraintInfo.AlternativeSpecificRuleInfo;
                             }
 
                             // Update the Simulator labels with anything that may have changed with sys_*, attribute, or level labels.

@@ -640,7 +640,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 
             var destinationFolderPath = lighthouseProject.GetLocalTestFolder(uploadType, previewType);
 
-            lighthouseProject.PrepareSurveyUploadFolder(destinationFolderPath, uploadType, createSqlite: true, progress: progress, cancellationToken: cancellationToken);
+            lighthouseProject.PrepareSurveyUploadFolder(destinationFolderPath, uploadType, progress: progress, cancellationToken: cancellationToken);
             cancellationToken.ThrowIfCancellationRequested();
 
             progress?.Report(new ProgressUpdate(double.NaN, null, "Setting up survey access..."));

@@ -26,6 +26,7 @@ using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.Lighthouse.Core;
 using BRASATEC.Desktop.Wpf.Lighthouse.Core.Views;
 using BRASATEC.Desktop.Wpf.Simulation.MaxDiff;
+using BRASATEC.Desktop.Wpf.Simulator.App;
 using BRASATEC.Desktop.Wpf.Utilities.MaxDiff;
 using BRASATEC.Extensions.Core;
 using BRASATEC.LighthouseStudio.Core.ViewModels;

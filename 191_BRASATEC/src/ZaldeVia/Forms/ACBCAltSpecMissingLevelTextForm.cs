@@ -49,7 +49,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // position is recorded, the last found.
             for (int i = 0; i < list.Count; i++)
             {
-                if (AttributeListManager.Attributes[i].AttributeType != EAttributeType.Enum.SUMMED_PRICE)
+                if (AttributeListManager.Attributes[i].AttributeType != AcbcAttributeType.SummedPrice)
                 {
                     cboAttributes.Items.Add(list[i].FriendlyLabelOrDisplayTextIfNone);
                 }
@@ -65,13 +65,13 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cboAttributes_SelectedIndexChanged(object sender, EventArgs e)
         {
-            IAttribute attribute;
+            IAcbcAttribute attribute;
             // Write the editor text back to the attribute being left before loading the new one;
             // placeholders have no AcbcAttribute to hold it.
             if (LastIdxSelected != -1)
             {
                 attribute = AttributeListManager.Attributes[LastIdxSelected];
-                if (attribute.AttributeType != EAttributeType.Enum.PLACEHOLDER)
+                if (attribute.AttributeType != AcbcAttributeType.Placeholder)
                 {
                     ((AcbcAttribute)attribute).MissingLevelText = txtMissingAttText.Text;
                 }
@@ -82,7 +82,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             // Placeholder attributes have no levels, so the editor is cleared and locked and a
             // warning is shown each time one is selected.
-            if (attribute.AttributeType != EAttributeType.Enum.PLACEHOLDER)
+            if (attribute.AttributeType != AcbcAttributeType.Placeholder)
             {
                 AcbcAttribute acbcAttribute = (AcbcAttribute)attribute;
                 txtMissingAttText.Text = acbcAttribute.MissingLevelText;
@@ -118,7 +118,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             // Selection changes only save the attribute being left, so the current one must be
             // saved here too.
-            if (AttributeListManager.Attributes[LastIdxSelected].AttributeType != EAttributeType.Enum.PLACEHOLDER)
+            if (AttributeListManager.Attributes[LastIdxSelected].AttributeType != AcbcAttributeType.Placeholder)
             {
                 ((AcbcAttribute)AttributeListManager.Attributes[LastIdxSelected]).MissingLevelText = txtMissingAttText.Text;
             }

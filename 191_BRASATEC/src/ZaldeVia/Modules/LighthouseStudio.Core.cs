@@ -313,6 +313,10 @@ namespace Interop.Analysis.Aca.Hb.Engine.CoAcaHbEngine
     /// </summary>
     public interface ACAHBEngine
     {
+        /// <summary>
+        /// Estimates utilities from the build file, reporting through the evaluator.
+        /// </summary>
+        bool Estimate(string bstrBuildFile, BRASATEC.Analysis.LegacyHb.IUtilityGraph pEvaluator);
     }
 
     /// <summary>
@@ -376,6 +380,10 @@ namespace Interop.Analysis.Acbc.Hb.Engine.CoAcbcHbEngine
     /// </summary>
     public interface ACBCHBEngine
     {
+        /// <summary>
+        /// Estimates utilities from the build file, reporting through the evaluator.
+        /// </summary>
+        bool Estimate(string bstrBuildFile, BRASATEC.Analysis.LegacyHb.IUtilityGraph pEvaluator);
     }
 
     /// <summary>
@@ -420,6 +428,11 @@ namespace Interop.Analysis.Cbc.Hb.Engine.CoCbcHbEngine
     /// </summary>
     public interface CBCHBEngine
     {
+        /// <summary>
+        /// Estimates utilities from the build file, reporting through the evaluator; the older analyzer passed
+        /// null for the third argument.
+        /// </summary>
+        bool Estimate(string bstrBuildFile, BRASATEC.Analysis.LegacyHb.IUtilityGraph pEvaluator, object pReserved);
     }
 
     /// <summary>

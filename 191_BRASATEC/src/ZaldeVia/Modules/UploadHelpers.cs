@@ -43,7 +43,7 @@ namespace BRASATEC.ZaldeVia.Modules
 	{
 		/// <param name="strDestinationPath">the file syste location to upload to </param>
 		/// <param name="enumUploadMode">the destination location that the admin module will be used in </param>
-		public static void UploadStudy(ILighthouseProject lighthouseProject, UploadMode uploadMode, string strDestinationPath, EUploadMode.Enum enumUploadMode, bool bIncludeAdmin, bool bIncludeLogin, IReporter oCallback, RemoteAccount oAccount, ILicenseManager licenseManager, CancellationToken cancellationToken, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, DataManager dataManager, IEventManager eventManager, IDialogService dialogService)
+		public static void UploadStudy(ILighthouseProject lighthouseProject, UploadMode uploadMode, string strDestinationPath, EUploadMode.Enum enumUploadMode, bool bIncludeAdmin, bool bIncludeLogin, IReporter oCallback, RemoteAccount oAccount, ILicenseManager licenseManager, CancellationToken cancellationToken, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration, DataManager dataManager, IEventManager eventManager, IDialogService dialogService, bool obfuscateQst = false)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 
@@ -168,7 +168,7 @@ namespace BRASATEC.ZaldeVia.Modules
 				{
 					return;
 				}
-				using (QstWriter oQstWriter = new QstWriter(false))
+				using (QstWriter oQstWriter = new QstWriter(obfuscateQst))
 				{
 					oCallback.SendMessage("Preparing qst file");
 					strFileName = Path.Combine(strCGIPath, lighthouseProject.Name + "_questionnaire.cgi");
@@ -475,7 +475,7 @@ namespace BRASATEC.ZaldeVia.Modules
 		}
 
 
-		private static void WritePathFile(bool bUseStudyGraphicsFolder, string strFilename, bool bUseDefaults,	RemoteAccount oRemoteAccount, WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration)
+		private static void WritePathFile(bool bUseStudyGraphicsFolder, string strFilename, bool bUseDefaults,	RemoteAccount oRemoteAccount, ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration)
 		{
 			var sb = new System.Text.StringBuilder();
 

@@ -37,7 +37,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
         readonly ILicenseManager _licenseManager;
 
         private
-        readonly WritePerlSymbolTable _analysisSymbolTable;
+        readonly ICalvaVelSymbolTable _analysisSymbolTable;
 
         private
         readonly ICalvaVelConfiguration _analysisConfiguration;
@@ -114,7 +114,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
         public
         ExerciseAnaViewModel(IExerciseAna ana, string exName, IDialogService dialogService, ILicenseManager licenseManager,
-                             WritePerlSymbolTable symbolTable, ICalvaVelConfiguration configuration, DataManager dataManager)
+                             ICalvaVelSymbolTable symbolTable, ICalvaVelConfiguration configuration, DataManager dataManager)
         {
             _dialogService = dialogService;
             _licenseManager = licenseManager;

@@ -106,7 +106,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
                         form.Initialize((CustomQuestion) projectClone.QuestionManager[_questionIndex], projectClone);
 
                         var shouldRefresh =
-                            LighthouseApplicationSingleton.Instance.DialogService.Show(form, parent: true)
+                            LighthouseApplicationSingleton.Instance.DialogService.Show(form, true)
                                 .GetValueOrDefault();
 
                         if (shouldRefresh) {

@@ -7,6 +7,7 @@ using Prism.Mvvm;
 using BRASATEC.Desktop.Data.Lighthouse.Publishing.Api;
 using BRASATEC.Desktop.Data.Lighthouse.Publishing.HostedSurveys;
 using BRASATEC.Desktop.Data.Lighthouse.Publishing.HostedSurveys.Models;
+using BRASATEC.ZaldeVia.Classes;
 
 namespace BRASATEC.LighthouseStudio.Core.ViewModels
 {

@@ -54,7 +54,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             _packager = packager ?? new HostedSurveyPackager();
             // The default factory captures the project field, which may be null. The project is
             // checked before the factory is used in EnrichAsync and TogglePausedAsync.
-            _adminModuleFactory = adminModuleFactory ?? (hostedSurveyId => new SawtoothHostedAdminModule(
+            _adminModuleFactory = adminModuleFactory ?? new Func<Guid, SawtoothHostedAdminModule>(hostedSurveyId => new SawtoothHostedAdminModule(
                 _lighthouseProject, HostedSurveyUrls.AdminModuleUrl(hostedSurveyId)));
 
             // A missing or unparsable project id becomes Guid.Empty, and BelongsToOpenProject

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using Infragistics.Documents.Excel;
 using ZalmeRex.Core;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
+using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
 using BRASATEC.ZaldeVia.ViewModels;
 using WPF.Core;
@@ -12,7 +14,8 @@ namespace LighthouseStudio.Core.ViewModels
     {
 		public static UtilityRunViewModel ToViewModel(this UtilityRunModel runModel, IDialogService dialogService, ILicenseManager licenseManager)
 		{
-			ExerciseAnaViewModel exerciseViewModel = new ExerciseAnaViewModel(runModel.Exercise.ExerciseAna, runModel.Exercise.ExerciseName, dialogService, licenseManager)
+			ExerciseAnaViewModel exerciseViewModel = new ExerciseAnaViewModel(runModel.Exercise.ExerciseAna, runModel.Exercise.ExerciseName, LighthouseApplicationSingleton.Instance.DialogService, licenseManager,
+				GlobalVariablesSingleton.Study.CalvaVelManager.DataManagerSymbolTable, GlobalVariablesSingleton.Study.CalvaVelManager.DataManagerConfiguration, GlobalVariablesSingleton.Study.DataManager)
 			{
 				RunName = runModel.RunName, 
 				SelectedAnalysisOption = null

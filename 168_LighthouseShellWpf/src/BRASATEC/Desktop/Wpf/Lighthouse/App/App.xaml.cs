@@ -15,7 +15,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
-using WinForms = System.Windows.Forms;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Abstractions;
 using BRASATEC.Desktop.Wpf.Lighthouse.DialogService.Core;
 using BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.Views;
@@ -57,11 +56,11 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.App
 
             Trace.WriteLine("WinForms Visual Styles...");
 
-            WinForms.Application.EnableVisualStyles();
-            WinForms.Application.SetCompatibleTextRenderingDefault(false);
+            System.Windows.Forms.Application.EnableVisualStyles();
+            System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
             // This sets the culture of the current thread, the UI thread, so WinForms number and
             // date formatting on it uses en-US whatever the machine setting is.
-            WinForms.Application.CurrentCulture = CultureInfo.CreateSpecificCulture("en-US");
+            System.Windows.Forms.Application.CurrentCulture = CultureInfo.CreateSpecificCulture("en-US");
 
             base.OnStartup(e);
         }
@@ -86,7 +85,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.App
                 HandleUnhandledException(args.Exception, "UI thread (Dispatcher)");
             };
 
-            WinForms.Application.ThreadException += (_, args) =>
+            System.Windows.Forms.Application.ThreadException += (_, args) =>
             {
                 HandleUnhandledException(args.Exception, "WinForms UI thread");
             };
@@ -166,7 +165,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.App
             containerRegistry.RegisterSingleton<IEventAggregator, EventAggregator>();
             containerRegistry.RegisterSingleton<IDialogService, DialogService.Core.DialogService>();
             containerRegistry.RegisterSingleton<ILighthouseApplicationSettings, LighthouseApplicationSettings>();
-            containerRegistry.RegisterSingleton<ILicensing, Licensing.LicenseManager.Licensing>();
+            containerRegistry.RegisterSingleton<ILicensing, BRASATEC.Desktop.Licensing.LicenseManager.Licensing>();
             containerRegistry.RegisterSingleton<ILicenseManager, LicenseManager>();
             containerRegistry.RegisterSingleton<ITelemetry, Telemetry>();
 

@@ -217,7 +217,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 			// Randomization controls must match the list type present when the form opens; later
 			// list changes come through the ListChange event.
-			RefreshRandomization(ctrlRespOptsList.List.ListType);
+			RefreshRandomization(QuestionListManager.ToEListType(ctrlRespOptsList.List.ListType));
 
 			ctlRespOptFormat.Initialize(_dialogService);
 			ctlRespOptFormat.FormattedText = Question.RespOptFormat;
@@ -267,7 +267,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // The option count shown on the Settings tab is refreshed each time that tab
                     // is opened, because the list may have changed on the Response Options tab. An
                     // unresolved list shows "0".
-                    PredefinedList predefinedList = ctrlRespOptsList.List.ListType == EListType.Enum.CONSTRUCTED ? ListManager.GetParentListByNameOrDefault(ctrlRespOptsList.List.Name) : ctrlRespOptsList.List as PredefinedList;
+                    PredefinedList predefinedList = ctrlRespOptsList.List.ListType == QListType.Constructed ? ListManager.GetParentListByNameOrDefault(ctrlRespOptsList.List.Name) : ctrlRespOptsList.List as PredefinedList;
                     txtNumRespOpts.Text = predefinedList != null ? predefinedList.Count.ToString() : "0";
 					HelpContextId = m_strSettingsTabHelpId;
 					break;
@@ -334,7 +334,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 			// Randomization is kept only for predefined lists; for constructed lists the stored
 			// value is left as it was.
-			if (ctrlRespOptsList.List.ListType == EListType.Enum.PREDEFINED)
+			if (ctrlRespOptsList.List.ListType == QListType.Predefined)
 				Question.RandomizeRespOpts = chkRandomizeRespOpts.Checked;
 
             Question.Total = txtTotal.Text;
@@ -464,7 +464,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		{
 			// Constructed lists are measured by their parent predefined list, because only a
 			// predefined list carries the option count used here.
-			var predefinedList = ctrlRespOptsList.List.ListType == EListType.Enum.CONSTRUCTED ? ListManager.GetParentListByNameOrDefault(ctrlRespOptsList.List.Name) : ctrlRespOptsList.List as PredefinedList;
+			var predefinedList = ctrlRespOptsList.List.ListType == QListType.Constructed ? ListManager.GetParentListByNameOrDefault(ctrlRespOptsList.List.Name) : ctrlRespOptsList.List as PredefinedList;
 			int lCountPreds = predefinedList == null ? 0 : predefinedList.Count;
 
 			// A count of zero means the response list could not be resolved, so any column count

@@ -180,7 +180,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             ctrlRespOptsList.ListSuffix = "List";
             ctrlRespOptsList.ListName = Question.ListName;
 
-            RefreshRandomization(ctrlRespOptsList.List.ListType);
+            RefreshRandomization(QuestionListManager.ToEListType(ctrlRespOptsList.List.ListType));
 
             // Hides any open IntelliPrompt parameter tip in the four text editors when the tab
             // changes, so a tip does not stay on screen over another tab.
@@ -285,11 +285,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // constructed list, or the list itself for a predefined one. Any other list
                     // type leaves list null, which gives 0.
                     PredefinedList list = null;
-                    if ((ctrlRespOptsList.List.ListType == EListType.Enum.CONSTRUCTED))
+                    if ((ctrlRespOptsList.List.ListType == QListType.Constructed))
                     {
                         list = ListManager.GetParentListByNameOrDefault(ctrlRespOptsList.List.Name);
                     }
-                    else if ((ctrlRespOptsList.List.ListType == EListType.Enum.PREDEFINED))
+                    else if ((ctrlRespOptsList.List.ListType == QListType.Predefined))
                     {
                         list = (PredefinedList)ctrlRespOptsList.List;
                     }
@@ -390,7 +390,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     // Settings
                     // Get the number of response options
                     PredefinedList list = null;
-                    if ((ctrlRespOptsList.List.ListType == EListType.Enum.CONSTRUCTED))
+                    if ((ctrlRespOptsList.List.ListType == QListType.Constructed))
                     {
                         list = ListManager.GetParentListByNameOrDefault(ctrlRespOptsList.List.Name);
                     }
@@ -488,7 +488,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             Question.RespOptFormat = ctlRespOptFormat.FormattedText;
             // The randomize flag is stored only for predefined lists. For constructed lists the
             // earlier stored value is kept untouched.
-            if ((ctrlRespOptsList.List.ListType == EListType.Enum.PREDEFINED))
+            if ((ctrlRespOptsList.List.ListType == QListType.Predefined))
             {
                 Question.RandomizeRespOpts = (chkRandomizeResponseOptions.CheckState == CheckState.Checked);
             }
@@ -615,7 +615,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // For a constructed list, options are counted from its parent list. A missing list
                 // counts as zero options.
                 PredefinedList list = null;
-                if ((ctrlRespOptsList.List.ListType == EListType.Enum.CONSTRUCTED))
+                if ((ctrlRespOptsList.List.ListType == QListType.Constructed))
                 {
                     list = ListManager.GetParentListByNameOrDefault(ctrlRespOptsList.List.Name);
                 }
@@ -693,7 +693,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private bool VerifyNumCols(int lNumCols)
         {
             PredefinedList list = null;
-            if ((ctrlRespOptsList.List.ListType == EListType.Enum.CONSTRUCTED))
+            if ((ctrlRespOptsList.List.ListType == QListType.Constructed))
             {
                 list = ListManager.GetParentListByNameOrDefault(ctrlRespOptsList.List.Name);
             }

@@ -75,9 +75,9 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
             // memory.
             this._applicationSettings.Load();
 
-            _defaultStudiesFolder = _applicationSettings.GetDefaultProjectsFolder();
-            _graphicsLibraryFolder = _applicationSettings.GetGraphicsLibraryFolder();
-            _questionLibraryFolder = _applicationSettings.GetUserQuestionLibraryFolder();
+            _defaultStudiesFolder = LighthouseApplicationSettingsExtensions.GetDefaultProjectsFolder(_applicationSettings);
+            _graphicsLibraryFolder = LighthouseApplicationSettingsExtensions.GetGraphicsLibraryFolder(_applicationSettings);
+            _questionLibraryFolder = LighthouseApplicationSettingsExtensions.GetUserQuestionLibraryFolder(_applicationSettings);
 
             // The port is held as text so the text box can hold non-numeric input;
             // CloseWindowSaveCanExecute rejects it until it parses.

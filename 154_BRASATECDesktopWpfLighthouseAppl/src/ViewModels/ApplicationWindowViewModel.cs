@@ -73,11 +73,11 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
             sb.Append(this.GetDefaultTitle());
 
             var licensingMode = this._licenseManager.CurrentLicensingMode;
-            // Only Owned, Trial and Plugin add a suffix; any other mode shows no licensing text.
+            // Only Standard, Demo and Plugin add a suffix; any other mode shows no licensing text.
             switch (licensingMode)
             {
-                case LicensingMode.Owned:
-                case LicensingMode.Trial:
+                case LicensingMode.Standard:
+                case LicensingMode.Demo:
                 case LicensingMode.Plugin:
                     sb.Append($" - {licensingMode.ToDescription()}");
                     break;

@@ -172,7 +172,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
 
                     string error;
 
-                    if (!this.ProjectLabel.IsValidProjectName(out error))
+                    if (!ProjectExtensions.IsValidProjectName(this.ProjectLabel, out error))
                     {
                         AddError(propertyName, $"Invalid project label ({error}).");
                     }
@@ -321,7 +321,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
 
             // A No answer leaves the folder untouched and the dialog open. Failing to empty it
             // also returns before anything is created.
-            if (directoryPath.HasFolderContents())
+            if (PathHelpers.HasFolderContents(directoryPath))
             {
                 string warning = $"The specified folder '{directoryPath}' already exists, and has FILES in it. \n\nIf you continue, you will DELETE EVERYTHING in that folder.  Is that really what you want to do?";
 
@@ -333,19 +333,19 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
                 {
                     try
                     {
-                        directoryPath.EmptyFolderContents();
+                        PathHelpers.EmptyFolderContents(directoryPath);
                         // Deleting can finish after EmptyFolderContents returns, so this polls up
                         // to 50 times at 100 ms, which is at most about 5 seconds, until the
                         // folder reads empty. If content is still there after that, creation goes
                         // ahead anyway.
-                        for (int i = 0; directoryPath.HasFolderContents() && (i < 50); i++)
+                        for (int i = 0; PathHelpers.HasFolderContents(directoryPath) && (i < 50); i++)
                         {
                             Thread.Sleep(100); // sometimes takes a bit for locks to be relinquished
                         }
                     }
                     catch (Exception ex)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present($"Unable to delete contents: {ex.Message}", "Lighthouse Studio", UserInteractionOption.Okay, UserInteractionIcon.Error);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present($"Unable to delete contents: {ex.Message}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
                         return;
                     }
                 }
@@ -360,7 +360,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
             }
             catch (Exception ex)
             {
-                LighthouseApplicationSingleton.Instance.DialogService.Present($"Unable to create the folder: {ex.Message}", "Lighthouse Studio", UserInteractionOption.Okay, UserInteractionIcon.Error);
+                LighthouseApplicationSingleton.Instance.DialogService.Present($"Unable to create the folder: {ex.Message}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
             }
         }
 

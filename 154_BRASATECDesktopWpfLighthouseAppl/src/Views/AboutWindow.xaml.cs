@@ -25,7 +25,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.Views
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             // License info
-            if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == LicenseManager.LicensingMode.SchoolSponsored)
+            if (LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.AcademicLab)
             {
                 this._licenseInfo.Visibility = Visibility.Visible;
                 this._licenseInfo.Text = "Use of this software and service is restricted to non-commercial academic use (school-sponsored field study programs are allowed). Students using this software/service must be enrolled in the accredited academic institution to which the software/service is licensed at the time of use.  Faculty of the licensed institution may use the software/service for non-commercial academic research projects subject to the license limitations.";

@@ -149,6 +149,11 @@ namespace Infragistics.Documents.Excel
             {
                 target.SheetView.Freeze(frozen.FrozenRows, frozen.FrozenColumns);
             }
+
+            if (sheet.IsProtected)
+            {
+                target.Protect();
+            }
         }
 
         private static XLCellValue ToCellValue(object value)
@@ -251,6 +256,7 @@ namespace Infragistics.Documents.Excel
             sheet.DisplayOptions.ShowRowAndColumnHeaders = source.ShowRowColHeaders;
             sheet.DisplayOptions.FrozenPaneSettings.FrozenRows = source.SheetView.SplitRow;
             sheet.DisplayOptions.FrozenPaneSettings.FrozenColumns = source.SheetView.SplitColumn;
+            sheet.IsProtected = source.IsProtected;
 
             foreach (var xlCell in source.CellsUsed(XLCellsUsedOptions.All))
             {

@@ -70,6 +70,20 @@ namespace Infragistics.Documents.Excel
 
         public WorksheetDisplayOptions DisplayOptions { get; } = new WorksheetDisplayOptions();
 
+        /// <summary>
+        /// Whether the sheet is protected against changes, as read from a loaded file and kept when
+        /// the workbook is saved.
+        /// </summary>
+        public bool IsProtected { get; internal set; }
+
+        /// <summary>
+        /// Lifts the sheet's protection.
+        /// </summary>
+        public void Unprotect()
+        {
+            IsProtected = false;
+        }
+
         internal List<(WorksheetRegion region, string formula)> ArrayFormulas { get; } = new List<(WorksheetRegion, string)>();
     }
 

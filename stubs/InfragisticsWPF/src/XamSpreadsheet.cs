@@ -12,6 +12,27 @@ namespace Infragistics.Controls.Grids
     {
     }
 
+    /// <summary>
+    /// A spreadsheet command of one type; Execute runs it on the XamSpreadsheet given as its parameter.
+    /// </summary>
+    public class SpreadsheetCommand
+    {
+        public SpreadsheetCommand(SpreadsheetCommandType commandType)
+        {
+            CommandType = commandType;
+        }
+
+        public SpreadsheetCommandType CommandType { get; }
+
+        public void Execute(object parameter)
+        {
+            if (parameter is XamSpreadsheet spreadsheet)
+            {
+                spreadsheet.ExecuteCommand(CommandType, null);
+            }
+        }
+    }
+
     public class SpreadsheetActiveWorksheetChangedEventArgs : EventArgs
     {
         public SpreadsheetActiveWorksheetChangedEventArgs(Worksheet oldValue, Worksheet newValue)

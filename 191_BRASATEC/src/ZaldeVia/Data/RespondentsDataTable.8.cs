@@ -33,6 +33,7 @@ using Prism.Events;
 using BRASATEC.ZaldeVia.ViewModels;
 using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
 using BRASATEC.Analysis.Utilities.Conjoint.UtilityConversion;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 
 namespace BRASATEC.ZaldeVia.Data
 {
@@ -181,7 +182,7 @@ namespace BRASATEC.ZaldeVia.Data
             var bDidWarn = false;
             foreach (var exName in studiesExerciseNames)
             {
-                StudyLicensingHelpers.CheckDataAndLimitsByExerciseType(GlobalVariablesSingleton.Study.GetExerciseByName(exName).AnalysisType, out bHasWarnedAboutDataOrLimits, out bDidWarn, dialogService, _licenseManager);
+                LighthouseApplicationSingleton.Instance.LicenseManager.CheckDataAndLimitsByExerciseType(GlobalVariablesSingleton.Study, GlobalVariablesSingleton.Study.GetExerciseByName(exName).ExerciseType, out bHasWarnedAboutDataOrLimits, out bDidWarn);
                 if (bHasWarnedAboutDataOrLimits) break;
             }
             var bLimit5 = bHasWarnedAboutDataOrLimits && !bDidWarn;

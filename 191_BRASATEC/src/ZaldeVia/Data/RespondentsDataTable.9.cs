@@ -412,7 +412,9 @@ namespace BRASATEC.ZaldeVia.Data
         /// <summary>
         /// Reuses a serialized info whose ExerciseLabel matches the label built from the exercise,
         /// run and group. Otherwise it creates a new info from a clone of the exercise.
-        /// SingleOrDefault throws if two serialized infos share the same label.
+        /// SingleOrDefault throws if two serialized infos share the same label. Either way the
+        /// info gets a utility manager holding the run's (group's) utilities, limited when bLimit5
+        /// is set.
         /// </summary>
         private static ConjointExerciseInfo CreateSingleConjointExerciseInfo(int latentClassGroupNumber, ref ConjExportOptionsInfo exportOptions)
         {
@@ -422,12 +424,18 @@ namespace BRASATEC.ZaldeVia.Data
             if (!(serializedInfo is ConjointExerciseInfo conjointExerciseInfo))
             {
                 AttributeModel attributeModel = (AttributeModel)exportOptions.exerciseAnaViewModel.ExerciseAna.GetAttributeModel(true);
-                result = new ConjointExerciseInfo((IExercise)((ICloneable)exportOptions.exercise).Clone(), attributeModel, exportOptions.utilityRunViewModel.CompletedRunContainedNoneParameter, exportOptions.exName, exerciseInfoLabel, exportOptions.bLimit5, latentClassGroupNumber);
+                IExercise exercise = (IExercise)((ICloneable)exportOptions.exercise).Clone();
+                result = new ConjointExerciseInfo { ExerciseLabel = exerciseInfoLabel, AttributeInfo = attributeModel, NoneParameter = exportOptions.utilityRunViewModel.CompletedRunContainedNoneParameter, ReadOnlyConditionalPriceInfo = exercise.ReadOnlyConditionalPriceInfo, ConditionalPriceInfo = exercise.ConditionalPriceInfo };
             }
             else
             {
                 result = conjointExerciseInfo;
             }
+
+            // Important for updating it with potentially a limit 5 version if the run was tagged for limiting based on participation later on.
+            var utilityManager = new UtilityRunManager();
+            utilityManager.AddRunAsync(exerciseInfoLabel, ActiveRespondentsDataTable.GetDataProvider(ActiveRespondentsDataTable.GetUtilityRun(exportOptions.runName), exportOptions.bLimit5, true, latentClassGroupNumber), System.Threading.CancellationToken.None).GetAwaiter().GetResult();
+            result.UtilityManager = utilityManager;
             return result;
         }
 

@@ -7,16 +7,19 @@ using BRASATEC.Data;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Data;
+using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Interfaces;
 using BRASATEC.ZaldeVia.Modules;
 using BRASATEC.ZaldeVia.UtilityClasses;
 using BRASATEC.ZaldeVia.WPF.Windows;
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Wpf.Application;
 using BRASATEC.Desktop.Wpf.Simulator.App;
 using BRASATEC.Analysis.Simulation.Conjoint.Abstractions;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using WPF.Core;
@@ -382,19 +385,19 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
             string oldExerciselabel = exercise.Name;
 
-            IAttributeModel attModel =
+            var attModel =
                 RespondentsDataTable.ActiveRespondentsDataTable.GetUtilityRun(RunName)
                                     .Exercise.ExerciseAna.GetAttributeModel(true);
 
-            exercise.SetAttributeInfo(attModel);
-            IConjointExerciseInfo exerciseInfo = exercise;
+            exercise.AttributeInfo = attModel;
 
             int latentClassGroup = -1;
             if (RespondentsDataTable.ActiveRespondentsDataTable.HasLatentClassUtilities(RunName))
             {
-                //for latent class analysis, we have multiple exported solutions
+                //for latent class analysis, we have multiple exported solutions, one per stored group
                 List<string> latentClassSolutionNames =
-                    exerciseInfo.UtilityManager.RunLabels.Where(v => v.StartsWith(RunName)).ToList();
+                    RespondentsDataTable.ActiveRespondentsDataTable.GetLatentClassGroupsAndMemberships(RunName)
+                                        .Keys.Select(group => exercise.Name.GetExerciseInfoLabel(RunName, group)).ToList();
 
                 LatentClassUtilityRunChooserViewModel utilRunViewModel =
                     new LatentClassUtilityRunChooserViewModel
@@ -434,57 +437,44 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
             bool dataCapExceeded, doLimitsApply;
 
-            BRASATEC.ZaldeVia.Modules.StudyLicensingHelpers.CheckDataAndLimitsByExerciseType(exercise.AnalysisType, 
+            LighthouseApplicationSingleton.Instance.LicenseManager.CheckDataAndLimitsByExerciseType(GlobalVariablesSingleton.Study,
+                                                                                exercise.ExerciseType,
                                                                                 out dataCapExceeded, 
-                                                                                out doLimitsApply,
-                                                                                _dialogService,
-                                                                                _licenseManager);
+                                                                                out doLimitsApply);
             
             // True when the data cap is exceeded but the limits do not apply.
             bool hitMaxLicenseIds = dataCapExceeded && !doLimitsApply;
-
-            var demogProvider = Analyzer.GetDataTable(null,
-                                                      _dialogService,
-                                                      _licenseManager,
-                                                      ERespondentNumbering.Enum.INTERNAL,
-                                                      "sys_RespNum",
-                                                      new List<string>(),
-                                                      new List<string>(),
-                                                      new List<string>(),
-                                                      hitMaxLicenseIds,
-                                                      false);
 
             // override: we don't want to use whatever the user last asked for.
             GlobalApplicationProperties.AppSettings = GlobalMethods.GetSimulatorApplicationSettings();
 
             string sExerciseName = this.Exercise.ExerciseName;
 
-            exercise.SetExerciseLabel(selectedSolutionName);
+            exercise.ExerciseLabel = selectedSolutionName;
 
-            ConjointExerciseInfo conjointExerciseInfo =
-                new ConjointExerciseInfo(exercise, (AttributeModel)attModel, CompletedRunContainedNoneParameter,
-                                         sExerciseName,
-                                         selectedSolutionName,
-                                         hitMaxLicenseIds,
-                                         latentClassGroup);
-
-            conjointExerciseInfo.RefreshUtilityManager(hitMaxLicenseIds);
+            // The run's (solution's) utilities, limited when the licence limits are hit.
+            UtilityRunModel utilityRun = RespondentsDataTable.ActiveRespondentsDataTable.GetUtilityRun(RunName);
+            var utilityProvider = RespondentsDataTable.ActiveRespondentsDataTable.GetDataProvider(utilityRun, hitMaxLicenseIds, true, latentClassGroup);
 
             string displayName = selectedSolutionName;
 
-            UtilityReportWindow utilityReportWindow = new UtilityReportWindow
+            // The conjoint utility report, written into a report grid and shown in a report window.
+            // Run types share the AnalysisType numbering.
+            var reportGrid = new global::BRASATEC.Desktop.Wpf.ReportGrid.Infragistics.ReportGridWorkbook(CultureInfo.InvariantCulture);
+            global::BRASATEC.Desktop.LighthouseStudio.Core.Analysis.ConjointUtilityReportGenerator.GenerateReport(displayName, utilityProvider, GlobalVariablesSingleton.Study.GetProjectLabel(), sExerciseName, ((Classes.AnalysisType)(int)utilityRun.Exercise.SelectedAnalysisOption).ToFitDescription(), reportGrid).GetAwaiter().GetResult();
+
+            var utilityReportWindow = new global::BRASATEC.Desktop.Wpf.ReportGrid.Infragistics.ReportGridWindow
                 {
                     ShowInTaskbar = false,
                     Owner = (Window)obj,
-                    WindowStartupLocation = WindowStartupLocation.CenterOwner
+                    WindowStartupLocation = WindowStartupLocation.CenterOwner,
+                    DataContext = new global::BRASATEC.Desktop.Wpf.ReportGrid.Infragistics.ReportGridViewModel { WindowTitle = displayName, Workbook = reportGrid.Workbook }
                 };
-            var viewModel = UtilityReportViewModel.Create(conjointExerciseInfo, demogProvider, displayName, null);
-            utilityReportWindow.DataContext = viewModel;
             utilityReportWindow.ShowDialog();
 
             //must return study settings
-            exercise.SetAttributeInfo(null);
-            exercise.SetExerciseLabel(oldExerciselabel);
+            exercise.AttributeInfo = null;
+            exercise.ExerciseLabel = oldExerciselabel;
         }
 
         /// <summary>

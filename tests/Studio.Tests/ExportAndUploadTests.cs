@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.ZaldeVia.Modules;
+using Xunit;
+
+namespace Studio.Tests
+{
+    public class ExportAndUploadTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "studio-" + Guid.NewGuid().ToString("N"));
+
+        public ExportAndUploadTests() => Directory.CreateDirectory(_folder);
+
+        public void Dispose() => Directory.Delete(_folder, true);
+
+        [Fact]
+        public void RespondentRecordsAreExportedToACsvFileUnderTheirFieldNames()
+        {
+            var study = new Study { ExportManager = new ExportManager() };
+            var symbols = new List<ExportSymbol>
+            {
+                new ExportSymbol { Name = "sys_RespNum", ExportType = ExportFieldType.Numeric },
+                new ExportSymbol { Name = "Q1", ExportType = ExportFieldType.Numeric, NumDecimalPlaces = 1 },
+                new ExportSymbol { Name = "Comment", ExportType = ExportFieldType.String },
+            };
+            using (var export = new CsvExportFile(study))
+            {
+                export.OpenFile(Path.Combine(_folder, "ExportAll.txt"));
+                export.PrepForExport(symbols, null);
+                symbols[0].Data = "7";
+                symbols[1].Data = "2.25";
+                symbols[2].Data = "good, fast";
+                export.WriteRecord(symbols);
+                symbols[1].MissingData = true;
+                export.WriteRecord(symbols);
+            }
+
+            Assert.Equal(new[] { "sys_RespNum,Q1,Comment", "7,2.3,\"good, fast\"", "7,,\"good, fast\"" },
+                File.ReadAllLines(Path.Combine(_folder, "ExportAll.csv")));
+        }
+
+        [Fact]
+        public void AnExportDoesNotOverwriteAReadOnlyFile()
+        {
+            var target = Path.Combine(_folder, "ExportAll.csv");
+            File.WriteAllText(target, "old");
+            File.SetAttributes(target, FileAttributes.ReadOnly);
+
+            using (var export = new CsvExportFile(new Study { ExportManager = new ExportManager() }))
+            {
+                Assert.Throws<Exception>(() => export.OpenFile(target));
+            }
+
+            File.SetAttributes(target, FileAttributes.Normal);
+            Assert.Equal("old", File.ReadAllText(target));
+        }
+
+        [Fact]
+        public void AWebUploadFolderIsNotPreparedWithoutAConnectionProfile()
+        {
+            var study = new Study();
+
+            Assert.Throws<ArgumentException>(() => study.PrepareSurveyUploadFolder(_folder, UploadType.RemoteWeb));
+        }
+    }
+}

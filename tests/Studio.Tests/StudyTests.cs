@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.Desktop.Licensing.LicenseManager;
+using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Extensions;
+using Xunit;
+
+namespace Studio.Tests
+{
+    public class StudyTests : IDisposable
+    {
+        private readonly string _file = Path.Combine(Path.GetTempPath(), "studio-" + Guid.NewGuid().ToString("N") + ".txt");
+
+        public void Dispose() => File.Delete(_file);
+
+        // Under Mono only the page break can be made: every other question type (and the study's
+        // FormatSettings) holds a WPF colour.
+        [Fact]
+        public void AQuestionIsSavedWithTheQuestionnaireAndFoundAgainOnOpen()
+        {
+            var study = new Study { QuestionManager = new QuestionManager(), NameManager = new NameManager() };
+            ((QuestionManager)study.QuestionManager).Add(new PageBreak { Name = "PageBreak1" });
+            var dependencies = new Dictionary<string, object> { { "ILighthouseProject", study } };
+            using (var writer = new TextStreamWriter())
+            {
+                writer.CreateFile(_file);
+                study.QuestionManager.Save(writer, dependencies);
+            }
+
+            var opened = new QuestionManager();
+            using (var reader = new TextStreamReader())
+            {
+                reader.OpenFile(_file, () => false);
+                opened.Load(reader, new LighthouseProjectConversionManager(), dependencies);
+            }
+
+            Assert.Equal(new[] { "PageBreak1" }, opened.GetQuestionNames());
+            Assert.IsType<PageBreak>(opened[0]);
+        }
+
+        [Fact]
+        public void AMissingStudyFileIsNotOpened()
+        {
+            var exception = Assert.Throws<Exception>(() => new Study().OpenExisting(_file));
+
+            Assert.Contains(_file, exception.Message);
+        }
+
+        [Fact]
+        public async Task WithNoLicenceNoMoreThanFiftyDataFieldsCanBeAdded()
+        {
+            using (var licensing = new BRASATEC.Desktop.Licensing.LicenseManager.Licensing())
+            {
+                var licenseManager = new LicenseManager(licensing, licensing.Events);
+                await licenseManager.UpdateLicensesAsync();
+                var study = new Study { QuestionManager = new QuestionManager() };
+
+                Assert.False(licensing.IsUserSignedIn);
+                Assert.True(licenseManager.AllowAddQuestions(study, 50));
+                Assert.False(licenseManager.AllowAddQuestions(study, 51));
+            }
+        }
+    }
+}

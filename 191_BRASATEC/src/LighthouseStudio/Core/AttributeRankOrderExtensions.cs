@@ -5,7 +5,7 @@ namespace BRASATEC.LighthouseStudio.Core
     public static class AttributeRankOrderExtensions
     {
         /// <summary>
-        /// Legacy indices: 0 None, 1 BestToWorst, 2 WorstToBest; keep it in step with the reverse
+        /// Legacy indices: 0 None, 1 WorstToBest, 2 BestToWorst; keep it in step with the reverse
         /// mapping below.
         /// </summary>
         public static int AttributeRankOrderToLegacyIndex(this AttributeRankOrder rankOrder)
@@ -16,10 +16,10 @@ namespace BRASATEC.LighthouseStudio.Core
                     return 0;
 
                 case AttributeRankOrder.WorstToBest:
-                    return 2;
+                    return 1;
 
                 case AttributeRankOrder.BestToWorst:
-                    return 1;
+                    return 2;
 
                 default:
                     throw new System.NotImplementedException();
@@ -37,10 +37,10 @@ namespace BRASATEC.LighthouseStudio.Core
                     return AttributeRankOrder.None;
 
                 case 1:
-                    return AttributeRankOrder.BestToWorst;
+                    return AttributeRankOrder.WorstToBest;
 
                 case 2:
-                    return AttributeRankOrder.WorstToBest;
+                    return AttributeRankOrder.BestToWorst;
 
                 default:
                     throw new System.NotImplementedException();

@@ -405,10 +405,17 @@ namespace BRASATEC.ZaldeVia.Classes
             // them.
             writer.WriteLine(CurrentFileVersion);
             writer.WriteLine(AttributeListIndex);
-            // Writes the enum's own number, while Load maps the number through its coding table;
-            // both must agree on the meaning of each number for a save and reload to return the
-            // same coding.
-            writer.WriteLine((int)Coding);
+            // Writes the number of Load's coding table, so a save and reload return the same
+            // coding.
+            writer.WriteLine(Coding switch
+            {
+                AttributeCodingMethod.Excluded => 1,
+                AttributeCodingMethod.Linear => 2,
+                AttributeCodingMethod.LogLinear => 3,
+                AttributeCodingMethod.Piecewise => 5,
+                AttributeCodingMethod.UserSpecified => 6,
+                _ => 0,
+            });
             writer.WriteLine(MissingLevels.AcbcOmittedLevelOptionToLegacyIndex());
             // Placeholder line that Load reads and ignores; it must stay so the later fields stay
             // aligned.

@@ -803,17 +803,17 @@ namespace BRASATEC.ZaldeVia.Classes
                                         eOrder = acbcAttribute.PreferenceOrder;
                                         switch (eOrder)
                                         {
-                                            case AttributeRankOrder.WorstToBest:
-                                                // Ascending preference means later levels are less
+                                            case AttributeRankOrder.BestToWorst:
+                                                // Best-to-worst order means later levels are less
                                                 // preferred, so everything after the unacceptable
-                                                // level is also unacceptable. Descending means the
+                                                // level is also unacceptable. Worst-to-best means the
                                                 // reverse.
                                                 for (j = (lDesIdxUnaccLev + 1); j < m_aoMhUnacc[lAttIdx].Count; j++)
                                                 {
                                                     m_aoMhUnacc[lAttIdx][j] = -1;
                                                 }
                                                 break;
-                                            case AttributeRankOrder.BestToWorst:
+                                            case AttributeRankOrder.WorstToBest:
                                                 for (j = 0; j < lDesIdxUnaccLev; j++)
                                                 {
                                                     m_aoMhUnacc[lAttIdx][j] = -1;
@@ -843,7 +843,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 case AttributeRankOrder.None:
                                     break;
-                                case AttributeRankOrder.WorstToBest:
+                                case AttributeRankOrder.BestToWorst:
                                     {
                                         // A later undetermined level means all levels on the
                                         // preferred side of it cannot be excluded, so they are
@@ -858,7 +858,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         }
                                     }
                                     break;
-                                case AttributeRankOrder.BestToWorst:
+                                case AttributeRankOrder.WorstToBest:
                                     {
                                         var ind = m_aoMhUnacc[i].FindIndex(v => v == 0);
                                         if (ind > -1)
@@ -906,15 +906,15 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 case AttributeRankOrder.None:
                                     break;
-                                case AttributeRankOrder.WorstToBest:
+                                case AttributeRankOrder.BestToWorst:
                                     // With ordinal preference, the level just before the first -1
-                                    // (ascending) is marked as the must-have boundary.
+                                    // (best to worst) is marked as the must-have boundary.
                                     lMustHave = m_aoMhUnacc[i].FindIndex(v => v == -1);
                                     if (lMustHave != -1 && lMustHave > 0) {
                                         m_aoMhUnacc[i][lMustHave - 1] = 1;
                                     }
                                     break;
-                                case AttributeRankOrder.BestToWorst:
+                                case AttributeRankOrder.WorstToBest:
                                     lMustHave = m_aoMhUnacc[i].FindLastIndex(v => v == -1);
                                     if (lMustHave != -1 && lMustHave < m_aoMhUnacc[i].Count - 1) {
                                         m_aoMhUnacc[i][lMustHave + 1] = 1;

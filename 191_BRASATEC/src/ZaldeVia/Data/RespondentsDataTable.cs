@@ -165,7 +165,7 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 using (var command = m_connection.CreateCommand())
                 {
-                    // Segment and categorical variables are listed together in ordinal order.
+                    // Segment and weight variables are listed together in ordinal order.
                     command.CommandText = "SELECT * FROM column_map WHERE variable_type IN (" + VariableType.Segment + "," + VariableType.Weight + ") ORDER BY ordinal";
                     using (var reader = command.ExecuteReader())
                         while (reader.Read())

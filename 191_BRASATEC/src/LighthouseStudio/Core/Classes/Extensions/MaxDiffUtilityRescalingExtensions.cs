@@ -14,9 +14,9 @@ namespace LighthouseStudio.Core.Classes.Extensions
         public static MaxDiffUnanchoredUtilityScalingMethod FromLegacyIndexToUnanchoredScaling(this int legacyIndex) =>
             legacyIndex switch
             {
-                0 => MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw,
+                0 => MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled,
                 1 => MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredInterval,
-                2 => MaxDiffUnanchoredUtilityScalingMethod.ProbabilityScaled,
+                2 => MaxDiffUnanchoredUtilityScalingMethod.ZeroCenteredRaw,
                 _ => throw new ArgumentException()
             };
 

@@ -9,5 +9,7 @@ public enum VersionCheckOptions
     Update,
     Disable,
     CheckPopup,
-    CheckBar
+    CheckBar,
+    OncePerInstall,
+    OncePerWindowsSession
 };

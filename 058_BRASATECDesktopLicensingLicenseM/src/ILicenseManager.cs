@@ -89,7 +89,9 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager {
         [Description("Academic Research")]
         AcademicResearch,
 
-        MachineFloatingDevelopment
+        MachineFloatingDevelopment,
+
+        Plugin
     }
 
     /// <summary>

@@ -19,5 +19,12 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application
             regionManager.Regions["MainRegion"].Add(mainView);
             regionManager.RegisterViewWithRegion("AccountInformationRegion", typeof(Licensing.SawtoothAccountView));
         }
+
+        /// <inheritdoc />
+        public void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.Register<IMainView, Views.MainView>();
+            containerRegistry.RegisterSingleton<IRecentlyUsedMenu, RecentlyUsedMenu>();
+        }
     }
 }

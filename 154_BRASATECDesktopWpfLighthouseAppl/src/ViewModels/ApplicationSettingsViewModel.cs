@@ -83,13 +83,13 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
             // CloseWindowSaveCanExecute rejects it until it parses.
             _portNumber = this._applicationSettings.GetSetting("Application_Settings.LocalWebPortNumber", 47041).ToString();
             _allowRandomPort = this._applicationSettings.GetSetting("Application_Settings.LookForRandomPortNumber", true);
-            var versionCheckOption = this._applicationSettings.GetSetting<VersionCheckOptions>("Application_Settings.AutoCheckForUpdates", VersionCheckOptions.Never);
-            // The combo box index mirrors the enum order: 0 = Never, 1 = OncePerInstall, 2 =
+            var versionCheckOption = this._applicationSettings.GetSetting<VersionCheckOptions>("Application_Settings.AutoCheckForUpdates", VersionCheckOptions.Disable);
+            // The combo box index mirrors the enum order: 0 = Never (Disable), 1 = OncePerInstall, 2 =
             // OncePerWindowsSession. CloseWindowSaveExecute maps it back the same way, so the two
             // switches must change together.
             switch (versionCheckOption)
             {
-                case VersionCheckOptions.Never:
+                case VersionCheckOptions.Disable:
                     this._versionUpdateIndex = 0;
                     break;
                 case VersionCheckOptions.OncePerInstall:
@@ -437,7 +437,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
             switch (_versionUpdateIndex)
             {
                 case 0:
-                    versionCheckOption = VersionCheckOptions.Never;
+                    versionCheckOption = VersionCheckOptions.Disable;
                     break;
                 case 1:
                     versionCheckOption = VersionCheckOptions.OncePerInstall;

@@ -17,6 +17,16 @@ namespace Infragistics.Windows.DockManager
         VisibleOrder,
     }
 
+    public enum InitialPaneLocation
+    {
+        DockedLeft,
+        DockedTop,
+        DockedRight,
+        DockedBottom,
+        DockableFloating,
+        FloatingOnly,
+    }
+
     public class ContentPane : ContentControl
     {
         public static readonly DependencyProperty HeaderProperty =
@@ -99,6 +109,19 @@ namespace Infragistics.Windows.DockManager
         private readonly List<ContentPane> _panes = new List<ContentPane>();
 
         public ContentPane ActivePane { get; private set; }
+
+        /// <summary>
+        /// Where a split pane is first placed; it is kept on the pane, as there is no docking.
+        /// </summary>
+        public static readonly DependencyProperty InitialLocationProperty =
+            DependencyProperty.RegisterAttached("InitialLocation", typeof(InitialPaneLocation), typeof(XamDockManager),
+                new PropertyMetadata(InitialPaneLocation.DockedLeft));
+
+        public static InitialPaneLocation GetInitialLocation(DependencyObject element) =>
+            (InitialPaneLocation)element.GetValue(InitialLocationProperty);
+
+        public static void SetInitialLocation(DependencyObject element, InitialPaneLocation value) =>
+            element.SetValue(InitialLocationProperty, value);
 
         public void AddPane(ContentPane pane)
         {

@@ -65,6 +65,31 @@ namespace Microsoft.Web.WebView2.Core
         public bool AreDefaultContextMenusEnabled { get; set; } = true;
     }
 
+    public enum CoreWebView2TrackingPreventionLevel
+    {
+        None,
+        Basic,
+        Balanced,
+        Strict,
+    }
+
+    public enum CoreWebView2HostResourceAccessKind
+    {
+        Deny,
+        Allow,
+        DenyCors,
+    }
+
+    public enum CoreWebView2WebErrorStatus
+    {
+        Unknown,
+    }
+
+    public class CoreWebView2Profile
+    {
+        public CoreWebView2TrackingPreventionLevel PreferredTrackingPreventionLevel { get; set; } = CoreWebView2TrackingPreventionLevel.Balanced;
+    }
+
     /// <summary>
     /// Never created by this stand-in (no browser engine); present for the callers' code.
     /// </summary>
@@ -80,7 +105,11 @@ namespace Microsoft.Web.WebView2.Core
 
         public CoreWebView2Environment Environment { get; }
 
+        public CoreWebView2Profile Profile { get; } = new CoreWebView2Profile();
+
         public event EventHandler<CoreWebView2DOMContentLoadedEventArgs> DOMContentLoaded;
+
+        public event EventHandler<CoreWebView2NavigationCompletedEventArgs> NavigationCompleted;
 
         /// <summary>
         /// There is no engine to render the page, so the print fails as the environment does.
@@ -103,6 +132,37 @@ namespace Microsoft.Web.WebView2.Core
         /// There is no engine to load the address.
         /// </summary>
         public void Navigate(string uri)
+        {
+        }
+
+        /// <summary>
+        /// There is no engine to show the page.
+        /// </summary>
+        public void NavigateToString(string htmlContent)
+        {
+        }
+
+        /// <summary>
+        /// There are no pages to run the script in, so adding it fails as the environment does.
+        /// </summary>
+        public Task<string> AddScriptToExecuteOnDocumentCreatedAsync(string javaScript)
+        {
+            var completion = new TaskCompletionSource<string>();
+            completion.SetException(new WebView2RuntimeNotFoundException());
+            return completion.Task;
+        }
+
+        /// <summary>
+        /// No script was added, so there is none to remove.
+        /// </summary>
+        public void RemoveScriptToExecuteOnDocumentCreated(string id)
+        {
+        }
+
+        /// <summary>
+        /// There is no engine to serve the folder.
+        /// </summary>
+        public void SetVirtualHostNameToFolderMapping(string hostName, string folderPath, CoreWebView2HostResourceAccessKind accessKind)
         {
         }
     }
@@ -144,6 +204,8 @@ namespace Microsoft.Web.WebView2.Core
     public class CoreWebView2NavigationCompletedEventArgs : EventArgs
     {
         public bool IsSuccess { get; set; }
+
+        public CoreWebView2WebErrorStatus WebErrorStatus { get; set; }
     }
 
     public class CoreWebView2DOMContentLoadedEventArgs : EventArgs

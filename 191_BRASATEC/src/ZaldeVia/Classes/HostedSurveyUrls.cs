@@ -6,7 +6,7 @@ namespace BRASATEC.ZaldeVia.Classes
     /// <summary>
     /// The addresses of the hosting site's pages for one hosted survey: its folder, respondent link,
     /// test link and Admin Module page. All are built from the hosting site named by the
-    /// <c>SawtoothHostingLink</c> application setting (the site the hosting sections already read; this
+    /// hosting-link application setting <see cref="HostingLinkKey"/> (the site the hosting sections already read; this
     /// machine when it is not set), with the hosted survey's id as its folder.
     /// </summary>
     public static class HostedSurveyUrls

@@ -9,6 +9,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZaldeVia = BRASATEC.ZaldeVia;
+using SkipType = BRASATEC.OpenXml.Data.SkipType;
+using SkipToType = BRASATEC.OpenXml.Data.SkipToType;
 
 namespace WordImportModule {
 	/// <summary>
@@ -82,8 +84,8 @@ namespace WordImportModule {
 			List<BrasatecList> badLists = new List<BrasatecList>();
 			foreach (BrasatecList list in questionnaire.Lists) {
 				_eventManager.InitiateQueryMessage(
-					EEventMessage.Enum.VerifyListName,
-					out isHandled, out failureMessage, list.Name);
+					EEventMessage.Enum.NEW_LIST,
+					ref isHandled, ref failureMessage, list.Name);
 				// isHandled set by the host means it rejected the name. The failure message it
 				// returns is not used here.
 				if (isHandled) {
@@ -108,38 +110,38 @@ namespace WordImportModule {
 					EQuestionType.Enum type = default(EQuestionType.Enum);
 					switch (item) {
 						case SelectQuestion selectQuestion:
-							type = EQuestionType.Enum.Select;
+							type = EQuestionType.Enum.SELECT;
 							break;
 						case NumericQuestion numericQuestion:
-							type = EQuestionType.Enum.Numeric;
+							type = EQuestionType.Enum.NUMERIC;
 							break;
 						case OpenEndQuestion openEndQuestion:
-							type = EQuestionType.Enum.OpenEnd;
+							type = EQuestionType.Enum.OPEN_END;
 							break;
 						case ConstantSumQuestion constantSumQuestion:
-							type = EQuestionType.Enum.ConstantSum;
+							type = EQuestionType.Enum.CONSTANT_SUM;
 							break;
 						case RankingQuestion rankingQuestion:
-							type = EQuestionType.Enum.Ranking;
+							type = EQuestionType.Enum.RANKING;
 							break;
 						case SemanticDifferentialQuestion semanticDifferentialQuestion:
-							type = EQuestionType.Enum.SemanticDifferential;
+							type = EQuestionType.Enum.SEMANTIC_DIFF;
 							break;
 						case GridQuestion gridQuestion:
-							type = EQuestionType.Enum.GridSingleAndMultipleSelect;
+							type = EQuestionType.Enum.GRID;
 							break;
 						case TextQuestion textQuestion:
-							type = EQuestionType.Enum.TextFormattedText;
+							type = EQuestionType.Enum.TEXT;
 							break;
 						case TerminateQuestion terminateQuestion:
-							type = EQuestionType.Enum.Terminate;
+							type = EQuestionType.Enum.TERMINATING;
 							break;
 					}
 					// Each question is checked with its host type, so the same name can get a
 					// different answer for different types.
 					_eventManager.InitiateQueryMessage(
-						EEventMessage.Enum.VerifyQuestionName,
-						out isHandled, out failureMessage, name, type);
+						EEventMessage.Enum.NEW_QUESTION,
+						ref isHandled, ref failureMessage, name, type);
 					if (isHandled) {
 						alertList.Add(new DocxReaderAlert(AlertSeverity.Error,
 							"Lighthouse Studio question cannot be named '" + name + "'."));
@@ -169,7 +171,7 @@ namespace WordImportModule {
 			// add lists to event manager
 			foreach (BrasatecList list in questionnaire.Lists) {
 				_eventManager.InitiateActionMessage(
-					EEventMessage.Enum.CreateList, list.Name);
+					EEventMessage.Enum.NEW_LIST, list.Name);
 			}
 
 			// add questions to event manager
@@ -179,35 +181,35 @@ namespace WordImportModule {
 					EQuestionType.Enum type = default(EQuestionType.Enum);
 					switch (question) {
 						case SelectQuestion selectQuestion:
-							type = EQuestionType.Enum.Select;
+							type = EQuestionType.Enum.SELECT;
 							break;
 						case NumericQuestion numericQuestion:
-							type = EQuestionType.Enum.Numeric;
+							type = EQuestionType.Enum.NUMERIC;
 							break;
 						case OpenEndQuestion openEndQuestion:
-							type = EQuestionType.Enum.OpenEnd;
+							type = EQuestionType.Enum.OPEN_END;
 							break;
 						case ConstantSumQuestion constantSumQuestion:
-							type = EQuestionType.Enum.ConstantSum;
+							type = EQuestionType.Enum.CONSTANT_SUM;
 							break;
 						case RankingQuestion rankingQuestion:
-							type = EQuestionType.Enum.Ranking;
+							type = EQuestionType.Enum.RANKING;
 							break;
 						case SemanticDifferentialQuestion semanticDifferentialQuestion:
-							type = EQuestionType.Enum.SemanticDifferential;
+							type = EQuestionType.Enum.SEMANTIC_DIFF;
 							break;
 						case GridQuestion gridQuestion:
-							type = EQuestionType.Enum.GridSingleAndMultipleSelect;
+							type = EQuestionType.Enum.GRID;
 							break;
 						case TextQuestion textQuestion:
-							type = EQuestionType.Enum.TextFormattedText;
+							type = EQuestionType.Enum.TEXT;
 							break;
 						case TerminateQuestion terminateQuestion:
-							type = EQuestionType.Enum.Terminate;
+							type = EQuestionType.Enum.TERMINATING;
 							break;
 					}
 					_eventManager.InitiateActionMessage(
-						EEventMessage.Enum.CreateQuestion, name, type);
+						EEventMessage.Enum.NEW_QUESTION, name, type);
 				}
 			}
 		}
@@ -242,8 +244,8 @@ namespace WordImportModule {
 				foreach (ListItem item in list.Items) {
 					ZaldeVia.Classes.ListItem newItem = new ZaldeVia.Classes.ListItem() {
 						DisplayText = item.Text,
-						RespondentSpecify = item.OtherSpecify,
-						Exclusive = item.Exclusive
+						IsRespondentSpecify = item.OtherSpecify,
+						IsExclusive = item.Exclusive
 					};
 					predefinedList.Add(newItem);
 				}
@@ -316,10 +318,9 @@ namespace WordImportModule {
 			// needed. The name that comes back is used, not the base.
 			string message = null, newName = null;
 			((ZaldeVia.Classes.NameManager)ZaldeVia.Classes.GlobalVariablesSingleton.EventManager.GetListener("NameManager")).AddMangleIfVerified(
-				"PageBreak", ENameType.Enum.Question, out message, out newName);
-			ZaldeVia.Classes.Question question = new ZaldeVia.Classes.Question() {
-				Name = newName,
-				QuestionType = EQuestionType.Enum.PageBreak
+				"PageBreak", ENameType.Enum.QUESTION, ref message, ref newName);
+			ZaldeVia.Classes.PageBreak question = new ZaldeVia.Classes.PageBreak() {
+				Name = newName
 			};
 			_questionManager.Add(question);
 		}
@@ -345,23 +346,23 @@ namespace WordImportModule {
 
 			switch (select.Type) {
 				case SelectInputType.RadioButton:
-					brasatecSelectQuestion.SelectType = ESelectQuestionType.Enum.SingleSelect;
+					brasatecSelectQuestion.SelectType = SelectQuestionInputType.RADIO;
 					// Required must have a value here. Casting a null nullable bool throws
 					// InvalidOperationException.
 					brasatecSelectQuestion.RequireResponse = (bool)select.Required;
 					break;
-				case SelectInputType.Check:
-					brasatecSelectQuestion.SelectType = ESelectQuestionType.Enum.MultipleSelect;
+				case SelectInputType.Checkbox:
+					brasatecSelectQuestion.SelectType = SelectQuestionInputType.CHECK;
 					// Min/max check verification is set only when both bounds are given. With only
 					// one bound, neither is written.
 					if (select.Minimum != null && select.Maximum != null) {
-						brasatecSelectQuestion.CheckVerType = ECheckVerificationType.Enum.MinMaxChecks;
+						brasatecSelectQuestion.CheckVerType = CheckVerificationType.RANGE;
 						brasatecSelectQuestion.MinChecks = ((int)select.Minimum).ToString();
 						brasatecSelectQuestion.MaxChecks = ((int)select.Maximum).ToString();
 					}
 					break;
-				case SelectInputType.DropDown:
-					brasatecSelectQuestion.SelectType = ESelectQuestionType.Enum.DropDown;
+				case SelectInputType.Dropdown:
+					brasatecSelectQuestion.SelectType = SelectQuestionInputType.COMBO;
 					brasatecSelectQuestion.RequireResponse = (bool)select.Required;
 					break;
 				default:
@@ -472,20 +473,20 @@ namespace WordImportModule {
 			// write ranking-specific attributes
 			//   ranking type
 			switch (ranking.Type) {
-				case RankingInputType.RankOrder:
-					brasatecRankingQuestion.RankType = ERankingType.Enum.RankOrder;
+				case RankingInputType.DragToContainer:
+					brasatecRankingQuestion.RankType = RankingQuestionInputType.DRAG_AND_DROP_CONTAINER;
 					break;
-				case RankingInputType.Autoranking:
-					brasatecRankingQuestion.RankType = ERankingType.Enum.Autoranking;
+				case RankingInputType.SortVertically:
+					brasatecRankingQuestion.RankType = RankingQuestionInputType.DRAG_AND_DROP_VERTICAL;
 					break;
-				case RankingInputType.SequentialNumbers:
-					brasatecRankingQuestion.RankType = ERankingType.Enum.SequentialNumbers;
+				case RankingInputType.SortHorizontally:
+					brasatecRankingQuestion.RankType = RankingQuestionInputType.DRAG_AND_DROP_HORIZONTAL;
 					break;
-				case RankingInputType.DropDown:
-					brasatecRankingQuestion.RankType = ERankingType.Enum.DropDown;
+				case RankingInputType.Dropdown:
+					brasatecRankingQuestion.RankType = RankingQuestionInputType.COMBO;
 					break;
-				case RankingInputType.TextBox:
-					brasatecRankingQuestion.RankType = ERankingType.Enum.TextBox;
+				case RankingInputType.Numeric:
+					brasatecRankingQuestion.RankType = RankingQuestionInputType.NUMERIC;
 					break;
 			}
 			//   drag and drop options
@@ -547,9 +548,9 @@ namespace WordImportModule {
 			// Left randomizes the column lists and Right randomizes the items within them. Any
 			// other value leaves both false.
 			brasatecSemanticDiffQuestion.RandomizeColumnLists = semanticDiff.RandomizeColumns ==
-				SemanticDifferentialColumnRandomization.Left;
+				SemanticDifferentialColumnRandomization.Columns;
 			brasatecSemanticDiffQuestion.RandomizeColumnListItems = semanticDiff.RandomizeColumns ==
-				SemanticDifferentialColumnRandomization.Right;
+				SemanticDifferentialColumnRandomization.IndividualItems;
 			// write question logic
 			WriteSkips(brasatecSemanticDiffQuestion, semanticDiff.Skips);
 
@@ -577,18 +578,18 @@ namespace WordImportModule {
 			int variableCount = -1;
 			switch (grid.Direction) {
 				case GridDirection.Rows:
-					brasatecGridQuestion.VariableDir = EGridDirection.Enum.Rows;
+					brasatecGridQuestion.VariableDir = ZaldeVia.Classes.GridQuestionVariableDirection.Rows;
 					variableCount = grid.RowList.Items.Count;
 					break;
 				case GridDirection.Columns:
-					brasatecGridQuestion.VariableDir = EGridDirection.Enum.Columns;
+					brasatecGridQuestion.VariableDir = ZaldeVia.Classes.GridQuestionVariableDirection.Columns;
 					variableCount = grid.ColumnList.Items.Count;
 					break;
 			}
 			switch (grid.Type) {
-				case GridInputType.SingleSelect:
+				case GridInputType.RadioButton:
 					ZaldeVia.Classes.GridVariableSelect brasatecSingleSelect = new ZaldeVia.Classes.GridVariableSelect();
-					brasatecSingleSelect.SelectType = ESelectQuestionType.Enum.SingleSelect;
+					brasatecSingleSelect.SelectType = SelectQuestionInputType.RADIO;
 					brasatecSingleSelect.RequireResponse = (bool)grid.Required;
 					// Adds one entry per row or column in the chosen direction. For example, a
 					// 5-row list with row direction adds 5 entries. The same object is added each
@@ -597,12 +598,12 @@ namespace WordImportModule {
 						brasatecGridQuestion.Variables.Add(brasatecSingleSelect);
 					}
 					break;
-				case GridInputType.MultipleSelect:
+				case GridInputType.Checkbox:
 					ZaldeVia.Classes.GridVariableSelect brasatecMultipleSelect = new ZaldeVia.Classes.GridVariableSelect();
-					brasatecMultipleSelect.SelectType = ESelectQuestionType.Enum.MultipleSelect;
+					brasatecMultipleSelect.SelectType = SelectQuestionInputType.CHECK;
 					// Unlike a plain select question, a grid writes either bound on its own.
 					if (grid.Minimum != null || grid.Maximum != null) {
-						brasatecMultipleSelect.CheckVerType = ECheckVerificationType.Enum.MinMaxChecks;
+						brasatecMultipleSelect.CheckVerType = CheckVerificationType.RANGE;
 						if (grid.Minimum != null) {
 							brasatecMultipleSelect.MinChecks = ((int)grid.Minimum).ToString();
 						}
@@ -668,7 +669,7 @@ namespace WordImportModule {
 		/// </summary>
 		/// <param name="terminate"></param>
 		private void WriteTerminate(TerminateQuestion terminate) {
-			ZaldeVia.Classes.TerminatingQuestion brasatecTerminating = new ZaldeVia.Classes.TerminatingQuestion();
+			ZaldeVia.Classes.TerminationQuestion brasatecTerminating = new ZaldeVia.Classes.TerminationQuestion();
 			// write basic question attributes
 			brasatecTerminating.Name = terminate.Name;
 			brasatecTerminating.Header1Text = WriteFormattedText(terminate.Header1.ToString());
@@ -677,15 +678,15 @@ namespace WordImportModule {
 			brasatecTerminating.FooterText = WriteFormattedText(terminate.Footer.ToString());
 			// write terminating-specific attributes
 			if ((bool)terminate.Qualified) {
-				brasatecTerminating.TerminationStatus = ETerminationStatus.Enum.Done;
+				brasatecTerminating.TerminationStatus = RespondentTerminationStatus.TERM_COMPLETE;
 			}
 			else {
-				brasatecTerminating.TerminationStatus = ETerminationStatus.Enum.Disqualified;
+				brasatecTerminating.TerminationStatus = RespondentTerminationStatus.TERM_INCOMPLETE;
 			}
 			// The link is set only when the reader marked the question as having a URL.
 			if (terminate.HasUrl) {
-				brasatecTerminating.Link = true;
-				brasatecTerminating.LinkUrl = terminate.Url;
+				brasatecTerminating.RedirectMethod = BRASATEC.Desktop.Data.Lighthouse.Core.TerminationRedirectMethod.Immediately;
+				brasatecTerminating.RedirectUrl = terminate.Url;
 			}
 
 			_questionManager.Add(brasatecTerminating);
@@ -697,35 +698,35 @@ namespace WordImportModule {
 		/// <param name="question"></param>
 		/// <param name="skips"></param>
 		private void WriteSkips(IQuestion question, IList<Skip> skips) {
-			// Skips are added in list order. Skip types other than Skip and National leave the
+			// Skips are added in list order. Skip types other than PreSkip and PostSkip leave the
 			// host's default SkipType.
 			foreach (Skip skip in skips) {
 				ZaldeVia.Classes.Skip brasatecSkip = new ZaldeVia.Classes.Skip();
 				switch (skip.Type) {
-					case SkipType.Skip:
-						brasatecSkip.SkipType = ESkipType.Enum.Skip;
+					case SkipType.PreSkip:
+						brasatecSkip.SkipType = ZaldeVia.Modules.SkipType.PRE_SKIP;
 						break;
-					case SkipType.National:
-						brasatecSkip.SkipType = ESkipType.Enum.NationalSkip;
+					case SkipType.PostSkip:
+						brasatecSkip.SkipType = ZaldeVia.Modules.SkipType.POST_SKIP;
 						break;
 				}
 				switch (skip.ToType) {
-					case SkipToType.Terminate:
-						brasatecSkip.SkipToType = ESkipToType.Enum.Terminate;
+					case SkipToType.NextQuestion:
+						brasatecSkip.SkipToType = ZaldeVia.Modules.SkipToType.NEXT_QUESTION;
 						break;
-					case SkipToType.Link:
-						brasatecSkip.SkipToType = ESkipToType.Enum.Link;
+					case SkipToType.EndOfBlock:
+						brasatecSkip.SkipToType = ZaldeVia.Modules.SkipToType.END_OF_BLOCK;
 						break;
-					case SkipToType.Exit:
-						brasatecSkip.SkipToType = ESkipToType.Enum.Exit;
+					case SkipToType.NextLoopIteration:
+						brasatecSkip.SkipToType = ZaldeVia.Modules.SkipToType.NEXT_LOOP_ITERATION;
 						break;
-					case SkipToType.Timeout:
-						brasatecSkip.SkipToType = ESkipToType.Enum.Timeout;
+					case SkipToType.EndOfLoop:
+						brasatecSkip.SkipToType = ZaldeVia.Modules.SkipToType.END_OF_LOOP;
 						break;
 					// Any target type not listed above, including the question type, becomes a
 					// jump to the question named in To. Only in this case is SkipTo set.
 					default:
-						brasatecSkip.SkipToType = ESkipToType.Enum.Question;
+						brasatecSkip.SkipToType = ZaldeVia.Modules.SkipToType.NAMED_QUESTION;
 						brasatecSkip.SkipTo = skip.To;
 						break;
 				}

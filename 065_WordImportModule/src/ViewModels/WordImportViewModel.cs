@@ -31,7 +31,7 @@ namespace WordImportModule.ViewModels
         {
             // Lines are joined with the platform newline; a null Alerts list throws here, so set
             // Alerts before the command runs.
-            ClipboardHelpers.SetDataObject(string.Join(System.Environment.NewLine, _alerts));
+            System.Windows.Clipboard.SetDataObject(string.Join(System.Environment.NewLine, _alerts));
         }
     }
 }

@@ -4,6 +4,11 @@ using Prism.Mvvm;
 using ZalmeRex.Core;
 using Shared;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.ZaldeVia.Modules;
+using ExerciseType = LighthouseStudio.Core.Abstractions.ExerciseType;
+using System;
+using System.Linq;
 using System.Collections.ObjectModel;
 
 namespace LayoutModule.ViewModels
@@ -95,8 +100,8 @@ namespace LayoutModule.ViewModels
 
                     // The Ciw size
                     string writeQuestionnaireCommandName = null;
-                    int sizeCiw = _study.QuestionManager.GetCiwSize();
-                    // A size of -1 from GetCiwSize is shown as "Exceeded" instead of a count, e.g.
+                    int sizeCiw = _study.QuestionManager.GetCiwFieldCount(_study);
+                    // A size of -1 from GetCiwFieldCount is shown as "Exceeded" instead of a count, e.g.
                     // "Questions (Exceeded/500 Data Fields)".
                     string backData = sizeCiw == -1 ? "Exceeded" : sizeCiw.ToString();
                     if (_licenseManager.IsCiWUnlimited)
@@ -112,25 +117,25 @@ namespace LayoutModule.ViewModels
                     studyTreeViewItem.Children.Add(new StudyTreeViewItem
                     {
                         Name = writeQuestionnaireCommandName,
-                        ClickCommand = _study.OpenWriteQuestionnaireCommand
+                        ClickCommand = new DelegateCommand(() => _study.ShowSurveyManager())
                     });
 
                     // The Exercises node appears only when the study has exercises, so an empty
                     // study never shows an empty branch.
-                    if (_study.NumTotalExercises > 0)
+                    if (_study.GetAllExerciseNames().Any())
                     {
                             var exercisesSTVI = new StudyTreeViewItem
                             {
                                 Name = "Exercises"
                             };
-                            foreach (var exerciseName in _study.AllExerciseNames)
+                            foreach (var exerciseName in _study.GetAllExerciseNames())
                             {
                                 // Each command captures its own exerciseName from the foreach, so
                                 // each node opens its own exercise.
                                 exercisesSTVI.Children.Add(new StudyTreeViewItem
                                 {
                                     Name = exerciseName,
-                                    ClickCommand = new DelegateCommand(() => _study.OpenExercise(exerciseName))
+                                    ClickCommand = new DelegateCommand(() => OpenExercise(exerciseName))
                                 });
                             }
                             studyTreeViewItem.Children.Add(exercisesSTVI);
@@ -139,18 +144,43 @@ namespace LayoutModule.ViewModels
                     studyTreeViewItem.Children.Add(new StudyTreeViewItem
                     {
                         Name = "Lists",
-                        ClickCommand = _study.ListsCommand
+                        ClickCommand = new DelegateCommand(() => _study.ShowListManager())
                     });
 
 
                     studyTreeViewItem.Children.Add(new StudyTreeViewItem
                     {
                         Name = "Questionnaire Access and Passwords",
-                        ClickCommand = _study.AccessCommand
+                        ClickCommand = new DelegateCommand(() => _study.ShowSurveyAccessWindow())
                     });
                     items.Add(studyTreeViewItem);
                 }
                 return items;
+            }
+        }
+
+        private void OpenExercise(string exerciseName)
+        {
+            var exercise = _study.GetExerciseByName(exerciseName);
+            switch (exercise.ExerciseType)
+            {
+                case ExerciseType.Aca:
+                    _study.ShowAcaSettingsWindow(exercise.ExerciseId);
+                    break;
+                case ExerciseType.Acbc:
+                    _study.ShowAcbcSettingsWindow(exercise.ExerciseId);
+                    break;
+                case ExerciseType.Cbc:
+                    _study.ShowCbcSettingsWindow(exercise.ExerciseId);
+                    break;
+                case ExerciseType.Cva:
+                    _study.ShowCvaSettingsWindow(exercise.ExerciseId);
+                    break;
+                case ExerciseType.MaxDiff:
+                    _study.ShowMaxDiffSettingsWindow(exercise.ExerciseId);
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException(nameof(exerciseName));
             }
         }
 

@@ -25,6 +25,9 @@ public partial class MainView : UserControl, IMainView
 
 		// Brings the errors pane into view whenever an error check is requested.
 		eventAggregator.GetEvent<ProjectErrorCheckRequestedEvent>().Subscribe(() => _projectErrorsPane.BringIntoView());
+
+		// The view model's start-up work (layout, last project, update check) runs once the view is shown.
+		Loaded += (sender, e) => (DataContext as ViewModels.MainViewModel)?.MainViewLoadedCommand.Execute(this);
 	}
 
 	public void LoadLayout(ILighthouseApplicationSettings applicationSettings)

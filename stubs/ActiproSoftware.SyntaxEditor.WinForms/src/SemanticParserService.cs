@@ -1,18 +1,18 @@
 // Stand-in for ActiproSoftware.SyntaxEditor's SemanticParserService (the background service that runs
 // the languages' semantic parsers) and ActiproSoftware.Products' ActiproLicenseProvider (where the
-// library looks for its licence). The stand-in languages parse on the calling thread, so the service
-// only records whether it runs; the licence provider only records the hint names.
-using System.Collections.Generic;
-
+// library looks for its licence). The stand-in languages parse on the calling thread, so there is no
+// background service to start or stop, and the stand-in needs no licence to find.
 namespace ActiproSoftware.SyntaxEditor
 {
     public static class SemanticParserService
     {
-        public static bool IsRunning { get; private set; }
+        public static void Start()
+        {
+        }
 
-        public static void Start() => IsRunning = true;
-
-        public static void Stop() => IsRunning = false;
+        public static void Stop()
+        {
+        }
     }
 }
 
@@ -20,16 +20,8 @@ namespace ActiproSoftware.Products
 {
     public static class ActiproLicenseProvider
     {
-        private static readonly List<string> _hintAssemblyNames = new List<string>();
-
-        public static IReadOnlyList<string> HintAssemblyNames => _hintAssemblyNames;
-
         public static void AddHintAssemblyName(string assemblyName)
         {
-            if (!_hintAssemblyNames.Contains(assemblyName))
-            {
-                _hintAssemblyNames.Add(assemblyName);
-            }
         }
     }
 }

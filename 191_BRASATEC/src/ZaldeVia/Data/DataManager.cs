@@ -890,28 +890,9 @@ namespace BRASATEC.ZaldeVia.Data
                 return r => true;
             }
 
-            var expressions = new List<Expression>();
             var respondentRecord = Expression.Parameter(typeof(RespondentRecord), "respondentrecord");
-            LastError = String.Empty;
-            var expressionBuilderLogic = new ExpressionBuilderLogic(_respondentsRepository.GetColumnNames());
-            try
-            {
-                var block = new ExpressionBuilder(expressionBuilderLogic, respondentRecord, LighthouseProject.CalvaVelManager.DataManagerSymbolTable, LighthouseProject.CalvaVelManager.DataManagerConfiguration).Build(logic);
-                //we only want the bool portion of the expression, not the assignment to LastLogicEvaluationResult.
-                expressions.AddRange(block.Expressions.Select(expressionBuilderLogic.NullableBoolToBool));
-            }
-            catch (CalvaVelException ex)
-            {
-                LastError += ex.Message;
-            }
-            catch (AggregateException ae) when (ae.InnerExceptions.All(e => e is CalvaVelException))
-            {
-                LastError += string.Join("\n", ae.InnerExceptions);
-            }
-            if (expressionBuilderLogic.MissingColumnNames.Count > 0)
-            {
-                LastError += "The following columns are missing: " + string.Join(",", expressionBuilderLogic.MissingColumnNames) + "Please adjust the logic to fix the issue.";
-            }
+            //we only want the bool portion of the expression, not the assignment to LastLogicEvaluationResult.
+            var expressions = BuildLogicStatements(logic, respondentRecord, (expressionBuilderLogic, e) => expressionBuilderLogic.NullableBoolToBool(e));
             // Any error, including missing columns, gives a filter that rejects everyone, and the
             // reason is left in LastError.
             if (HasError)
@@ -931,14 +912,28 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         public Func<RespondentRecord, bool?> CompileNullableFilter(string logic)
         {
-            var expressions = new List<Expression>();
             var respondentRecord = Expression.Parameter(typeof(RespondentRecord), "respondentrecord");
+            var expressions = BuildLogicStatements(logic, respondentRecord, (expressionBuilderLogic, e) => e.Type == typeof(bool?) ? e : Expression.Convert(e, typeof(bool?)));
+            if (HasError || expressions.Count == 0)
+            {
+                return r => null;
+            }
+            return Expression.Lambda<Func<RespondentRecord, bool?>>(expressions.Aggregate(Expression.OrElse), respondentRecord).Compile();
+        }
+
+        /// <summary>
+        /// Builds one expression a statement of the logic, each passed through toStatement. Errors
+        /// and missing columns are left in LastError (cleared first).
+        /// </summary>
+        private List<Expression> BuildLogicStatements(string logic, ParameterExpression respondentRecord, Func<ExpressionBuilderLogic, Expression, Expression> toStatement)
+        {
+            var expressions = new List<Expression>();
             LastError = String.Empty;
             var expressionBuilderLogic = new ExpressionBuilderLogic(_respondentsRepository.GetColumnNames());
             try
             {
                 var block = new ExpressionBuilder(expressionBuilderLogic, respondentRecord, LighthouseProject.CalvaVelManager.DataManagerSymbolTable, LighthouseProject.CalvaVelManager.DataManagerConfiguration).Build(logic);
-                expressions.AddRange(block.Expressions.Select(e => e.Type == typeof(bool?) ? e : Expression.Convert(e, typeof(bool?))));
+                expressions.AddRange(block.Expressions.Select(e => toStatement(expressionBuilderLogic, e)));
             }
             catch (CalvaVelException ex)
             {
@@ -952,11 +947,7 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 LastError += "The following columns are missing: " + string.Join(",", expressionBuilderLogic.MissingColumnNames) + "Please adjust the logic to fix the issue.";
             }
-            if (HasError || expressions.Count == 0)
-            {
-                return r => null;
-            }
-            return Expression.Lambda<Func<RespondentRecord, bool?>>(expressions.Aggregate(Expression.OrElse), respondentRecord).Compile();
+            return expressions;
         }
 
         /// <preliminary />

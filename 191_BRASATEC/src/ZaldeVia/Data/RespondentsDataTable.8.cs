@@ -197,12 +197,93 @@ namespace BRASATEC.ZaldeVia.Data
 
         public void DeleteSimulations(string strExerciseName, IDialogService dialogService)
         {
-            GlobalVariablesSingleton.Study.DataManager.DeleteSimulations(strExerciseName).GetAwaiter().GetResult();
+            using (SQLiteCommand command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                    command.Transaction = m_transaction;
+                var oProject = GetSimulatorProjectUsingGhettoSingletonStudy(dialogService);
+                if (oProject != null)
+                {
+                    foreach (var exLabel in oProject.ExerciseLabels.Where(elabel => elabel.EndsWith($"({strExerciseName})")))
+                    {
+                        var exProj = oProject.GetExercise(exLabel);
+                        if (exProj.Scenarios != null)
+                        {
+                            foreach (var scenario in exProj.Scenarios)
+                            {
+                                var key = scenario.ID;
+                                RemoveSimulatorResultsForScenario(key);
+                            }
+                        }
+                    }
+                    oProject.DeleteExercise(strExerciseName);
+
+                    byte[] data = null;
+                    using (var stream = new MemoryStream())
+                    {
+                        var binaryFormatter = new BinaryFormatter();
+                        binaryFormatter.Serialize(stream, oProject);
+                        data = stream.ToArray();
+                    }
+                    UpdateSimulatorProject(data);
+                }
+            }
+            m_connection.ReleaseMemory();
         }
 
         public void DeleteSimulationsForRun(string exerciseName, string runName, IDialogService dialogService)
         {
-            GlobalVariablesSingleton.Study.DataManager.TryToDeleteSimulationsForRun(exerciseName, runName).GetAwaiter().GetResult();
+            using (SQLiteCommand command = m_connection.CreateCommand())
+            {
+                if (m_transaction != null)
+                    command.Transaction = m_transaction;
+
+                var oProject = GetSimulatorProjectUsingGhettoSingletonStudy(dialogService);
+
+                if (oProject != null)
+                {
+                    var latentClassGroupsWithMemberships = GetLatentClassGroupsAndMemberships(runName);
+
+                    var exerciseLabelsForExercise = oProject.ExerciseLabels.Where(label => label.EndsWith($"({exerciseName})"));
+                    IEnumerable<string> exerciseLabelsForRunAndExercise = null;
+                    if (latentClassGroupsWithMemberships != null)
+                    {
+
+                        exerciseLabelsForRunAndExercise = latentClassGroupsWithMemberships.Select(kvp => GetExerciseInfoLabel(exerciseName, runName, kvp.Key + 1));
+                    }
+                    else
+                        exerciseLabelsForRunAndExercise = new List<string>() { GetExerciseInfoLabel(exerciseName, runName) };
+
+                    if (exerciseLabelsForExercise.Count() == exerciseLabelsForRunAndExercise.Count())
+                    {
+
+                        foreach (var exerciseLabel in exerciseLabelsForRunAndExercise)
+                        {
+                            var exerInfo = oProject.GetExercise(exerciseLabel);
+                            if (exerInfo.Scenarios != null)
+                            {
+                                foreach (var scenario in exerInfo.Scenarios)
+                                {
+                                    var key = scenario.ID;
+                                    RemoveSimulatorResultsForScenario(key);
+                                }
+                            }
+                            oProject.DeleteExerciseForRun(exerciseName, exerciseLabel);
+                        }
+                    }
+
+                    byte[] data = null;
+                    using (var stream = new MemoryStream())
+                    {
+                        var binaryFormatter = new BinaryFormatter();
+                        binaryFormatter.Serialize(stream, oProject);
+                        data = stream.ToArray();
+                    }
+                    UpdateSimulatorProject(data);
+                }
+            }
+
+            m_connection.ReleaseMemory();
         }
 
         public bool HasSimulatorResults(string scenarioKey, string itemKey)

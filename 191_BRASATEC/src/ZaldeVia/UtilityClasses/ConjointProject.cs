@@ -66,5 +66,45 @@ namespace BRASATEC.ZaldeVia.UtilityClasses
             oInfo.MasterExerciseInfo = m_oInfo;
             return false;
         }
+
+        /// <summary>
+        /// The exercise that carries the label.
+        /// </summary>
+        public ConjointExerciseInfo GetExercise(string exerciseLabel)
+        {
+            return (ConjointExerciseInfo)_exercises.Single(conjointExerciseInfo => conjointExerciseInfo.ExerciseLabel == exerciseLabel);
+        }
+
+        /// <summary>
+        /// Removes every exercise added under the exercise name.
+        /// </summary>
+        public void DeleteExercise(string exName)
+        {
+            foreach (var label in _exerciseLabelsToExerciseName.Where(kvp => kvp.Value == exName).Select(kvp => kvp.Key).ToList())
+            {
+                RemoveLabel(label);
+            }
+            _masterExerciseInfos.Remove(exName);
+        }
+
+        /// <summary>
+        /// Removes the one exercise (a run, or a latent-class group of a run) that carries the label;
+        /// the exercise name's first exercise is forgotten once none is left under that name.
+        /// </summary>
+        public void DeleteExerciseForRun(string exName, string exerciseLabel)
+        {
+            RemoveLabel(exerciseLabel);
+            if (!_exerciseLabelsToExerciseName.ContainsValue(exName))
+            {
+                _masterExerciseInfos.Remove(exName);
+            }
+        }
+
+        private void RemoveLabel(string exerciseLabel)
+        {
+            _exerciseLabels.Remove(exerciseLabel);
+            _exerciseLabelsToExerciseName.Remove(exerciseLabel);
+            _exercises.RemoveAll(conjointExerciseInfo => conjointExerciseInfo.ExerciseLabel == exerciseLabel);
+        }
     }
 }

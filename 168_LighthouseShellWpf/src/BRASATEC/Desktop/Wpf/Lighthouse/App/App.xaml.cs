@@ -35,6 +35,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.App
         {
             var assemblyVersion = Assembly.GetExecutingAssembly().GetName().Version;
             LighthouseApplicationSingleton.Instance.Version = assemblyVersion;
+            InitializeFeatureFlags();
 
             _traceFile = Path.Combine(LighthouseApplicationSingleton.Instance.GetUserApplicationDataFolder(),
                 $"application{assemblyVersion}.log");
@@ -63,6 +64,15 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.App
             System.Windows.Forms.Application.CurrentCulture = CultureInfo.CreateSpecificCulture("en-US");
 
             base.OnStartup(e);
+        }
+
+        private static void InitializeFeatureFlags()
+        {
+            bool strictMode = false;
+            BRASATEC.Shared.FeatureFlags.FeatureFlags.Initialize(
+                new BRASATEC.Shared.FeatureFlags.JsonFileFeatureFlagOverrideStore(BRASATEC.Shared.FeatureFlags.FeatureFlags.GetDefaultOverrideFilePath()),
+                key => System.Configuration.ConfigurationManager.AppSettings[key],
+                strictMode);
         }
 
         protected override void OnExit(ExitEventArgs e)
@@ -168,6 +178,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.App
             containerRegistry.RegisterSingleton<ILicensing, BRASATEC.Desktop.Licensing.LicenseManager.Licensing>();
             containerRegistry.RegisterSingleton<ILicenseManager, LicenseManager>();
             containerRegistry.RegisterSingleton<ITelemetry, Telemetry>();
+            containerRegistry.RegisterSingleton<IExternalProcessService, ExternalProcessService>();
 
         }
 
@@ -203,6 +214,8 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.App
                 LighthouseApplicationSingleton.Instance.LicenseManager = Container.Resolve<ILicenseManager>();
                 LighthouseApplicationSingleton.Instance.EventAggregator = Container.Resolve<IEventAggregator>();
                 LighthouseApplicationSingleton.Instance.Telemetry = Container.Resolve<ITelemetry>();
+                LighthouseApplicationSingleton.Instance.LocalTestServer = new BRASATEC.Desktop.LocalServer.LighthouseStudio.LocalTestServer(LighthouseApplicationSingleton.Instance);
+                BRASATEC.ZaldeVia.Extensions.ProcessExtensions.Instance = Container.Resolve<IExternalProcessService>();
                 // Any failure from here back to base.InitializeShell is shown, logged and ends the
                 // process with exit code 1 rather than leaving a half-built shell.
                 LighthouseApplicationSingleton.Instance.DialogService.Show(System.Windows.Application.Current.MainWindow, false);

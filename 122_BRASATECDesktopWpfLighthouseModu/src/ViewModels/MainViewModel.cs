@@ -725,7 +725,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
     private void LighthouseStudioSettingsExecute()
     {
-      var applicationSettingsWindow = new global::LighthouseStudio.Core.Wpf.Windows.ApplicationSettingsWindow{DataContext = new global::LighthouseStudio.Core.ViewModels.ApplicationSettingsViewModel(_applicationSettings)};
+      var applicationSettingsWindow = new global::BRASATEC.Desktop.Wpf.Lighthouse.Application.Views.ApplicationSettingsWindow{DataContext = new global::BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels.ApplicationSettingsViewModel(_applicationSettings)};
       _dialogService.Show(applicationSettingsWindow);
     }
 

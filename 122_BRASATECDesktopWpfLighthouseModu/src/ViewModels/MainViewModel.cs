@@ -1608,9 +1608,9 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       ApiResponse<VersionCheckResponse> response;
 
-      // The stored int is cast to VersionCheckOptions. When the key is missing, 0 is used. A
-      // manual check (showDialog) runs even when automatic checks are disabled.
-      VersionCheckOptions setting = (VersionCheckOptions)_applicationSettings.GetSetting<int>("Application_Settings.AutoCheckForUpdates", 0);
+      // The settings window stores Disable, CheckPopup or CheckBar; when the key is missing,
+      // Disable is used. A manual check (showDialog) runs even when automatic checks are disabled.
+      VersionCheckOptions setting = _applicationSettings.GetSetting("Application_Settings.AutoCheckForUpdates", VersionCheckOptions.Disable);
       if (showDialog || setting != VersionCheckOptions.Disable)
       {
         var baseUrl = System.Configuration.ConfigurationManager.AppSettings["VersionCheckerBaseUrl"];
@@ -1652,25 +1652,17 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
               _dialogService.Present(message, "Update Check", UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
           }
-          else if (setting == VersionCheckOptions.Latest && (response.Model.Latest.Version > version || response.Model.Update.Version > version)
-                   || setting == VersionCheckOptions.Update && response.Model.Update.Version > version)
+          else if (response.Model.Latest.Version > version || response.Model.Update.Version > version)
           {
-
-            if (showDialog)
+            // A manual check and CheckPopup show the update window; CheckBar shows a banner.
+            if (showDialog || setting == VersionCheckOptions.CheckPopup)
             {
-              // Offer user option to upgrade or go to history page for more information.             
-              VersionUpdateForm form = new VersionUpdateForm();
-              form.Initialize(response.Model, setting, false);
+              // Offer user option to upgrade or go to history page for more information. The
+              // window's own check option (new versions, updates only, none) is none of the
+              // choices the settings store, so it is hidden and not saved.
+              VersionUpdateForm form = new VersionUpdateForm { ShowStartupOption = false };
+              form.Initialize(response.Model, VersionCheckOptions.Latest, false);
               _dialogService.Show(form);
-
-              // The update form can change the check option, so it is saved back only when it
-              // differs from the stored value.
-              if (setting != (VersionCheckOptions)form.UpdateOption)
-              {
-                _applicationSettings.Load();
-                _applicationSettings.SetSetting("Application_Settings.AutoCheckForUpdates", (int)form.UpdateOption);
-                _applicationSettings.Save();
-              }
             }
             else
             {

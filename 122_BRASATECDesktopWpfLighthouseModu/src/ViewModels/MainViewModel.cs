@@ -103,6 +103,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     private readonly ILicenseManager _licenseManager;
     private readonly BRASATEC.Desktop.Application.Telemetry.ITelemetry _telemetry;
     private readonly string _userSamplesFolder;
+    private readonly global::LighthouseStudio.Core.Classes.Mcp.LighthouseMcpPipeServer _mcpPipeServer = new global::LighthouseStudio.Core.Classes.Mcp.LighthouseMcpPipeServer();
 
     const string LastUsedProjectFilePathKey = "Last_Settings.ProjectFilePath";
 
@@ -758,6 +759,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     private void ExitExecute()
     {
       CloseProject(false);
+      _mcpPipeServer.Stop();
       System.Windows.Application.Current.Shutdown();
     }
 
@@ -1877,6 +1879,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       if (!_mainViewLoaded)
       {
         _mainViewLoaded = true;
+        _mcpPipeServer.Start();
 
         InitializationBusy = true;
         InitializationProgress = "Initializing...";
@@ -2485,6 +2488,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     private void SetCurrentStudy(Study study)
     {
       CurrentProject = study;
+      _mcpPipeServer.SetCurrentProject(study);
 
       if (CurrentProject == null)
       {

@@ -13,5 +13,13 @@ public partial class ApplicationWindow
 	{
 		InitializeComponent();
 	}
+
+	/// <summary>
+	/// Closing the window runs the view model's closing command, which announces the exit.
+	/// </summary>
+	private void ApplicationWindow_OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
+	{
+		(DataContext as ViewModels.ApplicationWindowViewModel)?.ClosingCommand.Execute();
+	}
 }
 }

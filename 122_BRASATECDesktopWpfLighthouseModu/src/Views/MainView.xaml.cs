@@ -30,6 +30,15 @@ public partial class MainView : UserControl, IMainView
 		Loaded += (sender, e) => (DataContext as ViewModels.MainViewModel)?.MainViewLoadedCommand.Execute(this);
 	}
 
+	/// <summary>
+	/// A banner button reports its text as the chosen action; the banner is in the button's Tag.
+	/// </summary>
+	private void BannerAction_Click(object sender, System.Windows.RoutedEventArgs e)
+	{
+		var button = (Button)sender;
+		(DataContext as ViewModels.MainViewModel)?.NotificationBanners.Act((BRASATEC.Desktop.Wpf.NotificationBanners.NotificationBannerInfo)button.Tag, (string)button.Content);
+	}
+
 	public void LoadLayout(ILighthouseApplicationSettings applicationSettings)
 	{
 		applicationSettings.Load();

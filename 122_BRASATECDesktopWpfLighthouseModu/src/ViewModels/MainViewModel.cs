@@ -103,6 +103,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     private readonly ILicenseManager _licenseManager;
     private readonly BRASATEC.Desktop.Application.Telemetry.ITelemetry _telemetry;
     private readonly string _userSamplesFolder;
+    private readonly global::LighthouseStudio.Core.Classes.Mcp.LighthouseMcpPipeServer _mcpPipeServer = new global::LighthouseStudio.Core.Classes.Mcp.LighthouseMcpPipeServer();
 
     const string LastUsedProjectFilePathKey = "Last_Settings.ProjectFilePath";
 
@@ -725,7 +726,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
     private void LighthouseStudioSettingsExecute()
     {
-      var applicationSettingsWindow = new global::LighthouseStudio.Core.Wpf.Windows.ApplicationSettingsWindow{DataContext = new global::LighthouseStudio.Core.ViewModels.ApplicationSettingsViewModel(_applicationSettings)};
+      var applicationSettingsWindow = new global::BRASATEC.Desktop.Wpf.Lighthouse.Application.Views.ApplicationSettingsWindow{DataContext = new global::BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels.ApplicationSettingsViewModel(_applicationSettings)};
       _dialogService.Show(applicationSettingsWindow);
     }
 
@@ -758,6 +759,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     private void ExitExecute()
     {
       CloseProject(false);
+      _mcpPipeServer.Stop();
       System.Windows.Application.Current.Shutdown();
     }
 
@@ -1608,9 +1610,9 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       ApiResponse<VersionCheckResponse> response;
 
-      // The stored int is cast to VersionCheckOptions. When the key is missing, 0 is used. A
-      // manual check (showDialog) runs even when automatic checks are disabled.
-      VersionCheckOptions setting = (VersionCheckOptions)_applicationSettings.GetSetting<int>("Application_Settings.AutoCheckForUpdates", 0);
+      // The settings window stores Disable, CheckPopup or CheckBar; when the key is missing,
+      // Disable is used. A manual check (showDialog) runs even when automatic checks are disabled.
+      VersionCheckOptions setting = _applicationSettings.GetSetting("Application_Settings.AutoCheckForUpdates", VersionCheckOptions.Disable);
       if (showDialog || setting != VersionCheckOptions.Disable)
       {
         var baseUrl = System.Configuration.ConfigurationManager.AppSettings["VersionCheckerBaseUrl"];
@@ -1652,25 +1654,17 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
               _dialogService.Present(message, "Update Check", UserInteractionOption.OK, UserInteractionIcon.Warning);
             }
           }
-          else if (setting == VersionCheckOptions.Latest && (response.Model.Latest.Version > version || response.Model.Update.Version > version)
-                   || setting == VersionCheckOptions.Update && response.Model.Update.Version > version)
+          else if (response.Model.Latest.Version > version || response.Model.Update.Version > version)
           {
-
-            if (showDialog)
+            // A manual check and CheckPopup show the update window; CheckBar shows a banner.
+            if (showDialog || setting == VersionCheckOptions.CheckPopup)
             {
-              // Offer user option to upgrade or go to history page for more information.             
-              VersionUpdateForm form = new VersionUpdateForm();
-              form.Initialize(response.Model, setting, false);
+              // Offer user option to upgrade or go to history page for more information. The
+              // window's own check option (new versions, updates only, none) is none of the
+              // choices the settings store, so it is hidden and not saved.
+              VersionUpdateForm form = new VersionUpdateForm { ShowStartupOption = false };
+              form.Initialize(response.Model, VersionCheckOptions.Latest, false);
               _dialogService.Show(form);
-
-              // The update form can change the check option, so it is saved back only when it
-              // differs from the stored value.
-              if (setting != (VersionCheckOptions)form.UpdateOption)
-              {
-                _applicationSettings.Load();
-                _applicationSettings.SetSetting("Application_Settings.AutoCheckForUpdates", (int)form.UpdateOption);
-                _applicationSettings.Save();
-              }
             }
             else
             {
@@ -1885,6 +1879,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       if (!_mainViewLoaded)
       {
         _mainViewLoaded = true;
+        _mcpPipeServer.Start();
 
         InitializationBusy = true;
         InitializationProgress = "Initializing...";
@@ -2493,6 +2488,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     private void SetCurrentStudy(Study study)
     {
       CurrentProject = study;
+      _mcpPipeServer.SetCurrentProject(study);
 
       if (CurrentProject == null)
       {

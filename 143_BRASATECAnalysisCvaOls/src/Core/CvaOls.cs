@@ -62,7 +62,7 @@ namespace BRASATEC.Analysis.Cva.Ols.Core
 
 					var rescaleFactor = 1.0;
 
-					if (buildFileReader.ResponseCoding != CvaResponseCoding.None)
+					if (buildFileReader.ResponseCoding != CvaResponseCoding.Rank)
 					{
 						// Rating scales are rescaled to a span of 6, e.g. a 1 to 10 scale gives 6
 						// / 9; rank coding and a zero span keep a factor of 1.

@@ -8,7 +8,10 @@ namespace BRASATEC.Design.Cva.Designer.Abstractions
 	/// </summary>
 	public class CvaDesignVersion : ConjointDesignVersion
 	{
-		public double Efficiency { get; set; }
+		/// <summary>
+		/// NaN until computed; the test design computes it for a version read back without it.
+		/// </summary>
+		public double Efficiency { get; set; } = double.NaN;
 
 		/// <summary>
 		/// A copy whose tasks are copies too, so changing a level in it leaves this version as is.

@@ -1,5 +1,5 @@
 // Stand-in for the COM utility-graph component's interop type UtilityGraph (the interop assembly is not available
-// here). Nothing implements it: the object only comes from the installed COM component, created by CLSID.
+// here). UtilityGraphClass, a plain stand-in that draws nothing, implements it.
 namespace Interop.Legacy.CoUtilGraph
 {
     /// <summary>

@@ -142,9 +142,7 @@ namespace BRASATEC.ZaldeVia.Classes
             double dRSq = 0.0;
             double[] adUtilities = null;
 
-            var evaluator =
-                (IUtilityGraph2)(UtilityGraph)Activator.CreateInstance(
-                    Marshal.GetTypeFromCLSID(new Guid("CBC00C01-5205-11D1-A694-444553540000")));
+            var evaluator = new UtilityGraphClass();
 
             evaluator.SetParentWindow(new WindowInteropHelper(window).Handle.ToInt32());
 

@@ -91,7 +91,7 @@ public class AcbcHbAnalyzer : IAnalyzer
             Mouse.OverrideCursor = Cursors.Wait;
 
             var engine = GetEstimationEngine();
-            var evaluator = (IUtilityGraph3)(CoUtilGraph.UtilityGraph)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CBC00C01-5205-11D1-A694-444553540000")));
+            var evaluator = (IUtilityGraph3)(CoUtilGraph.UtilityGraph)new CoUtilGraph.UtilityGraphClass();
             evaluator.SetParentWindow(new WindowInteropHelper(window).Handle.ToInt32());
             var success = engine.Estimate(acbcBuild.BuildFile, evaluator);
             window.Activate();

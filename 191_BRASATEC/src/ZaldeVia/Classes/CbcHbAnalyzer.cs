@@ -99,7 +99,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             _progress.Report(double.NaN, "Estimating...");
             var engine = GetEstimationEngine();
-            var evaluator = (IUtilityGraph3)(CoUtilGraph.UtilityGraph)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CBC00C01-5205-11D1-A694-444553540000")));
+            var evaluator = (IUtilityGraph3)(CoUtilGraph.UtilityGraph)new CoUtilGraph.UtilityGraphClass();
             evaluator.SetParentWindow(new WindowInteropHelper(window).Handle.ToInt32());
 
             var success = engine.Estimate(buildFile, evaluator, null);

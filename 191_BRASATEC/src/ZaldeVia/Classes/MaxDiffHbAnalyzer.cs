@@ -137,7 +137,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 return new Shared.OperationResult.OperationResult<AnalyzerResult>(Shared.OperationResult.OperationResultStatus.Cancelled, null, null);
 
             // Launch the utility graph
-            IUtilityGraph3 utilityGraph = (IUtilityGraph3)(CoUtilGraph.UtilityGraph)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("CBC00C01-5205-11D1-A694-444553540000")));
+            IUtilityGraph3 utilityGraph = (IUtilityGraph3)(CoUtilGraph.UtilityGraph)new CoUtilGraph.UtilityGraphClass();
             utilityGraph.SetParentWindow(new WindowInteropHelper(window).Handle.ToInt32());
             var legacyUtilitiesProvider = new Desktop.WinForms.Analysis.MaxDiff.UtilityGraphAdapter(utilityGraph);
 

@@ -484,7 +484,7 @@ namespace FarPoint.Win.Spread
             _view.RowHeadersVisible = sheet.RowHeader.Visible;
             for (int c = 0; c < _view.ColumnCount; c++)
             {
-                _view.Columns[c].Width = Math.Max(2, (int)sheet.Columns[c].Width);
+                _view.Columns[c].Width = Math.Max(_view.Columns[c].MinimumWidth, (int)sheet.Columns[c].Width);
                 _view.Columns[c].Visible = sheet.Columns[c].Visible;
                 _view.Columns[c].SortMode = DataGridViewColumnSortMode.NotSortable;
                 _view.Columns[c].HeaderText = sheet.Columns[c].Label ?? sheet.ColumnHeader.Cells[sheet.ColumnHeader.RowCount - 1, c].Text;

@@ -498,7 +498,7 @@ namespace FarPoint.Win.Spread
     /// One sheet: cells keyed by position, rows and columns that grow on demand, spans and a cursor
     /// (the active cell).
     /// </summary>
-    public class SheetView
+    public class SheetView : System.ComponentModel.ISupportInitialize
     {
         private Dictionary<(int Row, int Column), CellData> _cells = new Dictionary<(int, int), CellData>();
         private Dictionary<int, Column> _columns = new Dictionary<int, Column>();
@@ -528,7 +528,27 @@ namespace FarPoint.Win.Spread
         /// </summary>
         internal event EventHandler Changed;
 
-        internal void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
+        internal void OnChanged()
+        {
+            if (_initCount == 0)
+                Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        private int _initCount;
+
+        /// <summary>
+        /// Holds back the repaints while the designer sets the sheet up.
+        /// </summary>
+        public void BeginInit() => _initCount++;
+
+        /// <summary>
+        /// Ends the set-up: the showing control repaints once, with every setting made.
+        /// </summary>
+        public void EndInit()
+        {
+            if (_initCount > 0 && --_initCount == 0)
+                OnChanged();
+        }
 
         public string SheetName { get; set; } = "Sheet1";
 

@@ -291,7 +291,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.WordImport
         /// </summary>
         private void WritePageBreak()
         {
-            _lighthouseProject.NameManager.AddMangleIfVerified("PageBreak", NameType.Question, out var mangledName, out var userName);
+            _lighthouseProject.NameManager.AddMangleIfVerified("PageBreak", NameType.PageBreak, out var mangledName, out var userName);
 
             var pageBreak = new Classes.PageBreak()
             {

@@ -170,7 +170,8 @@ namespace BRASATEC.Shared.CalvaVel.Core
 
             var trueTypes = Visit(expressions[1]);
             var falseTypes = Visit(expressions[2]);
-            var commonTypes = trueTypes.Where(falseTypes.Contains).ToList();
+            // Asked both ways, as a whole number on one side counts as a number on the other.
+            var commonTypes = trueTypes.Where(falseTypes.Contains).Concat(falseTypes.Where(trueTypes.Contains)).ToList();
             if (commonTypes.Count == 0)
             {
                 throw new TypeCheckException(string.Format(TypeCheckException.NotMatchingBranchesFormat,

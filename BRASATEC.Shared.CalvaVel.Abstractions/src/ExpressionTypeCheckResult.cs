@@ -5,7 +5,8 @@ using System.Linq;
 namespace BRASATEC.Shared.CalvaVel.Abstractions
 {
     /// <summary>
-    /// The types an expression may have; an Integer is always a Number as well.
+    /// The types an expression may have. A whole number is the one type Integer, which also counts
+    /// as a Number (and as a Decimal, the name some callers read a number by).
     /// </summary>
     public class ExpressionTypeCheckResult : IEnumerable<CalvaVelType>
     {
@@ -21,9 +22,9 @@ namespace BRASATEC.Shared.CalvaVel.Abstractions
                 }
             }
 
-            if (_types.Contains(CalvaVelType.Integer) && !_types.Contains(CalvaVelType.Number))
+            if (_types.Contains(CalvaVelType.Integer))
             {
-                _types.Add(CalvaVelType.Number);
+                _types.Remove(CalvaVelType.Number);
             }
         }
 
@@ -40,7 +41,8 @@ namespace BRASATEC.Shared.CalvaVel.Abstractions
 
         public int Count => _types.Count;
 
-        public bool Contains(CalvaVelType type) => _types.Contains(type);
+        public bool Contains(CalvaVelType type) => _types.Contains(type)
+            || ((type == CalvaVelType.Number || type == CalvaVelType.Decimal) && _types.Any(t => t == CalvaVelType.Number || t == CalvaVelType.Decimal || t == CalvaVelType.Integer));
 
         public bool IsSingle(CalvaVelType type) => _types.Count > 0 && _types.All(t => t == type || (type == CalvaVelType.Number && t == CalvaVelType.Integer));
 

@@ -261,7 +261,7 @@ namespace BRASATEC.ZaldeVia.Modules
 					results.Add(new CalvaVelResult(CalvaVelResultStatus.Error, region: null, "The logic is empty."));
 				else if (perlTranslator.LongestStatementPathSize > 1)
 					results.Add(new CalvaVelResult(CalvaVelResultStatus.Error, region: null, "The logic must be a single line."));
-				else if (result.Types.Count != 1 || !result.Contains(CalvaVelType.Number))
+				else if (result.Types.Count != 1 || !result.Contains(CalvaVelType.Boolean))
 				{
 					// Unknown types are let through without an error.
 					if (!result.Contains(CalvaVelType.Unknown))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BRASATEC.Shared.CalvaVel.Abstractions;
 
 namespace BRASATEC.Desktop.Data.Lighthouse.Scripting
@@ -34,9 +35,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Scripting
             LoopVariableDeclaration
         }
 
+        /// <summary>
+        /// The questions declare their variables here, so each is also a QuestionName, which the
+        /// functions that take a question by name (Answered, Shown...) accept.
+        /// </summary>
         public void AddVariableDeclaration(string name, CalvaVelType scriptType, params CalvaVelType[] moreScriptTypes)
         {
-            AddVarDef(name, DefaultVarDefType, scriptType, moreScriptTypes);
+            AddVarDef(name, DefaultVarDefType, scriptType, (moreScriptTypes ?? Array.Empty<CalvaVelType>()).Concat(new[] { CalvaVelType.QuestionName }).ToArray());
         }
 
         public void AddVarDef(string name, VariableDeclarationType variableDeclarationType, CalvaVelType scriptType, params CalvaVelType[] moreScriptTypes)

@@ -114,7 +114,7 @@ namespace LighthouseStudio.Core.Classes.Extensions
                                 symbolTableBuilder.AddVarDef(
                                     list.Name,
                                     SymbolTableBuilder.VariableDeclarationType.VariableDeclaration,
-                                    CalvaVelType.SimpleList);
+                                    CalvaVelType.SimpleList, CalvaVelType.ListName);
                                 break;
 
                             case QListType.Constructed:
@@ -145,7 +145,7 @@ namespace LighthouseStudio.Core.Classes.Extensions
                                     : SymbolTableBuilder.VariableDeclarationType.VariableDeclaration;
 
                                 symbolTableBuilder.AddVarDef(
-                                    list.Name, definitionType, CalvaVelType.SimpleList);
+                                    list.Name, definitionType, CalvaVelType.SimpleList, CalvaVelType.ListName);
                                 break;
 
                             default:

@@ -79,6 +79,22 @@ namespace Studio.Tests
             Assert.Equal(new[] { "Question 'Q3' - Skip Logic - The function 'Shown' is being used with the wrong type or the wrong number of arguments." }, VerifySkip(skip));
         }
 
+        // Respondent filters (and the skip editor and quotas) check their logic this way: true/false
+        // logic passes, a number is refused.
+        [Fact]
+        public void AFiltersLogicMustEvaluateToTrueOrFalse()
+        {
+            var manager = NewStudy().CalvaVelManager;
+            var filters = new FilterManager(null);
+            filters.Filters.Add(new Filter("Passes", "Answered(Q1) And Q2 > 5", ""));
+            filters.Filters.Add(new Filter("Number", "Q2 + 5", ""));
+
+            Assert.True(filters.VerifyRespFilterLogic(new List<string> { "Passes" }, manager.AuthoringSymbolTable, manager.AuthoringConfiguration, out var passed));
+            Assert.Empty(passed);
+            Assert.False(filters.VerifyRespFilterLogic(new List<string> { "Number" }, manager.AuthoringSymbolTable, manager.AuthoringConfiguration, out var refused));
+            Assert.Equal("Filter: 'Number' - The logic must evaluate to true or false.", Assert.Single(refused).Text);
+        }
+
         // The numeric question's bounds are verified as a free-format numeric variable's are (the
         // same call; the question and the progress bar settings hold a WPF colour). The error
         // messages are the defaults the manager starts with; its constructor also makes a WPF-bound

@@ -14,8 +14,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.Views
         /// </summary>
         public ApplicationSettingsWindow()
         {
-            // The settings window holds only an empty tab control, which is left for other code to
-            // fill.
+            // The window's tabs bind the settings view model given as its DataContext.
             InitializeComponent();
         }
     }

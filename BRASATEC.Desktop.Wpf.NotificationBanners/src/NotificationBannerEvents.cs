@@ -17,8 +17,8 @@ namespace BRASATEC.Desktop.Wpf.NotificationBanners
     }
 
     /// <summary>
-    /// Reports the button chosen on a banner (its ID and the button text); "More Info" when the
-    /// more-information link was chosen.
+    /// Reports the button chosen on a banner (its ID and the button text);
+    /// <see cref="NotificationBannersViewModel.MoreInfoAction"/> when the more-information link was chosen.
     /// </summary>
     public class NotificationBannerActionEvent : PubSubEvent<NotificationBannerActionParameters>
     {

@@ -12,7 +12,8 @@ namespace BRASATEC.Desktop.Wpf.NotificationBanners
     /// </summary>
     public class NotificationBannersViewModel : BindableBase
     {
-        public const string MoreInfoAction = "More Info";
+        // The action the "More Info" button reports, in the form its readers check.
+        public const string MoreInfoAction = "Constant@MoreInfo";
 
         private readonly IEventAggregator _eventAggregator;
 
@@ -50,7 +51,7 @@ namespace BRASATEC.Desktop.Wpf.NotificationBanners
         }
 
         /// <summary>
-        /// Publishes the chosen action; any action but "More Info" closes the banner.
+        /// Publishes the chosen action; any action but <see cref="MoreInfoAction"/> closes the banner.
         /// </summary>
         public void Act(NotificationBannerInfo banner, string action)
         {

@@ -31,12 +31,13 @@ public partial class MainView : UserControl, IMainView
 	}
 
 	/// <summary>
-	/// A banner button reports its text as the chosen action; the banner is in the button's Tag.
+	/// A banner button reports its text as the chosen action (the More Info button its
+	/// CommandParameter); the banner is in the button's Tag.
 	/// </summary>
 	private void BannerAction_Click(object sender, System.Windows.RoutedEventArgs e)
 	{
 		var button = (Button)sender;
-		(DataContext as ViewModels.MainViewModel)?.NotificationBanners.Act((BRASATEC.Desktop.Wpf.NotificationBanners.NotificationBannerInfo)button.Tag, (string)button.Content);
+		(DataContext as ViewModels.MainViewModel)?.NotificationBanners.Act((BRASATEC.Desktop.Wpf.NotificationBanners.NotificationBannerInfo)button.Tag, (string)(button.CommandParameter ?? button.Content));
 	}
 
 	public void LoadLayout(ILighthouseApplicationSettings applicationSettings)

@@ -93,12 +93,11 @@ namespace Studio.Tests
             }
         }
 
-        // The filters form and the data management form stop later in their designers for want of their
-        // resources; the automatic filters form, opened from the filters form, has none.
+        // The filters form's designer casts its sheets to ISupportInitialize, as the Spread's sheets implement it.
         [Fact]
-        public void TheAutomaticFiltersFormOpensWithItsFiltersSheet()
+        public void TheFiltersFormOpensWithItsFiltersSheet()
         {
-            using (var form = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.AutoFiltersForm())
+            using (var form = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.FiltersForm())
             {
                 Assert.NotEmpty(form.Controls);
             }

@@ -318,7 +318,7 @@ namespace WordImportModule {
 			// needed. The name that comes back is used, not the base.
 			string message = null, newName = null;
 			((ZaldeVia.Classes.NameManager)ZaldeVia.Classes.GlobalVariablesSingleton.EventManager.GetListener("NameManager")).AddMangleIfVerified(
-				"PageBreak", ENameType.Enum.QUESTION, ref message, ref newName);
+				"PageBreak", ENameType.Enum.PAGE_BREAK, ref message, ref newName);
 			ZaldeVia.Classes.PageBreak question = new ZaldeVia.Classes.PageBreak() {
 				Name = newName
 			};

@@ -71,10 +71,10 @@ namespace Studio.Tests
         }
 
         [Fact]
-        public void WithTheBarChoiceANewerVersionIsShownInABanner()
+        public void WithACheckChosenANewerVersionIsShownInABanner()
         {
             var settings = new LighthouseApplicationSettings(_settingsFile);
-            settings.SetSetting(Key, VersionCheckOptions.CheckBar);
+            settings.SetSetting(Key, VersionCheckOptions.OncePerWindowsSession);
             settings.Save();
 
             var banners = CheckAtStart(new LighthouseApplicationSettings(_settingsFile));

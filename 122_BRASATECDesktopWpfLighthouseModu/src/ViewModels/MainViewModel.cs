@@ -1610,8 +1610,10 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       ApiResponse<VersionCheckResponse> response;
 
-      // The settings window stores Disable, CheckPopup or CheckBar; when the key is missing,
-      // Disable is used. A manual check (showDialog) runs even when automatic checks are disabled.
+      // The settings window (154's) stores Disable, OncePerInstall or OncePerWindowsSession (191's
+      // unused twin: CheckPopup or CheckBar); any choice but Disable checks at start, and only
+      // CheckPopup shows the window. When the key is missing, Disable is used. A manual check
+      // (showDialog) runs even when automatic checks are disabled.
       VersionCheckOptions setting = _applicationSettings.GetSetting("Application_Settings.AutoCheckForUpdates", VersionCheckOptions.Disable);
       if (showDialog || setting != VersionCheckOptions.Disable)
       {

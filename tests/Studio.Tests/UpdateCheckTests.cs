@@ -71,16 +71,34 @@ namespace Studio.Tests
         }
 
         [Fact]
-        public void WithACheckChosenANewerVersionIsShownInABanner()
+        public void OncePerWindowsSessionANewerVersionIsShownInABannerAtTheFirstStart()
         {
             var settings = new LighthouseApplicationSettings(_settingsFile);
             settings.SetSetting(Key, VersionCheckOptions.OncePerWindowsSession);
             settings.Save();
 
             var banners = CheckAtStart(new LighthouseApplicationSettings(_settingsFile));
+            var again = CheckAtStart(new LighthouseApplicationSettings(_settingsFile));
 
             Assert.Equal(1, _requests);
             Assert.Equal("VersionUpdate", Assert.Single(banners).ID);
+            Assert.Empty(again);
+        }
+
+        [Fact]
+        public void OncePerInstallChecksAtTheFirstStartOfAVersionOnly()
+        {
+            var settings = new LighthouseApplicationSettings(_settingsFile);
+            settings.SetSetting(Key, VersionCheckOptions.OncePerInstall);
+            settings.Save();
+
+            CheckAtStart(new LighthouseApplicationSettings(_settingsFile));
+            var again = CheckAtStart(new LighthouseApplicationSettings(_settingsFile));
+            LighthouseApplicationSingleton.Instance.Version = new Version(9, 15, 0, 0);
+            CheckAtStart(new LighthouseApplicationSettings(_settingsFile));
+
+            Assert.Empty(again);
+            Assert.Equal(2, _requests);
         }
 
         [Fact]

@@ -1611,10 +1611,31 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       ApiResponse<VersionCheckResponse> response;
 
       // The settings window (154's) stores Disable, OncePerInstall or OncePerWindowsSession (191's
-      // unused twin: CheckPopup or CheckBar); any choice but Disable checks at start, and only
-      // CheckPopup shows the window. When the key is missing, Disable is used. A manual check
-      // (showDialog) runs even when automatic checks are disabled.
+      // unused twin: CheckPopup or CheckBar); any choice but Disable checks at start (the once
+      // choices only as their names say), and only CheckPopup shows the window. When the key is
+      // missing, Disable is used. A manual check (showDialog) runs even when automatic checks are
+      // disabled.
       VersionCheckOptions setting = _applicationSettings.GetSetting("Application_Settings.AutoCheckForUpdates", VersionCheckOptions.Disable);
+      // Once per install: not again for the version last checked; once per Windows session: not
+      // again since the machine last started.
+      if (!showDialog && setting == VersionCheckOptions.OncePerInstall)
+      {
+        var installed = LighthouseApplicationSingleton.Instance.Version.ToString();
+        if (_applicationSettings.GetSetting("Application_Settings.UpdateCheckedVersion", "") == installed)
+          return;
+        _applicationSettings.Load();
+        _applicationSettings.SetSetting("Application_Settings.UpdateCheckedVersion", installed);
+        _applicationSettings.Save();
+      }
+      else if (!showDialog && setting == VersionCheckOptions.OncePerWindowsSession)
+      {
+        var machineStarted = DateTime.UtcNow.AddMilliseconds(-unchecked((uint)Environment.TickCount)).Ticks;
+        if (_applicationSettings.GetSetting("Application_Settings.UpdateCheckedAt", 0L) > machineStarted)
+          return;
+        _applicationSettings.Load();
+        _applicationSettings.SetSetting("Application_Settings.UpdateCheckedAt", DateTime.UtcNow.Ticks);
+        _applicationSettings.Save();
+      }
       if (showDialog || setting != VersionCheckOptions.Disable)
       {
         var baseUrl = System.Configuration.ConfigurationManager.AppSettings["VersionCheckerBaseUrl"];

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using BRASATEC.Shared.Ftp.Abstractions;
 using BRASATEC.Shared.Ftp.EnterpriseDT;
+using Renci.SshNet.Common;
 using Xunit;
 
 namespace Content.Tests
@@ -11,6 +12,7 @@ namespace Content.Tests
     /// <summary>
     /// Runs against the local FTP server that .ci/run starts:
     /// python3 -m pyftpdlib -i 127.0.0.1 -p 2121 -w -d &lt;empty folder&gt; -u content -P content
+    /// and the local SFTP server (sshd on 127.0.0.1:2222, user and password "sftpuser").
     /// </summary>
     public class FtpTests : IDisposable
     {
@@ -18,6 +20,9 @@ namespace Content.Tests
         private const string Port = "2121";
         private const string User = "content";
         private const string Password = "content";
+        private const string SftpPort = "2222";
+        private const string SftpUser = "sftpuser";
+        private const string SftpPassword = "sftpuser";
 
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "content-tests-" + Guid.NewGuid().ToString("N"));
 
@@ -59,6 +64,42 @@ namespace Content.Tests
             using (IFtpConnection connection = new FtpConnectionFactory().Create(FtpConnectionType.Ftp, User, Password, Server, Port))
             {
                 await Assert.ThrowsAsync<FileDoesNotExistException>(() => connection.DeleteFileAsync("/no-such-file.txt"));
+            }
+        }
+
+        [Fact]
+        public async Task UploadSetPermissionsListAndDownloadBySftp()
+        {
+            File.WriteAllText(Path.Combine(_dir, "survey.txt"), "hello survey");
+            File.WriteAllText(Path.Combine(_dir, "admin.pl"), "print 1;");
+
+            using (IFtpConnection connection = new FtpConnectionFactory().Create(FtpConnectionType.Sftp, SftpUser, SftpPassword, Server, SftpPort))
+            {
+                await connection.ConnectAsync();
+                var remoteFolder = connection.HomeDirectory + "/upload-" + Guid.NewGuid().ToString("N");
+                await connection.CreateDirectoryAsync(remoteFolder);
+                await connection.UploadFileAsync(Path.Combine(_dir, "survey.txt"), remoteFolder + "/survey.txt");
+                await connection.UploadFileAsync(Path.Combine(_dir, "admin.pl"), remoteFolder + "/admin.pl", "755");
+
+                // The file uploaded without permissions gets the SFTP connection's default for files, 664.
+                var listed = (await connection.ListDirectoryInfoAsync(remoteFolder)).OrderBy(f => f.FileName).ToList();
+                Assert.Equal(new[] { "admin.pl", "survey.txt" }, listed.Select(f => f.FileName));
+                Assert.Equal(new[] { "755", "664" }, listed.Select(f => f.Permissions.ToOctalString()));
+
+                var back = Path.Combine(_dir, "back.txt");
+                await connection.DownloadFileAsync(remoteFolder + "/survey.txt", back);
+                Assert.Equal("hello survey", File.ReadAllText(back));
+
+                await connection.DeleteDirectoryAsync(remoteFolder, true);
+            }
+        }
+
+        [Fact]
+        public async Task AWrongSftpPasswordIsRefused()
+        {
+            using (IFtpConnection connection = new FtpConnectionFactory().Create(FtpConnectionType.Sftp, SftpUser, "wrong", Server, SftpPort))
+            {
+                await Assert.ThrowsAsync<SshAuthenticationException>(() => connection.ConnectAsync());
             }
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the EnterpriseDT FTP library's SecureFTPConnection (EnterpriseDT.Net.Ftp): a small
 // FTP client over sockets with the members its callers use. FTP and FTPS (explicit and implicit,
-// through SslStream) really transfer files; SFTP and proxies are not supported by this stand-in.
+// through SslStream) really transfer files; SFTP goes through SSH.NET (Renci.SshNet), with the FTP
+// commands its callers issue carried out as SFTP requests. Proxies are not supported by this stand-in.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,6 +17,9 @@ using System.Threading.Tasks;
 using EnterpriseDT.Net.Ftp.Ssl;
 using EnterpriseDT.Net.Ssh;
 using EnterpriseDT.Util.Debug;
+using Renci.SshNet;
+using Renci.SshNet.Common;
+using Renci.SshNet.Sftp;
 
 namespace EnterpriseDT.Net.Ftp
 {
@@ -30,6 +34,7 @@ namespace EnterpriseDT.Net.Ftp
         private bool _protectData;
         private string[] _features;
         private FTPReply _lastReply;
+        private SftpClient _sftp;
 
         #region Settings
 
@@ -78,7 +83,7 @@ namespace EnterpriseDT.Net.Ftp
 
         #region State
 
-        public bool IsConnected => _client?.Connected == true && _stream != null;
+        public bool IsConnected => _sftp?.IsConnected == true || _client?.Connected == true && _stream != null;
         public string HomeDirectory { get; private set; }
         public string ServerDirectory { get; private set; }
         public string ServerSystemType { get; private set; }
@@ -94,12 +99,15 @@ namespace EnterpriseDT.Net.Ftp
             {
                 if (IsConnected)
                     return;
-                if (Protocol == FileTransferProtocol.SFTP)
-                    throw new NotSupportedException("SFTP is not supported by this stand-in of the EnterpriseDT library.");
                 if (Protocol == FileTransferProtocol.HTTP || Protocol == FileTransferProtocol.HTTPS)
                     throw new NotSupportedException("Connecting through " + Protocol + " is not supported by this stand-in of the EnterpriseDT library.");
                 if (!string.IsNullOrEmpty(ProxySettings.ProxyAddress))
                     throw new NotSupportedException("Proxies are not supported by this stand-in of the EnterpriseDT library.");
+                if (Protocol == FileTransferProtocol.SFTP)
+                {
+                    ConnectSftp();
+                    return;
+                }
 
                 _client = new TcpClient { ReceiveTimeout = Timeout, SendTimeout = Timeout };
                 _client.Connect(ServerAddress, ServerPort);
@@ -178,7 +186,8 @@ namespace EnterpriseDT.Net.Ftp
                     return;
                 try
                 {
-                    SendCommand("QUIT");
+                    if (_sftp == null)
+                        SendCommand("QUIT");
                 }
                 catch (IOException) { }
                 catch (SocketException) { }
@@ -198,8 +207,10 @@ namespace EnterpriseDT.Net.Ftp
         {
             _stream?.Dispose();
             _client?.Close();
+            _sftp?.Dispose();
             _stream = null;
             _client = null;
+            _sftp = null;
             _loggedInUser = null;
         }
 
@@ -211,7 +222,7 @@ namespace EnterpriseDT.Net.Ftp
         {
             lock (_lock)
             {
-                return _features ??= ReadFeatures();
+                return _features ??= _sftp != null ? new string[0] : ReadFeatures();
             }
         }
 
@@ -221,8 +232,7 @@ namespace EnterpriseDT.Net.Ftp
         {
             lock (_lock)
             {
-                var reply = Expect(SendCommand("SYST"), 215);
-                ServerSystemType = reply.ReplyText;
+                ServerSystemType = _sftp != null ? _sftp.ConnectionInfo.ServerVersion : Expect(SendCommand("SYST"), 215).ReplyText;
                 return ServerSystemType;
             }
         }
@@ -251,7 +261,7 @@ namespace EnterpriseDT.Net.Ftp
         {
             lock (_lock)
             {
-                return SendCommand(command);
+                return _sftp != null ? SftpCommand(command) : SendCommand(command);
             }
         }
 
@@ -272,6 +282,19 @@ namespace EnterpriseDT.Net.Ftp
         {
             lock (_lock)
             {
+                if (_sftp != null)
+                {
+                    try
+                    {
+                        _sftp.ChangeDirectory(directory);
+                    }
+                    catch (SshException e)
+                    {
+                        throw new FTPException("Failed to change directory to " + directory + ": " + e.Message, 550);
+                    }
+                    ServerDirectory = _sftp.WorkingDirectory;
+                    return;
+                }
                 var reply = SendCommand("CWD " + directory);
                 if (!reply.IsPositiveCompletion)
                     throw new FTPException("Failed to change directory to " + directory, reply.ReplyCode);
@@ -315,6 +338,8 @@ namespace EnterpriseDT.Net.Ftp
         {
             lock (_lock)
             {
+                if (_sftp != null)
+                    return SftpRequest("RNFR " + from, 250, () => { _sftp.RenameFile(from, to); return from + " renamed to " + to + "."; });
                 var reply = SendCommand("RNFR " + from);
                 if (reply.ReplyCode != 350)
                     return reply;
@@ -343,6 +368,11 @@ namespace EnterpriseDT.Net.Ftp
         {
             lock (_lock)
             {
+                if (_sftp != null)
+                {
+                    string folder = (string.IsNullOrEmpty(directory) ? ServerDirectory : directory).TrimEnd('/');
+                    return _sftp.ListDirectory(string.IsNullOrEmpty(directory) ? "." : directory).Select(f => ToFTPFile(f, folder)).ToArray();
+                }
                 var lines = ReadDataLines(string.IsNullOrEmpty(directory) ? "LIST" : "LIST " + directory);
                 string parent = string.IsNullOrEmpty(directory) ? ServerDirectory : directory;
                 return lines.Select(l => ParseListLine(l, parent)).Where(f => f != null).ToArray();
@@ -365,7 +395,15 @@ namespace EnterpriseDT.Net.Ftp
         {
             lock (_lock)
             {
-                Transfer("STOR " + remoteFile, data => source.CopyTo(data));
+                if (_sftp != null)
+                {
+                    bool created = !_sftp.Exists(remoteFile);
+                    _sftp.UploadFile(source, remoteFile);
+                    if (created)
+                        ApplyUMask(remoteFile);
+                }
+                else
+                    Transfer("STOR " + remoteFile, data => source.CopyTo(data));
                 if (CloseStreamsAfterTransfer)
                     source.Dispose();
             }
@@ -385,7 +423,10 @@ namespace EnterpriseDT.Net.Ftp
         {
             lock (_lock)
             {
-                Transfer("RETR " + remoteFile, data => data.CopyTo(destination));
+                if (_sftp != null)
+                    _sftp.DownloadFile(remoteFile, destination);
+                else
+                    Transfer("RETR " + remoteFile, data => data.CopyTo(destination));
                 if (CloseStreamsAfterTransfer)
                     destination.Dispose();
             }
@@ -554,6 +595,97 @@ namespace EnterpriseDT.Net.Ftp
             }
 
             return null;
+        }
+
+        #endregion
+
+        #region SFTP through SSH.NET
+
+        /// <summary>SSH logs in while connecting, with the user name and password.</summary>
+        private void ConnectSftp()
+        {
+            _sftp = new SftpClient(ServerAddress, ServerPort, UserName, Password);
+            _sftp.ConnectionInfo.Timeout = TimeSpan.FromMilliseconds(Timeout);
+            _sftp.OperationTimeout = TimeSpan.FromMilliseconds(Timeout);
+            _sftp.Connect();
+            _loggedInUser = UserName;
+            HomeDirectory = ServerDirectory = _sftp.WorkingDirectory;
+        }
+
+        /// <summary>
+        /// Carries out the FTP commands callers issue (SIZE, MKD, RMD, DELE, SITE CHMOD) as SFTP
+        /// requests and answers with the reply FTP would give; a refused request answers 550.
+        /// </summary>
+        private FTPReply SftpCommand(string command)
+        {
+            string[] parts = command.Split(new[] { ' ' }, 2);
+            string path = parts.Length > 1 ? parts[1] : "";
+            switch (parts[0].ToUpperInvariant())
+            {
+                case "SIZE":
+                    return SftpRequest(command, 213, () =>
+                    {
+                        var file = _sftp.Get(path);
+                        if (!file.IsRegularFile)
+                            throw new SftpPathNotFoundException(path + " is not a plain file.");
+                        return file.Length.ToString(CultureInfo.InvariantCulture);
+                    });
+                case "MKD":
+                    return SftpRequest(command, 257, () =>
+                    {
+                        _sftp.CreateDirectory(path);
+                        ApplyUMask(path);
+                        return "\"" + path + "\" created.";
+                    });
+                case "RMD":
+                    return SftpRequest(command, 250, () => { _sftp.DeleteDirectory(path); return path + " removed."; });
+                case "DELE":
+                    return SftpRequest(command, 250, () => { _sftp.DeleteFile(path); return path + " deleted."; });
+                case "SITE" when path.StartsWith("CHMOD ", StringComparison.OrdinalIgnoreCase):
+                    // "CHMOD 755 path": SSH.NET reads the number's digits as octal.
+                    string[] chmod = path.Split(new[] { ' ' }, 3);
+                    return SftpRequest(command, 200, () =>
+                    {
+                        _sftp.ChangePermissions(chmod[2], short.Parse(chmod[1], CultureInfo.InvariantCulture));
+                        return chmod[2] + " set to " + chmod[1] + ".";
+                    });
+                default:
+                    return _lastReply = new FTPReply(502, parts[0] + " is not available over SFTP.");
+            }
+        }
+
+        private FTPReply SftpRequest(string command, int replyCode, Func<string> request)
+        {
+            try
+            {
+                _lastReply = new FTPReply(replyCode, request());
+            }
+            catch (SshException e)
+            {
+                _lastReply = new FTPReply(550, e.Message);
+            }
+            Logger.Log(Level.DEBUG, LoggerName, command + " ---> " + _lastReply);
+            return _lastReply;
+        }
+
+        /// <summary>A new folder or file gets the default permissions less the umask, e.g. 0777 less 0022 is 755.</summary>
+        private void ApplyUMask(string path)
+        {
+            int mode = Convert.ToInt32(DefaultPermissions, 8) & ~Convert.ToInt32(UMask, 8);
+            _sftp.ChangePermissions(path, short.Parse(Convert.ToString(mode, 8), CultureInfo.InvariantCulture));
+        }
+
+        private static FTPFile ToFTPFile(ISftpFile file, string folder)
+        {
+            bool[] rights = { file.OwnerCanRead, file.OwnerCanWrite, file.OwnerCanExecute, file.GroupCanRead, file.GroupCanWrite, file.GroupCanExecute, file.OthersCanRead, file.OthersCanWrite, file.OthersCanExecute };
+            return new FTPFile
+            {
+                Dir = file.IsDirectory,
+                Link = file.IsSymbolicLink,
+                Permissions = (file.IsDirectory ? "d" : file.IsSymbolicLink ? "l" : "-") + new string(rights.Select((r, i) => r ? "rwx"[i % 3] : '-').ToArray()),
+                Name = file.Name,
+                Path = folder + "/" + file.Name
+            };
         }
 
         #endregion

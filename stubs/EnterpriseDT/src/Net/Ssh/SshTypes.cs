@@ -1,5 +1,5 @@
-// Stand-in for the EnterpriseDT library's SSH settings (EnterpriseDT.Net.Ssh). This stand-in
-// does not speak SFTP; the settings are only held.
+// Stand-in for the EnterpriseDT library's SSH settings (EnterpriseDT.Net.Ssh). SFTP goes through
+// SSH.NET with its own choice of algorithms; these settings are only held.
 using System;
 
 namespace EnterpriseDT.Net.Ssh

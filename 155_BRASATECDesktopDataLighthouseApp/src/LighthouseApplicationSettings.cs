@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
+using Shared.FormSettings;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -8,7 +9,11 @@ using System.Text;
 
 namespace BRASATEC.Desktop.Data.Lighthouse.Application.Core
 {
-    public class LighthouseApplicationSettings : ILighthouseApplicationSettings
+    /// <summary>
+    /// The file LighthouseStudio_Forms.settings; also the older forms' IFormsSettings (199's FormsSettings names
+    /// the same file).
+    /// </summary>
+    public class LighthouseApplicationSettings : ILighthouseApplicationSettings, IFormsSettings
     {
         private static readonly string _defaultSettingsFileName = Path.Combine(GetSpecialFolder(Environment.SpecialFolder.ApplicationData), "Brightfield Analytics Co\\Lighthouse Studio", "LighthouseStudio_Forms.settings");
 
@@ -63,6 +68,8 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Application.Core
         }
 
         public bool SettingExists(string key) => (_jObject.SelectToken(key) != null);
+
+        bool IFormsSettings.SettingsExist(string key) => SettingExists(key);
 
         public T GetSetting<T>(string key, T defaultValue = default(T))
         {

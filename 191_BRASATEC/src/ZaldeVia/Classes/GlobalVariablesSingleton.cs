@@ -12,8 +12,8 @@ namespace BRASATEC.ZaldeVia.Classes
     public class GlobalVariablesSingleton
     {
         /// <summary>
-        /// The layout module creates the one instance from its container at start-up, which hands
-        /// the program's event manager and form settings to the static members below.
+        /// The start (168's App) creates the one instance at start-up, which hands the program's
+        /// event manager and form settings to the static members below.
         /// </summary>
         public GlobalVariablesSingleton(IEventManager eventManager, IFormsSettings formSettings, IFormSettingsHelpers formSettingsHelper)
         {

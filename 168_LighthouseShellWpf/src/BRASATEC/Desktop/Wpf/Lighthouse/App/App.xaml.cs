@@ -215,6 +215,11 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.App
                 LighthouseApplicationSingleton.Instance.EventAggregator = Container.Resolve<IEventAggregator>();
                 LighthouseApplicationSingleton.Instance.Telemetry = Container.Resolve<ITelemetry>();
                 LighthouseApplicationSingleton.Instance.LocalTestServer = new BRASATEC.Desktop.LocalServer.LighthouseStudio.LocalTestServer(LighthouseApplicationSingleton.Instance);
+                // The older forms read the program's event manager, form settings (the one settings file, through
+                // its helper) and folder from GlobalVariablesSingleton; its constructor sets the first three.
+                var formsSettings = (global::Shared.FormSettings.IFormsSettings)LighthouseApplicationSingleton.Instance.ApplicationSettings;
+                new BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton(new BRASATEC.ZaldeVia.Classes.EventManager(), formsSettings, new global::Shared.FormSettings.FormSettingsHelpers(formsSettings));
+                BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.ApplicationPath = LighthouseApplicationSingleton.Instance.GetApplicationFolder();
                 BRASATEC.ZaldeVia.Extensions.ProcessExtensions.Instance = Container.Resolve<IExternalProcessService>();
                 // Any failure from here back to base.InitializeShell is shown, logged and ends the
                 // process with exit code 1 rather than leaving a half-built shell.

@@ -287,7 +287,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         }
         catch (Exception ex)
         {
-          CurrentProject?.Close();
+          CloseCurrentProject();
           _dialogService.Present(ex.Message, "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Error);
         }
       }
@@ -397,7 +397,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
         // From here on the previous study is already closed. A failure before the flags are reset
         // below goes through CloseProject, so no partly opened study is kept as current.
-        CurrentProject?.Close();
+        CloseCurrentProject();
         CurrentProject = new Study();
         if (isNewProject)
         {
@@ -524,9 +524,18 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
       CloseProject();
     }
 
+    // The open study leaves GlobalVariablesSingleton and the event manager before it closes, as
+    // StudyHelpers.DestroyGlobalStudy does: Close clears the managers that unregister.
+    private void CloseCurrentProject()
+    {
+      GlobalVariablesSingleton.Study?.Unregister();
+      GlobalVariablesSingleton.Study = null;
+      CurrentProject?.Close();
+    }
+
     private void CloseProject(bool clearLastProjectPathAndName = true)
     {
-      CurrentProject?.Close();
+      CloseCurrentProject();
       SetCurrentStudy(null);
       UpdateMenuItemVisibility();
 
@@ -2512,6 +2521,14 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       CurrentProject = study;
       _mcpPipeServer.SetCurrentProject(study);
+
+      // The study opened or created is the program's study for the older forms, registered with the
+      // event manager, as StudyHelpers.CreateGlobalStudyAsync does; CloseCurrentProject clears it.
+      if (study != null && study != GlobalVariablesSingleton.Study)
+      {
+        GlobalVariablesSingleton.Study = study;
+        study.Register();
+      }
 
       if (CurrentProject == null)
       {

@@ -421,7 +421,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 }
             }
 
-            var url = string.Format("http://localhost:{0}/{1}/cgi-bin", GlobalVariablesSingleton.LocalWebPortNumber, "ACBC Test Design");
+            var url = string.Format("http://localhost:{0}/{1}/cgi-bin", BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, "ACBC Test Design");
             var surveyManager = new AdminModuleApiProvider(new RestHandler(), GlobalVariablesSingleton.Study.Name,
                 url, GlobalVariablesSingleton.Study.ServerSettings.AdminUser.UserName, GlobalVariablesSingleton.Study.ServerSettings.AdminUser.Password);
             // This call blocks the calling thread until the server answers. A failed call counts

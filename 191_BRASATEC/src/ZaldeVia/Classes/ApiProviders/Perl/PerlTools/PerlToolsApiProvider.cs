@@ -1,3 +1,4 @@
+using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.LighthouseStudio.Classes.ApiModels.PerlTools;
 using BRASATEC.ZaldeVia.Classes.ApiModels.PerlTools;
 using BRASATEC.ZaldeVia.Classes.AutoUpload;
@@ -14,10 +15,10 @@ namespace BRASATEC.ZaldeVia.Classes.ApiProviders.Perl.PerlTools
     {
         private readonly IRestHandler _restHandler;
         /// <summary>
-        /// Recomputed on every call, so a change to the local port takes effect immediately.
+        /// The program's local test server; recomputed on every call, so a change to its port takes effect immediately.
         /// </summary>
         private string _perltoolsUrl =>
-            $"http://localhost:{GlobalVariablesSingleton.LocalWebPortNumber}/perltools.pl";
+            $"http://localhost:{LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber}/perltools.pl";
 
         public PerlToolsApiProvider(IRestHandler restHandler)
         {

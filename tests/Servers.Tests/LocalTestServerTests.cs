@@ -28,12 +28,9 @@ namespace Servers.Tests
             File.WriteAllText(Path.Combine(documentRoot, "echo.pl"),
                 // The header ends as the survey scripts' CGI header does on the Windows Perl they are written for.
                 "read(STDIN, my $body, $ENV{CONTENT_LENGTH} || 0);\nprint \"Content-Type: text/plain\\r\\r\\n\\r\\r\\n\";\nprint \"$ENV{REQUEST_METHOD} $ENV{QUERY_STRING} $body\";\n");
-            // The program ships its own Perl as <perl folder>/bin/perl.exe; here that is the machine's perl.
-            var perl = Directory.CreateDirectory(Path.Combine(_dir, "perl", "bin")).FullName;
-            File.Copy("/usr/bin/perl", Path.Combine(perl, "perl.exe"));
-
+            // The program's own Perl, <perl folder>/bin/perl.exe, placed beside the tests as beside the program.
             var server = LocalWebServerFactory.Create(Path.Combine(_dir, "app"), documentRoot, documentRoot,
-                Path.Combine(_dir, "perl"), FreePort(), true, Path.Combine(_dir, "preview"), "preview");
+                Path.Combine(Path.GetDirectoryName(typeof(LocalTestServerTests).Assembly.Location), "Perl"), FreePort(), true, Path.Combine(_dir, "preview"), "preview");
             try
             {
                 using (var http = new HttpClient { BaseAddress = new Uri($"http://localhost:{server.PortNumber}") })

@@ -22,12 +22,9 @@ namespace Servers.Tests
         {
             var applicationFolder = Path.GetDirectoryName(typeof(PerltoolsStandInTests).Assembly.Location);
             var documentRoot = Directory.CreateDirectory(Path.Combine(_dir, "study")).FullName;
-            // The program ships its own Perl as <perl folder>/bin/perl.exe; here that is the machine's perl.
-            var perl = Directory.CreateDirectory(Path.Combine(_dir, "perl", "bin")).FullName;
-            File.Copy("/usr/bin/perl", Path.Combine(perl, "perl.exe"));
-
+            // The program's own Perl, <perl folder>/bin/perl.exe, placed there too.
             var server = LocalWebServerFactory.Create(applicationFolder, documentRoot, documentRoot,
-                Path.Combine(_dir, "perl"), LocalTestServerTests.FreePort(), true, Path.Combine(_dir, "preview"), "preview");
+                Path.Combine(applicationFolder, "Perl"), LocalTestServerTests.FreePort(), true, Path.Combine(_dir, "preview"), "preview");
             try
             {
                 var perltools = new PerlToolsApiProvider(new RestHandler());

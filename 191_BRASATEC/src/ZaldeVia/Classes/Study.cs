@@ -885,6 +885,13 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             var projectPath = this.GetProjectFolder(false);
             var cloneProjectPath = clone.GetProjectFolder(false);
+            // The program's study (registered by the main view model) keeps its managers registered with the
+            // event manager: the ones replaced below leave it and the clone's take their place.
+            var registered = _listenerId != null;
+            if (registered)
+            {
+                Unregister();
+            }
 
             this.StudyNotes = clone.StudyNotes;
             this.PreferredLicensingMode = clone.PreferredLicensingMode;
@@ -901,6 +908,10 @@ namespace BRASATEC.ZaldeVia.Classes
             this.FilterManager = clone.FilterManager;
             this.RecodeManager = clone.RecodeManager;
             this.ExportManager = clone.ExportManager;
+            if (registered)
+            {
+                Register();
+            }
 
             try
             {

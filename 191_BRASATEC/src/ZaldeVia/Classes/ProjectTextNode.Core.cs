@@ -16,7 +16,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <summary>
         /// supportsBranding marks a respondent-facing text, which is the one translated.
         /// </summary>
-        public ProjectTextNode(string id, string value, bool supportsBranding = false, SyntaxLanguage syntaxLanguage = SyntaxLanguage.None)
+        public ProjectTextNode(string id, string value, bool supportsBranding = true, SyntaxLanguage syntaxLanguage = SyntaxLanguage.Html)
         {
             Id = id;
             Value = value;

@@ -245,47 +245,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					languageFile.SourceLanguage = SourceLanguage;
 					languageFile.TargetLanguage = TargetLanguage;
 
-					GetStudyTextVisitor visitor = new GetStudyTextVisitor();
-					visitor.VisitNodesRecursively(_lighthouseProject);
-
-					const int maxTextLength = 8000;
-
-					bool bSplitText = false;
-
-					// Insert into language file just the translatable items
-					foreach (ProjectTextNode studyText in visitor.Texts.Where(studyText => studyText.Translatable))
-					{
-						// Texts shorter than 32000 characters go out as one unit under their own
-						// Id. At or above that, the text is split so no single unit grows too
-						// large.
-						if (studyText.Value.Length < (maxTextLength * 4))
-						{
-							languageFile.AddTranslationUnit(studyText.Id, studyText.Value);
-						}
-						else
-						{
-							bSplitText = true;
-
-							// Split the text into graphemes and make sure to keep the text elements together.
-							List<string> text = (GraphemeSplitter.StringSplitter.GetGraphemes(studyText.Value)
-								.Select(s => s.ToString())).ToList();
-
-							int iPartCount = 0;
-
-							while (text.Count > 0)
-							{
-								iPartCount++;
-								// Each part is numbered from 1 and added as "Id (n)". A
-								// 20000-grapheme text gives "Id (1)", "Id (2)" and "Id (3)", with
-								// 8000, 8000 and 4000 graphemes.
-								languageFile.AddTranslationUnit(string.Format("{0} ({1})", studyText.Id, iPartCount), string.Join(string.Empty, text.Take(maxTextLength)));
-								// Math.Min keeps RemoveRange in range for the last, shorter part.
-								// Without it the final pass would throw, and without removing at
-								// all the loop would never end.
-								text.RemoveRange(0, Math.Min(maxTextLength, text.Count));
-							}
-						}
-					}
+					bool bSplitText = AddTranslatableTexts(languageFile, _lighthouseProject);
 
 
 					if (languageFile.Save(dlg.FileName))
@@ -328,6 +288,57 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 				Close();
 			}
+		}
+
+		/// <summary>
+		/// Adds the study's translatable texts to the language file; true when a long text was split into
+		/// parts.
+		/// </summary>
+		private static bool AddTranslatableTexts(ILanguageFile languageFile, ILighthouseProject lighthouseProject)
+		{
+			GetStudyTextVisitor visitor = new GetStudyTextVisitor();
+			visitor.VisitNodesRecursively(lighthouseProject);
+
+			const int maxTextLength = 8000;
+
+			bool bSplitText = false;
+
+			// Insert into language file just the translatable items
+			foreach (ProjectTextNode studyText in visitor.Texts.Where(studyText => studyText.Translatable))
+			{
+				// Texts shorter than 32000 characters go out as one unit under their own
+				// Id. At or above that, the text is split so no single unit grows too
+				// large.
+				if (studyText.Value.Length < (maxTextLength * 4))
+				{
+					languageFile.AddTranslationUnit(studyText.Id, studyText.Value);
+				}
+				else
+				{
+					bSplitText = true;
+
+					// Split the text into graphemes and make sure to keep the text elements together.
+					List<string> text = (GraphemeSplitter.StringSplitter.GetGraphemes(studyText.Value)
+						.Select(s => s.ToString())).ToList();
+
+					int iPartCount = 0;
+
+					while (text.Count > 0)
+					{
+						iPartCount++;
+						// Each part is numbered from 1 and added as "Id (n)". A
+						// 20000-grapheme text gives "Id (1)", "Id (2)" and "Id (3)", with
+						// 8000, 8000 and 4000 graphemes.
+						languageFile.AddTranslationUnit(string.Format("{0} ({1})", studyText.Id, iPartCount), string.Join(string.Empty, text.Take(maxTextLength)));
+						// Math.Min keeps RemoveRange in range for the last, shorter part.
+						// Without it the final pass would throw, and without removing at
+						// all the loop would never end.
+						text.RemoveRange(0, Math.Min(maxTextLength, text.Count));
+					}
+				}
+			}
+
+			return bSplitText;
 		}
 
 		private void lstSource_SelectedIndexChanged(object sender, EventArgs e)

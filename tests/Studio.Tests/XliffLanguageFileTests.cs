@@ -75,13 +75,9 @@ namespace Studio.Tests
             using (var form = new ImportLanguageReportForm())
             {
                 form.Initialize(study, _file);
-                // The import resumes on the form's thread, so its messages are pumped until it ends.
-                var import = (Task)typeof(ImportLanguageReportForm).GetMethod("RunImportAsync", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { CancellationToken.None });
-                while (!import.IsCompleted)
-                {
-                    System.Windows.Forms.Application.DoEvents();
-                }
-                import.Wait();
+                // The form is not shown, so the import resumes on the thread pool rather than on a message loop.
+                SynchronizationContext.SetSynchronizationContext(null);
+                ((Task)typeof(ImportLanguageReportForm).GetMethod("RunImportAsync", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { CancellationToken.None })).Wait();
             }
 
             var dependencies = new Dictionary<string, object> { { "ILighthouseProject", new Study { NameManager = new NameManager() } } };

@@ -5,7 +5,9 @@ using BRASATEC.Desktop.ApiProvider.Perltools;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.LocalServer.LighthouseStudio;
 using BRASATEC.Desktop.LocalServer.Perl.RestHandler;
+using BRASATEC.Extensions.Core;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Classes.ApiProviders.Perl.AdminModule;
 using Xunit;
 
 namespace Studio.Tests
@@ -56,6 +58,28 @@ namespace Studio.Tests
                 _server.PortNumber, "Study1", _folder + "\\", true, true, true, ".\\graphics\\", "1"));
 
             Assert.EndsWith("The survey runtime is not part of this tree: perltools.pl cannot answer the call 'study_to_html'.", refused.Message);
+        }
+
+        // The ACBC test design asks the local test's admin.pl whether new errors exist (AcbcSettings) through 191's
+        // RestHandler, whose User-Agent carries the version the start sets in ZaldeViaConstants. The start (App, WPF) cannot
+        // run under Mono: its four lines are repeated here.
+        [Fact]
+        public async Task TheAcbcTestDesignsAdminCallReachesTheLocalTestServerWithTheStartsVersion()
+        {
+            var assemblyVersion = new Version(9, 14, 2, 0);
+            BRASATEC.ZaldeVia.Modules.ZaldeViaConstants.Version = assemblyVersion;
+            BRASATEC.ZaldeVia.Modules.ZaldeViaConstants.FullVersionPeriods = assemblyVersion.FormatAsString();
+            BRASATEC.ZaldeVia.Modules.ZaldeViaConstants.FullVersionUnderscores = assemblyVersion.FormatAsString('_');
+            BRASATEC.ZaldeVia.Modules.ZaldeViaConstants.MajorMinorVersionUnderscores = assemblyVersion.FormatAsString('_', false);
+            var cgiBin = Path.Combine(_folder, "local", "ACBC Test Design", "cgi-bin");
+            Directory.CreateDirectory(cgiBin);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server", "cgi-bin", "admin.pl"), Path.Combine(cgiBin, "admin.pl"));
+            var url = $"http://localhost:{_server.PortNumber}/ACBC Test Design/cgi-bin";
+
+            var refused = await Assert.ThrowsAsync<BRASATEC.ZaldeVia.Classes.RequestHandling.RestHandlerException>(() => new AdminModuleApiProvider(
+                new BRASATEC.ZaldeVia.Classes.RequestHandling.RestHandler(), "Study1", url, "admin", "secret").NewErrorsExist());
+
+            Assert.Equal("The server returned the following error message: The survey runtime is not part of this tree: admin.pl cannot answer the request 'new_errors_exist'.", refused.Message);
         }
 
         // A data-generator run (Run itself holds WPF windows Mono cannot load) starts each respondent on the local

@@ -438,8 +438,8 @@ namespace BRASATEC.ZaldeVia.Modules
         public const string DatageneratorPagewait = "BrowserPageWait";
 
         /// <summary>
-        /// These are public, writable and null until something assigns them, so readers must allow
-        /// for null before that.
+        /// The program's version, set by the start (App.OnStartup) from its assembly version, e.g.
+        /// 9.14.2.0 gives "9_14_2", "9_14", "9.14.2"; null before the start runs.
         /// </summary>
         public static string FullVersionUnderscores = null;
         public static string MajorMinorVersionUnderscores = null;

@@ -3,6 +3,7 @@ using BRASATEC.Desktop.Data.Lighthouse.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Application.Core;
 using BRASATEC.Desktop.Licensing.LicenseManager;
 using BRASATEC.Desktop.Wpf.Application;
+using BRASATEC.Extensions.Core;
 using Prism.DryIoc;
 using Prism.Events;
 using Prism.Ioc;
@@ -35,6 +36,10 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.App
         {
             var assemblyVersion = Assembly.GetExecutingAssembly().GetName().Version;
             LighthouseApplicationSingleton.Instance.Version = assemblyVersion;
+            BRASATEC.ZaldeVia.Modules.ZaldeViaConstants.Version = assemblyVersion;
+            BRASATEC.ZaldeVia.Modules.ZaldeViaConstants.FullVersionPeriods = assemblyVersion.FormatAsString();
+            BRASATEC.ZaldeVia.Modules.ZaldeViaConstants.FullVersionUnderscores = assemblyVersion.FormatAsString('_');
+            BRASATEC.ZaldeVia.Modules.ZaldeViaConstants.MajorMinorVersionUnderscores = assemblyVersion.FormatAsString('_', false);
             InitializeFeatureFlags();
 
             _traceFile = Path.Combine(LighthouseApplicationSingleton.Instance.GetUserApplicationDataFolder(),

@@ -247,8 +247,9 @@ namespace BRASATEC.Shared.CalvaVel.Core
         }
 
         /// <summary>
-        /// Both sides must share a value type; the message says which side is at fault when one
-        /// side can only be one type.
+        /// Both sides must share a value type, which a side of more than one type is then given
+        /// (Number before String); the message says which side is at fault when one side can only
+        /// be one type.
         /// </summary>
         private void CheckComparison(string operatorText, CalvaVelParser.ExpressionContext left, ExpressionTypeCheckResult leftTypes,
             CalvaVelParser.ExpressionContext right, ExpressionTypeCheckResult rightTypes, ParserRuleContext context)
@@ -262,6 +263,9 @@ namespace BRASATEC.Shared.CalvaVel.Core
 
             if (leftValueTypes.Any(rightValueTypes.Contains))
             {
+                var shared = leftValueTypes.First(rightValueTypes.Contains);
+                left.ValueType = leftValueTypes.Count > 1 ? shared : left.ValueType;
+                right.ValueType = rightValueTypes.Count > 1 ? shared : right.ValueType;
                 return;
             }
 

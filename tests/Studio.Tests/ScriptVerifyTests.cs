@@ -71,6 +71,18 @@ namespace Studio.Tests
             Assert.Equal("'(ANSWERED(\"Q1\") && (!SHOWN(\"Q2\")));'", logic.GetText(new Dictionary<string, string>()));
         }
 
+        // The numeric question's variable is a String that may be a Number: compared with a number
+        // it is written with Perl's numeric operator, compared with a text with the text one.
+        [Fact]
+        public void ANumericQuestionsSkipComparedWithANumberIsWrittenWithPerlsNumericOperator()
+        {
+            var manager = NewStudy().CalvaVelManager;
+            string Logic(string script) => ((IDictionary<string, IQstItem>)new Skip { SkipToType = SkipToType.NEXT_QUESTION, Logic = script }.GetQstObject(manager))["logic"].GetText(new Dictionary<string, string>());
+
+            Assert.Equal("'(SHOWN(\"Q2\") && (VALUE(\"Q2\") > 3));'", Logic("Shown(Q2) AND Q2 > 3"));
+            Assert.Equal("'(VALUE(\"Q2\") eq \"5a\");'", Logic("Q2 = \"5a\""));
+        }
+
         [Fact]
         public void ASkipGivingANumberWhereAQuestionIsTakenIsRefused()
         {

@@ -908,10 +908,6 @@ namespace BRASATEC.ZaldeVia.Classes
             this.FilterManager = clone.FilterManager;
             this.RecodeManager = clone.RecodeManager;
             this.ExportManager = clone.ExportManager;
-            if (registered)
-            {
-                Register();
-            }
 
             try
             {
@@ -971,6 +967,10 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             catch (IOException)
             {
+                if (registered)
+                {
+                    Register();
+                }
                 LighthouseApplicationSingleton.Instance.DialogService.Present(
                     "It appears your database file is in use by another program.  This could be because you have two instances of LighthouseStudio open with the same project loaded.  Please close any other programs that may be using '"
                     + ProjectFilePath
@@ -989,6 +989,10 @@ namespace BRASATEC.ZaldeVia.Classes
             this.CbcManager = clone.CbcManager;
             this.CvaManager = clone.CvaManager;
             this.MaxDiffManager = clone.MaxDiffManager;
+            if (registered)
+            {
+                Register();
+            }
 
             // important steps to ensure the clone's exercises are pointed at the main project, not the clone's project.
             foreach (var ex in this.AcaManager)

@@ -101,9 +101,9 @@ namespace BRASATEC.Desktop.Wpf.Utilities.MaxDiff
 		private void PlotView_MouseMove(object sender, MouseEventArgs args)
 		{
 			var position = args.GetPosition(_plotView);
-			// The hit test is given position.Y and position.X in swapped order; the category axis
+			// The hit test is given the pointer position as it is; the category axis
 			// is on the left, so the item index comes from position.Y.
-			var hitTestArgs = new HitTestArguments(new ScreenPoint(position.Y, position.X), 10);
+			var hitTestArgs = new HitTestArguments(new ScreenPoint(position.X, position.Y), 10);
 			var hitTests = _plotView.ActualModel.HitTest(hitTestArgs);
 
 			if (hitTests is not null)

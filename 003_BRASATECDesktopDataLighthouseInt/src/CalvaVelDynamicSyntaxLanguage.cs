@@ -332,7 +332,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                     case (Int32)Tokens.Punctuation: // after a comma
                         if (!syntaxEditor.IntelliPrompt.ParameterInfo.Visible
                             && syntaxEditor.Caret.Offset > 1
-                            && syntaxEditor.SelectedView.GetCurrentToken() == LexicalStates["DefaultState"])
+                            && syntaxEditor.SelectedView.GetCurrentToken().LexicalState == LexicalStates["DefaultState"])
                         {
                             ShowIntelliPromptParameterInfo(syntaxEditor);
                         }
@@ -543,6 +543,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                 // resolves there. Column 2 holds the overload signatures.
                 var functionInfo = DynamicLanguageResources.FindInfo(name, LanguageResourcesFunctionInfoType.CalvaVel) ??
                                    DynamicLanguageResources.FindInfo(name, LanguageResourcesFunctionInfoType.List);
+                if (functionInfo == null)
+                {
+                    return false;
+                }
 
                 parameterInfo.Info.AddRange(functionInfo.Field<String[]>(2));
                 parameterInfo.Context = name;

@@ -165,13 +165,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
 
         /// <summary>
         /// The second lookup at caret minus one lets a caret just after a word still find it. It
-        /// only runs when the first lookup left the offset above zero.
+        /// only runs when the first lookup found nothing and the offset is above zero.
         /// </summary>
         public override bool ShowIntelliPromptQuickInfo(SyntaxEditor syntaxEditor)
         {
             int offset = syntaxEditor.Caret.Offset;
             string result = GetQuickInfo(syntaxEditor, ref offset);
-            if (offset > 0)
+            if (result == null && offset > 0)
             {
                 offset = syntaxEditor.Caret.Offset - 1;
                 result = GetQuickInfo(syntaxEditor, ref offset);

@@ -623,8 +623,8 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             var foundEndTag = false;
 
             // Scans back to the document start. The nearest start tag, met first, names the tag to
-            // close, and script and style start tokens map to those names. numTags counts every
-            // start tag passed, whatever its name.
+            // close, and script and style start tokens map to those names. numTags counts the
+            // start tags passed that have that same name.
             while (tokenStream.GoToPreviousToken())
             {
                 switch (tokenStream.Token.ID)
@@ -644,7 +644,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                         {
                             strOpenTag = tokenStream.TokenText.Trim();
                         }
-                        numTags++;
+                        var tagName = tokenStream.Token.ID == (int)Tokens.JScriptStartTagStart ? "script"
+                            : tokenStream.Token.ID == (int)Tokens.CSSStartTagStart ? "style"
+                            : tokenStream.TokenText.Trim();
+                        if (tagName == strOpenTag)
+                        {
+                            numTags++;
+                        }
                         foundStartTag = true;
                         break;
                 }
@@ -728,7 +734,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             _tagInfo.Rows.Add("dl", "dl", "</dl>", globalAttrs, new Dictionary<string, string[]>());
             _tagInfo.Rows.Add("dt", "dt", "</dt>", globalAttrs, new Dictionary<string, string[]>());
             _tagInfo.Rows.Add("em", "em", "</em>", globalAttrs, new Dictionary<string, string[]>());
-            _tagInfo.Rows.Add("embed", "embed", "</embed>", globalAttrs.Concat(new[] { "height", "src", "type", "width" }).ToArray(), new Dictionary<string, string[]>());
+            _tagInfo.Rows.Add("embed", "embed", "", globalAttrs.Concat(new[] { "height", "src", "type", "width" }).ToArray(), new Dictionary<string, string[]>());
             _tagInfo.Rows.Add("h1", "h1", "</h1>", globalAttrs.Concat(new[] { "align" }).ToArray(),
                 new Dictionary<string, string[]> {{"align", new[] {"left", "right", "center", "justify"}}});
             _tagInfo.Rows.Add("h2", "h2", "</h2>", globalAttrs.Concat(new[] { "align" }).ToArray(),
@@ -751,13 +757,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                         { "frameborder", new[] { "0", "1" } },
                         { "scrolling", new[] { "yes", "no", "auto" } }
                     });
-            _tagInfo.Rows.Add("img", "img", "</img>", globalAttrs.Concat(new[] { "alt", "src", "align", "border", "height", "hspace", "ismap", "longdesc", "usemap", "vspace", "width" }).ToArray(),
+            _tagInfo.Rows.Add("img", "img", "", globalAttrs.Concat(new[] { "alt", "src", "align", "border", "height", "hspace", "ismap", "longdesc", "usemap", "vspace", "width" }).ToArray(),
                 new Dictionary<string, string[]>
                     {
                         { "align", new[] { "left", "right", "top", "middle", "bottom" } },
                         { "ismap", new[] { "ismap" } }
                     });
-            _tagInfo.Rows.Add("input", "input", "</input>", globalAttrs.Concat(new[] { "accept", "align", "alt", "checked", "disabled", "maxlength", "readonly", "size", "src", "type", "value" }).ToArray(),
+            _tagInfo.Rows.Add("input", "input", "", globalAttrs.Concat(new[] { "accept", "align", "alt", "checked", "disabled", "maxlength", "readonly", "size", "src", "type", "value" }).ToArray(),
                 new Dictionary<string, string[]>
                     {
                         { "accept", new[] { "audio/*", "video/*", "image/*" } },

@@ -215,11 +215,11 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
 		public override bool ShowIntelliPromptQuickInfo(SyntaxEditor syntaxEditor)
 		{
 			int offset = syntaxEditor.Caret.Offset;
-			// Tries the token at the caret first; when offset is still positive afterwards, it
-			// retries at the character before the caret, whose result replaces the first.
+			// Tries the token at the caret first; when that finds nothing and offset is positive,
+			// it retries at the character before the caret.
 			string quickInfo = GetQuickInfo(syntaxEditor, ref offset);
 
-			if (offset > 0)
+			if (quickInfo == null && offset > 0)
 			{
 				offset = syntaxEditor.Caret.Offset - 1;
 				quickInfo = GetQuickInfo(syntaxEditor, ref offset);

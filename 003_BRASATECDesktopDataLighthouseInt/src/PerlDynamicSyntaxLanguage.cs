@@ -644,7 +644,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                     // Matches the case where Enter was just pressed between an adjacent "{" and
                     // "}". Only then is the block opened out over three lines.
                     if (endCurlyCount == 1 && syntaxEditor.Document.GetTokenText(temp).Equals("\n")
-                        && syntaxEditor.Document.GetTokenText(currToken).Equals("{") && syntaxEditor.Document.GetTokenText(nextToken).Equals("}"))
+                        && currToken != null && syntaxEditor.Document.GetTokenText(currToken).Equals("{") && syntaxEditor.Document.GetTokenText(nextToken).Equals("}"))
                     {
                         string currCurrentTokenText = syntaxEditor.Document.GetTokenText(currToken);
                         // The token in front of "{". When it ends with tabs, it is taken as the
@@ -691,7 +691,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
 
                     // currToken is the first token that is not whitespace, found going back from
                     // the caret. It decides which prompt to show for the key just typed.
-                    switch (currToken.ID)
+                    switch (currToken?.ID)
                     {
                         case (int)Tokens.Identifier:
 

@@ -82,6 +82,10 @@ namespace BRASATEC.Data.Conjoint.Attributes.Abstractions
 			{
 				return false;
 			}
+			if (Label != o.Label || !Equals(VariableType, o.VariableType) || !Equals(RankOrder, o.RankOrder) || IsPrice != o.IsPrice)
+			{
+				return false;
+			}
 			// Levels are compared by position, so the same levels in a different order are not
 			// equal.
 			for (var i = 0; i < Count; i++)

@@ -62,7 +62,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Repository.Core
 		{
 			if (_properties == null)
 			{
-				_properties = new Dictionary<string, object>();
+				_properties = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 			}
 			else
 			{
@@ -78,7 +78,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Repository.Core
 					{
 						// Values that parse as long are cached as long, others as string, so a
 						// value written as "42" reads back as 42L after a reload.
-						_properties[reader.GetString(0)] = TryConvertType(reader.GetString(1));
+						_properties[reader.GetString(0)] = TryConvertType(reader.IsDBNull(1) ? null : reader.GetString(1));
 					}
 				}
 			}

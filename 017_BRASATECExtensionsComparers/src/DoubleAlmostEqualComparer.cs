@@ -17,7 +17,8 @@ namespace BRASATEC.Extensions.Comparers
 
         public int GetHashCode(double value)
         {
-            return value.GetHashCode();
+            // Tolerance-based equality has no consistent bucketing, so all values share one hash code.
+            return 0;
         }
     }
 }

@@ -67,7 +67,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
 
         public override int GetHashCode()
         {
-            return 67 * Name.GetHashCode() * Items.GetHashCode();
+            return 67 * (Name?.GetHashCode() ?? 0) + Items.Count;
         }
     }
 }

@@ -22,6 +22,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
         /// </summary>
         public static bool operator ==(ListItem listItem1, ListItem listItem2)
         {
+            if (ReferenceEquals(listItem1, listItem2))
+                return true;
+            if (listItem1 is null || listItem2 is null)
+                return false;
             return listItem1.Text == listItem2.Text
                 && listItem1.OtherSpecify == listItem2.OtherSpecify
                 && listItem1.Exclusive == listItem2.Exclusive;

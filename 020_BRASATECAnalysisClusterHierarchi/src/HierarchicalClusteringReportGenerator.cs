@@ -63,8 +63,13 @@ namespace BRASATEC.Analysis.Cluster.Hierarchical
                 reportGrid.AddTab($"{solution} Groups");
                 reportGrid.Write($"{solution} Group Solution", ReportGridContentType.TEXT, null, ReportGridAlignment.LEFT, ReportGridCellStyles.ALTERNATE_ROW_BACKGROUND, null, ReportGridFontStyles.BOLD, null, null);
                 reportGrid.LineFeed(2);
-                // Unlike the summary, this indexer throws if a requested solution has no result.
-                var result = results.ResultsByGroupCount[solution];
+                // As in the summary, a requested solution with no result shows "N/A" on its tab.
+                if (!results.ResultsByGroupCount.TryGetValue(solution, out var result))
+                {
+                    reportGrid.Write($"N/A", ReportGridContentType.TEXT, null, ReportGridAlignment.LEFT, ReportGridCellStyles.HEADER, null, ReportGridFontStyles.REGULAR, null, null);
+                    reportGrid.LineFeed();
+                    continue;
+                }
                 reportGrid.Write("Cluster", ReportGridContentType.TEXT, null, ReportGridAlignment.LEFT, ReportGridCellStyles.HEADER, null, ReportGridFontStyles.REGULAR, null, null);
                 reportGrid.Write("Size", ReportGridContentType.TEXT, null, ReportGridAlignment.LEFT, ReportGridCellStyles.HEADER, null, ReportGridFontStyles.REGULAR, null, null);
                 foreach (var variableLabel in provider.VariableLabels)

@@ -39,15 +39,18 @@ public class LighthousePipeClient
             ".",
             pipeName,
             System.IO.Pipes.PipeDirection.InOut,
-            System.IO.Pipes.PipeOptions.None);
+            System.IO.Pipes.PipeOptions.Asynchronous);
 
-        // The connect timeout is the only bound on the exchange. The write and read that follow
-        // are synchronous and have no timeout of their own.
+        // The write and read that follow are synchronous and have no timeout of their own, so
+        // they run off the caller's path and the caller's token can abandon them. The pipe is
+        // opened for overlapped I/O so that disposing it ends a read still pending.
         await pipe.ConnectAsync(connectTimeoutMilliseconds, cancellationToken);
 
-        PipeTransport.WriteMessage(pipe, request);
-
-        return PipeTransport.ReadMessage<PipeResponse>(pipe);
+        return await Task.Run(() =>
+        {
+            PipeTransport.WriteMessage(pipe, request);
+            return PipeTransport.ReadMessage<PipeResponse>(pipe);
+        }, cancellationToken).WaitAsync(cancellationToken);
     }
 
     // Find every running Lighthouse Studio instance advertising its own pipe, queried one after
@@ -77,10 +80,12 @@ public class LighthousePipeClient
         {
             try
             {
+                using var timeout = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+                timeout.CancelAfter(DiscoveryConnectTimeoutMilliseconds);
                 var response = await SendRequestAsync(
                     pipeName,
                     new PipeRequest { MessageType = "GetInstanceInfo" },
-                    cancellationToken,
+                    timeout.Token,
                     DiscoveryConnectTimeoutMilliseconds);
 
                 if (response.Success && !string.IsNullOrEmpty(response.Payload))

@@ -159,6 +159,9 @@ namespace BRASATEC.Data.MaxDiff {
                 Report = strResults;
                 return strResults;
             } catch (AggregateException aex) {
+                if (cancellationToken.IsCancellationRequested && aex.InnerExceptions.Any(e => e is OperationCanceledException)) {
+                    throw new OperationCanceledException(cancellationToken);
+                }
                 var mdexs = aex.InnerExceptions.OfType<MaxDiffDesignerException>();
                 // If every inner exception is a designer exception with the same description, the
                 // first one is thrown again as is, so the caller sees one specific error rather

@@ -34,9 +34,8 @@ namespace BRASATEC.Data.MaxDiff {
                     dStdDev += array2 * array2;
                 }
             }
-            // The total assumes a square array; a jagged array with a different row length gives a
-            // wrong spread.
-            int total = array.Length * array.Length;
+            // The total counts every element, so rows may differ in length.
+            int total = array.Sum(a => a.Length);
             return Math.Sqrt((dStdDev - dMean * dMean / total) / total);
         }
         public static double StdDevMatrix(this int[][] matrix) {

@@ -179,6 +179,8 @@ namespace BRASATEC.Data.MaxDiff
                             }
 
                             iRestarts++;                                   // we're using one of our attempts to restart
+                            SubtractTwoWay(oDesignData, oDesignData.SelectedItems, iSizeInDesign);           // pull off any pairwise counts of the partial set
+                            SubtractOneWay(oDesignData.IndividualOneWay, oDesignData.SelectedItems, iSizeInDesign); // pull off any one way counts of the partial set
                             iSizeInDesign = 0;                               // start over with size = 0;
 
                             // For the last tenth of the restart budget the availability flags are
@@ -460,6 +462,8 @@ namespace BRASATEC.Data.MaxDiff
                             }
 
                             iRestarts++;                                   // we're using one of our attempts to restart
+                            SubtractTwoWay(oDesignData, oDesignData.SelectedItems, iSizeInDesign);           // pull off any pairwise counts of the partial set
+                            SubtractOneWay(oDesignData.IndividualOneWay, oDesignData.SelectedItems, iSizeInDesign); // pull off any one way counts of the partial set
                             iSizeInDesign = 0;                               // start over with size = 0;
 
                             if (iRestarts < _MAXPROHIBATTEMPTS - _MAXPROHIBATTEMPTS2)

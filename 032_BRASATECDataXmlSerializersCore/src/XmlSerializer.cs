@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Text;
@@ -15,6 +16,26 @@ namespace BRASATEC.Data.XmlSerializers.Core
     [ExcludeFromCodeCoverage]
     public static class XmlSerializer<T>
     {
+        private static readonly ConcurrentDictionary<string, System.Xml.Serialization.XmlSerializer> s_serializers = new ConcurrentDictionary<string, System.Xml.Serialization.XmlSerializer>();
+
+        private static System.Xml.Serialization.XmlSerializer GetSerializer(System.Type[] types, XmlRootAttribute rootAttribute, string strDefaultNamespace)
+        {
+            StringBuilder key = new StringBuilder();
+            key.Append(strDefaultNamespace == null ? "\0" : strDefaultNamespace).Append('\u0001');
+            if (rootAttribute != null)
+            {
+                key.Append(rootAttribute.ElementName).Append('\u0001').Append(rootAttribute.Namespace).Append('\u0001').Append(rootAttribute.DataType).Append('\u0001').Append(rootAttribute.IsNullable);
+            }
+            key.Append('\u0002');
+            if (types != null)
+            {
+                foreach (System.Type type in types)
+                {
+                    key.Append(type?.AssemblyQualifiedName).Append('\u0001');
+                }
+            }
+            return s_serializers.GetOrAdd(key.ToString(), k => new System.Xml.Serialization.XmlSerializer(typeof(T), new System.Xml.Serialization.XmlAttributeOverrides(), types, rootAttribute, strDefaultNamespace));
+        }
         /// <summary>
         /// The method used to write the object to the file.
         /// </summary>
@@ -38,7 +59,7 @@ namespace BRASATEC.Data.XmlSerializers.Core
         public static void WriteToFile(string strFile, T t, System.Type[] types, string strDefaultNamespace = "")
         {
             // Create an XmlSerializer for the type T.
-            System.Xml.Serialization.XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(T), new System.Xml.Serialization.XmlAttributeOverrides(), types, new System.Xml.Serialization.XmlRootAttribute(), strDefaultNamespace);
+            System.Xml.Serialization.XmlSerializer ser = GetSerializer(types, new System.Xml.Serialization.XmlRootAttribute(), strDefaultNamespace);
             // The writer is closed only after a successful Serialize, so when serialization throws
             // the file handle stays open and the file may be left partly written.
             XmlTextWriter writer = new XmlTextWriter(strFile, System.Text.Encoding.UTF8);
@@ -70,7 +91,7 @@ namespace BRASATEC.Data.XmlSerializers.Core
         public static T ReadFromFile(string strFile, System.Type[] types, string strDefaultNamespace = "")
         {
             // Create an XmlSerializer for the type T.
-            System.Xml.Serialization.XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(T), new System.Xml.Serialization.XmlAttributeOverrides(), types, new System.Xml.Serialization.XmlRootAttribute(), strDefaultNamespace);
+            System.Xml.Serialization.XmlSerializer ser = GetSerializer(types, new System.Xml.Serialization.XmlRootAttribute(), strDefaultNamespace);
             XmlTextReader reader = new XmlTextReader(strFile);
             // With no resolver, DTD and external entity references in the file are not fetched.
             reader.XmlResolver = null;
@@ -120,7 +141,7 @@ namespace BRASATEC.Data.XmlSerializers.Core
             StringWriter str = new StringWriter();
             // The types array lists extra types the serializer may meet beneath T. The same list
             // has to be passed when reading, or elements of those types will not be recognized.
-            System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(T), new System.Xml.Serialization.XmlAttributeOverrides(), types, rootAttribute, strDefaultNamespace);
+            System.Xml.Serialization.XmlSerializer serializer = GetSerializer(types, rootAttribute, strDefaultNamespace);
             serializer.Serialize(str, t);
 
             // A StringWriter always reports UTF-16 in the declaration, and this rewrite relabels
@@ -171,7 +192,7 @@ namespace BRASATEC.Data.XmlSerializers.Core
             {
                 // The rootAttribute has to agree with the one used when writing, or the root
                 // element is rejected.
-                System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(T), new System.Xml.Serialization.XmlAttributeOverrides(), types, rootAttribute, strDefaultNamespace);
+                System.Xml.Serialization.XmlSerializer serializer = GetSerializer(types, rootAttribute, strDefaultNamespace);
                 t = (T)serializer.Deserialize(rdr);
             }
 

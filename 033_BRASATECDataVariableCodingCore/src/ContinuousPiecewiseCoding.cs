@@ -47,9 +47,9 @@ namespace BRASATEC.Data.VariableCoding.Core
             var rescaledValue = RescalePiecewiseTerm(value);
             if (rescaledValue < _rescaledMin)
             {
-                // Below the lowest level only the first column is used, with the sign flipped
-                // relative to the in-range code.
-                pattern[0] -= rescaledValue;
+                // Below the lowest level only the first column is used, holding the rescaled
+                // value itself as in the in-range code.
+                pattern[0] = rescaledValue;
             }
             else
             {

@@ -351,11 +351,11 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Publishing
                         configList.Load();
                         var targetIndex = configList.IndexOf(ra => ra.Name == selectedTargetName);
                         var ftpConnInfoIndex = configList.IndexOf(ra => ra.Name == ftpConnInfoName);
-                        // When both named entries exist, the target gets the paths and a copy of
+                        // When both named entries exist and differ, the target gets the paths and a copy of
                         // the other entry's FTP connection, and that other entry is removed. It is
                         // removed last so that targetIndex is still valid while the target is
                         // being updated.
-                        if (targetIndex != -1 && ftpConnInfoIndex != -1)
+                        if (targetIndex != -1 && ftpConnInfoIndex != -1 && targetIndex != ftpConnInfoIndex)
                         {
                             configList[targetIndex].AdminPath = adminPath;
                             configList[targetIndex].CgiBinPath = cgiPath;

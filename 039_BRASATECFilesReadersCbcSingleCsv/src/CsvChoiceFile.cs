@@ -65,6 +65,7 @@ namespace BRASATEC.Files.Readers.Cbc.SingleCsv
         public void SeekToBegin()
         {
             _reader.SeekToBegin();
+            _lastLine = null;
         }
 
         public CbcRespondent ReadNextRespondent()

@@ -47,8 +47,8 @@ namespace BRASATEC.Shared.CalvaVel.PerlWriter
             var value = ((ITerminalNode)context.GetChild(0)).Symbol.Text;
             value = TokenUtilities.ConvertStringLiteralToCSharpString(value);
             // Escaped because the literal is put in double quotes, where Perl would interpolate a
-            // $ as a variable.
-            value = value.Replace("$", "\\$");
+            // $ or @ as a variable. Backslashes and quotes are already escaped by the conversion.
+            value = value.Replace("$", "\\$").Replace("@", "\\@");
             value = '\"' + value + '\"';
 
             return value;

@@ -339,13 +339,15 @@ namespace BRASATEC.Desktop.WinForms.Core
             System.Drawing.Graphics graph = e.Graphics;
 
             //Fill the background
-            graph.FillRectangle(new System.Drawing.SolidBrush(BackColor), this.ClientRectangle);
+            using (var backBrush = new System.Drawing.SolidBrush(BackColor))
+                graph.FillRectangle(backBrush, this.ClientRectangle);
 
             if (PaintHeader)
             {
                 System.Drawing.Rectangle headerRect = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, _headerHeight);
                 //Draw the header background
-                graph.FillRectangle(new System.Drawing.SolidBrush(HeaderBarColor), headerRect);
+                using (var headerBrush = new System.Drawing.SolidBrush(HeaderBarColor))
+                    graph.FillRectangle(headerBrush, headerRect);
             }
 
             //Draw the checkbox
@@ -367,7 +369,9 @@ namespace BRASATEC.Desktop.WinForms.Core
             {
                 headerTextFormat.Alignment = System.Drawing.StringAlignment.Near;
             }
-            graph.DrawString(this.Text, this.Font, new System.Drawing.SolidBrush(this.Enabled ? this.ForeColor : System.Drawing.SystemColors.InactiveCaptionText), _headerTextLocation.X, _headerTextLocation.Y, headerTextFormat);
+            using (var textBrush = new System.Drawing.SolidBrush(this.Enabled ? this.ForeColor : System.Drawing.SystemColors.InactiveCaptionText))
+                graph.DrawString(this.Text, this.Font, textBrush, _headerTextLocation.X, _headerTextLocation.Y, headerTextFormat);
+            headerTextFormat.Dispose();
 
             //Draw the close box
             if (ShowClose)
@@ -410,7 +414,7 @@ namespace BRASATEC.Desktop.WinForms.Core
 
             if (IndentedHeader)
             {
-                if (e.Location.Y < _headerHeight && e.X > _headerTextLocation.X - _textWidth && e.X < _headerTextLocation.X)
+                if (e.Location.Y < _headerHeight && e.X > _headerTextLocation.X && e.X < _headerTextLocation.X + _textWidth)
                 {
                     Checked = !Checked;
                 }

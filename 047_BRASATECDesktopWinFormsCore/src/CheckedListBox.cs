@@ -63,6 +63,11 @@ namespace BRASATEC.Desktop.WinForms.Core
                 return;
             }
 
+            if (e.Index < 0 || e.Index >= Items.Count)
+            {
+                return;
+            }
+
             string itemDetails = Items[e.Index].ToString();
             bool isDisabled = DisabledItems.Contains(e.Index);
             bool isSelected = ((e.State & System.Windows.Forms.DrawItemState.Selected) == System.Windows.Forms.DrawItemState.Selected);

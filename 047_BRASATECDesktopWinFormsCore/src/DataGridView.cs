@@ -102,6 +102,7 @@ namespace BRASATEC.Desktop.WinForms.Core
 
                         // Pasting starts at the first selected cell and stops at the last existing
                         // row. No rows are added, and extra lines are dropped.
+                        if (SelectedCells.Count > 0)
                         for (int i = SelectedCells[0].RowIndex, j = 0; i < Rows.Count && j < clip.Length; i++)
                         {
                             string[] split = clip[j].Split('\t');

@@ -63,6 +63,7 @@ namespace BRASATEC.Desktop.WinForms.Core
             DataGridViewNumericTextBoxColumn column = (DataGridViewNumericTextBoxColumn)base.Clone();
             column.AllowDecimal = AllowDecimal;
             column.AllowNegative = AllowNegative;
+            column.Locale = Locale;
             return column;
         }
     }

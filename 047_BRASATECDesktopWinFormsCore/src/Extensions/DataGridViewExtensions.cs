@@ -34,9 +34,12 @@ namespace BRASATEC.Desktop.WinForms.Core.Extensions
             // property is false.
             if (!dataGridView.ReadOnly)
             {
-                // Clearing SelectedRows leaves individually selected cells in place, unlike the
-                // grid's own ClearSelection.
-                dataGridView.SelectedRows.Clear();
+                // Deselecting the selected rows leaves individually selected cells in place, unlike
+                // the grid's own ClearSelection.
+                foreach (DataGridViewRow selectedRow in dataGridView.SelectedRows.Cast<DataGridViewRow>().ToList())
+                {
+                    selectedRow.Selected = false;
+                }
             }
         }
         #endregion
@@ -266,7 +269,8 @@ namespace BRASATEC.Desktop.WinForms.Core.Extensions
                     var column = dataGridView.Columns[iCol];
                     // Any value type exposing a static TryParse is parsed via reflection; other
                     // types, such as string, take the text as is.
-                    var parse = dataGridView[iCol, startRow + row].ValueType.GetMethod("TryParse");
+                    var cellValueType = dataGridView[iCol, startRow + row].ValueType;
+                    var parse = cellValueType.GetMethod("TryParse", new[] { typeof(string), cellValueType.MakeByRefType() });
 
                     if (parse == null)
                     {

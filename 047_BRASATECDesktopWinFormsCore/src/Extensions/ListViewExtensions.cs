@@ -48,7 +48,7 @@ namespace BRASATEC.Desktop.WinForms.Core.Extensions
 
         /// <summary>
         /// Indices go top-down so each item moves into space just vacated; moving down goes
-        /// bottom-up for the same reason. A selection already at an edge would insert out of range.
+        /// bottom-up for the same reason. A selection already at an edge is left in place.
         /// </summary>
         public static void MoveSelectedUp(this ListView listView)
         {
@@ -62,6 +62,11 @@ namespace BRASATEC.Desktop.WinForms.Core.Extensions
 
         private static void Move(ListView listView, IEnumerable<int> indices, int direction)
         {
+            if (indices.Any(i => i + direction < 0 || i + direction >= listView.Items.Count))
+            {
+                return;
+            }
+
             listView.BeginUpdate();
 
             foreach (int index in indices)

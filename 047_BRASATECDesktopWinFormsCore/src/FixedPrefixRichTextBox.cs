@@ -32,12 +32,12 @@ namespace BRASATEC.Desktop.WinForms.Core
         public string Prefix { get; set; }
         public Color PrefixColor { get; set; }
         /// <summary>
-        /// Hides the base Text and covers only the part after Prefix, assuming the box text starts
-        /// with Prefix. Setting it recolours through OnTextChanged.
+        /// Hides the base Text and covers only the part after Prefix; box text that does not start
+        /// with Prefix is returned whole. Setting it recolours through OnTextChanged.
         /// </summary>
         public new string Text
         {
-            get { return base.Text.Substring(Prefix.Length); }
+            get { return base.Text.StartsWith(Prefix) ? base.Text.Substring(Prefix.Length) : base.Text; }
             set
             {
                 base.Text = Prefix + value;

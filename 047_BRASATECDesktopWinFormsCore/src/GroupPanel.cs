@@ -333,7 +333,9 @@ namespace BRASATEC.Desktop.WinForms.Core
 
     private void PositionGlyphs()
     {
-      float scaling = CreateGraphics().DpiX / 96;
+      float scaling;
+      using (Graphics g = CreateGraphics())
+        scaling = g.DpiX / 96;
 
       // The left edge uses an unscaled 24-pixel margin while width and height are scaled by DPI.
       _closeBounds = new Rectangle(ClientSize.Width - 24, 2,

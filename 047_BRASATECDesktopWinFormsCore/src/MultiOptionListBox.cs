@@ -164,7 +164,7 @@ namespace BRASATEC.Desktop.WinForms.Core
             if (!lstVars.Any())
             {
                 // This variable is not in this list
-                this.SetSelectedVariable(-1);
+                return;
             }
 
             var oVarInfo = lstVars.Single();
@@ -195,7 +195,7 @@ namespace BRASATEC.Desktop.WinForms.Core
             if (!lstVars.Any())
             {
                 // This variable is not in this list
-                this.SetSelectedVariable(-1);
+                return;
             }
 
             var oVarInfo = lstVars.Single();

@@ -90,12 +90,14 @@ namespace BRASATEC.Desktop.WinForms.Core
             if (_suppressTextChangedEvent) return;
             
             // This checks the whole text, so pasted input is validated here: at most one decimal
-            // separator, and every character allowed by IsValidCharacter.
+            // separator, a negative sign only in front, and every character allowed by
+            // IsValidCharacter. ValueChanged is raised only for text that Value can read.
             if (this.Text.Count(c => c == CultureInfo.NumberFormat.NumberDecimalSeparator[0]) < 2  &&
+                this.Text.LastIndexOf(CultureInfo.NumberFormat.NegativeSign[0]) <= 0 &&
                 this.Text.All(IsValidCharacter))
             {
                 // raise the event
-                if (this.ValueChanged != null) this.ValueChanged(this, null);
+                if (this.ValueChanged != null && (this.Text.Length == 0 || double.TryParse(this.Text, NumberStyles.Number, CultureInfo, out _))) this.ValueChanged(this, null);
             }
             else if (!this.DesignMode)
             {

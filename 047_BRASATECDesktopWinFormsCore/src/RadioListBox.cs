@@ -138,9 +138,11 @@ namespace BRASATEC.Desktop.WinForms.Core
             string displayText = Items[e.Index].ToString();
             if (!string.IsNullOrEmpty(DisplayMember))
             {
-                // When DisplayMember is set, every item must be a DataRowView; any other type
-                // throws InvalidCastException here.
-                displayText = ((DataRowView)Items[e.Index])[DisplayMember].ToString();
+                // When DisplayMember is set, a DataRowView is read by column; any other item is
+                // read through the list's own member lookup.
+                displayText = Items[e.Index] is DataRowView
+                    ? ((DataRowView)Items[e.Index])[DisplayMember].ToString()
+                    : GetItemText(Items[e.Index]);
             }
 
             e.Graphics.DrawString(displayText, e.Font, textBrush, textRect, _oAlign);

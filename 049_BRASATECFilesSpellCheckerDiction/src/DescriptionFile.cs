@@ -125,24 +125,24 @@ namespace BRASATEC.Files.SpellChecker.DictionaryArchive
             var refChild = doc.DocumentElement;
             doc.InsertBefore(newChild, refChild);
 
-            var descriptionNode = doc.CreateElement("description");
+            var descriptionNode = doc.CreateElement("description", "http://openoffice.org/extensions/description/2006");
             // The default and d prefixes both map to the description namespace.
             descriptionNode.SetAttribute("xmlns", "http://openoffice.org/extensions/description/2006");
             descriptionNode.SetAttribute("xmlns:d", "http://openoffice.org/extensions/description/2006");
             descriptionNode.SetAttribute("xmlns:xlink", "http://www.w3.org/1999/xlink");
             doc.AppendChild(descriptionNode);
 
-            var identifierNode = doc.CreateElement("identifier");
+            var identifierNode = doc.CreateElement("identifier", descriptionNode.NamespaceURI);
             identifierNode.SetAttribute("value", identifier);
             descriptionNode.AppendChild(identifierNode);
 
-            var versionNode = doc.CreateElement("version");
+            var versionNode = doc.CreateElement("version", descriptionNode.NamespaceURI);
             versionNode.SetAttribute("value", version);
             descriptionNode.AppendChild(versionNode);
 
-            var displayNameNode = doc.CreateElement("display-name");
+            var displayNameNode = doc.CreateElement("display-name", descriptionNode.NamespaceURI);
             // Only an English name is written; on reading it comes back as "[en] displayName".
-            var nameNode = doc.CreateElement("name");
+            var nameNode = doc.CreateElement("name", descriptionNode.NamespaceURI);
             nameNode.SetAttribute("lang", "en");
             nameNode.AppendChild(doc.CreateTextNode(displayName));
             displayNameNode.AppendChild(nameNode);

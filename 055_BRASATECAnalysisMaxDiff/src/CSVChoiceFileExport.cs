@@ -26,7 +26,11 @@ namespace BRASATEC.Analysis.MaxDiff
         private CultureInfo locale;
 
         private CSVChoiceFileExport() { }
-        ~CSVChoiceFileExport() { this.Close(); }
+        ~CSVChoiceFileExport()
+        {
+            try { this.Close(); }
+            catch (Exception) { }
+        }
         public static CSVChoiceFileExport Create(string filename, int itemcount, CultureInfo locale)
         {
             CSVChoiceFileExport result = new CSVChoiceFileExport();

@@ -34,7 +34,7 @@ namespace BRASATEC.Analysis.MaxDiff
         public static CSVChoiceFileExportDummyCoding Create(string filename, int itemcount, IEnumerable<string> itemlabels, AnchorMethod anchor, MaxDiffIncludedResponses responses, CultureInfo locale)
         {
             CSVChoiceFileExportDummyCoding result = new CSVChoiceFileExportDummyCoding();
-            result.writer = new StreamWriter(filename, false, Encoding.ASCII);
+            result.writer = new StreamWriter(filename, false, Encoding.UTF8);
             result.ItemCount = itemcount;
             result.AnchorMethod = anchor;
             result.Responses = responses;

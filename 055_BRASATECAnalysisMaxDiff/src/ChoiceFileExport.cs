@@ -141,16 +141,6 @@ namespace BRASATEC.Analysis.MaxDiff
                     writer.WriteLine();
                     writer.WriteLine();
                 }
-
-                // The anchor gets its own label block after the item labels.
-                if (AnchorMethod != AnchorMethod.None)
-                {
-                    writer.WriteLine("Anchor");
-                    writer.WriteLine();
-                    writer.WriteLine("Anchor");
-                    writer.WriteLine();
-                    writer.WriteLine();
-                }
             }
         }
 

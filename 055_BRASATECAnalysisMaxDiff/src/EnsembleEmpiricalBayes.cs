@@ -564,9 +564,9 @@ namespace BRASATEC.Analysis.MaxDiff
 			/// </summary>
 			public void ShowProgress() {}
 
-			public void AddMessage(string strText, double dProgress) { _ebprogress.AddMessage(strText, dProgress); }
+			public void AddMessage(string strText, double dProgress) { if (_ebprogress != null) _ebprogress.AddMessage(strText, dProgress); }
 
-			public bool CheckForCancel() { return _ebprogress.CheckForCancel(); }
+			public bool CheckForCancel() { return _ebprogress != null && _ebprogress.CheckForCancel(); }
 
 			public void HideProgress() {}
 		}

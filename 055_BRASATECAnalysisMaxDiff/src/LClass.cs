@@ -407,8 +407,9 @@ namespace BRASATEC.Analysis.MaxDiff
                     }
                     reportgrid.LineFeed();
 
-                    // These fit statistics use dlike from the last replication, not the
+                    // These fit statistics use dlike from the best replication, the same
                     // best-replication value used by the summary tab.
+                    dlike = bestreplicationinfo[numgroups].LogLikelihood;
                     var dchisq = 2.0*(dlike - _nullLogLikelihood);
                     var drelchisq = 2.0*(dlike - _nullLogLikelihood)/nparameters;
                     var daic = (-2.0*dlike) + 2*nparameters;

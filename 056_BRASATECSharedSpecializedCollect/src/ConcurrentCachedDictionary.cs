@@ -44,7 +44,14 @@ namespace BRASATEC.Shared.SpecializedCollections
             _expiration = expiration;
 
             // Set up the cleanup timer
-            _cleanupTimer = new Timer(_ => Cleanup(), null, cleanupInterval, cleanupInterval);
+            var weakSelf = new WeakReference<ConcurrentCachedDictionary<TKey, TValue>>(this);
+            _cleanupTimer = new Timer(_ =>
+            {
+                if (weakSelf.TryGetTarget(out var self))
+                {
+                    self.Cleanup();
+                }
+            }, null, cleanupInterval, cleanupInterval);
         }
 
         ~ConcurrentCachedDictionary()

@@ -12,11 +12,11 @@ namespace BRASATEC.Shared.SpecializedCollections
 
         /// <summary>
         /// Keys are stored as their string form, so two keys with the same ToString text share one
-        /// cache entry; a missing or evicted key returns default for a reference type, and the cast
-        /// throws for a value type.
+        /// cache entry; a missing or evicted key returns default(TValue), for reference and value
+        /// types alike.
         /// </summary>
         public TValue this[TKey k] =>
-            (TValue)_cache.Get(Convert.ToString(k));
+            (TValue)(_cache.Get(Convert.ToString(k)) ?? default(TValue));
 
         public long Count => _cache.GetCount();
 

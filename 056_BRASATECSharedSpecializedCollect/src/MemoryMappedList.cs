@@ -41,7 +41,7 @@ namespace BRASATEC.Shared.SpecializedCollections
         internal readonly List<long> Offsets = new List<long>();
         internal readonly List<long> Lengths = new List<long>();
 
-        private readonly MemoryCacheDictionary<int, T> _cache = new MemoryCacheDictionary<int, T>(CacheSize);
+        private MemoryCacheDictionary<int, T> _cache = new MemoryCacheDictionary<int, T>(CacheSize);
 
         public MemoryMappedList()
         { }
@@ -57,10 +57,17 @@ namespace BRASATEC.Shared.SpecializedCollections
         /// <returns>MemoryMappedListWriter</returns>
         public MemoryMappedListWriter<T> GetWriter()
         {
-            // Starting a new writer discards the old file, mapping and cache, but Offsets and
-            // Lengths are not cleared here.
+            // Starting a new writer discards the old file, mapping, cache, Offsets and
+            // Lengths.
             if (File.Exists(_fileName))
+            {
                 Dispose();
+                _mmf = null;
+                _cache = new MemoryCacheDictionary<int, T>(CacheSize);
+            }
+
+            Offsets.Clear();
+            Lengths.Clear();
 
             _fileName = Path.GetTempFileName();
 

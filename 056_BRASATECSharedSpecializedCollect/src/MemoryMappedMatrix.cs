@@ -75,9 +75,9 @@ namespace BRASATEC.Shared.SpecializedCollections
                     _accessor?.Dispose();
                     long size = 0;
 
-                    // If it's not the last page, make the size PageSize.
+                    // If it's not the last page, make the size PageSize plus room for one element.
                     if ((page + 1) * PageSize < _maxSize)
-                        size = PageSize;
+                        size = Math.Min(PageSize + _valueSize, _maxSize - page * PageSize);
 
                     _accessor = _mmf.CreateViewAccessor(page * PageSize, size, MemoryMappedFileAccess.ReadWrite);
                     _currentPage = page;
@@ -106,9 +106,9 @@ namespace BRASATEC.Shared.SpecializedCollections
                     _accessor?.Dispose();
                     long size = 0;
 
-                    // If it's not the last page, make the size PageSize.
+                    // If it's not the last page, make the size PageSize plus room for one element.
                     if ((page + 1) * PageSize < _maxSize)
-                        size = PageSize;
+                        size = Math.Min(PageSize + _valueSize, _maxSize - page * PageSize);
 
                     _accessor = _mmf.CreateViewAccessor(page * PageSize, size, MemoryMappedFileAccess.ReadWrite);
                     _currentPage = page;
@@ -134,9 +134,9 @@ namespace BRASATEC.Shared.SpecializedCollections
                 _accessor?.Dispose();
                 long size = 0;
 
-                // If it's not the last page, make the size PageSize.
+                // If it's not the last page, make the size PageSize plus room for one element.
                 if ((page + 1) * PageSize < _maxSize)
-                    size = PageSize;
+                    size = Math.Min(PageSize + _valueSize, _maxSize - page * PageSize);
 
                 _accessor = _mmf.CreateViewAccessor(page * PageSize, size, MemoryMappedFileAccess.ReadWrite);
                 _currentPage = page;
@@ -170,7 +170,8 @@ namespace BRASATEC.Shared.SpecializedCollections
         // Dispose of mapped matrix (declared in MemoryMappedMatrix)
         public void Dispose()
         {
-            // The open view accessor is not disposed here; only the mapping is.
+            // The open view accessor is disposed first, then the mapping.
+            _accessor?.Dispose();
             _mmf?.Dispose();
             GC.SuppressFinalize(this);
         }

@@ -113,9 +113,9 @@ namespace BRASATEC.Shared.SpecializedCollections
             if (wasEmpty)
                 return;
 
-            // Unlike SerializableDictionary, this loop does not call MoveToContent, so whitespace
-            // between pairs can stop it at a text node.
-            while (reader.NodeType != XmlNodeType.EndElement)
+            // Like SerializableDictionary, this loop calls MoveToContent, so whitespace
+            // between pairs is skipped.
+            while (reader.MoveToContent() != XmlNodeType.EndElement)
             {
                 reader.ReadStartElement("KeyValuePair");
                 reader.ReadStartElement("Key");

@@ -87,19 +87,20 @@ namespace BRASATEC.Shared.SpecializedCollections
         /// </summary>
         public override int GetHashCode()
         {
-            // The hash depends on enumeration order of the underlying Dictionary, so two
-            // dictionaries that Equals considers equal can hash differently if their keys were
-            // inserted in different orders.
+            // Each key's hash is summed, so the result does not depend on the enumeration order
+            // of the underlying Dictionary.
             var hashCode = 17;
             foreach (var set in this)
             {
-                hashCode = (hashCode * 31) + (set.Key == null ? 0 : set.Key.GetHashCode());
+                var setHash = 17;
+                setHash = (setHash * 31) + (set.Key == null ? 0 : set.Key.GetHashCode());
                 foreach (var entry in set.Value)
                 {
                     // Multiplying by 31 keeps value order significant, matching the ordered
                     // SequenceEqual check below; overflow wraps silently in an unchecked context.
-                    hashCode = (hashCode * 31) + (entry == null ? 0 : entry.GetHashCode());
+                    setHash = (setHash * 31) + (entry == null ? 0 : entry.GetHashCode());
                 }
+                hashCode += setHash;
             }
             return hashCode;
         }

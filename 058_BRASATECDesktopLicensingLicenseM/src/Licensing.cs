@@ -103,6 +103,7 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
                     GetUserInfoFromDisk();
                 }
             };
+            _monitor.EnableRaisingEvents = true;
         }
 
         private string PersistedHubSpotVisitorToken
@@ -402,6 +403,7 @@ namespace BRASATEC.Desktop.Licensing.LicenseManager
 
         public void Dispose()
         {
+            _monitor.Dispose();
             _persistData.Dispose();
         }
 

@@ -87,8 +87,8 @@ namespace BRASATEC.Analysis.CBC
                     ChoiceTask task = resp.Tasks[i];
 
                     // With RemoveNoneOption set, Create has already forced _noneOption to None, so
-                    // this condition cannot be true for counters built through Create.
-                    if ((_noneOption != ChoiceTaskNoneOption.None) && ((_buildOptions & BuildRespondentOptions.RemoveNoneOption) == BuildRespondentOptions.RemoveNoneOption))
+                    // the task's own none concept index decides whether there is a none to strip.
+                    if ((task.NoneConceptIndex > -1) && ((_buildOptions & BuildRespondentOptions.RemoveNoneOption) == BuildRespondentOptions.RemoveNoneOption))
                     {
                         task = task.CopyWithoutNone();
                     }

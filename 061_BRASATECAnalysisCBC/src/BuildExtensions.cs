@@ -77,7 +77,8 @@ namespace BRASATEC.Analysis.CBC {
                 var attrcount = tasks[0].X.ColumnCount();
                 // With NoneOutside the final coded column is the "none" indicator, so it is
                 // excluded from the sign flip.
-                if (none == ChoiceTaskNoneOption.NoneOutside)
+                if (none == ChoiceTaskNoneOption.NoneOutside
+                    && (options & BuildRespondentOptions.RemoveNoneOption) != BuildRespondentOptions.RemoveNoneOption)
                     attrcount--;
 
                 for (var i = 0; i < tasks.Count; ++i)
@@ -311,7 +312,7 @@ namespace BRASATEC.Analysis.CBC {
                     for (var k = 0; k < taskX[j].Count(); ++k)
                         p.X[j, k] = taskX[j][k];
                 p.Y = new double[taskX.Count];
-                p.Y[best] = 1;
+                p.Y[best == noneIndex ? taskX.Count - 1 : (noneIndex > -1 && best > noneIndex ? best - 1 : best)] = 1;
                 output.Add(p);
             }
             if (worst < nConcepts) {
@@ -336,7 +337,7 @@ namespace BRASATEC.Analysis.CBC {
                         for (var k = 0; k < taskX[j].Count(); ++k)
                             p.X[j, k] = taskX[j][k] * -1;
                     p.Y = new double[taskX.Count];
-                    p.Y[worst] = 1;
+                    p.Y[worst == noneIndex ? taskX.Count - 1 : (noneIndex > -1 && worst > noneIndex ? worst - 1 : worst)] = 1;
                     output.Add(p);
                 }
             }

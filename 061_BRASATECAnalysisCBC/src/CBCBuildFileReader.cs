@@ -206,7 +206,7 @@ namespace BRASATEC.Analysis.CBC
                 uiEnd = uiRespondentDataOffset;
             }
 
-            if (uiDataFileVersion >= (uint)BuildFileVersions.Four && uiRespOffsetOffset < uiEnd && uiRespOffsetOffset < uiProjectDataOffset)
+            if (uiDataFileVersion >= (uint)BuildFileVersions.Four && uiRespOffsetOffset < uiEnd && uiRespOffsetOffset > uiProjectDataOffset)
             {
                 uiEnd = uiRespOffsetOffset;
             }

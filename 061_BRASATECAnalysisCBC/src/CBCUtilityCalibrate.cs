@@ -176,13 +176,18 @@ namespace BRASATEC.Analysis.CBC
 
 						double[] dCalibratedUtilities = new double[resp.Utilities.Length];
 
+						int iMainEffectTerms = 0;
+						for (int a = 0; a < iNumAttributes; a++)
+							iMainEffectTerms += aiNumLevels[a];
+
 						for (int i = 0; i < resp.Utilities.Length; i++)
 						{
 							dCalibratedUtilities[i] = resp.Utilities[i] * dSlope;
 							// The intercept is shared across attributes so that any concept's
 							// summed utility, one level per attribute, gains the full intercept.
 							// Interaction terms receive no share of it.
-							dCalibratedUtilities[i] += dIntercept / iNumAttributes;
+							if (i < iMainEffectTerms)
+								dCalibratedUtilities[i] += dIntercept / iNumAttributes;
 						}
 
 						writer.WriteRespondent(resp.RespNum, bActualCalibration ? e : -1, bNoneOption, dCalibratedUtilities);

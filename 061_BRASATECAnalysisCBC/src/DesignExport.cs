@@ -28,6 +28,7 @@ namespace BRASATEC.Analysis.CBC
 		private double TotalTaskWeight = 1.0;
 		private IRespondentFilterInfo RespondentFilterInfo;
 		private int iRespondentsWritten = 0;
+		private bool bHeaderWritten = false;
 		private global::System.Globalization.CultureInfo locale = global::System.Globalization.CultureInfo.CurrentCulture;
 
 		private DesignExport()
@@ -36,11 +37,13 @@ namespace BRASATEC.Analysis.CBC
 
 		/// <summary>
 		/// The finalizer closes the writer too, so unflushed rows are written even if Dispose is
-		/// never called.
+		/// never called, as long as the stream is not finalized first; a failure there is ignored,
+		/// since it would end the process.
 		/// </summary>
 		~DesignExport()
 		{
-			this.Close();
+			try { this.Close(); }
+			catch (Exception) { }
 		}
 
 		public static DesignExport Create(string strFile, IAttributeModel model, IChoiceTaskListInfo taskfilters,
@@ -84,14 +87,14 @@ namespace BRASATEC.Analysis.CBC
 				}
 
 				BuildRespondent r = resp.ToBuildResp(AttributeModel, TaskFilterInfo, ResponseType, NoneOption, VariableCoding, BuildOptions);
-				// The header is written before the first respondent that produces rows. Since the
-				// count rises only after rows are written, skipped respondents do not suppress it.
-				if(iRespondentsWritten==0)
+				// The header is written once, before the first respondent that reaches this point.
+				if(!bHeaderWritten)
 				{
 					List<string> astrVarNames = new List<string>() { "Respondent", "Task", "Concept" };
 					astrVarNames.AddRange(EffectsCodingHelpers.GetEffectsVariableLabels(AttributeModel, !BuildOptions.HasFlag(BuildRespondentOptions.RemoveNoneOption) && NoneOption != ChoiceTaskNoneOption.None, false));
 					astrVarNames.Add("Y");
 					writer.WriteLine(CSVFile.FormatLine(astrVarNames, locale, true));
+					bHeaderWritten = true;
 				}
 
 				if (r.Tasks.Length > 0)
@@ -104,11 +107,10 @@ namespace BRASATEC.Analysis.CBC
 							List<string> astr = new List<string>() { resp.ID, string.Format("{0}", t + 1), string.Format("{0}", c + 1) };
 							for (int j = 0; j < r.Tasks[t].X.ColumnCount(); j++)
 							{
-								// Values are formatted with the current culture rather than
-								// locale, though the line itself is formatted with locale.
-								astr.Add((r.Tasks[t].X[c, j]).ToString());
+								// Values are formatted with locale, as is the line itself.
+								astr.Add((r.Tasks[t].X[c, j]).ToString(locale));
 							}
-							astr.Add(r.Tasks[t].Y[c].ToString());
+							astr.Add(r.Tasks[t].Y[c].ToString(locale));
 							writer.WriteLine(CSVFile.FormatLine(astr, locale, true));
 						}
 					}

@@ -271,7 +271,7 @@ namespace BRASATEC.Analysis.CBC
             {
                 bool bSingularMatrix = false;
 
-                _covariances = ComputeHessian(adUtilities);
+                _covariances = MatrixMath.Inverse(ComputeHessian(adUtilities));
                 // While the determinant stays under 1e-10, 0.00001 is added to the diagonal (a
                 // ridge). The loop stops after at most 10,000 rounds.
                 for (int it = 0; it < 10000; it++)
@@ -282,8 +282,8 @@ namespace BRASATEC.Analysis.CBC
                     for (int v = 0; v < _provider.VariableCount; v++)
                         _covariances[v][v] += 0.00001;
                 }
-                // The matrix was inverted once already inside ComputeHessian, so this inversion
-                // undoes it before the ridge result is used.
+                // ComputeHessian returns an inverted matrix, which is inverted back above, so the
+                // ridge is applied to the Hessian itself and this inversion gives the covariances.
                 _covariances = MatrixMath.Inverse(_covariances);
                 return bSingularMatrix;
             }

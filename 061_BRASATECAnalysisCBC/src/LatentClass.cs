@@ -222,11 +222,11 @@ namespace BRASATEC.Analysis.CBC
                         // limit, or the null value if the first iteration fails.
                         prevloglikelihood = loglikelihood;
 
-                        // Break stops new runs from starting. Runs already in progress see
+                        // Stop prevents new runs from starting. Runs already in progress see
                         // ShouldExitCurrentIteration and skip storing their results.
                         if (progress != null && progress.CheckForCancel())
                         {
-                            loopstate.Break();
+                            loopstate.Stop();
                             result.Status = LatentClassResultStatus.Canceled;
                         }
                     }
@@ -507,7 +507,7 @@ namespace BRASATEC.Analysis.CBC
                 likelihood *= Math.Pow(yhat[t], y[t]);
                 denom += yhat[t];
             }
-            return likelihood / denom;
+            return y.Any(c => c != 0) ? likelihood / denom : 1.0;
         }
 
         /// <summary>

@@ -627,7 +627,7 @@ namespace BRASATEC.Analysis.CBC
                 numer *= Math.Pow(Math.Exp(uprimeb[i]), adY[i]);
                 den += Math.Exp(uprimeb[i]);
             }
-            ll += Math.Log(numer / den);
+            ll += Math.Log(numer / Math.Pow(den, adY.Sum()));
             return ll;
         }
 
@@ -775,14 +775,14 @@ namespace BRASATEC.Analysis.CBC
                             for (int jColStart = 0; jColStart < numCols; jColStart++)
                             {
                                 bool onlyCode = true;
-                                //if we have a penalty column but not a norm column, skip all op the non-tail columns
-                                if (_provider.AttributeModel.GetAttributeCodingMethod(a) == AttributeCodingMethod.PenaltyCategorical && row != numRows - 1)
+                                //if we have a penalty column but not a norm column, skip its tail cell; the second pass fills it
+                                if (_provider.AttributeModel.GetAttributeCodingMethod(a) == AttributeCodingMethod.PenaltyCategorical && row == numRows - 1)
                                 {
                                     onlyCode = false;
                                 }
 
 
-                                else if (_provider.AttributeModel.GetAttributeCodingMethod(col) == AttributeCodingMethod.PenaltyCategorical && jColStart != numCols - 1)
+                                else if (_provider.AttributeModel.GetAttributeCodingMethod(col) == AttributeCodingMethod.PenaltyCategorical && jColStart == numCols - 1)
                                 {
                                     onlyCode = false;
                                 }

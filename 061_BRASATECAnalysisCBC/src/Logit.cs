@@ -662,7 +662,7 @@ namespace BRASATEC.Analysis.CBC
                 accum += Math.Exp(yhat[j]);
             }
 
-            return Math.Log(product / accum);
+            return Math.Log(product / Math.Pow(accum, adY.Sum()));
         }
 
         /// <summary>

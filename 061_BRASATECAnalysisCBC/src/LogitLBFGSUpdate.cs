@@ -80,10 +80,11 @@ namespace BRASATEC.Analysis.CBC
                 }
             }
             //using the mth pair
-            var gamma = MatrixMath.Dot(_gradientdeltas[0], _utilitydeltas[0]) / MatrixMath.Dot(_gradientdeltas[0], _gradientdeltas[0]);
+            var newest = _utilitydeltas.Count() - 1;
+            var gamma = MatrixMath.Dot(_gradientdeltas[newest], _utilitydeltas[newest]) / MatrixMath.Dot(_gradientdeltas[newest], _gradientdeltas[newest]);
             for (int i = 0; i < _length; i++)
             {
-                // Scales by gamma = (q·p)/(q·q) from index 0, the oldest kept pair; with q·p = 2
+                // Scales by gamma = (q·p)/(q·q) from the newest kept pair; with q·p = 2
                 // and q·q = 4, r is halved.
                 _r[i] *= gamma;
             }

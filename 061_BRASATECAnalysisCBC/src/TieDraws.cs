@@ -457,7 +457,7 @@ namespace BRASATEC.Analysis.CBC
 							int iLev1 = 0;
 							int iLev2 = 0;
 							Constraints.GetLevelConstraint(iCon, ref iAtt, ref iLev1, ref iLev2);
-							if (aadRespondentPartWorthSums[iAtt][iLev1] < aadRespondentPartWorthSums[iAtt][iLev2])
+							if (aaiEffects[iAtt][iAtt] > 0 && aadRespondentPartWorthSums[iAtt][iLev1] < aadRespondentPartWorthSums[iAtt][iLev2])
 							{
 								aiViolations[iCon]++;
 							}                  
@@ -528,7 +528,7 @@ namespace BRASATEC.Analysis.CBC
 								int iLev2 = 0;
 								Constraints.GetLevelConstraint(iCon, ref iAtt, ref iLev1, ref iLev2);
 								// Only Free-coded attributes are tied; a Level constraint on any
-								// other coding is never enforced here, though it is still counted.
+								// other coding is neither enforced nor counted.
 								if (aaiEffects[iAtt][iAtt] > 0 && aadRespondentPartWorthSums[iAtt][iLev1] < aadRespondentPartWorthSums[iAtt][iLev2])
 								{
 									//if the attribute has interactions, tie down the draws
@@ -842,6 +842,9 @@ namespace BRASATEC.Analysis.CBC
 				int iTemp = iAtt1;
 				iAtt1 = iAtt2;
 				iAtt2 = iTemp;
+				iTemp = iLev1;
+				iLev1 = iLev2;
+				iLev2 = iTemp;
 			}
 
 			//sum up the levels of all of the effects
@@ -856,7 +859,7 @@ namespace BRASATEC.Analysis.CBC
 				{
 					i = aiNumLevels[iCounter];
 				}
-				for (int iDim = 0; iDim < iNumAttributes; iDim++)
+				for (int iDim = iCounter + 1; iDim < iNumAttributes; iDim++)
 				{
 					if (iCounter != iDim && aaiEffects[iCounter][iDim] != 0)
 					{
@@ -920,6 +923,9 @@ namespace BRASATEC.Analysis.CBC
 				int iTemp = iAtt1;
 				iAtt1 = iAtt2;
 				iAtt2 = iTemp;
+				iTemp = iLev1;
+				iLev1 = iLev2;
+				iLev2 = iTemp;
 			}
 			int iIndex = 0;
 			//sum up the levels of all of the effects
@@ -930,7 +936,7 @@ namespace BRASATEC.Analysis.CBC
 				{
 					i = aiNumLevels[iCounter];
 				}
-				for (int iDim = 0; iDim < iNumAttributes; iDim++)
+				for (int iDim = iCounter + 1; iDim < iNumAttributes; iDim++)
 				{
 					if (iCounter != iDim && aaiEffects[iCounter][iDim] != 0)
 					{

@@ -142,7 +142,10 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
                         maxUtility = Math.Max(maxUtility, utilities[attrOffset + level]);
                     }
                 }
-                totalRange += maxUtility - minUtility;
+                if (maxUtility >= minUtility)
+                {
+                    totalRange += maxUtility - minUtility;
+                }
                 attrOffset += attributeTable[attr].Count;
             }
             var averageRange = totalRange / attributeTable.Count;
@@ -158,6 +161,10 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
                     {
                         minUtility = Math.Min(minUtility, utilities[attrOffset + level]);
                     }
+                }
+                if (minUtility == int.MaxValue)
+                {
+                    minUtility = 0d;
                 }
                 for (int level = 0; level < attributeTable[attr].Count; level++)
                 {

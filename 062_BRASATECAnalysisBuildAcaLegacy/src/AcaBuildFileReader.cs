@@ -54,6 +54,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
         private uint _projectDataOffset;
         private uint _respondentDataOffset;
         private uint _engineDataOffset;
+        private long _fileLength;
         private readonly Dictionary<int, RespondentOffsetInfo> _respOffsets = new Dictionary<int, RespondentOffsetInfo>();
 
         /// <summary>
@@ -69,6 +70,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
             {
                 //get the byte-size of the build file
                 var fileInfo = new System.IO.FileInfo(fileName);
+                _fileLength = fileInfo.Length;
 
                 //create a memory mapped view of the file
                 _mmf = System.IO.MemoryMappedFiles.MemoryMappedFile.CreateFromFile(fileName, System.IO.FileMode.Open, System.Guid.NewGuid().ToString(), fileInfo.Length, System.IO.MemoryMappedFiles.MemoryMappedFileAccess.Read);
@@ -136,9 +138,11 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
                 if (_engineDataOffset == 0)
                     return null;
 
-                // This size assumes the engine data lies directly before the respondent data. Each
-                // call returns a newly read array.
-                uint size = _respondentDataOffset - _engineDataOffset;
+                // The engine data ends at the respondent data when it lies before it, and at the end
+                // of the file otherwise. Each call returns a newly read array.
+                uint size = _respondentDataOffset > _engineDataOffset
+                    ? _respondentDataOffset - _engineDataOffset
+                    : Convert.ToUInt32(_fileLength - _engineDataOffset);
 
                 using (var vw = _mmf.CreateViewAccessor(_engineDataOffset, size, System.IO.MemoryMappedFiles.MemoryMappedFileAccess.Read))
                 {

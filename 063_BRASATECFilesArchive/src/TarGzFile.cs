@@ -49,8 +49,10 @@ namespace BRASATEC.Files.Archive
 				{
 					foreach (string path in Directory.GetFileSystemEntries(sourceFolder))
 					{
-						if (Directory.Exists(path) & includeSubFolders)
+						if (Directory.Exists(path))
 						{
+							if (!includeSubFolders) continue;
+
 							AddDirectory(path, sourceFolder, archive);
 						}
 						else if (File.Exists(path))
@@ -546,16 +548,16 @@ namespace BRASATEC.Files.Archive
 					// because older headers have no prefix field.
 					if ((_magic[0] != 0) && (Encoding.ASCII.GetString(_magic).Trim() == "ustar"))
 					{
-						return TrimNull(Encoding.ASCII.GetString(_prefix)) + TrimNull(Encoding.ASCII.GetString(_name));
+						return TrimNull(Encoding.UTF8.GetString(_prefix)) + TrimNull(Encoding.UTF8.GetString(_name));
 					}
 					else
 					{
-						return TrimNull(Encoding.ASCII.GetString(_name));
+						return TrimNull(Encoding.UTF8.GetString(_name));
 					}
 				}
 				set
 				{
-					byte[] nameBuffer = Encoding.ASCII.GetBytes(value);
+					byte[] nameBuffer = Encoding.UTF8.GetBytes(value);
 
 					if (nameBuffer.Length <= NameFieldLength)
 					{

@@ -64,11 +64,18 @@ namespace CalvaVel.Tools.Verifier.Visitors
         public override CalvaVelResult VisitScript([NotNull]CalvaVelParser.ScriptContext context)
         {
             // Statements with no children are skipped, and the last child of the last remaining
-            // statement is the one checked. If every statement is empty, Last throws
-            // InvalidOperationException.
-            var lastStatement = (ParserRuleContext)context.scriptStatement()
+            // statement is the one checked. If every statement is empty, the missing
+            // SetListLength error is returned.
+            var lastNonEmptyStatement = context.scriptStatement()
                 .Where(s => s.ChildCount > 0)
-                .Last()
+                .LastOrDefault();
+
+            if (lastNonEmptyStatement == null)
+            {
+                return GetNoSetListLengthCallResult(context);
+            }
+
+            var lastStatement = (ParserRuleContext)lastNonEmptyStatement
                 .children
                 .Last();
 

@@ -121,9 +121,15 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
                 ConditionalPriceInfo = XmlSerializer<ConditionalPriceInfoBinaryFormatter>.ReadFromString(info.GetString("ConditionalPriceInfo"), new Type[0], new XmlRootAttribute("ArrayOfConditionalPriceTable")) ?? new ConditionalPriceInfoBinaryFormatter();
                 ReadOnlyConditionalPriceInfo = XmlSerializer<ConditionalPriceInfoBinaryFormatter>.ReadFromString(info.GetString("ReadonlyConditionalPriceInfo"), new Type[0], new XmlRootAttribute("ArrayOfConditionalPriceTable")) ?? new ConditionalPriceInfoBinaryFormatter();
 
-                // Version 3 stored no prohibitions, so the constraint holders stay empty.
+                // Version 3 stored prohibitions but no alternative-specific rules, so only ProhibitionInfo is read.
                 DesignConstraintInfo = new DesignConstraintInfoBinaryFormatter();
                 ReadOnlyDesignConstraintInfo = new DesignConstraintInfoBinaryFormatter();
+                DesignConstraintInfo.ProhibitionInfo =
+                    XmlSerializer<ProhibitedCombinationInfoBinaryFormatter>.ReadFromString(
+                        info.GetString("ProhibitionPriceInfo"), new Type[0], new XmlRootAttribute("ArrayOfProhibitedCombination")) ?? new ProhibitedCombinationInfoBinaryFormatter();
+                ReadOnlyDesignConstraintInfo.ProhibitionInfo =
+                    XmlSerializer<ProhibitedCombinationInfoBinaryFormatter>.ReadFromString(
+                        info.GetString("ReadonlyProhibitionPriceInfo"), new Type[0], new XmlRootAttribute("ArrayOfProhibitedCombination")) ?? new ProhibitedCombinationInfoBinaryFormatter();
             }
             else
             {
@@ -141,9 +147,9 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
             }
 
 
-            // This also runs for version 3, which GetObjectData labels as predating these entries;
-            // GetString throws if such data lacks them.
-            if (version > 2)
+            // Alternative-specific rules are read only from version 4 on, the versions that
+            // GetObjectData labels as storing these entries.
+            if (version > 3)
 			{
 				DesignConstraintInfo.AlternativeSpecificRuleInfo =
 					XmlSerializer<AlternativeSpecificRuleInfoBinaryFormatter>.ReadFromString(

@@ -19,6 +19,8 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
         public int PriceAttribute { get; set; }
         public TupleTableBinaryFormatter<int, int, string> Tuples { get; set; } = new TupleTableBinaryFormatter<int, int, string>();
 
+        private static readonly XmlSerializer TuplesSerializer = new XmlSerializer(typeof(TupleTableBinaryFormatter<int, int, string>), new XmlRootAttribute("TupleTableOfInt32Int32String"));
+
         public XmlSchema GetSchema()
         {
             return null;
@@ -55,7 +57,7 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
             reader.ReadStartElement("Tuples");
             // The root name must match the one used in WriteXml or deserialization fails on the
             // element name.
-            var v = new XmlSerializer(typeof(TupleTableBinaryFormatter<int, int, string>), new XmlRootAttribute("TupleTableOfInt32Int32String"));
+            var v = TuplesSerializer;
             Tuples = (TupleTableBinaryFormatter<int, int, string>)v.Deserialize(reader);
             reader.ReadEndElement(); //Tuples
 
@@ -80,7 +82,7 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
             writer.WriteEndElement(); //ParticipatingAttributes
 
             writer.WriteStartElement("Tuples");
-            var v = new XmlSerializer(typeof(TupleTableBinaryFormatter<int, int, string>), new XmlRootAttribute("TupleTableOfInt32Int32String"));
+            var v = TuplesSerializer;
             v.Serialize(writer, Tuples);
             writer.WriteEndElement(); //Tuples
         }

@@ -13,9 +13,9 @@ namespace BRASATEC.LighthouseStudio.BinaryFormatter
         public new string this[string key]
         {
             get => base[key];
-            // Setting goes through Add, not assignment, so the setter's behaviour on an existing
-            // key is whatever Add does there.
-            set => Add(key, value);
+            // Setting assigns through the base indexer, so an existing key's value is replaced
+            // and a new key is added.
+            set => base[key] = value;
         }
     }
 }

@@ -206,7 +206,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
             int[] aiPreviousMonLevels = new int[iMaxLevels];
             int iPreviousMonCnt = 0;
             // Collects the concepts that show exactly one attribute, encoded as
-            // concept*1000+level. Levels matching these codes are skipped below. The code assumes
+            // attribute*1000+level. Levels matching these codes are skipped below. The code assumes
             // fewer than 1000 levels per attribute.
             if (_designType == CbcDesignType.AlternativeSpecific && iNumAttributes > 1)
             {
@@ -219,7 +219,7 @@ namespace BRASATEC.Design.Cbc.Designer.Legacy
                         if (oTask[iCnt][j] >= 0)
                         {
                             iNumMonotone++;
-                            iLevelLoc = (iCnt * 1000) + oTask[iCnt][j];
+                            iLevelLoc = (j * 1000) + oTask[iCnt][j];
                         }
                     }
                     if (iNumMonotone == 1)

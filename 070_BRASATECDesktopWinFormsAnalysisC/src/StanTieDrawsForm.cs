@@ -86,10 +86,9 @@ namespace BRASATEC.Desktop.WinForms.Analysis.Cbc
 
                 if (strFilenameNew.EndsWith("_draws", true, CultureInfo.InvariantCulture))
                 {
-                    // The suffix test ignores case, but Replace is case-sensitive and changes
-                    // every "_draws" in the path, folder names included. A file ending "_DRAWS"
-                    // keeps its name with no "_tiedraws" added.
-                    strFilenameNew = strFilenameNew.Replace("_draws", "_tiedraws");
+                    // Only the trailing suffix is swapped, whatever its case, so folder names
+                    // in the path keep any "_draws" they contain.
+                    strFilenameNew = strFilenameNew.Substring(0, strFilenameNew.Length - "_draws".Length) + "_tiedraws";
                 }
                 else
                 {

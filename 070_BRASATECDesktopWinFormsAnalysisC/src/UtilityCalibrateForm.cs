@@ -82,8 +82,10 @@ namespace BRASATEC.Desktop.WinForms.Analysis.Cbc
                 Cursor.Current = Cursors.WaitCursor;
                 _cancelSource = new CancellationTokenSource();
 
+                double dMin = numMin.Value;
+                double dMax = numMax.Value;
                 var calib = new CbcUtilityCalibrate();
-                var create = await Task.Run(() => calib.Calibrate(strCal, strHbu, strOutput, numMin.Value, numMax.Value, true, new Progress<ProgressUpdate>(ReportProgress), _cancelSource.Token));
+                var create = await Task.Run(() => calib.Calibrate(strCal, strHbu, strOutput, dMin, dMax, true, new Progress<ProgressUpdate>(ReportProgress), _cancelSource.Token));
 
                 // Error handling.
                 if (create.Status == OperationResultStatus.Cancelled)
@@ -107,6 +109,8 @@ namespace BRASATEC.Desktop.WinForms.Analysis.Cbc
             }
             finally
             {
+                browserHbu.Enabled = true;
+                browserCal.Enabled = true;
                 toolStripStatus.Visible = false;
                 toolStripProgress.Visible = false;
                 toolStripLabelBegin.Visible = true;

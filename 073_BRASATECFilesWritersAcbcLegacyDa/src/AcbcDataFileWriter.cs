@@ -39,7 +39,14 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyData
         /// <summary>Finalizer.</summary>
         ~AcbcDataFileWriter()
         {
-            Close();
+            // The stream may already have been finalized, so a failed flush is ignored here.
+            try
+            {
+                Close();
+            }
+            catch (Exception)
+            {
+            }
         }
     #endregion
     #region Public methods
@@ -55,13 +62,14 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyData
             results = null;
             try
             {
-                // The respondent section header is written only while no respondent has been
-                // written yet, so it appears just before the first written record.
-                if (_respondentsWritten == 0)
+                // The respondent section header is written once, on the first call, so it
+                // appears before the first written record.
+                if (!_respondentHeaderWritten)
                 {
                     _writer.WriteLine();
                     _writer.WriteLine("[RespData]");
                     _respondentIDs.Clear();
+                    _respondentHeaderWritten = true;
                 }
                 // A respondent with no tasks is rejected before its ID is recorded or anything is
                 // written, so a skipped respondent leaves no trace in the file.
@@ -228,6 +236,11 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyData
             {
                 numTotalLevels += _attributeModel[i].Count;
             }
+            if (respondent.IncludedLevels != null && respondent.IncludedLevels.Length > 0 &&
+                respondent.IncludedLevels.Length < numTotalLevels)
+            {
+                throw new IndexOutOfRangeException();
+            }
             // This comment line comes before the data line and repeats the four values written on
             // it.
             WriteComment(String.Format("Respondent: {0}, TotalLevels: {1}, NumTasks: {2}, NumAttributes: {3}",
@@ -381,6 +394,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyData
         private readonly List<AcbcOmittedLevelOption> _omissions;
         private StreamWriter _writer;
         private int _respondentsWritten;
+        private bool _respondentHeaderWritten;
         private readonly int _summedPriceAttribute = -1;
     #endregion
     }

@@ -613,6 +613,7 @@ namespace BRASATEC.Analysis.Cbc.LatentClass
 
             double sum = 0;
             double p = 1;
+            double ysum = 0;
             for (int alt = 0; alt < m; alt++)
             {
                 double expyhat = Math.Exp(yhat[alt]);
@@ -620,8 +621,9 @@ namespace BRASATEC.Analysis.Cbc.LatentClass
                 // factor of one.
                 p *= Math.Pow(expyhat, y[alt]);
                 sum += expyhat;
+                ysum += y[alt];
             }
-            return p / sum;
+            return p / Math.Pow(sum, ysum);
         }
 
         private void ComputeRespondentProbabilities(int groupcount, double[][] utilities, ref double[][] probabilities, ref double[] membership)

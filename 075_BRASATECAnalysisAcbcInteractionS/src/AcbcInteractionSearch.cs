@@ -731,6 +731,15 @@ private (AcbcInteractionReportItem reportitem, AcbcInteractionSearchChart charti
 					{
 						switch (_attributeModel.AttributeCodingMethods[_summedAttribute])
 						{
+							case AttributeCodingMethod.AttributeLevels:
+								for (var j = 0; j < task.X.RowCount(); j++)
+								{
+									for (var k = 0; k < _attributeModel[_summedAttribute].Count - 1; k++)
+									{
+										xu[j] += task.X[j][aUtils + k] * mainUtilities[k];
+									}
+								}
+								break;
 							case AttributeCodingMethod.Piecewise:
 								var cbppLevelValues = _attributeModel[_summedAttribute].GetLevelValues(false).Select(v => RescalePiecewiseTerm(_summedAttribute, v)).ToArray();
 								for (var j = 0; j < task.X.RowCount(); j++)

@@ -43,11 +43,15 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     {
                         var demographicLabel = ChoDemographicExtractor.RetrieveDemographicLabels(_cbcData.GetDataFile(), CancellationToken.None);
 
-                        // An empty or null result keeps the previous labels. Only a switch away
-                        // from CHO clears them.
+                        // An empty or null result clears the labels, as does a switch away
+                        // from CHO.
                         if (demographicLabel != null && demographicLabel.Count() > 0)
                         {
                             _choDemographicLabels = demographicLabel.ToList();
+                        }
+                        else
+                        {
+                            _choDemographicLabels.Clear();
                         }
                     }
                     else

@@ -296,6 +296,8 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                     // do the estimation...
                     ICBCData conjointData = project.DataInfo;
                     conjointData.OpenDataFile();
+                    try
+                    {
                     IDemographicData demographicData = project.DemographicData;
                     // Whether the demographics file exists is checked once, and it decides both
                     // caching and the per-respondent lookup below.
@@ -380,7 +382,11 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
                         // OperationCanceledException reaches the catch below.
                         cancellationToken.ThrowIfCancellationRequested();
                     }
-                    conjointData.CloseDataFile();
+                    }
+                    finally
+                    {
+                        conjointData.CloseDataFile();
+                    }
 
                     // EndBuild must follow CloseDataFile and every AddRespondent call; the writer
                     // completes the coded build file that the estimation reads below.

@@ -87,7 +87,7 @@ namespace BRASATEC.Forms.CBC {
 				// "study_tiedraws" and "study.dra" becomes "study_tiedraws", and the utility and
 				// CSV extensions are then applied to that name.
 				if(outputBase.EndsWith("_draws", true, CultureInfo.InvariantCulture))
-					outputBase = outputBase.Replace("_draws", "_tiedraws");
+					outputBase = outputBase.Substring(0, outputBase.Length - "_draws".Length) + "_tiedraws";
 				else
 					outputBase += "_tiedraws";
 

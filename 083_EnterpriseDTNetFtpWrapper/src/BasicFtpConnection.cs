@@ -76,7 +76,7 @@ namespace EnterpriseDT.Net.Ftp.Wrapper
                 else
                 {
                     // On windows / VMS this is specified in octal
-                    var vmsChmodCommand = string.Format("CHMOD {0:o4} {1}", Convert.ToInt32(permissions), remoteFilePath);
+                    var vmsChmodCommand = string.Format("CHMOD {0} {1}", Convert.ToString(Convert.ToInt32(permissions), 8).PadLeft(4, '0'), remoteFilePath);
                     await connection.ExecuteCommandAsync(vmsChmodCommand).ConfigureAwait(false);
                 }
             }
@@ -111,9 +111,9 @@ namespace EnterpriseDT.Net.Ftp.Wrapper
                 Trace.WriteLine("Probing chmod feature...", InternalUtilities.GetInfoCategory);
                 // Here isWindows is false, so ChangeModeAsync sends the plain form, "CHMOD 755
                 // aaaa…".
-                await ChangeModeAsync("755", new string('a', 50)); // Use a filename that is unlikely to exist
                 canChMod = true;
-                Trace.WriteLine("Probe determined that the server supports the chmod feature.", InternalUtilities.GetInfoCategory); 
+                await ChangeModeAsync("755", new string('a', 50)); // Use a filename that is unlikely to exist
+                Trace.WriteLine("Probe determined that the server " + (canChMod ? "supports" : "does not support") + " the chmod feature.", InternalUtilities.GetInfoCategory); 
             }
             catch (FTPException ex)
             {

@@ -172,15 +172,13 @@ namespace EnterpriseDT.Net.Ftp.Wrapper
             connection.CipherSuites =
                 SSLFTPCipherSuite.CS_AES_128_CBC_SHA |
                 SSLFTPCipherSuite.CS_AES_256_CBC_SHA |
-                SSLFTPCipherSuite.CS_RSA_RC4_128_MD5 |
-                SSLFTPCipherSuite.CS_RSA_RC4_128_SHA |
                 SSLFTPCipherSuite.CS_RSA_WITH_3DES_EDE_CBC_SHA |
                 SSLFTPCipherSuite.CS_ECDHE_RSA_WITH_AES_128_CBC_SHA |
                 SSLFTPCipherSuite.CS_ECDHE_RSA_WITH_AES_128_SHA256 |
                 SSLFTPCipherSuite.CS_ECDHE_RSA_WITH_AES_256_CBC_SHA |
                 SSLFTPCipherSuite.CS_ECDHE_RSA_WITH_AES_256_SHA384;
 
-            connection.MinSSLVersion = SSLFTPSSLVersion.SSL3;
+            connection.MinSSLVersion = SSLFTPSSLVersion.TLS1;
 
             connection.UseSessionResumption = true;
         }
@@ -264,10 +262,10 @@ namespace EnterpriseDT.Net.Ftp.Wrapper
             // SSH settings
             connection.Protocol = FileTransferProtocol.SFTP;
             connection.AuthenticationMethod = AuthenticationType.PASSWORD_KEYBOARD_INTERACTIVE;
-            connection.PreferredCipherAlgorithms = SSHCipherAlgorithm.BLOWFISH_128_CBC | SSHCipherAlgorithm.BLOWFISH_128_CTR | SSHCipherAlgorithm.TRIPLE_DES_CBC | SSHCipherAlgorithm.TRIPLE_DES_CTR | SSHCipherAlgorithm.AES_128_CBC | SSHCipherAlgorithm.AES_128_CTR | SSHCipherAlgorithm.AES_192_CBC | SSHCipherAlgorithm.AES_192_CTR;
+            connection.PreferredCipherAlgorithms = SSHCipherAlgorithm.AES_128_CBC | SSHCipherAlgorithm.AES_128_CTR | SSHCipherAlgorithm.AES_192_CBC | SSHCipherAlgorithm.AES_192_CTR;
             connection.PreferredHostKeyAlgorithms = SSHPublicKeyAlgorithm.SSH_RSA | SSHPublicKeyAlgorithm.SSH_DSA | SSHPublicKeyAlgorithm.ECDSA;
-            connection.PreferredKeyExchangeMethods = SSHKeyExchangeMethod.GENERIC | SSHKeyExchangeMethod.GROUP1 | SSHKeyExchangeMethod.GROUP14 | SSHKeyExchangeMethod.EC | SSHKeyExchangeMethod.EC256;
-            connection.PreferredMACAlgorithms = SSHMACAlgorithm.MD5 | SSHMACAlgorithm.MD5_96 | SSHMACAlgorithm.SHA1;
+            connection.PreferredKeyExchangeMethods = SSHKeyExchangeMethod.GENERIC | SSHKeyExchangeMethod.GROUP14 | SSHKeyExchangeMethod.EC | SSHKeyExchangeMethod.EC256;
+            connection.PreferredMACAlgorithms = SSHMACAlgorithm.SHA1;
             connection.PreferredCompressionAlgorithms = SSHCompressionAlgorithm.ZLIB | SSHCompressionAlgorithm.ZLIB_OPENSSH | SSHCompressionAlgorithm.NONE;
 
             connection.ParallelTransferMode = true;
@@ -324,9 +322,10 @@ namespace EnterpriseDT.Net.Ftp.Wrapper
         {
             get
             {
-                var ownerInput = int.Parse(defaultDirectoryPermissions[1].ToString());
-                var groupInput = int.Parse(defaultDirectoryPermissions[2].ToString());
-                var otherInput = int.Parse(defaultDirectoryPermissions[3].ToString());
+                var umask = defaultDirectoryPermissions ?? "0000";
+                var ownerInput = int.Parse(umask[1].ToString());
+                var groupInput = int.Parse(umask[2].ToString());
+                var otherInput = int.Parse(umask[3].ToString());
 
                 var owner = defaultOwner - ownerInput;
                 var group = defaultGroup - groupInput;
@@ -371,9 +370,10 @@ namespace EnterpriseDT.Net.Ftp.Wrapper
         {
             get
             {
-                var ownerInput = int.Parse(defaultFilePermissions[1].ToString());
-                var groupInput = int.Parse(defaultFilePermissions[2].ToString());
-                var otherInput = int.Parse(defaultFilePermissions[3].ToString());
+                var umask = defaultFilePermissions ?? "0000";
+                var ownerInput = int.Parse(umask[1].ToString());
+                var groupInput = int.Parse(umask[2].ToString());
+                var otherInput = int.Parse(umask[3].ToString());
 
                 var owner = defaultOwner - ownerInput;
                 var group = defaultGroup - groupInput;

@@ -1008,7 +1008,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                         // Attributes with no included level are left at the zeros set by
                         // ZeroMissingAttributes.
-                        if (bAllAttMissing == false)
+                        if (bAllAttMissing == false && _omissions[i] == AcbcOmittedLevelOption.WorstLevelsOmitted)
                         {
                             for (int l = 0; l < _numLevels[i]; l++)
                                 if (_currentRespondent.IncludedLevels[k + l] == false)
@@ -1028,7 +1028,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
                                 if (_currentRespondent.IncludedLevels[k + l])
                                     bAllAttMissing = false;
 
-                            if (bAllAttMissing == false)
+                            if (bAllAttMissing == false && _omissions[i] == AcbcOmittedLevelOption.WorstLevelsOmitted)
                             {
                                 for (int l = 0; l < _numLevels[i]; l++)
                                     if (_currentRespondent.IncludedLevels[k + l] == false)
@@ -1340,7 +1340,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
                         for (int l = 0; l < _numLevels[i] && bAllAttMissing; l++)
                             if (_currentRespondent.IncludedLevels[k + l])
                                 bAllAttMissing = false;
-                        if (bAllAttMissing == false)
+                        if (bAllAttMissing == false && _omissions[i] == AcbcOmittedLevelOption.NotAvailableOmitted)
                         {
                             for (int l = 0; l < _numLevels[i]; l++)
                                 if (_currentRespondent.IncludedLevels[k + l] == false)
@@ -1358,7 +1358,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
                             // even when no level is included. Categorical attributes require at
                             // least one included level.
                             for (int l = 0; l < _numLevels[i]; l++)
-                                if (_currentRespondent.IncludedLevels[k + l] == false)
+                                if (_omissions[i] == AcbcOmittedLevelOption.NotAvailableOmitted && _currentRespondent.IncludedLevels[k + l] == false)
                                     adNew[j + l] = _settings.UnavailableUtility;
                             j += _numLevels[i];
                         }

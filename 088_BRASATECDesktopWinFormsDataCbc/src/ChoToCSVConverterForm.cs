@@ -131,6 +131,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Cbc
 
                 // Restored on success and failure so another export can be started.
                 this.toolStripLabelBegin.Visible    = true;
+                this.browserCho.Enabled             = true;
                 
                 //Show a message
                 if (this.ReportToUser != null)

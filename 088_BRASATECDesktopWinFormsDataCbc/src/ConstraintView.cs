@@ -249,10 +249,14 @@ public partial class ConstraintView : UserControl
 						break;
 				}
 
-				// A constraint whose formatter returns an empty string gets no list entry.
+				// A constraint whose formatter returns an empty string gets a placeholder entry.
 				if (text != string.Empty)
 				{
 					lbConstraints.Items.Add(text);
+				}
+				else
+				{
+					lbConstraints.Items.Add(string.Format("UNKNOWNCONSTRAINT_{0}", i));
 				}
 			}
 		}

@@ -44,13 +44,14 @@ public partial class TaskFilterView: UserControl {
                 var row = new DataGridViewRow();
 
                 // Values go in column order (Include, Label, Type). The type text must equal a
-                // "Random" or "Fixed" item in colType. Grid row i always maps to _taskInfo[i],
+                // "Random" or "Fixed" item in colType. Each row keeps its _taskInfo index in Tag,
                 // which the change handler relies on.
                 row.CreateCells(gridTaskList,
                     _taskInfo[i].IncludeTask,
                     _taskInfo[i].TaskLabel,
                     _taskInfo[i].TaskType.ToString());
 
+                row.Tag = i;
                 gridTaskList.Rows.Add(row);
 			}
 		}
@@ -64,12 +65,13 @@ public partial class TaskFilterView: UserControl {
     private void TaskList_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
         int rowIndex = e.RowIndex;
         if (rowIndex == -1) { return; } // The event is fired if we refresh the list.
+        int taskIndex = (int)gridTaskList.Rows[rowIndex].Tag;
 
         int columnIndex = e.ColumnIndex;
         switch (columnIndex) {
             case 0:
                 bool includeTask = (bool)gridTaskList[0,rowIndex].Value;
-                _taskInfo[rowIndex].IncludeTask = includeTask;
+                _taskInfo[taskIndex].IncludeTask = includeTask;
                 _dirtyAction?.Invoke();
                 break;
 
@@ -81,7 +83,7 @@ public partial class TaskFilterView: UserControl {
                     value = (string)gridTaskList[1, rowIndex].Value;
                 }
 
-                _taskInfo[rowIndex].TaskLabel = value;
+                _taskInfo[taskIndex].TaskLabel = value;
                 _dirtyAction?.Invoke();
                 break;
 
@@ -92,7 +94,7 @@ public partial class TaskFilterView: UserControl {
                     newTaskType = CbcChoiceTaskType.Fixed;
                 }
 
-                _taskInfo[rowIndex].TaskType = newTaskType;
+                _taskInfo[taskIndex].TaskType = newTaskType;
                 _dirtyAction?.Invoke();
                 break;
         }

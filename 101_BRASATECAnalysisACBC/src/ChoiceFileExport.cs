@@ -428,7 +428,12 @@ namespace BRASATEC.Analysis.ACBC
         }
         else if (type == TaskType.Standard)
         { 
-          iNumExpandedTasks += resp.Tasks[i].Responses.Where(r => r == 1).Count();
+          int iNumResponses = resp.Tasks[i].Responses.Where(r => r == 1).Count();
+          if (iNumResponses > 1)
+          {
+            throw new Exception("The task has more than one response.");
+          }
+          iNumExpandedTasks += iNumResponses;
         }
         else
         {
@@ -583,7 +588,11 @@ namespace BRASATEC.Analysis.ACBC
             // becomes 2.1, then 2). The result is the summed value without this attribute's chosen
             // increment, so every alternative level can be priced as this base plus its own
             // increment.
-            dSummedExcludedLevelsOffset = task[0, _iSummedAttribute] - adIncrementalSummedValues[att][Convert.ToInt32(task[0, att] - 0.9)];
+            dSummedExcludedLevelsOffset = task[0, _iSummedAttribute];
+            if (adIncrementalSummedValues != null)
+            {
+              dSummedExcludedLevelsOffset -= adIncrementalSummedValues[att][Convert.ToInt32(task[0, att] - 0.9)];
+            }
           }
 
           if (RequiresExtraBYOParameter(att) == true)
@@ -913,11 +922,15 @@ namespace BRASATEC.Analysis.ACBC
 
     private void WriteStandardTask(Respondent resp, Task task)
     {
-      // A standard task may have at most one chosen concept. With none, the chosen position
-      // written below is 0, while ComputeNumExpandedTasks counts the task as zero.
+      // A standard task may have at most one chosen concept. With none, the task is not written,
+      // matching ComputeNumExpandedTasks, which counts the task as zero.
       if (task.Responses.Where(r => r == 1).Count() > 1)
       {
         throw new Exception("The task has more than one response.");
+      }
+      if (task.Responses.Where(r => r == 1).Count() == 0)
+      {
+        return;
       }
 
       _writer.WriteLine("{0} 1", task.NumConcepts);

@@ -359,8 +359,10 @@ namespace BRASATEC.Analysis.ACBC
                     string strInteractionName = "Main Effects";
                     if (bIsBaseScenario)
                     {
-                        _baselineLogLikelihood = assessments["LogLikelihood"];
-                        _baselinePctCert = assessments["PctCert"];
+                        // An ill-conditioned base fit still returns its statistics; a failed one
+                        // returns none and leaves no usable baseline, so pair tests cannot pass.
+                        _baselineLogLikelihood = assessments != null ? assessments["LogLikelihood"] : double.NaN;
+                        _baselinePctCert = assessments != null ? assessments["PctCert"] : double.NaN;
                     }
                     else
                     {

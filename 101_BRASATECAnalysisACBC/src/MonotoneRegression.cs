@@ -1021,14 +1021,15 @@ namespace BRASATEC.Analysis.ACBC
             int dCountNonZeroRanges = 0;
             for (int a = 0; a < this._numAttributes; a++)
 
-			if (this._extrapolateHelpers.Max[a] != 0.0 && this._extrapolateHelpers.Min[a] != 0.0)
+			if (this._extrapolateHelpers.Max[a] != 0.0 || this._extrapolateHelpers.Min[a] != 0.0)
 			{
 				dAggregateRange += this._extrapolateHelpers.Max[a] - this._extrapolateHelpers.Min[a];
 				dCountNonZeroRanges ++;
 			}
 			// Example: ranges 6 and 10 average to 8; with InferiorExtrapPct 0.25 and Min -3 the
 			// fill value is -3 - 2 = -5.
-			dAggregateRange /= dCountNonZeroRanges; // typically a 0-8 range
+			if (dCountNonZeroRanges > 0)
+				dAggregateRange /= dCountNonZeroRanges; // typically a 0-8 range
 
 			for (int a = 0; a < this._numAttributes; a++)
                 this._extrapolateHelpers.UnaccExtrap[a] = this._extrapolateHelpers.Min[a] - dAggregateRange * this._settings.InferiorExtrapPct;

@@ -641,7 +641,7 @@ namespace BRASATEC.Analysis.Cva.MonotoneRegression
             for (var i = 0; i < UtilityCount; i++)
             {
                 // Subtract to make a positive increment
-                result[i] = badPart[i] - theta * theta * (goodPart[i] + badPart[i]);
+                result[i] = badPart[i] - theta * (goodPart[i] + badPart[i]);
 
                 // Normalize it by univariate second derivative
                 result[i] /= denominator[i];

@@ -421,9 +421,16 @@ namespace BRASATEC.Analysis.KeyDriver.Core
                 // VIFs for each segment
                 foreach (var segment in provider.SegmentLabels)
                 {
-                    // Unlike the per-segment detail, this indexes VarianceInflationFactors with no
-                    // null check, so every segment result must carry them.
-                    reportGrid.Write(segmentResults[segment].VarianceInflationFactors[i], decimals: 5, alignment: ReportGridAlignment.Right, styles: ReportGridCellStyles.AutoFit);
+                    // A segment result without VIFs is written as "N/A" so the columns stay aligned.
+                    var vifs = segmentResults[segment].VarianceInflationFactors;
+                    if (vifs == null)
+                    {
+                        reportGrid.Write("N/A", alignment: ReportGridAlignment.Right, styles: ReportGridCellStyles.AutoFit);
+                    }
+                    else
+                    {
+                        reportGrid.Write(vifs[i], decimals: 5, alignment: ReportGridAlignment.Right, styles: ReportGridCellStyles.AutoFit);
+                    }
                 }
                 reportGrid.LineFeed();
             }

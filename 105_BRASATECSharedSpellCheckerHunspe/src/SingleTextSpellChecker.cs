@@ -14,6 +14,7 @@ namespace BRASATEC.Shared.SpellChecker.Hunspell
     {
         private readonly SpellChecker _parentSpellChecker;
         private List<SpellCheckIssue> _issues;
+        private readonly HashSet<string> _ignoredAllWords = new HashSet<string>(StringComparer.CurrentCultureIgnoreCase);
 
         public SingleTextSpellChecker(SpellChecker parentSpellChecker, string text)
         {
@@ -54,6 +55,7 @@ namespace BRASATEC.Shared.SpellChecker.Hunspell
             // If this is to be ignored for the remainder of this SpellChecker instance
             if (ignoreAll == true)
             {
+                _ignoredAllWords.Add(issueText);
                 // Start checking the list for other instances of the same word from our index
                 for (int j = issueIndex + 1; j < _issues.Count; j++)
                 {
@@ -88,7 +90,11 @@ namespace BRASATEC.Shared.SpellChecker.Hunspell
             
             // Start from the position of the suggestion we've used
             for(int j = issueIndex; j < newIssues.Count; j++)
+            {
+                if (_ignoredAllWords.Contains(newIssues[j].Text))
+                    newIssues[j].Ignored = true;
                 _issues.Add(newIssues[j]);
+            }
         }
 
         /// <summary>

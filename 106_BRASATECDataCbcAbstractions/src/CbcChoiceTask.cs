@@ -141,17 +141,19 @@ namespace BRASATEC.Data.Cbc.Abstractions {
                 TaskWeight = TaskWeight,
                 ResponseTime = ResponseTime
             };
-            // Keeps the first NumConcepts-1 rows and responses when a none row exists.
+            // Drops the first none row and its response when a none row exists.
             // Dual-response fields are left at their defaults.
             var numConcepts = NumConcepts - (HasNoneConcept ? 1 : 0);
+            var noneIndex = NoneConceptIndex;
             result.Concepts = MatrixExtensions.AllocateMatrix<double>(numConcepts, NumAttributes);
             result.Responses = new double[numConcepts];
 
             for (var i = 0; i < numConcepts; i++) {
+                var src = (noneIndex >= 0 && i >= noneIndex) ? i + 1 : i;
                 for (var j = 0; j < result.NumAttributes; j++) {
-                    result[i][j] = this[i][j];
+                    result[i][j] = this[src][j];
                 }
-                result.Responses[i] = Responses[i];
+                result.Responses[i] = Responses[src];
             }
             
             return result;

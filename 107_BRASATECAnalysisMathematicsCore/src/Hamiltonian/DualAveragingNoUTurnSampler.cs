@@ -127,7 +127,7 @@ namespace BRASATEC.Analysis.Mathematics.Core.Hamiltonian
             double jointLogProbWithMomenta = logProb - 0.5 * LinearAlgebra.Dot(momenta, momenta);
             // The log of a uniform in [0, exp(joint)) is a slice level below the joint log
             // density. A zero draw gives negative infinity, which admits every point.
-            _logU = Math.Log(_uniforms.NextDouble(Math.Exp(jointLogProbWithMomenta)));
+            _logU = jointLogProbWithMomenta + Math.Log(_uniforms.NextDouble());
 
             // Initial values for left and right nodes
             var thetaLeft = theta.Copy();

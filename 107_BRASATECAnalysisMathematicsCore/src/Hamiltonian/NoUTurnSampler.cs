@@ -80,7 +80,7 @@ namespace BRASATEC.Analysis.Mathematics.Core.Hamiltonian
             double jointLogProbWithMomenta = logProb - 0.5 * LinearAlgebra.Dot(momenta, momenta);
             // This is the slice level: log of a uniform in [0, exp(joint)). A zero draw gives
             // negative infinity, so every leaf then counts as inside.
-            _logU = Math.Log(_uniforms.NextDouble(Math.Exp(jointLogProbWithMomenta)));
+            _logU = jointLogProbWithMomenta + Math.Log(_uniforms.NextDouble());
 
             // Initial values for left and right nodes
             var thetaLeft = theta.Copy();

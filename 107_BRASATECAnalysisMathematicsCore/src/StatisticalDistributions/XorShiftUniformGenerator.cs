@@ -108,8 +108,8 @@ namespace BRASATEC.Analysis.Mathematics.Core.StatisticalDistributions
         /// Implementation of the Xorshift algorithm.
         /// </summary>
         /// <param name="max">
-        /// Modulus applied to the shifted part of the state before it is mixed in.
-        /// Defaults to <see cref="uint.MaxValue"/>.</param>
+        /// The exclusive upper bound of the result; zero always yields 0.
+        /// Defaults to <see cref="uint.MaxValue"/>, which returns the whole word.</param>
         /// <returns>A pseudo-random number drawn from a uniform distribution.</returns>
         public uint NextUInt32(uint max = uint.MaxValue)
         {
@@ -118,9 +118,10 @@ namespace BRASATEC.Analysis.Mathematics.Core.StatisticalDistributions
             _x = _y;
             _y = _z;
             _z = _w;
-            // Only the t term is reduced modulo max before it is XORed with the shifted _w, so the
-            // returned word is not limited to max. A max of zero throws DivideByZeroException.
-            return _w = (_w ^ (_w >> 19)) ^ ((t ^ (t >> 8)) % max);
+            // The new word maps to [0, 1) and is scaled by max, so the result lies in [0, max).
+            // The state advances exactly as in the other draws. A max of zero yields 0.
+            uint word = _w = (_w ^ (_w >> 19)) ^ t ^ (t >> 8);
+            return max == uint.MaxValue ? word : (uint)(REAL_UNIT_UINT * word * max);
         }
 
         /// <summary>

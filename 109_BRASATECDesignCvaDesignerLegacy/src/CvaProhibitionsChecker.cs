@@ -64,8 +64,22 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 			{
 				if( prohib.AttributeCount == 2 )
 				{
-					jointFrequencyMatrix[ prohib[ 0 ].Attribute - 1, prohib[ 0 ].Level - 1, prohib[ 1 ].Attribute - 1, prohib[ 1 ].Level - 1 ] = int.MaxValue;
-					jointFrequencyMatrix[ prohib[ 1 ].Attribute - 1, prohib[ 1 ].Level - 1, prohib[ 0 ].Attribute - 1, prohib[ 0 ].Level - 1 ] = int.MaxValue;
+					int a0 = prohib[ 0 ].Attribute - 1;
+					int a1 = prohib[ 1 ].Attribute - 1;
+					// A level of 0 or less matches every level of that attribute.
+					int first0 = prohib[ 0 ].Level > 0 ? prohib[ 0 ].Level - 1 : 0;
+					int last0  = prohib[ 0 ].Level > 0 ? prohib[ 0 ].Level - 1 : _attributeTable[ a0 ].Count - 1;
+					int first1 = prohib[ 1 ].Level > 0 ? prohib[ 1 ].Level - 1 : 0;
+					int last1  = prohib[ 1 ].Level > 0 ? prohib[ 1 ].Level - 1 : _attributeTable[ a1 ].Count - 1;
+
+					for( int l0 = first0; l0 <= last0; l0++ )
+					{
+						for( int l1 = first1; l1 <= last1; l1++ )
+						{
+							jointFrequencyMatrix[ a0, l0, a1, l1 ] = int.MaxValue;
+							jointFrequencyMatrix[ a1, l1, a0, l0 ] = int.MaxValue;
+						}
+					}
 				}
 			}
 		}

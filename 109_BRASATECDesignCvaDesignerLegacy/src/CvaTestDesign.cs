@@ -130,7 +130,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
 						double sign = ( c == 1 ) ? -1 : 1; //inverting the sign
 						for( int i = 0; i < task.AttributeCount; i++ )
 						{
-							int codedIdx = _variableIndexHelper[ ( i, (int)task[ c ][ i ] ) ];
+							int codedIdx = ( int )task[ c ][ i ] == -1 ? int.MinValue : _variableIndexHelper[ ( i, (int)task[ c ][ i ] ) ];
 							if( codedIdx != int.MinValue )
 							{
 								values[ codedIdx ] = sign;

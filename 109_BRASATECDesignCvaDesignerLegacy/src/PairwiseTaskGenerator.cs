@@ -72,6 +72,13 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                             list.Add(task);
                             break;
                         }
+                        // The duplicate's levels are taken back out of the joint frequencies.
+                        for (int k = 0; k < this._attributeTable.Count; k++)
+                        {
+                            this._jointLevelFrequencies[k, (int)task[0][k], k, (int)task[0][k]]--;
+                            this._jointLevelFrequencies[k, (int)task[1][k], k, (int)task[1][k]]--;
+                            this._jointLevelFrequencies[k, (int)task[0][k], k, (int)task[1][k]]--;
+                        }
                         // A duplicate costs one rejection; rejections counted inside GenerateTask
                         // also draw from this budget.
                         num3++;

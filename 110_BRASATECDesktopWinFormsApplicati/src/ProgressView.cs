@@ -79,9 +79,12 @@ namespace BRASATEC.Desktop.WinForms.Application
 
         public void IncrementPosition(string strMsg = "")
         {
-            // PerformStep clamps at Maximum. Unlike the status strip, it steps even in Marquee
-            // style.
-            progress.PerformStep();
+            // PerformStep clamps at Maximum. It throws in Marquee style, so no step is taken
+            // there.
+            if(progress.Style != ProgressBarStyle.Marquee)
+            {
+                progress.PerformStep();
+            }
             lblProgress.Text = strMsg;
             System.Windows.Forms.Application.DoEvents();
         }

@@ -213,6 +213,7 @@ namespace BRASATEC.Desktop.WinForms.Application
                         {
                             MessageBox.Show("The requested project could not be found.  Please check the location and use File | Open to open the project.", "Project not found", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             MruManager.Remove(projectFile);
+                            return;
                         }
                         _sdiApplication.ExecuteFileOpenCommand(this, projectFile);
                         // Once any file is chosen, the wizard is skipped, even when StartupOption

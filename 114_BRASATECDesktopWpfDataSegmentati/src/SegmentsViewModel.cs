@@ -97,12 +97,14 @@ namespace BRASATEC.Desktop.Wpf.Data.Segmentation
                 Name = this.Name,
                 IsChecked = this.IsChecked
             };
+            clone._reentrycheck = true;
             foreach (var item in this.SubCategories)
             {
                 // Children are cloned with the new clone as parent so propagation stays within the
                 // copied tree.
                 clone.SubCategories.Add(item.Clone(clone));
             }
+            clone._reentrycheck = false;
 
             return clone;
         }

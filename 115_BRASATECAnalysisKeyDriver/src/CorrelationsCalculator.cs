@@ -11,12 +11,21 @@ namespace BRASATEC.Analysis.KeyDriver
     internal static class CorrelationsCalculator
     {
         /// <summary>
-        /// This list is static and cleared on every call, so all callers share it. That includes
-        /// segments and bootstrap samples running in parallel, so its contents after a call only
-        /// hold when no other call runs at the same time.
+        /// This list is static and its contents are replaced as a whole at the end of every call, so all
+        /// callers share it. That includes segments and bootstrap samples running in parallel, so after
+        /// a call it holds the respondents of whichever call finished last.
         /// </summary>
         private static readonly List<string> _respondentsNotIncluded = new List<string>();
-        public static IList<string> RespondentsNotIncluded => _respondentsNotIncluded;
+        public static IList<string> RespondentsNotIncluded
+        {
+            get
+            {
+                lock (_respondentsNotIncluded)
+                {
+                    return new List<string>(_respondentsNotIncluded);
+                }
+            }
+        }
 
         public static async Task<CorrelationsCalculatorResult> GetCorrelations(IKeyDriverAnalysisDataProvider provider, IProgress<ProgressUpdate> progress, CancellationToken cancellationToken)
         {
@@ -44,7 +53,7 @@ namespace BRASATEC.Analysis.KeyDriver
             var dvWeightedSampleSize = 0D;
 
             var rawRespondentCount = (double)provider.RespondentCount;
-            _respondentsNotIncluded.Clear();
+            var respondentsNotIncluded = new List<string>();
             for (var respondentIdx = 0; respondentIdx < provider.RespondentCount; respondentIdx++)
             {
                 var respondent = await provider.GetRespondent(respondentIdx);
@@ -72,7 +81,7 @@ namespace BRASATEC.Analysis.KeyDriver
                 // If the dependent variable is missing, the respondent is not included in any of the calcs
                 if (respondent.DependentVariable == double.Epsilon)
                 {
-                    _respondentsNotIncluded.Add(respondent.ID);
+                    respondentsNotIncluded.Add(respondent.ID);
                     continue;
                 }
 
@@ -98,6 +107,12 @@ namespace BRASATEC.Analysis.KeyDriver
                 // be less than RespondentCount.
                 Interlocked.Increment(ref dvSampleSize);
                 dvWeightedSampleSize += respondent.Weight;
+            }
+
+            lock (_respondentsNotIncluded)
+            {
+                _respondentsNotIncluded.Clear();
+                _respondentsNotIncluded.AddRange(respondentsNotIncluded);
             }
 
             var xx = MatrixExtensions.AllocateMatrix<double>(variableCount);

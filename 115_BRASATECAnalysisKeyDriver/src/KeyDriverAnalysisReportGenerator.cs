@@ -471,10 +471,18 @@ namespace BRASATEC.Analysis.KeyDriver
 
                 foreach (var label in provider.SegmentLabels)
                 {
-                    // Unlike the per-segment report, nothing checks for null here, so every
-                    // segment must have VarianceInflationFactors set or this line throws.
-                    reportGrid.Write(segmentResults[label].VarianceInflationFactors[i],
-                        ReportGridContentType.String, 5, ReportGridAlignment.Right, ReportGridCellStyles.Merge);
+                    // As in the per-segment report, VarianceInflationFactors may be null; such a
+                    // segment gets "N/A" so the columns stay aligned.
+                    var varianceInflationFactors = segmentResults[label].VarianceInflationFactors;
+                    if (varianceInflationFactors == null)
+                    {
+                        reportGrid.Write("N/A", ReportGridContentType.String, null, ReportGridAlignment.Right, ReportGridCellStyles.Merge);
+                    }
+                    else
+                    {
+                        reportGrid.Write(varianceInflationFactors[i],
+                            ReportGridContentType.String, 5, ReportGridAlignment.Right, ReportGridCellStyles.Merge);
+                    }
                 }
 
                 reportGrid.LineFeed(1);

@@ -158,7 +158,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
                     // Compared case-insensitively against the current folder plus label, so
                     // "C:\P\A" and "c:\p\a" count as the same location. This check reads
-                    // ProjectLabel but runs only when ProjectFolder or CreateNewFolder changes.
+                    // ProjectLabel and runs when ProjectLabel, ProjectFolder or CreateNewFolder changes.
                     if (_isSaveAs && string.Compare(_currentProject, Path.Combine(ProjectFolder, ProjectLabel), true) == 0)
                     {
                         AddError(propertyName, "Cannot create the new project in the same location as the current project.");
@@ -199,6 +199,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
                 if (SetProperty(ref _projectLabel, value?.Trim()))
                 {
                     ValidateProperty(nameof(ProjectLabel));
+                    ValidateProperty(nameof(ProjectFolder));
                     RaisePropertyChanged(nameof(SampleFileLocation));
                 }
             }

@@ -493,10 +493,12 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
     {
         NumericCsvFileReader _reader;
         readonly string _fileName = string.Empty;
+        readonly CultureInfo _locale;
 
         public RespondentFile(string fileName, CultureInfo locale)
         {
             _fileName = fileName;
+            _locale = locale;
             _reader = new NumericCsvFileReader(fileName, locale, new int[1]);
         }
 
@@ -541,7 +543,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                 // The record layout is respondent ID, then version number, then the response
                 // values.
                 strRespondent = astrRecord[iField++];
-                iVersion = int.Parse(astrRecord[iField++]);
+                iVersion = int.Parse(astrRecord[iField++], _locale);
                 adResponses = new double[astrRecord.Length - 2];
                 for (int iResponse = 0; iResponse < adResponses.Length; iResponse++)
                 {
@@ -550,7 +552,7 @@ namespace BRASATEC.Files.Readers.Cbc.DualCsv
                     // choice".
                     if (astrRecord[iField].Trim().Length > 0)
                     {
-                        adResponses[iResponse] = double.Parse(astrRecord[iField]);
+                        adResponses[iResponse] = double.Parse(astrRecord[iField], _locale);
                     }
                     iField++;
                 }

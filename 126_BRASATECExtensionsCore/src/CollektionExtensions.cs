@@ -409,7 +409,9 @@ namespace BRASATEC.Extensions.Core
 		// https://stackoverflow.com/questions/22579577/remove-from-list-using-linq-lambda-expression
 		public static void Remove<T>(this IList<T> list, Func<T, bool> predicate)
         {
-			list.RemoveAt(list.IndexOf(predicate));
+			var index = list.IndexOf(predicate);
+			if (index >= 0)
+				list.RemoveAt(index);
         }
 
 		/// <summary>

@@ -19,8 +19,8 @@ namespace BRASATEC.Extensions.Core
 
         /// <summary>
         /// Defaults to this assembly's folder and creates one instance of every implementing type
-        /// in every dll found. Any error while loading or reading types ends the search silently,
-        /// keeping what was already found.
+        /// in every dll found. A dll that can't be loaded or whose types can't be read is skipped
+        /// silently, and the search goes on with the remaining dlls.
         /// </summary>
         public IEnumerable<T> Get(string path = null, object[] parameters = null)
         {
@@ -33,7 +33,9 @@ namespace BRASATEC.Extensions.Core
                 var files = Directory.GetFiles(path, "*.dll");
                 foreach (var file in files)
                 {
-                    var types = Assembly.LoadFrom(file).GetTypes();
+                    Type[] types;
+                    try { types = Assembly.LoadFrom(file).GetTypes(); }
+                    catch { continue; } // dlls that can't be loaded or read are skipped
                     foreach (var type in types)
                     {
                         if (type != typeof(T) && typeof(T).IsAssignableFrom(type))

@@ -20,22 +20,29 @@ namespace BRASATEC.Extensions.Core
         private readonly MD5 _md5 = MD5.Create();
 
         /// <summary>
+        /// The hash string stored after the first read of Hash.
+        /// </summary>
+        private string _hash;
+
+        /// <summary>
         /// The resulting hash that has been calculated using the MD5 hash.
         /// </summary>
         public string Hash
         {
             get
             {
+                if (_hash != null) { return _hash; }
                 // A fixed text is fed into the final block, so the result covers the added data
                 // plus this text. It is not the plain MD5 of the added data.
                 string final = "Finish";
                 byte[] tempFinalArray = Encoding.UTF8.GetBytes(final);
-                // TransformFinalBlock finishes the hash. Any later use of the same instance starts
-                // a new hash.
+                // TransformFinalBlock finishes the hash. The result is kept so later reads return
+                // the same value.
                 _md5.TransformFinalBlock(tempFinalArray, 0, tempFinalArray.Length);
                 // With "X1", each byte is written in uppercase hex with no zero padding. For
                 // example, 0x0A gives "A" and not "0A", so the strings can vary in length.
-                return _md5.Hash.Select(b => b.ToString("X1")).Aggregate((x, y) => x + y);
+                _hash = _md5.Hash.Select(b => b.ToString("X1")).Aggregate((x, y) => x + y);
+                return _hash;
             }
         }
 

@@ -74,15 +74,9 @@ namespace BRASATEC.Extensions.Core
         /// <returns>The ceiling if the number is positive; otherwise, the ceiling of the negative.</returns>
         public static double Ceiling(this double value, double multiple = 1)
         {
-            if (value < 0.0)
-            {
-                // For a negative value, half a multiple is added before taking the ceiling. For
-                // example, -1.2 with multiple 1 gives ceiling(-0.7), which is -0.
-                return Math.Ceiling((value + multiple / 2) / multiple) * multiple;
-            }
-            // For a positive value, half a multiple is taken off first. For example, 1.2 gives
-            // ceiling(0.7), which is 1, and 1.7 gives 2.
-            return Math.Ceiling((value - multiple / 2) / multiple) * multiple;
+            // The ceiling is taken of the value in multiples. For example, with multiple 1, -1.2
+            // gives -1, 1.2 gives 2, and 1.7 gives 2.
+            return Math.Ceiling(value / multiple) * multiple;
         }
 
         /// <summary>
@@ -93,15 +87,9 @@ namespace BRASATEC.Extensions.Core
         /// <returns>The floor if the number is positive; otherwise, the floor of the negative.</returns>
         public static double Floor(this double value, double multiple = 1)
         {
-            if (value < 0.0)
-            {
-                // The half-multiple shift works the same way as in Ceiling. For example, -1.2
-                // gives floor(-0.7), which is -1.
-                return Math.Floor((value + multiple / 2) / multiple) * multiple;
-            }
-            // For example, 1.7 gives floor(1.2), which is 1, and 0.2 gives floor(-0.3), which is
-            // -1.
-            return Math.Floor((value - multiple / 2) / multiple) * multiple;
+            // The value in multiples is used the same way as in Ceiling. For example, -1.2 gives
+            // -2, 1.7 gives 1, and 0.2 gives 0.
+            return Math.Floor(value / multiple) * multiple;
         }
 
         /// <summary>
@@ -246,9 +234,11 @@ namespace BRASATEC.Extensions.Core
                 {
                     // Trailing zeros are trimmed, and then a trailing first character of the
                     // decimal separator. For example, 2.500 gives "2.5", and 3.000 gives "3".
-                    returnString = d.ToString("F" + digits.ToString(), cultureInfo)
-                        .TrimEnd(new[] { '0' })
-                        .TrimEnd(new[] { cultureInfo.NumberFormat.NumberDecimalSeparator[0] });
+                    returnString = d.ToString("F" + digits.ToString(), cultureInfo);
+                    if (digits > 0)
+                        returnString = returnString
+                            .TrimEnd(new[] { '0' })
+                            .TrimEnd(new[] { cultureInfo.NumberFormat.NumberDecimalSeparator[0] });
                     // If a separator is still at the end after trimming, a "0" is added so the
                     // text does not end in the separator.
                     if (returnString.EndsWith(cultureInfo.NumberFormat.NumberDecimalSeparator))
@@ -258,8 +248,9 @@ namespace BRASATEC.Extensions.Core
                 {
                     // A provider that is not a CultureInfo is not asked for its separator. Only
                     // "." is checked, so "2.000" keeps its "." and becomes "2.0".
-                    returnString = d.ToString("F" + digits.ToString(), formatProvider)
-                        .TrimEnd(new[] { '0' });
+                    returnString = d.ToString("F" + digits.ToString(), formatProvider);
+                    if (digits > 0)
+                        returnString = returnString.TrimEnd(new[] { '0' });
                     if (returnString.EndsWith("."))
                         returnString = returnString + "0";
                 }
@@ -268,8 +259,9 @@ namespace BRASATEC.Extensions.Core
             {
                 // This uses the current culture. With a comma separator, "2,000" trims to "2," and
                 // gets no "0", because only "." is checked.
-                returnString = d.ToString("F" + digits.ToString())
-                    .TrimEnd(new[] { '0' });
+                returnString = d.ToString("F" + digits.ToString());
+                if (digits > 0)
+                    returnString = returnString.TrimEnd(new[] { '0' });
                 if (returnString.EndsWith("."))
                     returnString = returnString + "0";
             }

@@ -88,7 +88,7 @@ namespace BRASATEC.Extensions.Core
         {
             // A single quote character `"` is counted as both the start and the end and becomes
             // empty, because Substring(1, -1) would throw... Substring(1, 0) returns "".
-            return str.StartsWith("\"") && str.EndsWith("\"") ? str.Substring(1, str.Length - 2) : str;
+            return str.StartsWith("\"") && str.EndsWith("\"") ? str.Substring(1, Math.Max(0, str.Length - 2)) : str;
         }
 
         /// <summary>

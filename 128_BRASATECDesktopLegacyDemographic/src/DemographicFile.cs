@@ -37,7 +37,7 @@ namespace BRASATEC.Desktop.Legacy.Demographics
                     int length = items.Length;
 
                     // Check for labels row.
-                    if (items.Any(t => !double.TryParse(t, NumberStyles.Number, locale, out var value)))
+                    if (items.Any(t => !String.IsNullOrWhiteSpace(t) && !double.TryParse(t, NumberStyles.Number, locale, out var value)))
                     {
                         // Read again.
                         ++lnum;

@@ -15,6 +15,7 @@ namespace BRASATEC.Desktop.Wpf.Application
     {
         public BindableDynamicDictionary ItemTemplate { get; set; }
         private readonly List<string> _readonlyfields = new List<string>();
+        private readonly List<BindableDynamicDictionary> _forwardedRows = new List<BindableDynamicDictionary>();
 
         public DynamicDictionaryCollection( BindableDynamicDictionary template = null)
         {
@@ -128,8 +129,8 @@ namespace BRASATEC.Desktop.Wpf.Application
         {
             add
             {
-                // The collection keeps one subscription per handler. Rows present now also get the
-                // handler directly, while rows added later reach it through OnValueChanged.
+                // The collection keeps one subscription per handler. Rows present now that are not
+                // forwarded get the handler directly, while rows added through Add reach it through OnValueChanged.
                 if (valuechanged == null || !valuechanged.GetInvocationList().Contains(value))
                 {
                     valuechanged += value;
@@ -138,7 +139,10 @@ namespace BRASATEC.Desktop.Wpf.Application
                 // also add it to all items already in the collection
                 foreach (var bdd in Items)
                 {
-                    bdd.ValueChanged += value;
+                    if (!_forwardedRows.Any(r => ReferenceEquals(r, bdd)))
+                    {
+                        bdd.ValueChanged += value;
+                    }
                 }
             }
             remove
@@ -161,6 +165,7 @@ namespace BRASATEC.Desktop.Wpf.Application
                 foreach (var newItem in e.NewItems.Cast<BindableDynamicDictionary>())
                 {
                     newItem.ValueChanged += OnValueChanged;
+                    _forwardedRows.Add(newItem);
                 }
             }
             base.OnCollectionChanged(e);

@@ -15,8 +15,8 @@ namespace BRASATEC.Desktop.Wpf.Application
     public partial class EditableTextLabel
     {
         /// <summary>
-        /// Text restored on Escape. Only the first non-null Text is recorded; later changes,
-        /// committed edits included, leave it as is.
+        /// Text restored on Escape. It is recorded when the edit TextBox loads, so it holds the
+        /// value from the start of the current edit.
         /// </summary>
         private string _oldText;
 
@@ -143,6 +143,7 @@ namespace BRASATEC.Desktop.Wpf.Application
         {
             if (sender is TextBox textBox)
             {
+                _oldText = Text;
                 textBox.Focus();
                 textBox.SelectAll();
             }

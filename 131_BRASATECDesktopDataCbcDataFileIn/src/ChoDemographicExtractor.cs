@@ -147,7 +147,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
                             // A column stays categorical only while every value is a positive
                             // whole number; its entry is the highest category, e.g. values 1, 3, 2
                             // give 3.
-                            if (Math.Floor(respondent.Demographics[i]) == Math.Ceiling(respondent.Demographics[i]) && respondent.Demographics[i] > 0)
+                            if (catInfo[i] >= 0 && Math.Floor(respondent.Demographics[i]) == Math.Ceiling(respondent.Demographics[i]) && respondent.Demographics[i] > 0)
                                 catInfo[i] = Math.Max(catInfo[i], Convert.ToInt32(respondent.Demographics[i]));
                             else
                                 catInfo[i] = -1;

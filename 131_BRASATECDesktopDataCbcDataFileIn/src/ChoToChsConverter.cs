@@ -60,10 +60,9 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
 							try
 							{
 								vals[i] = 0;
-								// Blank fields count as 0; the parse uses the current thread
-								// culture, not the locale argument.
+								// Blank fields count as 0; the parse uses the locale argument.
 								if (strArr[x].Trim().Length > 0)
-									vals[i] = Double.Parse(strArr[x]);
+									vals[i] = Double.Parse(strArr[x], locale);
 							}
 							catch (FormatException)
 							{

@@ -61,6 +61,10 @@ namespace BRASATEC.Forms.Controls
                 base.OnDrawItem(e);
                 return;
             }
+            if (e.Index < 0)
+            {
+                return;
+            }
             string name = this.Items[e.Index].ToString();
             bool isDisabled = this.DisabledItems.Contains(e.Index);
             bool isSelected = (e.State & DrawItemState.Selected) == DrawItemState.Selected;

@@ -46,6 +46,11 @@ namespace BRASATEC.Forms.Controls
         /// </summary>
         Dictionary<string, bool> _dicChildrenEnabledState = new Dictionary<string, bool>();
 
+        /// <summary>
+        /// Children that were already hidden when the panel collapsed, so expanding leaves them hidden.
+        /// </summary>
+        private readonly HashSet<Control> _setHiddenChildren = new HashSet<Control>();
+
         private bool _bShowClose = true;
 
         private bool _bMouseOverRadio = false;
@@ -405,8 +410,15 @@ namespace BRASATEC.Forms.Controls
                     }
 
                     // hide/show children
+                    if (value)
+                    {
+                        _setHiddenChildren.Clear();
+                        foreach (Control child in Controls)
+                            if (Visible && !child.Visible)
+                                _setHiddenChildren.Add(child);
+                    }
                     foreach (Control child in Controls)
-                        child.Visible = !value;
+                        child.Visible = !value && !_setHiddenChildren.Contains(child);
 
                     Invalidate();
 

@@ -100,7 +100,10 @@ namespace BRASATEC.Forms
                 // GetExtension keeps the dot, e.g. "C:\a\b.TXT" gives ".TXT", so entries need the
                 // dot and "txt" never matches. In .NET Framework, text with characters invalid in
                 // a path makes it throw ArgumentException.
-                if(ext.ToLower() == Path.GetExtension(theBox.Text).ToLower())
+                string strBoxExt;
+                try { strBoxExt = Path.GetExtension(theBox.Text); }
+                catch(ArgumentException) { break; }
+                if(ext.ToLower() == strBoxExt.ToLower())
                 {
                     bValidExtension = true;
                     break;

@@ -16,6 +16,7 @@ namespace BRASATEC.Extensions.File.Core
 		private readonly Dictionary<string, bool> _openFiles;
 		private readonly Dictionary<string, Action<string, bool>?> _handlers;
 		private readonly Timer _timer;
+		private readonly object _sync = new object();
 		/// <summary>
 		/// This guard keeps a tick from starting while the previous one is still running, because
 		/// Timer.Elapsed can fire on several thread-pool threads.
@@ -48,13 +49,16 @@ namespace BRASATEC.Extensions.File.Core
 		/// <param name="handler"></param>
 		public void WatchFile(string fileName, Action<string, bool>? handler)
 		{
-			if (!string.IsNullOrEmpty(fileName) && System.IO.File.Exists(fileName))
+			lock (_sync)
 			{
-				_handlers[fileName] = handler;
+				if (!string.IsNullOrEmpty(fileName) && System.IO.File.Exists(fileName))
+				{
+					_handlers[fileName] = handler;
+				}
+				// The timer runs only while at least one file is registered. A missing file is not
+				// added, but the timer state is still recalculated.
+				_timer.Enabled = _handlers.Keys.Count > 0;
 			}
-			// The timer runs only while at least one file is registered. A missing file is not
-			// added, but the timer state is still recalculated.
-			_timer.Enabled = _handlers.Keys.Count > 0;
 		}
 
 		/// <summary>
@@ -62,9 +66,12 @@ namespace BRASATEC.Extensions.File.Core
 		/// </summary>
 		public void UnwatchAll()
 		{
-			_openFiles.Clear();
-			_handlers.Clear();
-			_timer.Enabled = false;
+			lock (_sync)
+			{
+				_openFiles.Clear();
+				_handlers.Clear();
+				_timer.Enabled = false;
+			}
 		}
 
 		/// <summary>
@@ -79,9 +86,8 @@ namespace BRASATEC.Extensions.File.Core
 			{
 				try
 				{
-					// OpenOrCreate will recreate a watched file that has been deleted, as an empty
-					// file, instead of throwing.
-					using var fileStream = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None);
+					// Open does not recreate a watched file that has been deleted; it throws instead.
+					using var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.None);
 					fileStream.ReadByte();
 					return false;
 				}
@@ -98,19 +104,39 @@ namespace BRASATEC.Extensions.File.Core
 			}
 
 			_processing = true;
-			foreach (var fileName in _handlers.Keys)
+			try
 			{
-				var open = IsOpen(fileName);
-				// The first check of a file always calls its handler, because no earlier state is
-				// stored. After that, the handler runs only when the open state flips.
-				if (!_openFiles.ContainsKey(fileName) || _openFiles[fileName] != open)
+				KeyValuePair<string, Action<string, bool>?>[] entries;
+				lock (_sync)
 				{
-					_openFiles[fileName] = open;
-					_handlers[fileName]?.Invoke(fileName, open);
+					entries = new List<KeyValuePair<string, Action<string, bool>?>>(_handlers).ToArray();
+				}
+				foreach (var entry in entries)
+				{
+					var fileName = entry.Key;
+					var open = IsOpen(fileName);
+					// The first check of a file always calls its handler, because no earlier state is
+					// stored. After that, the handler runs only when the open state flips.
+					bool changed;
+					lock (_sync)
+					{
+						changed = !_openFiles.ContainsKey(fileName) || _openFiles[fileName] != open;
+						if (changed)
+						{
+							_openFiles[fileName] = open;
+						}
+					}
+					if (changed)
+					{
+						entry.Value?.Invoke(fileName, open);
+					}
 				}
 			}
-			// If a handler throws, this reset never runs, and every later tick returns early.
-			_processing = false;
+			finally
+			{
+				// Always reset, so a throwing handler does not stop later ticks.
+				_processing = false;
+			}
 		}
 	}
 }

@@ -542,7 +542,7 @@ public class CbcLatentClass
             taskprobability *= Math.Pow(exputil, y[alt]);
             sumaltutils += exputil;
         }
-        return taskprobability / sumaltutils;
+        return y.Any(v => v != 0) ? taskprobability / sumaltutils : 1d;
     }
 
     private void ComputeRespondentProbabilities(int groupcount, double[][] utilities, ref double[][] probabilities, ref double[] membership)

@@ -30,6 +30,8 @@ namespace BRASATEC.OpenXml.Data {
         /// content are equal.
         /// </summary>
         public static bool operator ==(ListItem listItem1, ListItem listItem2) {
+            if (object.ReferenceEquals(listItem1, listItem2)) return true;
+            if (object.ReferenceEquals(listItem1, null) || object.ReferenceEquals(listItem2, null)) return false;
             return listItem1.Text == listItem2.Text &&
                 listItem1.OtherSpecify == listItem2.OtherSpecify &&
                 listItem1.Exclusive == listItem2.Exclusive;

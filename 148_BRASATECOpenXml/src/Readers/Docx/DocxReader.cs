@@ -2530,8 +2530,8 @@ namespace BRASATEC.OpenXml.Readers.Docx
                 // This reads the paragraph's own numbering reference. The numbering id later
                 // groups consecutive items into one HTML list, and the level selects the list
                 // format.
-                var numberingId = (int)paragraph.ParagraphProperties.NumberingProperties.NumberingId.Val;
-                var levelIndex = (int)paragraph.ParagraphProperties.NumberingProperties.NumberingLevelReference.Val;
+                var numberingId = paragraph.ParagraphProperties.NumberingProperties.NumberingId?.Val?.Value ?? 0;
+                var levelIndex = paragraph.ParagraphProperties.NumberingProperties.NumberingLevelReference?.Val?.Value ?? 0;
                 // After this yield, the paragraph produces nothing else.
                 yield return new DocxListItem(text, numberingId, levelIndex);
                 yield break;

@@ -177,14 +177,14 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
             {
                 for (int i = 0; i < variableCoders.Length; i++)
                 {
-                    // For a paired task, the first concept is negated and any nonzero code of the
-                    // second concept overwrites it. Coded [1,0] against [0,1] gives [-1,1]. Two
-                    // equal levels [1,0] and [1,0] give [1,0], not [0,0].
+                    // For a paired task, the first concept is negated and the code of the second
+                    // concept is added to it. Coded [1,0] against [0,1] gives [-1,1]. Two equal
+                    // levels [1,0] and [1,0] give [0,0].
                     double[] concept1 = variableCoders[i].CodeValue(task.Concepts[0][i]).Select(x => x * -1d).ToArray();
                     double[] concept2 = variableCoders[i].CodeValue(task.Concepts[1][i]).ToArray();
                     for (int j = 0; j < concept2.Length; j++)
                     {
-                        if (concept2[j] != 0) concept1[j] = concept2[j];
+                        concept1[j] += concept2[j];
                     }
 
                     factors.AddRange(concept1);

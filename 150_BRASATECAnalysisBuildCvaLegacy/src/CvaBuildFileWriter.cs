@@ -26,7 +26,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 
 		/// <summary>
 		/// Stream position of the RESPDATA section header. It is set when the first respondent is
-		/// written and is later used by EndBuild to locate the section's size field.
+		/// added and is later used by EndBuild to locate the section's size field.
 		/// </summary>
 		private UInt32 _respondentDataOffset;
 
@@ -63,7 +63,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 			try
 			{
 				// Write the respondent data section header first
-				if (_respondentsWritten == 0)
+				if (_respondentDataOffset == 0)
 				{
 					// The section starts at the current end of the stream, after PROJDATA and
 					// ENGNDATA if it was written. It is started only once, so every respondent

@@ -32,7 +32,9 @@ internal class ExcelReportSettingsWindowViewModel : BindableBase, IDataErrorInfo
         {
             foreach (var kvp in selectedScenarios)
             {
-                _selectedScenarios.Add(new SelectionItem(kvp.Key, kvp.Value.loadedInMemory, kvp.Value.isClaritasAlgorithm, kvp.Value.isValid));
+                var item = new SelectionItem(kvp.Key, kvp.Value.loadedInMemory, kvp.Value.isClaritasAlgorithm, kvp.Value.isValid);
+                item.PropertyChanged += (s, e) => CloseWindowSaveCommand.RaiseCanExecuteChanged();
+                _selectedScenarios.Add(item);
             }
         }
     }

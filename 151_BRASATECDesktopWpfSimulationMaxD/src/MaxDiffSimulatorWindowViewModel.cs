@@ -219,6 +219,10 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
             {
                 SelectedScenario = Scenarios.First();
             }
+            else
+            {
+                SelectedScenario = null;
+            }
             // The handler is attached after the initial Adds, so loading scenarios never triggers
             // a delete. Only Remove actions reach the project, and each removed view model deletes
             // its scenario by ID.
@@ -347,6 +351,10 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
         public DelegateCommand DuplicateScenarioCommand { get; }
         private void DuplicateScenarioExecute()
         {
+            if (SelectedScenario == null)
+            {
+                return;
+            }
             UIServices.SetBusyState();
             // The source label is the starting point. For example, duplicating "My Scenario" while
             // that label exists yields a distinct variant of it.

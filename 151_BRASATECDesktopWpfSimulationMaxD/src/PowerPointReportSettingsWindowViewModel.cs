@@ -35,7 +35,11 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
 		{
 			// Save stays disabled while any validation message is present; Error only reports what
 			// the indexer returns for SelectedScenarios.
-			this.CloseWindowSaveCommand = new DelegateCommand<Window>(this.CloseWindowSaveExecute, (window) => string.IsNullOrEmpty(this.Error));
+			this.CloseWindowSaveCommand = new DelegateCommand<Window>(this.CloseWindowSaveExecute, (window) => string.IsNullOrEmpty(this.Error))
+				.ObservesProperty(() => this.IncludeItemSummary)
+				.ObservesProperty(() => this.IncludeUtilities)
+				.ObservesProperty(() => this.IncludeScenarioSlides)
+				.ObservesProperty(() => this.IncludeScenarioGraphs);
 			this.CloseWindowCancelCommand = new DelegateCommand<Window>(this.CloseWindowCancelExecute);
 		}
 
@@ -47,7 +51,9 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
 		{
 			foreach (var kvp in selectedScenarios)
 			{
-				_selectedScenarios.Add(new SelectionItem(kvp.Key, kvp.Value.IsChecked, kvp.Value.HasExcludedIds, kvp.Value.IsValid));
+				var item = new SelectionItem(kvp.Key, kvp.Value.IsChecked, kvp.Value.HasExcludedIds, kvp.Value.IsValid);
+				item.PropertyChanged += (s, e) => this.CloseWindowSaveCommand.RaiseCanExecuteChanged();
+				_selectedScenarios.Add(item);
 			}
 
 

@@ -89,6 +89,7 @@ internal class SelectScenariosWindowViewModel : BindableBase, IDataErrorInfo
                 }
                 RaisePropertyChanged(nameof(SelectAllState));
                 RaisePropertyChanged(nameof(Error));
+                CloseWindowOKCommand.RaiseCanExecuteChanged();
             }
         }
         if (scenarios != null)
@@ -158,6 +159,7 @@ internal class SelectScenariosWindowViewModel : BindableBase, IDataErrorInfo
                         }
                         RaisePropertyChanged(nameof(SelectedScenarios));
                         RaisePropertyChanged(nameof(Error));
+                        CloseWindowOKCommand.RaiseCanExecuteChanged();
                     }
                 }
                 finally

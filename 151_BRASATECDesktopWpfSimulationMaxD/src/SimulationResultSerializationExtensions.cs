@@ -99,9 +99,15 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
                 source.AveragePercentReached,
                 source.TotalFrequency,
                 source.AverageFrequency,
-                source.IndividualResults.ToDictionary(k => k.Key, v => (Reach: v.Value.Reach, Frequency: v.Value.Frequency)),
+                EmptyIfNull(source.IndividualResults).ToDictionary(k => k.Key, v => (Reach: v.Value.Reach, Frequency: v.Value.Frequency)),
                 source.SwapsDone
             );
+        }
+
+        // Empty collections are not written by the serializer and come back as null.
+        private static IEnumerable<T> EmptyIfNull<T>(IEnumerable<T> items)
+        {
+            return items ?? Enumerable.Empty<T>();
         }
 
         static SerializableMaxDiffTurfStepwiseReportRow ToSerializableMaxDiffTurfStepwiseReportRow(this MaxDiffTurfStepwiseReportRow source)

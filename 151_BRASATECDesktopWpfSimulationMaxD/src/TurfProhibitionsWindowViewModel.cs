@@ -84,9 +84,14 @@ internal class TurfProhibitionsWindowViewModel : BindableBase
     private void AddTurfProhibitionExecute()
     {
         var selections = SelectedItemsCollection.Where(x => x.IsChecked);
-        // Keys come from the current count, so a deletion can make a later key repeat an existing
-        // one. Deletion removes the first group with that key.
-        var key = $"Prohibition {TurfProhibitions.Count() + 1}";
+        // Keys start from the current count and skip any number already in use, so every key is
+        // unique. Deletion removes the group with that key.
+        var number = TurfProhibitions.Count() + 1;
+        while (TurfProhibitions.Any(x => x.Key == $"Prohibition {number}"))
+        {
+            number++;
+        }
+        var key = $"Prohibition {number}";
         // Orders by index so a group lists its items in item order, whatever order they were
         // clicked in.
         var groups = selections.OrderBy(x => x.Index).Select(x => $"{x.Index + 1}. {_itemLabels[x.Index]}");

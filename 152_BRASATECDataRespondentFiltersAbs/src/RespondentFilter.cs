@@ -107,7 +107,7 @@ namespace BRASATEC.Data.RespondentFilters.Abstractions {
             return
                 this.Variable == filter.Variable &&
                 this.Comparator == filter.Comparator &&
-                this.CompareValue == filter.CompareValue;
+                this.CompareValue.Equals(filter.CompareValue);
         }
 
         public override int GetHashCode() {

@@ -51,12 +51,12 @@ namespace AldeTix.Wcf.Classes
             try
             {
                 // Log the command being processed.
-                File.WriteAllText(@"C:\Temp\commandservice.txt", request.Message);
+                WriteLog(@"C:\Temp\commandservice.txt", request.Message);
                 
                 m_engine.Execute(request.Message);
 
                 // Log the command being processed.
-                File.WriteAllText(@"C:\Temp\commandresult.txt", "Finished: " + request.Message);
+                WriteLog(@"C:\Temp\commandresult.txt", "Finished: " + request.Message);
 
                 response.Success = true;
                 response.Message = message.ToString();
@@ -68,6 +68,20 @@ namespace AldeTix.Wcf.Classes
             }
 
             return response;
+        }
+
+        private static void WriteLog(string path, string text)
+        {
+            try
+            {
+                File.WriteAllText(path, text);
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
         }
 
         private static void Help(string topic, StringBuilder message)
@@ -171,7 +185,7 @@ namespace AldeTix.Wcf.Classes
                 var line = sr.ReadLine();
                 while (line != null)
                 {
-                    sb.Append(line);
+                    sb.AppendLine(line);
                     if (line.Trim().EndsWith(";;;"))
                     {
                         Task.Factory.StartNew(command =>
@@ -185,7 +199,7 @@ namespace AldeTix.Wcf.Classes
                             {
                                 message.AppendLine(ex.Message);
                             }
-                        }, sb.ToString());
+                        }, sb.ToString()).Wait();
                         sb.Clear();
                     }
                     line = sr.ReadLine();

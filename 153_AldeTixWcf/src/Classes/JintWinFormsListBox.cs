@@ -214,10 +214,9 @@ namespace AldeTix.Wcf.Classes
         /// <summary>
         /// Clears all selected items
         /// </summary>
-        public void ClearSelected()
+        public void ClearSelected() => this.Control.InvokeIfRequired(() =>
         {
-            // This method does not use InvokeIfRequired, so it touches the control on the calling
-            // thread.
+            // This method uses InvokeIfRequired, so it touches the control on the UI thread.
             if (!this.Control.Enabled)
             {
                 return;
@@ -228,7 +227,7 @@ namespace AldeTix.Wcf.Classes
             // call returns.
             this.Control.SelectedItems.Clear();
             Application.DoEvents();
-        }
+        });
 
         /// <summary>
         /// The string builder to append the inspect report to.

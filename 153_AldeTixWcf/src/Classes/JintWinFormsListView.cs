@@ -72,9 +72,8 @@ namespace AldeTix.Wcf.Classes
         /// </summary>
         public int FocusedItemIndex
         {
-            // Throws NullReferenceException when no item has focus, because FocusedItem is then
-            // null.
-            get => this.Control.InvokeIfRequired(() => this.Control.FocusedItem.Index);
+            // Returns -1 when no item has focus, because FocusedItem is then null.
+            get => this.Control.InvokeIfRequired(() => this.Control.FocusedItem?.Index ?? -1);
             set => this.Control.InvokeIfRequired(() =>
             {
                 if (!this.Control.Enabled)

@@ -79,16 +79,16 @@ namespace AldeTix.Wcf.Classes
             for (var i = 0; i < nodePath.Length - 1; i++)
             {
                 // SelectedNode = n was amazingly slow, so just walk the tree
-                selectedNode = nodes.Cast<TreeNode>().FirstOrDefault(n => n.Name == nodePath[i]);
+                selectedNode = nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == nodePath[i]);
                 // A missing intermediate segment leaves the selection unchanged rather than
                 // selecting a partial path.
                 if (selectedNode == null)
                     return;
                 nodes = selectedNode.Nodes;
             }
-            // An empty fullpath yields one empty segment, so only a root node with an empty Name
+            // An empty fullpath yields one empty segment, so only a root node with an empty Text
             // would match.
-            selectedNode = nodes.Cast<TreeNode>().FirstOrDefault(n => n.Name == nodePath[nodePath.Length - 1]);
+            selectedNode = nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == nodePath[nodePath.Length - 1]);
             if (selectedNode != null)
                 Control.SelectedNode = selectedNode;
         }

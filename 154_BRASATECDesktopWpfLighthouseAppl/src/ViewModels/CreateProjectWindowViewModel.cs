@@ -184,10 +184,10 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
                         break;
                     }
 
-                    // Save As is rejected when folder plus label points back at the current
-                    // project, compared without regard to case. This check runs only when
-                    // ProjectFolder or CreateNewFolder changes, not when the label is edited.
-                    if (this._isSaveAs && string.Compare(this._currentProject, Path.Combine(this.ProjectFolder, this.ProjectLabel), ignoreCase: true) == 0)
+                    // Save As is rejected when the target path, built as in GetFullProjectPath,
+                    // points back at the current project, compared without regard to case. This
+                    // check runs when ProjectLabel, ProjectFolder or CreateNewFolder changes.
+                    if (this._isSaveAs && string.Compare(this._currentProject, Path.Combine(this.ProjectFolder, this.CreateNewFolder ? this.ProjectLabel : string.Empty, this.ProjectLabel), ignoreCase: true) == 0)
                     {
                         AddError(propertyName, "Cannot create the new project in the same location as the current project.");
                     }
@@ -226,6 +226,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
                 if (this.SetProperty(ref this._projectLabel, trimmed))
                 {
                     this.ValidateProperty(nameof(this.ProjectLabel));
+                    this.ValidateProperty(nameof(this.ProjectFolder));
                     this.RaisePropertyChanged(nameof(this.SampleFileLocation));
                 }
             }

@@ -189,13 +189,18 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
 
             IsBusy = true;
             ErrorMessage = null;
+            IHostedSurveyStatusService service = null;
 
             try
             {
-                _service = _service ?? _serviceFactory(_project);
+                service = _service = _service ?? _serviceFactory(_project);
                 // The request runs on a worker thread. ConfigureAwait(true) resumes on the UI
                 // thread, which the property setters and the ObservableCollection below require.
-                var status = await Task.Run(() => _service.GetStatusAsync()).ConfigureAwait(true);
+                var status = await Task.Run(() => service.GetStatusAsync()).ConfigureAwait(true);
+                // SetProject drops the cached service, so a changed service means this response
+                // belongs to a previous project and is discarded.
+                if (service != _service)
+                    return;
 
                 Completes = status.Completes;
                 Incompletes = status.Incompletes;
@@ -217,6 +222,8 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
             }
             catch (HostedSurveyStatusException ex)
             {
+                if (service != _service)
+                    return;
                 // On failure any earlier counts are cleared, so stale numbers never show beside an
                 // error.
                 ResetData();
@@ -225,6 +232,8 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Application.ViewModels
             catch (Exception ex)
             {
                 Trace.WriteLine($"Unexpected error loading hosted survey status: {ex}");
+                if (service != _service)
+                    return;
                 ResetData();
                 // Unexpected exceptions are traced in full, while the user sees only a generic
                 // message.

@@ -88,7 +88,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Application.Core
         {
             if (SettingExists(key))
             {
-                _jObject.Remove(key);
+                JToken token = _jObject.SelectToken(key);
+                (token.Parent as JProperty ?? token).Remove();
+                _isDirty = true;
             }
         }
 
@@ -134,10 +136,8 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Application.Core
                 }
                 else if ((cache = _jObject.SelectToken(temp) as JObject) == null)
                 {
-                    cache = _jObject.SelectToken(tokenNames[0]) as JObject;
-                    cache.RemoveAll();
-
-                    index = 1;
+                    cache = new JObject();
+                    _jObject.SelectToken(temp).Replace(cache);
                 }
 
                 for (; index < tokenNames.Length - 1; ++index)

@@ -41,6 +41,8 @@ namespace Files.Readers.MaxDiff.Design.Csv
             _itemCount = ((MaxDiffExerciseInfo)readerSettings.DesignFileInfo).IncludedItems.Count;
             _setCount = ((MaxDiffExerciseInfo)readerSettings.DesignFileInfo).SetCount;
             _versionCount = versionCount;
+            _expectedVersion = 1;
+            _expectedSet = 1;
 
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -179,7 +181,7 @@ namespace Files.Readers.MaxDiff.Design.Csv
                 if (versionSets.Count == _setCount)
                 {
                     yield return new MaxDiffDesignReadModel { Successful = true, Version = set.Version, Sets = versionSets };
-                    versionSets.Clear();
+                    versionSets = new List<MaxDiffDesignSetWithVersionReadModel>();
                 }
 
                 // Counting happens after the row is accepted, so the error is reported on the

@@ -159,8 +159,8 @@ namespace BRASATEC.Shared.Serialization.Dictionary
         }
 
         /// <summary>
-        /// The column count is taken once for all rows, so every row is written with that width
-        /// whatever its own length.
+        /// Each row is written with its own length, so rows of differing widths are kept as they
+        /// are.
         /// </summary>
         public static string Serialize(this bool[][] matrix)
         {
@@ -176,7 +176,7 @@ namespace BRASATEC.Shared.Serialization.Dictionary
                     }
                     serializedMatrix.Append("[");
 
-                    for (int j = 0; j < matrix.ColumnCount(); j++)
+                    for (int j = 0; j < matrix[i].Length; j++)
                     {
                         if (j > 0)
                         {

@@ -139,6 +139,11 @@ namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper
         {
             get
             {
+                if (_defaultDirectoryPermissions == null)
+                {
+                    return $"{defaultOwner}{defaultGroup}{defaultOther}";
+                }
+
                 // These are all just to simplify the int -> string conversion.
                 var directoryOwnerBits = int.Parse(_defaultDirectoryPermissions[1].ToString());
                 var directoryGroupBits = int.Parse(_defaultDirectoryPermissions[2].ToString());
@@ -168,9 +173,9 @@ namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper
                     throw new ArgumentException("The permission string passed in did not parse to a valid other permission.", nameof(value));
                 }
 
-                int owner = defaultOwner - defaultOwnerBits;
-                int group = defaultGroup - defaultGroupBits;
-                int other = defaultOther - defaultOtherBits;
+                int owner = defaultOwner & ~defaultOwnerBits;
+                int group = defaultGroup & ~defaultGroupBits;
+                int other = defaultOther & ~defaultOtherBits;
                 _defaultDirectoryPermissions = $"0{owner}{group}{other}";
             }
         }
@@ -179,6 +184,11 @@ namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper
         {
             get
             {
+                if (_defaultFilePermissions == null)
+                {
+                    return $"{defaultOwner}{defaultGroup}{defaultOther}";
+                }
+
                 // These are all just to simplify the int -> string conversion.
                 var fileOwnerBits = int.Parse(_defaultFilePermissions[1].ToString());
                 var fileGroupBits = int.Parse(_defaultFilePermissions[2].ToString());
@@ -206,9 +216,9 @@ namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper
                     throw new ArgumentException("The permission string passed in did not parse to a valid other permission.", nameof(value));
                 }
 
-                int owner = defaultOwner - defaultOwnerBits;
-                int group = defaultGroup - defaultGroupBits;
-                int other = defaultOther - defaultOtherBits;
+                int owner = defaultOwner & ~defaultOwnerBits;
+                int group = defaultGroup & ~defaultGroupBits;
+                int other = defaultOther & ~defaultOtherBits;
                 _defaultFilePermissions = $"0{owner}{group}{other}";
             }
         }

@@ -269,6 +269,7 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
 
                             resultsCache.Add((sample, segmentLabel, wtpTestAttribute, referenceLevels[wtpTestAttribute], wtpTestedLevel,
                                 wtpValue, isExtrapolated));
+                            acceptedPerCell[(wtpTestAttribute, wtpTestedLevel)]++;
 
                             Trace.WriteLine(
                                 $"The wtp value is {wtpValue} based on an extrapolated enhanced price value of {referenceEnhancedValue} and a reference price value of {referencePriceValue}");
@@ -307,13 +308,12 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
                                 Trace.WriteLine(
                                     $"Trying new reference price value of {testPriceValue}");
                                 _cancellationToken.ThrowIfCancellationRequested();
-                                lastPrice = testPriceValue;
 
                                 var referenceCompetitiveSetWithEnhancedPriceValue =
                                     wtpCompetitiveSet.Copy();
                                 referenceCompetitiveSetWithEnhancedPriceValue[0][wtpTestAttribute] =
                                     referenceLevels[wtpTestAttribute];
-                                referenceCompetitiveSetWithEnhancedPriceValue[0][priceAttribute] = lastPrice;
+                                referenceCompetitiveSetWithEnhancedPriceValue[0][priceAttribute] = testPriceValue;
                                 _alternativeSpecificModifier(ref referenceCompetitiveSetWithEnhancedPriceValue);
                                 if (this._designConstraintsManager.AnyProhibited(referenceCompetitiveSetWithEnhancedPriceValue).Any())
                                 {
@@ -357,7 +357,7 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
                                 datasetWithEnhancedValueWithCurrentEnhancedPriceValue[0][wtpTestAttribute] =
                                     wtpTestedLevel;
                                 datasetWithEnhancedValueWithCurrentEnhancedPriceValue[0][priceAttribute] =
-                                    lastPrice;
+                                    testPriceValue;
                                 _alternativeSpecificModifier(ref datasetWithEnhancedValueWithCurrentEnhancedPriceValue);
                                 if (this._designConstraintsManager.AnyProhibited(datasetWithEnhancedValueWithCurrentEnhancedPriceValue).Any())
                                 {
@@ -381,6 +381,7 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
                                     .ConfigureAwait(false);
 
                                 lastExtrapolatedPrice = referenceEnhancedValue;
+                                lastPrice = testPriceValue;
 
                                 if (!finalExtrapolationResult)
                                 {

@@ -184,15 +184,15 @@ namespace BRASATEC.Desktop.Wpf.ReportGrid.Infragistics {
                 CurrentSheet.Rows[Row].CellFormat.ShrinkToFit = ExcelDefaultableBoolean.True;
             }
             if (((ReportGridCellStyles)cellStyle).HasFlag(ReportGridCellStyles.ThickLeftBorder)) {
-                cell.CellFormat.LeftBorderStyle = CellBorderLineStyle.Default;
+                cell.CellFormat.LeftBorderStyle = CellBorderLineStyle.Thick;
                 cell.CellFormat.LeftBorderColorInfo = new WorkbookColorInfo(Color.Black);
             }
             if (((ReportGridCellStyles)cellStyle).HasFlag(ReportGridCellStyles.ThickRightBorder)) {
-                cell.CellFormat.RightBorderStyle = CellBorderLineStyle.Default;
+                cell.CellFormat.RightBorderStyle = CellBorderLineStyle.Thick;
                 cell.CellFormat.RightBorderColorInfo = new WorkbookColorInfo(Color.Black);
             }
             if (((ReportGridCellStyles)cellStyle).HasFlag(ReportGridCellStyles.ThickTopBorder)) {
-                cell.CellFormat.TopBorderStyle = CellBorderLineStyle.Default;
+                cell.CellFormat.TopBorderStyle = CellBorderLineStyle.Thick;
                 cell.CellFormat.TopBorderColorInfo = new WorkbookColorInfo(Color.Black);
             }
             if (((ReportGridCellStyles)cellStyle).HasFlag(ReportGridCellStyles.ThinBottomBorder)) {

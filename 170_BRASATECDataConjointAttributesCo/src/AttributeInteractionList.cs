@@ -59,8 +59,12 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core
 		}
 
 		/// <summary>
-		/// Explicit AddRange goes to List.AddRange, which does not re-sort the list.
+		/// Explicit AddRange goes to List.AddRange and then re-sorts the list.
 		/// </summary>
-		void IAttributeInteractions.AddRange(IEnumerable<AttributeInteraction> attributeInteractions) => this.AddRange(attributeInteractions);
+		void IAttributeInteractions.AddRange(IEnumerable<AttributeInteraction> attributeInteractions)
+		{
+			this.AddRange(attributeInteractions);
+			Sort();
+		}
 	}
 }

@@ -59,10 +59,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro
 
         /// <summary>
         /// Runs on every close, OK or Cancel alike, since both buttons only set DialogResult; the
-        /// current checkbox states are always saved.
+        /// current checkbox states are saved only when the dialog closes with OK.
         /// </summary>
         private void TextEditorOptionsForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (DialogResult != DialogResult.OK)
+            {
+                return;
+            }
+
             // Reload before writing so settings saved elsewhere since Load are kept, and only
             // these six keys are overwritten by Save.
             LighthouseApplicationSingleton.Instance.ApplicationSettings.Load();

@@ -71,6 +71,7 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
 
 
       Process process = null;
+      Task<string> awaitableStandardError = null;
       // If the client goes away, the Perl process is killed so it does not keep running.
       using (httpContext.RequestAborted.Register(() => { process?.Kill(); })) {
         try {
@@ -85,6 +86,8 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           // The handler must be attached before Start so no early output is missed.
           var awaitableStandardOutput = ConfigureStandardOutputAsync(process);
           process.Start();
+          awaitableStandardError = ConfigureStandardErrorAsync(process);
+          process.BeginErrorReadLine();
 
           //We don't need to write to the standard input for a get.
           process.BeginOutputReadLine();
@@ -125,11 +128,9 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           throw;
         } finally {
           if (process != null) {
-            // Standard error is read only after output is done, and the log is written before the
+            // Standard error is read alongside output, and the log is written before the
             // process is disposed.
-            var awaitableStandardError = ConfigureStandardErrorAsync(process);
-            process.BeginErrorReadLine();
-            var standardError = await awaitableStandardError.ConfigureAwait(false);
+            var standardError = awaitableStandardError == null ? null : await awaitableStandardError.ConfigureAwait(false);
             if (!string.IsNullOrEmpty(standardError)) {
               Trace.WriteLine($"{DateTime.Now} {nameof(PerlCgiMiddleware)} Perl Standard Error Stream: {standardError}");
             }
@@ -175,6 +176,7 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
 
       string postBody = null;
       Process process = null;
+      Task<string> awaitableStandardError = null;
       using (httpContext.RequestAborted.Register(() => { process?.Kill(); })) {
         try {
           var info = ConfigureProcessStartInfo(_perlExePath, localFilePath, environment);
@@ -184,6 +186,8 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           var awaitableStandardOutput = ConfigureStandardOutputAsync(process);
 
           process.Start();
+          awaitableStandardError = ConfigureStandardErrorAsync(process);
+          process.BeginErrorReadLine();
           Trace.WriteLine("Process started!!!");
           // The body is read only after Start and then passed to the script's standard input.
           postBody = await new StreamReader(httpContext.Request.Body).ReadToEndAsync().ConfigureAwait(false);
@@ -254,9 +258,7 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           throw;
         } finally {
           if (process != null) {
-            var awaitableStandardError = ConfigureStandardErrorAsync(process);
-            process.BeginErrorReadLine();
-            var standardError = await awaitableStandardError.ConfigureAwait(false);
+            var standardError = awaitableStandardError == null ? null : await awaitableStandardError.ConfigureAwait(false);
             if (!string.IsNullOrEmpty(standardError)) {
               Trace.WriteLine($"{DateTime.Now} {nameof(PerlCgiMiddleware)} Perl Standard Error Stream: {standardError}");
             }

@@ -451,7 +451,8 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch
             // Not NONE can't be an attribute for interaction
             AttributeCodingMethod eAtt1CodingMethod = _attributeModel.AttributeCodingMethods[iAtt1];
             AttributeCodingMethod eAtt2CodingMethod = _attributeModel.AttributeCodingMethods[iAtt2];
-            if (eAtt1CodingMethod == AttributeCodingMethod.NONE || eAtt2CodingMethod == AttributeCodingMethod.NONE)
+            if (eAtt1CodingMethod == AttributeCodingMethod.NONE || eAtt2CodingMethod == AttributeCodingMethod.NONE
+                || eAtt1CodingMethod == AttributeCodingMethod.AVERAGE || eAtt2CodingMethod == AttributeCodingMethod.AVERAGE)
             {
                 return null;
             }

@@ -67,8 +67,7 @@ namespace BRASATEC.Analysis.Cluster.Dbscan
                     if (neighbors.Count + 1 < _settings.MinPoints) // a point on its own does not form a cluster with itself
                     {
                         // Noise is provisional: a later expansion that reaches this record
-                        // relabels it only when its label is 0, so a -1 label stays, and the
-                        // record ends as noise even if it borders a cluster.
+                        // relabels it as a border member of that cluster.
                         labels[i] = -1; // mark as noise (subject to change)
                     }
                     else
@@ -177,8 +176,8 @@ namespace BRASATEC.Analysis.Cluster.Dbscan
                     }
                 }
 
-                // A record already labelled, as noise or by another cluster, keeps that label.
-                if (labels[currentIndex] == 0) // UNCLASSIFIED
+                // A record already labelled by another cluster keeps that label; noise joins this one.
+                if (labels[currentIndex] <= 0) // UNCLASSIFIED or NOISE
                 {
                     labels[currentIndex] = clusterId; // if not already assigned to a cluster, add to this cluster.
                 } 

@@ -722,7 +722,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                             // Pop up param info on commas
                             if ((syntaxEditor.Document.GetTokenText(currToken) == ",")
                                 && !syntaxEditor.IntelliPrompt.ParameterInfo.Visible && (syntaxEditor.Caret.Offset > 1)
-                                && syntaxEditor.SelectedView.GetCurrentToken() == this.LexicalStates["DefaultState"])
+                                && syntaxEditor.SelectedView.GetCurrentToken().LexicalState == this.LexicalStates["DefaultState"])
                             {
                                 this.ShowIntelliPromptParameterInfo(syntaxEditor);
                             }

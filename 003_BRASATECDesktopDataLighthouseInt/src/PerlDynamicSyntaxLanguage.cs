@@ -541,9 +541,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             // The first lookup starts at the caret. GetQuickInfo only changes offset when it finds
             // an entry, so offset then holds that token's start.
             var quickInfo = this.GetQuickInfo(syntaxEditor, ref offset);
-            // Whenever offset is positive, a second lookup at caret - 1 replaces the first result.
-            // So the token ending at the caret decides the quick info.
-            if (offset > 0)
+            // Only when that finds nothing and offset is positive, a second lookup at caret - 1 is
+            // tried, so a caret just after a word still finds it.
+            if (quickInfo == null && offset > 0)
             {
                 offset = syntaxEditor.Caret.Offset - 1;
                 quickInfo = this.GetQuickInfo(syntaxEditor, ref offset);

@@ -360,7 +360,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         break;
                     case (int)Tokens.Punctuation:
                         if (!syntaxEditor.IntelliPrompt.ParameterInfo.Visible && syntaxEditor.Caret.Offset > 1 &&
-                            syntaxEditor.SelectedView.GetCurrentToken() == LexicalStates["DefaultState"])
+                            syntaxEditor.SelectedView.GetCurrentToken().LexicalState == LexicalStates["DefaultState"])
                             ShowIntelliPromptParameterInfo(syntaxEditor);
                         break;
 

@@ -281,13 +281,12 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // not using text offset within, so must send Ref
             var offset = syntaxEditor.Caret.Offset;
-            // The first lookup is at the caret. If its offset is still past zero afterwards, the
-            // lookup is repeated one character back and that result replaces the first, so the
-            // token ending at the caret is what gets described. If the caret sits inside the first
-            // token of the document, the first result is kept.
+            // The first lookup is at the caret. Only when it finds nothing and the offset is past
+            // zero is the lookup repeated one character back, so a caret just after a word still
+            // finds it.
             string quickInfo = GetQuickInfo(syntaxEditor, ref offset);
 
-            if(offset>0) {
+            if(quickInfo == null && offset>0) {
                 offset = syntaxEditor.Caret.Offset - 1;
                  quickInfo = GetQuickInfo(syntaxEditor, ref offset);
             }

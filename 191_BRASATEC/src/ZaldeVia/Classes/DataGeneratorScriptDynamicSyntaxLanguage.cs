@@ -219,14 +219,13 @@ public class DataGeneratorScriptDynamicSyntaxLanguage : DynamicOutliningSyntaxLa
     /// <param name="syntaxEditor">The <see cref="SyntaxEditor"/> that will show the quick info.</param>
     public override bool ShowIntelliPromptQuickInfo(SyntaxEditor syntaxEditor)
     {
-        // The first lookup uses the token at the caret. Whenever the offset comes back above 0,
-        // the lookup is repeated on the token before the caret, and that result replaces the
-        // first, even when the first one was found.
+        // The first lookup uses the token at the caret. Only when it finds nothing and the offset
+        // is above 0 is the lookup repeated on the token before the caret.
         int offset = syntaxEditor.Caret.Offset;
         string quickInfoStr = this.GetQuickInfo(syntaxEditor, ref offset);
 
         // If this is not found search at full offset!
-        if (offset > 0)
+        if (quickInfoStr == null && offset > 0)
         {
             offset = syntaxEditor.Caret.Offset - 1;
             quickInfoStr = this.GetQuickInfo(syntaxEditor, ref offset);

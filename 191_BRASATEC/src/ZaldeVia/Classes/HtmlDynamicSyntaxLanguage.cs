@@ -624,7 +624,7 @@ namespace BRASATEC.ZaldeVia.Classes
             bool foundRepeatStartTag = false;
             bool closeAllTags = false;
             // This walks back to the start of the document. The nearest start tag gives the name
-            // to close, and every start-tag name token seen, whatever its name, adds one to
+            // to close, and every start tag seen with that same name adds one to
             // tagNestingCount.
             while (textStream.GoToPreviousToken())
             {
@@ -642,7 +642,11 @@ namespace BRASATEC.ZaldeVia.Classes
                         else if(tagName == null)
                             tagName = textStream.TokenText.Trim();
 
-                        tagNestingCount++;
+                        string startTagName = textStream.Token.ID == (int)Tokens.JScriptStartTagStart ? "script"
+                            : textStream.Token.ID == (int)Tokens.CSSStartTagStart ? "style"
+                            : textStream.TokenText.Trim();
+                        if (startTagName == tagName)
+                            tagNestingCount++;
                         foundRepeatStartTag = true;
 
                         break;
@@ -810,7 +814,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // embed
             m_oTagInfo.Rows.Add("embed",
                 "embed",
-                "</embed>",
+                "",
                 sharedAttrs.Concat(new[] { "height", "src", "type", "width" }).ToArray(),
                 null
             );
@@ -903,7 +907,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 };
             m_oTagInfo.Rows.Add("img",
                 "img",
-                "</img>",
+                "",
                 sharedAttrs.Concat(new[] { "alt", "src", "align", "border", "height", "hspace", "ismap", "longdesc", "usemap", "vspace", "width" }).ToArray(),
                 attrDict
             );
@@ -919,7 +923,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 };
             m_oTagInfo.Rows.Add("input",
                 "input",
-                "</input>",
+                "",
                 sharedAttrs.Concat(new[] { "accept", "align", "alt", "checked", "disabled", "maxlength", "readonly", "size", "src", "type", "value" }).ToArray(),
                 attrDict
             );

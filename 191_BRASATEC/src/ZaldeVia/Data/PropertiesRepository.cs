@@ -144,7 +144,7 @@ namespace BRASATEC.ZaldeVia.Data
         {
             if (_properties == null)
             {
-                _properties = new Dictionary<String, Object>();
+                _properties = new Dictionary<String, Object>(StringComparer.OrdinalIgnoreCase);
             }
             else
             {
@@ -162,7 +162,7 @@ namespace BRASATEC.ZaldeVia.Data
                         // Values are stored as text, so each one is turned back into a type here:
                         // "42" becomes long 42, "4.5" becomes double 4.5, and anything else stays
                         // a string.
-                        _properties[reader.GetString(0)] = TryConvertType(reader.GetString(1));
+                        _properties[reader.GetString(0)] = reader.IsDBNull(1) ? null : TryConvertType(reader.GetString(1));
                     }
                 }
             }

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro;
 using Xunit;
@@ -66,6 +68,26 @@ namespace ScriptEditor.Tests
         }
 
         [Fact]
+        public void QuickInfoWithTheCaretAtTheStartOfAWordShowsItsSummary()
+        {
+            // The caret sits on the first letter, just after a space, so the second lookup one
+            // character back finds nothing and must not replace the first.
+            void Check(SyntaxLanguage language, string text, string word, string summary)
+            {
+                var editor = new ActiproSoftware.SyntaxEditor.SyntaxEditor();
+                editor.Document.Language = language;
+                editor.Text = text;
+                editor.Select(text.IndexOf(word, StringComparison.Ordinal), 0);
+
+                Assert.True(language.ShowIntelliPromptQuickInfo(editor), word);
+                Assert.Equal(summary, editor.IntelliPrompt.QuickInfo.Text);
+            }
+
+            Check(LanguageSyntaxSingletons.DataGeneratorLanguage, " Mask(1)", "Mask", "Create random input based on a specified mask format.");
+            Check(LanguageSyntaxSingletons.PerlLanguage, " print(1)", "print", "Output a list to a file handle.");
+        }
+
+        [Fact]
         public void ParameterInfoInsideACallShowsTheFunctionOverloads()
         {
             var editor = CreateEditor("Abs(1", 5);
@@ -73,6 +95,18 @@ namespace ScriptEditor.Tests
             Assert.True(LanguageSyntaxSingletons.CalvaVelLanguage.ShowIntelliPromptParameterInfo(editor));
             Assert.Equal("Abs", editor.IntelliPrompt.ParameterInfo.Context);
             Assert.Contains("Abs", editor.IntelliPrompt.ParameterInfo.Info.Single());
+        }
+
+        [Fact]
+        public void TypingACommaInsideACallReopensTheParameterInfo()
+        {
+            var editor = CreateEditor("Abs(1,", 6);
+            var keyTyped = typeof(SyntaxLanguage).GetMethod("OnSyntaxEditorKeyTyped", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            keyTyped.Invoke(LanguageSyntaxSingletons.CalvaVelLanguage, new object[] { editor, new KeyTypedEventArgs(Keys.Oemcomma, ',') });
+
+            Assert.True(editor.IntelliPrompt.ParameterInfo.Visible);
+            Assert.Equal("Abs", editor.IntelliPrompt.ParameterInfo.Context);
         }
 
         [Fact]

@@ -42,6 +42,18 @@ namespace Conjoint.Tests
         }
 
         [Fact]
+        public void AttributesWithTheSameLevelsButAnotherLabelAreNotEqual()
+        {
+            var brand = Model()[0];
+            var price = Model()[0];
+            price.Label = "Price";
+
+            Assert.True(brand.Equals(Model()[0]));
+            Assert.Equal(brand.GetHashCode(), Model()[0].GetHashCode());
+            Assert.False(brand.Equals(price));
+        }
+
+        [Fact]
         public void AttributeModelSurvivesXml()
         {
             var serializer = new XmlSerializer(typeof(SerializableAttributeModel));

@@ -42,6 +42,28 @@ namespace ProjectData.Tests
         }
 
         [Fact]
+        public void PropertyKeysIgnoreCaseAndAStoredNullValueLoads()
+        {
+            using (var sqlite = SQLiteConnectionHelpers.GetSqliteConnection(_file, false))
+            {
+                sqlite.Open();
+                var repository = new PropertiesRepository(new RepositoryConnection(sqlite));
+                repository.CreatePropertiesTable(null);
+                repository.InsertProperty(null, "Name", "Study1");
+                repository.InsertProperty(null, "name", "Study2");
+                repository.InsertProperty<string>(null, "Note", null);
+            }
+
+            using (var sqlite = SQLiteConnectionHelpers.GetSqliteConnection(_file, true))
+            {
+                sqlite.Open();
+                var repository = new PropertiesRepository(new RepositoryConnection(sqlite));
+                Assert.Equal("Study2", repository.GetPropertyOrDefault("NAME", ""));
+                Assert.True(repository.ContainsProperty("Note"));
+            }
+        }
+
+        [Fact]
         public void AnAnalysisRunIsStoredWithItsSettingsAndFile()
         {
             using (var sqlite = SQLiteConnectionHelpers.GetSqliteConnection(_file, false))

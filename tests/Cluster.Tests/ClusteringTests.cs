@@ -77,6 +77,23 @@ namespace Cluster.Tests
         }
 
         [Fact]
+        public void HierarchicalReportMarksASolutionWithoutResultsAndStillWritesTheRest()
+        {
+            // Twelve records: the first merge already leaves eleven clusters, so a solution of
+            // twelve groups has no result.
+            var provider = TestData.TwoGroups();
+            var settings = new HierarchicalSettings { GroupSolutions = new[] { 2, 12 }, LinkageMethod = HierarchicalLinkageMethod.Wards };
+            var result = new HierarchicalClustering(provider, settings, Engine).Cluster(null, CancellationToken.None).GetAwaiter().GetResult();
+            Assert.False(result.Model.ResultsByGroupCount.ContainsKey(12));
+
+            var grid = new RecordingReportGrid();
+            HierarchicalClusteringReportGenerator.Generate(grid, result.Model, provider, settings);
+
+            Assert.Contains("N/A", grid.Cells["12 Groups"]);
+            Assert.Contains("Settings", grid.Cells.Keys);
+        }
+
+        [Fact]
         public void LatentClassClusteringFindsTheTwoClasses()
         {
             var settings = new LatentClassSettings { GroupCount = 2, ReplicationCount = 2, IterationCount = 100, ConvergenceThreshold = 0.001, BestReplicationCriterion = LatentClassReplicationCriterion.LogLikelihood, CovarianceType = LatentClassCovarianceType.Diagonal, RandomSeed = 5 };

@@ -107,6 +107,7 @@ namespace BRASATEC.Data.CBC
         public void SeekToBegin()
         {
             _reader.SeekToBegin();
+            _lastLine = null;
         }
 
         public bool ReadNextRespondent(out CBCRespondent resp)

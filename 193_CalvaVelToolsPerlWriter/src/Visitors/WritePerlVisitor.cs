@@ -47,9 +47,9 @@ namespace CalvaVel.Tools.PerlWriter.Visitors
         {
             var text = ((ITerminalNode) context.GetChild(0)).Symbol.Text;
             text = TokenUtilities.ConvertStringLiteralToCSharpString(text);
-            // Dollar signs are escaped because Perl interpolates variables inside double-quoted
-            // strings.
-            text = text.Replace("$", "\\$");
+            // Dollar and at signs are escaped because Perl interpolates variables inside
+            // double-quoted strings.
+            text = text.Replace("$", "\\$").Replace("@", "\\@");
             text = "\"" + text + "\"";
             return text;
         }

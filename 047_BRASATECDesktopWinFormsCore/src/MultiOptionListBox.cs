@@ -288,10 +288,13 @@ namespace BRASATEC.Desktop.WinForms.Core
             Boolean bChecked = GetItemChecked(e.Index);
             String strText;
 
-            // When DisplayMember is set, every item must be a DataRowView or this cast throws.
+            // When DisplayMember is set, a DataRowView is read by column; any other item is read
+            // through the list's own member lookup.
             if (!String.IsNullOrEmpty(this.DisplayMember))
             {
-                strText = ((DataRowView)this.Items[e.Index])[this.DisplayMember].ToString();
+                strText = this.Items[e.Index] is DataRowView
+                    ? ((DataRowView)this.Items[e.Index])[this.DisplayMember].ToString()
+                    : GetItemText(this.Items[e.Index]);
             }
             else
             {

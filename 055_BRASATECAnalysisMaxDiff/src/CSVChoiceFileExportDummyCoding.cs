@@ -30,7 +30,11 @@ namespace BRASATEC.Analysis.MaxDiff
         private CultureInfo locale;
 
         private CSVChoiceFileExportDummyCoding() { }
-        ~CSVChoiceFileExportDummyCoding() { this.Close(); }
+        ~CSVChoiceFileExportDummyCoding()
+        {
+            try { this.Close(); }
+            catch (Exception) { }
+        }
         public static CSVChoiceFileExportDummyCoding Create(string filename, int itemcount, IEnumerable<string> itemlabels, AnchorMethod anchor, MaxDiffIncludedResponses responses, CultureInfo locale)
         {
             CSVChoiceFileExportDummyCoding result = new CSVChoiceFileExportDummyCoding();

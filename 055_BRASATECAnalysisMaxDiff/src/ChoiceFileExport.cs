@@ -39,7 +39,8 @@ namespace BRASATEC.Analysis.MaxDiff
 
         ~ChoiceFileExport()
         {
-            Close();
+            try { Close(); }
+            catch (Exception) { }
         }
 
         public static ChoiceFileExport Create(string strFile, int itemcount, AnchorMethod anchor, MaxDiffIncludedResponses responses)

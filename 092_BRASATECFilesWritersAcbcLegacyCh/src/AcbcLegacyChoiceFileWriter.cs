@@ -59,7 +59,8 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
         /// </summary>
         ~AcbcLegacyChoiceFileWriter()
         {
-            this.Close();
+            try { this.Close(); }
+            catch (Exception) { }
         }
 
         /// <summary>

@@ -34,8 +34,8 @@ namespace BRASATEC.Analysis.MaxDiff
         public static CSVChoiceFileExport Create(string filename, int itemcount, CultureInfo locale)
         {
             CSVChoiceFileExport result = new CSVChoiceFileExport();
-            // The file overload writes ASCII and overwrites any existing file.
-            result.writer = new StreamWriter(filename, false, Encoding.ASCII);
+            // The file overload writes UTF-8 and overwrites any existing file.
+            result.writer = new StreamWriter(filename, false, Encoding.UTF8);
             result.ItemCount = itemcount;
             result.locale = locale;
             result.WriteHeader();

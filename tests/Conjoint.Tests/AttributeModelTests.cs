@@ -54,6 +54,15 @@ namespace Conjoint.Tests
         }
 
         [Fact]
+        public void PiecewiseCoderContinuesTheFirstSegmentBelowTheLowestLevel()
+        {
+            var coder = VariableCoderFactory.That.Create(VariableType.Continuous, VariableCodingMethod.ContinuousPiecewise, new double[] { 0, 5, 10 });
+
+            Assert.Equal(new double[] { -2, 0 }, coder.CodeValue(0));
+            Assert.Equal(new double[] { -4, 0 }, coder.CodeValue(-5));
+        }
+
+        [Fact]
         public void AttributeModelSurvivesXml()
         {
             var serializer = new XmlSerializer(typeof(SerializableAttributeModel));

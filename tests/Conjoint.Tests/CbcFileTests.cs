@@ -52,6 +52,29 @@ namespace Conjoint.Tests
         }
 
         [Fact]
+        public void SingleCsvFileReadsTheFirstRespondentAgainAfterSeekToBegin()
+        {
+            using (var files = new TempFiles())
+            {
+                var file = files.Write("choices.csv",
+                    "Resp,Task,Concept,Brand,Price,Response",
+                    "r1,1,1,1,2,0", "r1,1,2,2,1,1",
+                    "r2,1,1,1,1,1", "r2,1,2,2,2,0");
+
+                using (var reader = new CsvChoiceFile(file, Culture))
+                {
+                    reader.ReadNextRespondent();
+                    reader.SeekToBegin();
+                    var first = reader.ReadNextRespondent();
+
+                    Assert.Equal("r1", first.ID);
+                    Assert.Equal(new double[] { 0, 1 }, first.Tasks[0].Responses);
+                    Assert.Equal("r2", reader.ReadNextRespondent().ID);
+                }
+            }
+        }
+
+        [Fact]
         public void SingleCsvRowWithoutAttributesIsReportedWithItsLine()
         {
             using (var files = new TempFiles())

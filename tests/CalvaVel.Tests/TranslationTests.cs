@@ -25,6 +25,13 @@ namespace CalvaVel.Tests
         }
 
         [Fact]
+        public void StringLiteralsKeepAtSignsAndQuotesInPerl()
+        {
+            Assert.Equal("(VALUE(\"Name\") eq \"a\\@b.com\");", Perl("Name = \"a@b.com\""));
+            Assert.Equal("(VALUE(\"Name\") eq \"say \\\"hi\\\"\");", Perl("Name = \"say \"\"hi\"\"\""));
+        }
+
+        [Fact]
         public void BranchesAndUnverifiedPerlTranslate()
         {
             var perl = Perl("if (Q1 > 1) {\nQ1\n}\nelse {\nBegin Unverified Perl\nreturn 1;\nEnd Unverified\n}");

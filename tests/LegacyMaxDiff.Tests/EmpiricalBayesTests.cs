@@ -63,6 +63,15 @@ namespace LegacyMaxDiff.Tests
         }
 
         [Fact]
+        public void Empirical_Bayes_runs_without_a_progress_display()
+        {
+            var provider = Simulated.NewProvider(Simulated.Respondents(10, 13));
+            var status = EnsembleEmpiricalBayes.Estimate(provider, new Settings { SolutionGroupSizes = new[] { 1 } }, null, out var utilities);
+            Assert.Equal(LogitResult.Success, status);
+            Assert.Equal(10, utilities.RespondentCount);
+        }
+
+        [Fact]
         public void Empirical_Bayes_canceled_returns_no_utilities()
         {
             var provider = Simulated.NewProvider(Simulated.Respondents(10, 13));

@@ -60,6 +60,47 @@ namespace LegacyMaxDiff.Tests
         }
 
         [Fact]
+        public void Dummy_coded_csv_file_keeps_non_ascii_labels()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "h055_" + Guid.NewGuid().ToString("N") + ".csv");
+            try
+            {
+                var labels = new[] { "Caf\u00e9", "B", "C", "D", "E", "F" };
+                using (CSVChoiceFileExportDummyCoding.Create(file, 6, labels, AnchorMethod.Constant, MaxDiffIncludedResponses.BestAndWorst, CultureInfo.InvariantCulture)) { }
+
+                Assert.Contains("Caf\u00e9", File.ReadAllLines(file)[0]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void Anchored_cho_export_writes_one_label_per_coded_parameter()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "h055_" + Guid.NewGuid().ToString("N") + ".cho");
+            try
+            {
+                string message = "";
+                using (var export = ChoiceFileExport.Create(file, 6, AnchorMethod.DualResponse, MaxDiffIncludedResponses.Best))
+                {
+                    Assert.True(export.AddRespondent(OneTask("7"), ref message));
+                    export.WriteAttributeFile(Simulated.Labels);
+                }
+
+                Assert.StartsWith("7 0 6 ", File.ReadAllLines(file)[0]);
+                var labels = File.ReadAllLines(Path.ChangeExtension(file, ".att")).Where(l => l.Length > 0).Distinct();
+                Assert.Equal(Simulated.Labels, labels);
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(Path.ChangeExtension(file, ".att"));
+            }
+        }
+
+        [Fact]
         public void Cho_export_writes_coded_sets_and_the_attribute_file()
         {
             var file = Path.Combine(Path.GetTempPath(), "h055_" + Guid.NewGuid().ToString("N") + ".cho");

@@ -221,16 +221,18 @@ namespace BRASATEC.Desktop.WinForms.Core
       // pixels wide.
       float scaling = g.DpiX / 96;
       int height = Convert.ToInt32(20 * scaling);
-      g.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+      using (var backBrush = new SolidBrush(BackColor))
+        g.FillRectangle(backBrush, ClientRectangle);
       Rectangle baseRect = new Rectangle(0, 0, ClientRectangle.Width, height);
-      g.FillRectangle(new SolidBrush(HeaderBarColor), baseRect);
-      StringFormat hdrFormat = new StringFormat(StringFormatFlags.NoWrap)
+      using (var headerBrush = new SolidBrush(HeaderBarColor))
+        g.FillRectangle(headerBrush, baseRect);
+      using (StringFormat hdrFormat = new StringFormat(StringFormatFlags.NoWrap)
       {
         LineAlignment = StringAlignment.Center,
         Trimming = StringTrimming.EllipsisCharacter
-      };
-      g.DrawString(Text, Font, SystemBrushes.ControlText, new RectangleF(5, 0,
-        ClientRectangle.Width - 5, height), hdrFormat);
+      })
+        g.DrawString(Text, Font, SystemBrushes.ControlText, new RectangleF(5, 0,
+          ClientRectangle.Width - 5, height), hdrFormat);
 
       if (ShowClose)
       {

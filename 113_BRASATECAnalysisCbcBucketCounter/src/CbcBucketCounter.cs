@@ -79,9 +79,9 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 				}
 
 				var task = resp.Tasks[i];
-				// With RemoveNone set, the constructor has already made the mode NotPresent, so this
-				// copy only happens if that override changes.
-				if (_noneOption != CbcChoiceTaskNoneOption.NotPresent && (_buildOptions & CbcBuildRespondentOptions.RemoveNone) == CbcBuildRespondentOptions.RemoveNone) {
+				// With RemoveNone set, the constructor has already made the mode NotPresent, so the
+				// task's own none concept index decides whether there is a none to strip.
+				if (task.NoneConceptIndex > -1 && (_buildOptions & CbcBuildRespondentOptions.RemoveNone) == CbcBuildRespondentOptions.RemoveNone) {
 					task = task.CopyWithoutNone();
 				}
 

@@ -81,7 +81,7 @@ namespace BRASATEC.Analysis.Build.Cbc.Legacy
 			if (tasks.Count > 0 && options.HasFlag(CbcBuildRespondentOptions.RemoveBest))
 			{
 				var attrcount = tasks[0].X.ColumnCount();
-				if (noneOption == CbcChoiceTaskNoneOption.DualResponse)
+				if (noneOption == CbcChoiceTaskNoneOption.DualResponse && !options.HasFlag(CbcBuildRespondentOptions.RemoveNone))
 					attrcount--;
 
 				foreach (var t in tasks)
@@ -174,12 +174,12 @@ namespace BRASATEC.Analysis.Build.Cbc.Legacy
 
 			var output = new List<CbcBuildRespondent.Task>
 			{
-				ToTask(taskX, Choice(taskX.Count, best))
+				ToTask(taskX, Choice(taskX.Count, best == noneIndex ? taskX.Count - 1 : (noneIndex > -1 && best > noneIndex ? best - 1 : best)))
 			};
 			// The appended dual-response none row is dropped from the worst task, since none
 			// cannot be picked as worst.
 			var worstX = none == CbcChoiceTaskNoneOption.DualResponse ? taskX.Take(taskX.Count - 1).ToList() : taskX;
-			output.Add(ToTask(worstX, Choice(worstX.Count, worst), -1));
+			output.Add(ToTask(worstX, Choice(worstX.Count, worst == noneIndex ? taskX.Count - 1 : (noneIndex > -1 && worst > noneIndex ? worst - 1 : worst)), -1));
 			return output;
 		}
 

@@ -181,9 +181,9 @@ public class LatentClass : ILatentClassResults
 
                     if (progress != null && progress.CheckForCancel())
                     {
-                        // Break stops new starts from being taken up. Starts already running see
+                        // Stop prevents new starts from being taken up. Starts already running see
                         // ShouldExitCurrentIteration and skip storing their results.
-                        loopstate.Break();
+                        loopstate.Stop();
                         result.Status = LatentClassResultStatus.Canceled;
                     }
                 }

@@ -40,5 +40,28 @@ namespace SharedParts.Tests
                 list.Dispose();
             }
         }
+
+        [Fact]
+        public void ANewWriterReplacesTheItemsWrittenBefore()
+        {
+            var list = new MemoryMappedList<Respondent>();
+            try
+            {
+                var writer = list.GetWriter();
+                writer.AddRange(Enumerable.Range(1, 5).Select(i => new Respondent { Id = i }));
+                writer.Close();
+                Assert.Equal(1, list[0].Id);
+
+                writer = list.GetWriter();
+                writer.AddRange(Enumerable.Range(1, 3).Select(i => new Respondent { Id = i * 100 }));
+                writer.Close();
+
+                Assert.Equal(new[] { 100, 200, 300 }, list.Select(r => r.Id));
+            }
+            finally
+            {
+                list.Dispose();
+            }
+        }
     }
 }

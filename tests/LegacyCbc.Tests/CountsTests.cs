@@ -35,5 +35,18 @@ namespace LegacyCbc.Tests
 
             Assert.Equal(new[] { 1.0, 1.0, 0.0 }, counter.ConceptChosen);
         }
+
+        [Fact]
+        public void Tally_WithTheNoneRemoved_LeavesTheNoneConceptOut()
+        {
+            var counter = BucketCounter.Create(ChoiceTaskResponseType.Discrete, ChoiceTaskNoneOption.Explicit, null, BuildRespondentOptions.RemoveNoneOption);
+            counter.Tally(CBCRespondent.Create("1", new[]
+            {
+                Task(new double[,] { { 1, 2 }, { 2, 1 }, { 0, 0 } }, 0, 1, 0),
+                Task(new double[,] { { 2, 2 }, { 1, 1 }, { 0, 0 } }, 1, 0, 0)
+            }));
+
+            Assert.Equal(new[] { 0.0, 1.0, 1.0 }, counter.ConceptChosen);
+        }
     }
 }

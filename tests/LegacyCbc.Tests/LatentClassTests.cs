@@ -26,5 +26,27 @@ namespace LegacyCbc.Tests
             Assert.Contains(brandOrders, o => o.SequenceEqual(new[] { 2, 1, 0 }));
             Assert.All(membership, m => Assert.InRange(m, 0.35, 0.65));
         }
+
+        private class CancelAtOnce : ILatentClassProgress
+        {
+            public int Completed;
+            public void ShowProgress() { }
+            public void AddMessage(string strText, double dProgress) { if (strText.StartsWith("Completed")) Completed++; }
+            public bool CheckForCancel() => true;
+            public void HideProgress() { }
+        }
+
+        [Fact]
+        public void Estimate_Canceled_FinishesNoRun()
+        {
+            var provider = new Provider(Simulated.Respondents(60, 3));
+            var progress = new CancelAtOnce();
+            ILatentClassResults results = null;
+
+            var result = LatentClass.Estimate(provider, provider, progress, ref results);
+
+            Assert.Equal(LatentClassResultStatus.Canceled, result.Status);
+            Assert.Equal(0, progress.Completed);
+        }
     }
 }

@@ -48,5 +48,19 @@ namespace LegacyCbc.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ToBuildResp_WorstOnlyWithTheNoneRemoved_NegatesEveryAttributeColumn()
+        {
+            var task = new ChoiceTask { Concepts = new double[,] { { 1, 1, 1 }, { 2, 2, 2 }, { 3, 3, 1 } }, Responses = new double[] { 1, -1, 0 }, TaskWeight = 1 };
+            var withoutNone = CBCRespondent.Create("1", new[] { task }).ToBuildResp(Simulated.Model(), null, ChoiceTaskResponseType.BestWorst,
+                ChoiceTaskNoneOption.None, VariableCodingMethod.Effects, BuildRespondentOptions.RemoveBestResponses);
+
+            var noneRemoved = CBCRespondent.Create("1", new[] { task }).ToBuildResp(Simulated.Model(), null, ChoiceTaskResponseType.BestWorst,
+                ChoiceTaskNoneOption.NoneOutside, VariableCodingMethod.Effects, BuildRespondentOptions.RemoveBestResponses | BuildRespondentOptions.RemoveNoneOption);
+
+            Assert.Equal(withoutNone.Tasks[0].X, noneRemoved.Tasks[0].X);
+            Assert.Equal(withoutNone.Tasks[0].Y, noneRemoved.Tasks[0].Y);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using BRASATEC.Analysis.Build.Cbc.Abstractions;
 using BRASATEC.Analysis.Cbc.BucketCounter;
 using BRASATEC.Data.Cbc.Abstractions;
 using Xunit;
@@ -24,6 +25,17 @@ namespace CbcEstimation.Tests
             // Bucket 0 is the none bucket, concepts follow from bucket 1.
             Assert.Equal(new double[] { 0, 1, 3, 1 }, counter.ConceptChosen);
             Assert.Contains("Total number of choices", counter.Report);
+        }
+
+        [Fact]
+        public void RemovedNoneIsNotCountedAsAConcept()
+        {
+            var counter = new CbcBucketCounter(CbcChoiceTaskResponseType.PerTask, CbcChoiceTaskNoneOption.Present, null, CbcBuildRespondentOptions.RemoveNone);
+            var task = Task(1);
+            task.Concepts[2] = new double[] { 0 };
+            counter.Tally(CbcRespondent.Create("1", new[] { task }));
+
+            Assert.Equal(new double[] { 0, 0, 1 }, counter.ConceptChosen);
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
         }
         /// <summary>
         /// The finalizer only closes the writer. Close sets it to null, so calling Close again here
-        /// after Dispose does nothing.
+        /// after Dispose does nothing; a failure on a stream finalized first is ignored.
         /// </summary>
         ~AcbcLegacyChoiceFileWriter()
         {

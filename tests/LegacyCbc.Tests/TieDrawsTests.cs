@@ -58,5 +58,28 @@ namespace LegacyCbc.Tests
             }
             Assert.Equal(3, File.ReadAllLines(csv).Length);
         }
+
+        [Fact]
+        public void Run_TiesALevelOrderOnTheSecondOfTwoInteractions()
+        {
+            // Four 2-level attributes with interactions 1x2 and 3x4: 8 main effects, then two
+            // blocks of 4 interaction terms. Both draws prefer level 2 of attribute 3.
+            var model = AttributeModel.Create(new[] { 2, 2, 2, 2 }, new[] { "A", "B", "C", "D" }, null, null, null, null);
+            model.AddInteraction(0, 1);
+            model.AddInteraction(2, 3);
+            var drawFile = Path.GetTempFileName();
+            File.WriteAllLines(drawFile, new[]
+            {
+                "Respondent,Fit,A1,A2,B1,B2,C1,C2,D1,D2,AB11,AB12,AB21,AB22,CD11,CD12,CD21,CD22",
+                "1,0.5,1,-1,1,-1,-0.5,0.5,1,-1,0,0,0,0,0.2,-0.2,-0.2,0.2",
+                "1,0.5,1,-1,1,-1,-0.3,0.3,1,-1,0,0,0,0,0.1,-0.1,-0.1,0.1"
+            });
+            var draws = SequentialCSVDrawUtilityProvider.Open(drawFile, CultureInfo.InvariantCulture, null);
+            var constraints = new ConstraintInfo();
+            constraints.AddLevelConstraint(2, 0, 1);
+            string report = null;
+
+            Assert.True(TieDraws.Run(model, false, draws, constraints, Path.GetTempFileName(), Path.GetTempFileName(), CultureInfo.InvariantCulture, this, ref report), report);
+        }
     }
 }

@@ -70,8 +70,12 @@ namespace BRASATEC.Shared.CalvaVel.Verifier
 		public override CalvaVelResult VisitScript([NotNull]CalvaVelParser.ScriptContext context)
 		{
 			// Only the last non-empty statement counts; earlier commands are never checked. An
-			// all-empty script makes Last throw.
-			ParserRuleContext lastStatement = (ParserRuleContext) context.scriptStatement().Where(s => s.ChildCount > 0).Last().children.Last();
+			// all-empty script has no SetListLength either.
+			ParserRuleContext lastStatement = (ParserRuleContext) context.scriptStatement().Where(s => s.ChildCount > 0).LastOrDefault()?.children.Last();
+			if (lastStatement == null)
+			{
+				return GetNoSetListLengthCallResult(context);
+			}
 			if (lastStatement is CalvaVelParser.FunctionCallExpressionContext)
 			{
 				return Visit(lastStatement);

@@ -51,5 +51,16 @@ namespace CalvaVel.Tests
             Assert.Equal("The last command in the constructed list 'MyList' must be SetListLength.", bad.Single().Message);
             Assert.Null(noLength);
         }
+
+        [Fact]
+        public void MaxDiffListOfOnlyACommentLacksSetListLength()
+        {
+            var verifier = new MaxDiffConstructedListVerifier("MyList", TestScripts.SymbolTable(), new FullConfiguration());
+
+            var result = verifier.Verify("// no commands yet\n", out var length);
+
+            Assert.Equal("The last command in the constructed list 'MyList' must be SetListLength.", result.Single().Message);
+            Assert.Null(length);
+        }
     }
 }

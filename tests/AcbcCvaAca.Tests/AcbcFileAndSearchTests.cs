@@ -113,6 +113,35 @@ namespace AcbcCvaAca.Tests
         }
 
         [Fact]
+        public void DataFileWriterLeavesNoTraceOfRejectedRespondents()
+        {
+            var model = new AttributeModel(new[] { 2, 2 });
+            var shortLevels = new AcbcRespondent { ID = "6", IncludedLevels = new[] { true, true } };
+            shortLevels.AddTask(new AcbcTask { Type = AcbcTaskType.Standard, Concepts = new[] { new[] { 1.0, 2.0 }, new[] { 2.0, 1.0 } }, Responses = new[] { 0.0, 1.0 } });
+            var resp = new AcbcRespondent { ID = "7", IncludedLevels = new[] { true, true, true, true } };
+            resp.AddTask(new AcbcTask { Type = AcbcTaskType.Standard, Concepts = new[] { new[] { 1.0, 2.0 }, new[] { 2.0, 1.0 } }, Responses = new[] { 0.0, 1.0 } });
+            var path = Path.GetTempFileName();
+            try
+            {
+                using (var writer = new AcbcDataFileWriter(path, model, new[] { AcbcOmittedLevelOption.NoLevelsOmitted, AcbcOmittedLevelOption.NoLevelsOmitted }, -1))
+                {
+                    Assert.False(writer.AddRespondent(new AcbcRespondent { ID = "5" }, out var message));
+                    Assert.False(writer.AddRespondent(shortLevels, out message));
+                    Assert.True(writer.AddRespondent(resp, out message), message);
+                }
+                var lines = File.ReadAllLines(path).Where(l => !l.StartsWith("#")).ToList();
+
+                // One section header, followed straight by the written respondent's record.
+                Assert.Single(lines.Where(l => l == "[RespData]"));
+                Assert.Equal("7 4 1 2", lines[lines.IndexOf("[RespData]") + 1]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void ChoiceFileWriterWritesEachRespondentsTasks()
         {
             var model = new AttributeModel(new[] { 2, 2 });

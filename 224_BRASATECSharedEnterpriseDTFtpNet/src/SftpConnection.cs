@@ -45,10 +45,10 @@ public class SftpConnection : FtpConnectionBase
 		this.Connection.AuthenticationMethod = AuthenticationType.PASSWORD_KBDINTERACTIVE;
 
 		// Enable compressions to speed things up:
-		this.Connection.PreferredCipherAlgorithms = SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP1_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP14_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_EXCHANGE_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_EXCHANGE_SHA256 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_SHA512 | SSHCipherAlgorithm.ECDH_SHA2_NISTP256 | SSHCipherAlgorithm.ECDH_SHA2_NISTP384 | SSHCipherAlgorithm.ECDH_SHA2_NISTP521;
+		this.Connection.PreferredCipherAlgorithms = SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP14_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_EXCHANGE_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_EXCHANGE_SHA256 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_SHA512 | SSHCipherAlgorithm.ECDH_SHA2_NISTP256 | SSHCipherAlgorithm.ECDH_SHA2_NISTP384 | SSHCipherAlgorithm.ECDH_SHA2_NISTP521;
 		this.Connection.PreferredHostKeyAlgorithms = SSHPublicKeyAlgorithm.AUTOMATIC;
 		this.Connection.PreferredKeyExchangeMethods = SSHKeyExchangeMethod.AUTOMATIC;
-		this.Connection.PreferredMACAlgorithms = SSHMACAlgorithm.HMAC_SHA1_96 | SSHMACAlgorithm.HMAC_MD5_96;
+		this.Connection.PreferredMACAlgorithms = SSHMACAlgorithm.HMAC_SHA1_96;
 		this.Connection.PreferredCompressionAlgorithms = SSHCompressionAlgorithm.ZLIB;
 
 		this.Connection.ParallelTransferMode = true;

@@ -1,7 +1,9 @@
+using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Desktop.WinForms.Application;
 using BRASATEC.Desktop.WinForms.Data.Cbc;
 using Xunit;
@@ -38,6 +40,59 @@ namespace WinForms.Tests
             finally
             {
                 Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ChoFileCanBeChosenAgainAfterAFailedConversion()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            try
+            {
+                var cho = Path.Combine(folder, "data.cho");
+                File.WriteAllLines(cho, new[] { "not a respondent" });
+
+                string report = null;
+                using (var form = new ChoToCSVConverterForm { CurrentCulture = CultureInfo.InvariantCulture })
+                {
+                    form.ReportToUser += text => report = text;
+                    form.Show();
+                    var browser = (FileBrowser)form.Controls.Find("browserCho", true).Single();
+                    browser.FileName = cho;
+                    ((StatusStrip)form.Controls.Find("status", true).Single()).Items["toolStripLabelBegin"].PerformClick();
+
+                    Assert.StartsWith("The following error occurred: ", report);
+                    Assert.True(browser.Enabled);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TaskFilterEditsTheTaskShownInTheSortedRow()
+        {
+            var tasks = new CbcChoiceTaskListItemList
+            {
+                new CbcChoiceTaskListItem("Task B", CbcChoiceTaskType.Random, true),
+                new CbcChoiceTaskListItem("Task A", CbcChoiceTaskType.Random, true),
+            };
+            using (var form = new Form())
+            {
+                var view = new TaskFilterView();
+                form.Controls.Add(view);
+                view.Initialize(tasks, null, null);
+                form.Show();
+                var grid = (DataGridView)view.Controls.Find("gridTaskList", true).Single();
+
+                // Sorting by label, as a click on its header does, shows Task A first.
+                grid.Sort(grid.Columns[1], ListSortDirection.Ascending);
+                grid[0, 0].Value = false;
+
+                Assert.False(tasks[1].IncludeTask);
+                Assert.True(tasks[0].IncludeTask);
             }
         }
     }

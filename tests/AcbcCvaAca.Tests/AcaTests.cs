@@ -115,6 +115,33 @@ namespace AcbcCvaAca.Tests
         }
 
         [Fact]
+        public void UnacceptableLevelStaysBelowItsAttributeBesideAnUnratedAttribute()
+        {
+            var respondent = Respondent("1");
+            // Level 3 of the first attribute is unacceptable; the second attribute is not rated.
+            respondent.PriorInfo[0].LevelRatings = new[] { 7.0, 4.0, -1.0 };
+            respondent.PriorInfo[1].LevelRatings = new[] { 0.0, 0.0, 0.0 };
+            var path = Path.GetTempFileName();
+            try
+            {
+                using (var writer = new AcaBuildFileWriter(path, new AttributeTable(new[] { 3, 3 }), VariableCodingMethod.None, false, 1, 9, 2, null))
+                {
+                    Assert.Equal(OperationResultStatus.Success, writer.AddRespondent(respondent).Status);
+                    Assert.Equal(OperationResultStatus.Success, writer.EndBuild(out _, out _).Status);
+                }
+                using (var reader = new AcaBuildFileReader(path))
+                {
+                    var priors = reader.GetRespondent(0).PriorUtilities;
+                    Assert.True(priors[2] < priors[1] && priors[1] < priors[0], string.Join(", ", priors));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void AcdWriterWritesPriorsAndEncodedPairs()
         {
             var path = Path.GetTempFileName();

@@ -50,6 +50,20 @@ namespace Build.Tests
         }
 
         [Fact]
+        public void TarGzArchiveWithoutSubFoldersSkipsThem()
+        {
+            var source = Path.Combine(_dir, "src");
+            Directory.CreateDirectory(Path.Combine(source, "sub"));
+            File.WriteAllText(Path.Combine(source, "a.txt"), "alpha");
+            File.WriteAllText(Path.Combine(source, "sub", "b.txt"), "beta");
+            var archive = Path.Combine(_dir, "x.tar.gz");
+
+            TarGzFile.CreateArchive(archive, source, false);
+
+            Assert.Equal(new[] { "a.txt" }, TarGzFile.GetFileList(archive));
+        }
+
+        [Fact]
         public void FeatureFlagsResolveInTheirOrderOfPrecedence()
         {
             var settings = new Dictionary<string, string> { ["EnableHdbscanClustering"] = "true" };

@@ -329,9 +329,9 @@ namespace BRASATEC.Analysis.CBC
 					else
 					{
 						// On a failed estimate the fit statistics come from Estimate's out
-						// parameter. A missing key would throw here.
-						_baselineLogLikelihood = fitStatistics["LogLikelihood"];
-						_baselinePctCert = fitStatistics["PctCert"];
+						// parameter; a canceled one returns none, leaving no usable baseline.
+						_baselineLogLikelihood = fitStatistics.ContainsKey("LogLikelihood") ? fitStatistics["LogLikelihood"] : double.NaN;
+						_baselinePctCert = fitStatistics.ContainsKey("PctCert") ? fitStatistics["PctCert"] : double.NaN;
 					}
 					progress.AddReport(strEffect, data.NumVariables, double.Epsilon, double.Epsilon, double.Epsilon, double.Epsilon, gridPreview);
 				}

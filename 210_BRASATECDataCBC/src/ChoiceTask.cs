@@ -200,9 +200,8 @@ namespace BRASATEC.Data.CBC
             return new CBCData.ChoiceTaskListItem(this.TaskLabel, this.TaskType, this.TaskType == ChoiceTaskType.Random);
         }
         /// <summary>
-        /// This drops the last concept rather than the one at NoneConceptIndex, so it assumes the
-        /// none concept is last. For example, 4 concepts with none gives 3. The dual response
-        /// fields keep their defaults.
+        /// This drops the concept at NoneConceptIndex. For example, 4 concepts with none gives 3.
+        /// The dual response fields keep their defaults.
         /// </summary>
         public ChoiceTask CopyWithoutNone()
         {
@@ -215,17 +214,19 @@ namespace BRASATEC.Data.CBC
             };
 
             int iNumConcepts = this.NumConcepts - (this.HasNoneConcept ? 1 : 0);
+            int iNoneIndex = this.NoneConceptIndex;
 
             newTask.Concepts = new double[iNumConcepts, this.NumAttributes];
             newTask.Responses = new double[iNumConcepts];
 
             for (int i = 0; i < iNumConcepts; i++)
             {
+                int iSource = (iNoneIndex >= 0 && i >= iNoneIndex) ? i + 1 : i;
                 for (int j = 0; j < newTask.NumAttributes; j++)
                 {
-                    newTask[i, j] = this[i, j];
+                    newTask[i, j] = this[iSource, j];
                 }
-                newTask.Responses[i] = this.Responses[i];
+                newTask.Responses[i] = this.Responses[iSource];
             }
 
             return newTask;

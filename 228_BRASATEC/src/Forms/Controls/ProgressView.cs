@@ -74,8 +74,11 @@ namespace BRASATEC.Forms.Controls
 
         public void IncrementPosition( string strMsg = "" )
         {
-            // PerformStep moves the bar in Marquee style too, unlike the status strips.
-            progress.PerformStep();
+            // PerformStep throws in Marquee style, so no step is taken there.
+            if( progress.Style != ProgressBarStyle.Marquee )
+            {
+                progress.PerformStep();
+            }
             lblProgress.Text = strMsg;
 
             System.Windows.Forms.Application.DoEvents();     // Update display

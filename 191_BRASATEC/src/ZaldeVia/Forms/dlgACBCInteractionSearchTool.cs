@@ -1624,8 +1624,11 @@ namespace BRASATEC.ZaldeVia.Forms
         /// </summary>
         public void IncrementPosition(string strMsg = "")
         {
-            // Advances by one step.
-            progressBar.PerformStep();
+            // Advances by one step; PerformStep throws in Marquee style, so no step is taken there.
+            if (progressBar.Style != ProgressBarStyle.Marquee)
+            {
+                progressBar.PerformStep();
+            }
             lblProgress.Text = strMsg;
         }
 

@@ -674,7 +674,8 @@ namespace BRASATEC.ZaldeVia.Forms
 
         public void IncrementPosition(string strMsg = "")
         {
-            progressBar.PerformStep();
+            if (progressBar.Style != ProgressBarStyle.Marquee)
+                progressBar.PerformStep();
             lblProgress.Text = strMsg;
         }
 

@@ -203,7 +203,11 @@ namespace BRASATEC.Forms.CBC
 
 		void IProgressMeter.IncrementPosition(string strMsg)
 		{
-			toolStripProgress.PerformStep();
+			// PerformStep throws in Marquee style, so no step is taken there.
+			if (toolStripProgress.Style != ProgressBarStyle.Marquee)
+			{
+				toolStripProgress.PerformStep();
+			}
 			
 			System.Windows.Forms.Application.DoEvents();
 		}

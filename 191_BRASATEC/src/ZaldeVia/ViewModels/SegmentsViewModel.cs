@@ -110,13 +110,15 @@ public class SegmentsViewModel : ViewModelBase {
     }
 
     public SegmentsViewModel Clone(SegmentsViewModel parent = null) {
-        // Setting IsChecked here runs UpdateCheckState before any children are added. The parent
-        // clone is recomputed from only the children it already holds, and a non-false value marks
-        // this clone dirty.
+        // Setting IsChecked here runs UpdateCheckState before any children are added, and a
+        // non-false value marks this clone dirty. The children's clones do not recompute this
+        // clone while they are added.
         var clone = new SegmentsViewModel(parent) { Name = this.Name, IsChecked = this.IsChecked, };
+        clone.reentrycheck = true;
         foreach (var vm in this.SubCategories) {
             clone.SubCategories.Add(vm.Clone(clone));
         }
+        clone.reentrycheck = false;
 
         return clone;
     }

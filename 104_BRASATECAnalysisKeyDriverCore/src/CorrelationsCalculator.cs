@@ -26,11 +26,20 @@ namespace BRASATEC.Analysis.KeyDriver.Core
     internal static class CorrelationsCalculator
     {
         /// <summary>
-        /// Static and cleared on every call, so the list reflects only the most recent run, and
-        /// concurrent runs overwrite each other.
+        /// Static and replaced as a whole at the end of every call, so the list reflects the run
+        /// that finished last.
         /// </summary>
         private static readonly List<string> _respondentsNotIncluded = new List<string>();
-        public static IList<string> RespondentsNotIncluded => _respondentsNotIncluded;
+        public static IList<string> RespondentsNotIncluded
+        {
+            get
+            {
+                lock (_respondentsNotIncluded)
+                {
+                    return new List<string>(_respondentsNotIncluded);
+                }
+            }
+        }
 
         public async static Task<CorrelationsCalculatorResult> GetCorrelations(
             IKeyDriverAnalysisDataProvider provider, 
@@ -61,7 +70,7 @@ namespace BRASATEC.Analysis.KeyDriver.Core
             int dvSampleSize = 0;
             double dvWeightedSampleSize = 0;
             var rawRespondentCount = (double)provider.RespondentCount;
-            _respondentsNotIncluded.Clear();
+            var respondentsNotIncluded = new List<string>();
 
             for (int respIdx = 0; respIdx < provider.RespondentCount; respIdx++)
             {
@@ -87,7 +96,7 @@ namespace BRASATEC.Analysis.KeyDriver.Core
                 // listed as not included.
                 if (r.DependentVariable == double.Epsilon)
                 {
-                    _respondentsNotIncluded.Add(r.ID);
+                    respondentsNotIncluded.Add(r.ID);
                     continue;
                 }
 
@@ -108,6 +117,12 @@ namespace BRASATEC.Analysis.KeyDriver.Core
 
                 Interlocked.Increment(ref dvSampleSize);
                 dvWeightedSampleSize += r.Weight;
+            }
+
+            lock (_respondentsNotIncluded)
+            {
+                _respondentsNotIncluded.Clear();
+                _respondentsNotIncluded.AddRange(respondentsNotIncluded);
             }
 
             var results = new CorrelationsCalculatorResult();

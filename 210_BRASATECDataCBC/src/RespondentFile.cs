@@ -13,6 +13,8 @@ namespace BRASATEC.Data.CBC
 
         private CSVFileReader filData = null;
 
+        private System.Globalization.CultureInfo locale = null;
+
         private RespondentFile()
         {
         }
@@ -29,6 +31,7 @@ namespace BRASATEC.Data.CBC
         {
             RespondentFile thisFile = new RespondentFile();
             thisFile.strFileName = strFileName;
+            thisFile.locale = locale;
 
             thisFile.filData = CSVFileReader.Open(strFileName, locale);
 
@@ -81,7 +84,7 @@ namespace BRASATEC.Data.CBC
 
                 int iIndex = 0;
                 strRespondent = tokens[iIndex++];
-                iVersion = int.Parse(tokens[iIndex++]);
+                iVersion = int.Parse(tokens[iIndex++], this.locale);
                 adResponses = new double[tokens.Length - 2];
 
                 for (int i = 0; i < adResponses.Length; i++)
@@ -90,7 +93,7 @@ namespace BRASATEC.Data.CBC
                     // Blank cells are read as 0.
                     if (tokens[iIndex].Trim().Length > 0)
                     {
-                        adResponses[i] = double.Parse(tokens[iIndex]);
+                        adResponses[i] = double.Parse(tokens[iIndex], this.locale);
                     }
                     iIndex++;
                 }
@@ -138,8 +141,7 @@ namespace BRASATEC.Data.CBC
                 foreach (string token in tokens)
                 {                    
                     double d;
-                    // TryParse uses the current culture here, not the locale passed to Open.
-                    if (!double.TryParse(token, out d))
+                    if (!double.TryParse(token, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, this.locale, out d))
                     {
                         bIsHeader = true;
                         break;

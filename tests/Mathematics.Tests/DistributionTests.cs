@@ -16,5 +16,16 @@ namespace Mathematics.Tests
             generator.Seed(5489);
             Assert.Equal(3499211612u, generator.NextUInt32());
         }
+
+        [Fact]
+        public void XorShiftBoundedWordsStayBelowTheMaximum()
+        {
+            IUniformDistributionSampler generator = new XorShiftUniformGenerator(7);
+            for (int i = 0; i < 100; i++)
+            {
+                Assert.InRange(generator.NextUInt32(10), 0u, 9u);
+            }
+            Assert.Equal(0u, generator.NextUInt32(0));
+        }
     }
 }

@@ -136,6 +136,22 @@ namespace Conjoint.Tests
         }
 
         [Fact]
+        public void DualCsvResponsesAreReadInTheFilesCulture()
+        {
+            using (var files = new TempFiles())
+            {
+                var design = files.Write("design.csv",
+                    "Version;Task;Concept;Brand", "1;1;1;1", "1;1;2;2");
+                var responses = files.Write("responses.csv", "Resp;Version;C1;C2", "r1;1;2,5;7,5");
+
+                using (var reader = new DualCsvChoiceFile(design, responses, CbcChoiceTaskResponseType.PerConcept, CbcChoiceTaskNoneOption.NotPresent, CultureInfo.GetCultureInfo("de-DE")))
+                {
+                    Assert.Equal(new double[] { 2.5, 7.5 }, reader.ReadNextRespondent().Tasks[0].Responses);
+                }
+            }
+        }
+
+        [Fact]
         public void DualCsvRespondentNeedsOneResponsePerTask()
         {
             using (var files = new TempFiles())
@@ -150,6 +166,17 @@ namespace Conjoint.Tests
                     Assert.Contains("should be equal to the number of tasks", e.Message);
                 }
             }
+        }
+
+        [Fact]
+        public void CopyWithoutNoneDropsTheNoneRowWhereverItStands()
+        {
+            var task = CbcChoiceTask.Create(new ConjointTask { Concepts = new[] { new double[] { 0, 0 }, new double[] { 1, 2 }, new double[] { 2, 1 } } }, new double[] { 0, 0, 1 });
+
+            var copy = task.CopyWithoutNone();
+
+            Assert.Equal(new[] { new double[] { 1, 2 }, new double[] { 2, 1 } }, copy.Concepts);
+            Assert.Equal(new double[] { 0, 1 }, copy.Responses);
         }
 
         [Fact]

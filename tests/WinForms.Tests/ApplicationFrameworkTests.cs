@@ -114,5 +114,15 @@ namespace WinForms.Tests
             Assert.Equal(recent, recentItems);
             Assert.Equal(recent, TestApplication.Instance.AppSettings.MostRecentlyUsed);
         }
+
+        [Fact]
+        public void ProgressViewTakesNoStepInMarqueeStyle()
+        {
+            using (var view = new ProgressView())
+            {
+                view.EnableVisualProgress(false);
+                view.IncrementPosition("Working");
+            }
+        }
     }
 }

@@ -441,7 +441,12 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         break;
 
                     case AcbcTaskType.Standard:
-                        iNumTotalTasks += resp.Tasks[iTask].Responses.Where(r => r == 1).Count();
+                        var numResponses = resp.Tasks[iTask].Responses.Where(r => r == 1).Count();
+                        if (numResponses > 1)
+                        {
+                            throw new Exception("The task has more than one response.");
+                        }
+                        iNumTotalTasks += numResponses;
                         break;
 
                     default:
@@ -599,7 +604,11 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         // price of 500 with a chosen increment of 100 gives a base of 400. Adding
                         // a level's increment of 50 then gives 450 for that concept, before
                         // rescaling.
-                        dSummedPriceForWrite = task[0][_iSummedAttribute] - adIncrementalLevelValues[iAtt][Convert.ToInt32(task[0][iAtt] - 0.9)];
+                        dSummedPriceForWrite = task[0][_iSummedAttribute];
+                        if (adIncrementalLevelValues != null)
+                        {
+                            dSummedPriceForWrite -= adIncrementalLevelValues[iAtt][Convert.ToInt32(task[0][iAtt] - 0.9)];
+                        }
                     }
 
                     if (this.NeedsExtraTasksForExcludedLevelUtilities(iAtt))
@@ -927,10 +936,15 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
         private void WriteStandardTask(AcbcRespondent resp, AcbcTask task)
         {
             // A choice task may have at most one selected concept. The answer line below is that
-            // concept's 1-based position.
+            // concept's 1-based position. With none, the task is not written, matching
+            // ComputeNumExpandedTasks, which counts the task as zero.
             if (task.Responses.Where(r => r == 1).Count() > 1)
             {
                 throw new Exception("The task has more than one response.");
+            }
+            if (task.Responses.Where(r => r == 1).Count() == 0)
+            {
+                return;
             }
 
             _writer.WriteLine("{0} 1", task.ConceptCount);

@@ -289,24 +289,28 @@ namespace BRASATEC.Extensions.Core
                 var cultureInfo = formatProvider as System.Globalization.CultureInfo;
                 if (cultureInfo != null)
                 {
-                    returnString = f.ToString("F" + digits.ToString(), cultureInfo)
-                        .TrimEnd(new[] { '0' })
-                        .TrimEnd(new[] { cultureInfo.NumberFormat.NumberDecimalSeparator[0] });
+                    returnString = f.ToString("F" + digits.ToString(), cultureInfo);
+                    if (digits > 0)
+                        returnString = returnString
+                            .TrimEnd(new[] { '0' })
+                            .TrimEnd(new[] { cultureInfo.NumberFormat.NumberDecimalSeparator[0] });
                     if (returnString.EndsWith(cultureInfo.NumberFormat.NumberDecimalSeparator))
                         returnString = returnString + "0";
                 }
                 else
                 {
-                    returnString = f.ToString("F" + digits.ToString(), formatProvider)
-                        .TrimEnd(new[] { '0' });
+                    returnString = f.ToString("F" + digits.ToString(), formatProvider);
+                    if (digits > 0)
+                        returnString = returnString.TrimEnd(new[] { '0' });
                     if (returnString.EndsWith("."))
                         returnString = returnString + "0";
                 }
             }
             else
             {
-                returnString = f.ToString("F" + digits.ToString())
-                    .TrimEnd(new[] { '0' });
+                returnString = f.ToString("F" + digits.ToString());
+                if (digits > 0)
+                    returnString = returnString.TrimEnd(new[] { '0' });
                 if (returnString.EndsWith("."))
                     returnString = returnString + "0";
             }

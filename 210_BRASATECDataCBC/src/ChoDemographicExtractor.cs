@@ -186,10 +186,9 @@ namespace BRASATEC.Data.CBC
                             dictDemos[i] = 0;
                         }
 
-                        if (Math.Floor(resp.Demographics[i]) == Math.Ceiling(resp.Demographics[i]) && resp.Demographics[i] > 0)
+                        if (dictDemos[i] >= 0 && Math.Floor(resp.Demographics[i]) == Math.Ceiling(resp.Demographics[i]) && resp.Demographics[i] > 0)
                         {
-                            // Once a column is -1, a later whole number can still replace it
-                            // through Math.Max, because any positive value exceeds -1.
+                            // Once a column is -1, it stays -1 for the rest of the file.
                             dictDemos[i] = Math.Max(dictDemos[i], Convert.ToInt32(resp.Demographics[i]));
                         }
                         else

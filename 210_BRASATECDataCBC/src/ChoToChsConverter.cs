@@ -178,7 +178,7 @@ namespace BRASATEC.Data.CBC
 								// A blank field becomes 0.0 instead of raising an error.
 								if (split[tokenIdx].Trim().Length > 0)
 								{
-									values[idx] = double.Parse(split[tokenIdx]);
+									values[idx] = double.Parse(split[tokenIdx], locale);
 								}
 							}
 							catch (FormatException)

@@ -29,10 +29,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
 
             if (IsListParagraph(paragraph))
             {
-                // Numbering properties can be present without an id or a level reference, and a
-                // null value here would throw, unlike the null-safe check in IsListParagraph.
-                var numberingId = (int)paragraph.ParagraphProperties.NumberingProperties.NumberingId.Val;
-                var levelIndex = (int)paragraph.ParagraphProperties.NumberingProperties.NumberingLevelReference.Val;
+                // Numbering properties can be present without an id or a level reference; a
+                // missing one counts as 0.
+                var numberingId = paragraph.ParagraphProperties.NumberingProperties.NumberingId?.Val?.Value ?? 0;
+                var levelIndex = paragraph.ParagraphProperties.NumberingProperties.NumberingLevelReference?.Val?.Value ?? 0;
 
                 // If the paragraph was a numbered list, then yield a list tag processable element.
                 yield return new DocxListItem(html, numberingId, levelIndex);

@@ -2502,10 +2502,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport
 
             if (IsListParagraph(paragraph))
             {
-                // These casts rely on the numbering properties carrying both an id and a level,
-                // which list paragraphs from the word processor normally have.
-                int numberingId = (int) paragraph.ParagraphProperties.NumberingProperties.NumberingId.Val;
-                int levelIndex = (int) paragraph.ParagraphProperties.NumberingProperties.NumberingLevelReference.Val;
+                // Numbering properties can lack an id or a level; a missing one counts as 0.
+                int numberingId = paragraph.ParagraphProperties.NumberingProperties.NumberingId?.Val?.Value ?? 0;
+                int levelIndex = paragraph.ParagraphProperties.NumberingProperties.NumberingLevelReference?.Val?.Value ?? 0;
                 yield return new DocxListItem(text, numberingId, levelIndex);
             }
             else

@@ -141,5 +141,27 @@ namespace AcbcCvaAca.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void PairedTaskCodesEqualLevelsAsZero()
+        {
+            // Both concepts show level 2 of the first attribute; the second attribute goes from level 1 to level 3.
+            var path = Path.GetTempFileName();
+            try
+            {
+                using (var writer = new CvaBuildFileWriter(path, new AttributeModel(new[] { 3, 3 }), VariableCodingMethod.CategoricalDummyFirstOmitted, CvaResponseCoding.None, 1, 9, null))
+                {
+                    var task = new CvaTask { Concepts = new[] { new double[] { 2, 1 }, new double[] { 2, 3 } }, Response = 7 };
+                    Assert.Equal(OperationResultStatus.Success, writer.AddRespondent(new CvaRespondent { ID = "1", Tasks = new[] { task } }, 1.0).Status);
+                    Assert.Equal(OperationResultStatus.Success, writer.EndBuild(out _, out _).Status);
+                }
+                using (var reader = new CvaBuildFileReader(path))
+                    Assert.Equal(new[] { 0.0, 0.0, 0.0, 1.0, 1.0 }, reader.GetRespondent(0).Tasks[0].X[0]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -124,10 +124,10 @@ namespace BRASATEC.Analysis.CBC
                     }
                 }
 
-				// The RESPDATA section opens lazily with the first written respondent. Its two
+				// The RESPDATA section opens lazily with the first respondent added. Its two
 				// placeholder ints become the section length and respondent count in EndBuild. If
-				// no respondent is ever written, the offset stays 0.
-				if (iRespondentsWritten == 0)
+				// no respondent is ever added, the offset stays 0.
+				if (uiRespondentDataOffset == 0)
 				{
 					uiRespondentDataOffset = Convert.ToUInt32(writer.BaseStream.Position);
 					WriteSectionHeader("RESPDATA");

@@ -63,9 +63,9 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
         {
             try
             {
-                // The respondent section header is written lazily on the first respondent, so a
-                // build with no respondents leaves its offset at zero.
-                if (_respondentsWritten == 0)
+                // The respondent section header is written lazily by the first call, so a build
+                // with no call leaves its offset at zero.
+                if (_respondentDataOffset == 0)
                 {
                     _respondentDataOffset = Convert.ToUInt32(_writer.BaseStream.Position);
                     WriteSectionHeader("RESPDATA");

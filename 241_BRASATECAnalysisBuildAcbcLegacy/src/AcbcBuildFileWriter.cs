@@ -144,7 +144,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 
 				// The respondent section header is written lazily by the first call, so its offset
 				// is the stream position after the project data and any engine settings.
-				if ( this._respondentsWritten == 0 )
+				if ( this._respondentDataOffset == 0 )
 				{
 					this._respondentDataOffset = Convert.ToUInt32(this._writer.BaseStream.Position);
 					this.WriteSectionHeader("RESPDATA");

@@ -251,7 +251,10 @@ namespace BRASATEC.Forms
 
             foreach (string ext in props.Extensions)
             {
-                if (ext.ToLower() == Path.GetExtension(box.Text).ToLower())
+                string strBoxExt;
+                try { strBoxExt = Path.GetExtension(box.Text); }
+                catch (ArgumentException) { break; }
+                if (ext.ToLower() == strBoxExt.ToLower())
                 {
                     bValidExtension = true;
                     break;

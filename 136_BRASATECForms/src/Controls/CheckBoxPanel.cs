@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -52,6 +53,10 @@ namespace BRASATEC.Forms.Controls
         private bool _showClose = true;
         private bool _checked = false;
         private bool _closed = false;
+        /// <summary>
+        /// Children that were already hidden when the panel closed, so opening leaves them hidden.
+        /// </summary>
+        private readonly HashSet<Control> _hiddenChildren = new HashSet<Control>();
         private System.Windows.Forms.VisualStyles.ContentAlignment _buttonAlignment;
         private int _checkBoxCenterOffset = 100;
         private System.Windows.Forms.VisualStyles.ContentAlignment _headerTextAlignment = System.Windows.Forms.VisualStyles.ContentAlignment.Right;
@@ -144,8 +149,15 @@ namespace BRASATEC.Forms.Controls
                     if (heightChanged2 != null)
                         heightChanged2(this, this._fullHeight - CheckBoxPanel._headerHeight);
                 }
+                if (value)
+                {
+                    this._hiddenChildren.Clear();
+                    foreach (Control control in this.Controls)
+                        if (this.Visible && !control.Visible)
+                            this._hiddenChildren.Add(control);
+                }
                 foreach (Control control in this.Controls)
-                    control.Visible = !value;
+                    control.Visible = !value && !this._hiddenChildren.Contains(control);
                 this.Invalidate();
                 // The parent repaints too, so siblings redraw over the space freed or covered.
                 Control parent = this.Parent;

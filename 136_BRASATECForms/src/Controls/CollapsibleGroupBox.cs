@@ -1,5 +1,6 @@
 using BRASATEC.Forms.Properties;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -14,6 +15,10 @@ namespace BRASATEC.Forms.Controls
     {
         private readonly Rectangle _toggleRect = new Rectangle(8, 2, 11, 11);
         private bool _collapsed;
+        /// <summary>
+        /// Children that were already hidden when the box collapsed, so expanding leaves them hidden.
+        /// </summary>
+        private readonly HashSet<Control> _hiddenChildren = new HashSet<Control>();
         /// <summary>
         /// Updated only by the Size setter while expanded. Expanding restores it, so Size must be
         /// assigned through this class before the box first collapses.
@@ -75,8 +80,15 @@ namespace BRASATEC.Forms.Controls
                     this.Size = this._fullSize;
                 else
                     this.Height = this.CollapsedHeight;
+                if (value)
+                {
+                    this._hiddenChildren.Clear();
+                    foreach (Control control in this.Controls)
+                        if (this.Visible && !control.Visible)
+                            this._hiddenChildren.Add(control);
+                }
                 foreach (Control control in this.Controls)
-                    control.Visible = !value;
+                    control.Visible = !value && !this._hiddenChildren.Contains(control);
                 this.Invalidate();
                 // Raised after the resize and child visibility change, with the new state.
                 CollapsibleGroupBox.CollapseBoxClickedEventHandler boxClickedEvent = this.CollapseBoxClickedEvent;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
@@ -16,6 +17,10 @@ namespace BRASATEC.Desktop.WinForms.Core
         public event CollapseBoxClickedEventHandler CollapseBoxClickedEvent;
 
         private bool _collapsed = false;
+        /// <summary>
+        /// Children that were already hidden when the box collapsed, so expanding leaves them hidden.
+        /// </summary>
+        private readonly HashSet<System.Windows.Forms.Control> _hiddenChildren = new HashSet<System.Windows.Forms.Control>();
 
         /// <summary>
         /// The hit area and image position for the toggle, in unscaled pixels.
@@ -93,9 +98,18 @@ namespace BRASATEC.Desktop.WinForms.Core
                     {
                         this.Height = CollapsedHeight;
                     }
+                    if (value)
+                    {
+                        _hiddenChildren.Clear();
+                        foreach (System.Windows.Forms.Control c in this.Controls)
+                        {
+                            if (Visible && !c.Visible)
+                                _hiddenChildren.Add(c);
+                        }
+                    }
                     foreach (System.Windows.Forms.Control c in this.Controls)
                     {
-                        c.Visible = !value;
+                        c.Visible = !value && !_hiddenChildren.Contains(c);
                     }
                     Invalidate();
                     // Raised after size, child visibility and repaint are all updated, and carries

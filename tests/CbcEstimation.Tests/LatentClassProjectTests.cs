@@ -8,7 +8,9 @@ using System.Threading;
 using BRASATEC.Data.Cbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
 using BRASATEC.Desktop.Application.Abstractions;
+using BRASATEC.Desktop.Data.Cbc.DataFileInfo;
 using BRASATEC.Desktop.Data.Cbc.LatentClass.Project;
+using BRASATEC.Desktop.Legacy.Demographics;
 using BRASATEC.Desktop.Licensing.LicenseManager;
 using BRASATEC.Files.Writers.Cbc.LegacyCho;
 using BRASATEC.Files.Writers.Conjoint.LegacyAtt;
@@ -71,6 +73,30 @@ namespace CbcEstimation.Tests
             var licenseManager = new LicenseManager(licensing, licensing.Events);
             licenseManager.UpdateLicensesAsync().Wait();
             return ProjectEstimation.EstimateProjectAsync(licenseManager, project, null, settings, null, CancellationToken.None).Result;
+        }
+
+        [Fact]
+        public void ADemographicsFileKeepsAFirstRespondentRowWithABlankCell()
+        {
+            Directory.CreateDirectory(_folder);
+            var path = Path.Combine(_folder, "demographics.csv");
+            File.WriteAllText(path, "1,,2\r\n2,3,4\r\n");
+            var file = new DemographicFile(path, CultureInfo.InvariantCulture, CancellationToken.None);
+            Assert.Equal(new[] { "1", "2" }, file.RespondentIDs.OrderBy(id => id));
+        }
+
+        [Fact]
+        public void AChoDemographicWithAFractionStaysNonCategorical()
+        {
+            Directory.CreateDirectory(_folder);
+            var data = Path.Combine(_folder, "study.cho");
+            var respondents = Simulation.Choices(new[] { 3, 3 }, 2, 2, 3, (r, c) => 0);
+            respondents[0].Demographics = new[] { 2.5 };
+            respondents[1].Demographics = new[] { 3.0 };
+            using (var writer = new LegacyChoiceFileWriter(data, CbcChoiceTaskNoneOption.NotPresent))
+                foreach (var respondent in respondents)
+                    writer.AddRespondent(respondent);
+            Assert.Equal(new[] { -1 }, ChoDemographicExtractor.RetrieveDemographicCategories(data, CancellationToken.None));
         }
 
         [Fact]

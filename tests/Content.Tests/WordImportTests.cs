@@ -62,6 +62,24 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void ListItemWithoutANumberingIdIsStillAnAnswer()
+        {
+            var path = WriteDocx(
+                Text("[Start Survey]"),
+                Text("[Question: Fruit]"),
+                Text("[Type: Select]"),
+                Text("Which fruit do you like best?"),
+                new Paragraph(new ParagraphProperties(new NumberingProperties(new NumberingLevelReference { Val = 0 })), new Run(new Text("Apple"))),
+                Text("[End Survey]"));
+
+            var (questionnaire, alerts) = new DocxReader().Read(path);
+
+            Assert.DoesNotContain(alerts, a => a.Type == ErrorQueryResultType.Error);
+            var select = Assert.IsType<SelectQuestionImportModel>(questionnaire.ToImportModel().Survey[0]);
+            Assert.Equal(new[] { "Apple" }, Assert.IsType<PredefinedQListImportModel>(select.List).Items.Select(i => i.Text));
+        }
+
+        [Fact]
         public void QuestionWithoutATypeGivesTheReadersAlert()
         {
             var path = WriteDocx(

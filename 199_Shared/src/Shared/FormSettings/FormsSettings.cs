@@ -154,9 +154,14 @@ namespace Shared.FormSettings
                 if (jNodePath.Length > 0)
                 {
                     jNodePath.Remove(jNodePath.Length - 1, 1);
-                    // The cast throws if an existing segment along the way is a value, not an
-                    // object.
-                    jParent = (JObject)_jObject.SelectToken(jNodePath.ToString());
+                    // An existing segment that holds a value, not an object, is replaced by an
+                    // empty object for the new levels.
+                    jParent = _jObject.SelectToken(jNodePath.ToString()) as JObject;
+                    if (jParent == null)
+                    {
+                        jParent = new JObject();
+                        _jObject.SelectToken(jNodePath.ToString()).Replace(jParent);
+                    }
                 }
                 else
                 {

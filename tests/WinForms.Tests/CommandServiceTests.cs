@@ -65,6 +65,72 @@ namespace WinForms.Tests
             }
         }
 
+        /// <summary>Runs the command in a fresh current directory, with C:\Temp below it only when asked.</summary>
+        private static CommandResponse IssueIn(CommandService service, string message, bool withLogFolder)
+        {
+            var currentDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            if (withLogFolder)
+            {
+                Directory.CreateDirectory(Path.Combine("C:", "Temp"));
+            }
+            try
+            {
+                return service.Issue(new CommandRequest { Message = message });
+            }
+            finally
+            {
+                Directory.Delete(Environment.CurrentDirectory, true);
+                Environment.CurrentDirectory = currentDirectory;
+            }
+        }
+
+        [Fact]
+        public void CommandRunsWhereTheLogFolderIsMissing()
+        {
+            var response = IssueIn(new CommandService(new FormControls()), "print('x');", withLogFolder: false);
+
+            Assert.True(response.Success, response.Message);
+            Assert.Equal("x", response.Message);
+        }
+
+        [Fact]
+        public void ReadFileRunsEachCommandOfSeveralLinesInTurnAndReportsItsOutput()
+        {
+            var script = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllLines(script, new[] { "// first command", "print('a')", "print('b');;;", "print('c');;;" });
+
+                var response = IssueIn(new CommandService(new FormControls()), "readfile('" + script.Replace("\\", "\\\\") + "');", withLogFolder: true);
+
+                Assert.True(response.Success, response.Message);
+                Assert.Equal("abc", response.Message);
+            }
+            finally
+            {
+                File.Delete(script);
+            }
+        }
+
+        [Fact]
+        public void SelectNodeFindsTheNodeByItsFullPath()
+        {
+            using (var form = new Form())
+            {
+                var tree = new TreeView { Name = "tvItems" };
+                var parent = tree.Nodes.Add("Questions");
+                parent.Nodes.Add("Q1");
+                var target = parent.Nodes.Add("Q2");
+                form.Controls.Add(tree);
+                form.Show();
+
+                new JintWinFormsTreeView(tree, "items").SelectNode(target.FullPath);
+
+                Assert.Same(target, tree.SelectedNode);
+            }
+        }
+
         [Fact]
         public void UnknownVersionIsRefused()
         {

@@ -102,6 +102,22 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void AChoiceRemovedFromTheSettingsIsNotCheckedAtTheNextStart()
+        {
+            var settings = new LighthouseApplicationSettings(_settingsFile);
+            settings.SetSetting(Key, VersionCheckOptions.OncePerWindowsSession);
+            settings.Save();
+            settings = new LighthouseApplicationSettings(_settingsFile);
+            settings.RemoveSetting(Key);
+            settings.Save();
+
+            var banners = CheckAtStart(new LighthouseApplicationSettings(_settingsFile));
+
+            Assert.Equal(0, _requests);
+            Assert.Empty(banners);
+        }
+
+        [Fact]
         public void WithNoChoiceStoredTheStartDoesNotCheck()
         {
             var banners = CheckAtStart(new LighthouseApplicationSettings(_settingsFile));

@@ -67,6 +67,11 @@ public class SftpConnection : FtpConnectionBase
 	{
 		get
 		{
+			if (this._defaultDirectoryPermissions == null)
+			{
+				return $"{this._defaultOwner}{this._defaultGroup}{this._defaultOther}";
+			}
+
 			int userBit = int.Parse(this._defaultDirectoryPermissions[1].ToString());
 			int groupBit = int.Parse(this._defaultDirectoryPermissions[2].ToString());
 			int otherBit = int.Parse(this._defaultDirectoryPermissions[3].ToString());
@@ -94,9 +99,9 @@ public class SftpConnection : FtpConnectionBase
 				throw new ArgumentException("The permission string passed in did not parse to a valid other permission.", nameof(value));
 			}
 
-			int changeOwner = this._defaultOwner - permOwner;
-			int changeGroup = this._defaultGroup - permGroup;
-			int changeOther = this._defaultOther - permOther;
+			int changeOwner = this._defaultOwner & ~permOwner;
+			int changeGroup = this._defaultGroup & ~permGroup;
+			int changeOther = this._defaultOther & ~permOther;
 
 			this._defaultDirectoryPermissions = $"0{changeOwner}{changeGroup}{changeOther}";
 		}
@@ -106,6 +111,11 @@ public class SftpConnection : FtpConnectionBase
 	{
 		get
 		{
+			if (this._defaultFilePermissions == null)
+			{
+				return $"{this._defaultOwner}{this._defaultGroup}{this._defaultOther}";
+			}
+
 			int userBit = int.Parse(this._defaultFilePermissions[1].ToString());
 			int groupBit = int.Parse(this._defaultFilePermissions[2].ToString());
 			int otherBit = int.Parse(this._defaultFilePermissions[3].ToString());
@@ -133,9 +143,9 @@ public class SftpConnection : FtpConnectionBase
 				throw new ArgumentException("The permission string passed in did not parse to a valid other permission.", nameof(value));
 			}
 
-			int changeOwner = this._defaultOwner - permOwner;
-			int changeGroup = this._defaultGroup - permGroup;
-			int changeOther = this._defaultOther - permOther;
+			int changeOwner = this._defaultOwner & ~permOwner;
+			int changeGroup = this._defaultGroup & ~permGroup;
+			int changeOther = this._defaultOther & ~permOther;
 
 			this._defaultFilePermissions = $"0{changeOwner}{changeGroup}{changeOther}";
 		}

@@ -397,6 +397,7 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
 
                                 resultsCache.Add((sample, segmentLabel, wtpTestAttribute, referenceLevels[wtpTestAttribute],
                                     wtpTestedLevel, wtpValue, finalExtrapolationResult));
+                                acceptedPerCell[(wtpTestAttribute, wtpTestedLevel)]++;
 
                                 Trace.WriteLine(
                                     $"The wtp value is {wtpValue} based on an enhanced price value of {lastExtrapolatedPrice} and a reference price value of {lastPrice}; isExtrapolated = {finalExtrapolationResult}");
@@ -409,6 +410,7 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
 
                             resultsCache.Add((sample, segmentLabel, wtpTestAttribute, referenceLevels[wtpTestAttribute], wtpTestedLevel,
                                 wtpValue, isExtrapolated));
+                            acceptedPerCell[(wtpTestAttribute, wtpTestedLevel)]++;
 
                             Trace.WriteLine(
                                 $"The wtp value is {wtpValue} based on an enhanced price value of {referenceEnhancedValue} and a reference price value of {referencePriceValue}");

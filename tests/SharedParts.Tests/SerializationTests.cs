@@ -26,5 +26,14 @@ namespace SharedParts.Tests
             Assert.Equal(new[] { 0.25, 0.75 }, settings.GetDoubleCollection("Scenario.Shares"));
             Assert.Equal(DayOfWeek.Friday, settings.Get<DayOfWeek>("Scenario.Day"));
         }
+
+        [Fact]
+        public void JaggedBooleanMatrixKeepsEachRowsLength()
+        {
+            var matrix = new[] { new[] { true, false }, new[] { false }, new[] { true, true, false } };
+            var settings = new Dictionary<string, string> { { "Availability", matrix.Serialize() } };
+
+            Assert.Equal(matrix, settings.GetBooleanJaggedMatrix("Availability"));
+        }
     }
 }

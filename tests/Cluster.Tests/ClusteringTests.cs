@@ -120,6 +120,24 @@ namespace Cluster.Tests
         }
 
         [Fact]
+        public void DbscanTakesARecordFirstSeenAsNoiseIntoTheClusterThatReachesIt()
+        {
+            // "edge" comes first and has only one neighbour, so it is first marked as noise; the
+            // core record "c1" then reaches it.
+            var records = new[] { 0.0, 1.5, 2.5, 3.5 }.Select((x, i) => new ClusterDataRecord(i == 0 ? "edge" : "c" + i, new[] { x, 0.0 })).ToList();
+            var provider = new ClusteringDataProvider(records)
+            {
+                VariableLabels = new[] { "x", "y" },
+                VariableInfo = new[] { new ClusterVariableInfo(VariableType.Continuous), new ClusterVariableInfo(VariableType.Continuous) },
+            };
+
+            var result = new DbscanClustering(provider, new DbscanSettings { Epsilon = 2, MinPoints = 3 }, Engine).Cluster(null, CancellationToken.None).GetAwaiter().GetResult();
+
+            Assert.Equal(OperationResultStatus.Success, result.Status);
+            Assert.Equal("0000", TestData.Groups(result.Model));
+        }
+
+        [Fact]
         public void HdbscanFindsTheTwoDenseGroups()
         {
             var settings = new HdbscanTestSettings { MinClusterSize = 3, MinPoints = 3, ClusterSelectionMethod = HdbscanClusterSelectionMethod.ExcessOfMass };

@@ -89,5 +89,14 @@ namespace Conjoint.Tests
             Assert.Equal(AttributeCodingMethod.Linear, back.AttributeCodingMethods[1]);
             Assert.Single(back.Interactions);
         }
+
+        [Fact]
+        public void InteractionsAddedAsARangeEqualTheSameInteractionsInAnotherOrder()
+        {
+            IAttributeInteractions added = new AttributeInteractionList();
+            added.AddRange(new[] { new AttributeInteraction(1, 2), new AttributeInteraction(0, 1) });
+
+            Assert.Equal(new AttributeInteractionList(new[] { new AttributeInteraction(0, 1), new AttributeInteraction(1, 2) }), added);
+        }
     }
 }

@@ -118,5 +118,31 @@ namespace MaxDiffDesign.Tests
 
             Assert.Equal(design.Versions.SelectMany(v => v.Tasks).Select(t => t.Items), versions.SelectMany(v => v.Tasks).Select(t => t.Items));
         }
+
+        [Fact]
+        public async System.Threading.Tasks.Task OneCsvReaderReadsTwoFilesAndKeepsEachVersionsSets()
+        {
+            var reader = new global::Files.Readers.MaxDiff.Design.Csv.MaxDiffDesignCsvFileReader(new BRASATEC.Files.Readers.Core.Csv.DefaultCsvFileReaderConfigurationService());
+            var settings = new global::Files.Readers.MaxDiff.Design.Csv.MaxDiffDesignReaderProjectSettings
+            {
+                CultureInfo = CultureInfo.InvariantCulture,
+                DesignFileInfo = new BRASATEC.Files.Design.Binary.MaxDiff.DesignFileInfo { IncludedItems = Enumerable.Range(0, 4).ToList(), SetCount = 2 }
+            };
+
+            for (int file = 0; file < 2; file++)
+            {
+                var csv = new MemoryStream(System.Text.Encoding.UTF8.GetBytes("Version,Set,Item1,Item2\n1,1,1,2\n1,2,3,4\n2,1,2,3\n2,2,4,1\n"));
+                var result = await reader.ReadDesignFileAsync(csv, settings, 2, CancellationToken.None);
+                var versions = new List<global::Files.Readers.MaxDiff.Design.Csv.MaxDiffDesignReadModel>();
+                await foreach (var version in result.Designs)
+                {
+                    versions.Add(version);
+                }
+
+                Assert.All(versions, v => Assert.True(v.Successful, v.Error));
+                Assert.Equal(new[] { "1:0,1", "1:2,3", "2:1,2", "2:3,0" },
+                    versions.SelectMany(v => v.Sets.Select(set => v.Version + ":" + string.Join(",", set.Items))));
+            }
+        }
     }
 }

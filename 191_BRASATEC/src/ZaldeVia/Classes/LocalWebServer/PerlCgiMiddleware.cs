@@ -83,6 +83,7 @@ namespace BRASATEC.ZaldeVia.Classes.LocalWebServer
             SetPerlLib(environment, httpContext);
 
             Process process = null;
+            Task<string> standardErrorTask = null;
             try
             {
                 var info = ConfigureProcessStartInfo(perlExePath, localFileToServe, environment);
@@ -98,6 +99,8 @@ namespace BRASATEC.ZaldeVia.Classes.LocalWebServer
                 // completes only when the stream ends.
                 var awaitableStandardOutput = ConfigureStandardOutputAsync(process);
                 process.Start();
+                standardErrorTask = ConfigureStandardErrorAsync(process);
+                process.BeginErrorReadLine();
                 process.BeginOutputReadLine();
 
                 // The collected text uses Environment.NewLine, because AppendLine adds it after
@@ -134,11 +137,8 @@ namespace BRASATEC.ZaldeVia.Classes.LocalWebServer
             {
                 if (process != null)
                 {
-                    // Standard error is read only after standard output has finished.
-                    var standardErrorTask = ConfigureStandardErrorAsync(process);
-                    process.BeginErrorReadLine();
-
-                    var standardErrorData = await standardErrorTask;
+                    // Standard error is read alongside standard output.
+                    var standardErrorData = standardErrorTask == null ? null : await standardErrorTask;
                     if (!string.IsNullOrEmpty(standardErrorData))
                     {
                         Trace.WriteLine(

@@ -58,6 +58,28 @@ namespace Servers.Tests
             }
         }
 
+        [Fact]
+        public async Task ServesAPerlScriptThatWritesMuchToStandardError()
+        {
+            var documentRoot = Directory.CreateDirectory(Path.Combine(_dir, "study")).FullName;
+            // More standard error than a pipe holds, written before any output.
+            File.WriteAllText(Path.Combine(documentRoot, "noisy.pl"),
+                "print STDERR ('x' x 1000, \"\\n\") for 1..200;\nprint \"Content-Type: text/plain\\r\\r\\n\\r\\r\\n\";\nprint \"done\";\n");
+            var server = LocalWebServerFactory.Create(Path.Combine(_dir, "app"), documentRoot, documentRoot,
+                Path.Combine(Path.GetDirectoryName(typeof(LocalTestServerTests).Assembly.Location), "Perl"), FreePort(), true, Path.Combine(_dir, "preview"), "preview");
+            try
+            {
+                using (var http = new HttpClient { BaseAddress = new Uri($"http://localhost:{server.PortNumber}"), Timeout = TimeSpan.FromSeconds(30) })
+                {
+                    Assert.Equal("done", (await http.GetStringAsync("/noisy.pl")).TrimEnd());
+                }
+            }
+            finally
+            {
+                server.Server.Dispose();
+            }
+        }
+
         private static StringContent Json(string body) => new StringContent(body, Encoding.UTF8, "application/json");
 
         private static async Task<string> Post(HttpClient http, string path, string body)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
@@ -39,6 +40,10 @@ namespace BRASATEC.Desktop.WinForms.Core
         /// </summary>
         private int _fullHeight = 200;
         bool _closed = false;
+        /// <summary>
+        /// Children that were already hidden when the panel closed, so reopening leaves them hidden.
+        /// </summary>
+        private readonly HashSet<System.Windows.Forms.Control> _hiddenChildren = new HashSet<System.Windows.Forms.Control>();
         private readonly System.Windows.Forms.ToolTip _tip = new System.Windows.Forms.ToolTip();
         bool _showClose = true;
         bool _indentedHeader = false;
@@ -132,9 +137,18 @@ namespace BRASATEC.Desktop.WinForms.Core
                         base.Height = _fullHeight;
                         this.HeightChanged?.Invoke(this, _fullHeight - _headerHeight);
                     }
+                    if (value)
+                    {
+                        _hiddenChildren.Clear();
+                        foreach (System.Windows.Forms.Control c in this.Controls)
+                        {
+                            if (Visible && !c.Visible)
+                                _hiddenChildren.Add(c);
+                        }
+                    }
                     foreach (System.Windows.Forms.Control c in this.Controls)
                     {
-                        c.Visible = !value;
+                        c.Visible = !value && !_hiddenChildren.Contains(c);
                     }
                     Invalidate();
                     //tell the parent to redraw to get rid of old drawings.

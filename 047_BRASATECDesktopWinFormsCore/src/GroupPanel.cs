@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
@@ -24,6 +25,10 @@ namespace BRASATEC.Desktop.WinForms.Core
     /// </summary>
     private int _fullHeight = 200;
     private bool _isClosed;
+    /// <summary>
+    /// Children that were already hidden when the panel closed, so expanding leaves them hidden.
+    /// </summary>
+    private readonly HashSet<Control> _hiddenChildren = new HashSet<Control>();
     private bool _reverseGlyphs;
     private bool _showClose = true;
 
@@ -92,8 +97,15 @@ namespace BRASATEC.Desktop.WinForms.Core
         }
         // Child controls are hidden while closed so they do not draw over or below the collapsed
         // header.
+        if (value)
+        {
+          _hiddenChildren.Clear();
+          foreach (Control c in Controls)
+            if (Visible && !c.Visible)
+              _hiddenChildren.Add(c);
+        }
         foreach (Control c in Controls)
-          c.Visible = !value;
+          c.Visible = !value && !_hiddenChildren.Contains(c);
 
         Invalidate();
       }

@@ -972,15 +972,16 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
             int dCountR = 0;
             for (int i = 0; i < _numAttributes; i++)
             {
-                // Attributes whose min or max is exactly zero are left out of the average range.
-                if (_extrapolateHelpers.Max[i] != 0 && _extrapolateHelpers.Min[i] != 0)
+                // Attributes whose min and max are both zero are left out of the average range.
+                if (_extrapolateHelpers.Max[i] != 0 || _extrapolateHelpers.Min[i] != 0)
                 {
                     dSumR += (_extrapolateHelpers.Max[i] - _extrapolateHelpers.Min[i]);
                     dCountR++;
                 }
             }
 
-            dSumR /= dCountR;
+            if (dCountR > 0)
+                dSumR /= dCountR;
 
             for (int i = 0; i < _numAttributes; i++)
                 _extrapolateHelpers.UnaccExtrap[i] = _extrapolateHelpers.Min[i] - (dSumR * (_settings.InferiorExtrapPct));

@@ -20,7 +20,8 @@ namespace BRASATEC.Analysis.ACBC
 
     ~ChoiceFileExport()
     {
-      Close();
+      try { Close(); }
+      catch (Exception) { }
     }
 
     public static ChoiceFileExport Create(

@@ -156,10 +156,10 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
                         break;
                     }
 
-                    // Compared case-insensitively against the current folder plus label, so
-                    // "C:\P\A" and "c:\p\a" count as the same location. This check reads
-                    // ProjectLabel and runs when ProjectLabel, ProjectFolder or CreateNewFolder changes.
-                    if (_isSaveAs && string.Compare(_currentProject, Path.Combine(ProjectFolder, ProjectLabel), true) == 0)
+                    // The target path, built as in GetFullProjectPath, is compared case-insensitively
+                    // against the current folder plus label, so "C:\P\A" and "c:\p\a" count as the
+                    // same location. This check runs when ProjectLabel, ProjectFolder or CreateNewFolder changes.
+                    if (_isSaveAs && string.Compare(_currentProject, Path.Combine(ProjectFolder, CreateNewFolder ? ProjectLabel : string.Empty, ProjectLabel), true) == 0)
                     {
                         AddError(propertyName, "Cannot create the new project in the same location as the current project.");
                     }

@@ -541,9 +541,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             // The first lookup starts at the caret. GetQuickInfo only changes offset when it finds
             // an entry, so offset then holds that token's start.
             var quickInfo = this.GetQuickInfo(syntaxEditor, ref offset);
-            // Whenever offset is positive, a second lookup at caret - 1 replaces the first result.
-            // So the token ending at the caret decides the quick info.
-            if (offset > 0)
+            // Only when that finds nothing and offset is positive, a second lookup at caret - 1 is
+            // tried, so a caret just after a word still finds it.
+            if (quickInfo == null && offset > 0)
             {
                 offset = syntaxEditor.Caret.Offset - 1;
                 quickInfo = this.GetQuickInfo(syntaxEditor, ref offset);
@@ -644,7 +644,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                     // Matches the case where Enter was just pressed between an adjacent "{" and
                     // "}". Only then is the block opened out over three lines.
                     if (endCurlyCount == 1 && syntaxEditor.Document.GetTokenText(temp).Equals("\n")
-                        && syntaxEditor.Document.GetTokenText(currToken).Equals("{") && syntaxEditor.Document.GetTokenText(nextToken).Equals("}"))
+                        && currToken != null && syntaxEditor.Document.GetTokenText(currToken).Equals("{") && syntaxEditor.Document.GetTokenText(nextToken).Equals("}"))
                     {
                         string currCurrentTokenText = syntaxEditor.Document.GetTokenText(currToken);
                         // The token in front of "{". When it ends with tabs, it is taken as the
@@ -691,7 +691,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
 
                     // currToken is the first token that is not whitespace, found going back from
                     // the caret. It decides which prompt to show for the key just typed.
-                    switch (currToken.ID)
+                    switch (currToken?.ID)
                     {
                         case (int)Tokens.Identifier:
 
@@ -722,7 +722,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                             // Pop up param info on commas
                             if ((syntaxEditor.Document.GetTokenText(currToken) == ",")
                                 && !syntaxEditor.IntelliPrompt.ParameterInfo.Visible && (syntaxEditor.Caret.Offset > 1)
-                                && syntaxEditor.SelectedView.GetCurrentToken() == this.LexicalStates["DefaultState"])
+                                && syntaxEditor.SelectedView.GetCurrentToken().LexicalState == this.LexicalStates["DefaultState"])
                             {
                                 this.ShowIntelliPromptParameterInfo(syntaxEditor);
                             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
@@ -39,6 +40,10 @@ namespace BRASATEC.Desktop.WinForms.Core
         /// </summary>
         private int _fullHeight = 200;
         bool _closed = false;
+        /// <summary>
+        /// Children that were already hidden when the panel closed, so reopening leaves them hidden.
+        /// </summary>
+        private readonly HashSet<System.Windows.Forms.Control> _hiddenChildren = new HashSet<System.Windows.Forms.Control>();
         private readonly System.Windows.Forms.ToolTip _tip = new System.Windows.Forms.ToolTip();
         bool _showClose = true;
         bool _indentedHeader = false;
@@ -132,9 +137,18 @@ namespace BRASATEC.Desktop.WinForms.Core
                         base.Height = _fullHeight;
                         this.HeightChanged?.Invoke(this, _fullHeight - _headerHeight);
                     }
+                    if (value)
+                    {
+                        _hiddenChildren.Clear();
+                        foreach (System.Windows.Forms.Control c in this.Controls)
+                        {
+                            if (Visible && !c.Visible)
+                                _hiddenChildren.Add(c);
+                        }
+                    }
                     foreach (System.Windows.Forms.Control c in this.Controls)
                     {
-                        c.Visible = !value;
+                        c.Visible = !value && !_hiddenChildren.Contains(c);
                     }
                     Invalidate();
                     //tell the parent to redraw to get rid of old drawings.
@@ -339,13 +353,15 @@ namespace BRASATEC.Desktop.WinForms.Core
             System.Drawing.Graphics graph = e.Graphics;
 
             //Fill the background
-            graph.FillRectangle(new System.Drawing.SolidBrush(BackColor), this.ClientRectangle);
+            using (var backBrush = new System.Drawing.SolidBrush(BackColor))
+                graph.FillRectangle(backBrush, this.ClientRectangle);
 
             if (PaintHeader)
             {
                 System.Drawing.Rectangle headerRect = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, _headerHeight);
                 //Draw the header background
-                graph.FillRectangle(new System.Drawing.SolidBrush(HeaderBarColor), headerRect);
+                using (var headerBrush = new System.Drawing.SolidBrush(HeaderBarColor))
+                    graph.FillRectangle(headerBrush, headerRect);
             }
 
             //Draw the checkbox
@@ -367,7 +383,9 @@ namespace BRASATEC.Desktop.WinForms.Core
             {
                 headerTextFormat.Alignment = System.Drawing.StringAlignment.Near;
             }
-            graph.DrawString(this.Text, this.Font, new System.Drawing.SolidBrush(this.Enabled ? this.ForeColor : System.Drawing.SystemColors.InactiveCaptionText), _headerTextLocation.X, _headerTextLocation.Y, headerTextFormat);
+            using (var textBrush = new System.Drawing.SolidBrush(this.Enabled ? this.ForeColor : System.Drawing.SystemColors.InactiveCaptionText))
+                graph.DrawString(this.Text, this.Font, textBrush, _headerTextLocation.X, _headerTextLocation.Y, headerTextFormat);
+            headerTextFormat.Dispose();
 
             //Draw the close box
             if (ShowClose)
@@ -410,7 +428,7 @@ namespace BRASATEC.Desktop.WinForms.Core
 
             if (IndentedHeader)
             {
-                if (e.Location.Y < _headerHeight && e.X > _headerTextLocation.X - _textWidth && e.X < _headerTextLocation.X)
+                if (e.Location.Y < _headerHeight && e.X > _headerTextLocation.X && e.X < _headerTextLocation.X + _textWidth)
                 {
                     Checked = !Checked;
                 }

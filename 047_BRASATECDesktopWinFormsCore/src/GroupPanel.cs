@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
@@ -24,6 +25,10 @@ namespace BRASATEC.Desktop.WinForms.Core
     /// </summary>
     private int _fullHeight = 200;
     private bool _isClosed;
+    /// <summary>
+    /// Children that were already hidden when the panel closed, so expanding leaves them hidden.
+    /// </summary>
+    private readonly HashSet<Control> _hiddenChildren = new HashSet<Control>();
     private bool _reverseGlyphs;
     private bool _showClose = true;
 
@@ -92,8 +97,15 @@ namespace BRASATEC.Desktop.WinForms.Core
         }
         // Child controls are hidden while closed so they do not draw over or below the collapsed
         // header.
+        if (value)
+        {
+          _hiddenChildren.Clear();
+          foreach (Control c in Controls)
+            if (Visible && !c.Visible)
+              _hiddenChildren.Add(c);
+        }
         foreach (Control c in Controls)
-          c.Visible = !value;
+          c.Visible = !value && !_hiddenChildren.Contains(c);
 
         Invalidate();
       }
@@ -221,16 +233,18 @@ namespace BRASATEC.Desktop.WinForms.Core
       // pixels wide.
       float scaling = g.DpiX / 96;
       int height = Convert.ToInt32(20 * scaling);
-      g.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+      using (var backBrush = new SolidBrush(BackColor))
+        g.FillRectangle(backBrush, ClientRectangle);
       Rectangle baseRect = new Rectangle(0, 0, ClientRectangle.Width, height);
-      g.FillRectangle(new SolidBrush(HeaderBarColor), baseRect);
-      StringFormat hdrFormat = new StringFormat(StringFormatFlags.NoWrap)
+      using (var headerBrush = new SolidBrush(HeaderBarColor))
+        g.FillRectangle(headerBrush, baseRect);
+      using (StringFormat hdrFormat = new StringFormat(StringFormatFlags.NoWrap)
       {
         LineAlignment = StringAlignment.Center,
         Trimming = StringTrimming.EllipsisCharacter
-      };
-      g.DrawString(Text, Font, SystemBrushes.ControlText, new RectangleF(5, 0,
-        ClientRectangle.Width - 5, height), hdrFormat);
+      })
+        g.DrawString(Text, Font, SystemBrushes.ControlText, new RectangleF(5, 0,
+          ClientRectangle.Width - 5, height), hdrFormat);
 
       if (ShowClose)
       {
@@ -333,7 +347,9 @@ namespace BRASATEC.Desktop.WinForms.Core
 
     private void PositionGlyphs()
     {
-      float scaling = CreateGraphics().DpiX / 96;
+      float scaling;
+      using (Graphics g = CreateGraphics())
+        scaling = g.DpiX / 96;
 
       // The left edge uses an unscaled 24-pixel margin while width and height are scaled by DPI.
       _closeBounds = new Rectangle(ClientSize.Width - 24, 2,

@@ -30,11 +30,15 @@ namespace BRASATEC.Analysis.MaxDiff
         private CultureInfo locale;
 
         private CSVChoiceFileExportDummyCoding() { }
-        ~CSVChoiceFileExportDummyCoding() { this.Close(); }
+        ~CSVChoiceFileExportDummyCoding()
+        {
+            try { this.Close(); }
+            catch (Exception) { }
+        }
         public static CSVChoiceFileExportDummyCoding Create(string filename, int itemcount, IEnumerable<string> itemlabels, AnchorMethod anchor, MaxDiffIncludedResponses responses, CultureInfo locale)
         {
             CSVChoiceFileExportDummyCoding result = new CSVChoiceFileExportDummyCoding();
-            result.writer = new StreamWriter(filename, false, Encoding.ASCII);
+            result.writer = new StreamWriter(filename, false, Encoding.UTF8);
             result.ItemCount = itemcount;
             result.AnchorMethod = anchor;
             result.Responses = responses;

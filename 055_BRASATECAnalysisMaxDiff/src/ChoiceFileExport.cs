@@ -39,7 +39,8 @@ namespace BRASATEC.Analysis.MaxDiff
 
         ~ChoiceFileExport()
         {
-            Close();
+            try { Close(); }
+            catch (Exception) { }
         }
 
         public static ChoiceFileExport Create(string strFile, int itemcount, AnchorMethod anchor, MaxDiffIncludedResponses responses)
@@ -138,16 +139,6 @@ namespace BRASATEC.Analysis.MaxDiff
                     writer.WriteLine(itemlabels[i]);
                     writer.WriteLine();
                     writer.WriteLine(itemlabels[i]);
-                    writer.WriteLine();
-                    writer.WriteLine();
-                }
-
-                // The anchor gets its own label block after the item labels.
-                if (AnchorMethod != AnchorMethod.None)
-                {
-                    writer.WriteLine("Anchor");
-                    writer.WriteLine();
-                    writer.WriteLine("Anchor");
                     writer.WriteLine();
                     writer.WriteLine();
                 }

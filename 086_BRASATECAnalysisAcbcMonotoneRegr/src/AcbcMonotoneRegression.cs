@@ -972,15 +972,16 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
             int dCountR = 0;
             for (int i = 0; i < _numAttributes; i++)
             {
-                // Attributes whose min or max is exactly zero are left out of the average range.
-                if (_extrapolateHelpers.Max[i] != 0 && _extrapolateHelpers.Min[i] != 0)
+                // Attributes whose min and max are both zero are left out of the average range.
+                if (_extrapolateHelpers.Max[i] != 0 || _extrapolateHelpers.Min[i] != 0)
                 {
                     dSumR += (_extrapolateHelpers.Max[i] - _extrapolateHelpers.Min[i]);
                     dCountR++;
                 }
             }
 
-            dSumR /= dCountR;
+            if (dCountR > 0)
+                dSumR /= dCountR;
 
             for (int i = 0; i < _numAttributes; i++)
                 _extrapolateHelpers.UnaccExtrap[i] = _extrapolateHelpers.Min[i] - (dSumR * (_settings.InferiorExtrapPct));
@@ -1008,7 +1009,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
 
                         // Attributes with no included level are left at the zeros set by
                         // ZeroMissingAttributes.
-                        if (bAllAttMissing == false)
+                        if (bAllAttMissing == false && _omissions[i] == AcbcOmittedLevelOption.WorstLevelsOmitted)
                         {
                             for (int l = 0; l < _numLevels[i]; l++)
                                 if (_currentRespondent.IncludedLevels[k + l] == false)
@@ -1028,7 +1029,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
                                 if (_currentRespondent.IncludedLevels[k + l])
                                     bAllAttMissing = false;
 
-                            if (bAllAttMissing == false)
+                            if (bAllAttMissing == false && _omissions[i] == AcbcOmittedLevelOption.WorstLevelsOmitted)
                             {
                                 for (int l = 0; l < _numLevels[i]; l++)
                                     if (_currentRespondent.IncludedLevels[k + l] == false)
@@ -1340,7 +1341,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
                         for (int l = 0; l < _numLevels[i] && bAllAttMissing; l++)
                             if (_currentRespondent.IncludedLevels[k + l])
                                 bAllAttMissing = false;
-                        if (bAllAttMissing == false)
+                        if (bAllAttMissing == false && _omissions[i] == AcbcOmittedLevelOption.NotAvailableOmitted)
                         {
                             for (int l = 0; l < _numLevels[i]; l++)
                                 if (_currentRespondent.IncludedLevels[k + l] == false)
@@ -1358,7 +1359,7 @@ namespace BRASATEC.Analysis.Acbc.MonotoneRegression.Core
                             // even when no level is included. Categorical attributes require at
                             // least one included level.
                             for (int l = 0; l < _numLevels[i]; l++)
-                                if (_currentRespondent.IncludedLevels[k + l] == false)
+                                if (_omissions[i] == AcbcOmittedLevelOption.NotAvailableOmitted && _currentRespondent.IncludedLevels[k + l] == false)
                                     adNew[j + l] = _settings.UnavailableUtility;
                             j += _numLevels[i];
                         }

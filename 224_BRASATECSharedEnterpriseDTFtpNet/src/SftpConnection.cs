@@ -45,10 +45,10 @@ public class SftpConnection : FtpConnectionBase
 		this.Connection.AuthenticationMethod = AuthenticationType.PASSWORD_KBDINTERACTIVE;
 
 		// Enable compressions to speed things up:
-		this.Connection.PreferredCipherAlgorithms = SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP1_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP14_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_EXCHANGE_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_EXCHANGE_SHA256 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_SHA512 | SSHCipherAlgorithm.ECDH_SHA2_NISTP256 | SSHCipherAlgorithm.ECDH_SHA2_NISTP384 | SSHCipherAlgorithm.ECDH_SHA2_NISTP521;
+		this.Connection.PreferredCipherAlgorithms = SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP14_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_EXCHANGE_SHA1 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_EXCHANGE_SHA256 | SSHCipherAlgorithm.DIFFIE_HELLMAN_GROUP_SHA512 | SSHCipherAlgorithm.ECDH_SHA2_NISTP256 | SSHCipherAlgorithm.ECDH_SHA2_NISTP384 | SSHCipherAlgorithm.ECDH_SHA2_NISTP521;
 		this.Connection.PreferredHostKeyAlgorithms = SSHPublicKeyAlgorithm.AUTOMATIC;
 		this.Connection.PreferredKeyExchangeMethods = SSHKeyExchangeMethod.AUTOMATIC;
-		this.Connection.PreferredMACAlgorithms = SSHMACAlgorithm.HMAC_SHA1_96 | SSHMACAlgorithm.HMAC_MD5_96;
+		this.Connection.PreferredMACAlgorithms = SSHMACAlgorithm.HMAC_SHA1_96;
 		this.Connection.PreferredCompressionAlgorithms = SSHCompressionAlgorithm.ZLIB;
 
 		this.Connection.ParallelTransferMode = true;
@@ -67,6 +67,11 @@ public class SftpConnection : FtpConnectionBase
 	{
 		get
 		{
+			if (this._defaultDirectoryPermissions == null)
+			{
+				return $"{this._defaultOwner}{this._defaultGroup}{this._defaultOther}";
+			}
+
 			int userBit = int.Parse(this._defaultDirectoryPermissions[1].ToString());
 			int groupBit = int.Parse(this._defaultDirectoryPermissions[2].ToString());
 			int otherBit = int.Parse(this._defaultDirectoryPermissions[3].ToString());
@@ -94,9 +99,9 @@ public class SftpConnection : FtpConnectionBase
 				throw new ArgumentException("The permission string passed in did not parse to a valid other permission.", nameof(value));
 			}
 
-			int changeOwner = this._defaultOwner - permOwner;
-			int changeGroup = this._defaultGroup - permGroup;
-			int changeOther = this._defaultOther - permOther;
+			int changeOwner = this._defaultOwner & ~permOwner;
+			int changeGroup = this._defaultGroup & ~permGroup;
+			int changeOther = this._defaultOther & ~permOther;
 
 			this._defaultDirectoryPermissions = $"0{changeOwner}{changeGroup}{changeOther}";
 		}
@@ -106,6 +111,11 @@ public class SftpConnection : FtpConnectionBase
 	{
 		get
 		{
+			if (this._defaultFilePermissions == null)
+			{
+				return $"{this._defaultOwner}{this._defaultGroup}{this._defaultOther}";
+			}
+
 			int userBit = int.Parse(this._defaultFilePermissions[1].ToString());
 			int groupBit = int.Parse(this._defaultFilePermissions[2].ToString());
 			int otherBit = int.Parse(this._defaultFilePermissions[3].ToString());
@@ -133,9 +143,9 @@ public class SftpConnection : FtpConnectionBase
 				throw new ArgumentException("The permission string passed in did not parse to a valid other permission.", nameof(value));
 			}
 
-			int changeOwner = this._defaultOwner - permOwner;
-			int changeGroup = this._defaultGroup - permGroup;
-			int changeOther = this._defaultOther - permOther;
+			int changeOwner = this._defaultOwner & ~permOwner;
+			int changeGroup = this._defaultGroup & ~permGroup;
+			int changeOther = this._defaultOther & ~permOther;
 
 			this._defaultFilePermissions = $"0{changeOwner}{changeGroup}{changeOther}";
 		}

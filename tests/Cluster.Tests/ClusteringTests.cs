@@ -77,6 +77,23 @@ namespace Cluster.Tests
         }
 
         [Fact]
+        public void HierarchicalReportMarksASolutionWithoutResultsAndStillWritesTheRest()
+        {
+            // Twelve records: the first merge already leaves eleven clusters, so a solution of
+            // twelve groups has no result.
+            var provider = TestData.TwoGroups();
+            var settings = new HierarchicalSettings { GroupSolutions = new[] { 2, 12 }, LinkageMethod = HierarchicalLinkageMethod.Wards };
+            var result = new HierarchicalClustering(provider, settings, Engine).Cluster(null, CancellationToken.None).GetAwaiter().GetResult();
+            Assert.False(result.Model.ResultsByGroupCount.ContainsKey(12));
+
+            var grid = new RecordingReportGrid();
+            HierarchicalClusteringReportGenerator.Generate(grid, result.Model, provider, settings);
+
+            Assert.Contains("N/A", grid.Cells["12 Groups"]);
+            Assert.Contains("Settings", grid.Cells.Keys);
+        }
+
+        [Fact]
         public void LatentClassClusteringFindsTheTwoClasses()
         {
             var settings = new LatentClassSettings { GroupCount = 2, ReplicationCount = 2, IterationCount = 100, ConvergenceThreshold = 0.001, BestReplicationCriterion = LatentClassReplicationCriterion.LogLikelihood, CovarianceType = LatentClassCovarianceType.Diagonal, RandomSeed = 5 };
@@ -100,6 +117,24 @@ namespace Cluster.Tests
             Assert.True(TestData.SplitsAFromB(result.Model), TestData.Groups(result.Model));
             // Noise is stored as -2 (unclassified would be -1).
             Assert.Equal(-2, result.Model.Membership[12]);
+        }
+
+        [Fact]
+        public void DbscanTakesARecordFirstSeenAsNoiseIntoTheClusterThatReachesIt()
+        {
+            // "edge" comes first and has only one neighbour, so it is first marked as noise; the
+            // core record "c1" then reaches it.
+            var records = new[] { 0.0, 1.5, 2.5, 3.5 }.Select((x, i) => new ClusterDataRecord(i == 0 ? "edge" : "c" + i, new[] { x, 0.0 })).ToList();
+            var provider = new ClusteringDataProvider(records)
+            {
+                VariableLabels = new[] { "x", "y" },
+                VariableInfo = new[] { new ClusterVariableInfo(VariableType.Continuous), new ClusterVariableInfo(VariableType.Continuous) },
+            };
+
+            var result = new DbscanClustering(provider, new DbscanSettings { Epsilon = 2, MinPoints = 3 }, Engine).Cluster(null, CancellationToken.None).GetAwaiter().GetResult();
+
+            Assert.Equal(OperationResultStatus.Success, result.Status);
+            Assert.Equal("0000", TestData.Groups(result.Model));
         }
 
         [Fact]

@@ -42,6 +42,27 @@ namespace Conjoint.Tests
         }
 
         [Fact]
+        public void AttributesWithTheSameLevelsButAnotherLabelAreNotEqual()
+        {
+            var brand = Model()[0];
+            var price = Model()[0];
+            price.Label = "Price";
+
+            Assert.True(brand.Equals(Model()[0]));
+            Assert.Equal(brand.GetHashCode(), Model()[0].GetHashCode());
+            Assert.False(brand.Equals(price));
+        }
+
+        [Fact]
+        public void PiecewiseCoderContinuesTheFirstSegmentBelowTheLowestLevel()
+        {
+            var coder = VariableCoderFactory.That.Create(VariableType.Continuous, VariableCodingMethod.ContinuousPiecewise, new double[] { 0, 5, 10 });
+
+            Assert.Equal(new double[] { -2, 0 }, coder.CodeValue(0));
+            Assert.Equal(new double[] { -4, 0 }, coder.CodeValue(-5));
+        }
+
+        [Fact]
         public void AttributeModelSurvivesXml()
         {
             var serializer = new XmlSerializer(typeof(SerializableAttributeModel));
@@ -67,6 +88,15 @@ namespace Conjoint.Tests
             Assert.Equal(9.5, back[1][1].Value);
             Assert.Equal(AttributeCodingMethod.Linear, back.AttributeCodingMethods[1]);
             Assert.Single(back.Interactions);
+        }
+
+        [Fact]
+        public void InteractionsAddedAsARangeEqualTheSameInteractionsInAnotherOrder()
+        {
+            IAttributeInteractions added = new AttributeInteractionList();
+            added.AddRange(new[] { new AttributeInteraction(1, 2), new AttributeInteraction(0, 1) });
+
+            Assert.Equal(new AttributeInteractionList(new[] { new AttributeInteraction(0, 1), new AttributeInteraction(1, 2) }), added);
         }
     }
 }

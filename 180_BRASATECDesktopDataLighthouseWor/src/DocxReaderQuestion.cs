@@ -753,7 +753,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
                 if (!string.IsNullOrWhiteSpace(text.Text))
                 {
                     // If this is not the first line, make sure the previous has a paragraph.
-                    if (!noParagraphs && !startsWithP)
+                    if (!codeMode && !noParagraphs && !startsWithP)
                     {
                         // When a second non-blank line arrives, the earlier plain text is wrapped
                         // in a paragraph tag so that every line ends up in one. For example, the

@@ -196,7 +196,10 @@ namespace FindAndReplaceModule
                 // The anchor moves to the piece of the first real match, so looping is detected
                 // relative to that match rather than the start position.
                 if (!_foundMatch)
+                {
                     _firstSearchedNodeId = FindAndReplaceableTexts[0].Id;
+                    _firstSearchedCaret = reverseSearch ? Selection.Caret + Selection.Length : Selection.Caret;
+                }
 
                 _foundMatch = true;
 
@@ -320,7 +323,7 @@ namespace FindAndReplaceModule
                 var replacedText = _regex.Replace(selectedText, SearchSettings.ReplaceText);
                 var selectionEnd = Selection.Offset + replacedText.Length;
 
-                if (reverseSearch)
+                if (reverseSearch && selectionEnd > 0)
                     selectionEnd--;
 
                 SetSelectionText(replacedText);

@@ -172,16 +172,16 @@ namespace BRASATEC.Shared.ReportGrid.ClosedXml
             // Local function: Get the number format string for Excel (to indicate precision, etc.)
             string GetNumericFormatString(int precision, CultureInfo locale)
             {
-                // The group separator and decimal point come from the locale, with two digits
-                // after the point unless numericPrecision says otherwise. For example, with
-                // precision 2 and invariant culture the result is "#,##0.00".
+                // Excel format codes always use a comma for grouping and a dot for the decimal
+                // point, with two digits after the point unless numericPrecision says otherwise.
+                // For example, with precision 2 the result is "#,##0.00".
                 if (precision == 0)
                 {
-                    return "#" + locale.NumberFormat.NumberGroupSeparator + "##0";
+                    return "#,##0";
                 }
                 else
                 {
-                    return "#" + locale.NumberFormat.NumberGroupSeparator + "##0" + locale.NumberFormat.NumberDecimalSeparator + new string('0', precision);
+                    return "#,##0." + new string('0', precision);
                 }
             }
 
@@ -194,7 +194,7 @@ namespace BRASATEC.Shared.ReportGrid.ClosedXml
                 }
                 else
                 {
-                    return $"#0{locale.NumberFormat.NumberDecimalSeparator}{new string('0', precision)}%";
+                    return $"#0.{new string('0', precision)}%";
                 }
             }
 
@@ -216,12 +216,12 @@ namespace BRASATEC.Shared.ReportGrid.ClosedXml
                 // the final "#" itself.
                 for (var i = 0; i < locale.NumberFormat.CurrencyGroupSizes.Length; i++)
                 {
-                    ret += locale.NumberFormat.CurrencyGroupSeparator + new string('#', locale.NumberFormat.CurrencyGroupSizes[i]);
+                    ret += "," + new string('#', locale.NumberFormat.CurrencyGroupSizes[i]);
                 }
                 ret = ret.Remove(ret.Length - 1, 1) + '0'; // Then the last numeral is a zero (no hash mark)
                 if (precision > 0)
                 {
-                    ret += locale.NumberFormat.CurrencyDecimalSeparator;
+                    ret += ".";
                     ret += new string('0', precision); // Then the right hand side of the zero is zero
                 }
                 return ret;

@@ -3,6 +3,7 @@ using BRASATEC.Data.MaxDiff.Abstractions;
 using BRASATEC.Extensions.Core;
 using BRASATEC.Shared.SpecializedCollections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
@@ -48,9 +49,9 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
                         {
                             writer.Write(string.Format("{0},{1},{2}", resp.ID, j + 1, k + 1));
                             for (int l = 0; l < task.X.ColumnCount(); ++l)
-                                writer.Write(string.Format(",{0}", task.X[k][l]));
+                                writer.Write(string.Format(CultureInfo.InvariantCulture, ",{0}", task.X[k][l]));
 
-                            writer.WriteLine(string.Format(",{0}", task.Y[k]));
+                            writer.WriteLine(string.Format(CultureInfo.InvariantCulture, ",{0}", task.Y[k]));
                         }
                     }
                 }

@@ -539,8 +539,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // Pairs are set before calibrations, and both use the same preferred index.
             // ConfigureAwait(false) means any code after these awaits may not run on the UI
             // thread, so controls must not be touched there.
+            var lCalNumQuestions = txtCalNumQuestions.TextAsLong;
             await m_oAcaExercise.SetNumACAQuestionsAsync(EQuestionType.Enum.ACA_PAIR, txtParNumQuestions.TextAsLong, m_lPreferredQIdx).ConfigureAwait(false);
-            await m_oAcaExercise.SetNumACAQuestionsAsync(EQuestionType.Enum.ACA_CALIBRATION, txtCalNumQuestions.TextAsLong, m_lPreferredQIdx).ConfigureAwait(false);
+            await m_oAcaExercise.SetNumACAQuestionsAsync(EQuestionType.Enum.ACA_CALIBRATION, lCalNumQuestions, m_lPreferredQIdx).ConfigureAwait(false);
         }
 
         public bool Verify()

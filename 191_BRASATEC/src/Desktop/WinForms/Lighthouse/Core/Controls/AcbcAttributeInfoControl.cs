@@ -89,7 +89,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			oExercise.DeterminePriceLevelValues(out m_dLowValue, out m_dHighValue);
 			// Runs after DeterminePriceLevelValues because the price view shows those defaults in
 			// its note.
-			LevInfoToUI(0);
+			if (m_oAttListIndexInRowOrder.Count > 0)
+				LevInfoToUI(0);
 		}
 
 		// ********************************************************************
@@ -313,7 +314,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			txtUnavailablePartWorthValue.TextAsDouble = m_oExerciseAna.AttListAnaManager.UnavailPartWorthValue;
 
 			// LevInfoToUI is also called at the end of the constructor with row 0. With no
-			// attributes that call would index an empty map.
+			// attributes that call is skipped.
 			if (fpAttInfo_Sheet1.ActiveCell != null && fpAttInfo_Sheet1.ActiveCell.Row.Index >= 0)
 				LevInfoToUI(fpAttInfo_Sheet1.ActiveCell.Row.Index);
 
@@ -999,12 +1000,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			// Attribute coding...
 			for (var lIndex = 0; lIndex < fpAttInfo_Sheet1.RowCount; lIndex++)
 			{
-				// Also indexes by grid row but compares with the summed-price attribute-list
-				// index.
-				m_oExerciseAna.AttListAnaManager.AttListMemberAna[lIndex].Coding = lIndex == m_lSummedPricingAttListIndex
+				// Looks up the member by the row's attribute-list index and compares with the
+				// summed-price row.
+				var oAlmAna = GetAttListMemberAna(m_oAttListIndexInRowOrder[lIndex]);
+				oAlmAna.Coding = lIndex == m_lSummedPricingRow
 					? BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.Linear
 					: BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeCodingMethod.PartWorth;
-				m_oExerciseAna.AttListAnaManager.AttListMemberAna[lIndex].MissingLevels =
+				oAlmAna.MissingLevels =
 					EMissingLevels.Enum.UNDEFINED;
 				m_oExerciseAna.AttListAnaManager.UnavailPartWorthValue = -10.0d;
 			}

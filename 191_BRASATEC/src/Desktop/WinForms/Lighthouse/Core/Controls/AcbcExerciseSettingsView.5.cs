@@ -93,10 +93,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							}
 						}
 
-						// ConfigureAwait(false) means everything after these awaits may run off
-						// the UI thread, including the grid updates and dialogs below.
-						await _lighthouseProject.DataManager.DeleteRunsForExercise(Exercise.Name).ConfigureAwait(false);
-						await _lighthouseProject.DataManager.DeleteSimulations(Exercise.Name).ConfigureAwait(false);
+						// These awaits resume on the UI thread, so the grid updates and dialogs
+						// below stay on it.
+						await _lighthouseProject.DataManager.DeleteRunsForExercise(Exercise.Name);
+						await _lighthouseProject.DataManager.DeleteSimulations(Exercise.Name);
 
 						// A fixed choice (index 0 or 1) or a list name that no longer resolves
 						// counts as zero levels.
@@ -388,7 +388,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 		{
 			// Keys go to the editing control while a cell is being edited, so these shortcuts
 			// apply only when no cell is in edit mode.
-			if (!dgvLevelPrices.CurrentCell.IsInEditMode)
+			if (dgvLevelPrices.CurrentCell != null && !dgvLevelPrices.CurrentCell.IsInEditMode)
 			{
 				if (e.KeyCode == Keys.Delete || e.KeyCode == Keys.Back)
 				{

@@ -89,8 +89,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                             if (indexOfOtherQuestion != -1)
                             {
                                 projectClonedWithOnlyExercise.QuestionManager.Insert(index + 1, projectClonedWithOnlyExercise.QuestionManager[indexOfOtherQuestion]);
-                                projectClonedWithOnlyExercise.QuestionManager.RemoveAt(indexOfOtherQuestion, true);
-                                projectClonedWithOnlyExercise.QuestionManager.RemoveAt(indexOfOtherQuestion, true);
+                                projectClonedWithOnlyExercise.QuestionManager.RemoveAt(indexOfOtherQuestion > index ? indexOfOtherQuestion + 1 : indexOfOtherQuestion, true);
                                 index += 2;
                             }
                             else

@@ -267,7 +267,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 // This reads the old item, m_oCurAttListComboItem, which still holds the previous
                 // list at this point. That is why the assignment below must come after this block.
                 var iCurAttributeCount = 0;
-                var oParentList = ListManager.GetParentListByNameOrDefault(m_oCurAttListComboItem.ToString());
+                var oParentList = m_oCurAttListComboItem == null
+                    ? null
+                    : ListManager.GetParentListByNameOrDefault(m_oCurAttListComboItem.ToString());
                 if (oParentList != null) iCurAttributeCount = oParentList.Count;
                 var iNewAttributeCount = 0;
                 oParentList = ListManager.GetParentListByNameOrDefault(cboAttributeList.SelectedItem.ToString());

@@ -250,7 +250,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                case AcbcAttributeType.Normal:
                   var oAcbcAttr = (AcbcAttribute)oAcbcAttribute;
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).Value = 2 + LevelListNameToComboIdx(oAcbcAttr.LevelListName);
+                  int lListComboIdx = LevelListNameToComboIdx(oAcbcAttr.LevelListName);
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).Value = lListComboIdx >= 0 ? 2 + lListComboIdx : 0;
                   ((DataGridViewIndexableComboBoxCell)dgvAttributes[2, lRow]).Value = SequenceOrderToComboIdx(oAcbcAttr.SequenceOrder);
                   ((DataGridViewIndexableComboBoxCell)dgvAttributes[3, lRow]).Value = PreferenceOrderToComboIdx(oAcbcAttr.PreferenceOrder);
                   ((DataGridViewIndexableComboBoxCell)dgvAttributes[4, lRow]).Value = oAcbcAttr.IncludeInByo ? 0 : 1;

@@ -142,7 +142,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         }
 
         /// <summary>
-        /// UNDEFINED and INFERIOR both map to index 0.
+        /// UNDEFINED, INFERIOR and MISSING map to index 0.
         /// </summary>
         private int MissingLevelsToListIndex(EMissingLevelsEnum enumValue)
         {
@@ -154,7 +154,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     break;
 
                 case EMissingLevelsEnum.MISSING:
-                    toReturn = 2;
+                    toReturn = 0;
                     break;
             }
             return toReturn;

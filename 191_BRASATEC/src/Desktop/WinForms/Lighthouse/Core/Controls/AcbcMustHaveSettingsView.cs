@@ -100,9 +100,9 @@ public class AcbcMustHaveSettingsView : UserControl, IAcbcQuestionSettingsView
         // [2, 5] with at-least labels ["A", "B"] gives {2:"A", 5:"B"}.
         for(int i=0;i<_mustHaveSettings.AttributesWithSequenceOrder.Count;i++)
         {
-            newLeastLabels[_mustHaveSettings.AttributesWithSequenceOrder[i]] = _mustHaveSettings.AtLeastLabels[i];
-            newMostLabels[_mustHaveSettings.AttributesWithSequenceOrder[i]] = _mustHaveSettings.AtMostLabels[i];
-            newLateMostLabelPositions[_mustHaveSettings.AttributesWithSequenceOrder[i]] = _mustHaveSettings.LeastMostLabelLocations[i];
+            newLeastLabels[_mustHaveSettings.AttributesWithSequenceOrder[i]] = LeastLabels[_mustHaveSettings.AttributesWithSequenceOrder[i]];
+            newMostLabels[_mustHaveSettings.AttributesWithSequenceOrder[i]] = MostLabels[_mustHaveSettings.AttributesWithSequenceOrder[i]];
+            newLateMostLabelPositions[_mustHaveSettings.AttributesWithSequenceOrder[i]] = LeastMostLabelPosition[_mustHaveSettings.AttributesWithSequenceOrder[i]];
         }
 
         // Attributes that newly have a sequence order get the default labels and LEFT position.
@@ -130,6 +130,9 @@ public class AcbcMustHaveSettingsView : UserControl, IAcbcQuestionSettingsView
                                                        .Select(kv => kv.Value).ToList();
         _mustHaveSettings.LeastMostLabelLocations = newLateMostLabelPositions.OrderBy(kv => kv.Key)
                                                        .Select(kv => kv.Value).ToList();
+        LeastLabels = newLeastLabels.OrderBy(kv => kv.Key).ToDictionary(kv => kv.Key, kv => kv.Value);
+        MostLabels = newMostLabels.OrderBy(kv => kv.Key).ToDictionary(kv => kv.Key, kv => kv.Value);
+        LeastMostLabelPosition = newLateMostLabelPositions.OrderBy(kv => kv.Key).ToDictionary(kv => kv.Key, kv => kv.Value);
     }
 
     #endregion constructor
@@ -232,7 +235,7 @@ public class AcbcMustHaveSettingsView : UserControl, IAcbcQuestionSettingsView
                                                                             .ToArray());
 
         cboLeastMostLabelPosition.Items.AddRange(new string[] { "Left", "Right" });
-        cboLeastMostLabelPosition.SelectedIndex = EnumToLrOption(mustHaveSettings.LeastMostLabelLocations[0]);
+        cboLeastMostLabelPosition.SelectedIndex = EnumToLrOption(mustHaveSettings.LeastMostLabelLocations.Count > 0 ? mustHaveSettings.LeastMostLabelLocations[0] : mustHaveSettings.LeastMostLabelLocationAllAtts);
         LeastMostLabelPositionAllAtts = mustHaveSettings.LeastMostLabelLocationAllAtts;
         // Selecting index 0 raises LeastMostAttributes_SelectedIndexChanged. That handler returns
         // at once while the mode combo still shows All Attributes or nothing.
@@ -931,6 +934,7 @@ public class AcbcMustHaveSettingsView : UserControl, IAcbcQuestionSettingsView
         cmdApplyLabelSettingsToAll.TabIndex = 44;
         cmdApplyLabelSettingsToAll.Text = "Apply current labels and position to all attributes";
         cmdApplyLabelSettingsToAll.UseVisualStyleBackColor = true;
+        cmdApplyLabelSettingsToAll.Click += new EventHandler(ApplyLabelSettingsToAll_Click);
         //
         // cboLeastMostLabelPosition
         //

@@ -239,9 +239,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
                     Name = m_oAttNamesInRowOrder[lIdx]
 				};
-                // The exclusion list holds attribute list indexes, but lIdx here is a row
-                // position. The two only match when every attribute list entry is an attribute.
-                if (m_oExerciseAna.ByoExcludedAtts.Exists(v => v == lIdx))
+                // The exclusion list holds attribute list indexes, so the row position lIdx is
+                // mapped to its attribute list index before the lookup.
+                int lAttListIndex = m_oAttListIndexInRowOrder[lIdx];
+                if (m_oExerciseAna.ByoExcludedAtts.Exists(v => v == lAttListIndex))
                     oColumnNode.Checked = false;
 				oColumnNodes.Add(oColumnNode);
 			}

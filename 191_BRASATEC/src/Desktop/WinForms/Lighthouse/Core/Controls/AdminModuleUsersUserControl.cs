@@ -26,6 +26,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private bool _initializingUserControls = false;
         private Action _dirtyAction;
         private Timer _typingTimer;
+        private AdminModuleCredentials _typingTarget;
         private readonly List<AdminModuleCredentials> _adminModuleCredentials = new List<AdminModuleCredentials>();
 
         #endregion
@@ -112,6 +113,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         private void UsersListBox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // A pending name edit is written to its own user while the text box still holds it.
+            if (_typingTimer != null && _typingTimer.Enabled)
+            {
+                _typingTimer.Stop();
+                HandleTypingTimerTimeout(_typingTimer, EventArgs.Empty);
+            }
+
             // SelectedIndex is -1 when nothing is selected; the fields are then left as they are
             // and all editing controls are disabled.
             var index = _usersListBox.SelectedIndex;
@@ -216,6 +224,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 _typingTimer.Tick += HandleTypingTimerTimeout;
             }
 
+            _typingTarget = _adminModuleCredentials[_usersListBox.SelectedIndex];
             _typingTimer.Stop();
             _typingTimer.Start();
         }
@@ -224,14 +233,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             if (sender is Timer timer)
             {
-                // Uses the selection at timeout, not at typing, so a name typed just before
-                // switching users lands on the newly selected user.
-                var i = _usersListBox.SelectedIndex;
-                var name = _userNameTextBox.Text.Trim();
-                _adminModuleCredentials[i].UserName = name;
-                // Replacing the item forces the list box to redraw the new display name.
-                _usersListBox.Items[i] = name; //update the lbox so that sorting doesn't get munged up
-                _dirtyAction?.Invoke();
+                // Uses the user that was selected while typing; a deleted user gets nothing.
+                var i = _adminModuleCredentials.IndexOf(_typingTarget);
+                if (i >= 0)
+                {
+                    var name = _userNameTextBox.Text.Trim();
+                    _adminModuleCredentials[i].UserName = name;
+                    // Replacing the item forces the list box to redraw the new display name.
+                    _usersListBox.Items[i] = name; //update the lbox so that sorting doesn't get munged up
+                    _dirtyAction?.Invoke();
+                }
                 timer.Stop();
             }
         }

@@ -388,6 +388,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 		{
 			int lStartLine = 0;
 			int lLine = 0;
+			bool bOverwrite = false;
 
 			try
 			{
@@ -410,7 +411,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                             return;
                         }
 
-                        fpAdvanced_Sheet1.Rows.Clear();
+                        bOverwrite = true;
 
                         lLine = 0;
                     }
@@ -440,6 +441,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     if (_dialogService.Show(importFileDlg) != true)
                     {
                         return;
+                    }
+
+                    if (bOverwrite)
+                    {
+                        fpAdvanced_Sheet1.Rows.Clear();
                     }
 
                     CurDirHelpersRemoveMe.SaveCurDirFromPath(Path.GetDirectoryName(importFileDlg.FileName));
@@ -532,17 +538,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 		private void fpAdvanced_KeyDown(object sender, KeyEventArgs e)
 		{
-			// The modifier test uses HasFlag on the key code, so any key whose code includes the
-			// bits of V, C or X also triggers these actions.
-			if (e.Control && e.KeyCode.HasFlag(Keys.V))
+			// The key code is compared exactly, so only Ctrl with V, C or X triggers these
+			// actions.
+			if (e.Control && e.KeyCode == Keys.V)
 			{
 				cmdPaste_Click(cmdPaste, new EventArgs());
 			}
-			else if (e.Control && e.KeyCode.HasFlag(Keys.C))
+			else if (e.Control && e.KeyCode == Keys.C)
 			{
 				cmdCopy_Click(cmdCopy, new EventArgs());
 			}
-			else if (e.Control && e.KeyCode.HasFlag(Keys.X))
+			else if (e.Control && e.KeyCode == Keys.X)
 			{
 				cmdCut_Click(cmdCut, new EventArgs());
 			}

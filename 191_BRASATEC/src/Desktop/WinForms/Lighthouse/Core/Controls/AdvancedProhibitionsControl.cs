@@ -236,7 +236,7 @@ public class AdvancedProhibitionsControl : UserControl
             var lastDataRow = AdvancedGridLastDataRow();
             // A data row below the first fully blank row means there is a gap. In silent mode this
             // always fails.
-            if (lastDataRow > firstBlankRow)
+            if (firstBlankRow != -1 && lastDataRow > firstBlankRow)
             {
                 if (!silent)
                 {
@@ -315,15 +315,15 @@ public class AdvancedProhibitionsControl : UserControl
     {
         // Routes Ctrl+V, Ctrl+C and Ctrl+X through the button handlers, so the same selection
         // checks, beeps and column recolouring apply.
-        if (e.Control && e.KeyCode.HasFlag(Keys.V))
+        if (e.Control && e.KeyCode == Keys.V)
         {
             PasteButton_Click(_pasteButton, new EventArgs());
         }
-        else if (e.Control && e.KeyCode.HasFlag(Keys.C))
+        else if (e.Control && e.KeyCode == Keys.C)
         {
             CopyButton_Click(_copyButton, new EventArgs());
         }
-        else if (e.Control && e.KeyCode.HasFlag(Keys.X))
+        else if (e.Control && e.KeyCode == Keys.X)
         {
             CutButton_Click(_cutButton, new EventArgs());
         }
@@ -457,8 +457,8 @@ public class AdvancedProhibitionsControl : UserControl
                 }
                 else if (result == 1)
                 {
-                    // Only Cancel aborts here. Both Yes and No go on to clear the table.
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Present("The existing data in the table will now removed.  Are you sure you want to continue?", "Lighthouse Studio", UserInteractionOption.YesNoCancel, UserInteractionIcon.Question) == UserInteractionResult.Cancel)
+                    // Only Yes goes on to clear the table.
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Present("The existing data in the table will now removed.  Are you sure you want to continue?", "Lighthouse Studio", UserInteractionOption.YesNoCancel, UserInteractionIcon.Question) != UserInteractionResult.Yes)
                     {
                         return;
                     }
@@ -566,8 +566,8 @@ public class AdvancedProhibitionsControl : UserControl
             if (File.Exists(dialog.FileName))
             {
                 var msg = "The following file already exists on your computer:\n\n" + dialog.FileName + "\n\nWould you like to overwrite this file?";
-                // Only Cancel stops the export. Yes and No both overwrite the file.
-                if (LighthouseApplicationSingleton.Instance.DialogService.Present(msg, "Lighthouse Studio", UserInteractionOption.YesNoCancel, UserInteractionIcon.Question) == UserInteractionResult.Cancel) return;
+                // Only Yes overwrites the file.
+                if (LighthouseApplicationSingleton.Instance.DialogService.Present(msg, "Lighthouse Studio", UserInteractionOption.YesNoCancel, UserInteractionIcon.Question) != UserInteractionResult.Yes) return;
 
                 var fileInfo = new FileInfo(dialog.FileName);
                 if (fileInfo.IsReadOnly)
@@ -839,7 +839,7 @@ public class AdvancedProhibitionsControl : UserControl
                     _prohibitionsSpread.Focus();
                     if (!bSilent)
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("Levels must be between 0 and {0} for attribute {1}.", AttributeManager[l_Attribute_Int].Count, l_Attribute), "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(l_Attribute_Int <= AttributeManager.Count ? string.Format("Levels must be between 0 and {0} for attribute {1}.", AttributeManager[l_Attribute_Int - 1].Count, l_Attribute) : "Attribute " + l_Attribute + " does not exist.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
                     }
                     return false;
                 }

@@ -1148,7 +1148,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             // issue event to attempt to delete attributes, being vetoed if this is not the correct time to do so
             QueryMessageResult result = await _eventManager.InitiateQueryMessageAsync(
-                EEventMessage.Enum.DELETE_ATTRIBUTES, ExerciseKey, oAtts).ConfigureAwait(false);
+                EEventMessage.Enum.DELETE_ATTRIBUTES, ExerciseKey, oAtts);
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
@@ -1160,7 +1160,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // announce to any listening parties that the 
             // attribute(s) have in fact been deleted
             await _eventManager.InitiateActionMessageAsync(
-                EEventMessage.Enum.DELETE_ATTRIBUTES, ExerciseKey, oAtts).ConfigureAwait(false);
+                EEventMessage.Enum.DELETE_ATTRIBUTES, ExerciseKey, oAtts);
 
             _manualUpdate = true;
             // Rows are removed from the end backwards so the indices still to be checked do not
@@ -1202,7 +1202,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             // issue event to attempt to delete levels, being vetoed if this is not the correct time to do so
             QueryMessageResult result = await _eventManager.InitiateQueryMessageAsync(
-                EEventMessage.Enum.DELETE_LEVELS, ExerciseKey, iAttIdx, oLevels).ConfigureAwait(false);
+                EEventMessage.Enum.DELETE_LEVELS, ExerciseKey, iAttIdx, oLevels);
             if (result.Cancel)
             {
                 if (!string.IsNullOrEmpty(result.Error))
@@ -1214,7 +1214,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // announce to any listening parties that the 
             // level(s) have in fact been deleted
             await _eventManager.InitiateActionMessageAsync(
-                EEventMessage.Enum.DELETE_LEVELS, ExerciseKey, iAttIdx, oLevels).ConfigureAwait(false);
+                EEventMessage.Enum.DELETE_LEVELS, ExerciseKey, iAttIdx, oLevels);
 
             // Rows are removed from the end backwards so the indices still to be checked stay
             // valid.

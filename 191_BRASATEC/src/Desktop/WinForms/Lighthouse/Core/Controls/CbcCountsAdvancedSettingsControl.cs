@@ -46,6 +46,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             this.m_oSettings = oSettings;
 
+            this.lvBanners.ItemCheck -= lvBanners_ItemCheck;
             this.lvBanners.BeginUpdate();
             this.lvBanners.Items.Clear();
 
@@ -70,7 +71,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
 
             // The handler is added after the items are checked, so the initial checks don't re-add
-            // banners. Calling Initialize again would add a second handler.
+            // banners. It is removed at the start of Initialize, so calling it again keeps a single handler.
             this.lvBanners.ItemCheck += lvBanners_ItemCheck;
 
             this.lvBanners.EndUpdate();

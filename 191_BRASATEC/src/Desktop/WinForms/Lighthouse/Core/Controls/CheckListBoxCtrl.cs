@@ -93,6 +93,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         lstItems.SetItemChecked(i, true);
                 }
             }
+
+            // Keep the index list in step with the boxes when names were the source.
+            if (m_oCheckedItemIdxs == null)
+                m_oCheckedItemIdxs = lstItems.CheckedIndices.Cast<int>().ToList();
         }
 
         /// <summary>

@@ -52,8 +52,8 @@ public partial class CvaAttributeRandomizationControl : UserControl
             _ => throw new ArgumentOutOfRangeException(nameof(randomization)),
         };
 
-        LastRandomAtt = firstAttribute;
-        FirstRandomAtt = secondAttribute;
+        FirstRandomAtt = firstAttribute;
+        LastRandomAtt = secondAttribute;
     }
 
     /// <summary>

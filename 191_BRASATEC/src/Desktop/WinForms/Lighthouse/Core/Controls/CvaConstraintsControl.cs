@@ -112,8 +112,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				// indices {1, 3}, removing 3 first keeps row 1 in place.
 				for (int i = iIdxs.Length - 1; i >= 0; i--)
 				{
+					CTuple oSelected = lvConstraints.Items[iIdxs[i]].Tag as CTuple;
 					lvConstraints.Items.RemoveAt(iIdxs[i]);
-					m_oConstraints.Remove(iIdxs[i]);
+					for (int j = 0; j < m_oConstraints.Count; j++)
+					{
+						if (object.ReferenceEquals(m_oConstraints[j], oSelected))
+						{
+							m_oConstraints.Remove(j);
+							break;
+						}
+					}
 				}
 			}
 		}
@@ -298,6 +306,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			}
 
 			ListViewItem oItem = lvConstraints.Items.Add(text);
+			oItem.Tag = oTuple;
 			if ( bSelect )
 			{
 				lvConstraints.SelectedItems.Clear();

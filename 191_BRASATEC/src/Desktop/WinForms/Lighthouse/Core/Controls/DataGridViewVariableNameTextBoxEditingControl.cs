@@ -39,8 +39,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
           }
         }
       }
-      // Suppresses keys whose key code is not a letter or digit.
-      if (!char.IsLetterOrDigit((char) e.KeyValue))
+      // Suppresses keys whose key code is not a letter or digit, other than Backspace and Shift+Insert.
+      if (!char.IsLetterOrDigit((char) e.KeyValue) && e.KeyCode != Keys.Back && !(e.Shift && e.KeyCode == Keys.Insert))
       {
         e.SuppressKeyPress = true;
         SystemSounds.Beep.Play();
@@ -67,7 +67,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
           e.Handled = true;
         }
       }
-      e.Handled = true;
+      if (!char.IsControl(e.KeyChar) && !char.IsLetterOrDigit(e.KeyChar))
+        e.Handled = true;
       base.OnKeyPress(e);
     }
   }

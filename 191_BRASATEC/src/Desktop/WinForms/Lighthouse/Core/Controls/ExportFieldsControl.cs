@@ -147,7 +147,7 @@ public partial class ExportFieldsControl : UserControl
         }
 
         var oSortedFields = DataFields
-            .Where(u => oUploadOrder.ContainsKey(u.ColumnName))
+            .Where(u => oUploadOrder.ContainsKey(u.ColumnName) && !u.ColumnName.Equals("sys_SequentialRespNum"))
             .OrderBy(u => oUploadOrder[u.ColumnName])
             .ToArray();
         // Slots are laid out as: the sequential number first if present, then the fields found in

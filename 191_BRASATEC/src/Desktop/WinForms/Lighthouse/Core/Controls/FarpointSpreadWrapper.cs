@@ -531,10 +531,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
                 if (hasBorderLeft || hasBorderTop || hasBorderRight || hasBorderBottom)
                 {
-                    // LineBorder takes its flags in left, top, right, bottom order, but here they
-                    // are passed as left, right, top, bottom, so a top flag draws the right edge
-                    // and the reverse.
-                    this.ActiveSheet.ActiveCell.Border = new LineBorder(Color.Black, 1, hasBorderLeft, hasBorderRight, hasBorderTop, hasBorderBottom);
+                    // LineBorder takes its flags in left, top, right, bottom order.
+                    this.ActiveSheet.ActiveCell.Border = new LineBorder(Color.Black, 1, hasBorderLeft, hasBorderTop, hasBorderRight, hasBorderBottom);
                 }
 
                 if (cellColor != null)

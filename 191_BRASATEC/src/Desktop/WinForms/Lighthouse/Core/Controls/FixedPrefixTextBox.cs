@@ -18,7 +18,22 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// <summary>
         /// Fixed prefix property: Fixed prefix.
         /// </summary>
-        public string Prefix { get; set; }
+        public string Prefix
+        {
+            get { return m_strPrefix; }
+            set
+            {
+                // The body text is kept and only the leading prefix in the base text is replaced.
+                string body = base.Text.StartsWith(m_strPrefix) ? base.Text.Substring(m_strPrefix.Length) : base.Text;
+                m_strPrefix = value;
+                base.Text = m_strPrefix + body;
+            }
+        }
+
+        /// <summary>
+        /// Backing field of Prefix.
+        /// </summary>
+        private string m_strPrefix = "";
 
         /// <summary>
         /// Color of the fixed prefix: PrefixColor.

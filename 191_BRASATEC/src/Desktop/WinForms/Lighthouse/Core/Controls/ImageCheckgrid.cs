@@ -159,8 +159,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     break;
                 case Keys.Space:
                     CurrentCell.Selected = true;
-                    CurrentCell.Tag = !(bool)CurrentCell.Tag;
-                    CheckSelected((bool)CurrentCell.Tag);
+                    if (CurrentCell.Tag != null)
+                    {
+                        CurrentCell.Tag = !(bool)CurrentCell.Tag;
+                        CheckSelected((bool)CurrentCell.Tag);
+                    }
                     break;
                 default:
                     break;

@@ -258,6 +258,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     // Every message from the check is stored against this row. Point.X holds the
                     // row and Point.Y holds the column, which is the order SetActiveCell expects
                     // when the link is clicked.
+                    _errors.AddRange(verify.Select(r => new KeyValuePair<Point, string>(new Point(row, 1), r.Message)));
+                }
+                else
+                {
                     _warnings.AddRange(verify.Select(r => new KeyValuePair<Point, string>(new Point(row, 1), r.Message)));
                 }
             }

@@ -85,11 +85,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         public void RestoreDefaults()
         {
-            // Builds a fresh settings object and re-runs Initialize on it, so from here on the
-            // handlers write into the new object; a caller holding the old settings reference
-            // never sees the defaults. Each call also adds the ValueChanged handlers again, so one
-            // edit then fires the same handler more than once.
-            Initialize(new MaxDiffLatentClassSettings(), _exercise);
+            // Reads the default values from a fresh settings object and puts them into the
+            // controls; the attached handlers write them into the settings the caller supplied.
+            var defaults = new MaxDiffLatentClassSettings();
+            ctlMinGroups.Value = (defaults.MinGroups).Value;
+            ctlMaxGroups.Value = (defaults.MaxGroups).Value;
+            ctlNumReplications.Value = (defaults.ReplicationCount).Value;
+            ctlMaxIterations.Value = (defaults.MaxIterations).Value;
+            ctlConvergenceLimit.Value = (defaults.ConvergenceLimit).Value;
+            cboTasksToInclude.SelectedIndex = (int)defaults.IncludedResponses;
+            ctlRandomSeed.Value = (defaults.RandomSeed).Value;
         }
 
         /// <summary>

@@ -129,7 +129,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                 this._mergedRowsListView.Items.Add(new ListViewItem(new[]
                 {
-                    string.Join(", ", mergedRowGroup.AttributesInvolved.Select((v) => { return this._newAttLabels[v]; })),
+                    string.Join(", ", mergedRowGroup.AttributesInvolved.Where((v) => v < this._newAttLabels.Count).Select((v) => { return this._newAttLabels[v]; })),
                     mergedRowGroup.MergedRowLabel
                 }));
             }
@@ -159,6 +159,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         private void AddButton_Click(object sender, System.EventArgs e)
         {
+            if (this.Exercise.MergedRowManager == null)
+            {
+                SystemSounds.Beep.Play();
+                return;
+            }
+
             Forms.MergedRowsForm mergedRowsForm = new Forms.MergedRowsForm();
             // The dialog edits a clone, so cancelling leaves the exercise's groups unchanged; only
             // a confirmed result replaces them.

@@ -17,8 +17,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// </summary>
         private bool internalTestPastedString;
         /// <summary>
-        /// Set on any Ctrl key-down. The next KeyPress is swallowed and clears it, so Ctrl
-        /// combinations do not insert their control characters.
+        /// Set on any Ctrl key-down and cleared on any other key-down. The next KeyPress is
+        /// swallowed and clears it, so Ctrl combinations do not insert their control characters.
         /// </summary>
         private bool noValidationCtrlIsDown;
 
@@ -228,6 +228,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         private void txtText_KeyDown(object sender, KeyEventArgs e)
         {
+            noValidationCtrlIsDown = false;
             if (e.Control)
             {
                 // Ctrl+V, X, C and A are handled here with SuppressKeyPress. No KeyPress follows

@@ -450,7 +450,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				UserInteractionOption.YesNoCancel,
 				UserInteractionIcon.Warning);
 
-			if (answer == UserInteractionResult.No)
+			if (answer != UserInteractionResult.Yes)
 			{
 				return;
 			}

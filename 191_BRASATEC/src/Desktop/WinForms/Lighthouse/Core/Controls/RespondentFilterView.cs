@@ -47,6 +47,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
 
             _filtersDataGridView.EndEdit();
+            UpdateFilterSummary();
         }
 
         public void Initialize(ILighthouseProject lighthouseProject, IList<string> respondentFilters, bool showManageFilters)

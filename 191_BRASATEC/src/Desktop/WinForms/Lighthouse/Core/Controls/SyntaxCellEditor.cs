@@ -86,7 +86,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             // Only keyboard starts insert text; mouse starts leave the loaded value as is.
             var keyEventArgs = e as KeyEventArgs;
-            if (keyEventArgs != null)
+            if (keyEventArgs != null && KeyToChar(keyEventArgs.KeyValue) != '\0')
             {
                 // Replaces the selection, so with selectAll the typed key overwrites the old value
                 // rather than appending to it.
@@ -152,7 +152,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
         /// <summary>
         /// Map type 2 asks MapVirtualKeyW for the unshifted character of a virtual key; a key with
-        /// no character maps to zero, which is still inserted.
+        /// no character maps to zero, which is not inserted.
         /// </summary>
         private static char KeyToChar(int keyCode)
         {

@@ -106,6 +106,7 @@ public partial class VariableNameTextBox : UserControl
 			}
 		}
 
+		_isControlKeyCombo = e.Control;
 		if (e.Control)
 		{
 			// Marks the combination so the KeyPress that follows is swallowed. Ctrl+V, X, C and A

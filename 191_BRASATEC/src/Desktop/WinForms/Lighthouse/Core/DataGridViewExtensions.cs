@@ -229,6 +229,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core
         public static void ClipboardPaste(this DataGridView dgv, int lStartRow, int lStartCol)
         {
             var sClipboard = System.Windows.Forms.Clipboard.GetText().Split(new [] { "\r\n" }, System.StringSplitOptions.None);
+            if (sClipboard.Length > 1 && sClipboard[sClipboard.Length - 1].Length == 0)
+                sClipboard = sClipboard.Take(sClipboard.Length - 1).ToArray();
             string[] sLineText = null;
 
             for (var lRow = 0; lRow < sClipboard.Length; lRow++)
@@ -245,7 +247,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core
                         var dgvColumn = dgv.Columns[lCol];
                         // Types with a static TryParse are parsed by reflection. The parsed value
                         // comes back through the out slot, parameters[1].
-                        var method = dgv[lCol, lRowPos].ValueType.GetMethod("TryParse");
+                        var method = dgv[lCol, lRowPos].ValueType.GetMethod("TryParse", new[] { typeof(string), dgv[lCol, lRowPos].ValueType.MakeByRefType() });
                         if (method == null)
                         {
                             // A combo cell only takes text that exactly matches one of its items;

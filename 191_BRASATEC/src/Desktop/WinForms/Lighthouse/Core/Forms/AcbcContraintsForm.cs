@@ -107,7 +107,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void OnFormLoad(object sender, EventArgs e)
         {
             _constraintsDataGridView.ClearSelection();
+            _initializing = true;
             OnSelectedIndexChanged();
+            _initializing = false;
 
             if (GetCurrentAttributeIndex() != _summedPricingAttributeIndex && _constraintsDataGridView.RowCount > 0)
             {
@@ -353,18 +355,20 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 LighthouseApplicationSingleton.Instance.DialogService.Present("Please select any cell in the column to remove a relative preference group column.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
             }
 
-            // Walks the selection backwards. It stops at the first selected cell in the label
-            // column or the first preference column, so at least one set always remains.
-            for (int i = _constraintsDataGridView.SelectedCells.Count - 1; i >= 0; i--)
+            // Walks the selected columns from the right. It stops at the label column or the
+            // first preference column, so at least one set always remains.
+            var columnIndices = _constraintsDataGridView.SelectedCells.Cast<DataGridViewCell>()
+                .Select(c => c.ColumnIndex).Distinct().OrderByDescending(c => c).ToList();
+            for (int i = 0; i < columnIndices.Count; i++)
             {
-                var cell = _constraintsDataGridView.SelectedCells[i];
-                if (cell.ColumnIndex < 2)
+                var columnIndex = columnIndices[i];
+                if (columnIndex < 2)
                 {
                     LighthouseApplicationSingleton.Instance.DialogService.Present("You cannot delete the first or second column.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None, null);
                     break;
                 }
 
-                _constraintsDataGridView.Columns.RemoveAt(cell.ColumnIndex);
+                _constraintsDataGridView.Columns.RemoveAt(columnIndex);
             }
 
             // Back to a single set, so the header drops its number.

@@ -90,9 +90,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 if (response == Desktop.Application.Abstractions.UserInteractionResult.Yes)
                 {
-                    // The selected row index is used directly as the position in _interactions, so
-                    // rows must stay in the same order as the stored pairs.
-                    _interactions.RemoveAt(_interactionsListView.SelectedIndices[0]);
+                    // Each row's Tag holds the position of its pair in _interactions, so skipped
+                    // pairs do not shift which pair is removed.
+                    _interactions.RemoveAt((int)_interactionsListView.SelectedItems[0].Tag);
                     // The rebuild clears the selection, so a second remove needs a fresh
                     // selection.
                     this.InteractionsToUI(-1);
@@ -124,6 +124,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     var item = _interactionsListView.Items.Add(_attributeLabels[att1ListIndex]);
                     item.SubItems.Add(_attributeLabels[att2ListIndex]);
+                    item.Tag = idx;
                 }
             }
 

@@ -641,8 +641,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             x += _priceAdjustmentsGrid.Columns[2].Width;
             _combinationLabel.Left = x;
 
-            // Add rows to fit existing price adjustments
-            _priceAdjustmentsGrid.RowCount = Math.Max(PriceAdjustments.Count, 10);
+            // Add rows to fit existing price adjustments, plus the new row that RowCount counts
+            _priceAdjustmentsGrid.RowCount = Math.Max(PriceAdjustments.Count + 1, 10);
             for (int iPriceAdjustment = 0; iPriceAdjustment < PriceAdjustments.Count; iPriceAdjustment++)
             {
                 int iRow = iPriceAdjustment;

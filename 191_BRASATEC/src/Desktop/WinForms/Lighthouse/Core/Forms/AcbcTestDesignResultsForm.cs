@@ -402,6 +402,8 @@ public partial class AcbcTestDesignResultsForm : Form
             idealStdErrsTask = Task<double[]>.Factory.StartNew(() => GetAcbcTestDesignStdErrs(table, oOmittedLevels, iSummedPriceIdx, oByoExcludedAtts, testdata.AsEnumerable().Any(r => HasScreenerTasksPresent(r, exerciseWithoutProhibitions)), oIdealRespondents));
 
         var stdErrors = GetAcbcTestDesignStdErrs(table, oOmittedLevels, iSummedPriceIdx, oByoExcludedAtts, testdata.AsEnumerable().Any(r => HasScreenerTasksPresent(r, exercise)), respondents, cancellationToken);
+        if (stdErrors == null)
+            throw new OperationCanceledException(cancellationToken);
 
         double[] idealStdErrs = null;
         var paramLabels = table.GetAcbcPartiallyExpandedParameterLabels(oOmittedLevels, true).ToList();

@@ -46,9 +46,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             InitializeComponent();
 
-            // The validator accepts an empty entry but rejects decimals and negatives. A checkbox
+            // The validator rejects an empty entry, decimals and negatives. A checkbox
             // count like "3" passes, while "2.5" or "-1" is reported through LastError.
-            oValidator.AllowEmpty = true;
+            oValidator.AllowEmpty = false;
             oValidator.AllowDecimal = false;
             oValidator.AllowNegative = false;
         }

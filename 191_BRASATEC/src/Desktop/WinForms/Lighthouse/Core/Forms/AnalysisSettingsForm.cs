@@ -171,7 +171,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // Compares this run with the exercise's other runs, skipping this one by Id. Level
             // values are compared with the ACBC flag set only for ACBC analysis types. A null run
             // list gives no incompatible run.
-            var incompatibleRun = _lighthouseProject.DataManager.ReadRunsForExercise(_exercise.Name)?.SingleOrDefault(x => x.Id != AnalysisModel.Id && analysisModelAttributeModel.HasIncompatibleLevelValues(x.GetAttributeModel(), AnalysisModel.AnalysisType.ToExerciseType().GetValueOrDefault() == ExerciseType.Acbc));
+            var incompatibleRun = _lighthouseProject.DataManager.ReadRunsForExercise(_exercise.Name)?.FirstOrDefault(x => x.Id != AnalysisModel.Id && analysisModelAttributeModel.HasIncompatibleLevelValues(x.GetAttributeModel(), AnalysisModel.AnalysisType.ToExerciseType().GetValueOrDefault() == ExerciseType.Acbc));
             if (incompatibleRun != null)
             {
                 var chooseLevelValuesViewModel = new ChooseLevelValuesViewModel(AnalysisModel, incompatibleRun);
@@ -188,7 +188,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     {
                         incompatibleRun.UpdateAttributeTable(analysisModelAttributeModel, true);
 
-                        await _lighthouseProject.DataManager.DeleteAnalysisRunData(incompatibleRun, true).ConfigureAwait(false);
+                        await _lighthouseProject.DataManager.DeleteAnalysisRunData(incompatibleRun, true).ConfigureAwait(true);
                     }
                     else if (chooseLevelValuesViewModel.SelectedRunName == incompatibleRun.Name)
                     {

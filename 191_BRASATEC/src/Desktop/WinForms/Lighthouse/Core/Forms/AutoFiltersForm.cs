@@ -280,7 +280,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 							string strUnused;
 							string strSavedName;
 							_lighthouseProject.NameManager.AddUnique(fullName, NameType.Filter, out strUnused, out strSavedName);
-							var filter = new Filter(strSavedName, info.Name + " = " + valueLabel.Value, fullName.LineBreaksToSpaces());
+							var logic = info.Name + " = " + valueLabel.Value;
+							if (_lighthouseProject.CalvaVelManager.DataManagerSymbolTable.TypeCheckVariableSymbol(info.Name).Types.SingleOrDefault() == CalvaVelType.Boolean)
+							{
+								logic = info.Name + " = " + (((int)valueLabel.Value) != 0 ? "true" : "false");
+							}
+							var filter = new Filter(strSavedName, logic, fullName.LineBreaksToSpaces());
 							FilterManager.Add(filter);
 							++rowsAdded;
 						}
@@ -331,7 +336,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					// If we are adding the filter directly from the merged variable drop downs, we add the filter immediately
 					if(addFilter)
 					{
-						var filter = new Filter(filterName, dataInfo.Name + " = " + valueString, filterName.LineBreaksToSpaces());
+						var filter = new Filter(savedName, dataInfo.Name + " = " + valueString, filterName.LineBreaksToSpaces());
 						FilterManager.Add(filter);
 					}
 					createdCount++;

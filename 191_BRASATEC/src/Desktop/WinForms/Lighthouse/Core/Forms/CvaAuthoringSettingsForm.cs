@@ -1054,9 +1054,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         /// <summary>
         /// Shows a report for the design file already on disk. It never generates a design.
-        /// Verify's false result is ignored here: only exceptions stop the test. Save then runs
-        /// with whatever the controls hold, and int.Parse throws on a non-numeric box, which this
-        /// method does not catch.
+        /// A false result or an exception from Verify stops the test, so Save runs only after the
+        /// controls have passed Verify.
         /// </summary>
         private void TestDesignButton_Click(object a, EventArgs e)
         {
@@ -1068,7 +1067,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             try
             {
-                Verify();
+                if (!Verify())
+                {
+                    return;
+                }
             }
             catch (Exception ex)
             {

@@ -505,7 +505,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 this.DataAnswers[strKey] = strValue;
                 var resultTask =
 	                this.InvokeBrowserForm(() =>
-                        this._parentBrowserForm._webView2.ExecuteScriptAsync($"{{const el = document.getElementById('{strKey}');if(el){{el.value = {strValue};}}}}"));
+                        this._parentBrowserForm._webView2.ExecuteScriptAsync($"{{const el = document.getElementById('{strKey}');if(el){{el.value = {JsonSerializer.Serialize(strValue)};}}}}"));
                 WaitOnTask(resultTask, nameof(AddIdentifier));
             }
 
@@ -680,7 +680,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 this.RawWebPage = JsonSerializer.Deserialize<Object>(resultTask.Result).ToString();
                 // The XHTML namespace is removed so that unqualified XPath such as the one in
                 // FindElement matches the elements.
-                this._htmlDocument.LoadHtml(this.RawWebPage.Replace("xmlns=\"http://www.w3.org/1999/xhtml/\"",string.Empty));;
+                this._htmlDocument.LoadHtml(this.RawWebPage.Replace("xmlns=\"http://www.w3.org/1999/xhtml\"",string.Empty));;
 
                 // HtmlAgilityPack writes the page out as XML (OptionOutputAsXml). The stream is
                 // then rewound and read back as text to fill CurrentPage. If the XML is invalid,

@@ -132,10 +132,26 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 if (_isRemoteServer)
                 {
+                    string adminModuleUrl;
+                    try
+                    {
+                        adminModuleUrl = GetAdminUrl();
+                    }
+                    catch (UriFormatException)
+                    {
+                        LighthouseApplicationSingleton.Instance.DialogService.Present(
+                            "'" + _remoteServerUrl + "' is not a valid url.",
+                            "Lighthouse Studio",
+                            UserInteractionOption.OK,
+                            UserInteractionIcon.Warning);
+
+                        return;
+                    }
+
                     var accumulateCsv = new AccumulateCsvFiles(_lighthouseProject)
                     {
                         DownloadFromServer = true,
-                        AdminModuleUrl = GetAdminUrl()
+                        AdminModuleUrl = adminModuleUrl
                     };
 
                     if (accumulateCsv.AdminModuleUrl == "")

@@ -842,9 +842,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             long[] respondentNumbers = GetRespondentNumbers(selectedRows);
             _dataManager.BeginTransaction();
-            // Because of ConfigureAwait(false), the steps after this await may run on a pool
-            // thread rather than the UI thread.
-            await _dataManager.DeleteRespondentsAsync(respondentNumbers).ConfigureAwait(false);
+            // The steps after this await resume on the UI thread.
+            await _dataManager.DeleteRespondentsAsync(respondentNumbers);
             _dataManager.CommitTransaction();
 
             // Vacuum compacts the database file after the bulk delete.
@@ -1804,12 +1803,18 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                   exercise = _lighthouseProject.MaxDiffManager.ExerciseByName(exerciseName);
                   // MaxDiff exports also pass the exercise's response type to the exporter through
                   // reportKeys.
-                  reportKeys.Add("MaxDiffIncludedResponses", ((MaxDiffExercise)exercise).MaxDiffResponseType);
+                  if (exercise != null)
+                  {
+                    reportKeys.Add("MaxDiffIncludedResponses", ((MaxDiffExercise)exercise).MaxDiffResponseType);
+                  }
                   break;
                 case ExportJobType.MaxDiffCsv:
                   exerciseName = ((MaxDiffCsvExport)exportType).ExerciseName;
                   exercise = _lighthouseProject.MaxDiffManager.ExerciseByName(exerciseName);
-                  reportKeys.Add("MaxDiffIncludedResponses", ((MaxDiffExercise)exercise).MaxDiffResponseType);
+                  if (exercise != null)
+                  {
+                    reportKeys.Add("MaxDiffIncludedResponses", ((MaxDiffExercise)exercise).MaxDiffResponseType);
+                  }
                   break;
                 default:
                   throw new NotImplementedException();
@@ -1848,7 +1853,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             exportType.DataColumnInfo = _dataInfos;
             exportType.UploadSymbols = _uploadSymbols;
-            OperationResult result = await exportType.DoExportAsync(_lighthouseProject, exportJob, respondentRecordList, reportKeys, progress).ConfigureAwait(false);
+            OperationResult result = await exportType.DoExportAsync(_lighthouseProject, exportJob, respondentRecordList, reportKeys, progress);
 
             System.Windows.Forms.Application.DoEvents();
             // The status text written by progress updates during the export becomes the start of

@@ -382,7 +382,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
             }
 
             //Always update rank info because we might have created a new list.
-            m_enumRankVarComboListType = this._lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strRankListName).ListType;
+            m_enumRankVarComboListType = this._lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strRankListName)?.ListType ?? m_enumRankVarComboListType;
             // Marked Modified even on cancel, because the list type is re-read from the project
             // every time the button is used.
             m_enumRankVarComboListTypeMEVStatus = MultiEditValueStatus.Modified;
@@ -416,7 +416,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
             }
 
             //Always update combo info because we might have created a new list.
-            m_enumSelVarComboListType = this._lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strComboListName).ListType;
+            m_enumSelVarComboListType = this._lighthouseProject.ListManager.FirstOrDefault(x => x.Name == m_strComboListName)?.ListType ?? m_enumSelVarComboListType;
             m_enumSelVarComboListTypeMEVStatus = MultiEditValueStatus.Modified;
 
             //Disable combo rand if list is setup that way.

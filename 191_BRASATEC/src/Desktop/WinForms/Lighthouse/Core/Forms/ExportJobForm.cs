@@ -460,7 +460,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       switch (this._dataInfo[f.ColumnName].Owner.Category)
       {
         case DataCategory.OpenEnd:
-        case DataCategory.FreeFormatComboBox:
+        case DataCategory.FreeFormatText:
         case DataCategory.FreeFormatTextArea:
           return true;
 
@@ -573,7 +573,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
               var type = ffq.GetVariable(j).VariableType;
               // Only text-box and text-area free-format variables count as open-ended here.
-              // IsOpenEnd, by contrast, treats combo boxes and text areas as open-ended.
+              // IsOpenEnd likewise treats text boxes and text areas as open-ended.
               if (type == FreeFormatVariableInputType.TEXT || type == FreeFormatVariableInputType.TEXT_AREA)
                 hasOpenEnd = true;
             }

@@ -298,15 +298,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             autoFilterFrm.Initialize(this._lighthouseProject, this._dataInfo);
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(autoFilterFrm, true) == true)
             {
-                // Filters from the sub-dialog are appended to the project list. The grid is then
-                // rebuilt from that list and checked again.
+                // Filters from the sub-dialog are appended to the grid after its last used row. The
+                // grid is then checked again.
                 foreach (Filter currentFilter in autoFilterFrm.FilterManager)
                 {
-                    this._lighthouseProject.FilterManager.Add(currentFilter);
+                    this.AppendFilterToGrid(currentFilter);
                 }
-
-                // Refresh grid
-                this.RefreshFilterGrid();
 
                 // Check Filter logic to Display errors and warnings
                 this.Filters_LeaveCell(null, null);
@@ -323,11 +320,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 foreach (Filter currentFilter in filterLogicBuilderFrm.FilterManager)
                 {
-                    this._lighthouseProject.FilterManager.Add(currentFilter);
+                    this.AppendFilterToGrid(currentFilter);
                 }
-
-                // Refresh grid
-                this.RefreshFilterGrid();
 
                 // Check Filter logic to Display errors and warnings
                 this.Filters_LeaveCell(null, null);
@@ -343,11 +337,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 foreach (Filter currentFilter in customLogicFrm.FilterManager)
                 {
-                    this._lighthouseProject.FilterManager.Add(currentFilter);
+                    this.AppendFilterToGrid(currentFilter);
                 }
-
-                // Refresh grid
-                this.RefreshFilterGrid();
 
                 // Check Filter logic to Display errors and warnings
                 this.Filters_LeaveCell(null, null);
@@ -357,6 +348,25 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void AddBlankRowToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.InsertRow_Click(sender, e);
+        }
+
+        private void AppendFilterToGrid(Filter filter)
+        {
+            var row = this._filtersSpread_Sheet.RowCount;
+            while (row > 0
+                && this._filtersSpread_Sheet.Cells[row - 1, NameColumnIndex].Text.Trim() == ""
+                && this._filtersSpread_Sheet.Cells[row - 1, LogicColumnIndex].Text.Trim() == ""
+                && this._filtersSpread_Sheet.Cells[row - 1, CommentColumnIndex].Text.Trim() == "")
+            {
+                row--;
+            }
+
+            if (row >= this._filtersSpread_Sheet.RowCount)
+                this._filtersSpread_Sheet.AddRows(row, 1);
+
+            this._filtersSpread_Sheet.Cells[row, NameColumnIndex].Text = filter.Name;
+            this._filtersSpread_Sheet.Cells[row, LogicColumnIndex].Text = filter.Logic;
+            this._filtersSpread_Sheet.Cells[row, CommentColumnIndex].Text = filter.Comment;
         }
 
         private void Warnings_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -280,7 +280,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 							strVariablesToDelete = "Are you sure you want to delete ALL " + lbVariables.SelectedItems.Count + " of the selected free format variables?";
 							break;
 					}
-					if (_dialogService.Present(strVariablesToDelete, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNoCancel, Desktop.Application.Abstractions.UserInteractionIcon.Question, null) == Desktop.Application.Abstractions.UserInteractionResult.No)
+					if (_dialogService.Present(strVariablesToDelete, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNoCancel, Desktop.Application.Abstractions.UserInteractionIcon.Question, null) != Desktop.Application.Abstractions.UserInteractionResult.Yes)
 						return;
 				}
 

@@ -493,6 +493,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             this._cancelButton.Size = new global::System.Drawing.Size(89, 25);
             this._cancelButton.TabIndex = 1;
             this._cancelButton.Text = "&Cancel";
+            this._cancelButton.Click += this.CancelButton_Click;
             // 
             // cmdFinish
             // 

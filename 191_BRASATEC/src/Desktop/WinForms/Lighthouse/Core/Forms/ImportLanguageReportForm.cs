@@ -104,10 +104,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms {
 
                 //load file
                 report.AppendLine ("Reading in language file '" + this._translationFilePath + "'...");
-                // A false return from Load stops the import without throwing, so the text box is
-                // never filled.
+                // A false return from Load stops the import without throwing; the report so far is
+                // shown in the text box.
                 if (!await System.Threading.Tasks.Task.Run (() => languageFile.Load (this._translationFilePath), token).ConfigureAwait (true)) {
                     report.AppendLine ("failed");
+                    this.InvokeIfRequired (() => this._reportTextBox.Text = report.ToString ());
                     return;
                 }
                 report.AppendLine ("success");

@@ -438,7 +438,7 @@ public class ListManagerForm : Form, IQuickPrint
         var newName = string.Empty;
         // The pasted list is reselected only when a single list was pasted. After a multi-list
         // paste, nothing is selected.
-        if (List.Count == 1)
+        if (List.Count == 1 && _lighthouseProject.ListManager.Any(x => x == List[0]))
         {
             newName = List[0].Name;
         }

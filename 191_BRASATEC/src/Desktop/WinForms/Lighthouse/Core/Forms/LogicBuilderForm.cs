@@ -338,7 +338,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         ComboBoxCellType oComboBoxCellType = fpBasicLogic_Sheet.Cells[row, BasicValueColumn].CellType as ComboBoxCellType;
                         if (oComboBoxCellType != null)
                         {
-                            int iValue = (int)fpBasicLogic_Sheet.Cells[row, BasicValueColumn].Value;
+                            int iValue = Array.IndexOf(oComboBoxCellType.Items, fpBasicLogic_Sheet.Cells[row, BasicValueColumn].Value);
                             value = oComboBoxCellType.ItemData[iValue];
                         }
                         evaluationRow = "(" + field + " " + oper + " " + value + ")";

@@ -232,7 +232,7 @@ Form
 		// A label that matches any existing item Name, including the selected item's own, is not
 		// written back. An edit that would duplicate a label leaves the stored label at its last
 		// unique value while the text box shows the duplicate.
-		if( lvLoopSets.Items.Find( txtLoopLabel.Text, false ).Length != 0 )
+		if( string.IsNullOrEmpty( txtLoopLabel.Text ) || lvLoopSets.Items.Find( txtLoopLabel.Text, false ).Length != 0 )
 		{
 			return;
 		}
@@ -241,6 +241,7 @@ Form
 
 		lvLoopSets.BeginUpdate();
 		lvLoopSets.SelectedItems[ 0 ].SubItems[ 0 ].Text = txtLoopLabel.Text;
+		lvLoopSets.SelectedItems[ 0 ].Name = txtLoopLabel.Text;
 		lvLoopSets.EndUpdate();
 		lvLoopSets.Select();
 	}

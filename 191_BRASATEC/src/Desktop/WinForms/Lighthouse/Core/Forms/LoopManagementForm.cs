@@ -297,7 +297,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // below runs. If the list check then fails, that name stays reserved even though
                 // no loop was inserted for it.
                 if (!this._lighthouseProject.NameManager.AddUnique(
-                    oNewLoop.Name, NameType.Question, out string errorMessage, out uniqueName, false))
+                    oNewLoop.Name, NameType.Loop, out string errorMessage, out uniqueName, false))
                 {
                     Cursor.Current = Cursors.Default;
                     LighthouseApplicationSingleton.Instance.DialogService.Present(

@@ -190,7 +190,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             // Column 2 is the pencil column, which opens the HTML editor on the row's text. A null
             // cell opens as empty text.
-            if(e.ColumnIndex == 2)
+            if(e.ColumnIndex == 2 && e.RowIndex >= 0)
             {
                 string expr = dgvIndirectText.Rows[e.RowIndex].Cells[1].Value == null ? "" : dgvIndirectText.Rows[e.RowIndex].Cells[1].Value.ToString();
 
@@ -292,6 +292,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (LighthouseApplicationSingleton.Instance.DialogService.Show(frmSettings, true) == true)
             {
                 ResponsesFormatting = frmSettings.FormattedText;
+                txtEditorResponseOptions.FormattedText = ResponsesFormatting;
             }
         }
 

@@ -84,11 +84,11 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		{
 			NumberOfItems = predefinedList.Count;
 		}
-		else if (_itemsQuestionListUserControl.List is ConstructedList constructedList && GenerationType == MaxDiffDesignGenerationType.Pregenerated)
+		else if (_itemsQuestionListUserControl.List is ConstructedList constructedList && GenerationType == MaxDiffDesignGenerationType.Pregenerated && _listManager.GetParentListByNameOrDefault(constructedList.Parent) is PredefinedList parentList)
 		{
 			// SetListLength caps a pregenerated constructed list: a parent of 20 items with an
 			// argument of 12 gives 12 items; with no argument the parent count is used alone.
-			NumberOfItems = Math.Min(_listManager.GetParentListByNameOrDefault(constructedList.Parent).Count, _setListLengthArgument ?? int.MaxValue);
+			NumberOfItems = Math.Min(parentList.Count, _setListLengthArgument ?? int.MaxValue);
 		}
 		predefinedOrConstructedMultiPanel.SelectedPage = (IsPredefined ? predefinedPanel : constructedPanel);
 		GenerationType = _exercise.DesignParams.GenerationType;

@@ -42,6 +42,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void Ok_Click(object sender, System.EventArgs e)
         {
+            if (_treatmentVariable.SelectedIndex < 0)
+            {
+                return;
+            }
+
             DialogResult = OK;
             Close();
         }

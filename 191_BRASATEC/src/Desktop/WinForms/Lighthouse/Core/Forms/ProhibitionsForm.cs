@@ -815,7 +815,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // 
             // _printButton
             // 
-            this._printButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this._printButton.DialogResult = System.Windows.Forms.DialogResult.None;
             this._printButton.Image = global::LighthouseStudio.Core.Properties.Resources.printer_16;
             this._printButton.Location = new System.Drawing.Point(34, 546);
             this._printButton.Name = "_printButton";
@@ -827,7 +827,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // 
             // _helpButton
             // 
-            this._helpButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this._helpButton.DialogResult = System.Windows.Forms.DialogResult.None;
             this._helpButton.Image = global::LighthouseStudio.Core.Properties.Resources.button_help_16;
             this._helpButton.Location = new System.Drawing.Point(3, 546);
             this._helpButton.Name = "_helpButton";

@@ -1149,7 +1149,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			if (!m_bRefreshingQuotaCellSettings && m_oSelectedQuotaCells.Count == 1)
 			{
 				clsQuotaCell = m_oSelectedQuotaCells[0];
-				clsQuotaCell.AlwaysQualify = optQualifyIfTrue.Checked;
+				clsQuotaCell.AlwaysQualify = !optQualifyIfTrue.Checked;
 				lIndex       = Question.QuotaCells.NameToIdx(m_oSelectedQuotaCells[0].Name);
 				lvQuotaCells.Items[lIndex].SubItems[3].Text = clsQuotaCell.Logic;
 			}
@@ -1397,7 +1397,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			m_oSelectedQuotaCells.RemoveAll();
 			// Other listeners are told about the deletion, with the names of all removed cells,
 			// only after the local removal is done.
-			await this._eventManager.InitiateActionMessageAsync(EEventMessage.Enum.DELETE_QUOTA_CELLS, deletedQuotaCellNames).ConfigureAwait(false);
+			await this._eventManager.InitiateActionMessageAsync(EEventMessage.Enum.DELETE_QUOTA_CELLS, deletedQuotaCellNames);
 
 			// Refresh the settings for the quota cell, if it still exists.
 
@@ -2117,7 +2117,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 		async System.Threading.Tasks.Task SaveAsync()
 		{
-			await this.SaveCurrentQuotaCellSelectionAsync().ConfigureAwait(false);
+			await this.SaveCurrentQuotaCellSelectionAsync();
 
 			Question.DisqualifiedQuestion = cboDisqualifiedQuestion.Text;
 
@@ -2174,7 +2174,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				{
 					// Listeners are told about the rename before the cell takes the new name.
 					// VerifyCurrentQuotaCellNameAsync is expected to have approved the name first.
-					await this._eventManager.InitiateActionMessageAsync(EEventMessage.Enum.RENAME_QUOTA_CELL, strOldName, strNewName).ConfigureAwait(false);
+					await this._eventManager.InitiateActionMessageAsync(EEventMessage.Enum.RENAME_QUOTA_CELL, strOldName, strNewName);
 				}
 
 				oQuotaCell.Name = strNewName;
@@ -2354,7 +2354,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				{
 					// The rename is offered to the listeners as a query. Any of them can cancel it
 					// and give the reason shown to the user.
-					var result = await this._eventManager.InitiateQueryMessageAsync(EEventMessage.Enum.RENAME_QUOTA_CELL, strCurrentQuotaCellName, strNewQuotaCellName).ConfigureAwait(false);
+					var result = await this._eventManager.InitiateQueryMessageAsync(EEventMessage.Enum.RENAME_QUOTA_CELL, strCurrentQuotaCellName, strNewQuotaCellName);
 					if (result.Cancel)
 					{
 						bValid = false;

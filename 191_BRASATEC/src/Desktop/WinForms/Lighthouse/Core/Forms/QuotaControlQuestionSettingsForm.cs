@@ -305,17 +305,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void QuotaCellsListView_KeyDown(object sender, KeyEventArgs e)
         {
-            // KeyData is tested with HasFlag, so extra modifiers such as Shift still count. Each
+            // KeyCode is compared without the modifiers, so extra modifiers such as Shift still count. Each
             // shortcut runs only when its button is enabled, the same as clicking the button.
-            if (e.Control && e.KeyData.HasFlag(Keys.X))
+            if (e.Control && e.KeyCode == Keys.X)
             {
                 if (_cutButton.Enabled) CutButton_Click(_cutButton, new EventArgs());
             }
-            else if (e.Control && e.KeyData.HasFlag(Keys.C))
+            else if (e.Control && e.KeyCode == Keys.C)
             {
                 if (_copyButton.Enabled) CopyButton_Click(_copyButton, new EventArgs());
             }
-            else if (e.Control && e.KeyData.HasFlag(Keys.V))
+            else if (e.Control && e.KeyCode == Keys.V)
             {
                 if (_pasteButton.Enabled) PasteButton_Click(_pasteButton, new EventArgs());
             }
@@ -1052,9 +1052,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (!_refreshingQuotaCellSettings && _selectedQuotaCells.Count == 1)
                 {
                     oQuotaCell = _selectedQuotaCells[0];
-                    // This stores true, because this branch only runs when optQualifyIfTrue is
+                    // This stores false, because this branch only runs when optQualifyIfTrue is
                     // checked.
-                    oQuotaCell.AlwaysQualify = optQualifyIfTrue.Checked;
+                    oQuotaCell.AlwaysQualify = !optQualifyIfTrue.Checked;
                     iIndex = Question.QuotaCells.IndexOf(x => x.Name == _selectedQuotaCells[0].Name);
                     _quotaCellsListView.Items[iIndex].SubItems[3].Text = oQuotaCell.Logic;
                 }
@@ -1285,8 +1285,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         Cursor = Cursors.WaitCursor;
                     }
                 }
+            }
 
-                DeleteQuotaCellByName(strName);
+            foreach (QuotaCell oSelectedQuotaCell in _selectedQuotaCells)
+            {
+                DeleteQuotaCellByName(oSelectedQuotaCell.Name);
             }
 
             // _selectedQuotaCells still holds the deleted cells here, because
@@ -1938,7 +1941,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// </summary>
         private void SelectDisqualifiedQuestion()
         {
-            bool bFound = false;
+            bool bFound = false, bPrevManual = _manualQuotaControlTab;
+            _manualQuotaControlTab = true;
 
             for (int ii = 0; ii < cboDisqualifiedQuestion.Items.Count; ii++)
             {
@@ -1954,6 +1958,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 cboDisqualifiedQuestion.SelectedIndex = 0;
             }
+            _manualQuotaControlTab = bPrevManual;
         }
 
         /// <summary>
@@ -2617,6 +2622,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             cboDisqualifiedQuestion.Name = "cboDisqualifiedQuestion";
             cboDisqualifiedQuestion.Size = new System.Drawing.Size(150, 21);
             cboDisqualifiedQuestion.TabIndex = 3;
+            cboDisqualifiedQuestion.SelectedIndexChanged += new EventHandler(DisqualifiedQuestion_SelectedIndexChanged);
             // 
             // _quotaCellsGroupBox
             // 

@@ -530,7 +530,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					{
 						if (cboConstructedLists.Items[i].Equals(_randomizedBlock.ConstructedList))
 						{
+							_resettingConstructedListIndex = true;
 							cboConstructedLists.SelectedIndex = i;
+							_resettingConstructedListIndex = false;
 							break;
 						}
 					}

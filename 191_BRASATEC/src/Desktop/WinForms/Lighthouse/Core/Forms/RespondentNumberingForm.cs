@@ -202,12 +202,20 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // element.
             Parallel.For(n, size, i =>
             {
-                // The indexer throws if a field in the upload order has no DataInfo entry.
-                // Leftover fields use TryGetValue instead.
-                var oInfo = DataInfo[oSortedFields[i].ColumnName];
-                m_questionnaireItems[i] = new ListViewItem(oInfo.Name) { Name = oInfo.Name };
-                m_questionnaireItems[i].SubItems.Add(oInfo.Owner.Category.ToDescription());
-                m_questionnaireItems[i].SubItems.Add(DataTypeLabel(oInfo));
+                // A field in the upload order may have no DataInfo entry, like the sequential
+                // respondent number. It is then shown the same way as a leftover field.
+                if (DataInfo.TryGetValue(oSortedFields[i].ColumnName, out var oInfo) && (oInfo.Owner != null))
+                {
+                    m_questionnaireItems[i] = new ListViewItem(oInfo.Name) { Name = oInfo.Name };
+                    m_questionnaireItems[i].SubItems.Add(oInfo.Owner.Category.ToDescription());
+                    m_questionnaireItems[i].SubItems.Add(DataTypeLabel(oInfo));
+                }
+                else
+                {
+                    m_questionnaireItems[i] = new ListViewItem(oSortedFields[i].ColumnName) { Name = oSortedFields[i].ColumnName };
+                    m_questionnaireItems[i].SubItems.Add("Unknown");
+                    m_questionnaireItems[i].SubItems.Add(DataTypeLabel(oSortedFields[i]));
+                }
             });
 
             var oLeftOvers = DataFields.Where(u => ((!oUploadOrder.ContainsKey(u.ColumnName)) && (!u.ColumnName.Equals("sys_SequentialRespNum")))).ToArray();

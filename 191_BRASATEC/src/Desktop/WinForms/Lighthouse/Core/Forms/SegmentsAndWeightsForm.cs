@@ -176,7 +176,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 long tempValue;
                 // Whole numbers are stored as long, anything else as double. For "1", "2", "3"
                 // every category is a long and DataType becomes long; one "1.5" makes that
-                // category a double and leaves DataType as it was.
+                // category a double and DataType becomes double.
                 if (long.TryParse(theValue, out tempValue))
                 {
                     theSegment.Categories.Add(new KeyValuePair<string, ValueType>(fpSegment_Sheet.GetCellValue(rIndex,0), tempValue));
@@ -184,6 +184,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 else
                 {
                     theSegment.Categories.Add(new KeyValuePair<string, ValueType>(fpSegment_Sheet.GetCellValue(rIndex, 0), theValue.ToDouble(false)));
+                    theSegment.DataType = typeof (double);
                     dataTypeSet = true;
                 }
             }

@@ -1071,7 +1071,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             x2.Tag = "707";
             var x3 = new ListViewItem(new string[]{
             "cgi-bin",
-            "101"}, -1);
+            "701"}, -1);
             x3.Tag = "701";
             var x4 = new ListViewItem(new string[]{
             "graphics and sub folders",

@@ -376,8 +376,13 @@ public class SyntaxEditorForm : Form
             _dialogService.Present("Please enter a number no larger than 9999.", "Lighthouse Studio", UserInteractionOption.OK);
             return MakeComboboxInput(oSelectVar);
         }
-        // int.Parse runs only after the numeric and length checks above.
-        int iNumOptions = int.Parse(val);
+        // The count is parsed only after the numeric and length checks above; a value that is not
+        // a whole number reopens the options dialog.
+        if (!int.TryParse(val, out int iNumOptions))
+        {
+            _dialogService.Present("Please enter a whole number.", "Lighthouse Studio", UserInteractionOption.OK);
+            return MakeComboboxInput(oSelectVar);
+        }
         StringBuilder s = new StringBuilder("<select name=\"" + oSelectVar.Name + "\" id=\"" + oSelectVar.Name + "\">" + Environment.NewLine);
         // The first option has an empty value and is preselected, so the control starts with no
         // real answer chosen; options are then numbered from 1.

@@ -96,9 +96,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 _ => throw new ArgumentOutOfRangeException(nameof(terminatingQuestion))
             };
             _redirectButtonTextBox.Text = Question.RedirectButtonText;
-            // NumericUpDown throws if the stored delay is outside 1 to 60, so a stored value of 0
-            // stops Initialize here.
-            _redirectDelayUpDown.Value = Question.RedirectDelay;
+            // NumericUpDown throws if the stored delay is outside 1 to 60, so the stored value is
+            // kept within the control's limits.
+            _redirectDelayUpDown.Value = Math.Min(Math.Max(Question.RedirectDelay, _redirectDelayUpDown.Minimum), _redirectDelayUpDown.Maximum);
             txtLinkUrl.Text = Question.RedirectUrl;
 
             ctlQuestWidth.Text = Question.QuestWidth;

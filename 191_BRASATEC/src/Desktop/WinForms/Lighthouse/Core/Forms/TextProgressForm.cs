@@ -67,7 +67,7 @@ internal partial class TextProgressForm : Form, IProgress<ProgressUpdate>
 
 	}
 
-	private void TextProgressForm_Activated(object sender, EventArgs e)
+	private async void TextProgressForm_Activated(object sender, EventArgs e)
 	{
 		// Label updates pump messages through DoEvents, so Activated can fire again mid-run; this
 		// flag keeps the action from starting twice.
@@ -76,7 +76,7 @@ internal partial class TextProgressForm : Form, IProgress<ProgressUpdate>
 			_isRunnning = true;
 			try
 			{
-				Action?.Invoke();
+				await (Action?.Invoke() ?? Task.CompletedTask);
 				this.DialogResult = _cancelPending ? DialogResult.Cancel : DialogResult.OK;
 			}
 			catch (Exception ex)
@@ -122,7 +122,7 @@ internal partial class TextProgressForm : Form, IProgress<ProgressUpdate>
 		this._isRunnning = true;
 		try
 		{
-			this.Action?.Invoke();
+			(this.Action?.Invoke() ?? Task.CompletedTask).GetAwaiter().GetResult();
 			// A cancel request made at any point before the action returns yields Cancel, even if
 			// the work finished.
 			e.Cancel = worker.CancellationPending;

@@ -216,9 +216,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
 				// SW-12384 - Save the uploaded admin module url                
 				ServerSettings.AdminModuleURL = results.SurveyUrl + "/admin.html";
-				// The direct respondent link is taken from the pre-test page URL that the links
+				// The direct respondent link is taken from the respondent URL that the links
 				// function returns.
-				DirectRespondentLink = preTestPageUrl;
+				DirectRespondentLink = respondentUrl;
 
 				SurveyLinksViewModel links = new SurveyLinksViewModel(surveyUrl, respondentUrl, adminUrl, () =>
 				{

@@ -185,7 +185,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			fpConstraints.ClearSelection();
 			// The summed-price view hides the grid, so a preselected cell is only useful for other
 			// attributes.
-			if (GetAttListIndex() != m_lSummedPricingAttListIndex)
+			if (GetAttListIndex() != m_lSummedPricingAttListIndex && fpConstraints.RowCount > 0)
 			{
 				fpConstraints.Rows[0].Cells[1].Selected = true;
 			}

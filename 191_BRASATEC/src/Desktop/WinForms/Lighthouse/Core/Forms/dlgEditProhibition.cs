@@ -234,9 +234,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				lRow = fpProhib_Sheet.ActiveRowIndex;
 				lColumn = fpProhib_Sheet.ActiveColumnIndex;
 
-                for (int i = 0; i < (fpProhib_Sheet.RowCount - 1); i++)
+                for (int i = 0; i < fpProhib_Sheet.RowCount; i++)
 				{
-                    for (int j = 0; j < (fpProhib_Sheet.ColumnCount - 1); j++)
+                    for (int j = 0; j < fpProhib_Sheet.ColumnCount; j++)
 					{                                              
 						fpProhib_Sheet.Cells[i, j].Value = 0;						
 					}

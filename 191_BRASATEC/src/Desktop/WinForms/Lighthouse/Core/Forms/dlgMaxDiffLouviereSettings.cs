@@ -110,8 +110,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             if (dgvIndirectText.SelectedCells.Count > 0)
             {
-                btMoveItemUp.Enabled = (dgvIndirectText.Rows.IndexOf(dgvIndirectText.SelectedCells[0].OwningRow) != 0);
-                btMoveItemDown.Enabled = (dgvIndirectText.Rows.IndexOf(dgvIndirectText.SelectedCells[0].OwningRow) != dgvIndirectText.Rows.Count - 1);
+                btMoveItemUp.Enabled = (e.RowIndex != 0);
+                btMoveItemDown.Enabled = (e.RowIndex != dgvIndirectText.Rows.Count - 1);
             }
         }
 
@@ -187,7 +187,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var OldCursor = System.Windows.Forms.Cursor.Current;
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             SawtoothClipboardData objClip = new SawtoothClipboardData(true);
-            objClip.Text = dgvIndirectText.SelectedCells[0].Value.ToString();
+            objClip.Text = (dgvIndirectText.SelectedCells[0].Value == null) ? "" : dgvIndirectText.SelectedCells[0].Value.ToString();
             // The cell is cleared only after the clipboard write succeeds, so a failed cut keeps
             // the text.
             if (objClip.SetClipboardData(null) == true) 
@@ -207,7 +207,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var OldCursor = System.Windows.Forms.Cursor.Current;
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             var objClip = new SawtoothClipboardData(true);
-            objClip.Text = dgvIndirectText.SelectedCells[0].Value.ToString();
+            objClip.Text = (dgvIndirectText.SelectedCells[0].Value == null) ? "" : dgvIndirectText.SelectedCells[0].Value.ToString();
             if (objClip.SetClipboardData(null) == false)
                 System.Media.SystemSounds.Beep.Play();
             System.Windows.Forms.Cursor.Current = OldCursor;
@@ -236,7 +236,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 frm.Initialize(_dialogService, ResponsesFormatting, null, true);
                 if (_dialogService.Show(frm, true) == true)
+                {
                     ResponsesFormatting = frm.FormattedText;
+                    txtEditorResponseOptions.FormattedText = ResponsesFormatting;
+                }
             }
         }
 

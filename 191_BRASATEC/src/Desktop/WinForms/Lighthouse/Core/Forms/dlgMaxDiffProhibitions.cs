@@ -142,6 +142,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void cmdImport_Click(object sender, EventArgs e)
         {
+            Utf8File reader = null;
             try
             {
                 // The warning is only shown when there is something to lose; an empty list imports
@@ -174,8 +175,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     file = inputFile.FileName;
                 }
 
-                var reader = new Utf8File();
-                reader.OpenForRead(file);
+                var openedReader = new Utf8File();
+                openedReader.OpenForRead(file);
+                reader = openedReader;
                 // Existing prohibitions are cleared only after the file opens, so a failure to
                 // open leaves them unchanged; a failure later on clears them all in the catch
                 // block.
@@ -239,6 +241,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 }
 
                 reader.Close();
+                reader = null;
                 RefreshProhibitions();
                 this.Cursor = Cursors.Default;
                 _dialogService.Present("The prohibitions were imported successfully.", "Lighthouse Studio",
@@ -246,6 +249,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             catch (Exception ex)
             {
+                reader?.Close();
                 // A bad line anywhere discards every pair read so far, so an import is never left
                 // partly applied.
                 RemoveAllProhibitions();

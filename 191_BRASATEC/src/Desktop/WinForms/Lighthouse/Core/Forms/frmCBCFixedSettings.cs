@@ -373,9 +373,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				for ( lColIdx = 0; lColIdx < fpFixedTask.Sheets[0].ColumnCount; lColIdx++ )
 				{
 					Int32 lConceptIdx = lColIdx;
-					// The cast expects every cell to hold an int. RefreshTask always writes one,
-					// either a level index or -1.
-					int lAttLevIdx = (int) fpFixedTask.Sheets[0].Cells[lRowIdx, lColIdx].Value;
+					// The cast expects every cell to hold an int or be empty. RefreshTask writes
+					// either a level index or -1, and an empty cell is read as -1.
+					int lAttLevIdx = (int) (fpFixedTask.Sheets[0].Cells[lRowIdx, lColIdx].Value ?? -1);
 					if ( lAttLevIdx >= 0 )
 					{
 						// Reverses the N/A shift from GetAttLevIdx. For example, drop-down index 3

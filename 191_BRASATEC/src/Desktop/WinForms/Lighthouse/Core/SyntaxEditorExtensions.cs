@@ -54,6 +54,7 @@ public static class SyntaxEditorExtensions
         {
             // if selection does not start and end with the tag, inset tags around the selection
             int selectionOffset = syntaxEditor.SelectedView.Selection.FirstOffset;
+            int selectionLength = syntaxEditor.SelectedView.Selection.Length;
             // The selection's first offset is captured first, because the insert changes the
             // selection.
             syntaxEditor.SelectedView.InsertSurroundingText(DocumentModificationType.KeyLike,
@@ -62,7 +63,7 @@ public static class SyntaxEditorExtensions
             // Example: "x" with "<b>" and "</b>" gives a range of 3 + 1 + 4 = 8 from the old
             // offset.
             syntaxEditor.SelectedView.Selection.SelectRange(selectionOffset,
-                startTag.Length + syntaxEditor.SelectedView.SelectedText.Length + endTag.Length);
+                startTag.Length + selectionLength + endTag.Length);
             // re-select the original selection, this insertion command
             // selects all of the inserted text, the new text length is the original plus the lengths of the tags
         }

@@ -206,12 +206,18 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Core {
             //
             // https://learn.microsoft.com/dotnet/desktop/wpf/advanced/binding-sources-overview#scenario-2-properly-converted-data
             if (d is ActiproSyntaxEditorWrapper syntaxEditorWrapper) {   // if
+                if (syntaxEditorWrapper._windowsFormsHost.Tag != null) {
+                    return;
+                }
                 // The Tag flag suppresses the SelectionChanged event raised by moving the caret
                 // and selecting the range. Without it, a half-applied selection would be written
                 // back to the source.
                 try {
                     syntaxEditorWrapper._windowsFormsHost.Tag = true;
                     Selection v = (Selection)e.NewValue;
+                    if (v == null) {
+                        return;
+                    }
                     // The caret is placed first and the range selected afterwards. The incoming
                     // Caret value is not applied; the caret ends wherever SelectRange leaves it.
                     syntaxEditorWrapper._syntaxEditor.Caret.Offset = v.Offset;
@@ -534,11 +540,16 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Core {
             if (_windowsFormsHost.Tag == null) {
                 // FirstOffset is used rather than the anchor, so Offset is always the lower end
                 // even for a backwards selection.
-                EditorSelection = new Selection(
-                    _syntaxEditor.SelectedView.Selection.FirstOffset,
-                    _syntaxEditor.SelectedView.Selection.Length,
-                    _syntaxEditor.Caret.Offset
-                );
+                try {
+                    _windowsFormsHost.Tag = true;
+                    EditorSelection = new Selection(
+                        _syntaxEditor.SelectedView.Selection.FirstOffset,
+                        _syntaxEditor.SelectedView.Selection.Length,
+                        _syntaxEditor.Caret.Offset
+                    );
+                } finally {
+                    _windowsFormsHost.Tag = null;
+                }
                 BindingExpression expression = BindingOperations.GetBindingExpression(this, EditorSelectionProperty);
                 expression?.UpdateSource();
             }

@@ -63,7 +63,9 @@ namespace BRASATEC.LighthouseStudio.Classes.JintClasses
                     System.Windows.Forms.Application.DoEvents();
                     // The length is measured from FirstOffset; for example, FirstOffset 10 and
                     // value 5 put the end at offset 15.
-                    Control.SelectedView.Selection.EndOffset = Control.SelectedView.Selection.FirstOffset + value;
+                    int firstOffset = Control.SelectedView.Selection.FirstOffset;
+                    Control.SelectedView.Selection.StartOffset = firstOffset;
+                    Control.SelectedView.Selection.EndOffset = firstOffset + value;
                 });
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -100,7 +101,9 @@ namespace BRASATEC.LighthouseStudio.Classes.Library
 
             // An existing destination is deleted first, so a rename onto an existing sibling
             // replaces that sibling's contents.
-            if (Directory.Exists(destPath) && !PathHelpers.TryDeleteDirectory(destPath, true))
+            bool sameFolder = string.Equals(Path.GetFullPath(srcPath), Path.GetFullPath(destPath),
+                StringComparison.OrdinalIgnoreCase);
+            if (!sameFolder && Directory.Exists(destPath) && !PathHelpers.TryDeleteDirectory(destPath, true))
             {
                 throw new IOException("Directory '" + destPath + "' could not be deleted.");
             }

@@ -41,14 +41,20 @@ namespace BRASATEC.LighthouseStudio.Classes.Library
             {
                 try
                 { 
-                    // An existing file is deleted before saving, and any failure in the setter is
-                    // swallowed, so callers get no signal that the write did not happen.
+                    // The data is first saved to a temporary file that then replaces any existing file,
+                    // and any failure in the setter is swallowed, so callers get no signal that the
+                    // write did not happen.
                     var filePath = XmlDataPath;
+                    var tempPath = filePath + ".tmp";
+                    value.Save(tempPath);
                     if (System.IO.File.Exists(filePath))
                     {
-                        System.IO.File.Delete(filePath);
+                        System.IO.File.Replace(tempPath, filePath, null);
                     } 
-                    value.Save(filePath);
+                    else
+                    {
+                        System.IO.File.Move(tempPath, filePath);
+                    }
                 }
                 catch (Exception)
                 {

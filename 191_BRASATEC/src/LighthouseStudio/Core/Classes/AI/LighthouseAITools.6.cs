@@ -470,30 +470,36 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 
             // Each kind has its own manager, so the type picks which collection to search. An
             // unknown type returns before the name registry is touched.
+            string found;
             switch (exerciseType)
             {
                 case "ACA":
-                    _project.AcaManager.RemoveByName(name);
+                    found = _project.AcaManager.Cast<AcaExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (found != null) _project.AcaManager.RemoveByName(found);
                     break;
                 case "ACBC":
-                    _project.AcbcManager.RemoveByName(name);
+                    found = _project.AcbcManager.Cast<AcbcExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (found != null) _project.AcbcManager.RemoveByName(found);
                     break;
                 case "CBC":
-                    _project.CbcManager.RemoveByName(name);
+                    found = _project.CbcManager.Cast<CbcExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (found != null) _project.CbcManager.RemoveByName(found);
                     break;
                 case "CVA":
-                    _project.CvaManager.RemoveByName(name);
+                    found = _project.CvaManager.Cast<CvaExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (found != null) _project.CvaManager.RemoveByName(found);
                     break;
                 case "MAXDIFF":
-                    _project.MaxDiffManager.RemoveByName(name);
+                    found = _project.MaxDiffManager.Cast<MaxDiffExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (found != null) _project.MaxDiffManager.RemoveByName(found);
                     break;
                 default:
                     return $"Unknown exercise type: {exerciseType}. Use ACA, ACBC, CBC, CVA, or MaxDiff.";
             }
 
-            // The name is released whether or not RemoveByName found an exercise of that type. The
-            // success message is returned in both cases.
-            _project.NameManager.Remove(name);
+            // The name is released only when an exercise of that type with that name was removed.
+            if (found == null) return $"{exerciseType} exercise '{name}' not found.";
+            _project.NameManager.Remove(found);
             return $"Deleted {exerciseType} exercise '{name}'.";
         }
 

@@ -514,14 +514,14 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                 int index = Math.Max(0, Math.Min(insertAt.Value, originalCount));
                 int addedCount = _project.QuestionManager.Count - originalCount;
                 // The importer appends new questions at the end. Each pass takes the current last
-                // question and inserts it at index + offset, which moves the appended block into
-                // place in its original order: with three added questions A, B, C, the first pass
-                // moves A, then B, then C.
+                // question and inserts it at index, which moves the appended block into
+                // place in its original order: with three added questions A, B, C, the passes
+                // move C, then B, then A.
                 for (int offset = 0; offset < addedCount; offset++)
                 {
                     IQuestion question = _project.QuestionManager[_project.QuestionManager.Count - 1];
                     _project.QuestionManager.RemoveAt(_project.QuestionManager.Count - 1, true);
-                    _project.QuestionManager.Insert(index + offset, question);
+                    _project.QuestionManager.Insert(index, question);
                 }
             }
         }

@@ -58,10 +58,11 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                         case "text":
                             return LegacyDataType.Text;
 
+                        case "numeric":
                         case "double":
                             // "double" maps to Numeric. When writing,
-                            // DataType.ToString().ToLower() gives "numeric", which falls to
-                            // Undefined when read back.
+                            // DataType.ToString().ToLower() gives "numeric", which also maps
+                            // to Numeric when read back.
                             return LegacyDataType.Numeric;
 
                         case "integer":

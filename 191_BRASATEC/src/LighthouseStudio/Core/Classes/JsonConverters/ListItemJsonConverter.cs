@@ -73,9 +73,11 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                 writer.WritePropertyName(Other);
 
                 writer.WriteStartObject();
-                // A minimum is written even when not required, as 0; reading it back sets the
-                // required flag, so an optional item loads as required with 0 characters.
-                writer.WriteNumber(Min, item.IsRespondentSpecifyRequired ? item.RespondentSpecifyMinChars : 0);
+                // A minimum is written only when required; reading it back sets the required flag.
+                if (item.IsRespondentSpecifyRequired)
+                {
+                    writer.WriteNumber(Min, item.RespondentSpecifyMinChars);
+                }
                 writer.WriteNumber(Max, item.RespondentSpecifyMaxChars);
                 // Only an exactly empty width is left out; a null width is written as a JSON null.
                 if (item.RespondentSpecifyWidth != string.Empty)

@@ -105,9 +105,9 @@ internal class ConstructedListCheckerLogic : IConstructedListCheckerLogic
 	{
 		string list = "";
 
-		// The cast runs before the null check, so a found question that is not a list question
-		// throws rather than returning an empty string.
-		IQListQuestion question = (IQListQuestion)_lighthouseProject.QuestionManager.GetQuestionFromSymbol(_lighthouseProject, symbol);
+		// A found question that is not a list question yields null here, so an empty string
+		// is returned.
+		IQListQuestion question = _lighthouseProject.QuestionManager.GetQuestionFromSymbol(_lighthouseProject, symbol) as IQListQuestion;
 
 		if (question is not null)
 		{

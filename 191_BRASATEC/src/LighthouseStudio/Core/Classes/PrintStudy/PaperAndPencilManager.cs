@@ -207,7 +207,7 @@ Would you like to open the file now?";
 
             for (var i = 0; i < lighthouseProject.CbcManager.Count; i++)
             {
-                var studyInfo = await CreateCbcPaperAndPencilStudyAsync(lighthouseProject, lighthouseProject.CbcManager.GetExercise(i)).ConfigureAwait(false);
+                var studyInfo = await CreateCbcPaperAndPencilStudyAsync(lighthouseProject, lighthouseProject.CbcManager.GetExercise(i));
 
                 if (studyInfo != null)
                 {
@@ -217,7 +217,7 @@ Would you like to open the file now?";
 
             for (var i = 0; i < lighthouseProject.CvaManager.Count; i++)
             {
-                var studyInfo = await CreateCvaPaperAndPencilStudyAsync(lighthouseProject, lighthouseProject.CvaManager.GetExercise(i)).ConfigureAwait(false);
+                var studyInfo = await CreateCvaPaperAndPencilStudyAsync(lighthouseProject, lighthouseProject.CvaManager.GetExercise(i));
 
                 if (studyInfo != null)
                 {
@@ -229,7 +229,7 @@ Would you like to open the file now?";
             for (var i = 0; i < lighthouseProject.MaxDiffManager.Count; i++)
             {
                 var maxDiffExercise = lighthouseProject.MaxDiffManager.GetExercise(i);
-                var studyInfo = await CreateMaxDiffPaperAndPencilStudyAsync(lighthouseProject, maxDiffExercise).ConfigureAwait(false);
+                var studyInfo = await CreateMaxDiffPaperAndPencilStudyAsync(lighthouseProject, maxDiffExercise);
 
                 if (studyInfo != null)
                 {

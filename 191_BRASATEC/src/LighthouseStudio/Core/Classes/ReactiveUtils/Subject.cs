@@ -73,9 +73,9 @@ namespace LighthouseStudio.Core.Classes.ReactiveUtils
         public Task<T> OnFirstValue()
         {
             var source = new TaskCompletionSource<T>();
-            // Subscribing happens on a pool thread, so a value sent before that subscription runs
-            // is missed. The collections have no locking.
-            Task.Factory.StartNew(() => Subscribe(OnData));
+            // Subscribing happens on the caller's thread, so no value sent after this call is
+            // missed. The collections have no locking.
+            Subscribe(OnData);
 
             return source.Task;
 

@@ -72,7 +72,7 @@ namespace LighthouseStudio.Core.Classes.Scripting
                 }
 
                 var toStringMethod = typeof(object).GetMethod("ToString");
-                var firstExpression = Expression.Equal(argument, Expression.Constant(null));
+                var firstExpression = Expression.Equal(argument, Expression.Constant(null, argument.Type));
                 // OrElse short-circuits, so ToString is called only when the value is not null. A
                 // value is blank when it is null or its text is "".
                 var secondExpression = Expression.Equal(Expression.Call(argument, toStringMethod), Expression.Constant(""));

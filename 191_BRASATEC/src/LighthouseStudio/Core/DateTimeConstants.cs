@@ -5,8 +5,8 @@ namespace BRASATEC.LighthouseStudio.Core
     internal static class DateTimeConstants
     {
         /// <summary>
-        /// Parsed with the current culture.
+        /// Midnight UTC, 1 January 1970, in the Gregorian calendar.
         /// </summary>
-        public static readonly DateTime PerlEpoch = DateTime.Parse("1/1/1970");
+        public static readonly DateTime PerlEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     }
 }

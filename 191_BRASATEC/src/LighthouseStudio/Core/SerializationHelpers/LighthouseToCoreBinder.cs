@@ -12,7 +12,7 @@ namespace LighthouseStudio.Core.SerializationHelpers
 	public class LighthouseToCoreBinder : SerializationBinder
 	{
 		private readonly string _executingAssemblyName;
-		private static readonly Regex RegexLighthouseToCore = new Regex(@"(.*) ((LighthouseStudio|ZaldeVia), Version=\d+\.\d+\.\d+\.\d+, Culture=neutral, PublicKeyToken=null)(.*)", RegexOptions.Compiled);
+		private static readonly Regex RegexLighthouseToCore = new Regex(@" (LighthouseStudio|ZaldeVia), Version=\d+\.\d+\.\d+\.\d+, Culture=neutral, PublicKeyToken=null", RegexOptions.Compiled);
 		private static readonly Regex RegexStripStrongNaming = new Regex(@"(.*) (BRASATECSim|CBCAnalysis)(, Version=\d+\.\d+\.\d+\.\d+, Culture=neutral, PublicKeyToken=[a-z0-9]*)(]*.*)", RegexOptions.Compiled);
 
 		public LighthouseToCoreBinder()
@@ -26,7 +26,7 @@ namespace LighthouseStudio.Core.SerializationHelpers
 			var lookupKey = typeName + ", " + assemblyName;
 
 			// rename things as necessary
-			lookupKey = RegexLighthouseToCore.Replace(lookupKey, $"$1 {_executingAssemblyName}$4");
+			lookupKey = RegexLighthouseToCore.Replace(lookupKey, $" {_executingAssemblyName}");
 			lookupKey = RegexStripStrongNaming.Replace(lookupKey, "$1 $2$4");
 			lookupKey = lookupKey.Replace("ProhibitionsManager", "ProhibitedCombinationInfo"); 
 			lookupKey = lookupKey.Replace("BRASATECSim", "Simulation.Conjoint");

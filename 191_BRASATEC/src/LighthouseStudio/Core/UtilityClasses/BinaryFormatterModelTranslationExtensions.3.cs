@@ -212,7 +212,7 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             // Objectives and ObjectiveLimits use the null-conditional operator, so a stored object
             // with a null array loads as a null array on the model rather than throwing. The save
-            // direction has no such guard and calls Select directly on the model arrays.
+            // direction applies the same guard, so a null array is stored as null.
             var model = new SearchEngineSettings
             {
                 SensitivityMethod = bfSettings.SensitivityMethod.ToSensitivityMethod(),
@@ -245,8 +245,8 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static BfSearchEngineSettings ToSearchEngineSettingsBinaryFormatter(this SearchEngineSettings settings)
         {
-            // Objectives and ObjectiveLimits are read without a null check, so a model whose
-            // arrays are null throws ArgumentNullException from Select on save.
+            // Objectives and ObjectiveLimits use the null-conditional operator, so a model whose
+            // arrays are null saves them as null.
             // IncludedStaticOptions is assigned as the same reference, not copied; the custom
             // initial population is copied into the stored dictionary type.
             return new BfSearchEngineSettings
@@ -254,10 +254,10 @@ namespace LighthouseStudio.Core.UtilityClasses
                 SensitivityMethod = settings.SensitivityMethod.ToSensitivityMethodBinaryFormatter(),
                 SearchAlgorithm = settings.SearchAlgorithm.ToSearchAlgorithmBinaryFormatter(),
                 Objectives = settings.Objectives
-                                     .Select(of => of.ToObjectiveFunctionBinaryFormatter())
+                                     ?.Select(of => of.ToObjectiveFunctionBinaryFormatter())
                                      .ToArray(),
                 ObjectiveLimits = settings.ObjectiveLimits
-                                         .Select(ol=>ol.ToObjectiveLimitBinaryFormatter()).ToArray(),
+                                         ?.Select(ol=>ol.ToObjectiveLimitBinaryFormatter()).ToArray(),
                 LimitResults = settings.LimitResults,
                 SetsToReport = settings.SetsToReport,
                 IncludedStaticOptions = settings.IncludedStaticOptions,

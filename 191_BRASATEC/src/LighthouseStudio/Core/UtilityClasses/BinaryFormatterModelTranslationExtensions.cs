@@ -256,11 +256,11 @@ namespace LighthouseStudio.Core.UtilityClasses
                 AdditionalSettings = new SerializableDictionary<string, string>(bfProject.AdditionalSettings),
                 ProjectLabel = projectLabel
             };
-            // Exercises are added in their saved order, each under its saved ExerciseName. That
-            // name, not ExerciseLabel, is the key the project registers.
+            // Exercises are added in their saved order, each under its saved ExerciseName. When no
+            // name was saved, ExerciseLabel is the key the project registers.
             foreach (var bfExercise in bfProject.SerializedExercises)
             {
-                project.AddExercise(bfExercise.ToConjointExerciseInfo(), bfExercise.ExerciseName);
+                project.AddExercise(bfExercise.ToConjointExerciseInfo(), bfExercise.ExerciseName ?? bfExercise.ExerciseLabel);
             }
             return project;
         }

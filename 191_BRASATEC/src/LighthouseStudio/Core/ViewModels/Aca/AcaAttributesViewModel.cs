@@ -261,6 +261,7 @@ namespace LighthouseStudio.Core.ViewModels.Aca
         private void RefreshRank()
         {
             LevelRankingEnabled = AttributeListManagerVM.GetSelectedListItems().Count > 0;
+            RaisePropertyChanged(nameof(LevelRankingEnabled));
             var first = false;
             var rank = AttributeRankOrder.None;
             if (_exercise.AttManager.Any())

@@ -164,7 +164,7 @@ namespace LighthouseStudio.Core.ViewModels.Aca
                         errorIsLong = true;
                         allValid = false;
                     }
-                    if (double.TryParse(row.Question, out var value) == true
+                    if (double.TryParse(row.Question, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var value) == true
                         && value <= 0)
                     {
                         errorIsSmall = true;

@@ -136,7 +136,11 @@ public class AddQuestionsToLibraryViewModel : BindableBase {
     private string _name;
     public string Name {
         get => _name;
-        set => SetProperty(ref _name, value);
+        set {
+            if (SetProperty(ref _name, value)) {
+                CloseWindowSaveCommand.RaiseCanExecuteChanged();
+            }
+        }
     }
 
     #endregion
@@ -216,7 +220,7 @@ public class AddQuestionsToLibraryViewModel : BindableBase {
                 // file is copied at most once per question.
                 for (var x = _graphicsPaths.Count - 1; x >= 0; x--) {
                     var graphicsPath = _graphicsPaths[x];
-                    if (value.StartsWith(graphicsPath)) {
+                    if (value.StartsWith(graphicsPath, StringComparison.OrdinalIgnoreCase)) {
                         //Copy the directory & file
                         var libraryGraphicsFolder = Path.Combine(node.FolderPath, "graphics");
                         Directory.CreateDirectory(libraryGraphicsFolder);

@@ -225,13 +225,17 @@ public class AdminModuleUsersSectionViewModel : BindableBase, IPublishingManager
         {
             // The search also covers users added earlier in this same loop, so within the file the
             // last duplicate wins.
-            var existing = Users.FirstOrDefault(x => x.CanEdit &&
-                                                     String.Equals(x.UserName,
+            var existing = Users.FirstOrDefault(x => String.Equals(x.UserName,
                                                                    credentials.UserName,
                                                                    StringComparison.InvariantCultureIgnoreCase));
 
             if (existing != null)
             {
+                if (!existing.CanEdit)
+                {
+                    continue;
+                }
+
                 Users.Remove(existing);
             }
 

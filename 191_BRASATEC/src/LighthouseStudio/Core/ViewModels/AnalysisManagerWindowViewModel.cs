@@ -102,11 +102,11 @@ namespace LighthouseStudio.Core.ViewModels
         {
             var galleryItem = eventArgs.Item;
             // Gallery keys are built as "exercise_type", so the exercise name is everything before
-            // the first underscore. An exercise name containing '_' would split into the wrong
-            // parts and index 1 would no longer hold the analysis type.
-            var keyArray = eventArgs.Item.Key.Split('_');
-            var exerciseName = keyArray[0];
-            var analysisType = keyArray[1].FromString<AnalysisType>();
+            // the last underscore and the analysis type is everything after it.
+            var key = eventArgs.Item.Key;
+            var separatorIndex = key.LastIndexOf('_');
+            var exerciseName = key.Substring(0, separatorIndex);
+            var analysisType = key.Substring(separatorIndex + 1).FromString<AnalysisType>();
 
             var uniqueifier = new UniqueLabelManager();
             uniqueifier.AddRange(AnalysisRuns.Select(v => v.RunName));
@@ -329,9 +329,8 @@ namespace LighthouseStudio.Core.ViewModels
         }
 
         /// <summary>
-        /// Progress is bound to whichever run is selected when it starts. The callback reads
-        /// SelectedAnalysisRun again on every update, so changing the selection mid-run redirects
-        /// later updates to the new run.
+        /// Progress is bound to whichever run is selected when it starts. The callback keeps
+        /// writing to that run even if the selection changes mid-run.
         /// </summary>
         public ProgressInterfaceResult StartInterfaceProgress(bool enableCancel, bool isDeterminate)
         {
@@ -340,6 +339,7 @@ namespace LighthouseStudio.Core.ViewModels
                 SelectedAnalysisRun.IsCancelEnabled = enableCancel;
                 SelectedAnalysisRun.IsIndeterminate = !isDeterminate;
                 SelectedAnalysisRun.ResetCancel();
+                var analysisRun = SelectedAnalysisRun;
                 return new ProgressInterfaceResult()
                 {
                     Progress = new Progress<ProgressUpdate>((progressUpdate =>
@@ -350,13 +350,13 @@ namespace LighthouseStudio.Core.ViewModels
                         // number. The status text is updated in both cases.
                         if (!progressUpdate.Value.IsValid())
                         {
-                            SelectedAnalysisRun.IsIndeterminate = true;
+                            analysisRun.IsIndeterminate = true;
                         }
                         else
                         {
-                            SelectedAnalysisRun.ProgressValue = progressUpdate.Value;
+                            analysisRun.ProgressValue = progressUpdate.Value;
                         }
-                        SelectedAnalysisRun.ProgressStatus = progressUpdate.Status;
+                        analysisRun.ProgressStatus = progressUpdate.Status;
                     })),
                     CancellationToken = SelectedAnalysisRun.CancellationToken
                 };

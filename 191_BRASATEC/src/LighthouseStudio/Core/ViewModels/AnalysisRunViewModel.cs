@@ -562,9 +562,9 @@ namespace LighthouseStudio.Core.ViewModels
 
                 var analyzer = this._analysisModel.CreateAnalyzer();
 
-                // ConfigureAwait(false) means the code after this await may run off the UI thread,
-                // which is why the final refresh is marshalled through the Dispatcher.
-                var operationResult = await analyzer.Run(analysisManagerWindowViewModelWithWindow.AnalysisManagerWindowVM, analysisManagerWindowViewModelWithWindow.Window).ConfigureAwait(false);
+                // The code after this await resumes on the UI thread, so the workbook load,
+                // property updates and dialogs below run there.
+                var operationResult = await analyzer.Run(analysisManagerWindowViewModelWithWindow.AnalysisManagerWindowVM, analysisManagerWindowViewModelWithWindow.Window);
                 if (operationResult.Status == OperationResultStatus.Error)
                 {
                     // An error status becomes an exception so it reaches the error dialog with the

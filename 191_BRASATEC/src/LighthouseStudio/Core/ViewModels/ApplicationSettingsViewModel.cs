@@ -297,7 +297,7 @@ namespace LighthouseStudio.Core.ViewModels
             }
 
             // Ports 49152 to 65535 get a separate warning about the Windows ephemeral range; only
-            // an explicit No cancels, so Yes and Cancel both keep the port.
+            // an explicit Yes keeps the port, so No and Cancel both abort the save.
             if (portNumber.IsBetween(StartingEphemeralPortNumber, MaxPortNumber))
             {
                 string message = $"Windows uses ports {StartingEphemeralPortNumber}-{MaxPortNumber} for temporary outbound connections. " +
@@ -306,7 +306,7 @@ namespace LighthouseStudio.Core.ViewModels
                         message,
                         "Lighthouse Studio",
                         UserInteractionOption.YesNoCancel,
-                        UserInteractionIcon.None) == UserInteractionResult.No)
+                        UserInteractionIcon.None) != UserInteractionResult.Yes)
                 {
                     return;
                 }
@@ -318,7 +318,7 @@ namespace LighthouseStudio.Core.ViewModels
                         message,
                         "Lighthouse Studio",
                         UserInteractionOption.YesNoCancel,
-                        UserInteractionIcon.None) == UserInteractionResult.No)
+                        UserInteractionIcon.None) != UserInteractionResult.Yes)
                 {
                     return;
                 }

@@ -332,6 +332,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 
 				Attributes.Insert(insertIndex, attributeViewModelSelected);
 			}
+
+			this.EventAggregator.GetEvent<AttributesChangedEvent>().Publish();
 		}
 
 		public DelegateCommand MoveAttributeUpCommand { get; }

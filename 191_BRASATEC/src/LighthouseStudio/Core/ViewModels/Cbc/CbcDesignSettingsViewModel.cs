@@ -426,16 +426,21 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
 
     private async void GenerateDesignExecute()
     {
-        // Generating always clears the imported flag, so the next Save stores the method chosen in
-        // the selector.
-        _importedDesign = false;
         try
         {
             Verify();
             Save();
 
+            // Generating clears the imported flag, so the study check below and the next Save use
+            // the method chosen in the selector; a refused generation keeps the imported design's.
+            var importedDesign = _importedDesign;
+            var storedMethod = Exercise.TaskGenerationMethod;
+            _importedDesign = false;
+            Exercise.TaskGenerationMethod = SelectedTaskGenerationMethod.GenerationEnum;
             if (!StudyVerifyCanGenerate(true))
             {
+                _importedDesign = importedDesign;
+                Exercise.TaskGenerationMethod = storedMethod;
                 return;
             }
 
@@ -505,9 +510,17 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
 
         if (LighthouseApplicationSingleton.Instance.DialogService.Show(window, true) == true)
         {
-            designFile.ReadDesignFile(filePath);
-            var designParams = Exercise.CBCDesignParams;
-            await TestDesign(designFile, designParams, false);
+            try
+            {
+                designFile.ReadDesignFile(filePath);
+                var designParams = Exercise.CBCDesignParams;
+                await TestDesign(designFile, designParams, false);
+            }
+            catch (Exception ex)
+            {
+                LighthouseApplicationSingleton.Instance.DialogService.Present(ex.Message, "Lighthouse Studio",
+                    UserInteractionOption.OK, UserInteractionIcon.Error);
+            }
         }
     }
 

@@ -86,6 +86,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
             IsAdm = isAdm;
 
             _noneOption = Exercise.NoneOptionSettings.NoneOption;
+            _noneLocation = Exercise.NoneOptionSettings.NoneLocation;
             EventAggregator.GetEvent<CbcNoneOptionAndLocationEvent>().Subscribe(v =>
             {
                 // Set before _noneOption is overwritten. It is true only when both the previous

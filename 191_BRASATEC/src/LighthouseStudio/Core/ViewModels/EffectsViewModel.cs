@@ -208,6 +208,8 @@ namespace LighthouseStudio.Core.ViewModels
             // Rebuilds the effects from the grid so the saved list matches what is ticked, not
             // what was passed in.
             ReadAndPopulateEffects();
+            if (!Verify())
+                return;
             LighthouseApplicationSingleton.Instance.DialogService.CurrentWindow.DialogResult = true;
             LighthouseApplicationSingleton.Instance.DialogService.CurrentWindow.Close();
         }
@@ -237,13 +239,12 @@ namespace LighthouseStudio.Core.ViewModels
         }
 
         /// <summary>
-        /// Called by the command to decide whether Save is enabled, and it rebuilds the effects and
-        /// may show a message each time it is evaluated.
+        /// Called by the command to decide whether Save is enabled; Save itself rebuilds and
+        /// verifies the effects when it runs.
         /// </summary>
         protected bool CanSaveAndClose()
         {
-            ReadAndPopulateEffects();
-            return Verify();
+            return true;
         }
 
 

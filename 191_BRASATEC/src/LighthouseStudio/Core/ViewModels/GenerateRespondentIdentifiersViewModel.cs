@@ -101,10 +101,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 return false;
             }
 
-            // Only blank input is screened out; non-numeric text or values outside the int range
-            // make Convert.ToInt32 throw here rather than set ErrorText.
-            int rowCount = Convert.ToInt32(RowCount);
-            if (rowCount < 1 || rowCount > MaxRowCount)
+            // Non-numeric text or values outside the int range fail the parse and get the same
+            // message as an out-of-range number.
+            int rowCount;
+            if (!int.TryParse(RowCount, out rowCount) || rowCount < 1 || rowCount > MaxRowCount)
             {
                 ErrorText = $"The number to generate must be between {MinRowCount} and {MaxRowCount}.";
                 return false;
@@ -116,8 +116,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 return false;
             }
 
-            int characterCount = Convert.ToInt32(CharacterCount);
-            if (characterCount < 1 || characterCount > MaxCharacterCount)
+            int characterCount;
+            if (!int.TryParse(CharacterCount, out characterCount) || characterCount < 1 || characterCount > MaxCharacterCount)
             {
                 ErrorText = $"The number of characters must be between {MinCharacterCount} and {MaxCharacterCount}.";
                 return false;

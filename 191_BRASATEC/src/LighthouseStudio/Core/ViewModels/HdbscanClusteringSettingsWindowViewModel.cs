@@ -100,7 +100,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
             analysisModel.MinClusterSize = Convert.ToInt32(MinClusterSize);
             analysisModel.MinPoints = Convert.ToInt32(MinPoints);
-            analysisModel.Alpha = Convert.ToDouble(Alpha);
+            analysisModel.Alpha = Convert.ToDouble(Alpha, CultureInfo.InvariantCulture);
             analysisModel.AllowSingleCluster = AllowSingleCluster;
             analysisModel.ClusterSelectionMethod = ClusterSelectionMethod.FromDescription<HdbscanClusterSelectionMethod>();
             analysisModel.ShowSeparationStatistics = ShowSeparationStatistics;
@@ -185,9 +185,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 // Check if the user would like to restore the default settings.
                 var result = LighthouseApplicationSingleton.Instance.DialogService.Present("This will restore the default settings. Do you want to continue?", 
                     "Restore Defaults", UserInteractionOption.YesNo, UserInteractionIcon.Question);
-                // The dialog offers Yes and No, so this compares against Cancel. Whether No ever
-                // produces Cancel depends on the dialog service.
-                if (result == UserInteractionResult.Cancel)
+                // The dialog offers Yes and No, so anything other than Yes stops here.
+                if (result != UserInteractionResult.Yes)
                     return; // User cancelled action.
 
 
@@ -271,9 +270,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             }
             else
             {
-                // Like the save path, this parses with the current culture after an
-                // invariant-culture check.
-                double alphaValue = Convert.ToDouble(Alpha);
+                // Like the save path, this parses with the invariant culture used by the check.
+                double alphaValue = Convert.ToDouble(Alpha, CultureInfo.InvariantCulture);
                 if (alphaValue < 0.5 || alphaValue > 2.0)
                 {
                     AddToErrorText($"'Alpha' must be a number between {0.5} and {2.0}.");

@@ -529,6 +529,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 if (!SetProperty(ref _isPaused, value)) return;
                 RaisePropertyChanged(nameof(TogglePausedText));
                 RaisePropertyChanged(nameof(TogglePausedToolTip));
+                RaisePropertyChanged(nameof(AcceptingResponsesText));
+                RaisePropertyChanged(nameof(AcceptingResponsesAutomationName));
             }
         }
 
@@ -538,8 +540,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         /// </summary>
         public bool CanTogglePaused => !IsBusy && BelongsToThisProject && HasDeployedSite && HasFieldStatistics;
 
-        public string AcceptingResponsesText => IsClosed ? "Closed" : "Open";
-        public string AcceptingResponsesAutomationName => IsClosed
+        public string AcceptingResponsesText => IsClosed ? "Closed" : IsPaused ? "Paused" : "Open";
+        public string AcceptingResponsesAutomationName => IsClosed || IsPaused
             ? "This survey is not accepting responses"
             : "This survey is accepting responses";
 

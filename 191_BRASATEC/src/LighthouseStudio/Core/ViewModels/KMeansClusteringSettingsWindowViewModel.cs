@@ -343,8 +343,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 }
             }
 
-            // Minimum and maximum group counts are each checked only against 2..30; neither check
-            // compares them with each other.
+            // Minimum and maximum group counts are each checked against 2..30, and the minimum
+            // must not exceed the maximum.
             if (string.IsNullOrWhiteSpace(this.MaxGroups) || !this.MaxGroups.IsIntegerGreaterThanZero())
             {
                 AddToErrorText("'Maximum number of groups' must be an integer between 2 and 30.");
@@ -355,6 +355,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 if (maxGroups < 2 || maxGroups > 30)
                 {
                     AddToErrorText("'Maximum number of groups' must be an integer between 2 and 30.");
+                }
+                else if (!string.IsNullOrWhiteSpace(this.MinGroups) && this.MinGroups.IsIntegerGreaterThanZero() && Convert.ToInt32(this.MinGroups) > maxGroups)
+                {
+                    AddToErrorText("'Minimum number of groups' must not be greater than 'Maximum number of groups'.");
                 }
             }
 

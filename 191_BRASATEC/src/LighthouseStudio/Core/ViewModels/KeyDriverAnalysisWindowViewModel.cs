@@ -150,9 +150,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             keyDriverAnalysisModel.SegmentVariables = SegmentsVM.GetSelectedSegments().ToArray();
 
             keyDriverAnalysisModel.UseBootstrapSampling = UseBootstrapSampling;
-            // Convert.ToInt32 throws on text that is not an integer. The sample count is validated
-            // only while bootstrap sampling is on, but it is converted here either way.
-            keyDriverAnalysisModel.BootstrapSampleCount = Convert.ToInt32(BootstrapSampleCount);
+            // The sample count is validated only while bootstrap sampling is on, so it is stored
+            // here only when it parses as an integer; otherwise the model keeps its current count.
+            if (int.TryParse(BootstrapSampleCount, out int sampleCount))
+                keyDriverAnalysisModel.BootstrapSampleCount = sampleCount;
             // The seed is validated whether or not bootstrap sampling is used, so it is always a 0
             // to 10000 integer when OK was enabled.
             keyDriverAnalysisModel.BootstrapRandomSeed = Convert.ToInt32(BootstrapRandomSeed);

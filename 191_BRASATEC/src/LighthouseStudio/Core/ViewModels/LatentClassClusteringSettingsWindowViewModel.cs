@@ -130,7 +130,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 			analysisModel.MaxGroups = Convert.ToInt32(MaxGroups);
 			analysisModel.ReplicationCount = Convert.ToInt32(ReplicationCount);
 			analysisModel.IterationCount = Convert.ToInt32(IterationCount);
-			analysisModel.ConvergenceThreshold = Convert.ToDouble(ConvergenceThreshold);
+			analysisModel.ConvergenceThreshold = Convert.ToDouble(ConvergenceThreshold, CultureInfo.InvariantCulture);
 			analysisModel.BestReplicationCriterion = BestReplicationCriterion;
 			analysisModel.CovarianceType = CovarianceType;
 			analysisModel.RandomSeed = Convert.ToInt32(RandomSeed);
@@ -518,7 +518,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 			}
 			else
 			{
-				double value = Convert.ToDouble(ConvergenceThreshold);
+				double value = Convert.ToDouble(ConvergenceThreshold, CultureInfo.InvariantCulture);
 				if (value < 1e-05 || value > 100d)
 				{
 					AddToErrorText($"'Convergence threshold' must be a number between {1e-05} and {100d}.");

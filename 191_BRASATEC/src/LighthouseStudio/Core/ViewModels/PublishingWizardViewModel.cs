@@ -629,6 +629,11 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 return;
             }
 
+            if (IsBusy)
+            {
+                ProgressVM?.CancelCommand.Execute();
+            }
+
             // The dialog result is true only after a successful publish, so callers can trust
             // PublishedSurvey whenever it is true.
             window.DialogResult = IsFinished;

@@ -70,9 +70,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
             OpenLinkCommand = new DelegateCommand<SelfHostedSurveyLink>(OpenLink);
             CopyLinkCommand = new DelegateCommand<SelfHostedSurveyLink>(CopyLink);
-            // The links are built once, from the values the profile holds at construction. Later
-            // edits to WebRootUrl or RemoteSurveyPath do not rebuild SurveyLinks and raise no
-            // notification for it.
+            // The links are built here from the values the profile holds at construction, and
+            // rebuilt (with notification) whenever WebRootUrl or RemoteSurveyPath changes.
             SurveyLinks = BuildSurveyLinks();
         }
 
@@ -128,7 +127,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         public string RemoteSurveyPath
         {
             get => _model.RemoteSurveyPath;
-            set => SetModel(v => _model.RemoteSurveyPath = v, _model.RemoteSurveyPath, value);
+            set => SetModel(v => _model.RemoteSurveyPath = v, _model.RemoteSurveyPath, value,
+                after: RefreshSurveyLinks);
         }
 
         // Connection Settings
@@ -137,7 +137,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         {
             get => _model.FtpConnectionInfo.WebRootUrl;
             set => SetModel(v => _model.FtpConnectionInfo.WebRootUrl = v,
-                _model.FtpConnectionInfo.WebRootUrl, value);
+                _model.FtpConnectionInfo.WebRootUrl, value,
+                after: RefreshSurveyLinks);
         }
 
         // FTP Tab
@@ -413,14 +414,20 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         // self-hosting target, derived from the web root and survey path.
 
         /// <summary>The respondent and admin-module links to display, derived
-        /// from the self-hosting target's profile address. Built at construction.</summary>
-        public IReadOnlyList<SelfHostedSurveyLink> SurveyLinks { get; }
+        /// from the self-hosting target's profile address. Rebuilt when the web root or survey path changes.</summary>
+        public IReadOnlyList<SelfHostedSurveyLink> SurveyLinks { get; private set; }
 
         /// <summary>
-        /// This is fixed for the lifetime of the instance, because SurveyLinks is only assigned in
-        /// the constructor.
+        /// This is re-notified whenever SurveyLinks is rebuilt.
         /// </summary>
         public bool HasSurveyLinks => SurveyLinks.Count > 0;
+
+        private void RefreshSurveyLinks()
+        {
+            SurveyLinks = BuildSurveyLinks();
+            RaisePropertyChanged(nameof(SurveyLinks));
+            RaisePropertyChanged(nameof(HasSurveyLinks));
+        }
 
         public DelegateCommand<SelfHostedSurveyLink> OpenLinkCommand { get; }
         public DelegateCommand<SelfHostedSurveyLink> CopyLinkCommand { get; }
@@ -519,9 +526,16 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
         private void CopyLink(SelfHostedSurveyLink link)
         {
-            // Clipboard.SetText can throw when another process holds the clipboard, and nothing
-            // here catches it.
-            if (!string.IsNullOrEmpty(link?.Url)) Clipboard.SetText(link.Url);
+            // Clipboard.SetText can throw when another process holds the clipboard; the copy is
+            // then skipped.
+            try
+            {
+                if (!string.IsNullOrEmpty(link?.Url)) Clipboard.SetText(link.Url);
+            }
+            catch (System.Runtime.InteropServices.ExternalException)
+            {
+                // Clipboard unavailable — the user can try again.
+            }
         }
 
         /// <summary>

@@ -52,6 +52,15 @@ namespace LighthouseStudio.Core.ViewModels.Shared
         public ManagePredefinedListUserControlViewModel(ILighthouseProject lighthouseProject, IExercise exercise, EventAggregator eventAggregator, ValidManageListTypes listType)
             :base(lighthouseProject,exercise,eventAggregator,listType)
         {
+            EventAggregator = eventAggregator;
+            AddListItemCommand = new DelegateCommand(AddListItemExecute);
+            EditListItemCommand = new DelegateCommand(EditListItemExecute, () => GetSelectedListItems().Count == 1);
+            DeleteListItemCommand = new DelegateCommand(DeleteListItemExecute, () => GetSelectedListItems().Count > 0);
+            CutListItemCommand = new DelegateCommand(CutListItemExecute, () => GetSelectedListItems().Count > 0);
+            CopyListItemCommand = new DelegateCommand(CopyListItemExecute, () => GetSelectedListItems().Count > 0);
+            PasteListItemCommand = new DelegateCommand(PasteListItemExecute);
+            MoveListItemUpCommand = new DelegateCommand(MoveListItemUpExecute, () => CanMove(GetSelectedListItemIndexes(), MoveDirection.Up));
+            MoveListItemDownCommand = new DelegateCommand(MoveListItemDownExecute, () => CanMove(GetSelectedListItemIndexes(), MoveDirection.Down));
             _lighthouseProject = lighthouseProject;
             // The cast gives null for exercises that are not CbcExercise, and PopulateList reads
             // _exercise.
@@ -132,7 +141,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                 //increment indices of other items
                 foreach (var listItem in ListItems)
                 {
-                    if (listItem.Index >= newItem.Index) { listItem.Index++; }
+                    if (listItem != newItem && listItem.Index >= newItem.Index) { listItem.Index++; }
                 }
             }
 
@@ -366,15 +375,18 @@ namespace LighthouseStudio.Core.ViewModels.Shared
             {
             }
 
+            if (ListType == ValidManageListTypes.Attribute) { return AllowAttributeMoveExecuteAndNotify(selectedListItemIndices, moveDirection); }
+            if (ListType == ValidManageListTypes.Level) { return AllowLevelMoveExecuteAndNotify(selectedListItemIndices, moveDirection); }
+
             if (!CanMove(selectedListItemIndices, moveDirection)) { return false; }
 
-            // The question and list names are sent as the literal strings shown.
+            // The question name is sent as the literal string shown.
             string questionName = "TempQuestionLabel";
             MessageEventResponse response = _lighthouseProject.BroadcastMessage(
                 new ListItemsCanMoveEvent
                 {
                     QuestionName = questionName,
-                    ListName = "_predefinedList.Name",
+                    ListName = _predefinedList.Name,
                     Items = selectedListItemIndices,
                     Direction = moveDirection
                 });
@@ -402,7 +414,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
             _lighthouseProject.BroadcastMessage(new ListItemsMovedEvent
             {
                 QuestionName = questionName,
-                ListName = "_predefinedList.Name",
+                ListName = _predefinedList.Name,
                 Items = selectedListItemIndices,
                 Direction = moveDirection
             });
@@ -629,13 +641,6 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                 Attributes = attIndexes
             });
 
-            // remove from AttManager
-            int count = GetSelectedListItemIndexes().Count;
-            for (int i = count - 1; i >= 0; i--)
-            {
-                _exercise.AttManager.RemoveAt(i);
-            }
-
             // update the UI
             int nextSelectedIndex = (attIndexes[attIndexes.Count - 1] - attIndexes.Count + 1);
             // If that slot is past the end, the last remaining item is selected instead. If the
@@ -767,12 +772,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                 Levels = levelIndexes
             });
 
-            // remove from AttManager            
             int minIndex = ListItems[levelIndexes[0]].Index;
-            // This removes one block starting at the first selected level's index, so it treats
-            // the selection as contiguous. For example, selected levels 1..3 give RemoveRange(1,
-            // 3).
-            _exercise.AttManager[ActiveAttributeIndex].RemoveRange(minIndex, levelIndexes.Count);            
             
             // refresh list items (we've removed references to level objects)
             PopulateList();

@@ -124,8 +124,17 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 _applicationSettings.Load();
                 var outputFolder = _applicationSettings.GetSpellCheckerImportedDictionaryFolder();
                 // Copy does not overwrite, so importing a file whose name already exists in the
-                // imported folder throws, and the list is not refreshed.
-                File.Copy(dialog.FileName, Path.Combine(outputFolder, Path.GetFileName(dialog.FileName)));
+                // imported folder fails, and the list is not refreshed.
+                try
+                {
+                    File.Copy(dialog.FileName, Path.Combine(outputFolder, Path.GetFileName(dialog.FileName)));
+                }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine($"Could not import '{dialog.FileName}': {ex.Message}");
+                    ErrorText = $"Could not import '{dialog.FileName}': {ex.Message}";
+                    return;
+                }
                 _isDirty |= isDirty;
 
                 // Rebuilding the list keeps the current selection only if it matches the saved

@@ -162,8 +162,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 			keyDriverAnalysisModel.SegmentVariables = this.SegmentsVM.GetSelectedSegments().ToArray();
 			keyDriverAnalysisModel.RunIndividualModelsInStack = this.RunIndividualModelsInStack;
 			keyDriverAnalysisModel.UseBootstrapSampling = this.UseBootstrapSampling;
-			// Convert.ToInt32 throws on text that is not an integer.
-			keyDriverAnalysisModel.BootstrapSampleCount = Convert.ToInt32(this.BootstrapSampleCount);
+			// Convert.ToInt32 throws on text that is not an integer. A sample count that does not
+			// parse keeps the stored value.
+			if (int.TryParse(this.BootstrapSampleCount, out int bootstrapSampleCount))
+				keyDriverAnalysisModel.BootstrapSampleCount = bootstrapSampleCount;
 			keyDriverAnalysisModel.BootstrapRandomSeed = Convert.ToInt32(this.BootstrapRandomSeed);
 			keyDriverAnalysisModel.BootstrapConfidenceInterval = this.SelectedConfidenceInterval.FromDescription<ConfidenceIntervalPercentage>();
 			keyDriverAnalysisModel.ReportCorrelations = this.ReportCorrelations;

@@ -32,7 +32,11 @@ internal class StandardExportFilesWindowViewModel : BindableBase
     /// </summary>
     private StandardExportFilesWindowViewModel()
     {
-        CloseWindowOkCommand = new DelegateCommand(CloseWindowOkExecute, CloseWindowOkCanExecute);
+        CloseWindowOkCommand = new DelegateCommand(CloseWindowOkExecute, CloseWindowOkCanExecute)
+            .ObservesProperty(() => ExportCsv)
+            .ObservesProperty(() => ExportExcel)
+            .ObservesProperty(() => ExportSpss)
+            .ObservesProperty(() => ExportTab);
         CloseWindowCancelCommand = new DelegateCommand(CloseWindowCancelExecute);
     }
 
@@ -191,9 +195,8 @@ internal class StandardExportFilesWindowViewModel : BindableBase
 
     public DelegateCommand CloseWindowOkCommand { get; }
     /// <summary>
-    /// The enable check also sets ErrorText as a side effect. It is re-evaluated only when the
-    /// command is re-queried, since no properties are observed, so the message can lag behind
-    /// checkbox changes.
+    /// The enable check also sets ErrorText as a side effect. It is re-evaluated whenever one of
+    /// the file type properties changes.
     /// </summary>
     private bool CloseWindowOkCanExecute()
     {

@@ -31,7 +31,9 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
         private string _errorText;
 
         private TestSurveySettingsViewModel() {
-            this.CloseWindowOkCommand = new DelegateCommand<Window>(CloseWindowOk, CanCloseWindowOk);
+            this.CloseWindowOkCommand = new DelegateCommand<Window>(CloseWindowOk, CanCloseWindowOk)
+                .ObservesProperty(() => this.UseCustomRespondentId)
+                .ObservesProperty(() => this.CustomRespondentId);
             this.CloseWindowCancelCommand = new DelegateCommand<Window>(CloseWindowCancel);
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using BRASATEC.Desktop.Wpf.Application;
@@ -94,7 +95,7 @@ namespace BRASATEC.LighthouseStudio.Library
             var newPath = Path.Combine(Parent.FolderPath, value);
             // An existing directory with the target name is deleted first, and its contents are
             // lost.
-            if (Directory.Exists(newPath))
+            if (Directory.Exists(newPath) && !string.Equals(currentPath, newPath, StringComparison.OrdinalIgnoreCase))
             {
                 FolderHelpers.SynchronouslyDeleteDirectory(newPath, true);
             }

@@ -35,19 +35,35 @@ namespace BRASATEC.LighthouseStudio.Library
             }
             set
             {
-                // Any failure is swallowed, and the old file may already be deleted when the save
-                // fails.
+                // Any failure is passed on to the caller, and the old file is kept until the new
+                // one has been written.
+                var path = XmlDataPath;
+                var tempPath = path + ".tmp";
                 try
                 {
-                    var path = XmlDataPath;
+                    value.Save(tempPath);
                     if (File.Exists(path))
                     {
-                        File.Delete(path);
+                        File.Replace(tempPath, path, null);
                     }
-                    value.Save(path);
+                    else
+                    {
+                        File.Move(tempPath, path);
+                    }
                 }
                 catch (Exception)
                 {
+                    try
+                    {
+                        if (File.Exists(tempPath))
+                        {
+                            File.Delete(tempPath);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    throw;
                 }
             }
         }

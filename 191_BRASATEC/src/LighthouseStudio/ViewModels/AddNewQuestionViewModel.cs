@@ -79,8 +79,8 @@ public class AddNewQuestionViewModel : BindableBase
         //check if we can save.  This depends on whether it is a new question or library.
         if (SelectedTabIndex == 1)
         {
-            //If a folder is currently open, one of its children must be selected.
-            if (LibraryManagerViewModel.CurrentParentNode != null && (LibraryManagerViewModel.CurrentParentNode.Children == null || LibraryManagerViewModel.CurrentParentNode.Children.Any(v => v.IsSelected) == false))
+            //A folder must be open, and one of its children must be selected.
+            if (LibraryManagerViewModel.CurrentParentNode?.Children == null || LibraryManagerViewModel.CurrentParentNode.Children.Any(v => v.IsSelected) == false)
             {
                 return false;
             }
@@ -171,8 +171,8 @@ public class AddNewQuestionViewModel : BindableBase
             //store last selected library
             LighthouseApplicationSingleton.Instance.ApplicationSettings.SetSetting("Application_Settings.LastSelectedLibrary", LibraryManagerViewModel.SelectedLibrary.Name);
 
-            // Assumes a library and a folder are selected here; CanAddToQuestionnaire does not
-            // guarantee CurrentParentNode is non-null, so a null throws.
+            // Assumes a library is selected here; CanAddToQuestionnaire guarantees that a folder
+            // is open.
             LighthouseApplicationSingleton.Instance.ApplicationSettings.SetSetting("Application_Settings.LastSelectedLibraryFolderPath", LibraryManagerViewModel.CurrentParentNode.FolderPath);
 
 

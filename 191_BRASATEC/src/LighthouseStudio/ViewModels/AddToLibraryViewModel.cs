@@ -435,9 +435,9 @@ public class AddToLibraryViewModel : ViewModelBase
 			for (int i = _graphicsPaths.Count - 1; i >= 0; i--)
 			{
 				string graphicFile = _graphicsPaths[i];
-				// Lower-case entries are compared case-sensitively, so a reference must match
-				// their casing to be copied.
-				if (matchFile.StartsWith(graphicFile))
+				// Lower-case entries are compared case-insensitively, so a reference matches
+				// regardless of its casing.
+				if (matchFile.StartsWith(graphicFile, StringComparison.OrdinalIgnoreCase))
 				{
 					string destPath = Path.Combine(node.FolderPath, "graphics");
 					Directory.CreateDirectory(destPath);

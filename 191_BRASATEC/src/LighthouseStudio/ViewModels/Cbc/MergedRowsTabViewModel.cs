@@ -255,7 +255,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc
             // Verification fails if any entry is an error.
             if (diag.Any(v => v.Type == ErrorQueryType.Error))
             {
-                ThrowVerificationException((diag)[0].Message);
+                ThrowVerificationException(diag.First(v => v.Type == ErrorQueryType.Error).Message);
             }
         }
 

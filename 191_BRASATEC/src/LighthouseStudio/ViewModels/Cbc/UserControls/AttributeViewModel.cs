@@ -196,13 +196,12 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                     var newLevelVm = ToLevelViewModel(newLevel, insertIndex);
 
                     // This insert already renumbers every level through the CollectionChanged
-                    // handler, so the loop below adds one more to each level after it; with levels
-                    // 0 to 3 and an insert at 1, the later levels end up as 3, 4, 5.
+                    // handler, and the loop below sets each later level to its position again.
                     Levels.Insert(insertIndex, newLevelVm);
 
                     for (var i = insertIndex + 1; i < Levels.Count; i += 1)
                     {
-                        Levels[i].Index += 1;
+                        Levels[i].Index = i;
                     }
 
                     ClearSelectedLevels();
@@ -279,11 +278,11 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             // level.
             var levelIndexes = SelectedLevelIndexes;
 
-            // After ConfigureAwait(false) the rest of this method may run off the UI thread while
-            // it changes Levels and IsSelected.
+            // The rest of this method resumes on the UI thread, since it changes Levels and
+            // IsSelected.
             var queryResult =
                 await _eventManager.InitiateQueryMessageAsync(EEventMessage.DELETE_LEVELS, Exercise.ExerciseKey, attIndex,
-                    levelIndexes, w).ConfigureAwait(false);
+                    levelIndexes, w).ConfigureAwait(true);
 
             if (queryResult.Cancel)
             {
@@ -299,7 +298,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             }
 
             await _eventManager.InitiateActionMessageAsync(EEventMessage.DELETE_LEVELS, Exercise.ExerciseKey, attIndex,
-                levelIndexes).ConfigureAwait(false);
+                levelIndexes).ConfigureAwait(true);
 
             // Removing from the last selected level backwards keeps the earlier ones where they
             // are while they are still being removed.
@@ -584,18 +583,21 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
         }
 
         /// <summary>
-        /// Rebuilds the list from the attribute by writing the field directly, so no property
-        /// change is raised and the CollectionChanged handler from the constructor is not attached
-        /// to the new collection.
+        /// Rebuilds the list from the attribute, moves the CollectionChanged handler onto the new
+        /// collection and raises the property change.
         /// </summary>
         internal void SetLevels(AttributeBase att)
         {
+            _levels.CollectionChanged -= Levels_CollectionChanged;
             _levels = new ObservableCollection<LevelViewModel>();
             for (var i = 0; i < att.LevelCount; i++)
             {
                 var lev = att.GetLevel(i);
                 _levels.Add(ToLevelViewModel(lev, i));
             }
+            _levels.CollectionChanged += Levels_CollectionChanged;
+            RaisePropertyChanged("Levels");
+            RaisePropertyChanged("SelectedLevels");
         }
     }
 }

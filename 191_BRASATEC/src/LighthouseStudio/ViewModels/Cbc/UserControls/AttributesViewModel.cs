@@ -501,6 +501,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
                 attVM.IsSelected = true;
                 Attributes.Insert(lastIndex, attVM);
             }
+            EventAgg.GetEvent<AttributesChangedEvent>().Publish();
         }
         
         public BasicCommand MoveUpCommand { get; set; }

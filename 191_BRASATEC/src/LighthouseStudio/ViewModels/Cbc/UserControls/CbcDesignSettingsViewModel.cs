@@ -496,7 +496,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             {
                 // Verification runs on a preview clone, so errors found here never change the live
                 // study. A cancelled clone counts as "cannot generate".
-                oStudyToCheck = await oCurStudy.GetPreviewCloneAsync(false).ConfigureAwait(false);
+                oStudyToCheck = await oCurStudy.GetPreviewCloneAsync(false).ConfigureAwait(true);
             }
             catch (OperationCanceledException)
             {

@@ -42,6 +42,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
             : base(exercise, previewableForm, ea, isAdm, licenseManager, eventManager, dialogService)
         {
             _noneOption = Exercise.NoneOptionSettings.NoneOption;
+            _noneLocation = Exercise.NoneOptionSettings.NoneLocation;
 
             EventAgg.GetEvent<CbcNoneOptionAndLocationEvent>().Subscribe(
                 v =>

@@ -146,9 +146,8 @@ namespace BRASATEC.LighthouseStudio.ViewModels
 				return false;
 			}
 
-			// Both sides are normalized with trailing separators, but the comparison is exact and
-			// case-sensitive.
-			if (IsSaveAsMode && (StudyFolderPathAndStudyFolder == (_currentStudyFolderPath + EnsureTrailingSlash(_currentStudyName))))
+			// Both sides are normalized with trailing separators, and the comparison ignores case.
+			if (IsSaveAsMode && string.Equals(StudyFolderPathAndStudyFolder, _currentStudyFolderPath + EnsureTrailingSlash(_currentStudyName), StringComparison.OrdinalIgnoreCase))
 			{
 				ErrorText = "'Save As' cannot save to the same folder as the current study.";
 				return false;

@@ -34,11 +34,11 @@ public sealed class SaveStudyAsViewModel : CreateSurveyViewModel
 			// back to the previous separator.
 			if (directoryIndex == projectFilePath.Length)
 			{
-				directoryIndex = projectFilePath.LastIndexOf("\\", directoryIndex - 1) + 1;
+				directoryIndex = projectFilePath.LastIndexOf("\\", Math.Max(directoryIndex - 2, 0)) + 1;
 			}
 
 			if (directoryIndex > 0 &&
-			    string.Compare(projectFilePath.Substring(directoryIndex), currentStudyName,
+			    string.Compare(projectFilePath.Substring(directoryIndex).TrimEnd('\\'), currentStudyName,
 				    StringComparison.OrdinalIgnoreCase) == 0)
 			{
 				projectFilePath = projectFilePath.Substring(0, directoryIndex);

@@ -281,7 +281,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Question_Library
 
                         // Only prompts while no "to all" choice has been made; an item whose
                         // target folder does not exist is always imported without asking.
-                        if (_importOption == ImportOption.Undefined)
+                        if (_importOption == ImportOption.Undefined || !Directory.Exists(importedQuestionPath))
                         {
                             if (Directory.Exists(importedQuestionPath))
                             {

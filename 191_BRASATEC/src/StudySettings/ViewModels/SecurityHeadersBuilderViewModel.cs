@@ -89,8 +89,8 @@ namespace StudySettings.ViewModels
         internal class MessageHandler : WebViewMessageHandler
         {
             /// <summary>
-            /// Both fields must hold JSON text, since GetVariable deserializes them on every
-            /// request.
+            /// AppState must hold JSON text, and SecurityHeaders JSON text or an empty string, since
+            /// GetVariable deserializes them on every request.
             /// </summary>
             public string AppState = "";
             public string SecurityHeaders = "";
@@ -121,7 +121,7 @@ namespace StudySettings.ViewModels
                     result = new DataModel<JsonElement>
                     {
                         Name = VariableName.SecurityHeaders,
-                        Data = JsonSerializer.Deserialize<JsonElement>(SecurityHeaders)
+                        Data = JsonSerializer.Deserialize<JsonElement>(string.IsNullOrEmpty(SecurityHeaders) ? "null" : SecurityHeaders)
                     };
                 }
 

@@ -141,10 +141,10 @@ namespace StudySettings.ViewModels
                         "There is an existing folder with the same name in the study's graphics folder.\n\n" +
                         "Would you like to replace the existing folder with the new folder?";
 
-                    // Only Cancel aborts; both Yes and No go on to copy over the existing folder.
+                    // Only Yes goes on to copy over the existing folder; No and Cancel abort.
                     if (CoreLighthouseStudio.Instance.DialogService.Present(confirmReplaceMessage, "Lighthouse Studio",
                           BRASATEC.Desktop.Application.Abstractions.UserInteractionOption.YesNoCancel, BRASATEC.Desktop.Application.Abstractions.UserInteractionIcon.Question)
-                        == BRASATEC.Desktop.Application.Abstractions.UserInteractionResult.Cancel)
+                        != BRASATEC.Desktop.Application.Abstractions.UserInteractionResult.Yes)
                     {
                         return;
                     }

@@ -321,6 +321,10 @@ namespace StudySettings.ViewModels
                         // The preview task was canceled.
                         continue;
                     }
+                    catch (Exception e)
+                    {
+                        StyleControlViewModel.Errors.AddRange(new[] { e.Message });
+                    }
                     finally
                     {
                         // Runs even after a cancel; the 1500 ms pause lets the blank page settle

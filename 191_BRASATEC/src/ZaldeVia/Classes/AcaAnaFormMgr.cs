@@ -112,7 +112,9 @@ namespace BRASATEC.ZaldeVia.Classes
             // Only real data columns are offered as custom ids. The internal and sequential
             // columns are left out because they have their own numbering choices.
             m_oRespNumMethod.OtherItems.AddRange(m_oDataColumns.Where(c => c.ColumnName != "sys_RespNum" && c.ColumnName != "sys_SequentialRespNum").Select(c => c.ColumnName).ToArray());
-            m_oRespNumMethod.SelectedItem = NumberingMethodToNumberingField(ExerciseAna.RespNumbering);
+            m_oRespNumMethod.SelectedItem = ExerciseAna.RespNumbering == ERespondentNumbering.Enum.OTHER
+                ? ExerciseAna.RespNumVar
+                : NumberingMethodToNumberingField(ExerciseAna.RespNumbering);
 
             oPage.Controls.Add(m_oRespNumMethod);
             Form.Panel.Controls.Add(oPage);

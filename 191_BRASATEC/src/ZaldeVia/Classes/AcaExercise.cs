@@ -669,7 +669,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     if (lIdx == -1)
                     {
                         errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Missing or non-sequential " + enumType.ToDescription()
-                            + " Question - the last ACA Question found was " + LighthouseProject.QuestionManager[lPrevIdx].Name
+                            + " Question - the last ACA Question found was " + (lPrevIdx == -1 ? "none" : LighthouseProject.QuestionManager[lPrevIdx].Name)
                             + ".  It is expected that the next question would be " + strQName + " but that Question was not found."));
                         return;
                     }
@@ -967,9 +967,9 @@ namespace BRASATEC.ZaldeVia.Classes
                             return Canceled();
                         }
                         string strMessage = "ACA questions should be removed by editing the exercise settings. If you delete one question in an ACA exercise you must delete the entire exercise. Are you sure you want to continue and delete the exercise '" + Name + "'?";
-                        // Only an Abort answer cancels here; any other result lets the deletion go
-                        // on.
-                        if (((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(strMessage, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question, null) == UserInteractionResult.Abort)
+                        // Only a Yes answer lets the deletion go on; any other result cancels
+                        // here.
+                        if (((IUserInteraction)LighthouseApplicationSingleton.Instance.DialogService).Present(strMessage, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question, null) != UserInteractionResult.Yes)
                         {
                             return Canceled();
                         }
@@ -1268,6 +1268,10 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             lQuestionIndex = LighthouseProject.QuestionManager.GetFirstIdxWithPrefix(tmpType.GetQuestionPrefix(Name));
                             if (lQuestionIndex != -1) break;
+                        }
+                        if (lQuestionIndex == -1)
+                        {
+                            lQuestionIndex = lPreferredQIdx != -1 ? lPreferredQIdx : LighthouseProject.QuestionManager.Count;
                         }
                     }
                 }

@@ -173,9 +173,12 @@ namespace BRASATEC.ZaldeVia.Classes {
     /// <param name="oldIndex">One entry.</param>
     /// <param name="newIndex">Another entry.</param>
     private void SwapEntries(int oldIndex, int newIndex) {
-      // An index that holds no text has nothing to move, so it is skipped. A missing neighbour
+      // An index that holds no text only takes the neighbour's text, if any. A missing neighbour
       // just takes the moved entry, so text stays tied to its anchor position.
       if (!ContainsKey(oldIndex)) {
+        if (ContainsKey(newIndex)) {
+          MoveEntryToNewKey(newIndex, oldIndex);
+        }
         return;
       }
 

@@ -725,7 +725,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 FieldType = EnumerationExtensions
                                     .ToDescription(QuestionType),
                                 Max = ae.ACACalTemplate.CalAnchorMax,
-                                Min = ae.ACACalTemplate.CalAnchorMax
+                                Min = ae.ACACalTemplate.CalAnchorMin
                             },
                         Owner = this
                     };

@@ -240,7 +240,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         break;
                     case AcbcAttributeType.SummedPrice:
                         // Price is written only when at least one attribute is in BYO; otherwise
-                        // the BYO section has no price column value.
+                        // the price cell is left blank.
                         if (this.anyAttributesIncludedInByo)
                         {
                             if (oRespRec.IsNull(strCol))
@@ -250,6 +250,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             double dPrice = oRespRec.GetDouble(strCol);
                             WriteReportField(dPrice.ToFriendlyString(), false, false);
+                        }
+                        else
+                        {
+                            WriteReportField("", false, false);
                         }
                         break;
                     default:

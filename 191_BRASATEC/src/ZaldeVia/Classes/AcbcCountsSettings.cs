@@ -259,14 +259,14 @@ namespace BRASATEC.ZaldeVia.Classes
                 this.IncludeMustHaveAndUnacceptables = (bool)xml.Element("includemhunacc");
                 this.IncludeScreeners = (bool)xml.Element("includescreeners");
                 this.IncludeTournament = (bool)xml.Element("includetournament");
-                // Reading the enums as int requires numeric text, but GetElement writes enum
-                // names, so reading back a GetElement result throws FormatException at this line.
-                this.ByoPartiallyMissingLevels = (AcbcCountsMissingCode)(int)xml.Element("byopartiallymissinglevs");
-                this.ByoEntirelyMissingAttributes = (AcbcCountsMissingCode)(int)xml.Element("byoentirelymissingatts");
-                this.MustHaveAndUnacceptablesPartiallyMissingLevels = (AcbcCountsMissingCode)(int)xml.Element("mhunaccpartiallymissinglevs");
-                this.MustHaveAndUnacceptablesEntirelyMissingAttributes = (AcbcCountsMissingCode)(int)xml.Element("mhunaccentirelymissingatts");
-                this.TournamentPartiallyMissingLevels = (AcbcCountsMissingCode)(int)xml.Element("tournamentpartiallymissinglevs");
-                this.TournamentEntirelyMissingAttributes = (AcbcCountsMissingCode)(int)xml.Element("tournamententirelymissingatts");
+                // The enums are parsed from their text, which accepts both the names GetElement
+                // writes and numeric values.
+                this.ByoPartiallyMissingLevels = (AcbcCountsMissingCode)Enum.Parse(typeof(AcbcCountsMissingCode), (string)xml.Element("byopartiallymissinglevs"));
+                this.ByoEntirelyMissingAttributes = (AcbcCountsMissingCode)Enum.Parse(typeof(AcbcCountsMissingCode), (string)xml.Element("byoentirelymissingatts"));
+                this.MustHaveAndUnacceptablesPartiallyMissingLevels = (AcbcCountsMissingCode)Enum.Parse(typeof(AcbcCountsMissingCode), (string)xml.Element("mhunaccpartiallymissinglevs"));
+                this.MustHaveAndUnacceptablesEntirelyMissingAttributes = (AcbcCountsMissingCode)Enum.Parse(typeof(AcbcCountsMissingCode), (string)xml.Element("mhunaccentirelymissingatts"));
+                this.TournamentPartiallyMissingLevels = (AcbcCountsMissingCode)Enum.Parse(typeof(AcbcCountsMissingCode), (string)xml.Element("tournamentpartiallymissinglevs"));
+                this.TournamentEntirelyMissingAttributes = (AcbcCountsMissingCode)Enum.Parse(typeof(AcbcCountsMissingCode), (string)xml.Element("tournamententirelymissingatts"));
             }
         }
 

@@ -1158,7 +1158,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 for (int lIdx = 0; lIdx < oldLevelListNames.Length; lIdx++)
                 {
-                    if ((String.Compare(parentListChangedEvent.ListName, oldLevelListNames[lIdx], StringComparison.OrdinalIgnoreCase) == 0))
+                    if (newParentList != null && (String.Compare(parentListChangedEvent.ListName, oldLevelListNames[lIdx], StringComparison.OrdinalIgnoreCase) == 0))
                     {
                         AlternativeSpecificManager.SetLevelCount(lIdx, newParentList.Count);
                     }
@@ -2279,7 +2279,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 results.AddRange(oAttList.CheckEmptyQuestionList(Name, listManager));
             }
 
-            AlternativeSpecificManager.StudyVerify(results, oAttList.Select(i => i.GetInternalLabelOrDisplayText()).ToList(), prefix);
+            if (oAttList != null)
+            {
+                AlternativeSpecificManager.StudyVerify(results, oAttList.Select(i => i.GetInternalLabelOrDisplayText()).ToList(), prefix);
+            }
 
             // Conditional attributes in the BYO require their primary attributes in the BYO
             if (oAttList != null)
@@ -2312,7 +2315,10 @@ namespace BRASATEC.ZaldeVia.Classes
             UnacceptableSettings.StudyVerify(lighthouseProject, results, prefix);
             TournamentSettings.StudyVerify(lighthouseProject, results, prefix);
             CalibrationSettings.StudyVerify(lighthouseProject, results, prefix);
-            results.AddRange(MergedRowManager.Verify(oAttList.Select(v => v.GetInternalLabelOrDisplayText()).ToArray(), prefix));
+            if (oAttList != null)
+            {
+                results.AddRange(MergedRowManager.Verify(oAttList.Select(v => v.GetInternalLabelOrDisplayText()).ToArray(), prefix));
+            }
 
             // QUESTION ORDER
             {

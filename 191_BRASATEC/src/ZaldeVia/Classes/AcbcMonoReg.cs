@@ -63,6 +63,8 @@ namespace BRASATEC.ZaldeVia.Classes
             m_oExerciseAna = (CAcbcExerciseAna)oExerciseAna;
             IReporter oAnalysisDlg = utilityRunManagerViewModel;
 
+            try
+            {
             string strMessage = "";
             // Validation failures are thrown so the catch block below shows the message; nothing
             // has been built yet at this point.
@@ -80,8 +82,6 @@ namespace BRASATEC.ZaldeVia.Classes
             var oBuilder = new Classes.AcbcBuild();
             oBuilder.BaseName = strBase;
 
-            try
-            {
                 // this the exercise and all its respondents, for build purposes, ignore include = false, but take new numbering and view into account
                 var recNumbering = m_oExerciseAna.RespNumbering;
                 var sRespNumberField = m_oExerciseAna.RespNumVar;
@@ -107,6 +107,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     var oInfoDlg = new Forms.Report2Form
                     {
                         HelpContextId = "GeneralHBEstimation",
+                        Report = strReport,
                         Text = "Ready to Estimate Utilities",
                         OkCaption = "Estimate Utilities",
                         CancelCaption = "Quit",

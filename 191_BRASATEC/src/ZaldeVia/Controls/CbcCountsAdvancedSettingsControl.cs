@@ -33,6 +33,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		{
 			m_oSettings = oSettings;
 
+			lvBanners.ItemCheck -= lvBanners_ItemCheck;
 			lvBanners.BeginUpdate();
 			lvBanners.Items.Clear();
 			var comparer = new NaturalStringComparer(false);

@@ -44,6 +44,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             m_oSettings = oSettings;
 
             // banner
+            lvBanners.ItemCheck -= lvBanners_ItemCheck;
             lvBanners.BeginUpdate();
             lvBanners.Items.Clear();
             NaturalStringComparer oComparer = new NaturalStringComparer();
@@ -66,7 +67,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 if (lvItem.Checked) { oSettings.Banners.Add(kvp.Key); };
             }
             // Subscribed after the items are filled so restoring the checks does not fire the
-            // handler; calling Initialize twice would subscribe it twice.
+            // handler; it is removed above, so calling Initialize twice keeps a single handler.
             lvBanners.ItemCheck += lvBanners_ItemCheck;
             lvBanners.EndUpdate();
         }

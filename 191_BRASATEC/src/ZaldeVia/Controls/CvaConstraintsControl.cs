@@ -122,13 +122,21 @@ namespace BRASATEC.ZaldeVia.Controls
                 iaSelectedIndices = new int[lvConstraints.SelectedIndices.Count];
                 lvConstraints.SelectedIndices.CopyTo(iaSelectedIndices, 0);
                 // Walk the selected indices from highest to lowest, so that removing one row never
-                // shifts the indices of the rows still to be removed. The list view and
-                // m_oConstraints are kept in step by position, so each RemoveAt is mirrored by a
-                // Remove at the same index.
+                // shifts the indices of the rows still to be removed. Each row carries its tuple in
+                // Tag, so the same tuple is removed from m_oConstraints, whose positions can differ
+                // from the rows' when a tuple got no row.
                 for (int i = iaSelectedIndices.Length - 1; i >= 0; i--)
                 {
+                    CTuple oSelected = lvConstraints.Items[iaSelectedIndices[i]].Tag as CTuple;
                     lvConstraints.Items.RemoveAt(iaSelectedIndices[i]);
-                    m_oConstraints.Remove(iaSelectedIndices[i]);
+                    for (int j = 0; j < m_oConstraints.Count; j++)
+                    {
+                        if (object.ReferenceEquals(m_oConstraints[j], oSelected))
+                        {
+                            m_oConstraints.Remove(j);
+                            break;
+                        }
+                    }
                 }
             }
         }
@@ -331,6 +339,7 @@ namespace BRASATEC.ZaldeVia.Controls
             }
 
             oItem = lvConstraints.Items.Add(sText);
+            oItem.Tag = oTuple;
 
             // Only a newly added constraint is selected and scrolled into view. Bulk refreshes
             // pass false so that the user's selection is left as it is.

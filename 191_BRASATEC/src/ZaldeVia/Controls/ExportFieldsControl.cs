@@ -147,7 +147,7 @@ namespace BRASATEC.ZaldeVia.Controls
       {
         uploadOrder.Add(UploadSymbols[i].Name, i);
       }
-      var sorted = DataFields.Where(u => uploadOrder.ContainsKey(u.ColumnName)).OrderBy(u => uploadOrder[u.ColumnName]).ToArray();
+      var sorted = DataFields.Where(u => uploadOrder.ContainsKey(u.ColumnName) && !u.ColumnName.Equals("sys_SequentialRespNum")).OrderBy(u => uploadOrder[u.ColumnName]).ToArray();
 
       // Layout of the array: optional sys_SequentialRespNum at 0, then fields in upload order,
       // then the remaining fields in DataFields order.

@@ -221,8 +221,11 @@ namespace BRASATEC.ZaldeVia.Components
 					CurrentCell.Selected = true;
 					// Flips the current cell and applies its new state to every selected cell. A
 					// mixed selection therefore all takes that one state.
-					CurrentCell.Tag = !(Boolean)CurrentCell.Tag;
-					CheckSelected((Boolean)CurrentCell.Tag);
+					if(CurrentCell.Tag != null)
+					{
+						CurrentCell.Tag = !(Boolean)CurrentCell.Tag;
+						CheckSelected((Boolean)CurrentCell.Tag);
+					}
 					break;
 
 				case Keys.PageUp: break;

@@ -98,9 +98,17 @@ namespace BRASATEC.ZaldeVia.Controls
 
         internal void RestoreDefaults()
         {
-            // This reinitializes from a fresh settings object. The control then edits the new
-            // object, not the one the caller passed in earlier.
-            Initialize(new CLClassSettings(), m_oEx);
+            // The defaults of a fresh settings object are put into the controls; the attached
+            // handlers write them into the settings the caller passed in.
+            CLClassSettings oDefaults = new CLClassSettings();
+            ctlMinGroups.Value = oDefaults.MinGroups;
+            ctlMaxGroups.Value = oDefaults.MaxGroups;
+            ctlNumReplications.Value = oDefaults.NumReplications;
+            ctlMaxIterations.Value = oDefaults.MaxIterations;
+            ctlConvergenceLimit.Value = oDefaults.ConvergenceLimit;
+            cboTasksToInclude.SelectedIndex = (int)oDefaults.BestWorstTaskType;
+            chkReportStandardErrors.Checked = oDefaults.ReportStandardErrors;
+            m_oSettings.ReportStandardErrors.Value = chkReportStandardErrors.Checked;
         }
 
         public void Save()

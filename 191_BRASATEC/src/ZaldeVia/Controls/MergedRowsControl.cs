@@ -122,13 +122,14 @@ namespace BRASATEC.ZaldeVia.Controls
                     }
                 }
             }
-            // If no pruning ran, any group index at or past the label count makes the label lookup
-            // throw.
+            // If no pruning ran, group indices at or past the label count have no label and are
+            // left out of the shown text.
             foreach (BRASATEC.ZaldeVia.Classes.MergedRowGroup mergedRowGroup in mergedRowManager.Groups)
             {
                 this.lvMergedRows.Items.Add(new ListViewItem(new string[]
                 {
                     string.Join(", ", from v in mergedRowGroup.AttributesInvolved
+                    where v < this.m_newAttLabels.Count
                     select this.m_newAttLabels[v]),
                     mergedRowGroup.MergedRowLabel
                 }));
@@ -137,6 +138,11 @@ namespace BRASATEC.ZaldeVia.Controls
 
         private void cmdAddMergedRows_Click(object sender, EventArgs e)
         {
+            if (this.Exercise.MergedRowManager == null)
+            {
+                SystemSounds.Beep.Play();
+                return;
+            }
             using (MergedRowsForm mergedRowsForm = new MergedRowsForm(this.m_newAttLabels, this.m_placeholderIdxs, this.m_summedPriceIdx))
             {
                 // The dialog works on a clone, so Cancel leaves the exercise unchanged. OK

@@ -259,6 +259,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
 		private void txtText_KeyDown( object sender, KeyEventArgs e )
         {
+            noValidationCtrlIsDown = false;
             if(e.Control)
             {
 				noValidationCtrlIsDown = true;

@@ -78,7 +78,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             // A keystroke that started editing is typed into the editor, so the first character is
             // not lost.
-            if (e is KeyEventArgs ev)
+            if (e is KeyEventArgs ev && NativeMethods.KeyToChar((uint)ev.KeyValue) != '\0')
             {
                 m_oEditor.SelectedView.ReplaceSelectedText(DocumentModificationType.Typing, NativeMethods.KeyToChar((uint)ev.KeyValue).ToString());
             }

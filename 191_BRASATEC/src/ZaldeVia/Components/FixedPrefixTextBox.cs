@@ -13,8 +13,17 @@ namespace BRASATEC.ZaldeVia.Components
 	{
 		public String Prefix
 		{
-			set; get;
+			set
+			{
+				// The body text is kept and only the leading prefix in the box text is replaced.
+				String body = base.Text.StartsWith(m_strPrefix) ? base.Text.Substring(m_strPrefix.Length) : base.Text;
+				m_strPrefix = value;
+				base.Text = m_strPrefix + body;
+			}
+			get { return m_strPrefix; }
 		}
+
+		private String m_strPrefix = "";
 
 		public Color PrefixColor
 		{
@@ -25,9 +34,10 @@ namespace BRASATEC.ZaldeVia.Components
 		{
 			get
 			{
-				// Assumes the box text always begins with the prefix. For example, with Prefix
-				// "Prefix_" and box text "Prefix_abc", this returns "abc".
-				return base.Text.Substring(Prefix.Length);
+				// The box text begins with the prefix. For example, with Prefix "Prefix_" and box
+				// text "Prefix_abc", this returns "abc". While Prefix replaces it, the whole box text is
+				// returned.
+				return base.Text.StartsWith(Prefix) ? base.Text.Substring(Prefix.Length) : base.Text;
 			}
 			set
 			{

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
+using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Modules;
+using Xunit;
+
+namespace Studio.Tests
+{
+    // The WinForms controls of the studio's core, driven as a user drives them.
+    public class CoreControlsTests
+    {
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+        private static void Raise(Control control, string handler, object args) =>
+            typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new[] { args });
+
+        [Fact]
+        public void ClickingAnItemOfAListCheckedByNameTogglesItsIndex()
+        {
+            using (var control = new CheckListBoxCtrl { Items = new List<string> { "a", "b" }, CheckedItems = new List<string> { "a" } })
+            {
+                control.Initialize();
+                Field<CheckedListBox>(control, "lstItems").SelectedIndex = 1;
+                Assert.Equal(new[] { 0, 1 }, control.CheckedItemIdxs);
+            }
+        }
+    }
+}

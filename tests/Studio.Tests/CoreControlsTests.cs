@@ -28,5 +28,14 @@ namespace Studio.Tests
                 Assert.Equal(new[] { 0, 1 }, control.CheckedItemIdxs);
             }
         }
+
+        [Fact]
+        public void AFreshPrefixTextBoxHasAnEmptyText()
+        {
+            using (var box = new FixedPrefixTextBox())
+            {
+                Assert.Equal("", box.Text);
+            }
+        }
     }
 }

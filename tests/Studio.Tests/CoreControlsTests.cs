@@ -37,5 +37,16 @@ namespace Studio.Tests
                 Assert.Equal("", box.Text);
             }
         }
+
+        [Fact]
+        public void APrefixTextBoxKeepsItsTextWhenThePrefixChanges()
+        {
+            using (var box = new FixedPrefixTextBox())
+            {
+                box.Text = "abc";
+                box.Prefix = "Q_";
+                Assert.Equal("abc", box.Text);
+            }
+        }
     }
 }

@@ -48,5 +48,15 @@ namespace Studio.Tests
                 Assert.Equal("abc", box.Text);
             }
         }
+
+        [Fact]
+        public void ASubsetRangeWithTheFirstAttributeBeforeTheLastPassesTheCheck()
+        {
+            using (var control = new CvaAttributeRandomizationControl())
+            {
+                control.Initialize(RandomizationType.Range, 1, 3);
+                Assert.True(control.Verify(5));
+            }
+        }
     }
 }

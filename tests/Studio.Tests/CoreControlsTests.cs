@@ -58,5 +58,21 @@ namespace Studio.Tests
                 Assert.True(control.Verify(5));
             }
         }
+
+        [Fact]
+        public void SpaceOnACellWithNoCheckStateLeavesItAsItIs()
+        {
+            using (var form = new Form())
+            {
+                var grid = new ImageCheckgrid();
+                form.Controls.Add(grid);
+                form.Show();
+                grid.InitializeHeader<DataGridViewImageColumn>(new[] { "Row" }, new[] { "Column" });
+                grid.CurrentCell = grid[0, 0];
+                grid[0, 0].Selected = true;
+                Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.Space));
+                Assert.Null(grid[0, 0].Tag);
+            }
+        }
     }
 }

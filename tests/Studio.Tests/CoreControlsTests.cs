@@ -74,5 +74,23 @@ namespace Studio.Tests
                 Assert.Null(grid[0, 0].Tag);
             }
         }
+
+        [Fact]
+        public void TheSequentialRespondentNumberAmongTheUploadSymbolsIsListedOnce()
+        {
+            var column = new DataColumn("sys_SequentialRespNum", typeof(int));
+            using (var control = new ExportFieldsControl
+            {
+                DataFields = new List<DataColumn> { column },
+                UploadSymbols = new List<UploadSymbol> { new UploadSymbol { Name = column.ColumnName } },
+                DataInfo = new Dictionary<string, DataInfo> { [column.ColumnName] = new DataInfo { Name = column.ColumnName, DBInfo = column } },
+                Categories = new TreeNode(),
+                ExportFields = new List<DataColumn>(),
+            })
+            {
+                control.LoadControl();
+                Assert.Equal(1, Field<ListView>(control, "lvFieldsQuestionnaire").Items.Count);
+            }
+        }
     }
 }

@@ -92,5 +92,22 @@ namespace Studio.Tests
                 Assert.Equal(1, Field<ListView>(control, "lvFieldsQuestionnaire").Items.Count);
             }
         }
+
+        [Fact]
+        public void ALetterTypedIntoAVariableNameCellIsEntered()
+        {
+            using (var form = new Form())
+            {
+                var grid = new DataGridView();
+                grid.Columns.Add(new DataGridViewVariableNameTextBoxColumn());
+                grid.Rows.Add();
+                form.Controls.Add(grid);
+                form.Show();
+                grid.CurrentCell = grid[0, 0];
+                var press = new KeyPressEventArgs('a');
+                Raise(new DataGridViewVariableNameTextBoxEditingControl { EditingControlDataGridView = grid }, "OnKeyPress", press);
+                Assert.False(press.Handled);
+            }
+        }
     }
 }

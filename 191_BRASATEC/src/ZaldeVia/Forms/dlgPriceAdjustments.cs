@@ -483,8 +483,8 @@ namespace BRASATEC.ZaldeVia.Forms
             x += dgvTable.Columns[2].Width;
             lblCombo.Left = x;
 
-            //add the row space at least equal to the existing data rows, or at least 10
-            dgvTable.RowCount = Math.Max(this.PriceAdjustments.Count, 10);
+            //add the row space at least equal to the existing data rows plus the new row, or at least 10
+            dgvTable.RowCount = Math.Max(this.PriceAdjustments.Count + 1, 10);
             for (int iPrice = 0; iPrice < PriceAdjustments.Count; iPrice++)
             {
                 //add the data

@@ -46,9 +46,9 @@ namespace BRASATEC.ZaldeVia.Forms
             //
             this.InitializeComponent();
 
-            // Number of response options must be a whole number of zero or more; emptiness is left
-            // to the checks that use this validator.
-            this.oValidator.AllowEmpty = true;
+            // Number of response options must be a whole number of zero or more; an empty entry is
+            // rejected.
+            this.oValidator.AllowEmpty = false;
             this.oValidator.AllowDecimal = false;
             this.oValidator.AllowNegative = false;
         }

@@ -796,7 +796,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 RawWebPage = m_oParent.webBrowser.DocumentText;
                 // The xmlns value is removed before parsing so the converted XML carries no
                 // default namespace.
-                m_oHtmlDocument.LoadHtml(RawWebPage.Replace("xmlns=\"http://www.w3.org/1999/xhtml/\"", ""));
+                m_oHtmlDocument.LoadHtml(RawWebPage.Replace("xmlns=\"http://www.w3.org/1999/xhtml\"", ""));
 
                 // HtmlAgilityPack writes the page as XML (OptionOutputAsXml), and that text is
                 // loaded into CurrentPage. When the XML does not parse, HandleHtmlToXmlError gets

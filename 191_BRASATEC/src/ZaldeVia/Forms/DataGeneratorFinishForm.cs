@@ -72,9 +72,8 @@ namespace BRASATEC.ZaldeVia.Forms
                     return Regex.Replace(Settings.Url, "login\\.html", "admin.html", RegexOptions.IgnoreCase);
                 }
 
-                // This Uri constructor throws UriFormatException on a malformed URL. Only
-                // cmdAdminModule_Click catches it, so the call from cmdGetData_Click can let it
-                // escape.
+                // This Uri constructor throws UriFormatException on a malformed URL. Both button
+                // handlers catch it.
                 var urlParts = new Uri(Regex.Replace(Settings.Url, "ciwweb\\.(pl|exe)", "admin.$1", RegexOptions.IgnoreCase));
                 if (!string.IsNullOrWhiteSpace(GlobalVariablesSingleton.Study.DownloadData.AdminModuleURL))
                 {
@@ -149,7 +148,18 @@ namespace BRASATEC.ZaldeVia.Forms
                 accumulateBase = new AccumulateBase(_dialogService, _licenseManager) { Callback = form, ShowFileNames = false };
                 if (Remote)
                 {
-                    var accum = new AccumulateCsvFiles(_perlToolsApiProvider, _licenseManager) { DownloadFromServer = true, AdminModuleUrl = AdminUrl };
+                    string adminUrl;
+                    try
+                    {
+                        adminUrl = AdminUrl;
+                    }
+                    catch (UriFormatException)
+                    {
+                        MessageBox.Show(Settings.Url + " is not a valid url.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
+
+                    var accum = new AccumulateCsvFiles(_perlToolsApiProvider, _licenseManager) { DownloadFromServer = true, AdminModuleUrl = adminUrl };
                     if (accum.AdminModuleUrl == "")
                     {
                         MessageBox.Show("Unable to located the admin module url.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -30,5 +30,18 @@ namespace Studio.Tests
             }
         }
 
+        [Fact]
+        public void APastedLineEndingInALineBreakLeavesTheNextRowAlone()
+        {
+            using (var grid = Grid(typeof(string), 2))
+            {
+                grid[0, 1].Value = "kept";
+                Clipboard.SetText("new\r\n");
+                DataGridViewExtensions.ClipboardPaste(grid, 0, 0);
+
+                Assert.Equal("new", grid[0, 0].Value);
+                Assert.Equal("kept", grid[0, 1].Value);
+            }
+        }
     }
 }

@@ -581,7 +581,9 @@ namespace BRASATEC.ZaldeVia.Forms
                         // empty. The set then still shows constructed-list mode.
                         if (cboConstructedLists.Items[ldx].Equals(m_oSelectedSet.ConstructedList))
                         {
+                            m_bResettingConstructedListIndex = true;
                             cboConstructedLists.SelectedIndex = ldx;
+                            m_bResettingConstructedListIndex = false;
                             break;
                         }
                     }

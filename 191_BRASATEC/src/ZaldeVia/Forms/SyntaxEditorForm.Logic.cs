@@ -270,9 +270,9 @@ namespace BRASATEC.ZaldeVia.Forms
                         strControls.Append("\t\t\t[%" + strControlName + "(" + oSelectVar.Name + ", " + strValue + ")%]" + Environment.NewLine);
                         strControls.Append("\t\t</td>" + Environment.NewLine);
                         strControls.Append("\t\t<td>" + Environment.NewLine);
-                        // The label's for attribute uses strValue as it stands, so text-typed
-                        // radios produce for="Name_"3"" with the quotes embedded.
-                        strControls.Append($"\t\t\t<label for=\"{oSelectVar.Name}_{strValue}\">ResponseOption_{idx + 1}</label>{Environment.NewLine}");
+                        // The label's for attribute uses the response number without quotes,
+                        // also for text-typed radios.
+                        strControls.Append($"\t\t\t<label for=\"{oSelectVar.Name}_{idx + 1}\">ResponseOption_{idx + 1}</label>{Environment.NewLine}");
                         strControls.Append("\t\t</td>" + Environment.NewLine);
                         strControls.Append("\t</tr>" + Environment.NewLine);
                     }

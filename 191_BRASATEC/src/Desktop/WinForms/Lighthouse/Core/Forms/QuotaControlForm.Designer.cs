@@ -767,6 +767,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			this.cboDisqualifiedQuestion.RightToLeft = System.Windows.Forms.RightToLeft.No;
 			this.cboDisqualifiedQuestion.Size = new System.Drawing.Size(150, 21);
 			this.cboDisqualifiedQuestion.TabIndex = 3;
+			this.cboDisqualifiedQuestion.SelectedIndexChanged += new System.EventHandler(this.cboDisqualifiedQuestion_SelectedIndexChanged);
 			//
 			//_tabQuotaControl_Tab3
 			//

@@ -2232,7 +2232,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		{
 			// Select the disqualified question
 
-			bool bSelected        = false;
+			bool bSelected        = false, bPrevManual = m_bManualQuotaControlTab;
+			m_bManualQuotaControlTab = true;
 
 			for (int idx = 0; idx < cboDisqualifiedQuestion.Items.Count; idx++)
 			{
@@ -2250,6 +2251,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			{
 				cboDisqualifiedQuestion.SelectedIndex = 0;
 			}
+			m_bManualQuotaControlTab = bPrevManual;
 		}
 
 		/// <summary>

@@ -850,21 +850,21 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             // Keyboard shortcuts go through the buttons' handlers only when the matching button is
             // enabled, so shortcuts and buttons follow the same rules.
-            if (e.Control && e.KeyData.HasFlag(Keys.X))
+            if (e.Control && e.KeyCode == Keys.X)
             {
                 if (cmdCut.Enabled)
                 {
                     cmdCut_Click(cmdCut, new System.EventArgs());
                 }
             }
-            else if (e.Control && e.KeyData.HasFlag(Keys.C))
+            else if (e.Control && e.KeyCode == Keys.C)
             {
                 if (cmdCopy.Enabled)
                 {
                     cmdCopy_Click(cmdCopy, new System.EventArgs());
                 }
             }
-            else if (e.Control && e.KeyData.HasFlag(Keys.V))
+            else if (e.Control && e.KeyCode == Keys.V)
             {
                 if (cmdPaste.Enabled)
                 {
@@ -986,7 +986,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 if (!m_bRefreshingQuotaCellSettings && m_oSelectedQuotaCells.Count == 1)
                 {
                     oQuotaCell = m_oSelectedQuotaCells[0];
-                    oQuotaCell.AlwaysQualify = optQualifyIfTrue.Checked;
+                    oQuotaCell.AlwaysQualify = !optQualifyIfTrue.Checked;
                     lIdx = m_oQuotaQuest.QuotaCells.NameToIdx(m_oSelectedQuotaCells[0].Name);
                     lvQuotaCells.Items[lIdx].SubItems[3].Text = oQuotaCell.Logic;
                 }
@@ -1936,7 +1936,8 @@ namespace BRASATEC.ZaldeVia.Forms
         }
         private void SelectDisqualifiedQuestion()
         {
-            bool bFound = false;
+            bool bFound = false, bPrevManual = m_bManualQuotaControlTab;
+            m_bManualQuotaControlTab = true;
 
             for (int lIdx = 0; lIdx < cboDisqualifiedQuestion.Items.Count; lIdx++)
             {
@@ -1953,6 +1954,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Index 0 is always the blank entry added in the Load handler.
                 cboDisqualifiedQuestion.SelectedIndex = 0;
             }
+            m_bManualQuotaControlTab = bPrevManual;
         }
 
         /// <summary>
@@ -3016,6 +3018,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.cboDisqualifiedQuestion.RightToLeft = System.Windows.Forms.RightToLeft.No;
             this.cboDisqualifiedQuestion.Size = new System.Drawing.Size(150, 21);
             this.cboDisqualifiedQuestion.TabIndex = 3;
+            this.cboDisqualifiedQuestion.SelectedIndexChanged += new System.EventHandler(this.cboDisqualifiedQuestion_SelectedIndexChanged);
             // 
             // _tabQuotaControl_Tab3
             // 

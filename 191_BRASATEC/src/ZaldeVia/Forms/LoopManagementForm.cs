@@ -433,10 +433,10 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Check name
                 string strMessage = null, strMangledName = null;
 
-                // Pasted names are registered under the QUESTION name type, while add and edit use
-                // LOOP. A name that fails verification stops the paste. Loops already inserted
+                // Pasted names are registered under the LOOP name type, as add and edit do. A name
+                // that fails verification stops the paste. Loops already inserted
                 // stay, and the rest are skipped.
-                if (!NameManager.AddMangleIfVerified(l.Name, ENameType.Enum.QUESTION, ref strMessage, ref strMangledName))
+                if (!NameManager.AddMangleIfVerified(l.Name, ENameType.Enum.LOOP, ref strMessage, ref strMangledName))
                 {
                     Cursor.Current = Cursors.Default;
                     MessageBox.Show("Pasting '" + l.Name + "' failed for the following reason:\n\n" + strMessage,

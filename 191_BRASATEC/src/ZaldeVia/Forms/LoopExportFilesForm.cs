@@ -230,6 +230,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
 			lvLoopSets.BeginUpdate();
 			oItem.SubItems[0].Text = txtLoopLabel.Text;
+			oItem.Name = txtLoopLabel.Text;
 			lvLoopSets.EndUpdate();
 			lvLoopSets.Select();
 		}

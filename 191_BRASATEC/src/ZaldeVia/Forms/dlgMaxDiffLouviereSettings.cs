@@ -189,7 +189,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			}
 			// Column 2 is the pencil column. It opens the cell's text in an HTML editor, and a
 			// null cell opens as an empty string.
-			if (e.ColumnIndex == 2)
+			if (e.ColumnIndex == 2 && e.RowIndex >= 0)
 			{
 				string text = (dgvIndirectText.Rows[e.RowIndex].Cells[1].Value == null ? "" : dgvIndirectText.Rows[e.RowIndex].Cells[1].Value.ToString());
 				using (SyntaxEditorForm syntaxEditorForm = new SyntaxEditorForm()

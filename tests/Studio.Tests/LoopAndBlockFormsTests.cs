@@ -52,5 +52,22 @@ namespace Studio.Tests
 
             Assert.Equal("A", exportLoop.LoopColumnSets[0].Label);
         }
+
+        [Fact]
+        public void TheOldLabelOfARenamedColumnSetCanBeGivenToAnotherSet()
+        {
+            var exportLoop = ColumnSets("A", "B");
+            using (var form = OpenLoopExportFiles(exportLoop, 0))
+            {
+                Field<TextBox>(form, "txtLoopLabel").Text = "C";
+                var sets = Field<ListView>(form, "lvLoopSets");
+                sets.Items[0].Selected = false;
+                sets.Items[1].Selected = true;
+                Handler(form, "lvLoopSets_SelectedIndexChanged");
+                Field<TextBox>(form, "txtLoopLabel").Text = "A";
+            }
+
+            Assert.Equal(new[] { "C", "A" }, exportLoop.LoopColumnSets.ConvertAll(set => set.Label));
+        }
     }
 }

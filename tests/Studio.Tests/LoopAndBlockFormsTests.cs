@@ -69,5 +69,30 @@ namespace Studio.Tests
 
             Assert.Equal(new[] { "C", "A" }, exportLoop.LoopColumnSets.ConvertAll(set => set.Label));
         }
+
+        // A set on a constructed list whose parent now has three items, while the set has two blocks.
+        [Fact]
+        public void OpeningTheRandomizedBlocksLeavesTheBlocksOfASetOnAConstructedList()
+        {
+            var colours = new PredefinedList("Colours");
+            foreach (var colour in new[] { "Red", "Green", "Blue" })
+            {
+                colours.Add(new ListItem { DisplayText = colour });
+            }
+            var study = new Study { ListManager = new ListManager { colours, new ConstructedList("Shown") { Parent = "Colours" } } };
+            var set = new RandomizedBlock(study) { Randomize = false, ConstructedList = "Shown" };
+            set.Blocks.Add(new RandomSequence());
+            set.Blocks.Add(new RandomSequence());
+            var questions = new QuestionManager();
+            questions.RandomBlocks.Add(set);
+
+            using (var form = new RandomizedBlocksForm())
+            {
+                form.Initialize(study, questions);
+                Handler(form, "RandomizedBlocksForm_Load");
+            }
+
+            Assert.Equal(2, set.Blocks.Count);
+        }
     }
 }

@@ -56,13 +56,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Intellisense.Actipro
             else
             {
                 var selectionOffset = syntaxEditor.SelectedView.Selection.FirstOffset;
+                var selectionLength = syntaxEditor.SelectedView.Selection.Length;
 
                 syntaxEditor.SelectedView.InsertSurroundingText(DocumentModificationType.KeyLike, startTag, endTag, true);
 
                 // Reselects the wrapped result from the old start, covering both tags and the text
                 // between them.
                 syntaxEditor.SelectedView.Selection.SelectRange(selectionOffset,
-                    startTag.Length + syntaxEditor.SelectedView.SelectedText.Length + endTag.Length);
+                    startTag.Length + selectionLength + endTag.Length);
             }
 
             syntaxEditor.SelectedView.ScrollToCaret();

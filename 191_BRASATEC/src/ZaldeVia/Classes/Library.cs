@@ -114,11 +114,12 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                // The start offset is read before insertion. The new selection spans the start
-                // tag, the original text and the end tag.
+                // The start offset and length are read before insertion. The new selection spans
+                // the start tag, the original text and the end tag.
                 int startPos = syntaxEditor.SelectedView.Selection.FirstOffset;
+                int length = syntaxEditor.SelectedView.Selection.Length;
                 syntaxEditor.SelectedView.InsertSurroundingText(DocumentModificationType.Default, startTag, endTag, true);
-                syntaxEditor.SelectedView.Selection.SelectRange(startPos, startTag.Length + syntaxEditor.SelectedView.SelectedText.Length + endTag.Length);
+                syntaxEditor.SelectedView.Selection.SelectRange(startPos, startTag.Length + length + endTag.Length);
             }
             syntaxEditor.SelectedView.ScrollToCaret();
         }

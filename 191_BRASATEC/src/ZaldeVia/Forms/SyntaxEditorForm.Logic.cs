@@ -185,7 +185,14 @@ namespace BRASATEC.ZaldeVia.Forms
                 return MakeComboboxInput(oSelectVar);
             }
 
-            var nResponse = int.Parse(response);
+            // A short value that is not a whole number, such as "1.5", passes the checks above.
+            if (!int.TryParse(response, out var nResponse))
+            {
+                JintMethods.ShowMessageBox(this, "Please enter a whole number.", "Lighthouse Studio",
+                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation,
+                    MessageBoxDefaultButton.Button1);
+                return MakeComboboxInput(oSelectVar);
+            }
 
             var strRadioSelect = new StringBuilder("<select name=\"" + oSelectVar.Name + "\" id=\"" +
                                                    oSelectVar.Name + "\">" + Environment.NewLine);

@@ -148,8 +148,8 @@ namespace BRASATEC.ZaldeVia.Forms
             if (dgvIndirectText.SelectedCells.Count <= 0) return;
             // The Up button is off on the first row and the Down button is off on the last row,
             // which keeps the move handlers' indexes in range.
-            btMoveItemUp.Enabled = dgvIndirectText.Rows.IndexOf(dgvIndirectText.SelectedCells[0].OwningRow) != 0;
-            btMoveItemDown.Enabled = dgvIndirectText.Rows.IndexOf(dgvIndirectText.SelectedCells[0].OwningRow) != dgvIndirectText.Rows.Count - 1;
+            btMoveItemUp.Enabled = e.RowIndex != 0;
+            btMoveItemDown.Enabled = e.RowIndex != dgvIndirectText.Rows.Count - 1;
         }
 
         private void btMoveItemDown_Click(object sender, EventArgs e)
@@ -220,7 +220,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			Cursor.Current = Cursors.WaitCursor;
 			if ((new BRASATEC.ZaldeVia.Classes.SawtoothClipboardData()
 			{
-				Text = dgvIndirectText.SelectedCells[0].Value.ToString()
+				Text = dgvIndirectText.SelectedCells[0].Value?.ToString() ?? ""
 			}).SetClipboardData(null))
 			{
 				// The cell is cleared only after the clipboard write succeeds, so a failed cut
@@ -245,7 +245,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			Cursor.Current = Cursors.WaitCursor;
 			if (!(new BRASATEC.ZaldeVia.Classes.SawtoothClipboardData()
 			{
-				Text = dgvIndirectText.SelectedCells[0].Value.ToString()
+				Text = dgvIndirectText.SelectedCells[0].Value?.ToString() ?? ""
 			}).SetClipboardData(null))
 			{
 				SystemSounds.Beep.Play();
@@ -281,9 +281,9 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				if (JintMethods.ShowDialog(dlgFormatEditor, null) == DialogResult.OK)
 				{
-					// This updates only the property. Save later overwrites it with
-					// txtEditorResponseOptions.FormattedText.
+					// The editor control is updated too, because Save reads the formatting from it.
 					ResponsesFormatting = dlgFormatEditor.FormattedText;
+					txtEditorResponseOptions.FormattedText = ResponsesFormatting;
 				}
 			}
 		}

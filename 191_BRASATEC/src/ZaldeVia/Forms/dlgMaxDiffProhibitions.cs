@@ -176,6 +176,7 @@ namespace BRASATEC.ZaldeVia.Forms
         /// </summary>
         private void cmdImport_Click(Object sender, System.EventArgs e)
         {
+            Utf8File file = null;
             try
             {
                 if (this.Prohibitions.Count > 0)
@@ -198,7 +199,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     strCurDir = dlgImport.FileName;
                 }
 
-                Utf8File file = new Utf8File();
+                file = new Utf8File();
                 file.OpenForRead(strCurDir);
                 // Existing prohibitions are cleared only after the file opens, but before any line
                 // is checked.
@@ -247,6 +248,7 @@ namespace BRASATEC.ZaldeVia.Forms
             }
             catch (Exception exp)
             {
+                file?.Close();
                 // Any failure part way through leaves a partial import, so everything is cleared;
                 // the earlier prohibitions are not restored.
                 RemoveAllProhibitions();

@@ -108,8 +108,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // start at 1. Add throws if an upload symbol already has this name, and ToDictionary
             // throws on duplicate symbol names.
             oUploadOrder.Add("sys_SequentialRespNum", 0); 
-            // Only fields that have an upload position are placed here; each one must also have a
-            // DataInfo entry, or the indexer below throws.
+            // Only fields that have an upload position are placed here.
             var oSortedFields = DataFields.Where(u => oUploadOrder.ContainsKey(u.ColumnName)).OrderBy(u => oUploadOrder[u.ColumnName]).ToArray();
 
             // Sized to the whole field list, so ordered fields plus leftovers are expected to fill
@@ -120,11 +119,20 @@ namespace BRASATEC.ZaldeVia.Forms
             // sorted order.
             Parallel.For(0, oSortedFields.Length, i => 
             {
-                DataInfo oInfo = DataInfo[oSortedFields[i].ColumnName];
-
-                m_questionnaireItems[i] = new ListViewItem(oInfo.Name) { Name = oInfo.Name };
-                m_questionnaireItems[i].SubItems.Add(oInfo.Owner.Category.ToDescription());
-                m_questionnaireItems[i].SubItems.Add(DataTypeLabel(oInfo));
+                // A field with no DataInfo or no owner, such as the sequential respondent number,
+                // is shown as a leftover field is.
+                if (DataInfo.TryGetValue(oSortedFields[i].ColumnName, out var oInfo) && oInfo.Owner != null)
+                {
+                    m_questionnaireItems[i] = new ListViewItem(oInfo.Name) { Name = oInfo.Name };
+                    m_questionnaireItems[i].SubItems.Add(oInfo.Owner.Category.ToDescription());
+                    m_questionnaireItems[i].SubItems.Add(DataTypeLabel(oInfo));
+                }
+                else
+                {
+                    m_questionnaireItems[i] = new ListViewItem(oSortedFields[i].ColumnName) { Name = oSortedFields[i].ColumnName };
+                    m_questionnaireItems[i].SubItems.Add("Unknown");
+                    m_questionnaireItems[i].SubItems.Add(DataTypeLabel(oSortedFields[i]));
+                }
             });
 
             // The synthetic field is kept out of the leftovers by name, because it is already

@@ -144,11 +144,12 @@ namespace BRASATEC.ZaldeVia.Forms
                 else
                 {
                     selectedSegment.Categories.Add(new KeyValuePair<string, ValueType>(fpSegment_Sheet.GetCellValue(r, 0), strValue.StringToDouble()));
+                    selectedSegment.DataType = typeof(double);
                     bAllValuesNumeric = true;
                 }
             }
             // DataType becomes long only when every kept value parsed as long. Otherwise it is
-            // left as it was.
+            // double.
             if (!bAllValuesNumeric)
             {
                 selectedSegment.DataType = typeof(long);

@@ -658,7 +658,7 @@ namespace BRASATEC.ZaldeVia.Forms
             ListViewItem itemRemoteStudy = new ListViewItem(new string[] { "Remote study folder", "707" }, -1);
             ListViewItem itemAdmin = new ListViewItem(new string[] { "admin", "703" }, -1);
             ListViewItem itemDBSetup = new ListViewItem(new string[] { "admin/db_setup", "707" }, -1);
-            ListViewItem itemCgiBin = new ListViewItem(new string[] { "cgi-bin", "101" }, -1);
+            ListViewItem itemCgiBin = new ListViewItem(new string[] { "cgi-bin", "701" }, -1);
             ListViewItem itemGraphics = new ListViewItem(new string[] { "graphics and sub folders", "707" }, -1);
             TreeNode nodeDBSettings = new TreeNode("Database Settings");
             TreeNode nodeSurveyPaths = new TreeNode("Survey Paths");

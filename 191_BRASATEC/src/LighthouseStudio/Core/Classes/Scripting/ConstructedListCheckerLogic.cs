@@ -89,9 +89,8 @@ namespace LighthouseStudio.Core.Classes.Scripting
         {
             string listName = "";
 
-            // Uses a direct cast, so a symbol whose question is not a list question throws
-            // InvalidCastException. A missing question returns "".
-            var question = (IQListQuestion)_lighthouseProject.QuestionManager.GetQuestionFromSymbol(_lighthouseProject, symbol);
+            // A missing question, or one that is not a list question, returns "".
+            var question = _lighthouseProject.QuestionManager.GetQuestionFromSymbol(_lighthouseProject, symbol) as IQListQuestion;
 
             if (question != null)
             {

@@ -66,7 +66,7 @@ public class ExpressionBuilderLogic : IExpressionBuilderLogic
 			MethodInfo toStringMethod = typeof(object).GetMethod("ToString");
 
 			// string1 == null
-			Expression isNull = Expression.Equal(string1, Expression.Constant(null));
+			Expression isNull = Expression.Equal(string1, Expression.Constant(null, string1.Type));
 
 			// string1.ToString() == ""
 			Expression containsNoString = Expression.Equal(Expression.Call(string1, toStringMethod), Expression.Constant(""));

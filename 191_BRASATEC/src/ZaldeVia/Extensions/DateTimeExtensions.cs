@@ -5,9 +5,9 @@ namespace BRASATEC.ZaldeVia.Extensions
     internal static class DateTimeExtensions
     {
         /// <summary>
-        /// Parsed with the current culture; reads as January 1 1970 under month-first cultures.
+        /// Midnight UTC, 1 January 1970, in the Gregorian calendar.
         /// </summary>
-        public static readonly DateTime PerlEpoch = DateTime.Parse("1/1/1970");
+        public static readonly DateTime PerlEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
         /// <summary>
         /// Formats seconds as hours, minutes and seconds, e.g. 3725 gives "1h 2m 5s". The hours

@@ -968,9 +968,8 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
 
 		/// <summary>
-		/// The progress callbacks read SelectedUtilityRun each time they fire, so a tab switch
-		/// sends progress to the newly selected run. The cancellation token is taken from the run
-		/// that was selected when progress started.
+		/// The progress callbacks write to the run that was selected when progress started, even
+		/// after a tab switch, and the cancellation token is taken from that run too.
 		/// </summary>
 		public ProgressInterfaceResult StartInterfaceProgress(bool enableCancel, bool isDeterminate)
 		{
@@ -982,14 +981,15 @@ namespace BRASATEC.ZaldeVia.ViewModels
 				// The cancel state is reset before the token is read, so a cancel from an earlier
 				// run does not end this one.
 				SelectedUtilityRun.ResetCancel();
+				var utilityRun = SelectedUtilityRun;
 
 				return new ProgressInterfaceResult
 				{
 					Progress = new Progress<ProgressUpdate>(progressUpdate =>
 					{
 						this.RaisePropertyChanged(nameof(IsAnalyzing));
-						SelectedUtilityRun.ProgressValue = progressUpdate.Value;
-						SelectedUtilityRun.ProgressStatus = progressUpdate.Status;
+						utilityRun.ProgressValue = progressUpdate.Value;
+						utilityRun.ProgressStatus = progressUpdate.Status;
 					}),
 					CancellationToken = SelectedUtilityRun.CancellationToken
 				};

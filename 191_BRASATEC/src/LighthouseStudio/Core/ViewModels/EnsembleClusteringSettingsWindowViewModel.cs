@@ -302,8 +302,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 	        else
 	        {
 		        int minGroups = Convert.ToInt32(MinGroups);
-		        // MinGroups and MaxGroups are each range-checked alone; a minimum above the
-		        // maximum, such as 6 and 5, is not reported here.
+		        // MinGroups and MaxGroups are each range-checked alone here; a minimum above the
+		        // maximum, such as 6 and 5, is reported with the maximum below.
 		        if (minGroups < MinGroupsMinimum || minGroups > MinGroupsMaximum) AddToErrorText($"'Minimum number of groups' must be an integer between {MinGroupsMinimum} and {MinGroupsMaximum}.");
 	        }
 
@@ -315,6 +315,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 	        {
 		        int maxGroups = Convert.ToInt32(MaxGroups);
 		        if (maxGroups < MaxGroupsMinimum || maxGroups > MaxGroupsMaximum) AddToErrorText($"'Maximum number of groups' must be an integer between {MaxGroupsMinimum} and {MaxGroupsMaximum}.");
+		        else if (!string.IsNullOrWhiteSpace(MinGroups) && MinGroups.IsIntegerGreaterThanZero() && Convert.ToInt32(MinGroups) > maxGroups) AddToErrorText("'Minimum number of groups' must not be greater than 'Maximum number of groups'.");
 	        }
 
 	        if (string.IsNullOrWhiteSpace(ReplicationCount) || !ReplicationCount.IsInteger())

@@ -222,8 +222,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 }
             }
 
-            // Min and max are each range-checked on their own only; their relative order is not
-            // validated.
+            // Min and max are each range-checked on their own, and the minimum must not exceed
+            // the maximum.
             if (string.IsNullOrWhiteSpace(this.MaxGroups) || !this.MaxGroups.IsIntegerGreaterThanZero())
             {
                 AddToErrorText("'Maximum number of groups' must be an integer between 2 and 30.");
@@ -234,6 +234,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 if (maxGroups < 2 || maxGroups > 30)
                 {
                     AddToErrorText("'Maximum number of groups' must be an integer between 2 and 30.");
+                }
+                else if (!string.IsNullOrWhiteSpace(this.MinGroups) && this.MinGroups.IsIntegerGreaterThanZero() && Convert.ToInt32(this.MinGroups) > maxGroups)
+                {
+                    AddToErrorText("'Minimum number of groups' must not be greater than 'Maximum number of groups'.");
                 }
             }
             return string.IsNullOrEmpty(this.ErrorText);

@@ -479,6 +479,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 				{
 					AddToErrorText("'Maximum number of groups' must be an integer between 2 and 30.");
 				}
+				else if (!String.IsNullOrWhiteSpace(MinGroups) && MinGroups.IsIntegerGreaterThanZero() && Convert.ToInt32(MinGroups) > value)
+				{
+					AddToErrorText("'Minimum number of groups' must not be greater than 'Maximum number of groups'.");
+				}
 			}
 
 			// These fields use IsInteger rather than IsIntegerGreaterThanZero, so zero and

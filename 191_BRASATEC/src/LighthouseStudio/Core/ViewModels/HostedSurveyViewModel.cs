@@ -738,8 +738,16 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
         private static void CopyLink(HostedSurveyLink link)
         {
-            // A null link, or one without a URL, leaves the clipboard untouched.
-            if (!string.IsNullOrEmpty(link?.Url)) System.Windows.Clipboard.SetText(link.Url);
+            // A null link, or one without a URL, leaves the clipboard untouched. The copy is
+            // skipped when another process holds the clipboard.
+            try
+            {
+                if (!string.IsNullOrEmpty(link?.Url)) System.Windows.Clipboard.SetText(link.Url);
+            }
+            catch (System.Runtime.InteropServices.ExternalException)
+            {
+                // Clipboard unavailable; the user can try again.
+            }
         }
 
         /// <summary>Whether the survey has a live site, which is what the links point at.</summary>

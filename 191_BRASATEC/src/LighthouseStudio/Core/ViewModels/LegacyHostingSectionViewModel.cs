@@ -735,7 +735,14 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         {
             if (!string.IsNullOrEmpty(link?.Url))
             {
-                Clipboard.SetText(link.Url);
+                try
+                {
+                    Clipboard.SetText(link.Url);
+                }
+                catch (System.Runtime.InteropServices.ExternalException)
+                {
+                    // Another process holds the clipboard; the user can try again.
+                }
             }
         }
 

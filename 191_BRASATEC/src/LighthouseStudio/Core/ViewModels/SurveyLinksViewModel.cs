@@ -43,7 +43,14 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
         private void CopyToClipboard(string url)
         {
-            Clipboard.SetText(url);
+            try
+            {
+                Clipboard.SetText(url);
+            }
+            catch (System.Runtime.InteropServices.ExternalException)
+            {
+                // Another process holds the clipboard; the user can try again.
+            }
         }
 
         public DelegateCommand<SurveyLink> LaunchUrlCommand { get; }

@@ -817,7 +817,14 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
         private void CopyLinkPreviewToClipboard(string link)
         {
-            Clipboard.SetText(link);
+            try
+            {
+                Clipboard.SetText(link);
+            }
+            catch (System.Runtime.InteropServices.ExternalException)
+            {
+                // Another process holds the clipboard; the user can try again.
+            }
         }
 
         #endregion

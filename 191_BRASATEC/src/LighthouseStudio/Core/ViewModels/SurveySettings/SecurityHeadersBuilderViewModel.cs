@@ -70,8 +70,8 @@ internal class SecurityHeadersBuilderViewModel : BindableBase
         public MessageHandler(WebView2 webview) : base(webview) {}
 
         /// <summary>
-        /// Unknown variable names give null; SecurityHeaders must hold valid JSON here, and its
-        /// empty default throws when deserialised.
+        /// Unknown variable names give null; SecurityHeaders holds JSON text or its empty default,
+        /// which is read as the JSON literal null.
         /// </summary>
         public override DataModel<JsonElement>? GetVariable(DataModel<JsonElement> variable)
         {
@@ -86,7 +86,7 @@ internal class SecurityHeadersBuilderViewModel : BindableBase
                 result = new DataModel<JsonElement>
                 {
                     Name = VariableName.SecurityHeaders,
-                    Data = JsonSerializer.Deserialize<JsonElement>(SecurityHeaders)
+                    Data = JsonSerializer.Deserialize<JsonElement>(string.IsNullOrEmpty(SecurityHeaders) ? "null" : SecurityHeaders)
                 };
             return result!;
         }

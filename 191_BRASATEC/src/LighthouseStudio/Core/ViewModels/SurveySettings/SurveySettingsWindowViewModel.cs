@@ -191,6 +191,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.SurveySettings
                     catch (OperationCanceledException)
                     {
                     }
+                    catch (Exception e)
+                    {
+                        StyleControlViewModel.Errors.AddRange(new[] { e.Message });
+                    }
                     finally
                     {
                         // This fixed wait also runs after a cancellation, so a following request

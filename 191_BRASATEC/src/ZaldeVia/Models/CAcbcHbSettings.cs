@@ -339,7 +339,7 @@ namespace BRASATEC.ZaldeVia.Models
                 // .Value is then read from it.
                 if (xml.Attribute("version").Value == ClipboardXmlCurrentVersion)
                 {
-                    this.GraphOption = (EHbGraphOption.Enum)(int)xml.Element("graphoption");
+                    this.GraphOption = (EHbGraphOption.Enum)Enum.Parse(typeof(EHbGraphOption.Enum), (string)xml.Element("graphoption"));
                     this.NumBurnInIters.Value = (int)xml.Element("numburniniters");
                     this.NumDraws.Value = (int)xml.Element("numdraws");
                     this.OttersMethod.Value = (bool)xml.Element("ottersmethod");

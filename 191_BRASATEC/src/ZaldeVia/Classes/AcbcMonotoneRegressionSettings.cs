@@ -140,7 +140,7 @@ public class AcbcMonotoneRegressionSettings : ICloneable<AcbcMonotoneRegressionS
 
     public XElement GetElement()
     {
-        // FitModel is written by enum name, but SetElement reads it back as an int.
+        // FitModel is written by enum name, and SetElement parses it back from that text.
         return new XElement(ClipboardXmlElementName,
           new XAttribute("version", ClipboardXmlCurrentVersion),
           new XElement("fitmodel", FitModel),
@@ -157,7 +157,7 @@ public class AcbcMonotoneRegressionSettings : ICloneable<AcbcMonotoneRegressionS
         if (xml.Name == ClipboardXmlElementName && xml.Attribute("version").Value == ClipboardXmlCurrentVersion)
         {
             // The explicit XElement casts throw if an element is missing or unparsable.
-            FitModel = (AcbcMonotoneRegressionFitModel)(int)xml.Element("fitmodel");
+            FitModel = (AcbcMonotoneRegressionFitModel)Enum.Parse(typeof(AcbcMonotoneRegressionFitModel), (string)xml.Element("fitmodel"));
 
             InferiorExtrapolationPct = (int)xml.Element("inferiorextrapolationpct");
 

@@ -56,5 +56,28 @@ namespace Studio.Tests
 
             Assert.Equal(new KeyValuePair<string, string>("ScalingMethod", "ProbabilityScaled"), converter.ConvertMaxDiffScaling(0));
         }
+
+        [Fact]
+        public void AcbcCountsSettingsCopiedToTheClipboardPasteBack()
+        {
+            var copied = new AcbcCountsSettings { IncludeByo = true, ByoPartiallyMissingLevels = AcbcCountsMissingCode.Zero, TournamentEntirelyMissingAttributes = AcbcCountsMissingCode.Acceptable };
+            var pasted = new AcbcCountsSettings();
+
+            pasted.SetElement(copied.GetElement());
+
+            Assert.True(pasted.IncludeByo);
+            Assert.Equal(AcbcCountsMissingCode.Zero, pasted.ByoPartiallyMissingLevels);
+            Assert.Equal(AcbcCountsMissingCode.Acceptable, pasted.TournamentEntirelyMissingAttributes);
+        }
+
+        [Fact]
+        public void AnAcaAnchorWithoutImportanceTextMovedDownTakesItsNeighboursText()
+        {
+            var importances = new AcaImportancesDictionary { { 1, "Second" } };
+
+            importances.HandleMoveIndicesDown(new[] { 0 });
+
+            Assert.Equal(new[] { new KeyValuePair<int, string>(0, "Second") }, importances);
+        }
     }
 }

@@ -445,15 +445,15 @@ public class SyntaxEditorForm : Form
                 for (int i = 0; i < iNumOptions; i++)
                 {
                     // For text radio variables the value is quoted so the generated call passes a
-                    // string; otherwise the bare number is passed. The same value forms the label
-                    // id, e.g. Q1_"2" versus Q1_2.
+                    // string; otherwise the bare number is passed. The label id uses the bare
+                    // number in both cases, e.g. Q1_2.
                     string responseOptionValue = bNumberedList ? $"\"{i + 1}\"" : (i + 1).ToString();
                     tags.Append("\t<tr class=\"clickable\">" + Environment.NewLine);
                     tags.Append("\t\t<td class=\"input_cell\">" + Environment.NewLine);
                     tags.Append("\t\t\t[%" + sFuncName + "(" + oSelectVar.Name + ", " + responseOptionValue + ")%]" + Environment.NewLine);
                     tags.Append("\t\t</td>" + Environment.NewLine);
                     tags.Append("\t\t<td>" + Environment.NewLine);
-                    string id = oSelectVar.Name + "_" + responseOptionValue;
+                    string id = oSelectVar.Name + "_" + (i + 1);
                     tags.Append($"\t\t\t<label for=\"{id}\" id=\"{id}_label\">ResponseOption_{i + 1}</label>{Environment.NewLine}");
                     tags.Append("\t\t</td>" + Environment.NewLine);
                     tags.Append("\t</tr>" + Environment.NewLine);

@@ -131,9 +131,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
 
             // Up is disabled on the first row and Down on the last.
-            btMoveItemUp.Enabled = dgvIndirectText.Rows.IndexOf(dgvIndirectText.SelectedCells[0].OwningRow) != 0;
-            btMoveItemDown.Enabled = dgvIndirectText.Rows.IndexOf(dgvIndirectText.SelectedCells[0].OwningRow) !=
-                                     (dgvIndirectText.Rows.Count - 1);
+            btMoveItemUp.Enabled = e.RowIndex != 0;
+            btMoveItemDown.Enabled = e.RowIndex != (dgvIndirectText.Rows.Count - 1);
         }
 
         private void btMoveItemDown_Click(object sender, EventArgs e)
@@ -221,7 +220,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             Cursor oldCursor = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
 
-            var sdc = new SawtoothClipboardData(_lighthouseProject.ProjectFilePath) { Text = dgvIndirectText.SelectedCells[0].Value.ToString() };
+            var sdc = new SawtoothClipboardData(_lighthouseProject.ProjectFilePath) { Text = dgvIndirectText.SelectedCells[0].Value == null ? "" : dgvIndirectText.SelectedCells[0].Value.ToString() };
 
             // The cell is cleared only once the clipboard accepts the text, so a failed cut loses
             // nothing.
@@ -248,7 +247,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             Cursor oldCursor = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
 
-            var sdc = new SawtoothClipboardData(_lighthouseProject.ProjectFilePath) { Text = dgvIndirectText.SelectedCells[0].Value.ToString() };
+            var sdc = new SawtoothClipboardData(_lighthouseProject.ProjectFilePath) { Text = dgvIndirectText.SelectedCells[0].Value == null ? "" : dgvIndirectText.SelectedCells[0].Value.ToString() };
 
             if (!sdc.SetClipboardData(null))
             {

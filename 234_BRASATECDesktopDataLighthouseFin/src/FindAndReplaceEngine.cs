@@ -180,11 +180,12 @@ namespace BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Core
 
 			if (RunSearch(reverseSearch, longSearchAction))
 			{
-				// After the first success the start point moves to the text holding that match, so
-				// wrapping ends relative to it.
+				// After the first success the start point moves to that match, so wrapping ends
+				// relative to it.
 				if (!_foundMatch)
 				{
 					_firstSearchedNodeId = FindAndReplaceableTexts[0].Id;
+					_firstSearchedCaret = reverseSearch ? Selection.Caret + Selection.Length : Selection.Caret;
 				}
 
 				_foundMatch = true;
@@ -308,7 +309,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.FindAndReplace.Core
 				int newSelectionDestinationSearchCaret = Selection.Offset + replaceText.Length;
 				// In reverse the caret is placed one before the end of the replacement, so the
 				// next reverse search does not return inside the inserted text.
-				if (reverseSearch) newSelectionDestinationSearchCaret--;
+				if (reverseSearch && newSelectionDestinationSearchCaret > 0) newSelectionDestinationSearchCaret--;
 
 				SetSelectionText(replaceText);
 				Selection.SetSelectionToOffset(newSelectionDestinationSearchCaret);

@@ -70,6 +70,35 @@ namespace ProjectData.Tests
         }
 
         [Fact]
+        public void AfterWrappingTheFirstMatchIsNotFoundAgainWhenItLiesInAnotherItemBeforeTheStartCaret()
+        {
+            var engine = Engine("x abc", "x zz x");
+            engine.Selection = new Selection(3, 0, 3);
+            engine.SearchSettings.FindText = "x";
+            engine.PrepareSearch();
+
+            Assert.Equal(FindResult.Success, engine.FindNext());
+            Assert.Equal(FindResult.Success, engine.FindNext());
+            Assert.Equal(FindResult.Success, engine.FindNext());
+            Assert.Equal(FindResult.Looped, engine.FindNext());
+        }
+
+        [Fact]
+        public void ReverseReplacingAMatchAtTheStartWithNothingLetsTheSearchGoOn()
+        {
+            var engine = Engine("ab");
+            engine.SearchSettings.FindText = "a";
+            engine.SearchSettings.ReplaceText = "";
+            engine.SearchSettings.ReverseSearch = true;
+            engine.PrepareSearch();
+
+            Assert.Equal(FindResult.Success, engine.FindNext());
+            Assert.True(engine.Replace());
+            Assert.Equal("b", engine.FindAndReplaceableTexts[0].Value);
+            Assert.Equal(FindResult.Looped, engine.FindNext());
+        }
+
+        [Fact]
         public void NothingFoundIsReported()
         {
             var engine = Engine("abc", "def");

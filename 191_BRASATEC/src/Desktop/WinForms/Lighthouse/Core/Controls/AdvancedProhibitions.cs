@@ -848,7 +848,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						fpAdvanced.Focus();
 						if (!bSilent)
 						{
-							_dialogService.Present(string.Format("Levels must be between 0 and {0} for attribute {1}.", m_oAttMgr[lAtt].LevelCount, strAtt), "Lighthouse Studio", 
+							_dialogService.Present(lAtt <= m_oAttMgr.Count ? string.Format("Levels must be between 0 and {0} for attribute {1}.", m_oAttMgr[lAtt - 1].LevelCount, strAtt) : "Attribute " + strAtt + " does not exist.", "Lighthouse Studio", 
                                 UserInteractionOption.OK, UserInteractionIcon.Warning);
 						}
 

@@ -133,15 +133,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         }
 
         /// <summary>
-        /// Inverse of ListIndexToMissingLevels. LevelsOmitted maps to 2, which is outside the two-item
-        /// list, so setting SelectedIndex with it throws; unknown values fall back to 0.
+        /// Inverse of ListIndexToMissingLevels. LevelsOmitted has no item in the two-item list and
+        /// maps to 0, as unknown values do.
         /// </summary>
         private int MissingLevelsToListIndex(AcbcOmittedLevelOption option)
         {
             switch (option)
             {
                 case AcbcOmittedLevelOption.LevelsOmitted:
-                    return 2;
+                    return 0;
                 case AcbcOmittedLevelOption.WorstLevelsOmitted:
                     return 0;
                 case AcbcOmittedLevelOption.NotAvailableOmitted:

@@ -113,7 +113,6 @@ namespace BRASATEC.ZaldeVia.Controls
 			switch (enumValue)
 			{
 				case EMissingLevels.Enum.UNAVAILABLE: result = 1; break;
-				case EMissingLevels.Enum.MISSING: result = 2; break;
 			}
 			return result;
 		}

@@ -82,7 +82,8 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         // LevInfoPriceUI writes them into the note on the first price cell.
         _exercise.DeterminePriceLevelValues(out _lowValue, out _highValue);
         // Row 0 is shown first because no cell is active yet.
-        LevInfoToUI(0);
+        if (_attListIndexInRowOrder.Count > 0)
+            LevInfoToUI(0);
     }
 
     public void Reset()
@@ -91,8 +92,9 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
         {
             // The summed-price attribute resets to linear and all others to part-worth. In both
             // cases this is coding index 0 in its row's combo.
-            _analysisModel.AnalysisAttributeListManager.AttributeList[attInx].Coding = attInx == _summedPricingAttListIndex ? AttributeCodingMethod.Linear : AttributeCodingMethod.PartWorth;
-            _analysisModel.AnalysisAttributeListManager.AttributeList[attInx].MissingLevels = default(AcbcOmittedLevelOption);
+            var attribute = GetAttListMemberAna(_attListIndexInRowOrder[attInx]);
+            attribute.Coding = attInx == _summedPricingRow ? AttributeCodingMethod.Linear : AttributeCodingMethod.PartWorth;
+            attribute.MissingLevels = default(AcbcOmittedLevelOption);
             _analysisModel.AnalysisAttributeListManager.UnavailablePartWorthValue = -10.0;
         }
 

@@ -103,7 +103,8 @@ namespace BRASATEC.ZaldeVia.Controls
             // them in the note on its first cell; rendering row 0 here also refreshes anything
             // AttInfoTabToUI drew before they were set.
             this.m_oExercise.DeterminePriceLevelValues(out this.m_dLowValue, out this.m_dHighValue);
-            this.LevInfoToUI(0);
+            if (this.m_oAttListIndexInRowOrder.Count > 0)
+                this.LevInfoToUI(0);
         }
 
         private void chkUseConstraints_CheckStateChanged(Object sender, EventArgs e)
@@ -1068,8 +1069,9 @@ namespace BRASATEC.ZaldeVia.Controls
         {
             for (int i = 0; i < this.fpAttInfo_Sheet1.RowCount; i++)
             {
-                this.m_oExerciseAna.AttListAnaManager.AttListMemberAna[i].Coding = i == this.m_lSummedPricingAttListIndex ? EUtilityCodingMethod.Enum.LINEAR : EUtilityCodingMethod.Enum.PART_WORTH;
-                this.m_oExerciseAna.AttListAnaManager.AttListMemberAna[i].MissingLevels = EMissingLevels.Enum.UNDEFINED;
+                CAttListMemberAna oAttListAna = this.GetAttListMemberAna(this.m_oAttListIndexInRowOrder[i]);
+                oAttListAna.Coding = i == this.m_lSummedPricingRow ? EUtilityCodingMethod.Enum.LINEAR : EUtilityCodingMethod.Enum.PART_WORTH;
+                oAttListAna.MissingLevels = EMissingLevels.Enum.UNDEFINED;
                 this.m_oExerciseAna.AttListAnaManager.UnavailPartWorthValue = -10d;
             }
 

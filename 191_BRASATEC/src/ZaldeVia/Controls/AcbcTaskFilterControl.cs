@@ -235,11 +235,10 @@ namespace BRASATEC.ZaldeVia.Controls
                     BRASATEC.ZaldeVia.Classes.CheckTreeViewNode att = new BRASATEC.ZaldeVia.Classes.CheckTreeViewNode();
                     att.Name = m_oAttNamesInRowOrder[lIdx];
 
-                    // Checked against the row number lIdx, while UIToTaskFilter stores
-                    // attribute-list indexes; both agree only when rows match list positions.
+                    // Checked against the row's attribute-list index, as UIToTaskFilter stores.
                     if (m_oExerciseAna.ByoExcludedAtts.Exists(delegate(int v)
                     {
-                        return v == lIdx;
+                        return v == m_oAttListIndexInRowOrder[lIdx];
                     }))
                     {
                         // Nodes are otherwise left at their default check state.

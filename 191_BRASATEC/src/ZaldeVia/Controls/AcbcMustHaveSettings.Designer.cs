@@ -369,6 +369,7 @@ namespace BRASATEC.ZaldeVia.Controls
             this.cmdApplyLabelSettingsToAll.TabIndex = 27;
             this.cmdApplyLabelSettingsToAll.Text = "Apply current labels and position to all attributes";
             this.cmdApplyLabelSettingsToAll.UseVisualStyleBackColor = true;
+            this.cmdApplyLabelSettingsToAll.Click += new System.EventHandler(this.cmdApplyLabelSettingsToAll_Click);
             // 
             // cboLeastMostLabelPosition
             // 

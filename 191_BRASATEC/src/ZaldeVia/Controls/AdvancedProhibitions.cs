@@ -284,6 +284,7 @@ namespace BRASATEC.ZaldeVia.Controls
         {
             int lOldRow = 0;
             int lRow = 0;
+            bool bOverwrite = false;
             try
             {
                 // When the sheet has data, the user picks a choice: 1 appends after the last data
@@ -306,7 +307,7 @@ namespace BRASATEC.ZaldeVia.Controls
                         {
                             return;
                         }
-                        this.fpAdvanced_Sheet1.Rows.Clear();
+                        bOverwrite = true;
                         lRow = 0;
                     }
                     else
@@ -334,6 +335,10 @@ namespace BRASATEC.ZaldeVia.Controls
                     if (dlg.ShowDialog() == DialogResult.Cancel)
                     {
                         return;
+                    }
+                    if (bOverwrite)
+                    {
+                        this.fpAdvanced_Sheet1.Rows.Clear();
                     }
                     CustomIO.SaveCurDirFromPath(Path.GetDirectoryName(dlg.FileName));
 
@@ -418,17 +423,17 @@ namespace BRASATEC.ZaldeVia.Controls
         {
             // Ctrl+V, C and X go through the same handlers as the buttons, so the beep when
             // nothing is selected also applies to shortcuts.
-            if (e.Control && e.KeyCode.HasFlag(Keys.V))
+            if (e.Control && e.KeyCode == Keys.V)
             {
                 this.cmdPaste_Click(this.cmdPaste, new EventArgs());
                 return;
             }
-            else if (e.Control && e.KeyCode.HasFlag(Keys.C))
+            else if (e.Control && e.KeyCode == Keys.C)
             {
                 this.cmdCopy_Click(this.cmdCopy, new EventArgs());
                 return;
             }
-            else if (e.Control && e.KeyCode.HasFlag(Keys.X))
+            else if (e.Control && e.KeyCode == Keys.X)
             {
                 this.cmdCut_Click(this.cmdCut, new EventArgs());
                 return;

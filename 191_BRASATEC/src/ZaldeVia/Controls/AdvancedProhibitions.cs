@@ -688,7 +688,7 @@ namespace BRASATEC.ZaldeVia.Controls
                         this.fpAdvanced.Focus();
                         if (!bSilent)
                         {
-                            MessageBox.Show("Levels must be between 0 and " + m_oAttMgr[lAtt].LevelCount + " for attribute " + strAtt + ".", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                            MessageBox.Show(lAtt <= m_oAttMgr.Count ? "Levels must be between 0 and " + m_oAttMgr[lAtt - 1].LevelCount + " for attribute " + strAtt + "." : "Attribute " + strAtt + " does not exist.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         }
                         return false;
                     }
@@ -832,9 +832,8 @@ namespace BRASATEC.ZaldeVia.Controls
             int lLastDataRow = this.AdvancedGridLastDataRow();
             int lFirstBlankRow = this.AdvancedGridFirstBlankRow();
             // The first blank row lies before the last data row only when an empty row sits
-            // between rows with data. When there are no blank rows the first-blank index is -1,
-            // which is also less than the last data row.
-            if (lLastDataRow > lFirstBlankRow)
+            // between rows with data. When there are no blank rows the first-blank index is -1.
+            if (lFirstBlankRow != -1 && lLastDataRow > lFirstBlankRow)
             {
                 if (!bSilent)
                 {

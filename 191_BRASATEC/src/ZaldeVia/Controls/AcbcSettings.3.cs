@@ -712,7 +712,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		/// </summary>
 		private void dgvLevelPrices_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (!dgvLevelPrices.CurrentCell.IsInEditMode)
+			if (dgvLevelPrices.CurrentCell != null && !dgvLevelPrices.CurrentCell.IsInEditMode)
 			{
 				if (e.KeyCode == Keys.Delete || e.KeyCode == Keys.Back)
 				{

@@ -245,7 +245,8 @@ namespace BRASATEC.ZaldeVia.Controls
                             var oAattMgrAcbcAttr = (BRASATEC.ZaldeVia.Classes.AcbcAttribute)oAttrInGeneralMgr;
 
                             // move select index over by 2 to account for the blank and summed pricing entries in the list
-                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.ListOfLevels, iLoopRow]).Value = 2 + LevelListNameToComboIdx(oAattMgrAcbcAttr.LevelListName);
+                            int lListComboIdx = LevelListNameToComboIdx(oAattMgrAcbcAttr.LevelListName);
+                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.ListOfLevels, iLoopRow]).Value = lListComboIdx >= 0 ? 2 + lListComboIdx : 0;
                             ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.SequenceOrder, iLoopRow]).Value =  SequenceOrderToComboIdx(oAattMgrAcbcAttr.SequenceOrder);
 
                             ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.PreferenceOrder, iLoopRow]).Value = PreferenceOrderToComboIdx(oAattMgrAcbcAttr.PreferenceOrder);

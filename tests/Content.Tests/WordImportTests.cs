@@ -80,6 +80,26 @@ namespace Content.Tests
         }
 
         [Fact]
+        public void CodeLinesAreTakenWithoutParagraphTags()
+        {
+            var path = WriteDocx(
+                Text("[Start Survey]"),
+                Text("[Question: Age]"),
+                Text("[Type: Numeric]"),
+                Text("[Code]"),
+                Text("var a = 1;"),
+                Text("var b = 2;"),
+                Text("[End Code]"),
+                Text("[End Survey]"));
+
+            var (questionnaire, alerts) = new DocxReader().Read(path);
+
+            var numeric = Assert.IsType<NumericQuestionImportModel>(questionnaire.ToImportModel().Survey[0]);
+            Assert.Contains("var a = 1;", numeric.Header1);
+            Assert.DoesNotContain("<p>", numeric.Header1);
+        }
+
+        [Fact]
         public void QuestionWithoutATypeGivesTheReadersAlert()
         {
             var path = WriteDocx(

@@ -54,5 +54,19 @@ namespace SharedParts.Tests
                 Assert.Contains(sheet.MergedRanges, r => r.RangeAddress.ToString() == "A3:B3");
             }
         }
+
+        [Fact]
+        public void NumberFormatsKeepExcelSeparatorsUnderACommaDecimalLocale()
+        {
+            var grid = new ClosedXmlReportGrid(new CultureInfo("de-DE"));
+            grid.BeginWriting(true, "Results");
+            grid.Write(1234.5, numericPrecision: 2);
+            grid.SetPosition(0, 1);
+            grid.Write(0.25, ReportGridContentType.Percent, 1);
+
+            var sheet = grid.Workbook.Worksheet("Results");
+            Assert.Equal("#,##0.00", sheet.Cell("A1").Style.NumberFormat.Format);
+            Assert.Equal("#0.0%", sheet.Cell("B1").Style.NumberFormat.Format);
+        }
     }
 }

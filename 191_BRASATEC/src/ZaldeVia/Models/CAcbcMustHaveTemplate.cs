@@ -81,9 +81,9 @@ namespace BRASATEC.ZaldeVia.Models
 				}).ToArray<string>());
 
 			setting.cboLeastMostLabelPosition.Items.AddRange(EAlign.GetLrOptions());
-			// The combo first shows the first attribute's position; this indexes element 0 and
-			// assumes the list is not empty.
-			setting.cboLeastMostLabelPosition.SelectedIndex = EAlign.EnumToLrOption(LeastMostLabelLocations[0]);
+			// The combo first shows the first attribute's position, or the all-attributes one when
+			// the list is empty.
+			setting.cboLeastMostLabelPosition.SelectedIndex = EAlign.EnumToLrOption(LeastMostLabelLocations.Count > 0 ? LeastMostLabelLocations[0] : LeastMostLabelLocationAllAtts);
 
 			setting.LeastMostLabelPosition = LeastMostLabelLocations;
 			setting.LeastMostLabelPositionAllAtts = LeastMostLabelLocationAllAtts;

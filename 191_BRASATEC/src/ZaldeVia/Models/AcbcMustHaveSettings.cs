@@ -329,9 +329,9 @@ namespace BRASATEC.ZaldeVia.Models
                     .Select(v => v.FriendlyLabelOrDisplayTextIfNone)
                     .ToArray());
             ctlSettingsView.cboLeastMostLabelPosition.Items.AddRange(EAlign.GetLrOptions());
-            // This reads the first stored location and therefore requires LeastMostLabelLocations
-            // to hold at least one entry.
-            ctlSettingsView.cboLeastMostLabelPosition.SelectedIndex = LeastMostLabelLocations[0].EnumToLrOption();
+            // This reads the first stored location, or the all-attributes one when
+            // LeastMostLabelLocations is empty.
+            ctlSettingsView.cboLeastMostLabelPosition.SelectedIndex = (LeastMostLabelLocations.Count > 0 ? LeastMostLabelLocations[0] : LeastMostLabelLocationAllAtts).EnumToLrOption();
             ctlSettingsView.LeastMostLabelPositionAllAtts = LeastMostLabelLocationAllAtts;
             // With no sequenced attributes nothing can be selected, and Verify then rejects
             // per-attribute mode.

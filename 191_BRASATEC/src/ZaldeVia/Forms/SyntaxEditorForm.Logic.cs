@@ -185,7 +185,14 @@ namespace BRASATEC.ZaldeVia.Forms
                 return MakeComboboxInput(oSelectVar);
             }
 
-            var nResponse = int.Parse(response);
+            // A short value that is not a whole number, such as "1.5", passes the checks above.
+            if (!int.TryParse(response, out var nResponse))
+            {
+                JintMethods.ShowMessageBox(this, "Please enter a whole number.", "Lighthouse Studio",
+                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation,
+                    MessageBoxDefaultButton.Button1);
+                return MakeComboboxInput(oSelectVar);
+            }
 
             var strRadioSelect = new StringBuilder("<select name=\"" + oSelectVar.Name + "\" id=\"" +
                                                    oSelectVar.Name + "\">" + Environment.NewLine);
@@ -270,9 +277,9 @@ namespace BRASATEC.ZaldeVia.Forms
                         strControls.Append("\t\t\t[%" + strControlName + "(" + oSelectVar.Name + ", " + strValue + ")%]" + Environment.NewLine);
                         strControls.Append("\t\t</td>" + Environment.NewLine);
                         strControls.Append("\t\t<td>" + Environment.NewLine);
-                        // The label's for attribute uses strValue as it stands, so text-typed
-                        // radios produce for="Name_"3"" with the quotes embedded.
-                        strControls.Append($"\t\t\t<label for=\"{oSelectVar.Name}_{strValue}\">ResponseOption_{idx + 1}</label>{Environment.NewLine}");
+                        // The label's for attribute uses the response number without quotes,
+                        // also for text-typed radios.
+                        strControls.Append($"\t\t\t<label for=\"{oSelectVar.Name}_{idx + 1}\">ResponseOption_{idx + 1}</label>{Environment.NewLine}");
                         strControls.Append("\t\t</td>" + Environment.NewLine);
                         strControls.Append("\t</tr>" + Environment.NewLine);
                     }

@@ -529,6 +529,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 if (!SetProperty(ref _isPaused, value)) return;
                 RaisePropertyChanged(nameof(TogglePausedText));
                 RaisePropertyChanged(nameof(TogglePausedToolTip));
+                RaisePropertyChanged(nameof(AcceptingResponsesText));
+                RaisePropertyChanged(nameof(AcceptingResponsesAutomationName));
             }
         }
 
@@ -538,8 +540,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         /// </summary>
         public bool CanTogglePaused => !IsBusy && BelongsToThisProject && HasDeployedSite && HasFieldStatistics;
 
-        public string AcceptingResponsesText => IsClosed ? "Closed" : "Open";
-        public string AcceptingResponsesAutomationName => IsClosed
+        public string AcceptingResponsesText => IsClosed ? "Closed" : IsPaused ? "Paused" : "Open";
+        public string AcceptingResponsesAutomationName => IsClosed || IsPaused
             ? "This survey is not accepting responses"
             : "This survey is accepting responses";
 
@@ -736,8 +738,16 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
         private static void CopyLink(HostedSurveyLink link)
         {
-            // A null link, or one without a URL, leaves the clipboard untouched.
-            if (!string.IsNullOrEmpty(link?.Url)) System.Windows.Clipboard.SetText(link.Url);
+            // A null link, or one without a URL, leaves the clipboard untouched. The copy is
+            // skipped when another process holds the clipboard.
+            try
+            {
+                if (!string.IsNullOrEmpty(link?.Url)) System.Windows.Clipboard.SetText(link.Url);
+            }
+            catch (System.Runtime.InteropServices.ExternalException)
+            {
+                // Clipboard unavailable; the user can try again.
+            }
         }
 
         /// <summary>Whether the survey has a live site, which is what the links point at.</summary>

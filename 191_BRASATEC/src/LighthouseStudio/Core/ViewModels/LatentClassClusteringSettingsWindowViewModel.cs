@@ -130,7 +130,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 			analysisModel.MaxGroups = Convert.ToInt32(MaxGroups);
 			analysisModel.ReplicationCount = Convert.ToInt32(ReplicationCount);
 			analysisModel.IterationCount = Convert.ToInt32(IterationCount);
-			analysisModel.ConvergenceThreshold = Convert.ToDouble(ConvergenceThreshold);
+			analysisModel.ConvergenceThreshold = Convert.ToDouble(ConvergenceThreshold, CultureInfo.InvariantCulture);
 			analysisModel.BestReplicationCriterion = BestReplicationCriterion;
 			analysisModel.CovarianceType = CovarianceType;
 			analysisModel.RandomSeed = Convert.ToInt32(RandomSeed);
@@ -479,6 +479,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 				{
 					AddToErrorText("'Maximum number of groups' must be an integer between 2 and 30.");
 				}
+				else if (!String.IsNullOrWhiteSpace(MinGroups) && MinGroups.IsIntegerGreaterThanZero() && Convert.ToInt32(MinGroups) > value)
+				{
+					AddToErrorText("'Minimum number of groups' must not be greater than 'Maximum number of groups'.");
+				}
 			}
 
 			// These fields use IsInteger rather than IsIntegerGreaterThanZero, so zero and
@@ -518,7 +522,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 			}
 			else
 			{
-				double value = Convert.ToDouble(ConvergenceThreshold);
+				double value = Convert.ToDouble(ConvergenceThreshold, CultureInfo.InvariantCulture);
 				if (value < 1e-05 || value > 100d)
 				{
 					AddToErrorText($"'Convergence threshold' must be a number between {1e-05} and {100d}.");

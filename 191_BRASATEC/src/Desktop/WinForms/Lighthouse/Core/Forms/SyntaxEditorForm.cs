@@ -376,8 +376,13 @@ public class SyntaxEditorForm : Form
             _dialogService.Present("Please enter a number no larger than 9999.", "Lighthouse Studio", UserInteractionOption.OK);
             return MakeComboboxInput(oSelectVar);
         }
-        // int.Parse runs only after the numeric and length checks above.
-        int iNumOptions = int.Parse(val);
+        // The count is parsed only after the numeric and length checks above; a value that is not
+        // a whole number reopens the options dialog.
+        if (!int.TryParse(val, out int iNumOptions))
+        {
+            _dialogService.Present("Please enter a whole number.", "Lighthouse Studio", UserInteractionOption.OK);
+            return MakeComboboxInput(oSelectVar);
+        }
         StringBuilder s = new StringBuilder("<select name=\"" + oSelectVar.Name + "\" id=\"" + oSelectVar.Name + "\">" + Environment.NewLine);
         // The first option has an empty value and is preselected, so the control starts with no
         // real answer chosen; options are then numbered from 1.
@@ -440,15 +445,15 @@ public class SyntaxEditorForm : Form
                 for (int i = 0; i < iNumOptions; i++)
                 {
                     // For text radio variables the value is quoted so the generated call passes a
-                    // string; otherwise the bare number is passed. The same value forms the label
-                    // id, e.g. Q1_"2" versus Q1_2.
+                    // string; otherwise the bare number is passed. The label id uses the bare
+                    // number in both cases, e.g. Q1_2.
                     string responseOptionValue = bNumberedList ? $"\"{i + 1}\"" : (i + 1).ToString();
                     tags.Append("\t<tr class=\"clickable\">" + Environment.NewLine);
                     tags.Append("\t\t<td class=\"input_cell\">" + Environment.NewLine);
                     tags.Append("\t\t\t[%" + sFuncName + "(" + oSelectVar.Name + ", " + responseOptionValue + ")%]" + Environment.NewLine);
                     tags.Append("\t\t</td>" + Environment.NewLine);
                     tags.Append("\t\t<td>" + Environment.NewLine);
-                    string id = oSelectVar.Name + "_" + responseOptionValue;
+                    string id = oSelectVar.Name + "_" + (i + 1);
                     tags.Append($"\t\t\t<label for=\"{id}\" id=\"{id}_label\">ResponseOption_{i + 1}</label>{Environment.NewLine}");
                     tags.Append("\t\t</td>" + Environment.NewLine);
                     tags.Append("\t</tr>" + Environment.NewLine);

@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
+using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Modules;
+using Xunit;
+
+namespace Studio.Tests
+{
+    // The WinForms controls of the studio's core, driven as a user drives them.
+    public class CoreControlsTests
+    {
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+        private static void Raise(Control control, string handler, object args) =>
+            typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new[] { args });
+
+        [Fact]
+        public void ClickingAnItemOfAListCheckedByNameTogglesItsIndex()
+        {
+            using (var control = new CheckListBoxCtrl { Items = new List<string> { "a", "b" }, CheckedItems = new List<string> { "a" } })
+            {
+                control.Initialize();
+                Field<CheckedListBox>(control, "lstItems").SelectedIndex = 1;
+                Assert.Equal(new[] { 0, 1 }, control.CheckedItemIdxs);
+            }
+        }
+
+        [Fact]
+        public void AFreshPrefixTextBoxHasAnEmptyText()
+        {
+            using (var box = new FixedPrefixTextBox())
+            {
+                Assert.Equal("", box.Text);
+            }
+        }
+
+        [Fact]
+        public void APrefixTextBoxKeepsItsTextWhenThePrefixChanges()
+        {
+            using (var box = new FixedPrefixTextBox())
+            {
+                box.Text = "abc";
+                box.Prefix = "Q_";
+                Assert.Equal("abc", box.Text);
+            }
+        }
+
+        [Fact]
+        public void ASubsetRangeWithTheFirstAttributeBeforeTheLastPassesTheCheck()
+        {
+            using (var control = new CvaAttributeRandomizationControl())
+            {
+                control.Initialize(RandomizationType.Range, 1, 3);
+                Assert.True(control.Verify(5));
+            }
+        }
+
+        [Fact]
+        public void SpaceOnACellWithNoCheckStateLeavesItAsItIs()
+        {
+            using (var form = new Form())
+            {
+                var grid = new ImageCheckgrid();
+                form.Controls.Add(grid);
+                form.Show();
+                grid.InitializeHeader<DataGridViewImageColumn>(new[] { "Row" }, new[] { "Column" });
+                grid.CurrentCell = grid[0, 0];
+                grid[0, 0].Selected = true;
+                Raise(grid, "OnKeyDown", new KeyEventArgs(Keys.Space));
+                Assert.Null(grid[0, 0].Tag);
+            }
+        }
+
+        [Fact]
+        public void TheSequentialRespondentNumberAmongTheUploadSymbolsIsListedOnce()
+        {
+            var column = new DataColumn("sys_SequentialRespNum", typeof(int));
+            using (var control = new ExportFieldsControl
+            {
+                DataFields = new List<DataColumn> { column },
+                UploadSymbols = new List<UploadSymbol> { new UploadSymbol { Name = column.ColumnName } },
+                DataInfo = new Dictionary<string, DataInfo> { [column.ColumnName] = new DataInfo { Name = column.ColumnName, DBInfo = column } },
+                Categories = new TreeNode(),
+                ExportFields = new List<DataColumn>(),
+            })
+            {
+                control.LoadControl();
+                Assert.Equal(1, Field<ListView>(control, "lvFieldsQuestionnaire").Items.Count);
+            }
+        }
+
+        [Fact]
+        public void ALetterTypedIntoAVariableNameCellIsEntered()
+        {
+            using (var form = new Form())
+            {
+                var grid = new DataGridView();
+                grid.Columns.Add(new DataGridViewVariableNameTextBoxColumn());
+                grid.Rows.Add();
+                form.Controls.Add(grid);
+                form.Show();
+                grid.CurrentCell = grid[0, 0];
+                var press = new KeyPressEventArgs('a');
+                Raise(new DataGridViewVariableNameTextBoxEditingControl { EditingControlDataGridView = grid }, "OnKeyPress", press);
+                Assert.False(press.Handled);
+            }
+        }
+    }
+}

@@ -166,8 +166,8 @@ public class AcbcMonoRegAnalyzer : IAnalyzer
 
             // The None flag is stored before the respondents, and both are written before the
             // report is built from the utility provider.
-            await LighthouseProject.DataManager.UpdateAnalysisRunHasNoneParameter(_analysisModel, hasNone).ConfigureAwait(false);
-            await LighthouseProject.DataManager.UpdateAnalysisRunRespondents(_analysisModel, respRecords).ConfigureAwait(false);
+            await LighthouseProject.DataManager.UpdateAnalysisRunHasNoneParameter(_analysisModel, hasNone).ConfigureAwait(true);
+            await LighthouseProject.DataManager.UpdateAnalysisRunRespondents(_analysisModel, respRecords).ConfigureAwait(true);
             _exercise.AttributeListManager.CreateAttributeManager(false);
             if (!string.IsNullOrEmpty(acbcBuild.CalibFile) && File.Exists(acbcBuild.CalibFile))
             {
@@ -184,7 +184,7 @@ public class AcbcMonoRegAnalyzer : IAnalyzer
             // Limited licensing applies except for the sample ACBC study.
             bool isLimited = BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo && !LighthouseProject.IsSampleAcbcStudy();
             IConjointUtilityProvider utilProvider = LighthouseProject.DataManager.GetUtilityProvider(_analysisModel, isLimited);
-            await new UtilityReportWriter("ACBC Monotone Regression Report", _analysisModel, utilProvider, attributeModel, LighthouseProject.GetProjectLabel(), _exercise.Name, "Tau", fpResults).WriteResultsAsync().ConfigureAwait(false);
+            await new UtilityReportWriter("ACBC Monotone Regression Report", _analysisModel, utilProvider, attributeModel, LighthouseProject.GetProjectLabel(), _exercise.Name, "Tau", fpResults).WriteResultsAsync().ConfigureAwait(true);
 
             // PaintReport appends the build and estimation text under whatever the writer already
             // put on sheet 0.
@@ -207,7 +207,7 @@ public class AcbcMonoRegAnalyzer : IAnalyzer
                                                   FarPoint.Excel.ExcelSaveFlags.UseOOXMLFormat |
                                                   FarPoint.Excel.ExcelSaveFlags.Exchangeable);
 
-                await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "report", reportStream.ToArray()).ConfigureAwait(false);
+                await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "report", reportStream.ToArray()).ConfigureAwait(true);
             }
 
             if (File.Exists(strProjectCalFile))
@@ -220,7 +220,7 @@ public class AcbcMonoRegAnalyzer : IAnalyzer
                     // The cast to int limits this read to files under 2 GB.
                     byte[] txtInput = reader.ReadBytes((int)intFileLength);
 
-                    await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "cal", txtInput).ConfigureAwait(false);
+                    await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "cal", txtInput).ConfigureAwait(true);
                     reader.Close();
                 }
             }

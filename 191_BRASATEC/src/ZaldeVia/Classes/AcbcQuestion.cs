@@ -1085,12 +1085,11 @@ namespace BRASATEC.ZaldeVia.Classes
                 // is false and the result becomes NaN.
                 var dRemainder = number % roundTo;
                 var dHalf = roundTo / 2.0;
-                // Rounding up uses Math.Round(number / roundTo) + 1 steps rather than one step
-                // above the truncated quotient. Example: 1234 / 50 = 24.68 rounds to 25, giving 26
-                // * 50 = 1300.
+                // Rounding up takes one step above the truncated quotient. Example: 1234 / 50 =
+                // 24.68 truncates to 24, giving 25 * 50 = 1250.
                 if (dRemainder >= dHalf)
                 {
-                    var iNumRoundsUp = (int)Math.Round(number / roundTo);
+                    var iNumRoundsUp = (int)Math.Floor(number / roundTo);
                     dbResult = (iNumRoundsUp + 1) * roundTo;
                 }
                 else

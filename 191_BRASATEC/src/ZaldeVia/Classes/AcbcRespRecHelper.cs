@@ -48,7 +48,7 @@ namespace BRASATEC.ZaldeVia.Classes
             string[] strValArr = strValue.Split(',');
             int nSize = strValArr.Length;
             var strReturnVal = new List<string>();
-            if (nSize > 0)
+            if (nSize > 0 && strValue != "[]")
             {
                 strValArr[0] = strValArr[0].Substring(1);
                 int lLen = strValArr[nSize - 1].Length;

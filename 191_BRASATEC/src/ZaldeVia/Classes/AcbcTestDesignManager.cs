@@ -269,8 +269,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         /// <summary>
         /// Simulates respondents one at a time with every question answered. If cancelled before
-        /// the run, the test design folder is deleted; if cancelled during the run, the study
-        /// folder is deleted.
+        /// or during the run, the test design folder is deleted.
         /// </summary>
         private void GenerateTestData(ILighthouseProject study, int respondents, Dictionary<string, List<string>> oFieldLogic, string testDesignStudyPath)
         {
@@ -309,7 +308,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (canceled.IsCancellationRequested)
             {
-                FolderHelpers.SynchronouslyDeleteDirectory(study.StudyFolder, true);
+                FolderHelpers.SynchronouslyDeleteDirectory(testDesignStudyPath, true);
             }
         }
 

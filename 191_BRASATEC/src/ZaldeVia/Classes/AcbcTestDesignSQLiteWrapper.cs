@@ -224,7 +224,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     builder.Append(" NOT NULL");
                 if (column.Unique)
                     builder.Append(" UNIQUE");
-                if (column.Table.PrimaryKey.Contains(column))
+                if (column.Table.PrimaryKey.Length == 1 && column.Table.PrimaryKey.Contains(column))
                     builder.Append(" PRIMARY KEY");
                 if (column.AutoIncrement)
                     builder.Append(" AUTOINCREMENT");
@@ -272,6 +272,8 @@ namespace BRASATEC.ZaldeVia.Classes
                             }
                         }
 
+                        if (table.PrimaryKey.Length > 1)
+                            createBuilder.Append(", PRIMARY KEY (" + String.Join(",", table.PrimaryKey.Select(c => "`" + c.ColumnName + "`")) + ")");
                         createBuilder.Append(");");
                         command.CommandText = createBuilder.ToString();
                         command.ExecuteNonQuery();
@@ -345,6 +347,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 switch (iv.ToUpper())
                                 {
+                                    case "":
                                     case "KEY":
                                         break;
                                     case "COLLATE":

@@ -199,6 +199,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // Each file gets its own transaction, so one bad file leaves data committed from
                 // earlier files untouched.
+                var oSavedRespNums = new HashSet<long>(_existingRespNums);
+                var oSavedRenumbered = _renumberedResps.Copy();
+                var oSavedMerged = new Dictionary<string, MergedVariable>(_mergedVariables, StringComparer.OrdinalIgnoreCase);
                 _dataManager.BeginTransaction();
 
                 var (isAccumulated, accumDetails, strError) = await AccumulateFileAsync(strFileName).ConfigureAwait(false);
@@ -221,6 +224,9 @@ namespace BRASATEC.ZaldeVia.Classes
                     strError = Regex.Replace(strError, @"\s*current\s*raw\s*data\s*:\s*''\.", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
                     strTotalReport.Append("No respondents can be accumulated from\r\n\r\n" + strFileName + ".\r\n\r\n" + strError + "\n\n");
                     _dataManager.RollbackTransaction();
+                    _existingRespNums = oSavedRespNums;
+                    _renumberedResps = oSavedRenumbered;
+                    _mergedVariables = oSavedMerged;
                     _dataManager.Vacuum();
                     continue;
                 }
@@ -1508,17 +1514,17 @@ namespace BRASATEC.ZaldeVia.Classes
                     Progress?.Report(Double.NaN, "Changing data type for " + kvp.Key.Name, null);
                     Progress?.Report((double)index++.ToPercentage(oChangeDataTypeVariables.Count, 100), null, null);
 
-                    // The old column is kept under the first free name "_OLD_" + name + n,
-                    // counting up from 1. For Q1 that is _OLD_Q11, then _OLD_Q12.
+                    // The old column is kept under the first free name "_OLD" + n + "_" + name,
+                    // counting up from 1. For Q1 that is _OLD1_Q1, then _OLD2_Q1.
                     var ord = 1;
-                    while (_dataManager.Schema.Columns.Contains("_OLD_" + kvp.Key.Name + ord.ToString()))
+                    while (_dataManager.Schema.Columns.Contains("_OLD" + ord.ToString() + "_" + kvp.Key.Name))
                     {
                         ord++;
                     }
 
                     // The rename must come first so the new column can take the original name. The
                     // values stay in the renamed column.
-                    await _dataManager.RenameColumnAsync(kvp.Key.Name, "_OLD_" + kvp.Key.Name + ord.ToString()).ConfigureAwait(false);
+                    await _dataManager.RenameColumnAsync(kvp.Key.Name, "_OLD" + ord.ToString() + "_" + kvp.Key.Name).ConfigureAwait(false);
 
                     var oNewColumn = kvp.Value.Clone();
                     oNewColumn.ColumnName = kvp.Key.Name;

@@ -692,9 +692,9 @@ namespace BRASATEC.ZaldeVia.Classes {
         }
 
         private void DownloadFile(HttpWebResponse oResponse, string downloadedFile) {
-            // OpenWrite doesn't truncate an existing file. Bytes left over from a longer earlier
-            // file would remain after the new data.
-            using (FileStream oOutFile = File.OpenWrite(downloadedFile)) {
+            // Create truncates an existing file, so no bytes from a longer earlier file remain
+            // after the new data.
+            using (FileStream oOutFile = File.Create(downloadedFile)) {
                 using (Stream oSourceStream = oResponse.GetResponseStream()) {
                     byte[] buffer = new byte[512];
                     int count;

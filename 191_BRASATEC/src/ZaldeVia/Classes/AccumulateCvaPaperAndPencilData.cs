@@ -55,7 +55,7 @@ public class AccumulateCvaPaperAndPencilData : IProvidePaperAndPencilData
         // Blank values and the version column pass through unchanged. Card-number answers are
         // replaced by the rank that Verify stored, and any name with no stored rank becomes blank.
         if (strValue != "" &&
-            strValue != GetVersionName())
+            strName != GetVersionName())
             if (m_enumCvaAnsType == CvaPaperAndPencilResponseType.Rating)
                 strValueToUse = strValue;
             else if (m_dictQuestionNameToDatValue.ContainsKey(strName))

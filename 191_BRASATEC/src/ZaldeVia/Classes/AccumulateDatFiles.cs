@@ -101,8 +101,9 @@ class AccumulateDatFiles : IAccumulate, IEnumerable<string[]>
 
             var tzid = _lighthouseProject.FormatSettings.TimeZoneId;
 
-            // Clear removes rows only; columns from an earlier file remain.
+            // Rows and columns from an earlier file are both removed.
             _dataTable.Clear();
+            _dataTable.Columns.Clear();
 
             //build list of ACBC DataColumns to be added to the datatable, so that we can separate item shown from item numbers into separate columns for each att later
             var acbcColumns = new List<DataColumn>();
@@ -253,7 +254,7 @@ class AccumulateDatFiles : IAccumulate, IEnumerable<string[]>
                     {
                         // A value that is not an integer leaves both columns unchanged and marks
                         // the time as unknown with -1.
-                        if (int.TryParse((string)dr["sys_StartTime"], out lStartTimeStamp))
+                        if (int.TryParse(dr["sys_StartTime"] as string, out lStartTimeStamp))
                         {
                             dr["sys_StartTimeStamp"] = lStartTimeStamp;
                             dr["sys_StartTime"] = DateTimeExtensions.FormatTime(lStartTimeStamp, tzid);
@@ -264,7 +265,7 @@ class AccumulateDatFiles : IAccumulate, IEnumerable<string[]>
 
                     if (bAddTimeStampFromEndTime)
                     {
-                        if (int.TryParse((string)dr["sys_EndTime"], out lEndTimeStamp))
+                        if (int.TryParse(dr["sys_EndTime"] as string, out lEndTimeStamp))
                         {
                             dr["sys_EndTimeStamp"] = lEndTimeStamp;
                             dr["sys_EndTime"] = DateTimeExtensions.FormatTime(lEndTimeStamp, tzid);
@@ -399,7 +400,7 @@ class AccumulateDatFiles : IAccumulate, IEnumerable<string[]>
         else
         {
             // The "_atts" column loses its first and last characters (the surrounding brackets).
-            if (strNewKey.EndsWith("_atts"))
+            if (strNewKey.EndsWith("_atts") && strValue != null && strValue.Length >= 2)
             {
                 // Strip brackets
                 strValue = strValue.Substring(1);

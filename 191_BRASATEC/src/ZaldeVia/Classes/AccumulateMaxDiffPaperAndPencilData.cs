@@ -157,6 +157,8 @@ public class AccumulateMaxDiffPaperAndPencilData : IProvidePaperAndPencilData
 
     private string AlternativeToItemNumber(string name, string value)
     {
+        if (m_lRespVersion < 1)
+            return name.EndsWith("_anchor") ? value : ""; // no version, so the item cannot be looked up in the design
         var task = designResult.Designs.Versions[m_lRespVersion - 1]; // internal versions are 1-based
         var strExercisePrefix = m_oExercise.Name + "_";
         if (name.EndsWith("_anchor"))
@@ -227,6 +229,8 @@ public class AccumulateMaxDiffPaperAndPencilData : IProvidePaperAndPencilData
 
     private void VerifyItemNumbersFinal(ref string strError)
     {
+        if (m_lRespVersion < 1)
+            return; // no version, so the shown items cannot be looked up
         var task = designResult.Designs.Versions[m_lRespVersion - 1]; // internal versions are 1-based
 
         // in this function, we loop over our arrays and verify that the shown item number is actually in the respondents' designs
@@ -263,8 +267,8 @@ public class AccumulateMaxDiffPaperAndPencilData : IProvidePaperAndPencilData
         // in this function, we track the names and values to make sure it's unique
         var strPartnerName = "";
 
-        // Answers are recorded only when both best and worst are asked. Otherwise the final
-        // item-number check finds nothing to check.
+        // The partner check runs only when both best and worst are asked. Answers are always
+        // recorded for the final item-number check.
         if (m_oExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst)
         {
             // build the names to use for tracking
@@ -280,9 +284,10 @@ public class AccumulateMaxDiffPaperAndPencilData : IProvidePaperAndPencilData
                 return false;
             }
 
-            // Add throws if the same name is verified twice for one respondent.
-            m_dictNameValue.Add(strName, strValue);
         }
+
+        // Add throws if the same name is verified twice for one respondent.
+        m_dictNameValue.Add(strName, strValue);
 
         return true;
     }

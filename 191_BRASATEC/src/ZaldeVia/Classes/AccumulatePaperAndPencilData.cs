@@ -187,7 +187,7 @@ namespace BRASATEC.ZaldeVia.Classes
             foreach (var itemData in aoDateTimeNameIndices) {
               // A blank or unparseable start or end time is reported, but an absent column is not.
               if (itemData.Item1 != -1) {
-                if (string.IsNullOrWhiteSpace(aoRecord[itemData.Item1])) {
+                if (itemData.Item1 >= aoRecord.Length || string.IsNullOrWhiteSpace(aoRecord[itemData.Item1])) {
                   strError.Append("\r\n\r\n");
                   strError.Append("No value exists in the field '" + itemData.Item2 + "' on line " + iLine.ToString() + ".");
                   break;

@@ -358,7 +358,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             for (int i = 0; i < oIterators.Length; i++)
             {
-                if (oTuple[i] == 0)
+                if (oIterators[i] == 0)
                 {
                     if (oCbcEx.DesignType == CbcDesignType.PartialProfile &&
                         !IsCBCPartialProfileAttribute(oCbcEx.DesignType == CbcDesignType.PartialProfile,

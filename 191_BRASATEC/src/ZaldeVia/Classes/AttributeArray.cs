@@ -260,13 +260,15 @@ namespace BRASATEC.ZaldeVia.Classes
         }
         
         /// <summary>
-        /// Each feature is read with the older format, which advances lAttIndex. The results are
-        /// gathered locally, and this collection itself is left unchanged.
+        /// Each feature is read with the older format, which advances lAttIndex. The results
+        /// replace the contents of this collection.
         /// </summary>
-        private static void ReadStudyFileVersion1(StudyFile oStudyFile, int lExerciseId, IProjectConversion _)
+        private void ReadStudyFileVersion1(StudyFile oStudyFile, int lExerciseId, IProjectConversion _)
         {
             var lAttIndex = 0;
             int lAttCount = oStudyFile.Stream.ReadLineInt32();
+
+            m_aoAttributes.Clear();
 
             var oACBCAttList = new Hashtable();
             for (int i = 0; i < lAttCount; i++)
@@ -274,6 +276,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 var oItem = new AcbcAttribute();
                 oItem.ReadStudyFilePriorVersion(oStudyFile, ref lAttIndex);
                 oACBCAttList.Add(lAttIndex, oItem);
+                m_aoAttributes.Add(oItem);
             }
         }
 

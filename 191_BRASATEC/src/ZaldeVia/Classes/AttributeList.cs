@@ -285,6 +285,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
 						case (EAttributeType.Enum.PLACEHOLDER):
 						case (EAttributeType.Enum.SUMMED_PRICE):
+						case (EAttributeType.Enum.LIST):
+						case (EAttributeType.Enum.NUMERIC):
 							attribute = new ListAttribute();
 							attribute.AttributeType = type;
 							break;

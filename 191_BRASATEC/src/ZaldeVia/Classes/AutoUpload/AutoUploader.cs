@@ -378,8 +378,8 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload
                 else
                 {
                     var message = "Not all survey files exist on the server to remove the database tables.  Do you still want to continue removing the remote survey files?";
-                    // Only Cancel aborts. "No" continues the deletion just as "Yes" does.
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.YesNoCancel, UserInteractionIcon.Warning) == UserInteractionResult.Cancel)
+                    // Only "Yes" continues the deletion. "No" and Cancel both abort.
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.YesNoCancel, UserInteractionIcon.Warning) != UserInteractionResult.Yes)
                     {
                        Trace.WriteLine("Delete from web server canceled by user because not all files to delete the database tables existed.", TraceCategories.InfoCategory);
                        throw new OperationCanceledException();
@@ -2075,7 +2075,10 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload
                 }
                 
                 // Add to checksum database
-                this._checksumDatabase.Files[uploadFile.RemoteFilePath] = uploadFile.Hash;
+                lock (this._checksumDatabase.Files)
+                {
+                    this._checksumDatabase.Files[uploadFile.RemoteFilePath] = uploadFile.Hash;
+                }
             }
             catch (Exception exception)
             {

@@ -277,16 +277,17 @@ namespace BRASATEC.ZaldeVia.Classes
 		//Compare only the model properties
 		public override bool Equals(object obj)
 		{
-			// Casting throws for an object of another type. LevelConstraints compares inner lists
-			// by reference, and Values compares the List objects by reference.
+			// Casting throws for an object of another type. LevelConstraints and Values are
+			// compared by content.
 			var other = (CAttListMemberAna)obj;
 			return
 				AttributeListIndex == other.AttributeListIndex &&
 				Coding == other.Coding &&
 				MissingLevels == other.MissingLevels &&
 				PriceConstraint == other.PriceConstraint &&
-				LevelConstraints.SequenceEqual(other.LevelConstraints) &&
-				Values.Equals(other.Values);
+				LevelConstraints.Count == other.LevelConstraints.Count &&
+				LevelConstraints.Zip(other.LevelConstraints, (x, y) => x.SequenceEqual(y)).All(same => same) &&
+				Values.SequenceEqual(other.Values);
 		}
 
 		public override int GetHashCode()

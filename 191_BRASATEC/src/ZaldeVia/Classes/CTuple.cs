@@ -151,7 +151,15 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public override int GetHashCode()
         {
-            return 71 * m_alIndices.GetHashCode() * Count.GetHashCode();
+            unchecked
+            {
+                var iHash = 71 * Count.GetHashCode();
+                for (var i = 0; i < Count; i++)
+                {
+                    iHash = iHash * 31 + m_alIndices[i].GetHashCode();
+                }
+                return iHash;
+            }
         }
 
         #endregion

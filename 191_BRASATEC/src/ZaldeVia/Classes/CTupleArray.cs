@@ -227,7 +227,15 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public override int GetHashCode()
         {
-            return 71 * m_aoTuples.GetHashCode();
+            unchecked
+            {
+                int hash = 71;
+                foreach (CTuple tuple in m_aoTuples)
+                {
+                    hash = hash * 31 + (tuple == null ? 0 : tuple.GetHashCode());
+                }
+                return hash;
+            }
         }
     }
 }

@@ -528,6 +528,9 @@ namespace BRASATEC.ZaldeVia.Classes
                                                                 LanguageResourcesFunctionInfoType.CalvaVel) ??
                               DynamicLanguageResources.FindInfo(strFunc, LanguageResourcesFunctionInfoType.List);
 
+                if (row == null)
+                    return (false);
+
                 iPPI.Info.AddRange(row.Field<string[]>(2));
 
                 iPPI.Context = strFunc;

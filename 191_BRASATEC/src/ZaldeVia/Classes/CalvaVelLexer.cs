@@ -406,9 +406,9 @@ namespace BRASATEC.ZaldeVia.Classes
                     iLine += lines.Length;
                     iCol = lines[lines.Length - 1].Length;
 
-                    // Leaves i on the character after the end marker, and the loop increment then
-                    // skips one more character.
-                    i = endPos;
+                    // Leaves i on the last character of the end marker, and the loop increment then
+                    // moves past it.
+                    i = endPos - 1;
                 } else
                 {
                     // The error token keeps its default Line and Column; the position is recorded

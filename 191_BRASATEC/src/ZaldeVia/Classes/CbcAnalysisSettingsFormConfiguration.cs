@@ -665,8 +665,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     var interaction = _analysisModel.AttributeModel.Interactions[i];
 
-                    if (interaction.Attribute1 < 0 || interaction.Attribute1 > _analysisModel.AttributeModel.Count ||
-                        interaction.Attribute2 < 0 || interaction.Attribute2 > _analysisModel.AttributeModel.Count)
+                    if (interaction.Attribute1 < 0 || interaction.Attribute1 >= _analysisModel.AttributeModel.Count ||
+                        interaction.Attribute2 < 0 || interaction.Attribute2 >= _analysisModel.AttributeModel.Count)
                     {
                         errors.Add(ErrorQueryResultType.Warning,
                             $"Warning: Ignoring interaction #{i + 1} because one of the  attributes does not exist.");

@@ -469,10 +469,11 @@ namespace BRASATEC.ZaldeVia.Classes
                         throw new Exception(
                             "A respondent has more tasks than are found in the task filter.  Please rebuild the task filter before continuing.");
 
+                    double dWeight = 1;
                     if (AnalysisModel.RespondentWeightVariable != string.Empty && IncludeWeight &&
                         !respondentRecordList[i].IsEmpty(AnalysisModel.RespondentWeightVariable))
                     {
-                        double dWeight = Convert.ToDouble(oRow[AnalysisModel.RespondentWeightVariable]);
+                        dWeight = Convert.ToDouble(oRow[AnalysisModel.RespondentWeightVariable]);
 
 
                     }
@@ -486,7 +487,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         respondent.Demographics = m_oRespHbHelper.GetDemographics(oRow);
                     }
 
-                    OperationResult oResult = oCbcBuildFileWriter.AddRespondent(respondent, 1);
+                    OperationResult oResult = oCbcBuildFileWriter.AddRespondent(respondent, dWeight);
 
                     if (oResult.Status == OperationResultStatus.Failure)
                     {

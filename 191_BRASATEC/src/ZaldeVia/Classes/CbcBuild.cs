@@ -32,7 +32,10 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             string strError = "";
             double[] adRate = null;
-            Convert.ToBoolean(m_oCoCBCBuild.PrepRespondent(lRespNum, ref adRate, Convert.ToInt16(iNumTasks), ref strError));
+            if (!Convert.ToBoolean(m_oCoCBCBuild.PrepRespondent(lRespNum, ref adRate, Convert.ToInt16(iNumTasks), ref strError)))
+            {
+                throw new Exception(strError);
+            }
             return null;
         }
         public void PrepTask(int iNumConcepts, int iNumAtts, double[] adConcepts, double[] adResponses)

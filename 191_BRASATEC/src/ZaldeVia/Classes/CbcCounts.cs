@@ -427,12 +427,12 @@ namespace BRASATEC.ZaldeVia.Classes
                                     int iRandomQIdx = -1;
                                     int iFixedQIdx = -1;
 
-                                    // The text after the random-task prefix length decides the
-                                    // kind. A non-empty remainder is parsed as the 1-based random
-                                    // task number. Otherwise the task is treated as fixed and its
+                                    // A name that starts with the random-task prefix is a random
+                                    // task, and the text after the prefix is parsed as its 1-based
+                                    // number. Otherwise the task is treated as fixed and its
                                     // number follows the fixed prefix. Either parse throws on
                                     // non-numeric text.
-                                    if (!string.IsNullOrEmpty(t.Name.Substring(randomQPrefix.Length)))
+                                    if (t.Name.StartsWith(randomQPrefix, StringComparison.Ordinal))
                                     {
                                         iRandomQIdx = int.Parse(t.Name.Substring(randomQPrefix.Length)) - 1;
                                     }
@@ -1080,7 +1080,7 @@ namespace BRASATEC.ZaldeVia.Classes
             m_fpResults.ClearHeaders();
 
             // Initialize worst sheet
-            if (m_isBestWorst && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
+            if (m_fpResults.SheetCount > 1)
             {
                 m_fpResults.Sheet = 1;
                 m_fpResults.SheetName = "Worst Data";
@@ -1736,10 +1736,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
                 }
 
-                // For best-worst runs that are not worst-only, a worst none section is also
+                // For best-worst runs with a second sheet, a worst none section is also
                 // written on sheet 1 starting at the row where sheet 0 ended, and then sheet 0 is
                 // made current again.
-                if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
+                if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK && m_fpResults.SheetCount > 1)
                 {
                     m_fpResults.Sheet = 1;
                     AddRowsBW(2);
@@ -1881,7 +1881,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // The second sheet gets the same text, but without the cell spans, since AddCellSpanBW
             // already covers all sheets.
-            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
+            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK && m_fpResults.SheetCount > 1)
             {
                 m_fpResults.Sheet = 1;
                 m_fpResults.SetText(1, 1, "Choice Tasks Included");
@@ -1904,7 +1904,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             m_fpResults.SetText(fpIdx, 1, "Weighting Field");
             m_fpResults.SetText(fpIdx, 2, m_oExerciseAna.WeightField);
-            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
+            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK && m_fpResults.SheetCount > 1)
             {
                 m_fpResults.Sheet = 1;
                 m_fpResults.SetText(fpIdx, 1, "Weighting Field");
@@ -1933,7 +1933,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 m_fpResults.SetText(fpIdx++, 2, filter);
             }
-            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK)
+            if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK && m_fpResults.SheetCount > 1)
             {
                 m_fpResults.Sheet = 1;
                 fpIdx = temp;

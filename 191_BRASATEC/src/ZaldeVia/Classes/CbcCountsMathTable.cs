@@ -421,9 +421,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (fTotal == double.MinValue || fTotal == 0.0)
                     return 0.0;
 
-                // This uses Rows - 1, while the degrees-of-freedom loop below stops at
-                // MissingRowIndex. The two loops cover different rows.
-                for (int iRow = 0; iRow < Rows - 1; iRow++)
+                // Like the degrees-of-freedom loop below, this stops at MissingRowIndex, so the
+                // missing and total rows never add to the statistic.
+                for (int iRow = 0; iRow < MissingRowIndex; iRow++)
                 {
                     double fVal = GetRowProportion(iRow);
                     if (fVal != double.MinValue)

@@ -630,7 +630,7 @@ namespace BRASATEC.ZaldeVia.Classes
             CheckForDesignFile(csvFileName);
 
             string warning;
-            if (!lighthouseProject.ExportManager.ShouldOverwriteFile(csvFileName, out warning))
+            if (!lighthouseProject.ExportManager.ShouldOverwriteFile(csvFileName + ".csv", out warning))
             {
                 throw new Exception(warning);
             }
@@ -641,8 +641,8 @@ namespace BRASATEC.ZaldeVia.Classes
             int num2 = 1;
             int num3 = 0;
 
-            // The ".csv" extension is added only here. The overwrite check above was made on the
-            // name without it.
+            // The ".csv" extension is added here. The overwrite check above was made on the
+            // same name.
             using (var csvWriter = new CsvFileWriter(csvFileName + ".csv"))
             {
                 //write header row
@@ -875,6 +875,12 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     CbcDesignFile.ExportFixedTasks(_cbcExercise, 1, _fixedTaskLabels, ExportPurpose, designFileWriter);
                 }
+            }
+
+            string responsesWarning;
+            if (!lighthouseProject.ExportManager.ShouldOverwriteFile(csvFileName + "_responses.csv", out responsesWarning))
+            {
+                throw new Exception(responsesWarning);
             }
 
             using (StreamWriter streamWriter2 = new StreamWriter(File.Create(csvFileName + "_responses.csv")))

@@ -340,8 +340,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
         /// <summary>
         /// Runs the estimation inside a modal progress dialog, which blocks until the action ends.
-        /// Any exception, including one from the engine, turns into a false result instead of
-        /// propagating.
+        /// Any exception, including one from the engine, propagates to the caller so the user sees
+        /// the error.
         /// </summary>
         private bool Estimate()
         {
@@ -371,7 +371,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             catch
             {
-                return false;
+                throw;
             }
             
             return bSuccess;

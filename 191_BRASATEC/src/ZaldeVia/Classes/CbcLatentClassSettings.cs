@@ -169,7 +169,7 @@ namespace BRASATEC.ZaldeVia.Classes
             result["Estimate none if present"] = EstimateNoneIfPresent.Value.ToString();
             if (UseScaleConstraints.Value != UseScaleConstraints.Default)
             {
-                result["Display rescaled utilities and attribute importances"] = UseScaleConstraints.Value? "Yes" : "No";
+                result["Use scale constraints"] = UseScaleConstraints.Value? "Yes" : "No";
             }
             if (RandomSeed.Value != RandomSeed.Default)
             {

@@ -412,7 +412,7 @@ namespace BRASATEC.ZaldeVia.Classes
             using (var oWriter = new StreamWriter(strBaseFileName + ".csv", false, System.Text.Encoding.UTF8))
             {
                 var asLabels = new List<string> { "Respondent" };
-                asLabels.AddRange(EffectsCodingHelpers.GetExpandedVariableLabels(m_oExerciseAna.AttributeInfo, m_oExerciseAna.LogitSettings.EstimateNoneIfPresent, false));
+                asLabels.AddRange(EffectsCodingHelpers.GetExpandedVariableLabels(m_oExerciseAna.AttributeInfo, noneOption != ChoiceTaskNoneOption.NONE, false));
                 oWriter.WriteLine(CSVFile.FormatLine(asLabels, CultureInfo.CurrentCulture, true));
 
                 // The single data row starts with respondent "1" to match the "Respondent" header

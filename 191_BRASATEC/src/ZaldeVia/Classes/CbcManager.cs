@@ -283,6 +283,14 @@ namespace BRASATEC.ZaldeVia.Classes
                     cbcExercise.Load(reader, projectConversion, dependencies);
                     dependencies.Remove("fileVersion"); //Remove to not leak into Save
                     Add(cbcExercise);
+
+                    foreach (var exercise in this)
+                    {
+                        if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.Exercise, out var reason, false))
+                        {
+                            throw new Exception($"The CBC exercise name '{exercise.Name}' is invalid for the following reason: {reason}");
+                        }
+                    }
                     break;
                 default:
                     throw new InvalidFileVersionException(reader.Line);

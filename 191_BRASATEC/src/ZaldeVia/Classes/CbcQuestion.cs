@@ -494,9 +494,9 @@ namespace BRASATEC.ZaldeVia.Classes
                             if (oJob.FixedWidths)
                             {
                                 // The fixed width is the digit count of ConceptsPerTask; 12
-                                // concepts give width 2. The traditional none slot is not counted
+                                // concepts give width 2. The traditional none slot is counted
                                 // here.
-                                oExportSymbol.Width = oCbcExercise.ConceptsPerTask.ToString().Length;
+                                oExportSymbol.Width = (oCbcExercise.ConceptsPerTask + (oCbcExercise.NoneOptionSettings.NoneOptTrad ? 1 : 0)).ToString().Length;
                             }
 
                             oExportSymbol.VariableLabel = this.GetExportVariableLabel(oJob, oCbcExercise);
@@ -890,8 +890,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (oJob.SPSSVariableLabelSource.HasFlag(global::LighthouseStudio.Core.Abstractions.ExportVariableLabelSources.Additional))
             {
-                // The best and worst labels are added as objects here, not through their Text.
-                variableLabel += oCbcExercise.CBCTaskTemplate.BestLabel + " " + oCbcExercise.CBCTaskTemplate.WorstLabel + " ";
+                // The best and worst labels are added through their Text.
+                variableLabel += oCbcExercise.CBCTaskTemplate.BestLabel.Text + " " + oCbcExercise.CBCTaskTemplate.WorstLabel.Text + " ";
             }
 
             if (oJob.StripHtmlFromLabels)

@@ -318,12 +318,17 @@ namespace BRASATEC.ZaldeVia.Classes
 		}
 
 		/// <summary>
-		/// Invisible indices are adjusted first: the removed attribute is dropped and later ones
-		/// shift down by one. For example, [1, 3, 6] with lIdx 3 becomes [1, 5]. Relationships are
-		/// then removed backwards so that removals do not skip entries.
+		/// Relationships are removed first, backwards so that removals do not skip entries. Invisible
+		/// indices are then adjusted: the removed attribute is dropped and later ones shift down by
+		/// one. For example, [1, 3, 6] with lIdx 3 becomes [1, 5].
 		/// </summary>
 		public void RemoveCondRelsInvolvingAtt(int lIdx)
 		{
+			for (int lRel = Count - 1; lRel >= 0; lRel--)
+			{
+				if (this[lRel].GetContainsAttribute(lIdx)) RemoveAt(lRel);
+			}
+
 			// Handle zero-level (invisible) attribute index tracking
 			for (int lAtt = InvisibleAttributes.Count - 1; lAtt >= 0; lAtt--)
 			{
@@ -336,11 +341,6 @@ namespace BRASATEC.ZaldeVia.Classes
 					InvisibleAttributes.Add(InvisibleAttributes[lAtt] - 1);
 					InvisibleAttributes.RemoveAt(lAtt);
 				}
-			}
-
-			for (int lRel = Count - 1; lRel >= 0; lRel--)
-			{
-				if (this[lRel].GetContainsAttribute(lIdx)) RemoveAt(lRel);
 			}
 		}
 		#endregion Override list functions to handle extra book-keeping required
@@ -628,7 +628,7 @@ namespace BRASATEC.ZaldeVia.Classes
 							InvisibleAttributes.Add(reader.ReadLineInt32());
 						}
 
-						Clear();
+						base.Clear();
 						int lRelCount = reader.ReadLineInt32();
                         for (int lCondRel = 0; lCondRel < lRelCount; lCondRel++)
 						{

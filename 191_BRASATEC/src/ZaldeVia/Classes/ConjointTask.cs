@@ -44,7 +44,11 @@ namespace BRASATEC.ZaldeVia.Classes
                 load = ReadStudyFileCurrentVersion;
                 verify = false;
             }
-            else if (iVersion != 1)
+            else if (iVersion == 1)
+            {
+                load = (sf, pc) => ReadStudyFileVersion1(sf, pc);
+            }
+            else
             {
                 throw new Exception(string.Format("Invalid study file version on line {0}.", studyFile.Stream.Line));
             }

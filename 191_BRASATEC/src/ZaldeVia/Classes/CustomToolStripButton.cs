@@ -50,8 +50,13 @@ namespace BRASATEC.ZaldeVia.Classes
 				// Margin is reset on each paint, so a margin set elsewhere is overwritten once the
 				// button first draws.
 				this.Margin = new Padding(1, 2, 1, 2);
-				// Only ImageAboveText updates the rectangles; for other relations the previous
-				// (initially empty) rectangles are used.
+				// Only ImageAboveText updates the rectangles; other relations are painted by the
+				// base class.
+				if (this.TextImageRelation != TextImageRelation.ImageAboveText)
+				{
+					base.OnPaint(e);
+					return;
+				}
 				ComputeImageAndTextLayout();
 				this.Owner.Renderer.DrawButtonBackground(new ToolStripItemRenderEventArgs(e.Graphics, this));
 				ToolStripItemImageRenderEventArgs imageArgs = new ToolStripItemImageRenderEventArgs(e.Graphics, this, imageRect);

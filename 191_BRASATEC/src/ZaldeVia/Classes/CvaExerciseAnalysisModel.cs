@@ -500,7 +500,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Only non-default codings are listed, so zero-centered coding never appears in the
             // summary.
             if (ResponseCoding != CvaResponseCoding.ZeroCentered)
-                settings["Response coding"] = ResponseCoding == CvaResponseCoding.None ? "None" : "Zero-centered";
+                settings["Response coding"] = ResponseCoding == CvaResponseCoding.None ? "None" : "Logit";
 
             // The constraint source is shown for HB only when constraints are used in HB. For
             // other analysis types it is always shown.

@@ -233,14 +233,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
         /// <summary>
         /// Multiplies the parts together, so a zero hash from any field makes the whole result
-        /// zero; the lists hash by reference.
+        /// zero; the lists hash by their contents in order.
         /// </summary>
         public override int GetHashCode()
         {
             return 71 * PriorVariance.GetHashCode() * NumBurnInIters.GetHashCode() * NumDraws.GetHashCode() *
                    PriorDegreesOfFreedom.GetHashCode() * RandomStartingSeed.GetHashCode()*
-                   SelectedFileWriteUtilityOptions.GetHashCode() * SelectedFileWriteMiscOptions.GetHashCode()
-                   * SelectedFileWriteReportOptions.GetHashCode();
+                   SelectedFileWriteUtilityOptions.Aggregate(17, (h, v) => h * 31 + v.GetHashCode()) * SelectedFileWriteMiscOptions.Aggregate(17, (h, v) => h * 31 + v.GetHashCode())
+                   * SelectedFileWriteReportOptions.Aggregate(17, (h, v) => h * 31 + v.GetHashCode());
         }
 
         #endregion

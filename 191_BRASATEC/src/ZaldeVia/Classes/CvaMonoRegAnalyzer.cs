@@ -64,6 +64,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 OperationResult<CvaBuildResult> buildResult = cvaPartWorthAdaptor.Build(
                     AnalysisType.CvaMonotoneRegression, _exercise, _analysisModel, progressInterfaceResult.Progress);
+                if (buildResult.Status == OperationResultStatus.Failure)
+                {
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, buildResult.Message, null);
+                }
+                if (buildResult.Status == OperationResultStatus.Canceled)
+                {
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, buildResult.Message, null);
+                }
                 var lighthouseProject = LighthouseProject;
 
                 // Display the BLD file

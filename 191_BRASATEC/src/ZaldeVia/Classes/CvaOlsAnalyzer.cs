@@ -63,6 +63,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 OperationResult<CvaBuildResult> buildResult = cvaOlsAdapter.Build(AnalysisType.CvaOls,
                     _exercise, _analysisModel, progressInterfaceResult.Progress);
+                if (buildResult.Status == OperationResultStatus.Failure || buildResult.Status == OperationResultStatus.Canceled)
+                {
+                    return new OperationResult<AnalyzerResult>(buildResult.Status, buildResult.Message, null);
+                }
                 var lighthouseProject = LighthouseProject;
 
                 // Display the BLD file

@@ -165,13 +165,13 @@ namespace BRASATEC.ZaldeVia.Classes
             catch (DataGeneratorRespondentReloadPageException)
             {
                 // The counter gets 2 here, not 1. That returns the step this call used plus one
-                // more. Without variable stepping, a page step is added instead. In both cases
-                // Pause is set, so answering runs on after the restart.
+                // more. Without variable stepping, a page step is added instead, but only while
+                // page stepping. In all cases Pause is set, so answering runs on after the restart.
                 if (boolVariable)
                 {
                     BrowserRespondent.VariableSteps += 2;
                 }
-                else
+                else if (BrowserRespondent.PageSteps > 0)
                 {
                     BrowserRespondent.PageSteps++;
                 }
@@ -185,7 +185,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     BrowserRespondent.VariableSteps += 2;
                 }
-                else
+                else if (BrowserRespondent.PageSteps > 0)
                 {
                     BrowserRespondent.PageSteps++;
                 }
@@ -404,7 +404,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // The element is looked up by name first and then by id. The name is placed inside
             // escaped quotes in the attribute selector.
             sb.AppendFormat("var element = jQuery(\"[name=\\\"{0}\\\"]\");\n", strName);
-            sb.Append("if (element != null)\n");
+            sb.Append("if (element.length > 0)\n");
             sb.Append("{\n");
             sb.Append("element.click();\n");
             sb.Append("return 2;\n");

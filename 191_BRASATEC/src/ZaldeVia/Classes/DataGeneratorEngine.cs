@@ -183,6 +183,11 @@ namespace BRASATEC.ZaldeVia.Classes
                 _eventLog.AppendFormat("NOTE: {0}\r\n", ex.Message);
                 ContainsErrors = true;
             }
+            catch (Exception ex)
+            {
+                _eventLog.AppendFormat("ERROR: {0}\r\n", ex.Message);
+                ContainsErrors = true;
+            }
 
             // Counts the rows of the downloaded admin data whose identifier columns equal the
             // values of one password row. DataTable.Select is only a prefilter. Each candidate is
@@ -393,10 +398,10 @@ namespace BRASATEC.ZaldeVia.Classes
                             for (var strLine = oReader.ReadRecord(); strLine != null; strLine = oReader.ReadRecord())
                                 oTable.Rows.Add(strLine);
                             oTable.EndLoadData();
-
-                            if (localAdminFile != null)
-                                File.Delete(localAdminFile);
                         }
+
+                        if (localAdminFile != null)
+                            File.Delete(localAdminFile);
                     }
 
                     _eventLog.Append("Calculating used identifiers.\r\n");
@@ -576,7 +581,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         // Compute returns false when the logic could not give a value. A non-null
                         // strReturn then holds an error message.
-                        if (_definedValues.Compute(_perlToolsApiProvider, LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, oField, _random, strId, 0, 1, out strReturn, out var bOmit, out var bTerminate))
+                        bool bComputed, bOmit, bTerminate;
+                        lock (_random)
+                            bComputed = _definedValues.Compute(_perlToolsApiProvider, LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, oField, _random, strId, 0, 1, out strReturn, out bOmit, out bTerminate);
+                        if (bComputed)
                         {
                             if (bTerminate)
                                 return false;
@@ -593,7 +601,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     // A null result from user logic falls back to the external-ID
                                     // logic, when external identifiers are allowed. The lookup in
                                     // _externalRespondentIds requires that key to be present.
-                                    if (_definedValues.ComputeLogic(_perlToolsApiProvider, LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, oField, strId, 0, 1, _externalRespondentIds[strId], _random.Next(), out strReturn))
+                                    if (_definedValues.ComputeLogic(_perlToolsApiProvider, LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, oField, strId, 0, 1, _externalRespondentIds[strId], NextRandom(), out strReturn))
                                     {
                                         oResponder.HandleVariableEvents();
                                         oRespondent.AddIdentifier(strId, strReturn);
@@ -624,7 +632,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         if (_allowExternalRespondentIds)
                         {
-                            if (_definedValues.ComputeLogic(_perlToolsApiProvider, LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, oField, strId, 0, 1, _externalRespondentIds[strId], _random.Next(), out strReturn))
+                            if (_definedValues.ComputeLogic(_perlToolsApiProvider, LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, oField, strId, 0, 1, _externalRespondentIds[strId], NextRandom(), out strReturn))
                             {
                                 oResponder.HandleVariableEvents();
                                 oRespondent.AddIdentifier(strId, strReturn);
@@ -693,7 +701,9 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
 
                         // Random.Next is only called when there is more than one candidate.
-                        var oRow = oMatchingRows.Count == 1 ? oMatchingRows[0] : oMatchingRows[_random.Next(oMatchingRows.Count)];
+                        DataRow oRow;
+                        lock (_random)
+                            oRow = oMatchingRows.Count == 1 ? oMatchingRows[0] : oMatchingRows[_random.Next(oMatchingRows.Count)];
                         foreach (var strIdentifier in oInvalidIds)
                         {
                             oResponder.HandleVariableEvents();
@@ -716,7 +726,11 @@ namespace BRASATEC.ZaldeVia.Classes
                 for (var i = 0; i < _linkVariables.Count && bReturn; i++)
                 {
                     var oLinkVariable = _linkVariables[i];
-                    if (_definedValues.Compute(_perlToolsApiProvider, LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, new XElement("Passin"), _random, oLinkVariable.Name, 0, 1, out var strReturn, out var bOmit, out var bTerminate))
+                    bool bComputed, bOmit, bTerminate;
+                    string strReturn;
+                    lock (_random)
+                        bComputed = _definedValues.Compute(_perlToolsApiProvider, LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, new XElement("Passin"), _random, oLinkVariable.Name, 0, 1, out strReturn, out bOmit, out bTerminate);
+                    if (bComputed)
                     {
                         if (bTerminate)
                             bReturn = false;
@@ -1085,7 +1099,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     if (strOriginalResult != document)
                     {
                         obj = JObject.Parse(document);
-                        if ((bool)obj["result"])
+                        if (!(bool)obj["result"])
                             throw new Exception((string)obj["error"]);
                     }
                     if (exists)
@@ -1367,6 +1381,12 @@ namespace BRASATEC.ZaldeVia.Classes
         /// requested.
         /// </summary>
         private static bool ShouldContinue(DataGeneratorRespondent oRespondent) => !oRespondent.Finished && oRespondent.CanGetNextPage;
+
+        private int NextRandom()
+        {
+            lock (_random)
+                return _random.Next();
+        }
 
         private void QuestionnaireAction(DataGeneratorResponderEventArgs args, IProgress<ProgressUpdate> progress, double completed)
         {

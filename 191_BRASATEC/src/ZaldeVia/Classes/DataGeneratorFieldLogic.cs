@@ -44,7 +44,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// function call or string stays within one alternative.
         /// </summary>
         private static readonly Regex _regexValidSeparator =
-            new Regex(@",(?=(?:[^(""]*(?:\(|""|\n)?:[^)""|\n]*(?:\)|""))*(?![^(""]*(?:\)|""|\n)))");
+            new Regex(@",(?=(?:[^()""]*(?:\(|""|\n)[^)""|\n]*(?:\)|""))*(?![^(""]*(?:\)|""|\n)))");
 
         /// <summary>
         /// Matches an opening parenthesis with no word character before it, outside quoted text,

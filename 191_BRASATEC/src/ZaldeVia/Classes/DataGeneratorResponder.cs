@@ -661,7 +661,7 @@ namespace BRASATEC.ZaldeVia.Classes
 								oIndicesChecked.Add(i + 1);
 								var index = i;
 								AnswerQuestion(oDataField, oName1, oCannedAnswer,
-											   (n, v) => ClickRadioCheckBox(n, (index + 1).ToString()));
+											   (n, v) => ClickRadioCheckBox(strName, (index + 1).ToString()));
 							}
 							else if (oCannedAnswer == "0")
 							{
@@ -1177,9 +1177,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
 				var iMax = (int)oVar.Element("max");
 				// The upper bound here is exclusive, so a length of exactly max is never drawn.
-				// The retry loop avoids empty text when min is 0.
+				// The retry loop avoids empty text when min is 0 and max is above 1.
 				var iLength = Randomizer.Next(iMin, iMax);
-				while (iLength == 0)
+				while (iLength == 0 && iMax > 1)
 				{
 					iLength = Randomizer.Next(iMin, iMax);
 				}

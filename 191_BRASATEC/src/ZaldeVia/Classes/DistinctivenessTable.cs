@@ -11,6 +11,7 @@ namespace BRASATEC.ZaldeVia.Classes
         protected CbcCountsDataPoint[,] m_apoAddToRowTotal;
         protected CbcCountsDataPoint[,] m_apoAddToColTotal;
         protected List<CbcCountsDataPoint> m_aoAllMissings;
+        private List<CbcCountsDataPoint> m_aoRowMissings, m_aoColMissings;
         protected List<CbcCountsDataPoint> m_poMissing;
         public int Rows { get; protected set; }
         public int Columns { get; protected set; }
@@ -106,6 +107,8 @@ namespace BRASATEC.ZaldeVia.Classes
             // Respondent-level missing markers from earlier data are cleared along with the cells,
             // so a table can be reused from scratch.
             m_aoAllMissings = null;
+            m_aoRowMissings = null;
+            m_aoColMissings = null;
         }
 
         /// <summary>
@@ -162,6 +165,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     m_aoAllMissings = new List<CbcCountsDataPoint>();
                 m_aoAllMissings.Add(oMissingTotCount);
             }
+            if (m_apoAddToRowTotal[MissingRowIndex, 0] != null)
+                (m_aoRowMissings ?? (m_aoRowMissings = new List<CbcCountsDataPoint>())).Add(oMissingTotCount);
+            if (m_apoAddToColTotal[0, MissingColumnIndex] != null)
+                (m_aoColMissings ?? (m_aoColMissings = new List<CbcCountsDataPoint>())).Add(oMissingTotCount);
 
             int nonempty_rows = 0, nonempty_cols = 0;
             for (int row = 0; row < Rows - 1; row++)
@@ -345,13 +352,13 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else if (!IncludeMissingRow)
             {
-                if (m_aaoCells[MissingRowIndex, TotalColumnIndex] != null)
-                    oList=oList.Except(m_aaoCells[MissingRowIndex, TotalColumnIndex]).ToList();
+                if (m_aoRowMissings != null)
+                    oList=oList.Except(m_aoRowMissings).ToList();
             }
             else if (!IncludeMissingColumn)
             {
-                if (m_aaoCells[TotalRowIndex, MissingColumnIndex] != null)
-                    oList=oList.Except(m_aaoCells[TotalRowIndex, MissingColumnIndex]).ToList();
+                if (m_aoColMissings != null)
+                    oList=oList.Except(m_aoColMissings).ToList();
             }
             return oList.Sum(cd => cd.Weight);
         }
@@ -363,9 +370,9 @@ namespace BRASATEC.ZaldeVia.Classes
             if (!IncludeMissingRow && !IncludeMissingColumn)
                 oList = oList.Except(m_aoAllMissings ?? new List<CbcCountsDataPoint>()).ToList();
             else if (!IncludeMissingRow)
-                oList = oList.Except(m_aaoCells[MissingRowIndex, TotalColumnIndex] ?? new List<CbcCountsDataPoint>()).ToList();
+                oList = oList.Except(m_aoRowMissings ?? new List<CbcCountsDataPoint>()).ToList();
             else if (!IncludeMissingColumn)
-                oList = oList.Except(m_aaoCells[TotalRowIndex, MissingColumnIndex] ?? new List<CbcCountsDataPoint>()).ToList();
+                oList = oList.Except(m_aoColMissings ?? new List<CbcCountsDataPoint>()).ToList();
             return oList.Count;
         }
 
@@ -376,9 +383,9 @@ namespace BRASATEC.ZaldeVia.Classes
             if (!IncludeMissingRow && !IncludeMissingColumn)
                 oList = oList.Except(m_aoAllMissings ?? new List<CbcCountsDataPoint>()).ToList();
             else if (!IncludeMissingRow)
-                oList = oList.Except(m_aaoCells[MissingRowIndex, TotalColumnIndex] ?? new List<CbcCountsDataPoint>()).ToList();
+                oList = oList.Except(m_aoRowMissings ?? new List<CbcCountsDataPoint>()).ToList();
             else if (!IncludeMissingColumn)
-                oList = oList.Except(m_aaoCells[TotalRowIndex, MissingColumnIndex] ?? new List<CbcCountsDataPoint>()).ToList();
+                oList = oList.Except(m_aoColMissings ?? new List<CbcCountsDataPoint>()).ToList();
 
             return oList.Sum(cd => cd.Value);
         }
@@ -395,11 +402,11 @@ namespace BRASATEC.ZaldeVia.Classes
                     if (m_aoAllMissings != null)
                         oList=oList.Except(m_aoAllMissings).ToList();
                 }
-                else if (m_aaoCells[MissingRowIndex, TotalColumnIndex] != null)
-                        oList=oList.Except(m_aaoCells[MissingRowIndex, TotalColumnIndex]).ToList();
+                else if (m_aoRowMissings != null)
+                        oList=oList.Except(m_aoRowMissings).ToList();
             }
-            else if (!IncludeMissingColumn && (m_aaoCells[TotalRowIndex, MissingColumnIndex] != null))
-                oList=oList.Except(m_aaoCells[TotalRowIndex, MissingColumnIndex]).ToList();
+            else if (!IncludeMissingColumn && (m_aoColMissings != null))
+                oList=oList.Except(m_aoColMissings).ToList();
 
             return oList.Sum(cd => cd.WeightedValue);
         }

@@ -249,7 +249,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     var messageText = reader.ReadTextBlock();
                     var messageId = LegacyIdToString(i);
-                    if (ContainsKey(messageId))
+                    if (messageId != null && ContainsKey(messageId))
                     {
                         this[messageId].Message = messageText;
                     }
@@ -276,7 +276,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     var messageText = reader.ReadTextBlock();
                     var messageId = LegacyIdToString(i);
-                    if (ContainsKey(messageId))
+                    if (messageId != null && ContainsKey(messageId))
                     {
                         this[messageId].Message = messageText;
                     }

@@ -26,7 +26,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// index 0.
         /// </summary>
         private const int MaxExcelColumns2007 = 15_000; // Max varies by Excel version. Buffer probably wouldn't hurt anyone.
-        private const int MaxExcelRows2007 = 1_000_000_000;
+        private const int MaxExcelRows2007 = 1_000_000; // The xlsx limit is 1,048,576 rows; keep a buffer like the columns.
 
         readonly ILighthouseProject _lighthouseProject;
 
@@ -63,7 +63,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (!_lighthouseProject.ExportManager.ShouldOverwriteFile(Filename, out string errorMsg)) throw new Exception(errorMsg);
 
-            // Row blocks needed, rounded up: 2,500,000,000 respondents gives 2.5, so 3 blocks.
+            // Row blocks needed, rounded up: 2,500,000 respondents gives 2.5, so 3 blocks.
             // Zero respondents gives zero blocks and no files.
             double numSheets = NumRespondents / (double)MaxExcelRows2007;
             _copySheets = (int)Math.Ceiling(numSheets);
@@ -78,6 +78,19 @@ namespace BRASATEC.ZaldeVia.Classes
             // Symbol 0 counts here too, so 15,000 symbols give one column block and 15,001 give
             // two.
             double maxResponseSheets = exportSymbols.Count / (double)MaxExcelColumns2007;
+            // Check the numbered files that CloseFile will actually write. This runs before any
+            // spread is made, so a refusal leaves nothing for CloseFile to save.
+            var strSaveDir = Path.Combine(Path.GetDirectoryName(Filename), Path.GetFileNameWithoutExtension(Filename));
+            var strSaveExt = Path.GetExtension(Filename);
+            for (int s = 0; s < Math.Ceiling(maxResponseSheets); s++)
+            {
+                for (int c = 0; c < _copySheets; c++)
+                {
+                    var saveFilename = string.Format("{0}_{1}-{2}{3}", strSaveDir, s + 1, c + 1, strSaveExt);
+                    if (!_lighthouseProject.ExportManager.ShouldOverwriteFile(saveFilename, out string overwriteMsg)) throw new Exception(overwriteMsg);
+                }
+            }
+
             _numberOfSheets = (int)Math.Ceiling(maxResponseSheets);
             _fpSpreads = new FpSpread[_numberOfSheets, _copySheets];
             _rowIdx = new int[_numberOfSheets, _copySheets];

@@ -91,14 +91,22 @@ namespace BRASATEC.ZaldeVia.Classes
 				oWorksheet.DisplayOptions.FrozenPaneSettings.FrozenRows = 1;
 				oWorksheet.DisplayOptions.FrozenPaneSettings.FrozenColumns = 2;
 
-				// The existing file is deleted only after the workbook is fully built, so a
-				// failure while building leaves the old file in place.
-				if (File.Exists(fileName))
+				// The workbook is written to a temporary file first and only then replaces the
+				// existing file, so a failure while building or writing leaves the old file in place.
+				string tempFileName = fileName + ".tmp";
+				using (FileStream oStream = File.Create(tempFileName))
 				{
-					File.Delete(fileName);
+					oWorkbook.Save(oStream);
 				}
 
-				oWorkbook.Save(fileName);
+				if (File.Exists(fileName))
+				{
+					File.Replace(tempFileName, fileName, null);
+				}
+				else
+				{
+					File.Move(tempFileName, fileName);
+				}
 			}
 			catch (Exception oException)
 			{

@@ -36,10 +36,10 @@ namespace BRASATEC.ZaldeVia.Classes
         public List<ExportType> ExportTypes { get; set; }
 
         /// <summary>
-        /// Aggregate has no seed, so this throws InvalidOperationException when the job has no
+        /// Aggregate starts from zero, so this returns zero when the job has no
         /// export types. With kinds producing 1 and 2 files the total is 3.
         /// </summary>
-        public int ExportFileCount => ExportTypes.Select(e => e.ExportFileCount).Aggregate((x, y) => x + y);
+        public int ExportFileCount => ExportTypes.Select(e => e.ExportFileCount).Aggregate(0, (x, y) => x + y);
 
         public string JobName { get; set; }
 

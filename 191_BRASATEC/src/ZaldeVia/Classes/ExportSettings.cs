@@ -64,11 +64,16 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public ExportSettings Clone()
 		{
-			// Copies only the file name, file type, filter and item list; other options fall back
-			// to constructor defaults in the copy. The item list is a new list, so the copy's list
+			// Copies every option and the item list. The item list is a new list, so the copy's list
 			// can change without affecting the original.
 			return new ExportSettings()
 			{
+				ExportCSVLabelsFile = this.ExportCSVLabelsFile,
+				ExportFixedWidths = this.ExportFixedWidths,
+				ExportOtherSpecifyText = this.ExportOtherSpecifyText,
+				MultipleResponseFormat = this.MultipleResponseFormat,
+				StripHtmlFromLabels = this.StripHtmlFromLabels,
+				VariableLabelSource = this.VariableLabelSource,
 				ExportFilename = this.ExportFilename,
 				ExportFileType = this.ExportFileType,
 				ExportFilter = this.ExportFilter,

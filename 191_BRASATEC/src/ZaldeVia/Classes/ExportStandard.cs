@@ -268,12 +268,12 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public override ExportType Clone()
 		{
-			// ExportFields is shared with the clone, not copied, so a change to the list shows in
-			// both.
+			// ExportFields is copied for the clone, so a change to one list does not show in the
+			// other.
 			return new ExportStandard
 			{
 				ExportName = ExportName,
-				ExportFields = ExportFields,
+				ExportFields = ExportFields?.ToList(),
 				CSVExportLabels = CSVExportLabels,
 				MultipleResponseFormat = MultipleResponseFormat,
 				SPSSFixedWidths = SPSSFixedWidths,

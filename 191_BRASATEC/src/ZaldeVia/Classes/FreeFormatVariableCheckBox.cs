@@ -322,7 +322,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         case ExportMultipleResponseFormat.CHECKED_UNCHECKED:
                             oSymbol = new ExportSymbol
                             {
-                                Name = strSymbolName + strSuffixToUse,
+                                Name = Name + "_" + (iIdx + 1).ToString() + strSuffixToUse,
                                 ExportType = ExportFieldType.Numeric
                             };
 
@@ -347,7 +347,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         case ExportMultipleResponseFormat.ITEM_NUMBERS:
                             oSymbol = new ExportSymbol
                             {
-                                Name = strSymbolName + strSuffixToUse,
+                                Name = Name + "_" + (iIdx + 1).ToString() + strSuffixToUse,
                                 ExportType = ExportFieldType.Numeric,
                                 DataCallback = oRespRec =>
                                 {

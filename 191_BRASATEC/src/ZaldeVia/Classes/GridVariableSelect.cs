@@ -939,7 +939,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             }
 
                             if (oJob.FixedWidths)
-                                oSymbol.Width = oRecodeMap != null ? 9 : oComboPList.Count.ToString().Length;
+                                oSymbol.Width = oRecodeMap != null ? 9 : (oComboPList?.Count ?? 0).ToString().Length;
 
                             var strVarLabel = $"{oListWithRows[iIdx].GetInternalLabelOrDisplayText()} {oSubVarsList[iSubVarIdx].GetInternalLabelOrDisplayText()} ";
 
@@ -1318,10 +1318,10 @@ namespace BRASATEC.ZaldeVia.Classes
                                 lighthouseProject.CalvaVelManager.AuthoringConfiguration)));
                     }
 
-                    // Randomizing is written only for predefined lists. The lookup is not checked
-                    // for null, so a ComboList naming no list throws here when randomizing is on.
+                    // Randomizing is written only for predefined lists. A ComboList naming no list
+                    // writes no randomizing.
                     if (RandomizeComboOpts && lighthouseProject.ListManager
-                        .FirstOrDefault(x => x.Name == ComboList).ListType == QListType.Predefined)
+                        .FirstOrDefault(x => x.Name == ComboList)?.ListType == QListType.Predefined)
                     {
                         dict.Add("rand_resp_opts", new QstInteger(1, -1));
                     }

@@ -54,7 +54,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         if (info.Owner != null && info.Owner.Category != DataCategory.SegmentVariable)
                         {
                             var labels = info.Owner.GetValueLabels(_lighthouseProject, info.Name);
-                            if (labels != null)
+                            if (labels != null && labels.Count > 0)
                             {
                                 AddRecodedCovariate(oCovariate.Label, labels);
                             }

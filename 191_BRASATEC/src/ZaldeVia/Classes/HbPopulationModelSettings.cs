@@ -155,7 +155,7 @@ namespace BRASATEC.ZaldeVia.Classes
         #region IEquatable<HbPopulationModelSettings> Members 
 
         /// <summary>
-        /// When this instance has no included covariates, the alpha matrices are not compared at
+        /// When neither instance has included covariates, the alpha matrices are not compared at
         /// all.
         /// </summary>
         public bool Equals(HbPopulationModelSettings other)
@@ -165,7 +165,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (PriorDegreesOfFreedom.Value == other.PriorDegreesOfFreedom.Value &&
                 PriorVariance?.Value == other.PriorVariance?.Value &&
                 XmlSerializer<PriorCovarianceMatrixInfo>.WriteToString(PriorCovarianceMatrixInfo) == XmlSerializer<PriorCovarianceMatrixInfo>.WriteToString(other.PriorCovarianceMatrixInfo) &&
-                 (AlphaMatrixInfo.NumIncludedCovariates == 0 ||
+                 ((AlphaMatrixInfo.NumIncludedCovariates == 0 && other.AlphaMatrixInfo.NumIncludedCovariates == 0) ||
                      XmlSerializer<AlphaMatrixInfo>.WriteToString(AlphaMatrixInfo) == XmlSerializer<AlphaMatrixInfo>.WriteToString(other.AlphaMatrixInfo)))
             {
                 return true;

@@ -72,7 +72,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						oIIL = new ILString();
 						oResult = oIIL.Parse(oTokens, lLine, ref lCol);
 						if (oResult.Succeeded)
-							m_oExpressionBuilder.Add((IILExpression)oIIL);
+							oResult = m_oExpressionBuilder.Add((IILExpression)oIIL);
 						break;
 
 					case ETokenType.Enum.SYMBOL:

@@ -360,9 +360,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else if (m_oOpStack.Peek().Precedence == oILExp.Precedence)
                 {
-                    // POWER is kept right-associative by not popping equals: "a^b^c" becomes
-                    // a^(b^c).
-                    if (oILExp.Precedence == EExpressionBuilderPrecedence.Enum.POWER)
+                    // POWER and prefix unary operators are kept right-associative by not popping
+                    // equals: "a^b^c" becomes a^(b^c), "--a" becomes -(-a).
+                    if ((oILExp.Precedence == EExpressionBuilderPrecedence.Enum.POWER) || (oILExp.GetType().Name == "ILUnaryExpression"))
                     {
                         break;
                     }

@@ -173,6 +173,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 syntaxEditor.Document.LexicalParsingEnabled = false;
                 return;
             }
+            if (!syntaxEditor.Document.LexicalParsingEnabled)
+                syntaxEditor.Document.LexicalParsingEnabled = true;
             if (this.DisablePrompt)
             {
                 return;
@@ -181,7 +183,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // still get the base behaviour and only skip the completion and bracket logic below.
             base.OnSyntaxEditorKeyTyped(syntaxEditor, e);
             // Do not search when delete is pressed
-            if (m_oIgnoreKeys.Contains(e.KeyData) || e.KeyData.ToString().Equals("ShiftKey, Shift") || e.KeyData.ToString().Equals("Z, Control") || e.KeyData.ToString().Equals("Y, Control"))
+            if (m_oIgnoreKeys.Contains(e.KeyData) || m_oIgnoreKeys.Contains(e.KeyData & System.Windows.Forms.Keys.KeyCode) || e.KeyData.ToString().Equals("ShiftKey, Shift") || e.KeyData.ToString().Equals("Z, Control") || e.KeyData.ToString().Equals("Y, Control"))
             {
                 return;
             }

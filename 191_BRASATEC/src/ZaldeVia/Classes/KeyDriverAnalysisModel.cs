@@ -188,9 +188,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 && IndependentVariableReportLabelsList == keyDriverOther.IndependentVariableReportLabelsList
                 && HasMissingValue == keyDriverOther.HasMissingValue
                 && MissingValue == keyDriverOther.MissingValue
-                && Filters.SequenceEqual (keyDriverOther.Filters)
+                && (Filters == keyDriverOther.Filters || (Filters != null && keyDriverOther.Filters != null && Filters.SequenceEqual (keyDriverOther.Filters)))
                 && WeightVariable == keyDriverOther.WeightVariable
-                && SegmentVariables.SequenceEqual (keyDriverOther.SegmentVariables)
+                && (SegmentVariables == keyDriverOther.SegmentVariables || (SegmentVariables != null && keyDriverOther.SegmentVariables != null && SegmentVariables.SequenceEqual (keyDriverOther.SegmentVariables)))
                 && RunIndividualModelsInStack == keyDriverOther.RunIndividualModelsInStack
                 && IncludeDataTabInReport == keyDriverOther.IncludeDataTabInReport
 

@@ -18,7 +18,7 @@ namespace BRASATEC.ZaldeVia.Classes
     internal static class HtmlAgilityPackExtensions
     {
         /// <summary>
-        /// Walks the node's XPath one step at a time, looking for each step among the descendants
+        /// Walks the node's XPath one step at a time, looking for each step among the children
         /// of the element matched by the step before. Returns null unless every step is matched.
         /// </summary>
         public static HtmlElement ToHtmlElement ( this HtmlNode node, System.Windows.Forms.HtmlDocument document )
@@ -45,7 +45,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 string tag = m.Groups["tag"].Value.ToLower();
                 int tagIdx = 1;
-                // Positions are counted among all descendants with the same tag, in document
+                // Positions are counted among the children with the same tag, in document
                 // order, starting at 1 to match XPath.
                 foreach(HtmlElement e in elems)
                 {
@@ -55,7 +55,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             found = e;
                             // Later steps are searched only under the element just found.
-                            elems = e.All;
+                            elems = e.Children;
                             foundMatch++;
                             break;
                         }
@@ -517,8 +517,9 @@ namespace BRASATEC.ZaldeVia.Classes
             if(bQuotes && !bPendingEnd)
                 throw new Exception("Missing the closing quote character.");
 
-            // Strip leading and trailing spaces on field.
-            strField = strField.Trim();
+            // Strip leading and trailing spaces on an unquoted field.
+            if(!bQuotes)
+                strField = strField.Trim();
 
             // Return our success state.
             return true;

@@ -135,8 +135,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 strMessage = oListNames.Aggregate(strMessage, (current, strList) => current + (strList + "\n"));
                 strMessage += "\nAre you sure you want to delete the specified lists?";
                 var result = LighthouseApplicationSingleton.Instance.DialogService.Present(strMessage, "Lighthouse Studio", UserInteractionOption.YesNoCancel, UserInteractionIcon.Question);
-                // Both Yes and No allow the deletion to go on; only Cancel stops it.
-                return result == UserInteractionResult.Cancel
+                // Only Yes allows the deletion to go on; No and Cancel stop it.
+                return result != UserInteractionResult.Yes
                     ? new MessageEventResponse("canceled", this, false)
                     : new MessageEventResponse();
             }

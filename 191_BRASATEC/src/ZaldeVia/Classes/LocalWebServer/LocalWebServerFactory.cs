@@ -170,8 +170,8 @@ namespace BRASATEC.ZaldeVia.Classes.LocalWebServer
 				}
 			}
 
-			// Stays 0 when falling back, which leaves the URL at port 0 unless the bind test below
-			// throws.
+			// Stays 0 until a port is confirmed; when falling back it is set only after the bind
+			// test below succeeds.
 			GlobalVariablesSingleton.LocalWebPortNumber = 0;
 
 			if (pickRandomPortNumber)
@@ -183,6 +183,7 @@ namespace BRASATEC.ZaldeVia.Classes.LocalWebServer
 					// immediately.
 					socket.Bind(new IPEndPoint(IPAddress.Loopback, portNumber));
 					socket.Close();
+					GlobalVariablesSingleton.LocalWebPortNumber = portNumber;
 				}
 				catch (SocketException socketException)
 				{

@@ -10,7 +10,7 @@ namespace BRASATEC.ZaldeVia.Classes
     {
         public static IEnumerable<int[]> IterateLoops(IEnumerable<Loop> oLoops, ILighthouseProject lighthouseProject)
         {
-            var oLoopMax = oLoops.Select(l => lighthouseProject.ListManager.GetParentListByNameOrDefault(l.ListName).Count).ToArray();
+            var oLoopMax = oLoops.Select(l => lighthouseProject.ListManager.GetParentListByNameOrDefault(l.ListName)?.Count ?? 0).ToArray();
 
             // Initialize the array
             var oLoopCnts = new int[oLoopMax.Length];

@@ -499,14 +499,14 @@ namespace BRASATEC.ZaldeVia.Classes
 						filterManager.Filters.Add(new Filter(mangledText,
 							string.Format("{0} = {1}", tmpDC.Column.ColumnName, valueLabels[i].Value), valueLabels[i].Label));
 					}
-					await DataManager.AddSegmentVariableAsync(segVar).ConfigureAwait(false);
+					await DataManager.AddSegmentVariableAsync(segVar);
 				}
 				else
 				{
 					//for this case we don't want to remangle since we don't have any extra context to remember 
 					//what was previously mangled for this one. we did already create the filters in the filter manager 
 					//when the weighting variable was mangled, and we need to dig for it now.
-					await DataManager.UpdateSegmentVariableAsync(found, segVar).ConfigureAwait(false);
+					await DataManager.UpdateSegmentVariableAsync(found, segVar);
 				}
 				DataManager.Commit();
 				if(DataManager.HasError)

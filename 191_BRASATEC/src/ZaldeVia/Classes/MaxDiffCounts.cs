@@ -255,9 +255,11 @@ namespace BRASATEC.ZaldeVia.Classes
             fpResults.Spread.ActiveSheet = oSheetView;
             fpResults.Protect = false;
             // Rows are one per item, plus 10 for the title, settings block, spacer and header,
-            // plus 1 when a weight field adds the weighted-respondent row. For example, 20 items
-            // with weighting gives 20 + 10 + 1 = 31 rows.
-            fpResults.MaxRows = m_iNumItems + 10 + (string.IsNullOrEmpty(m_oExerciseAna.WeightField) ? 0 : 1);
+            // plus 1 when a weight field adds the weighted-respondent row, plus 1 when the
+            // excluded-IDs row is written. For example, 20 items with weighting and no excluded
+            // respondents gives 20 + 10 + 1 = 31 rows.
+            fpResults.MaxRows = m_iNumItems + 10 + (string.IsNullOrEmpty(m_oExerciseAna.WeightField) ? 0 : 1)
+                + (excludedRespondentsNoTasks != null && excludedRespondentsNoTasks.Count > 0 ? 1 : 0);
             if (oIncludedResponses == MaxDiffIncludedResponses.ALL)
             {
                 // Column 0 is a narrow spacer, and columns 1 to 8 hold the label, item number and

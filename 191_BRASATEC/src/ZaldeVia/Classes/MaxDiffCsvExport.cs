@@ -298,7 +298,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 foreach (var task in respondent.Tasks)
                 {
                     // Record best position
-                    if (task.Best != -1)
+                    if (task.Best != -1 && includedResp != MaxDiffIncludedResponses.WorstOnly)
                     {
                         // Positions are 1-based. If the best item is the third one shown, the cell
                         // is 3.
@@ -310,7 +310,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
 
                     // Record worst position
-                    if (task.Worst != -1)
+                    if (task.Worst != -1 && includedResp != MaxDiffIncludedResponses.BestOnly)
                     {
                         record.Add($"{task.Items.IndexOf(w => w == task.Worst) + 1}");
                     }

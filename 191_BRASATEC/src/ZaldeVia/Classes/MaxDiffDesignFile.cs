@@ -228,8 +228,10 @@ namespace BRASATEC.ZaldeVia.Classes
 	
 				// Only trailing content is rejected here; rows were matched by count, so extra
 				// non-blank text after the plan fails.
-				if (oCSVFile.AtEndOfFile() == false) {
-					throw new Exception("The file has more rows than expected.  The file should have " + lNumRowsOfDesignData + " rows.");
+				while (oCSVFile.AtEndOfFile() == false) {
+					if (oCSVFile.ReadLine().Trim() != "") {
+						throw new Exception("The file has more rows than expected.  The file should have " + lNumRowsOfDesignData + " rows.");
+					}
 				}
 	
 				oCSVFile.Close();

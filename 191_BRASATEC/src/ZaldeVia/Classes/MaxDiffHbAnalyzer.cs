@@ -145,7 +145,7 @@ namespace BRASATEC.ZaldeVia.Classes
             MaxDiffHb maxDiffHb = new MaxDiffHb(codedDataProvider, MissingItemInfo, this);
             var estimationResult = await maxDiffHb.EstimateAsync(legacyUtilitiesProvider).ConfigureAwait(false);
             // Focus returns to the owner window after the estimator's graph window has been used.
-            window.Activate();
+            window.Dispatcher.Invoke(() => window.Activate());
 
             if (estimationResult.Status == Shared.OperationResult.OperationResultStatus.Success)
             {

@@ -17,7 +17,7 @@ namespace BRASATEC.ZaldeVia.Classes
         #region Contants
 
         /// <summary>
-        /// Written by nothing in Save; Load reads it as the first line, so the stream read here
+        /// Written first by Save; Load reads it as the first line, so the stream read here
         /// must begin with a version line.
         /// </summary>
         private const int CurrentFileVersion = 1;
@@ -206,6 +206,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public void Save(TextStreamWriter writer, IDictionary<string, object> dependencies)
         {
+            writer.WriteLine(CurrentFileVersion);
             writer.WriteLine(GlobalMissingReason.ToString());
             writer.WriteLine(PerItemReasons.Count);
             foreach (KeyValuePair<int, (MaxDiffMissingItemReasonSource reason, string variableName)> kvp in PerItemReasons)

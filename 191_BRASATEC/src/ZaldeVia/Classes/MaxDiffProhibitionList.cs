@@ -145,9 +145,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public override int GetHashCode()
         {
-            // The base hash is per instance, so two lists that are equal under Equals can still
-            // give different hashes.
-            return base.GetHashCode() + this.Sum(x => x.GetHashCode());
+            // The hash is built from the pairs alone, so lists that are equal under Equals give
+            // the same hash.
+            return this.Aggregate(0, (hash, x) => unchecked(hash + x.GetHashCode()));
         }
         #endregion
 

@@ -147,14 +147,21 @@ namespace BRASATEC.ZaldeVia.Classes
             var data = DataProvider.Create(itemLabels, designItemsPerSet, anchorMethod);
             using (var respondentCoder = data.GetRespondentWriter())
             {
+                var iKeptResp = 0;
                 foreach (var respondent in allRespondents)
                 {
                     var codedRespondent = utilArgsBuild.Code(respondent);
                     // Respondents with no coded tasks are skipped, so the estimator may hold fewer
-                    // respondents than allRespondents.
+                    // respondents than allRespondents. Their labels are removed from colSet so it
+                    // stays aligned with the estimator order.
                     if (codedRespondent.Tasks != null && codedRespondent.Tasks.Length > 0)
                     {
                         respondentCoder.Add(codedRespondent);
+                        iKeptResp++;
+                    }
+                    else
+                    {
+                        colSet.RemoveAt(iKeptResp);
                     }
                 }
             }

@@ -195,7 +195,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			// to stale indexes, so all groups are dropped.
 			void HandleChangeParentList(AcbcAttributeListManager acbcAttributeListManager, string listName)
 			{
-				if (listName != acbcAttributeListManager.AttributeListName)
+				if (acbcAttributeListManager == null || listName != acbcAttributeListManager.AttributeListName)
 					return;
 
 				Clear();

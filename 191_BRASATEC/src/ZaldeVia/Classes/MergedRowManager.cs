@@ -165,7 +165,7 @@ namespace BRASATEC.ZaldeVia.Classes {
         /// </summary>
         void HandleChangeParentList(AttributeListManager oListManager, string strCListName, string strOldPListName, string strNewPListName)
         {
-            if (strCListName != oListManager.AttributeListName)
+            if (strCListName != oListManager?.AttributeListName)
                 return;
 
             //  Reset the merged row attributes since they may have been moved to a new parent list
@@ -266,7 +266,11 @@ namespace BRASATEC.ZaldeVia.Classes {
             {
                 foreach (var oGroup in Groups)
                 {
-                    if (oGroup.MergedDestination >= i)
+                    if (oGroup.MergedDestination == i)
+                    {
+                        oGroup.MergedDestination = -1;
+                    }
+                    else if (oGroup.MergedDestination > i)
                     {
                         oGroup.MergedDestination--;
                     }

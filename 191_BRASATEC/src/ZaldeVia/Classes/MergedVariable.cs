@@ -218,9 +218,9 @@ public class MergedVariable : AnalysisVariable, IEquatable<MergedVariable>, IClo
         foreach (var kvp in xml.Elements("extendedproperties").Elements("pair"))
         {
             var val = kvp.Element("value");
-            // The stored value is the XElement itself, not its text, so loaded properties differ
-            // from the objects that were saved.
-            ExtendedProperties.Add(kvp.Element("key").ToPCNewLine(), val);
+            // The stored value is the element's text, so loaded properties hold the saved text
+            // rather than the original objects.
+            ExtendedProperties.Add(kvp.Element("key").ToPCNewLine(), val.ToPCNewLine());
         }
         Categories.Clear();
         foreach (var pair in xml.Elements("categories").Elements("category"))

@@ -706,7 +706,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             // A constructed row list gets no item count of its own. The number of
                             // grid variables comes from its parent predefined list in the import
                             // model.
-                            varCount = (importModel.Lists.FirstOrDefault(l => l.Name == constructedRowList.ParentListName) as PredefinedQListImportModel).Items.Length;
+                            varCount = (importModel.Lists.FirstOrDefault(l => l.Name == constructedRowList.ParentListName) as PredefinedQListImportModel)?.Items.Length ?? -1;
                         }
                         break;
                     case GridQuestionDirectionImportModel.Columns:
@@ -720,7 +720,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             // Same rule for columns: the variable count is the item count of the
                             // constructed list's parent.
-                            varCount = (importModel.Lists.FirstOrDefault(l => l.Name == constructedColList.ParentListName) as PredefinedQListImportModel).Items.Length;
+                            varCount = (importModel.Lists.FirstOrDefault(l => l.Name == constructedColList.ParentListName) as PredefinedQListImportModel)?.Items.Length ?? -1;
                         }
                         break;
                 }

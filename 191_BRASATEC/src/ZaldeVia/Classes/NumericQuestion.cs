@@ -203,7 +203,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // projects that use these kind of script fills because we don't know what they will evaluate to.  This way we don't break
             // existing projects, but we can still compute a reasonable width for all future projects.
 
-            if (NumericHelpers.IsDouble(strMinValue) && NumericHelpers.IsDouble(strMaxValue) && NumericHelpers.IsDouble(strNaValue))
+            if (NumericHelpers.IsDouble(strMinValue) && NumericHelpers.IsDouble(strMaxValue) && (strNaValue == "" || NumericHelpers.IsDouble(strNaValue)))
             {
                 int lenMin;
                 int lenMax;

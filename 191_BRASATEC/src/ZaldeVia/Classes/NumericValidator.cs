@@ -168,6 +168,11 @@ namespace BRASATEC.ZaldeVia.Classes
                 return true;
             }
 
+            if (!Verify())
+            {
+                return false;
+            }
+
             // Each check sets LastError on its own failure. That message is stale when the value
             // is outside the range and the method returns true.
             if (VerifyLessThanOrEqual(dMax)
@@ -206,7 +211,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Without decimals both sides go through Convert.ToInt32, which rounds dValue to
                 // nearest even. For example, a bound of 2.5 compares as 2 and 3.5 as 4. Text has
                 // already passed Verify, so it holds no fraction here.
-                if (Convert.ToInt32(Text) != Convert.ToInt32(dValue))
+                if (Convert.ToInt32(Text.TrimEnd('.')) != Convert.ToInt32(dValue))
                 {
                     LastError = string.Format("{0} must be equal to {1}.", GetPrefix(), Convert.ToInt32(dValue));
                     return false;
@@ -238,7 +243,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                if (Convert.ToInt32(Text) == Convert.ToInt32(dValue))
+                if (Convert.ToInt32(Text.TrimEnd('.')) == Convert.ToInt32(dValue))
                 {
                     LastError = string.Format("{0} must not be equal to {1}.", GetPrefix(), Convert.ToInt32(dValue));
                     return false;
@@ -270,7 +275,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                if (Convert.ToInt32(Text) <= Convert.ToInt32(dValue))
+                if (Convert.ToInt32(Text.TrimEnd('.')) <= Convert.ToInt32(dValue))
                 {
                     LastError = string.Format("{0} must be greater than {1}.", GetPrefix(), Convert.ToInt32(dValue));
                     return false;
@@ -302,7 +307,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                if (Convert.ToInt32(Text) < Convert.ToInt32(dValue))
+                if (Convert.ToInt32(Text.TrimEnd('.')) < Convert.ToInt32(dValue))
                 {
                     LastError = string.Format("{0} must be greater than or equal to {1}.", GetPrefix(), Convert.ToInt32(dValue));
                     return false;
@@ -334,7 +339,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                if (Convert.ToInt32(Text) >= Convert.ToInt32(dValue))
+                if (Convert.ToInt32(Text.TrimEnd('.')) >= Convert.ToInt32(dValue))
                 {
                     LastError = string.Format("{0} must be less than {1}.", GetPrefix(), Convert.ToInt32(dValue));
                     return false;
@@ -366,7 +371,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                if (Convert.ToInt32(Text) > Convert.ToInt32(dValue))
+                if (Convert.ToInt32(Text.TrimEnd('.')) > Convert.ToInt32(dValue))
                 {
                     LastError = string.Format("{0} must be less than or equal to {1}.", GetPrefix(), Convert.ToInt32(dValue));
                     return false;

@@ -37,8 +37,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (Decimal)
                     sb.Append("\r\nDecimals Allowed");
                 sb.AppendFormat("\r\nValue Range: {0}-{1}", UnknownOrValue(Min), UnknownOrValue(Max));
-                // NaValue must not be null here, because its Length is read directly.
-                if (NaValue.Length > 0)
+                // NaValue may be null here, so it is checked before its Length is read.
+                if (!string.IsNullOrEmpty(NaValue))
                     sb.AppendFormat("\r\nNA Value: {0}", UnknownOrValue(NaValue));
                 return sb.ToString();
             }

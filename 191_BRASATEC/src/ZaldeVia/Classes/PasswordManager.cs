@@ -113,7 +113,7 @@ public class PasswordManager : StorableModel<PasswordManager>, IEventListener, I
                 // The new user-name field name is passed on from strNewName. If the name check
                 // failed or user names were not used, strNewName stays empty, but no user-name
                 // column is added in that case.
-                ConvertPIdx(bUserNamesConversionCacheExists, bPasswordsConversionCacheExists, strNewName, "Password", oStudyFile);
+                ConvertPIdx(bUserNamesConversionCacheExists && strNewName != "", bPasswordsConversionCacheExists, strNewName, "Password", oStudyFile);
                 break;
 
             case EEventMessage.Enum.CONVERT_PWD_FIELDS:

@@ -456,11 +456,11 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     //first: if there aren't the same amount of prohibition keys for attOne as attOne has levels,
                     //no AS condition
-                    if (attLevPerLev.Count != attributeManager.GetLevelCounts()[attOne])
+                    if (attLevPerLev.Count != attributeManager.GetLevelCounts()[attOne] ||
+                        Enumerable.Range(0, attLevPerLev.Count).Any(l => !attLevPerLev.ContainsKey(l)))
                     {
-                        // Needs a bucket for every level of attOne; the count check alone still
-                        // assumes the level keys are 0 through count-1, because level 0 and the
-                        // indices below are looked up by number.
+                        // Needs a bucket for every level of attOne, keyed 0 through count-1,
+                        // because level 0 and the indices below are looked up by number.
                         continue;
                     }
 

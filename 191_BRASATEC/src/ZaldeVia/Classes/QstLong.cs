@@ -16,9 +16,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 return m_lValue.ToString();
             }
 
-            // Values wider than the field make the pad length negative and new string throws, e.g.
+            // Values wider than the field get no padding, e.g.
             // a ten-digit value with Length 9.
-            return new string(' ', m_lLength - m_lValue.ToString().Length) + m_lValue;
+            return new string(' ', System.Math.Max(0, m_lLength - m_lValue.ToString().Length)) + m_lValue;
         }
         //---------------------------------------------------------------------
         // NOTE:  m_lLength set to -1 turns length pad OFF

@@ -232,10 +232,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
 
                 message += "\n\nCorresponding blocks will also be added to the sets.  Are you sure you want to add the list member(s)?";
-                // A Yes answer is returned as Cancel = true. A No answer, or no matching sets,
-                // leaves Cancel false and shows no dialog.
+                // A No answer is returned as Cancel = true. A Yes answer leaves Cancel false, and
+                // with no matching sets no dialog is shown and Cancel stays false.
                 var questionAnswer = _dialogService.Present(message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question);
-                if (questionAnswer == Desktop.Application.Abstractions.UserInteractionResult.Yes)
+                if (questionAnswer != Desktop.Application.Abstractions.UserInteractionResult.Yes)
                 {
                     cancel = true;
                 }
@@ -284,7 +284,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 message += "\n\nThe number of blocks in the sets will be changed to reflect the number in the new parent list.  Are you sure you want to change the parent list?";
 
                 var questionAnswer = _dialogService.Present(message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question);
-                if (questionAnswer == Desktop.Application.Abstractions.UserInteractionResult.Yes)
+                if (questionAnswer != Desktop.Application.Abstractions.UserInteractionResult.Yes)
                 {
                     cancel = true;
                 }
@@ -335,7 +335,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 // A warning icon is shown here, while add and move use the question icon.
                 var questionAnswer = _dialogService.Present(message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Warning);
-                if (questionAnswer == Desktop.Application.Abstractions.UserInteractionResult.Yes)
+                if (questionAnswer != Desktop.Application.Abstractions.UserInteractionResult.Yes)
                 {
                     cancel = true;
                 }
@@ -385,7 +385,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 message += "\n\nThe corresponding blocks in the sets will also be moved.  Are you sure you want to move the specified list members?";
 
                 var questionAnswer = _dialogService.Present(message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question);
-                if (questionAnswer == Desktop.Application.Abstractions.UserInteractionResult.Yes)
+                if (questionAnswer != Desktop.Application.Abstractions.UserInteractionResult.Yes)
                 {
                     cancel = true;
                 }
@@ -433,7 +433,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 message += "\n\nThese sets will still exist, but you must respecify the constructed list.  Are you sure you want to delete the specified lists?";
 
                 var questionAnswer = _dialogService.Present(message, "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Warning);
-                if (questionAnswer == Desktop.Application.Abstractions.UserInteractionResult.Yes)
+                if (questionAnswer != Desktop.Application.Abstractions.UserInteractionResult.Yes)
                 {
                     cancel = true;
                 }

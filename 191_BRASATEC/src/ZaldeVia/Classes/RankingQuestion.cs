@@ -1543,7 +1543,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (IsDragAndDropRankType())
                 {
                     if (!DragAndDropRankAllItems && NumericHelpers.IsDouble(DragAndDropRankPartialItemsCount) &&
-                        int.Parse(DragAndDropRankPartialItemsCount) > cbxPreDefinedList.Count)
+                        NumericHelpers.ToDouble(DragAndDropRankPartialItemsCount) > cbxPreDefinedList.Count)
                     {
                         errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
                                                                    strCustomPrefix +
@@ -1553,7 +1553,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 else if (!RankAllItems)
                 {
                     if (NumericHelpers.IsDouble(MaxRankNumItems) &&
-                        int.Parse(MaxRankNumItems) > cbxPreDefinedList.Count)
+                        NumericHelpers.ToDouble(MaxRankNumItems) > cbxPreDefinedList.Count)
                     {
                         errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
                                                                    strCustomPrefix +
@@ -1561,7 +1561,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
 
                     if (NumericHelpers.IsDouble(MinRankNumItems) &&
-                        int.Parse(MinRankNumItems) > cbxPreDefinedList.Count)
+                        NumericHelpers.ToDouble(MinRankNumItems) > cbxPreDefinedList.Count)
                     {
                         errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error,
                                                                    strCustomPrefix +

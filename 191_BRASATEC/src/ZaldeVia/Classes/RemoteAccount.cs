@@ -89,7 +89,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		}
 
 		/// <summary>
-		/// Pid and IsLoadBalanced are not copied, so a clone has Pid 0 and IsLoadBalanced false.
+		/// Pid and IsLoadBalanced are copied along with the other values.
 		/// </summary>
 		public RemoteAccount Clone()
 		{
@@ -100,7 +100,9 @@ namespace BRASATEC.ZaldeVia.Classes
 				CgiBinPath = this.CgiBinPath,
 				Database = this.Database.Clone(),
 				FTP = this.FTP.Clone(),
-				GraphicsPath = this.GraphicsPath
+				GraphicsPath = this.GraphicsPath,
+				Pid = this.Pid,
+				IsLoadBalanced = this.IsLoadBalanced
 			};
 
 			return ret;
@@ -112,8 +114,8 @@ namespace BRASATEC.ZaldeVia.Classes
 		}
 
 		/// <summary>
-		/// IsLoadBalanced is never written, so it survives a save only if it came in through an
-		/// element that SetElement reads.
+		/// IsLoadBalanced is written as element "isloadbalanced" when set, which SetElement reads
+		/// back.
 		/// </summary>
 		public XElement GetElement()
 		{
@@ -131,6 +133,9 @@ namespace BRASATEC.ZaldeVia.Classes
 			// the value still round-trips.
 			if (this.Pid != 0)
 				xml.Add(new XElement("pid", this.Pid));
+			// Like pid, the flag is left out when false, and reading treats a missing element as false.
+			if (this.IsLoadBalanced)
+				xml.Add(new XElement("isloadbalanced", this.IsLoadBalanced));
 
 			return xml;
 		}

@@ -518,8 +518,8 @@ namespace BRASATEC.ZaldeVia.Classes
             // BeginLoadData suspends notifications and constraints while rows are added;
             // EndLoadData further down turns them back on.
             _dataTable.BeginLoadData();
-            // Reset drops all columns and rows, so a missing file leaves a table with no columns
-            // at all, not even Max Respondents.
+            // Reset drops all columns and rows; Max Respondents is added back below even when the
+            // file is missing.
             _dataTable.Reset();
 
             if (File.Exists(fileName))
@@ -545,6 +545,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
                 }
             }
+            AddColumn(MaxRespondentsColumnName);
             _dataTable.EndLoadData();
             _dataTable.AcceptChanges();
             // A freshly read table counts as saved, so WriteToFile skips writing it until
@@ -558,9 +559,8 @@ namespace BRASATEC.ZaldeVia.Classes
             // ReadFromFile or the last write leaves the file untouched.
             if (_isDirty)
             {
-                _isDirty = false;
-                // The dirty flag is cleared before the write, so if the write throws, the change
-                // is not written again on the next call.
+                // The dirty flag is cleared only after the write succeeds, so if the write throws,
+                // the change is written again on the next call.
                 _dataTable.AcceptChanges();
 
                 using (var csvWriter = new CsvFileWriter(fileName, new UTF8Encoding(false), null))
@@ -575,6 +575,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                     }
                 }
+                _isDirty = false;
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -156,7 +157,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (_lighthouseProject.FormatSettings.AllowCommaAsDecimal && numberAsString.IndexOf(',') >= 0)
                     numberAsString = numberAsString.Replace(",", ".");
 
-                if (double.TryParse(numberAsString, out var number))
+                if (double.TryParse(numberAsString, NumberStyles.Float | NumberStyles.AllowThousands,
+                        CultureInfo.InvariantCulture, out var number))
                 {
                     // The width check uses the rounded value's default string form; with width 4,
                     // 12.345 at 2 decimals gives "12.35" and throws.

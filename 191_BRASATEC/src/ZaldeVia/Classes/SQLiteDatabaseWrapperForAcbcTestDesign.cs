@@ -207,7 +207,7 @@ namespace BRASATEC.ZaldeVia.Classes
             var info = new FileInfo(DataSource);
             if (info.Exists)
             {
-                if (info.IsReadOnly)
+                if (info.IsReadOnly || IsReadOnly)
                 {
                     throw new Exception("Cannot edit " + DataSource);
                 }
@@ -246,6 +246,10 @@ namespace BRASATEC.ZaldeVia.Classes
                                 }
                             }
 
+                            if (table.PrimaryKey.Length > 1)
+                            {
+                                oStrBldCreate.Append(", PRIMARY KEY (" + string.Join(", ", table.PrimaryKey.Select(c => "`" + c.ColumnName + "`")) + ")");
+                            }
                             oStrBldCreate.Append(");");
                             cmd.CommandText = oStrBldCreate.ToString();
                             cmd.ExecuteNonQuery();
@@ -392,7 +396,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 builder.Append(" UNIQUE");
             }
-            if (column.Table.PrimaryKey.Contains(column))
+            if (column.Table.PrimaryKey.Length == 1 && column.Table.PrimaryKey[0] == column)
             {
                 builder.Append(" PRIMARY KEY");
             }

@@ -270,7 +270,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     ValueType catValue;
 
                     // Perhaps this was exported as a long, and there's no decimal point, so let's check that
-                    if (long.TryParse(catValueStr, out var lresult))
+                    if (DataType != typeof(double) && long.TryParse(catValueStr, out var lresult))
                     {
                         catValue = lresult;
                     }

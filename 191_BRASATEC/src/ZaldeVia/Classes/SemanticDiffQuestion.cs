@@ -1333,6 +1333,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				new XElement("altColor2", AltColor2),
 				new XElement("slider", Slider),
 				new XElement("sliderHandleStartPosition", SliderHandleStartPosition),
+				new XElement("customSliderHandleStartPosition", CustomSliderHandleStartPosition),
 				new XElement("sliderHandleColor", SliderHandleColor),
 				new XElement("sliderBarColor", SliderBarColor),
 				new XElement("sliderHandleGraphic", SliderHandleGraphic),
@@ -1380,6 +1381,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					SliderHandleStartPosition = (SemanticDifferentialStartPosition) Enum.Parse(
 						typeof (SemanticDifferentialStartPosition), xml.Element("sliderHandleStartPosition").Value,
 						true);
+					CustomSliderHandleStartPosition = xml.Element("customSliderHandleStartPosition")?.ToPCNewLine() ?? string.Empty;
 					SliderHandleColor = xml.Element("sliderHandleColor").ToPCNewLine();
 					SliderBarColor = xml.Element("sliderBarColor").ToPCNewLine();
 					SliderHandleGraphic = xml.Element("sliderHandleGraphic").ToPCNewLine();

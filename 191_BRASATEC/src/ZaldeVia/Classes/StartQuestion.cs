@@ -203,7 +203,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 JavaScript = XElementHelper.Text(xml.Element("javaScript"));
                 QuestWidth = XElementHelper.Text(xml.Element("questionWidth"));
                 BodyAlignment = (EAlign.Enum) Enum.Parse(typeof(EAlign.Enum), xml.Element("bodyAlign").Value);
-                PwdLabelsFormat.SetElement(xml.Element("passwordLabelsFormat"));
+                PwdLabelsFormat.SetElement(xml.Element("passwordLabelsFormat").Element("formattedText"));
             }
         }
 

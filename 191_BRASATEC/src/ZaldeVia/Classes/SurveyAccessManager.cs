@@ -494,7 +494,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             bEmptyFields = true;
                         }
 
-                        if (!bInvalidChars && HasInvalidChars(strValue))
+                        if (!bInvalidChars && strValue != null && HasInvalidChars(strValue))
                         {
                             bInvalidChars = true;
                         }

@@ -178,7 +178,7 @@ namespace BRASATEC.ZaldeVia.Classes
             string formattedValue = valueAsString;
             // Text that does not parse is written unchanged, but it is still checked against the
             // width.
-            if (decimal.TryParse(valueAsString, out decimal value))
+            if (decimal.TryParse(valueAsString, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal value))
             {
                 // Formats with the current culture, so a value normalised to a dot may be written
                 // with a comma again.

@@ -179,15 +179,14 @@ namespace BRASATEC.ZaldeVia.Classes
                     throw new Exception("GetNextRecord() failed.  Text file is not open.");
                 }
 
-                // Hashtable keys are the field values themselves, so two equal fields in one
-                // record make Add throw an ArgumentException. The order in which fields are
-                // returned is not guaranteed.
+                // Hashtable keys are the zero-based field positions, so equal field values are
+                // kept and the field order can be recovered from the keys.
                 oRecord = new Hashtable();
 
                 // Read through the next n fields for the respondent or until the text file ends
                 while (GetNextField(ref bFinished, ref strField))
                 {
-                    oRecord.Add(strField, strField);
+                    oRecord.Add(oRecord.Count, strField);
 
                     // In one-line mode the first line fixes the expected field count, and every
                     // later line must match it.
@@ -218,12 +217,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Fill out record with MissingData if necessary
                 if (!m_bOneLinePerRespondent && oRecord.Count > 0)
                 {
-                    // A record cut short by end of file is padded with the missing value. Since
-                    // keys must be unique, a second pad, or a pad equal to a field already read,
-                    // makes Add throw.
+                    // A record cut short by end of file is padded with the missing value.
                     while (oRecord.Count < m_lNumFieldsPerRespondent)
                     {
-                        oRecord.Add(m_strMissingValue, m_strMissingValue);
+                        oRecord.Add(oRecord.Count, m_strMissingValue);
                     }
                 }
 
@@ -379,7 +376,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     // A quoted field that is still open at a line break is an error, so quoted
                     // fields cannot span lines.
-                    if (bIsBalanced)
+                    if (bIsBalanced && !bControlfile)
                     {
                         throw new Exception("Missing the closing Text Delimiter Character or Misspecified File Format.");
                     }

@@ -435,7 +435,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 m_oErrResult.Error = ParseResult.ENUM_PARSE_ERROR.PE_MISMATCHED_QUOTES;
                 m_oErrResult.Column = oToken.Column;
-                m_oErrResult.Line = oToken.Line;
+                m_oErrResult.Line = oToken.Line + 1;
                 m_oErrResult.Length = 1;
             }
 

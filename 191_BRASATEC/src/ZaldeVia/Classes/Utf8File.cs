@@ -54,14 +54,14 @@ namespace BRASATEC.ZaldeVia.Classes
         }
 
         /// <summary>
-        /// LineNum counts each CRLF, LF or CR in the chunk as one line. The buffer keeps its full
-        /// length, so a short read at the end leaves NUL characters in the result.
+        /// LineNum counts each CRLF, LF or CR in the chunk as one line. Only the characters actually
+        /// read are returned, so a short read at the end yields a shorter string.
         /// </summary>
         public string Read(int iNumCharacters)
         {
             char[] acBuff = new char[iNumCharacters];
-            _reader.Read(acBuff, 0, iNumCharacters);
-            string strBuff = new string(acBuff);
+            int iRead = _reader.Read(acBuff, 0, iNumCharacters);
+            string strBuff = new string(acBuff, 0, iRead);
 
             MatchCollection
                 atchNewLines = _newLineRegEx

@@ -41,24 +41,25 @@ namespace BRASATEC.ZaldeVia.Classes
                 using (var xmlTextWriter = new XmlTextWriter(writer, Encoding.UTF8))
                 {
                     XNamespace ns = "http://www.w3.org/2001/XMLSchema-instance";
+                    XNamespace xliffNs = "urn:oasis:names:tc:xliff:document:1.2";
                     // Every unit is written with approved="no", and source and target are trimmed,
                     // so leading or trailing whitespace does not survive a save and load.
-                    var xDocument = new XElement("xliff",
+                    var xDocument = new XElement(xliffNs + "xliff",
                         new XAttribute("version", "1.2"),
                         new XAttribute("xmlns", "urn:oasis:names:tc:xliff:document:1.2"),
                         new XAttribute(XNamespace.Xmlns + "xsi", ns),
                         new XAttribute(ns + "schemaLocation", "urn:oasis:names:tc:xliff:document:1.2 xliff-core-1.2-transitional.xsd"),
 
-                        new XElement("file",
+                        new XElement(xliffNs + "file",
                             new XAttribute("datatype", "html"),
                             new XAttribute("original", StudyName + ".brasatec"),
                             new XAttribute("source-language", SourceLanguage),
                             new XAttribute("target-language", TargetLanguage),
-                            new XElement("body", translationUnits
-                                .Select(item => new XElement("trans-unit", new XAttribute("id", item.Key),
+                            new XElement(xliffNs + "body", translationUnits
+                                .Select(item => new XElement(xliffNs + "trans-unit", new XAttribute("id", item.Key),
                                     new XAttribute("approved", "no"),
-                                    new XElement("source", item.Value[0].Trim()),
-                                    new XElement("target", item.Value[1].Trim())))
+                                    new XElement(xliffNs + "source", item.Value[0].Trim()),
+                                    new XElement(xliffNs + "target", item.Value[1].Trim())))
                             ))
                     );
 

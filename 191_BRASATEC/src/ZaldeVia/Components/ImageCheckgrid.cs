@@ -73,7 +73,7 @@ namespace BRASATEC.ZaldeVia.Components
 				SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
 
 			// A non-null Tag must be a Boolean, or the cast throws.
-			if(e.RowIndex >= 0 && e.ColumnIndex >= 0 && this[e.ColumnIndex,e.RowIndex].Tag != null)
+			if(e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && this[e.ColumnIndex,e.RowIndex].Tag != null)
 			{
 				this[e.ColumnIndex,e.RowIndex].Tag = !(Boolean)this[e.ColumnIndex,e.RowIndex].Tag;
 				this[e.ColumnIndex,e.RowIndex].Value =((Boolean)this[e.ColumnIndex,e.RowIndex].Tag ? SelectedImage : UnselectedImage);

@@ -346,9 +346,9 @@ namespace BRASATEC.ZaldeVia.Controls
           // of iteratedDesign and concepts shouldn't be very large -- about 10,000.
           int pos = 0;
           // Rows in each later design whose first value is below the current count replace rows at
-          // that index; the loop assumes such rows come first and that at least one row is past
-          // the end, since it reads iteratedDesign[pos] without a bounds check.
-          while (iteratedDesign[pos][0] < lists.Count)
+          // that index; the loop assumes such rows come first and stops at the first row past
+          // the end or when the design runs out.
+          while (pos < iteratedDesign.Length && iteratedDesign[pos][0] < lists.Count)
           {
             lists[(int)iteratedDesign[pos][0]] = iteratedDesign[pos];
             pos++;

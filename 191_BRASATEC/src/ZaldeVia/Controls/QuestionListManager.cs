@@ -747,8 +747,25 @@ namespace BRASATEC.ZaldeVia.Controls
                         // handler from prompting or querying.
                         this.m_bIgnoreListChangeEvents = true;
 
+                        // Keep the new list that was being edited and its name
+                        PredefinedList oEditedList = this.ctrlList.PredefinedList;
+                        string strEditedName = this.ctrlNewListName.Text;
+
                         // Reset the 'New List' option button to checked
                         this.optNewList.Checked = true;
+
+                        // Put the edited new list back in place of the fresh one, unless it was
+                        // just saved into the list manager
+                        if (oEditedList != null && !bAdd)
+                        {
+                            SetListName(strEditedName);
+                            this.m_oList = oEditedList;
+                            this.ctrlList.PredefinedList = oEditedList;
+                            if (this.m_oPredefinedListControlExtender != null)
+                            {
+                                this.m_oPredefinedListControlExtender.UpdateListLength(oEditedList.Count);
+                            }
+                        }
 
                         // Restore the old list change event setting
                         this.m_bIgnoreListChangeEvents = readOnlyEvents;
@@ -756,6 +773,9 @@ namespace BRASATEC.ZaldeVia.Controls
                         // Stop processing since the event as cancelled
                         return;
                     }
+
+                    // Update the list name
+                    this.m_strListName = this.cboListName.ComboBox.Text;
                 }
 
                 // Clear the new list name field

@@ -466,7 +466,7 @@ namespace BRASATEC.ZaldeVia.Controls
 		{
 			GridQuestion oGrid = (GridQuestion)oInfo.Owner;
 
-			// One entry is added for each qualifying grid variable, and every entry wraps the same
+			// One entry is added for the first qualifying grid variable, and it wraps the
 			// oInfo.DBInfo column.
 			for (var iVariable = 0; iVariable < oGrid.Variables.Count; iVariable++)
 				switch (oGrid.Variables[iVariable].VariableType)
@@ -475,7 +475,7 @@ namespace BRASATEC.ZaldeVia.Controls
 				case EGridVariableType.Enum.CONSTANT_SUM:
 				case EGridVariableType.Enum.RANKING:
 					cboWeightVariables.Items.Add(new ComboBoxDataColumn(oInfo.DBInfo));
-					break;
+					return;
 				case (EGridVariableType.Enum.SELECT):
 					GridVariableSelect oGridVarSelect = (GridVariableSelect)oGrid.Variables[iVariable];
 
@@ -508,6 +508,7 @@ namespace BRASATEC.ZaldeVia.Controls
 						// Only the first upload symbol's value labels are used as the categories.
 						oComboBoxDataColumn.ValueLabels = oUploadSymbols[0].ValueLabels(new EmptyCreateExportSymbols(), null, oUploadSymbols[0].ToExportSymbolArgs);
 						cboCategories.Items.Add(oComboBoxDataColumn);
+						return;
 					}
 
 					break;

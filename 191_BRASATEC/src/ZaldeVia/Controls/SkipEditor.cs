@@ -287,6 +287,7 @@ namespace BRASATEC.ZaldeVia.Controls
             // Rename the question in the "Skip From" column
             for (int lIndex = 0; lIndex < m_oSkips.Count; lIndex++)
             {
+                if (m_strQuestionViewName == m_oSkips[lIndex].SkipFrom) m_oSkips[lIndex].SkipFrom = strName;
                 UpdateSkipInList(lIndex, m_oSkips[lIndex]);
             }
 

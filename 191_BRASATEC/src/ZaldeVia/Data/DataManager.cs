@@ -1690,9 +1690,12 @@ namespace BRASATEC.ZaldeVia.Data
                         var lNames = lLatentClasses.Select(x => exerciseName.GetExerciseInfoLabel(runName, x));
                         foreach (var name in lNames)
                         {
-                            // Indexing throws if the exercise has no MaxDiff simulation entry. The
-                            // non-latent-class branch below checks ContainsKey first.
-                            project[exerciseName].Remove(name);
+                            // An exercise with no MaxDiff simulation entry is skipped, as in the
+                            // non-latent-class branch below.
+                            if (project.ContainsKey(exerciseName))
+                            {
+                                project[exerciseName].Remove(name);
+                            }
                         }
                     }
                     else

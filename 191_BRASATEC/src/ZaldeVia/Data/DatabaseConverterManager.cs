@@ -154,6 +154,7 @@ namespace BRASATEC.ZaldeVia.Data
 		private readonly IRepositoryConnection _connection;
 		private readonly IRespondentsRepository _respondentsColumnRepository;
 		private readonly IPropertiesRepository _propertiesRepository;
+		private SQLiteConnection _oldConnection;
 
 		public DatabaseConverterManager(IEnumerable<IRepository> repositories, IRepositoryConnection connection, IRespondentsRepository respondentsColumnRepository, IPropertiesRepository propertiesRepository)
 		{
@@ -578,6 +579,7 @@ namespace BRASATEC.ZaldeVia.Data
 				foreach (var sv in oldSegmentVariables.Values)
 				{
 					command.CommandText = SelectFromTableCommandText + QuoteIdentifier(VariableTableNamePrefix + sv.Name);
+					tableNames.RemoveWhere(t => string.Equals(t, VariableTableNamePrefix + sv.Name, StringComparison.OrdinalIgnoreCase));
 
 					using (var reader = command.ExecuteReader())
 					{
@@ -715,8 +717,8 @@ namespace BRASATEC.ZaldeVia.Data
 			}
 
 			var column2 = new DataColumn(name, type);
-			// AllowDBNull is set true only when the column is declared NOT NULL.
-			column2.AllowDBNull = notNull == 1;
+			// AllowDBNull is set false only when the column is declared NOT NULL.
+			column2.AllowDBNull = notNull != 1;
 			_respondentsColumnRepository.AddColumn(null, column2, indentity, null);
 		}
 
@@ -754,6 +756,7 @@ namespace BRASATEC.ZaldeVia.Data
 			{
 				oldConnection.Open();
 
+				_oldConnection = oldConnection;
 				CreateFile8Dot4(databaseFileName);
 
 				// The value passed in is returned when the info table has no row, so 0 means no
@@ -911,9 +914,9 @@ namespace BRASATEC.ZaldeVia.Data
 						};
 						if (mergedType == MergedVariableType.Categorical) //only categorical mergevars have trailers
 						{
-							// Categories are read through the injected repository connection, not
-							// the moved-aside 8.3 file, using column_map_id = uid.
-							using (var command = _connection.CreateCommand())
+							// Categories are read from the moved-aside 8.3 file, using
+							// column_map_id = uid.
+							using (var command = _oldConnection.CreateCommand())
 							{
 								command.CommandText = SelectLabelValueWhereColumnMapIdCommandText + uid;
 								using (var trailerReader = command.ExecuteReader())
@@ -943,7 +946,7 @@ namespace BRASATEC.ZaldeVia.Data
 							IsWeight = variableType == 3
 						};
 
-						using (var command = _connection.CreateCommand())
+						using (var command = _oldConnection.CreateCommand())
 						{
 							command.CommandText = SelectLabelValueWhereColumnMapIdCommandText + uid;
 							using (var trailerReader = command.ExecuteReader())

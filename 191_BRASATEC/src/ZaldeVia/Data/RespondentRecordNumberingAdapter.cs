@@ -218,17 +218,17 @@ namespace BRASATEC.ZaldeVia.Data
 
             Task<IEnumerable<string>> IUtilityProvider.GetRespondentIdsAsync(CancellationToken cancellationToken)
             {
-                return _provider.GetRespondentIdsAsync(cancellationToken).ContinueWith(task => task.Result.Select(internalId => _customIdToInternalId.FirstOrDefault(kvp => kvp.Key == internalId).Value), cancellationToken);
+                return _provider.GetRespondentIdsAsync(cancellationToken).ContinueWith(task => task.Result.Select(internalId => _customIdToInternalId.FirstOrDefault(kvp => kvp.Value == internalId).Key), cancellationToken);
             }
 
             Task<UtilityRecord> IUtilityProvider.GetUtilitiesAsync(string respondentId, CancellationToken cancellationToken)
             {
-                if(!_customIdToInternalId.Values.Contains(respondentId))
+                if(!_customIdToInternalId.ContainsKey(respondentId))
                 {
                     throw new ArgumentException($"No respondent with id {respondentId} found");
                 }
 
-                return _provider.GetUtilitiesAsync(_customIdToInternalId.FirstOrDefault(row => row.Value == respondentId).Key, cancellationToken);
+                return _provider.GetUtilitiesAsync(_customIdToInternalId[respondentId], cancellationToken);
             }
             #endregion
 

@@ -150,6 +150,7 @@ namespace BRASATEC.ZaldeVia.Data
                         // of the per-column and per-row passes.
                         tablenames.Remove("merged_vars");
                         tablenames.Remove("segment_vars");
+                        tablenames.RemoveWhere(t => t.StartsWith("__", StringComparison.Ordinal) && oldSegmentVars.ContainsKey(t.Substring(2)));
 
                         var column_comparer = new NaturalStringComparer();
                         // Natural ordering puts t2 before t10. This ordering decides the column
@@ -284,7 +285,7 @@ namespace BRASATEC.ZaldeVia.Data
                 break;
             }
 
-            datatable.AddColumn(new DataColumn(name, dataType) { AllowDBNull = notnull == 1 }, variableType);
+            datatable.AddColumn(new DataColumn(name, dataType) { AllowDBNull = notnull == 0 }, variableType);
         }
 
         static string GetValueToConvert(IDataRecord reader, int i)

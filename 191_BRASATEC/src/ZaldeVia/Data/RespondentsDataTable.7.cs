@@ -63,7 +63,7 @@ namespace BRASATEC.ZaldeVia.Data {
                         // -0.25 1" becomes { 0.5, -0.25, 1 }. The array length follows the stored
                         // string, not any count held elsewhere.
                         double[] utils = ( ( string )reader[ "utilities" ] ).Split( ' ' ).Select( v => NumericHelpers.StringToDouble( v, true ) ).ToArray();
-                        double[] importances = hasImportances ? ( ( string )reader[ "importances" ] ).Split( ' ' ).Select( v => NumericHelpers.StringToDouble( v, true ) ).ToArray() : null;
+                        double[] importances = hasImportances && reader[ "importances" ] != DBNull.Value ? ( ( string )reader[ "importances" ] ).Split( ' ' ).Select( v => NumericHelpers.StringToDouble( v, true ) ).ToArray() : null;
                         LighthouseUtilityRecord rec = new LighthouseUtilityRecord() {
                             ID = InternalRespondentNumberFromAnyRespondentNumber( strRespId, strRespondentNumbering ),
                             RespondentNumberOnRun = strRespId,

@@ -49,7 +49,7 @@ namespace BRASATEC.ZaldeVia.Data
             for (var attIndex = 0; attIndex < existingProjectInfo.AttributeInfo.Count; attIndex++)
             {
                 existingProjectInfo.AttributeInfo[attIndex].Label = dictAttLabels[attIndex].Key;
-                if (dictAttLabels[attIndex].Value.Count == 0) break;
+                if (dictAttLabels[attIndex].Value.Count == 0) continue;
                 for (var lvlIndex = 0; lvlIndex < existingProjectInfo.AttributeInfo[attIndex].Count; lvlIndex++)
                 {
                     existingProjectInfo.AttributeInfo[attIndex][lvlIndex].Label = dictAttLabels[attIndex].Value[lvlIndex];
@@ -85,7 +85,8 @@ namespace BRASATEC.ZaldeVia.Data
 
                     var tableRowValues = pricingTable.GetValuesAsOrderedArray(pricingTable.Tuples, true);
 
-                    if (existingPricingTables.TryGetValue(pricingTable.ParticipatingAttributes, out var data))
+                    var existingKey = existingPricingTables.Keys.FirstOrDefault(k => k.SequenceEqual(pricingTable.ParticipatingAttributes));
+                    if (existingKey != null && existingPricingTables.TryGetValue(existingKey, out var data))
                     {
                         // compute the mapping to compare the two tables' row values
                         var existingValues = data.Item1;
@@ -112,10 +113,17 @@ namespace BRASATEC.ZaldeVia.Data
                 }
 
                 // Update the conditional price info
-                existingProjectInfo.ReadOnlyConditionalPriceInfo.Clear();
-                foreach (var item in updatedPricingTables)
+                if (existingProjectInfo.ReadOnlyConditionalPriceInfo != null)
                 {
-                    existingProjectInfo.ReadOnlyConditionalPriceInfo.Add(item);
+                    existingProjectInfo.ReadOnlyConditionalPriceInfo.Clear();
+                    foreach (var item in updatedPricingTables)
+                    {
+                        existingProjectInfo.ReadOnlyConditionalPriceInfo.Add(item);
+                    }
+                }
+                else
+                {
+                    existingProjectInfo.ReadOnlyConditionalPriceInfo = updatedPricingTables;
                 }
 
             }

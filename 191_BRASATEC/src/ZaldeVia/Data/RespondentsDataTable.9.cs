@@ -881,7 +881,7 @@ namespace BRASATEC.ZaldeVia.Data
                                                                 score = utilityRecord.Utilities[iIdx];
                                                                 break;
                                                             case MaxDiffAnchoredUtilityConversionType.HIT_RATE_MINUS_CHANCE:
-                                                                score = (int)(score * numItemsPerSet);
+                                                                score = (int)(utilityRecord.Utilities[iIdx] * numItemsPerSet);
                                                                 break;
                                                         }
                                                     }
@@ -897,7 +897,7 @@ namespace BRASATEC.ZaldeVia.Data
                                                                 score = utilityRecord.Utilities[iIdx];
                                                                 break;
                                                             case MaxDiffNotAnchoredUtilityConversionType.HIT_RATE_MINUS_CHANCE:
-                                                                score = (int)(score * numItemsPerSet);
+                                                                score = (int)(utilityRecord.Utilities[iIdx] * numItemsPerSet);
                                                                 break;
                                                         }
                                                     }
@@ -969,7 +969,7 @@ namespace BRASATEC.ZaldeVia.Data
                                     double score = 0;
                                     // Importances follow attribute order, one per attribute. A
                                     // shorter array yields 0 for the trailing attributes.
-                                    if (iIdx < utilityRecord.Importances.Length)
+                                    if (utilityRecord.Importances != null && iIdx < utilityRecord.Importances.Length)
                                     {
                                         score = utilityRecord.Importances[iIdx];
                                     }

@@ -436,6 +436,7 @@ namespace BRASATEC.ZaldeVia.Data
                 // or roll back together.
                 if (m_transaction != null)
                     command.Transaction = m_transaction;
+                var dataIndex = ColumnCount;
                 // The new column is given the next ordinal after the current maximum, or 0 when
                 // column_map is empty, because MAX over no rows is NULL. The name is passed as a
                 // parameter, while the type codes are formatted into the text as numbers.
@@ -449,9 +450,9 @@ namespace BRASATEC.ZaldeVia.Data
                 column.ExtendedProperties.Add("column_name", column.ColumnName);
                 column.ExtendedProperties.Add("data_type", DataType.ToValue(column.DataType));
                 column.ExtendedProperties.Add("variable_type", (long)variableType);
-                // data_index is read from ColumnCount before the column is added to m_schema, so
-                // it equals the zero-based position of the new column.
-                column.ExtendedProperties.Add("data_index", ColumnCount);
+                // data_index is read from ColumnCount before the column is inserted into
+                // column_map, so it equals the zero-based position of the new column.
+                column.ExtendedProperties.Add("data_index", dataIndex);
                 column.ReadOnly = VariableType.ReadOnly(variableType);
                 column.AllowDBNull = VariableType.AllowDBNull(variableType);
                 command.CommandText = "SELECT ordinal FROM column_map WHERE column_id=" + m_connection.LastInsertRowId;

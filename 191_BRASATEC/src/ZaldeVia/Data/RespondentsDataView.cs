@@ -190,6 +190,7 @@ namespace BRASATEC.ZaldeVia.Data
             _dataColumns = null;
             _respIdStrings = null;
             _demographicVariables = null;
+            _groupMembershipColumns = null;
             _dataManager = dataManager;
 
             var filter = dataManager.CompileFilter(respondentFilters);

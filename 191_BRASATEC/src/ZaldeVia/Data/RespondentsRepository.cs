@@ -282,9 +282,9 @@ namespace BRASATEC.ZaldeVia.Data
         {
             get
             {
-                // -1 means the count is unknown and must be queried. ClearSchema and DeleteAllData
-                // reset it to -1. AddRespondent and DeleteRespondents adjust it in place instead
-                // of re-reading it.
+                // -1 means the count is unknown and must be queried. ClearSchema, DeleteAllData
+                // and DeleteRespondents reset it to -1. AddRespondent adjusts a known count in
+                // place instead of re-reading it.
                 if (_rowCount == -1)
                 {
                     try
@@ -784,6 +784,7 @@ namespace BRASATEC.ZaldeVia.Data
                     sb.Append($"{comma}data_type=?");
                     comma = ",";
                     command.Parameters.AddWithValue(null, (int)newVariable.DataType.FromType());
+                    column.DataType = newVariable.DataType;
                     column.ExtendedProperties[DataTypeColumnName] = (int)newVariable.DataType.FromType();
                 }
                 if (!typesAreTheSame)
@@ -1060,7 +1061,10 @@ namespace BRASATEC.ZaldeVia.Data
                     command.ExecuteNonQuery();
                 }
             }
-            _rowCount++;
+            if (_rowCount != -1)
+            {
+                _rowCount++;
+            }
         }
 
         public void UpdateRespondent(IRepositoryTransaction transaction, long respondentNumber, string[] respondentData)
@@ -1110,8 +1114,8 @@ namespace BRASATEC.ZaldeVia.Data
             // more references to the data that was deleted. Without this, the db will
             // be left waaay too big.
             _connection.ReleaseMemory();
-            // This assumes every id in the array existed and was deleted.
-            _rowCount -= respondentIds.Length;
+            // The count is re-read on next use, since some ids may not have existed.
+            _rowCount = -1;
         }
 
         public void BeginBulkInsertRespondent()

@@ -16,8 +16,8 @@ namespace BRASATEC.ZaldeVia.Extensions
         public static bool HasNoDecimal(this double d)
         {
             // Only an exact zero remainder counts, e.g. 3.0 is whole but 3.0000001 is not; a
-            // negative value with a fraction gives a negative remainder and also counts as whole.
-            return d % 1 < double.Epsilon;
+            // negative value with a fraction gives a negative remainder, so its magnitude is compared.
+            return Math.Abs(d % 1) < double.Epsilon;
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// <returns></returns>
         public static bool HasDecimal(this double d)
         {
-            return d % 1 >= double.Epsilon;
+            return Math.Abs(d % 1) >= double.Epsilon;
         }
 
         /// <summary>

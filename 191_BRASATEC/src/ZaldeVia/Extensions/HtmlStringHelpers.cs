@@ -69,7 +69,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                 {
                     // Reverse the string so that we're searching starting from the end of the img filename
                     // Store the filename without path information
-                    match = Regex.Match(new string(match.Groups[1].Value.Reverse().ToArray()), @"(.*?)[\]\\\/]", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                    match = Regex.Match(new string(match.Groups[1].Value.Reverse().ToArray()), @"(.*?)(?:[\]\\\/]|\z)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
                     if (match.Success)
                         strFilename = new string(match.Groups[1].Value.Reverse().ToArray());

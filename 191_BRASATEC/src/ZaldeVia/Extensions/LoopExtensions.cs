@@ -16,7 +16,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             // A loop whose list is not found counts as 0 items.
             var loopListItemCounts = loops.Select(l => listManager.GetParentListByNameOrDefault(l.ListName)?.Count ?? 0).ToArray();
 
-            if (loopListItemCounts.Length == 0)
+            if (loopListItemCounts.Length == 0 || loopListItemCounts.Contains(0))
                 yield break;
 
             var currentLoopIteration = new int[loopListItemCounts.Length];

@@ -256,6 +256,10 @@ namespace BRASATEC.ZaldeVia.Extensions
                         try
                         {
                             response = (HttpWebResponse)request.EndGetResponse(x);
+                            if (cancellationToken.IsCancellationRequested)
+                            {
+                                response.Close();
+                            }
                         }
                         catch (Exception ex)
                         {
@@ -263,8 +267,8 @@ namespace BRASATEC.ZaldeVia.Extensions
                         }
                     }, null);
 
-                // This polls every 250 ms instead of blocking, so cancellation is checked even
-                // though the request itself is not aborted. response and rex are set from the
+                // This polls every 250 ms instead of blocking, so cancellation is checked while
+                // waiting, and on cancel the request is aborted. response and rex are set from the
                 // callback thread.
                 while (response == null && rex == null && (!cancellationToken.IsCancellationRequested))
                 {
@@ -275,6 +279,8 @@ namespace BRASATEC.ZaldeVia.Extensions
                 // left null.
                 if (cancellationToken.IsCancellationRequested)
                 {
+                    request.Abort();
+                    response?.Close();
                     return false;
                 }
 
@@ -292,6 +298,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 
             if (cancellationToken.IsCancellationRequested)
             {
+                response.Close();
                 return false;
             }
 
@@ -356,6 +363,7 @@ namespace BRASATEC.ZaldeVia.Extensions
                     } while (n > 0 && (!cancellationToken.IsCancellationRequested));
                     if (cancellationToken.IsCancellationRequested)
                     {
+                        response.Close();
                         return false;
                     }
                 }
@@ -364,6 +372,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             {
                 if (cancellationToken.IsCancellationRequested)
                 {
+                    response.Close();
                     return false;
                 }
 
@@ -376,6 +385,7 @@ namespace BRASATEC.ZaldeVia.Extensions
 
             if (cancellationToken.IsCancellationRequested)
             {
+                response.Close();
                 return false;
             }
 

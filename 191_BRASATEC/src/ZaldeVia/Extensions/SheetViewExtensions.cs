@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using FarPoint.Win.Spread;
 using BRASATEC.ZaldeVia.Modules;
@@ -28,11 +29,11 @@ namespace BRASATEC.ZaldeVia.Extensions
                         oWriter.Write(strDelimiter);
 
                         // Numeric cells are parsed with the current culture and written as
-                        // numbers; a comma decimal separator would then clash with the field
-                        // delimiter.
+                        // numbers in the invariant culture, so the decimal separator never
+                        // clashes with the field delimiter.
                         if (double.TryParse(oSheet.Cells[j, i].Value?.ToString(), out double dParsed))
                         {
-                            oWriter.Write(dParsed);
+                            oWriter.Write(dParsed.ToString(CultureInfo.InvariantCulture));
                         }
                         else
                         {

@@ -195,9 +195,8 @@ namespace BRASATEC.ZaldeVia.Extensions
         }
 
         /// <summary>
-        /// The single Read call here can return fewer bytes than asked for when the stream ends or
-        /// delivers its data in pieces; the unread tail of the buffer then stays zero and turns
-        /// into zero-valued elements.
+        /// Reads until the buffer is full, so data delivered in pieces is gathered whole; a stream
+        /// that ends early raises EndOfStreamException.
         /// </summary>
         private static T[] ReadStream<T>(Stream stream, Func<byte[], int, T> convert, int numBytes, int arrayLength)
         {
@@ -205,7 +204,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             byte[] bytes = new byte[numBytes * arrayLength];
 
             // read the stream into the byte array
-            stream.Read(bytes, 0, bytes.Length);
+            ReadFully(stream, bytes);
 
             // allocate result array after reading the stream, so that we don't allocate one in the case of an error
             T[] result = new T[arrayLength];
@@ -227,11 +226,24 @@ namespace BRASATEC.ZaldeVia.Extensions
             byte[] bytes = new byte[numBytes];
 
             // read the stream into the byte array
-            stream.Read(bytes, 0, numBytes);
+            ReadFully(stream, bytes);
 
-            // The same single Read call is used here, so a short read leaves the missing bytes as
-            // zero before they are converted.
+            // The buffer is filled completely before it is converted.
             return convert(bytes, 0);
+        }
+
+        private static void ReadFully(Stream stream, byte[] buffer)
+        {
+            int offset = 0;
+            while (offset < buffer.Length)
+            {
+                int read = stream.Read(buffer, offset, buffer.Length - offset);
+                if (read <= 0)
+                {
+                    throw new EndOfStreamException();
+                }
+                offset += read;
+            }
         }
 
         public static string ReadString(this Stream stream)

@@ -187,11 +187,11 @@ namespace BRASATEC.ZaldeVia.Extensions
 
       // Each index gets exactly one node, and each child subtree is sorted recursively within its
       // own branch.
-      Parallel.For(0, nodes.Length, i =>
+      for (var i = 0; i < nodes.Length; i++)
       {
         rootTreeNode.Nodes[i] = nodes[i];
         rootTreeNode.Nodes[i].Sort(comparer);
-      });
+      }
     }
   }
 

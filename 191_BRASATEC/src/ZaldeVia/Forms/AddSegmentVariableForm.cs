@@ -165,9 +165,9 @@ namespace BRASATEC.ZaldeVia.Forms
             for (int i = 0; i < this.fpSegment_Sheet.RowCount; i++)
             {
                 string strFilterValue = this.fpSegment_Sheet.GetCellValue(i, 1, bTrim: true);
-                // Rows are kept in grid order and skipped only when the value is empty, so
+                // Rows are kept in grid order and skipped when the value or the filter is empty, so
                 // category order follows the row order.
-                if (strFilterValue.Length == 0)
+                if (strFilterValue.Length == 0 || this.fpSegment_Sheet.GetCellValue(i, 0, bTrim: true).Length == 0)
                 {
                     continue;
                 }

@@ -308,7 +308,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 // than .dat or .sqlite is read as CSV.
                 string[] strFile = txtLocalFiles.Text.Split(';');
 
-                switch (Path.GetExtension(strFile[0]))
+                switch (Path.GetExtension(strFile[0]).ToLowerInvariant())
                 {
                     case ".dat":
                         {
@@ -352,7 +352,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 // accumulator.
                 string[] oFiles = txtExternal.Text.Split(';');
 
-                switch (Path.GetExtension(oFiles[0]))
+                switch (Path.GetExtension(oFiles[0]).ToLowerInvariant())
                 {
                     case ".dat":
                         {

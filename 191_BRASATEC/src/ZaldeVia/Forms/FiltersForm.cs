@@ -606,6 +606,16 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void cmdCancel_Click(object sender, EventArgs e)
         {
+            // The filter names are registered again from the saved filters, so names typed in
+            // the grid and never saved do not stay registered.
+            NameManager nameManager = (NameManager) GlobalVariablesSingleton.EventManager.GetListener("NameManager");
+            nameManager.RemoveAllNamesOfType(ENameType.Enum.FILTER);
+            foreach (Filter savedFilter in FilterManager.Filters)
+            {
+                string strResult = "";
+                nameManager.AddNameIfVerified(savedFilter.Name, ENameType.Enum.FILTER, ref strResult);
+            }
+
             // As in OK, only a table opened by this form is disposed.
             if (m_bClosedatabase)
                 m_database.Dispose();

@@ -244,7 +244,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         if (m_oFreeFormQuest.VariableCount >= 850)
                         {
                             MessageBox.Show(string.Format("Reached maximum of {0} free format variables allowed.", 850), "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                            return;
+                            break;
                         }
 
                         // The XML element name picks the concrete variable type before its

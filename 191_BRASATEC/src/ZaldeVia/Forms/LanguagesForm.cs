@@ -45,11 +45,10 @@ namespace BRASATEC.ZaldeVia.Forms
 			if (m_bIgnoreEvents) { return; }
 
 
+			if (!Verify()) { return; }
 			SaveFileDialog dialog = null;
 			try
 			{
-				if (!Verify()) { return; }
-
 				Save();
 
 				//Ask user for filename
@@ -159,6 +158,11 @@ namespace BRASATEC.ZaldeVia.Forms
 							MessageBoxIcon.Information
 						);
 					}
+					else
+					{
+						// The language file has already shown its own error message.
+						Failed = true;
+					}
 				}
 				return;
 			}
@@ -177,7 +181,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			}
 			finally
 			{
-				// Every path, including cancel and error, ends by closing the form with
+				// Every path past input validation, including cancel and error, ends by closing the form with
 				// DialogResult.OK; callers must read Failed to tell whether the export went wrong.
 				dialog?.Dispose();
 				DialogResult = DialogResult.OK;

@@ -81,6 +81,7 @@ namespace BRASATEC.ZaldeVia.Forms
                             newEnumType.Items = values.Select(x => x.Label).ToArray();
                             newEnumType.ItemData = values.Select(x => x.Value.ToString()).ToArray();
                             this.fpBasicLogic_Sheet.Cells[e.Row, BasicValueColumn].CellType = newEnumType;
+                            this.fpBasicLogic_Sheet.Cells[e.Row, BasicValueColumn].ResetValue();
                         }
                         else
                         {

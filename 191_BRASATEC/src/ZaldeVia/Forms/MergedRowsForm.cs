@@ -133,7 +133,7 @@ namespace BRASATEC.ZaldeVia.Forms
             RefreshLocation();
             // get the index of the original attribute that will be replaced (which will have the new label)
             int replaceAttIdx = mrg.AttributesInvolved.IndexOf(mrg.MergedDestination);
-            cboMergedLocation.SelectedIndex = (m_summedPriceIdx != -1) && (mrg.MergedDestination > m_summedPriceIdx) ? replaceAttIdx - 1 : replaceAttIdx;
+            cboMergedLocation.SelectedIndex = replaceAttIdx;
 
             // populate the multiple value method control
             EnumToUI(mrg.MultipleItemStyle);

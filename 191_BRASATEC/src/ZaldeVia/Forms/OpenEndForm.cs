@@ -193,6 +193,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             if (!Verify())
             {
+                e.bCancel = true;
                 return;
             }
 

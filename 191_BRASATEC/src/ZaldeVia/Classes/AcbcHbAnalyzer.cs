@@ -122,8 +122,8 @@ public class AcbcHbAnalyzer : IAnalyzer
                 && LighthouseProject.DataManager.Schema.Columns.Contains(screenerKey) && IsColumnIncluded(screenerKey)
                 && respRecs.Any(respRec => respRec.NotEmpty(screenerKey));
 
-            await LighthouseProject.DataManager.UpdateAnalysisRunHasNoneParameter(_analysisModel, hasNone).ConfigureAwait(false);
-            await LighthouseProject.DataManager.UpdateAnalysisRunRespondents(_analysisModel, respRecords).ConfigureAwait(false);
+            await LighthouseProject.DataManager.UpdateAnalysisRunHasNoneParameter(_analysisModel, hasNone).ConfigureAwait(true);
+            await LighthouseProject.DataManager.UpdateAnalysisRunRespondents(_analysisModel, respRecords).ConfigureAwait(true);
             if (!string.IsNullOrEmpty(acbcBuild.CalibFile) && File.Exists(acbcBuild.CalibFile))
             {
                 if (File.Exists(strProjectCalFile))
@@ -136,7 +136,7 @@ public class AcbcHbAnalyzer : IAnalyzer
             FarpointSpreadWrapper fpResults = new FarpointSpreadWrapper();
             bool isLimited = LighthouseApplicationSingleton.Instance.LicenseManager.CurrentLicensingMode == BRASATEC.Desktop.Licensing.LicenseManager.LicensingMode.Demo && !LighthouseProject.IsSampleAcbcStudy();
             IConjointUtilityProvider utilProvider = LighthouseProject.DataManager.GetUtilityProvider(_analysisModel, isLimited);
-            await new UtilityReportWriter("ACBC/HB Report", _analysisModel, utilProvider, _analysisModel.GetAttributeModel(true), LighthouseProject.GetProjectLabel(), _exercise.Name, "RLH", fpResults).WriteResultsAsync().ConfigureAwait(false);
+            await new UtilityReportWriter("ACBC/HB Report", _analysisModel, utilProvider, _analysisModel.GetAttributeModel(true), LighthouseProject.GetProjectLabel(), _exercise.Name, "RLH", fpResults).WriteResultsAsync().ConfigureAwait(true);
 
             fpResults.Sheets.Insert(1, _analysisModel.GetSettingsSummarySheet(LighthouseProject.ProjectFilePath));
             for (int i = 0; i < fpResults.Sheets.Count; i++)
@@ -148,12 +148,12 @@ public class AcbcHbAnalyzer : IAnalyzer
             using (MemoryStream reportStream = new MemoryStream())
             {
                 fpResults.SaveExcel(reportStream, FarPoint.Excel.ExcelSaveFlags.SaveAsViewed | FarPoint.Excel.ExcelSaveFlags.NoFormulas | FarPoint.Excel.ExcelSaveFlags.Exchangeable);
-                await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "report", reportStream.ToArray()).ConfigureAwait(false);
+                await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "report", reportStream.ToArray()).ConfigureAwait(true);
             }
 
             if (File.Exists(strProjectCalFile))
             {
-                await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "cal", File.ReadAllBytes(strProjectCalFile)).ConfigureAwait(false);
+                await LighthouseProject.DataManager.UpdateOutputFile(_analysisModel, "cal", File.ReadAllBytes(strProjectCalFile)).ConfigureAwait(true);
                 File.Delete(strProjectCalFile);
             }
 

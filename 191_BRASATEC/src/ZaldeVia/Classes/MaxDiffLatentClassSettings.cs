@@ -116,7 +116,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			if (UseScaleConstraints.Value != UseScaleConstraints.Default)
 			{
-				dictionary["Display rescaled utilities and attribute importances"] = (UseScaleConstraints.Value ? "Yes" : "No");
+				dictionary["Use scale constraints"] = (UseScaleConstraints.Value ? "Yes" : "No");
 			}
 			if (RandomSeed.Value != RandomSeed.Default)
 			{

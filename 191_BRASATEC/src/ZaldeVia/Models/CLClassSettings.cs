@@ -541,13 +541,12 @@ namespace BRASATEC.ZaldeVia.Models
 			}
 			if (!bIsMaxDiff)
 			{
-				// Shown as "Yes" or "No" under the label for rescaled utilities, though the value
-				// comes from UseScaleConstraints.
+				// Shown as "Yes" or "No" under the label for scale constraints.
 				if (UseScaleConstraints.Value != UseScaleConstraints.Default)
 				{
 					split.Add(new BasicSettingViewModel
 					{
-						Label = "Display rescaled utilities and attribute importances",
+						Label = "Use scale constraints",
 						Value = UseScaleConstraints.Value == true ? "Yes" : "No"
 					});
 				}

@@ -241,11 +241,11 @@ namespace BRASATEC.ZaldeVia.Classes
 									bool bFixed = false;
 									int iRndIdx = -1, iFixIdx = -1;
 
-									// A task counts as random when its name has text after the
+									// A task counts as random when its name starts with the
 									// random prefix. Otherwise the text after the fixed prefix is
 									// parsed as the fixed task number. Both are one-based in the
 									// name and zero-based here.
-									if (string.IsNullOrEmpty(iq.Name.Substring(strRnd.Length)) == false)
+									if (iq.Name.StartsWith(strRnd, StringComparison.Ordinal))
 									{
 										iRndIdx = int.Parse(iq.Name.Substring(strRnd.Length)) - 1;
 									}
@@ -738,7 +738,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			this.m_fpResults.ActiveSheet.ColumnCount = 2;
 			this.m_fpResults.SetColWidth(0, 0);
 			this.m_fpResults.ClearHeaders();
-			if (m_isBestWorst && this.AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
+			if (m_isBestWorst && this.AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly && this.m_fpResults.Sheets.Count > 1)
 			{
 				this.m_fpResults.ActiveSheetIndex = 1;
 				this.m_fpResults.ActiveSheet.SheetName = "Worst Data";
@@ -1302,7 +1302,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						iColIdx++;
 					}
 				}
-				if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
+				if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly && m_fpResults.Sheets.Count > 1)
 				{
 					// The worst-data None block is written to the second sheet at the row where
 					// the best-data block ended.
@@ -1422,7 +1422,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			m_fpResults.SetText(fpIdx, 1, "Weighting Field");
 			m_fpResults.SetText(fpIdx, 2, AnalysisModel.RespondentWeightVariable);
 
-			if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
+			if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly && m_fpResults.Sheets.Count > 1)
 			{
 				m_fpResults.ActiveSheetIndex = 1;
 				m_fpResults.SetText(fpIdx, 1, "Weighting Field");
@@ -1447,7 +1447,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				m_fpResults.SetText(fpIdx++, 2, strFilterName);
 			}
-			if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly)
+			if (Exercise.ResponseType == CbcChoiceTaskResponseType.BestWorst && AnalysisModel.CountsSettings.BestWorstTaskType != CbcBestWorstBuildOptions.WorstOnly && m_fpResults.Sheets.Count > 1)
 			{
 				m_fpResults.ActiveSheetIndex = 1;
 				m_fpResults.SetText(fpIdx, 1, "Filters");

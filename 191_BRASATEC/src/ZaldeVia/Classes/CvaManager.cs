@@ -346,8 +346,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Action to do with v1 file format
             void LoadV1(TextStreamReader reader)
             {
-                // A version 1 file holds exactly one exercise and no print settings, and its names
-                // are not registered with the name manager here.
+                // A version 1 file holds exactly one exercise and no print settings.
                 Clear();
                 var exercise = new CvaExercise(lighthouseProject);
                 // Passes the outer file version to the exercise through dependencies, and removes
@@ -356,6 +355,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 exercise.Load(reader, projectConversion, dependencies);
                 dependencies.Remove("fileVersion");
                 Add(exercise);
+                if (!lighthouseProject.NameManager.TryAdd(exercise.Name, NameType.Exercise, out string reason, false))
+                {
+                    throw new Exception($"The CVA exercise name '{exercise.Name}' is invalid for the following reason: {reason}");
+                }
             }
         }
 

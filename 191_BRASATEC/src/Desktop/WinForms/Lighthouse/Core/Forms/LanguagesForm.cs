@@ -190,8 +190,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				}
 
 				// OverwritePrompt is off so that the overwrite question goes through the
-				// application dialog service. An existing file is deleted before export, and a
-				// read-only file is reported through the catch block.
+				// application dialog service. An existing file is replaced by the export itself, and
+				// a read-only file is reported through the catch block.
 				if (File.Exists(dlg.FileName))
 				{
 					if (LighthouseApplicationSingleton.Instance.DialogService.Present(
@@ -208,10 +208,6 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					{
 						throw (new Exception("The following file is currently a read-only file:\n\n" + dlg.FileName + "\n\nPlease make the file writable, or choose another file."));
 					}
-
-					// The old file is deleted before the export runs. If the export then fails,
-					// the previous file is already gone.
-					fi.Delete();
 				}
 
 				lblExport.Visible = true;

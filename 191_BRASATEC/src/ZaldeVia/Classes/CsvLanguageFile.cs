@@ -32,12 +32,15 @@ namespace BRASATEC.ZaldeVia.Classes
                     csvFile.Records.Add(new string[] { keyValuePair.Key, keyValuePair.Value[0].Trim(), keyValuePair.Value[1].Trim() });
                 }
 
-                // The existing file is removed before saving; if the save then fails, the old file
-                // is already gone.
-                if (File.Exists(fileName))
-                    File.Delete(fileName);
+                // The file is written to a temporary file first and only then replaces the existing
+                // file, so a failure while writing leaves the old file in place.
+                string tempFileName = fileName + ".tmp";
+                csvFile.Save(tempFileName);
 
-                csvFile.Save(fileName);
+                if (File.Exists(fileName))
+                    File.Replace(tempFileName, fileName, null);
+                else
+                    File.Move(tempFileName, fileName);
 
             }
             catch (Exception exc)

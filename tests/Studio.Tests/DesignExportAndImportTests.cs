@@ -93,6 +93,26 @@ namespace Studio.Tests
             }
         }
 
+        // The numbered file is the one written, so it is the one checked: a read-only earlier output stops the export.
+        [Fact]
+        public void AnEarlierNumberedExcelOutputIsCheckedBeforeItIsOverwritten()
+        {
+            var earlier = Path.Combine(_folder, "ExportAll_1-1.xlsx");
+            File.WriteAllText(earlier, "earlier export");
+            File.SetAttributes(earlier, FileAttributes.ReadOnly);
+            var study = new Study { ExportManager = new ExportManager() };
+            var type = typeof(Study).Assembly.GetType("BRASATEC.ZaldeVia.Classes.ExcelExportFile", true);
+            using (var export = (IExportFile)Activator.CreateInstance(type, study))
+            {
+                type.GetProperty("NumRespondents").SetValue(export, 3);
+                type.GetProperty("RespondentNumbering").SetValue(export, new ExportJob().RespondentNumbering);
+                export.OpenFile(Path.Combine(_folder, "ExportAll.txt"));
+                var refused = Record.Exception(() => export.PrepForExport(new List<ExportSymbol> { new ExportSymbol { Name = "sys_RespNum", ExportType = ExportFieldType.Numeric } }, null));
+                File.SetAttributes(earlier, FileAttributes.Normal);
+                Assert.Contains(earlier, refused?.Message);
+            }
+        }
+
         // The filters form's designer casts its sheets to ISupportInitialize, as the Spread's sheets implement it.
         [Fact]
         public void TheFiltersFormOpensWithItsFiltersSheet()

@@ -953,7 +953,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     var msg = sb.ToString();
                     var reply = LighthouseApplicationSingleton.Instance.DialogService.Present(msg, "Lighthouse Studio",
                                                                                               UserInteractionOption.YesNoCancel, UserInteractionIcon.Exclamation);
-                    if (reply == UserInteractionResult.Cancel)
+                    if (reply != UserInteractionResult.Yes)
                     {
                         return new MessageEventResponse("canceled", this, false);
                     }

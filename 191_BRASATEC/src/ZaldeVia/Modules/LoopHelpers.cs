@@ -17,7 +17,7 @@ namespace BRASATEC.ZaldeVia.Modules
 
 
 
-            var oLoopMax = oLoops.Select(l => oListMgr.GetParentListByNameOrDefault(l.ListName).Count).ToArray();
+            var oLoopMax = oLoops.Select(l => oListMgr.GetParentListByNameOrDefault(l.ListName)?.Count ?? 0).ToArray();
 
             var oLoopCnts = new int[oLoopMax.Length];
             for (var i = 0; i < oLoopCnts.Length; i++)

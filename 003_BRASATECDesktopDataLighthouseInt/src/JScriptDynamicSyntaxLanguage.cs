@@ -414,6 +414,8 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                 syntaxEditor.Document.LexicalParsingEnabled = false;
                 return;
             }
+            if (!syntaxEditor.Document.LexicalParsingEnabled)
+                syntaxEditor.Document.LexicalParsingEnabled = true;
 
             if (DisablePrompt) return;
 
@@ -422,7 +424,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             // Modifier combinations are compared by their text form because a modifier key press
             // carries both flags, e.g. "ShiftKey, Shift", and undo or redo must not trigger a
             // prompt.
-            if (_ignoreKeys.Contains(e.KeyData) || e.KeyData.ToString().Equals("ShiftKey, Shift") || e.KeyData.ToString().Equals("Z, Control") || e.KeyData.ToString().Equals("Y, Control"))
+            if (_ignoreKeys.Contains(e.KeyData) || _ignoreKeys.Contains(e.KeyData & Keys.KeyCode) || e.KeyData.ToString().Equals("ShiftKey, Shift") || e.KeyData.ToString().Equals("Z, Control") || e.KeyData.ToString().Equals("Y, Control"))
             {
                 return;
             }

@@ -280,6 +280,8 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             }
             else
             {
+                if (!syntaxEditor.Document.LexicalParsingEnabled)
+                    syntaxEditor.Document.LexicalParsingEnabled = true;
                 if (_disablePrompt)
                 {
                     return;

@@ -203,6 +203,8 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
 
                 return;
             }
+            if (!syntaxEditor.Document.LexicalParsingEnabled)
+                syntaxEditor.Document.LexicalParsingEnabled = true;
 
             if (DisablePrompt)
             {

@@ -422,11 +422,12 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             
             if (DisablePromptANDHighlight)
             {
-                // Turning lexical parsing off also removes the colouring. This class never turns
-                // it back on.
+                // Turning lexical parsing off also removes the colouring.
                 syntaxEditor.Document.LexicalParsingEnabled = false;
                 return;
             }
+            if (!syntaxEditor.Document.LexicalParsingEnabled)
+                syntaxEditor.Document.LexicalParsingEnabled = true;
             if (DisablePrompt)
             {
                 return;

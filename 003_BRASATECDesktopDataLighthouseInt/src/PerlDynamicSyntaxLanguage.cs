@@ -573,12 +573,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
 
             if (this.DisablePromptANDHighlight)
             {
-                // Turns off lexical parsing, which removes colouring and with it every prompt. No
-                // shown code turns it back on.
+                // Turns off lexical parsing, which removes colouring and with it every prompt.
                 syntaxEditor.Document.LexicalParsingEnabled = false;
             }
             else
             {
+                if (!syntaxEditor.Document.LexicalParsingEnabled)
+                    syntaxEditor.Document.LexicalParsingEnabled = true;
                 if (!this.DisablePrompt)
                 {
                     // The base handler runs before any early return. Key-typed processing from the

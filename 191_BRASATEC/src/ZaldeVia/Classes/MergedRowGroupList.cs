@@ -98,7 +98,9 @@ namespace BRASATEC.ZaldeVia.Classes
 				{
 					foreach (var row in this)
 					{
-						if (row.MergedDestination >= deletedIndex)
+						if (row.MergedDestination == deletedIndex)
+							row.MergedDestination = -1;
+						else if (row.MergedDestination > deletedIndex)
 							row.MergedDestination--;
 
 						var updatedAttrsInvolved = new List<int>();

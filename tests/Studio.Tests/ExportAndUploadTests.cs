@@ -59,6 +59,14 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void AnAccountWithLoadBalancingKeepsItWhenSavedAndLoadedAgain()
+        {
+            var account = new RemoteAccount { Name = "Main", IsLoadBalanced = true };
+
+            Assert.True(new RemoteAccount(account.GetElement()).IsLoadBalanced);
+        }
+
+        [Fact]
         public void AWebUploadFolderIsNotPreparedWithoutAConnectionProfile()
         {
             var study = new Study();

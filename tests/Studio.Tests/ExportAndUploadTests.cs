@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
@@ -64,6 +65,17 @@ namespace Studio.Tests
             var account = new RemoteAccount { Name = "Main", IsLoadBalanced = true };
 
             Assert.True(new RemoteAccount(account.GetElement()).IsLoadBalanced);
+        }
+
+        [Fact]
+        public void RespondentIdentifiersOfAStudyWithoutAFileYetAddUpTheirMaxRespondents()
+        {
+            var identifiers = new RespondentIdentifierDataManager();
+            identifiers.ReadFromFile(Path.Combine(_folder, "identifiers.csv"), CancellationToken.None);
+            identifiers.AddColumn("Password");
+            identifiers.AddRecord(new Dictionary<string, string> { { "Password", "abc" }, { RespondentIdentifierDataManager.MaxRespondentsColumnName, "3" } });
+
+            Assert.Equal(3, identifiers.TotalMaxResps);
         }
 
         [Fact]

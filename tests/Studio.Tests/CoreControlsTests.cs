@@ -60,6 +60,12 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void AWholeNumberTypedWithATrailingDotIsCheckedAgainstItsLimit()
+        {
+            Assert.True(new NumericValidator { Text = "12." }.VerifyLessThanOrEqual(20));
+        }
+
+        [Fact]
         public void SpaceOnACellWithNoCheckStateLeavesItAsItIs()
         {
             using (var form = new Form())

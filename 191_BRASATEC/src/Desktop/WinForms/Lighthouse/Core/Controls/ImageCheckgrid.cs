@@ -52,7 +52,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                 SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
             }
-            if ((e.RowIndex >= 0) && (e.ColumnIndex >= 0) && (this[e.ColumnIndex, e.RowIndex].Tag != null))
+            if ((e.Button == MouseButtons.Left) && (e.RowIndex >= 0) && (e.ColumnIndex >= 0) && (this[e.ColumnIndex, e.RowIndex].Tag != null))
             {
                 this[e.ColumnIndex, e.RowIndex].Tag = !(bool)this[e.ColumnIndex, e.RowIndex].Tag;
                 this[e.ColumnIndex, e.RowIndex].Value = (bool)this[e.ColumnIndex, e.RowIndex].Tag ? SelectedImage : UnselectedImage;

@@ -51,11 +51,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions
         public string Read(int chars)
         {
             char[] buffer = new char[chars];
-            // Fewer chars may be read near the end; unread slots stay as '\0' in the returned
-            // string.
-            _reader.Read(buffer, 0, chars);
+            // Fewer chars may be read near the end; only the chars read are returned.
+            int read = _reader.Read(buffer, 0, chars);
             Line += Array.FindAll(buffer, x => x == '\n').Length;
-            return new string(buffer);
+            return new string(buffer, 0, read);
         }
 
         public string ReadLine()

@@ -94,8 +94,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>the string read</returns>
         public string Read(int chars)
         {
-            // If fewer than chars characters remain, the returned string is padded with '\0'
-            // characters up to the requested length.
+            // If fewer than chars characters remain, the returned string is shorter.
             return _reader.Read(chars);
         }
 

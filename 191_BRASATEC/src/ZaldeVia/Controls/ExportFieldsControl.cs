@@ -75,9 +75,12 @@ namespace BRASATEC.ZaldeVia.Controls
     /// </summary>
     public void SaveControlProperties(String strSection, String strControlId)
     {
-      GlobalVariablesSingleton.FormSettings.Load();
-      GlobalVariablesSingleton.FormSettings.SetSetting<int>(strSection + "." + strControlId + "_" + m_strViewKey, View);
-      GlobalVariablesSingleton.FormSettings.Save();
+      if (GlobalVariablesSingleton.FormSettings != null)
+      {
+        GlobalVariablesSingleton.FormSettings.Load();
+        GlobalVariablesSingleton.FormSettings.SetSetting<int>(strSection + "." + strControlId + "_" + m_strViewKey, View);
+        GlobalVariablesSingleton.FormSettings.Save();
+      }
     }
 
     /// <summary>

@@ -71,9 +71,12 @@ public partial class ExportFieldsControl : UserControl
     {
         // The settings are reloaded before the single value is written, so Save writes the other
         // current settings back along with this one.
-        LighthouseApplicationSingleton.Instance.ApplicationSettings.Load();
-        LighthouseApplicationSingleton.Instance.ApplicationSettings.SetSetting($"{strSection}.{strControlId}_{m_strViewKey}", (int)View);
-        LighthouseApplicationSingleton.Instance.ApplicationSettings.Save();
+        if (LighthouseApplicationSingleton.Instance.ApplicationSettings != null)
+        {
+            LighthouseApplicationSingleton.Instance.ApplicationSettings.Load();
+            LighthouseApplicationSingleton.Instance.ApplicationSettings.SetSetting($"{strSection}.{strControlId}_{m_strViewKey}", (int)View);
+            LighthouseApplicationSingleton.Instance.ApplicationSettings.Save();
+        }
     }
 
     public void LoadControl()

@@ -80,7 +80,7 @@ namespace BRASATEC.ZaldeVia.Modules
 				if (srcMatch.Success)
 				{
 					// reverse the path and take everything up to the last separator
-					srcMatch = Regex.Match(new string(srcMatch.Groups[1].Value.Reverse().ToArray()), "(.*?)[\\]\\\\\\/]", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+					srcMatch = Regex.Match(new string(srcMatch.Groups[1].Value.Reverse().ToArray()), "(.*?)(?:[\\]\\\\\\/]|\\z)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 					if (srcMatch.Success)
 					{
 						fileName = new string(srcMatch.Groups[1].Value.Reverse().ToArray());

@@ -18,6 +18,8 @@ namespace BRASATEC.ZaldeVia.Modules
 
 
             var oLoopMax = oLoops.Select(l => oListMgr.GetParentListByNameOrDefault(l.ListName)?.Count ?? 0).ToArray();
+            if (oLoopMax.Contains(0))
+                yield break;
 
             var oLoopCnts = new int[oLoopMax.Length];
             for (var i = 0; i < oLoopCnts.Length; i++)

@@ -196,10 +196,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 }
             }
 
-            RefreshSkipList();
-            // The stored view name changes only after the grid refresh, while the loops above
-            // still match against the old name.
+            for (var i = 0; i < Skips.Count; i++)
+            {
+                if (_questionViewName == Skips[i].SkipFrom) Skips[i].SkipFrom = strName;
+            }
+
+            // The stored view name changes before the grid refresh, after the loops above have
+            // matched against the old name.
             _questionViewName = strName;
+            RefreshSkipList();
         }
         #endregion
 

@@ -125,7 +125,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             var oComboControl = new FreeFormatVariableComboBox();
             this.ckRequireCombo.Checked = oComboControl.Required;
-            this.cboComboDataType.SelectedIndex = oComboControl.DataType == EDataType.Enum.TEXT ? 1 : 0;
+            this.cboComboDataType.SelectedIndex = this.DataTypeToIdx(oComboControl.DataType);
 
             var oNumericControl = new FreeFormatVariableNumeric();
             this.txtNumericMin.Text = oNumericControl.MinValue;
@@ -136,7 +136,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             var oRadioControl = new FreeFormatVariableRadio();
             this.ckRadioRequireResponse.Checked = oRadioControl.Required;
-            this.cboRadioDataType.SelectedIndex = oRadioControl.DataType == EDataType.Enum.TEXT ? 1 : 0;
+            this.cboRadioDataType.SelectedIndex = this.DataTypeToIdx(oRadioControl.DataType);
 
             var oTextControl = new FreeFormatVariableText();
             this.ckTextRequireResponse.Checked = oTextControl.Required;
@@ -1190,8 +1190,9 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             #region Check whether tyes are correct...
 
-            // The count of response options is only editable and checked for a single variable.
-            if (!this.MultiSelectEdit)
+            // The count of response options is checked for a single variable, and in multi-select
+            // mode whenever it was entered.
+            if (!this.MultiSelectEdit || this.txtNumCheckboxes.Text != string.Empty)
             {
                 if (!this.VerifyIsNumeric(this.txtNumCheckboxes.Text, this.lblNumCheckboxes.Text))
                 {

@@ -90,7 +90,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             var varCombo = new FreeFormatVariableComboBox();
             ckRequireCombo.Checked = varCombo.Required;
-            cboComboDataType.SelectedIndex = varCombo.DataType == LegacyDataType.Text ? 1 : 0;
+            cboComboDataType.SelectedIndex = DataTypeToIdx(varCombo.DataType);
 
             //NUMERIC TEXT CONTROLS
             var varNumeric = new FreeFormatVariableNumeric();
@@ -106,7 +106,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             //RADIO CONTROLS
             var varRadio = new FreeFormatVariableRadio();
             ckRadioRequireResponse.Checked = varRadio.Required;
-            cboRadioDataType.SelectedIndex = varRadio.DataType == LegacyDataType.Text ? 1 : 0;
+            cboRadioDataType.SelectedIndex = DataTypeToIdx(varRadio.DataType);
 
             //TEXTBOX CONTROLS
             var varText = new FreeFormatVariableText();
@@ -126,7 +126,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             //HIDDEN CONTROLS
             var varHidden = new FreeFormatVariableHidden();
-            cboHiddenDataType.SelectedIndex = varHidden.DataType == LegacyDataType.Text ? 1 : 0;
+            cboHiddenDataType.SelectedIndex = DataTypeToIdx(varHidden.DataType);
 
 
             //VARIABLE STATE
@@ -1039,8 +1039,9 @@ UserInteractionOption.OK, UserInteractionIcon.Information);
 
         private bool VerifyCheckBoxControls()
         {
-            // Only a single edit checks the count, because in multi-edit the field is not saved.
-            if (!MultiSelectEdit && !VerifyIsNumeric(txtNumCheckboxes.Text, lblNumCheckboxes.Text))
+            // A single edit always checks the count; multi-edit checks it whenever it was entered,
+            // because the maximum check below converts it.
+            if ((!MultiSelectEdit || txtNumCheckboxes.Text != "") && !VerifyIsNumeric(txtNumCheckboxes.Text, lblNumCheckboxes.Text))
             {
                 txtNumCheckboxes.Focus();
                 return false;

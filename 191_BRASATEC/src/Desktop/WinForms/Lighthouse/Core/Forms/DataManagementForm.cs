@@ -589,10 +589,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         }
         string[] fileNames = _localFilesTextBox.Text.Split(';');
 
-        // The first file's extension picks the reader for all the listed files. The match is
-        // case-sensitive, so any extension other than exactly ".dat" or ".sqlite", such as ".DAT",
-        // is read as CSV.
-        var extension = Path.GetExtension(fileNames[0]);
+        // The first file's extension picks the reader for all the listed files, in any case; any
+        // extension other than ".dat" or ".sqlite" is read as CSV.
+        var extension = Path.GetExtension(fileNames[0]).ToLowerInvariant();
         IAccumulate accumulator = null;
         switch (extension)
         {
@@ -630,7 +629,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
           return null;
         }
         string[] fileNames = _externalFileTextBox.Text.Split(';');
-        var extension = Path.GetExtension(fileNames[0]);
+        var extension = Path.GetExtension(fileNames[0]).ToLowerInvariant();
         IAccumulate accumulator = null;
         switch (extension)
         {

@@ -224,7 +224,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         if (Question.VariableCount >= 850) 
                         {
                             _dialogService.Present(string.Format("Reached maximum of {0} free format variables allowed.", 850), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.Information, null);
-                            return;
+                            break;
                         }
                     
                         var variable = ZaldeVia.Classes.FreeFormatVariableFactory.ClipboardXmlNameToVariable(item.Name.LocalName,_eventManager);

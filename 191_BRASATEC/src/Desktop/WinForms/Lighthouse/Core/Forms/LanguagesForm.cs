@@ -161,13 +161,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				return;
 			}
 
+			if (!Verify())
+			{
+				return;
+			}
+
 			SaveFileDialog dlg =null;
 			try
 			{
-				if (!Verify())
-				{
-					return;
-				}
 				// Save copies the trimmed text boxes into SourceLanguage and TargetLanguage, so
 				// the codes a user typed that are not in the list are exported as typed.
 				Save();
@@ -275,7 +276,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			{
 				dlg?.Dispose();
 
-				// The finally block runs on every path, including a failed check, a cancelled save
+				// The finally block runs on every path past the input check, including a cancelled save
 				// dialog, a declined overwrite and an error. So the form always closes with OK,
 				// and callers cannot tell from DialogResult whether a file was written.
 				DialogResult = DialogResult.OK;

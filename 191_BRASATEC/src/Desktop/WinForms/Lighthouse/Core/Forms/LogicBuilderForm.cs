@@ -81,6 +81,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 ItemData = oValueLabels.Select(x => x.Value.ToString()).ToArray()
                             };
                             fpBasicLogic_Sheet.Cells[e.Row, BasicValueColumn].CellType = cmb;
+                            fpBasicLogic_Sheet.Cells[e.Row, BasicValueColumn].ResetValue();
                         }
                         else
                         {

@@ -289,6 +289,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             if (!Verify())
             {
+                e.bCancel = true;
                 return;
             }
             Save();

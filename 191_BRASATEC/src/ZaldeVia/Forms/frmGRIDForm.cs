@@ -648,7 +648,10 @@ namespace BRASATEC.ZaldeVia.Forms
 			bool bCancel = e.bCancel;
 
 			if (!Verify())
+			{
+				e.bCancel = true;
 				return;
+			}
 
 			Save();
 		}

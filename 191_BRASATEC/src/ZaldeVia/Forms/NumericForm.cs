@@ -188,6 +188,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		{
 			if (!Verify())
 			{
+				e.bCancel = true;
 				return;
 			}
 

@@ -618,6 +618,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             if (!Verify())
             {
+                e.bCancel = true;
                 return;
             }
 

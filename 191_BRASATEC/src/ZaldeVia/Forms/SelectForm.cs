@@ -171,7 +171,10 @@ namespace BRASATEC.ZaldeVia.Forms
             bool bCancel = e.bCancel;
 
             if (Verify() == false)
+            {
+                e.bCancel = true;
                 return;
+            }
 
             Save();
         }

@@ -138,7 +138,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		/// </summary>
 		private void ctrlSkipLogic_QueryVerify(object Sender, SkipEditor.QueryVerifyEventArgs e)
 		{
-			if (!Verify()) return;
+			if (!Verify()) { e.bCancel = true; return; }
 			Save();
 		}
         

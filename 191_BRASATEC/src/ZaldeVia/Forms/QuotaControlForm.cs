@@ -699,6 +699,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             if (!Verify())
             {
+                e.bCancel = true;
                 return;
             }
 

@@ -400,6 +400,10 @@ internal class RankingForm : Form, IJintControlProviderForm, IJintControlProvide
         {
             Save();
         }
+        else
+        {
+            e.bCancel = true;
+        }
     }
 
     /// <summary>

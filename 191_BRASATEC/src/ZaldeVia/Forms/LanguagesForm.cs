@@ -65,7 +65,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				if (dialog.ShowDialog() == DialogResult.Cancel) { return; }
 
 				// OverwritePrompt is off on the dialog, so the overwrite question is asked here
-				// and the old file is deleted before export.
+				// and the export itself replaces the old file.
 				if (File.Exists(dialog.FileName))
 				{
 					if (MessageBox.Show(
@@ -79,15 +79,13 @@ namespace BRASATEC.ZaldeVia.Forms
 					}
 
 					FileInfo existingFile = new FileInfo(dialog.FileName);
-					// A read-only file is reported through the catch block instead of letting
-					// Delete fail.
+					// A read-only file is reported through the catch block.
 					if (existingFile.IsReadOnly)
 					{
 						Failed = true;
 						throw new Exception("The following file is currently a read-only file:\n\n" +
 							dialog.FileName + "\n\nPlease make the file writable, or choose another file.");
 					}
-					existingFile.Delete();
 				}
 
 				lblExport.Visible = true;

@@ -611,6 +611,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             if (!Verify())
             {
+                e.bCancel = true;
                 return;
             }
 

@@ -11,6 +11,8 @@ namespace BRASATEC.ZaldeVia.Classes
         public static IEnumerable<int[]> IterateLoops(IEnumerable<Loop> oLoops, ILighthouseProject lighthouseProject)
         {
             var oLoopMax = oLoops.Select(l => lighthouseProject.ListManager.GetParentListByNameOrDefault(l.ListName)?.Count ?? 0).ToArray();
+            if (oLoopMax.Contains(0))
+                yield break;
 
             // Initialize the array
             var oLoopCnts = new int[oLoopMax.Length];

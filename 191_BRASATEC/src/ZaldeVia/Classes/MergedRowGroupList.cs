@@ -98,7 +98,9 @@ namespace BRASATEC.ZaldeVia.Classes
 				{
 					foreach (var row in this)
 					{
-						if (row.MergedDestination >= deletedIndex)
+						if (row.MergedDestination == deletedIndex)
+							row.MergedDestination = -1;
+						else if (row.MergedDestination > deletedIndex)
 							row.MergedDestination--;
 
 						var updatedAttrsInvolved = new List<int>();
@@ -195,7 +197,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			// to stale indexes, so all groups are dropped.
 			void HandleChangeParentList(AcbcAttributeListManager acbcAttributeListManager, string listName)
 			{
-				if (listName != acbcAttributeListManager.AttributeListName)
+				if (acbcAttributeListManager == null || listName != acbcAttributeListManager.AttributeListName)
 					return;
 
 				Clear();

@@ -45,11 +45,10 @@ namespace BRASATEC.ZaldeVia.Forms
 			if (m_bIgnoreEvents) { return; }
 
 
+			if (!Verify()) { return; }
 			SaveFileDialog dialog = null;
 			try
 			{
-				if (!Verify()) { return; }
-
 				Save();
 
 				//Ask user for filename
@@ -66,7 +65,7 @@ namespace BRASATEC.ZaldeVia.Forms
 				if (dialog.ShowDialog() == DialogResult.Cancel) { return; }
 
 				// OverwritePrompt is off on the dialog, so the overwrite question is asked here
-				// and the old file is deleted before export.
+				// and the export itself replaces the old file.
 				if (File.Exists(dialog.FileName))
 				{
 					if (MessageBox.Show(
@@ -80,15 +79,13 @@ namespace BRASATEC.ZaldeVia.Forms
 					}
 
 					FileInfo existingFile = new FileInfo(dialog.FileName);
-					// A read-only file is reported through the catch block instead of letting
-					// Delete fail.
+					// A read-only file is reported through the catch block.
 					if (existingFile.IsReadOnly)
 					{
 						Failed = true;
 						throw new Exception("The following file is currently a read-only file:\n\n" +
 							dialog.FileName + "\n\nPlease make the file writable, or choose another file.");
 					}
-					existingFile.Delete();
 				}
 
 				lblExport.Visible = true;
@@ -159,6 +156,11 @@ namespace BRASATEC.ZaldeVia.Forms
 							MessageBoxIcon.Information
 						);
 					}
+					else
+					{
+						// The language file has already shown its own error message.
+						Failed = true;
+					}
 				}
 				return;
 			}
@@ -177,7 +179,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			}
 			finally
 			{
-				// Every path, including cancel and error, ends by closing the form with
+				// Every path past input validation, including cancel and error, ends by closing the form with
 				// DialogResult.OK; callers must read Failed to tell whether the export went wrong.
 				dialog?.Dispose();
 				DialogResult = DialogResult.OK;

@@ -161,13 +161,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				return;
 			}
 
+			if (!Verify())
+			{
+				return;
+			}
+
 			SaveFileDialog dlg =null;
 			try
 			{
-				if (!Verify())
-				{
-					return;
-				}
 				// Save copies the trimmed text boxes into SourceLanguage and TargetLanguage, so
 				// the codes a user typed that are not in the list are exported as typed.
 				Save();
@@ -190,8 +191,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				}
 
 				// OverwritePrompt is off so that the overwrite question goes through the
-				// application dialog service. An existing file is deleted before export, and a
-				// read-only file is reported through the catch block.
+				// application dialog service. An existing file is replaced by the export itself, and
+				// a read-only file is reported through the catch block.
 				if (File.Exists(dlg.FileName))
 				{
 					if (LighthouseApplicationSingleton.Instance.DialogService.Present(
@@ -208,10 +209,6 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 					{
 						throw (new Exception("The following file is currently a read-only file:\n\n" + dlg.FileName + "\n\nPlease make the file writable, or choose another file."));
 					}
-
-					// The old file is deleted before the export runs. If the export then fails,
-					// the previous file is already gone.
-					fi.Delete();
 				}
 
 				lblExport.Visible = true;
@@ -279,7 +276,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			{
 				dlg?.Dispose();
 
-				// The finally block runs on every path, including a failed check, a cancelled save
+				// The finally block runs on every path past the input check, including a cancelled save
 				// dialog, a declined overwrite and an error. So the form always closes with OK,
 				// and callers cannot tell from DialogResult whether a file was written.
 				DialogResult = DialogResult.OK;

@@ -256,6 +256,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         Study.OpenExisting( Study.Filename );
                         break;
                     case DialogResult.Cancel:
+                        eventArgs.Cancel = true;
                         break;
                 }
             }

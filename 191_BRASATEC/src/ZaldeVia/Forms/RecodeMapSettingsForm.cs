@@ -346,8 +346,8 @@ namespace BRASATEC.ZaldeVia.Forms
                         SetTreeNodeChangeImage(questionNode);
                         break;
                     case QuestionType.SemanticDifferential:
-                        // The set is reused across questions. It is cleared here, but only
-                        // semantic differential questions fill it, and the grid case reads it.
+                        // The set is reused across questions. Only semantic differential
+                        // questions fill it, and the grid case clears it after reading it.
                         oIgnoreLists.Clear();
                         SemanticDiffQuestion sdq = (SemanticDiffQuestion)qm[c];
                         if (sdq.RightSideList != null)
@@ -389,6 +389,7 @@ namespace BRASATEC.ZaldeVia.Forms
                                 questionNode.Expand();
                             }
                         }
+                        oIgnoreLists.Clear();
                         break;
                 }
             }

@@ -262,11 +262,11 @@ namespace BRASATEC.ZaldeVia.Forms
                 oSelect.Selected = true;
                 oSelect.EnsureVisible();
 
-                // The tree search can return null for a name that has no node; EnsureVisible would
-                // then throw.
+                // The tree search can return null for a name that has no node, so EnsureVisible is
+                // called only when a node is found.
                 var oNode = tvCategory.Nodes.FindBreadthFirstSearch(strSelectedText);
                 tvCategory.SelectedNode = oNode;
-                oNode.EnsureVisible();
+                if (oNode != null) oNode.EnsureVisible();
             }
 
             m_bIgnoreEvents = false;
@@ -394,6 +394,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     continue;
                 }
 
+                strFind = lvAlpha.Items[strFind].Text;
                 SyncViews(strFind);
                 bFound = true;
             }

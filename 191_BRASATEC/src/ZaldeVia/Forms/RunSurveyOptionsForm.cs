@@ -57,7 +57,7 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             // Index 0 is the blank entry Load adds first, so a checked box with no question chosen
             // is rejected.
-            if (this.chkSkipQuestion.Checked && this.cboSkipQuestion.SelectedIndex == 0)
+            if (this.chkSkipQuestion.Checked && this.cboSkipQuestion.SelectedIndex <= 0)
             {
                 this.cboSkipQuestion.Focus();
                 System.Windows.Forms.MessageBox.Show("Please select a \"Skip To Question\".", "Lighthouse Studio", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);

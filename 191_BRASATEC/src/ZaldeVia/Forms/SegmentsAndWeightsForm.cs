@@ -466,7 +466,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         /// <summary>
         /// The open segment is saved before the list changes. Pasted names are made unique against
-        /// the list, ignoring case. Each accepted name is added to the set, so two pasted copies of
+        /// the list and database columns, ignoring case. Each accepted name is added to the set, so two pasted copies of
         /// one name also get distinct names.
         /// </summary>
         private void cmdPasteSegment_Click(object sender, EventArgs e)
@@ -485,7 +485,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 return;
             }
             var oUsedColumnNames = new HashSet<long>();
-            var oUsedSurveyNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            var oUsedSurveyNames = new HashSet<string>(m_oUsedNames, StringComparer.OrdinalIgnoreCase);
             foreach (ListViewItem i in lvSegments.Items.Cast<ListViewItem>())
             {
                 oUsedColumnNames.Add((long)((SegmentVariable)i.Tag).ExtendedProperties["column_id"]);

@@ -948,9 +948,14 @@ namespace BRASATEC.ZaldeVia.Forms
                         var projectsDoc = new HtmlDocument();
                         projectsDoc.LoadHtml(responseContent);
 
-                        var currentProjectLink = XElement.Parse(projectsDoc.DocumentNode
-                            .SelectSingleNode("//span[@class=\"link\" and contains(@id, \"pid=\") and text() = \"" + remoteAccount.Name + "\"]")
-                            .OuterHtml);
+                        var projectNode = projectsDoc.DocumentNode
+                            .SelectSingleNode("//span[@class=\"link\" and contains(@id, \"pid=\") and text() = \"" + remoteAccount.Name + "\"]");
+                        if (projectNode == null)
+                        {
+                            MessageBox.Show(this, "Unable to find the project '" + remoteAccount.Name + "' on the hosting server.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            return;
+                        }
+                        var currentProjectLink = XElement.Parse(projectNode.OuterHtml);
                         var encodedData = currentProjectLink.Attribute("id").Value;
                         var dataParts = encodedData.Substring(encodedData.IndexOf("pid=", StringComparison.Ordinal) + 4);
 
@@ -1118,7 +1123,16 @@ namespace BRASATEC.ZaldeVia.Forms
                 }
             }
 
-            var oResponse = (HttpWebResponse)oWebRequest.GetResponse();
+            HttpWebResponse oResponse;
+            try
+            {
+                oResponse = (HttpWebResponse)oWebRequest.GetResponse();
+            }
+            catch (WebException exc)
+            {
+                SetHostingProjectError(exc.Message);
+                return false;
+            }
 
 
             if (oResponse.StatusCode != HttpStatusCode.OK)

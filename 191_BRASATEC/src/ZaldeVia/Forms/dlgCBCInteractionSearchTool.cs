@@ -127,7 +127,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 this.ShowDialog(oWindow.GetWin32Window());
                 // The start time is returned only after the modal dialog closes; every failure
                 // path returns null and sets Failed.
-                return dt;
+                return this.Failed ? (DateTime?)null : dt;
             }
             catch (UseWebBrowserException e)
             {
@@ -299,6 +299,7 @@ namespace BRASATEC.ZaldeVia.Forms
             }
             catch (Exception ex)
             {
+                this.Failed = true;
                 this.Invoke( new MethodInvoker(delegate()
                                                    {
                                                        MessageBox.Show(this, ex.Message, "Lighthouse Studio",
@@ -827,6 +828,7 @@ namespace BRASATEC.ZaldeVia.Forms
             m_fpSummaryReport.ActiveSheet.Protect = false;
             m_fpSummaryReport.ActiveSheetIndex = 0;
             m_fpSummaryReport.ActiveSheet.Protect = false;
+            if (!m_bCanceled && !this.Failed && e.Error == null)
             using (MemoryStream ms = new MemoryStream())
             {
                 m_fpSummaryReport.SaveExcel(ms, FarPoint.Excel.ExcelSaveFlags.NoFormulas | FarPoint.Excel.ExcelSaveFlags.SaveCustomRowColumnCount | FarPoint.Excel.ExcelSaveFlags.UseOOXMLFormat);

@@ -427,10 +427,10 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 worker_ProgressChanged(this, new ProgressChangedEventArgs(iPercent, null));
             }
-            else
+            else if (worker.WorkerReportsProgress)
             {
                 // ReportProgress throws if WorkerReportsProgress is false, which the Marquee style
-                // sets. Begin, End and IncrementPosition check that flag before calling this.
+                // sets, so a Marquee bar drops the update here, as it shows no position anyway.
                 worker.ReportProgress(iPercent);
             }
         }

@@ -384,7 +384,7 @@ namespace BRASATEC.ZaldeVia.Forms
             yield return new JintWinFormsCheckBox(chkUseNumbers, "CheckBoxUseNumbers");
             yield return new JintWinFormsTextBox(txtExclude, "TextBoxExclude");
             yield return new JintWinFormsButton(cmdOK, "ButtonOK");
-            yield return new JintWinFormsButton(cmdCancel, "ButtonOK");
+            yield return new JintWinFormsButton(cmdCancel, "ButtonCancel");
         }
 
         /// <summary>

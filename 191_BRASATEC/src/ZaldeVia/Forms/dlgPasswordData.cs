@@ -60,21 +60,20 @@ namespace BRASATEC.ZaldeVia.Forms
                 var oControl = Control.FromHandle(m.HWnd);
                 if (oControl is System.Windows.Forms.DataGridView oGrid)
                 {
-                    // WParam holds the virtual key code. HasFlag tests bits, so other key codes
-                    // that share those bits also match; the V test runs first, so paste wins any
-                    // overlap.
+                    // WParam holds the virtual key code; only exact matches for V, X and C are
+                    // acted on.
                     var keys = (Keys)(int)m.WParam;
                     if (oGrid.Name == "fpPasswords")
                     {
-                        if (keys.HasFlag(Keys.V))
+                        if (keys == Keys.V)
                         {
                             PasswordsPaste();
                         }
-                        else if (keys.HasFlag(Keys.X))
+                        else if (keys == Keys.X)
                         {
                             oGrid.ClipboardCut();
                         }
-                        else if (keys.HasFlag(Keys.C))
+                        else if (keys == Keys.C)
                         {
                             oGrid.ClipboardCopy();
                         }
@@ -641,10 +640,9 @@ namespace BRASATEC.ZaldeVia.Forms
                 catch (Exception ex)
                 {
                     strError = ex.Message;
-                    // On failure the grid is cut back toward its size before the import. That size
-                    // is lLastRow, not lLastRow + 1, so the last existing data row is also
-                    // dropped. The exception is then rethrown to the progress form.
-                    fpPasswords.RowCount = lLastRow >= 0 ? lLastRow : 0;
+                    // On failure the grid is cut back to its size before the import, keeping
+                    // every existing data row. The exception is then rethrown to the progress form.
+                    fpPasswords.RowCount = lLastRow >= 0 ? lLastRow + 1 : 0;
                     fpPasswords.AllowUserToAddRows = true;
                     Cursor = Cursors.Default;
                     throw ;
@@ -835,9 +833,8 @@ namespace BRASATEC.ZaldeVia.Forms
 
         /// <summary>
         /// Closing writes the grid back to the study's credential file. Any validation failure
-        /// cancels the close and selects the offending cell. The file is finished in finally even
-        /// when the close is cancelled, so the rows before the failure have already been written by
-        /// then.
+        /// cancels the close and selects the offending cell. The file is written only after every
+        /// row has passed validation.
         /// </summary>
         private void dlgPasswordData_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -854,13 +851,10 @@ namespace BRASATEC.ZaldeVia.Forms
 
                 var linqFields = GetFieldNames();
 
-                oPwdFile = new PasswordFile();
-                var strMaxRespField = oPwdFile.MaxRespsName;
-
-                oPwdFile.OpenFile(GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + @"_pwds.csv");
-                oPwdFile.BeginWrite();
+                var strMaxRespField = new PasswordFile().MaxRespsName;
 
                 var recValues = new Dictionary<string, string>();
+                var oRecords = new List<Dictionary<string, string>>();
                 for (int lRow = 0; lRow < fpPasswords.RowCount - 1; lRow++)
                 {
                     recValues.Clear();
@@ -934,8 +928,16 @@ namespace BRASATEC.ZaldeVia.Forms
                             recValues[strMaxRespField] = strCellValue;
                         }
 
-                        oPwdFile.AddRecord(recValues);
+                        oRecords.Add(new Dictionary<string, string>(recValues));
                     }
+                }
+
+                oPwdFile = new PasswordFile();
+                oPwdFile.OpenFile(GlobalVariablesSingleton.Study.Path + @"\" + GlobalVariablesSingleton.Study.Name + @"_pwds.csv");
+                oPwdFile.BeginWrite();
+                foreach (var oRecord in oRecords)
+                {
+                    oPwdFile.AddRecord(oRecord);
                 }
 
                 Application.RemoveMessageFilter(this);

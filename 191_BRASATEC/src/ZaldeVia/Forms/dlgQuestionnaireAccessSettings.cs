@@ -295,7 +295,7 @@ namespace BRASATEC.ZaldeVia.Forms
                                 DataDefGridKeyDown(fp, EDataDefType.Enum.PASS_IN);
                                 break;
                             case "fpMerged":
-                                DataDefGridKeyDown(fp, EDataDefType.Enum.PASS_IN);
+                                DataDefGridKeyDown(fp, EDataDefType.Enum.MERGED);
                                 break;
                         }
                         return true;
@@ -319,7 +319,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         return true;
                     }
                 }
-                else if(k.HasFlag(Keys.Delete))
+                else if(k == Keys.Delete)
                 {
                     var ctrl = FromHandle(m.HWnd);
                     if (ctrl is DataGridView)
@@ -593,6 +593,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			}
 			catch (Exception ex)
 			{
+				Application.RemoveMessageFilter(this);
 				Application.AddMessageFilter(this);
 				cmdCancel.Enabled = true;
 				JintMethods.ShowMessageBox(this, "The following save error occurred:\n\n" + ex.Message, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
@@ -1056,7 +1057,8 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
                     break;
                 case EDataDefType.Enum.MERGED:
-                    while (rowCount > 0)
+                    // fpMerged_RowsAdded has already inserted one entry for the grown rows.
+                    while (rowCount > 1)
                     {
                         m_oMergedNamesOrig.Add("");
                         rowCount -= 1;

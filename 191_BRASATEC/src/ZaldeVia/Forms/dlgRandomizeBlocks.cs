@@ -81,7 +81,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // shrinks with the chosen list.
             m_oSelectedSet.Blocks.SetSize(lBlockListCount, true);
 
-            LoadBlocks(0);
+            LoadBlocks(lBlockListCount > 0 ? 0 : -1);
         }
 
         private void cmdAddBlock_Click(object sender, EventArgs e)
@@ -519,6 +519,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // The row's subitems are rebuilt from the model so the row matches the block now
             // stored at this index after a move.
             oItem.SubItems.Clear();
+            oItem.SubItems.Add((lSelectedIdx + 1).ToString());
             oItem.SubItems.Add(oSeq.Question1);
             oItem.SubItems.Add(oSeq.Question2);
         }

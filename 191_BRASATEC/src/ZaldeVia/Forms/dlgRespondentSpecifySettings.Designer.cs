@@ -176,6 +176,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
         private void dlgRespondentSpecifySettings_Load(object sender, EventArgs e)
         {
+            m_bProgrammaticCheck = true;
             if (m_enumRequiredMEVStatus == BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.UNDEFINED)
             {
                 chkRequired.CheckState = CheckState.Indeterminate;
@@ -211,6 +212,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 ctlMaxChars.TextAsLong = m_lMaxChars;
             }
 
+            m_bProgrammaticCheck = true;
             if (m_enumMultiLineMEVStatus == BRASATEC.ZaldeVia.Modules.EMultiEditValueStatus.Enum.UNDEFINED)
             {
                 chkMultiLine.CheckState = CheckState.Indeterminate;

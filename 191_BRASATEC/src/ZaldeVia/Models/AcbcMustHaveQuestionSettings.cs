@@ -57,8 +57,8 @@ namespace BRASATEC.ZaldeVia.Models
 
         /// <summary>
         /// Lists and formatted texts are copied so edits to the clone do not reach the original. A
-        /// null AttributesWithSequenceOrder becomes an empty list, so ProcessMessage on the clone
-        /// will not rebuild it from the attributes.
+        /// null AttributesWithSequenceOrder stays null, so ProcessMessage on the clone builds it
+        /// from the attributes.
         /// </summary>
         public AcbcMustHaveQuestionSettings Clone()
         {
@@ -71,7 +71,7 @@ namespace BRASATEC.ZaldeVia.Models
                 OptionDisplay = OptionDisplay.Clone(),
                 AttributesWithSequenceOrder = AttributesWithSequenceOrder != null
                     ? new List<int>(AttributesWithSequenceOrder)
-                    : new List<int>(),
+                    : null,
                 AtLeastLabelsAllAtts = AtLeastLabelsAllAtts,
                 AtMostLabelsAllAtts = AtMostLabelsAllAtts,
                 AtLeastLabels = AtLeastLabels.ToList(),

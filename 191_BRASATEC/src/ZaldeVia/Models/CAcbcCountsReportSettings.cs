@@ -324,8 +324,8 @@ namespace BRASATEC.ZaldeVia.Models
         /// </summary>
         public override bool Equals(object obj)
         {
-            // A direct cast, so obj must be a CAcbcCountsReportSettings.
-            CAcbcCountsReportSettings oOther = (CAcbcCountsReportSettings)obj;
+            // Anything that is not a CAcbcCountsReportSettings compares as unequal.
+            if (!(obj is CAcbcCountsReportSettings oOther)) return false;
 
             return IncludeByo == oOther.IncludeByo &&
                    IncludeMhUnacc == oOther.IncludeMhUnacc &&
@@ -358,9 +358,9 @@ namespace BRASATEC.ZaldeVia.Models
                    MhUnaccEntirelyMissingAtts.GetHashCode() *
                    TournamentPartiallyMissingLevs.GetHashCode() *
                    TournamentEntirelyMissingAtts.GetHashCode() *
-                   FileWriteReportOptions.GetHashCode() *
-                   FileWriteUtilityOptions.GetHashCode() *
-                   FileWriteMiscOptions.GetHashCode();
+                   FileWriteReportOptions.Count.GetHashCode() *
+                   FileWriteUtilityOptions.Count.GetHashCode() *
+                   FileWriteMiscOptions.Count.GetHashCode();
             
         }
     }

@@ -278,19 +278,21 @@ namespace BRASATEC.ZaldeVia.Models
         {
             CAcbcMonoRegSettings o = (CAcbcMonoRegSettings)obj;
 
-            // Equals changes both objects here. An UNDEFINED missing-level setting is stored as
+            // An UNDEFINED missing-level setting is compared as
             // INFERIOR, so UNDEFINED and INFERIOR compare as equal.
-            if (this.MissingLevels == EMissingLevels.Enum.UNDEFINED)
+            var thisMissingLevels = this.MissingLevels;
+            var otherMissingLevels = o.MissingLevels;
+            if (thisMissingLevels == EMissingLevels.Enum.UNDEFINED)
             {
-                this.MissingLevels = EMissingLevels.Enum.INFERIOR;
+                thisMissingLevels = EMissingLevels.Enum.INFERIOR;
             }
-            if (o.MissingLevels == EMissingLevels.Enum.UNDEFINED)
+            if (otherMissingLevels == EMissingLevels.Enum.UNDEFINED)
             {
-                o.MissingLevels = EMissingLevels.Enum.INFERIOR;
+                otherMissingLevels = EMissingLevels.Enum.INFERIOR;
             }
 
             return this.FitCriterion == o.FitCriterion &&
-                this.MissingLevels == o.MissingLevels &&
+                thisMissingLevels == otherMissingLevels &&
                 this.UnavailPartWorthValue == o.UnavailPartWorthValue &&
                 this.InferiorExtrapolationPct == o.InferiorExtrapolationPct &&
                 this.FileWriteReportOptions.SequenceEqual(o.FileWriteReportOptions) &&

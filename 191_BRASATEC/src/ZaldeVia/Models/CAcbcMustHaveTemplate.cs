@@ -288,11 +288,14 @@ namespace BRASATEC.ZaldeVia.Models
 			{
 				return;
 			}
-			// Only the first index in the event is removed from each list.
-			int index = ((List<int>)varArgs[2])[0];
-			AtLeastLabels.RemoveAt(index);
-			AtMostLabels.RemoveAt(index);
-			LeastMostLabelLocations.RemoveAt(index);
+			// Every index in the event is removed from each list, highest first so earlier
+			// removals do not shift the positions of later ones.
+			foreach (int index in ((List<int>)varArgs[2]).OrderByDescending(x => x))
+			{
+				AtLeastLabels.RemoveAt(index);
+				AtMostLabels.RemoveAt(index);
+				LeastMostLabelLocations.RemoveAt(index);
+			}
 		}
 		private void HandleAddListItems(AttributeListManager oListManager, string attList, int insertIdx, int iNumItemsPasted)
 		{

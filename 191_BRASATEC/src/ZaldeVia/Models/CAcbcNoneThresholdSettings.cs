@@ -230,16 +230,15 @@ namespace BRASATEC.ZaldeVia.Models
 
         public override int GetHashCode()
         {
-            // This uses the hashes of the collection objects themselves. Two settings that are
-            // equal under Equals can therefore give different hashes, and a null UtilityRunName
-            // throws an exception.
+            // This uses the item counts of the collections, so two settings that are equal under
+            // Equals give the same hash. A null UtilityRunName throws an exception.
             return
                 71 *
                 Threshold.GetHashCode() *
-                UtilityRunName.GetHashCode() *
-                FileWriteReportOptions.GetHashCode() *
-                FileWriteUtilityOptions.GetHashCode() *
-                FileWriteMiscOptions.GetHashCode();
+                UtilityRunName.GetHashCode() +
+                FileWriteReportOptions.Count +
+                FileWriteUtilityOptions.Count +
+                FileWriteMiscOptions.Count;
         }
         #endregion
     }

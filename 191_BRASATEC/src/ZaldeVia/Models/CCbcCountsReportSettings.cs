@@ -304,7 +304,15 @@ namespace BRASATEC.ZaldeVia.Models
         /// </returns>
         public override int GetHashCode()
         {
-            return 71 * Banners.GetHashCode() * LevelsOfAnalysis.GetHashCode() * BestWorstTaskType.GetHashCode() * Precision.GetHashCode() * SelectedReportFileOptions.GetHashCode() * SelectedUtilityFileOptions.GetHashCode() * SelectedMiscFileOptions.GetHashCode();
+            return 71 * SequenceHash(Banners) * SequenceHash(LevelsOfAnalysis) * BestWorstTaskType.GetHashCode() * Precision.GetHashCode() * SequenceHash(SelectedReportFileOptions) * SequenceHash(SelectedUtilityFileOptions) * SequenceHash(SelectedMiscFileOptions);
+        }
+
+        private static int SequenceHash<T>(IEnumerable<T> items)
+        {
+            unchecked
+            {
+                return items.Aggregate(17, (h, v) => h * 31 + EqualityComparer<T>.Default.GetHashCode(v));
+            }
         }
         #endregion Private Methods
     }

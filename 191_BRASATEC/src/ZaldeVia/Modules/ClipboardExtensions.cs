@@ -192,7 +192,7 @@ namespace BRASATEC.ZaldeVia.Modules
             }
 
             // Maps an XML element name to a new, empty question. Unknown names give null, which
-            // the extract loop below does not guard against. "question" maps to a page break.
+            // the extract loop below skips. "question" maps to a page break.
             IQuestion ClipboardXmlNameToQuestion(string xmlElementName)
             {
                 IQuestion result;
@@ -270,11 +270,12 @@ namespace BRASATEC.ZaldeVia.Modules
             // exists. None or several leave the list empty, and the paste then beeps.
             if (xmlNode.Count() == 1)
             {
-                // Every child node is cast to XElement, so a non-element node such as a comment
-                // would throw.
-                foreach (var subNode in xmlNode.First().Nodes())
+                // Only child elements are read, so a non-element node such as a comment is
+                // ignored.
+                foreach (var subNode in xmlNode.First().Elements())
                 {
                     var question = ClipboardXmlNameToQuestion(((XElement)subNode).Name.LocalName);
+                    if (question == null) continue;
                     question.SetElement((XElement)subNode);
 
                     // In single-paste mode every extracted question receives the same name. The

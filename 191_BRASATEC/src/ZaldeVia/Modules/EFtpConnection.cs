@@ -26,12 +26,13 @@ namespace BRASATEC.ZaldeVia.Modules
                 case Enum.FTP: return "FTP";
                 case Enum.SSL: return "SSL";
                 case Enum.SSH: return "SSH";
+                case Enum.AUTO_DETECT: return "AUTO_DETECT";
                 default: return "";
             }
         }
 
         /// <summary>
-        /// Matching ignores case; any text other than FTP, SSL or SSH, including the empty string,
+        /// Matching ignores case; any text other than FTP, SSL, SSH or AUTO_DETECT, including the empty string,
         /// yields FTP. A null string throws.
         /// </summary>
         public static Enum StringToEnum(string strValue)
@@ -41,6 +42,7 @@ namespace BRASATEC.ZaldeVia.Modules
                 case "FTP": return Enum.FTP;
                 case "SSL": return Enum.SSL;
                 case "SSH": return Enum.SSH;
+                case "AUTO_DETECT": return Enum.AUTO_DETECT;
                 default: return Enum.FTP;
             }
         }

@@ -250,7 +250,7 @@ namespace BRASATEC.ZaldeVia.Modules
                 if (strOldExerciseName != strNewExerciseName)
                 {
                     await HandleRenameExerciseAnalysisManagerAndSimulatorAsync(strOldExerciseName, dataManager)
-                        .ConfigureAwait(continueOnCapturedContext: false);
+                        .ConfigureAwait(continueOnCapturedContext: true);
                 }
 
                 // replace the current study's CbcManager with the clone, also update the question manager and name manager

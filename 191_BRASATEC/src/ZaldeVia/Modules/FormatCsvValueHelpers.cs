@@ -33,10 +33,10 @@ namespace BRASATEC.ZaldeVia.Modules
             if (numberAsString.IndexOf(',') >= 0)
                 numberAsString = numberAsString.Replace(",", ".");
 
-            if (decimal.TryParse(numberAsString, out decimal decval))
+            if (decimal.TryParse(numberAsString, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal decval))
             {
-                // The input is parsed with the current culture and written with it too, so the
-                // separator in the output follows the user's locale.
+                // The input is parsed with the invariant culture and written with the current
+                // culture, so the separator in the output follows the user's locale.
                 return decval.ToString(string.Format("F{0}", decimalPlaces), CultureInfo.CurrentCulture);
             }
 

@@ -186,7 +186,7 @@ namespace BRASATEC.ZaldeVia.Modules
         public static Enum StringToEnum(string strValue)
         {
             // Both the plain name and the detailed name are accepted. Anything unrecognised,
-            // including the detailed open-end and raw-data names, falls through to RAWDATA.
+            // including the detailed raw-data name, falls through to RAWDATA.
             switch (strValue.ToUpper())
             {
                 case "ACA":
@@ -205,6 +205,7 @@ namespace BRASATEC.ZaldeVia.Modules
                 case "MAXDIFF (.CHO, .ATT)":
                     return Enum.MXD;
                 case "OPEN-END":
+                case "OPEN-END (.TXT)":
                     return Enum.OPENEND;
                 default:
                     return Enum.RAWDATA;

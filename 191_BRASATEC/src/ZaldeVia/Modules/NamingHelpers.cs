@@ -29,7 +29,7 @@ namespace BRASATEC.ZaldeVia.Modules
             {
                 error = $"Study name '{studyName}' is not allowed.";
             }
-            else if (IsWindowsDeviceName(studyName))
+            else if (HasValidStudynameChars(studyName) && IsWindowsDeviceName(studyName))
             {
                 error = $"Study name '{studyName}' is a reserved device name.";
             }

@@ -673,10 +673,16 @@ internal static class TestManager
             lighthouseProject.NameManager = (NameManager?) eventManager.GetListener("NameManager");
             return;
         }
-        catch
+        catch (Exception exception)
         {
             ((NameManager?) eventManager.GetListener("NameManager"))!.Unregister();
             lighthouseProject.NameManager!.Register();
+
+            dialogService.Present(
+                exception.Message,
+                "Lighthouse Studio",
+                UserInteractionOption.OK,
+                UserInteractionIcon.Error);
         }
         finally
         {

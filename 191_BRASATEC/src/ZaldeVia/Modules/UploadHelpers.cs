@@ -386,9 +386,8 @@ namespace BRASATEC.ZaldeVia.Modules
 				//clean up and get rid of unused files
 				if (!bIncludeAdmin)
 				{
-					// This name is the project name prefixed to "admin.html", which is not the
-					// "admin.html" file written by PrintLoginAdminPage.
-					strFileName = strDestinationPath + @"\" + lighthouseProject.Name + "admin.html";
+					// This is the "admin.html" file written by PrintLoginAdminPage.
+					strFileName = Path.Combine(strDestinationPath, "admin.html");
 					if (File.Exists(strFileName))
 					{
 						File.Delete(strFileName);

@@ -247,16 +247,20 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
         /// <summary>
         /// Gathers every invalid numeric setting into one message so the user sees all problems at
-        /// once; returns false whenever any message was collected.
+        /// once; returns false whenever any message was collected. With allowEmpty, an empty entry
+        /// passes, since InternalSave writes it as "", the template's value for "not set".
         /// </summary>
-        private bool Verify()
+        private bool Verify(bool allowEmpty = false)
         {
+            bool IsInvalid(ValidatingNumericSettingViewModel<int> setting) =>
+                !setting.IsValid && !(allowEmpty && string.IsNullOrWhiteSpace(setting.Value));
+
             var sb = new StringBuilder();
-            if (!MaxConceptsPerRow.IsValid)
+            if (IsInvalid(MaxConceptsPerRow))
             {
                 sb.Append("The value for Max Concepts Per Row cannot be saved:\n\n" + MaxConceptsPerRow.Error);
             }
-            if (!SpaceBetweenRows.IsValid)
+            if (IsInvalid(SpaceBetweenRows))
             {
                 // A separator goes in only between entries, so the first error starts the message
                 // without a leading newline.
@@ -266,7 +270,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 }
                 sb.Append("The value for Space Between Rows cannot be saved:\n\n" + SpaceBetweenRows.Error);
             }
-            if (!QuestionWidth.IsValid)
+            if (IsInvalid(QuestionWidth))
             {
                 if (sb.Length > 0)
                 {
@@ -274,7 +278,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 }
                 sb.Append("The value for Question Width cannot be saved:\n\n" + QuestionWidth.Error);
             }
-            if (!TaskWidth.IsValid)
+            if (IsInvalid(TaskWidth))
             {
                 if (sb.Length > 0)
                 {
@@ -282,7 +286,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 }
                 sb.Append("The value for Task Width cannot be saved:\n\n" + TaskWidth.Error);
             }
-            if (!SpaceBetweenConcepts.IsValid)
+            if (IsInvalid(SpaceBetweenConcepts))
             {
                 if (sb.Length > 0)
                 {
@@ -290,7 +294,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 }
                 sb.Append("The value for Space Between Concepts cannot be saved:\n\n" + SpaceBetweenConcepts.Error);
             }
-            if (!ConceptBorder.IsValid)
+            if (IsInvalid(ConceptBorder))
             {
                 if (sb.Length > 0)
                 {
@@ -298,7 +302,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 }
                 sb.Append("The value for Concept Border cannot be saved:\n\n" + ConceptBorder.Error);
             }
-            if (!LevelBorder.IsValid)
+            if (IsInvalid(LevelBorder))
             {
                 if (sb.Length > 0)
                 {
@@ -306,7 +310,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 }
                 sb.Append("The value for Level Border cannot be saved:\n\n" + LevelBorder.Error);
             }
-            if (!CellPadding.IsValid)
+            if (IsInvalid(CellPadding))
             {
                 if (sb.Length > 0)
                 {
@@ -329,11 +333,15 @@ namespace BRASATEC.ZaldeVia.ViewModels
         }
 
         /// <summary>
-        /// Save does not call Verify, so invalid entries end up as empty strings through
-        /// InternalSave rather than blocking the close.
+        /// Save calls Verify first, so invalid entries block the close instead of being written
+        /// through InternalSave; empty entries are saved as "".
         /// </summary>
         private void Save()
         {
+            if (!Verify(allowEmpty: true))
+            {
+                return;
+            }
             InternalSave(_originalTaskTemplate);
             LighthouseApplicationSingleton.Instance.DialogService.CurrentWindow.DialogResult = true;
             LighthouseApplicationSingleton.Instance.DialogService.CurrentWindow.Close();

@@ -357,6 +357,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 			// Returning early before the try also skips the finally block. That way IsAnalyzing is
 			// never reset for a run that is busy with another analysis.
 			if (SelectedUtilityRun == null || SelectedUtilityRun.IsAnalyzing) { return; }
+			var run = SelectedUtilityRun;
 
 			try
 			{
@@ -394,21 +395,21 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
 				// Date stays null unless the status is Success. The file-name builders in the
 				// export and report methods then leave out the date part.
-				SelectedUtilityRun.Date = result.Status == OperationResultStatus.Success ? result.Model.StartTime : (DateTime?)null;
-				SelectedUtilityRun.ReasonNeedsRefresh = null;
-				SelectedUtilityRun.CompletedRunContainedNoneParameter = _dataManager.HasNoneOption(SelectedUtilityRun.RunName);
+				run.Date = result.Status == OperationResultStatus.Success ? result.Model.StartTime : (DateTime?)null;
+				run.ReasonNeedsRefresh = null;
+				run.CompletedRunContainedNoneParameter = _dataManager.HasNoneOption(run.RunName);
 
 				// ConfigureAwait(false) means the code after this await can run off the UI thread.
 				// This includes the workbook load and the finally block. RunAnalysis marshals its
 				// refresh back to the Dispatcher for this reason.
-				await _dataManager.UpdateUtilityRunAsync(SelectedUtilityRun).ConfigureAwait(false);
+				await _dataManager.UpdateUtilityRunAsync(run).ConfigureAwait(false);
 
-				if (_dataManager.HasReport(SelectedUtilityRun.RunName))
+				if (_dataManager.HasReport(run.RunName))
 				{
-					var ms = new MemoryStream(_dataManager.GetExcelReport(SelectedUtilityRun.RunName));
-					SelectedUtilityRun.ResultsWorkbook = Workbook.Load(ms);
+					var ms = new MemoryStream(_dataManager.GetExcelReport(run.RunName));
+					run.ResultsWorkbook = Workbook.Load(ms);
 
-					SelectedUtilityRun.SpreadsheetLoadedCommand.Execute(null);
+					run.SpreadsheetLoadedCommand.Execute(null);
 				}
 			}
 			catch (OperationCanceledException)
@@ -469,9 +470,9 @@ namespace BRASATEC.ZaldeVia.ViewModels
 			}
 			finally
 			{
-				// The finally block reads SelectedUtilityRun again. If the user switched tabs
-				// while the analysis was running, a different run gets its flag cleared.
-				SelectedUtilityRun.IsAnalyzing = false;
+				// The finally block clears the flag of the run that started this analysis, even
+				// if the user switched tabs while the analysis was running.
+				run.IsAnalyzing = false;
 				this.RaisePropertyChanged(nameof(IsAnalyzing));
 			}
 		}
@@ -558,10 +559,10 @@ namespace BRASATEC.ZaldeVia.ViewModels
 					{
 						System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
 
-						// ConfigureAwait(false) lets the finally block and the RefreshResults call
-						// below run off the UI thread. That matters when the cursor reset and the
-						// refresh have thread affinity.
-						await UpdateSelectedRunAndDeleteOldResultsAsync().ConfigureAwait(false);
+						// The await resumes on the UI thread, so the finally block and the
+						// RefreshResults call below stay on it. That matters because the cursor
+						// reset and the refresh have thread affinity.
+						await UpdateSelectedRunAndDeleteOldResultsAsync();
 					}
 					finally
 					{
@@ -585,7 +586,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 					var newRun = SelectedUtilityRun.Clone(_uniqueLabelManager.Uniqueify(SelectedUtilityRun.RunName + " Modified", true));
 					UtilityRuns.Add(newRun);
 
-					await _dataManager.AddUtilityRunAsync(newRun).ConfigureAwait(false);
+					await _dataManager.AddUtilityRunAsync(newRun);
 
 					SelectedUtilityRun.Exercise.ExerciseAna = oSettingsDlg.ExerciseAna;
 

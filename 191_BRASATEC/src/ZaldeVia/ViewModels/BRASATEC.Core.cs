@@ -393,10 +393,10 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 else if (actualDialog.SaveAction ==
                          AnalysisSettingsSaveAction.DUPLICATE_USE_NEW_SETTINGS)
                 {
-                    // The duplicate is cloned before the new settings are assigned to the selected
-                    // run. The selected run then takes the new settings and loses its old results,
-                    // and the selection moves to the clone. The " Modified" label is made unique
-                    // against the existing run names.
+                    // The duplicate is cloned and selected before the new settings are assigned.
+                    // The duplicate then takes the new settings, while the original run keeps its
+                    // settings and results. The " Modified" label is made unique against the
+                    // existing run names.
                     m_oUniqueLabelManager = new UniqueLabelManager();
                     m_oUniqueLabelManager.AddRange(UtilityRuns.Select(v => v.RunName), true);
                     var newRun = SelectedUtilityRun.Clone(
@@ -404,6 +404,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
                     UtilityRuns.Add(newRun);
                     RespondentsDataTable.ActiveRespondentsDataTable.AddUtilityRun(newRun);
+                    SelectedUtilityRun = newRun;
                     SelectedUtilityRun.Exercise.ExerciseAna = actualDialog.ExerciseAna;
 
                     try

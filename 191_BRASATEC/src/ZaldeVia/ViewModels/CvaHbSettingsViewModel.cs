@@ -288,16 +288,28 @@ namespace BRASATEC.ZaldeVia.ViewModels
         }
 
         /// <summary>
-        /// The emptiness check is needed because an empty field leaves the backer holding its last
+        /// The parse check is needed because an empty or unparsable field leaves the backer holding its last
         /// valid value, which would still pass IsValid.
         /// </summary>
         public bool CanSave()
         {
-            return !string.IsNullOrEmpty(NumberOfBurnIterations) && NumberOfBurnIterationsBacker.IsValid
-                && !string.IsNullOrEmpty(NumberOfDraws) && NumberOfDrawsBacker.IsValid
-                && !string.IsNullOrEmpty(PriorDegreesOfFreedom) && PriorDegreesOfFreedomBacker.IsValid
-                && !string.IsNullOrEmpty(PriorVariance) && PriorVarianceBacker.IsValid
-                && !string.IsNullOrEmpty(RandomStartingSeed) && RandomStartingSeedBacker.IsValid;
+            return IsInteger(NumberOfBurnIterations) && NumberOfBurnIterationsBacker.IsValid
+                && IsInteger(NumberOfDraws) && NumberOfDrawsBacker.IsValid
+                && IsInteger(PriorDegreesOfFreedom) && PriorDegreesOfFreedomBacker.IsValid
+                && IsDouble(PriorVariance) && PriorVarianceBacker.IsValid
+                && IsInteger(RandomStartingSeed) && RandomStartingSeedBacker.IsValid;
+        }
+
+        private static bool IsInteger(string text)
+        {
+            int parsed;
+            return int.TryParse(text, out parsed);
+        }
+
+        private static bool IsDouble(string text)
+        {
+            double parsed;
+            return double.TryParse(text, out parsed);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Prism.Commands;
@@ -32,9 +33,11 @@ namespace BRASATEC.ZaldeVia.ViewModels
             NumberConceptsPerTask = numConceptsPerTask;
             NumberOfConceptsPerRow = new ObservableCollection<NumConceptsPerRowViewModel>(shelfFacingSettings.NumberOfConceptsPerRow
                 .Select((v, i) => new NumConceptsPerRowViewModel() { Value = v, Index = i }));
-            // Keeps the "current/expected" label in step as rows are added or removed. Edits to a
-            // row's Value do not raise this event.
+            // Keeps the "current/expected" label in step as rows are added or removed; edits to a
+            // row's Value reach it through each row's PropertyChanged.
             NumberOfConceptsPerRow.CollectionChanged += NumberOfConceptsPerRow_CollectionChanged;
+            foreach (var row in NumberOfConceptsPerRow)
+                row.PropertyChanged += Row_PropertyChanged;
 
             // Setting this also grows or trims the row list to match, so the row list must exist
             // first.
@@ -65,7 +68,19 @@ namespace BRASATEC.ZaldeVia.ViewModels
 
         private void NumberOfConceptsPerRow_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.OldItems != null)
+                foreach (NumConceptsPerRowViewModel row in e.OldItems)
+                    row.PropertyChanged -= Row_PropertyChanged;
+            if (e.NewItems != null)
+                foreach (NumConceptsPerRowViewModel row in e.NewItems)
+                    row.PropertyChanged += Row_PropertyChanged;
             RaisePropertyChanged(nameof(RunningTotalOverExpected));
+        }
+
+        private void Row_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(NumConceptsPerRowViewModel.Value))
+                RaisePropertyChanged(nameof(RunningTotalOverExpected));
         }
 
         public int NumberConceptsPerTask { get; set; }

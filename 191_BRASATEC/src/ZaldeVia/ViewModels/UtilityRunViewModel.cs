@@ -416,6 +416,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                 lcUtilRunWindow.ShowDialog();
                 if (!utilRunViewModel.ShouldProceed)
                 {
+                    exercise.AttributeInfo = null;
                     return;
                 }
 

@@ -92,6 +92,13 @@ namespace BRASATEC.ZaldeVia.WPF.Helpers
         public void Clear()
         {
             sheets.Clear();
+            currentsheet = null;
+            row = 0;
+            col = 0;
+            maxcol = 0;
+            dicMergedRows.Clear();
+            dicAutoWidthColumns.Clear();
+            dicAutoHeightRows.Clear();
         }
 
         /// <summary>
@@ -207,6 +214,7 @@ namespace BRASATEC.ZaldeVia.WPF.Helpers
                 {
                     currentsheet.MergedCellsRegions.Add(irow, dicMergedRows[irow], irow, maxcol);
                 }
+                dicMergedRows.Clear();
 
                 foreach (int icol in dicAutoWidthColumns.Keys)
                 {

@@ -89,10 +89,11 @@ public partial class ActiproSyntaxEditorWrapperView : UserControl
     {
         if (DataContext is LargeSyntaxEditorControlViewModel vm)
         {
-            // Restores the multi-line form before storing. This throws if vm.FormattedText is
-            // null, unlike the null-tolerant reads above.
+            // Restores the multi-line form before storing. A null vm.FormattedText is skipped,
+            // like the null-tolerant reads above.
             string text = MyText.Text.SingleToMultiLine();
-            vm.FormattedText.Text = text;
+            if (vm.FormattedText != null)
+                vm.FormattedText.Text = text;
             vm.SaveValFunc?.Invoke(text);
         }
     }

@@ -16,6 +16,7 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
         /// not echo that text back into the view model.
         /// </summary>
         private bool _textUpdatingFromVM = false;
+        private System.ComponentModel.PropertyChangedEventHandler _vmPropertyChangedHandler;
         public static readonly DependencyProperty ShowFormattingProperty = DependencyProperty.Register(nameof(ShowFormatting), typeof(bool), typeof(FormattedTextEditorView), new PropertyMetadata(true));
 
         public bool ShowFormatting
@@ -35,6 +36,8 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
         
         private void FormattedTextEditorView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (e.OldValue is FormattedTextEditorViewModel oldVm && _vmPropertyChangedHandler != null) { oldVm.PropertyChanged -= _vmPropertyChangedHandler; }
+            _vmPropertyChangedHandler = null;
             var datacontext = this.DataContext;
             if (datacontext is FormattedTextEditorViewModel vm)
             {
@@ -42,9 +45,9 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
                 _syntaxEditor.Text = StringHelpers.MultiToSingleLine(vm.FormattedText?.Text ?? String.Empty);
                 _syntaxEditor.Document.Language = vm.Language;
 
-                // A new handler is added on every data context change and never removed, so a
-                // reused view model keeps raising into earlier handlers.
-                vm.PropertyChanged += (_a, _c) =>
+                // The handler is kept so it can be removed from this view model when the data
+                // context changes again.
+                _vmPropertyChangedHandler = (_a, _c) =>
                 {
                     if (_c.PropertyName == nameof(vm.FormattedText))
                     {
@@ -53,7 +56,7 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
                             // The flag is cleared in finally so an exception while setting Text
                             // cannot leave the editor permanently ignoring user edits.
                             _textUpdatingFromVM = true;
-                            var localText = vm.FormattedText.Text;
+                            var localText = StringHelpers.MultiToSingleLine(vm.FormattedText.Text);
                             // Assigning only when the text differs avoids resetting the caret and
                             // undo state on a round trip of the same value.
                             if (String.Compare(_syntaxEditor.Text, localText) != 0) { _syntaxEditor.Text = localText; }
@@ -61,14 +64,15 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
                         finally { _textUpdatingFromVM = false; }
                     }
                 };
+                vm.PropertyChanged += _vmPropertyChangedHandler;
             }
         }
         
         private void WindowsFormsHost_LostFocus(object sender, RoutedEventArgs e)
         {
-            // On focus loss the raw editor text is pushed as is, without the SingleToMultiLine
+            // On focus loss the editor text is pushed with the same SingleToMultiLine
             // expansion used in TextChanged.
-            if (this.DataContext is FormattedTextEditorViewModel vm) { vm.SetFormattedText(_syntaxEditor.Text); }
+            if (this.DataContext is FormattedTextEditorViewModel vm) { vm.SetFormattedText(StringHelpers.SingleToMultiLine(_syntaxEditor.Text)); }
             _syntaxEditor.IntelliPrompt.ParameterInfo.Hide();
         }
 

@@ -10,6 +10,8 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
     public partial class LargeFormattedTextEditorView : UserControl
     {
         private bool _textUpdatingFromVM = false;
+        private ViewModels.FormattedTextEditorViewModel _subscribedVM;
+        private System.ComponentModel.PropertyChangedEventHandler _vmPropertyChanged;
         public static readonly DependencyProperty ShowFormattingProperty = DependencyProperty.Register(nameof(ShowFormatting), typeof(bool), typeof(LargeFormattedTextEditorView), new PropertyMetadata(true));
 
         public bool ShowFormatting
@@ -25,6 +27,9 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
 
         private void FormattedTextEditorView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (_subscribedVM != null && _vmPropertyChanged != null) { _subscribedVM.PropertyChanged -= _vmPropertyChanged; }
+            _subscribedVM = null;
+            _vmPropertyChanged = null;
             var datacontext = this.DataContext;
             if (datacontext is ViewModels.FormattedTextEditorViewModel vm)
             {
@@ -33,7 +38,7 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
                 _syntaxEditor.Text = vm.FormattedText?.Text ?? String.Empty;
                 _syntaxEditor.Document.Language = vm.Language;
 
-                vm.PropertyChanged += (_a, _c) =>
+                _vmPropertyChanged = (_a, _c) =>
                 {
                     if (_c.PropertyName == nameof(vm.FormattedText))
                     {
@@ -50,6 +55,8 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
                         finally { _textUpdatingFromVM = false; }
                     }
                 };
+                _subscribedVM = vm;
+                vm.PropertyChanged += _vmPropertyChanged;
             }
         }
 

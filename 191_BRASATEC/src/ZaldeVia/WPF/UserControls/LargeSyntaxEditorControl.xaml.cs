@@ -33,7 +33,8 @@ namespace BRASATEC.ZaldeVia.WPF.UserControls
         {
             if (DataContext is LargeSyntaxEditorControlViewModel context)
             {
-                context.FormattedText.Text = MyText.Text;
+                if (context.FormattedText != null)
+                    context.FormattedText.Text = MyText.Text;
                 context.FormattedTextChanged();
             }
             

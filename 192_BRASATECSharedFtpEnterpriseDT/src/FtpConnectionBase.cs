@@ -19,6 +19,7 @@ internal abstract partial class FtpConnectionBase : IFtpConnection, IDisposable
     /// </summary>
     private static readonly object _edtLogLock = new object();
     private static int _edtLogSubscriberCount = 0;
+    private static FtpConnectionBase _edtLogSubscriber;
 
     private readonly ILogger _logger;
 
@@ -125,7 +126,10 @@ internal abstract partial class FtpConnectionBase : IFtpConnection, IDisposable
         lock (_edtLogLock)
         {
             if (_edtLogSubscriberCount == 0)
-                Logger.LogMessageReceived += OnEdtLogMessageReceived;
+            {
+                _edtLogSubscriber = this;
+                Logger.LogMessageReceived += _edtLogSubscriber.OnEdtLogMessageReceived;
+            }
 
             _edtLogSubscriberCount++;
         }
@@ -374,8 +378,11 @@ internal abstract partial class FtpConnectionBase : IFtpConnection, IDisposable
             lock (_edtLogLock)
             {
                 _edtLogSubscriberCount--;
-                if (_edtLogSubscriberCount == 0)
-                    Logger.LogMessageReceived -= OnEdtLogMessageReceived;
+                if (_edtLogSubscriberCount == 0 && _edtLogSubscriber != null)
+                {
+                    Logger.LogMessageReceived -= _edtLogSubscriber.OnEdtLogMessageReceived;
+                    _edtLogSubscriber = null;
+                }
             }
 
             // Close is attempted only on an open connection; Dispose runs either way.

@@ -148,7 +148,7 @@ public class AcbcInteractionSearch
             {
                 //Main Effects is the first row in the output table
                 //If interactions are already specified, we'll need to exclude those from the baseline model
-                if (_attributeModel.Interactions.Count > 0)
+                while (_attributeModel.Interactions.Count > 0)
                     _attributeModel.Interactions.RemoveAt(0);
 
 
@@ -265,7 +265,7 @@ public class AcbcInteractionSearch
 
         //Main Effects is the first row in the output table
         //If interactions are already specified, we'll need to exclude those from the main effects model
-        if (_attributeModel.Interactions.Count > 0)
+        while (_attributeModel.Interactions.Count > 0)
             _attributeModel.Interactions.RemoveAt(0);
 
         if (!isBaseline)
@@ -356,9 +356,8 @@ public class AcbcInteractionSearch
                 deltaCert = results.Model.PercentCertainty - _baselinePctCert;
 
                 // A pair is charted only when its value from ChiSquaredC is at or below
-                // _confidence. If _confidence is 0, a pair qualifies only when that value is 0 or
-                // less.
-                if (dChi <= _confidence)
+                // _confidence. If _confidence is 0, every pair is charted.
+                if (_confidence == 0 || dChi <= _confidence)
                 {
                     chart = new AcbcInteractionSearchChart { PValue = dChi };
 
@@ -465,8 +464,8 @@ public class AcbcInteractionSearch
 
         if (isBaseline)
         {
-            _baselineLogLikelihood = results.Model.LogLikelihood;
-            _baselinePctCert = results.Model.PercentCertainty;
+            _baselineLogLikelihood = results.Model?.LogLikelihood ?? double.Epsilon;
+            _baselinePctCert = results.Model?.PercentCertainty ?? double.Epsilon;
         }
         else
         {

@@ -223,8 +223,8 @@ namespace Shared.FileHelpers
 									num = 0;
 								}
 								num2 = fileStream.Read(array, num, array.Length - num);
+								gzipStream.Write(array, num, num2);
 								num += num2;
-								gzipStream.Write(array, 0, num2);
 							}
 							while (fileStream.Position < fileStream.Length);
 						}

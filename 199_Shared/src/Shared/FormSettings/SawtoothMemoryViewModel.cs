@@ -119,9 +119,9 @@ namespace Shared.FormSettings
 
             // int.MinValue marks a value that was never stored, so the bound property keeps its
             // current value and the window keeps its default size.
-            if (height != int.MinValue)
+            if (height != int.MinValue && height != -1)
                 Height = height;
-            if (width != int.MinValue)
+            if (width != int.MinValue && width != -1)
                 Width = width;
             bool center = true;
             if (SaveMode != WindowSaveMode.SizeOnly)

@@ -59,6 +59,10 @@ namespace BRASATEC.Diagnostics.Core
             {
                 Console.WriteLine(message);
             }
+            else
+            {
+                Trace.WriteLine(message);
+            }
             return ts;
         }
 

@@ -67,9 +67,9 @@ namespace BRASATEC.Analysis.Cluster.Core
 
             for (int i = 0; i < n; i++)
             {
-                // The sampled point is itself in the data, so its nearest distance includes itself
-                // and is always 0. The sample sum is then 0 and H comes out 1.
-                sampleDistances[i] = NearestNeighborDistance(sampledPoints, data, i);
+                // The sampled point is itself in the data, so its own row is skipped when looking
+                // for its nearest neighbour.
+                sampleDistances[i] = NearestNeighborDistance(sampledPoints, data, i, randomIndices[i]);
                 randomDistances[i] = NearestNeighborDistance(randomPoints, data, i);
             }
 
@@ -85,7 +85,7 @@ namespace BRASATEC.Analysis.Cluster.Core
             return H;
         }
 
-        private static double NearestNeighborDistance(double[,] samplePoints, double[,] dataPoints, int sampleIndex)
+        private static double NearestNeighborDistance(double[,] samplePoints, double[,] dataPoints, int sampleIndex, int skipIndex = -1)
         {
             int numPoints = dataPoints.GetLength(0);
             int numDimensions = dataPoints.GetLength(1);
@@ -96,6 +96,9 @@ namespace BRASATEC.Analysis.Cluster.Core
 
             for (int i = 0; i < numPoints; i++)
             {
+                if (i == skipIndex)
+                    continue;
+
                 double distance = 0.0;
 
                 for (int dim = 0; dim < numDimensions; dim++)

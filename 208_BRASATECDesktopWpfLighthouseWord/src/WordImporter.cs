@@ -778,6 +778,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.WordImport
                 {
                     case SkipToTypeImportModel.Question:
                         writeSkip.SkipToType = SkipToType.SkipToQuestion;
+                        writeSkip.SkipTo = skip.To;
                         break;
                     case SkipToTypeImportModel.Section:
                         writeSkip.SkipToType = SkipToType.SkipToSection;

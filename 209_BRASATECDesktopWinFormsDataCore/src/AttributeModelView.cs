@@ -32,6 +32,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 		/// grids during a reload are not pushed back into the model and publish no events.
 		/// </summary>
 		private bool _loading;
+		private EventHandler _importLevelsHandler;
 
 		[DefaultValue(true)]
 		public bool ShowCodingMethods
@@ -110,6 +111,9 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 			}
 
 			// Without a handler the import button is hidden.
+			if (_importLevelsHandler != null)
+				tsbtImportLevels.Click -= _importLevelsHandler;
+			_importLevelsHandler = funcImportLevels;
 			if (funcImportLevels != null)
 			{
 				tsbtImportLevels.Available = true;
@@ -138,9 +142,9 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 			LoadAttributeInformation();
 			LoadInteractionInformation();
 
-			if (attIndex >= 0)
+			if (attIndex >= 0 && attIndex < gridAttributes.RowCount)
 				gridAttributes[0, attIndex].Selected = true;
-			if (levelIndex >= 0)
+			if (levelIndex >= 0 && levelIndex < gridLevels.RowCount)
 				gridLevels[0, levelIndex].Selected = true;
 		}
 

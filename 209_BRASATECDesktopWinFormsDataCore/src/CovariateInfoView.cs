@@ -35,6 +35,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 
             EnableCategoryEditing = true;
             EnableTypeEditing = true;
+            ShowSelectAll = true;
 
             // Stays hidden unless Initialize receives a refresh action.
             toolStripCovariates.Visible = false;
@@ -189,11 +190,13 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 
                         // Creating rows to be appended too the gridview.
                         var newRows = new List<DataGridViewRow>();
+                        var modelIndex = 0;
 
                         foreach( var covariateRow in _alphaMatrix.CovariateInfo )
                         {
                             var newRow = new DataGridViewRow();
                             newRow.CreateCells( gridCovariates );
+                            newRow.Tag = modelIndex++;
 
                             // Cell indexes follow the designer column order: 0 Include, 1 Label, 2
                             // Type, 3 TypeText, 4 Categories.
@@ -320,7 +323,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
                 categories = Convert.ToInt32( gridCovariates[4, row].Value );
 
             // The whole row is written back on any cell change, not just the edited column.
-            _alphaMatrix.SetCovariate( row, include, label, type, categories );
+            _alphaMatrix.SetCovariate( (int)gridCovariates.Rows[row].Tag, include, label, type, categories );
 
             // Only a type change alters whether the category count is editable.
             if( e.ColumnIndex == 2 )

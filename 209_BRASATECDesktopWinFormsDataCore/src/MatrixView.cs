@@ -226,7 +226,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 				{
 					gridMatrix.Rows[row].Visible = true;
 				}
-				gridMatrix.RowCount = numRows;
+				gridMatrix.RowCount = Math.Max( gridMatrix.RowCount, numRows );
 				isDimensionsChanged = true;
 			}
 

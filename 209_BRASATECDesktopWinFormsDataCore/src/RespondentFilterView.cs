@@ -143,7 +143,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 				return;
 			}
 
-			int demographicIndex = -1;
+			int demographicIndex = 0;
 			// Adjust for "None" label at front of demographic listing
 			if (gridFilters[0, rowIndex].Value != null && gridFilters[0, rowIndex].Value != DBNull.Value)
 			{

@@ -53,7 +53,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
                     {
                         // Empty cells stay 0, because a new double array starts zeroed. Hidden
                         // rows and columns beyond n keep their values but are not read.
-                        if (gridMatrix[j, i].Value != null)
+                        if (i < gridMatrix.RowCount && j < gridMatrix.ColumnCount && gridMatrix[j, i].Value != null)
                         {
                             // The grid indexer is [column, row], so this reads row i, column j.
                             matrix[i, j] = gridMatrix[j, i].Value.ToDoubleOrDefault();

@@ -590,8 +590,8 @@ namespace BRASATEC.Data.CBC
                     // All versions, and the fixed design if present, must share the attribute
                     // count. The first of them seen sets the count.
                     if (NumAttributes == -1)
-                        NumAttributes = ver[0].NumAttributes;
-                    else if (NumAttributes != ver[0].NumAttributes)
+                        NumAttributes = ver[_fixedDesign.Count].NumAttributes;
+                    else if (NumAttributes != ver[_fixedDesign.Count].NumAttributes)
                         throw new Exception("Two design versions have different numbers of attributes.");
                 }
             }

@@ -158,9 +158,9 @@ namespace BRASATEC.Forms.Controls
             LoadAttributeInformation();
             LoadInteractionInformation();
 
-            if (iAttSel >= 0)
+            if (iAttSel >= 0 && iAttSel < gridAttributes.RowCount)
                 gridAttributes[0, iAttSel].Selected = true;
-            if (iLevSel >= 0)
+            if (iLevSel >= 0 && iLevSel < gridLevels.RowCount)
                 gridLevels[0, iLevSel].Selected = true;
         }
 

@@ -192,12 +192,13 @@ namespace BRASATEC.Forms.Controls
                     // to the matrix.
                     _loading = true;
                     gridCovariates.SuspendLayout();
-                    // Row i holds covariate i; the change handler passes the row index back as the
-                    // covariate index.
+                    // Row i holds covariate i and keeps that index in its Tag; the change handler
+                    // passes the Tag back as the covariate index.
                     gridCovariates.RowCount = covariates.Length;
                     for (int i = 0; i < covariates.Length; i++)
                     {
                         Trace.WriteLine($"Setting covariate grid item {(i + 1)}");
+                        gridCovariates.Rows[i].Tag = i;
                         gridCovariates[0, i].Value = covariates[i].Include;
                         gridCovariates[1, i].Value = covariates[i].Label;
                         gridCovariates[2, i].Value = covariates[i].Type;
@@ -257,7 +258,7 @@ namespace BRASATEC.Forms.Controls
             }
 
             // The whole row is written back on any cell change, not only the edited cell.
-            _alphaMatrix.SetCovariate(row, include, label, type, categories);
+            _alphaMatrix.SetCovariate((gridCovariates.Rows[row].Tag as int?) ?? row, include, label, type, categories);
 
             // If the type was made continuous or will have multiple categories.
             if (e.ColumnIndex == 2)

@@ -167,6 +167,7 @@ public class MatrixView : UserControl
         toolStripNumColumns.NumericUpDown.ValueChanged += NumericUpDown_ValueChanged;
         AllowDecimal = true;
         AllowNegative = true;
+        Matrix = new double[1, 1];
     }
 
     /// <summary>
@@ -192,9 +193,10 @@ public class MatrixView : UserControl
         {
             for (var i = visibleRows; i < Math.Min(gridMatrix.RowCount, numRows); i++)
                 gridMatrix.Rows[i].Visible = true;
-            // This can also remove rows. With 5 rows where rows 2–4 are hidden, raising the count
-            // to 3 shows row 2 and deletes rows 3 and 4. Columns are never removed.
-            gridMatrix.RowCount = numRows;
+            // Rows are only added when the grid holds fewer than requested, so hidden rows keep
+            // their values. Columns are never removed.
+            if (numRows > gridMatrix.RowCount)
+                gridMatrix.RowCount = numRows;
             dimensionsChanged = true;
         }
 

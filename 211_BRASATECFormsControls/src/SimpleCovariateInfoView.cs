@@ -141,11 +141,12 @@ namespace BRASATEC.Forms.Controls
 
             // Save the “Include” value to the covariate’s “isIncluded” variable using SetIncludeCovariate(int index, boolean value) where the index is the order of the covariate in the grid (0-based)
                
-            int iCovariateIndex = e.RowIndex;
+            DataRowView rowView = gridCovariates.Rows[e.RowIndex].DataBoundItem as DataRowView;
+            int iCovariateIndex = rowView != null ? rowView.Row.Table.Rows.IndexOf(rowView.Row) : e.RowIndex;
 
             Boolean bNewValue = (Boolean)gridCovariates[0, e.RowIndex].Value;
                 
-            // The row index is passed as the covariate index, so grid rows must stay in
+            // The bound table row index is passed as the covariate index, since table rows follow
             // CovariateInfo order. Label and Type are read-only, so only Include can be edited.
             AlphaMatrix.SetIncludeCovariate(iCovariateIndex, bNewValue);
                 

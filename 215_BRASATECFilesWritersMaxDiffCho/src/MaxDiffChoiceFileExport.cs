@@ -20,6 +20,7 @@ namespace BRASATEC.Files.Writers.MaxDiff.Cho
 		private bool _alphaNumericIDs = false;
 		private int _expandedTasksWritten = 0;
 		private int _respondentsWritten = 0;
+		private readonly HashSet<string> _writtenIDs = new HashSet<string>();
 
 
 		public int ItemCount { get; private set; }
@@ -67,9 +68,14 @@ namespace BRASATEC.Files.Writers.MaxDiff.Cho
 					// The flag never resets, so once one non-integer ID is seen, this and every
 					// later respondent gets a sequential number; earlier respondents keep their
 					// own IDs. The number counts only written respondents, so the third written
-					// gets "3".
+					// gets "3", unless that ID is already written, in which case the next unused number is taken.
 					if (_alphaNumericIDs)
-						id = (_respondentsWritten + 1).ToString();
+					{
+						int next = _respondentsWritten + 1;
+						while (_writtenIDs.Contains(next.ToString()))
+							next++;
+						id = next.ToString();
+					}
 
 					// The header line gives the ID, 0, the number of coded parameters, the number
 					// of tasks, and 0.
@@ -95,6 +101,7 @@ namespace BRASATEC.Files.Writers.MaxDiff.Cho
 
 					_expandedTasksWritten += codedRespondent.Tasks.Length;
 					_respondentsWritten++;
+					_writtenIDs.Add(id);
 				}
 				else
 				{

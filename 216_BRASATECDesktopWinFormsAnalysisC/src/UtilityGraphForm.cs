@@ -49,13 +49,14 @@ namespace BRASATEC.Desktop.WinForms.Analysis.Core
       // Runs every 5 s. A render still in progress is not restarted.
       if (!worker.IsBusy)
       {
-        worker.RunWorkerAsync();
+        worker.RunWorkerAsync(picGraph.Size);
       }
     }
 
     private void worker_DoWork(object sender, DoWorkEventArgs e)
     {
-      picGraph.Image = _graph.CreateGraph(picGraph.Size);
+      var image = _graph.CreateGraph((Size)e.Argument);
+      picGraph.BeginInvoke((Action)(() => picGraph.Image = image));
     }
 
     private void timerStats_Tick(object sender, EventArgs e)

@@ -52,6 +52,12 @@ namespace BRASATEC.Web.Shared.Response.Abstractions
                     }
                 }
 
+                // A build of -1 yields a two-part version, e.g. 1.2.
+                if (build == -1)
+                {
+                    return new Version(major, minor);
+                }
+
                 // A revision of -1 yields a three-part version, e.g. 1.2.3 rather than 1.2.3.-1.
                 if (revision == -1)
                 {

@@ -319,9 +319,9 @@ namespace BRASATEC.Analysis.Cluster.KMeans
 				{
 					totals[p] = 0.0;
 					rowMax[p] = double.NegativeInfinity;
-					// Claimed flags are reset every round, so a point chosen earlier can be chosen
-					// again if its total is still highest.
-					claimed[p] = false;
+					// Claimed flags are cleared only before the first round, so a point chosen earlier
+					// is never chosen again.
+					if (g == 0) claimed[p] = false;
 				}
 
 				for (int i = 0; i < testCount; i++)

@@ -204,7 +204,7 @@ namespace BRASATEC.Desktop.Wpf.Cluster.Visualizer
                 InsideLabelPosition = 0.7,
                 AngleSpan = 360,
                 StartAngle = 0,
-                TrackerFormatString = "{1}: {0} ({2:0.0}%)",
+                TrackerFormatString = "{1}: {2} ({3:0.0%})",
                 OutsideLabelFormat = "{1}: {0}",
                 InsideLabelFormat = "{2:0}%"
             };

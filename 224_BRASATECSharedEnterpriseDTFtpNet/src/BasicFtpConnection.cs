@@ -98,12 +98,15 @@ namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Core
                 Trace.WriteLine("Determined that remote server uses Windows", GetInfoCategory);
             }
 
-            // On a Windows host the probe's own FTPException lacks both unsupported-command texts,
-            // so CanChMod ends up true.
-            await AssertModeCommandInternalAsync();
-
-            // Reads one more reply from the server after the probe and discards it.
-            await Task<string>.Run(() => Connection.GetResponse().Message).ConfigureAwait(false);
+            // ChangeModeAsync refuses on a Windows host, so CanChMod is false there without probing.
+            if (IsWindows)
+            {
+                _canChMod = false;
+            }
+            else
+            {
+                await AssertModeCommandInternalAsync();
+            }
         }
 
         /// <summary>
@@ -131,7 +134,7 @@ namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Core
                     // Reads and ignores any reply still pending from the failed command so the
                     // next command is not paired with it. Errors here are swallowed so the
                     // original exception is rethrown.
-                    await Task.Run(() => Connection.GetResponse()).ConfigureAwait(false);
+                    if (!IsWindows) await Task.Run(() => Connection.GetResponse()).ConfigureAwait(false);
                 }
                 catch (Exception)
                 {

@@ -600,7 +600,7 @@ namespace BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Core
                     remoteDirectory += "/" + directory.Name;
                 }
 
-                foreach (var childDirectory in directory.EnumerateDirectories())
+                foreach (var childDirectory in directory.EnumerateDirectories("*", SearchOption.AllDirectories))
                 {
                     var completeSubPath = childDirectory.FullName;
                     // Drops the base path and the separator after it, so

@@ -15,7 +15,7 @@ internal class FtpsConnection : BasicFtpConnection
 		this.Connection.ServerValidation = EnterpriseDT.Net.Ftp.SecureFTPServerValidationType.Automatic;
 		this.Connection.AutoSecure = true;
 		this.Connection.CipherSuites = EnterpriseDT.Net.Ftp.Ssl.SSLFTPCipherSuite.SSL_CIPHER_FULL | EnterpriseDT.Net.Ftp.Ssl.SSLFTPCipherSuite.TLS_EDHE_WITH_AES_256_GCM_SHA384 | EnterpriseDT.Net.Ftp.Ssl.SSLFTPCipherSuite.TLS_DHE_WITH_AES_256_CBC_SHA;
-		this.Connection.MinSSLVersion = EnterpriseDT.Net.Ftp.Ssl.SSLFTPSSLVersion.SSL_VERSION_3;
+		this.Connection.MinSSLVersion = EnterpriseDT.Net.Ftp.Ssl.SSLFTPSSLVersion.TLSv1;
 		this.Connection.UseSessionResumption = true;
 	}
 

@@ -27,7 +27,10 @@ namespace BRASATEC.Forms
 
         private void btClipboard_Click(object sender, EventArgs e)
         {
-            Clipboard.SetText(this.txtDetails.Text);
+            if (!string.IsNullOrEmpty(this.txtDetails.Text))
+            {
+                Clipboard.SetText(this.txtDetails.Text);
+            }
         }
 
         private void btOK_Click(object sender, EventArgs e)

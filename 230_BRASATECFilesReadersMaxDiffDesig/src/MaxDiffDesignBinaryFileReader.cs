@@ -22,7 +22,7 @@ namespace BRASATEC.Files.Readers.MaxDiff.Design.Binary
 
         public MaxDiffDesignBinaryFileReadResult ReadDesignFile(string designFilePath)
         {
-            using BinaryReader designFile = new BinaryReader(File.Open(designFilePath, FileMode.Open));
+            using BinaryReader designFile = new BinaryReader(File.Open(designFilePath, FileMode.Open, FileAccess.Read, FileShare.Read));
             // The header must be read first because it fixes how many values follow and how wide
             // each one is.
             HeaderInfo headerInfo = ReadHeader(designFile);
@@ -87,7 +87,7 @@ namespace BRASATEC.Files.Readers.MaxDiff.Design.Binary
         /// </summary>
         public DesignGenerationType GetDesignType(string designFilePath)
         {
-            using BinaryReader designFile = new BinaryReader(File.Open(designFilePath, FileMode.Open));
+            using BinaryReader designFile = new BinaryReader(File.Open(designFilePath, FileMode.Open, FileAccess.Read, FileShare.Read));
             HeaderInfo headerInfo = ReadHeader(designFile);
             return headerInfo.DesignType;
         }

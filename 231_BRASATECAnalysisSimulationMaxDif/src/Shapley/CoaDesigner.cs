@@ -773,8 +773,13 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
             var rng = new Random();
 
             var seen = new HashSet<string>();
+            long distinctOrders = 1;
+            for (int k = 2; k <= ncols - 2 && distinctOrders < count; k++)
+            {
+                distinctOrders *= k;
+            }
             int attempts = 1; // first one already added
-            while (attempts < count)
+            while (attempts < count && seen.Count < distinctOrders)
             {
                 // Random order of the free columns (excluding first two)
                 var remainder = Enumerable.Range(2, ncols - 2)
@@ -790,7 +795,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
                 // Create a hashable string key
                 string key = string.Join(",", colOrder);
                 // A repeated order does not count toward the total, so the loop runs until count-1
-                // distinct orders are found. The loop only ends if (ncols-2)! is at least count-1.
+                // distinct orders are found, or until all (ncols-2)! orders have been used.
                 if (seen.Contains(key)) continue;
 
                 // The original design's order is never placed in seen, so the identity order can

@@ -66,11 +66,19 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
             var rank = new int[rows, ncols];
             for (int row = 0; row < rows; row++)
             {
+                var seen = new bool[ncols];
                 for (int col = 0; col < ncols; col++)
                 {
                     int val = design[row, col];
-                    // rank[row, item] is the column where the item sits. This relies on the
-                    // earlier check that each item appears once per row.
+                    // rank[row, item] is the column where the item sits. Each item must
+                    // appear once per row.
+                    if (seen[val])
+                    {
+                        error = "An item does not appear exactly once in every row.";
+                        return false;
+                    }
+
+                    seen[val] = true;
                     rank[row, val] = col;
                 }
             }
@@ -133,10 +141,9 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
                             counts[val] += 1;
                         }
 
-                        // Only the values present in the column are compared, so a level that
-                        // never appears does not affect the balance test.
+                        // Every level must appear in the column, and each the same number of times.
                         int expected = counts.Values.First();
-                        if (counts.Values.Any(c => c != expected))
+                        if (counts.Count != ncols || counts.Values.Any(c => c != expected))
                         {
                             error = $"Column {col} is not equi-distributed (balanced).";
                             return false;
@@ -153,9 +160,8 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
                     {
                         var c2 = design.GetColumn(col2).Select(x => (double)x);
                         double corr = MathNet.Numerics.Statistics.Correlation.Pearson(c1, c2);
-                        // Pearson returns NaN for a constant column, and NaN never exceeds 0.1, so
-                        // such columns pass this test.
-                        if (Math.Abs(corr) > 0.1)
+                        // Pearson returns NaN for a constant column; such columns fail this test.
+                        if (double.IsNaN(corr) || Math.Abs(corr) > 0.1)
                         {
                             error = $"Columns {col1} and {col2} are correlated (corr={corr}).";
                             return false;

@@ -48,7 +48,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                                 .Where(index => forcedItems?.Contains(index) != true)).Count;
                         // A union larger than the free slots cannot fit in any portfolio and adds
                         // nothing.
-                        if (combinedNumber <= combinationSize)
+                        if (combinedNumber <= combinationSize - numForcedItems)
                         {
                             probIntersections[combinedNumber] += sign;
                         }

@@ -26,6 +26,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
         private IEnumerator<Int32> _itemsToSwapIterator;
 
         private HashSet<Int64> _portfoliosIterated;
+        private HashSet<String> _portfolioKeysIterated;
 
         public FedorovTurfPortfolioIterator(IList<MaxDiffTurfPortfolio> topPortfolios, Int32 totalItems,
             IList<Int32> includedItems, IList<Int32> forcedItems, IList<MaxDiffTurfProhibition> prohibitions) : base(
@@ -70,6 +71,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
             // Remembers portfolios already yielded, so the same set reached from different parents
             // is returned only once.
             _portfoliosIterated = new HashSet<Int64>();
+            _portfolioKeysIterated = new HashSet<String>();
         }
 
         public override Boolean MoveNext()
@@ -131,8 +133,8 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
 
             Int64 GetPortfolioHashCode(Int32[] obj)
             {
-                // Hash over the sorted items. Distinct portfolios can collide, and a collision
-                // would wrongly skip one.
+                // Hash over the sorted items. Distinct portfolios can collide, so a duplicate is
+                // confirmed by the full item key as well.
                 Int64 hash = 17;
                 foreach (Int32 combinedHashCode in obj)
                 {
@@ -198,7 +200,8 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
 
                     return false;
                 }
-            } while (!_portfoliosIterated.Add(GetPortfolioHashCode(CurrentPortfolio)) ||
+            } while ((!_portfoliosIterated.Add(GetPortfolioHashCode(CurrentPortfolio)) &
+                      !_portfolioKeysIterated.Add(String.Join(",", CurrentPortfolio))) ||
                      IsPortfolioProhibited(CurrentPortfolio));
 
             return true;

@@ -163,7 +163,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                 foreach (var segmentLabel in _segmentLabels)
                 {
                     // Every run shares the same included, forced and prohibition lists at this
-                    // point; RunTurf later replaces _forcedItems per bite.
+                    // point; RunTurf later tracks its own forced items per bite.
                     var segmentRun = new TurfRun(segmentLabel, _exerciseInfo.ItemCount, _includedItems, _forcedItems,
                         scenario.TurfSettings.PortfolioCount, scenario.TurfSettings.Prohibitions);
                     _segmentRuns.Add(segmentLabel, segmentRun);
@@ -177,9 +177,8 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                 DateTime startTime = DateTime.Now;
                 int completedSegments = 0;
                 int totalSegmentRuns = _segmentRuns.Count;
-                // Segments run in parallel, yet RunTurf reassigns the shared _forcedItems field
-                // during greedy bites, so runs with more than one bite depend on that field not
-                // being changed by another segment at the same time.
+                // Segments run in parallel; each RunTurf keeps its own forced items during greedy
+                // bites, so runs with more than one bite do not affect one another.
                 await ParallelChannelsAsync.ForEachAsync(_segmentRuns, _simulatorConfiguration.MaxDegreeOfParallelism, cancellationToken,
                     async (segmentRun, token) =>
                 {
@@ -312,7 +311,8 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
         {
             // This counts the items still to choose beyond the forced ones, not portfolios.
             // Example: size 10 with 2 forced leaves 8.
-            var portfoliosRemaining = _portfolioSize - _forcedItems.Count;
+            var forcedItems = _forcedItems;
+            var portfoliosRemaining = _portfolioSize - forcedItems.Count;
             Stack<int> biteSizes = new Stack<int>();
             if (portfoliosRemaining == 0) // special case: only need exhaustive TURF of size 0, no greedy bites
             {
@@ -351,12 +351,12 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
             // Swaps are only needed when the problem was split into greedy bites; a single bite is
             // already exhaustive.
             bool doSwaps = (biteSizes.Count > 1);
-            // The user's forced items are kept here, because _forcedItems grows with each bite and
+            // The user's forced items are kept here, because forcedItems grows with each bite and
             // swaps must only keep the original ones fixed.
-            int[] originalForcedItems = _forcedItems.ToArray();
+            int[] originalForcedItems = forcedItems.ToArray();
 
             bool firstBite = true;
-            int currentPortfolioSize = _forcedItems.Count;
+            int currentPortfolioSize = forcedItems.Count;
 
             var startTime = DateTime.Now;
             while (biteSizes.Count > 0)
@@ -368,8 +368,8 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                 else
                 {
                     // Use the top portfolio from the last bite as a forced item
-                    // Note: re-assignment to _forcedItems is necessary for GetProgressCombinations
-                    _forcedItems = run.AddTopPortfolioToForcedItems().ToList();
+                    // Note: re-assignment to forcedItems is necessary for GetProgressCombinations
+                    forcedItems = run.AddTopPortfolioToForcedItems().ToList();
                 }
 
                 currentPortfolioSize += biteSizes.Pop();
@@ -526,7 +526,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                 // it easy for us to figure out the difference between picking "50" and "51", for example.
                 if (GetProgressCombinations(_portfolioSize) <= MaxPossiblePortfolios)
                 {
-                    return _portfolioSize - _forcedItems.Count;
+                    return _portfolioSize - forcedItems.Count;
                 }
 
                 // If we got here, we need to find the largest portfolio size that won't result in a number of combinations
@@ -536,7 +536,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                 // size equal to the number of forced items doesn't make much sense; we know the portfolio size will
                 // yield 1 combination if we execute greedy prior to starting our exhaustive run.  (i.e. forcedItems = 40,
                 // portfolioSize = 40: calculated combination count = 1).
-                int result = _forcedItems.Count;
+                int result = forcedItems.Count;
 
                 // Since we start out at the forced items, start our loop at the next portfolio size
                 for (int i = result + 1; i <= _portfolioSize; i++)
@@ -554,7 +554,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                 }
 
                 // Subtract the number of forced items to get the bite size
-                return result - _forcedItems.Count;
+                return result - forcedItems.Count;
             }
 
             long GetProgressCombinations(int portfolioSize)
@@ -562,7 +562,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
                 // Note that this results in an early "no portfolios" error prior to greedy analysis, if the exhaustive analysis
                 // that would take place would result in no portfolios.
                 long progressCombinations = CombinationCountCalculator.CalculateCombinationCount(
-                    _includedItems.Count, portfolioSize, _forcedItems, _prohibitions);
+                    _includedItems.Count, portfolioSize, forcedItems, _prohibitions);
 
                 // A count of zero means the constraints allow no portfolio, so the run fails
                 // before any scoring is done.
@@ -576,7 +576,7 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Turf
 
             IEnumerable<long> GetBiteCombinationCounts()
             {
-                int itemsRemaining = _includedItems.Count - _forcedItems.Count;
+                int itemsRemaining = _includedItems.Count - forcedItems.Count;
                 foreach (int biteSize in biteSizes)
                 {
                     // Uses the plain binomial count of the remaining items with no prohibitions.

@@ -203,6 +203,10 @@ namespace BRASATEC.Design.MaxDiff.Core
                 }
                 return CreateFailedValidationResult(ValidationError.OtherEngineRuntime, "An unknown error has occurred.  Please contact Fabrikam Support.");
             }
+            catch (OperationCanceledException)
+            {
+                return CreateFailedValidationResult(ValidationError.Cancelled, "Design cancelled.");
+            }
             catch // unknown, unexpected exception
             {
                 return CreateFailedValidationResult(ValidationError.OtherEngineRuntime, "An unknown error has occurred.  Please contact Fabrikam Support.");
@@ -319,7 +323,7 @@ namespace BRASATEC.Design.MaxDiff.Core
                     var twoWayStandardDeviation = Round(MaxDiffTestDesignHelper.CalculateTwoWayMeanAndStandardDeviation(twoWayCounts, _prohibitions).Item2);
 
                     // Checked after the scoring so a cancellation raised mid-build surfaces as
-                    // OperationCanceledException, which the aggregate handler reports as a
+                    // OperationCanceledException, which is reported as a
                     // cancelled design.
                     _cancellationToken.ThrowIfCancellationRequested();
 

@@ -17,13 +17,16 @@ namespace BRASATEC.Design.MaxDiff.Core
         /// <param name="timeOut">If set, the point when search will be timed out in seconds</param>
         public void Start(double? timeOut)
         {
-            // A null limit leaves any deadline from an earlier Start in place; it does not clear
-            // it.
+            // A null limit clears any deadline from an earlier Start.
             if (timeOut.HasValue)
             {
                 // UTC keeps the deadline unaffected by local clock changes. For example, Start(30)
                 // at 12:00:00 sets the deadline to 12:00:30.
                 _timeOut = DateTime.UtcNow.AddSeconds(timeOut.Value);
+            }
+            else
+            {
+                _timeOut = null;
             }
         }
 

@@ -65,6 +65,10 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass.Core
                 MininumRespondentWeight = int.MaxValue;
                 MaximumRespondentWeight = int.MinValue;
                 TotalTasks = 0;
+                _sumRespWeights = 0;
+                while (_replications.TryTake(out _))
+                {
+                }
                 for (int respondentIdx = 0; respondentIdx < _dataProvider.RespondentCount; respondentIdx++)
                 {
                     MaxDiffUncodedBuildRespondent respondent = _dataProvider.GetRespondent(respondentIdx);

@@ -432,7 +432,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						if (_model.AttributeCodingMethods[_summedattribute] == AttributeCodingMethod.LogLinear ||
 							_model.AttributeCodingMethods[_summedattribute] == AttributeCodingMethod.Piecewise)
 						{
-							var dAdjSum = task[0][_summedattribute];
+							var dAdjSum = totalvalue;
 
 							var dAdjMinIVL = aadIncrementalLevelValues[i][0];
 							for (var k = 1; k < _model[i].Count; k++)
@@ -582,7 +582,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						break;
 					case AttributeCodingMethod.Linear:
 						if (i == att)
-							terms.Add(CodeLinearLevel(i, code));
+							terms.Add(CodeLinearLevel(i, code + 1));
 						else if (i == _summedattribute && aadIncrementalLevelValues != null)
 						{
 							var sum = totalvalue;
@@ -595,7 +595,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						break;
 					case AttributeCodingMethod.LogLinear:
 						if (i == att)
-							terms.Add(CodeLogLinearLevel(i, code));
+							terms.Add(CodeLogLinearLevel(i, code + 1));
 						else if (i == _summedattribute && aadIncrementalLevelValues != null)
 						{
 							var sum = totalvalue;
@@ -656,7 +656,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						break;
 					case AttributeCodingMethod.Linear:
 						if (attidx1 == att)
-							terms1 = new[] { CodeLinearLevel(attidx1, code) };
+							terms1 = new[] { CodeLinearLevel(attidx1, code + 1) };
 						else if (attidx1 == _summedattribute && aadIncrementalLevelValues != null)
 						{
 							var sum = totalvalue;
@@ -669,7 +669,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						break;
 					case AttributeCodingMethod.LogLinear:
 						if (attidx1 == att)
-							terms1 = new[] { CodeLogLinearLevel(attidx1, code) };
+							terms1 = new[] { CodeLogLinearLevel(attidx1, code + 1) };
 						else if (attidx1 == _summedattribute && aadIncrementalLevelValues != null)
 						{
 							var sum = totalvalue;
@@ -705,7 +705,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						break;
 					case AttributeCodingMethod.Linear:
 						if (attidx2 == att)
-							terms2 = new[] { CodeLinearLevel(attidx2, code) };
+							terms2 = new[] { CodeLinearLevel(attidx2, code + 1) };
 						else if (attidx2 == _summedattribute && aadIncrementalLevelValues != null)
 						{
 							var sum = totalvalue;
@@ -718,7 +718,7 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 						break;
 					case AttributeCodingMethod.LogLinear:
 						if (attidx2 == att)
-							terms2 = new[] { CodeLogLinearLevel(attidx2, code) };
+							terms2 = new[] { CodeLogLinearLevel(attidx2, code + 1) };
 						else if (attidx2 == _summedattribute && aadIncrementalLevelValues != null)
 						{
 							var sum = totalvalue;
@@ -888,9 +888,10 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 			// We will convert this to two concept groups with 1 vs 0 and 0 vs 1 for the accepted vs rejected indicator
 			// this way the correct and incorrect responses have the desired weights.
 			var screenerparameters = new double[_parametercount];
-			// This uses the last slot, which only matches the trailing placeholder below when the
-			// screener parameter is included in _parametercount.
-			screenerparameters[_parametercount - 1] = 1;
+			// When the screener parameter is included in _parametercount, it is the last slot,
+			// matching the trailing placeholder below; otherwise this vector stays all zeros.
+			if (_includescreener)
+				screenerparameters[_parametercount - 1] = 1;
 
 			// Since the responses are locked, only two combinations are possible; let's just repeat the dumb way
 			for (var c = 0; c < task.ConceptCount; c++)
@@ -1000,7 +1001,8 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
 				}
 
 				// Add a placeholder for the screener term
-				x.Add(0);
+				if (_includescreener)
+					x.Add(0);
 
 				// Create the responses
 				var y = new double[2];

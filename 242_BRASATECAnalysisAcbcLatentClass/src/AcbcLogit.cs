@@ -703,7 +703,7 @@ namespace BRASATEC.Analysis.Acbc.LatentClass
         dSum += Math.Exp(adXb[i]);
       }
 
-      return Math.Log(dProd / dSum);
+      return Math.Log(dProd) - adY.Sum() * Math.Log(dSum);
     }
 
     // function SumError

@@ -599,7 +599,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			}
 
             var usedIds = new HashSet<long>();
-            var usedNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            var usedNames = new HashSet<string>(m_oUsedNames, StringComparer.OrdinalIgnoreCase);
 
             foreach (ListViewItem item in lvSegments.Items)
             {
@@ -620,8 +620,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     clip.ExtendedProperties["column_id"] = 0L;
                 }
                 
-                // Pasted names are made unique against the list and against names pasted earlier
-                // in this batch.
+                // Pasted names are made unique against the list, the data columns and names pasted
+                // earlier in this batch.
                 clip.Name = ProjectExtensions.MangleName(clip.Name, usedNames);
                 usedNames.Add(clip.Name);
 

@@ -203,7 +203,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 m_lstRespondents = GetRespondents(oWindow, oReporter);
                 // Loading the dialog starts the search.
                 ShowDialog(oWindow.GetWin32Window());
-                return startTime;
+                return Failed ? (DateTime?)null : startTime;
             }
             catch (UseWebBrowserException oEx)
             {
@@ -1159,6 +1159,7 @@ namespace BRASATEC.ZaldeVia.Forms
             }
             catch (Exception oEx)
             {
+                Failed = true;
                 // Errors are shown on the UI thread.
                 Invoke((MethodInvoker)(() =>
                 {
@@ -1936,7 +1937,8 @@ namespace BRASATEC.ZaldeVia.Forms
             m_fpSummaryReport.ActiveSheet.Protect = false;
 
             // The workbook is saved to memory and stored with the run's outputs under the key
-            // "report".
+            // "report", unless the search was canceled or failed.
+            if (!m_bCanceled && !Failed && e.Error == null)
             using ( MemoryStream oMs = new MemoryStream() )
             {
                 // The save flags are passed as a numeric cast.

@@ -17,6 +17,7 @@ namespace BRASATEC.Analysis.MaxDiff
         private bool    bAlphaNumericIDs;
         private int     iExpandedTasksWritten;
         private int     iRespondentsWritten;
+        private readonly HashSet<string> oWrittenIDs = new HashSet<string>();
 
         #region Properties
 
@@ -80,7 +81,13 @@ namespace BRASATEC.Analysis.MaxDiff
                 {
                     string strRespID = resp.ID;
                     if (bAlphaNumericIDs)
-                        strRespID = (iRespondentsWritten + 1).ToString();
+                    {
+                        //Skip numbers already written as IDs by earlier respondents
+                        int iNext = iRespondentsWritten + 1;
+                        while (oWrittenIDs.Contains(iNext.ToString()))
+                            iNext++;
+                        strRespID = iNext.ToString();
+                    }
 
                     //Zero covariates, number of parameters, number of tasks (to follow
                     //below)
@@ -108,6 +115,7 @@ namespace BRASATEC.Analysis.MaxDiff
 
                     iExpandedTasksWritten += build.Tasks.Length;
                     ++iRespondentsWritten;
+                    oWrittenIDs.Add(strRespID);
                 }
                 else
                 {

@@ -29,6 +29,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
 
         int _iExpandedTasksWritten = 0;
         int _iRespondentsWritten = 0;
+        private readonly HashSet<string> _writtenIDs = new HashSet<string>();
 
         /// <summary>
         /// The output file is opened immediately and overwritten, in ASCII. Omissions are indexed
@@ -76,7 +77,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                 // respondent. It adds the None Threshold column to every later row.
                 _bScreenerParameter |= resp.Tasks.Any(t => t.Type == AcbcTaskType.Screener);
                 // Once any ID is not an integer, every later respondent is numbered sequentially
-                // (written count + 1) instead of using its own ID.
+                // (written count + 1, or the next number not yet written) instead of using its own ID.
                 _bAlphaNumericIDs |= !resp.ID.IsInteger();
 
                 // The number of tasks must match what the writers below actually emit, because the
@@ -110,7 +111,13 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                     var strID = resp.ID;
                     if (_bAlphaNumericIDs)
                     {
-                        strID = (_iRespondentsWritten + 1).ToString();
+                        // Numbers already written as IDs by earlier respondents are skipped.
+                        var iNext = _iRespondentsWritten + 1;
+                        while (_writtenIDs.Contains(iNext.ToString()))
+                        {
+                            iNext++;
+                        }
+                        strID = iNext.ToString();
                     }
 
                     // Header line: ID, 0, number of parameters, number of expanded tasks, 0.
@@ -182,6 +189,7 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
 
                     _iExpandedTasksWritten += numExpandedTasks;
                     _iRespondentsWritten++;
+                    _writtenIDs.Add(strID);
                 }
                 else
                 {

@@ -102,7 +102,13 @@ namespace BRASATEC.Analysis.ACBC
           string strRespondentID = resp.ID;
           if(_bAlphaNumericIDs == true)
           {
-            strRespondentID = (_iRespondentsWritten + 1).ToString(); // Must be integers in .cho file
+            // Must be integers in .cho file; numbers already written as IDs are skipped
+            int iNext = _iRespondentsWritten + 1;
+            while (_writtenIDs.Contains(iNext.ToString()))
+            {
+              ++iNext;
+            }
+            strRespondentID = iNext.ToString();
           }
 
           // Header line: respondent ID, 0, number of parameters, number of tasks, 0.
@@ -168,6 +174,7 @@ namespace BRASATEC.Analysis.ACBC
 
           _iExpandedTasksWritten += iNumExpandedTasks;
           ++_iRespondentsWritten;
+          _writtenIDs.Add(strRespondentID);
         }
         else
         {
@@ -1155,5 +1162,6 @@ namespace BRASATEC.Analysis.ACBC
 
     private int _iExpandedTasksWritten;
     private int _iRespondentsWritten;
+    private readonly HashSet<string> _writtenIDs = new HashSet<string>();
   }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using BRASATEC.Analysis.Build.Cva.Abstractions;
@@ -31,6 +32,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 		private UInt32 _respondentDataOffset;
 
 		private int _respondentsWritten;
+		private readonly HashSet<int> _writtenIds = new HashSet<int>();
 		private int _tasksWritten;
 
 		public CvaBuildFileWriter(string fileName, IAttributeModel attributeModel, VariableCodingMethod variableCoding, CvaResponseCoding responseCoding, double scaleMinimum, double scaleMaximum, byte[] engineSettings)
@@ -80,11 +82,16 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
 
 				if (bResp.Tasks.Length > 0)
 				{
-					// If the respondent id is an integer, save as-is - otherwise number each respondent starting at 1
+					// If the respondent id is an integer, save as-is - otherwise number each respondent starting at 1,
+					// skipping numbers already written
+					int id = _respondentsWritten + 1;
 					if (respondent.ID.IsIntegerGreaterThanZero())
-						_writer.Write(Convert.ToInt32(respondent.ID));
+						id = Convert.ToInt32(respondent.ID);
 					else
-						_writer.Write(_respondentsWritten + 1);
+						while (_writtenIds.Contains(id))
+							id++;
+					_writer.Write(id);
+					_writtenIds.Add(id);
 
 					_writer.Write(respondentWeight);
 					_writer.Write(bResp.Tasks.Length);

@@ -137,5 +137,18 @@ namespace MaxDiffAnalysis.Tests
 
             Assert.StartsWith("1 0 4 1 0", File.ReadAllLines(file)[0]);
         }
+
+        [Fact]
+        public async Task ChoExport_NumbersAlphanumericIdsPastTheIdsAlreadyWritten()
+        {
+            var file = Path.Combine(_dir, "mixed.cho");
+            using (var export = new MaxDiffChoiceFileExport(file, 5, MaxDiffAnchorMethod.None, MaxDiffIncludedResponses.BestOnly, null))
+            {
+                await export.AddRespondentAsync(Respondent("2"));
+                await export.AddRespondentAsync(Respondent("A17"));
+            }
+
+            Assert.Equal(new[] { "2 0 4 1 0", "3 0 4 1 0" }, File.ReadAllLines(file).Where(l => l.EndsWith(" 0 4 1 0")));
+        }
     }
 }

@@ -333,7 +333,7 @@ namespace BRASATEC.ZaldeVia.Forms
             Responses = new List<KeyValuePair<int, string>>();
             foreach (DataGridViewRow dgvrow in dgvIndirectText.Rows)
             {
-                Responses.Add(new KeyValuePair<int, string>(StringToResponseType(dgvrow.Cells[0].Value.ToString()) , dgvrow.Cells[1].Value == null ? "" : dgvrow.Cells[1].Value.ToString()));
+                Responses.Add(new KeyValuePair<int, string>(StringToResponseType(dgvrow.Cells[0].Value == null ? null : dgvrow.Cells[0].Value.ToString()) , dgvrow.Cells[1].Value == null ? "" : dgvrow.Cells[1].Value.ToString()));
             }
             ResponsesFormatting = txtEditorResponseOptions.FormattedText;
         }

@@ -282,7 +282,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // Responses is rebuilt in the current grid order, so moving rows changes the saved
                 // order. The Field text goes back through StringToResponseType, and an empty Text
                 // cell is saved as "".
-                Responses.Add(new KeyValuePair<int, string>(StringToResponseType(row.Cells[0].Value.ToString()), (row.Cells[1].Value == null) ? "" : row.Cells[1].Value.ToString()));
+                Responses.Add(new KeyValuePair<int, string>(StringToResponseType((row.Cells[0].Value == null) ? null : row.Cells[0].Value.ToString()), (row.Cells[1].Value == null) ? "" : row.Cells[1].Value.ToString()));
             }
 
             ResponsesFormatting = (txtEditorResponseOptions).FormattedText;

@@ -337,7 +337,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             Responses = new List<KeyValuePair<int, string>>();
             foreach (DataGridViewRow r in dgvIndirectText.Rows)
             {
-                Responses.Add(new KeyValuePair<int, string>(StringToResponseType(r.Cells[0].Value.ToString()), r.Cells[1].Value == null ? "" : r.Cells[1].Value.ToString()));
+                Responses.Add(new KeyValuePair<int, string>(StringToResponseType(r.Cells[0].Value == null ? null : r.Cells[0].Value.ToString()), r.Cells[1].Value == null ? "" : r.Cells[1].Value.ToString()));
             }
 
             ResponsesFormatting = txtEditorResponseOptions.FormattedText;

@@ -278,7 +278,7 @@ namespace BRASATEC.ZaldeVia.Forms
             if (m.Msg == (int) Win32.WindowsMessage.KEYDOWN)
             {
                 var k = (Keys) m.WParam.ToInt32();
-                if (k.HasFlag(Keys.V) && Control.ModifierKeys == Keys.Control)
+                if (k == Keys.V && Control.ModifierKeys == Keys.Control)
                 {
                     // m.HWnd is the window with focus. While a cell editor is open, that window is
                     // the editor rather than the grid, so the cast gives null and the key reaches
@@ -301,7 +301,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         return true;
                     }
                 }
-                else if (k.HasFlag(Keys.C) && Keys.Control == Control.ModifierKeys)
+                else if (k == Keys.C && Keys.Control == Control.ModifierKeys)
                 {
                     var fp = FromHandle(m.HWnd) as DataGridView;
                     if (fp != null)
@@ -310,7 +310,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         return true;
                     }
                 }
-                else if (k.HasFlag(Keys.X) && Keys.Control == Control.ModifierKeys)
+                else if (k == Keys.X && Keys.Control == Control.ModifierKeys)
                 {
                     var fp = FromHandle(m.HWnd) as DataGridView;
                     if (fp != null)

@@ -206,6 +206,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		/// </summary>
 		private void dlgRespondentSpecifySettings_Load(System.Object sender, System.EventArgs e)
 		{
+			m_bProgrammaticCheck = true;
 			if (m_enumRequiredMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
 			{
 				chkRequired.CheckState = CheckState.Indeterminate;
@@ -243,6 +244,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				ctlMaxChars.TextAsLong = m_lMaxChars;
 			}
 
+			m_bProgrammaticCheck = true;
 			if (m_enumMultiLineMEVStatus == EMultiEditValueStatus.Enum.UNDEFINED)
 			{
 				chkMultiLine.CheckState = CheckState.Indeterminate;

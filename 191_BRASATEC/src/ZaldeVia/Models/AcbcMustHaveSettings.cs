@@ -70,8 +70,9 @@ namespace BRASATEC.ZaldeVia.Models
         }
 
         /// <summary>
-        /// A list that is null is cloned as an empty list. The other lists are copied, so the clone
-        /// can be edited without changing this instance.
+        /// A null AttributesWithSequenceOrder stays null, so ProcessMessage on the clone builds it
+        /// from the attributes. The other lists are copied, so the clone can be edited without
+        /// changing this instance.
         /// </summary>
         public AcbcMustHaveSettings Clone()
         {
@@ -84,7 +85,7 @@ namespace BRASATEC.ZaldeVia.Models
                 OptionDisplay = OptionDisplay.Clone(),
                 AttributesWithSequenceOrder = AttributesWithSequenceOrder != null
                     ? new List<int>(AttributesWithSequenceOrder)
-                    : new List<int>(),
+                    : null,
                 AtLeastLabelsAllAtts = AtLeastLabelsAllAtts,
                 AtMostLabelsAllAtts = AtMostLabelsAllAtts,
                 AtLeastLabels = AtLeastLabels.ToList(),

@@ -138,6 +138,27 @@ namespace Cluster.Tests
         }
 
         [Fact]
+        public void DensityStartPicksEachSampledRecordOnlyOnce()
+        {
+            var records = new[] { 0.0, 1.0, 2.0, 3.0 }.Select((x, i) => new ClusterDataRecord("r" + i, new[] { x, 0.0 })).ToList();
+            var provider = new ClusteringDataProvider(records)
+            {
+                VariableLabels = new[] { "x", "y" },
+                VariableInfo = new[] { new ClusterVariableInfo(VariableType.Continuous), new ClusterVariableInfo(VariableType.Continuous) },
+            };
+            var settings = KMeans(4);
+            settings.ReplicationCount = 1;
+            settings.StartStrategy = KMeansStartStrategy.Density;
+            // One pass shows the start itself: a repeated start point leaves a group empty.
+            settings.IterationCount = 1;
+
+            var result = new KMeansClustering(provider, settings, Engine).Cluster(null, CancellationToken.None).GetAwaiter().GetResult();
+
+            Assert.Equal(OperationResultStatus.Success, result.Status);
+            Assert.Equal(4, ((int[])result.Model.Membership).Distinct().Count());
+        }
+
+        [Fact]
         public void HdbscanFindsTheTwoDenseGroups()
         {
             var settings = new HdbscanTestSettings { MinClusterSize = 3, MinPoints = 3, ClusterSelectionMethod = HdbscanClusterSelectionMethod.ExcessOfMass };

@@ -35,6 +35,14 @@ namespace Servers.Tests
             }
         }
 
+        [Fact]
+        public void ATwoPartVersionInAReplyIsRead()
+        {
+            var version = Newtonsoft.Json.JsonConvert.DeserializeObject<Version>("{\"major\":9,\"minor\":18,\"build\":-1,\"revision\":-1}", new BRASATEC.Web.Shared.Response.Abstractions.VersionConverter());
+
+            Assert.Equal(new Version(9, 18), version);
+        }
+
         // The update server's stand-in: answers each /Version request from its productVersion.
         private static void ServeVersions(HttpListener listener, Version latest, int requests)
         {

@@ -1049,7 +1049,8 @@ namespace BRASATEC.ZaldeVia.Forms
             switch (enumDataDefType)
             {
                 case EDataDefType.Enum.PASSWORD:
-                    while (rowCount > 0)
+                    // fpPwd_RowsAdded has already inserted one name and label for the grown rows.
+                    while (rowCount > 1)
                     {
                         m_oPwdNamesOrig.Add("");
                         m_oPwdLabels.Add("");

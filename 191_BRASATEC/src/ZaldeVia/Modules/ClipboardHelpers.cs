@@ -240,8 +240,7 @@ namespace BRASATEC.ZaldeVia.Modules
 			}
 
 			// Maps clipboard element names to question types. The element "question" becomes a
-			// PageBreak. Unknown names return null, and the caller then fails with a
-			// NullReferenceException when it calls SetElement.
+			// PageBreak. Unknown names return null, and the caller then skips them.
 			IQuestion ClipboardXmlNameToQuestion(string xmlElementName, ILighthouseProject project, IDialogService d)
 			{
 				switch (xmlElementName)
@@ -304,9 +303,10 @@ namespace BRASATEC.ZaldeVia.Modules
 			// several, nothing is pasted and the method returns null further down.
 			if (xmlQuestions.Count() == 1)
 			{
-				foreach (XElement node in xmlQuestions.First().Nodes())
+				foreach (XElement node in xmlQuestions.First().Elements())
 				{
 					var question = ClipboardXmlNameToQuestion(node.Name.LocalName, lighthouseProject, dialogService);
+					if (question == null) continue;
 					question.SetElement(node);
 
 					if (singlePasteModeNewQuestionName != null)

@@ -272,11 +272,11 @@ namespace BRASATEC.ZaldeVia.Models
 
         #region HashCode and Equals
         /// <summary>
-        /// If obj is null or of another type, this throws an exception instead of returning false.
+        /// If obj is null or of another type, this returns false.
         /// </summary>
         public override bool Equals(object obj)
         {
-            CAcbcMonoRegSettings o = (CAcbcMonoRegSettings)obj;
+            if (!(obj is CAcbcMonoRegSettings o)) return false;
 
             // An UNDEFINED missing-level setting is compared as
             // INFERIOR, so UNDEFINED and INFERIOR compare as equal.
@@ -302,19 +302,18 @@ namespace BRASATEC.ZaldeVia.Models
 
         public override int GetHashCode()
         {
-            // This hash uses the hashes of the collection objects themselves, not of their
-            // contents. As a result, two objects that are equal under Equals can still give
-            // different hashes. The hash also treats UNDEFINED and INFERIOR as different values,
-            // and the multiplication can overflow.
+            // This hash uses the item counts of the collections and treats UNDEFINED as INFERIOR,
+            // as Equals does, so two objects that are equal under Equals give the same hash. The
+            // multiplication can overflow.
             return
                 71 *
                 FitCriterion.GetHashCode() *
-                MissingLevels.GetHashCode() *
+                (MissingLevels == EMissingLevels.Enum.UNDEFINED ? EMissingLevels.Enum.INFERIOR : MissingLevels).GetHashCode() *
                 UnavailPartWorthValue.GetHashCode() *
                 InferiorExtrapolationPct.GetHashCode() *
-                FileWriteReportOptions.GetHashCode() *
-                FileWriteUtilityOptions.GetHashCode() *
-                FileWriteMiscOptions.GetHashCode();
+                FileWriteReportOptions.Count.GetHashCode() *
+                FileWriteUtilityOptions.Count.GetHashCode() *
+                FileWriteMiscOptions.Count.GetHashCode();
         }
 
         #endregion

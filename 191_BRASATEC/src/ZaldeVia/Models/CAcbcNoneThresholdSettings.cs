@@ -213,12 +213,12 @@ namespace BRASATEC.ZaldeVia.Models
 
         #region HashCode and Equals
         /// <summary>
-        /// If obj is null or of another type, this throws an exception. Threshold values are
+        /// If obj is null or of another type, this returns false. Threshold values are
         /// compared for exact equality as doubles.
         /// </summary>
         public override bool Equals(object obj)
         {
-            CAcbcNoneThresholdSettings o = (CAcbcNoneThresholdSettings)obj;
+            if (!(obj is CAcbcNoneThresholdSettings o)) return false;
 
             return
                 this.Threshold == o.Threshold &&

@@ -362,12 +362,12 @@ namespace BRASATEC.ZaldeVia.Models
         #endregion
 
         /// <summary>
-        /// obj is cast directly, so a null or a different type throws here or on the first field
-        /// read instead of returning false. The matrix info is compared by its serialized XML text.
+        /// A null or a different type returns false. The matrix info is compared by its
+        /// serialized XML text.
         /// </summary>
         public override bool Equals(object obj)
         {
-            var oth = (CAcbcHbSettings)obj;
+            if (!(obj is CAcbcHbSettings oth)) return false;
             return this.OttersMethod.Value == oth.OttersMethod.Value
                 && this.SaveRandomDraws.Value == oth.SaveRandomDraws.Value
                 && this.PriorVariance.Value == oth.PriorVariance.Value
@@ -388,13 +388,14 @@ namespace BRASATEC.ZaldeVia.Models
         }
 
         /// <summary>
-        /// The hash is a product of all the field hashes. Any zero factor, such as false, 0 or a
-        /// zero seed, makes the whole result 0. The collection factors use reference hashes, so two
-        /// objects that Equals calls equal can hash differently.
+        /// The hash is a product of field hashes. Any zero factor, such as false, 0 or a
+        /// zero seed, makes the whole result 0. The matrix info and covariate settings are left out
+        /// and the collections give their item counts, so two objects that Equals calls equal hash
+        /// alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return 71 * this.OttersMethod.Value.GetHashCode() * this.SaveRandomDraws.Value.GetHashCode() * this.PriorVariance.Value.GetHashCode() * this.GraphOption.GetHashCode() * this.NumBurnInIters.Value.GetHashCode() * this.NumDraws.Value.GetHashCode() * this.SkipGraph.Value.GetHashCode() * this.SkipFactorDraws.Value.GetHashCode() * this.SkipFactorLogFile.Value.GetHashCode() * this.PriorDegreesOfFreedom.Value.GetHashCode() * this.RandomStartingSeed.Value.GetHashCode() * this.PriorCovarianceMatrixInfo.GetHashCode() * this.CovariatesSettings.GetHashCode() * this.FileWriteReportOptions.GetHashCode() * this.FileWriteUtilityOptions.GetHashCode() * this.FileWriteMiscOptions.GetHashCode();
+            return 71 * this.OttersMethod.Value.GetHashCode() * this.SaveRandomDraws.Value.GetHashCode() * this.PriorVariance.Value.GetHashCode() * this.GraphOption.GetHashCode() * this.NumBurnInIters.Value.GetHashCode() * this.NumDraws.Value.GetHashCode() * this.SkipGraph.Value.GetHashCode() * this.SkipFactorDraws.Value.GetHashCode() * this.SkipFactorLogFile.Value.GetHashCode() * this.PriorDegreesOfFreedom.Value.GetHashCode() * this.RandomStartingSeed.Value.GetHashCode() * this.FileWriteReportOptions.Count.GetHashCode() * this.FileWriteUtilityOptions.Count.GetHashCode() * this.FileWriteMiscOptions.Count.GetHashCode();
         }
     }
 }

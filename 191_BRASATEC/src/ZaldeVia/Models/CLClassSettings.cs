@@ -214,7 +214,7 @@ namespace BRASATEC.ZaldeVia.Models
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			CLClassSettings other = (CLClassSettings)obj;
+			if (!(obj is CLClassSettings other)) return false;
 			return MinGroups.Value == other.MinGroups.Value
 				   && MaxGroups.Value == other.MaxGroups.Value
 				   && NumReplications.Value == other.NumReplications.Value
@@ -249,9 +249,9 @@ namespace BRASATEC.ZaldeVia.Models
 				    * RandomSeed.Value.GetHashCode()
 				    * UseScaleConstraints.Value.GetHashCode()
 
-				    * SelectedUtilityFileOptions.GetHashCode()
-				    * SelectedMiscFileOptions.GetHashCode()
-				    * SelectedReportFileOptions.GetHashCode();
+				    * SelectedUtilityFileOptions.Count.GetHashCode()
+				    * SelectedMiscFileOptions.Count.GetHashCode()
+				    * SelectedReportFileOptions.Count.GetHashCode();
 		}
 
 		/// <summary>

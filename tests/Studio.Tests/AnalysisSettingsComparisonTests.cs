@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using BRASATEC.Analysis.Build.Cbc.Abstractions;
 using BRASATEC.ZaldeVia.Models;
 using BRASATEC.ZaldeVia.Modules;
 using Xunit;
@@ -14,6 +16,15 @@ namespace Studio.Tests
             Assert.True(settings.Equals(settings.Clone()));
 
             Assert.Equal(EMissingLevels.Enum.UNDEFINED, settings.MissingLevels);
+        }
+
+        [Fact]
+        public void CbcCountsReportSettingsAreFoundInAHashSetByTheirClone()
+        {
+            var settings = new CCbcCountsReportSettings { Banners = new List<string> { "Q1" }, BestWorstTaskType = CbcBestWorstBuildOptions.BestOnly };
+            var set = new HashSet<CCbcCountsReportSettings> { settings };
+
+            Assert.Contains(settings.Clone(), set);
         }
     }
 }

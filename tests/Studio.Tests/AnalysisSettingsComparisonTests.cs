@@ -26,5 +26,11 @@ namespace Studio.Tests
 
             Assert.Contains(settings.Clone(), set);
         }
+
+        [Fact]
+        public void AcbcCountsReportSettingsAreNotEqualToNull()
+        {
+            Assert.False(new CAcbcCountsReportSettings().Equals(null));
+        }
     }
 }

@@ -320,7 +320,7 @@ namespace BRASATEC.ZaldeVia.Extensions
             {
                 error = "Project name '" + projectName + "' is not allowed.";
             }
-            else if (IsWindowsDeviceName(projectName))
+            else if (!Regex.IsMatch(projectName, "[^a-zA-Z0-9_]") && IsWindowsDeviceName(projectName))
             {
                 error = "Project name '" + projectName + "' is a reserved device name.";
             }

@@ -580,14 +580,14 @@ namespace BRASATEC.ZaldeVia.ViewModels
 					_uniqueLabelManager = new UniqueLabelManager(checkSnapshot: false, checkWorkingDirectory: false, workingDirectory: null);
 					_uniqueLabelManager.AddRange(UtilityRuns.Select(v => v.RunName), true);
 
-					// The clone is taken before the settings change, so the new run keeps the old
-					// settings. The selected run then gets the new settings and loses its old
-					// results. After that, the selection moves to the clone.
+					// The clone is taken and selected before the settings change, so the new run
+					// gets the new settings, while the original run keeps its settings and results.
 					var newRun = SelectedUtilityRun.Clone(_uniqueLabelManager.Uniqueify(SelectedUtilityRun.RunName + " Modified", true));
 					UtilityRuns.Add(newRun);
 
 					await _dataManager.AddUtilityRunAsync(newRun);
 
+					SelectedUtilityRun = newRun;
 					SelectedUtilityRun.Exercise.ExerciseAna = oSettingsDlg.ExerciseAna;
 
 					try

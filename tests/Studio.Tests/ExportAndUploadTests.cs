@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using BRASATEC.ZaldeVia.Classes;
@@ -41,6 +42,30 @@ namespace Studio.Tests
 
             Assert.Equal(new[] { "sys_RespNum,Q1,Comment", "7,2.3,\"good, fast\"", "7,,\"good, fast\"" },
                 File.ReadAllLines(Path.Combine(_folder, "ExportAll.csv")));
+        }
+
+        [Fact]
+        public void ANumericAnswerKeepsItsValueWhenTheCultureUsesADecimalComma()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var symbols = new List<ExportSymbol> { new ExportSymbol { Name = "Q1", ExportType = ExportFieldType.Numeric, NumDecimalPlaces = 1 } };
+                using (var export = new CsvExportFile(new Study { ExportManager = new ExportManager() }))
+                {
+                    export.OpenFile(Path.Combine(_folder, "ExportAll.txt"));
+                    export.PrepForExport(symbols, null);
+                    symbols[0].Data = "3.5";
+                    export.WriteRecord(symbols);
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Equal(new[] { "Q1", "\"3,5\"" }, File.ReadAllLines(Path.Combine(_folder, "ExportAll.csv")));
         }
 
         [Fact]

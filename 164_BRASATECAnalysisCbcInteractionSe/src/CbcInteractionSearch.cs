@@ -96,7 +96,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
                     // Clears an interaction term left on the shared _attributeModel by an earlier
                     // search. The utility-provider path otherwise builds the baseline from
                     // _attributeModel as it stands.
-                    if (_attributeModel.Interactions.Count > 0) _attributeModel.Interactions.RemoveAt(0);
+                    while (_attributeModel.Interactions.Count > 0) _attributeModel.Interactions.RemoveAt(0);
 
                     // Generate respondent tasks and estimate a baseline Main Effects model.  Use the utility
                     // estimates of the main effects to calculate
@@ -212,7 +212,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch.Core
             bool bBaseline = iAtt1 == -1 && iAtt2 == -1;
 
             // First clear the existing interaction that was used to analyze the attribute
-            if (_attributeModel.Interactions.Count > 0) _attributeModel.Interactions.RemoveAt(0);
+            while (_attributeModel.Interactions.Count > 0) _attributeModel.Interactions.RemoveAt(0);
 
             if (!bBaseline)
             {

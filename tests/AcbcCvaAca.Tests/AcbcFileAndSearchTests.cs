@@ -69,6 +69,21 @@ namespace AcbcCvaAca.Tests
         }
 
         [Fact]
+        public void InteractionSearchBaselineDropsEveryGivenInteraction()
+        {
+            var model = new AttributeModel(new[] { 2, 2, 2 });
+            model.Interactions.Add(new AttributeInteraction(0, 1));
+            model.Interactions.Add(new AttributeInteraction(1, 2));
+            var respondents = AcbcData.Simulate(model, new[] { new[] { 0.5, -0.5 }, new[] { -0.5, 0.5 }, new[] { 0.3, -0.3 } }, 30, 8, new Random(3));
+            var search = new AcbcInteractionSearch(respondents, model, model.Select(a => AcbcOmittedLevelOption.NoLevelsOmitted).ToList(), -1, null, 0.95);
+
+            var reports = search.SearchAsync(null, CancellationToken.None).Result.Model.Reports;
+
+            // Each pair of two-level attributes adds one column to the main effects.
+            Assert.All(reports.Skip(1), r => Assert.Equal(reports[0].ParameterCount + 1, r.ParameterCount));
+        }
+
+        [Fact]
         public void CalibrationFindsTheUtilityAtTheNoneThreshold()
         {
             var (threshold, correlation) = AcbcUtilityCalibrate.Calibrate(new[] { 1.0, 2.0, 3.0, 4.0 }, new[] { 3.0, 5.0, 7.0, 9.0 }, 6.0);

@@ -267,6 +267,20 @@ namespace Cluster.Tests
             Assert.Throws<ArgumentException>(() => new ClusterVariableInfo(VariableType.Text));
         }
 
+        [Fact]
+        public void HopkinsStatisticOfAnEvenGridIsLow()
+        {
+            var grid = new double[100, 2];
+            for (int i = 0; i < 100; i++)
+            {
+                grid[i, 0] = i / 10;
+                grid[i, 1] = i % 10;
+            }
+
+            // Each sampled point's nearest other point is 1 away, a random point at most 0.71.
+            Assert.InRange(HopkinsStatistic.Compute(grid, 50), 0.0, 0.5);
+        }
+
         private class HdbscanTestSettings : IHdbscanSettings
         {
             public int MinClusterSize { get; set; }

@@ -20,6 +20,7 @@ namespace BRASATEC.Forms.Controls
         /// write the loaded values back into the model.
         /// </summary>
         bool _loading = false;
+        EventHandler _importLevelsHandler;
 
         public AttributeModelView()
         {
@@ -129,6 +130,9 @@ namespace BRASATEC.Forms.Controls
             }
 
             // The import button appears only when the caller supplies a handler for it.
+            if (_importLevelsHandler != null)
+                tsbtImportLevels.Click -= _importLevelsHandler;
+            _importLevelsHandler = funcImportLevels;
             if (funcImportLevels != null)
             {
                 tsbtImportLevels.Available = true;

@@ -51,7 +51,7 @@ namespace BRASATEC.Desktop.WinForms.Data.Core
 				{
 					for ( int column = 0; column < columns; column++ )
 					{
-						if ( gridMatrix[column, row].Value != null )
+						if ( row < gridMatrix.RowCount && column < gridMatrix.ColumnCount && gridMatrix[column, row].Value != null )
 						{
 							// The grid indexer takes the column first, while the array takes the
 							// row first. Empty cells stay 0.

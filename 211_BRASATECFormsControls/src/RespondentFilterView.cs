@@ -153,7 +153,7 @@ namespace BRASATEC.Forms.Controls
             int row = e.RowIndex;
             if (row == -1 || _loading) return;
 
-            int variable = -1; // index of demographic metadata + 1
+            int variable = 0; // index of demographic metadata + 1
             if (gridFilters[0, row].Value != null && gridFilters[0, row].Value != DBNull.Value)
                   variable = ((int)gridFilters[0, row].Value) + 1;
             RespondentFilterComparator op = RespondentFilterComparator.Equals;

@@ -67,10 +67,9 @@ namespace BRASATEC.Data.CBC
                         {
                             foreach (double demo in resp.Demographics)
                             {
-                                // Numbers use the current thread culture, not the culture passed
-                                // in. A decimal comma could then clash with a list separator of
-                                // ",".
-                                strBuilder.AppendFormat("{0}{1}", culture.TextInfo.ListSeparator, demo);
+                                // Numbers use the culture passed in, the same culture that
+                                // supplies the list separator.
+                                strBuilder.AppendFormat(culture, "{0}{1}", culture.TextInfo.ListSeparator, demo);
                             }
                         }
 

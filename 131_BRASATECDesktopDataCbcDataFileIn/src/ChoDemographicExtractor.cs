@@ -66,7 +66,7 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
                             if (respondent.Demographics != null)
                             {
                                 foreach (var dVal in respondent.Demographics)
-                                    sb.AppendFormat("{0}{1}", culture.TextInfo.ListSeparator, dVal);
+                                    sb.AppendFormat(culture, "{0}{1}", culture.TextInfo.ListSeparator, dVal);
                             }
                             sw.WriteLine(sb.ToString());
 

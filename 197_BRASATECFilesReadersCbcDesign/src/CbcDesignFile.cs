@@ -136,9 +136,9 @@ namespace BRASATEC.Files.Readers.Cbc.Design
                     // version read.
                     if (AttributeCount == -1)
                     {
-                        AttributeCount = ver[0].AttributeCount;
+                        AttributeCount = ver[ver.Count - 1].AttributeCount;
                     }
-                    else if (AttributeCount != ver[0].AttributeCount)
+                    else if (AttributeCount != ver[ver.Count - 1].AttributeCount)
                     {
                         throw new Exception("Two design versions have different numbers of attributes.");
                     }

@@ -133,9 +133,8 @@ namespace BRASATEC.Data.CBC
 					foreach (string token in header_line)
 					{
 						double test_num;
-						// This parse uses the current thread culture, not locale. A header check
-						// can therefore disagree with the later value parsing.
-						if (!double.TryParse(token, out test_num))
+						// Parsed with locale, like the values below.
+						if (!double.TryParse(token, NumberStyles.Float | NumberStyles.AllowThousands, locale, out test_num))
 						{
 							is_header = true;
 							break;

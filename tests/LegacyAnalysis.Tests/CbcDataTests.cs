@@ -54,5 +54,20 @@ namespace LegacyAnalysis.Tests
             Assert.Equal(new[] { AttributeCodingMethod.Categorical, AttributeCodingMethod.Continuous }, codings);
             Assert.Null(labels);
         }
+
+        [Fact]
+        public void DesignFile_VersionWithOtherAttributeCountThanFixedTasksIsRejected()
+        {
+            var file = WriteFile(
+                "Version,Task,Concept,Brand,Price",
+                "0,1,1,1,2", "0,1,2,2,1",
+                "1,2,1,1,2,3", "1,2,2,2,1,3");
+
+            using (var design = DesignFile.Open(file, CultureInfo.InvariantCulture))
+            {
+                var e = Assert.Throws<System.Exception>(() => design.ReadNextVersion(out _));
+                Assert.Contains("different numbers of attributes", e.Message);
+            }
+        }
     }
 }

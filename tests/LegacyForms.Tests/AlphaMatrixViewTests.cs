@@ -60,5 +60,29 @@ namespace LegacyForms.Tests
                 Assert.Equal(AlphaMatrixType.CustomPrior, alpha.Type);
             }
         }
+
+        [Fact]
+        public void IncludeSetInASortedGridGoesToTheCovariateOfThatRow()
+        {
+            var alpha = new AlphaMatrix { Type = AlphaMatrixType.CovariateStructure };
+            alpha.Covariates.Add(new CovariateVariableInfo { Include = false, Label = "Region", Type = CovariateType.Categorical });
+            alpha.Covariates.Add(new CovariateVariableInfo { Include = false, Label = "Age", Type = CovariateType.Continuous });
+
+            using (var form = new Form())
+            {
+                var view = new SimpleAlphaMatrixView { Dock = DockStyle.Fill };
+                form.Controls.Add(view);
+                form.Show();
+                view.Initialize(alpha);
+
+                var grid = Find<System.Windows.Forms.DataGridView>(view, "gridCovariates");
+                grid.Sort(grid.Columns[1], System.ComponentModel.ListSortDirection.Ascending);
+                Assert.Equal("Age", grid[1, 0].Value);
+
+                grid[0, 0].Value = true;
+                Assert.True(alpha.Covariates[1].Include);
+                Assert.False(alpha.Covariates[0].Include);
+            }
+        }
     }
 }

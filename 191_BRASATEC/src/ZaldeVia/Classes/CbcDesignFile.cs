@@ -125,7 +125,7 @@ namespace BRASATEC.ZaldeVia.Classes
     /// </summary>
     public void ReadDesignFile(string designFileName)
     {
-      using (var reader = new BinaryReader(File.Open(designFileName, FileMode.Open)))
+      using (var reader = new BinaryReader(File.Open(designFileName, FileMode.Open, FileAccess.Read, FileShare.Read)))
       {
         try
         {
@@ -979,7 +979,7 @@ namespace BRASATEC.ZaldeVia.Classes
     /// </summary>
     private static (string, int, DesignOriginEnum, DateTime, string, int, int, (int A, int B, int C)) ReadHeader(string designFileName)
     {
-      using (var reader = new BinaryReader(File.Open(designFileName, FileMode.Open)))
+      using (var reader = new BinaryReader(File.Open(designFileName, FileMode.Open, FileAccess.Read, FileShare.Read)))
       {
         try
         {

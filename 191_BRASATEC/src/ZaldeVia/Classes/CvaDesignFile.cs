@@ -72,7 +72,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public int ReadDesignerVersionOfDesignFile(string designFilePath)
         {
-            using (var reader = new BinaryReader(File.Open(designFilePath, FileMode.Open)))
+            using (var reader = new BinaryReader(File.Open(designFilePath, FileMode.Open, FileAccess.Read, FileShare.Read)))
             {
                 try
                 {
@@ -117,7 +117,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public void ReadDesignFile(string designFilePath)
         {
-            using (var reader = new BinaryReader(File.Open(designFilePath, FileMode.Open)))
+            using (var reader = new BinaryReader(File.Open(designFilePath, FileMode.Open, FileAccess.Read, FileShare.Read)))
             {
                 try
                 {
@@ -625,7 +625,7 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         private DesignOrigin ReadDesignOrigin(string designFilePath)
         {
-            using (var reader = new BinaryReader(File.Open(designFilePath, FileMode.Open)))
+            using (var reader = new BinaryReader(File.Open(designFilePath, FileMode.Open, FileAccess.Read, FileShare.Read)))
             {
                 try
                 {

@@ -63,6 +63,10 @@ namespace BRASATEC.Analysis.MaxDiff.LatentClass
                 MininumRespondentWeight = int.MaxValue;
                 MaximumRespondentWeight = int.MinValue;
                 TotalTasks = 0;
+                _sumRespWeights = 0;
+                while (_replications.TryTake(out _))
+                {
+                }
                 // TotalTasks counts best and worst answers separately. It is the sample size n
                 // used by CAIC, BIC and ABIC.
                 for (var i = 0; i < _dataProvider.RespondentCount; i++)

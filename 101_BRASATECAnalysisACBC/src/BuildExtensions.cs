@@ -318,7 +318,7 @@ namespace BRASATEC.Analysis.ACBC
                         if (_summedattribute != -1 && (_model.GetAttributeCodingMethod(_summedattribute) == AttributeCodingMethod.LogLinear
                            || _model.GetAttributeCodingMethod(_summedattribute) == AttributeCodingMethod.Piecewise))
                         {
-                            double decExistingPrice = task[0, _summedattribute];
+                            double decExistingPrice = decValueSubtraction;
                             double decMinIncrementalPrice = aadIncrementalLevelValues[att][0];
                             for (int i = 1; i < _model.GetAttributeLevelCount(att); i++)
                                 decMinIncrementalPrice = Math.Min(aadIncrementalLevelValues[att][i], decMinIncrementalPrice);
@@ -459,7 +459,7 @@ namespace BRASATEC.Analysis.ACBC
                     #region Linear Coding
                     case AttributeCodingMethod.Linear:
                         if (i == att)
-                            lstbuild.Add(CodeLinearLevel(i, level));
+                            lstbuild.Add(CodeLinearLevel(i, level + 1));
                         else if (i == _summedattribute && (aadIncrementalLevelValues != null))
                         {
                             double decValue = totalvalue;
@@ -474,7 +474,7 @@ namespace BRASATEC.Analysis.ACBC
                     #region Log-Linear Coding
                     case AttributeCodingMethod.LogLinear:
                         if (i == att)
-                            lstbuild.Add(CodeLogLinearLevel(i, level));
+                            lstbuild.Add(CodeLogLinearLevel(i, level + 1));
                         else if (i == _summedattribute && (aadIncrementalLevelValues != null))
                         {
                             double decValue = totalvalue;
@@ -542,7 +542,7 @@ namespace BRASATEC.Analysis.ACBC
                     #region Linear Coding
                     case AttributeCodingMethod.Linear:
                         if (att1 == att)
-                            substrings1 = new double[] { CodeLinearLevel(att1, level) };
+                            substrings1 = new double[] { CodeLinearLevel(att1, level + 1) };
                         else if (att1 == _summedattribute && (aadIncrementalLevelValues != null))
                         {
                             double decValue = totalvalue;
@@ -557,7 +557,7 @@ namespace BRASATEC.Analysis.ACBC
                     #region Log-Linear Coding
                     case AttributeCodingMethod.LogLinear:
                         if (att1 == att)
-                            substrings1 = new double[] { CodeLogLinearLevel(att1, level) };
+                            substrings1 = new double[] { CodeLogLinearLevel(att1, level + 1) };
                         else if (att1 == _summedattribute && (aadIncrementalLevelValues != null))
                         {
                             double decValue = totalvalue;
@@ -595,7 +595,7 @@ namespace BRASATEC.Analysis.ACBC
                     #region Linear Coding
                     case AttributeCodingMethod.Linear:
                         if (att2 == att)
-                            substrings2 = new double[] { CodeLinearLevel(att2, level) };
+                            substrings2 = new double[] { CodeLinearLevel(att2, level + 1) };
                         else if (att2 == _summedattribute && (aadIncrementalLevelValues != null))
                         {
                             double decValue = totalvalue;
@@ -610,7 +610,7 @@ namespace BRASATEC.Analysis.ACBC
                     #region Log-Linear Coding
                     case AttributeCodingMethod.LogLinear:
                         if (att2 == att)
-                            substrings2 = new double[] { CodeLogLinearLevel(att2, level) };
+                            substrings2 = new double[] { CodeLogLinearLevel(att2, level + 1) };
                         else if (att2 == _summedattribute && (aadIncrementalLevelValues != null))
                         {
                             double decValue = totalvalue;
@@ -748,9 +748,10 @@ namespace BRASATEC.Analysis.ACBC
         {
             var lsttasks = new List<BuildRespondent.Task>();
             var baseparameters = new double[_parametercount];
-            // The screener parameter is always the last coded column, so the base row holds a
-            // single 1 there and zeros elsewhere.
-            baseparameters[_parametercount - 1] = 1;
+            // When included, the screener parameter is the last coded column, so the base row holds
+            // a single 1 there and zeros elsewhere; otherwise the base row stays all zeros.
+            if (_includescreener)
+                baseparameters[_parametercount - 1] = 1;
             for (int concept = 0; concept < task.NumConcepts; concept++)
             {
                 var lstconceptparameters = new List<double>();
@@ -908,10 +909,8 @@ namespace BRASATEC.Analysis.ACBC
                 }
                 #endregion
                 #region Add zero for screener parameter
-                // Screener tasks always append the screener column, even when _includescreener is
-                // false. In that case _parametercount has no screener slot and the base row's 1
-                // overwrites the last real parameter instead.
-                lstconceptparameters.Add(0);
+                if (_includescreener)
+                    lstconceptparameters.Add(0);
                 #endregion
 
                 var substrings = new double[2];

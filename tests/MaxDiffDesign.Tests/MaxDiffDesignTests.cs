@@ -77,6 +77,15 @@ namespace MaxDiffDesign.Tests
         }
 
         [Fact]
+        public void ACancelledDesignIsReportedAsCancelled()
+        {
+            var result = new MaxDiffDesigner(null, null).Create(Exercise(), Settings(), null, new CancellationToken(true));
+
+            Assert.False(result.IsValid);
+            Assert.Equal(ValidationError.Cancelled, result.Value.ErrorType);
+        }
+
+        [Fact]
         public void BinaryDesignFileRoundTrips()
         {
             var design = new MaxDiffDesigner(null, null).Create(Exercise(), Settings()).Value.Design;

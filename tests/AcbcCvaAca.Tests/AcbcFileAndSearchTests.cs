@@ -10,6 +10,7 @@ using BRASATEC.Analysis.Build.Acbc.Legacy;
 using BRASATEC.Data.Acbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
+using BRASATEC.Data.VariableCoding.Abstractions;
 using BRASATEC.Files.Writers.Acbc.LegacyCho;
 using BRASATEC.Files.Writers.Acbc.LegacyData;
 using BRASATEC.Shared.OperationResult;
@@ -181,6 +182,19 @@ namespace AcbcCvaAca.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void BuildYourOwnConceptsOfALinearAttributeTakeTheirOwnLevelValues()
+        {
+            var model = new AttributeModel(new[] { 3 }, levelValues: new[] { new[] { 10.0, 20.0, 30.0 } }, codings: new[] { AttributeCodingMethod.Linear });
+            var resp = new AcbcRespondent { ID = "1", IncludedLevels = new[] { true, true, true } };
+            resp.AddTask(new AcbcTask { Type = AcbcTaskType.BYO, Concepts = new[] { new[] { 2.0 } }, Responses = new[] { 1.0 } });
+            string warnings = null;
+
+            var build = resp.ToBuildResp(model, new[] { AcbcOmittedLevelOption.NoLevelsOmitted }, VariableCodingMethod.CategoricalEffects, -1, null, 1.0, false, AcbcEstimationMethod.Logit, ref warnings);
+
+            Assert.Equal(new[] { new[] { 10.0 }, new[] { 20.0 }, new[] { 30.0 } }, build.Tasks.Single().X);
         }
     }
 }

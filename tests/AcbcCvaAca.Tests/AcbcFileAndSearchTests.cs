@@ -196,5 +196,18 @@ namespace AcbcCvaAca.Tests
 
             Assert.Equal(new[] { new[] { 10.0 }, new[] { 20.0 }, new[] { 30.0 } }, build.Tasks.Single().X);
         }
+
+        [Fact]
+        public void WithoutTheScreenerParameterAScreenerConceptFacesAnAllZeroRowOfItsLength()
+        {
+            var model = new AttributeModel(new[] { 3 });
+            var resp = new AcbcRespondent { ID = "1", IncludedLevels = new[] { true, true, true } };
+            resp.AddTask(new AcbcTask { Type = AcbcTaskType.Screener, Concepts = new[] { new[] { 1.0 }, new[] { 3.0 } }, Responses = new[] { 1.0, 0.0 } });
+            string warnings = null;
+
+            var build = resp.ToBuildResp(model, new[] { AcbcOmittedLevelOption.NoLevelsOmitted }, VariableCodingMethod.CategoricalEffects, -1, null, 1.0, false, AcbcEstimationMethod.Logit, ref warnings);
+
+            Assert.All(build.Tasks, t => Assert.Equal(new double[t.X[0].Length], t.X[1]));
+        }
     }
 }

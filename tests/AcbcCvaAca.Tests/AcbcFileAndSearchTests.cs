@@ -10,6 +10,7 @@ using BRASATEC.Analysis.Build.Acbc.Legacy;
 using BRASATEC.Data.Acbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
+using BRASATEC.Data.VariableCoding.Abstractions;
 using BRASATEC.Files.Writers.Acbc.LegacyCho;
 using BRASATEC.Files.Writers.Acbc.LegacyData;
 using BRASATEC.Shared.OperationResult;
@@ -66,6 +67,21 @@ namespace AcbcCvaAca.Tests
             Assert.True(result.Model.Reports.Length == 2, string.Join("|", result.Model.Reports.Select(r => r?.Title + ":" + r?.LogLikelihood)));
             // The pair model nests the main effects, so it fits at least as well.
             Assert.True(result.Model.Reports[1].LogLikelihood >= result.Model.Reports[0].LogLikelihood - 1e-6, string.Join("|", result.Model.Reports.Select(r => r.Title + ":" + r.LogLikelihood + ":" + r.ParameterCount)));
+        }
+
+        [Fact]
+        public void InteractionSearchBaselineDropsEveryGivenInteraction()
+        {
+            var model = new AttributeModel(new[] { 2, 2, 2 });
+            model.Interactions.Add(new AttributeInteraction(0, 1));
+            model.Interactions.Add(new AttributeInteraction(1, 2));
+            var respondents = AcbcData.Simulate(model, new[] { new[] { 0.5, -0.5 }, new[] { -0.5, 0.5 }, new[] { 0.3, -0.3 } }, 30, 8, new Random(3));
+            var search = new AcbcInteractionSearch(respondents, model, model.Select(a => AcbcOmittedLevelOption.NoLevelsOmitted).ToList(), -1, null, 0.95);
+
+            var reports = search.SearchAsync(null, CancellationToken.None).Result.Model.Reports;
+
+            // Each pair of two-level attributes adds one column to the main effects.
+            Assert.All(reports.Skip(1), r => Assert.Equal(reports[0].ParameterCount + 1, r.ParameterCount));
         }
 
         [Fact]
@@ -166,6 +182,32 @@ namespace AcbcCvaAca.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void BuildYourOwnConceptsOfALinearAttributeTakeTheirOwnLevelValues()
+        {
+            var model = new AttributeModel(new[] { 3 }, levelValues: new[] { new[] { 10.0, 20.0, 30.0 } }, codings: new[] { AttributeCodingMethod.Linear });
+            var resp = new AcbcRespondent { ID = "1", IncludedLevels = new[] { true, true, true } };
+            resp.AddTask(new AcbcTask { Type = AcbcTaskType.BYO, Concepts = new[] { new[] { 2.0 } }, Responses = new[] { 1.0 } });
+            string warnings = null;
+
+            var build = resp.ToBuildResp(model, new[] { AcbcOmittedLevelOption.NoLevelsOmitted }, VariableCodingMethod.CategoricalEffects, -1, null, 1.0, false, AcbcEstimationMethod.Logit, ref warnings);
+
+            Assert.Equal(new[] { new[] { 10.0 }, new[] { 20.0 }, new[] { 30.0 } }, build.Tasks.Single().X);
+        }
+
+        [Fact]
+        public void WithoutTheScreenerParameterAScreenerConceptFacesAnAllZeroRowOfItsLength()
+        {
+            var model = new AttributeModel(new[] { 3 });
+            var resp = new AcbcRespondent { ID = "1", IncludedLevels = new[] { true, true, true } };
+            resp.AddTask(new AcbcTask { Type = AcbcTaskType.Screener, Concepts = new[] { new[] { 1.0 }, new[] { 3.0 } }, Responses = new[] { 1.0, 0.0 } });
+            string warnings = null;
+
+            var build = resp.ToBuildResp(model, new[] { AcbcOmittedLevelOption.NoLevelsOmitted }, VariableCodingMethod.CategoricalEffects, -1, null, 1.0, false, AcbcEstimationMethod.Logit, ref warnings);
+
+            Assert.All(build.Tasks, t => Assert.Equal(new double[t.X[0].Length], t.X[1]));
         }
     }
 }

@@ -138,6 +138,27 @@ namespace Cluster.Tests
         }
 
         [Fact]
+        public void DensityStartPicksEachSampledRecordOnlyOnce()
+        {
+            var records = new[] { 0.0, 1.0, 2.0, 3.0 }.Select((x, i) => new ClusterDataRecord("r" + i, new[] { x, 0.0 })).ToList();
+            var provider = new ClusteringDataProvider(records)
+            {
+                VariableLabels = new[] { "x", "y" },
+                VariableInfo = new[] { new ClusterVariableInfo(VariableType.Continuous), new ClusterVariableInfo(VariableType.Continuous) },
+            };
+            var settings = KMeans(4);
+            settings.ReplicationCount = 1;
+            settings.StartStrategy = KMeansStartStrategy.Density;
+            // One pass shows the start itself: a repeated start point leaves a group empty.
+            settings.IterationCount = 1;
+
+            var result = new KMeansClustering(provider, settings, Engine).Cluster(null, CancellationToken.None).GetAwaiter().GetResult();
+
+            Assert.Equal(OperationResultStatus.Success, result.Status);
+            Assert.Equal(4, ((int[])result.Model.Membership).Distinct().Count());
+        }
+
+        [Fact]
         public void HdbscanFindsTheTwoDenseGroups()
         {
             var settings = new HdbscanTestSettings { MinClusterSize = 3, MinPoints = 3, ClusterSelectionMethod = HdbscanClusterSelectionMethod.ExcessOfMass };
@@ -244,6 +265,20 @@ namespace Cluster.Tests
             Assert.Equal(3, new ClusterVariableInfo(VariableType.Categorical, 3).CategoryCount);
             Assert.Throws<ArgumentException>(() => new ClusterVariableInfo(VariableType.Categorical, 1));
             Assert.Throws<ArgumentException>(() => new ClusterVariableInfo(VariableType.Text));
+        }
+
+        [Fact]
+        public void HopkinsStatisticOfAnEvenGridIsLow()
+        {
+            var grid = new double[100, 2];
+            for (int i = 0; i < 100; i++)
+            {
+                grid[i, 0] = i / 10;
+                grid[i, 1] = i % 10;
+            }
+
+            // Each sampled point's nearest other point is 1 away, a random point at most 0.71.
+            Assert.InRange(HopkinsStatistic.Compute(grid, 50), 0.0, 0.5);
         }
 
         private class HdbscanTestSettings : IHdbscanSettings

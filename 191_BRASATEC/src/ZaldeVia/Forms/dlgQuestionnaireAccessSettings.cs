@@ -278,7 +278,7 @@ namespace BRASATEC.ZaldeVia.Forms
             if (m.Msg == (int) Win32.WindowsMessage.KEYDOWN)
             {
                 var k = (Keys) m.WParam.ToInt32();
-                if (k.HasFlag(Keys.V) && Control.ModifierKeys == Keys.Control)
+                if (k == Keys.V && Control.ModifierKeys == Keys.Control)
                 {
                     // m.HWnd is the window with focus. While a cell editor is open, that window is
                     // the editor rather than the grid, so the cast gives null and the key reaches
@@ -295,13 +295,13 @@ namespace BRASATEC.ZaldeVia.Forms
                                 DataDefGridKeyDown(fp, EDataDefType.Enum.PASS_IN);
                                 break;
                             case "fpMerged":
-                                DataDefGridKeyDown(fp, EDataDefType.Enum.PASS_IN);
+                                DataDefGridKeyDown(fp, EDataDefType.Enum.MERGED);
                                 break;
                         }
                         return true;
                     }
                 }
-                else if (k.HasFlag(Keys.C) && Keys.Control == Control.ModifierKeys)
+                else if (k == Keys.C && Keys.Control == Control.ModifierKeys)
                 {
                     var fp = FromHandle(m.HWnd) as DataGridView;
                     if (fp != null)
@@ -310,7 +310,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         return true;
                     }
                 }
-                else if (k.HasFlag(Keys.X) && Keys.Control == Control.ModifierKeys)
+                else if (k == Keys.X && Keys.Control == Control.ModifierKeys)
                 {
                     var fp = FromHandle(m.HWnd) as DataGridView;
                     if (fp != null)
@@ -319,7 +319,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         return true;
                     }
                 }
-                else if(k.HasFlag(Keys.Delete))
+                else if(k == Keys.Delete)
                 {
                     var ctrl = FromHandle(m.HWnd);
                     if (ctrl is DataGridView)
@@ -593,6 +593,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			}
 			catch (Exception ex)
 			{
+				Application.RemoveMessageFilter(this);
 				Application.AddMessageFilter(this);
 				cmdCancel.Enabled = true;
 				JintMethods.ShowMessageBox(this, "The following save error occurred:\n\n" + ex.Message, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
@@ -1048,7 +1049,8 @@ namespace BRASATEC.ZaldeVia.Forms
             switch (enumDataDefType)
             {
                 case EDataDefType.Enum.PASSWORD:
-                    while (rowCount > 0)
+                    // fpPwd_RowsAdded has already inserted one name and label for the grown rows.
+                    while (rowCount > 1)
                     {
                         m_oPwdNamesOrig.Add("");
                         m_oPwdLabels.Add("");
@@ -1056,7 +1058,8 @@ namespace BRASATEC.ZaldeVia.Forms
                     }
                     break;
                 case EDataDefType.Enum.MERGED:
-                    while (rowCount > 0)
+                    // fpMerged_RowsAdded has already inserted one entry for the grown rows.
+                    while (rowCount > 1)
                     {
                         m_oMergedNamesOrig.Add("");
                         rowCount -= 1;

@@ -213,12 +213,12 @@ namespace BRASATEC.ZaldeVia.Models
 
         #region HashCode and Equals
         /// <summary>
-        /// If obj is null or of another type, this throws an exception. Threshold values are
+        /// If obj is null or of another type, this returns false. Threshold values are
         /// compared for exact equality as doubles.
         /// </summary>
         public override bool Equals(object obj)
         {
-            CAcbcNoneThresholdSettings o = (CAcbcNoneThresholdSettings)obj;
+            if (!(obj is CAcbcNoneThresholdSettings o)) return false;
 
             return
                 this.Threshold == o.Threshold &&
@@ -230,16 +230,15 @@ namespace BRASATEC.ZaldeVia.Models
 
         public override int GetHashCode()
         {
-            // This uses the hashes of the collection objects themselves. Two settings that are
-            // equal under Equals can therefore give different hashes, and a null UtilityRunName
-            // throws an exception.
+            // This uses the item counts of the collections, so two settings that are equal under
+            // Equals give the same hash. A null UtilityRunName throws an exception.
             return
                 71 *
                 Threshold.GetHashCode() *
-                UtilityRunName.GetHashCode() *
-                FileWriteReportOptions.GetHashCode() *
-                FileWriteUtilityOptions.GetHashCode() *
-                FileWriteMiscOptions.GetHashCode();
+                UtilityRunName.GetHashCode() +
+                FileWriteReportOptions.Count +
+                FileWriteUtilityOptions.Count +
+                FileWriteMiscOptions.Count;
         }
         #endregion
     }

@@ -293,23 +293,11 @@ namespace BRASATEC.ZaldeVia.ViewModels
         /// </summary>
         public bool CanSave()
         {
-            return IsInteger(NumberOfBurnIterations) && NumberOfBurnIterationsBacker.IsValid
-                && IsInteger(NumberOfDraws) && NumberOfDrawsBacker.IsValid
-                && IsInteger(PriorDegreesOfFreedom) && PriorDegreesOfFreedomBacker.IsValid
-                && IsDouble(PriorVariance) && PriorVarianceBacker.IsValid
-                && IsInteger(RandomStartingSeed) && RandomStartingSeedBacker.IsValid;
-        }
-
-        private static bool IsInteger(string text)
-        {
-            int parsed;
-            return int.TryParse(text, out parsed);
-        }
-
-        private static bool IsDouble(string text)
-        {
-            double parsed;
-            return double.TryParse(text, out parsed);
+            return int.TryParse(NumberOfBurnIterations, out _) && NumberOfBurnIterationsBacker.IsValid
+                && int.TryParse(NumberOfDraws, out _) && NumberOfDrawsBacker.IsValid
+                && int.TryParse(PriorDegreesOfFreedom, out _) && PriorDegreesOfFreedomBacker.IsValid
+                && double.TryParse(PriorVariance, out _) && PriorVarianceBacker.IsValid
+                && int.TryParse(RandomStartingSeed, out _) && RandomStartingSeedBacker.IsValid;
         }
     }
 }

@@ -154,10 +154,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             SaveAttributeListManager();
             IAttributeTable table = Exercise.ToAttributeModel(true);
             // Only positions of attributes whose type is not Normal are passed on as special.
-            var special = Exercise.AttributeListManager.Attributes
+            var specialAttributeIndices = Exercise.AttributeListManager.Attributes
                 .Select((a, i) => new { Type = a.AttributeType, Index = i })
                 .Where(o => o.Type != AcbcAttributeType.Normal).Select(o => o.Index);
-            var vm = Exercise.AlternativeSpecificManager.Rules.ToViewModel(table, null, special);
+            var vm = Exercise.AlternativeSpecificManager.Rules.ToViewModel(table, null, specialAttributeIndices);
             var intlVM = new global::LighthouseStudio.Core.ViewModels.Acbc.AcbcAltSpecRulesViewModel(vm, () =>
             {
                 var attListForm = new BRASATEC.ZaldeVia.Forms.ACBCAltSpecMissingLevelTextForm
@@ -174,11 +174,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     ListManager = attListForm.ListManager;
                 }
             });
-            var w = new global::LighthouseStudio.Core.WPF.Views.Acbc.AcbcAltSpecRulesWindow { DataContext = intlVM };
-            var result2 = LighthouseApplicationSingleton.Instance.DialogService.Show(w, true);
+            var rulesWindow = new global::LighthouseStudio.Core.WPF.Views.Acbc.AcbcAltSpecRulesWindow { DataContext = intlVM };
+            var rulesResult = LighthouseApplicationSingleton.Instance.DialogService.Show(rulesWindow, true);
             // Rules are written back only when the dialog returns true and the view model reports
             // changes. Cancel or an unchanged view model leaves the model untouched.
-            if (result2 == true && vm?.IsDirty == true)
+            if (rulesResult == true && vm?.IsDirty == true)
             {
                 Exercise.AlternativeSpecificManager.Rules = vm.ToModel(Exercise.AttributeInfo);
             }
@@ -278,10 +278,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 // valid. For example, going from 6 to 4 attributes removes attribute 5, then
                 // attribute 4, from the pricing and conditional-display rules.
                 if (iNewAttributeCount < iCurAttributeCount)
-                    for (var a = iCurAttributeCount - 1; a >= iNewAttributeCount; a--)
+                    for (var attIdx = iCurAttributeCount - 1; attIdx >= iNewAttributeCount; attIdx--)
                     {
-                        Exercise.AttributeListManager.PriceAdjustments.HandleRemoveAtt(a);
-                        Exercise.AttributeListManager.CondRelManager.HandleRemoveAtt(a);
+                        Exercise.AttributeListManager.PriceAdjustments.HandleRemoveAtt(attIdx);
+                        Exercise.AttributeListManager.CondRelManager.HandleRemoveAtt(attIdx);
                     }
             }
 
@@ -465,20 +465,20 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private void DeleteSelectedCondDisplay()
         {
             if (lvCondDisplay.SelectedIndices.Count < 1) return;
-            var arrIdx = new int[lvCondDisplay.SelectedIndices.Count];
-            lvCondDisplay.SelectedIndices.CopyTo(arrIdx, 0);
+            var selectedIndices = new int[lvCondDisplay.SelectedIndices.Count];
+            lvCondDisplay.SelectedIndices.CopyTo(selectedIndices, 0);
             // Removal runs from the highest index down, so earlier removals do not shift the
             // indices still waiting to be removed. The model and the list view are kept in step.
-            for (var i = arrIdx.Length - 1; i >= 0; i--)
+            for (var i = selectedIndices.Length - 1; i >= 0; i--)
             {
-                Exercise.AttributeListManager.CondRelManager.RemoveAt(arrIdx[i]);
-                lvCondDisplay.Items.RemoveAt(arrIdx[i]);
+                Exercise.AttributeListManager.CondRelManager.RemoveAt(selectedIndices[i]);
+                lvCondDisplay.Items.RemoveAt(selectedIndices[i]);
             }
 
             // The rows from the first removed position onward have shifted, so each is redrawn
             // from the model. This relies on SelectedIndices being ascending, which makes
-            // arrIdx[0] the lowest index.
-            for (var i = arrIdx[0]; i < lvCondDisplay.Items.Count; i++)
+            // selectedIndices[0] the lowest index.
+            for (var i = selectedIndices[0]; i < lvCondDisplay.Items.Count; i++)
                 UpdateCondDisplayInList(i, (ConditionalDisplayAcbc)Exercise.AttributeListManager.CondRelManager[i]);
 
             UpdateCondDisplaySettings();

@@ -103,8 +103,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						int nPrevLevels = 0;
 						if(nCurComboIdx >= 2)
 						{
-							var PrevLevListName = ComboIdxToLevelListName(nCurComboIdx - 2);
-							var prevLevelList = ListManager.GetParentListByNameOrDefault(PrevLevListName);
+							var prevLevListName = ComboIdxToLevelListName(nCurComboIdx - 2);
+							var prevLevelList = ListManager.GetParentListByNameOrDefault(prevLevListName);
 							if (prevLevelList != null)
 							{
 								nPrevLevels = prevLevelList.Count;
@@ -114,8 +114,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						int nNewLevels = 0;
 						if (iNewComboIdx >= 2)
 						{
-							var NewLevListName = ComboIdxToLevelListName(iNewComboIdx - 2);
-							var newLevelList = ListManager.GetParentListByNameOrDefault(NewLevListName);
+							var newLevListName = ComboIdxToLevelListName(iNewComboIdx - 2);
+							var newLevelList = ListManager.GetParentListByNameOrDefault(newLevListName);
 							if (newLevelList != null)
 							{
 								nNewLevels = newLevelList.Count;
@@ -341,8 +341,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				case 1:
 					{
 						HelpContextId = "acbc-pricing-tab";
-						bool pricing = (SelSummedPricingAttIdx() > -1);
-						EnableSummedPricing(pricing);
+						bool hasSummedPricing = (SelSummedPricingAttIdx() > -1);
+						EnableSummedPricing(hasSummedPricing);
 						// Saves again on entering pricing so the level combo refresh sees current
 						// prices.
 						SaveLevelPricesGrid();
@@ -437,12 +437,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			// added to keep one subscription per event.
 			if (e.Control.GetType() == typeof(DataGridViewComboBoxEditingControl))
 			{
-				DataGridViewComboBoxEditingControl c = (DataGridViewComboBoxEditingControl)e.Control;
-				c.ContextMenuStrip = _attributesContextMenuStrip;
+				DataGridViewComboBoxEditingControl comboControl = (DataGridViewComboBoxEditingControl)e.Control;
+				comboControl.ContextMenuStrip = _attributesContextMenuStrip;
 				_attributesContextMenuStrip.Opening -= mnuAttributes_Opening;
 				_attributesContextMenuStrip.Opening += mnuAttributes_Opening;
-				c.SelectedIndexChanged -= dgvAttributes_Combo_SelectedIndexChanged;
-				c.SelectedIndexChanged += dgvAttributes_Combo_SelectedIndexChanged;
+				comboControl.SelectedIndexChanged -= dgvAttributes_Combo_SelectedIndexChanged;
+				comboControl.SelectedIndexChanged += dgvAttributes_Combo_SelectedIndexChanged;
 			}
 		}
 

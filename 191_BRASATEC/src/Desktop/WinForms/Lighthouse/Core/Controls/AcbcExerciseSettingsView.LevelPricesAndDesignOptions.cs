@@ -87,7 +87,6 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// <param name="lRow">The attribute index to update.</param>
         private void UpdateLevelPricesNumLevs(int lRow)
         {
-            int lIdx = lRow;
             // A level-list combo value below 2 means no real list is chosen, so the prices for
             // this attribute are cleared; only values of 2 or more name a list.
             if ((int) dgvAttributes[1, lRow].Value >= 2)
@@ -99,7 +98,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 // get the level list selected, if any
                 var levelList = ListManager.GetParentListByNameOrDefault(sListUsageName);
 
-                var levelPricesList = (List<string>) m_colLevelPrices[lIdx];
+                var levelPricesList = m_colLevelPrices[lRow];
                 if (levelList != null)
                 {
                     // Trims or pads the price list to exactly the level count while keeping
@@ -111,10 +110,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     }
                     else
                     {
-                        var strArray = new string[levelList.Count - levelPricesList.Count];
-                        for (int i = 0; i < strArray.Length; i++)
-                            strArray[i] = "";
-                        levelPricesList.AddRange(strArray);
+                        var emptyPrices = new string[levelList.Count - levelPricesList.Count];
+                        for (int i = 0; i < emptyPrices.Length; i++)
+                            emptyPrices[i] = "";
+                        levelPricesList.AddRange(emptyPrices);
                     }
                 }
                 else
@@ -126,7 +125,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             }
             else
             {
-                ((List<string>) m_colLevelPrices[lIdx]).Clear();
+                m_colLevelPrices[lRow].Clear();
             }
         }
 
@@ -140,8 +139,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             for (int lRow = 0; lRow < dgvAttributes.RowCount; lRow++)
             {
-                var sCell = dgvAttributes[0, lRow].Value.ToString();
-                cboLevelPrices.Items.Add(sCell);
+                var attributeName = dgvAttributes[0, lRow].Value.ToString();
+                cboLevelPrices.Items.Add(attributeName);
                 // Keeps the previously selected attribute selected, since combo items are added in
                 // row order and item index equals row index.
                 if (lRow == m_lLevelPricesAttIdx)
@@ -198,10 +197,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
                 // Prices are written by row into the grid sized above, so the price list must be
                 // no longer than the level count; UpdateLevelPricesNumLevs keeps them equal.
-                var colList = (List<string>) m_colLevelPrices[lIdx];
-                for (lRow = 0; lRow < colList.Count; lRow++)
+                var levelPrices = m_colLevelPrices[lIdx];
+                for (lRow = 0; lRow < levelPrices.Count; lRow++)
                 {
-                    dgvLevelPrices[1, lRow].Value = colList[lRow];
+                    dgvLevelPrices[1, lRow].Value = levelPrices[lRow];
                 }
             }
         }
@@ -214,7 +213,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private void UpdateLevelPricesNumAtts()
         {
             // Keeps m_colLevelPrices one entry per attribute row, indexed by row, which
-            // UpdateLevelPricesNumLevs and UpdateLevelPricesGrid rely on when they cast
+            // UpdateLevelPricesNumLevs and UpdateLevelPricesGrid rely on when they read
             // m_colLevelPrices[row].
             int lNumAtts = dgvAttributes.RowCount;
             if (lNumAtts < m_colLevelPrices.Count)

@@ -65,7 +65,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
          dgvAttributes.EditMode = DataGridViewEditMode.EditOnEnter;
 
          //Attribute text cell - identifies which attribute is in the row.  Must be the first column in the grid.
-         DataGridViewColumn oCellTemplate = new DataGridViewTextBoxColumn()
+         DataGridViewColumn textColumn = new DataGridViewTextBoxColumn()
          {
             CellTemplate = new DataGridViewTextBoxCell(),
             HeaderText = "Attribute",
@@ -74,7 +74,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             Width = 184,
             SortMode = DataGridViewColumnSortMode.NotSortable
          };
-         dgvAttributes.Columns.Add(oCellTemplate);
+         dgvAttributes.Columns.Add(textColumn);
 
          //List element - lists all available attributes lists and indicates which attribute list the attribute belongs to.
          //Must be the second column in the grid.
@@ -140,7 +140,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
          dgvLevelPrices.SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
 
          //Level text cell - identifies which level is in the row.  Must be the first column in the grid.
-         DataGridViewColumn oCellTemplate = new DataGridViewTextBoxColumn()
+         DataGridViewColumn textColumn = new DataGridViewTextBoxColumn()
          {
             CellTemplate = new DataGridViewTextBoxCell(),
             HeaderText = "Level",
@@ -149,18 +149,18 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             Width = 400,
             SortMode = DataGridViewColumnSortMode.NotSortable
          };
-         dgvLevelPrices.Columns.Add(oCellTemplate);
+         dgvLevelPrices.Columns.Add(textColumn);
 
          //Component prices column.
          //Must be the second column in the grid.
-         oCellTemplate = new DataGridViewTextBoxColumn()
+         textColumn = new DataGridViewTextBoxColumn()
          {
             CellTemplate = new DataGridViewTextBoxCell(),
             HeaderText = "Component Prices",
             Width = 100,
             SortMode = DataGridViewColumnSortMode.NotSortable
          };
-         dgvLevelPrices.Columns.Add(oCellTemplate);
+         dgvLevelPrices.Columns.Add(textColumn);
 
          // Disable grid until attribute list is actually selected
          dgvLevelPrices.RowCount = 0;
@@ -244,25 +244,24 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
          //  Load the component settings now.
          for (int lIdx = 0; lIdx < Exercise.AttributeListManager.Attributes.Count; lIdx++)
          {
-            int lRow = lIdx;
             IAcbcAttribute oAcbcAttribute = Exercise.AttributeListManager.Attributes[lIdx];
             switch (oAcbcAttribute.AttributeType)
             {
                case AcbcAttributeType.Normal:
                   var oAcbcAttr = (AcbcAttribute)oAcbcAttribute;
                   int lListComboIdx = LevelListNameToComboIdx(oAcbcAttr.LevelListName);
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).Value = lListComboIdx >= 0 ? 2 + lListComboIdx : 0;
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[2, lRow]).Value = SequenceOrderToComboIdx(oAcbcAttr.SequenceOrder);
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[3, lRow]).Value = PreferenceOrderToComboIdx(oAcbcAttr.PreferenceOrder);
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[4, lRow]).Value = oAcbcAttr.IncludeInByo ? 0 : 1;
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[5, lRow]).Value = oAcbcAttr.IncludeInMustHavesUnacceptables ? 0 : 1;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lIdx]).Value = lListComboIdx >= 0 ? 2 + lListComboIdx : 0;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[2, lIdx]).Value = SequenceOrderToComboIdx(oAcbcAttr.SequenceOrder);
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[3, lIdx]).Value = PreferenceOrderToComboIdx(oAcbcAttr.PreferenceOrder);
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[4, lIdx]).Value = oAcbcAttr.IncludeInByo ? 0 : 1;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[5, lIdx]).Value = oAcbcAttr.IncludeInMustHavesUnacceptables ? 0 : 1;
                   break;
                case AcbcAttributeType.SummedPrice:
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).Value = 1;
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[5, lRow]).ToolTipText = SummedPriceCellTip;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lIdx]).Value = 1;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[5, lIdx]).ToolTipText = SummedPriceCellTip;
                   break;
                default:
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).Value = 0;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lIdx]).Value = 0;
                   break;
             }
          }
@@ -309,16 +308,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
          // last one is kept.
          int summedPricingAtt = -1;
          List<int> placeholderAttributes = new List<int>();
-         for (int attr = 0; attr < Exercise.AttributeListManager.Attributes.Count; attr++)
+         for (int attIdx = 0; attIdx < Exercise.AttributeListManager.Attributes.Count; attIdx++)
          {
-            var acbcAttribute = Exercise.AttributeListManager.Attributes[attr];
+            var acbcAttribute = Exercise.AttributeListManager.Attributes[attIdx];
             if (acbcAttribute.AttributeType == AcbcAttributeType.Placeholder)
             {
-               placeholderAttributes.Add(attr);
+               placeholderAttributes.Add(attIdx);
             }
             else if (acbcAttribute.AttributeType == AcbcAttributeType.SummedPrice)
             {
-               summedPricingAtt = attr;
+               summedPricingAtt = attIdx;
             }
          }
 
@@ -425,10 +424,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
          {
             if (dgvLevelPrices[1, lLevel].Value != null)
             {
-               var oPrice = dgvLevelPrices[1, lLevel].Value.ToString();
+               var price = dgvLevelPrices[1, lLevel].Value.ToString();
                // Surrounding whitespace is trimmed, so " 10 " is stored as "10".
-               oPrice = oPrice.Trim();
-               colLevelPrices.Add(oPrice);
+               price = price.Trim();
+               colLevelPrices.Add(price);
             }
             else
             {
@@ -620,12 +619,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                   dgvAttributes.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
 
                   // add choices to column id 1 (Attribute list)
-                  var att = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[1].CellTemplate;
-                  att.Items.Clear();
+                  var listOfLevels = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[1].CellTemplate;
+                  listOfLevels.Items.Clear();
                   var choices = new List<string> { " ", "<Summed Pricing Attribute>" }; // Empty and Summed Pricing Attribute
                   choices.AddRange(m_oListsInComboOrder);
-                  att.AddIndexableRange(choices.ToArray());
-                  att.MaxDropDownItems = ComboBoxMaxDrop;
+                  listOfLevels.AddIndexableRange(choices.ToArray());
+                  listOfLevels.MaxDropDownItems = ComboBoxMaxDrop;
 
                   // add choices to column id for Sequence Order
                   var sequenceOrder = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[2].CellTemplate;
@@ -703,32 +702,32 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
          // 1 to 3 to have already been created by that insert.
          ListViewItem oListItem = lvCondDisplay.Items[lIdx];
          oListItem.Text = (lIdx + 1).ToString();
-         var oSbAttributes = new StringBuilder();
+         var subItemText = new StringBuilder();
          for (int lAttIdx = 0; lAttIdx < oCondDisplay.CondRelTable.AttributeCount; lAttIdx++)
          {
             if (lAttIdx != 0)
             {
-               oSbAttributes.Append(", ");
+               subItemText.Append(", ");
             }
-            oSbAttributes.Append(oCondDisplay.CondRelTable.GetAttributeIndex(lAttIdx) + 1);
+            subItemText.Append(oCondDisplay.CondRelTable.GetAttributeIndex(lAttIdx) + 1);
          }
-         oListItem.SubItems[1].Text = oSbAttributes.ToString();
-         oSbAttributes = new StringBuilder("");
+         oListItem.SubItems[1].Text = subItemText.ToString();
+         subItemText = new StringBuilder("");
          if (oCondDisplay.DisplayInByo)
          {
-            oSbAttributes = new StringBuilder(CondDisplayPositionToString(oCondDisplay.DisplayInByoPosition));
+            subItemText = new StringBuilder(CondDisplayPositionToString(oCondDisplay.DisplayInByoPosition));
          }
-         oListItem.SubItems[2].Text = oSbAttributes.ToString();
-         oSbAttributes = new StringBuilder("");
+         oListItem.SubItems[2].Text = subItemText.ToString();
+         subItemText = new StringBuilder("");
          if (oCondDisplay.DisplayAfterByo)
          {
-            oSbAttributes = new StringBuilder(CondDisplayPositionToString(oCondDisplay.DisplayAfterByoPosition));
+            subItemText = new StringBuilder(CondDisplayPositionToString(oCondDisplay.DisplayAfterByoPosition));
             if (oCondDisplay.DisplayAfterByoPosition == ConditionalTextPosition.Attribute && oCondDisplay.ReplacedAttributeIdx >= 0)
             {
-               oSbAttributes.Append(" " + (oCondDisplay.ReplacedAttributeIdx + 1));
+               subItemText.Append(" " + (oCondDisplay.ReplacedAttributeIdx + 1));
             }
          }
-         oListItem.SubItems[3].Text = oSbAttributes.ToString();
+         oListItem.SubItems[3].Text = subItemText.ToString();
       }
 
       private void UpdateCondDisplaySettings()

@@ -38,7 +38,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     {
                         AttributeType = AcbcAttributeType.Placeholder
                     };
-                    manager.Attributes.Add((IAcbcAttribute)placeholderAttribute);
+                    manager.Attributes.Add(placeholderAttribute);
                     continue;
                 }
                 if (comboIndex == 1)
@@ -48,7 +48,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     {
                         AttributeType = AcbcAttributeType.SummedPrice
                     };
-                    manager.Attributes.Add((IAcbcAttribute)summedPriceAttribute);
+                    manager.Attributes.Add(summedPriceAttribute);
                     continue;
                 }
                 int levelListIndex = comboIndex - 2;
@@ -65,11 +65,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 attribute.IncludeInByo = comboIndex == 0;
                 comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[5, i]).Value;
                 attribute.IncludeInMustHavesUnacceptables = comboIndex == 0;
-                int rowIndex = i;
                 // Level prices are looked up by grid row, so m_colLevelPrices must stay aligned
                 // with the rows of dgvAttributes.
-                attribute.LevelPrices = (List<string>)m_colLevelPrices[rowIndex];
-                manager.Attributes.Add((IAcbcAttribute)attribute);
+                attribute.LevelPrices = m_colLevelPrices[i];
+                manager.Attributes.Add(attribute);
             }
 
             //// Copy in the missing text
@@ -109,8 +108,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 // off, the cloned values remain.
                 if (manager.SummedPricing.UsePriceInUnacceptables)
                 {
-                    int priceUnacceptableBegin = Convert.ToInt32(ctlPriceUnacceptableBegin.Value);
-                    manager.SummedPricing.PriceUnacceptableBegin = priceUnacceptableBegin;
+                    manager.SummedPricing.PriceUnacceptableBegin = Convert.ToInt32(ctlPriceUnacceptableBegin.Value);
                     manager.SummedPricing.PriceUnacceptableLabel = ctlPriceUnacceptableLabel.Text;
                 }
                 manager.SummedPricing.CurrencySymbol = ctlCurrencySymbol.Text;

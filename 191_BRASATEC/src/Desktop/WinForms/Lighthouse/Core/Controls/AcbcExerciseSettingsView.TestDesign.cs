@@ -59,7 +59,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 exercise.DesignParams.NumCalibs = 0;
                 exercise.UpdateQuestionList(_preferredQIdx);
 
-                var exerciseNoProhibitions = (AcbcExercise)null;
+                AcbcExercise exerciseNoProhibitions = null;
                 var fieldLogic = new Dictionary<string, List<string>>();
 
                 // With prohibitions, a second copy without prohibitions is added under a unique
@@ -67,9 +67,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 if (exercise.AttributeListManager.Prohibitions.Count > 0)
                 {
                     exerciseNoProhibitions = exercise.Clone();
-                    var exerciseName1 = string.Empty;
+                    var addError = string.Empty;
                     var newName = string.Empty;
-                    projectClonedWithOnlyExercise.NameManager.AddUnique(exerciseNoProhibitions.Name, NameType.Exercise, out exerciseName1, out newName, true);
+                    projectClonedWithOnlyExercise.NameManager.AddUnique(exerciseNoProhibitions.Name, NameType.Exercise, out addError, out newName, true);
                     exerciseNoProhibitions.Name = newName;
                     exerciseNoProhibitions.AttributeListManager.Prohibitions.Clear();
                     projectClonedWithOnlyExercise.AcbcManager.Add(exerciseNoProhibitions);
@@ -127,38 +127,38 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     
                     // For each pair in a prohibition, that pair's level is removed from the
                     // candidates when all the other pairs in the same prohibition already hold.
-                    foreach (var prohibition1 in prohibitions)
+                    foreach (var prohibition in prohibitions)
                     {
                         // Example: prohibition {attribute 2 level 0, attribute 5 level 3}.
                         // Attribute 2 gets "if (VALUE('<key of 5>') == 4) delete $UseValues{'1'}",
                         // and attribute 5 gets the mirror rule.
-                        for (int index1 = 0; index1 < prohibition1.Count; ++index1)
+                        for (int pairIndex = 0; pairIndex < prohibition.Count; ++pairIndex)
                         {
-                            var empty1 = string.Empty;
-                            string empty2 = string.Empty;
+                            var separator = string.Empty;
+                            string conditions = string.Empty;
                             
-                            for (int index2 = 0; index2 < prohibition1.Count; ++index2)
+                            for (int otherPairIndex = 0; otherPairIndex < prohibition.Count; ++otherPairIndex)
                             {
-                                if (index1 != index2)
+                                if (pairIndex != otherPairIndex)
                                 {
-                                    prohibition1.GetAttributeLevelPair(index2, out var attributeIndex, out var levelIndex);
+                                    prohibition.GetAttributeLevelPair(otherPairIndex, out var attributeIndex, out var levelIndex);
                                     // The separator is empty before the first condition and " && "
                                     // afterwards, so the conditions join without a leading
                                     // operator.
-                                    empty2 += empty1;
-                                    empty1 = " && ";
-                                    empty2 += string.Format("VALUE('{0}') == {1}", respRecHelper.GetByoKey(attributeIndex), levelIndex + 1);
+                                    conditions += separator;
+                                    separator = " && ";
+                                    conditions += string.Format("VALUE('{0}') == {1}", respRecHelper.GetByoKey(attributeIndex), levelIndex + 1);
                                 }
                             }
                             
-                            prohibition1.GetAttributeLevelPair(index1, out var attributeIndex1, out var levelIndex1);
-                            valuesConditions[attributeIndex1] = valuesConditions[attributeIndex1] + "if (" + empty2 + ")\n{\n\tdelete $UseValues{'" + (levelIndex1 + 1) + "'};\n}\n";
+                            prohibition.GetAttributeLevelPair(pairIndex, out var prohibitedAttributeIndex, out var prohibitedLevelIndex);
+                            valuesConditions[prohibitedAttributeIndex] = valuesConditions[prohibitedAttributeIndex] + "if (" + conditions + ")\n{\n\tdelete $UseValues{'" + (prohibitedLevelIndex + 1) + "'};\n}\n";
                         }
                     }
 
-                    foreach (int num in usedAttributeIndices)
+                    foreach (int attributeIndex in usedAttributeIndices)
                     {
-                        string curValue = valuesConditions[num];
+                        string curValue = valuesConditions[attributeIndex];
                         curValue += "my @Values = ();\n";
                         // If every level was deleted, the script falls back to all original levels
                         // so a value is still returned.
@@ -168,11 +168,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         // Otherwise one remaining level is picked at random.
                         curValue += "return $Values[SYSTEMRANDOM(int($#Values + 1))];\n";
                         // The finished script is keyed by the attribute's BYO key.
-                        fieldLogic[respRecHelper.GetByoKey(num)] = new List<string>() { curValue };
+                        fieldLogic[respRecHelper.GetByoKey(attributeIndex)] = new List<string>() { curValue };
                     }
                 }
 
-                var indices = projectClonedWithOnlyExercise.QuestionManager
+                var terminationIndices = projectClonedWithOnlyExercise.QuestionManager
                     .IndicesOf(q => q.QuestionType == QuestionType.Termination);
                 
                 var acbcQuestionIndices = projectClonedWithOnlyExercise.QuestionManager
@@ -180,11 +180,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 
                 // Termination questions placed before the first ACBC question are moved to just
                 // after the last ACBC question.
-                if (indices.Any(i => i < acbcQuestionIndices.Min()))
+                if (terminationIndices.Any(i => i < acbcQuestionIndices.Min()))
                 {
                     var maxAcbcQuestionIdx = acbcQuestionIndices.Max();
                     
-                    foreach (var index in indices.Where(i => i < acbcQuestionIndices.Min()))
+                    foreach (var index in terminationIndices.Where(i => i < acbcQuestionIndices.Min()))
                     {
                         // At index 0 only that question is moved. Otherwise the question before it
                         // is moved, and then the one that has shifted into its place.
@@ -319,15 +319,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         .ConfigureAwait(true);
 
 
-                    var formOutputData = new AcbcTestDesignResultsForm();
+                    var resultsForm = new AcbcTestDesignResultsForm();
                     // The results form gets the original project for saving and the cloned
                     // exercise for results.
-                    formOutputData.Initialize(_lighthouseProject, acbcTestDesign, exercise, exerciseNoProhibitions,
+                    resultsForm.Initialize(_lighthouseProject, acbcTestDesign, exercise, exerciseNoProhibitions,
                         testDesignPath, _showTestDesignReport, outputFilePath,
                         progressForm.CancellationToken);
                     progressForm?.Hide();
 
-                    LighthouseApplicationSingleton.Instance.DialogService.Show(formOutputData, true);
+                    LighthouseApplicationSingleton.Instance.DialogService.Show(resultsForm, true);
                 }
                 catch
                 {
@@ -384,7 +384,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                 // The format gets the screener count as typed and that count minus 3, floored at
                 // 0. For example, 5 screeners give 2 and 2 screeners give 0.
-                lblDesignHelp.Text = string.Format(UnacceptablesHelpText, ((Control)txtNumScreeners).Text, Math.Max(Convert.ToInt32(txtNumScreeners.Value) - 3, 0));
+                lblDesignHelp.Text = string.Format(UnacceptablesHelpText, txtNumScreeners.Text, Math.Max(Convert.ToInt32(txtNumScreeners.Value) - 3, 0));
             }
 
         }

@@ -48,8 +48,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             for (var i = 0; i < dgvAttributes.RowCount && bValid; i++)
             {
-                var lValue = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, i]).Value;
-                if (lValue != (int)AcbcAttributeType.SummedPrice)
+                var listComboIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, i]).Value;
+                if (listComboIdx != (int)AcbcAttributeType.SummedPrice)
                 {
                     // Check for exclusive lists first
                     if (bExclusiveListsOk && ((PredefinedList)lstInfo)[i].IsExclusive)
@@ -59,7 +59,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
                     // A type value below 2 means the row has no list chosen. One such row clears
                     // bValid and ends the loop.
-                    bValid &= (lValue - 2) >= 0;
+                    bValid &= (listComboIdx - 2) >= 0;
                 }
             }
 
@@ -133,26 +133,25 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     // indexed by the same row number as the grid.
                     if (((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, i]).Value - 2) >= 0) // Has a valid list
                     {
-                        var iList = i;
-                        var arrLevelPrices = (List<string>)m_colLevelPrices[iList];
-                        for (var j = 0; j < arrLevelPrices.Count; j++)
+                        var levelPrices = m_colLevelPrices[i];
+                        for (var j = 0; j < levelPrices.Count; j++)
                         {
                             // Check all levels that have a value in the grid
-                            if (arrLevelPrices[j] != ""
+                            if (levelPrices[j] != ""
                                 && (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[4, i]).Value == (int)ComboBoxEditPriceColumnAcbcOptions.FullPrice
-                                && arrLevelPrices[j].IsTaggedScript())
+                                && levelPrices[j].IsTaggedScript())
                             {
                                 // Open the Settings tab and select the proper levels
                                 _tabSettings.SelectTab((int)AcbcExerciseSettingsViewTabs.Settings);
                                 // Selecting the attribute in the combo loads its level prices
                                 // before the offending cell is made current.
-                                cboLevelPrices.SelectedIndex = iList;
+                                cboLevelPrices.SelectedIndex = i;
                                 dgvLevelPrices.CurrentCell = dgvLevelPrices[1, j];
                                 dgvLevelPrices.FirstDisplayedScrollingRowIndex = dgvAttributes[ListLevelsColumn, j].ColumnIndex;
                                 BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Present(
                                     string.Format(
                                         "Attribute {0} Level {1} is not allowed to contain CalvaVel for Test Design.  A fixed value must be entered in order to use Test Design.",
-                                        iList + 1, j + 1),
+                                        i + 1, j + 1),
                                     "Lighthouse Studio",
                                     Desktop.Application.Abstractions.UserInteractionOption.OK,
                                     Desktop.Application.Abstractions.UserInteractionIcon.None, null);
@@ -531,15 +530,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                     }
                 }
 
-                var theFrm = new AcbcEditConditionalRelationshipTableForm();
+                var tableForm = new AcbcEditConditionalRelationshipTableForm();
 
-                theFrm.Initialize(_lighthouseProject, oAttMgr, Exercise, oCondRel);
+                tableForm.Initialize(_lighthouseProject, oAttMgr, Exercise, oCondRel);
 
-                if (BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(theFrm, true) == true)
+                if (BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(tableForm, true) == true)
                 {
                     Exercise.AttributeListManager
                         .CondRelManager[selectedIndexCollection[0]] =
-                        theFrm.ConditionalRelationship;
+                        tableForm.ConditionalRelationship;
                 }
             }
         }
@@ -645,10 +644,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // editor.
             if (dgvLevelPrices.CurrentCell.RowIndex >= 0 && dgvLevelPrices.CurrentCell.ColumnIndex > 0)
             {
-                var theFrm = new SyntaxEditorForm(_lighthouseProject, BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService) { EditText = dgvLevelPrices.CurrentCell.Value as string, Language = LanguageSyntaxSingletons.HtmlLanguage, HtmlToolBar = false, HelpContextId = HelpContextId };
-                if (BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(theFrm, true) == true)
+                var editorForm = new SyntaxEditorForm(_lighthouseProject, BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService) { EditText = dgvLevelPrices.CurrentCell.Value as string, Language = LanguageSyntaxSingletons.HtmlLanguage, HtmlToolBar = false, HelpContextId = HelpContextId };
+                if (BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(editorForm, true) == true)
                 {
-                    dgvLevelPrices.CurrentCell.Value = theFrm.EditText;
+                    dgvLevelPrices.CurrentCell.Value = editorForm.EditText;
                 }
 
                 dgvLevelPrices.Focus();
@@ -663,14 +662,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private void cmdPriceAdjustments_Click(object sender, EventArgs e)
         {
             // Show the price adjustment form
-            var theFrm = new AcbcPriceAdjustmentsForm();
+            var priceAdjustmentsForm = new AcbcPriceAdjustmentsForm();
             // Price adjustments are edited on a clone and assigned back only when the form returns
             // true.
-            theFrm.Initialize(_lighthouseProject, CreateAttributeManagerFromUI(), Exercise.AttributeListManager.PriceAdjustments.Clone());
-            if (BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(theFrm, true) == true)
+            priceAdjustmentsForm.Initialize(_lighthouseProject, CreateAttributeManagerFromUI(), Exercise.AttributeListManager.PriceAdjustments.Clone());
+            if (BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService.Show(priceAdjustmentsForm, true) == true)
             {
                 Exercise.AttributeListManager.PriceAdjustments =
-                    theFrm.PriceAdjustments;
+                    priceAdjustmentsForm.PriceAdjustments;
             }
         }
 

@@ -29,9 +29,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			int i, j, k;
 			int attRefIdx;
 			int maxNumProdsIntoChoiceSets;
-			string tmpOverLapCDText;
+			string message;
 			NumericValidator nVal;
-			ConditionalRelationshipManager crTemp;
+			ConditionalRelationshipManager condRelManager;
 			ConditionalDisplayAcbc cd;
 			IQList curList = null;
 			bool boolOk = false;
@@ -48,7 +48,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			}
 
 			//  verify the attribute tab
-			bool TypeSummedPriceAttFound = false;
+			bool summedPriceAttFound = false;
 			// A constructed list is swapped for its parent list, but curListIsConstructed keeps
 			// the original kind for the BYO check below.
 			curList = ListManager.FirstOrDefault(x => x.Name == cboAttributeList.SelectedItem.ToString());
@@ -66,7 +66,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				switch (attRefIdx)
 				{
 					case 1: // Price attribute
-						if (TypeSummedPriceAttFound)
+						if (summedPriceAttFound)
 						{
 							//  error, too many summed prices defined
 							_tabSettings.SelectTab(0);
@@ -75,7 +75,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							LighthouseApplicationSingleton.Instance.DialogService.Present("Only one attribute may be marked as a \"Summed Pricing Attribute\".", "Lighthouse Studio", UserInteractionOption.OK);
 							return false;
 						}
-						TypeSummedPriceAttFound = true;
+						summedPriceAttFound = true;
 						break;
 					default: // other attributes
 						// A value of 0 in column 4 means the attribute is included in the BYO.
@@ -98,7 +98,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					attRefIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[3, row]).Value;
 					// Column 3 is the preference order and column 2 the sequence order. A
 					// preference order needs a sequence order other than DisplayAll.
-					if (attRefIdx.LegacyIndexToAttributeRankOrder() != (AttributeRankOrder)0)
+					if (attRefIdx.LegacyIndexToAttributeRankOrder() != AttributeRankOrder.None)
 					{
 						// validate that sequence order is not "none" when preference order is specified
 						attRefIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[2, row]).Value;
@@ -208,13 +208,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						j = row;
 						// Empty prices are skipped, and script text is accepted as a price.
 						nVal = new NumericValidator() { AllowDecimal = true, AllowEmpty = true, AllowNegative = true, AllowScript = true };
-						List<string> lsttmpLevelPrices = (List<string>)m_colLevelPrices[j];
-						for (i = 0; i < lsttmpLevelPrices.Count; i++)
+						List<string> levelPrices = m_colLevelPrices[j];
+						for (i = 0; i < levelPrices.Count; i++)
 						{
-							if (lsttmpLevelPrices[i] != "")
+							if (levelPrices[i] != "")
 							{
 								nVal.Description = string.Format("Attribute {0} Level {1}", j + 1, i + 1);
-								nVal.Text = lsttmpLevelPrices[i];
+								nVal.Text = levelPrices[i];
 								if (!nVal.Verify())
 								{
 									_tabSettings.SelectTab(1);
@@ -448,8 +448,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							// before the message appears.
 							UpdateCondDisplaySettings();
 							lvCondDisplay.Focus();
-							tmpOverLapCDText = string.Format("Conditional Display #{0} and #{1} are both set to replace the text of Attribute #{2}.  The replaced attributes must be unique.", j + 1, k + 1, i + 1);
-							LighthouseApplicationSingleton.Instance.DialogService.Present(tmpOverLapCDText, "Lighthouse Studio", UserInteractionOption.OK);
+							message = string.Format("Conditional Display #{0} and #{1} are both set to replace the text of Attribute #{2}.  The replaced attributes must be unique.", j + 1, k + 1, i + 1);
+							LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK);
 							return false;
 						}
 					}
@@ -458,17 +458,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			//  verify that no attribute may be invisible if it is later replaced by a
 			//  Conditional Display
-			crTemp = Exercise.AttributeListManager.CondRelManager;
+			condRelManager = Exercise.AttributeListManager.CondRelManager;
 			// Every invisible attribute must appear in some after-BYO conditional display, and
 			// none of those displays may replace it.
-			foreach (int li in crTemp.InvisibleAttributes)
+			foreach (int invisibleAttIdx in condRelManager.InvisibleAttributes)
 			{
-				i = li;
+				i = invisibleAttIdx;
 				// boolOk is reused here and means the attribute was found in an after-BYO display.
 				boolOk = false;
-				for (j = 0; j < crTemp.Count; j++)
+				for (j = 0; j < condRelManager.Count; j++)
 				{
-					cd = (ConditionalDisplayAcbc)crTemp[j];
+					cd = (ConditionalDisplayAcbc)condRelManager[j];
 					if (cd.DisplayAfterByo)
 					{
 						if (cd.GetContainsAttribute(i))
@@ -478,8 +478,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							{
 								_tabSettings.SelectTab(5);
 								cmdCondDisplayAttVisibility.Focus();
-								tmpOverLapCDText = string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  The text of this attribute will be replaced by Conditional Display {1}.  Replaced attributes must be visible.  Please change the Attribute Visibility for Attribute {2}.", i + 1, j + 1, i + 1);
-								LighthouseApplicationSingleton.Instance.DialogService.Present(tmpOverLapCDText, "Lighthouse Studio", UserInteractionOption.OK);
+								message = string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  The text of this attribute will be replaced by Conditional Display {1}.  Replaced attributes must be visible.  Please change the Attribute Visibility for Attribute {2}.", i + 1, j + 1, i + 1);
+								LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK);
 								return false;
 							}
 						}
@@ -491,8 +491,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
 					_tabSettings.SelectTab(5);
 					cmdCondDisplayAttVisibility.Focus();
-					tmpOverLapCDText = string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  However, this attribute is not involved in a conditional display after the BYO.  Please change the Attribute Visibility for Attribute {1}.", i + 1, i + 1);
-					LighthouseApplicationSingleton.Instance.DialogService.Present(tmpOverLapCDText, "Lighthouse Studio", UserInteractionOption.OK);
+					message = string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  However, this attribute is not involved in a conditional display after the BYO.  Please change the Attribute Visibility for Attribute {1}.", i + 1, i + 1);
+					LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK);
 					return false;
 				}
 			}

@@ -155,7 +155,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             ctlAltColor2.Initialize();
             ctlAltColor1.Initialize();
 
-            ((ComboBox) cboAttributeList).Sorted = true;
+            cboAttributeList.Sorted = true;
             cboAttributeList.ImageList = _iconsImageList;
             // The unacceptable-price start value must be a whole, non-negative number.
             ctlPriceUnacceptableBegin.AllowDecimal = false;
@@ -172,11 +172,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             ctlCondDisplayByoHeight.AllowDecimal = false;
             ctlCondDisplayByoHeight.AllowNegative = false;
             ctlCondDisplayByoHeight.AllowEmpty = true;
-            ((TextBoxBase) ctlCondDisplayByoHeight).MaxLength = 9;
+            ctlCondDisplayByoHeight.MaxLength = 9;
             ctlCondDisplayByoWidth.AllowDecimal = false;
             ctlCondDisplayByoWidth.AllowNegative = false;
             ctlCondDisplayByoWidth.AllowEmpty = true;
-            ((TextBoxBase) ctlCondDisplayByoWidth).MaxLength = 9;
+            ctlCondDisplayByoWidth.MaxLength = 9;
 
             txtNumResps.Value = 0;
             // Calls the tab handler directly so the starting tab's state is applied without
@@ -193,19 +193,19 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // list so the positions still line up.
             foreach (IAcbcAttribute att in Exercise.AttributeListManager.Attributes)
             {
-                List<string> foo;
+                List<string> levelPrices;
                 if (att.AttributeType == AcbcAttributeType.Normal)
                 {
                     // ToList builds a new list. Editing it in the panel does not change the
                     // attribute's own LevelPrices list until the grid is saved.
-                    foo = ((AcbcAttribute) att).LevelPrices.Select(x => x).ToList();
+                    levelPrices = ((AcbcAttribute) att).LevelPrices.Select(x => x).ToList();
                 }
                 else
                 {
-                    foo = new List<string>();
+                    levelPrices = new List<string>();
                 }
 
-                m_colLevelPrices.Add(foo);
+                m_colLevelPrices.Add(levelPrices);
             }
 
             LoadAttributeListCombo();

@@ -34,15 +34,15 @@ namespace BRASATEC.ZaldeVia.Controls
 			{
 				items.Add(oAttMgr[idx].DisplayText);
 			}
-			using(dlgCheckListBox tmpDlg = new dlgCheckListBox())
+			using(dlgCheckListBox checkListDialog = new dlgCheckListBox())
 			{
-				tmpDlg.Items = items;
-				tmpDlg.CheckedItemIdxs = new List<int>();
-				tmpDlg.Instructions = "Place a check in the box next to the attributes you would like included in the conditional display.";
-				tmpDlg.Text = "Attributes to Include";
-				if(DialogResult.OK == tmpDlg.ShowDialog(this))
+				checkListDialog.Items = items;
+				checkListDialog.CheckedItemIdxs = new List<int>();
+				checkListDialog.Instructions = "Place a check in the box next to the attributes you would like included in the conditional display.";
+				checkListDialog.Text = "Attributes to Include";
+				if(DialogResult.OK == checkListDialog.ShowDialog(this))
 				{
-					var includeIdxs = tmpDlg.CheckedItemIdxs;
+					var includeIdxs = checkListDialog.CheckedItemIdxs;
 					if (includeIdxs.Count > 0)
 					{
 						for (int idx = 0; idx < includeIdxs.Count; idx++)
@@ -63,30 +63,30 @@ namespace BRASATEC.ZaldeVia.Controls
 						}
 
 						int insertIdx;
-						ListView.SelectedIndexCollection idxs = lvCondDisplay.SelectedIndices;
-						if (idxs.Count > 0)
+						ListView.SelectedIndexCollection selectedIdxs = lvCondDisplay.SelectedIndices;
+						if (selectedIdxs.Count > 0)
 						{
-							insertIdx = idxs[idxs.Count - 1] + 1;
+							insertIdx = selectedIdxs[selectedIdxs.Count - 1] + 1;
 						}
 						else
 						{
 							insertIdx = Exercise.AttributeListManager.CondRelManager.Count;
 						}
-						if (idxs.Count > 0)
+						if (selectedIdxs.Count > 0)
 						{
-							for (int idx = 0; idx < idxs.Count; idx++)
+							for (int idx = 0; idx < selectedIdxs.Count; idx++)
 							{
-								lvCondDisplay.Items[idxs[idx]].Selected = false;
+								lvCondDisplay.Items[selectedIdxs[idx]].Selected = false;
 							}
 						}
 
-						ConditionalDisplayAcbc pCondRel = new ConditionalDisplayAcbc(Exercise.AlternativeSpecificManager)
+						ConditionalDisplayAcbc newCondRel = new ConditionalDisplayAcbc(Exercise.AlternativeSpecificManager)
 						{
 							AttributeManager = oAttMgr,
 						};
-						pCondRel.CondRelTable.InitializeTable(tmpDlg.CheckedItemIdxs.ToList());
-						Exercise.AttributeListManager.CondRelManager.Insert(insertIdx, pCondRel);
-						InsertCondDisplayInList(insertIdx, pCondRel);
+						newCondRel.CondRelTable.InitializeTable(checkListDialog.CheckedItemIdxs.ToList());
+						Exercise.AttributeListManager.CondRelManager.Insert(insertIdx, newCondRel);
+						InsertCondDisplayInList(insertIdx, newCondRel);
 						lvCondDisplay.Items[insertIdx].Selected = true;
 						// Inserting shifts every later table down one place, so each list row from
 						// the insert point on is refreshed to match its new position.
@@ -108,54 +108,54 @@ namespace BRASATEC.ZaldeVia.Controls
 		/// </summary>
 		private void cmdCondDisplayAttVisibility_Click(object sender, EventArgs e)
 		{
-			List<string> atts = new List<string>();
+			List<string> attNames = new List<string>();
 
 			for(int row=0; row<dgvAttributes.RowCount; row++)
 			{
 				if(dgvAttributes[0, row].Value != null)
 				{
-					atts.Add((string)dgvAttributes[0, row].Value);
+					attNames.Add((string)dgvAttributes[0, row].Value);
 				}
 				else
 				{
-					atts.Add("");
+					attNames.Add("");
 				}
 			}
 
-			Hashtable tempHT = new Hashtable();
+			Hashtable invisibleAtts = new Hashtable();
 
-			foreach(int attribuiteIndex in Exercise.AttributeListManager.CondRelManager.InvisibleAttributes)
+			foreach(int attributeIndex in Exercise.AttributeListManager.CondRelManager.InvisibleAttributes)
 			{
-				tempHT.Add(attribuiteIndex, null);
+				invisibleAtts.Add(attributeIndex, null);
 			}
 
-			List<int> curIdxs = new List<int>();
+			List<int> visibleIdxs = new List<int>();
 
-			for(int i=0; i<atts.Count; i++)
+			for(int i=0; i<attNames.Count; i++)
 			{
-				if(!tempHT.ContainsKey(i))
+				if(!invisibleAtts.ContainsKey(i))
 				{
-					curIdxs.Add(i);
+					visibleIdxs.Add(i);
 				}
 			}
 
-			using(dlgCheckListBox tmpDlg = new dlgCheckListBox{
-				 Items = atts,
-				 CheckedItemIdxs = curIdxs,
+			using(dlgCheckListBox checkListDialog = new dlgCheckListBox{
+				 Items = attNames,
+				 CheckedItemIdxs = visibleIdxs,
 				 Instructions = "Checked attributes are visible after the BYO.  Uncheck any attributes that you do not want visible after the BYO.",
 				 Text = "Attribute Visibility"
 			})
-				if(tmpDlg.ShowDialog(this) == DialogResult.OK)
+				if(checkListDialog.ShowDialog(this) == DialogResult.OK)
 				{
-					curIdxs = tmpDlg.CheckedItemIdxs;
+					visibleIdxs = checkListDialog.CheckedItemIdxs;
 
 					Exercise.AttributeListManager.CondRelManager.InvisibleAttributes.Clear();
 
-					for(int atti=0; atti<atts.Count; atti++)
+					for(int attIdx=0; attIdx<attNames.Count; attIdx++)
 					{
-						if (!curIdxs.Exists(v => v == atti))
+						if (!visibleIdxs.Exists(v => v == attIdx))
 						{
-							Exercise.AttributeListManager.CondRelManager.InvisibleAttributes.Add(atti);
+							Exercise.AttributeListManager.CondRelManager.InvisibleAttributes.Add(attIdx);
 						}
 					}
 				}
@@ -175,16 +175,16 @@ namespace BRASATEC.ZaldeVia.Controls
 				return;
 			}
 
-			ListView.SelectedIndexCollection tmp = lvCondDisplay.SelectedIndices;
+			ListView.SelectedIndexCollection selectedIndices = lvCondDisplay.SelectedIndices;
 
-			if(tmp.Count == 1)
+			if(selectedIndices.Count == 1)
 			{
 				res = MessageBox.Show("Delete the selected item?", "Lighthouse Studio", 
 					MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			}
-			else if(tmp.Count > 1)
+			else if(selectedIndices.Count > 1)
 			{
-				res = MessageBox.Show("Delete all " + tmp.Count + " selected items?", "Lighthouse Studio", 
+				res = MessageBox.Show("Delete all " + selectedIndices.Count + " selected items?", "Lighthouse Studio", 
 					MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			}
 
@@ -202,20 +202,20 @@ namespace BRASATEC.ZaldeVia.Controls
 		/// </summary>
 		private void cmdCondDisplayEditTable_Click(object sender, EventArgs e)
 		{
-			ListView.SelectedIndexCollection tmp = lvCondDisplay.SelectedIndices;
+			ListView.SelectedIndexCollection selectedIndices = lvCondDisplay.SelectedIndices;
 
-			if(tmp.Count == 1)
+			if(selectedIndices.Count == 1)
 			{
 				Save();
 				LoadAttributesTab();
 				AttributeManager oAttMgr = CreateAttributeManagerFromUI();
-				ICondRel oCondRel = Exercise.AttributeListManager.CondRelManager[tmp[0]].Clone();
+				ICondRel oCondRel = Exercise.AttributeListManager.CondRelManager[selectedIndices[0]].Clone();
 				for(int attIdx=0; attIdx<oCondRel.AttributeCount; attIdx++)
 				{
-					int q = oCondRel.GetAttributeIndex(attIdx);
+					int attributeIndex = oCondRel.GetAttributeIndex(attIdx);
 					// Any attribute in the table that now has no levels blocks editing, because
 					// the table cannot show rows for it.
-					if (oAttMgr[q].LevelCount == 0)
+					if (oAttMgr[attributeIndex].LevelCount == 0)
 					{
 						MessageBox.Show("Attribute \"" + oAttMgr[oCondRel.GetAttributeIndex(attIdx)].DisplayText +
 									   "\" does not have any levels defined or is the Summed Pricing Attribute.  Please define levels for this attribute before editing the conditional display.  The Summed Pricing Attribute cannot be used in conditional display.",
@@ -224,14 +224,14 @@ namespace BRASATEC.ZaldeVia.Controls
 					}
 				}
 
-				using(var tmpDlg = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.AcbcEditConditionalRelationshipTableForm { 
+				using(var tableForm = new BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms.AcbcEditConditionalRelationshipTableForm { 
 					Text = "Edit Conditional Display Table",
 				})
 				{
-					tmpDlg.Initialize(GlobalVariablesSingleton.Study, oAttMgr, Exercise, oCondRel);
-					if (tmpDlg.ShowDialog(this) == DialogResult.OK)
+					tableForm.Initialize(GlobalVariablesSingleton.Study, oAttMgr, Exercise, oCondRel);
+					if (tableForm.ShowDialog(this) == DialogResult.OK)
 					{
-						Exercise.AttributeListManager.CondRelManager[tmp[0]] = tmpDlg.ConditionalRelationship;
+						Exercise.AttributeListManager.CondRelManager[selectedIndices[0]] = tableForm.ConditionalRelationship;
 					}
 				}
 			}
@@ -302,11 +302,10 @@ namespace BRASATEC.ZaldeVia.Controls
 
 		private void cmdCondDisplayQuickPrint_Click(object sender, EventArgs e)
 		{
-			var tmpDlg = new PrintStudySettingsForm(_dialogService, _licenseManager);
-			Form tmp_frm = this.FindForm();
+			var printSettingsForm = new PrintStudySettingsForm(_dialogService, _licenseManager);
 
-			tmpDlg.QuickPrint("Conditional Relationships", GlobalVariablesSingleton.Study, this);
-			tmpDlg.Close();
+			printSettingsForm.QuickPrint("Conditional Relationships", GlobalVariablesSingleton.Study, this);
+			printSettingsForm.Close();
 		}
 
 		private void cmdEditLevelPricesText_Click(object sender, EventArgs e)
@@ -315,18 +314,18 @@ namespace BRASATEC.ZaldeVia.Controls
 			// changes only when the editor reports a modification.
 			if (dgvLevelPrices.CurrentCell != null && dgvLevelPrices.CurrentCell.RowIndex >= 0 && dgvLevelPrices.CurrentCell.ColumnIndex > 0)
 			{
-				using(SyntaxEditorForm tmpDlg = new SyntaxEditorForm {
+				using(SyntaxEditorForm editorForm = new SyntaxEditorForm {
 					HtmlToolBar = false,
 					EditText = (string)dgvLevelPrices.CurrentCell.Value,
 					Language = GlobalVariablesSingleton.HtmlLanguage,
 					HelpContextId = this.HelpContextId,
 				})
 				{
-					if (JintMethods.ShowDialog((IJintControlProviderForm)tmpDlg, this) == DialogResult.OK)
+					if (JintMethods.ShowDialog((IJintControlProviderForm)editorForm, this) == DialogResult.OK)
 					{
-						if (tmpDlg.Modified)
+						if (editorForm.Modified)
 						{
-							dgvLevelPrices.CurrentCell.Value = tmpDlg.EditText;
+							dgvLevelPrices.CurrentCell.Value = editorForm.EditText;
 						}
 					}
 				}
@@ -394,7 +393,6 @@ namespace BRASATEC.ZaldeVia.Controls
 				bool bHasAnyRuns = RespondentsDataTable.ActiveRespondentsDataTable.HasAnyRunsForExercise(Exercise.Name);
 				cell = ((DataGridViewIndexableComboBoxCell)((System.Windows.Forms.DataGridViewComboBoxEditingControl)sender).EditingControlDataGridView.CurrentCell);
 				int row = cell.RowIndex;
-				int idx = row;
 				int newSelIdx = ((System.Windows.Forms.DataGridViewComboBoxEditingControl)sender).SelectedIndex;
 				int col = cell.ColumnIndex;
 				switch (col)
@@ -405,7 +403,7 @@ namespace BRASATEC.ZaldeVia.Controls
 						// Update the Level Prices tab
 						// Also update other combo boxes that can't be active at the same time...
 						// Assumes one and only one of the following lists is available at any time...list, text, lin. num., log. num., summed
-						int iCurSelIdx = m_oCurLevelComboIdx[idx];	// keeps track of the previously selected index based on rows
+						int iCurSelIdx = m_oCurLevelComboIdx[row];	// keeps track of the previously selected index based on rows
 						// Re-selecting the same entry would otherwise prompt and delete runs for
 						// no change.
 						if (newSelIdx == iCurSelIdx)
@@ -474,13 +472,13 @@ namespace BRASATEC.ZaldeVia.Controls
 						}
 						// The remembered index is updated only after the prompt has been accepted.
 						// This makes it the "previous" value the next time the combo changes.
-						m_oCurLevelComboIdx[idx] = newSelIdx;
+						m_oCurLevelComboIdx[row] = newSelIdx;
 						cell.Value = newSelIdx;
 						UpdateAttributeSettingsForRow(cell.RowIndex);   // update the specify level text boxes to be blank or some value... may enable/disable certain text box
 						// Changing the level list can reset the BYO cell, so the tracked BYO index
 						// is refreshed here to stop the next BYO change being compared against a
 						// stale value.
-						m_oCurByoComboIdx[idx] = (int)dgvAttributes[4, cell.RowIndex].Value;	// update on change of level list also
+						m_oCurByoComboIdx[row] = (int)dgvAttributes[4, cell.RowIndex].Value;	// update on change of level list also
 						// If changing attribute level, we might need to show a different level of the Level Price grid...
 						SaveLevelPricesGrid();
 						UpdateLevelPricesNumLevs(cell.RowIndex);	// specify attribute combo index to reset proper value...
@@ -488,7 +486,7 @@ namespace BRASATEC.ZaldeVia.Controls
 						UpdateCondDisplay();
 						// The flags tell whether the attribute was, and is now, list-backed (index
 						// greater than 1).
-						UpdateAlternativeSpecificForNewLevelList(idx, iCurSelIdx > 1, newSelIdx > 1, (string)dgvAttributes[1, row].EditedFormattedValue);
+						UpdateAlternativeSpecificForNewLevelList(row, iCurSelIdx > 1, newSelIdx > 1, (string)dgvAttributes[1, row].EditedFormattedValue);
 						// See if a notice is needed for Constructed List context
 						if (newSelIdx >= 2)
 						{
@@ -510,7 +508,7 @@ namespace BRASATEC.ZaldeVia.Controls
 						break;
 					case 4:
 						// Include In BYO Combo...
-						int iCurByoIdx = m_oCurByoComboIdx[idx];  // keeps track of the previously selected index based on rows
+						int iCurByoIdx = m_oCurByoComboIdx[row];  // keeps track of the previously selected index based on rows
 						// As with the level list, an unchanged selection does nothing.
 						if (newSelIdx == iCurByoIdx)
 						{
@@ -534,7 +532,7 @@ namespace BRASATEC.ZaldeVia.Controls
 							RespondentsDataTable.ActiveRespondentsDataTable.DeleteSimulations(Exercise.Name, this._dialogService);
 							RespondentsDataTable.ActiveRespondentsDataTable.DeleteUtilityRuns(Exercise.Name);
 						}
-						m_oCurByoComboIdx[idx] = newSelIdx;
+						m_oCurByoComboIdx[row] = newSelIdx;
 						break;
 				}
 
@@ -690,10 +688,10 @@ namespace BRASATEC.ZaldeVia.Controls
 			bool bRetVal = !string.IsNullOrWhiteSpace(text);
 			if (bRetVal)
 			{
-				double test;
-				if (double.TryParse(text, out test))
+				double value;
+				if (double.TryParse(text, out value))
 				{
-					bRetVal = (test == 0);
+					bRetVal = (value == 0);
 				}
 				else
 				{
@@ -780,8 +778,8 @@ namespace BRASATEC.ZaldeVia.Controls
 							   "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
-			string attName = this.m_oCurAttListComboItem.ToString();
-			PredefinedList curParentList = ListManager.GetParentListByName(attName);
+			string listName = this.m_oCurAttListComboItem.ToString();
+			PredefinedList curParentList = ListManager.GetParentListByName(listName);
 			if (curParentList == null)
 			{
 				MessageBox.Show("No parent is defined for the specified attribute list.",
@@ -790,7 +788,7 @@ namespace BRASATEC.ZaldeVia.Controls
 			}
 			if (curParentList.Any(l => l == null))
 			{
-				var msg = (curParentList.Name == attName) ? "The attribute list contains a null value." : "The attribute parent list contains a null value.";
+				var msg = (curParentList.Name == listName) ? "The attribute list contains a null value." : "The attribute parent list contains a null value.";
 				MessageBox.Show(msg, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}

@@ -13,46 +13,45 @@ namespace BRASATEC.ZaldeVia.Controls
 		{
 			// Rebuilt from scratch so it holds one entry per attribute row.
 			m_oCurLevelComboIdx.Clear();
-			for (int i = 0, loopTo = dgvAttributes.RowCount - 1; i <= loopTo; i++)
+			for (int i = 0, lastRow = dgvAttributes.RowCount - 1; i <= lastRow; i++)
 				m_oCurLevelComboIdx.Add((int)dgvAttributes[1, i].Value);
 		}
 
 		private void UpdateLevelPricesNumLevs(int lRow)
 		{
-			int ii = lRow;
             // A value below 2 in the list column clears the prices instead of sizing them.
             if ((int)dgvAttributes[1, lRow].Value >= 2)
             {
                 string strAttCatListName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).FormattedValue.ToString();
-                var parentListObj = ListManager.GetParentListByName(strAttCatListName);
-                List<string> colCurPrices = (List<string>)m_colLevelPrices[ii];
+                var levelList = ListManager.GetParentListByName(strAttCatListName);
+                List<string> levelPrices = (List<string>)m_colLevelPrices[lRow];
 
-                if (parentListObj != null)
+                if (levelList != null)
 				{
 					// Trims or pads this attribute's prices to the level count of its chosen list;
 					// new levels get empty prices so existing prices keep their positions.
-					if (colCurPrices.Count > parentListObj.Count)
-						colCurPrices.RemoveRange(parentListObj.Count, colCurPrices.Count - parentListObj.Count);
+					if (levelPrices.Count > levelList.Count)
+						levelPrices.RemoveRange(levelList.Count, levelPrices.Count - levelList.Count);
 					else
 					{
-						string[] strTemp = new string[parentListObj.Count - colCurPrices.Count];
-                        for (var i = 0; i < strTemp.Length; i++)
-                            strTemp[i] = "";
-						colCurPrices.AddRange(strTemp);
+						string[] emptyPrices = new string[levelList.Count - levelPrices.Count];
+                        for (var i = 0; i < emptyPrices.Length; i++)
+                            emptyPrices[i] = "";
+						levelPrices.AddRange(emptyPrices);
 					}
 				}
 				else
-					colCurPrices.Clear();
+					levelPrices.Clear();
 			}
 			else
-				((List<string>)m_colLevelPrices[ii]).Clear();
+				((List<string>)m_colLevelPrices[lRow]).Clear();
 		}
 
 		private void UpdateLevelPricesCombo()
 		{
 			cboLevelPrices.Items.Clear();
 			int iSelIdx = -1;
-			for (int i = 0, loopTo = dgvAttributes.RowCount - 1; i <= loopTo; i++)
+			for (int i = 0, lastRow = dgvAttributes.RowCount - 1; i <= lastRow; i++)
 			{
 				string strName = dgvAttributes[0, i].Value.ToString();
 				cboLevelPrices.Items.Add(strName);
@@ -75,35 +74,35 @@ namespace BRASATEC.ZaldeVia.Controls
 			// levels.
 			dgvLevelPrices.RowCount = 0;
 			cmdEditLevelPricesText.Enabled = false;
-			int i = m_lLevelPricesAttIdx;
-			if (i >= 0)
+			int attIdx = m_lLevelPricesAttIdx;
+			if (attIdx >= 0)
 			{
-				int ii = i;
+				int ii = attIdx;
                 string strAttCatListName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, ii]).FormattedValue.ToString();
-                var parentListObj = ListManager.GetParentListByName(strAttCatListName);
-                if (parentListObj != null)
+                var levelList = ListManager.GetParentListByName(strAttCatListName);
+                if (levelList != null)
 				{
-					dgvLevelPrices.RowCount = parentListObj.Count;
+					dgvLevelPrices.RowCount = levelList.Count;
 					if (dgvLevelPrices.RowCount > 0)
 						cmdEditLevelPricesText.Enabled = true;
 					ii = 0;
-					var loopTo = parentListObj.Count - 1;
-					while (ii <= loopTo)
+					var lastLevel = levelList.Count - 1;
+					while (ii <= lastLevel)
 					{
 						dgvLevelPrices.Rows[ii].HeaderCell.Value = (ii + 1).ToString();
-						dgvLevelPrices[0, ii].Value = parentListObj[ii].FriendlyLabelOrDisplayTextIfNone;
+						dgvLevelPrices[0, ii].Value = levelList[ii].FriendlyLabelOrDisplayTextIfNone;
 					ii += 1;
 					}
 					dgvLevelPrices.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
 				}
 				// Prices are written by level index, so they rely on UpdateLevelPricesNumLevs
 				// having sized this list to the level count.
-				List<string> colCurPrices = (List<string>)m_colLevelPrices[i];
+				List<string> levelPrices = (List<string>)m_colLevelPrices[attIdx];
 				ii = 0;
-				var loopTo1 = colCurPrices.Count - 1;
-				while (ii <= loopTo1)
+				var lastPrice = levelPrices.Count - 1;
+				while (ii <= lastPrice)
 				{
-					dgvLevelPrices[1, ii].Value = colCurPrices[ii];
+					dgvLevelPrices[1, ii].Value = levelPrices[ii];
 				ii += 1;
 				}
 			}
@@ -114,10 +113,9 @@ namespace BRASATEC.ZaldeVia.Controls
 			int iNewCount = dgvAttributes.RowCount;
 			if (iNewCount < m_colLevelPrices.Count)
 			{
-				var loopTo = m_colLevelPrices.Count - 1;
 				// Removes from the end backwards so each index stays valid as the list shrinks,
 				// leaving one price list per attribute row.
-				for (int i = loopTo; i >= iNewCount; i += -1)
+				for (int i = m_colLevelPrices.Count - 1; i >= iNewCount; i--)
 					m_colLevelPrices.RemoveAt(i);
 			}
 
@@ -125,8 +123,7 @@ namespace BRASATEC.ZaldeVia.Controls
 			{
 				// Starting one above the current count still adds exactly the missing number of
 				// lists: from 2 lists to 5 rows, i runs 3, 4, 5 and adds three.
-				var loopTo1 = m_colLevelPrices.Count + 1;
-				for (int i = loopTo1; i <= iNewCount; i++)
+				for (int i = m_colLevelPrices.Count + 1; i <= iNewCount; i++)
 					m_colLevelPrices.Add(new List<string>());
 			}
 		}

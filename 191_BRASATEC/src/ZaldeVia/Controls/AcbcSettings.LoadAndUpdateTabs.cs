@@ -33,7 +33,7 @@ namespace BRASATEC.ZaldeVia.Controls
             dgvAttributes.EditMode = DataGridViewEditMode.EditOnEnter;
 
             {
-                var withBlock = new DataGridViewTextBoxColumn()
+                var column = new DataGridViewTextBoxColumn()
                 {
                     CellTemplate = new DataGridViewTextBoxCell(),
                     HeaderText = "Attribute",
@@ -41,58 +41,58 @@ namespace BRASATEC.ZaldeVia.Controls
                     Width = 184,
                     SortMode = DataGridViewColumnSortMode.NotSortable
                 };
-                withBlock.DefaultCellStyle.BackColor = SystemColors.ButtonFace;
-                dgvAttributes.Columns.Add(withBlock);
+                column.DefaultCellStyle.BackColor = SystemColors.ButtonFace;
+                dgvAttributes.Columns.Add(column);
             }
 
             {
-                var withBlock = new DataGridViewIndexableComboBoxColumn()
+                var column = new DataGridViewIndexableComboBoxColumn()
                 {
                     HeaderText = "List of Levels",
                     Width = 184,
                     DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing
                 };
-                dgvAttributes.Columns.Add(withBlock);
+                dgvAttributes.Columns.Add(column);
             }
 
             {
-                var withBlock = new DataGridViewIndexableComboBoxColumn()
+                var column = new DataGridViewIndexableComboBoxColumn()
                 {
                     HeaderText = "Sequence Order",
                     Width = 92,
                     DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing
                 };
-                dgvAttributes.Columns.Add(withBlock);
+                dgvAttributes.Columns.Add(column);
             }
 
             {
-                var withBlock = new DataGridViewIndexableComboBoxColumn()
+                var column = new DataGridViewIndexableComboBoxColumn()
                 {
                     HeaderText = "Preference Order",
                     Width = 92,
                     DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing
                 };
-                dgvAttributes.Columns.Add(withBlock);
+                dgvAttributes.Columns.Add(column);
             }
 
             {
-                var withBlock = new DataGridViewIndexableComboBoxColumn()
+                var column = new DataGridViewIndexableComboBoxColumn()
                 {
                     HeaderText = "Include In BYO",
                     Width = 92,
                     DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing
                 };
-                dgvAttributes.Columns.Add(withBlock);
+                dgvAttributes.Columns.Add(column);
             }
 
             {
-                var withBlock = new DataGridViewIndexableComboBoxColumn()
+                var column = new DataGridViewIndexableComboBoxColumn()
                 {
                     HeaderText = "Include In Must Haves and Unacceptables",
                     Width = 92,
                     DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing
                 };
-                dgvAttributes.Columns.Add(withBlock);
+                dgvAttributes.Columns.Add(column);
             }
 
             // The grid starts empty and disabled until an attribute list is chosen.
@@ -113,7 +113,7 @@ namespace BRASATEC.ZaldeVia.Controls
             dgvLevelPrices.SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
 
             {
-                var withBlock = new DataGridViewTextBoxColumn()
+                var column = new DataGridViewTextBoxColumn()
                 {
                     CellTemplate = new DataGridViewTextBoxCell(),
                     HeaderText = "Level",
@@ -121,18 +121,18 @@ namespace BRASATEC.ZaldeVia.Controls
                     Width = 400,
                     SortMode = DataGridViewColumnSortMode.NotSortable
                 };
-                withBlock.DefaultCellStyle.BackColor = SystemColors.ButtonFace;
-                dgvLevelPrices.Columns.Add(withBlock);
+                column.DefaultCellStyle.BackColor = SystemColors.ButtonFace;
+                dgvLevelPrices.Columns.Add(column);
             }
             {
-                var withBlock = new DataGridViewTextBoxColumn()
+                var column = new DataGridViewTextBoxColumn()
                 {
                     CellTemplate = new DataGridViewTextBoxCell(),
                     HeaderText = "Component Prices",
                     Width = 100,
                     SortMode = DataGridViewColumnSortMode.NotSortable
                 };
-                dgvLevelPrices.Columns.Add(withBlock);
+                dgvLevelPrices.Columns.Add(column);
             }
 
             dgvLevelPrices.RowCount = 0;
@@ -232,8 +232,6 @@ namespace BRASATEC.ZaldeVia.Controls
 
             for (int ii = 0; ii < Exercise.AttributeListManager.Attributes.Count; ii++)
             {
-                int iLoopRow = ii;
-
                 var oAttrInGeneralMgr = Exercise.AttributeListManager.Attributes[ii];
 
                 // set which level list to use
@@ -242,30 +240,30 @@ namespace BRASATEC.ZaldeVia.Controls
                 {
                     case Modules.AcbcAttributeType.Normal:
                         {
-                            var oAattMgrAcbcAttr = (BRASATEC.ZaldeVia.Classes.AcbcAttribute)oAttrInGeneralMgr;
+                            var acbcAttribute = (BRASATEC.ZaldeVia.Classes.AcbcAttribute)oAttrInGeneralMgr;
 
                             // move select index over by 2 to account for the blank and summed pricing entries in the list
-                            int lListComboIdx = LevelListNameToComboIdx(oAattMgrAcbcAttr.LevelListName);
-                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.ListOfLevels, iLoopRow]).Value = lListComboIdx >= 0 ? 2 + lListComboIdx : 0;
-                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.SequenceOrder, iLoopRow]).Value =  SequenceOrderToComboIdx(oAattMgrAcbcAttr.SequenceOrder);
+                            int lListComboIdx = LevelListNameToComboIdx(acbcAttribute.LevelListName);
+                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.ListOfLevels, ii]).Value = lListComboIdx >= 0 ? 2 + lListComboIdx : 0;
+                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.SequenceOrder, ii]).Value =  SequenceOrderToComboIdx(acbcAttribute.SequenceOrder);
 
-                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.PreferenceOrder, iLoopRow]).Value = PreferenceOrderToComboIdx(oAattMgrAcbcAttr.PreferenceOrder);
+                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.PreferenceOrder, ii]).Value = PreferenceOrderToComboIdx(acbcAttribute.PreferenceOrder);
 
-                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.IncludeInByo, iLoopRow]).Value = Modules.EYesNo.BooleanToYesNoOption(oAattMgrAcbcAttr.IncludeInByo);
+                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.IncludeInByo, ii]).Value = Modules.EYesNo.BooleanToYesNoOption(acbcAttribute.IncludeInByo);
 
-                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.IncludeInMustHavesUnacceptables, iLoopRow]).Value = Modules.EYesNo.BooleanToYesNoOption(oAattMgrAcbcAttr.IncludeInMustHavesUnacceptables);
+                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.IncludeInMustHavesUnacceptables, ii]).Value = Modules.EYesNo.BooleanToYesNoOption(acbcAttribute.IncludeInMustHavesUnacceptables);
                             break;
                         }
                     case Modules.AcbcAttributeType.SummedPrice:
                         {
-                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.ListOfLevels, iLoopRow]).Value = 1;
-                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[5, iLoopRow]).ToolTipText =
+                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.ListOfLevels, ii]).Value = 1;
+                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.IncludeInMustHavesUnacceptables, ii]).ToolTipText =
                                 SummedPriceCellTip;
                             break;
                         }
                     default:
                         {
-                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.ListOfLevels, iLoopRow]).Value = 0;
+                            ((DataGridViewIndexableComboBoxCell)dgvAttributes[(int)AcbcAttributeColumn.ListOfLevels, ii]).Value = 0;
 
                             break;
                         }
@@ -344,29 +342,29 @@ namespace BRASATEC.ZaldeVia.Controls
 
         private void LoadPricingTab()
         {
-            var oSpOrg = Exercise.AttributeListManager.SummedPricing;
+            var summedPricing = Exercise.AttributeListManager.SummedPricing;
 
             // set all fields
-            ctlBasePrice.Text = oSpOrg.BasePrice;
-            ctlPriceVariationAbove.Text = oSpOrg.PriceVariationAbove;
-            ctlPriceVariationBelow.Text = oSpOrg.PriceVariationBelow;
-            ctlPriceRounding.Text = oSpOrg.PriceRounding;
-            ctlAddToRounded.Text = oSpOrg.AddToRounded;
-            ctlPriceUnacceptableBegin.Text = oSpOrg.PriceUnacceptableBegin.ToString();
-            ctlPriceUnacceptableLabel.Text = oSpOrg.PriceUnacceptableLabel;
-            ctlCurrencySymbol.Text = oSpOrg.CurrencySymbol;
+            ctlBasePrice.Text = summedPricing.BasePrice;
+            ctlPriceVariationAbove.Text = summedPricing.PriceVariationAbove;
+            ctlPriceVariationBelow.Text = summedPricing.PriceVariationBelow;
+            ctlPriceRounding.Text = summedPricing.PriceRounding;
+            ctlAddToRounded.Text = summedPricing.AddToRounded;
+            ctlPriceUnacceptableBegin.Text = summedPricing.PriceUnacceptableBegin.ToString();
+            ctlPriceUnacceptableLabel.Text = summedPricing.PriceUnacceptableLabel;
+            ctlCurrencySymbol.Text = summedPricing.CurrencySymbol;
 
-            cboCurrencySymbolPosition.SelectedIndex = CurrencySymbolPositionToComboIdx(oSpOrg.CurrencySymbolPosition);
+            cboCurrencySymbolPosition.SelectedIndex = CurrencySymbolPositionToComboIdx(summedPricing.CurrencySymbolPosition);
 
-            ctlThousandsSeparator.Text = oSpOrg.ThousandsSeparator;
-            chkShowDecimals.Checked = oSpOrg.ShowDecimals;
-            ctlDecimalSeparator.Text = oSpOrg.DecimalSeparator;
-            ctlNumDecimals.Text = oSpOrg.NumDecimals;
+            ctlThousandsSeparator.Text = summedPricing.ThousandsSeparator;
+            chkShowDecimals.Checked = summedPricing.ShowDecimals;
+            ctlDecimalSeparator.Text = summedPricing.DecimalSeparator;
+            ctlNumDecimals.Text = summedPricing.NumDecimals;
 
-            chkUsePriceInUnacceptables.Checked = oSpOrg.UsePriceInUnacceptables;
+            chkUsePriceInUnacceptables.Checked = summedPricing.UsePriceInUnacceptables;
 
-            ctlPriceUnacceptableBegin.Text = oSpOrg.PriceUnacceptableBegin.ToString();
-            ctlPriceUnacceptableLabel.Text = oSpOrg.PriceUnacceptableLabel;
+            ctlPriceUnacceptableBegin.Text = summedPricing.PriceUnacceptableBegin.ToString();
+            ctlPriceUnacceptableLabel.Text = summedPricing.PriceUnacceptableLabel;
 
             // Refills the level prices combo after the fields are loaded.
             UpdateLevelPricesCombo();
@@ -447,23 +445,23 @@ namespace BRASATEC.ZaldeVia.Controls
 
             // m_lLevelPricesAttIdx of -1 means no attribute's prices are shown, so there is
             // nothing to save.
-            var oAttrPriceArray = (List<string>)m_colLevelPrices[m_lLevelPricesAttIdx];
+            var levelPrices = (List<string>)m_colLevelPrices[m_lLevelPricesAttIdx];
 
             // The price list is rebuilt with one trimmed entry per grid row, empty cells giving
             // "", so entry i always belongs to level row i.
-            oAttrPriceArray.Clear();
+            levelPrices.Clear();
             for (int ii = 0; ii < dgvLevelPrices.RowCount; ii++)
             {
-                if (dgvLevelPrices[1, ii].Value != null)
+                if (dgvLevelPrices[COL_LEVEL_PRICE, ii].Value != null)
                 {
-                    string strPrice = dgvLevelPrices[1, ii].Value.ToString();
+                    string strPrice = dgvLevelPrices[COL_LEVEL_PRICE, ii].Value.ToString();
                     strPrice = strPrice.Trim();
 
-                    oAttrPriceArray.Add(strPrice);
+                    levelPrices.Add(strPrice);
                 }
                 else
                 {
-                    oAttrPriceArray.Add("");
+                    levelPrices.Add("");
                 }
             }
         }

@@ -76,10 +76,9 @@ namespace BRASATEC.ZaldeVia.Controls
                     oAcbcAttribute.IncludeInMustHavesUnacceptables = EYesNo.YesNoOptionToBoolean(iCmbVal);
 
                     //level
-                    int iAtt                    = i;
                     // Level prices are looked up by grid row index, so m_colLevelPrices must hold
                     // one entry per attribute row in the same order.
-                    oAcbcAttribute.LevelPrices       = (List<String>)this.m_colLevelPrices[iAtt];
+                    oAcbcAttribute.LevelPrices       = (List<String>)this.m_colLevelPrices[i];
 
                     oAmNew.Attributes.Add(oAcbcAttribute);
                 }
@@ -140,12 +139,12 @@ namespace BRASATEC.ZaldeVia.Controls
         /// </summary>
         private void SaveAltSpecTab()
         {
-            var dc = (BRASATEC.Desktop.Wpf.AltSpecRules.AltSpecRulesViewModel)this.altSpecRulesGrid.DataContext;
+            var rulesViewModel = (BRASATEC.Desktop.Wpf.AltSpecRules.AltSpecRulesViewModel)this.altSpecRulesGrid.DataContext;
             // The rules are converted only when the grid reports edits, so an untouched tab does
             // not overwrite the stored rules.
-            if (dc != null && dc.IsDirty)
+            if (rulesViewModel != null && rulesViewModel.IsDirty)
             {
-                this.Exercise.AlternativeSpecificManager.Rules = dc.ToModel(this.Exercise.AttributeInfo);
+                this.Exercise.AlternativeSpecificManager.Rules = rulesViewModel.ToModel(this.Exercise.AttributeInfo);
             }
         }
 
@@ -235,8 +234,8 @@ namespace BRASATEC.ZaldeVia.Controls
                         this.tabSettings.SelectTab(0);
                         this.dgvAttributes.CurrentCell = this.dgvAttributes[COL_SEQUENCE_ORDER, iCurAttribute];
                         this.dgvAttributes.Focus();
-                        string sAttName = ComboIdxToLevelListName(iVal);
-                        MessageBox.Show("Level List '" + sAttName + "': Preference Order cannot be specified when the Sequence Order is set to 'None'.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        string levelListName = ComboIdxToLevelListName(iVal);
+                        MessageBox.Show("Level List '" + levelListName + "': Preference Order cannot be specified when the Sequence Order is set to 'None'.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return false;
                     }
                 }
@@ -328,7 +327,6 @@ namespace BRASATEC.ZaldeVia.Controls
                     int iVal    = iCmbVal - 2;
                     if (iVal >= 0)
                     {
-                        int iAtt                    = i;
                         NumericValidator oValidator = new NumericValidator();
                         // Blank level prices are allowed and also skipped below; decimals,
                         // negatives and script are accepted.
@@ -336,17 +334,17 @@ namespace BRASATEC.ZaldeVia.Controls
                         oValidator.AllowDecimal     = true;
                         oValidator.AllowNegative    = true;
                         oValidator.AllowScript      = true;
-                        List<String> sLevelPrices   = (List<String>)m_colLevelPrices[iAtt];
+                        List<String> sLevelPrices   = (List<String>)m_colLevelPrices[i];
                         for (var j = 0; j < sLevelPrices.Count; j++)
                         {
                             if (sLevelPrices[j] != "")
                             {
-                                oValidator.Description  = "Attribute " + (iAtt + 1) + " Level " + (j + 1);                            
+                                oValidator.Description  = "Attribute " + (i + 1) + " Level " + (j + 1);                            
                                 oValidator.Text         = sLevelPrices[j];
                                 if (oValidator.Verify() == false)
                                 {
                                     this.tabSettings.SelectTab(1);
-                                    this.cboLevelPrices.SelectedIndex   = iAtt;
+                                    this.cboLevelPrices.SelectedIndex   = i;
                                     this.dgvLevelPrices.CurrentCell     = this.dgvLevelPrices[COL_LEVEL_PRICE, j];
                                     this.dgvLevelPrices.Focus();
                                     MessageBox.Show(oValidator.LastError, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -370,16 +368,15 @@ namespace BRASATEC.ZaldeVia.Controls
                         int iVal    = iCmbVal - 2;
                         if (iVal >= 0)
                         {
-                            int iAtt        = i;
                             oCell           = (DataGridViewIndexableComboBoxCell)this.dgvAttributes[COL_INCLUDE_IN_BYO, i];
                             iCmbVal         = (int)oCell.Value;
                             bool bIncl      = EYesNo.YesNoOptionToBoolean(iCmbVal);
                             // Attribute numbers in the message are the grid row plus 1.
-                            if (bIncl == false && Exercise.AttributeListManager.PriceAdjustments.UsesAtt(iAtt))
+                            if (bIncl == false && Exercise.AttributeListManager.PriceAdjustments.UsesAtt(i))
                             {
                                 this.tabSettings.SelectTab(1);
                                 this.cmdPriceAdjustments.Focus();
-                                MessageBox.Show("Attribute " + (iAtt + 1) + " cannot be involved in Price Adjustments because Include in BYO is set to 'No' for that attribute.  Please remove the price adjustments involving the attribute.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show("Attribute " + (i + 1) + " cannot be involved in Price Adjustments because Include in BYO is set to 'No' for that attribute.  Please remove the price adjustments involving the attribute.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 return false;
                             }
                         }
@@ -481,7 +478,7 @@ namespace BRASATEC.ZaldeVia.Controls
             if (lNumScreeners == 0 || iNumConceptsPerScreeningTask == 0)
                 iMaxProdsIntoTournymtConstraint = 500;
             else
-                iMaxProdsIntoTournymtConstraint = (int) (iNumConceptsPerScreeningTask * lNumScreeners);
+                iMaxProdsIntoTournymtConstraint = iNumConceptsPerScreeningTask * lNumScreeners;
             if (oValUpToTournament.VerifyLessThanOrEqual(iMaxProdsIntoTournymtConstraint) == false)
             {
                 this.tabSettings.SelectTab(4);
@@ -537,17 +534,17 @@ namespace BRASATEC.ZaldeVia.Controls
             //system must verify that only on displays of that type is allowed
             for (int i = 0; i < this.Exercise.AttributeListManager.CondRelManager.Count; i++)
             {
-                ConditionalDisplayAcbc sel                  = (ConditionalDisplayAcbc)this.Exercise.AttributeListManager.CondRelManager[i];
-                if (sel.DisplayAfterByo && sel.DisplayAfterByoPosition == ConditionalTextPosition.Attribute)
+                ConditionalDisplayAcbc condDisplay                  = (ConditionalDisplayAcbc)this.Exercise.AttributeListManager.CondRelManager[i];
+                if (condDisplay.DisplayAfterByo && condDisplay.DisplayAfterByoPosition == ConditionalTextPosition.Attribute)
                 {
-                    int iAttBeingReplaced                   = sel.ReplacedAttributeIdx;
+                    int iAttBeingReplaced                   = condDisplay.ReplacedAttributeIdx;
                     for (int j = i + 1; j < this.Exercise.AttributeListManager.CondRelManager.Count; j++)
                     {
-                        ConditionalDisplayAcbc sel2          = (ConditionalDisplayAcbc)this.Exercise.AttributeListManager.CondRelManager[j];
-                        if (sel2.DisplayAfterByo && sel2.DisplayAfterByoPosition == ConditionalTextPosition.Attribute)
+                        ConditionalDisplayAcbc laterCondDisplay          = (ConditionalDisplayAcbc)this.Exercise.AttributeListManager.CondRelManager[j];
+                        if (laterCondDisplay.DisplayAfterByo && laterCondDisplay.DisplayAfterByoPosition == ConditionalTextPosition.Attribute)
                         {
-                            int iAttBeingReplaced2      = sel2.ReplacedAttributeIdx;
-                            if (iAttBeingReplaced == iAttBeingReplaced2)
+                            int laterAttBeingReplaced      = laterCondDisplay.ReplacedAttributeIdx;
+                            if (iAttBeingReplaced == laterAttBeingReplaced)
                             {
                                 this.tabSettings.SelectTab(6);
                                 this.lvCondDisplay.SelectedItems.Clear();
@@ -566,19 +563,19 @@ namespace BRASATEC.ZaldeVia.Controls
 
             //every attribute that is not visible after the byo must be involved in a conditional display after the byo,
             //and that display must not replace the attribute's text
-            var byoAttReplacementSpec = this.Exercise.AttributeListManager.CondRelManager;
+            var condRelManager = this.Exercise.AttributeListManager.CondRelManager;
             // An invisible attribute must appear in some after-BYO display and must not be the one
             // that display replaces, because replaced attributes have to be visible.
-            foreach (int attIdx in byoAttReplacementSpec.InvisibleAttributes)
+            foreach (int attIdx in condRelManager.InvisibleAttributes)
             {
                 bool bInvolved = false;
-                for (int iDisplay = 0; iDisplay < byoAttReplacementSpec.Count; iDisplay++)
+                for (int iDisplay = 0; iDisplay < condRelManager.Count; iDisplay++)
                 {
-                    ConditionalDisplayAcbc sel = (ConditionalDisplayAcbc)byoAttReplacementSpec[iDisplay];
-                    if (sel.DisplayAfterByo && sel.GetContainsAttribute(attIdx))
+                    ConditionalDisplayAcbc condDisplay = (ConditionalDisplayAcbc)condRelManager[iDisplay];
+                    if (condDisplay.DisplayAfterByo && condDisplay.GetContainsAttribute(attIdx))
                     {
                         bInvolved = true;
-                        if (sel.IsAttributeBeingReplaced(attIdx))
+                        if (condDisplay.IsAttributeBeingReplaced(attIdx))
                         {
                             this.tabSettings.SelectTab(6);
                             this.cmdCondDisplayAttVisibility.Focus();
@@ -624,7 +621,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     // For a constructed list, row i is read by position from the parent predefined
                     // list; exclusive items may stay without a level list, every other non-summed
                     // row needs a combo value of 2 or more.
-                    if (bIsConstructed == false || (bIsConstructed == true && ((PredefinedList)oList)[(int)i].IsExclusive == false))
+                    if (bIsConstructed == false || (bIsConstructed == true && ((PredefinedList)oList)[i].IsExclusive == false))
                     {
                         // The &= keeps the first failure, and the loop condition stops at it.
                         retVal                  &= (iCmbVal - 2 >= 0);
@@ -686,8 +683,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     int iVal                                = iCmbVal - 2;
                     if (iVal >= 0)
                     {
-                        int iAtt                            = i;
-                        List<String> sLevelPrices           = (List<String>)m_colLevelPrices[iAtt];
+                        List<String> sLevelPrices           = (List<String>)m_colLevelPrices[i];
                         for (var j = 0; j < sLevelPrices.Count; j++)
                         {
                             if (sLevelPrices[j] != "")
@@ -702,10 +698,10 @@ namespace BRASATEC.ZaldeVia.Controls
                                     if (ScriptMethods.IsTaggedScript(sLevelPrices[j]))
                                     {
                                         this.tabSettings.SelectTab(1);
-                                        this.cboLevelPrices.SelectedIndex = iAtt;
+                                        this.cboLevelPrices.SelectedIndex = i;
                                         this.dgvLevelPrices.CurrentCell = this.dgvLevelPrices[COL_LEVEL_PRICE, j];
                                         this.dgvLevelPrices.FirstDisplayedScrollingRowIndex = j;
-                                        MessageBox.Show("Attribute " + (iAtt + 1) + " Level " + (j + 1) + " is not allowed to " +
+                                        MessageBox.Show("Attribute " + (i + 1) + " Level " + (j + 1) + " is not allowed to " +
                                                             "contain Valletec Script for Test Design.  A fixed value must be entered in " +
                                                             "order to use Test Design.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                         return false;

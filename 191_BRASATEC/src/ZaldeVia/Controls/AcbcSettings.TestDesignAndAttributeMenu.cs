@@ -66,15 +66,15 @@ namespace BRASATEC.ZaldeVia.Controls
 
                 // The exercise is cloned so that stripping conditional relationships, merged rows
                 // and calibration concepts leaves the user's exercise untouched.
-                var oExercise = (AcbcExercise)Exercise.Clone();
+                var oExercise = Exercise.Clone();
                 oExercise.AttributeListManager.CondRelManager.Clear();
                 oExercise.AttributeListManager.MergedRowManager.Clear();
                 oExercise.DesignParams.NumCalibs = 0; // never use cal concepts for test design
 
-                string sSet = "";
+                string nameError = "";
                 // The name is registered without verification because the clone reuses the
                 // exercise's existing name inside the cloned study.
-                GlobalVariablesSingleton.Study.NameManager.AddNameNoVerify(oExercise.Name, ENameType.Enum.EXERCISE, ref sSet);
+                GlobalVariablesSingleton.Study.NameManager.AddNameNoVerify(oExercise.Name, ENameType.Enum.EXERCISE, ref nameError);
                 GlobalVariablesSingleton.Study.AcbcManager.Add(oExercise);
 
                 // Question list insertion starts at position 2 of the cloned study.
@@ -94,13 +94,13 @@ namespace BRASATEC.ZaldeVia.Controls
                     // When prohibitions exist, a second copy with no prohibitions is added. Its
                     // attributes are then drawn by generated Perl field logic that skips
                     // prohibited combinations.
-                    string rowName = "";
-                    oNoProhibEx = (AcbcExercise)oExercise.Clone();
+                    string mangledName = "";
+                    oNoProhibEx = oExercise.Clone();
                     oNoProhibEx.AttributeListManager.Prohibitions.Clear();
                     // AddMangle yields a unique variant of the name in rowName, so both exercises
                     // can live in one study.
-                    GlobalVariablesSingleton.Study.NameManager.AddMangle(oNoProhibEx.Name, ENameType.Enum.EXERCISE, ref sSet, ref rowName);
-                    oNoProhibEx.Name = rowName;
+                    GlobalVariablesSingleton.Study.NameManager.AddMangle(oNoProhibEx.Name, ENameType.Enum.EXERCISE, ref nameError, ref mangledName);
+                    oNoProhibEx.Name = mangledName;
                     GlobalVariablesSingleton.Study.AcbcManager.Add(oNoProhibEx);
 
                     // Questions of the no-prohibition copy are appended after the existing ones,
@@ -137,11 +137,11 @@ namespace BRASATEC.ZaldeVia.Controls
                     ProhibitionManager oProhibitions = oExercise.AttributeListManager.Prohibitions;
                     // Only attributes that take part in some prohibition get generated logic;
                     // Distinct keeps one script per attribute.
-                    int[] oAttNames = oProhibitions.SelectMany(p => p.GetUsedAttributes()).Distinct().ToArray();
-                    var aszLines = new Dictionary<int, string>();
+                    int[] usedAttIdxs = oProhibitions.SelectMany(p => p.GetUsedAttributes()).Distinct().ToArray();
+                    var attScripts = new Dictionary<int, string>();
                     var oRespRecHelper = new AcbcRespRecHelper() { ExerciseName = oExercise.Name };
 
-                    foreach (int iAtt in oAttNames)
+                    foreach (int iAtt in usedAttIdxs)
                     {
                         int iLevelCount =
                             ((AcbcAttribute)oExercise.AttributeListManager.Attributes[iAtt]).LevelPrices
@@ -149,8 +149,8 @@ namespace BRASATEC.ZaldeVia.Controls
 
                         // Perl levels are 1-based, so 3 levels give (1..3), all marked usable at
                         // first.
-                        aszLines[iAtt] = "my @OriginalValues = (1.." + iLevelCount + ");\n";
-                        aszLines[iAtt] += "my %UseValues = map {$_ => 1} @OriginalValues;\n";
+                        attScripts[iAtt] = "my @OriginalValues = (1.." + iLevelCount + ");\n";
+                        attScripts[iAtt] += "my %UseValues = map {$_ => 1} @OriginalValues;\n";
                     }
 
                     foreach (Prohibition oProhibition in oProhibitions)
@@ -179,24 +179,24 @@ namespace BRASATEC.ZaldeVia.Controls
 
                             int iCurAtt, iCurLevel;
                             oProhibition.GetAttLev(i, out iCurAtt, out iCurLevel);
-                            aszLines[iCurAtt] += "if (" + szCond + ")\n{\n\tdelete $UseValues{'" + (iCurLevel + 1) +
+                            attScripts[iCurAtt] += "if (" + szCond + ")\n{\n\tdelete $UseValues{'" + (iCurLevel + 1) +
                                                  "'};\n}\n";
                         }
                     }
 
-                    foreach (int att in oAttNames)
+                    foreach (int attIdx in usedAttIdxs)
                     {
-                        string szLines = aszLines[att] + "my @Values = ();\n";
+                        string script = attScripts[attIdx] + "my @Values = ();\n";
                         // If the prohibitions delete every level, the script falls back to all
                         // original levels rather than having nothing to return.
-                        szLines += "if (keys %UseValues == 0)\n{\n\t@Values = @OriginalValues;\n}\n";
-                        szLines += "else\n{\n\t@Values = keys %UseValues;\n}\n";
-                        szLines += "if (@Values == 1)\n{\n\treturn $Values[0];\n}\n";
+                        script += "if (keys %UseValues == 0)\n{\n\t@Values = @OriginalValues;\n}\n";
+                        script += "else\n{\n\t@Values = keys %UseValues;\n}\n";
+                        script += "if (@Values == 1)\n{\n\treturn $Values[0];\n}\n";
                         // This picks a uniform random index in 0..$#Values; $#Values + 1 is the
                         // element count.
-                        szLines +=
+                        script +=
                             "return $Values[$BRASATEC::ZALDEVIA::Perltools::SystemRandom->Next(int($#Values + 1))];\n";
-                        oFieldLogic[oRespRecHelper.GetByoKey(att)] = new List<string> { szLines };
+                        oFieldLogic[oRespRecHelper.GetByoKey(attIdx)] = new List<string> { script };
                     }
                 }
 
@@ -207,32 +207,32 @@ namespace BRASATEC.ZaldeVia.Controls
                     testExercise.AttributeListManager.PrepareTestStudy(origStudy, GlobalVariablesSingleton.Study);
                 }
 
-                var verify = GlobalVariablesSingleton.Study.StudyVerify();
+                var verifyResults = GlobalVariablesSingleton.Study.StudyVerify();
                 var constructedListErrors = new ErrorQueryResultList();
                 // Only results that mention the test exercise as a whole word are kept. Others are
                 // discarded, except errors, which are collected as constructed-list errors
                 // for a separate prompt. The index is decremented after RemoveAt so no item is
                 // skipped.
-                for (int i = 0; i < verify.Count; ++i)
+                for (int i = 0; i < verifyResults.Count; ++i)
                 {
                     // The exercise name is used unescaped as a regex pattern, so regex
                     // metacharacters in a name change what matches.
-                    if (!Regex.IsMatch(verify[i].Message, @"\b" + oExercise.Name + @"\b"))
+                    if (!Regex.IsMatch(verifyResults[i].Message, @"\b" + oExercise.Name + @"\b"))
                     {
-                        if (verify[i].Type == ErrorQueryResultType.Error)
+                        if (verifyResults[i].Type == ErrorQueryResultType.Error)
                         {
-                            constructedListErrors.Add(verify[i]);
+                            constructedListErrors.Add(verifyResults[i]);
                         }
-                        verify.RemoveAt(i);
+                        verifyResults.RemoveAt(i);
                         --i;
                     }
                 }
                 // The error list allows continuing only when it holds warnings alone.
-                if (verify.GetErrorCount() > 0 || verify.GetWarningCount() > 0)
+                if (verifyResults.GetErrorCount() > 0 || verifyResults.GetWarningCount() > 0)
                 {
                     var errorListWindow = new ErrorListWindow();
-                    errorListWindow.Initialize(verify, verify.GetErrorCount() == 0, true);
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Show(errorListWindow, true) != true || verify.GetErrorCount() > 0)
+                    errorListWindow.Initialize(verifyResults, verifyResults.GetErrorCount() == 0, true);
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Show(errorListWindow, true) != true || verifyResults.GetErrorCount() > 0)
                     {
                         return;
                     }
@@ -273,17 +273,17 @@ namespace BRASATEC.ZaldeVia.Controls
 
                         // The file is deleted up front; a read-only file aborts with a message
                         // through the catch block.
-                        FileInfo fi = new FileInfo(outputFilename);
-                        if (fi.Exists)
+                        FileInfo fileInfo = new FileInfo(outputFilename);
+                        if (fileInfo.Exists)
                         {
-                            if (fi.IsReadOnly)
+                            if (fileInfo.IsReadOnly)
                             {
                                 throw new Exception(outputFilename +
                                                     " is marked read-only and cannot be overwritten.");
                             }
                             else
                             {
-                                fi.Delete();
+                                fileInfo.Delete();
                             }
                         }
                     }
@@ -310,23 +310,23 @@ namespace BRASATEC.ZaldeVia.Controls
                 var acbcTestDesign = new AcbcTestDesign(GlobalVariablesSingleton.Study);
                 var testDesignPath = GlobalVariablesSingleton.Study.GetLocalTestFolder(UploadType.LocalAcbcTestDesign);
 
-                using (TextProgressForm oForm = new TextProgressForm() { CancelEnable = true, ProgressBarStyle = ProgressBarStyle.Continuous })
+                using (TextProgressForm progressForm = new TextProgressForm() { CancelEnable = true, ProgressBarStyle = ProgressBarStyle.Continuous })
                 {
                     // The action runs under the progress form. Results are written through Invoke
                     // on the grid's control so that grid updates happen on its UI thread.
-                    oForm.Action = delegate ()
+                    progressForm.Action = delegate ()
                     {
                         acbcTestDesign.RunDesignTest(
                             Exercise.TestDesignSettings.Respondents,
                             oFieldLogic,
-                            testDesignPath, oForm, CancellationToken.None
+                            testDesignPath, progressForm, CancellationToken.None
                         );
                         // A cancel skips result computation, and the error check too.
-                        if (oForm.CheckForCancel())
+                        if (progressForm.CheckForCancel())
                         {
                             return;
                         }
-                        oCalcResults.fpGrid.Invoke((Action)(() => ComputeAndRecordTestResults(oForm, spreadWrapper,
+                        oCalcResults.fpGrid.Invoke((Action)(() => ComputeAndRecordTestResults(progressForm, spreadWrapper,
                             acbcTestDesign, testDesignPath, oExercise, oNoProhibEx)));
                         // Errors are checked only after results are recorded, so partial results
                         // are still filled in before the exception reaches the catch block.
@@ -336,7 +336,7 @@ namespace BRASATEC.ZaldeVia.Controls
                         }
                     };
 
-                    if (oForm.ShowDialog(this) != DialogResult.Cancel)
+                    if (progressForm.ShowDialog(this) != DialogResult.Cancel)
                     {
                         if (showTestDesignReport)
                         {
@@ -584,20 +584,20 @@ namespace BRASATEC.ZaldeVia.Controls
         /// <returns></returns>
         private ToolStripMenuItem BuildAttributeSubMenu(int column, Func<IEnumerable<int>> func)
         {
-            var parent = new ToolStripMenuItem("Set " + dgvAttributes.Columns[column].HeaderText + " To");
-            var column2 = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[column].CellTemplate;
-            for (int i = 0; i < column2.Items.Count; ++i)
+            var subMenu = new ToolStripMenuItem("Set " + dgvAttributes.Columns[column].HeaderText + " To");
+            var comboTemplate = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[column].CellTemplate;
+            for (int i = 0; i < comboTemplate.Items.Count; ++i)
             {
                 // Each combo item is a text/value pair, and the value is what gets assigned. Blank
                 // text is shown as "<Blank>" so the entry stays visible.
-                var pair = (KeyValuePair<string, int>)column2.Items[i];
-                var key = pair.Key;
-                if (string.IsNullOrWhiteSpace(key)) key = "<Blank>";
-                var name = new ToolStripMenuItem(key);
-                parent.DropDownItems.Add(name);
-                name.Click += (o, args) => mnuAttributesSubMenu_Click(column, pair.Value, func());
+                var pair = (KeyValuePair<string, int>)comboTemplate.Items[i];
+                var displayText = pair.Key;
+                if (string.IsNullOrWhiteSpace(displayText)) displayText = "<Blank>";
+                var menuItem = new ToolStripMenuItem(displayText);
+                subMenu.DropDownItems.Add(menuItem);
+                menuItem.Click += (o, args) => mnuAttributesSubMenu_Click(column, pair.Value, func());
             }
-            return parent;
+            return subMenu;
         }
     }
 }

@@ -233,19 +233,19 @@ namespace BRASATEC.ZaldeVia.Controls
     /// </summary>
     private static void Cholesky(int numRows, int numCols, double[,] dX)
     {
-      double[] oTemp = new double[numCols];
+      double[] projections = new double[numCols];
       double dSum;
       for (int col = 0; col < numCols; col++)
       {
         dSum = 0.0;
         // Projection coefficients are rebuilt for each column and are only valid for columns
         // before col.
-        Array.Clear(oTemp, 0, oTemp.Length);
+        Array.Clear(projections, 0, projections.Length);
         for (int i = 0; i < col; i++)
         {
           for (int j = 0; j < numRows; j++)
           {
-            oTemp[i] += dX[j, i] * dX[j, col];
+            projections[i] += dX[j, i] * dX[j, col];
           }
         }
 
@@ -253,7 +253,7 @@ namespace BRASATEC.ZaldeVia.Controls
         {
           for (int x = 0; x < col; x++)
           {
-            dX[y, col] -= dX[y, x] * oTemp[x];
+            dX[y, col] -= dX[y, x] * projections[x];
           }
         }
 
@@ -303,9 +303,9 @@ namespace BRASATEC.ZaldeVia.Controls
 
       // One extra slot in front of the attribute values, matching the index column that the copies
       // below skip over.
-      double[] priceValue = new double[numAttributes + 1];
+      double[] byoRow = new double[numAttributes + 1];
 
-      var lists = new List<double[]>();
+      var designRows = new List<double[]>();
       Task oTask;
 
       // START BYO TASK
@@ -320,19 +320,19 @@ namespace BRASATEC.ZaldeVia.Controls
       };
       for (int att = 0; att < numAttributes; att++)
       {
-        // Slot 0 of priceValue is left at zero so the BYO row lines up with design rows, whose
+        // Slot 0 of byoRow is left at zero so the BYO row lines up with design rows, whose
         // slot 0 holds the row index; attribute values start at slot 1.
-        priceValue[att + 1] = oTask.Responses[att];
+        byoRow[att + 1] = oTask.Responses[att];
         oTask.Concepts[0, att] = oTask.Responses[att];
       }
       oRespondent.AddTask(oTask);
-      lists.Add(priceValue);
+      designRows.Add(byoRow);
       // END BYO TASK
 
       // START CONCEPTS
       if (oRespRec.NotEmpty(oHelper.GetDesignKey(1)))
       {
-        lists.AddRange(oSerializer.Deserialize<double[][]>(oRespRec.Field<string>(oHelper.GetDesignKey(1))));
+        designRows.AddRange(oSerializer.Deserialize<double[][]>(oRespRec.Field<string>(oHelper.GetDesignKey(1))));
         for (int iterKey = 2; oRespRec.Table.Columns.Contains(oHelper.GetDesignKey(iterKey)) && (oRespRec.NotEmpty(oHelper.GetDesignKey(iterKey))); iterKey++)
         {
           double[][] iteratedDesign = oSerializer.Deserialize<double[][]>(oRespRec.Field<string>(oHelper.GetDesignKey(iterKey)));
@@ -348,15 +348,15 @@ namespace BRASATEC.ZaldeVia.Controls
           // Rows in each later design whose first value is below the current count replace rows at
           // that index; the loop assumes such rows come first and stops at the first row past
           // the end or when the design runs out.
-          while (pos < iteratedDesign.Length && iteratedDesign[pos][0] < lists.Count)
+          while (pos < iteratedDesign.Length && iteratedDesign[pos][0] < designRows.Count)
           {
-            lists[(int)iteratedDesign[pos][0]] = iteratedDesign[pos];
+            designRows[(int)iteratedDesign[pos][0]] = iteratedDesign[pos];
             pos++;
           }
 
           // Rows whose index is at or beyond the current count are appended in order, so their
-          // first value should equal their final position in lists.
-          lists.AddRange(iteratedDesign.Skip(pos));
+          // first value should equal their final position in designRows.
+          designRows.AddRange(iteratedDesign.Skip(pos));
         }
       }
       // END CONCEPTS
@@ -389,18 +389,18 @@ namespace BRASATEC.ZaldeVia.Controls
             // seenIndices is only filled when the seen column has a value, so a screener answer
             // without a matching seen list throws here.
             int seenIndex = seenIndices[conceptOnTask];
-            concepts.Add(lists[seenIndex]);
+            concepts.Add(designRows[seenIndex]);
           }
         }
 
         oTask.Responses = responses.ToArray();
         oTask.Concepts = new double[concepts.Count, numAttributes];
-        for (int index1 = 0, index2 = 0; index1 < concepts.Count; index1++, index2 += bytes)
+        for (int conceptIdx = 0, byteOffset = 0; conceptIdx < concepts.Count; conceptIdx++, byteOffset += bytes)
         {
           // Each stored concept row carries its index in slot 0, so the copy starts at byte offset
           // 8 (one double) and takes bytes bytes; e.g. with 5 attributes bytes should be 40,
           // filling one Concepts row per concept.
-          Buffer.BlockCopy(concepts[index1], 8, oTask.Concepts, index2, bytes);
+          Buffer.BlockCopy(concepts[conceptIdx], 8, oTask.Concepts, byteOffset, bytes);
         }
 
         oRespondent.AddTask(oTask);
@@ -411,7 +411,7 @@ namespace BRASATEC.ZaldeVia.Controls
       string sTournSeenKey = oHelper.GetTournamentSeenKey(1);
       string sChoseKey = oHelper.GetChoiceTaskKey(1);
 
-      int set = 1;
+      int tournamentSet = 1;
       while (oRespRec.Table.Columns.Contains(sTournSeenKey) && (oRespRec.NotEmpty(sTournSeenKey)))
       {
         int[] oConStrSeen = oRespRec.Field<string>(sTournSeenKey)
@@ -432,16 +432,16 @@ namespace BRASATEC.ZaldeVia.Controls
         // 1..Length throws.
         oTask.Responses[lChoice - 1] = 1.0;
 
-        for (int lCon = 0, index2 = 0; lCon < oConStrSeen.Length; lCon++, index2 += bytes)
+        for (int lCon = 0, byteOffset = 0; lCon < oConStrSeen.Length; lCon++, byteOffset += bytes)
         {
-          Buffer.BlockCopy(lists[oConStrSeen[lCon]], 8, oTask.Concepts, index2, bytes);
+          Buffer.BlockCopy(designRows[oConStrSeen[lCon]], 8, oTask.Concepts, byteOffset, bytes);
         }
 
         oRespondent.AddTask(oTask);
 
-        set++;
-        sTournSeenKey = oHelper.GetTournamentSeenKey(set);
-        sChoseKey = oHelper.GetChoiceTaskKey(set);
+        tournamentSet++;
+        sTournSeenKey = oHelper.GetTournamentSeenKey(tournamentSet);
+        sChoseKey = oHelper.GetChoiceTaskKey(tournamentSet);
       }
       // END TOURNAMENT
 
@@ -450,13 +450,13 @@ namespace BRASATEC.ZaldeVia.Controls
       {
         if (oRespRec.NotEmpty(oHelper.GetRejectedKey(i)))
         {
-          string key = oRespRec.Field<string>(oHelper.GetRejectedKey(i));
+          string rejectedJson = oRespRec.Field<string>(oHelper.GetRejectedKey(i));
           // Each rejected concept becomes its own one-concept screener task, and its single
           // response stays 0.0.
-          foreach (int concept in oSerializer.Deserialize<int[]>(key))
+          foreach (int concept in oSerializer.Deserialize<int[]>(rejectedJson))
           {
             oTask = new Task { Type = TaskType.Screener, Responses = new double[1], Concepts = new double[1, numAttributes] };
-            Buffer.BlockCopy(lists[concept], 8, oTask.Concepts, 0, bytes);
+            Buffer.BlockCopy(designRows[concept], 8, oTask.Concepts, 0, bytes);
             oRespondent.AddTask(oTask);
           }
         }
@@ -488,7 +488,7 @@ namespace BRASATEC.ZaldeVia.Controls
         }
 
         int cumRespondents = 0, cumResponses = 0, numResp = 0;
-        ACBCBuildFileWriter.BuildResult result = writer.EndBuild(false, ref cumRespondents, ref cumResponses, ref numResp, ref sReport);
+        ACBCBuildFileWriter.BuildResult buildResult = writer.EndBuild(false, ref cumRespondents, ref cumResponses, ref numResp, ref sReport);
 
         // A trailing period is removed when nothing usable was written, so the report reads as one
         // message.
@@ -504,7 +504,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
         // The temp build file is removed before throwing so failed builds do not leave files
         // behind; a failed delete is ignored so the report error still reaches the caller.
-        if (result == ACBCBuildFileWriter.BuildResult.BUILD_FAILED)
+        if (buildResult == ACBCBuildFileWriter.BuildResult.BUILD_FAILED)
         {
           try
           {
@@ -521,21 +521,21 @@ namespace BRASATEC.ZaldeVia.Controls
       var oTestDesignHelper = new TestDesignHelper(oCallback);
 
       double[] utilities = null;
-      double[] std = null;
+      double[] standardErrors = null;
       Dictionary<string, double> fits = null;
       string diagnostics = null;
 
-      LogitResult result2 = Logit.Estimate(buildFile, oTestDesignHelper, oTestDesignHelper, new ReportGridData(),
-        ref utilities, ref std, ref fits, ref diagnostics);
+      LogitResult logitResult = Logit.Estimate(buildFile, oTestDesignHelper, oTestDesignHelper, new ReportGridData(),
+        ref utilities, ref standardErrors, ref fits, ref diagnostics);
 
-      switch (result2)
+      switch (logitResult)
       {
         case LogitResult.SUCCESS:
         case LogitResult.ODD_POTENTIAL:
         case LogitResult.ODD_UNIQUE:
-          // Odd but finished estimates still return a result. The array returned is std, not
+          // Odd but finished estimates still return a result. The array returned is standardErrors, not
           // utilities.
-          return std;
+          return standardErrors;
 
         case LogitResult.ABORTED: // when user cancels logit estimation
         case LogitResult.ABORTED_ERROR:
@@ -614,10 +614,10 @@ namespace BRASATEC.ZaldeVia.Controls
           if (nNewNumAtts < nOldNumAtts)
           {
             // remove extra attributes from the list
-            for (int nCtr = nOldNumAtts - 1; nCtr >= nNewNumAtts; nCtr--)
+            for (int attIdx = nOldNumAtts - 1; attIdx >= nNewNumAtts; attIdx--)
             {
-              Exercise.AttributeListManager.PriceAdjustments.HandleRemoveAtt(nCtr);
-              Exercise.AttributeListManager.CondRelManager.HandleRemoveAtt(nCtr);
+              Exercise.AttributeListManager.PriceAdjustments.HandleRemoveAtt(attIdx);
+              Exercise.AttributeListManager.CondRelManager.HandleRemoveAtt(attIdx);
             }
           }
         }

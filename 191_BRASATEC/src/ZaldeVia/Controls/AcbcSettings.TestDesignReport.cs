@@ -58,10 +58,10 @@ namespace BRASATEC.ZaldeVia.Controls
             spreadWrapper.SetColWidth(0, 2);
             spreadWrapper.SetColWidth(1, 80);
 
-            var text = "This report tabulates how many times each level appeared within each test respondent’s core set of near-neighbor cards (prior to any additional replacement cards).\r\n" +
+            var reportNote = "This report tabulates how many times each level appeared within each test respondent’s core set of near-neighbor cards (prior to any additional replacement cards).\r\n" +
                        "BYO-selected levels are oversampled.  In general, we recommend each respondent see each level a minimum of 2 times and preferably 3 times (depending on how much precision you require at the individual level).\r\n" +
                        "Test respondents are sorted from those having the lowest minimum counts on any level to those who have the highest minimum counts.  Frequencies level is color-coded in red when less than 2 and yellow if 2.";
-            spreadWrapper.SetText(1, 1, text);
+            spreadWrapper.SetText(1, 1, reportNote);
             spreadWrapper.Spread.ActiveSheet.Cells[0, 0].CellType = new FarPoint.Win.Spread.CellType.TextCellType { Multiline = true, EnableSubEditor = false, Static = true, WordWrap = true };
             spreadWrapper.Spread.ActiveSheet.Cells[0, 0].VerticalAlignment = FarPoint.Win.Spread.CellVerticalAlignment.Top;
             spreadWrapper.Spread.ActiveSheet.Cells[0, 0].CellPadding = new FarPoint.Win.Spread.CellPadding(5, 5, 0, 0);
@@ -138,9 +138,7 @@ namespace BRASATEC.ZaldeVia.Controls
                         anySummedPriceWithIntervals = true;
                         i += 1;
                         attributeNumLevels[j] = 1;
-                        var cell = spreadWrapper;
-                        var offset = cell.MaxCols;
-                        cell.MaxCols = offset + 1;
+                        spreadWrapper.MaxCols++;
                         spreadWrapper.SetText(5, spreadWrapper.MaxCols, "0% to 0%");
                         spreadWrapper.SetWordWrap(5, spreadWrapper.MaxCols, true);
                         spreadWrapper.SetCellBorder(5, spreadWrapper.MaxCols, 5, spreadWrapper.MaxCols, EFarPointCellBorderStyleIndex.Enum.BOTTOM, Color.Black, 1);
@@ -155,14 +153,12 @@ namespace BRASATEC.ZaldeVia.Controls
                         // we use four intervals
                         i += 4;
                         attributeNumLevels[j] = 4;
-                        for (var z = 0; z < 4; z++)
+                        for (var interval = 0; interval < 4; interval++)
                         {
                             var intervalStart = headerStartingValue;
                             var intervalEnd = headerStartingValue + intervalSizePercentRange;
                             headerStartingValue = headerStartingValue + intervalSizePercentRange;
-                            var cell = spreadWrapper;
-                            var offset = cell.MaxCols;
-                            cell.MaxCols = offset + 1;
+                            spreadWrapper.MaxCols++;
                             spreadWrapper.SetText(5, spreadWrapper.MaxCols, (intervalStart * 100).ToFloatingPointString(15) + "% to " + (intervalEnd * 100).ToFloatingPointString(15) + "%");
                             spreadWrapper.SetWordWrap(5, spreadWrapper.MaxCols, true);
                             spreadWrapper.SetCellBorder(5, spreadWrapper.MaxCols, 5, spreadWrapper.MaxCols, EFarPointCellBorderStyleIndex.Enum.BOTTOM, Color.Black, 1);
@@ -194,14 +190,12 @@ namespace BRASATEC.ZaldeVia.Controls
                         // Effects coding is turned on per level only when the attribute takes part
                         // in BYO.
                         useEffectsCoding.Add(attribute.IncludeInByo);
-                        var li = childLevelList[k];
-                        var cell = spreadWrapper;
-                        var offset = cell.MaxCols;
-                        cell.MaxCols = offset + 1;
-                        spreadWrapper.SetText(5, spreadWrapper.MaxCols, li.FriendlyLabelOrDisplayTextIfNone);
+                        var level = childLevelList[k];
+                        spreadWrapper.MaxCols++;
+                        spreadWrapper.SetText(5, spreadWrapper.MaxCols, level.FriendlyLabelOrDisplayTextIfNone);
                         spreadWrapper.SetWordWrap(5, spreadWrapper.MaxCols, true);
                         spreadWrapper.SetCellBorder(5, spreadWrapper.MaxCols, 5, spreadWrapper.MaxCols, EFarPointCellBorderStyleIndex.Enum.BOTTOM, Color.Black, 1);
-                        table[j].Add(new ModelAttributeLevel(li.FriendlyLabelOrDisplayTextIfNone, k + 1));
+                        table[j].Add(new ModelAttributeLevel(level.FriendlyLabelOrDisplayTextIfNone, k + 1));
                     }
                     table.AttributeCodingMethods.Add(j, ModelCoding.PartWorth);
                 }
@@ -218,7 +212,7 @@ namespace BRASATEC.ZaldeVia.Controls
             }
             // Pairs whose key equals their value are skipped, so an attribute is never paired with
             // itself as an interaction.
-            foreach (var spp in oExercise.TestDesignSettings.Effects.Where(pair => pair.Item1 != pair.Item2)) { table.AddInteraction(spp.Item1, spp.Item2); }
+            foreach (var effect in oExercise.TestDesignSettings.Effects.Where(pair => pair.Item1 != pair.Item2)) { table.AddInteraction(effect.Item1, effect.Item2); }
             var respondents = new List<Analysis.ACBC.Respondent>();
             var resp = new int[Exercise.TestDesignSettings.Respondents][];
             var jss = new JavaScriptSerializer();
@@ -263,11 +257,11 @@ namespace BRASATEC.ZaldeVia.Controls
                     var key = "sys_ACBC_" + oExercise.Name + "_levelCnt1";
                     if (testdata.Rows[j].NotEmpty(key))
                     {
-                        var val = testdata.Rows[j].Field<string>("sys_ACBC_" + oExercise.Name + "_levelCnt1");
-                        var effectsCoding = jss.Deserialize<int[][]>(val);
+                        var levelCountsJson = testdata.Rows[j].Field<string>("sys_ACBC_" + oExercise.Name + "_levelCnt1");
+                        var levelCounts = jss.Deserialize<int[][]>(levelCountsJson);
                         for (var k = 0; k < numToKeep; k++)
                         {
-                            Array.Copy(effectsCoding[k], 0, row, attributeLevelOffsets[k], effectsCoding[k].Length);
+                            Array.Copy(levelCounts[k], 0, row, attributeLevelOffsets[k], levelCounts[k].Length);
 
                         }
                         // The minimum is taken over level columns only, skipping index 0 and index
@@ -292,20 +286,20 @@ namespace BRASATEC.ZaldeVia.Controls
             var respRow = 6;
             // Rows are written in ascending order of minimum count, so the respondents with the
             // weakest coverage appear first.
-            foreach (var values in resp.Where(rec => rec != null).OrderBy(rec => rec[1]))
+            foreach (var rowValues in resp.Where(rec => rec != null).OrderBy(rec => rec[1]))
             {
                 oCallback.SendProgress(50 + NumericHelpers.ToPercentage(respRow - 5, respondents.Count, 50));
-                spreadWrapper.SetLong(respRow, 1, values[0]);
-                for (var j = 1; j < values.Length; j++)
+                spreadWrapper.SetLong(respRow, 1, rowValues[0]);
+                for (var j = 1; j < rowValues.Length; j++)
                 {
-                    spreadWrapper.SetLong(respRow, j + 1, values[j]);
-                    if (values[j] < 2)
+                    spreadWrapper.SetLong(respRow, j + 1, rowValues[j]);
+                    if (rowValues[j] < 2)
                     {
                         // values[j] is written to sheet column j+1, which is 0-based cell index j.
                         // The row index drops by one for the same 1-based to 0-based shift.
                         spreadWrapper.Spread.ActiveSheet.Cells[respRow - 1, j].BackColor = Color.Red;
                     }
-                    else if (values[j] == 2)
+                    else if (rowValues[j] == 2)
                     {
                         spreadWrapper.Spread.ActiveSheet.Cells[respRow - 1, j].BackColor = Color.Yellow;
                     }
@@ -341,10 +335,10 @@ namespace BRASATEC.ZaldeVia.Controls
             }
             // The no-prohibitions estimate runs on a separate task so it can proceed alongside the
             // main estimate. It reports to its own DummyReporter rather than to oCallback.
-            Task<double[]> ennact = null;
+            Task<double[]> noProhibEstimate = null;
             if (oNoProhibEx != null)
             {
-                ennact = Task<double[]>.Factory.StartNew(() =>
+                noProhibEstimate = Task<double[]>.Factory.StartNew(() =>
                 {
                     var progress = new DummyReporter();
 
@@ -356,12 +350,12 @@ namespace BRASATEC.ZaldeVia.Controls
             var labels = Analysis.ACBC.Build.GetPartiallyExpandedParameterLabels(table, omittedLevels, true).ToList();
             spreadWrapper.MaxRows += labels.Count;
             respRow = 2;
-            if (ennact != null)
+            if (noProhibEstimate != null)
             {
                 // The task must finish before the results loop, because column 3 and column 4
                 // depend on its results.
-                ennact.Wait();
-                errorExploded = ennact.Result;
+                noProhibEstimate.Wait();
+                errorExploded = noProhibEstimate.Result;
             }
             for (var j = 0; j < labels.Count; j++)
             {
@@ -514,8 +508,8 @@ namespace BRASATEC.ZaldeVia.Controls
                 summedLogPriceLevels.Clear();
 
                 // The BYO key holds a comma-separated list of level values, one per attribute.
-                var iLevels = rowData.Field<string>(keyToDesign).Split(',').Select(s => NumericHelpers.StringToDouble(s, false)).ToArray();
-                Array.Copy(iLevels, 0, byoRow, 1, iLevels.Length);
+                var byoLevels = rowData.Field<string>(keyToDesign).Split(',').Select(s => NumericHelpers.StringToDouble(s, false)).ToArray();
+                Array.Copy(byoLevels, 0, byoRow, 1, byoLevels.Length);
                 logLevelsOnly.Add(byoRow);
 
                 if (rowData.NotEmpty(details.GetDesignKey(1))) { logLevelsOnly.AddRange(jss.Deserialize<double[][]>(rowData.Field<string>(details.GetDesignKey(1)))); }
@@ -533,9 +527,9 @@ namespace BRASATEC.ZaldeVia.Controls
                         // in the attribute.
                         for (var levelsCounter = 0; levelsCounter < attributeNumLevels[x]; levelsCounter++)
                         {
-                            var trick = new int[numToKeep];
-                            trick[x] = levelsCounter + 1;
-                            logLevels.Add(trick);
+                            var levelRow = new int[numToKeep];
+                            levelRow[x] = levelsCounter + 1;
+                            logLevels.Add(levelRow);
                         }
                     }
                 }
@@ -546,7 +540,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 // card.
                 for (var k = 1; k < logLevelsOnly.Count; k++)
                 {
-                    var trick = new int[numToKeep];
+                    var levelRow = new int[numToKeep];
                     for (var x = 0; x < numToKeep; x++)
                     {
                         if (x == summedPriceIndex)
@@ -557,15 +551,15 @@ namespace BRASATEC.ZaldeVia.Controls
                             {
                                 // The first value of a design row is a 1-based index into the
                                 // respondent's price level list.
-                                trick[x] = summedLogPriceLevels[(int)logLevelsOnly[k][0] - 1];
+                                levelRow[x] = summedLogPriceLevels[(int)logLevelsOnly[k][0] - 1];
                             }
                         }
                         else
                         {
-                            trick[x] = (int)logLevelsOnly[k][x + 1];
+                            levelRow[x] = (int)logLevelsOnly[k][x + 1];
                         }
                     }
-                    logLevels.Add(trick);
+                    logLevels.Add(levelRow);
                 }
                 spreadWrapper.SetText(respRow, 1, rowData["sys_RespNum"].ToString());
                 // The w/o BYO efficiency uses only the design rows. Their row count is kept and
@@ -609,7 +603,7 @@ namespace BRASATEC.ZaldeVia.Controls
             // Cell writers are keyed by column type. A column of any other type throws
             // KeyNotFoundException. Integer types are narrowed to int, so values outside the int
             // range are not preserved.
-            Dictionary<Type, Action<int, int, DataRow>> dict = new Dictionary<Type, Action<int, int, DataRow>>
+            Dictionary<Type, Action<int, int, DataRow>> cellWriters = new Dictionary<Type, Action<int, int, DataRow>>
             {
                 { typeof(float), (row, col, data) => spreadWrapper.SetDouble(row, col, data.Field<float>(col - 1), 5) },
                 { typeof(double), (row, col, data) => spreadWrapper.SetDouble(row, col, data.Field<double>(col - 1), 5) },
@@ -624,14 +618,14 @@ namespace BRASATEC.ZaldeVia.Controls
             }; // dictionary to save if-else cases for each of the datatypes
 
             respRow = 2;
-            for (var i1 = 0; i1 < Exercise.TestDesignSettings.Respondents; i1++)
+            for (var respIdx = 0; respIdx < Exercise.TestDesignSettings.Respondents; respIdx++)
             {
-                oCallback.SendMessage("Loading individual data for respondent " + testdata.Rows[i1]["sys_RespNum"]);
-                oCallback.SendProgress(NumericHelpers.ToPercentage(i1 + 1, Exercise.TestDesignSettings.Respondents, 100));
+                oCallback.SendMessage("Loading individual data for respondent " + testdata.Rows[respIdx]["sys_RespNum"]);
+                oCallback.SendProgress(NumericHelpers.ToPercentage(respIdx + 1, Exercise.TestDesignSettings.Respondents, 100));
                 for (var j = 0; j < testdata.Columns.Count; j++)
                 {
                     // Empty cells are left blank rather than written as default values.
-                    if (testdata.Rows[i1].NotEmpty(j)) { dict[testdata.Columns[j].DataType](respRow, j + 1, testdata.Rows[i1]); }
+                    if (testdata.Rows[respIdx].NotEmpty(j)) { cellWriters[testdata.Columns[j].DataType](respRow, j + 1, testdata.Rows[respIdx]); }
                 }
                 respRow++;
             }

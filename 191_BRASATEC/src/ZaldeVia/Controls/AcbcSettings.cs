@@ -431,16 +431,16 @@ namespace BRASATEC.ZaldeVia.Controls
             foreach (IAttribute att in Exercise.AttributeListManager.Attributes)
             {
 
-                List<string> lstStr;
+                List<string> levelPrices;
                 if (att.AttributeType == Modules.EAttributeType.Enum.ACBC)
                 {
-                    lstStr = ((AcbcAttribute)att).LevelPrices.Clone();
+                    levelPrices = ((AcbcAttribute)att).LevelPrices.Clone();
                 }
                 else
                 {
-                    lstStr = new List<string>();
+                    levelPrices = new List<string>();
                 }
-                m_colLevelPrices.Add(lstStr);
+                m_colLevelPrices.Add(levelPrices);
             }
 
             //Because there is a link between grid, attribute lists & prohibitions we NEED to

@@ -435,7 +435,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                         // real lists, so 2 is subtracted to get an index into
                         // m_oListsInComboOrder. For example, a value of 3 gives index 1, and a
                         // value below 2 leaves the attribute with no levels.
-                        var lIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, i]).Value - 2;
+                        var lIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, i]).Value - 2;
                         if (lIdx >= 0)
                         {
                             var oLevelList = ListManager.GetParentListByNameOrDefault(ComboIdxToLevelListName(lIdx));

@@ -57,7 +57,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			int iNewComboIdx = ((DataGridViewComboBoxEditingControl)sender).SelectedIndex;
 			switch (oCell.ColumnIndex)
 			{
-				case 1:
+				case ListLevelsColumn:
 				{
 					// Combo indexes 0 and 1 are fixed choices; from 2 upward an index names a
 					// level list, offset by 2 when passed to ComboIdxToLevelListName.
@@ -145,7 +145,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 					// UpdateAttributeSettingsForRow may have rewritten the BYO column for this
 					// row, so the stored BYO index is resynced from the cell to keep the next BYO
 					// change comparing against the shown value.
-					m_oCurByoComboIdx[iAttIdx] = (int)dgvAttributes[4, iRow].Value;
+					m_oCurByoComboIdx[iAttIdx] = (int)dgvAttributes[IncludeBYOColumn, iRow].Value;
 
 					// Pending price edits are saved while the grid still has the old level count,
 					// and only then is it resized and redrawn.
@@ -157,7 +157,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 					// The two flags tell whether the old and new choices are real level lists
 					// (index above 1), and the text is the new list name as shown in the cell.
-					UpdateAlternativeSpecificForNewLevelList(iAttIdx, (nCurComboIdx > 1), (iNewComboIdx > 1), (string)dgvAttributes[1, iRow].EditedFormattedValue);
+					UpdateAlternativeSpecificForNewLevelList(iAttIdx, (nCurComboIdx > 1), (iNewComboIdx > 1), (string)dgvAttributes[ListLevelsColumn, iRow].EditedFormattedValue);
 
 					UpdateProhibitionsControlAttributeManager();
 
@@ -182,7 +182,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 					break;
 				}
-				case 4:
+				case IncludeBYOColumn:
 				{
 					int curByoIdx = m_oCurByoComboIdx[iAttIdx];
 
@@ -315,7 +315,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 		{
 			//if the user has switched away from the level prices tab
 			//then save the changes made to the prices:
-			if (m_iLastTabIdx == 1)
+			if (m_iLastTabIdx == PricingTabIdx)
 			{
 				SaveLevelPricesGrid();
 
@@ -333,12 +333,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			m_iLastTabIdx = _tabSettings.SelectedIndex;
 			switch (_tabSettings.SelectedIndex)
 			{
-				case 0:
+				case AttributesTabIdx:
 					{
 						HelpContextId = "acbc-attributes-tab";
 						break;
 					}
-				case 1:
+				case PricingTabIdx:
 					{
 						HelpContextId = "acbc-pricing-tab";
 						bool hasSummedPricing = (SelSummedPricingAttIdx() > -1);
@@ -349,28 +349,28 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						UpdateLevelPricesCombo();
 						break;
 					}
-				case 2:
+				case ProhibitionsTabIdx:
 					{
 						HelpContextId = "acbc-prohibitions-tab";
 						break;
 					}
-				case 3:
+				case DesignTabIdx:
 					{
 						HelpContextId = "acbc-designs";
 						break;
 					}
-				case 4:
+				case QSettingsTabIdx:
 					{
 						HelpContextId = "acbc-shared-question-settings";
 						break;
 					}
-				case 5:
+				case CondDisplayTabIdx:
 					{
 						HelpContextId = "acbc-conditional-display";
 						LoadCondDisplayTab();
 						break;
 					}
-				case 6:
+				case MergedRowsTabIdx:
 					{
 						HelpContextId = "merged-rows";
 

@@ -58,7 +58,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // after rows are added, deleted or reordered.
             m_oCurByoComboIdx.Clear();
             for (int lRow = 0; lRow < dgvAttributes.RowCount; lRow++)
-                m_oCurByoComboIdx.Add((int) dgvAttributes[4, lRow].Value);
+                m_oCurByoComboIdx.Add((int) dgvAttributes[IncludeBYOColumn, lRow].Value);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             m_oCurMustHaveUnacceptablesComboIdx.Clear();
             for (int lRow = 0; lRow < dgvAttributes.RowCount; lRow++)
-                m_oCurMustHaveUnacceptablesComboIdx.Add((int) dgvAttributes[5, lRow].Value);
+                m_oCurMustHaveUnacceptablesComboIdx.Add((int) dgvAttributes[IncludeRulesColumn, lRow].Value);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             m_oCurLevelComboIdx.Clear();
             for (int lRow = 0; lRow < dgvAttributes.RowCount; lRow++)
-                m_oCurLevelComboIdx.Add((int) dgvAttributes[1, lRow].Value);
+                m_oCurLevelComboIdx.Add((int) dgvAttributes[ListLevelsColumn, lRow].Value);
         }
 
         /// <summary>
@@ -89,11 +89,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             // A level-list combo value below 2 means no real list is chosen, so the prices for
             // this attribute are cleared; only values of 2 or more name a list.
-            if ((int) dgvAttributes[1, lRow].Value >= 2)
+            if ((int) dgvAttributes[ListLevelsColumn, lRow].Value >= 2)
             {
                 // The list is looked up by the cell's displayed text, not its index, so the name
                 // shown in the combo must match the list name.
-                string sListUsageName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).FormattedValue.ToString();
+                string sListUsageName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, lRow]).FormattedValue.ToString();
 
                 // get the level list selected, if any
                 var levelList = ListManager.GetParentListByNameOrDefault(sListUsageName);
@@ -139,7 +139,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             for (int lRow = 0; lRow < dgvAttributes.RowCount; lRow++)
             {
-                var attributeName = dgvAttributes[0, lRow].Value.ToString();
+                var attributeName = dgvAttributes[AttributesColumn, lRow].Value.ToString();
                 cboLevelPrices.Items.Add(attributeName);
                 // Keeps the previously selected attribute selected, since combo items are added in
                 // row order and item index equals row index.
@@ -176,7 +176,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             if (lIdx >= 0)
             {
                 int lRow = lIdx;
-                string sListUsageName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).FormattedValue.ToString();
+                string sListUsageName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, lRow]).FormattedValue.ToString();
                 var colLevelList = ListManager.GetParentListByNameOrDefault(sListUsageName);
                 if (colLevelList != null)
                 {

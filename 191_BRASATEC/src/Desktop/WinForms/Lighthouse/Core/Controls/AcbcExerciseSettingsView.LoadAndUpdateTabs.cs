@@ -250,18 +250,18 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                case AcbcAttributeType.Normal:
                   var oAcbcAttr = (AcbcAttribute)oAcbcAttribute;
                   int lListComboIdx = LevelListNameToComboIdx(oAcbcAttr.LevelListName);
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lIdx]).Value = lListComboIdx >= 0 ? 2 + lListComboIdx : 0;
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[2, lIdx]).Value = SequenceOrderToComboIdx(oAcbcAttr.SequenceOrder);
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[3, lIdx]).Value = PreferenceOrderToComboIdx(oAcbcAttr.PreferenceOrder);
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[4, lIdx]).Value = oAcbcAttr.IncludeInByo ? 0 : 1;
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[5, lIdx]).Value = oAcbcAttr.IncludeInMustHavesUnacceptables ? 0 : 1;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, lIdx]).Value = lListComboIdx >= 0 ? 2 + lListComboIdx : 0;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[SequenceOrderColumn, lIdx]).Value = SequenceOrderToComboIdx(oAcbcAttr.SequenceOrder);
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[PreferenceOrderColumn, lIdx]).Value = PreferenceOrderToComboIdx(oAcbcAttr.PreferenceOrder);
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeBYOColumn, lIdx]).Value = oAcbcAttr.IncludeInByo ? 0 : 1;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeRulesColumn, lIdx]).Value = oAcbcAttr.IncludeInMustHavesUnacceptables ? 0 : 1;
                   break;
                case AcbcAttributeType.SummedPrice:
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lIdx]).Value = 1;
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[5, lIdx]).ToolTipText = SummedPriceCellTip;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, lIdx]).Value = 1;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeRulesColumn, lIdx]).ToolTipText = SummedPriceCellTip;
                   break;
                default:
-                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lIdx]).Value = 0;
+                  ((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, lIdx]).Value = 0;
                   break;
             }
          }
@@ -489,7 +489,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // Any row whose type index is 1 counts as the summed pricing attribute, and only the
             // first such row is returned. The unboxing cast fails if a cell in column 1 is still
             // null, so this must run only after the grid's column defaults are set.
-            var attributeType = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).Value; // 0 for "", 1 for "<Summed Pricing Attribute>"
+            var attributeType = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, lRow]).Value; // 0 for "", 1 for "<Summed Pricing Attribute>"
             if (attributeType == 1)
             {
                return lRow;
@@ -528,7 +528,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
       /// </summary>
       private void UpdateAttributeSettingsForRow(int iRow)
       {
-         var cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[1, iRow];
+         var cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, iRow];
 
          // The cast assumes every row in column 1 already holds an int, which InitializeColumn and
          // LoadAttributesTab guarantee before this runs. Rows set to blank or summed pricing get
@@ -537,22 +537,22 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
          if ((int)cell.Value < 2) // Index 0 and 1 are <Empty> and Summed Pricing Attribute, which means no settable component parameters.
          {
             var attType = (int)cell.Value;
-            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[2, iRow];
+            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[SequenceOrderColumn, iRow];
             cell.Value = 0;
             cell.ReadOnly = true;
             cell.Style.BackColor = SystemColors.ButtonFace;
 
-            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[3, iRow];
+            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[PreferenceOrderColumn, iRow];
             cell.Value = 0;
             cell.ReadOnly = true;
             cell.Style.BackColor = SystemColors.ButtonFace;
 
-            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[4, iRow];
+            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeBYOColumn, iRow];
             cell.Value = 0;
             cell.ReadOnly = true;
             cell.Style.BackColor = SystemColors.ButtonFace;
 
-            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[5, iRow];
+            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeRulesColumn, iRow];
             if (attType == 1) // is "<Summed Pricing Attribute>" Atribute, not "<Empty>"
             {
                // On the summed pricing row, the must-have column mirrors the "use price in
@@ -572,19 +572,19 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
          }
          else
          {
-            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[2, iRow];
+            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[SequenceOrderColumn, iRow];
             cell.ReadOnly = false;
             cell.Style.BackColor = SystemColors.Window;
 
-            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[3, iRow];
+            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[PreferenceOrderColumn, iRow];
             cell.ReadOnly = false;
             cell.Style.BackColor = SystemColors.Window;
 
-            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[4, iRow];
+            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeBYOColumn, iRow];
             cell.ReadOnly = false;
             cell.Style.BackColor = SystemColors.Window;
 
-            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[5, iRow];
+            cell = (DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeRulesColumn, iRow];
             cell.ReadOnly = false;
             cell.Style.BackColor = SystemColors.Window;
             cell.ToolTipText = "";
@@ -613,13 +613,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                      dgvAttributes.Rows[i].HeaderCell.Value = (i + 1).ToString();
 
                      // update the first column to indicate which attribute is in the row
-                     dgvAttributes[0, i].Value = levelList[i].GetInternalLabelOrDisplayText();
+                     dgvAttributes[AttributesColumn, i].Value = levelList[i].GetInternalLabelOrDisplayText();
                   }
 
                   dgvAttributes.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
 
                   // add choices to column id 1 (Attribute list)
-                  var listOfLevels = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[1].CellTemplate;
+                  var listOfLevels = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[ListLevelsColumn].CellTemplate;
                   listOfLevels.Items.Clear();
                   var choices = new List<string> { " ", "<Summed Pricing Attribute>" }; // Empty and Summed Pricing Attribute
                   choices.AddRange(m_oListsInComboOrder);
@@ -627,7 +627,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                   listOfLevels.MaxDropDownItems = ComboBoxMaxDrop;
 
                   // add choices to column id for Sequence Order
-                  var sequenceOrder = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[2].CellTemplate;
+                  var sequenceOrder = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[SequenceOrderColumn].CellTemplate;
                   sequenceOrder.Items.Clear();
                   sequenceOrder.AddIndexableRange(new[] {
                      "None",
@@ -636,7 +636,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                   });
 
                   // add choices to column id for Preference Order
-                  var preferenceOrder = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[3].CellTemplate;
+                  var preferenceOrder = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[PreferenceOrderColumn].CellTemplate;
                   preferenceOrder.Items.Clear();
                   preferenceOrder.AddIndexableRange(new[] {
                      "None",
@@ -645,7 +645,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                   });
 
                   // add choices to column id for Include In Byo
-                  var includeInByo = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[4].CellTemplate;
+                  var includeInByo = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[IncludeBYOColumn].CellTemplate;
                   includeInByo.Items.Clear();
                   includeInByo.AddIndexableRange(new[] {
                      "Yes",
@@ -653,7 +653,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                   });
 
                   // add choices to column for Include in Must Haves and Unacceptable
-                  var includeInMustHavesUnacceptables = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[5].CellTemplate;
+                  var includeInMustHavesUnacceptables = (DataGridViewIndexableComboBoxCell)dgvAttributes.Columns[IncludeRulesColumn].CellTemplate;
                   includeInMustHavesUnacceptables.Items.Clear();
                   includeInMustHavesUnacceptables.AddIndexableRange(new[] {
                      "Yes",
@@ -661,11 +661,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                   });
 
                   // set defaults for cells not yet initialized
-                  InitializeColumn(dgvAttributes, 1, 0);
-                  InitializeColumn(dgvAttributes, 2, SequenceOrderToComboIdx(AcbcPurchaseIntentOrder.None));
-                  InitializeColumn(dgvAttributes, 3, PreferenceOrderToComboIdx(AttributeRankOrder.None));
-                  InitializeColumn(dgvAttributes, 4, 0);
-                  InitializeColumn(dgvAttributes, 5, 0);
+                  InitializeColumn(dgvAttributes, ListLevelsColumn, 0);
+                  InitializeColumn(dgvAttributes, SequenceOrderColumn, SequenceOrderToComboIdx(AcbcPurchaseIntentOrder.None));
+                  InitializeColumn(dgvAttributes, PreferenceOrderColumn, PreferenceOrderToComboIdx(AttributeRankOrder.None));
+                  InitializeColumn(dgvAttributes, IncludeBYOColumn, 0);
+                  InitializeColumn(dgvAttributes, IncludeRulesColumn, 0);
                }
 
                UpdateCurMustHaveUnacceptablesComboNumAtts();
@@ -780,7 +780,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                // The combo shows the attribute text from column 0 of the attributes grid, so this
                // needs the grid rows to be loaded and to cover every index the table uses.
-               cboCondDisplayReplaceAttribute.Items.Add(dgvAttributes[0, oSettings.CondRelTable.GetAttributeIndex(lIdx)].Value);
+               cboCondDisplayReplaceAttribute.Items.Add(dgvAttributes[AttributesColumn, oSettings.CondRelTable.GetAttributeIndex(lIdx)].Value);
             }
             // ReplacedAttributeIdx is an attribute index across the whole exercise, while the
             // combo lists only this table's attributes. FindAttPosition converts it to a combo

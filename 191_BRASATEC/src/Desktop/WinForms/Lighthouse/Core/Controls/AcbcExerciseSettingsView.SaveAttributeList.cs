@@ -30,7 +30,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 // Column 1 holds the attribute kind. Index 0 is a placeholder, 1 is summed price,
                 // and 2 and up are level lists offset by two, so combo index 5 maps to level list
                 // 3.
-                int comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, i]).Value;
+                int comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, i]).Value;
                 if (comboIndex == 0)
                 {
                     AcbcListAttribute placeholderAttribute;
@@ -55,15 +55,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 AcbcAttribute attribute;
                 attribute = new AcbcAttribute();
                 attribute.LevelListName = ComboIdxToLevelListName(levelListIndex);
-                comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[2, i]).Value;
+                comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[SequenceOrderColumn, i]).Value;
                 attribute.SequenceOrder = ComboIdxToSequenceOrder(comboIndex);
-                comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[3, i]).Value;
+                comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[PreferenceOrderColumn, i]).Value;
                 attribute.PreferenceOrder = AttributeRankOrderExtensions.LegacyIndexToAttributeRankOrder(comboIndex);
 
-                comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[4, i]).Value;
+                comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeBYOColumn, i]).Value;
                 // Index 0 in the include columns means "yes"; any other index means "no".
                 attribute.IncludeInByo = comboIndex == 0;
-                comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[5, i]).Value;
+                comboIndex = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeRulesColumn, i]).Value;
                 attribute.IncludeInMustHavesUnacceptables = comboIndex == 0;
                 // Level prices are looked up by grid row, so m_colLevelPrices must stay aligned
                 // with the rows of dgvAttributes.

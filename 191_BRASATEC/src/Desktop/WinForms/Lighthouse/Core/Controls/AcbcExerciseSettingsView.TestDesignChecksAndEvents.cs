@@ -48,7 +48,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             for (var i = 0; i < dgvAttributes.RowCount && bValid; i++)
             {
-                var listComboIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, i]).Value;
+                var listComboIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, i]).Value;
                 if (listComboIdx != (int)AcbcAttributeType.SummedPrice)
                 {
                     // Check for exclusive lists first
@@ -131,14 +131,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
                 {
                     // Only rows with a list have level prices to check, and m_colLevelPrices is
                     // indexed by the same row number as the grid.
-                    if (((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, i]).Value - 2) >= 0) // Has a valid list
+                    if (((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, i]).Value - 2) >= 0) // Has a valid list
                     {
                         var levelPrices = m_colLevelPrices[i];
                         for (var j = 0; j < levelPrices.Count; j++)
                         {
                             // Check all levels that have a value in the grid
                             if (levelPrices[j] != ""
-                                && (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[4, i]).Value == (int)ComboBoxEditPriceColumnAcbcOptions.FullPrice
+                                && (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeBYOColumn, i]).Value == (int)ComboBoxEditPriceColumnAcbcOptions.FullPrice
                                 && levelPrices[j].IsTaggedScript())
                             {
                                 // Open the Settings tab and select the proper levels

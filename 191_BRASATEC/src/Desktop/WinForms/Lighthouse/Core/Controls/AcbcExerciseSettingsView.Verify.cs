@@ -62,15 +62,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			{
 				// Column 1 holds the attribute reference index. 1 marks the summed price
 				// attribute, and 2 or more maps to level list index value - 2.
-				attRefIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, row]).Value;
+				attRefIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, row]).Value;
 				switch (attRefIdx)
 				{
 					case 1: // Price attribute
 						if (summedPriceAttFound)
 						{
 							//  error, too many summed prices defined
-							_tabSettings.SelectTab(0);
-							dgvAttributes.CurrentCell = dgvAttributes[1, row];
+							_tabSettings.SelectTab(AttributesTabIdx);
+							dgvAttributes.CurrentCell = dgvAttributes[ListLevelsColumn, row];
 							dgvAttributes.Focus();
 							LighthouseApplicationSingleton.Instance.DialogService.Present("Only one attribute may be marked as a \"Summed Pricing Attribute\".", "Lighthouse Studio", UserInteractionOption.OK);
 							return false;
@@ -81,7 +81,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						// A value of 0 in column 4 means the attribute is included in the BYO.
 						// boolOk becomes true once any such row counts, but a reference of 0 does
 						// not count when the chosen list is constructed.
-						if ((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[4, row]).Value == 0) //  include in BYO flag
+						if ((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeBYOColumn, row]).Value == 0) //  include in BYO flag
 						{
 							if (attRefIdx != 0 || !curListIsConstructed)
 							{
@@ -95,17 +95,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				i = attRefIdx - 2;
 				if (i >= 0)
 				{
-					attRefIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[3, row]).Value;
+					attRefIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[PreferenceOrderColumn, row]).Value;
 					// Column 3 is the preference order and column 2 the sequence order. A
 					// preference order needs a sequence order other than DisplayAll.
 					if (attRefIdx.LegacyIndexToAttributeRankOrder() != AttributeRankOrder.None)
 					{
 						// validate that sequence order is not "none" when preference order is specified
-						attRefIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[2, row]).Value;
+						attRefIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[SequenceOrderColumn, row]).Value;
 						if (ComboIdxToSequenceOrder(attRefIdx) == AcbcPurchaseIntentOrder.None)
 						{
-							_tabSettings.SelectTab(0);
-							dgvAttributes.CurrentCell = dgvAttributes[2, row];
+							_tabSettings.SelectTab(AttributesTabIdx);
+							dgvAttributes.CurrentCell = dgvAttributes[SequenceOrderColumn, row];
 							dgvAttributes.Focus();
 							string strListName = ComboIdxToLevelListName(i);
 							LighthouseApplicationSingleton.Instance.DialogService.Present($"Level List '{strListName}': Preference Order cannot be specified when the Sequence Order is set to 'None'.", "Lighthouse Studio", UserInteractionOption.OK);
@@ -120,32 +120,32 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			{
 				if (!ctlBasePrice.Verify(lblBasePrice.Text))
 				{
-					_tabSettings.SelectTab(1);
+					_tabSettings.SelectTab(PricingTabIdx);
 					ctlBasePrice.Focus();
 					return false;
 				}
 
 				if (!ctlPriceVariationAbove.Verify("Price Variation Above"))
 				{
-					_tabSettings.SelectTab(1);
+					_tabSettings.SelectTab(PricingTabIdx);
 					ctlPriceVariationAbove.Focus();
 					return false;
 				}
 				if (!ctlPriceVariationBelow.Verify("Price Variation Below"))
 				{
-					_tabSettings.SelectTab(1);
+					_tabSettings.SelectTab(PricingTabIdx);
 					ctlPriceVariationBelow.Focus();
 					return false;
 				}
 				if (!ctlPriceRounding.Verify(lblPriceRounding.Text))
 				{
-					_tabSettings.SelectTab(1);
+					_tabSettings.SelectTab(PricingTabIdx);
 					ctlPriceRounding.Focus();
 					return false;
 				}
 				if (!ctlAddToRounded.Verify("Add To Rounded Price"))
 				{
-					_tabSettings.SelectTab(1);
+					_tabSettings.SelectTab(PricingTabIdx);
 					ctlAddToRounded.Focus();
 					return false;
 				}
@@ -154,13 +154,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
 					if (!ctlPriceUnacceptableBegin.VerifyIsNumeric(lblPriceUnacceptableBegin.Text))
 					{
-						_tabSettings.SelectTab(1);
+						_tabSettings.SelectTab(PricingTabIdx);
 						ctlPriceUnacceptableBegin.Focus();
 						return false;
 					}
 					if (!ctlPriceUnacceptableLabel.Verify(lblPriceUnacceptableLabel.Text))
 					{
-						_tabSettings.SelectTab(1);
+						_tabSettings.SelectTab(PricingTabIdx);
 						ctlPriceUnacceptableLabel.Focus();
 						return false;
 					}
@@ -168,13 +168,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 				if (!ctlCurrencySymbol.Verify(lblCurrencySymbol.Text))
 				{
-					_tabSettings.SelectTab(1);
+					_tabSettings.SelectTab(PricingTabIdx);
 					ctlCurrencySymbol.Focus();
 					return false;
 				}
 				if (!ctlThousandsSeparator.Verify(lblThousandsSeparator.Text))
 				{
-					_tabSettings.SelectTab(1);
+					_tabSettings.SelectTab(PricingTabIdx);
 					ctlThousandsSeparator.Focus();
 					return false;
 				}
@@ -183,14 +183,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
 					if (!ctlDecimalSeparator.Verify(lblDecimalSeparator.Text))
 					{
-						_tabSettings.SelectTab(1);
+						_tabSettings.SelectTab(PricingTabIdx);
 						ctlDecimalSeparator.Focus();
 						return false;
 					}
 
 					if (!ctlNumDecimals.VerifyBetween(lblNumDecimals.Text, 0, 10))
 					{
-						_tabSettings.SelectTab(1);
+						_tabSettings.SelectTab(PricingTabIdx);
 						ctlNumDecimals.Focus();
 						return false;
 					}
@@ -201,7 +201,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
 					// Same mapping as above: only rows that reference a level list have level
 					// prices to check.
-					i = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, row]).Value - 2;
+					i = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, row]).Value - 2;
 					if (i >= 0)
 					{
 						//  Return Value was an attribute, so process the prices
@@ -217,7 +217,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 								nVal.Text = levelPrices[i];
 								if (!nVal.Verify())
 								{
-									_tabSettings.SelectTab(1);
+									_tabSettings.SelectTab(PricingTabIdx);
 									// The level price grid is switched to attribute j so that row
 									// i of that grid is the failing level.
 									cboLevelPrices.SelectedIndex = j;
@@ -236,15 +236,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
 					for (row = 0; row < dgvAttributes.RowCount; row++)
 					{
-						i = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, row]).Value - 2;
+						i = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, row]).Value - 2;
 						if (i >= 0)
 						{
 							j = row;
-							if ((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[4, row]).Value != 0) //  include in BYO flag
+							if ((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[IncludeBYOColumn, row]).Value != 0) //  include in BYO flag
 							{
 								if (Exercise.AttributeListManager.PriceAdjustments.UsesAtt(j))
 								{
-									_tabSettings.SelectTab(1);
+									_tabSettings.SelectTab(PricingTabIdx);
 									cmdPriceAdjustments.Focus();
 									LighthouseApplicationSingleton.Instance.DialogService.Present($"Attribute {j + 1} cannot be involved in Price Adjustments because Include in BYO is set to 'No' for that attribute.  Please remove the price adjustments involving the attribute.", "Lighthouse Studio", UserInteractionOption.OK);
 									return false;
@@ -258,7 +258,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			//  verify the Prohibitions tab
 			if (!ctlProhibitions.Verify(false))
 			{
-				_tabSettings.SelectTab(2);
+				_tabSettings.SelectTab(ProhibitionsTabIdx);
 				ctlProhibitions.Focus();
 				return false;
 			}
@@ -266,7 +266,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			//  verify the Exercise Screen tab
 			if (!txtNumScreeners.VerifyBetween(lblNumScreeners.Text, 0, 500))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtNumScreeners.Focus();
 				return false;
 			}
@@ -277,7 +277,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			if (!txtNumConceptsPerScreeningTask.VerifyBetween(lblNumConceptsPerScreeningTask.Text, 0, 12))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtNumConceptsPerScreeningTask.Focus();
 				return false;
 			}
@@ -287,7 +287,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			if (!txtMinAttsToVary.VerifyBetween(lblMinAttsToVary.Text, 0, 100))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtMinAttsToVary.Focus();
 				return false;
 			}
@@ -298,7 +298,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			if (!txtMaxAttsToVary.VerifyBetween(lblMaxAttsToVary.Text, k, 100))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtMaxAttsToVary.Focus();
 				return false;
 			}
@@ -307,7 +307,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			// if so, complain
 			if (!txtNumUnacceptables.VerifyBetween(lblNumUnacceptables.Text, 0, 500))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtNumUnacceptables.Focus();
 				return false;
 			}
@@ -316,7 +316,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			// are no screeners.
 			if (i == 0 && Convert.ToInt32(txtNumUnacceptables.Value) != 0)
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtNumUnacceptables.Focus();
 				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblNumUnacceptables.Text}\" must be 0 when \"{lblNumScreeners.Text}\" is 0.", "Lighthouse Studio", UserInteractionOption.OK);
 				return false;
@@ -324,14 +324,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			if (!txtNumMustHaves.VerifyBetween(lblNumMustHaves.Text, 0, 500))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtNumMustHaves.Focus();
 				return false;
 			}
 
 			if (i == 0 && Convert.ToInt32(txtNumMustHaves.Value) != 0)
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtNumMustHaves.Focus();
 				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblNumMustHaves.Text}\" must be 0 when \"{lblNumScreeners.Text}\" is 0.", "Lighthouse Studio", UserInteractionOption.OK);
 				return false;
@@ -340,7 +340,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			//  verify Choice Settings tab
 			if (!txtNumConceptsPerChoiceTask.VerifyBetween(lblNumConceptsPerChoiceTask.Text, 2, 3))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtNumConceptsPerChoiceTask.Focus();
 				return false;
 			}
@@ -364,7 +364,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			if (!nVal.VerifyLessThanOrEqual(maxNumProdsIntoChoiceSets))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtMaxProdsIntoChoiceSets.Focus();
 				LighthouseApplicationSingleton.Instance.DialogService.Present($"The value for \"{lblMaxProdsIntoChoiceSets.Text}\" must be less than or equal to {maxNumProdsIntoChoiceSets} (\"{lblNumScreeners.Text}\" times \"{lblNumConceptsPerChoiceTask.Text}\").", "Lighthouse Studio", UserInteractionOption.OK);
 				return false;
@@ -374,7 +374,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			// with 3 concepts the allowed values are 0 and 3 to 500.
 			if (!nVal.VerifyZeroOrBetween(k, 500))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtMaxProdsIntoChoiceSets.Focus();
 				LighthouseApplicationSingleton.Instance.DialogService.Present(nVal.LastError, "Lighthouse Studio", UserInteractionOption.OK);
 				return false;
@@ -386,7 +386,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			// Calibration tasks are either 0 or from 4 to 10.
 			if (!txtNumCalibs.VerifyZeroOrBetween(lblNumCalibs.Text, 4, 10))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtNumCalibs.Focus();
 				return false;
 			}
@@ -401,7 +401,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 			if (!txtNumResps.VerifyGreaterThanOrEqual(lblNumTestResps.Text, 0))
 			{
-				_tabSettings.SelectTab(3);
+				_tabSettings.SelectTab(DesignTabIdx);
 				txtNumResps.Focus();
 				return false;
 			}
@@ -414,7 +414,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				{
 					if (chkIncludeBYOTournament.Checked == true)
 					{
-						_tabSettings.SelectTab(3);
+						_tabSettings.SelectTab(DesignTabIdx);
 						chkIncludeBYOTournament.Focus();
 						LighthouseApplicationSingleton.Instance.DialogService.Present("The BYO cannot be included in the tournament if no BYO question has been asked.  Either specify that the BYO should not be included in the tournament or go to the Attributes tab to specify that at least one attribute should be included in the BYO question.", "Lighthouse Studio", UserInteractionOption.OK);
 						return false;
@@ -440,7 +440,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 						cd = (ConditionalDisplayAcbc)Exercise.AttributeListManager.CondRelManager[k];
 						if ((cd.DisplayAfterByo) && (cd.DisplayAfterByoPosition == ConditionalTextPosition.Attribute) && (cd.ReplacedAttributeIdx == i))
 						{
-							_tabSettings.SelectTab(5);
+							_tabSettings.SelectTab(CondDisplayTabIdx);
 							lvCondDisplay.SelectedItems.Clear();
 							lvCondDisplay.Items[j].Selected = true;
 							lvCondDisplay.Items[k].Selected = true;
@@ -476,7 +476,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 							boolOk = true;
 							if (cd.IsAttributeBeingReplaced(i))
 							{
-								_tabSettings.SelectTab(5);
+								_tabSettings.SelectTab(CondDisplayTabIdx);
 								cmdCondDisplayAttVisibility.Focus();
 								message = string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  The text of this attribute will be replaced by Conditional Display {1}.  Replaced attributes must be visible.  Please change the Attribute Visibility for Attribute {2}.", i + 1, j + 1, i + 1);
 								LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK);
@@ -489,7 +489,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				// attribute that appears in none of them is rejected.
 				if (!boolOk)
 				{
-					_tabSettings.SelectTab(5);
+					_tabSettings.SelectTab(CondDisplayTabIdx);
 					cmdCondDisplayAttVisibility.Focus();
 					message = string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  However, this attribute is not involved in a conditional display after the BYO.  Please change the Attribute Visibility for Attribute {1}.", i + 1, i + 1);
 					LighthouseApplicationSingleton.Instance.DialogService.Present(message, "Lighthouse Studio", UserInteractionOption.OK);

@@ -50,7 +50,7 @@ namespace BRASATEC.ZaldeVia.Controls
 							if (oAttMgr[includeIdxs[idx]].LevelCount == 0)
 							{
 								// ACBC Exercise might include a fixed price attribute (see CBC as fixed attributes concept)...
-								if ((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, includeIdxs[idx]]).Value == 1)
+								if ((int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, includeIdxs[idx]]).Value == 1)
 								{
 									MessageBox.Show("Attribute \"" + oAttMgr[includeIdxs[idx]].DisplayText + "\" is the Summed Pricing Attribute.  The Summed Pricing Attribute cannot be used in conditional display.",
 										   "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -112,9 +112,9 @@ namespace BRASATEC.ZaldeVia.Controls
 
 			for(int row=0; row<dgvAttributes.RowCount; row++)
 			{
-				if(dgvAttributes[0, row].Value != null)
+				if(dgvAttributes[AttributesColumn, row].Value != null)
 				{
-					attNames.Add((string)dgvAttributes[0, row].Value);
+					attNames.Add((string)dgvAttributes[AttributesColumn, row].Value);
 				}
 				else
 				{
@@ -397,7 +397,7 @@ namespace BRASATEC.ZaldeVia.Controls
 				int col = cell.ColumnIndex;
 				switch (col)
 				{	// work differently based on column
-					case 1:
+					case ListLevelsColumn:
 						// Attribute Level list column
 						// Update the Specify Levels tab
 						// Update the Level Prices tab
@@ -478,7 +478,7 @@ namespace BRASATEC.ZaldeVia.Controls
 						// Changing the level list can reset the BYO cell, so the tracked BYO index
 						// is refreshed here to stop the next BYO change being compared against a
 						// stale value.
-						m_oCurByoComboIdx[row] = (int)dgvAttributes[4, cell.RowIndex].Value;	// update on change of level list also
+						m_oCurByoComboIdx[row] = (int)dgvAttributes[IncludeBYOColumn, cell.RowIndex].Value;	// update on change of level list also
 						// If changing attribute level, we might need to show a different level of the Level Price grid...
 						SaveLevelPricesGrid();
 						UpdateLevelPricesNumLevs(cell.RowIndex);	// specify attribute combo index to reset proper value...
@@ -486,7 +486,7 @@ namespace BRASATEC.ZaldeVia.Controls
 						UpdateCondDisplay();
 						// The flags tell whether the attribute was, and is now, list-backed (index
 						// greater than 1).
-						UpdateAlternativeSpecificForNewLevelList(row, iCurSelIdx > 1, newSelIdx > 1, (string)dgvAttributes[1, row].EditedFormattedValue);
+						UpdateAlternativeSpecificForNewLevelList(row, iCurSelIdx > 1, newSelIdx > 1, (string)dgvAttributes[ListLevelsColumn, row].EditedFormattedValue);
 						// See if a notice is needed for Constructed List context
 						if (newSelIdx >= 2)
 						{
@@ -506,7 +506,7 @@ namespace BRASATEC.ZaldeVia.Controls
 							}
 						}
 						break;
-					case 4:
+					case IncludeBYOColumn:
 						// Include In BYO Combo...
 						int iCurByoIdx = m_oCurByoComboIdx[row];  // keeps track of the previously selected index based on rows
 						// As with the level list, an unchanged selection does nothing.
@@ -612,7 +612,7 @@ namespace BRASATEC.ZaldeVia.Controls
 			// first determine if the last selected tab's data needs saving...
 			switch (m_iLastTabIdx)
 			{
-				case 1:		//Price Variation
+				case PricingTabIdx:		//Price Variation
 					SaveLevelPricesGrid();
 					// This warns when there is a summed pricing attribute and both variation
 					// fields are exactly zero.
@@ -627,7 +627,7 @@ namespace BRASATEC.ZaldeVia.Controls
 									   "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					}
 					break;
-				case 2:		// Alternative-Specific
+				case AltSpecTabIdx:		// Alternative-Specific
 					SaveAltSpecTab();
 					break;
 				default:
@@ -639,36 +639,36 @@ namespace BRASATEC.ZaldeVia.Controls
 			// Now load the new tab with applicable data...
 			switch (tabSettings.SelectedIndex)
 			{
-				case 0:     //Attributes
+				case AttributesTabIdx:     //Attributes
 					this.HelpContextId = AttributesTabHelpId;
 					break;
-				case 1:		//Price Variation
+				case PricingTabIdx:		//Price Variation
 					this.HelpContextId = PricingTabHelpId;
 					EnableSummedPricing(SelSummedPricingAttIdx() > -1);
 					SaveLevelPricesGrid();
 					UpdateLevelPricesCombo();
 					break;
-				case 2:		// Specify Effects
+				case AltSpecTabIdx:		// Specify Effects
 					this.HelpContextId = AltSpecHelpId;
 					SaveAttributeListManager();
 					LoadAltSpecTab();
 					break;
-				case 3:		//Ban Bundles
+				case ProhibitionsTabIdx:		//Ban Bundles
 					this.HelpContextId = ProhibitionsTabHelpId;
 					ctlProhibitions.HelpContextId = ProhibitionsTabHelpId;
 					ctlProhibitions.AttributeManager = CreateAttributeManagerFromUI();
 					break;
-				case 4:		//Design
+				case DesignTabIdx:		//Design
 					this.HelpContextId = DesignTabHelpId;
 					break;
-				case 5:		// QSettingsTab
+				case QSettingsTabIdx:		// QSettingsTab
 					this.HelpContextId = QSettingsTabHelpId;
 					break;
-				case 6:		//Conditional Display
+				case CondDisplayTabIdx:		//Conditional Display
 					this.HelpContextId = CondDisplayTabHelpId;
 					LoadCondDisplayTab();
 					break;
-				case 7:		// Merge Rows
+				case MergedRowsTabIdx:		// Merge Rows
 					this.HelpContextId = MergedRowsTabHelpId;
 					// Merged rows are built from saved settings, so Save runs before the tab
 					// loads.

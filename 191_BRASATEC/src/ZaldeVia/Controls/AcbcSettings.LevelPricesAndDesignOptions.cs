@@ -14,15 +14,15 @@ namespace BRASATEC.ZaldeVia.Controls
 			// Rebuilt from scratch so it holds one entry per attribute row.
 			m_oCurLevelComboIdx.Clear();
 			for (int i = 0, lastRow = dgvAttributes.RowCount - 1; i <= lastRow; i++)
-				m_oCurLevelComboIdx.Add((int)dgvAttributes[1, i].Value);
+				m_oCurLevelComboIdx.Add((int)dgvAttributes[ListLevelsColumn, i].Value);
 		}
 
 		private void UpdateLevelPricesNumLevs(int lRow)
 		{
             // A value below 2 in the list column clears the prices instead of sizing them.
-            if ((int)dgvAttributes[1, lRow].Value >= 2)
+            if ((int)dgvAttributes[ListLevelsColumn, lRow].Value >= 2)
             {
-                string strAttCatListName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, lRow]).FormattedValue.ToString();
+                string strAttCatListName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, lRow]).FormattedValue.ToString();
                 var levelList = ListManager.GetParentListByName(strAttCatListName);
                 List<string> levelPrices = (List<string>)m_colLevelPrices[lRow];
 
@@ -53,7 +53,7 @@ namespace BRASATEC.ZaldeVia.Controls
 			int iSelIdx = -1;
 			for (int i = 0, lastRow = dgvAttributes.RowCount - 1; i <= lastRow; i++)
 			{
-				string strName = dgvAttributes[0, i].Value.ToString();
+				string strName = dgvAttributes[AttributesColumn, i].Value.ToString();
 				cboLevelPrices.Items.Add(strName);
 				if (i == m_lLevelPricesAttIdx)
 					iSelIdx = cboLevelPrices.Items.Count - 1;
@@ -78,7 +78,7 @@ namespace BRASATEC.ZaldeVia.Controls
 			if (attIdx >= 0)
 			{
 				int ii = attIdx;
-                string strAttCatListName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[1, ii]).FormattedValue.ToString();
+                string strAttCatListName = ((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, ii]).FormattedValue.ToString();
                 var levelList = ListManager.GetParentListByName(strAttCatListName);
                 if (levelList != null)
 				{
@@ -102,7 +102,7 @@ namespace BRASATEC.ZaldeVia.Controls
 				var lastPrice = levelPrices.Count - 1;
 				while (ii <= lastPrice)
 				{
-					dgvLevelPrices[1, ii].Value = levelPrices[ii];
+					dgvLevelPrices[COL_LEVEL_PRICE, ii].Value = levelPrices[ii];
 				ii += 1;
 				}
 			}

@@ -188,7 +188,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     //can only have one level per list assigned as the summed pricing attribute
                     if (bSummedPricingLevelAssigned)
                     {
-                        this.tabSettings.SelectTab(0);
+                        this.tabSettings.SelectTab(AttributesTabIdx);
                         this.dgvAttributes.CurrentCell = this.dgvAttributes[COL_ATTRIBUTE_TYPE, iCurAttribute];
                         this.dgvAttributes.Focus();
                         MessageBox.Show("Only one attribute may be marked as a \"Summed Pricing Attribute\".", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -231,7 +231,7 @@ namespace BRASATEC.ZaldeVia.Controls
                     // with any preference is refused.
                     if (ePreferenceOrder != BRASATEC.Data.Conjoint.Attributes.Abstractions.AttributeRankOrder.None && eSequenceOrder == AcbcPurchaseIntentOrder.None)
                     {
-                        this.tabSettings.SelectTab(0);
+                        this.tabSettings.SelectTab(AttributesTabIdx);
                         this.dgvAttributes.CurrentCell = this.dgvAttributes[COL_SEQUENCE_ORDER, iCurAttribute];
                         this.dgvAttributes.Focus();
                         string levelListName = ComboIdxToLevelListName(iVal);
@@ -247,31 +247,31 @@ namespace BRASATEC.ZaldeVia.Controls
                 //validate pricing tab for non-blank errors and non numeric price variations
                 if (ctlBasePrice.Verify(lblBasePrice.Text) == false)
                 {
-                    this.tabSettings.SelectTab(1);
+                    this.tabSettings.SelectTab(PricingTabIdx);
                     ctlBasePrice.Focus();
                     return false;
                 }
                 if (ctlPriceVariationAbove.Verify("Price Variation Above") == false)
                 {
-                    this.tabSettings.SelectTab(1);
+                    this.tabSettings.SelectTab(PricingTabIdx);
                     ctlPriceVariationAbove.Focus();
                     return false;
                 }
                 if (ctlPriceVariationBelow.Verify("Price Variation Below") == false)
                 {
-                    this.tabSettings.SelectTab(1);
+                    this.tabSettings.SelectTab(PricingTabIdx);
                     ctlPriceVariationBelow.Focus();
                     return false;
                 }
                 if (ctlPriceRounding.Verify(lblPriceRounding.Text) == false)
                 {
-                    this.tabSettings.SelectTab(1);
+                    this.tabSettings.SelectTab(PricingTabIdx);
                     ctlPriceRounding.Focus();
                     return false;
                 }
                 if (ctlAddToRounded.Verify("Add To Rounded Price") == false)
                 {
-                    this.tabSettings.SelectTab(1);
+                    this.tabSettings.SelectTab(PricingTabIdx);
                     ctlAddToRounded.Focus();
                     return false;
                 }
@@ -279,26 +279,26 @@ namespace BRASATEC.ZaldeVia.Controls
                 {
                     if (ctlPriceUnacceptableBegin.VerifyIsNumeric(lblPriceUnacceptableBegin.Text) == false)
                     {
-                        this.tabSettings.SelectTab(1);
+                        this.tabSettings.SelectTab(PricingTabIdx);
                         ctlPriceUnacceptableBegin.Focus();
                         return false;
                     }
                     if (ctlPriceUnacceptableLabel.Verify(lblPriceUnacceptableLabel.Text) == false)
                     {
-                        this.tabSettings.SelectTab(1);
+                        this.tabSettings.SelectTab(PricingTabIdx);
                         ctlPriceUnacceptableLabel.Focus();
                         return false;
                     }
                 }
                 if (ctlCurrencySymbol.Verify(lblCurrencySymbol.Text) == false)
                 {
-                    this.tabSettings.SelectTab(1);
+                    this.tabSettings.SelectTab(PricingTabIdx);
                     ctlCurrencySymbol.Focus();
                     return false;
                 }
                 if (ctlThousandsSeparator.Verify(lblThousandsSeparator.Text) == false)
                 {
-                    this.tabSettings.SelectTab(1);
+                    this.tabSettings.SelectTab(PricingTabIdx);
                     ctlThousandsSeparator.Focus();
                     return false;
                 }
@@ -306,14 +306,14 @@ namespace BRASATEC.ZaldeVia.Controls
                 {
                     if (ctlDecimalSeparator.Verify(lblDecimalSeparator.Text) == false)
                     {
-                        this.tabSettings.SelectTab(1);
+                        this.tabSettings.SelectTab(PricingTabIdx);
                         ctlDecimalSeparator.Focus();
                         return false;
                     }
                     // Number of decimals must be from 0 to 10.
                     if (ctlNumDecimals.VerifyBetween(lblNumDecimals.Text, 0, 10) == false)
                     {
-                        this.tabSettings.SelectTab(1);
+                        this.tabSettings.SelectTab(PricingTabIdx);
                         ctlNumDecimals.Focus();
                         return false;
                     }
@@ -343,7 +343,7 @@ namespace BRASATEC.ZaldeVia.Controls
                                 oValidator.Text         = sLevelPrices[j];
                                 if (oValidator.Verify() == false)
                                 {
-                                    this.tabSettings.SelectTab(1);
+                                    this.tabSettings.SelectTab(PricingTabIdx);
                                     this.cboLevelPrices.SelectedIndex   = i;
                                     this.dgvLevelPrices.CurrentCell     = this.dgvLevelPrices[COL_LEVEL_PRICE, j];
                                     this.dgvLevelPrices.Focus();
@@ -374,7 +374,7 @@ namespace BRASATEC.ZaldeVia.Controls
                             // Attribute numbers in the message are the grid row plus 1.
                             if (bIncl == false && Exercise.AttributeListManager.PriceAdjustments.UsesAtt(i))
                             {
-                                this.tabSettings.SelectTab(1);
+                                this.tabSettings.SelectTab(PricingTabIdx);
                                 this.cmdPriceAdjustments.Focus();
                                 MessageBox.Show("Attribute " + (i + 1) + " cannot be involved in Price Adjustments because Include in BYO is set to 'No' for that attribute.  Please remove the price adjustments involving the attribute.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 return false;
@@ -387,7 +387,7 @@ namespace BRASATEC.ZaldeVia.Controls
             //next validate prohibitions
             if (this.ctlProhibitions.Verify(false) == false)
             {
-                this.tabSettings.SelectTab(3);
+                this.tabSettings.SelectTab(ProhibitionsTabIdx);
                 this.ctlProhibitions.Focus();
                 return false;
             }
@@ -395,14 +395,14 @@ namespace BRASATEC.ZaldeVia.Controls
             //verify the exit checkboxes combination
             if (this.txtNumScreeners.VerifyBetween(lblNumScreeners.Text, 0, 500) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtNumScreeners.Focus();
                 return false;
             }
             int lNumScreeners       = (int)this.txtNumScreeners.TextAsLong;
             if (this.txtNumConceptsPerScreeningTask.VerifyBetween(lblNumConceptsPerScreeningTask.Text, 0, 12) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtNumConceptsPerScreeningTask.Focus();
                 return false;
             }
@@ -411,7 +411,7 @@ namespace BRASATEC.ZaldeVia.Controls
             //verify the attribute varying checkboxes combination
             if (this.txtMinAttsToVary.VerifyBetween(lblMinAttsToVary.Text, 0, 100) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtMinAttsToVary.Focus();
                 return false;
             }
@@ -420,7 +420,7 @@ namespace BRASATEC.ZaldeVia.Controls
             int iMinAttsToVar       = (int)Math.Max(this.txtMinAttsToVary.TextAsLong, 1);
             if (this.txtMaxAttsToVary.VerifyBetween(lblMaxAttsToVary.Text, iMinAttsToVar, 100) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtMaxAttsToVary.Focus();
                 return false;
             }
@@ -428,7 +428,7 @@ namespace BRASATEC.ZaldeVia.Controls
             //verify the Unacceptables Variations checkboxes combination
             if (this.txtNumUnacceptables.VerifyBetween(lblNumUnacceptables.Text, 0, 500) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtNumUnacceptables.Focus();
                 return false;
             }
@@ -438,7 +438,7 @@ namespace BRASATEC.ZaldeVia.Controls
             {
                 if (this.txtNumUnacceptables.TextAsLong != 0)
                 {
-                    this.tabSettings.SelectTab(4);
+                    this.tabSettings.SelectTab(DesignTabIdx);
                     this.txtNumUnacceptables.Focus();
                     MessageBox.Show("The value for \"" + lblNumUnacceptables.Text + "\" must be 0 when \"" + lblNumScreeners.Text + "\" is 0.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
@@ -448,7 +448,7 @@ namespace BRASATEC.ZaldeVia.Controls
             //verify the Must Haves Variations checkboxes combination
             if (this.txtNumMustHaves.VerifyBetween(lblNumMustHaves.Text, 0, 500) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtNumMustHaves.Focus();
                 return false;
             }
@@ -456,7 +456,7 @@ namespace BRASATEC.ZaldeVia.Controls
             {
                 if (this.txtNumMustHaves.TextAsLong != 0)
                 {
-                    this.tabSettings.SelectTab(4);
+                    this.tabSettings.SelectTab(DesignTabIdx);
                     this.txtNumMustHaves.Focus();
                     MessageBox.Show("The value for \"" + lblNumMustHaves.Text + "\" must be 0 when \"" + lblNumScreeners.Text + "\" is 0.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
@@ -466,7 +466,7 @@ namespace BRASATEC.ZaldeVia.Controls
             //verify the Tournament checkboxes combination
             if (this.txtNumConceptsPerChoiceTask.VerifyBetween(lblNumConceptsPerChoiceTask.Text, 2, 3) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtNumConceptsPerChoiceTask.Focus();
                 return false;
             }
@@ -481,7 +481,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 iMaxProdsIntoTournymtConstraint = iNumConceptsPerScreeningTask * lNumScreeners;
             if (oValUpToTournament.VerifyLessThanOrEqual(iMaxProdsIntoTournymtConstraint) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtMaxProdsIntoChoiceSets.Focus();
                 MessageBox.Show("The value for \"" + lblMaxProdsIntoChoiceSets.Text + "\" must be less than or equal to " + iMaxProdsIntoTournymtConstraint + " (\"" + lblNumScreeners.Text + "\" times \"" + lblNumConceptsPerChoiceTask.Text + "\").", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
@@ -490,7 +490,7 @@ namespace BRASATEC.ZaldeVia.Controls
             // gets the cap message even if it is also out of range.
             if (oValUpToTournament.VerifyZeroOrBetween(iConceptPerTournament, 500) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtMaxProdsIntoChoiceSets.Focus();
                 MessageBox.Show(oValUpToTournament.LastError, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
@@ -498,7 +498,7 @@ namespace BRASATEC.ZaldeVia.Controls
             int iMaxProdsIntoTourny = (int)this.txtMaxProdsIntoChoiceSets.TextAsLong;
             if (this.txtNumCalibs.VerifyZeroOrBetween(lblNumCalibs.Text, 4, 10) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtNumCalibs.Focus();
                 return false;
             }
@@ -516,7 +516,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
             if (this.txtNumResps.VerifyGreaterThanOrEqual(lblNumTestResps.Text, 0) == false)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.txtNumResps.Focus();
                 return false;
             }
@@ -524,7 +524,7 @@ namespace BRASATEC.ZaldeVia.Controls
             // the BYO.
             if (cboAttributeList.ComboBox.SelectedIndex != -1 && bOneAttInByo == false && this.chkIncludeBYOTournament.Checked == true)
             {
-                this.tabSettings.SelectTab(4);
+                this.tabSettings.SelectTab(DesignTabIdx);
                 this.chkIncludeBYOTournament.Focus();
                 MessageBox.Show("The BYO cannot be included in the tournament if no BYO question has been asked.  Either specify that the BYO should not be included in the tournament or go to the Attributes tab to specify that at least one attribute should be included in the BYO question.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
@@ -546,7 +546,7 @@ namespace BRASATEC.ZaldeVia.Controls
                             int laterAttBeingReplaced      = laterCondDisplay.ReplacedAttributeIdx;
                             if (iAttBeingReplaced == laterAttBeingReplaced)
                             {
-                                this.tabSettings.SelectTab(6);
+                                this.tabSettings.SelectTab(CondDisplayTabIdx);
                                 this.lvCondDisplay.SelectedItems.Clear();
                                 this.lvCondDisplay.Items[i].Selected    = true;
                                 this.lvCondDisplay.Items[j].Selected    = true;
@@ -577,7 +577,7 @@ namespace BRASATEC.ZaldeVia.Controls
                         bInvolved = true;
                         if (condDisplay.IsAttributeBeingReplaced(attIdx))
                         {
-                            this.tabSettings.SelectTab(6);
+                            this.tabSettings.SelectTab(CondDisplayTabIdx);
                             this.cmdCondDisplayAttVisibility.Focus();
                             MessageBox.Show(string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  " +
                                 "The text of this attribute will be replaced by Conditional Display {1}.  Replaced attributes must be visible.  " +
@@ -589,7 +589,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
                 if (!bInvolved)
                 {
-                    this.tabSettings.SelectTab(6);
+                    this.tabSettings.SelectTab(CondDisplayTabIdx);
                     this.cmdCondDisplayAttVisibility.Focus();
                     MessageBox.Show(string.Format("The Attribute Visibility settings indicate Attribute {0} is not visible.  " +
                         "However, this attribute is not involved in a conditional display after the BYO.  " +
@@ -631,7 +631,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
             if (retVal == false)
             {
-                this.tabSettings.SelectedIndex  = 0;
+                this.tabSettings.SelectedIndex  = AttributesTabIdx;
                 MessageBox.Show("All levels must have a selected list or be assigned as the summed price.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             return retVal;
@@ -668,7 +668,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 {
                     if (oValidator.Key.IsScript())
                     {
-                        this.tabSettings.SelectTab(1);
+                        this.tabSettings.SelectTab(PricingTabIdx);
                         MessageBox.Show(oValidator.Value + " is not allowed to contain Valletec Script for Test Design.  A fixed value must be entered in order to use Test Design.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         oValidator.Key.Focus();
                         return false;
@@ -697,7 +697,7 @@ namespace BRASATEC.ZaldeVia.Controls
                                 {
                                     if (ScriptMethods.IsTaggedScript(sLevelPrices[j]))
                                     {
-                                        this.tabSettings.SelectTab(1);
+                                        this.tabSettings.SelectTab(PricingTabIdx);
                                         this.cboLevelPrices.SelectedIndex = i;
                                         this.dgvLevelPrices.CurrentCell = this.dgvLevelPrices[COL_LEVEL_PRICE, j];
                                         this.dgvLevelPrices.FirstDisplayedScrollingRowIndex = j;
@@ -718,7 +718,7 @@ namespace BRASATEC.ZaldeVia.Controls
                 {
                     if (ScriptMethods.IsTaggedScript(this.Exercise.AttributeListManager.PriceAdjustments[i].Price))
                     {
-                        this.tabSettings.SelectTab(1);
+                        this.tabSettings.SelectTab(PricingTabIdx);
                         MessageBox.Show("Price adjustment " + (i + 1) + " is not allowed to contain Valletec Script for " +
                                                 "Test Design.  A fixed value must be entered in order to use Test Design.",
                                                 "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);

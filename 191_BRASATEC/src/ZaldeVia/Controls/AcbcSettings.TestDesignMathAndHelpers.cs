@@ -812,7 +812,7 @@ namespace BRASATEC.ZaldeVia.Controls
             };
 
             // add levels
-            int lLevelIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[1, i]).Value - 2;
+            int lLevelIdx = (int)((DataGridViewIndexableComboBoxCell)dgvAttributes[ListLevelsColumn, i]).Value - 2;
             if (lLevelIdx >= 0)
             {
               PredefinedList oLevelList = ListManager.GetParentListByName(ComboIdxToLevelListName(lLevelIdx));

@@ -69,21 +69,21 @@ namespace BRASATEC.ZaldeVia.Data
                     using (var reader = command.ExecuteReader())
                         while (reader.Read())
                         {
-                            var v = new MergedVariable
+                            var variable = new MergedVariable
                             {
                                 Name = reader.GetString(1),
                                 DataType = DataType.ToType(reader.GetInt64(3)),
                                 VariableType = DataType.ToMergedType(reader.GetInt64(3))
                             };
-                            v.ExtendedProperties.Add("column_id", reader.GetInt64(0));
-                            v.ExtendedProperties.Add("column_name", reader.GetString(1));
-                            v.ExtendedProperties.Add("ordinal", reader.GetInt64(2));
-                            v.ExtendedProperties.Add("data_type", reader.GetInt64(3));
-                            v.ExtendedProperties.Add("variable_type", reader.GetInt64(4));
+                            variable.ExtendedProperties.Add("column_id", reader.GetInt64(0));
+                            variable.ExtendedProperties.Add("column_name", reader.GetString(1));
+                            variable.ExtendedProperties.Add("ordinal", reader.GetInt64(2));
+                            variable.ExtendedProperties.Add("data_type", reader.GetInt64(3));
+                            variable.ExtendedProperties.Add("variable_type", reader.GetInt64(4));
                             // Category label/value pairs are only loaded for categorical merged
                             // variables, in insertion order (ROWID). Each value is stored as text
                             // and converted to a double.
-                            if (v.VariableType == MergedVariableType.Categorical)
+                            if (variable.VariableType == MergedVariableType.Categorical)
                             {
                                 using (var catcommand = m_connection.CreateCommand())
                                 {
@@ -93,11 +93,11 @@ namespace BRASATEC.ZaldeVia.Data
                                         {
                                             string label = catreader.GetString(0);
                                             double data = catreader.GetString(1).StringToDouble();
-                                            v.Categories.Add(new KeyValuePair<string, ValueType>(label, data));
+                                            variable.Categories.Add(new KeyValuePair<string, ValueType>(label, data));
                                         }
                                 }
                             }
-                            yield return v;
+                            yield return variable;
                         }
                 }
             }
@@ -136,25 +136,24 @@ namespace BRASATEC.ZaldeVia.Data
                 // A single RespondentRecord instance and its Data array are reused for every row.
                 // Callers that keep a yielded record must copy it first, because the next
                 // iteration overwrites its contents.
-                var r = new RespondentRecord(this) { Data = new string[ColumnCount] };
+                var respondent = new RespondentRecord(this) { Data = new string[ColumnCount] };
                 long sequentialRespondentNumber = 1;
-                string limit = "";
                 using (var command = m_connection.CreateCommand())
                 {
-                    command.CommandText = "SELECT * FROM field_data ORDER BY sys_RespNum" + limit;
+                    command.CommandText = "SELECT * FROM field_data ORDER BY sys_RespNum";
                     using (var reader = command.ExecuteReader())
                         while (reader.Read())
                         {
                             var data = (byte[])reader[1];
                             // The record is refilled from this row's stored blob, and then the
                             // computed segment values are applied on top of it.
-                            FillRespondentFieldData(r.Data, data, -1);
-                            foreach (var v in m_compiledSegments)
-                                r.PutValue(v.Key, v.Value(r));
+                            FillRespondentFieldData(respondent.Data, data, -1);
+                            foreach (var segment in m_compiledSegments)
+                                respondent.PutValue(segment.Key, segment.Value(respondent));
                             // This number counts yielded rows from 1 in sys_RespNum order. It is
                             // independent of the actual respondent number, which can have gaps.
-                            r.SequentialRespondentNumber = sequentialRespondentNumber++;
-                            yield return r;
+                            respondent.SequentialRespondentNumber = sequentialRespondentNumber++;
+                            yield return respondent;
                         }
                 }
             }
@@ -283,28 +282,28 @@ namespace BRASATEC.ZaldeVia.Data
         }
         public override object GetValue(int row, int column)
         {
-            var r = LoadRespondent(row);
+            var respondent = LoadRespondent(row);
             // m_schema must already be loaded, because the stored data_type code chooses the typed
             // getter. Any code not listed falls back to a string.
             var type = (long)m_schema.Columns[column].ExtendedProperties["data_type"];
             switch (type)
             {
                 case DataType.String:
-                    return r.GetNonNullString(column);
+                    return respondent.GetNonNullString(column);
                 case DataType.Boolean:
-                    return r.GetNonNullBoolean(column);
+                    return respondent.GetNonNullBoolean(column);
                 case DataType.Int32:
                 // Int16 values are returned as Int32, the same as Int32.
                 case DataType.Int16:
-                    return r.GetNonNullInt32(column);
+                    return respondent.GetNonNullInt32(column);
                 case DataType.Int64:
-                    return r.GetNonNullInt64(column);
+                    return respondent.GetNonNullInt64(column);
                 case DataType.Single:
                 case DataType.Double:
                 case DataType.Decimal:
-                    return r.GetNonNullDouble(column);
+                    return respondent.GetNonNullDouble(column);
             }
-            return r.GetNonNullString(column);
+            return respondent.GetNonNullString(column);
         }
         public override void SetValue(int row, int column, object value)
         {
@@ -317,25 +316,25 @@ namespace BRASATEC.ZaldeVia.Data
                 respondent.PutValue(column, null);
             else if (type == DataType.Boolean)
             {
-                var v = (bool)value;
+                var boolValue = (bool)value;
                 // Boolean values are stored as "1" or "0". The cast throws if a non-bool value is
                 // passed for a BOOLEAN column.
-                respondent.PutValue(column, v ? "1" : "0");
+                respondent.PutValue(column, boolValue ? "1" : "0");
             }
             else
             {
-                var v = value as string;
+                var text = value as string;
                 // Non-string values are stored through ToString, which uses the current culture.
-                respondent.PutValue(column, v ?? value.ToString());
+                respondent.PutValue(column, text ?? value.ToString());
             }
             // Computed segment values are cleared before the record is saved, so only the entered
             // data reaches field_data. They are computed again straight after the save so that the
             // cached copy and the grid still show them.
-            foreach (var v in m_compiledSegments)
-                respondent.PutValue(v.Key, null);
+            foreach (var segment in m_compiledSegments)
+                respondent.PutValue(segment.Key, null);
             UpdateRespondent(respondent);
-            foreach (var v in m_compiledSegments)
-                respondent.PutValue(v.Key, v.Value(respondent));
+            foreach (var segment in m_compiledSegments)
+                respondent.PutValue(segment.Key, segment.Value(respondent));
             // The cache entry for this row is replaced with the updated data. Without this, the
             // next read would return the old values from the cache.
             m_respondentcache[row.ToString()] = respondent.Data;

@@ -56,10 +56,10 @@ namespace BRASATEC.ZaldeVia.Data
                     // because they cannot be read after removal. A name missing from the schema
                     // fails here, before anything for that name is deleted.
                     long columnid = (long)m_schema.Columns[columnName].ExtendedProperties["column_id"];
-                    int oldOrdinal = (int) m_schema.Columns[columnName].ExtendedProperties["data_index"];
+                    int oldDataIndex = (int) m_schema.Columns[columnName].ExtendedProperties["data_index"];
 
                     // map the current index back to its position in the stored data
-                    int originalIndex = oldOrdinal;
+                    int originalIndex = oldDataIndex;
                     // Each earlier deletion at or before this position pushes the stored position
                     // up by one, because data_index was already shifted down after that deletion.
                     // Example: stored indexes 2 and 5 are deleted in that order; after the first,
@@ -87,9 +87,9 @@ namespace BRASATEC.ZaldeVia.Data
                     // shift all the columns after this one down
                     Parallel.For(0, m_schema.Columns.Count, (i) =>
                     {
-                        int my_index = (int) m_schema.Columns[i].ExtendedProperties["data_index"];
-                        if (my_index > oldOrdinal) 
-                            m_schema.Columns[i].ExtendedProperties["data_index"] = my_index - 1;
+                        int dataIndex = (int) m_schema.Columns[i].ExtendedProperties["data_index"];
+                        if (dataIndex > oldDataIndex) 
+                            m_schema.Columns[i].ExtendedProperties["data_index"] = dataIndex - 1;
                     });
 
                     m_schema.Columns.Remove(columnName);
@@ -115,18 +115,18 @@ namespace BRASATEC.ZaldeVia.Data
                     command.Parameters.Add(null, DbType.Binary);
                     command.Parameters.Add(null, DbType.Int64);
 
-                    using (var command2 = m_connection.CreateCommand())
+                    using (var readCommand = m_connection.CreateCommand())
                     {
                         // This reader command gets no transaction, while the update command does
                         // when one is open.
-                        command2.CommandText = "SELECT * FROM field_data ORDER BY sys_RespNum";
-                        using (var reader = command2.ExecuteReader())
+                        readCommand.CommandText = "SELECT * FROM field_data ORDER BY sys_RespNum";
+                        using (var reader = readCommand.ExecuteReader())
                         {
                             // The buffer uses the width before deletion, because stored records
-                            // still hold every column. data2 is the narrowed copy and is filled
+                            // still hold every column. narrowedData is the narrowed copy and is filled
                             // but never read after this point.
                             var data = new string[prevColumnCount];
-                            var data2 = new string[prevColumnCount - deletedIndexes.Count];
+                            var narrowedData = new string[prevColumnCount - deletedIndexes.Count];
 
                             int progress = 0;
 
@@ -150,7 +150,7 @@ namespace BRASATEC.ZaldeVia.Data
                                     // The leaveOpen argument is true, so output can still be read
                                     // with ToArray after the deflate stream is disposed and has
                                     // flushed its final block.
-                                    using (var compstream = new DeflateStream(output, CompressionMode.Compress, true))
+                                    using (var deflateStream = new DeflateStream(output, CompressionMode.Compress, true))
                                     {
                                         var sb = new StringBuilder();
                                         string delim = "";
@@ -165,7 +165,7 @@ namespace BRASATEC.ZaldeVia.Data
                                             if (deletedIndexes.Contains(i))
                                                 continue;
                                             String datum = data[i];
-                                            data2[nextFree++] = datum;
+                                            narrowedData[nextFree++] = datum;
                                             sb.Append(delim);
                                             sb.Append(datum);
                                             // Fields are joined with two NUL characters, and there
@@ -174,8 +174,8 @@ namespace BRASATEC.ZaldeVia.Data
                                             delim = "\0\0";
                                         }
                                         
-                                        var rdata = Encoding.UTF8.GetBytes(sb.ToString());
-                                        compstream.Write(rdata);
+                                        var recordBytes = Encoding.UTF8.GetBytes(sb.ToString());
+                                        deflateStream.Write(recordBytes);
                                     }
 
                                     // The compressed bytes are taken only after the inner using
@@ -247,13 +247,13 @@ namespace BRASATEC.ZaldeVia.Data
 					m_schema.Columns[oldname].ColumnName = newname;
 				}
 
-                Func<RespondentRecord, string> func;
+                Func<RespondentRecord, string> segmentFunc;
                 // The compiled segment moves to the new name so that record lookups by name keep
                 // working.
-                if (m_compiledSegments.TryGetValue(oldname, out func))
+                if (m_compiledSegments.TryGetValue(oldname, out segmentFunc))
                 {
                     m_compiledSegments.Remove(oldname);
-                    m_compiledSegments[newname] = func;
+                    m_compiledSegments[newname] = segmentFunc;
                 }
             }
         }
@@ -281,11 +281,11 @@ namespace BRASATEC.ZaldeVia.Data
             long colid2 = (long) col2.ExtendedProperties["column_id"];
             using (var command = m_connection.CreateCommand())
             {
-                bool local_trans = true;
+                bool ownsTransaction = true;
                 if (m_transaction != null)
                 {
                     command.Transaction = m_transaction;
-                    local_trans = false;
+                    ownsTransaction = false;
                 }
                 else
                 {
@@ -306,7 +306,7 @@ namespace BRASATEC.ZaldeVia.Data
 
                 // A commit happens only for a transaction opened here. A transaction supplied by
                 // the caller is left for the caller to commit.
-                if (local_trans)
+                if (ownsTransaction)
                     command.Transaction.Commit();
 
                 // The in-memory properties are swapped only after the database update, so a
@@ -315,10 +315,10 @@ namespace BRASATEC.ZaldeVia.Data
                 col2.ExtendedProperties["ordinal"] = ord1;
                 // Both current positions are captured before either SetOrdinal call, because the
                 // first call shifts the other column's Ordinal.
-                var tmp = col1.Ordinal;
-                var tmp2 = col2.Ordinal;
-                col1.SetOrdinal(tmp2);
-                col2.SetOrdinal(tmp);
+                var col1Ordinal = col1.Ordinal;
+                var col2Ordinal = col2.Ordinal;
+                col1.SetOrdinal(col2Ordinal);
+                col2.SetOrdinal(col1Ordinal);
             }
         }
 
@@ -606,11 +606,11 @@ namespace BRASATEC.ZaldeVia.Data
                         command.Parameters[0].Value = SchemaVersion8Dot4Key;
                         // The value is given as a long, but the parameter is typed as String, so
                         // it is stored as text.
-                        command.Parameters[1].Value = 1L;
+                        command.Parameters[1].Value = SchemaVersion8Dot4;
                         command.ExecuteNonQuery();
 
                         command.Parameters[0].Value = DataSchemaVersion8Dot4Key;
-                        command.Parameters[1].Value = 1L;
+                        command.Parameters[1].Value = DataSchemaVersion8Dot4;
                         command.ExecuteNonQuery();
 
                         command.Parameters[0].Value = LighthouseVersionKey;
@@ -655,10 +655,10 @@ namespace BRASATEC.ZaldeVia.Data
                 File.Create(filename).Dispose();
             }
             
-            var fi = new FileInfo(filename);
+            var fileInfo = new FileInfo(filename);
             // A zero-length file, whether just created or already empty, gets the default tables.
             // The file is then reopened with the readOnly setting the caller asked for.
-            if (fi.Length == 0)
+            if (fileInfo.Length == 0)
             {
                 m_connection = SQLiteConnectionHelpers.GetSqliteConnectionForRespondentsDataTable(filename, false);
                 m_connection.Open();
@@ -799,7 +799,7 @@ namespace BRASATEC.ZaldeVia.Data
 		public void CheckSegmentVariableCategories(SegmentVariable oSegmentVariable, IDialogService dialogService)
         {
             LastError = "";
-            StringBuilder sb = new StringBuilder();
+            StringBuilder errorText = new StringBuilder();
 
             var oFilterManager = GlobalVariablesSingleton.Study.FilterManager;
             var missingfilters = new List<string>();
@@ -826,14 +826,14 @@ namespace BRASATEC.ZaldeVia.Data
                     else
                     {
                         // verify that we can convert to sql
-                        var filtername = new List<string> {pair.Key};
+                        var filterNames = new List<string> {pair.Key};
                         
                         // A filter that fails its logic check is skipped silently and adds nothing
                         // to the overlap counts.
                         if (GlobalVariablesSingleton.Study.FilterManager
-                            .VerifyRespFilterLogic(GlobalVariablesSingleton.Study, filtername).GetErrorCount() == 0)
+                            .VerifyRespFilterLogic(GlobalVariablesSingleton.Study, filterNames).GetErrorCount() == 0)
                         {
-                            view.SetView(filtername, GlobalVariablesSingleton.Study.DataManager, BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService, false);
+                            view.SetView(filterNames, GlobalVariablesSingleton.Study.DataManager, BRASATEC.Desktop.Data.Lighthouse.Application.Core.LighthouseApplicationSingleton.Instance.DialogService, false);
                             foreach (var record in view)
                             {
                                 // Each respondent collects the names of every filter it matches.
@@ -847,35 +847,35 @@ namespace BRASATEC.ZaldeVia.Data
 
             if (missingfilters.Count == 1)
             {
-                sb.AppendFormat("{0} '{1}' is missing a category (filter) named '{2}'\r\n\r\n",
+                errorText.AppendFormat("{0} '{1}' is missing a category (filter) named '{2}'\r\n\r\n",
                     oSegmentVariable.IsWeight ? "Weight" : "Segment", oSegmentVariable.Name, missingfilters[0]);
             }
             else if (missingfilters.Count > 1)
             {
-                sb.AppendFormat("{0} '{1}' is missing the following categories (filters):\r\n       {2}\r\n\r\n",
+                errorText.AppendFormat("{0} '{1}' is missing the following categories (filters):\r\n       {2}\r\n\r\n",
                     oSegmentVariable.IsWeight ? "Weight" : "Segment", oSegmentVariable.Name,
                     string.Join("\r\n       ", missingfilters));
             }
 
             if (counts.Any(p => p.Value.Count > 1))
             {
-                sb.Append("Some respondents qualified for multiple categories (filters).\r\n\r\n");
+                errorText.Append("Some respondents qualified for multiple categories (filters).\r\n\r\n");
             }
 
             foreach (KeyValuePair<long, List<string>> pair in counts)
             {
                 if (pair.Value.Count > 1)
                 {
-                    sb.AppendFormat("Respondent {0} qualifies for the following categories (filters):\r\n       {1}\r\n\r\n", pair.Key,
+                    errorText.AppendFormat("Respondent {0} qualifies for the following categories (filters):\r\n       {1}\r\n\r\n", pair.Key,
                         string.Join("\r\n       ", pair.Value));
                 }
             }
 
             // Missing filters and overlaps are reported together in a single exception. When
             // nothing is wrong, the method returns normally.
-            if (sb.Length > 0)
+            if (errorText.Length > 0)
             {
-                throw new Exception(sb.ToString());
+                throw new Exception(errorText.ToString());
             }
         }
 

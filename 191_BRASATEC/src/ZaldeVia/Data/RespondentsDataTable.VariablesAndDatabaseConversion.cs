@@ -47,7 +47,7 @@ namespace BRASATEC.ZaldeVia.Data
 			{
 				Name = name,
 				DataType = DataType.ToType(datatype),
-				IsWeight = variabletype == 4
+				IsWeight = variabletype == VariableType.Weight
 			};
 			variable.ExtendedProperties.Add("column_id", columnId);
 			variable.ExtendedProperties.Add("column_name", name);
@@ -165,10 +165,10 @@ namespace BRASATEC.ZaldeVia.Data
 					// this variable's value is set to null, and the row is packed again and
 					// written back. The read runs on a second command because the first one is
 					// reused for the UPDATE.
-					using (SQLiteCommand command2 = m_connection.CreateCommand())
+					using (SQLiteCommand readCommand = m_connection.CreateCommand())
 					{
-						command2.CommandText = "SELECT * FROM field_data";
-						using (SQLiteDataReader reader = command2.ExecuteReader())
+						readCommand.CommandText = "SELECT * FROM field_data";
+						using (SQLiteDataReader reader = readCommand.ExecuteReader())
 						{
 							// One record buffer sized to ColumnCount is reused for every row, so
 							// each row's data must fully overwrite the previous contents.
@@ -188,8 +188,8 @@ namespace BRASATEC.ZaldeVia.Data
 								var compressedData = (byte[]) reader[1];
 								FillRespondentFieldData(record.Data, compressedData);
 								record.PutValue(column.ColumnName, null);
-								((SQLiteParameter) command.Parameters[0]).Value = ZipFieldData(record.Data);
-								((SQLiteParameter) command.Parameters[1]).Value = respNum;
+								command.Parameters[0].Value = ZipFieldData(record.Data);
+								command.Parameters[1].Value = respNum;
 								command.ExecuteNonQuery();
 							}
 						}
@@ -241,15 +241,15 @@ namespace BRASATEC.ZaldeVia.Data
 					// Every variable must carry a long "column_id" in ExtendedProperties; the cast
 					// throws if it is missing or of another boxed type.
 					long columnID = (long) oVar.ExtendedProperties["column_id"];
-					((SQLiteParameter) deleteCmd.Parameters[0]).Value = columnID;
+					deleteCmd.Parameters[0].Value = columnID;
 					deleteCmd.ExecuteNonQuery();
 
-					((SQLiteParameter) addCmd.Parameters[0]).Value = columnID;
+					addCmd.Parameters[0].Value = columnID;
 					foreach (KeyValuePair<string, ValueType> item in oVar.Categories)
 					{
-						((SQLiteParameter) addCmd.Parameters[1]).Value = item.Key;
-						((SQLiteParameter) addCmd.Parameters[2]).ResetDbType();
-						((SQLiteParameter) addCmd.Parameters[2]).Value = item.Value;
+						addCmd.Parameters[1].Value = item.Key;
+						addCmd.Parameters[2].ResetDbType();
+						addCmd.Parameters[2].Value = item.Value;
 						addCmd.ExecuteNonQuery();
 					}
 
@@ -265,7 +265,7 @@ namespace BRASATEC.ZaldeVia.Data
 				if (oVariables.Length > 0)
 				{
 
-					int ix = 0;
+					int segmentIndex = 0;
 					var errorBuilder = new StringBuilder();
 					// CompileSegments reports a failure through LastError while the sequence is
 					// being enumerated. Each message is collected and cleared, so one bad segment
@@ -277,8 +277,8 @@ namespace BRASATEC.ZaldeVia.Data
 							errorBuilder.AppendLine(LastError);
 							LastError = "";
 						}
-						m_compiledSegments[segments[ix].ColumnName] = compiledSegment;
-						ix++;
+						m_compiledSegments[segments[segmentIndex].ColumnName] = compiledSegment;
+						segmentIndex++;
 					}
 
 					// Cached respondents may hold segment values from the old rules, so the cache
@@ -302,7 +302,7 @@ namespace BRASATEC.ZaldeVia.Data
 		/// </summary>
 		public void RefreshSegments()
 		{
-			int count = 0;
+			int segmentIndex = 0;
 			var errorBuilder = new StringBuilder();
 			var columns = SegmentVariableNames.Select(s => m_schema.Columns[s]).ToArray();
 			m_compiledSegments.Clear();
@@ -313,8 +313,8 @@ namespace BRASATEC.ZaldeVia.Data
 					errorBuilder.AppendLine(LastError);
 					LastError = "";
 				}
-				m_compiledSegments[columns[count].ColumnName] = compiledSegment;
-				count++;
+				m_compiledSegments[columns[segmentIndex].ColumnName] = compiledSegment;
+				segmentIndex++;
 			}
 			m_respondentcache.Clear();
 			if (errorBuilder.Length > 0)
@@ -468,8 +468,8 @@ namespace BRASATEC.ZaldeVia.Data
 				}
 			}
 
-			var ext = Path.GetExtension(databaseFilename);
-			switch (ext)
+			var extension = Path.GetExtension(databaseFilename);
+			switch (extension)
 			{
 				case ".sqlite":
 					// A .sqlite file is converted under the current file name, so the later steps
@@ -499,10 +499,10 @@ namespace BRASATEC.ZaldeVia.Data
 			// the caller.
 			try
 			{
-				using (var rdt = new RespondentsDataTable(licenseManager, dialogService))
+				using (var datatable = new RespondentsDataTable(licenseManager, dialogService))
 				{
-					rdt.OpenCreateIfNotExist(databaseFilename, false, true);
-					rdt.Upgrade();
+					datatable.OpenCreateIfNotExist(databaseFilename, false, true);
+					datatable.Upgrade();
 				}
 			}
 			catch (Exception e)
@@ -526,8 +526,8 @@ namespace BRASATEC.ZaldeVia.Data
 				return false;
 			}
 
-			var ext = Path.GetExtension(databaseFilename);
-			switch (ext)
+			var extension = Path.GetExtension(databaseFilename);
+			switch (extension)
 			{
 				case ".sqlite":
 					return true;
@@ -546,12 +546,12 @@ namespace BRASATEC.ZaldeVia.Data
 				return true;
 			}
 
-			using (var rdt = new RespondentsDataTable(licenseManager, dialogService))
+			using (var datatable = new RespondentsDataTable(licenseManager, dialogService))
 			{
 				// The file is opened with a different first flag here than in Convert, to check
 				// whether a conversion is needed.
-				rdt.OpenCreateIfNotExist(databaseFilename, true, true);
-				return rdt.ShouldConvert();
+				datatable.OpenCreateIfNotExist(databaseFilename, true, true);
+				return datatable.ShouldConvert();
 			}
 		}
 
@@ -566,32 +566,32 @@ namespace BRASATEC.ZaldeVia.Data
 			}
 			File.Move(databaseFileName, tempFileName);
 
-			using (var conn = SQLiteConnectionHelpers.GetSqliteConnection(tempFileName, false))
+			using (var connection = SQLiteConnectionHelpers.GetSqliteConnection(tempFileName, false))
 			{
-				conn.Open();
-				using (var rdt = new RespondentsDataTable(licenseManager, dialogService))
+				connection.Open();
+				using (var datatable = new RespondentsDataTable(licenseManager, dialogService))
 				{
 					CreateFile8Dot4(databaseFileName);
 
-					rdt.OpenCreateIfNotExist(databaseFileName, false, false);
-					rdt.BeginTransaction();
+					datatable.OpenCreateIfNotExist(databaseFileName, false, false);
+					datatable.BeginTransaction();
 
-					long num_tables = 0;
-					using (SQLiteCommand command = conn.CreateCommand())
+					long dataTableCount = 0;
+					using (SQLiteCommand command = connection.CreateCommand())
 					{
 						command.CommandText = "SELECT number_of_datatables FROM info";
 						using (SQLiteDataReader reader = command.ExecuteReader())
 						{
 							if (reader.Read())
 							{
-								num_tables = System.Convert.ToInt64(reader[0]);
+								dataTableCount = System.Convert.ToInt64(reader[0]);
 							}
 						}
 
 						command.CommandText =
 							"SELECT column_map_id,name,variable_type,data_type FROM columnmap ORDER BY ordinal";
-						var dico = new Dictionary<string, int>();
-						int ixcolumn = 0;
+						var rowIndexByColumnName = new Dictionary<string, int>();
+						int nextRowIndex = 0;
 						using (SQLiteDataReader reader = command.ExecuteReader())
 						{
 							while (reader.Read())
@@ -606,7 +606,7 @@ namespace BRASATEC.ZaldeVia.Data
 									Byte variableType = reader.GetByte(2);
 									Byte dataType = reader.GetByte(3);
 
-									dico["var" + id] = ixcolumn++;
+									rowIndexByColumnName["var" + id] = nextRowIndex++;
 
 									MergedVariableType mergedVariableType = MergedVariableType.Text;
 									Type type;
@@ -664,25 +664,25 @@ namespace BRASATEC.ZaldeVia.Data
 											};
 											if (mergedVariableType == MergedVariableType.Categorical)
 											{
-												using (SQLiteCommand command2 = conn.CreateCommand()
+												using (SQLiteCommand categoryCommand = connection.CreateCommand()
 													)
 												{
-													command2.CommandText =
+													categoryCommand.CommandText =
 														"SELECT label,value FROM segment_and_category_values WHERE column_map_id=" +
 														id;
-													using (SQLiteDataReader reader2 = command2.ExecuteReader()
+													using (SQLiteDataReader categoryReader = categoryCommand.ExecuteReader()
 														)
 													{
-														while (reader2.Read())
+														while (categoryReader.Read())
 														{
 															mergedVariable.Categories.Add(
 																new KeyValuePair<string, ValueType>(
-																	reader2.GetString(0), reader2.GetDouble(1)));
+																	categoryReader.GetString(0), categoryReader.GetDouble(1)));
 														}
 													}
 												}
 											}
-											rdt.AddMergedVariable(mergedVariable);
+											datatable.AddMergedVariable(mergedVariable);
 											// Merged, segment and weight variables are added
 											// through their own methods, which take the place of
 											// AddColumn.
@@ -695,44 +695,44 @@ namespace BRASATEC.ZaldeVia.Data
 												DataType = type,
 												IsWeight = variableType == 3
 											};
-											using (SQLiteCommand command2 = conn.CreateCommand()
+											using (SQLiteCommand categoryCommand = connection.CreateCommand()
 												)
 											{
-												command2.CommandText =
+												categoryCommand.CommandText =
 													"SELECT label,value FROM segment_and_category_values WHERE column_map_id=" +
 													id;
-												using (SQLiteDataReader reader2 = command2.ExecuteReader()
+												using (SQLiteDataReader categoryReader = categoryCommand.ExecuteReader()
 													)
 												{
-													while (reader2.Read())
+													while (categoryReader.Read())
 													{
 														segmentVariable.Categories.Add
 														(
 															new KeyValuePair<string, ValueType>(
-																reader2.GetString(0), reader2.GetDouble(1)
+																categoryReader.GetString(0), categoryReader.GetDouble(1)
 															)
 														);
 													}
 												}
 											}
-											rdt.AddSegmentVariable(segmentVariable);
+											datatable.AddSegmentVariable(segmentVariable);
 											continue; // no need for AddColumn below
 									}
-									rdt.AddColumn(new DataColumn(columnName, type), index);
+									datatable.AddColumn(new DataColumn(columnName, type), index);
 								}
 							}
 						}
 
 						// Convert respondent data from data1 - dataN into individual data columns in one table.
-						if (num_tables > 0)
+						if (dataTableCount > 0)
 						{
 							// The row buffer is reused across respondents, so a column missing
 							// from a later respondent's tables keeps the previous respondent's
 							// value.
-							string[] row = new string[rdt.Schema.Columns.Count];
+							string[] row = new string[datatable.Schema.Columns.Count];
 							command.CommandText = "SELECT * FROM data1";
-							rdt.BeginBulkInsertRespondent();
-							using (SQLiteCommand command2 = conn.CreateCommand())
+							datatable.BeginBulkInsertRespondent();
+							using (SQLiteCommand tableCommand = connection.CreateCommand())
 							using (SQLiteDataReader reader = command.ExecuteReader())
 							{
 								while (reader.Read())
@@ -740,40 +740,40 @@ namespace BRASATEC.ZaldeVia.Data
 									long respNum = System.Convert.ToInt64(reader[0]);
 									for (int i = 1; i < reader.FieldCount; i++)
 									{
-										int index = dico[reader.GetName(i)];
+										int index = rowIndexByColumnName[reader.GetName(i)];
 										row[index] = GetValueToConvert(reader, i);
 									}
 
-									for (long i = 2; i <= num_tables; i++)
+									for (long i = 2; i <= dataTableCount; i++)
 									{
-										command2.CommandText = "SELECT * FROM data" + i
+										tableCommand.CommandText = "SELECT * FROM data" + i
 										                       + " WHERE sys_SequentialRespNum=" + respNum;
-										using (SQLiteDataReader nreader =
-											command2.ExecuteReader())
+										using (SQLiteDataReader tableReader =
+											tableCommand.ExecuteReader())
 										{
-											while (nreader.Read())
+											while (tableReader.Read())
 											{
-												for (int j = 1; j < nreader.FieldCount;
+												for (int j = 1; j < tableReader.FieldCount;
 												     j++)
 												{
-													int index = dico[nreader.GetName(j)];
-													row[index] = GetValueToConvert(nreader, j);
+													int index = rowIndexByColumnName[tableReader.GetName(j)];
+													row[index] = GetValueToConvert(tableReader, j);
 												}
 											}
 										}
 									}
 									// row[0] must hold a parsable number; long.Parse throws
 									// otherwise and the whole conversion stops before Commit.
-									rdt.AddRespondent(long.Parse(row[0]), row);
+									datatable.AddRespondent(long.Parse(row[0]), row);
 								}
 							}
-							rdt.EndBulkInsertRespondent();
+							datatable.EndBulkInsertRespondent();
 						}
 					}
 					// Everything is written in one transaction. Vacuum runs only after the commit,
 					// to compact the new file.
-					rdt.Commit();
-					rdt.Vacuum();
+					datatable.Commit();
+					datatable.Vacuum();
 				}
 			}
 		}
@@ -781,14 +781,14 @@ namespace BRASATEC.ZaldeVia.Data
 		private static void Convert8Dot4RespondentDatabaseFormatToNewVersioning(
 			ILicenseManager licenseManager, string databaseFilename, IDialogService dialogService)
 		{
-			using (var rdt = new RespondentsDataTable(licenseManager, dialogService))
+			using (var datatable = new RespondentsDataTable(licenseManager, dialogService))
 			{
-				rdt.OpenCreateIfNotExist(databaseFilename, false, true);
+				datatable.OpenCreateIfNotExist(databaseFilename, false, true);
 				// The old 8.4 version keys are removed before the new version properties are
 				// written, so the file is no longer detected as 8.4.
-				rdt.RemoveProperty(SchemaVersion8Dot4Key);
-				rdt.RemoveProperty(DataSchemaVersion8Dot4Key);
-				rdt.InsertPropertyVersions(0, 0, ZaldeViaConstants.FullVersionUnderscores);
+				datatable.RemoveProperty(SchemaVersion8Dot4Key);
+				datatable.RemoveProperty(DataSchemaVersion8Dot4Key);
+				datatable.InsertPropertyVersions(0, 0, ZaldeViaConstants.FullVersionUnderscores);
 			}
 		}
 		#endregion

@@ -152,13 +152,13 @@ namespace BRASATEC.ZaldeVia.Data
                         tablenames.Remove("segment_vars");
                         tablenames.RemoveWhere(t => t.StartsWith("__", StringComparison.Ordinal) && oldSegmentVars.ContainsKey(t.Substring(2)));
 
-                        var column_comparer = new NaturalStringComparer();
+                        var naturalComparer = new NaturalStringComparer();
                         // Natural ordering puts t2 before t10. This ordering decides the column
-                        // order in the new schema, and the data copy below walks table_names in
+                        // order in the new schema, and the data copy below walks sortedTableNames in
                         // the same order.
-                        var table_names = tablenames.OrderBy(x => x, column_comparer).ToArray();
+                        var sortedTableNames = tablenames.OrderBy(x => x, naturalComparer).ToArray();
 
-                        foreach (var tablename in table_names)
+                        foreach (var tablename in sortedTableNames)
                         {
                             command.CommandText = "PRAGMA table_info(\"" + tablename.Replace("\"", "\"\"") + "\")";
                             using (var reader = command.ExecuteReader())
@@ -191,7 +191,7 @@ namespace BRASATEC.ZaldeVia.Data
                                     row[columnIndex++] = GetValueToConvert(reader, i);
 
                                 // fill in the data from the other tables
-                                foreach (var tablename in table_names.Skip(1))
+                                foreach (var tablename in sortedTableNames.Skip(1))
                                 {
                                     // Each remaining table is read again for every respondent,
                                     // matched on sys_SequentialRespNum. Its values are appended in
@@ -200,12 +200,12 @@ namespace BRASATEC.ZaldeVia.Data
                                     // sorted table is skipped because its values came from the t1
                                     // reader above.
                                     sqliteDataCommand.CommandText = "SELECT * FROM \"" + tablename.Replace("\"", "\"\"") + "\" WHERE sys_SequentialRespNum=" + respnum;
-                                    using (var reader2 = sqliteDataCommand.ExecuteReader())
+                                    using (var tableReader = sqliteDataCommand.ExecuteReader())
                                     {
-                                        while (reader2.Read())
+                                        while (tableReader.Read())
                                         {
-                                            for (int i = 1; i < reader2.FieldCount; ++i)
-                                                row[columnIndex++] = GetValueToConvert(reader2, i);
+                                            for (int i = 1; i < tableReader.FieldCount; ++i)
+                                                row[columnIndex++] = GetValueToConvert(tableReader, i);
                                         }
                                     }
                                 }
@@ -229,7 +229,7 @@ namespace BRASATEC.ZaldeVia.Data
 
         static void AddConvertedSqliteColumn(RespondentsDataTable datatable, IDataRecord reader, ICollection<string> oldMergedVars, IDictionary<string, SegmentVariable> oldSegmentVariables)
         {
-            int variableType = 0;
+            int variableType = VariableType.Collected;
             string name = reader.GetString(1);
             string affinity_type = reader.GetString(2);
             long notnull = reader.GetInt64(3);
@@ -261,7 +261,7 @@ namespace BRASATEC.ZaldeVia.Data
             case "sys_SequentialRespNum":
                 return;
             case "sys_RespNum":
-                variableType = 1;
+                variableType = VariableType.AutoField;
                 break;
             default:
                 if (oldMergedVars.Contains(name))
@@ -295,7 +295,7 @@ namespace BRASATEC.ZaldeVia.Data
 
             // Values whose type maps to 7 go through ToFloatingPointString(15) rather than
             // ToString, so doubles are written as text in one consistent format.
-            if (DataType.ToValue(reader[i].GetType()) == 7)
+            if (DataType.ToValue(reader[i].GetType()) == DataType.Double)
                 return reader.GetDouble(i).ToFloatingPointString(15);
 
             return reader[i].ToString();
@@ -360,21 +360,21 @@ namespace BRASATEC.ZaldeVia.Data
             // Columns already claimed are set to null, so every search skips them. Each column is
             // therefore categorized by the first matcher call that accepts it, and later calls
             // with other matchers see only what is left.
-            int idx = oDataColumns.FindIndex(x => x != null && oColumnMatcher(x));
+            int columnIndex = oDataColumns.FindIndex(x => x != null && oColumnMatcher(x));
 
-            while (idx != -1)
+            while (columnIndex != -1)
             {
-                var oItem = oDataColumns[idx];
+                var oItem = oDataColumns[columnIndex];
                 long dataTypeValue = DataType.ToValue(oItem.DataType);
-                var ci = new DataInfo { Name = oItem.ColumnName, Owner = oColumnToOwner(oItem), DBInfo = oItem, DataType = dataTypeValue == 7 ? LegacyDataType.Numeric : dataTypeValue == 9 ? LegacyDataType.Text : LegacyDataType.Integer };
+                var dataInfo = new DataInfo { Name = oItem.ColumnName, Owner = oColumnToOwner(oItem), DBInfo = oItem, DataType = dataTypeValue == DataType.Double ? LegacyDataType.Numeric : dataTypeValue == DataType.String ? LegacyDataType.Text : LegacyDataType.Integer };
 
                 // A duplicate column name replaces the earlier entry under the same key.
-                oDataInfo[ci.Name] = ci;
-                oDataColumns[idx] = null;
+                oDataInfo[dataInfo.Name] = dataInfo;
+                oDataColumns[columnIndex] = null;
 
                 // The search resumes after the current index. The column just handled is now null
                 // and would be skipped anyway.
-                idx = oDataColumns.FindIndex(idx + 1, x => x != null && oColumnMatcher(x));
+                columnIndex = oDataColumns.FindIndex(columnIndex + 1, x => x != null && oColumnMatcher(x));
             }
         }
         

@@ -36,14 +36,14 @@ namespace BRASATEC.ZaldeVia.Data
                     .TimeZoneId; //call it once now so we don't do it in every record
             // Each flag is set only when the old column exists and the renamed one does not, so
             // rerunning the upgrade does not rename or reformat twice.
-            var updateTime =
+            var updateElapsedTime =
                 false; //make sure that it needs to be updated (this is because its pretty common to have a sys_StartTimeStamp or similar column)
             var updateStartTime = false;
             var updateEndTime = false;
             if (ColumnExists("sys_ElapsedTime") && !ColumnExists("sys_ElapsedTimeAsInt"))
             {
                 RenameColumn("sys_ElapsedTime", "sys_ElapsedTimeAsInt");
-                updateTime = true;
+                updateElapsedTime = true;
             }
 
             if (ColumnExists("sys_StartTime") && !ColumnExists("sys_StartTimeStamp"))
@@ -58,7 +58,7 @@ namespace BRASATEC.ZaldeVia.Data
                 updateEndTime = true;
             }
 
-            if (updateTime || updateStartTime || updateEndTime)
+            if (updateElapsedTime || updateStartTime || updateEndTime)
             {
                 // New text columns take the old names, while the renamed columns keep the raw
                 // integer values used to fill them.
@@ -73,7 +73,7 @@ namespace BRASATEC.ZaldeVia.Data
                     columnsToAdd.Add(new KeyValuePair<DataColumn, int>(new DataColumn("sys_EndTime", typeof(string)), 0));
                 }
 
-                if (updateTime)
+                if (updateElapsedTime)
                 {
                     columnsToAdd.Add(new KeyValuePair<DataColumn, int>(new DataColumn("sys_ElapsedTime", typeof(string)), 0));
                 }
@@ -84,7 +84,7 @@ namespace BRASATEC.ZaldeVia.Data
                 BeginBulkUpdateRespondent(); //use sqlite transactions to speed up reprocessing
                 foreach (var respondent in Respondents)
                 {
-                    if (updateTime)
+                    if (updateElapsedTime)
                     {
                         // The DBNull checks keep empty text for missing values; the result of
                         // GetNonNullInt32 is boxed into an object so it can be compared with
@@ -128,7 +128,7 @@ namespace BRASATEC.ZaldeVia.Data
                 EndBulkUpdateRespondent();
                 // Only the integer elapsed-time column is dropped; the start and end timestamp
                 // columns are kept alongside their formatted text.
-                if (updateTime)
+                if (updateElapsedTime)
                 {
                     string[] columnsToRemove = { "sys_ElapsedTimeAsInt" };
                     DeleteColumns(columnsToRemove);
@@ -211,29 +211,29 @@ namespace BRASATEC.ZaldeVia.Data
                         var ordinal = reader.GetInt64(2);
                         var dataType = reader.GetInt64(3);
                         var variableType = reader.GetInt64(4);
-                        var c = new DataColumn()
+                        var column = new DataColumn()
                         {
                             ColumnName = name, DataType = DataType.ToType(dataType), AllowDBNull = VariableType.AllowDBNull(variableType), ReadOnly = VariableType.ReadOnly(variableType)
                         };
                         // Data type 9 gets an unlimited MaxLength.
-                        if (dataType == 9L)
+                        if (dataType == DataType.String)
                         {
-                            c.MaxLength = int.MaxValue;
+                            column.MaxLength = int.MaxValue;
                         }
-                        c.ExtendedProperties.Add("column_id", id);
-                        c.ExtendedProperties.Add("column_name", name);
-                        c.ExtendedProperties.Add("ordinal", ordinal);
-                        c.ExtendedProperties.Add("data_type", dataType);
-                        c.ExtendedProperties.Add("variable_type", variableType);
+                        column.ExtendedProperties.Add("column_id", id);
+                        column.ExtendedProperties.Add("column_name", name);
+                        column.ExtendedProperties.Add("ordinal", ordinal);
+                        column.ExtendedProperties.Add("data_type", dataType);
+                        column.ExtendedProperties.Add("variable_type", variableType);
                         // data_index follows the column_map order by column_id, not the ordinal
                         // order used for the DataTable columns below.
-                        c.ExtendedProperties.Add("data_index", segmentColumnIndex++);
-                        fields.Add(c);
+                        column.ExtendedProperties.Add("data_index", segmentColumnIndex++);
+                        fields.Add(column);
                         // Variable types 3 and 4 are the columns whose values are computed from
                         // segment logic.
-                        if (variableType == 3L || variableType == 4L)
+                        if (variableType == VariableType.Segment || variableType == VariableType.Weight)
                         {
-                            segmentColumns.Add(c);
+                            segmentColumns.Add(column);
                         }
                     }
                 }
@@ -252,7 +252,7 @@ namespace BRASATEC.ZaldeVia.Data
                 if (segmentColumns.Count > 0)
                 {
                     m_compiledSegments.Clear();
-                    var i = 0;
+                    var segmentIndex = 0;
                     var compilationErrors = new StringBuilder();
                     foreach (var segmentCallback in CompileSegments(segmentColumns.ToArray()))
                     {
@@ -263,10 +263,10 @@ namespace BRASATEC.ZaldeVia.Data
                             compilationErrors.AppendLine(LastError);
                             LastError = "";
                         }
-                        // Callbacks arrive in the same order as segmentColumns, so i maps each
+                        // Callbacks arrive in the same order as segmentColumns, so segmentIndex maps each
                         // callback to its column.
-                        m_compiledSegments[segmentColumns[i].ColumnName] = segmentCallback;
-                        i++;
+                        m_compiledSegments[segmentColumns[segmentIndex].ColumnName] = segmentCallback;
+                        segmentIndex++;
                     }
                     if (compilationErrors.Length > 0)
                     {
@@ -454,9 +454,9 @@ namespace BRASATEC.ZaldeVia.Data
             var respondentRecord = LinqExpressions.Expression.Parameter(typeof(RespondentRecord), "respondentrecord");
             var missingColumnNames = new List<string>();
             LastError = "";
-            foreach (var f in filters)
+            foreach (var filterName in filters)
             {
-                Filter oFilter = GlobalVariablesSingleton.Study.FilterManager.FilterByName(f);
+                Filter oFilter = GlobalVariablesSingleton.Study.FilterManager.FilterByName(filterName);
                 if (oFilter != null)
                 {
                     // Cleared per filter so the message for each filter lists only its own missing
@@ -475,11 +475,11 @@ namespace BRASATEC.ZaldeVia.Data
                     {
                         // Translation errors are rethrown with the filter name so the message
                         // points at the filter to edit.
-                        throw new Exception("There was an error in your logic for filter '" + f + "'.\n\nDetails: " + e.Message);
+                        throw new Exception("There was an error in your logic for filter '" + filterName + "'.\n\nDetails: " + e.Message);
                     }
                     if (missingColumnNames.Count > 0)
                     {
-                        LastError += "The following columns are missing from filter '" + f + "': " + string.Join(",", missingColumnNames) + "Please adjust the logic to fix the issue.";
+                        LastError += "The following columns are missing from filter '" + filterName + "': " + string.Join(",", missingColumnNames) + "Please adjust the logic to fix the issue.";
                     }
                 }
             }
@@ -562,20 +562,20 @@ namespace BRASATEC.ZaldeVia.Data
 
         private LinqExpressions.Expression IilUnaryExpressionToExpressionTree(ILUnaryExpression oUnaryExpression, LinqExpressions.ParameterExpression respondentRecord, List<string> missingColumns)
         {
-            LinqExpressions.Expression or = IilExpressionToDynamicExpression(oUnaryExpression.Expression, respondentRecord, missingColumns);
-            if (or == null)
+            LinqExpressions.Expression operand = IilExpressionToDynamicExpression(oUnaryExpression.Expression, respondentRecord, missingColumns);
+            if (operand == null)
             {
                 return null;
             }
             if (string.Compare(oUnaryExpression.Token.Value, "not", StringComparison.InvariantCultureIgnoreCase) == 0)
             {
-                return LinqExpressions.Expression.Not(or);
+                return LinqExpressions.Expression.Not(operand);
             }
             if (oUnaryExpression.Token.Value == "-")
             {
-                return LinqExpressions.Expression.Negate(or);
+                return LinqExpressions.Expression.Negate(operand);
             }
-            return or;
+            return operand;
         }
         
         private LinqExpressions.Expression IlBinaryExpressionToExpressionTree(ILBinaryExpression oIlBinaryExpression, LinqExpressions.ParameterExpression respondentRecord, List<string> missingColumns)
@@ -694,9 +694,9 @@ namespace BRASATEC.ZaldeVia.Data
                     // The stream is closed before output is read so the decompressor is disposed
                     // first; the final using then disposes the memory stream after ToArray has
                     // copied it.
-                    using (var zipper = new DeflateStream(input, CompressionMode.Decompress, false))
+                    using (var deflateStream = new DeflateStream(input, CompressionMode.Decompress, false))
                     {
-                        zipper.CopyTo(output);
+                        deflateStream.CopyTo(output);
                     }
                 }
                 return output.ToArray();
@@ -709,9 +709,9 @@ namespace BRASATEC.ZaldeVia.Data
             {
                 // leaveOpen is true so disposing the deflate stream flushes the last compressed
                 // block without closing output, which is still read by ToArray below.
-                using (var zipper = new DeflateStream(output, CompressionMode.Compress, true))
+                using (var deflateStream = new DeflateStream(output, CompressionMode.Compress, true))
                 {
-                    zipper.Write(unzipped);
+                    deflateStream.Write(unzipped);
                 }
                 // Reading output only after the deflate stream is disposed matters: before that
                 // point the final block has not been written and the bytes would be truncated.

@@ -83,15 +83,15 @@ namespace BRASATEC.ZaldeVia.Data
         }
         private static object TryConvertType(string value)
         {
-            long lVal;
-            if (long.TryParse(value, out lVal))
+            long longValue;
+            if (long.TryParse(value, out longValue))
             {
-                return lVal;
+                return longValue;
             }
-            double dVal;
-            if (NumericHelpers.IsDouble(value, out dVal, false))
+            double doubleValue;
+            if (NumericHelpers.IsDouble(value, out doubleValue, false))
             {
-                return dVal;
+                return doubleValue;
             }
             return value;
         }
@@ -105,7 +105,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// <returns></returns>
         public UtilityRunModel GetUtilityRun(string strRunName)
         {
-            UtilityRunModel vm = null;
+            UtilityRunModel run = null;
             using (var command = m_connection.CreateCommand())
             {
                 int runid = GetRunIdFromRunName(strRunName);
@@ -117,12 +117,12 @@ namespace BRASATEC.ZaldeVia.Data
                 {
                     while (reader.Read())
                     {
-                        vm = ToUtilityRunModel(reader);
+                        run = ToUtilityRunModel(reader);
                     }
                 }
             }
 
-            return vm;
+            return run;
 
         }
 
@@ -145,7 +145,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// <returns></returns>
         public IEnumerable<UtilityRunModel> GetUtilityRuns(bool bOnlyRunsWithUtilities = false, bool bIncludeMaxDiffWithScores = false)
         {
-            var list = new List<UtilityRunModel>();
+            var runs = new List<UtilityRunModel>();
             using (var command = m_connection.CreateCommand())
             {
                 command.CommandText = "SELECT * FROM analysis_utility_runs";
@@ -153,15 +153,15 @@ namespace BRASATEC.ZaldeVia.Data
                 {
                     while (reader.Read())
                     {
-                        var vm = ToUtilityRunModel(reader);
-                        if (!bOnlyRunsWithUtilities || HasUtilities(vm.RunName) || (bIncludeMaxDiffWithScores && HasMaxDiffScores(vm.RunName)))
+                        var run = ToUtilityRunModel(reader);
+                        if (!bOnlyRunsWithUtilities || HasUtilities(run.RunName) || (bIncludeMaxDiffWithScores && HasMaxDiffScores(run.RunName)))
                         {
-                            list.Add(vm);
+                            runs.Add(run);
                         }
                     }
                 }
             }
-            return list;
+            return runs;
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace BRASATEC.ZaldeVia.Data
         /// <param name="bOnlyRunsWithUtilities">if true, will only return runs that have already been processed</param>
         public IEnumerable<UtilityRunModel> GetUtilityRunsByExerciseName(string exName, bool bOnlyRunsWithUtilities = false)
         {
-            var list = new List<UtilityRunModel>();
+            var runs = new List<UtilityRunModel>();
             using (var command = m_connection.CreateCommand())
             {
                 command.CommandText = "SELECT * FROM analysis_utility_runs WHERE exercise_name=?";
@@ -180,15 +180,15 @@ namespace BRASATEC.ZaldeVia.Data
                 {
                     while (reader.Read())
                     {
-                        var vm = ToUtilityRunModel(reader);
-                        if (!bOnlyRunsWithUtilities || HasUtilities(vm.RunName))
+                        var run = ToUtilityRunModel(reader);
+                        if (!bOnlyRunsWithUtilities || HasUtilities(run.RunName))
                         {
-                            list.Add(vm);
+                            runs.Add(run);
                         }
                     }
                 }
             }
-            return list;
+            return runs;
         }
 
         private UtilityRunModel ToUtilityRunModel(SQLiteDataReader reader)
@@ -201,44 +201,43 @@ namespace BRASATEC.ZaldeVia.Data
                 date = reader.GetDateTime(3);//0,1,2 = run ID, Run Name, Run Type
             }
             int respCountLastRun = System.Convert.ToInt32((long)reader["respondent_count_last_run"]);
-            IExerciseAna ana = GetExerciseAnaFromReader(reader, analysisOption, _dialogService, _licenseManager);
+            IExerciseAna exerciseAna = GetExerciseAnaFromReader(reader, analysisOption, _dialogService, _licenseManager);
             string exerciseName = (string)reader["exercise_name"];
             bool completedRunContainedNoneParameter = reader.GetBoolean(8); //8=has_none_parameter
 
-            var tmpRReason = reader["reason_needs_refresh"];
-            string reasonNeedsRefresh = (tmpRReason == System.DBNull.Value ? null : (string)tmpRReason);
+            var storedReason = reader["reason_needs_refresh"];
+            string reasonNeedsRefresh = (storedReason == System.DBNull.Value ? null : (string)storedReason);
 
             var preferredRescalingMethod = (BRASATEC.Analysis.Utilities.UtilityConversion.Abstractions.UtilityScalingMethod)(long)reader["utility_rescale"];
-            var preferredMDRricing = (MaxDiffAnchoredUtilityConversionType)(long)reader["maxdiff_rescale_anchored"];
-            var preferredMDRNicing = (MaxDiffNotAnchoredUtilityConversionType)(long)reader["maxdiff_rescale_not_anchored"];
+            var preferredMaxDiffAnchoredRescaling = (MaxDiffAnchoredUtilityConversionType)(long)reader["maxdiff_rescale_anchored"];
+            var preferredMaxDiffNotAnchoredRescaling = (MaxDiffNotAnchoredUtilityConversionType)(long)reader["maxdiff_rescale_not_anchored"];
 
             var exerciseAnaModel = new ExerciseAnaModel
             {
                 ExerciseName = exerciseName,
                 RunName = runName,
                 SelectedAnalysisOption = analysisOption,
-                ExerciseAna = ana
+                ExerciseAna = exerciseAna
             };
 
-            var vm = new UtilityRunModel
+            return new UtilityRunModel
             {
                 RunName = runName,
                 ReasonNeedsRefresh = reasonNeedsRefresh,
                 RespondentCountMatchingFilter = respCountLastRun.ToString(),
                 PreferredUtilityRescalingMethod = preferredRescalingMethod,
-                PreferredMaxDiffAnchoredScoresRescalingMethod = preferredMDRricing,
-                PreferredMaxDiffNotAnchoredScoresRescalingMethod = preferredMDRNicing,
+                PreferredMaxDiffAnchoredScoresRescalingMethod = preferredMaxDiffAnchoredRescaling,
+                PreferredMaxDiffNotAnchoredScoresRescalingMethod = preferredMaxDiffNotAnchoredRescaling,
                 CompletedRunContainedNoneParameter = completedRunContainedNoneParameter,
                 Date = date,
                 Exercise = exerciseAnaModel
             };
-            return vm;
         }
 
         private IExerciseAna GetExerciseAnaFromReader(SQLiteDataReader reader, AnalysisSettingsEnum runType, IDialogService dialogService, ILicenseManager licenseManager)
         {
-            var data = (byte[])reader["settings"];
-            var settingsData = UnzipData(data);
+            var zippedSettings = (byte[])reader["settings"];
+            var settingsData = UnzipData(zippedSettings);
             var type = GetAnaType(runType);
 
             IExerciseAna analysis = null;
@@ -321,8 +320,8 @@ namespace BRASATEC.ZaldeVia.Data
             }
 
             var preferredRescalingMethod = vm.PreferredUtilityRescalingMethod.Value;
-            var preferredMDRricing = vm.PreferredMaxDiffAnchoredScoresRescalingMethod;
-            var preferredMDRNicing = vm.PreferredMaxDiffNotAnchoredScoresRescalingMethod;
+            var preferredMaxDiffAnchoredRescaling = vm.PreferredMaxDiffAnchoredScoresRescalingMethod;
+            var preferredMaxDiffNotAnchoredRescaling = vm.PreferredMaxDiffNotAnchoredScoresRescalingMethod;
             var exerciseName = vm.Exercise.ExerciseName;
 
             long newId = -1; //new ID of the run
@@ -342,8 +341,8 @@ namespace BRASATEC.ZaldeVia.Data
                 command.Parameters.AddWithValue(null, exerciseName);
                 command.Parameters.AddWithValue(null, false);//8=has_none_parameter
                 command.Parameters.AddWithValue(null, (long)preferredRescalingMethod);
-                command.Parameters.AddWithValue(null, (long)preferredMDRricing);
-                command.Parameters.AddWithValue(null, (long)preferredMDRNicing);
+                command.Parameters.AddWithValue(null, (long)preferredMaxDiffAnchoredRescaling);
+                command.Parameters.AddWithValue(null, (long)preferredMaxDiffNotAnchoredRescaling);
                 command.ExecuteNonQuery();
                 newId = m_connection.LastInsertRowId;
             }
@@ -531,8 +530,8 @@ namespace BRASATEC.ZaldeVia.Data
             var anaAsByteArray = SerializeExerciseAna(vm.Exercise.ExerciseAna);
 
             var preferredRescalingMethod = vm.PreferredUtilityRescalingMethod;
-            var preferredMDRricing = vm.PreferredMaxDiffAnchoredScoresRescalingMethod;
-            var preferredMDRNicing = vm.PreferredMaxDiffNotAnchoredScoresRescalingMethod;
+            var preferredMaxDiffAnchoredRescaling = vm.PreferredMaxDiffAnchoredScoresRescalingMethod;
+            var preferredMaxDiffNotAnchoredRescaling = vm.PreferredMaxDiffNotAnchoredScoresRescalingMethod;
 
             using (var command = m_connection.CreateCommand())
             {
@@ -552,8 +551,8 @@ namespace BRASATEC.ZaldeVia.Data
                 command.Parameters.AddWithValue(null, vm.Exercise.ExerciseName);
                 command.Parameters.AddWithValue(null, vm.CompletedRunContainedNoneParameter);
                 command.Parameters.AddWithValue(null, (long)preferredRescalingMethod);
-                command.Parameters.AddWithValue(null, (long)preferredMDRricing);
-                command.Parameters.AddWithValue(null, (long)preferredMDRNicing);
+                command.Parameters.AddWithValue(null, (long)preferredMaxDiffAnchoredRescaling);
+                command.Parameters.AddWithValue(null, (long)preferredMaxDiffNotAnchoredRescaling);
                 command.Parameters.AddWithValue(null, vm.ReasonNeedsRefresh);
                 command.Parameters.AddWithValue(null, runid);
                 command.ExecuteNonQuery();
@@ -563,7 +562,7 @@ namespace BRASATEC.ZaldeVia.Data
 
         public void UpdateUtilityRun(UtilityRunViewModel vm)
         {
-            var fakeModel = new UtilityRunModel
+            var runModel = new UtilityRunModel
             {
                 RunName = vm.RunName,
                 CompletedRunContainedNoneParameter = vm.CompletedRunContainedNoneParameter,
@@ -583,7 +582,7 @@ namespace BRASATEC.ZaldeVia.Data
                 RespondentCountMatchingFilter = vm.RespondentCountMatchingFilter
             };
 
-            UpdateUtilityRun(fakeModel);
+            UpdateUtilityRun(runModel);
 
         }
 

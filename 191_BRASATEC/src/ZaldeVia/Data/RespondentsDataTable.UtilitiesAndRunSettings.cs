@@ -29,7 +29,7 @@ namespace BRASATEC.ZaldeVia.Data {
         /// mode the list stops at 10 records.
         /// </summary>
         public List<LighthouseUtilityRecord> GetUtilities( string strRunName, bool bIsDemo, string strRespondentNumbering, int latentClassGroupNumber = -1 ) {
-            List<LighthouseUtilityRecord> aRecords = new List<LighthouseUtilityRecord>();
+            List<LighthouseUtilityRecord> records = new List<LighthouseUtilityRecord>();
             using( SQLiteCommand command = this.m_connection.CreateCommand() ) {
                 bool bLatentClassMode = latentClassGroupNumber != -1;
                 string strLatentClassConditional = "";
@@ -64,7 +64,7 @@ namespace BRASATEC.ZaldeVia.Data {
                         // string, not any count held elsewhere.
                         double[] utils = ( ( string )reader[ "utilities" ] ).Split( ' ' ).Select( v => NumericHelpers.StringToDouble( v, true ) ).ToArray();
                         double[] importances = hasImportances && reader[ "importances" ] != DBNull.Value ? ( ( string )reader[ "importances" ] ).Split( ' ' ).Select( v => NumericHelpers.StringToDouble( v, true ) ).ToArray() : null;
-                        LighthouseUtilityRecord rec = new LighthouseUtilityRecord() {
+                        LighthouseUtilityRecord record = new LighthouseUtilityRecord() {
                             ID = InternalRespondentNumberFromAnyRespondentNumber( strRespId, strRespondentNumbering ),
                             RespondentNumberOnRun = strRespId,
                             Fit = fit,
@@ -72,14 +72,14 @@ namespace BRASATEC.ZaldeVia.Data {
                             Utilities = utils,
                             LatentClassGroupNumber = latentClassGroupNumber,
                             Importances = importances };
-                        aRecords.Add( rec );
+                        records.Add( record );
                         // The check runs after Add, so demo mode returns at most 10 records.
-                        if( bIsDemo && aRecords.Count >= 10 )
+                        if( bIsDemo && records.Count >= 10 )
                             break;
                     }
                 }
             }
-            return aRecords;
+            return records;
         }
 
         /// <summary>
@@ -92,12 +92,12 @@ namespace BRASATEC.ZaldeVia.Data {
                 return respId;
             }
 
-            foreach( RespondentRecord rr in this.Respondents ) {
+            foreach( RespondentRecord respondent in this.Respondents ) {
                 // Respondents with no value in that field are skipped instead of matched. The
                 // first equal value wins if several respondents share it.
-                string strCaseID = rr.GetString( strRespondentNumbering );
+                string strCaseID = respondent.GetString( strRespondentNumbering );
                 if( strCaseID != null && strCaseID.Equals( respId ) )
-                    return rr.InternalRespondentNumber.ToString();
+                    return respondent.InternalRespondentNumber.ToString();
             }
 
             // An id with no matching respondent fails the whole read rather than being dropped.
@@ -155,11 +155,11 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.Parameters.Add( null, DbType.String );
                 command.CommandText = "SELECT run_id FROM analysis_utility_runs WHERE run_name=?";
                 command.Parameters[0].Value = strRunName;
-                object o = command.ExecuteScalar();
-                if( o != null ) {
+                object scalar = command.ExecuteScalar();
+                if( scalar != null ) {
                     // SQLite hands back integers as long, so the value is unboxed as long before
                     // narrowing. A run_id above int.MaxValue would throw here.
-                    runId = System.Convert.ToInt32( ( long )o );
+                    runId = System.Convert.ToInt32( ( long )scalar );
                 }
                 command.Parameters.Clear();
             }
@@ -174,9 +174,9 @@ namespace BRASATEC.ZaldeVia.Data {
                 // whereClause is pasted into the SQL text as given, so any value it carries must
                 // already be quoted and escaped by the caller. An empty string counts every run.
                 command.CommandText = "SELECT COUNT(run_id) FROM analysis_utility_runs " + whereClause + " LIMIT 1";
-                object o = command.ExecuteScalar();
-                if (o != null) {
-                    count = System.Convert.ToInt32((long)o);
+                object scalar = command.ExecuteScalar();
+                if (scalar != null) {
+                    count = System.Convert.ToInt32((long)scalar);
                 }
             }
 
@@ -194,9 +194,9 @@ namespace BRASATEC.ZaldeVia.Data {
 
                 string strWhereClauseCut = bExcludeMaxDiff ? "WHERE DATA.is_maxdiff != 1" : "";
                 command.CommandText = "SELECT COUNT(RUNS.run_id) FROM analysis_utility_runs RUNS JOIN analysis_utility_run_data DATA ON RUNS.run_id = DATA.run_id " + strWhereClauseCut + " LIMIT 1";
-                object o = command.ExecuteScalar();
-                if (o != null) {
-                    count = System.Convert.ToInt32((long)o);
+                object scalar = command.ExecuteScalar();
+                if (scalar != null) {
+                    count = System.Convert.ToInt32((long)scalar);
                 }
             }
 
@@ -264,7 +264,7 @@ namespace BRASATEC.ZaldeVia.Data {
         }
 
         public bool GetIncludeImportances(string runName) {
-            bool bRet = false;
+            bool includeImportances = false;
             using (SQLiteCommand command = this.m_connection.CreateCommand()) {
                 if (this.m_transaction != null) { command.Transaction = this.m_transaction; }
 
@@ -273,10 +273,10 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.Parameters.AddWithValue(null, runId);
                 // Any nonzero stored value reads as true here, unlike the none-parameter getters,
                 // which accept only 1.
-                bRet = ((long)command.ExecuteScalar()) != 0;
+                includeImportances = ((long)command.ExecuteScalar()) != 0;
             }
 
-            return bRet;
+            return includeImportances;
         }
 
         public void UpdateIncludeImportances(string runName, bool includeImportances) {
@@ -387,9 +387,9 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.CommandText = "SELECT COUNT(run_id) FROM analysis_utility_run_output_files WHERE run_id=? AND filename=?";
                 command.Parameters[ 0 ].Value = runId;
                 command.Parameters[ 1 ].Value = "report";
-                object o = command.ExecuteScalar();
-                if( o != null ) {
-                    count = System.Convert.ToInt32( ( long )o );
+                object scalar = command.ExecuteScalar();
+                if( scalar != null ) {
+                    count = System.Convert.ToInt32( ( long )scalar );
                 }
             }
             // Checking for a report also clears the changed flag for utility run data, so calling
@@ -418,7 +418,7 @@ namespace BRASATEC.ZaldeVia.Data {
         }
 
         public byte[] GetExcelReport( string strRunName ) {
-            byte[] aBytes = null;
+            byte[] reportBytes = null;
             using( SQLiteCommand command = this.m_connection.CreateCommand() ) {
                 int runId = GetRunIdFromRunName( strRunName );
                 command.Parameters.Add( null, DbType.Int64 );
@@ -426,16 +426,16 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.CommandText = "SELECT contents FROM analysis_utility_run_output_files WHERE run_id=? AND filename=?";
                 command.Parameters[ 0 ].Value = runId;
                 command.Parameters[ 1 ].Value = "report";
-                aBytes = ( byte[] )command.ExecuteScalar();
+                reportBytes = ( byte[] )command.ExecuteScalar();
                 // The report is stored zipped and is returned unzipped.
-                aBytes = UnzipData( aBytes );
+                reportBytes = UnzipData( reportBytes );
             }
 
-            return aBytes;
+            return reportBytes;
         }
 
         public byte[] GetCalFile( string strSourceRunName ) {
-            byte[] aBytes = null;
+            byte[] calFileBytes = null;
             using( SQLiteCommand command = this.m_connection.CreateCommand() ) {
                 int runId = GetRunIdFromRunName( strSourceRunName );
                 command.Parameters.Add( null, DbType.Int64 );
@@ -443,34 +443,34 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.CommandText = "SELECT contents FROM analysis_utility_run_output_files WHERE run_id=? AND filename=?";
                 command.Parameters[ 0 ].Value = runId;
                 command.Parameters[ 1 ].Value = "cal";
-                aBytes = ( byte[] )command.ExecuteScalar();
+                calFileBytes = ( byte[] )command.ExecuteScalar();
                 // A run with no "cal" file gives a null scalar. It is returned as null rather than
                 // unzipped, and callers use that null to tell that no calibration exists.
-                if( aBytes != null ) {
-                    aBytes = UnzipData( aBytes );
+                if( calFileBytes != null ) {
+                    calFileBytes = UnzipData( calFileBytes );
                 }
             }
 
-            return aBytes;
+            return calFileBytes;
         }
 
         public byte[] GetRestartFile( string strRunName ) {
-            byte[] aBytes = null;
+            byte[] restartBytes = null;
             using( SQLiteCommand command = this.m_connection.CreateCommand() ) {
                 int runId = GetRunIdFromRunName( strRunName );
                 command.Parameters.Add( null, DbType.Int64 );
                 command.CommandText = "SELECT restart FROM analysis_utility_runs WHERE run_id=?";
                 command.Parameters[ 0 ].Value = runId;
-                object o = command.ExecuteScalar();
+                object scalar = command.ExecuteScalar();
                 // A NULL column returns DBNull and a missing run returns null. Both leave the
                 // result null. Unlike the output files, the restart bytes are stored and returned
                 // without zipping.
-                if( o != DBNull.Value ) {
-                    aBytes = ( byte[] )o;
+                if( scalar != DBNull.Value ) {
+                    restartBytes = ( byte[] )scalar;
                 }
             }
 
-            return aBytes;
+            return restartBytes;
         }
 
         public void UpdateRestartFile( string strRunName, byte[] aByteRestartFile ) {
@@ -488,7 +488,7 @@ namespace BRASATEC.ZaldeVia.Data {
         }
 
         public bool HasUtilities( string strRunName ) {
-            bool bRet = false;
+            bool hasUtilities = false;
             using( SQLiteCommand command = this.m_connection.CreateCommand() ) {
                 if( this.m_transaction != null ) { command.Transaction = this.m_transaction; }
 
@@ -498,17 +498,17 @@ namespace BRASATEC.ZaldeVia.Data {
                 // non-maxdiff row of the run. Any nonzero count is treated as true.
                 command.CommandText = "SELECT COUNT(run_id) FROM analysis_utility_run_data WHERE run_id=? AND is_maxdiff=0 LIMIT 1";
                 command.Parameters[ 0 ].Value = runId;
-                object o = command.ExecuteScalar();
-                if( o != null && ( long )o != 0 ) {
-                    bRet = true;
+                object scalar = command.ExecuteScalar();
+                if( scalar != null && ( long )scalar != 0 ) {
+                    hasUtilities = true;
                 }
             }
 
-            return bRet;
+            return hasUtilities;
         }
 
         public bool HasImportances( string strRunName ) {
-            bool bRet = false;
+            bool hasImportances = false;
             using( SQLiteCommand command = this.m_connection.CreateCommand() ) {
                 if( this.m_transaction != null ) { command.Transaction = this.m_transaction; }
 
@@ -518,17 +518,17 @@ namespace BRASATEC.ZaldeVia.Data {
                 // importances value.
                 command.CommandText = "SELECT COUNT(run_id) FROM analysis_utility_run_data WHERE run_id=? AND is_maxdiff=0 AND importances IS NOT NULL LIMIT 1";
                 command.Parameters[ 0 ].Value = runId;
-                object o = command.ExecuteScalar();
-                if( o != null && ( long )o != 0 ) {
-                    bRet = true;
+                object scalar = command.ExecuteScalar();
+                if( scalar != null && ( long )scalar != 0 ) {
+                    hasImportances = true;
                 }
             }
 
-            return bRet;
+            return hasImportances;
         }
 
         public bool HasMaxDiffScores( string strRunName ) {
-            bool bRet = false;
+            bool hasScores = false;
             using( SQLiteCommand command = this.m_connection.CreateCommand() ) {
                 if( this.m_transaction != null ) { command.Transaction = this.m_transaction; }
 
@@ -536,13 +536,13 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.Parameters.Add( null, DbType.Int64 );
                 command.CommandText = "SELECT COUNT(run_id) FROM analysis_utility_run_data WHERE run_id=? AND is_maxdiff=1 LIMIT 1";
                 command.Parameters[ 0 ].Value = runId;
-                object o = command.ExecuteScalar();
-                if( o != null && ( long )o != 0 ) {
-                    bRet = true;
+                object scalar = command.ExecuteScalar();
+                if( scalar != null && ( long )scalar != 0 ) {
+                    hasScores = true;
                 }
             }
 
-            return bRet;
+            return hasScores;
         }
 
         public bool HasLatentClassUtilities(string strRunName) {
@@ -555,8 +555,8 @@ namespace BRASATEC.ZaldeVia.Data {
                 // run is latent class. A run with no rows gives null and returns false.
                 command.CommandText = "SELECT lclass_group FROM analysis_utility_run_data WHERE run_id=? LIMIT 1";
                 command.Parameters[0].Value = runId;
-                object o = command.ExecuteScalar();
-                if (o != DBNull.Value && o != null) {
+                object scalar = command.ExecuteScalar();
+                if (scalar != DBNull.Value && scalar != null) {
                     return true;
                 }
             }
@@ -603,9 +603,9 @@ namespace BRASATEC.ZaldeVia.Data {
                 byte[] zippedProject = ZipData(unzippedProject);
                 command.CommandText = "INSERT OR REPLACE INTO global_study_settings (key, value) VALUES (?, ?)";
                 command.Parameters.AddWithValue(null, "simulator_project");
-                SQLiteParameter param = (SQLiteParameter)command.Parameters.AddWithValue(null, zippedProject);
+                SQLiteParameter projectParameter = command.Parameters.AddWithValue(null, zippedProject);
                 // The type is set to Binary so the zipped bytes are stored as a blob.
-                param.DbType = DbType.Binary;
+                projectParameter.DbType = DbType.Binary;
                 command.ExecuteNonQuery();
             }
         }

@@ -86,18 +86,18 @@ namespace BRASATEC.ZaldeVia.Data
                     var tableRowValues = pricingTable.GetValuesAsOrderedArray(pricingTable.Tuples, true);
 
                     var existingKey = existingPricingTables.Keys.FirstOrDefault(k => k.SequenceEqual(pricingTable.ParticipatingAttributes));
-                    if (existingKey != null && existingPricingTables.TryGetValue(existingKey, out var data))
+                    if (existingKey != null && existingPricingTables.TryGetValue(existingKey, out var existingTable))
                     {
                         // compute the mapping to compare the two tables' row values
-                        var existingValues = data.Item1;
+                        var existingValues = existingTable.Item1;
                         for (var rowIndex = 0; rowIndex < pricingTable.Tuples.Count(); rowIndex++)
                         {
                             var newTuple = pricingTable.Tuples.ElementAt(rowIndex);
-                            var match = existingValues.IndexOf(t => t.SequenceEqual(newTuple));
-                            if (match != -1)
+                            var matchIndex = existingValues.IndexOf(t => t.SequenceEqual(newTuple));
+                            if (matchIndex != -1)
                             {
                                 //Success - use current labels, but write back to this table
-                                tableRowValues[rowIndex].Item2 = data.Item2[match];
+                                tableRowValues[rowIndex].Item2 = existingTable.Item2[matchIndex];
                             }
                         }
                     }
@@ -165,14 +165,14 @@ namespace BRASATEC.ZaldeVia.Data
                 return;
             }
 
-            byte[] data;
+            byte[] projectBytes;
             using (var stream = new MemoryStream())
             {
                 var binaryFormatter = new BinaryFormatter();
                 binaryFormatter.Serialize(stream, project);
-                data = stream.ToArray();
+                projectBytes = stream.ToArray();
             }
-            UpdateSimulatorProject(data);
+            UpdateSimulatorProject(projectBytes);
         }
 
         public bool HasSimulations(string strExerciseName, IDialogService dialogService)
@@ -214,26 +214,25 @@ namespace BRASATEC.ZaldeVia.Data
                 {
                     foreach (var exLabel in oProject.ExerciseLabels.Where(elabel => elabel.EndsWith($"({strExerciseName})")))
                     {
-                        var exProj = oProject.GetExercise(exLabel);
-                        if (exProj.Scenarios != null)
+                        var exerciseInfo = oProject.GetExercise(exLabel);
+                        if (exerciseInfo.Scenarios != null)
                         {
-                            foreach (var scenario in exProj.Scenarios)
+                            foreach (var scenario in exerciseInfo.Scenarios)
                             {
-                                var key = scenario.ID;
-                                RemoveSimulatorResultsForScenario(key);
+                                RemoveSimulatorResultsForScenario(scenario.ID);
                             }
                         }
                     }
                     oProject.DeleteExercise(strExerciseName);
 
-                    byte[] data = null;
+                    byte[] projectBytes = null;
                     using (var stream = new MemoryStream())
                     {
                         var binaryFormatter = new BinaryFormatter();
                         binaryFormatter.Serialize(stream, oProject);
-                        data = stream.ToArray();
+                        projectBytes = stream.ToArray();
                     }
-                    UpdateSimulatorProject(data);
+                    UpdateSimulatorProject(projectBytes);
                 }
             }
             m_connection.ReleaseMemory();
@@ -267,27 +266,26 @@ namespace BRASATEC.ZaldeVia.Data
 
                         foreach (var exerciseLabel in exerciseLabelsForRunAndExercise)
                         {
-                            var exerInfo = oProject.GetExercise(exerciseLabel);
-                            if (exerInfo.Scenarios != null)
+                            var exerciseInfo = oProject.GetExercise(exerciseLabel);
+                            if (exerciseInfo.Scenarios != null)
                             {
-                                foreach (var scenario in exerInfo.Scenarios)
+                                foreach (var scenario in exerciseInfo.Scenarios)
                                 {
-                                    var key = scenario.ID;
-                                    RemoveSimulatorResultsForScenario(key);
+                                    RemoveSimulatorResultsForScenario(scenario.ID);
                                 }
                             }
                             oProject.DeleteExerciseForRun(exerciseName, exerciseLabel);
                         }
                     }
 
-                    byte[] data = null;
+                    byte[] projectBytes = null;
                     using (var stream = new MemoryStream())
                     {
                         var binaryFormatter = new BinaryFormatter();
                         binaryFormatter.Serialize(stream, oProject);
-                        data = stream.ToArray();
+                        projectBytes = stream.ToArray();
                     }
-                    UpdateSimulatorProject(data);
+                    UpdateSimulatorProject(projectBytes);
                 }
             }
 
@@ -317,8 +315,7 @@ namespace BRASATEC.ZaldeVia.Data
                 command.Parameters.AddWithValue(null, scenarioKey);
                 command.Parameters.AddWithValue(null, itemKey);
 
-                byte[] bytes = (byte[])command.ExecuteScalar();
-                return bytes;
+                return (byte[])command.ExecuteScalar();
             }
         }
 
@@ -441,12 +438,12 @@ namespace BRASATEC.ZaldeVia.Data
                             //maxdiff
                             if (utilityRun.Exercise.SelectedAnalysisOption == AnalysisSettingsEnum.MAXDIFF_LATENTCLASS)
                             {
-                                foreach (var kvp in ActiveRespondentsDataTable.GetLatentClassGroupsAndMemberships(utilityRun.RunName))
+                                foreach (var latentClassGroup in ActiveRespondentsDataTable.GetLatentClassGroupsAndMemberships(utilityRun.RunName))
                                 {
                                     //name sheet
                                     LabelBuilder labelBuilder = new LabelBuilder();
                                     labelBuilder.Parts.Add(new LabelPart(runName, onlyOneUtilityRunFound ? 0 : 10, onlyOneUtilityRunFound ? 1 : 3));
-                                    var lClassGroupPart = $"{kvp.Key}group";
+                                    var lClassGroupPart = $"{latentClassGroup.Key}group";
                                     labelBuilder.Parts.Add(new LabelPart(lClassGroupPart, lClassGroupPart.Length, 4));
 
                                     const string strScores = "Scores";
@@ -459,10 +456,10 @@ namespace BRASATEC.ZaldeVia.Data
                                             AnalysisExportOption.MaxDiffScores,
                                             enumType,
                                             utilityRun,
-                                            kvp.Key,
+                                            latentClassGroup.Key,
                                             labelBuilderScores);
 
-                                    if (kvp.Value) // are there memberships - 
+                                    if (latentClassGroup.Value) // are there memberships - 
                                     {
                                         const string strMemberships = "Membership";
 
@@ -474,7 +471,7 @@ namespace BRASATEC.ZaldeVia.Data
                                             AnalysisExportOption.MaxDiffLClassGroupMemberships,
                                             utilityRun,
                                             null,
-                                            kvp.Key
+                                            latentClassGroup.Key
                                         )
                                         );
                                     }
@@ -500,12 +497,12 @@ namespace BRASATEC.ZaldeVia.Data
                         {
                             if (utilityRun.Exercise.SelectedAnalysisOption == AnalysisSettingsEnum.CBC_LATENTCLASS)
                             {
-                                foreach (var kvp in GetLatentClassGroupsAndMemberships(utilityRun.RunName))
+                                foreach (var latentClassGroup in GetLatentClassGroupsAndMemberships(utilityRun.RunName))
                                 {
                                     //name sheet
                                     LabelBuilder labelBuilder = new LabelBuilder();
                                     labelBuilder.Parts.Add(new LabelPart(runName, onlyOneUtilityRunFound ? 0 : 10, onlyOneUtilityRunFound ? 1 : 3));
-                                    var strLClassGroup = string.Format($"{kvp.Key}group");
+                                    var strLClassGroup = $"{latentClassGroup.Key}group";
                                     labelBuilder.Parts.Add(new LabelPart(strLClassGroup, strLClassGroup.Length, 4));
 
                                     const string utilitiesStr = "Utilities";
@@ -517,7 +514,7 @@ namespace BRASATEC.ZaldeVia.Data
                                             AnalysisExportOption.ConjointUtilities,
                                             enumType,
                                             utilityRun,
-                                            kvp.Key,
+                                            latentClassGroup.Key,
                                             labelBuilderUtility);
 
                                     //add importances here - to the right
@@ -533,10 +530,10 @@ namespace BRASATEC.ZaldeVia.Data
                                                 AnalysisExportOption.ConjointImportances,
                                                 utilityRun,
                                                 null,
-                                                kvp.Key));
+                                                latentClassGroup.Key));
                                     }
 
-                                    if (kvp.Value) // are there memberships - 
+                                    if (latentClassGroup.Value) // are there memberships - 
                                     {
                                         const string membershipStr = "Membership";
 
@@ -548,7 +545,7 @@ namespace BRASATEC.ZaldeVia.Data
                                                                     AnalysisExportOption.ConjointLClassGroupMemberships,
                                                                     utilityRun,
                                                                     null,
-                                                                    kvp.Key));
+                                                                    latentClassGroup.Key));
                                     }
                                 }
                             }
@@ -594,40 +591,40 @@ namespace BRASATEC.ZaldeVia.Data
         {
             if (run.Exercise.ExerciseType == ExerciseType.MXD)
             {
-                var exCasted = (CMaxDiffExerciseAna)run.Exercise.ExerciseAna;
-                if (exCasted.UseDirectLogicInAnalysis || exCasted.UseIndirectInAnalysis)
+                var maxDiffAna = (CMaxDiffExerciseAna)run.Exercise.ExerciseAna;
+                if (maxDiffAna.UseDirectLogicInAnalysis || maxDiffAna.UseIndirectInAnalysis)
                 {
-                    var lb = labelBuilder.Clone();
-                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                    var labelBuilderCopy = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, labelBuilderCopy, anaOption,
                                 run, MaxDiffAnchoredUtilityConversionType.RAW, lclassGroup));
-                    lb = labelBuilder.Clone();
-                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                    labelBuilderCopy = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, labelBuilderCopy, anaOption,
                                 run, MaxDiffAnchoredUtilityConversionType.INTERVAL, lclassGroup));
-                    lb = labelBuilder.Clone();
-                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                    labelBuilderCopy = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, labelBuilderCopy, anaOption,
                                 run, MaxDiffAnchoredUtilityConversionType.PROBABILITY_SCALED, lclassGroup));
                 }
                 else
                 {
 
-                    var lb = labelBuilder.Clone();
-                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                    var labelBuilderCopy = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, labelBuilderCopy, anaOption,
                                 run, MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED, lclassGroup));
-                    lb = labelBuilder.Clone();
-                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                    labelBuilderCopy = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, labelBuilderCopy, anaOption,
                                 run, MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_INTERVAL, lclassGroup));
-                    lb = labelBuilder.Clone();
-                    oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                    labelBuilderCopy = labelBuilder.Clone();
+                    oSymbolTable.Add(CreateUploadSymbol(enumType, labelBuilderCopy, anaOption,
                                 run, MaxDiffNotAnchoredUtilityConversionType.PROBABILITY_SCALED, lclassGroup));
                 }
             }
             else
             {
-                var lb = labelBuilder.Clone();
-                oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                var labelBuilderCopy = labelBuilder.Clone();
+                oSymbolTable.Add(CreateUploadSymbol(enumType, labelBuilderCopy, anaOption,
                           run, ConjointUtilityScalingMethod.Raw, lclassGroup));
-                lb = labelBuilder.Clone();
-                oSymbolTable.Add(CreateUploadSymbol(enumType, lb, anaOption,
+                labelBuilderCopy = labelBuilder.Clone();
+                oSymbolTable.Add(CreateUploadSymbol(enumType, labelBuilderCopy, anaOption,
                           run, ConjointUtilityScalingMethod.ZeroCentered, lclassGroup));
             }
 
@@ -658,19 +655,19 @@ namespace BRASATEC.ZaldeVia.Data
         }
 
 
-        private string GetScalingSuffix(object myScaling)
+        private string GetScalingSuffix(object scaling)
         {
-            if (myScaling is MaxDiffAnchoredUtilityConversionType anchored)
+            if (scaling is MaxDiffAnchoredUtilityConversionType anchored)
             {
                 return anchored.ToDescription();
             }
 
-            if (myScaling is MaxDiffNotAnchoredUtilityConversionType notAnchored)
+            if (scaling is MaxDiffNotAnchoredUtilityConversionType notAnchored)
             {
                 return notAnchored.ToDescription();
             }
 
-            switch ((ConjointUtilityScalingMethod)myScaling)
+            switch ((ConjointUtilityScalingMethod)scaling)
             {
                 case ConjointUtilityScalingMethod.Raw:
                     return "Raw";

@@ -29,7 +29,7 @@ namespace BRASATEC.ZaldeVia.Data {
         /// mode the list stops at 10 records.
         /// </summary>
         public List<LighthouseUtilityRecord> GetUtilities( string strRunName, bool bIsDemo, string strRespondentNumbering, int latentClassGroupNumber = -1 ) {
-            List<LighthouseUtilityRecord> records = new List<LighthouseUtilityRecord>();
+            List<LighthouseUtilityRecord> aRecords = new List<LighthouseUtilityRecord>();
             using( SQLiteCommand command = this.m_connection.CreateCommand() ) {
                 bool bLatentClassMode = latentClassGroupNumber != -1;
                 string strLatentClassConditional = "";
@@ -51,7 +51,7 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.Parameters[0].Value = runId;
 
                 // This is decided once for the whole run, not per row. When it is false,
-                // Importances is left null on every record even if some row holds a value.
+                // Importances is left null on every rec even if some row holds a value.
                 bool hasImportances = HasImportances( strRunName );
 
                 using( SQLiteDataReader reader = command.ExecuteReader() ) {
@@ -64,7 +64,7 @@ namespace BRASATEC.ZaldeVia.Data {
                         // string, not any count held elsewhere.
                         double[] utils = ( ( string )reader[ "utilities" ] ).Split( ' ' ).Select( v => NumericHelpers.StringToDouble( v, true ) ).ToArray();
                         double[] importances = hasImportances && reader[ "importances" ] != DBNull.Value ? ( ( string )reader[ "importances" ] ).Split( ' ' ).Select( v => NumericHelpers.StringToDouble( v, true ) ).ToArray() : null;
-                        LighthouseUtilityRecord record = new LighthouseUtilityRecord() {
+                        LighthouseUtilityRecord rec = new LighthouseUtilityRecord() {
                             ID = InternalRespondentNumberFromAnyRespondentNumber( strRespId, strRespondentNumbering ),
                             RespondentNumberOnRun = strRespId,
                             Fit = fit,
@@ -72,14 +72,14 @@ namespace BRASATEC.ZaldeVia.Data {
                             Utilities = utils,
                             LatentClassGroupNumber = latentClassGroupNumber,
                             Importances = importances };
-                        records.Add( record );
-                        // The check runs after Add, so demo mode returns at most 10 records.
-                        if( bIsDemo && records.Count >= 10 )
+                        aRecords.Add( rec );
+                        // The check runs after Add, so demo mode returns at most 10 aRecords.
+                        if( bIsDemo && aRecords.Count >= 10 )
                             break;
                     }
                 }
             }
-            return records;
+            return aRecords;
         }
 
         /// <summary>

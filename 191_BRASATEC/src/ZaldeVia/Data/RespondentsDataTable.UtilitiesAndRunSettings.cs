@@ -51,7 +51,7 @@ namespace BRASATEC.ZaldeVia.Data {
                 command.Parameters[0].Value = runId;
 
                 // This is decided once for the whole run, not per row. When it is false,
-                // Importances is left null on every rec even if some row holds a value.
+                // Importances is left null on every record even if some row holds a value.
                 bool hasImportances = HasImportances( strRunName );
 
                 using( SQLiteDataReader reader = command.ExecuteReader() ) {
@@ -73,7 +73,7 @@ namespace BRASATEC.ZaldeVia.Data {
                             LatentClassGroupNumber = latentClassGroupNumber,
                             Importances = importances };
                         aRecords.Add( rec );
-                        // The check runs after Add, so demo mode returns at most 10 aRecords.
+                        // The check runs after Add, so demo mode returns at most 10 records.
                         if( bIsDemo && aRecords.Count >= 10 )
                             break;
                     }

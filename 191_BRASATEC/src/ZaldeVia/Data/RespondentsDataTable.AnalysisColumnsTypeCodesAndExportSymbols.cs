@@ -66,7 +66,7 @@ namespace BRASATEC.ZaldeVia.Data
                     var onlyOneRunWithUtilties = utilityRuns.Count() == 1;
                     foreach (var utilityRunModel in utilityRuns)
                     {
-                        var exerciseName = utilityRunModel.RunName;
+                        var runName = utilityRunModel.RunName;
 
                         if (utilityRunModel.Exercise.ExerciseType == ExerciseType.MXD)
                         {
@@ -79,7 +79,7 @@ namespace BRASATEC.ZaldeVia.Data
                                 foreach (var groupAndHasMembershipSave in ActiveRespondentsDataTable.GetLatentClassGroupsAndMemberships(utilityRunModel.RunName))
                                 {
                                     var labelBuilder = new LabelBuilder();
-                                    labelBuilder.Parts.Add(new LabelPart(exerciseName, onlyOneRunWithUtilties ? 0 : 10, onlyOneRunWithUtilties ? 1 : 3));
+                                    labelBuilder.Parts.Add(new LabelPart(runName, onlyOneRunWithUtilties ? 0 : 10, onlyOneRunWithUtilties ? 1 : 3));
 
                                     // The key is written directly before the literal "group". For
                                     // example, key 3 gives the part "3group".
@@ -114,7 +114,7 @@ namespace BRASATEC.ZaldeVia.Data
                                 if (!onlyGroupMemberships)
                                 {
                                     var scoresLabelBuilder = new LabelBuilder();
-                                    scoresLabelBuilder.Parts.Add(new LabelPart(exerciseName, onlyOneRunWithUtilties ? 0 : 10, onlyOneRunWithUtilties ? 1 : 3));
+                                    scoresLabelBuilder.Parts.Add(new LabelPart(runName, onlyOneRunWithUtilties ? 0 : 10, onlyOneRunWithUtilties ? 1 : 3));
                                     var scoresLabel = "Scores";
                                     scoresLabelBuilder.Parts.Add(new LabelPart(scoresLabel, scoresLabel.Length, 4));
 
@@ -133,7 +133,7 @@ namespace BRASATEC.ZaldeVia.Data
                                 foreach (var groupAndHasMembershipSave in ActiveRespondentsDataTable.GetLatentClassGroupsAndMemberships(utilityRunModel.RunName))
                                 {
                                     var labelBuilder = new LabelBuilder();
-                                    labelBuilder.Parts.Add(new LabelPart(exerciseName, onlyOneRunWithUtilties ? 0 : 10, onlyOneRunWithUtilties ? 1 : 3));
+                                    labelBuilder.Parts.Add(new LabelPart(runName, onlyOneRunWithUtilties ? 0 : 10, onlyOneRunWithUtilties ? 1 : 3));
                                     var groupLabel = $"{groupAndHasMembershipSave.Key}group";
                                     labelBuilder.Parts.Add(new LabelPart(groupLabel, groupLabel.Length, 4));
 
@@ -171,7 +171,7 @@ namespace BRASATEC.ZaldeVia.Data
                                 // A run without latent classes has no group part. Its labels are
                                 // the run name followed directly by Utilities or Importances.
                                 var labelBuilder = new LabelBuilder();
-                                labelBuilder.Parts.Add(new LabelPart(exerciseName, onlyOneRunWithUtilties ? 0 : 10, onlyOneRunWithUtilties ? 1 : 3));
+                                labelBuilder.Parts.Add(new LabelPart(runName, onlyOneRunWithUtilties ? 0 : 10, onlyOneRunWithUtilties ? 1 : 3));
 
                                 var groupLabelBuilder = labelBuilder.Clone();
                                 if (!onlyGroupMemberships)
@@ -206,12 +206,12 @@ namespace BRASATEC.ZaldeVia.Data
         {
             List<DataColumn> conjointRescalingOptionColumns = new List<DataColumn>();
             var labelBuilderClone = labelBuilder.Clone();
-            var rawLabel = "Raw";
-            labelBuilderClone.Parts.Add(new LabelPart(rawLabel, rawLabel.Length, 3));
+            var scalingLabel = "Raw";
+            labelBuilderClone.Parts.Add(new LabelPart(scalingLabel, scalingLabel.Length, 3));
             conjointRescalingOptionColumns.Add(new DataColumn(labelBuilderClone.GetString(int.MaxValue, false), typeof(double)));
             labelBuilderClone = labelBuilder.Clone();
-            rawLabel = "Zero-centered";
-            labelBuilderClone.Parts.Add(new LabelPart(rawLabel, rawLabel.Length, 3));
+            scalingLabel = "Zero-centered";
+            labelBuilderClone.Parts.Add(new LabelPart(scalingLabel, scalingLabel.Length, 3));
             conjointRescalingOptionColumns.Add(new DataColumn(labelBuilderClone.GetString(int.MaxValue, false), typeof(double)));
             return conjointRescalingOptionColumns;
         }
@@ -230,31 +230,31 @@ namespace BRASATEC.ZaldeVia.Data
             if (exerciseAnalysis.UseDirectLogicInAnalysis || exerciseAnalysis.UseIndirectInAnalysis)
             {
                 var labelBuilderClone = labelBuilder.Clone();
-                var rawLabel = EnumerationExtensions.ToDescription(MaxDiffAnchoredUtilityConversionType.RAW);
-                labelBuilderClone.Parts.Add(new LabelPart(rawLabel, rawLabel.Length, 3));
+                var scalingLabel = EnumerationExtensions.ToDescription(MaxDiffAnchoredUtilityConversionType.RAW);
+                labelBuilderClone.Parts.Add(new LabelPart(scalingLabel, scalingLabel.Length, 3));
                 maxDiffRescalingColumns.Add(new DataColumn(labelBuilderClone.GetString(int.MaxValue, false), typeof(double)));
                 labelBuilderClone = labelBuilder.Clone();
-                rawLabel = EnumerationExtensions.ToDescription(MaxDiffAnchoredUtilityConversionType.INTERVAL);
-                labelBuilderClone.Parts.Add(new LabelPart(rawLabel, rawLabel.Length, 3));
+                scalingLabel = EnumerationExtensions.ToDescription(MaxDiffAnchoredUtilityConversionType.INTERVAL);
+                labelBuilderClone.Parts.Add(new LabelPart(scalingLabel, scalingLabel.Length, 3));
                 maxDiffRescalingColumns.Add(new DataColumn(labelBuilderClone.GetString(int.MaxValue, false), typeof(double)));
                 labelBuilderClone = labelBuilder.Clone();
-                rawLabel = EnumerationExtensions.ToDescription(MaxDiffAnchoredUtilityConversionType.PROBABILITY_SCALED);
-                labelBuilderClone.Parts.Add(new LabelPart(rawLabel, rawLabel.Length, 3));
+                scalingLabel = EnumerationExtensions.ToDescription(MaxDiffAnchoredUtilityConversionType.PROBABILITY_SCALED);
+                labelBuilderClone.Parts.Add(new LabelPart(scalingLabel, scalingLabel.Length, 3));
                 maxDiffRescalingColumns.Add(new DataColumn(labelBuilderClone.GetString(int.MaxValue, false), typeof(double)));
             }
             else
             {
                 var labelBuilderClone = labelBuilder.Clone();
-                var rawLabel = EnumerationExtensions.ToDescription(MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED);
-                labelBuilderClone.Parts.Add(new LabelPart(rawLabel, rawLabel.Length, 3));
+                var scalingLabel = EnumerationExtensions.ToDescription(MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED);
+                labelBuilderClone.Parts.Add(new LabelPart(scalingLabel, scalingLabel.Length, 3));
                 maxDiffRescalingColumns.Add(new DataColumn(labelBuilderClone.GetString(int.MaxValue, false), typeof(double)));
                 labelBuilderClone = labelBuilder.Clone();
-                rawLabel = EnumerationExtensions.ToDescription(MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_INTERVAL);
-                labelBuilderClone.Parts.Add(new LabelPart(rawLabel, rawLabel.Length, 3));
+                scalingLabel = EnumerationExtensions.ToDescription(MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_INTERVAL);
+                labelBuilderClone.Parts.Add(new LabelPart(scalingLabel, scalingLabel.Length, 3));
                 maxDiffRescalingColumns.Add(new DataColumn(labelBuilderClone.GetString(int.MaxValue, false), typeof(double)));
                 labelBuilderClone = labelBuilder.Clone();
-                rawLabel = EnumerationExtensions.ToDescription(MaxDiffNotAnchoredUtilityConversionType.PROBABILITY_SCALED);
-                labelBuilderClone.Parts.Add(new LabelPart(rawLabel, rawLabel.Length, 3));
+                scalingLabel = EnumerationExtensions.ToDescription(MaxDiffNotAnchoredUtilityConversionType.PROBABILITY_SCALED);
+                labelBuilderClone.Parts.Add(new LabelPart(scalingLabel, scalingLabel.Length, 3));
                 maxDiffRescalingColumns.Add(new DataColumn(labelBuilderClone.GetString(int.MaxValue, false), typeof(double)));
             }
             return maxDiffRescalingColumns;
@@ -267,13 +267,13 @@ namespace BRASATEC.ZaldeVia.Data
         /// </summary>
         private LighthouseUtilityRecord GetUtilitiesByRespNum(string strRunName, string respNum, int latentClassGroupNumber = -1)
         {
-            string extraLatentClassFilter1 = " AND resp_id=? ";
+            string respondentFilter = " AND resp_id=? ";
             LighthouseUtilityRecord utilityRecord = null;
             using (SQLiteCommand cmd = this.m_connection.CreateCommand())
             {
                 bool filterByLatentClassGroup = latentClassGroupNumber != -1;
-                string extraLatentClassFilter2 = "";
-                int iRunId = GetRunIdFromRunName(strRunName);
+                string latentClassGroupFilter = "";
+                int runId = GetRunIdFromRunName(strRunName);
                 // SQLite binds the "?" placeholders by position, so parameters must be added in
                 // the same order they appear in the SQL text: run_id, then lclass_group if
                 // present, then resp_id. For example, group 3 gives the parameters [runId, 3,
@@ -282,7 +282,7 @@ namespace BRASATEC.ZaldeVia.Data
 
                 if (filterByLatentClassGroup)
                 {
-                    extraLatentClassFilter2 = " AND lclass_group=?";
+                    latentClassGroupFilter = " AND lclass_group=?";
                     cmd.Parameters.Add(null, DbType.Int64);
                     // Index 1 exists only on this path. Without a group filter, the resp_id
                     // parameter takes index 1 instead, which is why it is addressed through Count
@@ -292,16 +292,16 @@ namespace BRASATEC.ZaldeVia.Data
 
                 cmd.Parameters.Add(null, DbType.String);
                 cmd.Parameters[cmd.Parameters.Count - 1].Value = respNum;
-                cmd.CommandText = "SELECT * FROM analysis_utility_run_data WHERE run_id=?" + extraLatentClassFilter2 + extraLatentClassFilter1;
+                cmd.CommandText = "SELECT * FROM analysis_utility_run_data WHERE run_id=?" + latentClassGroupFilter + respondentFilter;
 
                 // The run id is assigned to the first parameter late, but still before
                 // ExecuteReader, which is the only point where the value is needed.
-                cmd.Parameters[0].Value = iRunId;
+                cmd.Parameters[0].Value = runId;
 
                 using (SQLiteDataReader sqlreader = cmd.ExecuteReader())
                 {
-                    var lclassGroupOrdinal = sqlreader.GetOrdinal("lclass_group_membership");
-                    bool nullExists = true;
+                    var membershipOrdinal = sqlreader.GetOrdinal("lclass_group_membership");
+                    bool hasMembershipValues = true;
 
                     while (sqlreader.Read())
                     {
@@ -317,16 +317,16 @@ namespace BRASATEC.ZaldeVia.Data
                         // readers must handle null.
                         double[] importances = importancesString?.Split(' ').Select(v => NumericHelpers.StringToDouble(v, true)).ToArray();
                         int membership = -1;
-                        if (nullExists)
+                        if (hasMembershipValues)
                         {
-                            if (sqlreader.IsDBNull(lclassGroupOrdinal))
+                            if (sqlreader.IsDBNull(membershipOrdinal))
                             {
-                                nullExists = false;
+                                hasMembershipValues = false;
                             }
                         }
-                        if(nullExists)
+                        if(hasMembershipValues)
                         {
-                            membership = sqlreader.GetInt32(lclassGroupOrdinal);
+                            membership = sqlreader.GetInt32(membershipOrdinal);
                         }
                         // ID is set from the requested respNum, not from the resp_id that was
                         // read. LatentClassGroupNumber echoes the filter argument, so it stays -1
@@ -397,9 +397,9 @@ namespace BRASATEC.ZaldeVia.Data
                 CCbcExerciseAna cCbcExerciseAna = (CCbcExerciseAna)exportOptions.exerciseAnaViewModel.ExerciseAna;
                 int minGroups = (int)cCbcExerciseAna.LatentClassSettings.MinGroups;
                 int maxGroups = (int)cCbcExerciseAna.LatentClassSettings.MaxGroups;
-                for (int i = minGroups; i <= maxGroups; i++)
+                for (int latentClassGroupNumber = minGroups; latentClassGroupNumber <= maxGroups; latentClassGroupNumber++)
                 {
-                    result.Add(new ValueTuple<string, ConjointExerciseInfo>(exportOptions.exName, CreateSingleConjointExerciseInfo(i, ref exportOptions)));
+                    result.Add(new ValueTuple<string, ConjointExerciseInfo>(exportOptions.exName, CreateSingleConjointExerciseInfo(latentClassGroupNumber, ref exportOptions)));
                 }
             }
             else
@@ -836,8 +836,8 @@ namespace BRASATEC.ZaldeVia.Data
                             // The index is copied into a local so each callback keeps its own
                             // column position. The loop variable is shared across all iterations,
                             // so capturing it directly would give every callback the final index.
-                            var iIdx = labelIndex;
-                            var label = lstLabels[iIdx];
+                            var columnIndex = labelIndex;
+                            var label = lstLabels[columnIndex];
                             var labelBuilderClone = labelBuilder.Clone();
                             labelBuilderClone.Parts.Add(new LabelPart(label, 10, 3));
 
@@ -864,7 +864,7 @@ namespace BRASATEC.ZaldeVia.Data
                                     double score = 0;
                                     // If a respondent has fewer utilities than there are labels,
                                     // the extra columns export 0 instead of failing.
-                                    if (iIdx < utilityRecord.Utilities.Length)
+                                    if (columnIndex < utilityRecord.Utilities.Length)
                                     {
                                         switch (myRun.Exercise.ExerciseType)
                                         {
@@ -878,10 +878,10 @@ namespace BRASATEC.ZaldeVia.Data
                                                             case MaxDiffAnchoredUtilityConversionType.INTERVAL:
                                                             case MaxDiffAnchoredUtilityConversionType.LOGIT_WITH_ANCHOR:
                                                             case MaxDiffAnchoredUtilityConversionType.PROBABILITY_SCALED:
-                                                                score = utilityRecord.Utilities[iIdx];
+                                                                score = utilityRecord.Utilities[columnIndex];
                                                                 break;
                                                             case MaxDiffAnchoredUtilityConversionType.HIT_RATE_MINUS_CHANCE:
-                                                                score = (int)(utilityRecord.Utilities[iIdx] * numItemsPerSet);
+                                                                score = (int)(utilityRecord.Utilities[columnIndex] * numItemsPerSet);
                                                                 break;
                                                         }
                                                     }
@@ -894,10 +894,10 @@ namespace BRASATEC.ZaldeVia.Data
                                                             case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED:
                                                             case MaxDiffNotAnchoredUtilityConversionType.ZERO_CENTERED_INTERVAL:
                                                             case MaxDiffNotAnchoredUtilityConversionType.PROBABILITY_SCALED:
-                                                                score = utilityRecord.Utilities[iIdx];
+                                                                score = utilityRecord.Utilities[columnIndex];
                                                                 break;
                                                             case MaxDiffNotAnchoredUtilityConversionType.HIT_RATE_MINUS_CHANCE:
-                                                                score = (int)(utilityRecord.Utilities[iIdx] * numItemsPerSet);
+                                                                score = (int)(utilityRecord.Utilities[columnIndex] * numItemsPerSet);
                                                                 break;
                                                         }
                                                     }
@@ -905,7 +905,7 @@ namespace BRASATEC.ZaldeVia.Data
                                                 }
                                             default:
                                                 {
-                                                    score = utilityRecord.Utilities[iIdx];
+                                                    score = utilityRecord.Utilities[columnIndex];
                                                     break;
                                                 }
                                         }
@@ -930,9 +930,9 @@ namespace BRASATEC.ZaldeVia.Data
                         var attributeModel = exerciseAna.GetAttributeModel(true);
 
                         var attributeCount = attributeModel.Count;
-                        for (var iPos = 0; iPos < attributeCount; iPos++)
+                        for (var attributeIndex = 0; attributeIndex < attributeCount; attributeIndex++)
                         {
-                            analysisLevelLabels.Add(attributeModel[iPos].Label);
+                            analysisLevelLabels.Add(attributeModel[attributeIndex].Label);
                         }
 
                         if (job.StripHtmlFromLabels)
@@ -942,8 +942,8 @@ namespace BRASATEC.ZaldeVia.Data
 
                         for (var labelIndex = 0; labelIndex < analysisLevelLabels.Count; labelIndex++)
                         {
-                            var iIdx = labelIndex;
-                            var label = analysisLevelLabels[iIdx];
+                            var columnIndex = labelIndex;
+                            var label = analysisLevelLabels[columnIndex];
                             var labelBuilderClone = labelBuilder.Clone();
                             labelBuilderClone.Parts.Add(new LabelPart(label, 10, 3));
                             var importancesLabel = labelBuilderClone.GetString(int.MaxValue, false);
@@ -969,9 +969,9 @@ namespace BRASATEC.ZaldeVia.Data
                                     double score = 0;
                                     // Importances follow attribute order, one per attribute. A
                                     // shorter array yields 0 for the trailing attributes.
-                                    if (utilityRecord.Importances != null && iIdx < utilityRecord.Importances.Length)
+                                    if (utilityRecord.Importances != null && columnIndex < utilityRecord.Importances.Length)
                                     {
-                                        score = utilityRecord.Importances[iIdx];
+                                        score = utilityRecord.Importances[columnIndex];
                                     }
                                     return new Tuple<string, bool>(score.NoScientificNotation(), false);
                                 }

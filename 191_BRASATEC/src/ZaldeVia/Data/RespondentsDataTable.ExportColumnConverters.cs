@@ -20,41 +20,41 @@ namespace BRASATEC.ZaldeVia.Data
     public partial class RespondentsDataTable : BaseSheetDataModel, IDisposable, IDataOwner, IManageExportSymbols
     {
         [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "ok, this is all used")]
-        private Tuple<string, bool> RespondentColumnConverter( RespondentRecord record, int iIdx )
+        private Tuple<string, bool> RespondentColumnConverter( RespondentRecord record, int columnIndex )
         {
             // A logit run holds one aggregate row under respondent number "1", so every record
             // reads that same row.
-            string Resp_No = bIsLogitRun ? "1" : record.GetNonNullString(myRun.Exercise.ExerciseAna.RespondentNumbering);
-            var    row     = UtilityDataCache.GetUtilitiesByRespNum( myRun.RunName, Resp_No, myLClassGroup );
+            string respNum = bIsLogitRun ? "1" : record.GetNonNullString(myRun.Exercise.ExerciseAna.RespondentNumbering);
+            var    row     = UtilityDataCache.GetUtilitiesByRespNum( myRun.RunName, respNum, myLClassGroup );
 
             if ( row == null )
                 return new Tuple<string, bool>( "", true );
 
-            double[] Utilities = row.Utilities;
+            double[] utilities = row.Utilities;
 
             // The whole utility vector is rescaled on every call and only one element is kept, so
             // each cell repeats the full rescale.
-            return new Tuple<string, bool>( MiscExtensions.NoScientificNotation(MaxDiffScoreRescaler.Rescale(isAnchored, numItemsPerSet, anchoredScaling, notAnchoredScaling, lstLabels.Count, Utilities)[iIdx]), false );
+            return new Tuple<string, bool>( MiscExtensions.NoScientificNotation(MaxDiffScoreRescaler.Rescale(isAnchored, numItemsPerSet, anchoredScaling, notAnchoredScaling, lstLabels.Count, utilities)[columnIndex]), false );
         }
 
         [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "ok, this is all used")]
-        private Tuple<string, bool> ImportanceColumnConverter( RespondentRecord record, int iIdx )
+        private Tuple<string, bool> ImportanceColumnConverter( RespondentRecord record, int columnIndex )
         {
-            string Resp_No = bIsLogitRun ? "1" : record.GetNonNullString(myRun.Exercise.ExerciseAna.RespondentNumbering);
-            var row = UtilityDataCache.GetUtilitiesByRespNum( myRun.RunName, Resp_No, myLClassGroup );
+            string respNum = bIsLogitRun ? "1" : record.GetNonNullString(myRun.Exercise.ExerciseAna.RespondentNumbering);
+            var row = UtilityDataCache.GetUtilitiesByRespNum( myRun.RunName, respNum, myLClassGroup );
 
             // Either a missing row or a row without importances gives a blank cell flagged true.
             if (row?.Importances == null)
                 return new Tuple<string, bool>( "", true );
 
-            return new Tuple<string, bool>( MiscExtensions.NoScientificNotation(row.Importances[iIdx] *100), false );
+            return new Tuple<string, bool>( MiscExtensions.NoScientificNotation(row.Importances[columnIndex] *100), false );
         }
 
         [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "ok, this is all used")]
         private Tuple<string, bool> LatentClassMembershipColumnConverter( RespondentRecord record )
         {
-            string            Resp_No = bIsLogitRun ? "1" : record.GetNonNullString(myRun.Exercise.ExerciseAna.RespondentNumbering);
-            var row = UtilityDataCache.GetUtilitiesByRespNum( myRun.RunName, Resp_No, myLClassGroup );
+            string            respNum = bIsLogitRun ? "1" : record.GetNonNullString(myRun.Exercise.ExerciseAna.RespondentNumbering);
+            var row = UtilityDataCache.GetUtilitiesByRespNum( myRun.RunName, respNum, myLClassGroup );
 
             if ( row?.LatentClassGroupMembership == null  ||  row.LatentClassGroupMembership == -1 )
                 return new Tuple<string, bool>( "", true );

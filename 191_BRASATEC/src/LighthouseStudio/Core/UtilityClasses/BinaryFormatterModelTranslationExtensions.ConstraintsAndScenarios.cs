@@ -20,7 +20,7 @@ namespace LighthouseStudio.Core.UtilityClasses
 		/// </summary>
 		public static PricingInfoBinaryFormatter ToPricingInfoBinaryFormatter(this IPricingInfo pricingInfo)
 		{
-			var pi = new PricingInfoBinaryFormatter();
+			var bfPricingInfo = new PricingInfoBinaryFormatter();
 			if (pricingInfo != null)
 			{
 				for (int i = 0; i < pricingInfo.Count; i++)
@@ -36,18 +36,18 @@ namespace LighthouseStudio.Core.UtilityClasses
 						string value = table.GetValue(tuple);
 						newTable.Tuples[tuple] = value;
 					}
-					pi.Tables.Add(newTable);
+					bfPricingInfo.Tables.Add(newTable);
 				}
 
 				// Dictionary Add throws on a duplicate key, so the source must not repeat a
 				// variable name.
 				foreach (var definedVariable in pricingInfo.UserDefinedVariables)
 				{
-					pi.UserDefinedVariables.Add(definedVariable.Key, definedVariable.Value);
+					bfPricingInfo.UserDefinedVariables.Add(definedVariable.Key, definedVariable.Value);
 				}
 			}
 
-			return pi;
+			return bfPricingInfo;
 		}
 
 		public static PricingTableType ToPricingTableType(this PricingTableTypeBinaryFormatter bfType)
@@ -94,10 +94,9 @@ namespace LighthouseStudio.Core.UtilityClasses
 		/// </summary>
 		public static IDesignConstraintInfo ToDesignConstraintInfo(this DesignConstraintInfoBinaryFormatter bfDesignConstraintInfo)
 		{
-			var toReturn = new DesignConstraintInfo(bfDesignConstraintInfo.AlternativeSpecificRuleInfo.ToAltSpecRuleInfo(), 
+			return new DesignConstraintInfo(bfDesignConstraintInfo.AlternativeSpecificRuleInfo.ToAltSpecRuleInfo(), 
 												bfDesignConstraintInfo.ProhibitionInfo.ToProhibitionInfo(),
 					                            bfDesignConstraintInfo.NullLevelProhibitionInfo.ToNullProhibitionInfo());
-			return toReturn;
 		}
 
 		/// <summary>
@@ -106,11 +105,10 @@ namespace LighthouseStudio.Core.UtilityClasses
 		/// </summary>
 		public static DesignConstraintInfoBinaryFormatter ToDesignConstraintInfoBinaryFormatter(this IDesignConstraintInfo designConstraintInfo)
 		{
-			var bfDesignConstraintInfo = new DesignConstraintInfoBinaryFormatter() {
+			return new DesignConstraintInfoBinaryFormatter() {
 				AlternativeSpecificRuleInfo = designConstraintInfo.AlternativeSpecificRuleInfo.ToAltSpecRuleInfoBinaryFormatter(),
 				ProhibitionInfo = designConstraintInfo.ProhibitionInfo.ToProhibitionInfoBinaryFormatter(),
 				NullLevelProhibitionInfo = designConstraintInfo.NullLevelProhibitionInfo.ToNullProhibitionInfoBinaryFormatter() };
-			return bfDesignConstraintInfo;
 		}
 
 		#endregion

@@ -336,17 +336,17 @@ namespace LighthouseStudio.Core.UtilityClasses
 
         public static BinaryFormatter.ConditionalPriceInfoBinaryFormatter ToConditionalPriceInfoBinaryFormatter(this IConditionalPriceInfo priceInfo)
         {
-            var bfPryceInfo = new BinaryFormatter.ConditionalPriceInfoBinaryFormatter();
+            var bfPriceInfo = new BinaryFormatter.ConditionalPriceInfoBinaryFormatter();
             // A null price info is saved as an empty collection, so loading it back gives an empty
             // ConditionalPriceInfo rather than null.
             if (priceInfo != null)
             {
                 foreach (var table in priceInfo)
                 {
-                    bfPryceInfo.Add(table.ToConditionalPriceTableBinaryFormatter());
+                    bfPriceInfo.Add(table.ToConditionalPriceTableBinaryFormatter());
                 }
             }
-            return bfPryceInfo;
+            return bfPriceInfo;
         }
 
         public static ConditionalPriceTable ToConditionalPriceTable(this BinaryFormatter.ConditionalPriceTableBinaryFormatter bfPriceTable)

@@ -270,7 +270,7 @@ namespace LighthouseStudio.Core.UtilityClasses
 							{
 								Label = bfScenario.Label,
 								IncludeNoneOption = bfScenario.IncludeNoneOption,
-								Options = bfScenario.Options.Select(o => o.ToScenarioOption()).ToArray(),
+								Options = bfScenario.Options.Select(option => option.ToScenarioOption()).ToArray(),
 								Settings = bfScenario.Settings.ToConjointScenarioSettings()
 							};
 			// A saved null ID leaves the ID the new ConjointScenario assigns itself in place;
@@ -288,7 +288,7 @@ namespace LighthouseStudio.Core.UtilityClasses
 				ID = scenario.ID,
 				Label = scenario.Label,
 				IncludeNoneOption = scenario.IncludeNoneOption,
-				Options = scenario.Options.Select(o => o.ToScenarioOptionBinaryFormatter()).ToArray(),
+				Options = scenario.Options.Select(option => option.ToScenarioOptionBinaryFormatter()).ToArray(),
 				Settings = scenario.Settings.ToConjointScenarioSettingsBinaryFormatter()
 			};
 		}
@@ -331,7 +331,7 @@ namespace LighthouseStudio.Core.UtilityClasses
 			// array leaves whatever default the new settings object holds instead of replacing it
 			// with an empty array.
 			if ((bfSettings.ReportObjectives != null) && (bfSettings.ReportObjectives.Length != 0))
-				settings.ReportObjectives = bfSettings.ReportObjectives.Select(ro => ro.ToObjectiveFunction()).ToArray();
+				settings.ReportObjectives = bfSettings.ReportObjectives.Select(objective => objective.ToObjectiveFunction()).ToArray();
 
 			return settings;
 		}
@@ -350,7 +350,7 @@ namespace LighthouseStudio.Core.UtilityClasses
 				WeightingVariable = settings.WeightingVariable,
 				SegmentationVariables = new SerializableDictionary<string, string[]>(settings.SegmentationVariables),
 				NettedShareVariables = new SerializableDictionary<string, string[]>(settings.NettedShareVariables),
-				ReportObjectives = settings.ReportObjectives?.Select(ro => ro.ToObjectiveFunctionBinaryFormatter()).ToArray() ?? new ObjectiveFunctionBinaryFormatter[0],
+				ReportObjectives = settings.ReportObjectives?.Select(objective => objective.ToObjectiveFunctionBinaryFormatter()).ToArray() ?? new ObjectiveFunctionBinaryFormatter[0],
 				WtpSettings = settings.WtpSettings.ToWillingnessToPaySettingsBinaryFormatter()
 			};
 		}

@@ -217,8 +217,8 @@ namespace LighthouseStudio.Core.UtilityClasses
             {
                 SensitivityMethod = bfSettings.SensitivityMethod.ToSensitivityMethod(),
                 SearchAlgorithm = bfSettings.SearchAlgorithm.ToSearchAlgorithm(),
-                Objectives = bfSettings.Objectives?.Select(of => of.ToObjectiveFunction()).ToArray(),
-                ObjectiveLimits = bfSettings.ObjectiveLimits?.Select(ol=>ol.ToObjectiveLimit()).ToArray(),
+                Objectives = bfSettings.Objectives?.Select(objective => objective.ToObjectiveFunction()).ToArray(),
+                ObjectiveLimits = bfSettings.ObjectiveLimits?.Select(limit=>limit.ToObjectiveLimit()).ToArray(),
                 LimitResults = bfSettings.LimitResults,
                 SetsToReport = bfSettings.SetsToReport,
                 IncludedStaticOptions = bfSettings.IncludedStaticOptions,
@@ -254,10 +254,10 @@ namespace LighthouseStudio.Core.UtilityClasses
                 SensitivityMethod = settings.SensitivityMethod.ToSensitivityMethodBinaryFormatter(),
                 SearchAlgorithm = settings.SearchAlgorithm.ToSearchAlgorithmBinaryFormatter(),
                 Objectives = settings.Objectives
-                                     ?.Select(of => of.ToObjectiveFunctionBinaryFormatter())
+                                     ?.Select(objective => objective.ToObjectiveFunctionBinaryFormatter())
                                      .ToArray(),
                 ObjectiveLimits = settings.ObjectiveLimits
-                                         ?.Select(ol=>ol.ToObjectiveLimitBinaryFormatter()).ToArray(),
+                                         ?.Select(limit=>limit.ToObjectiveLimitBinaryFormatter()).ToArray(),
                 LimitResults = settings.LimitResults,
                 SetsToReport = settings.SetsToReport,
                 IncludedStaticOptions = settings.IncludedStaticOptions,
@@ -510,7 +510,7 @@ namespace LighthouseStudio.Core.UtilityClasses
                 // Each stored target price is converted in order, so the model array keeps the
                 // stored positions one for one.
                 model.WtpAltSpecTargetPrices = bfSettings.WtpAltSpecTargetPrices
-                    .Select(o => o.ToWtpAltSpecTargetPrice())
+                    .Select(targetPrice => targetPrice.ToWtpAltSpecTargetPrice())
                     .ToArray();
             }
             return model;
@@ -524,7 +524,7 @@ namespace LighthouseStudio.Core.UtilityClasses
         {
             // Unlike the load direction, WtpAltSpecTargetPrices is never null in the stored
             // object: a null model array is written as a zero-length array.
-            var model = new BfWillingnessToPaySettings
+            return new BfWillingnessToPaySettings
             {
                 WtpProductIndex = settings.WtpProductIndex,
                 NumberOfCompetitiveSets = settings.NumberOfCompetitiveSets,
@@ -534,12 +534,10 @@ namespace LighthouseStudio.Core.UtilityClasses
                 RandomSeed = settings.RandomSeed,
                 UseCustomReferenceLevels = settings.UseCustomReferenceLevels,
                 CustomReferenceLevels = new SerializableDictionary<int, double>(settings.CustomReferenceLevels),
-                WtpAltSpecTargetPrices = settings.WtpAltSpecTargetPrices?.Select(o => o.ToWtpAltSpecTargetPriceBinaryFormatter()).ToArray() ?? new BfWtpAltSpecTargetPrice[0],
+                WtpAltSpecTargetPrices = settings.WtpAltSpecTargetPrices?.Select(targetPrice => targetPrice.ToWtpAltSpecTargetPriceBinaryFormatter()).ToArray() ?? new BfWtpAltSpecTargetPrice[0],
                 BinarySearchMaxIterations = settings.BinarySearchMaxIterations,
                 BinarySearchTolerance = settings.BinarySearchTolerance
             };
-
-            return model;
         }
 
         /// <summary>

@@ -213,7 +213,7 @@ namespace LighthouseStudio.Core.UtilityClasses
             // not replace those objects. Whatever those objects do when Value changes still
             // applies. If the constructor leaves one of them null, this line throws
             // NullReferenceException.
-            CAcbcHbSettings acbcHbSettings = new CAcbcHbSettings()
+            return new CAcbcHbSettings()
             {
                 GraphOption = bfSettings.GraphOption.ToHbGraphOption(),
                 NumBurnInIters = {Value = bfSettings.NumBurnInIters},
@@ -233,8 +233,6 @@ namespace LighthouseStudio.Core.UtilityClasses
                 FileWriteUtilityOptions = new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>(bfSettings.FileWriteUtilityOptions.Select(u => u.ToUtilityOptions())),
                 FileWriteMiscOptions = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>(bfSettings.FileWriteMiscOptions.Select(m => m.ToMiscOptions()))
             };
-            
-            return acbcHbSettings;
         }
     }
 }

@@ -190,14 +190,14 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static CAttListMemberAnaArray ToAttListMemberAnaArray(this AnalysisAttributeListMemberArrayBinaryFormatter bfArray)
         {
-            CAttListMemberAnaArray arr = new();
+            CAttListMemberAnaArray members = new();
 
             foreach(AnalysisAttributeListMemberBinaryFormatter member in bfArray.Members)
             {
-                arr.Add(member.ToAttListMemberAna());
+                members.Add(member.ToAttListMemberAna());
             }
 
-            return arr;
+            return members;
         }
 
         /// <summary>

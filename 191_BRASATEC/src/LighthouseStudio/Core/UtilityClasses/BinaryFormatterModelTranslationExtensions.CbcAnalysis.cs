@@ -26,44 +26,44 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static CbcExerciseAna ToCCbcExerciseAna(this CbcAnalysisSettingsBinaryFormatter bfSettings, IDialogService dialogService, ILicenseManager licenseManager, IEventManager eventManager, DataManager dataManager)
         {
-            var cbce = new CbcExerciseAna(dialogService, licenseManager, eventManager, dataManager);
+            var exerciseAna = new CbcExerciseAna(dialogService, licenseManager, eventManager, dataManager);
 
             // The cast requires ToIAttributeModel to return the concrete AttributeModel; any other
             // IAttributeModel implementation throws InvalidCastException here.
-            cbce.AttributeModel = (AttributeModel)bfSettings.AttributeModel.ToIAttributeModel();
-            cbce.Constraints = bfSettings.Constraints.ToConstraintInfo();
-            cbce.ExerciseId = bfSettings.ExerciseId;
+            exerciseAna.AttributeModel = (AttributeModel)bfSettings.AttributeModel.ToIAttributeModel();
+            exerciseAna.Constraints = bfSettings.Constraints.ToConstraintInfo();
+            exerciseAna.ExerciseId = bfSettings.ExerciseId;
             // Filters and the other plain fields are assigned as they are, so the saved object and
             // the exercise may end up sharing the same instance for reference types.
-            cbce.Filters = bfSettings.Filters;
-            cbce.ConfidenceInterval = bfSettings.ConfidenceInterval;
-            cbce.HbuFile = bfSettings.HbuFile;
-            cbce.NumberingField = bfSettings.NumberingField;
-            cbce.WeightField = bfSettings.WeightField;
-            cbce.TasksNotIncluded = bfSettings.TasksNotIncluded;
-            cbce.CountsReportSettings = bfSettings.CountsReportSettings.ToCbcCountsReportSettings();
-            cbce.LogitSettings = bfSettings.LogitSettings.ToLogitSettings();
-            cbce.LatentClassSettings = bfSettings.LatentClassSettings.ToLatentClassSettings();
+            exerciseAna.Filters = bfSettings.Filters;
+            exerciseAna.ConfidenceInterval = bfSettings.ConfidenceInterval;
+            exerciseAna.HbuFile = bfSettings.HbuFile;
+            exerciseAna.NumberingField = bfSettings.NumberingField;
+            exerciseAna.WeightField = bfSettings.WeightField;
+            exerciseAna.TasksNotIncluded = bfSettings.TasksNotIncluded;
+            exerciseAna.CountsReportSettings = bfSettings.CountsReportSettings.ToCbcCountsReportSettings();
+            exerciseAna.LogitSettings = bfSettings.LogitSettings.ToLogitSettings();
+            exerciseAna.LatentClassSettings = bfSettings.LatentClassSettings.ToLatentClassSettings();
             // The HB conversion takes an analysis kind; CBC_HB must match the value passed when
             // saving, or the two directions may read and write different settings.
-            cbce.HBSettings = bfSettings.HBSettings.ToHbSettings(EAnalysisSettings.Enum.CBC_HB);
+            exerciseAna.HBSettings = bfSettings.HBSettings.ToHbSettings(EAnalysisSettings.Enum.CBC_HB);
             // Each list is copied into a new ObservableCollection, so the exercise never keeps the
             // saved list itself. Item order is kept, and an empty saved list gives an empty
             // collection.
-            cbce.ISTSelectedFileWriteReportOptions = new System.Collections.ObjectModel.ObservableCollection<ReportFileOptions>(
+            exerciseAna.ISTSelectedFileWriteReportOptions = new System.Collections.ObjectModel.ObservableCollection<ReportFileOptions>(
                 bfSettings.ISTSelectedFileWriteReportOptions.Select(r => ToReportOptions(r)));
-            cbce.ISTSelectedFileWriteUtilityOptions = new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>(
+            exerciseAna.ISTSelectedFileWriteUtilityOptions = new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>(
                 bfSettings.ISTSelectedFileWriteUtilityOptions.Select(u => ToUtilityOptions(u)));
-            cbce.ISTSelectedFileWriteMiscOptions = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>(
+            exerciseAna.ISTSelectedFileWriteMiscOptions = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>(
                 bfSettings.ISTSelectedFileWriteMiscOptions.Select(m => ToMiscOptions(m)));
-            cbce.LogitSelectedFileWriteReportOptions = new System.Collections.ObjectModel.ObservableCollection<ReportFileOptions>(
+            exerciseAna.LogitSelectedFileWriteReportOptions = new System.Collections.ObjectModel.ObservableCollection<ReportFileOptions>(
                 bfSettings.LogitSelectedFileWriteReportOptions.Select(r => ToReportOptions(r)));
-            cbce.LogitSelectedFileWriteUtilityOptions = new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>(
+            exerciseAna.LogitSelectedFileWriteUtilityOptions = new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>(
                 bfSettings.LogitSelectedFileWriteUtilityOptions.Select(u => ToUtilityOptions(u)));
-            cbce.LogitSelectedFileWriteMiscOptions = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>(
+            exerciseAna.LogitSelectedFileWriteMiscOptions = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>(
                 bfSettings.LogitSelectedFileWriteMiscOptions.Select(m => ToMiscOptions(m)));
 
-            return cbce;
+            return exerciseAna;
         }
 
         /// <summary>
@@ -114,12 +114,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static ConstraintInfo ToConstraintInfo(this ConstraintInfoBinaryFormatter bfInfo)
         {
-            var cInfo = new ConstraintInfo();
-            cInfo.Enabled = bfInfo.Enabled;
-            cInfo.Constraints =
+            var info = new ConstraintInfo();
+            info.Enabled = bfInfo.Enabled;
+            info.Constraints =
                 bfInfo.Constraints.Select(c => c.ToCbcConstraint()).ToArray();
 
-            return cInfo;
+            return info;
         }
         public static ConstraintInfoBinaryFormatter ToConstraintInfoBinaryFormatter(this ConstraintInfo info)
         {
@@ -208,21 +208,21 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static CCbcCountsReportSettings ToCbcCountsReportSettings(this CbcCountsReportSettingsBinaryFormatter bfSettings)
         {
-            var csettings = new CCbcCountsReportSettings();
-            csettings.Banners = bfSettings.Banners;
+            var settings = new CCbcCountsReportSettings();
+            settings.Banners = bfSettings.Banners;
             // BestWorstTaskType goes through its own enum conversion, not a cast, so the two enum
             // types do not need matching numeric values.
-            csettings.BestWorstTaskType = bfSettings.BestWorstTaskType.ToBestWorstTaskType();
-            csettings.LevelsOfAnalysis = bfSettings.LevelsOfAnalysis;
-            csettings.Precision = bfSettings.Precision;
-            csettings.SelectedReportFileOptions = new System.Collections.ObjectModel.ObservableCollection<ReportFileOptions>(
+            settings.BestWorstTaskType = bfSettings.BestWorstTaskType.ToBestWorstTaskType();
+            settings.LevelsOfAnalysis = bfSettings.LevelsOfAnalysis;
+            settings.Precision = bfSettings.Precision;
+            settings.SelectedReportFileOptions = new System.Collections.ObjectModel.ObservableCollection<ReportFileOptions>(
                 bfSettings.SelectedReportFileOptions.Select(r => r.ToReportOptions()));
-            csettings.SelectedUtilityFileOptions = new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>(
+            settings.SelectedUtilityFileOptions = new System.Collections.ObjectModel.ObservableCollection<UtilityFileOptions>(
                 bfSettings.SelectedUtilityFileOptions.Select(u => u.ToUtilityOptions()));
-            csettings.SelectedMiscFileOptions = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>(
+            settings.SelectedMiscFileOptions = new System.Collections.ObjectModel.ObservableCollection<MiscFileOptions>(
                 bfSettings.SelectedMiscFileOptions.Select(m => m.ToMiscOptions()));
 
-            return csettings;
+            return settings;
         }
 
         /// <summary>

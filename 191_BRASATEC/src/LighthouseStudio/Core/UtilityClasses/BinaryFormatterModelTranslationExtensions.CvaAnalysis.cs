@@ -91,12 +91,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static List<double> ToDoubleArray(this DoubleArrayBinaryFormatter bfArray)
         {
-            var utilArray = new List<double>();
+            var values = new List<double>();
             foreach (double value in bfArray.Values)
             {
-                utilArray.Add(value);
+                values.Add(value);
             }
-            return utilArray;
+            return values;
         }
         
         /// <summary>
@@ -105,12 +105,12 @@ namespace LighthouseStudio.Core.UtilityClasses
         /// </summary>
         public static DoubleArrayBinaryFormatter ToDoubleArrayBinaryFormatter(this List<double> bfArray)
         {
-            var utilArray = new DoubleArrayBinaryFormatter();
+            var bfDoubleArray = new DoubleArrayBinaryFormatter();
             for (int i = 0; i < bfArray.Count; i++)
             {
-                utilArray.Values.Add(bfArray[i]);
+                bfDoubleArray.Values.Add(bfArray[i]);
             }
-            return utilArray;
+            return bfDoubleArray;
         }
 
         /// <summary>

@@ -208,7 +208,7 @@ namespace LighthouseStudio.Core.UtilityClasses
             // The nested HB settings are converted first inside the initializer. A null
             // AcaHbSettings in the stored data fails there, before any of the option lists are
             // read.
-            var acaAnalysisSettings = new BRASATEC.ZaldeVia.Classes.AcaExerciseAna( dialogService, licenseManager, eventManager, dataManager )
+            return new BRASATEC.ZaldeVia.Classes.AcaExerciseAna( dialogService, licenseManager, eventManager, dataManager )
                            {
                                AcaHbSettings = bfSettings.AcaHbSettings.ToAcaHbSettings(),
                                CalibrateUtilities = bfSettings.CalibrateUtilities,
@@ -225,8 +225,6 @@ namespace LighthouseStudio.Core.UtilityClasses
                                SelectedOlsFileWriteMiscOptions =
                                    new ObservableCollection<MiscFileOptions>( bfSettings.SelectedOlsFileWriteMiscOptions.Select( m => m.ToMiscOptions() ) )
                            };
-
-            return acaAnalysisSettings;
         }
 
         /// <summary>

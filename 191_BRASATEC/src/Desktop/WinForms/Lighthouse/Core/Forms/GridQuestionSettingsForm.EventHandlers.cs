@@ -186,8 +186,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 return;
             }
-            int iListItemCount = GetListItemCount(_rowsQuestionListUserControl);
-            int iListItemCount2 = GetListItemCount(_columnQuestionListUserControl);
+            int rowListItemCount = GetListItemCount(_rowsQuestionListUserControl);
+            int columnListItemCount = GetListItemCount(_columnQuestionListUserControl);
             if (_questionDirectionComboBox.SelectedIndex == 0)
             {
                 _rowInfoGroupBox.Visible = true;
@@ -203,7 +203,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 {
                     // With equal counts, settings carry over one to one, so the only step is
                     // confirming with the user.
-                    if (iListItemCount == Question.Variables.Count)
+                    if (rowListItemCount == Question.Variables.Count)
                     {
                         if (LighthouseApplicationSingleton.Instance.DialogService.Present("If you continue with this change all of the question settings that have thus far been associated with your columns will become associated with your rows.\n\nWould you like to change your Question Direction to rows?", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question) == Desktop.Application.Abstractions.UserInteractionResult.No)
                         {
@@ -213,24 +213,24 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             return;
                         }
                     }
-                    else if (iListItemCount > Question.Variables.Count)
+                    else if (rowListItemCount > Question.Variables.Count)
                     {
                         if (LighthouseApplicationSingleton.Instance.DialogService.Present($"You currently have more rows than columns.  If you continue with this change, question settings that are currently associated with your columns will become associated with rows 1 through {Question.Variables.Count}, and all other rows will copy question settings from row {Question.Variables.Count}.\n\nWould you like to change your Question Direction to rows?", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question) == Desktop.Application.Abstractions.UserInteractionResult.No)
                         {
                             _questionDirectionComboBox.SelectedIndex = 1;
                             return;
                         }
-                        // The index i is fixed at the last existing variable, so every added row
+                        // lastIndex is fixed at the last existing variable, so every added row
                         // gets a clone of that one setting. For example, 3 variables and 5 rows
                         // gives clones of variable 3 at positions 4 and 5. When there are no
-                        // variables at all, i is -1 and plain select variables are added instead.
-                        int i = Question.Variables.Count - 1;
-                        for (int j = Question.Variables.Count; j < iListItemCount; j++)
+                        // variables at all, lastIndex is -1 and plain select variables are added instead.
+                        int lastIndex = Question.Variables.Count - 1;
+                        for (int j = Question.Variables.Count; j < rowListItemCount; j++)
                         {
                             IGridVariable gridVariable;
-                            if (i >= 0)
+                            if (lastIndex >= 0)
                             {
-                                gridVariable = Question.Variables[i].Clone();
+                                gridVariable = Question.Variables[lastIndex].Clone();
                             }
                             else
                             {
@@ -239,9 +239,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             Question.Variables.Add(gridVariable);
                         }
                     }
-                    else if (iListItemCount < Question.Variables.Count)
+                    else if (rowListItemCount < Question.Variables.Count)
                     {
-                        if (LighthouseApplicationSingleton.Instance.DialogService.Present($"You currently have more columns than rows.  If you continue with this change all question settings that are currently associated with columns will become associated with rows.  Question settings for column {iListItemCount + 1} through column {Question.Variables.Count} will be deleted.\n\nWould you like to change your Question Direction to rows?", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question) == Desktop.Application.Abstractions.UserInteractionResult.No)
+                        if (LighthouseApplicationSingleton.Instance.DialogService.Present($"You currently have more columns than rows.  If you continue with this change all question settings that are currently associated with columns will become associated with rows.  Question settings for column {rowListItemCount + 1} through column {Question.Variables.Count} will be deleted.\n\nWould you like to change your Question Direction to rows?", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question) == Desktop.Application.Abstractions.UserInteractionResult.No)
                         {
                             _questionDirectionComboBox.SelectedIndex = 1;
                             return;
@@ -249,7 +249,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         // Removing from the end downward keeps the lower indices valid while the
                         // loop runs. For example, 5 variables and 3 rows removes indices 4 and
                         // then 3.
-                        for (int k = Question.Variables.Count - 1; k >= iListItemCount; k--)
+                        for (int k = Question.Variables.Count - 1; k >= rowListItemCount; k--)
                         {
                             Question.Variables.RemoveAt(k);
                         }
@@ -290,7 +290,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // This mirrors the rows branch above, with the roles of rows and columns swapped.
             if (Question.VariableDir == GridQuestionVariableDirection.Rows)
             {
-                if (iListItemCount2 == Question.Variables.Count)
+                if (columnListItemCount == Question.Variables.Count)
                 {
                     if (LighthouseApplicationSingleton.Instance.DialogService.Present("If you continue with this change all of the question settings that have thus far been associated with your rows will become associated with your columns.\n\nWould you like to change your Question Direction to columns?", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question) == Desktop.Application.Abstractions.UserInteractionResult.No)
                     {
@@ -298,7 +298,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         return;
                     }
                 }
-                else if (iListItemCount2 > Question.Variables.Count)
+                else if (columnListItemCount > Question.Variables.Count)
                 {
                     if (LighthouseApplicationSingleton.Instance.DialogService.Present($"You currently have more columns than rows.  If you continue with this change, question settings that are currently associated with your rows will become associated with columns 1 through {Question.Variables.Count}, and all other columns will copy question settings from column {Question.Variables.Count}.\n\nWould you like to change your Question Direction to columns?", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question) == Desktop.Application.Abstractions.UserInteractionResult.No)
                     {
@@ -307,13 +307,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     }
                     // As in the rows branch, every added column clones the last existing variable,
                     // or gets a new select variable when none exist.
-                    int i = Question.Variables.Count - 1;
-                    for (int j = Question.Variables.Count; j < iListItemCount2; j++)
+                    int lastIndex = Question.Variables.Count - 1;
+                    for (int j = Question.Variables.Count; j < columnListItemCount; j++)
                     {
                         IGridVariable gridVariable;
-                        if (i >= 0)
+                        if (lastIndex >= 0)
                         {
-                            gridVariable = Question.Variables[i].Clone();
+                            gridVariable = Question.Variables[lastIndex].Clone();
                         }
                         else
                         {
@@ -322,16 +322,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                         Question.Variables.Add(gridVariable);
                     }
                 }
-                else if (iListItemCount2 < Question.Variables.Count)
+                else if (columnListItemCount < Question.Variables.Count)
                 {
-                    if (LighthouseApplicationSingleton.Instance.DialogService.Present($"You currently have more rows than columns.  If you continue with this change all question settings that are currently associated with rows will become associated with columns.  Question settings for row {iListItemCount2 + 1} through row {iListItemCount} will be deleted.\n\nWould you like to change your Question Direction to columns?", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question) == Desktop.Application.Abstractions.UserInteractionResult.No)
+                    if (LighthouseApplicationSingleton.Instance.DialogService.Present($"You currently have more rows than columns.  If you continue with this change all question settings that are currently associated with rows will become associated with columns.  Question settings for row {columnListItemCount + 1} through row {rowListItemCount} will be deleted.\n\nWould you like to change your Question Direction to columns?", "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.Question) == Desktop.Application.Abstractions.UserInteractionResult.No)
                     {
                         _questionDirectionComboBox.SelectedIndex = 0;
                         return;
                     }
                     // Trims the trailing variables from the end, so that the count equals the
                     // number of columns.
-                    for (int k = Question.Variables.Count - 1; k >= iListItemCount2; k--)
+                    for (int k = Question.Variables.Count - 1; k >= columnListItemCount; k--)
                     {
                         Question.Variables.RemoveAt(k);
                     }
@@ -378,42 +378,42 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 return;
             }
-            var selectedIndicies = e.SelectedIndices.ToList ();
+            var selectedIndices = e.SelectedIndices.ToList ();
             if (Question.VariableDir == GridQuestionVariableDirection.Columns)
             {
                 return;
             }
-            if (selectedIndicies.Count == 0)
+            if (selectedIndices.Count == 0)
             {
                 _rowInfoTypeLabel.Text = "Type: <No rows selected>";
                 _rowInfoRequiredLabel.Text = "Required: <No rows selected>";
                 _rowInfoErrorNameLabel.Text = "Error Name: <No rows selected>";
                 return;
             }
-            bool flag = true;
-            bool flag2 = true;
-            bool flag3 = true;
-            IGridVariable gridVariable = Question.Variables[selectedIndicies[0]];
+            bool allSameType = true;
+            bool allSameRequired = true;
+            bool allSameErrorName = true;
+            IGridVariable gridVariable = Question.Variables[selectedIndices[0]];
             // Compares every selected variable with the first one. A single selection skips the
             // loop, so all three values are shown directly.
-            for (int i = 1; i < selectedIndicies.Count; i++)
+            for (int i = 1; i < selectedIndices.Count; i++)
             {
-                int index = selectedIndicies[i];
+                int index = selectedIndices[i];
                 if (gridVariable.VariableType != Question.Variables[index].VariableType)
                 {
-                    flag = false;
+                    allSameType = false;
                 }
                 if (gridVariable.Required != Question.Variables[index].Required)
                 {
-                    flag2 = false;
+                    allSameRequired = false;
                 }
                 if (gridVariable.ErrorString != Question.Variables[index].ErrorString)
                 {
-                    flag3 = false;
+                    allSameErrorName = false;
                 }
             }
             // A type without a case here leaves the type label unchanged.
-            if (flag)
+            if (allSameType)
             {
                 switch (gridVariable.VariableType)
                 {
@@ -438,7 +438,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 _rowInfoTypeLabel.Text = "Type: <Multiple types are selected>";
             }
-            if (flag2)
+            if (allSameRequired)
             {
                 _rowInfoRequiredLabel.Text = (gridVariable.Required ? "Required: Yes" : "Required: No");
             }
@@ -446,7 +446,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 _rowInfoRequiredLabel.Text = "Required: <Multiple required values are selected>";
             }
-            _rowInfoErrorNameLabel.Text = (flag3 ? ("Error Name: " + gridVariable.ErrorString) : "Error Name: <Multiple error names are selected>");
+            _rowInfoErrorNameLabel.Text = (allSameErrorName ? ("Error Name: " + gridVariable.ErrorString) : "Error Name: <Multiple error names are selected>");
         }
 
         private void TotalsRowCheckBox_CheckStateChanged(object? sender, EventArgs e)
@@ -539,39 +539,39 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 return;
             }
-            var selectedIndicies = e.SelectedIndices.ToList();
+            var selectedIndices = e.SelectedIndices.ToList();
             if (Question.VariableDir == GridQuestionVariableDirection.Rows)
             {
                 return;
             }
-            if (selectedIndicies.Count == 0)
+            if (selectedIndices.Count == 0)
             {
                 _columnInfoTypeLabel.Text = "Type:  <No columns selected>";
                 _columnInfoRequiredLabel.Text = "Required:  <No columns selected>";
                 _columnInfoErrorNameLabel.Text = "Error Name:  <No columns selected>";
                 return;
             }
-            bool flag = true;
-            bool flag2 = true;
-            bool flag3 = true;
-            IGridVariable gridVariable = Question.Variables[selectedIndicies[0]];
-            for (int i = 1; i < selectedIndicies.Count; i++)
+            bool allSameType = true;
+            bool allSameRequired = true;
+            bool allSameErrorName = true;
+            IGridVariable gridVariable = Question.Variables[selectedIndices[0]];
+            for (int i = 1; i < selectedIndices.Count; i++)
             {
-                int index = selectedIndicies[i];
+                int index = selectedIndices[i];
                 if (gridVariable.VariableType != Question.Variables[index].VariableType)
                 {
-                    flag = false;
+                    allSameType = false;
                 }
                 if (gridVariable.Required != Question.Variables[index].Required)
                 {
-                    flag2 = false;
+                    allSameRequired = false;
                 }
                 if (gridVariable.ErrorString != Question.Variables[index].ErrorString)
                 {
-                    flag3 = false;
+                    allSameErrorName = false;
                 }
             }
-            if (flag)
+            if (allSameType)
             {
                 switch (gridVariable.VariableType)
                 {
@@ -596,7 +596,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 _columnInfoTypeLabel.Text = "Type: <Multiple types are selected>";
             }
-            if (flag2)
+            if (allSameRequired)
             {
                 _columnInfoRequiredLabel.Text = (gridVariable.Required ? "Required: Yes" : "Required: No");
             }
@@ -604,7 +604,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 _columnInfoRequiredLabel.Text = "Required: <Multiple required values are selected>";
             }
-            _columnInfoErrorNameLabel.Text = (flag3 ? ("Error Name: " + gridVariable.ErrorString) : "Error Name: <Multiple error names are selected>");
+            _columnInfoErrorNameLabel.Text = (allSameErrorName ? ("Error Name: " + gridVariable.ErrorString) : "Error Name: <Multiple error names are selected>");
         }
 
         private void TotalsColumn_CheckStateChanged(object? sender, EventArgs e)

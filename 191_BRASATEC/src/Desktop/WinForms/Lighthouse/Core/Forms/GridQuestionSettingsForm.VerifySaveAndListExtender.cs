@@ -114,8 +114,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
 
             // Names the variable direction and the input direction for the messages below.
-            string variableStr = Question.VariableDir == GridQuestionVariableDirection.Rows ? "Row" : "Column";
-            string otherStr = Question.VariableDir == GridQuestionVariableDirection.Rows ? "Column" : "Row";
+            string variableDirectionName = Question.VariableDir == GridQuestionVariableDirection.Rows ? "Row" : "Column";
+            string inputDirectionName = Question.VariableDir == GridQuestionVariableDirection.Rows ? "Column" : "Row";
 
             for(int i = 0; i < Question.Variables.Count; i++)
             {
@@ -134,7 +134,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             _ignoreTabClickVerify = false;
                             // Variables are numbered from 1 in messages, so index 0 is reported as
                             // "Row 1" or "Column 1".
-                            LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum number of checks is less than the value specified for the minimum number of checks.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum number of checks is less than the value specified for the minimum number of checks.\n\nPlease fix this error.", variableDirectionName, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                             return false;
                         }
 
@@ -150,7 +150,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum value is less than the value specified for the minimum value.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum value is less than the value specified for the minimum value.\n\nPlease fix this error.", variableDirectionName, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
 
@@ -162,7 +162,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the N/A value cannot be between the minimum value and the maximum value.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the N/A value cannot be between the minimum value and the maximum value.\n\nPlease fix this error.", variableDirectionName, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
                         }
@@ -179,7 +179,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  Require Response cannot be checked when the minimum number of items to rank is 0.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  Require Response cannot be checked when the minimum number of items to rank is 0.\n\nPlease fix this error.", variableDirectionName, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
 
@@ -198,7 +198,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The number of response options cannot be 0.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The number of response options cannot be 0.\n\nPlease fix this error.", variableDirectionName, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
                             
@@ -213,7 +213,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                     _ignoreTabClickVerify = true;
                                     _tabControl.SelectedTab = problemTabPage;
                                     _ignoreTabClickVerify = false;
-                                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The minimum number of items to rank cannot be less than 0 or more than the number of response options.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The minimum number of items to rank cannot be less than 0 or more than the number of response options.\n\nPlease fix this error.", variableDirectionName, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                     return false;
                                 }
                             }
@@ -226,7 +226,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                     _ignoreTabClickVerify = true;
                                     _tabControl.SelectedTab = problemTabPage;
                                     _ignoreTabClickVerify = false;
-                                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The maximum number of items to rank cannot be less than 1 or more than the number of response options.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                                    LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The maximum number of items to rank cannot be less than 1 or more than the number of response options.\n\nPlease fix this error.", variableDirectionName, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                     return false;
                                 }
                             }
@@ -239,7 +239,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 _ignoreTabClickVerify = true;
                                 _tabControl.SelectedTab = problemTabPage;
                                 _ignoreTabClickVerify = false;
-                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The minimum number of items to rank cannot be greater than the maximum number of items to rank.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                                LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The minimum number of items to rank cannot be greater than the maximum number of items to rank.\n\nPlease fix this error.", variableDirectionName, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                                 return false;
                             }
                         }
@@ -254,7 +254,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             _ignoreTabClickVerify = true;
                             _tabControl.SelectedTab = problemTabPage;
                             _ignoreTabClickVerify = false;
-                            LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum number of characters is less than the value specified for the minimum number of characters.\n\nPlease fix this error.", variableStr, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
+                            LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} has an error.  The value specified for the maximum number of characters is less than the value specified for the minimum number of characters.\n\nPlease fix this error.", variableDirectionName, i + 1), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.OK, Desktop.Application.Abstractions.UserInteractionIcon.None);
                             return false;
                         }
                         break;
@@ -266,7 +266,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // Short-circuit order: the Yes/No dialog appears only when the variable is
                 // constant sum or ranking and exactly one input exists. Any answer but Yes
                 // continues the loop, so the user can accept the layout and save anyway.
-                if((Question.Variables[i].VariableType != GridVariableInputType.CONSTANT_SUM && Question.Variables[i].VariableType != GridVariableInputType.Ranking) || numberOfInputs != 1 || LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} is either a constant sum or a ranking type variable and your grid currently has only one input {2}.  We recommend that you verify the question direction and/or add more input {3}s.\n\nWould you like to verify the settings for this question now?", variableStr, i + 1, otherStr, otherStr), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.None) != Desktop.Application.Abstractions.UserInteractionResult.Yes)
+                if((Question.Variables[i].VariableType != GridVariableInputType.CONSTANT_SUM && Question.Variables[i].VariableType != GridVariableInputType.Ranking) || numberOfInputs != 1 || LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("{0} {1} is either a constant sum or a ranking type variable and your grid currently has only one input {2}.  We recommend that you verify the question direction and/or add more input {3}s.\n\nWould you like to verify the settings for this question now?", variableDirectionName, i + 1, inputDirectionName, inputDirectionName), "Lighthouse Studio", Desktop.Application.Abstractions.UserInteractionOption.YesNo, Desktop.Application.Abstractions.UserInteractionIcon.None) != Desktop.Application.Abstractions.UserInteractionResult.Yes)
                     continue;
                 _ignoreTabClickVerify = true;
                 _tabControl.SelectedTab = _formatTabPage;

@@ -43,12 +43,12 @@ internal partial class EditGridVariableForm : Form
         txtMaxRankNumItems.Initialize(_lighthouseProject, false, false, false, false, false);
         txtMinRankNumItems.Initialize(_lighthouseProject, false, false, false, false, false);
         txtConstSumTotal.Initialize(_lighthouseProject, false, false, false, false, false);
-        PredefinedList oList = null;
-        GridVariableNumeric oGridVariable = null;
-        GridVariableOpenEnd oGridVariable2 = null;
-        GridVariableSelect oGridVariable3 = null;
-        GridVariableConstantSum oGridVariable4 = null;
-        GridVariableRanking oGridVariable5 = null;
+        PredefinedList comboParentList = null;
+        GridVariableNumeric numericVariable = null;
+        GridVariableOpenEnd openEndVariable = null;
+        GridVariableSelect selectVariable = null;
+        GridVariableConstantSum constantSumVariable = null;
+        GridVariableRanking rankingVariable = null;
         _helpContextId = "grid-question-add-row-column";
         // Defaults go in first, and everything below overwrites them. A setting left untouched by
         // the branches below keeps its default value.
@@ -101,7 +101,7 @@ internal partial class EditGridVariableForm : Form
         // part.
         lblEnterTwiceHint.Text += " with the same question settings.)";
 
-        ElementAlignment CellTextAlign;
+        ElementAlignment alignment;
         if (GridVariable.CellTextAlignMEVStatus == MultiEditValueStatus.Undefined)
         {
             // SelectedIndex -1 leaves the combo blank when the selected items have different
@@ -110,10 +110,10 @@ internal partial class EditGridVariableForm : Form
         }
         else
         {
-            CellTextAlign = GridVariable.CellTextAlign;
+            alignment = GridVariable.CellTextAlign;
             // Index 0 is the default entry. LEFT, CENTER and RIGHT map to 1 to 3, and any other
             // value falls back to 0.
-            switch (CellTextAlign)
+            switch (alignment)
             {
                 case ElementAlignment.LEFT:
                     cboCellTextAlign.SelectedIndex = 1;
@@ -138,8 +138,8 @@ internal partial class EditGridVariableForm : Form
         {
             // The same local is reused for the vertical alignment. Here DEFAULT, TOP, MIDDLE and
             // BOTTOM map to 0 to 3.
-            CellTextAlign = GridVariable.CellTextVAlign;
-            switch (CellTextAlign)
+            alignment = GridVariable.CellTextVAlign;
+            switch (alignment)
             {
                 case ElementAlignment.DEFAULT:
                     cboCellTextVAlign.SelectedIndex = 0;
@@ -174,10 +174,10 @@ internal partial class EditGridVariableForm : Form
         }
         else
         {
-            CellTextAlign = GridVariable.InputLabelPos;
+            alignment = GridVariable.InputLabelPos;
             // The label position combo has only two entries, so anything other than RIGHT shows as
             // LEFT (index 0).
-            switch (CellTextAlign)
+            switch (alignment)
             {
                 case ElementAlignment.LEFT:
                     cboInputLabelPos.SelectedIndex = 0;
@@ -216,13 +216,13 @@ internal partial class EditGridVariableForm : Form
                 fraRankComboBoxSettings.Visible = false;
                 break;
             case GridVariableInputType.Select:
-                oGridVariable3 = (GridVariableSelect)GridVariable;
+                selectVariable = (GridVariableSelect)GridVariable;
                 cboVarType.SelectedIndex = 0;
                 // With a mixed select type, all three option buttons are cleared and every select
                 // settings frame is hidden. Setting Checked to true on an option in the other
                 // branches raises its CheckedChanged handler, and that handler shows the matching
                 // frame.
-                if (oGridVariable3.SelectTypeMEVStatus == MultiEditValueStatus.Undefined)
+                if (selectVariable.SelectTypeMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     optRadioSelect.Checked = false;
                     optCheckSelect.Checked = false;
@@ -231,22 +231,22 @@ internal partial class EditGridVariableForm : Form
                     fraCheckBoxSettings.Visible = false;
                     fraComboBoxSettings.Visible = false;
                 }
-                else if (oGridVariable3.SelectType == SelectQuestionInputType.RADIO)
+                else if (selectVariable.SelectType == SelectQuestionInputType.RADIO)
                 {
                     optRadioSelect.Checked = true;
-                    if (oGridVariable3.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                    if (selectVariable.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         chkRadioRequireResponse.CheckState = CheckState.Indeterminate;
                     }
                     else
                     {
-                        chkRadioRequireResponse.Checked = oGridVariable3.RequireResponse;
+                        chkRadioRequireResponse.Checked = selectVariable.RequireResponse;
                     }
                 }
-                else if (oGridVariable3.SelectType == SelectQuestionInputType.CHECK)
+                else if (selectVariable.SelectType == SelectQuestionInputType.CHECK)
                 {
                     optCheckSelect.Checked = true;
-                    if (oGridVariable3.CheckVerTypeMEVStatus == MultiEditValueStatus.Undefined)
+                    if (selectVariable.CheckVerTypeMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         // With a mixed verification type, neither option is checked. The handler
                         // is called directly here, but it only changes anything when
@@ -254,7 +254,7 @@ internal partial class EditGridVariableForm : Form
                         // its defaults.
                         optCheckNoRange_CheckedChanged(optCheckNoRange, new EventArgs());
                     }
-                    else if (oGridVariable3.CheckVerType == CheckVerificationType.NONE)
+                    else if (selectVariable.CheckVerType == CheckVerificationType.NONE)
                     {
                         optCheckNoRange.Checked = true;
                     }
@@ -263,7 +263,7 @@ internal partial class EditGridVariableForm : Form
                         optCheckRange.Checked = true;
                     }
 
-                    if (oGridVariable3.MinChecksMEVStatus == MultiEditValueStatus.Undefined)
+                    if (selectVariable.MinChecksMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         txtMinChecks.Text = "";
                     }
@@ -271,26 +271,26 @@ internal partial class EditGridVariableForm : Form
                     {
                         // MinChecks and MaxChecks are kept as strings, so expressions can be
                         // stored as well as numbers.
-                        txtMinChecks.Text = oGridVariable3.MinChecks;
+                        txtMinChecks.Text = selectVariable.MinChecks;
                     }
 
-                    if (oGridVariable3.MaxChecksMEVStatus == MultiEditValueStatus.Undefined)
+                    if (selectVariable.MaxChecksMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         txtMaxChecks.Text = "";
                     }
                     else
                     {
-                        txtMaxChecks.Text = oGridVariable3.MaxChecks;
+                        txtMaxChecks.Text = selectVariable.MaxChecks;
                     }
                 }
-                else if (oGridVariable3.SelectType == SelectQuestionInputType.COMBO)
+                else if (selectVariable.SelectType == SelectQuestionInputType.COMBO)
                 {
                     optComboSelect.Checked = true;
-                    if (oGridVariable3.ComboListMEVStatus == MultiEditValueStatus.Undefined)
+                    if (selectVariable.ComboListMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         txtNumResponseOptions.Text = "";
                     }
-                    else if (oGridVariable3.ComboList == "")
+                    else if (selectVariable.ComboList == "")
                     {
                         txtNumResponseOptions.Text = "0";
                     }
@@ -298,11 +298,11 @@ internal partial class EditGridVariableForm : Form
                     {
                         // The list name is kept in a field so it can be used again later.
                         // txtNumResponseOptions only shows the count.
-                        m_strComboListName = oGridVariable3.ComboList;
-                        oList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(oGridVariable3.ComboList);
-                        if (oList != null)
+                        m_strComboListName = selectVariable.ComboList;
+                        comboParentList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(selectVariable.ComboList);
+                        if (comboParentList != null)
                         {
-                            txtNumResponseOptions.Text = oList.Count.ToString();
+                            txtNumResponseOptions.Text = comboParentList.Count.ToString();
                         }
                         else
                         {
@@ -310,7 +310,7 @@ internal partial class EditGridVariableForm : Form
                         }
                     }
 
-                    if (oGridVariable3.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                    if (selectVariable.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         // For combo selects, RequireResponse is shown as "reject default" and not
                         // on the radio check box.
@@ -318,114 +318,114 @@ internal partial class EditGridVariableForm : Form
                     }
                     else
                     {
-                        chkRejectDefault.Checked = oGridVariable3.RequireResponse;
+                        chkRejectDefault.Checked = selectVariable.RequireResponse;
                     }
 
-                    if (oGridVariable3.ComboDefaultTextMEVStatus == MultiEditValueStatus.Undefined)
+                    if (selectVariable.ComboDefaultTextMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         txtComboDefaultText.Text = "";
                     }
                     else
                     {
-                        txtComboDefaultText.Text = oGridVariable3.ComboDefaultText;
+                        txtComboDefaultText.Text = selectVariable.ComboDefaultText;
                     }
 
-                    if (oGridVariable3.RandomizeComboOptsMEVStatus == MultiEditValueStatus.Undefined)
+                    if (selectVariable.RandomizeComboOptsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         chkRandomizeComboOpts.CheckState = CheckState.Indeterminate;
                     }
                     else
                     {
-                        chkRandomizeComboOpts.Checked = oGridVariable3.RandomizeComboOpts;
+                        chkRandomizeComboOpts.Checked = selectVariable.RandomizeComboOpts;
                     }
 
                     // The list type and its status are stored before RefreshComboRandomization
                     // runs, since the refresh may read them.
-                    m_enumSelVarComboListType = oGridVariable3.ComboListType;
-                    m_enumSelVarComboListTypeMEVStatus = oGridVariable3.ComboListTypeMEVStatus;
+                    m_enumSelVarComboListType = selectVariable.ComboListType;
+                    m_enumSelVarComboListTypeMEVStatus = selectVariable.ComboListTypeMEVStatus;
                     RefreshComboRandomization();
                 }
 
                 break;
             case GridVariableInputType.Numeric:
-                oGridVariable = (GridVariableNumeric)GridVariable;
+                numericVariable = (GridVariableNumeric)GridVariable;
                 cboVarType.SelectedIndex = 1;
-                if (oGridVariable.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                if (numericVariable.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     chkNumericRequireResponse.CheckState = CheckState.Indeterminate;
                 }
                 else
                 {
-                    chkNumericRequireResponse.Checked = oGridVariable.RequireResponse;
+                    chkNumericRequireResponse.Checked = numericVariable.RequireResponse;
                 }
 
-                if (oGridVariable.AllowDecimalValuesMEVStatus == MultiEditValueStatus.Undefined)
+                if (numericVariable.AllowDecimalValuesMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     chkAllowDecimals.CheckState = CheckState.Indeterminate;
                 }
                 else
                 {
-                    chkAllowDecimals.Checked = oGridVariable.AllowDecimalValues;
+                    chkAllowDecimals.Checked = numericVariable.AllowDecimalValues;
                 }
 
                 // Called directly because assigning CheckState above may not raise
                 // CheckStateChanged when the value doesn't change. This call keeps the dependent
                 // controls in step with the loaded decimal setting.
                 chkAllowDecimals_CheckStateChanged(chkAllowDecimals, new EventArgs());
-                if (oGridVariable.MaxValueMEVStatus == MultiEditValueStatus.Undefined)
+                if (numericVariable.MaxValueMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     txtMaxValue.Text = "";
                 }
                 else
                 {
-                    txtMaxValue.Text = oGridVariable.MaxValue;
+                    txtMaxValue.Text = numericVariable.MaxValue;
                 }
 
-                if (oGridVariable.MinValueMEVStatus == MultiEditValueStatus.Undefined)
+                if (numericVariable.MinValueMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     txtMinValue.Text = "";
                 }
                 else
                 {
-                    txtMinValue.Text = oGridVariable.MinValue;
+                    txtMinValue.Text = numericVariable.MinValue;
                 }
 
-                if (oGridVariable.NAValueMEVStatus == MultiEditValueStatus.Undefined)
+                if (numericVariable.NAValueMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     txtNAValue.Text = "";
                 }
                 else
                 {
-                    txtNAValue.Text = oGridVariable.NAValue;
+                    txtNAValue.Text = numericVariable.NAValue;
                 }
 
                 // The input box width has no control on this form. It is kept in fields, together
                 // with its MEV status.
-                m_strNumInputBoxWidth = oGridVariable.InputBoxWidth;
-                m_enumNumInputBoxWidthMEVStatus = oGridVariable.InputBoxWidthMEVStatus;
+                m_strNumInputBoxWidth = numericVariable.InputBoxWidth;
+                m_enumNumInputBoxWidthMEVStatus = numericVariable.InputBoxWidthMEVStatus;
                 break;
             case GridVariableInputType.OPEN_END:
-                oGridVariable2 = (GridVariableOpenEnd)GridVariable;
+                openEndVariable = (GridVariableOpenEnd)GridVariable;
                 cboVarType.SelectedIndex = 2;
-                if (oGridVariable2.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                if (openEndVariable.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     chkOERequireResponse.CheckState = CheckState.Indeterminate;
                 }
                 else
                 {
-                    chkOERequireResponse.Checked = oGridVariable2.RequireResponse;
+                    chkOERequireResponse.Checked = openEndVariable.RequireResponse;
                 }
 
-                if (oGridVariable2.MultiLineMEVStatus == MultiEditValueStatus.Undefined)
+                if (openEndVariable.MultiLineMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     chkOEMultiLine.CheckState = CheckState.Indeterminate;
                 }
                 else
                 {
-                    chkOEMultiLine.Checked = oGridVariable2.MultiLine;
+                    chkOEMultiLine.Checked = openEndVariable.MultiLine;
                 }
 
-                if (oGridVariable2.MaxCharsMEVStatus == MultiEditValueStatus.Undefined)
+                if (openEndVariable.MaxCharsMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     ctlOEMaxChars.Text = "";
                 }
@@ -433,94 +433,94 @@ internal partial class EditGridVariableForm : Form
                 {
                     // Max and min chars go through Value, but a mixed value is shown by blanking
                     // Text. Width and height are strings and always go through Text.
-                    ctlOEMaxChars.Value = oGridVariable2.MaxChars;
+                    ctlOEMaxChars.Value = openEndVariable.MaxChars;
                 }
 
-                if (oGridVariable2.MinCharsMEVStatus == MultiEditValueStatus.Undefined)
+                if (openEndVariable.MinCharsMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     ctlOEMinChars.Text = "";
                 }
                 else
                 {
-                    ctlOEMinChars.Value = oGridVariable2.MinChars;
+                    ctlOEMinChars.Value = openEndVariable.MinChars;
                 }
 
-                if (oGridVariable2.WidthMEVStatus == MultiEditValueStatus.Undefined)
+                if (openEndVariable.WidthMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     ctlOEWidth.Text = "";
                 }
                 else
                 {
-                    ctlOEWidth.Text = oGridVariable2.Width;
+                    ctlOEWidth.Text = openEndVariable.Width;
                 }
 
-                if (oGridVariable2.HeightMEVStatus == MultiEditValueStatus.Undefined)
+                if (openEndVariable.HeightMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     ctlOEHeight.Text = "";
                 }
                 else
                 {
-                    ctlOEHeight.Text = oGridVariable2.Height;
+                    ctlOEHeight.Text = openEndVariable.Height;
                 }
 
                 break;
             case GridVariableInputType.CONSTANT_SUM:
-                oGridVariable4 = (GridVariableConstantSum)GridVariable;
+                constantSumVariable = (GridVariableConstantSum)GridVariable;
                 cboVarType.SelectedIndex = 3;
-                if (oGridVariable4.TotalMEVStatus == MultiEditValueStatus.Undefined)
+                if (constantSumVariable.TotalMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     txtConstSumTotal.Text = "";
                 }
                 else
                 {
-                    txtConstSumTotal.Text = oGridVariable4.Total;
+                    txtConstSumTotal.Text = constantSumVariable.Total;
                 }
 
-                if (oGridVariable4.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                if (constantSumVariable.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     chkConstSumRequire.CheckState = CheckState.Indeterminate;
                 }
                 else
                 {
-                    chkConstSumRequire.Checked = oGridVariable4.RequireResponse;
+                    chkConstSumRequire.Checked = constantSumVariable.RequireResponse;
                 }
 
-                if (oGridVariable4.AllowDecimalsMEVStatus == MultiEditValueStatus.Undefined)
+                if (constantSumVariable.AllowDecimalsMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     chkConstSumNumericAllowDecimal.CheckState = CheckState.Indeterminate;
                 }
                 else
                 {
-                    chkConstSumNumericAllowDecimal.Checked = oGridVariable4.AllowDecimals;
+                    chkConstSumNumericAllowDecimal.Checked = constantSumVariable.AllowDecimals;
                 }
 
                 // Same reason as the numeric decimal check: the dependent controls follow the
                 // loaded state whether or not the event fired.
                 chkConstSumNumericAllowDecimal_CheckStateChanged(chkConstSumNumericAllowDecimal, new EventArgs());
-                if (oGridVariable4.RequireSubResponseMEVStatus == MultiEditValueStatus.Undefined)
+                if (constantSumVariable.RequireSubResponseMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     chkConstSumNumericRequireZero.CheckState = CheckState.Indeterminate;
                 }
                 else
                 {
-                    chkConstSumNumericRequireZero.Checked = oGridVariable4.RequireSubResponse;
+                    chkConstSumNumericRequireZero.Checked = constantSumVariable.RequireSubResponse;
                 }
 
                 // The over and under error texts and the input box width are kept in fields with
                 // their MEV statuses. This form has no controls for them.
-                m_enumErrorOverMEVStatus = oGridVariable4.ErrorOverMEVStatus;
-                m_strConstSumErrorOver = oGridVariable4.ErrorOver;
-                m_enumErrorUnderMEVStatus = oGridVariable4.ErrorUnderMEVStatus;
-                m_strConstSumErrorUnder = oGridVariable4.ErrorUnder;
-                m_enumConstSumInputBoxWidthMEVStatus = oGridVariable4.InputBoxWidthMEVStatus;
-                m_strConstSumInputBoxWidth = oGridVariable4.InputBoxWidth;
+                m_enumErrorOverMEVStatus = constantSumVariable.ErrorOverMEVStatus;
+                m_strConstSumErrorOver = constantSumVariable.ErrorOver;
+                m_enumErrorUnderMEVStatus = constantSumVariable.ErrorUnderMEVStatus;
+                m_strConstSumErrorUnder = constantSumVariable.ErrorUnder;
+                m_enumConstSumInputBoxWidthMEVStatus = constantSumVariable.InputBoxWidthMEVStatus;
+                m_strConstSumInputBoxWidth = constantSumVariable.InputBoxWidth;
                 break;
             case GridVariableInputType.Ranking:
-                oGridVariable5 = (GridVariableRanking)GridVariable;
+                rankingVariable = (GridVariableRanking)GridVariable;
                 cboVarType.SelectedIndex = 4;
                 // With a mixed rank type, both options are cleared, and the combo and require
                 // settings below are skipped.
-                if (oGridVariable5.RankTypeMEVStatus == MultiEditValueStatus.Undefined)
+                if (rankingVariable.RankTypeMEVStatus == MultiEditValueStatus.Undefined)
                 {
                     optRankNumeric.Checked = false;
                     optRankComboBox.Checked = false;
@@ -528,7 +528,7 @@ internal partial class EditGridVariableForm : Form
                 }
                 else
                 {
-                    if (oGridVariable5.RankType == RankingQuestionInputType.NUMERIC)
+                    if (rankingVariable.RankType == RankingQuestionInputType.NUMERIC)
                     {
                         optRankNumeric.Checked = true;
                     }
@@ -536,21 +536,21 @@ internal partial class EditGridVariableForm : Form
                     {
                         // Any rank type other than NUMERIC is treated as combo box.
                         optRankComboBox.Checked = true;
-                        if (oGridVariable5.ComboListMEVStatus == MultiEditValueStatus.Undefined)
+                        if (rankingVariable.ComboListMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             txtRankNumRespOpts.Text = "";
                         }
-                        else if (oGridVariable5.ComboList == "")
+                        else if (rankingVariable.ComboList == "")
                         {
                             txtRankNumRespOpts.Text = "0";
                         }
                         else
                         {
-                            m_strRankListName = oGridVariable5.ComboList;
-                            oList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(oGridVariable5.ComboList);
-                            if (oList != null)
+                            m_strRankListName = rankingVariable.ComboList;
+                            comboParentList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(rankingVariable.ComboList);
+                            if (comboParentList != null)
                             {
-                                txtRankNumRespOpts.Text = oList.Count.ToString();
+                                txtRankNumRespOpts.Text = comboParentList.Count.ToString();
                             }
                             else
                             {
@@ -558,46 +558,46 @@ internal partial class EditGridVariableForm : Form
                             }
                         }
 
-                        if (oGridVariable5.RandRespOptsMEVStatus == MultiEditValueStatus.Undefined)
+                        if (rankingVariable.RandRespOptsMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             chkRankRandRespOpts.CheckState = CheckState.Indeterminate;
                         }
                         else
                         {
-                            chkRankRandRespOpts.Checked = oGridVariable5.RandRespOpts;
+                            chkRankRandRespOpts.Checked = rankingVariable.RandRespOpts;
                         }
 
                         // Stored before RefreshRankRandomization so the refresh sees the loaded
                         // list type.
-                        m_enumRankVarComboListType = oGridVariable5.ComboListType;
-                        m_enumRankVarComboListTypeMEVStatus = oGridVariable5.ComboListTypeMEVStatus;
+                        m_enumRankVarComboListType = rankingVariable.ComboListType;
+                        m_enumRankVarComboListTypeMEVStatus = rankingVariable.ComboListTypeMEVStatus;
                         RefreshRankRandomization();
-                        if (oGridVariable5.ComboDefaultTextMEVStatus == MultiEditValueStatus.Undefined)
+                        if (rankingVariable.ComboDefaultTextMEVStatus == MultiEditValueStatus.Undefined)
                         {
                             txtRankDefaultText.Text = "";
                         }
                         else
                         {
-                            txtRankDefaultText.Text = oGridVariable5.ComboDefaultText;
+                            txtRankDefaultText.Text = rankingVariable.ComboDefaultText;
                         }
                     }
 
-                    if (oGridVariable5.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
+                    if (rankingVariable.RequireResponseMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         chkRankRequire.CheckState = CheckState.Indeterminate;
                     }
                     else
                     {
-                        chkRankRequire.Checked = oGridVariable5.RequireResponse;
+                        chkRankRequire.Checked = rankingVariable.RequireResponse;
                     }
 
-                    if (oGridVariable5.RankAllItemsMEVStatus == MultiEditValueStatus.Undefined)
+                    if (rankingVariable.RankAllItemsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         // With a mixed setting, neither option is checked. The direct call then
                         // does nothing, because it only acts when optRankSomeItems is checked.
                         optRankSomeItems_CheckedChanged(optRankSomeItems, new EventArgs());
                     }
-                    else if (oGridVariable5.RankAllItems)
+                    else if (rankingVariable.RankAllItems)
                     {
                         optRankAllItems.Checked = true;
                     }
@@ -606,22 +606,22 @@ internal partial class EditGridVariableForm : Form
                         optRankSomeItems.Checked = true;
                     }
 
-                    if (oGridVariable5.MinRankNumItemsMEVStatus == MultiEditValueStatus.Undefined)
+                    if (rankingVariable.MinRankNumItemsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         txtMinRankNumItems.Text = "";
                     }
                     else
                     {
-                        txtMinRankNumItems.Text = oGridVariable5.MinRankNumItems;
+                        txtMinRankNumItems.Text = rankingVariable.MinRankNumItems;
                     }
 
-                    if (oGridVariable5.MaxRankNumItemsMEVStatus == MultiEditValueStatus.Undefined)
+                    if (rankingVariable.MaxRankNumItemsMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         txtMaxRankNumItems.Text = "";
                     }
                     else
                     {
-                        txtMaxRankNumItems.Text = oGridVariable5.MaxRankNumItems;
+                        txtMaxRankNumItems.Text = rankingVariable.MaxRankNumItems;
                     }
                 }
 

@@ -45,10 +45,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     break;
             }
 
-            ElementAlignment index = gridVariable.CellTextVAlign;
             // Index order in cboVarType-independent cboCellTextVAlign is DEFAULT, TOP, MIDDLE,
             // BOTTOM (0 to 3), mirrored in Save.
-            switch (index)
+            switch (gridVariable.CellTextVAlign)
             {
                 case ElementAlignment.DEFAULT:
                     cboCellTextVAlign.SelectedIndex = 0;
@@ -69,10 +68,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             txtErrorString.Text = gridVariable.ErrorString;
             txtInputLabel.Text = gridVariable.InputLabel;
-            index = gridVariable.InputLabelPos;
             // Only LEFT (0) and RIGHT (1) are offered for the label position. Other values leave
             // the combo as it is.
-            switch (index)
+            switch (gridVariable.InputLabelPos)
             {
                 case ElementAlignment.LEFT:
                     cboInputLabelPos.SelectedIndex = 0;
@@ -238,8 +236,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             fraInputLabel.Visible = true;
             fraCellTextAlign.Visible = true;
-            int selectedIndex = cboVarType.SelectedIndex;
-            switch (selectedIndex)
+            switch (cboVarType.SelectedIndex)
             {
                 // With no type selected (-1), all type pages are hidden.
                 case -1:
@@ -349,8 +346,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             // The type-specific object is rebuilt from the current GridVariable via CopyFrom and
             // then replaces it. If no type is selected (-1), GridVariable is left as it was.
-            int selectedIndex = cboVarType.SelectedIndex;
-            switch (selectedIndex)
+            switch (cboVarType.SelectedIndex)
             {
                 case 0:
                     gridVariableSelect = new GridVariableSelect();
@@ -659,8 +655,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (m_bChangedInputLabelPos)
             {
                 GridVariable.InputLabelPosMEVStatus = MultiEditValueStatus.Modified;
-                selectedIndex = cboInputLabelPos.SelectedIndex;
-                switch (selectedIndex)
+                switch (cboInputLabelPos.SelectedIndex)
                 {
                     case 0:
                         GridVariable.InputLabelPos = ElementAlignment.LEFT;
@@ -675,8 +670,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (m_bChangedCellTextAlign)
             {
                 GridVariable.CellTextAlignMEVStatus = MultiEditValueStatus.Modified;
-                selectedIndex = cboCellTextAlign.SelectedIndex;
-                switch (selectedIndex)
+                switch (cboCellTextAlign.SelectedIndex)
                 {
                     case 0:
                         GridVariable.CellTextAlign = ElementAlignment.DEFAULT;
@@ -699,8 +693,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             if (m_bChangedCellTextVAlign)
             {
                 GridVariable.CellTextVAlignMEVStatus = MultiEditValueStatus.Modified;
-                selectedIndex = cboCellTextVAlign.SelectedIndex;
-                switch (selectedIndex)
+                switch (cboCellTextVAlign.SelectedIndex)
                 {
                     case 0:
                         GridVariable.CellTextVAlign = ElementAlignment.DEFAULT;

@@ -18,18 +18,18 @@ namespace BRASATEC.ZaldeVia.Forms
         /// </summary>
         private void frmGridVariableEdit_Load(object sender, EventArgs e)
         {
-            this.txtErrorString.Document.Language = (SyntaxLanguage)GlobalVariablesSingleton.HtmlLanguage;
-            this.txtComboDefaultText.Document.Language = (SyntaxLanguage)GlobalVariablesSingleton.HtmlLanguage;
-            this.txtRankDefaultText.Document.Language = (SyntaxLanguage)GlobalVariablesSingleton.HtmlLanguage;
-            this.txtInputLabel.Document.Language = (SyntaxLanguage)GlobalVariablesSingleton.HtmlLanguage;
-            this.txtListItem.Document.Language = (SyntaxLanguage)GlobalVariablesSingleton.HtmlLanguage;
-            this.txtLabel.Document.Language = (SyntaxLanguage)GlobalVariablesSingleton.HtmlLanguage;
-            PredefinedList comboList = (PredefinedList)null;
-            BRASATEC.ZaldeVia.Classes.GridVariableNumeric gridVariableNumeric = (BRASATEC.ZaldeVia.Classes.GridVariableNumeric)null;
-            BRASATEC.ZaldeVia.Classes.GridVariableOpenEnd gridVariableOpenEnd = (BRASATEC.ZaldeVia.Classes.GridVariableOpenEnd)null;
-            GridVariableSelect gridVariableSelect = (GridVariableSelect)null;
-            BRASATEC.ZaldeVia.Classes.GridVariableConstantSum gridVariableConstantSum = (BRASATEC.ZaldeVia.Classes.GridVariableConstantSum)null;
-            BRASATEC.ZaldeVia.Classes.GridVariableRanking gridVariableRanking = (BRASATEC.ZaldeVia.Classes.GridVariableRanking)null;
+            this.txtErrorString.Document.Language = GlobalVariablesSingleton.HtmlLanguage;
+            this.txtComboDefaultText.Document.Language = GlobalVariablesSingleton.HtmlLanguage;
+            this.txtRankDefaultText.Document.Language = GlobalVariablesSingleton.HtmlLanguage;
+            this.txtInputLabel.Document.Language = GlobalVariablesSingleton.HtmlLanguage;
+            this.txtListItem.Document.Language = GlobalVariablesSingleton.HtmlLanguage;
+            this.txtLabel.Document.Language = GlobalVariablesSingleton.HtmlLanguage;
+            PredefinedList comboList = null;
+            BRASATEC.ZaldeVia.Classes.GridVariableNumeric gridVariableNumeric = null;
+            BRASATEC.ZaldeVia.Classes.GridVariableOpenEnd gridVariableOpenEnd = null;
+            GridVariableSelect gridVariableSelect = null;
+            BRASATEC.ZaldeVia.Classes.GridVariableConstantSum gridVariableConstantSum = null;
+            BRASATEC.ZaldeVia.Classes.GridVariableRanking gridVariableRanking = null;
             this.HelpContextId = "HID_WEB_GRID_EDIT_LABELS";
             this.InitControlsWithDefaults();
             // When several items are edited together, the item text and label don't apply, so they
@@ -76,9 +76,7 @@ namespace BRASATEC.ZaldeVia.Forms
             this.HelpContextId = "HID_WEB_GRID_EDIT_VARS";
             this.Text = this.Text + " and Question Settings";
             // The hint text is built in two parts. The closing parenthesis comes from this suffix.
-            Label lblEnterTwiceHint = this.lblEnterTwiceHint;
-            string str1 = lblEnterTwiceHint.Text + " with the same question settings.)";
-            lblEnterTwiceHint.Text = str1;
+            this.lblEnterTwiceHint.Text += " with the same question settings.)";
             // UNDEFINED means the edited items differ, so SelectedIndex -1 shows a blank combo
             // rather than a value.
             if (this.Variable.CellTextAlignMEVStatus == MultiEditValueStatus.Undefined)
@@ -216,7 +214,7 @@ namespace BRASATEC.ZaldeVia.Forms
                             // buttons stay unselected when the items differ. The handler only acts
                             // when optCheckNoRange is already checked, so here it changes nothing
                             // unless the defaults checked that option.
-                            this.optCheckNoRange_CheckedChanged((object)this.optCheckNoRange, new EventArgs());
+                            this.optCheckNoRange_CheckedChanged(this.optCheckNoRange, new EventArgs());
                         }
                         else if (gridVariableSelect.CheckVerType == CheckVerificationType.NONE)
                         {
@@ -324,7 +322,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     // The handler is called by hand after the checkbox is set. Setting CheckState
                     // to Indeterminate, or to the value it already holds, does not raise the
                     // event, so the controls that depend on decimals still need syncing.
-                    this.chkAllowDecimals_CheckStateChanged((object)this.chkAllowDecimals, new EventArgs());
+                    this.chkAllowDecimals_CheckStateChanged(this.chkAllowDecimals, new EventArgs());
                     if (gridVariableNumeric.MaxValueMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.txtMaxValue.Text = "";
@@ -436,7 +434,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     // The handler is called by hand for the same reason as chkAllowDecimals: an
                     // Indeterminate or unchanged state still has to bring the dependent controls
                     // in line.
-                    this.chkConstSumNumericAllowDecimal_CheckStateChanged((object)this.chkConstSumNumericAllowDecimal, new EventArgs());
+                    this.chkConstSumNumericAllowDecimal_CheckStateChanged(this.chkConstSumNumericAllowDecimal, new EventArgs());
                     if (gridVariableConstantSum.RequireSubResponseMEVStatus == MultiEditValueStatus.Undefined)
                     {
                         this.chkConstSumNumericRequireZero.CheckState = CheckState.Indeterminate;
@@ -531,7 +529,7 @@ namespace BRASATEC.ZaldeVia.Forms
                         // As with the check range above, the handler is called directly so neither
                         // option gets selected for mixed values. It only enables the min/max boxes
                         // if optRankSomeItems is already checked.
-                        this.optRankSomeItems_CheckedChanged((object)this.optRankSomeItems, new EventArgs());
+                        this.optRankSomeItems_CheckedChanged(this.optRankSomeItems, new EventArgs());
                     }
                     else if (gridVariableRanking.RankAllItems)
                     {
@@ -569,7 +567,7 @@ namespace BRASATEC.ZaldeVia.Forms
             // The tip dialog is modal and is disposed when the using block ends.
             using (frmTip frmTip = new frmTip() {
                 TipText = "The \"Error Text\" setting is an optional string that can be unique for each General Interviewing Question, Grid Row/Column, and Free Format Variable.  This text will be substituted for the [%ErrText()%] function in the error messages when an error occurs for this specific question." })
-                BRASATEC.LighthouseStudio.Modules.JintMethods.ShowDialog(frmTip, (IWin32Window)null);
+                BRASATEC.LighthouseStudio.Modules.JintMethods.ShowDialog(frmTip, null);
         }
 
         /// <summary>
@@ -755,7 +753,7 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 syntaxEditorForm.EditText = StringHelpers.SingleToMultiLine(oInputBox.Text);
                 syntaxEditorForm.Language = GlobalVariablesSingleton.HtmlLanguage;
-                if (BRASATEC.LighthouseStudio.Modules.JintMethods.ShowDialog(syntaxEditorForm, (IWin32Window)this) != DialogResult.OK)
+                if (BRASATEC.LighthouseStudio.Modules.JintMethods.ShowDialog(syntaxEditorForm, this) != DialogResult.OK)
                     return;
                 oInputBox.Text = StringHelpers.MultiToSingleLine(syntaxEditorForm.EditText);
             }

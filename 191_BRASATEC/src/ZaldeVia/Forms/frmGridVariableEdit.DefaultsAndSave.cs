@@ -15,10 +15,10 @@ namespace BRASATEC.ZaldeVia.Forms {
     /// </summary>
     private void InitControlsWithDefaults() {
 
-      var objVariable = new GridVariable();
+      var gridVariable = new GridVariable();
       // Combo index order for horizontal alignment is DEFAULT, LEFT, CENTER, RIGHT (0 to 3); Save
       // maps it back the same way.
-      switch (objVariable.CellTextAlign) {
+      switch (gridVariable.CellTextAlign) {
         case ElementAlignment.LEFT:
           cboCellTextAlign.SelectedIndex = 1;
           break;
@@ -33,7 +33,7 @@ namespace BRASATEC.ZaldeVia.Forms {
           break;
       }
       // Vertical alignment index order is DEFAULT, TOP, MIDDLE, BOTTOM (0 to 3), matching Save.
-      switch (objVariable.CellTextVAlign) {
+      switch (gridVariable.CellTextVAlign) {
         case ElementAlignment.DEFAULT:
           cboCellTextVAlign.SelectedIndex = 0;
           break;
@@ -47,10 +47,10 @@ namespace BRASATEC.ZaldeVia.Forms {
           cboCellTextVAlign.SelectedIndex = 3;
           break;
       }
-      txtErrorString.Text = objVariable.ErrorString;
-      txtInputLabel.Text = objVariable.InputLabel;
+      txtErrorString.Text = gridVariable.ErrorString;
+      txtInputLabel.Text = gridVariable.InputLabel;
       // Label position index 0 is LEFT and 1 is RIGHT; other values leave the combo unchanged.
-      switch (objVariable.InputLabelPos) {
+      switch (gridVariable.InputLabelPos) {
         case ElementAlignment.LEFT:
           cboInputLabelPos.SelectedIndex = 0;
           break;
@@ -60,8 +60,8 @@ namespace BRASATEC.ZaldeVia.Forms {
       }
 
       //set default select control settings
-      var objSelVar = new GridVariableSelect();
-      switch (objSelVar.SelectType) {
+      var gridVariableSelect = new GridVariableSelect();
+      switch (gridVariableSelect.SelectType) {
         case SelectQuestionInputType.RADIO:
           optRadioSelect.Checked = true;
           break;
@@ -72,78 +72,78 @@ namespace BRASATEC.ZaldeVia.Forms {
           optComboSelect.Checked = true;
           break;
       }
-      chkRadioRequireResponse.Checked = objSelVar.RequireResponse;
+      chkRadioRequireResponse.Checked = gridVariableSelect.RequireResponse;
       // Reject Default starts from the same RequireResponse default as the radio checkbox; both
       // map to RequireResponse on save.
-      chkRejectDefault.Checked = objSelVar.RequireResponse;
+      chkRejectDefault.Checked = gridVariableSelect.RequireResponse;
       // The response-option counts start at zero because a new select or ranking has no list
       // attached yet.
       txtNumResponseOptions.Text = "0";
-      txtComboDefaultText.Text = objSelVar.ComboDefaultText;
+      txtComboDefaultText.Text = gridVariableSelect.ComboDefaultText;
 
-      if (objSelVar.CheckVerType == CheckVerificationType.NONE) {
+      if (gridVariableSelect.CheckVerType == CheckVerificationType.NONE) {
         optCheckNoRange.Checked = true;
       } else {
         optCheckRange.Checked = true;
       }
-      txtMinChecks.Text = objSelVar.MinChecks;
-      txtMaxChecks.Text = objSelVar.MaxChecks;
-      chkRandomizeComboOpts.Checked = objSelVar.RandomizeComboOpts;
+      txtMinChecks.Text = gridVariableSelect.MinChecks;
+      txtMaxChecks.Text = gridVariableSelect.MaxChecks;
+      chkRandomizeComboOpts.Checked = gridVariableSelect.RandomizeComboOpts;
 
       //set default numeric control settings 
-      var objNumVar = new GridVariableNumeric();
-      chkAllowDecimals.Checked = objNumVar.AllowDecimalValues;
+      var gridVariableNumeric = new GridVariableNumeric();
+      chkAllowDecimals.Checked = gridVariableNumeric.AllowDecimalValues;
       // The handler is called directly so controls that depend on this checkbox are enabled or
       // disabled to match the default, since setting Checked may not raise the event if the value
       // is unchanged.
       chkAllowDecimals_CheckStateChanged(chkAllowDecimals, new System.EventArgs());
-      txtMaxValue.Text = objNumVar.MaxValue;
-      txtMinValue.Text = objNumVar.MinValue;
-      txtNAValue.Text = objNumVar.NAValue;
-      chkNumericRequireResponse.Checked = objNumVar.RequireResponse;
-      m_strNumInputBoxWidth = objNumVar.InputBoxWidth;
+      txtMaxValue.Text = gridVariableNumeric.MaxValue;
+      txtMinValue.Text = gridVariableNumeric.MinValue;
+      txtNAValue.Text = gridVariableNumeric.NAValue;
+      chkNumericRequireResponse.Checked = gridVariableNumeric.RequireResponse;
+      m_strNumInputBoxWidth = gridVariableNumeric.InputBoxWidth;
 
       //set default open-end control settings 
-      var objOEVar = new GridVariableOpenEnd();
-      chkOERequireResponse.Checked = objOEVar.RequireResponse;
-      chkOEMultiLine.Checked = objOEVar.MultiLine;
-      ctlOEMaxChars.TextAsLong = objOEVar.MaxChars;
-      ctlOEMinChars.TextAsLong = objOEVar.MinChars;
-      ctlOEWidth.Text = objOEVar.Width;
-      ctlOEHeight.Text = objOEVar.Height;
+      var gridVariableOpenEnd = new GridVariableOpenEnd();
+      chkOERequireResponse.Checked = gridVariableOpenEnd.RequireResponse;
+      chkOEMultiLine.Checked = gridVariableOpenEnd.MultiLine;
+      ctlOEMaxChars.TextAsLong = gridVariableOpenEnd.MaxChars;
+      ctlOEMinChars.TextAsLong = gridVariableOpenEnd.MinChars;
+      ctlOEWidth.Text = gridVariableOpenEnd.Width;
+      ctlOEHeight.Text = gridVariableOpenEnd.Height;
       // Same reason: sync the dependent min-chars and height controls with the defaults just
       // loaded.
       chkOERequireResponse_CheckStateChanged(chkOERequireResponse, new System.EventArgs());
       chkOEMultiLine_CheckStateChanged(chkOEMultiLine, new System.EventArgs());
 
       //set default constant sum control settings
-      var objCSVar = new GridVariableConstantSum();
-      txtConstSumTotal.Text = objCSVar.Total;
-      chkConstSumRequire.Checked = objCSVar.RequireResponse;
-      chkConstSumNumericAllowDecimal.Checked = objCSVar.AllowDecimals;
+      var gridVariableConstantSum = new GridVariableConstantSum();
+      txtConstSumTotal.Text = gridVariableConstantSum.Total;
+      chkConstSumRequire.Checked = gridVariableConstantSum.RequireResponse;
+      chkConstSumNumericAllowDecimal.Checked = gridVariableConstantSum.AllowDecimals;
       // Sync the controls that depend on the decimal option with its default.
       chkConstSumNumericAllowDecimal_CheckStateChanged(chkConstSumNumericAllowDecimal, new System.EventArgs());
-      chkConstSumNumericRequireZero.Checked = objCSVar.RequireSubResponse;
-      m_strConstSumErrorUnder = objCSVar.ErrorUnder;
-      m_strConstSumErrorOver = objCSVar.ErrorOver;
-      m_strConstSumInputBoxWidth = objCSVar.InputBoxWidth;
+      chkConstSumNumericRequireZero.Checked = gridVariableConstantSum.RequireSubResponse;
+      m_strConstSumErrorUnder = gridVariableConstantSum.ErrorUnder;
+      m_strConstSumErrorOver = gridVariableConstantSum.ErrorOver;
+      m_strConstSumInputBoxWidth = gridVariableConstantSum.InputBoxWidth;
 
       //set default ranking control settings
-      var objRankVar = new GridVariableRanking();
-      if (objRankVar.RankType == RankingQuestionInputType.NUMERIC)
+      var gridVariableRanking = new GridVariableRanking();
+      if (gridVariableRanking.RankType == RankingQuestionInputType.NUMERIC)
         optRankNumeric.Checked = true;
       else
         optRankComboBox.Checked = true;
-      chkRankRequire.Checked = objRankVar.RequireResponse;
-      if (objRankVar.RankAllItems)
+      chkRankRequire.Checked = gridVariableRanking.RequireResponse;
+      if (gridVariableRanking.RankAllItems)
         optRankAllItems.Checked = true;
       else
         optRankSomeItems.Checked = true;
-      txtMinRankNumItems.Text = objRankVar.MinRankNumItems;
-      txtMaxRankNumItems.Text = objRankVar.MaxRankNumItems;
+      txtMinRankNumItems.Text = gridVariableRanking.MinRankNumItems;
+      txtMaxRankNumItems.Text = gridVariableRanking.MaxRankNumItems;
       txtRankNumRespOpts.Text = "0";
-      chkRankRandRespOpts.Checked = objRankVar.RandRespOpts;
-      txtRankDefaultText.Text = objRankVar.ComboDefaultText;
+      chkRankRandRespOpts.Checked = gridVariableRanking.RandRespOpts;
+      txtRankDefaultText.Text = gridVariableRanking.ComboDefaultText;
 
     }
 
@@ -266,11 +266,11 @@ namespace BRASATEC.ZaldeVia.Forms {
     }
 
     private void Save() {
-      GridVariableNumeric objNew = null;
-      GridVariableOpenEnd objOE = null;
-      GridVariableSelect objSelect = null;
-      GridVariableConstantSum objCS = null;
-      GridVariableRanking objRank = null;
+      GridVariableNumeric gridVariableNumeric = null;
+      GridVariableOpenEnd gridVariableOpenEnd = null;
+      GridVariableSelect gridVariableSelect = null;
+      GridVariableConstantSum gridVariableConstantSum = null;
+      GridVariableRanking gridVariableRanking = null;
 
       // In multi-variable edit the list item text and label are per-variable and are left
       // untouched.
@@ -286,217 +286,217 @@ namespace BRASATEC.ZaldeVia.Forms {
 
         //Select Change
         case 0:
-          objSelect = new GridVariableSelect();
+          gridVariableSelect = new GridVariableSelect();
           // CopyFrom starts from the current variable so settings the user left alone keep
           // their values and statuses.
-          objSelect.CopyFrom(Variable);
+          gridVariableSelect.CopyFrom(Variable);
           if (m_bChangedSelType) {
-            objSelect.SelectTypeMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableSelect.SelectTypeMEVStatus = MultiEditValueStatus.Modified;
             if (optRadioSelect.Checked) {
-              objSelect.SelectType = SelectQuestionInputType.RADIO;
+              gridVariableSelect.SelectType = SelectQuestionInputType.RADIO;
             } else if (optCheckSelect.Checked) {
-              objSelect.SelectType = SelectQuestionInputType.CHECK;
+              gridVariableSelect.SelectType = SelectQuestionInputType.CHECK;
             } else if (optComboSelect.Checked) {
-              objSelect.SelectType = SelectQuestionInputType.COMBO;
+              gridVariableSelect.SelectType = SelectQuestionInputType.COMBO;
             }
           }
           // Only settings belonging to the select style currently chosen are saved; edits made
           // under another style are ignored.
           if (optRadioSelect.Checked) {
             if (m_bChangedSelRadioRequireResponse) {
-              objSelect.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
-              objSelect.RequireResponse = chkRadioRequireResponse.Checked;
+              gridVariableSelect.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableSelect.RequireResponse = chkRadioRequireResponse.Checked;
             }
           } else if (optCheckSelect.Checked) {
             if (m_bChangedSelCheckVerType) {
-              objSelect.CheckVerTypeMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableSelect.CheckVerTypeMEVStatus = MultiEditValueStatus.Modified;
               if (optCheckNoRange.Checked) {
-                objSelect.CheckVerType = CheckVerificationType.NONE;
+                gridVariableSelect.CheckVerType = CheckVerificationType.NONE;
               } else {
-                objSelect.CheckVerType = CheckVerificationType.RANGE;
+                gridVariableSelect.CheckVerType = CheckVerificationType.RANGE;
               }
             }
             // Min and max checks are saved only when range verification is on.
             if (optCheckRange.Checked) {
               if (m_bChangedSelMinChecks) {
-                objSelect.MinChecksMEVStatus = MultiEditValueStatus.Modified;
-                objSelect.MinChecks = txtMinChecks.Text;
+                gridVariableSelect.MinChecksMEVStatus = MultiEditValueStatus.Modified;
+                gridVariableSelect.MinChecks = txtMinChecks.Text;
               }
               if (m_bChangedSelMaxChecks) {
-                objSelect.MaxChecksMEVStatus = MultiEditValueStatus.Modified;
-                objSelect.MaxChecks = txtMaxChecks.Text;
+                gridVariableSelect.MaxChecksMEVStatus = MultiEditValueStatus.Modified;
+                gridVariableSelect.MaxChecks = txtMaxChecks.Text;
               }
             }
           } else if (optComboSelect.Checked) {
             if (m_bChangedSelComboList) {
-              objSelect.ComboListMEVStatus = MultiEditValueStatus.Modified;
-              objSelect.ComboList = m_strComboListName;
+              gridVariableSelect.ComboListMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableSelect.ComboList = m_strComboListName;
             }
             if (m_bChangedSelComboRequireResponse) {
-              objSelect.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
-              objSelect.RequireResponse = chkRejectDefault.Checked;
+              gridVariableSelect.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableSelect.RequireResponse = chkRejectDefault.Checked;
             }
             if (m_bChangedSelComboDefault) {
-              objSelect.ComboDefaultTextMEVStatus = MultiEditValueStatus.Modified;
-              objSelect.ComboDefaultText = txtComboDefaultText.Text;
+              gridVariableSelect.ComboDefaultTextMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableSelect.ComboDefaultText = txtComboDefaultText.Text;
             }
             if (m_bChangedSelRandomizeComboOpts) {
-              objSelect.RandomizeComboOptsMEVStatus = MultiEditValueStatus.Modified;
-              objSelect.RandomizeComboOpts = chkRandomizeComboOpts.Checked;
+              gridVariableSelect.RandomizeComboOptsMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableSelect.RandomizeComboOpts = chkRandomizeComboOpts.Checked;
             }
           }
           // Variable is replaced by the new typed object, so the shared settings below are applied
           // to the new object, not the one loaded into the dialog.
-          Variable = objSelect;
+          Variable = gridVariableSelect;
           break;
 
         //Numeric Change
         case 1:
-          objNew = new GridVariableNumeric();
-          objNew.CopyFrom(Variable);
+          gridVariableNumeric = new GridVariableNumeric();
+          gridVariableNumeric.CopyFrom(Variable);
           if (m_bChangedNumMin) {
-            objNew.MinValueMEVStatus = MultiEditValueStatus.Modified;
-            objNew.MinValue = txtMinValue.Text;
+            gridVariableNumeric.MinValueMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableNumeric.MinValue = txtMinValue.Text;
           }
           if (m_bChangedNumMax) {
-            objNew.MaxValueMEVStatus = MultiEditValueStatus.Modified;
-            objNew.MaxValue = txtMaxValue.Text;
+            gridVariableNumeric.MaxValueMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableNumeric.MaxValue = txtMaxValue.Text;
           }
           if (m_bChangedNumNA) {
-            objNew.NAValueMEVStatus = MultiEditValueStatus.Modified;
-            objNew.NAValue = txtNAValue.Text;
+            gridVariableNumeric.NAValueMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableNumeric.NAValue = txtNAValue.Text;
           }
           if (m_bChangedNumRequireResponse) {
-            objNew.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
-            objNew.RequireResponse = chkNumericRequireResponse.Checked;
+            gridVariableNumeric.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableNumeric.RequireResponse = chkNumericRequireResponse.Checked;
           }
           if (m_bChangedNumAllowDecimals) {
-            objNew.AllowDecimalValuesMEVStatus = MultiEditValueStatus.Modified;
-            objNew.AllowDecimalValues = chkAllowDecimals.Checked;
+            gridVariableNumeric.AllowDecimalValuesMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableNumeric.AllowDecimalValues = chkAllowDecimals.Checked;
           }
           // Input box width and its multi-edit status are always written from the form's members,
           // whether or not the user touched them.
-          objNew.InputBoxWidth = m_strNumInputBoxWidth;
-          objNew.InputBoxWidthMEVStatus = (MultiEditValueStatus)m_enumNumInputBoxWidthMEVStatus;
-          Variable = objNew;
+          gridVariableNumeric.InputBoxWidth = m_strNumInputBoxWidth;
+          gridVariableNumeric.InputBoxWidthMEVStatus = (MultiEditValueStatus)m_enumNumInputBoxWidthMEVStatus;
+          Variable = gridVariableNumeric;
           break;
 
         //Open Ended Change
         case 2:
-          objOE = new GridVariableOpenEnd();
-          objOE.CopyFrom(Variable);
+          gridVariableOpenEnd = new GridVariableOpenEnd();
+          gridVariableOpenEnd.CopyFrom(Variable);
           if (m_bChangedOERequireResponse) {
-            objOE.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
-            objOE.RequireResponse = chkOERequireResponse.Checked;
+            gridVariableOpenEnd.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableOpenEnd.RequireResponse = chkOERequireResponse.Checked;
           }
           if (m_bChangedOEMultiLine) {
-            objOE.MultiLineMEVStatus = MultiEditValueStatus.Modified;
-            objOE.MultiLine = chkOEMultiLine.Checked;
+            gridVariableOpenEnd.MultiLineMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableOpenEnd.MultiLine = chkOEMultiLine.Checked;
           }
           if (m_bChangedOEMaxChars) {
-            objOE.MaxCharsMEVStatus = MultiEditValueStatus.Modified;
-            objOE.MaxChars = ctlOEMaxChars.TextAsLong;
+            gridVariableOpenEnd.MaxCharsMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableOpenEnd.MaxChars = ctlOEMaxChars.TextAsLong;
           }
           // MinChars is saved only while Require Response is checked, so an edited minimum is
           // dropped if responses are optional.
           if (m_bChangedOEMinChars && chkOERequireResponse.Checked) {
-            objOE.MinCharsMEVStatus = MultiEditValueStatus.Modified;
-            objOE.MinChars = ctlOEMinChars.TextAsLong;
+            gridVariableOpenEnd.MinCharsMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableOpenEnd.MinChars = ctlOEMinChars.TextAsLong;
           }
           if (m_bChangedOEWidth) {
-            objOE.WidthMEVStatus = MultiEditValueStatus.Modified;
-            objOE.Width = ctlOEWidth.Text;
+            gridVariableOpenEnd.WidthMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableOpenEnd.Width = ctlOEWidth.Text;
           }
           // Height is saved only for multi-line input; an edited height on a single-line box is
           // not written.
           if (m_bChangedOEHeight && chkOEMultiLine.Checked) {
-            objOE.HeightMEVStatus = MultiEditValueStatus.Modified;
-            objOE.Height = ctlOEHeight.Text;
+            gridVariableOpenEnd.HeightMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableOpenEnd.Height = ctlOEHeight.Text;
           }
-          Variable = objOE;
+          Variable = gridVariableOpenEnd;
           break;
 
         //Constant Sum Change
         case 3:
-          objCS = new GridVariableConstantSum();
-          objCS.CopyFrom(Variable);
+          gridVariableConstantSum = new GridVariableConstantSum();
+          gridVariableConstantSum.CopyFrom(Variable);
           if (m_bChangedCSTotal) {
-            objCS.TotalMEVStatus = MultiEditValueStatus.Modified;
-            objCS.Total = txtConstSumTotal.Text;
+            gridVariableConstantSum.TotalMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableConstantSum.Total = txtConstSumTotal.Text;
           }
           if (m_bChangedCSRequireResponse) {
-            objCS.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
-            objCS.RequireResponse = chkConstSumRequire.Checked;
+            gridVariableConstantSum.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableConstantSum.RequireResponse = chkConstSumRequire.Checked;
           }
           if (m_bChangedCSAllowDecimals) {
-            objCS.AllowDecimalsMEVStatus = MultiEditValueStatus.Modified;
-            objCS.AllowDecimals = chkConstSumNumericAllowDecimal.Checked;
+            gridVariableConstantSum.AllowDecimalsMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableConstantSum.AllowDecimals = chkConstSumNumericAllowDecimal.Checked;
           }
           if (m_bChangedCSRequireSubResponse) {
-            objCS.RequireSubResponseMEVStatus = MultiEditValueStatus.Modified;
-            objCS.RequireSubResponse = chkConstSumNumericRequireZero.Checked;
+            gridVariableConstantSum.RequireSubResponseMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableConstantSum.RequireSubResponse = chkConstSumNumericRequireZero.Checked;
           }
           // Error texts and input box width are always written with the status stored in the form,
           // not gated by a changed flag like the other constant-sum settings.
-          objCS.ErrorOver = m_strConstSumErrorOver;
-          objCS.ErrorOverMEVStatus = (MultiEditValueStatus)m_enumErrorOverMEVStatus;
-          objCS.ErrorUnder = m_strConstSumErrorUnder;
-          objCS.ErrorUnderMEVStatus = (MultiEditValueStatus)m_enumErrorUnderMEVStatus;
-          objCS.InputBoxWidth = m_strConstSumInputBoxWidth;
-          objCS.InputBoxWidthMEVStatus = (MultiEditValueStatus)m_enumConstSumInputBoxWidthMEVStatus;
-          Variable = objCS;
+          gridVariableConstantSum.ErrorOver = m_strConstSumErrorOver;
+          gridVariableConstantSum.ErrorOverMEVStatus = (MultiEditValueStatus)m_enumErrorOverMEVStatus;
+          gridVariableConstantSum.ErrorUnder = m_strConstSumErrorUnder;
+          gridVariableConstantSum.ErrorUnderMEVStatus = (MultiEditValueStatus)m_enumErrorUnderMEVStatus;
+          gridVariableConstantSum.InputBoxWidth = m_strConstSumInputBoxWidth;
+          gridVariableConstantSum.InputBoxWidthMEVStatus = (MultiEditValueStatus)m_enumConstSumInputBoxWidthMEVStatus;
+          Variable = gridVariableConstantSum;
           break;
 
         //Ranking Change
         case 4:
-          objRank = new GridVariableRanking();
-          objRank.CopyFrom(Variable);
+          gridVariableRanking = new GridVariableRanking();
+          gridVariableRanking.CopyFrom(Variable);
           if (m_bChangedRankType) {
-            objRank.RankTypeMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableRanking.RankTypeMEVStatus = MultiEditValueStatus.Modified;
             if (optRankNumeric.Checked) {
-              objRank.RankType = RankingQuestionInputType.NUMERIC;
+              gridVariableRanking.RankType = RankingQuestionInputType.NUMERIC;
             } else {
-              objRank.RankType = RankingQuestionInputType.COMBO;
+              gridVariableRanking.RankType = RankingQuestionInputType.COMBO;
             }
           }
           // List, randomization and default text belong only to combo ranking and are ignored for
           // numeric ranking.
           if (optRankComboBox.Checked) {
             if (m_bChangedRankList) {
-              objRank.ComboListMEVStatus = MultiEditValueStatus.Modified;
-              objRank.ComboList = m_strRankListName;
+              gridVariableRanking.ComboListMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableRanking.ComboList = m_strRankListName;
             }
             if (m_bChangedRankRandRespOpts) {
-              objRank.RandRespOptsMEVStatus = MultiEditValueStatus.Modified;
-              objRank.RandRespOpts = chkRankRandRespOpts.Checked;
+              gridVariableRanking.RandRespOptsMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableRanking.RandRespOpts = chkRankRandRespOpts.Checked;
             }
             if (m_bChangedRankDefaultText) {
-              objRank.ComboDefaultTextMEVStatus = MultiEditValueStatus.Modified;
-              objRank.ComboDefaultText = txtRankDefaultText.Text;
+              gridVariableRanking.ComboDefaultTextMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableRanking.ComboDefaultText = txtRankDefaultText.Text;
             }
           }
           if (m_bChangedRankRequireResponse) {
-            objRank.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
-            objRank.RequireResponse = chkRankRequire.Checked;
+            gridVariableRanking.RequireResponseMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableRanking.RequireResponse = chkRankRequire.Checked;
           }
           if (m_bChangedRankAllItems) {
-            objRank.RankAllItemsMEVStatus = MultiEditValueStatus.Modified;
+            gridVariableRanking.RankAllItemsMEVStatus = MultiEditValueStatus.Modified;
             // RankAllItems is stored from the all-items option alone, so some-items gives false.
-            objRank.RankAllItems = optRankAllItems.Checked;
+            gridVariableRanking.RankAllItems = optRankAllItems.Checked;
           }
           // Min and max item counts are saved only when ranking some items; ranking all items
           // leaves them as they were.
           if (optRankSomeItems.Checked) {
             if (m_bChangedMinRankNumItems) {
-              objRank.MinRankNumItemsMEVStatus = MultiEditValueStatus.Modified;
-              objRank.MinRankNumItems = txtMinRankNumItems.Text;
+              gridVariableRanking.MinRankNumItemsMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableRanking.MinRankNumItems = txtMinRankNumItems.Text;
             }
             if (m_bChangedMaxRankNumItems) {
-              objRank.MaxRankNumItemsMEVStatus = MultiEditValueStatus.Modified;
-              objRank.MaxRankNumItems = txtMaxRankNumItems.Text;
+              gridVariableRanking.MaxRankNumItemsMEVStatus = MultiEditValueStatus.Modified;
+              gridVariableRanking.MaxRankNumItems = txtMaxRankNumItems.Text;
             }
           }
-          Variable = objRank;
+          Variable = gridVariableRanking;
           break;
       }
 

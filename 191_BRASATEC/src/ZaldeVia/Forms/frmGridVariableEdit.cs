@@ -417,10 +417,10 @@ namespace BRASATEC.ZaldeVia.Forms
             
             // The count shown comes from the parent list rather than the list itself. When no
             // parent list is found, the box shows "0".
-            var theList = ListManager.GetParentListByName(m_strRankListName);
-			if (theList != null)
+            var parentList = ListManager.GetParentListByName(m_strRankListName);
+			if (parentList != null)
 			{
-                txtRankNumRespOpts.Text = theList.Count.ToString();
+                txtRankNumRespOpts.Text = parentList.Count.ToString();
 			}
 			else
 			{
@@ -432,7 +432,7 @@ namespace BRASATEC.ZaldeVia.Forms
 	
 		private void cmdSpecifyResponseOptions_Click(object sender, EventArgs e)
 		{
-			PredefinedList theList = null;
+			PredefinedList parentList = null;
 			using (frmResponseOpts frm = new frmResponseOpts())
 			{
 				
@@ -455,10 +455,10 @@ namespace BRASATEC.ZaldeVia.Forms
 			m_enumSelVarComboListType = ListManager.GetListByName(m_strComboListName).ListType;
 			m_enumSelVarComboListTypeMEVStatus = MultiEditValueStatus.Modified;
 			RefreshComboRandomization();
-            theList = ListManager.GetParentListByName(m_strComboListName);
+            parentList = ListManager.GetParentListByName(m_strComboListName);
 
-			if (theList != null)
-				txtNumResponseOptions.Text = theList.Count.ToString();
+			if (parentList != null)
+				txtNumResponseOptions.Text = parentList.Count.ToString();
 			else
                 txtNumResponseOptions.Text = "0";
 

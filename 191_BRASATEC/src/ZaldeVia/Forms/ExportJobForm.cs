@@ -245,16 +245,16 @@ namespace BRASATEC.ZaldeVia.Forms
                 // These categories assume the field name contains '_'. Without one, IndexOf
                 // returns -1 and Substring throws. The text before the first '_' becomes the
                 // question node, so "Q7_2" goes under Q7.
-                string strText1 = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
-                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", oInfo.Name.EndsWith("_other") ? "Other Specify" : "Constant Sum", strText1);
+                string constantSumQuestionName = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
+                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", oInfo.Name.EndsWith("_other") ? "Other Specify" : "Constant Sum", constantSumQuestionName);
                 continue;
               case EDataCategory.Enum.RANKING:
-                string strText2 = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
-                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", oInfo.Name.EndsWith("_other") ? "Other Specify" : "Ranking", strText2);
+                string rankingQuestionName = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
+                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", oInfo.Name.EndsWith("_other") ? "Other Specify" : "Ranking", rankingQuestionName);
                 continue;
               case EDataCategory.Enum.GRID:
-                string strText3 = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
-                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", oInfo.Name.EndsWith("_other") ? "Other Specify" : "Grid", strText3);
+                string gridQuestionName = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
+                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", oInfo.Name.EndsWith("_other") ? "Other Specify" : "Grid", gridQuestionName);
                 continue;
               case EDataCategory.Enum.FREE_FORMAT:
               case EDataCategory.Enum.FREE_FORMAT_COMBO_BOX:
@@ -263,8 +263,8 @@ namespace BRASATEC.ZaldeVia.Forms
               case EDataCategory.Enum.FREE_FORMAT_RADIO:
               case EDataCategory.Enum.FREE_FORMAT_TEXT:
               case EDataCategory.Enum.FREE_FORMAT_TEXTAREA:
-                string strText4 = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
-                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", "Free Format", strText4);
+                string freeFormatQuestionName = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
+                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", "Free Format", freeFormatQuestionName);
                 continue;
               case EDataCategory.Enum.CONSTRUCTED_LIST:
                 ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "Lists");
@@ -279,9 +279,9 @@ namespace BRASATEC.ZaldeVia.Forms
                 // Check-box fields nest two levels deep: the part before the first '_' and the
                 // part before the second '_'. For example, "Q4_1_3" goes under Q4 > Q4_1. The name
                 // needs at least two underscores, or Substring throws.
-                string strText5 = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_', oInfo.Name.IndexOf('_') + 1));
-                string strText6 = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
-                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", "Free Format", strText6, strText5);
+                string checkBoxVariableName = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_', oInfo.Name.IndexOf('_') + 1));
+                string checkBoxQuestionName = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
+                ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", "Free Format", checkBoxQuestionName, checkBoxVariableName);
                 continue;
               case EDataCategory.Enum.NUMERIC:
                 ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", "Numeric");
@@ -318,8 +318,8 @@ namespace BRASATEC.ZaldeVia.Forms
               case EDataCategory.Enum.SELECT:
                 if (oInfo.Name.IndexOf('_') != -1)
                 {
-                  string strText7 = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
-                  ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", oInfo.Name.EndsWith("_other") ? "Other Specify" : "Select", strText7);
+                  string selectQuestionName = oInfo.Name.Substring(0, oInfo.Name.IndexOf('_'));
+                  ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", oInfo.Name.EndsWith("_other") ? "Other Specify" : "Select", selectQuestionName);
                   continue;
                 }
                 ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "General Interviewing", "Select");
@@ -334,8 +334,8 @@ namespace BRASATEC.ZaldeVia.Forms
                 // four characters make IndexOf throw.
                 if (oInfo.Name.IndexOf('_', 4) != -1)
                 {
-                  string strText8 = oInfo.Name.Substring(0, oInfo.Name.LastIndexOf('_'));
-                  ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "System", strText8);
+                  string systemGroupName = oInfo.Name.Substring(0, oInfo.Name.LastIndexOf('_'));
+                  ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "System", systemGroupName);
                   continue;
                 }
                 ExportJobForm.BuildTreePath(oInfo, this.m_oCategoryTreeView, "System");
@@ -357,19 +357,19 @@ namespace BRASATEC.ZaldeVia.Forms
 
     private static void SetupConjointNode(DataInfo oInfo, IExerciseManager oMgr, string strSubNodeName, string strConjointText, TreeNode rootNode, string strConjointName = null)
     {
-      string strText = (string) null;
-      for (int index = 0; index < oMgr.Count; ++index)
+      string exerciseName = null;
+      for (int exerciseIndex = 0; exerciseIndex < oMgr.Count; ++exerciseIndex)
       {
-        if (oInfo.Name.StartsWith(oMgr.GetExercise(index).Name) || oInfo.Name.StartsWith("sys_" + strConjointText) && oInfo.Name.Contains(oMgr.GetExercise(index).Name))
+        if (oInfo.Name.StartsWith(oMgr.GetExercise(exerciseIndex).Name) || oInfo.Name.StartsWith("sys_" + strConjointText) && oInfo.Name.Contains(oMgr.GetExercise(exerciseIndex).Name))
         {
-          strText = oMgr.GetExercise(index).Name;
+          exerciseName = oMgr.GetExercise(exerciseIndex).Name;
           break;
         }
       }
       // The display name overrides the short code for the top node only, so MaxDiff fields go
       // under "MaxDiff Exercises" while the matching above still uses "sys_MXD".
-      string strText1 = strConjointName ?? strConjointText;
-      ExportJobForm.BuildTreePath(oInfo, rootNode, strText1 + " Exercises", strText, strText + " " + strSubNodeName);
+      string topNodeName = strConjointName ?? strConjointText;
+      ExportJobForm.BuildTreePath(oInfo, rootNode, topNodeName + " Exercises", exerciseName, exerciseName + " " + strSubNodeName);
     }
 
     /// <summary>
@@ -424,23 +424,23 @@ namespace BRASATEC.ZaldeVia.Forms
           return false;
         // The cast to GridQuestion relies on every owner with category GRID being a GridQuestion.
         GridQuestion owner = (GridQuestion) this.m_oDataInfo[f.ColumnName].Owner;
-        int num = 0;
+        int variableNumber = 0;
         // For a rows-direction grid, the variable number comes from the "_rN" part of the column
-        // name, and for columns it comes from "_cN". If neither direction applies, num stays 0 and
+        // name, and for columns it comes from "_cN". If neither direction applies, variableNumber stays 0 and
         // Variables[-1] throws. A name without the expected "_rN" or "_cN" part makes int.Parse
         // fail on an empty group.
         switch (owner.VariableDir)
         {
           case EGridDirection.Enum.ROWS:
-            num = int.Parse(Regex.Match(f.ColumnName, "_r(\\d+)", RegexOptions.Compiled).Groups[1].Value);
+            variableNumber = int.Parse(Regex.Match(f.ColumnName, "_r(\\d+)", RegexOptions.Compiled).Groups[1].Value);
             break;
           case EGridDirection.Enum.COLS:
-            num = int.Parse(Regex.Match(f.ColumnName, "_c(\\d+)", RegexOptions.Compiled).Groups[1].Value);
+            variableNumber = int.Parse(Regex.Match(f.ColumnName, "_c(\\d+)", RegexOptions.Compiled).Groups[1].Value);
             break;
         }
         // The grid's variable numbers in the column name are 1-based, so "Q3_r2_c1" on a rows grid
         // reads Variables[1].
-        return owner.Variables[num - 1].VariableType == EGridVariableType.Enum.OPEN_END;
+        return owner.Variables[variableNumber - 1].VariableType == EGridVariableType.Enum.OPEN_END;
       }
       return true;
     }
@@ -486,46 +486,46 @@ namespace BRASATEC.ZaldeVia.Forms
     /// </summary>
     private bool HasOpenEnd(QuestionManager oQuestMgr)
     {
-      bool flag = false;
-      for (int index1 = 0; index1 < oQuestMgr.Count && !flag && !this.m_bClosing; ++index1)
+      bool hasOpenEnd = false;
+      for (int questionIndex = 0; questionIndex < oQuestMgr.Count && !hasOpenEnd && !this.m_bClosing; ++questionIndex)
       {
-        switch (oQuestMgr[index1].QuestionType)
+        switch (oQuestMgr[questionIndex].QuestionType)
         {
           case EQuestionType.Enum.OPEN_END:
-            flag = true;
+            hasOpenEnd = true;
             break;
           case EQuestionType.Enum.FREE_FORMAT:
-            FreeFormatQuestion question1 = (FreeFormatQuestion) oQuestMgr[index1];
-            int index2 = 0;
-            while (index2 < question1.VariableCount && !flag && !this.m_bClosing)
+            FreeFormatQuestion freeFormatQuestion = (FreeFormatQuestion) oQuestMgr[questionIndex];
+            int freeFormatVariableIndex = 0;
+            while (freeFormatVariableIndex < freeFormatQuestion.VariableCount && !hasOpenEnd && !this.m_bClosing)
             {
-              switch (question1.GetVariable(index2).VariableType)
+              switch (freeFormatQuestion.GetVariable(freeFormatVariableIndex).VariableType)
               {
                 case EFreeFormatVariableType.Enum.TEXT:
                 case EFreeFormatVariableType.Enum.TEXTAREA:
-                  flag = true;
+                  hasOpenEnd = true;
                   break;
               }
-              ++index2;
+              ++freeFormatVariableIndex;
             }
             break;
           case EQuestionType.Enum.GRID:
-            GridQuestion gridQuestion = (GridQuestion) oQuestMgr[index1];
-            int num1 = 0;
-            while (num1 < gridQuestion.Variables.Count && !flag && !this.m_bClosing)
+            GridQuestion gridQuestion = (GridQuestion) oQuestMgr[questionIndex];
+            int gridVariableIndex = 0;
+            while (gridVariableIndex < gridQuestion.Variables.Count && !hasOpenEnd && !this.m_bClosing)
             {
-              switch (gridQuestion.Variables[num1].VariableType)
+              switch (gridQuestion.Variables[gridVariableIndex].VariableType)
               {
                 case EGridVariableType.Enum.OPEN_END:
-                  flag = true;
+                  hasOpenEnd = true;
                   break;
               }
-              ++num1;
+              ++gridVariableIndex;
             }
             break;
         }
       }
-      return flag;
+      return hasOpenEnd;
     }
 
     /// <summary>
@@ -538,25 +538,25 @@ namespace BRASATEC.ZaldeVia.Forms
       // The list manager is fetched by its listener name and cast directly, so a different
       // listener registered under "ListManager" fails here.
       ListManager listManager = (ListManager) GlobalVariablesSingleton.EventManager.GetListener("ListManager");
-      bool flag = false;
-      for (int index = 0; index < listManager.Count && !flag && !this.m_bClosing; ++index)
+      bool hasOtherSpecify = false;
+      for (int listIndex = 0; listIndex < listManager.Count && !hasOtherSpecify && !this.m_bClosing; ++listIndex)
       {
-        switch (listManager[index].ListType)
+        switch (listManager[listIndex].ListType)
         {
           case EListType.Enum.NORMAL:
-            flag = ((PredefinedList) listManager[index]).HasOtherSpecify;
+            hasOtherSpecify = ((PredefinedList) listManager[listIndex]).HasOtherSpecify;
             break;
           case EListType.Enum.CONSTRUCTED:
-            PredefinedList listByName = listManager.GetParentListByName(listManager[index].Name);
-            if (listByName != null)
+            PredefinedList parentList = listManager.GetParentListByName(listManager[listIndex].Name);
+            if (parentList != null)
             {
-              flag = listByName.HasOtherSpecify;
+              hasOtherSpecify = parentList.HasOtherSpecify;
               break;
             }
             break;
         }
       }
-      return flag;
+      return hasOtherSpecify;
     }
   }
 }

@@ -146,9 +146,9 @@ namespace BRASATEC.ZaldeVia.Forms
       // The radio button tags carry the CBC file type so the selected format can be read back from
       // whichever button is checked. These tags must be set after InitializeComponent, which
       // creates the buttons.
-      this.optCBCChoChs.Tag = (object) CbcExport.FileType.CHO_CHS;
-      this.optCBCDualCSV.Tag = (object) CbcExport.FileType.DUAL_CSV;
-      this.optCBCSingleCSV.Tag = (object) CbcExport.FileType.SINGLE_CSV;
+      this.optCBCChoChs.Tag = CbcExport.FileType.CHO_CHS;
+      this.optCBCDualCSV.Tag = CbcExport.FileType.DUAL_CSV;
+      this.optCBCSingleCSV.Tag = CbcExport.FileType.SINGLE_CSV;
     }
 
     /// <summary>
@@ -380,22 +380,22 @@ namespace BRASATEC.ZaldeVia.Forms
     /// </summary>
     private static void BuildTreePath(DataInfo oInfo, TreeNode rootNode, params string[] oTreePath)
     {
-      if (((IEnumerable<string>) oTreePath).Count<string>() == 0)
+      if (oTreePath.Count() == 0)
       {
         rootNode.Nodes.Add(new TextTreeNode()
         {
           Name = oInfo.Name,
           Text = oInfo.Name,
-          Tag = (object) oInfo.DBInfo
+          Tag = oInfo.DBInfo
         });
       }
       else
       {
-        TreeNode rootWithPath = rootNode.Nodes.Cast<TreeNode>().FirstOrDefault<TreeNode>((Func<TreeNode, bool>) (x => x.Text.Equals(oTreePath[0])));
+        TreeNode rootWithPath = rootNode.Nodes.Cast<TreeNode>().FirstOrDefault(x => x.Text.Equals(oTreePath[0]));
         // A new intermediate node's key is the MD5 of the parent key joined with its text. This
         // makes the key depend on the full path, so equal texts under different parents get
         // different keys.
-        ExportJobForm.BuildTreePath(oInfo, rootWithPath ?? rootNode.Nodes.Add(ExportJobForm.MD5HexDigest(rootNode.Name + oTreePath[0]), oTreePath[0]), ((IEnumerable<string>) oTreePath).Skip<string>(1).ToArray<string>());
+        ExportJobForm.BuildTreePath(oInfo, rootWithPath ?? rootNode.Nodes.Add(ExportJobForm.MD5HexDigest(rootNode.Name + oTreePath[0]), oTreePath[0]), oTreePath.Skip(1).ToArray());
       }
     }
 
@@ -405,7 +405,7 @@ namespace BRASATEC.ZaldeVia.Forms
     /// </summary>
     private static string MD5HexDigest(string strKey)
     {
-      return ((IEnumerable<byte>) MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(strKey))).Select<byte, string>((Func<byte, string>) (b => b.ToString("x2"))).Aggregate<string>((Func<string, string, string>) ((x, y) => x + y));
+      return MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(strKey)).Select(b => b.ToString("x2")).Aggregate((x, y) => x + y);
     }
 
     private bool IsOpenEnd(DataColumn f)

@@ -465,27 +465,27 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
           return true;
 
         case DataCategory.Grid:
-          GridQuestion q = (GridQuestion)this._dataInfo[f.ColumnName].Owner;
-          Int32        v = 0;
+          GridQuestion gridQuestion = (GridQuestion)this._dataInfo[f.ColumnName].Owner;
+          Int32        variableNumber = 0;
 
-          switch (q.VariableDir)
+          switch (gridQuestion.VariableDir)
           {
             case GridQuestionVariableDirection.Rows:
               // For row-oriented grids the variable number is the digits after "_r", as in
               // "Q5_r3_c2" giving 3. A name without "_r" digits makes Int32.Parse throw. The same
               // applies to "_c" for column-oriented grids below.
-              v = Int32.Parse(Regex.Match(f.ColumnName, "_r(\\d+)").Groups[1].Value);
+              variableNumber = Int32.Parse(Regex.Match(f.ColumnName, "_r(\\d+)").Groups[1].Value);
               break;
 
             case GridQuestionVariableDirection.Columns:
-              v = Int32.Parse(Regex.Match(f.ColumnName, "_c(\\d+)").Groups[1].Value);
+              variableNumber = Int32.Parse(Regex.Match(f.ColumnName, "_c(\\d+)").Groups[1].Value);
               break;
           }
 
           // The row or column number is 1-based and indexes Variables from zero, so "_r3" reads
-          // Variables[2]. When VariableDir is neither Rows nor Columns, v stays 0 and this index
+          // Variables[2]. When VariableDir is neither Rows nor Columns, variableNumber stays 0 and this index
           // is out of range.
-          return q.Variables[v - 1].VariableType == GridVariableInputType.OPEN_END;
+          return gridQuestion.Variables[variableNumber - 1].VariableType == GridVariableInputType.OPEN_END;
       }
 
       return false;
@@ -568,10 +568,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             hasOpenEnd = true;
             break;
           case QuestionType.FreeFormat:
-            FreeFormatQuestion ffq = (FreeFormatQuestion)this._lighthouseProject.QuestionManager[i];
-            for (int j = 0; j < ffq.VariableCount && !hasOpenEnd && !this._isClosing; j++)
+            FreeFormatQuestion freeFormatQuestion = (FreeFormatQuestion)this._lighthouseProject.QuestionManager[i];
+            for (int j = 0; j < freeFormatQuestion.VariableCount && !hasOpenEnd && !this._isClosing; j++)
             {
-              var type = ffq.GetVariable(j).VariableType;
+              var type = freeFormatQuestion.GetVariable(j).VariableType;
               // Only text-box and text-area free-format variables count as open-ended here.
               // IsOpenEnd likewise treats text boxes and text areas as open-ended.
               if (type == FreeFormatVariableInputType.TEXT || type == FreeFormatVariableInputType.TEXT_AREA)
@@ -579,10 +579,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             }
             break;
           case QuestionType.Grid:
-            GridQuestion gq = (GridQuestion)this._lighthouseProject.QuestionManager[i];
-            for (int j = 0; j < gq.Variables.Count && !hasOpenEnd && !this._isClosing; j++)
+            GridQuestion gridQuestion = (GridQuestion)this._lighthouseProject.QuestionManager[i];
+            for (int j = 0; j < gridQuestion.Variables.Count && !hasOpenEnd && !this._isClosing; j++)
             {
-              if (gq.Variables[j].VariableType == GridVariableInputType.OPEN_END)
+              if (gridQuestion.Variables[j].VariableType == GridVariableInputType.OPEN_END)
                 hasOpenEnd = true;
             }
             break;
@@ -608,8 +608,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
           case QListType.Constructed:
             // A constructed list reports the "other, specify" setting of its parent list. It is
             // left unchanged when there is no parent.
-            var pl = this._lighthouseProject.ListManager.GetParentListByNameOrDefault(this._lighthouseProject.ListManager[i].Name);
-            if (pl != null) hasOtherSpecify = pl.HasOtherSpecify;
+            var parentList = this._lighthouseProject.ListManager.GetParentListByNameOrDefault(this._lighthouseProject.ListManager[i].Name);
+            if (parentList != null) hasOtherSpecify = parentList.HasOtherSpecify;
             break;
         }
       }

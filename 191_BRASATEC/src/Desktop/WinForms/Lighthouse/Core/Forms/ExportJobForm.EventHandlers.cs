@@ -28,7 +28,7 @@ public partial class ExportJobForm
     {
         // Processing is asynchronous because there are interactions with Task. Progress must
         // execute on UI thread.
-        using var t = new TextProgressForm
+        using var progressForm = new TextProgressForm
         {
             Action = () =>
             {
@@ -39,11 +39,11 @@ public partial class ExportJobForm
                 {
                     // The callback gets only the IAsyncResult, so the original delegate is
                     // recovered from the AsyncResult to call EndInvoke on it.
-                    MethodInvoker c = (MethodInvoker)((AsyncResult)r).AsyncDelegate;
+                    MethodInvoker invoker = (MethodInvoker)((AsyncResult)r).AsyncDelegate;
 
                     try
                     {
-                        c.EndInvoke(r);
+                        invoker.EndInvoke(r);
                     }
                     catch (Exception ex)
                     {
@@ -64,7 +64,7 @@ public partial class ExportJobForm
             }
         };
 
-        LighthouseApplicationSingleton.Instance.DialogService.Show(t);
+        LighthouseApplicationSingleton.Instance.DialogService.Show(progressForm);
     }
 
     private void ExportJobForm_FormClosing(object sender, FormClosingEventArgs e)

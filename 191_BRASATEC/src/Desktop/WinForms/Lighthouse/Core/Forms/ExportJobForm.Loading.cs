@@ -89,8 +89,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // the same settings rows.
                 var item = mnuExportType.Items.Add(ExportJobType.MaxDiffCho.ToDetailsString(true));
                 item.Click += AddMaxDiffChoExport_Click;
-                var item2 = mnuExportType.Items.Add(ExportJobType.MaxDiffCsv.ToDetailsString(true));
-                item2.Click += AddMaxDiffCsvExport_Click;
+                var csvItem = mnuExportType.Items.Add(ExportJobType.MaxDiffCsv.ToDetailsString(true));
+                csvItem.Click += AddMaxDiffCsvExport_Click;
                 LoadConjointExportFields(_lighthouseProject.MaxDiffManager, cboMXDExercise, IsMXD);
             }
 

@@ -398,12 +398,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
       // Any list change invalidates the current design, so a new design ID is assigned.
       _exercise.DesignParams.NewDesignID();
-      var list = _listManager.FirstOrDefault(x => x.Name == newListName);
-      _setListLengthArgument = _exercise.GetSetListLengthArgument( list, _calvaVelManager );
+      var newList = _listManager.FirstOrDefault(x => x.Name == newListName);
+      _setListLengthArgument = _exercise.GetSetListLengthArgument( newList, _calvaVelManager );
       // Pregenerated is the default. A constructed list switches to on-the-fly generation only
       // when no set-list-length argument could be derived for it.
       _exercise.DesignParams.GenerationType = MaxDiffDesignGenerationType.Pregenerated;
-      if ( list != null && list.ListType == QListType.Constructed ) // Dynamic AKA constructed list.
+      if ( newList != null && newList.ListType == QListType.Constructed ) // Dynamic AKA constructed list.
       {
         if ( !_setListLengthArgument.HasValue )
         {
@@ -454,11 +454,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     private void ctlNumItems_Enter(object sender, EventArgs e)
     {
       ClearHelp();
-      var text = @"This shows the number of items in the exercise.";
-      text += NumberOfItemsControl.Enabled
+      var helpText = @"This shows the number of items in the exercise.";
+      helpText += NumberOfItemsControl.Enabled
                 ? @"  It must be equal to the number of items in the constructed list."
                 : @"  It is not editable, but is equal to the number of items in the item list.";
-      lblDesignHelp.Text = text;
+      lblDesignHelp.Text = helpText;
     }
 
     private void ShowDefaultHelp(object sender, EventArgs e)
@@ -510,7 +510,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
     private void ShowSetsPerRespondentHelp(object sender, EventArgs e)
     {
       ClearHelp();
-      var text = NumSetsHelpText;
+      var helpText = NumSetsHelpText;
       // A suggestion is added only when both counts are present and nonzero. The range runs from
       // RecommendedSets with 3 to RecommendedSets with 5, using the current number of items and
       // items per set.
@@ -519,11 +519,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
       {
         var numItems = NumberOfItems;
         var numItemsPerSet = ItemsPerSet;
-        text = string.Format("{0}\n\nBased on current settings for this exercise, the suggested number of questions is from {1} to {2}.",
-                             text,
+        helpText = string.Format("{0}\n\nBased on current settings for this exercise, the suggested number of questions is from {1} to {2}.",
+                             helpText,
                              RecommendedSets(3, numItems, numItemsPerSet), RecommendedSets(5, numItems, numItemsPerSet));
       }
-      lblDesignHelp.Text = text;
+      lblDesignHelp.Text = helpText;
     }
 
     private void ShowMaxSetsPerRespondentHelp(object sender, EventArgs e)

@@ -482,8 +482,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // The same SetListLength rule as in the generation combo. It is rechecked here
                 // because a constructed list can be chosen after the type was set.
-                var checkConstructedListHasValidSetListLengthStatement = _itemsQuestionListUserControl.List.ListType == QListType.Constructed && GenerationType == MaxDiffDesignGenerationType.Pregenerated && _setListLengthArgument == null;
-                if (checkConstructedListHasValidSetListLengthStatement)
+                var constructedListLacksSetListLength = _itemsQuestionListUserControl.List.ListType == QListType.Constructed && GenerationType == MaxDiffDesignGenerationType.Pregenerated && _setListLengthArgument == null;
+                if (constructedListLacksSetListLength)
                 {
                     _ = LighthouseApplicationSingleton.Instance.DialogService.Present(
                         "To generate the MaxDiff design before the survey, add \"SetListLength(x)\" on a new line at the end of the constructed list logic, where \"x\" is the number of items in the constructed list.",

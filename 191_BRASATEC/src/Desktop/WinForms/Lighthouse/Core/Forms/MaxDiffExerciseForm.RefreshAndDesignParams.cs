@@ -27,19 +27,19 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			{
 				bestWorstPictures[i].Item2.Visible = _questionStyleComboBox.SelectedIndex == i;
 			}
-			foreach (PictureBox item in bestOnlyPictures.Select(((string, PictureBox) t) => t.Item2))
+			foreach (PictureBox picture in bestOnlyPictures.Select(((string, PictureBox) t) => t.Item2))
 			{
-				item.Visible = false;
+				picture.Visible = false;
 			}
 			return;
 		}
-		for (int j = 0; j < bestOnlyPictures.Count; j++)
+		for (int i = 0; i < bestOnlyPictures.Count; i++)
 		{
-			bestOnlyPictures[j].Item2.Visible = _questionStyleComboBox.SelectedIndex == j;
+			bestOnlyPictures[i].Item2.Visible = _questionStyleComboBox.SelectedIndex == i;
 		}
-		foreach (PictureBox item2 in bestWorstPictures.Select(((string, PictureBox) t) => t.Item2))
+		foreach (PictureBox picture in bestWorstPictures.Select(((string, PictureBox) t) => t.Item2))
 		{
-			item2.Visible = false;
+			picture.Visible = false;
 		}
 	}
 
@@ -50,9 +50,9 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		_questionStyleComboBox.Items.Clear();
 		if (_askBestAndWorstRadioButton.Checked)
 		{
-			foreach (string item in bestWorstPictures.Select(((string, PictureBox) t) => t.Item1))
+			foreach (string label in bestWorstPictures.Select(((string, PictureBox) t) => t.Item1))
 			{
-				_questionStyleComboBox.Items.Add(item);
+				_questionStyleComboBox.Items.Add(label);
 			}
 			_questionStyleComboBox.SelectedIndex = 0;
 			// The worst background colour applies only when a worst answer is asked.
@@ -60,9 +60,9 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		}
 		else if (_askBestOnlyRadioButton.Checked)
 		{
-			foreach (string item2 in bestOnlyPictures.Select(((string, PictureBox) t) => t.Item1))
+			foreach (string label in bestOnlyPictures.Select(((string, PictureBox) t) => t.Item1))
 			{
-				_questionStyleComboBox.Items.Add(item2);
+				_questionStyleComboBox.Items.Add(label);
 			}
 			_questionStyleComboBox.SelectedIndex = 0;
 			_worstBgColorPickerView.Enabled = false;
@@ -79,7 +79,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		int? versions = GetVersionsControl(_previousIsPredefined, _previousGenerationType) is { } versionsControl ? Convert.ToInt32(versionsControl.Value) : null;
 		int? iterations = GetIterationsControl(_previousIsPredefined, _previousGenerationType) is { } iterationsControl ? Convert.ToInt32(iterationsControl.Value) : null;
 		int? seed = GetSeedControl(_previousIsPredefined, _previousGenerationType) is { } seedControl ? Convert.ToInt32(seedControl.Value) : null;
-		bool isChecked = GetAllowLackingConnectivityControl(_previousIsPredefined, _previousGenerationType).Checked;
+		bool allowLackingConnectivity = GetAllowLackingConnectivityControl(_previousIsPredefined, _previousGenerationType).Checked;
 		if (_itemsQuestionListUserControl.List is PredefinedList predefinedList)
 		{
 			NumberOfItems = predefinedList.Count;
@@ -129,7 +129,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		{
 			SetSeed(seed.Value);
 		}
-		AllowLackingConnectivity = isChecked;
+		AllowLackingConnectivity = allowLackingConnectivity;
 	}
 
 	private bool VerifyCanPreview()

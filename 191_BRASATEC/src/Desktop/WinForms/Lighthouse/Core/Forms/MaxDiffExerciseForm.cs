@@ -338,19 +338,19 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
         {
             // The upper bound for items per set defaults to the full item count. A set can never
             // show more items than exist.
-            var setCount = NumberOfItems;
+            var maxItemsPerSet = NumberOfItems;
             // For an on-the-fly constructed list, the bound is the parent list's count instead of
             // NumberOfItems. For example, with a parent of 12 items, items per set must lie
             // between 2 and 12.
             if (_itemsQuestionListUserControl.List is ConstructedList constructedList && cboConstructedDesignGenerated.SelectedIndex == OnTheFlyDesignIndex)
             {
                 //Verify against the min possible number of items in a constructed list.
-                setCount = _listManager.GetParentListByNameOrDefault(constructedList.Parent).Count;
+                maxItemsPerSet = _listManager.GetParentListByNameOrDefault(constructedList.Parent).Count;
             }
 
             // A set needs at least two items for a best/worst choice to mean anything, hence the
             // lower bound of 2.
-            if (!ItemsPerSetControl.VerifyBetween(ItemsPerSetLabel.Text, 2, setCount))
+            if (!ItemsPerSetControl.VerifyBetween(ItemsPerSetLabel.Text, 2, maxItemsPerSet))
             {
                 _tabControl.SelectedIndex = DesignTab;
                 ItemsPerSetControl.Focus();
@@ -440,10 +440,10 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
         // The same on-the-fly substitution as in VerifyItemsPerSet. Here it decides whether any
         // items are available at all.
         var minNumberOfItems = NumberOfItems;
-        if (_itemsQuestionListUserControl.List is ConstructedList construct1 && cboConstructedDesignGenerated.SelectedIndex == OnTheFlyDesignIndex)
+        if (_itemsQuestionListUserControl.List is ConstructedList constructedList && cboConstructedDesignGenerated.SelectedIndex == OnTheFlyDesignIndex)
         {
             //Verify against the min possible number of items in a constructed list.
-            minNumberOfItems = _listManager.GetParentListByNameOrDefault(construct1.Parent).Count;
+            minNumberOfItems = _listManager.GetParentListByNameOrDefault(constructedList.Parent).Count;
         }
 
         // Only zero is rejected here, even though the message asks for at least 3 items. Other

@@ -89,8 +89,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // box items. Any other index, including -1 with nothing selected, throws.
             get => cboConstructedDesignGenerated.SelectedIndex switch
             {
-                0 => MaxDiffDesignGenerationType.Pregenerated,
-                1 => MaxDiffDesignGenerationType.OnTheFly,
+                PregeneratedDesignIndex => MaxDiffDesignGenerationType.Pregenerated,
+                OnTheFlyDesignIndex => MaxDiffDesignGenerationType.OnTheFly,
                 _ => throw new InvalidOperationException($"Unknown design generation selected index {cboConstructedDesignGenerated.SelectedIndex}."),
             };
             set
@@ -99,8 +99,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 // throwing.
                 switch (value)
                 {
-                    case MaxDiffDesignGenerationType.Pregenerated: cboConstructedDesignGenerated.SelectedIndex = 0; break;
-                    case MaxDiffDesignGenerationType.OnTheFly: cboConstructedDesignGenerated.SelectedIndex = 1; break;
+                    case MaxDiffDesignGenerationType.Pregenerated: cboConstructedDesignGenerated.SelectedIndex = PregeneratedDesignIndex; break;
+                    case MaxDiffDesignGenerationType.OnTheFly: cboConstructedDesignGenerated.SelectedIndex = OnTheFlyDesignIndex; break;
                 }
             }
         }
@@ -282,15 +282,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         /// </summary>
         private MaxDiffDesignItemOrder ItemOrderSelectedIndexToItemOrder(int selectedIndex) => selectedIndex switch
         {
-            0 => MaxDiffDesignItemOrder.Random,
-            1 => MaxDiffDesignItemOrder.ListOrder,
+            RandomItemOrderIndex => MaxDiffDesignItemOrder.Random,
+            ListOrderItemSortIndex => MaxDiffDesignItemOrder.ListOrder,
             _ => throw new ArgumentOutOfRangeException($"Unknown item order selected index {selectedIndex}."),
         };
 
         private int ItemOrderToSelectedIndex(MaxDiffDesignItemOrder itemOrder) => itemOrder switch
         {
-            MaxDiffDesignItemOrder.Random => 0,
-            MaxDiffDesignItemOrder.ListOrder => 1,
+            MaxDiffDesignItemOrder.Random => RandomItemOrderIndex,
+            MaxDiffDesignItemOrder.ListOrder => ListOrderItemSortIndex,
             _ => throw new ArgumentOutOfRangeException($"Unknown item order {itemOrder}."),
         };
 

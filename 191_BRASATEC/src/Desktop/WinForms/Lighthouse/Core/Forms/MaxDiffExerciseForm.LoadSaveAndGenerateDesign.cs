@@ -311,10 +311,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             switch (designParams.GenerationType)
             {
                 case MaxDiffDesignGenerationType.Pregenerated:
-                    cboConstructedDesignGenerated.SelectedIndex = 0;
+                    cboConstructedDesignGenerated.SelectedIndex = PregeneratedDesignIndex;
                     break;
                 case MaxDiffDesignGenerationType.OnTheFly:
-                    cboConstructedDesignGenerated.SelectedIndex = 1;
+                    cboConstructedDesignGenerated.SelectedIndex = OnTheFlyDesignIndex;
                     break;
             }
             // Records the loaded type, so leaving Pregenerated later can ask before the existing
@@ -374,12 +374,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             // is requested on it.
             var helpPage = _tabControl.SelectedIndex switch
             {
-                0 => "maxdiff-question-and-label-text",
-                1 => "maxdiff-question-and-label-text",
-                2 => ItemsTabHelpId,
-                3 => FormatTabHelpId,
-                4 => DesignTabHelpId,
-                5 => SkipLogicTabHelpId,
+                QuestionTextTab => QuestionTextTabHelpId,
+                MaxDiffTextTab => MaxDiffTextTabHelpId,
+                ItemsTab => ItemsTabHelpId,
+                FormatTab => FormatTabHelpId,
+                DesignTab => DesignTabHelpId,
+                SkipLogicTab => SkipLogicTabHelpId,
                 _ => throw new NotImplementedException("unknown tab"),
             };
 
@@ -389,7 +389,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
         private void tabSettings_SelectedIndexChanged(object? sender, EventArgs e)
         {
-            if (_tabControl.SelectedIndex == 4)
+            if (_tabControl.SelectedIndex == DesignTab)
             {
                 // we need to refresh the design tab since the header2 text might have been edited
                 RefreshDesignTab();
@@ -406,7 +406,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 switch (cboConstructedDesignGenerated.SelectedIndex)
                 {
-                    case 0:
+                    case PregeneratedDesignIndex:
                         if (_setListLengthArgument == null)
                         {
                             _ = LighthouseApplicationSingleton.Instance.DialogService.Present(
@@ -417,7 +417,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             // Pregenerated needs SetListLength, so the combo reverts to
                             // on-the-fly. This re-enters the handler, where case 1 sets OnTheFly.
                             // The return skips the refresh that the re-entry already did.
-                            cboConstructedDesignGenerated.SelectedIndex = 1;
+                            cboConstructedDesignGenerated.SelectedIndex = OnTheFlyDesignIndex;
                             return;
                         }
                         else
@@ -425,7 +425,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                             _exercise.DesignParams.GenerationType = MaxDiffDesignGenerationType.Pregenerated;
                         }
                         break;
-                    case 1:
+                    case OnTheFlyDesignIndex:
                         {
                             bool DeleteDesignFileIfComingFromPregeneratedAndExists()
                             {
@@ -436,7 +436,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 {
                                     if (!_exercise.AllowInvalidateDesignFile())
                                     {
-                                        cboConstructedDesignGenerated.SelectedIndex = 0;
+                                        cboConstructedDesignGenerated.SelectedIndex = PregeneratedDesignIndex;
                                         return false;
                                     }
                                 }

@@ -139,14 +139,14 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			// Fewer than three items is rejected before any set-size check runs.
 			if (predefinedList.Count < 3)
 			{
-				_tabControl.SelectedIndex = 2;
+				_tabControl.SelectedIndex = ItemsTab;
 				LighthouseApplicationSingleton.Instance.DialogService.Present($"Not enough items have been specified.  Please enter a minimum of {3} items.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				_itemsQuestionListUserControl.Focus();
 				return false;
 			}
 			if (!ItemsPerSetControl.VerifyGreaterThanOrEqual(ItemsPerSetLabel.Text, 2.0))
 			{
-				_tabControl.SelectedIndex = 4;
+				_tabControl.SelectedIndex = DesignTab;
 				ItemsPerSetControl.Focus();
 				return false;
 			}
@@ -154,13 +154,13 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			if (ItemsPerSet > NumberOfItems)
 			{
 				LighthouseApplicationSingleton.Instance.DialogService.Present("The value for \"" + ItemsPerSetLabel.Text + "\" must be less than or equal to the value for \"" + lblPredefinedNumItems.Text + "\".", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
-				_tabControl.SelectedIndex = 4;
+				_tabControl.SelectedIndex = DesignTab;
 				ItemsPerSetControl.Focus();
 				return false;
 			}
 			if (!SetsControl.VerifyGreaterThanOrEqual(SetsLabel.Text, 1.0))
 			{
-				_tabControl.SelectedIndex = 4;
+				_tabControl.SelectedIndex = DesignTab;
 				SetsControl.Focus();
 				return false;
 			}
@@ -171,14 +171,14 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			if (parentList == null)
 			{
 				LighthouseApplicationSingleton.Instance.DialogService.Present("The parent list is currently undefined.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
-				_tabControl.SelectedIndex = 2;
+				_tabControl.SelectedIndex = ItemsTab;
 				NumberOfItemsControl.Focus();
 				return false;
 			}
 
 			// Index 0 of the design selector is checked only when SetListLength is given; a null
 			// argument compares false and passes.
-			if (cboConstructedDesignGenerated.SelectedIndex == 0 && _setListLengthArgument > parentList.Count)
+			if (cboConstructedDesignGenerated.SelectedIndex == PregeneratedDesignIndex && _setListLengthArgument > parentList.Count)
 			{
 				LighthouseApplicationSingleton.Instance.DialogService.Present("The constructed list's SetListLength argument is greater than the number of items in the predefined list.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				return false;
@@ -284,7 +284,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		ClearHelp();
 		// Predefined lists and any design selector choice other than index 1 show the fixed help
 		// text; index 1 with a constructed list shows the dynamic help panel instead.
-		if (_itemsQuestionListUserControl.List.ListType == QListType.Predefined || cboConstructedDesignGenerated.SelectedIndex != 1)
+		if (_itemsQuestionListUserControl.List.ListType == QListType.Predefined || cboConstructedDesignGenerated.SelectedIndex != OnTheFlyDesignIndex)
 		{
 			lblDesignHelp.Text = DefaultHelpText;
 			return;

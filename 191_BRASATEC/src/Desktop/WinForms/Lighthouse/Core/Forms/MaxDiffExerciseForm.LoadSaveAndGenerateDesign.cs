@@ -147,8 +147,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         {
             try
             {
-                ILighthouseProject projectToShow;
-                projectToShow = _lighthouseProject.GetCloneWithOnlyExercise(_exercise, true);
+                ILighthouseProject projectToShow = _lighthouseProject.GetCloneWithOnlyExercise(_exercise, true);
 
                 // The grid question is looked up by the exercise name plus "_" in the full
                 // project, because the clone holds only the exercise. A copy is added so the
@@ -507,11 +506,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 var cloneProject = _lighthouseProject.GetCloneWithOnlyExercise(_exercise, false);
                 ((ISupportSurveyPreviewMode)cloneProject).PrepareForPreview(null);
 
-                var designProject = cloneProject;
                 // A default token cannot be cancelled, so verification runs to completion. It is
                 // replaced below by the progress form's token.
                 var designCancellationToken = new CancellationToken();
-                var studyVerifyResult = designProject.StudyVerify(null, designCancellationToken);
+                var studyVerifyResult = cloneProject.StudyVerify(null, designCancellationToken);
                 // Warnings alone also open the list. The second Initialize argument is true only
                 // when there are no errors, and a false dialog result stops generation.
                 if (studyVerifyResult.GetErrorCount() > 0 ||
@@ -526,7 +524,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                     }
                 }
 
-                DesignFileInfo designFileInfo = _exercise.GetDesignFileInfo(_listManager, designProject.QuestionManager, _calvaVelManager);
+                DesignFileInfo designFileInfo = _exercise.GetDesignFileInfo(_listManager, cloneProject.QuestionManager, _calvaVelManager);
 
                 var isLicensed = LighthouseApplicationSingleton.Instance.LicenseManager.IsProductLicensed(LicenseManager.ProductCode.MaxDiff);
                 // Without a MaxDiff licence, a preview design is built with one version, and the

@@ -25,9 +25,9 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		{
 			for (int i = 0; i < bestWorstPictures.Count; i++)
 			{
-				bestWorstPictures[i].Item2.Visible = _questionStyleComboBox.SelectedIndex == i;
+				bestWorstPictures[i].image.Visible = _questionStyleComboBox.SelectedIndex == i;
 			}
-			foreach (PictureBox picture in bestOnlyPictures.Select(((string, PictureBox) t) => t.Item2))
+			foreach (PictureBox picture in bestOnlyPictures.Select(t => t.image))
 			{
 				picture.Visible = false;
 			}
@@ -35,9 +35,9 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		}
 		for (int i = 0; i < bestOnlyPictures.Count; i++)
 		{
-			bestOnlyPictures[i].Item2.Visible = _questionStyleComboBox.SelectedIndex == i;
+			bestOnlyPictures[i].image.Visible = _questionStyleComboBox.SelectedIndex == i;
 		}
-		foreach (PictureBox picture in bestWorstPictures.Select(((string, PictureBox) t) => t.Item2))
+		foreach (PictureBox picture in bestWorstPictures.Select(t => t.image))
 		{
 			picture.Visible = false;
 		}
@@ -50,7 +50,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		_questionStyleComboBox.Items.Clear();
 		if (_askBestAndWorstRadioButton.Checked)
 		{
-			foreach (string label in bestWorstPictures.Select(((string, PictureBox) t) => t.Item1))
+			foreach (string label in bestWorstPictures.Select(t => t.label))
 			{
 				_questionStyleComboBox.Items.Add(label);
 			}
@@ -60,7 +60,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 		}
 		else if (_askBestOnlyRadioButton.Checked)
 		{
-			foreach (string label in bestOnlyPictures.Select(((string, PictureBox) t) => t.Item1))
+			foreach (string label in bestOnlyPictures.Select(t => t.label))
 			{
 				_questionStyleComboBox.Items.Add(label);
 			}
@@ -140,7 +140,7 @@ public partial class MaxDiffExerciseForm : Form, IPreviewableForm
 			if (predefinedList.Count < 3)
 			{
 				_tabControl.SelectedIndex = ItemsTab;
-				LighthouseApplicationSingleton.Instance.DialogService.Present($"Not enough items have been specified.  Please enter a minimum of {3} items.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
+				LighthouseApplicationSingleton.Instance.DialogService.Present("Not enough items have been specified.  Please enter a minimum of 3 items.", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.Warning);
 				_itemsQuestionListUserControl.Focus();
 				return false;
 			}

@@ -31,17 +31,17 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             string name = args.Value<string>("name");
             // The rows and columns are named lists derived deterministically from the question
             // name - never accepted as input.
-            string rowList = name + "Rows";
-            string columnList = name + "Cols";
+            string rowListName = name + "Rows";
+            string columnListName = name + "Cols";
             // The derived list names are checked as well as the question name, because "Rows" and
             // "Cols" lists could collide with existing lists even when the question name is free.
-            string error = ValidateNewName(name, NameType.Question) ?? ValidateDerivedListNames(name, rowList, columnList);
+            string error = ValidateNewName(name, NameType.Question) ?? ValidateDerivedListNames(name, rowListName, columnListName);
             if (error != null)
             {
                 return error;
             }
-            PredefinedQListImportModel rowListModel = BuildList(rowList, args["rowItems"]);
-            PredefinedQListImportModel columnListModel = BuildList(columnList, args["columnItems"]);
+            PredefinedQListImportModel rowListModel = BuildList(rowListName, args["rowItems"]);
+            PredefinedQListImportModel columnListModel = BuildList(columnListName, args["columnItems"]);
             // TryParse's result is ignored, so an unrecognised type or direction string falls back
             // to the enum's default value rather than producing an error.
             Enum.TryParse(args.Value<string>("type") ?? "RadioButton", true, out GridQuestionInputTypeImportModel inputType);
@@ -80,21 +80,21 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
         private string ExecuteAddSemanticDifferentialQuestion(JObject args)
         {
             string name = args.Value<string>("name");
-            string leftList = name + "Left";
-            string rightList = name + "Right";
-            string scaleList = args["scaleItems"] != null ? name + "Scale" : null;
-            var derivedListNames = new List<string> { leftList, rightList };
-            if (scaleList != null)
+            string leftListName = name + "Left";
+            string rightListName = name + "Right";
+            string scaleListName = args["scaleItems"] != null ? name + "Scale" : null;
+            var derivedListNames = new List<string> { leftListName, rightListName };
+            if (scaleListName != null)
             {
-                derivedListNames.Add(scaleList);
+                derivedListNames.Add(scaleListName);
             }
             string error = ValidateNewName(name, NameType.Question) ?? ValidateDerivedListNames(name, derivedListNames.ToArray());
             if (error != null)
             {
                 return error;
             }
-            PredefinedQListImportModel leftListModel = BuildList(leftList, args["leftSideItems"]);
-            PredefinedQListImportModel rightListModel = BuildList(rightList, args["rightSideItems"]);
+            PredefinedQListImportModel leftListModel = BuildList(leftListName, args["leftSideItems"]);
+            PredefinedQListImportModel rightListModel = BuildList(rightListName, args["rightSideItems"]);
             var listModels = new List<QListImportModel> { leftListModel, rightListModel };
             Enum.TryParse(args.Value<string>("type") ?? "Slider", true, out SemanticDifferentialQuestionInputTypeImportModel inputType);
             // randomizeColumns is parsed as an enum name, not a bool, and defaults to "None". An
@@ -108,8 +108,8 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                 QuestionText = "",
                 Footer = "",
                 Type = inputType,
-                LeftSideList = new QListImportModel { Name = leftList },
-                RightSideList = new QListImportModel { Name = rightList },
+                LeftSideList = new QListImportModel { Name = leftListName },
+                RightSideList = new QListImportModel { Name = rightListName },
                 Left = args.Value<int?>("left"),
                 Right = args.Value<int?>("right"),
                 RandomizeRows = args.Value<bool?>("randomizeRows") ?? false,
@@ -119,11 +119,11 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             };
             // The scale list is built after the question object so it is added only when
             // requested. It still reaches RunImport in the same call as the left and right lists.
-            if (scaleList != null)
+            if (scaleListName != null)
             {
-                PredefinedQListImportModel scaleListModel = BuildList(scaleList, args["scaleItems"]);
+                PredefinedQListImportModel scaleListModel = BuildList(scaleListName, args["scaleItems"]);
                 listModels.Add(scaleListModel);
-                question.ScaleList = new QListImportModel { Name = scaleList };
+                question.ScaleList = new QListImportModel { Name = scaleListName };
             }
             RunImport(listModels.ToArray(), new SurveyItemImportModel[] { question }, args.Value<int?>("insertAt"));
             // The reported row count comes from the left list only; the right list's length is not
@@ -299,17 +299,17 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                     return "Several hosted surveys came from this project; pass surveyName to pick one:\n"
                         + string.Join("\n", linked.Select(survey => $"- {survey.HostedSurveyName} ({survey.Status})"));
                 }
-                HostedSurveyListItemModel survey0 = linked[0];
+                HostedSurveyListItemModel hostedSurvey = linked[0];
 
-                if (survey0.Status == HostedSurveyDeploymentStatus.DeployFailed)
+                if (hostedSurvey.Status == HostedSurveyDeploymentStatus.DeployFailed)
                 {
-                    return "Hosted survey '" + survey0.HostedSurveyName + "' failed to deploy and cannot take an upload. Delete it and publish the project again.";
+                    return "Hosted survey '" + hostedSurvey.HostedSurveyName + "' failed to deploy and cannot take an upload. Delete it and publish the project again.";
                 }
                 // Uploads are accepted only in NotDeployed or Live. Failed has its own message
                 // above; any other status is treated as a deployment still in progress.
-                if (survey0.Status != HostedSurveyDeploymentStatus.NotDeployed && survey0.Status != HostedSurveyDeploymentStatus.Live)
+                if (hostedSurvey.Status != HostedSurveyDeploymentStatus.NotDeployed && hostedSurvey.Status != HostedSurveyDeploymentStatus.Live)
                 {
-                    return $"Hosted survey '{survey0.HostedSurveyName}' is currently {survey0.Status}; uploading is only possible while it is NotDeployed or Live. Try again once the current deployment finishes.";
+                    return $"Hosted survey '{hostedSurvey.HostedSurveyName}' is currently {hostedSurvey.Status}; uploading is only possible while it is NotDeployed or Live. Try again once the current deployment finishes.";
                 }
 
                 IHostedSurveyPackager packager = _hostedSurveyPackager ?? new HostedSurveyPackager();
@@ -318,17 +318,17 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                 using (HostedSurveyPackage package = packager.CreateAsync(_project).GetAwaiter().GetResult())
                 using (Stream contents = package.OpenRead())
                 {
-                    client.UploadAsync(survey0.Id, contents, package.FileName).GetAwaiter().GetResult();
+                    client.UploadAsync(hostedSurvey.Id, contents, package.FileName).GetAwaiter().GetResult();
                     // The message is chosen from the status read before the upload; the status is
                     // not queried again afterwards.
-                    string deployment = survey0.Status == HostedSurveyDeploymentStatus.NotDeployed
+                    string deployment = hostedSurvey.Status == HostedSurveyDeploymentStatus.NotDeployed
                         ? "The survey goes live once the server finishes deploying."
                         : "The survey stays live and is now serving the new files.";
                     // Integer division rounds the size down, so a package under 1024 bytes reports
                     // 0 KB.
-                    return $"Uploaded {package.SizeInBytes / 1024} KB to hosted survey '{survey0.HostedSurveyName}'. {deployment}\n"
-                        + "Respondent link: " + HostedSurveyUrls.RespondentUrl(survey0.Id) + "\n"
-                        + "Test link: " + HostedSurveyUrls.TestUrl(survey0.Id, _project.GetProjectLabel(), _project.ProjectId);
+                    return $"Uploaded {package.SizeInBytes / 1024} KB to hosted survey '{hostedSurvey.HostedSurveyName}'. {deployment}\n"
+                        + "Respondent link: " + HostedSurveyUrls.RespondentUrl(hostedSurvey.Id) + "\n"
+                        + "Test link: " + HostedSurveyUrls.TestUrl(hostedSurvey.Id, _project.GetProjectLabel(), _project.ProjectId);
                 }
             }
             catch (HostedSurveysApiException ex)

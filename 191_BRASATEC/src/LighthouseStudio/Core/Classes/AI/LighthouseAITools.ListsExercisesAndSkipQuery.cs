@@ -81,13 +81,13 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                 : list.Count;
 
             int count = 0;
-            foreach (var jItem in items)
+            foreach (var itemToken in items)
             {
                 var item = new ListItem
                 {
-                    DisplayText = jItem.Value<string>("text") ?? "",
-                    IsRespondentSpecify = jItem.Value<bool?>("otherSpecify") ?? false,
-                    IsExclusive = jItem.Value<bool?>("exclusive") ?? false
+                    DisplayText = itemToken.Value<string>("text") ?? "",
+                    IsRespondentSpecify = itemToken.Value<bool?>("otherSpecify") ?? false,
+                    IsExclusive = itemToken.Value<bool?>("exclusive") ?? false
                 };
                 // Each new item goes after the one inserted before it, so the items keep their
                 // given order. Inserting three items at 1 puts them at 1, 2 and 3.
@@ -201,12 +201,12 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             string parentListName = args.Value<string>("parentListName");
             string script = args.Value<string>("script") ?? "";
 
-            var constructed = new ConstructedList(name)
+            var constructedList = new ConstructedList(name)
             {
                 Parent = parentListName,
                 Script = script
             };
-            _project.ListManager.Add(constructed);
+            _project.ListManager.Add(constructedList);
             _project.NameManager.TryAdd(name, NameType.List, out _, true);
 
             return $"Added constructed list '{name}' with parent '{parentListName}'.";
@@ -283,33 +283,33 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             string exerciseType = args.Value<string>("exerciseType")?.ToUpperInvariant() ?? "";
 
             var attributes = new Dictionary<string, string[]>();
-            if (args["attributes"] is JObject jAttributes)
+            if (args["attributes"] is JObject attributesObject)
             {
-                foreach (var prop in jAttributes)
+                foreach (var attribute in attributesObject)
                 {
                     // An attribute whose value is null gets an empty level array. A repeated key
                     // would overwrite the earlier one, but JSON object keys arrive here already
                     // unique.
-                    attributes[prop.Key] = prop.Value?.Select(v => v.Value<string>())?.ToArray() ?? new string[0];
+                    attributes[attribute.Key] = attribute.Value?.Select(v => v.Value<string>())?.ToArray() ?? new string[0];
                 }
             }
 
             // Only ACBC exercises create lists named after the exercise and its attributes, so
             // only they are checked here. The check runs before any import so that a clash leaves
             // the project unchanged.
-            if (exerciseType == "ACBC" && !TryValidateConjointListNames(name, attributes.Keys, out var predicted))
+            if (exerciseType == "ACBC" && !TryValidateConjointListNames(name, attributes.Keys, out var listNameErrors))
             {
                 // A single problem is returned as it stands. Several problems are joined as a
                 // bulleted list under a count.
-                if (predicted.Count == 1) return predicted[0];
+                if (listNameErrors.Count == 1) return listNameErrors[0];
 
-                return $"'{name}' cannot be added; {predicted.Count} of its list names are not usable:"
+                return $"'{name}' cannot be added; {listNameErrors.Count} of its list names are not usable:"
                     + Environment.NewLine
-                    + string.Join(Environment.NewLine, predicted.Select(e => "- " + e));
+                    + string.Join(Environment.NewLine, listNameErrors.Select(e => "- " + e));
             }
 
             ProjectImportModel model;
-            string success;
+            string successMessage;
             switch (exerciseType)
             {
                 case "ACA":
@@ -331,7 +331,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                         CvaExercises = new CvaExerciseImportModel[0],
                         MaxDiffExercises = new MaxDiffExerciseImportModel[0],
                     };
-                    success = $"Added ACA exercise '{name}' with {attributes.Count} attributes.";
+                    successMessage = $"Added ACA exercise '{name}' with {attributes.Count} attributes.";
                     break;
 
                 case "ACBC":
@@ -346,7 +346,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                         CvaExercises = new CvaExerciseImportModel[0],
                         MaxDiffExercises = new MaxDiffExerciseImportModel[0],
                     };
-                    success = $"Added ACBC exercise '{name}' with {attributes.Count} attributes.";
+                    successMessage = $"Added ACBC exercise '{name}' with {attributes.Count} attributes.";
                     break;
 
                 case "CBC":
@@ -367,7 +367,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                         CvaExercises = new CvaExerciseImportModel[0],
                         MaxDiffExercises = new MaxDiffExerciseImportModel[0],
                     };
-                    success = $"Added CBC exercise '{name}' with {attributes.Count} attributes, "
+                    successMessage = $"Added CBC exercise '{name}' with {attributes.Count} attributes, "
                         + $"{cbc.ConceptsPerTask} concepts per task.";
                     break;
 
@@ -389,7 +389,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                         CvaExercises = new[] { cva },
                         MaxDiffExercises = new MaxDiffExerciseImportModel[0],
                     };
-                    success = $"Added CVA exercise '{name}' with {attributes.Count} attributes.";
+                    successMessage = $"Added CVA exercise '{name}' with {attributes.Count} attributes.";
                     break;
 
                 default:
@@ -398,17 +398,17 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 
             // The exercise name is registered only after the import. If Import throws, no registry
             // entry is left behind for an exercise that does not exist.
-            var result = ModelImporter_Schema_v1.Import(_project, model);
+            var importVerification = ModelImporter_Schema_v1.Import(_project, model);
             _project.NameManager.TryAdd(name, NameType.Exercise, out _, true);
 
             if (exerciseType == "ACBC")
             {
                 // The names are recomputed the same way the pre-check predicted them, so the
                 // message reports the lists the import produced for each attribute.
-                success += " Lists created: "
+                successMessage += " Lists created: "
                     + string.Join(", ", ConjointImportNames.AllListNames(name, attributes.Keys)) + ".";
             }
-            return success + DescribeVerification(result);
+            return successMessage + DescribeVerification(importVerification);
         }
 
         string ExecuteAddMaxDiffExercise(JObject args)
@@ -470,36 +470,36 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 
             // Each kind has its own manager, so the type picks which collection to search. An
             // unknown type returns before the name registry is touched.
-            string found;
+            string foundName;
             switch (exerciseType)
             {
                 case "ACA":
-                    found = _project.AcaManager.Cast<AcaExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
-                    if (found != null) _project.AcaManager.RemoveByName(found);
+                    foundName = _project.AcaManager.Cast<AcaExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (foundName != null) _project.AcaManager.RemoveByName(foundName);
                     break;
                 case "ACBC":
-                    found = _project.AcbcManager.Cast<AcbcExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
-                    if (found != null) _project.AcbcManager.RemoveByName(found);
+                    foundName = _project.AcbcManager.Cast<AcbcExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (foundName != null) _project.AcbcManager.RemoveByName(foundName);
                     break;
                 case "CBC":
-                    found = _project.CbcManager.Cast<CbcExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
-                    if (found != null) _project.CbcManager.RemoveByName(found);
+                    foundName = _project.CbcManager.Cast<CbcExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (foundName != null) _project.CbcManager.RemoveByName(foundName);
                     break;
                 case "CVA":
-                    found = _project.CvaManager.Cast<CvaExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
-                    if (found != null) _project.CvaManager.RemoveByName(found);
+                    foundName = _project.CvaManager.Cast<CvaExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (foundName != null) _project.CvaManager.RemoveByName(foundName);
                     break;
                 case "MAXDIFF":
-                    found = _project.MaxDiffManager.Cast<MaxDiffExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
-                    if (found != null) _project.MaxDiffManager.RemoveByName(found);
+                    foundName = _project.MaxDiffManager.Cast<MaxDiffExercise>().FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase))?.Name;
+                    if (foundName != null) _project.MaxDiffManager.RemoveByName(foundName);
                     break;
                 default:
                     return $"Unknown exercise type: {exerciseType}. Use ACA, ACBC, CBC, CVA, or MaxDiff.";
             }
 
             // The name is released only when an exercise of that type with that name was removed.
-            if (found == null) return $"{exerciseType} exercise '{name}' not found.";
-            _project.NameManager.Remove(found);
+            if (foundName == null) return $"{exerciseType} exercise '{name}' not found.";
+            _project.NameManager.Remove(foundName);
             return $"Deleted {exerciseType} exercise '{name}'.";
         }
 

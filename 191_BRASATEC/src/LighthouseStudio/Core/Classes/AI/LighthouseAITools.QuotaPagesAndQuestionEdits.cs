@@ -30,7 +30,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             // An unrecognised or missing dataType falls back to the given default: Integer for
             // radio and combo, Text for hidden.
             LegacyDataType ParseDataType(LegacyDataType fallback) =>
-                Enum.TryParse<LegacyDataType>(token.Value<string>("dataType"), true, out var dt) ? dt : fallback;
+                Enum.TryParse<LegacyDataType>(token.Value<string>("dataType"), true, out var parsedDataType) ? parsedDataType : fallback;
 
             // The type is matched case-insensitively. An unknown type returns null and sets error.
             switch (type.ToLowerInvariant())
@@ -533,15 +533,15 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
         private string ExecuteDeleteQuestion(JObject args)
         {
             var name = args.Value<string>("name");
-            var result = FindQuestion(name);
-            if (result == null)
+            var question = FindQuestion(name);
+            if (question == null)
             {
                 return $"Question '{name}' not found.";
             }
 
             // The name is freed along with the question, so a later add can reuse it.
-            _project.NameManager.Remove(result.Name);
-            _project.QuestionManager.Remove(result);
+            _project.NameManager.Remove(question.Name);
+            _project.QuestionManager.Remove(question);
             return $"Deleted question '{name}'.";
         }
 

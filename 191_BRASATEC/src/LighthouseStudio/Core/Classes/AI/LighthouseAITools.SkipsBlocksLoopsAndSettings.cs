@@ -44,8 +44,8 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
 
             // Only "PreSkip" (case ignored) selects a pre-skip. Any other text, including a
             // misspelling, quietly becomes a post-skip rather than being rejected.
-            string skipTypeStr = args.Value<string>("skipType") ?? "PostSkip";
-            SkipType skipType = skipTypeStr.Equals("PreSkip", StringComparison.OrdinalIgnoreCase)
+            string skipTypeText = args.Value<string>("skipType") ?? "PostSkip";
+            SkipType skipType = skipTypeText.Equals("PreSkip", StringComparison.OrdinalIgnoreCase)
                 ? SkipType.PRE_SKIP
                 : SkipType.POST_SKIP;
 
@@ -154,8 +154,8 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                 sb.AppendLine($"[{i}] Randomize: {block.Randomize}, ConstructedList: {(string.IsNullOrEmpty(block.ConstructedList) ? "(none)" : block.ConstructedList)}, Blocks: {block.Blocks.Count}");
                 for (int j = 0; j < block.Blocks.Count; j++)
                 {
-                    RandomSequence seq = block.Blocks[j];
-                    sb.AppendLine($"    Block {j}: {seq.Question1} -> {seq.Question2}");
+                    RandomSequence sequence = block.Blocks[j];
+                    sb.AppendLine($"    Block {j}: {sequence.Question1} -> {sequence.Question2}");
                 }
             }
 
@@ -377,9 +377,9 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             }
             else
             {
-                foreach (System.Collections.Generic.KeyValuePair<string, string> kvp in settings.SecuritySettings)
+                foreach (System.Collections.Generic.KeyValuePair<string, string> setting in settings.SecuritySettings)
                 {
-                    sb.AppendLine($"{kvp.Key}: {kvp.Value}");
+                    sb.AppendLine($"{setting.Key}: {setting.Value}");
                 }
             }
 
@@ -486,8 +486,8 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             }
 
             // Security: copy every key of a passed "securitySettings" object.
-            JObject securityObj = args["securitySettings"] as JObject;
-            if (securityObj != null)
+            JObject securityArgs = args["securitySettings"] as JObject;
+            if (securityArgs != null)
             {
                 // This merges rather than replaces. Keys not passed keep their values, and passed
                 // keys overwrite any existing entry.
@@ -496,14 +496,14 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                     settings.SecuritySettings = new System.Collections.Generic.Dictionary<string, string>();
                 }
 
-                foreach (JProperty prop in securityObj.Properties())
+                foreach (JProperty setting in securityArgs.Properties())
                 {
                     // Every JSON value is stored in its text form. A JSON null becomes an empty
                     // string in practice, because a null token's ToString is empty.
-                    settings.SecuritySettings[prop.Name] = prop.Value?.ToString() ?? string.Empty;
+                    settings.SecuritySettings[setting.Name] = setting.Value?.ToString() ?? string.Empty;
                 }
                 // Only the number of keys is reported, not their names or values.
-                applied.Add($"securitySettings ({securityObj.Count} key(s))");
+                applied.Add($"securitySettings ({securityArgs.Count} key(s))");
             }
 
             return FormatUpdateResult("survey settings", applied, ignored);

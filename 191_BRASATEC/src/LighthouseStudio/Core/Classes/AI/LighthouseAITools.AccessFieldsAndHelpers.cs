@@ -286,7 +286,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             if (!IsNameTaken(name))
             {
                 return "'" + name + "' is not a valid " + kindOfName + " name. " + collision + " Names must contain only letters and numbers, " +
-                    string.Format("must start with a letter, and must be {0} characters or fewer. ", 24) +
+                    string.Format("must start with a letter, and must be {0} characters or fewer. ", NameManager.MaxNameLength) +
                     "Use '" + SuggestFreeName(name, nameType) + "' or another valid name.";
             }
 
@@ -304,7 +304,7 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
                     // The derived list name is the question name plus a fixed part, so the
                     // question name may be at most 24 minus that extra length. Example: question
                     // "Q1" and list "Q1List" give 24 - (6 - 2) = 20 characters.
-                    int maximumQuestionLength = 24 - (listName.Length - questionName.Length);
+                    int maximumQuestionLength = NameManager.MaxNameLength - (listName.Length - questionName.Length);
                     return "'" + questionName + "' needs a list named '" + listName + "', which is not usable. " + collision +
                         " Use a name " + string.Format("of {0} characters or fewer that does not collide with an existing name.", maximumQuestionLength);
                 }
@@ -322,14 +322,14 @@ namespace BRASATEC.LighthouseStudio.Core.Classes.AI
             if (collision != null || !_project.NameManager.Validate(attributeListName, NameType.List, out collision, false))
             {
                 errors.Add("'" + exerciseName + "' needs a list named '" + attributeListName + "', which is not usable. " + collision +
-                    " " + string.Format("Use an exercise name of {0} ", 24 - "Atts".Length) +
+                    " " + string.Format("Use an exercise name of {0} ", NameManager.MaxNameLength - "Atts".Length) +
                     "characters or fewer that does not collide with an existing name.");
             }
 
             // A level list name is the sanitized exercise name, the sanitized attribute name and
             // "Levels". The attribute part is left with 24 minus both of the others. Example:
             // exercise "Cars" gives 24 - 6 - 4 = 14 characters.
-            int levelStemLimit = 24 - "Levels".Length - NameManager.SanitizeNamePart(exerciseName, true).Length;
+            int levelStemLimit = NameManager.MaxNameLength - "Levels".Length - NameManager.SanitizeNamePart(exerciseName, true).Length;
             // Two attribute names can sanitize to the same list name. The names seen so far are
             // tracked without regard to case, because FindList and FindQuestion also compare that
             // way.

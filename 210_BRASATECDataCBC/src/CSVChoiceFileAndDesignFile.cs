@@ -273,10 +273,10 @@ namespace BRASATEC.Data.CBC
                         file._reader = CSVFileReader.Open(strFile, locale);
                         file.ReadHeader();
 
-                        CBCRespondent ver;
-                        if (file.ReadNextRespondent(out ver))
+                        CBCRespondent resp;
+                        if (file.ReadNextRespondent(out resp))
                         {
-                            foreach (var task in ver.Tasks)
+                            foreach (var task in resp.Tasks)
                                 if (!task.HasNoneConcept)
                                     return ChoiceTaskNoneOption.NotPresent;
                         }
@@ -325,7 +325,7 @@ namespace BRASATEC.Data.CBC
         public static void BuildAttributeTable(string strFile, CultureInfo locale, ref int[] aiNumLevels, ref AttributeCodingMethod[] aenumCodings, ref string[] astrAttLabels)
         {
 
-            int iNumLevels = 0;
+            int iNumAttributes = 0;
             aiNumLevels = null;
             aenumCodings = null;
             
@@ -341,15 +341,15 @@ namespace BRASATEC.Data.CBC
                 while (file.ReadNextRespondent(out resp))
                 {
                     // First time through, size the arrays.
-                    if (iNumLevels == 0)
+                    if (iNumAttributes == 0)
                     {
                         // The attribute count is taken from the first task of the first
                         // respondent. A later row with more attribute columns would index past
                         // these arrays.
-                        iNumLevels = resp.Tasks[0].NumAttributes;
-                        aiNumLevels = new int[iNumLevels];
-                        aenumCodings = new AttributeCodingMethod[iNumLevels];
-                        for (int i = 0; i < iNumLevels; ++i)
+                        iNumAttributes = resp.Tasks[0].NumAttributes;
+                        aiNumLevels = new int[iNumAttributes];
+                        aenumCodings = new AttributeCodingMethod[iNumAttributes];
+                        for (int i = 0; i < iNumAttributes; ++i)
                             aenumCodings[i] = AttributeCodingMethod.Categorical;
                     }
 
@@ -377,21 +377,21 @@ namespace BRASATEC.Data.CBC
             // Check for special case where all attributes are coded categorical with only one level.
             // This is used typically for 'none' models.
             bool bAllOneLevel = true;
-            for (int i = 0; i < iNumLevels && bAllOneLevel; ++i)
+            for (int i = 0; i < iNumAttributes && bAllOneLevel; ++i)
             {
                 if ((aiNumLevels[i] > 1) || (aenumCodings[i] != AttributeCodingMethod.Categorical))
                     bAllOneLevel = false;
             }
             if (bAllOneLevel)
             {
-                for (int i = 0; i < iNumLevels; ++i)
+                for (int i = 0; i < iNumAttributes; ++i)
                     aenumCodings[i] = AttributeCodingMethod.Continuous;
                 return;
             }
 
             // If any attributes are a single level, code them as continuous
             // so that they always have the baseline utility.
-            for (int i = 0; i < iNumLevels; ++i)
+            for (int i = 0; i < iNumAttributes; ++i)
                 if (aiNumLevels[i] == 1)
                 {
                     aenumCodings[i] = AttributeCodingMethod.Continuous;

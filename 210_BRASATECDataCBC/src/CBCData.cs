@@ -511,8 +511,7 @@ namespace BRASATEC.Data.CBC
         /// </summary>
         public void SetDirty()
         {
-            bool bIsDirty = true;
-            this.IsDirty |= bIsDirty;
+            this.IsDirty = true;
 
             if (this.EventDirtyChanged != null)
             {

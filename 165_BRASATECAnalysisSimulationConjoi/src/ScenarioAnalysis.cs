@@ -39,31 +39,31 @@ namespace BRASATEC.Analysis.Simulation.Conjoint.Core
 
         internal static double[][] ExcludeMaskedProducts<T>(double[][] optionset, int[] mask) where T : GeneticOrganismBase, new()
         {
-            var list = new List<double[]>();
+            var keptRows = new List<double[]>();
             for (int i = 0; i < optionset.RowCount(); i++)
             {
                 // Rows keep their original relative order; an empty mask returns every row, and
                 // duplicate mask entries have no extra effect.
                 if (!mask.Contains(i))
-                    list.Add(optionset[i]);
+                    keptRows.Add(optionset[i]);
             }
 
-            return list.ToArray();
+            return keptRows.ToArray();
         }
 
         private int[] GetLevelCounts<T>(int[] maskedproducts) where T : GeneticOrganismBase, new()
         {
-            var list = new List<int>();
+            var levelCounts = new List<int>();
             foreach (var fieldkey in _dynamicFields.Keys)
             {
                 // A masked product contributes a count of 1 per field, keeping one entry per
                 // dynamic field so the array lines up with chromosome positions.
                 if (maskedproducts.Contains(fieldkey[0]))
-                    list.Add(1);
+                    levelCounts.Add(1);
                 else
-                    list.Add(_dynamicFields[fieldkey].Values.Count());
+                    levelCounts.Add(_dynamicFields[fieldkey].Values.Count());
             }
-            return list.ToArray();
+            return levelCounts.ToArray();
         }
 
         private int CountStaticProductsBefore<T>(int notmasked) where T : GeneticOrganismBase, new()

@@ -284,13 +284,13 @@ namespace BRASATEC.Analysis.CBC
                     //  Compute some statistics based on the LogLikelihood for the null model and the converged model.
                     reportgrid.LineFeed();
                     reportgrid.Write("Log-likelihood for this model", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
-                    reportgrid.Write((double)_bestLogLikelihood, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(_bestLogLikelihood, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     reportgrid.LineFeed();
                     reportgrid.Write("Log-likelihood for null model", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
-                    reportgrid.Write((double)_nullLogLikelihood, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Underline);
+                    reportgrid.Write(_nullLogLikelihood, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Underline);
                     reportgrid.LineFeed();
                     reportgrid.Write("Difference", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
-                    reportgrid.Write((double)(_bestLogLikelihood - _nullLogLikelihood), ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(_bestLogLikelihood - _nullLogLikelihood, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     reportgrid.LineFeed();
                     
                     // Twice the LL gain over the null model, with NumVariables degrees of freedom.
@@ -308,25 +308,25 @@ namespace BRASATEC.Analysis.CBC
 
                     reportgrid.LineFeed();
                     reportgrid.Write("Percent Certainty", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
-                    reportgrid.Write((double)dPctCert, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(dPctCert, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     reportgrid.LineFeed();
                     reportgrid.Write("Akaike Info Criterion", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
-                    reportgrid.Write((double)dAic, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(dAic, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     reportgrid.LineFeed();
                     reportgrid.Write("Consistent Akaike Info Criterion", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Bold);
-                    reportgrid.Write((double)dCaic, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(dCaic, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     reportgrid.LineFeed();
                     reportgrid.Write("Bayesian Information Criterion", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Bold);
-                    reportgrid.Write((double)dBic, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(dBic, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     reportgrid.LineFeed();
                     reportgrid.Write("Adjusted Bayesian Info Criterion", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Bold);
-                    reportgrid.Write((double)dAbic, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(dAbic, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     reportgrid.LineFeed();
                     reportgrid.Write("Chi-Square", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
-                    reportgrid.Write((double)dChiSquare, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(dChiSquare, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     reportgrid.LineFeed();
                     reportgrid.Write("Relative Chi-Square", ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
-                    reportgrid.Write((double)dRelativeChiSquare, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(dRelativeChiSquare, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     reportgrid.LineFeed();
                 }
 
@@ -364,7 +364,7 @@ namespace BRASATEC.Analysis.CBC
                     for (int j = 0; j < _provider.AttributeModel.GetCodedParameterCount(i, VariableCodingMethod.EffectsCoded, true); j++)
                     {
                         reportgrid.Write(asVarNames[jj], ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Bold);
-                        reportgrid.Write((double)_finalUtilities[jj], ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                        reportgrid.Write(_finalUtilities[jj], ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                         // A std error of 100 or more is treated as unusable, and asterisks are
                         // printed in place of the error and t ratio.
                         if (_stdErrors[jj] < 100)
@@ -398,7 +398,7 @@ namespace BRASATEC.Analysis.CBC
                             for (int k = 0; k < itotal; k++)
                             {
                                 reportgrid.Write(asVarNames[jj], ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Bold);
-                                reportgrid.Write((double)_finalUtilities[jj], ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                                reportgrid.Write(_finalUtilities[jj], ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                                 if (_stdErrors[jj] < 100)
                                 {
                                     reportgrid.Write(_stdErrors[jj], ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
@@ -422,7 +422,7 @@ namespace BRASATEC.Analysis.CBC
                 if (_provider.EstimateNoneIfPresent && _provider.NoneOption != ChoiceTaskNoneOption.Off)
                 {
                     reportgrid.Write(asVarNames[jj], ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.Bold);
-                    reportgrid.Write((double)_finalUtilities[jj], ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
+                    reportgrid.Write(_finalUtilities[jj], ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);
                     if (_stdErrors[jj] < 100)
                     {
                         reportgrid.Write(_stdErrors[jj], ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.Regular);

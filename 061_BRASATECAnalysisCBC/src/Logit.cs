@@ -62,7 +62,7 @@ namespace BRASATEC.Analysis.CBC
                 strWarnings = logit._warnings.ToString();
 
                 //  Compute D-Efficiency
-                double defff = 0; 
+                double dEfficiency = 0; 
                 // D-efficiency uses only the leading main-effect block of the covariance matrix,
                 // without interactions or None.
                 int iLength = logit._provider.AttributeModel.GetCodedParameterCount(VariableCodingMethod.EffectsCoded, false, false);
@@ -78,14 +78,14 @@ namespace BRASATEC.Analysis.CBC
                 // non-positive or non-finite result is reported as -1.
                 double dDet = MatrixMath.Determinant(covmat);
                 if (dDet > 0)
-                    defff = Math.Pow(dDet, -1.0 / iLength);
+                    dEfficiency = Math.Pow(dDet, -1.0 / iLength);
                 else
-                    defff = -1;
-                if (!defff.IsValid())
-                    defff = -1;
+                    dEfficiency = -1;
+                if (!dEfficiency.IsValid())
+                    dEfficiency = -1;
 
                 //  Save values...
-                dicSummaryStats["DEfficiency"] = defff;
+                dicSummaryStats["DEfficiency"] = dEfficiency;
                 dicSummaryStats["LogLikelihood"] = logit._bestLogLikelihood;
                 // The same percent-certainty figure as in the report, returned to the caller.
                 dicSummaryStats["PctCert"] = -100 * (logit._bestLogLikelihood - logit._nullLogLikelihood) / logit._nullLogLikelihood;

@@ -51,7 +51,7 @@ namespace BRASATEC.Analysis.CBC
                 adStdErrors = analysis._standardErrors;
                 dicSummaryStats = new Dictionary<string, double>();
                 strWarnings = analysis._warnings.ToString();
-                double defiency = 0.0;
+                double dEfficiency = 0.0;
                 // This counts only main-effect parameters, with no interactions and no None. The
                 // D-efficiency therefore uses just the leading block of the covariance matrix.
                 int count = analysis._provider.AttributeModel.GetCodedParameterCount(VariableCodingMethod.Effects, false, false);
@@ -68,19 +68,19 @@ namespace BRASATEC.Analysis.CBC
                 {
                     // D-efficiency is det(Cov)^(-1/k). For two parameters with variances 0.04 and
                     // 0.01 and no covariance, det is 0.0004, which gives 0.0004^(-1/2) = 50.
-                    defiency = Math.Pow(det, -1.0/count);
+                    dEfficiency = Math.Pow(det, -1.0/count);
                 }
                 else
                 {
                     // A value of -1 marks a D-efficiency that cannot be computed, either from a
                     // non-positive determinant or from a non-finite result.
-                    defiency = -1.0;
+                    dEfficiency = -1.0;
                 }
-                if (!defiency.IsValid())
+                if (!dEfficiency.IsValid())
                 {
-                    defiency = -1.0;
+                    dEfficiency = -1.0;
                 }
-                dicSummaryStats["DEfficiency"] = defiency;
+                dicSummaryStats["DEfficiency"] = dEfficiency;
                 dicSummaryStats["LogLikelihood"] = analysis._bestLogLikelihood;
                 dicSummaryStats["PctCert"] = -100.0 * (analysis._bestLogLikelihood - analysis._nullLogLikelihood) /
                                              analysis._nullLogLikelihood;

@@ -471,14 +471,14 @@ namespace BRASATEC.Analysis.CBC
 				}
 			}
 
-			var lst = new List<double>();
+			var interactionUtilities = new List<double>();
 
 			while (idx < adUtilities.Length)
 			{
-				lst.Add(adUtilities[idx++]);
+				interactionUtilities.Add(adUtilities[idx++]);
 			}
 
-			adInteractions = lst.ToArray();
+			adInteractions = interactionUtilities.ToArray();
 		}
 
 		/// <summary>

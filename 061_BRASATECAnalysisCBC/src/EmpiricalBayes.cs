@@ -1146,13 +1146,13 @@ namespace BRASATEC.Analysis.CBC
                     // Utilities are stored expanded, with the omitted effects levels restored, in
                     // the order used by the aggregate report.
                     adFinalUtilities = EffectsCodingHelpers.Expand (currentUtilities, _provider.AttributeModel, _provider.NoneOption != ChoiceTaskNoneOption.None);
-                    var rep = resp.ID;
+                    var respondentLabel = resp.ID;
                     if (result == LogitResult.IllConditioned)
                     {
-                        rep += "*";
+                        respondentLabel += "*";
                     }
 
-                    reportgrid.Write (rep, ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.AlternatingRow);
+                    reportgrid.Write (respondentLabel, ReportGridAlignment.Left, ReportGridFontStyle.Regular, ReportGridCellStyles.AlternatingRow);
                     reportgrid.Write (dFit, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.AlternatingRow);
                     reportgrid.Write (bestLogLikelihood, ReportGridAlignment.Right, ReportGridFontStyle.Regular, ReportGridCellStyles.AlternatingRow);
                     reportgrid.LineFeed ();

@@ -160,24 +160,24 @@ namespace BRASATEC.Analysis.CBC
                             // gives up, which is about 88 tries, and the segment keeps its current
                             // utilities for this iteration.
                             var gradient = NewtonRhapson(g, utilities[g], respprobabilities);
-                            var nr = 1.0d;
-                            var gain = ComputeLogLikelihood(g, utilities[g], respprobabilities);
-                            while (nr > 0.0001)
+                            var stepsize = 1.0d;
+                            var currentloglikelihood = ComputeLogLikelihood(g, utilities[g], respprobabilities);
+                            while (stepsize > 0.0001)
                             {
                                 for (int u = 0; u < _varcount; u++)
-                                    temputilities[u] = utilities[g][u] + nr * gradient[u];
+                                    temputilities[u] = utilities[g][u] + stepsize * gradient[u];
                                 // Constraints are applied to each trial point before it is scored,
                                 // so any accepted utilities always satisfy them.
                                 temputilities = _constraints.Constrain(temputilities);
                                 var trialloglikelihood = ComputeLogLikelihood(g, temputilities, respprobabilities);
-                                if (trialloglikelihood > gain)
+                                if (trialloglikelihood > currentloglikelihood)
                                 {
                                     temputilities.CopyTo(utilities[g], 0);
                                     // This segment has moved off its random start at least once.
                                     solutioninfo.IsRandomSolution[g] = false;
                                     break;
                                 }
-                                nr *= 0.9;
+                                stepsize *= 0.9;
                             }
                         }
 
@@ -287,9 +287,9 @@ namespace BRASATEC.Analysis.CBC
             }
             catch (AggregateException ae)
             {
-                var aes = ae.InnerExceptions.Select(x => x.Message).Distinct().ToList();
+                var errormessages = ae.InnerExceptions.Select(x => x.Message).Distinct().ToList();
                 result.Status = LatentClassResultStatus.Failure;
-                result.Error = string.Join("\n", aes.ToArray());
+                result.Error = string.Join("\n", errormessages.ToArray());
                 Trace.WriteLine(result.Error);
             }
             catch (OutOfMemoryException oe)
@@ -430,13 +430,13 @@ namespace BRASATEC.Analysis.CBC
             for (int r = 0; r < _provider.RespondentCount; r++)
             {
                 var respondent = _provider.GetRespondent(r);
-                var tw = 0.0;
+                var respondentloglikelihood = 0.0;
                 foreach (var task in respondent.Tasks)
                 {
                     if (task.Y.Any(y => y != 0))
-                        tw -= Math.Log(task.Y.Length);
+                        respondentloglikelihood -= Math.Log(task.Y.Length);
                 }
-                loglikelihood += tw;
+                loglikelihood += respondentloglikelihood;
             }
             return loglikelihood;
         }

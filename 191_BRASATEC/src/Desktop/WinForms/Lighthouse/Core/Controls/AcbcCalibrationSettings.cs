@@ -55,16 +55,16 @@ public partial class AcbcCalibrationSettings : UserControl
 
     private void cmdScale_Click(object sender, System.EventArgs e)
     {
-        var list = new AnchorCollection();
+        var anchors = new AnchorCollection();
 
-        foreach (string text in ScaleText)
+        foreach (string scaleText in ScaleText)
         {
-            list.AddNewAnchor(text, EAlign.Enum.UNDEFINED);
+            anchors.AddNewAnchor(scaleText, EAlign.Enum.UNDEFINED);
         }
 
         var dlg = new frmAnchorText(_dialogService)
         {
-            Anchors = list,
+            Anchors = anchors,
             Instructions = "(Higher Number Indicates Higher Purchase Intent)",
             ShowAlign = false
         };

@@ -269,17 +269,17 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			if ( oAtt.LevelCount < 2 )
 				return;
 
-			string text = "\"" + oAtt.FriendlyLabelOrDisplayTextIfNone + "\"";
+			string constraintText = "\"" + oAtt.FriendlyLabelOrDisplayTextIfNone + "\"";
 			if ( oTuple.Count == 2 )
 			{
 				AttributeRankOrder iRankOrder = (AttributeRankOrder)oTuple[1];
 				if (iRankOrder == AttributeRankOrder.WorstToBest)
 				{
-					text += " worst to best";
+					constraintText += " worst to best";
 				}
 				else if (iRankOrder == AttributeRankOrder.BestToWorst)
 				{
-					text += " best to worst";
+					constraintText += " best to worst";
 				}
 				else
 				{
@@ -288,7 +288,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
 				// The rank direction is shown with the first and last level labels, indices 0 and
 				// LevelCount - 1.
-				text = text + " (\"" + oAtt.GetLevel(0).FriendlyLabelOrDisplayTextIfNone + "\" to \"" + oAtt.GetLevel(oAtt.LevelCount-1).FriendlyLabelOrDisplayTextIfNone+ "\")";
+				constraintText = constraintText + " (\"" + oAtt.GetLevel(0).FriendlyLabelOrDisplayTextIfNone + "\" to \"" + oAtt.GetLevel(oAtt.LevelCount-1).FriendlyLabelOrDisplayTextIfNone+ "\")";
 			}
 			else if ( oTuple.Count == 3 )
 			{
@@ -298,14 +298,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 				if ( iLeftLevel >= oAtt.LevelCount || iRightLevel >= oAtt.LevelCount )
 					return;
 
-				text = text + ", \"" + oAtt.GetLevel(iLeftLevel).FriendlyLabelOrDisplayTextIfNone + "\" is preferred to \"" + oAtt.GetLevel(iRightLevel).FriendlyLabelOrDisplayTextIfNone + "\"";
+				constraintText = constraintText + ", \"" + oAtt.GetLevel(iLeftLevel).FriendlyLabelOrDisplayTextIfNone + "\" is preferred to \"" + oAtt.GetLevel(iRightLevel).FriendlyLabelOrDisplayTextIfNone + "\"";
 			}
 			else
 			{
 				return;
 			}
 
-			ListViewItem oItem = lvConstraints.Items.Add(text);
+			ListViewItem oItem = lvConstraints.Items.Add(constraintText);
 			oItem.Tag = oTuple;
 			if ( bSelect )
 			{

@@ -53,8 +53,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
       {
         if (this._tasksToIncludeCheckedListBox.GetItemChecked(i))
           yield return i;
-        int num = i + 1;
-        i = num;
+        ++i;
       }
     }
 

@@ -53,15 +53,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
       DataGridViewVariableNameTextBoxColumn owningColumn = this.EditingControlDataGridView.CurrentCell.OwningColumn as DataGridViewVariableNameTextBoxColumn;
       if (!char.IsControl(e.KeyChar))
       {
-        string text = this.Text;
+        string currentText = this.Text;
         // A digit cannot be the first character, which matches the cell's begin-with-a-letter
         // rule.
-        if (text.Length == 0 && char.IsDigit(e.KeyChar))
+        if (currentText.Length == 0 && char.IsDigit(e.KeyChar))
         {
           SystemSounds.Beep.Play();
           e.Handled = true;
         }
-        if (text.Length > owningColumn.MaxInputLength)
+        if (currentText.Length > owningColumn.MaxInputLength)
         {
           SystemSounds.Beep.Play();
           e.Handled = true;

@@ -317,11 +317,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             double sum = 0;
             for (int row = lStartRow; row <= lEndRow; row++)
             {
-                string text = GetText(row, lCol);
+                string cellText = GetText(row, lCol);
                 // Empty cells are skipped; any other text must parse as an invariant-culture
                 // number or Parse throws.
-                if (text != "")
-                    sum += double.Parse(text, NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture);
+                if (cellText != "")
+                    sum += double.Parse(cellText, NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture);
             }
 
             return sum;

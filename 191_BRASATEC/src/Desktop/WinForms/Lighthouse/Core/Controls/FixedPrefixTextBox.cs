@@ -91,7 +91,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// </summary>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            string str = base.Text;
+            string resultingText = base.Text;
             int selpos = this.SelectionStart;
 
             m_bIgnoreEvents = true;
@@ -99,9 +99,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             // The key's character is inserted at the caret to test the resulting text; control
             // characters are judged in OnKeyDown instead.
             if (!Char.IsControl(e.KeyChar))
-                str = str.Insert(selpos, e.KeyChar.ToString());
+                resultingText = resultingText.Insert(selpos, e.KeyChar.ToString());
 
-            if (!str.StartsWith(this.Prefix))
+            if (!resultingText.StartsWith(this.Prefix))
                 e.Handled = true;
 
             m_bIgnoreEvents = false;
@@ -114,7 +114,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         /// </summary>
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            string str = base.Text;
+            string resultingText = base.Text;
             int selpos = this.SelectionStart;
 
             m_bIgnoreEvents = true;
@@ -123,22 +123,22 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             {
                 // The text after deletion is simulated; if it would no longer begin with the
                 // prefix, the key is suppressed.
-                if (selpos < str.Length)
+                if (selpos < resultingText.Length)
                     if (this.SelectionLength > 0)
-                        str = str.Remove(selpos, this.SelectionLength);
+                        resultingText = resultingText.Remove(selpos, this.SelectionLength);
                     else
-                        str = str.Remove(selpos, 1);
+                        resultingText = resultingText.Remove(selpos, 1);
             }
             else if (e.KeyCode == Keys.Back)
             {
                 if (selpos > 0)
                     if (this.SelectionLength > 0)
-                        str = str.Remove(selpos, this.SelectionLength);
+                        resultingText = resultingText.Remove(selpos, this.SelectionLength);
                     else
-                        str = str.Remove(selpos - 1, 1);
+                        resultingText = resultingText.Remove(selpos - 1, 1);
             }
 
-            if (!str.StartsWith(this.Prefix))
+            if (!resultingText.StartsWith(this.Prefix))
                 e.SuppressKeyPress = true;
 
             if (e.Control)

@@ -131,8 +131,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             ConditionalRelationship.InitializeTextIterator(_attributeManager.GetLevelCounts());
 
             IntegerTuple levels = null;
-            string text = "";
-            while (ConditionalRelationship.GetNextText(ref levels, ref text))
+            string conditionalText = "";
+            while (ConditionalRelationship.GetNextText(ref levels, ref conditionalText))
             {
                 // Positions in the level tuple whose value is 0; level 0 is shown as "N / A"
                 // elsewhere.
@@ -178,7 +178,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 if (show)
                 {
                     _tableDataGridView[_displayColumn, iRow].Value =
-                        StringHelpers.MultiToSingleLine(text);
+                        StringHelpers.MultiToSingleLine(conditionalText);
                     // RowCount comes from GetNumConditionalTextRows, so it has to match the number
                     // of combinations shown here, or the indexer fails or blank rows remain.
                     iRow++;

@@ -210,11 +210,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 // Text is unfolded back to multiple lines and trimmed, so a row of only spaces is
                 // stored as an empty string.
-                string text = this._anchorTextBoxes[anchorIndex].Text.SingleToMultiLine().Trim();
+                string anchorText = this._anchorTextBoxes[anchorIndex].Text.SingleToMultiLine().Trim();
                 // When alignment is hidden, every point is stored as DEFAULT, whatever the combos
                 // held before.
                 ElementAlignment align = this._showAlign ? LcrOptionToEnum(this._anchorAlignComboBoxes[anchorIndex].SelectedIndex) : ElementAlignment.DEFAULT;
-                this.Anchors.Add(text, align);
+                this.Anchors.Add(anchorText, align);
             }
 
             this.DialogResult = DialogResult.OK;

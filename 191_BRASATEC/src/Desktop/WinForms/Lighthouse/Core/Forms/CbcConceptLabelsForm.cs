@@ -107,10 +107,10 @@ public class CbcConceptLabelsForm : Form
             return;
         }
 
-        var text = _labelsGrid.CurrentRow.Cells[1].Value as string ?? string.Empty;
-        if (LighthouseApplicationSingleton.Instance.DialogService.ShowTextEditor(ref text, LanguageSyntaxSingletons.HtmlLanguage, true, _lighthouseProject))
+        var conceptLabel = _labelsGrid.CurrentRow.Cells[1].Value as string ?? string.Empty;
+        if (LighthouseApplicationSingleton.Instance.DialogService.ShowTextEditor(ref conceptLabel, LanguageSyntaxSingletons.HtmlLanguage, true, _lighthouseProject))
         {
-            _labelsGrid.CurrentRow.Cells[1].Value = text;
+            _labelsGrid.CurrentRow.Cells[1].Value = conceptLabel;
         }
     }
 

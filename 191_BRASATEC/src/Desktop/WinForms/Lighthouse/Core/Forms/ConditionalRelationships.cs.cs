@@ -990,8 +990,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             var iRow = 0;
             m_oActiveCondRel.InitializeTextIterator(m_oAttMgr.LevelCounts);
             IntegerTuple tuple = null;
-            var text = "";
-            while (m_oActiveCondRel.GetNextText(ref tuple, ref text))
+            var conditionalText = "";
+            while (m_oActiveCondRel.GetNextText(ref tuple, ref conditionalText))
             {
                 var bRowNAAltSpec = false;
                 var naSet = new HashSet<int>();
@@ -1025,7 +1025,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 if (!bRowNAAltSpec)
                 {
-                    fpTable_Sheet1.Cells[iRow, m_oActiveCondRel.AttributeCount].Value = StringHelpers.MultiToSingleLine(text);
+                    fpTable_Sheet1.Cells[iRow, m_oActiveCondRel.AttributeCount].Value = StringHelpers.MultiToSingleLine(conditionalText);
                     fpTable_Sheet1.Columns[m_oActiveCondRel.AttributeCount].Width = 300;
                     iRow++;
                 }

@@ -104,16 +104,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                 iCursorOffset = strInsertText.Length;
             }
 
-            string str = this.txtAdvancedLogic.Text;
+            string logicText = this.txtAdvancedLogic.Text;
             int selectedStart = this.txtAdvancedLogic.SelectionStart;
             int selectedLength = this.txtAdvancedLogic.SelectionLength;
 
             // Any selected text is replaced rather than kept, so inserting over a selection
             // overwrites it. With no selection, SelectionLength is 0 and this only inserts.
-            str = str.Remove(selectedStart, selectedLength);
-            str = str.Insert(selectedStart, strInsertText);
+            logicText = logicText.Remove(selectedStart, selectedLength);
+            logicText = logicText.Insert(selectedStart, strInsertText);
 
-            this.txtAdvancedLogic.Text = str;
+            this.txtAdvancedLogic.Text = logicText;
             // Focus is set before the caret is placed because assigning Text resets the selection.
             // The new caret position is the old selection start plus the offset.
             this.txtAdvancedLogic.Focus();

@@ -167,23 +167,23 @@ public class ListManagerForm : Form, IQuickPrint
     {
         SaveCurrentSelection();
         var listNameControl = (MaskedTextBox)sender;
-        var text = listNameControl.Text;
+        var newListName = listNameControl.Text;
         // The rename check is broadcast only when the text actually differs from the stored name.
         // An unchanged name skips it and goes straight on to the refresh steps below.
-        if (text != _hidListName)
+        if (newListName != _hidListName)
         {
             Trace.WriteLine(string.Format("{0} ({1})", MethodBase.GetCurrentMethod().Name, _listsDataGridView.CurrentCellAddress));
             Trace.WriteLine("Selected rows: " + string.Join(",", _listsDataGridView.GetSelectedRowIndices()));
             var response = _lighthouseProject.BroadcastMessage(new ListNameCanChangeEvent()
             {
                 OldListName = _hidListName,
-                NewListName = text,
+                NewListName = newListName,
             });
             // On rejection, the row shows the reason and the text box reverts to the old name.
             // Nothing in the project is changed.
             if (!response.Success)
             {
-                _listsDataGridView.Rows[_hidListsDataGridView_Index].ErrorText = "The list name '" + text + "' is not valid: " + response.Message;
+                _listsDataGridView.Rows[_hidListsDataGridView_Index].ErrorText = "The list name '" + newListName + "' is not valid: " + response.Message;
                 listNameControl.Text = _hidListName;
                 return;
             }
@@ -192,25 +192,25 @@ public class ListManagerForm : Form, IQuickPrint
         // The lookup uses the old name, so it must run before the list is renamed. Otherwise the
         // index search throws because the name is no longer found.
         var listManagerIndex = ListManagerIndexByName(_hidListName);
-        _lighthouseProject.ListManager[listManagerIndex].Name = text;
+        _lighthouseProject.ListManager[listManagerIndex].Name = newListName;
         // Constructed lists refer to their parent by name. Their parent references are rewritten
         // here so they keep pointing at the renamed list.
         foreach (ConstructedList constructedList in _lighthouseProject.ListManager.Where(x => x.ListType == QListType.Constructed))
         {
             if (constructedList.Parent == _hidListName)
             {
-                constructedList.Parent = text;
+                constructedList.Parent = newListName;
             }
         }
         // The old name is removed before the new one is added. Otherwise the registry still holds
         // the old entry while the new name goes in.
         _lighthouseProject.NameManager.Remove(_hidListName);
-        _lighthouseProject.NameManager.TryAdd(text, Desktop.Data.Lighthouse.Project.Abstractions.NameType.List, out var oldName, true);
+        _lighthouseProject.NameManager.TryAdd(newListName, Desktop.Data.Lighthouse.Project.Abstractions.NameType.List, out var oldName, true);
 
         var evt = new ListNameChangedEvent()
         {
             OldListName = _hidListName,
-            NewListName = text,
+            NewListName = newListName,
         };
         var dictionary = new Dictionary<string, object>()
         {
@@ -237,13 +237,13 @@ public class ListManagerForm : Form, IQuickPrint
 
         if (!String.IsNullOrEmpty(oldName))
         {
-            throw new ArgumentOutOfRangeException(String.Format("List name {0} failed on insert into Name Manager.  Error: {1}", text, oldName));
+            throw new ArgumentOutOfRangeException(String.Format("List name {0} failed on insert into Name Manager.  Error: {1}", newListName, oldName));
         }
 
         _listsDataGridView.Rows[_hidListsDataGridView_Index].ErrorText = String.Empty;
         _lighthouseProject.CalvaVelManager.RefreshCache();
         // The grid is rebuilt and re-sorted, and the row with the new name is reselected.
-        UpdateUI(populateLists: true, newListName: text);
+        UpdateUI(populateLists: true, newListName: newListName);
     }
 
     /// <summary>
@@ -527,8 +527,8 @@ public class ListManagerForm : Form, IQuickPrint
                 clipboard.Text += "\r\n";
             }
             var listName = ListNameFromGridIndex(selectedIndices[i]);
-            var list = ListFromListManagerByName(listName);
-            outElement.Add(list.GetElement());
+            var selectedList = ListFromListManagerByName(listName);
+            outElement.Add(selectedList.GetElement());
             clipboard.Text += listName;
         }
 
@@ -723,22 +723,22 @@ public class ListManagerForm : Form, IQuickPrint
             // against them and looks the list up by them.
             this._hidListsDataGridView_Index = index;
             this._hidListName = listName;
-            var list = ListFromListManagerByName(listName);
-            if (null != list)
+            var selectedList = ListFromListManagerByName(listName);
+            if (null != selectedList)
             {
-                switch (list.ListType)
+                switch (selectedList.ListType)
                 {
                     case QListType.Predefined:
                         this._contentMultiPanel.SelectedPage = this._predefinedListMultiPanelPage;
                         this._helpContextId = "add-predefined-lists";
                         this._predefinedListMaskedTextBox.Text = listName;
-                        this._predefinedListControl.PredefinedList = (PredefinedList)list;
+                        this._predefinedListControl.PredefinedList = (PredefinedList)selectedList;
                         break;
                     case QListType.Constructed:
                         this._contentMultiPanel.SelectedPage = this._constructedListMultiPanelPage;
                         this._helpContextId = "add-constructed-lists";
                         this._constructedListMaskedTextBox.Text = listName;
-                        this._constructedListControl.ConstructedList = (ConstructedList)list;
+                        this._constructedListControl.ConstructedList = (ConstructedList)selectedList;
                         break;
                     default:
                         throw new NotImplementedException("No other list type exists.");

@@ -341,13 +341,13 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
         private void NullLevelsListView_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             var level = e.Index;
-            var value = e.NewValue == CheckState.Checked;
+            var isNullLevel = e.NewValue == CheckState.Checked;
             // This uses the attribute selected at the time of the check. The null-level list is
             // always built for the one selected attribute, since the list view has MultiSelect
             // off.
             var att = _attributesListView.SelectedIndices[0];
 
-            AttributeManager[att][level].NullLevel = value;
+            AttributeManager[att][level].NullLevel = isNullLevel;
             RefreshAttributeIcon(att);
         }
 
@@ -517,12 +517,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             for (var i = 0; i < _prohibitColListView.Items.Count; i++)
             {
-                var item = _prohibitColListView.Items[i];
-                var lAttIdx = int.Parse(regex.Match(item.Text).Value) - 1;
+                var columnItem = _prohibitColListView.Items[i];
+                var lAttIdx = int.Parse(regex.Match(columnItem.Text).Value) - 1;
 
                 // The column icon is marked only for pairs that join exactly the selected row
                 // attribute and this column attribute, in either order.
-                item.ImageKey = prohibitionManager.Any(p => p.IsPair() && p[0].Item1.IsOneOf(_att1, lAttIdx) && p[1].Item1.IsOneOf(_att1, lAttIdx) && p[0].Item1 != p[1].Item1) ? RedDotImageKey : NoneImageKey;
+                columnItem.ImageKey = prohibitionManager.Any(p => p.IsPair() && p[0].Item1.IsOneOf(_att1, lAttIdx) && p[1].Item1.IsOneOf(_att1, lAttIdx) && p[0].Item1 != p[1].Item1) ? RedDotImageKey : NoneImageKey;
             }
 
             _prohibitColListView.Invalidate();
@@ -652,15 +652,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
                 for (var i = 0; i < AttributeManager.Count; i++)
                 {
-                    var num = 0;
+                    var nullLevelMarker = 0;
                     for (var j = 0; j < AttributeManager[i].Count; j++)
                     {
                         if (AttributeManager[i][j].NullLevel)
                         {
-                            // num is set to -1 at the first null level it finds, so a second null
+                            // nullLevelMarker is set to -1 at the first null level it finds, so a second null
                             // level in the same attribute is reported. At most one null level per
                             // attribute is allowed.
-                            if (num != 0)
+                            if (nullLevelMarker != 0)
                             {
                                 LighthouseApplicationSingleton.Instance.DialogService.Present(string.Format("Attribute {0} ({1}) has more than one null level.  Only one null level per attribute is allowed.", i + 1, AttributeManager[i].GetInternalLabelOrDisplayText()));
                                 _attributesListView.Items[i].Selected = true;
@@ -668,7 +668,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
                                 return false;
                             }
 
-                            num = -1;
+                            nullLevelMarker = -1;
                         }
                     }
                 }
@@ -1319,9 +1319,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
             {
                 for (var j = 0; j < _pairsImageCheckBoxDataGridView.ColumnCount; j++)
                 {
-                    var value = _pairsImageCheckBoxDataGridView[j, i];
-                    bCell[i, j] = value;
-                    if (!value)
+                    var isChecked = _pairsImageCheckBoxDataGridView[j, i];
+                    bCell[i, j] = isChecked;
+                    if (!isChecked)
                     {
                         bRow[i] = false;
                         bCol[j] = false;

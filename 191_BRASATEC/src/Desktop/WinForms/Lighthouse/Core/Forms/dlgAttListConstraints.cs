@@ -220,9 +220,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			fpConstraints.Columns[1].HeaderText = "Relative Preference Set 1";
 			// Taken before the clone is added, so with two columns now the new column is titled
 			// "Set 2".
-			string text = "Relative Preference Set " + fpConstraints.ColumnCount.ToString();
+			string headerText = "Relative Preference Set " + fpConstraints.ColumnCount.ToString();
 			fpConstraints.Columns.Add((DataGridViewColumn)fpConstraints.Columns[1].Clone());
-			fpConstraints.Columns[fpConstraints.ColumnCount - 1].HeaderText = text;
+			fpConstraints.Columns[fpConstraints.ColumnCount - 1].HeaderText = headerText;
 			fpConstraints.Columns[fpConstraints.ColumnCount - 1].SortMode = DataGridViewColumnSortMode.NotSortable;
 		}
 
@@ -274,16 +274,16 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		private void FillColumn(int startCounter, bool bDown)
 		{
 			int rowCount = fpConstraints.RowCount;
-			int num = startCounter;
-			HashSet<int> hashSet = new HashSet<int>();
+			int rankValue = startCounter;
+			HashSet<int> filledColumns = new HashSet<int>();
 			foreach (DataGridViewCell selectedCell in fpConstraints.SelectedCells)
 			{
-				if (selectedCell.ColumnIndex != 0 && hashSet.Add(selectedCell.ColumnIndex))
+				if (selectedCell.ColumnIndex != 0 && filledColumns.Add(selectedCell.ColumnIndex))
 				{
-					num = startCounter;
+					rankValue = startCounter;
 					for (int i = 0; i < rowCount; i++)
 					{
-						fpConstraints[selectedCell.ColumnIndex, i].Value = ((!bDown) ? (num++) : (num--));
+						fpConstraints[selectedCell.ColumnIndex, i].Value = ((!bDown) ? (rankValue++) : (rankValue--));
 					}
 				}
 			}
@@ -329,33 +329,33 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			// preference column.
 			if (oListMemAna.LevelConstraints.Count == 0)
 			{
-				List<string> list = new List<string>();
-				list.Fill("", oListMemAna.Values.Count);
-				oListMemAna.LevelConstraints.Add(list);
+				List<string> blankConstraintSet = new List<string>();
+				blankConstraintSet.Fill("", oListMemAna.Values.Count);
+				oListMemAna.LevelConstraints.Add(blankConstraintSet);
 			}
 			fpConstraints.ColumnCount = oListMemAna.LevelConstraints.Count + 1;
 			for (int i = 0; i < oListMemAna.LevelConstraints.Count; i++)
 			{
-				List<string> list2 = oListMemAna.LevelConstraints[i];
-				if (list2.Count > oPList.Count)
+				List<string> constraintSet = oListMemAna.LevelConstraints[i];
+				if (constraintSet.Count > oPList.Count)
 				{
-					list2.RemoveRange(oPList.Count, list2.Count - oPList.Count);
+					constraintSet.RemoveRange(oPList.Count, constraintSet.Count - oPList.Count);
 				}
 				else
 				{
-					string[] array = new string[oPList.Count - list2.Count];
-					for (int j = 0; j < array.Length; j++)
+					string[] padding = new string[oPList.Count - constraintSet.Count];
+					for (int j = 0; j < padding.Length; j++)
 					{
-						array[j] = "";
+						padding[j] = "";
 					}
-					list2.AddRange(array);
+					constraintSet.AddRange(padding);
 				}
 				for (int k = 0; k < oPList.Count; k++)
 				{
 					fpConstraints.Rows[k].HeaderCell.Value = k + 1;
 					fpConstraints[0, k].Value = oPList[k].FriendlyLabelOrDisplayTextIfNone;
 					fpConstraints.Columns[0].ReadOnly = true;
-					fpConstraints[i + 1, k].Value = list2[k];
+					fpConstraints[i + 1, k].Value = constraintSet[k];
 					// A lone set is titled "Relative Preference"; with several sets each column is
 					// numbered, so columns 1..3 become Sets 1..3.
 					fpConstraints.Columns[i + 1].HeaderText = (fpConstraints.ColumnCount == 2) ? "Relative Preference" : ("Relative Preference Set " + (i + 1).ToString());
@@ -367,7 +367,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		private void ConstraintsToUI()
 		{
 			int attListIndex = GetAttListIndex();
-			CAttListMemberAna byAttributeListIndex = ExerciseAna.AttListAnaManager.AttListMemberAna.GetByAttributeListIndex(attListIndex);
+			CAttListMemberAna attListMemberAna = ExerciseAna.AttListAnaManager.AttListMemberAna.GetByAttributeListIndex(attListIndex);
 			// For every attribute except summed price, a level list that cannot be found, or that
 			// has no parent list, leaves the grid empty and hides the question picker.
 			if (attListIndex != m_lSummedPricingAttListIndex)
@@ -376,10 +376,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				ListManager listManager = (ListManager)_eventManager.GetListener("ListManager");
 				if (listManager.GetListByName(levelListName) != null)
 				{
-					PredefinedList parentListByNameOrDefault = listManager.GetParentListByNameOrDefault(levelListName);
-					if (parentListByNameOrDefault != null)
+					PredefinedList parentList = listManager.GetParentListByNameOrDefault(levelListName);
+					if (parentList != null)
 					{
-						ConstraintsGridUI(byAttributeListIndex, parentListByNameOrDefault);
+						ConstraintsGridUI(attListMemberAna, parentList);
 					}
 					else
 					{
@@ -392,7 +392,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				}
 				return;
 			}
-			switch (byAttributeListIndex.PriceConstraint)
+			switch (attListMemberAna.PriceConstraint)
 			{
 			case EPriceConstraint.Enum.NONE:
 				cboSummedPriceConstraint.SelectedIndex = 0;
@@ -417,12 +417,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		{
 			// Only numeric and integer questions are offered and accepted as preference
 			// references.
-			List<string> list = DataInfo.Where((KeyValuePair<string, DataInfo> v) => v.Value.DataType == LegacyDataType.Numeric || v.Value.DataType == LegacyDataType.Integer).Select((KeyValuePair<string, DataInfo> v) => v.Key).ToList();
+			List<string> numericQuestionNames = DataInfo.Where((KeyValuePair<string, DataInfo> v) => v.Value.DataType == LegacyDataType.Numeric || v.Value.DataType == LegacyDataType.Integer).Select((KeyValuePair<string, DataInfo> v) => v.Key).ToList();
 			m_dictQuestionSymbols = new HashSet<string>();
-			foreach (string item in list)
+			foreach (string questionName in numericQuestionNames)
 			{
-				cboQuestionSymbol.Items.Add(item);
-				m_dictQuestionSymbols.Add(item);
+				cboQuestionSymbol.Items.Add(questionName);
+				m_dictQuestionSymbols.Add(questionName);
 			}
 			if (cboQuestionSymbol.Items.Count > 0)
 			{
@@ -443,52 +443,51 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		private void SaveCurConstraints()
 		{
 			int attListIndex = GetAttListIndex();
-			CAttListMemberAna byAttributeListIndex = ExerciseAna.AttListAnaManager.AttListMemberAna.GetByAttributeListIndex(attListIndex);
+			CAttListMemberAna attListMemberAna = ExerciseAna.AttListAnaManager.AttListMemberAna.GetByAttributeListIndex(attListIndex);
 			if (attListIndex == m_lSummedPricingAttListIndex)
 			{
-				byAttributeListIndex.LevelConstraints.Clear();
+				attListMemberAna.LevelConstraints.Clear();
 				switch (cboSummedPriceConstraint.SelectedIndex)
 				{
 				case 0:
-					byAttributeListIndex.PriceConstraint = EPriceConstraint.Enum.NONE;
+					attListMemberAna.PriceConstraint = EPriceConstraint.Enum.NONE;
 					break;
 				case 1:
-					byAttributeListIndex.PriceConstraint = EPriceConstraint.Enum.POSITIVE;
+					attListMemberAna.PriceConstraint = EPriceConstraint.Enum.POSITIVE;
 					break;
 				case 2:
-					byAttributeListIndex.PriceConstraint = EPriceConstraint.Enum.NEGATIVE;
+					attListMemberAna.PriceConstraint = EPriceConstraint.Enum.NEGATIVE;
 					break;
 				}
 				return;
 			}
-			byAttributeListIndex.PriceConstraint = EPriceConstraint.Enum.NONE;
-			byAttributeListIndex.LevelConstraints.Clear();
+			attListMemberAna.PriceConstraint = EPriceConstraint.Enum.NONE;
+			attListMemberAna.LevelConstraints.Clear();
 			for (int i = 1; i < fpConstraints.ColumnCount; i++)
 			{
-				List<string> list = new List<string>();
+				List<string> constraintSet = new List<string>();
 				for (int j = 0; j < fpConstraints.RowCount; j++)
 				{
-					string text = fpConstraints.GetCellValue(j, i, true);
-					text = text.Trim();
-					list.Add(text);
+					string cellValue = fpConstraints.GetCellValue(j, i, true);
+					cellValue = cellValue.Trim();
+					constraintSet.Add(cellValue);
 				}
-				byAttributeListIndex.LevelConstraints.Add(list);
+				attListMemberAna.LevelConstraints.Add(constraintSet);
 			}
 		}
 
 		private void ShowPriceUI()
 		{
-			bool flag = false;
-			flag = (GetAttListIndex() == m_lSummedPricingAttListIndex);
-			lblSummedPriceConstraint.Visible = flag;
-			cboSummedPriceConstraint.Visible = flag;
-			cmdAddPreferenceGroup.Visible = !flag;
-			cmdRemovePreferenceGroup.Visible = !flag;
-			lblApplyToColumn.Visible = !flag;
-			cmdFillBestToWorst.Visible = !flag;
-			cmdFillWorstToBest.Visible = !flag;
-			fpConstraints.Visible = !flag;
-			ShowQuestionSymbol(!flag);
+			bool isSummedPrice = GetAttListIndex() == m_lSummedPricingAttListIndex;
+			lblSummedPriceConstraint.Visible = isSummedPrice;
+			cboSummedPriceConstraint.Visible = isSummedPrice;
+			cmdAddPreferenceGroup.Visible = !isSummedPrice;
+			cmdRemovePreferenceGroup.Visible = !isSummedPrice;
+			lblApplyToColumn.Visible = !isSummedPrice;
+			cmdFillBestToWorst.Visible = !isSummedPrice;
+			cmdFillWorstToBest.Visible = !isSummedPrice;
+			fpConstraints.Visible = !isSummedPrice;
+			ShowQuestionSymbol(!isSummedPrice);
 		}
 
 		private void ShowQuestionSymbol(bool bShow)
@@ -510,7 +509,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 		/// </summary>
 		private bool VerifyCurConstraints()
 		{
-			string text = "";
+			string cellValue = "";
 			if (GetAttListIndex() == m_lSummedPricingAttListIndex)
 			{
 				return true;
@@ -519,10 +518,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 			{
 				for (int j = 1; j < fpConstraints.ColumnCount; j++)
 				{
-					text = fpConstraints.GetCellValue(i, j, true);
-					text = text.Trim();
-					fpConstraints[j, i].Value = text;
-					if (text.Length > 0 && !NumericHelpers.IsDouble(text) && !m_dictQuestionSymbols.Contains(text))
+					cellValue = fpConstraints.GetCellValue(i, j, true);
+					cellValue = cellValue.Trim();
+					fpConstraints[j, i].Value = cellValue;
+					if (cellValue.Length > 0 && !NumericHelpers.IsDouble(cellValue) && !m_dictQuestionSymbols.Contains(cellValue))
 					{
 						// Re-selecting the attribute that failed must not re-enter the change
 						// handler, or it would verify and save again; the flag suppresses that one

@@ -295,11 +295,11 @@ namespace FindAndReplace.ViewModels
 
 		private void ShowTextEditorExecute()
 		{
-			string text = this.EditorText;
+			string editedText = this.EditorText;
 			// The edited text is applied only when the editor dialog returns true. HTML languages
 			// get the option passed as true.
-			if (LighthouseApplicationSingleton.Instance.DialogService.ShowTextEditor(ref text, _editorLanguage, _editorLanguage is HtmlDynamicSyntaxLanguage, _lighthouseProject))
-				this.EditorText = text;
+			if (LighthouseApplicationSingleton.Instance.DialogService.ShowTextEditor(ref editedText, _editorLanguage, _editorLanguage is HtmlDynamicSyntaxLanguage, _lighthouseProject))
+				this.EditorText = editedText;
 		}
 
 		public DelegateCommand SaveCommand { get; }
@@ -405,12 +405,12 @@ namespace FindAndReplace.ViewModels
 				_isViewModelEvent = true;
 				// Always shows entry 0, the text holding the current match. The cast assumes that
 				// entry is a ProjectTextNode.
-				var text = _engine.FindAndReplaceableTexts[0] as ProjectTextNode;
+				var textNode = _engine.FindAndReplaceableTexts[0] as ProjectTextNode;
 				EditorEnabled = true;
-				EditorLabel = text!.Id;
+				EditorLabel = textNode!.Id;
 				// A text language with no matching editor language throws, so any new language
 				// value needs a case here.
-				EditorLanguage = text.Language switch
+				EditorLanguage = textNode.Language switch
 				{
 					BRASATEC.ZaldeVia.Classes.SyntaxLanguage.None => SyntaxLanguage.PlainText,
 					BRASATEC.ZaldeVia.Classes.SyntaxLanguage.Html => LanguageSyntaxSingletons.HtmlLanguage,
@@ -419,7 +419,7 @@ namespace FindAndReplace.ViewModels
 					BRASATEC.ZaldeVia.Classes.SyntaxLanguage.DataGenerator => LanguageSyntaxSingletons.DataGeneratorLanguage,
 					_ => throw new NotImplementedException()
 				};
-				EditorText = text.Value;
+				EditorText = textNode.Value;
 				EditorSelection = new BRASATEC.Desktop.Wpf.Lighthouse.Core.ActiproSyntaxEditorWrapper.Selection(_engine.Selection.Offset, _engine.Selection.Length, _engine.Selection.Caret);
 			}
 			finally

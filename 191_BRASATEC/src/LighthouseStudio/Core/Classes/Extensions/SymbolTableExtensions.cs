@@ -107,12 +107,12 @@ namespace LighthouseStudio.Core.Classes.Extensions
                     // for all later constructed lists.
                     for (var i = 0; i < lighthouseProject.ListManager.Count; i++)
                     {
-                        var list = lighthouseProject.ListManager[i];
-                        switch (list.ListType)
+                        var projectList = lighthouseProject.ListManager[i];
+                        switch (projectList.ListType)
                         {
                             case QListType.Predefined:
                                 symbolTableBuilder.AddVarDef(
-                                    list.Name,
+                                    projectList.Name,
                                     SymbolTableBuilder.VariableDeclarationType.VariableDeclaration,
                                     CalvaVelType.SimpleList, CalvaVelType.ListName);
                                 break;
@@ -145,7 +145,7 @@ namespace LighthouseStudio.Core.Classes.Extensions
                                     : SymbolTableBuilder.VariableDeclarationType.VariableDeclaration;
 
                                 symbolTableBuilder.AddVarDef(
-                                    list.Name, definitionType, CalvaVelType.SimpleList, CalvaVelType.ListName);
+                                    projectList.Name, definitionType, CalvaVelType.SimpleList, CalvaVelType.ListName);
                                 break;
 
                             default:
@@ -321,10 +321,10 @@ namespace LighthouseStudio.Core.Classes.Extensions
                             // leaves fewer bounds than loops.
                             for (var loop = loopsTable.Count - 1; loop >= 0; loop--)
                             {
-                                var list = lighthouseProject.ListManager.GetParentListByNameOrDefault(loopsTable[loop].ListName);
-                                if (list != null)
+                                var loopParentList = lighthouseProject.ListManager.GetParentListByNameOrDefault(loopsTable[loop].ListName);
+                                if (loopParentList != null)
                                 {
-                                    symbolTableBuilder.MaxDotNotation.Add(list.Count);
+                                    symbolTableBuilder.MaxDotNotation.Add(loopParentList.Count);
                                 }
                             }
                         }

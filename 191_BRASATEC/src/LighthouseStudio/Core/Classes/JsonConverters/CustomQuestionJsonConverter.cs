@@ -43,35 +43,35 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
 
                 CustomQuestion Version1(JsonElement root, JsonSerializerOptions options)
                 {
-                    var obj = new CustomQuestion();
+                    var question = new CustomQuestion();
 
                     // Every property is required. GetProperty throws KeyNotFoundException when one
                     // is absent.
-                    obj.CallJavaScript = root.GetProperty(CallJavaScript).GetBoolean();
-                    obj.JavaScriptCallOrder = (JavaScriptVerificationCallOrder)(root.GetProperty(JavaScriptCallOrder).GetInt32());
-                    obj.SkipList = JsonSerializer.Deserialize<SkipList>(root.GetProperty(SkipList), options);
-                    obj.UserHTML = root.GetProperty(UserHTML).GetString();
+                    question.CallJavaScript = root.GetProperty(CallJavaScript).GetBoolean();
+                    question.JavaScriptCallOrder = (JavaScriptVerificationCallOrder)(root.GetProperty(JavaScriptCallOrder).GetInt32());
+                    question.SkipList = JsonSerializer.Deserialize<SkipList>(root.GetProperty(SkipList), options);
+                    question.UserHTML = root.GetProperty(UserHTML).GetString();
 
                     // Clone is needed because the source JsonDocument is disposed when the using
                     // block ends, and an element that is not cloned would then become invalid.
-                    obj.SurveySettings = root.GetProperty(SurveySettings).Clone();
-                    obj.UISettings = root.GetProperty(UISettings).Clone();
-                    obj.JSCode = root.GetProperty(UIJSCode).GetString();
+                    question.SurveySettings = root.GetProperty(SurveySettings).Clone();
+                    question.UISettings = root.GetProperty(UISettings).Clone();
+                    question.JSCode = root.GetProperty(UIJSCode).GetString();
 
-                    obj.VariableList = JsonSerializer.Deserialize<FreeFormatVariableList>(root.GetProperty(VariableList), options);
+                    question.VariableList = JsonSerializer.Deserialize<FreeFormatVariableList>(root.GetProperty(VariableList), options);
 
-                    obj.Name = root.GetProperty(Name).GetString();
-                    obj.ImportsJsonPath = root.GetProperty(ImportsJsonPath).GetString();
+                    question.Name = root.GetProperty(Name).GetString();
+                    question.ImportsJsonPath = root.GetProperty(ImportsJsonPath).GetString();
 
                     // Old question didn't take socket reference and assumed them to be owner of the variableList
-                    foreach (var vbl in obj.VariableList)
+                    foreach (var vbl in question.VariableList)
                     {
                         // The variable converter cannot set the back-reference, so each variable
                         // is pointed at its owning question here.
-                        vbl.FreeFormatQuestion = obj;
+                        vbl.FreeFormatQuestion = question;
                     }
 
-                    return obj;
+                    return question;
                 }
 
                 // There is no version 0 for this item

@@ -51,9 +51,9 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                 LegacyDataType ReadDataType(JsonElement root)
                 {
                     // Any other string, or a null one, maps to Undefined rather than throwing.
-                    var text = root.GetProperty(DataType).GetString();
+                    var dataTypeName = root.GetProperty(DataType).GetString();
 
-                    switch (text)
+                    switch (dataTypeName)
                     {
                         case "text":
                             return LegacyDataType.Text;

@@ -13,17 +13,17 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
             using (var document = JsonDocument.ParseValue(ref reader))
             {
                 var root = document.RootElement;
-                var list = new FreeFormatVariableList();
+                var variables = new FreeFormatVariableList();
 
                 foreach (var child in root.EnumerateArray())
                 {
                     // Each element goes through the registered IFreeFormatVariable converter. The
                     // root must be a JSON array, or EnumerateArray throws.
-                    var child2 = JsonSerializer.Deserialize<IFreeFormatVariable>(child, options);
-                    list.Add(child2);
+                    var variable = JsonSerializer.Deserialize<IFreeFormatVariable>(child, options);
+                    variables.Add(variable);
                 }
 
-                return list;
+                return variables;
             }
         }
 

@@ -21,16 +21,16 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
             using (var jsonDocument = JsonDocument.ParseValue(ref reader))
             {
                 var root = jsonDocument.RootElement;
-                var list = new SkipList();
+                var skipList = new SkipList();
                 // A root that is not an array makes EnumerateArray throw; an empty array gives an
                 // empty list.
                 foreach (var element in root.EnumerateArray())
                 {
                     var skip = element.Deserialize<Skip>(options);
-                    list.Add(skip);
+                    skipList.Add(skip);
                 }
 
-                return list;
+                return skipList;
             }
         }
 
@@ -39,9 +39,9 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
         {
             writer.WriteStartArray();
             // Write the Skip List as a JSON array.
-            foreach (var item in value)
+            foreach (var skip in value)
             {
-                JsonSerializer.Serialize(writer, item, options);
+                JsonSerializer.Serialize(writer, skip, options);
             }
 
             writer.WriteEndArray();

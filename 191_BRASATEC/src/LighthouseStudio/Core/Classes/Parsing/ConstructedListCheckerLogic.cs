@@ -103,7 +103,7 @@ internal class ConstructedListCheckerLogic : IConstructedListCheckerLogic
 	/// </remarks>
 	public string GetListNameFromQuestionSymbol(string symbol)
 	{
-		string list = "";
+		string listName = "";
 
 		// A found question that is not a list question yields null here, so an empty string
 		// is returned.
@@ -111,10 +111,10 @@ internal class ConstructedListCheckerLogic : IConstructedListCheckerLogic
 
 		if (question is not null)
 		{
-			list = question.GetListName(_lighthouseProject, symbol);
+			listName = question.GetListName(_lighthouseProject, symbol);
 		}
 
-		return list;
+		return listName;
 	}
 
 	/// <summary>

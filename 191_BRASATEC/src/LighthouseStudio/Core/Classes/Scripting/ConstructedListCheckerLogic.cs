@@ -46,13 +46,13 @@ namespace LighthouseStudio.Core.Classes.Scripting
         {
             // Names are compared with ordinal, case-sensitive equality, which is unlike the loop
             // lookup below that ignores case.
-            var list = _lighthouseProject.ListManager.FirstOrDefault(x => x.Name == listName);
+            var matchingList = _lighthouseProject.ListManager.FirstOrDefault(x => x.Name == listName);
 
-            if (list is PredefinedList predefinedList)
+            if (matchingList is PredefinedList predefinedList)
             {
                 return predefinedList.Count;
             }
-            else if (list != null)
+            else if (matchingList != null)
             {
                 // A constructed or other non-predefined list has no fixed count, so it is rejected
                 // here instead of returning a number.
@@ -76,8 +76,8 @@ namespace LighthouseStudio.Core.Classes.Scripting
             // If no loop matches, IndexOf gives whatever the extension returns for "not found",
             // and the indexer below will then fail.
             var index = _lighthouseProject.QuestionManager.Loops.IndexOf(x => x.Name.Equals(symbol, StringComparison.OrdinalIgnoreCase));
-            var list = _lighthouseProject.QuestionManager.Loops[index];
-            return list.ListName;
+            var loop = _lighthouseProject.QuestionManager.Loops[index];
+            return loop.ListName;
         }
 
         /// <summary>

@@ -32,8 +32,8 @@ namespace LighthouseStudio.Core.Extensions
             int itemCount = -1;
             IList<MaxDiffDesignProhibition> prohibitions = new List<MaxDiffDesignProhibition>();
 
-            var list = listManager.FirstOrDefault(x => x.Name == exercise.ListName);
-            switch (list)
+            var itemList = listManager.FirstOrDefault(x => x.Name == exercise.ListName);
+            switch (itemList)
             {
                 case PredefinedList predefinedList:
                     itemCount = predefinedList.Count;
@@ -97,18 +97,18 @@ namespace LighthouseStudio.Core.Extensions
         public static PredefinedList GetParentList(this MaxDiffExercise exercise, IListManager listManager)
         {
             // Throws when no list matches the exercise's list name.
-            var list = listManager.FirstOrDefault(x => x.Name == exercise.ListName)
+            var itemList = listManager.FirstOrDefault(x => x.Name == exercise.ListName)
                 ?? throw new Exception("MaxDiff exercise does not have a list of items.");
 
             // Only one level is followed; a parent that is itself constructed fails the cast
             // below.
-            if (list is ConstructedList constructedList)
+            if (itemList is ConstructedList constructedList)
             {
-                list = listManager.FirstOrDefault(x => x.Name == constructedList.Parent)
+                itemList = listManager.FirstOrDefault(x => x.Name == constructedList.Parent)
                     ?? throw new Exception($"Parent to constructed list '{constructedList.Name}' not found.");
             }
 
-            return (PredefinedList)list;
+            return (PredefinedList)itemList;
         }
 
         public static IEnumerable<string> GetItemList(this MaxDiffExercise exercise, IListManager listManager)

@@ -212,11 +212,11 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
                     _project.ListManager.Select(item => item.Name)
                 ),
                 OnGetListItems = name => {
-                    var list = this.GetListOrCreateNew(name);
+                    var requestedList = this.GetListOrCreateNew(name);
 
                     return JsonSerializer.SerializeToElement<DataModel<List<ListItem>>>(new DataModel<List<ListItem>>() {
-                            Name = list.Name,
-                            Data = (List<ListItem>) list
+                            Name = requestedList.Name,
+                            Data = (List<ListItem>) requestedList
                         },
                         JsonSerializerSingleton.Options
                     );
@@ -229,12 +229,12 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
 
                     var listItems = JsonSerializer.Deserialize<List<ListItem>>(variable.Data, JsonSerializerSingleton.Options);
 
-                    var list = (PredefinedList) GetListOrCreateNew(variable.Name);
+                    var predefinedList = (PredefinedList) GetListOrCreateNew(variable.Name);
 
-                    list.Clear();
+                    predefinedList.Clear();
 
                     foreach (var listItem in listItems) {
-                        list.Add(listItem);
+                        predefinedList.Add(listItem);
                     }
                 },
                 OnSetSurveyVariables = data => {
@@ -313,7 +313,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
         /// returned unchanged.
         /// </summary>
         private string OpenSyntaxEditor(string text) {
-            var result = _uiDispatcher.Invoke(
+            return _uiDispatcher.Invoke(
                 () => {
                     var syntaxEditorForm = new SyntaxEditorForm(_project, LighthouseApplicationSingleton.Instance.DialogService) { EditText = text, Language = LanguageSyntaxSingletons.HtmlLanguage };
 
@@ -325,8 +325,6 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels {
                     return text;
                 }
             );
-
-            return result;
         }
 
         [ExcludeFromCodeCoverage]

@@ -87,8 +87,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                     // further change.
                     if (e.Row.ItemArray[i].ToString() != e.Row.ItemArray[i].ToString().Trim())
                     {
-                        string item = e.Row.Field<object>(i).ToString().Trim();
-                        e.Row.SetField(i, item);
+                        string trimmedValue = e.Row.Field<object>(i).ToString().Trim();
+                        e.Row.SetField(i, trimmedValue);
                     }
                 }
             }
@@ -296,9 +296,9 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                         if (unknownFields.Any())
                         {
                             // We found fields we don't know about, ask for confirmation
-                            string text = string.Format("The following fields are in the file but are not defined in Lighthouse Studio:\n\n{0}\n\nThese fields will not be imported. Would you like to continue?", string.Join(", ", unknownFields));
+                            string message = string.Format("The following fields are in the file but are not defined in Lighthouse Studio:\n\n{0}\n\nThese fields will not be imported. Would you like to continue?", string.Join(", ", unknownFields));
                             var result = LighthouseApplicationSingleton.Instance.DialogService.Present(
-                                text,
+                                message,
                                 "Import Data",
                                 UserInteractionOption.YesNo);
                             if (result == UserInteractionResult.No)
@@ -312,9 +312,9 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                         if (this.IdentifierData.Rows.Count > 0)
                         {
                             // There is existing data, ask how to proceed
-                            string text = "Identifier data already exists. Would you like to append the imported data to the existing data or replace the existing data?";
+                            string message = "Identifier data already exists. Would you like to append the imported data to the existing data or replace the existing data?";
                             var result = LighthouseApplicationSingleton.Instance.DialogService.Present(
-                                text,
+                                message,
                                 "Import Data",
                                 ["Append", "Replace", "Cancel"]);
                             // 0 - Append button
@@ -560,7 +560,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                     if (string.Compare(this.IdentifierData.Rows[i].GetColumnError(column), IsDuplicateText) != 0)
                     {
                         string valueI = SafeCast(this.IdentifierData.Rows[i][column]);
-                        bool flag = true;
+                        bool isFirstMatch = true;
                         for (int j = i + 1; j < this.IdentifierData.Rows.Count; ++j)
                         {
                             string valueJ = SafeCast(this.IdentifierData.Rows[j][column]);
@@ -569,10 +569,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                             {
                                 // The first row of a group is marked only once, however many later
                                 // matches it has.
-                                if (flag)
+                                if (isFirstMatch)
                                 {
                                     this.IdentifierData.Rows[i].SetColumnError(column, IsDuplicateText);
-                                    flag = false;
+                                    isFirstMatch = false;
                                 }
 
                                 this.IdentifierData.Rows[j].SetColumnError(column, IsDuplicateText);
@@ -588,10 +588,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
         void KeepFirstDuplicates()
         {
-            string text = "This will remove all rows containing duplicate identifiers, including any merged variable values. Do you want to continue?";
+            string message = "This will remove all rows containing duplicate identifiers, including any merged variable values. Do you want to continue?";
 
             var result = LighthouseApplicationSingleton.Instance.DialogService.Present(
-                text,
+                message,
                 "Remove duplicates",
                 UserInteractionOption.YesNo, UserInteractionIcon.Warning);
             if (result == UserInteractionResult.No)
@@ -632,10 +632,10 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
 
         void KeepLastDuplicates()
         {
-            string text = "This will remove all rows containing duplicate identifiers, including any merged variable values. Do you want to continue?";
+            string message = "This will remove all rows containing duplicate identifiers, including any merged variable values. Do you want to continue?";
 
             var result = LighthouseApplicationSingleton.Instance.DialogService.Present(
-                text,
+                message,
                 "Remove duplicates",
                 UserInteractionOption.YesNo, UserInteractionIcon.Warning);
 
@@ -713,12 +713,12 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 {
                     foreach (DataColumn column in row.GetColumnsInError())
                     {
-                        string value = row.GetColumnError(column);
+                        string columnError = row.GetColumnError(column);
                         // "Duplicate" marks are left to the value check above. Only other row
                         // errors block the dialog here.
-                        if (!string.IsNullOrEmpty(value) && value != IsDuplicateText)
+                        if (!string.IsNullOrEmpty(columnError) && columnError != IsDuplicateText)
                         {
-                            this.ErrorText = "Unexpected error: " + value;
+                            this.ErrorText = "Unexpected error: " + columnError;
                             return false;
                         }
                     }
@@ -756,9 +756,9 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
         /// therefore treated as duplicates of each other, and an empty "Max Respondents" is
         /// reported as missing.
         /// </summary>
-        private string SafeCast(object obj)
+        private string SafeCast(object cellValue)
         {
-            if (obj is string objResult) { return objResult; }
+            if (cellValue is string cellText) { return cellText; }
             return string.Empty;
         }
 

@@ -343,12 +343,12 @@ namespace LighthouseStudio.Core.ViewModels.Shared
 		{
 			// Builds the default tooltip from the direction name, for example "... List Items Up".
 			// The early returns below replace it with the reason the move is refused.
-			string text = "Click here to move a List Item or group of List Items " + moveDirection;
+			string toolTipText = "Click here to move a List Item or group of List Items " + moveDirection;
 			if (selectedListItemIndices.Count() < 1)
 			{
-				text = "Please select one or more list members to move.";
-				MoveUpButtonToolTip = text;
-				MoveDownButtonToolTip = text;
+				toolTipText = "Please select one or more list members to move.";
+				MoveUpButtonToolTip = toolTipText;
+				MoveDownButtonToolTip = toolTipText;
 				return false;
 			}
 			switch (moveDirection)
@@ -359,11 +359,11 @@ namespace LighthouseStudio.Core.ViewModels.Shared
 					// order.
 					if (selectedListItemIndices[0] == 0)
 					{
-						text = "The selected List Item is at the top of the list, and cannot be moved up any further.";
-						MoveUpButtonToolTip = text;
+						toolTipText = "The selected List Item is at the top of the list, and cannot be moved up any further.";
+						MoveUpButtonToolTip = toolTipText;
 						return false;
 					}
-					MoveUpButtonToolTip = text;
+					MoveUpButtonToolTip = toolTipText;
 					break;
 				case MoveDirection.Down:
 					// A move down is refused when the last selected item is at index
@@ -371,18 +371,18 @@ namespace LighthouseStudio.Core.ViewModels.Shared
 					// at index 3 cannot move down.
 					if (selectedListItemIndices[selectedListItemIndices.Count - 1] == ListItems.Count - 1)
 					{
-						text = ((selectedListItemIndices.Count != 1) ? "One of the selected List Items is at the bottom of the list, and cannot be moved any further down." : "The selected List Item is at the bottom of the list, and cannot be moved any further down.");
-						MoveDownButtonToolTip = text;
+						toolTipText = ((selectedListItemIndices.Count != 1) ? "One of the selected List Items is at the bottom of the list, and cannot be moved any further down." : "The selected List Item is at the bottom of the list, and cannot be moved any further down.");
+						MoveDownButtonToolTip = toolTipText;
 						return false;
 					}
-					MoveDownButtonToolTip = text;
+					MoveDownButtonToolTip = toolTipText;
 					break;
 				default:
-					text = "You can't move a ListItem " + moveDirection;
+					toolTipText = "You can't move a ListItem " + moveDirection;
 					// An unknown direction disables both buttons and sets the same tooltip on
 					// each.
-					MoveUpButtonToolTip = text;
-					MoveDownButtonToolTip = text;
+					MoveUpButtonToolTip = toolTipText;
+					MoveDownButtonToolTip = toolTipText;
 					return false;
 			}
 			return true;

@@ -103,8 +103,8 @@ namespace BRASATEC.LighthouseStudio.Models
         public void Load(StudyFile studyFile, Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, System.Collections.Generic.IDictionary<string, object> dependencies)
         {
             // The field order must match Save exactly, because the stream holds no field names.
-            int num = studyFile.Stream.ReadLineInt32();
-            if (num == 1)
+            int version = studyFile.Stream.ReadLineInt32();
+            if (version == 1)
             {
                 Total = studyFile.Stream.ReadTextBlock();
                 LeftInputLabel = studyFile.Stream.ReadTextBlock();

@@ -105,8 +105,8 @@ namespace BRASATEC.LighthouseStudio.Models
         /// </summary>
         public void Load(StudyFile studyFile, Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, System.Collections.Generic.IDictionary<string, object> dependencies)
         {
-            int num = studyFile.Stream.ReadLineInt32();
-            if (num == 1)
+            int version = studyFile.Stream.ReadLineInt32();
+            if (version == 1)
             {
                 NoneOptTradAlign = (EAlign.Enum)studyFile.Stream.ReadLineInt32();
                 NoneLocation = (CbcNoneOptionLocation)studyFile.Stream.ReadLineInt32();

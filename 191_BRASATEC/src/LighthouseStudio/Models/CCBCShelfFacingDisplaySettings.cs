@@ -51,8 +51,8 @@ namespace BRASATEC.LighthouseStudio.Models
         /// </summary>
         public void Load(StudyFile studyFile, Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, System.Collections.Generic.IDictionary<string, object> dependencies)
         {
-            int num = studyFile.Stream.ReadLineInt32();
-            if (num == 1)
+            int version = studyFile.Stream.ReadLineInt32();
+            if (version == 1)
             {
                 NumRows = studyFile.Stream.ReadLineInt32();
                 NumberOfConceptsPerRow = studyFile.Stream.ReadLineInt32Array();

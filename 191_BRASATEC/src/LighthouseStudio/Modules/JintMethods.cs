@@ -16,17 +16,17 @@ namespace BRASATEC.LighthouseStudio.Modules
 		public static DialogResult ShowDialog(IJintControlProviderForm form, IWin32Window parent = null)
 		{
 			GlobalVariablesSingleton.JintActionForms.Push(form);
-			var result = parent == null ? form.ShowDialog() : form.ShowDialog(parent);
+			var dialogResult = parent == null ? form.ShowDialog() : form.ShowDialog(parent);
 			GlobalVariablesSingleton.JintActionForms.Pop();
-			return result;
+			return dialogResult;
 		}
 
 		public static bool? ShowDialog(IJintControlProviderWindow form, System.Windows.Window parent = null)
 		{
 			GlobalVariablesSingleton.JintActionForms.Push(form);
-			var result = parent == null ? form.ShowDialog() : form.ShowDialog(parent);
+			var dialogResult = parent == null ? form.ShowDialog() : form.ShowDialog(parent);
 			GlobalVariablesSingleton.JintActionForms.Pop();
-			return result;
+			return dialogResult;
 		}
 
 		public static DialogResult ShowDialog(FileDialog dialog, IWin32Window parent)
@@ -47,9 +47,9 @@ namespace BRASATEC.LighthouseStudio.Modules
 		private static TResult ShowSubDialog<TResult, TParent>(JintSystemDialogs dialog, Func<TParent, TResult> func, TParent parent)
 		{
 			GlobalVariablesSingleton.JintActionForms.Push(dialog);
-			var result = func(parent);
+			var dialogResult = func(parent);
 			GlobalVariablesSingleton.JintActionForms.Pop();
-			return result;
+			return dialogResult;
 		}
 	}
 }

@@ -395,7 +395,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels
 
         private static string ExtractDocxText(string filePath)
         {
-            var text = new StringBuilder();
+            var documentText = new StringBuilder();
 
             using (Package package = Package.Open(filePath, FileMode.Open, FileAccess.Read))
             {
@@ -423,8 +423,8 @@ namespace BRASATEC.LighthouseStudio.ViewModels
                             if (runs != null && runs.Count > 0)
                             {
                                 foreach (XmlNode run in runs)
-                                    text.Append(run.InnerText);
-                                text.AppendLine();
+                                    documentText.Append(run.InnerText);
+                                documentText.AppendLine();
                             }
                         }
                     }
@@ -433,7 +433,7 @@ namespace BRASATEC.LighthouseStudio.ViewModels
 
             // Returns a placeholder instead of an empty string, so the attachment always has
             // content.
-            return text.Length > 0 ? text.ToString() : "[Document contains no text]";
+            return documentText.Length > 0 ? documentText.ToString() : "[Document contains no text]";
         }
 
         public DelegateCommand<AIChatAttachment> RemoveAttachmentCommand { get; }
@@ -726,12 +726,12 @@ namespace BRASATEC.LighthouseStudio.ViewModels
                     {
                         log.AppendLine("[Tool: " + call.Name + "]");
 
-                        string result = executor.ExecuteTool(call);
+                        string toolResult = executor.ExecuteTool(call);
 
-                        log.AppendLine(result);
+                        log.AppendLine(toolResult);
                         // Each result carries the call's Id so the provider can match it to the
                         // tool call it answers.
-                        messages.Add(AIChatMessage.FromToolResult(call.Id, result));
+                        messages.Add(AIChatMessage.FromToolResult(call.Id, toolResult));
                     }
                 }
 

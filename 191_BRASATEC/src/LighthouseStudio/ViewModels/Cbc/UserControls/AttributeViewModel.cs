@@ -255,11 +255,11 @@ namespace BRASATEC.LighthouseStudio.ViewModels.Cbc.UserControls
         {
             var w = (Window)obj;
 
-            var str = SelectedLevels.Count == 1
+            var confirmationMessage = SelectedLevels.Count == 1
                 ? "Are you sure you want to delete the selected level?"
                 : $"Are you sure you want to delete all {SelectedLevels.Count} selected levels?";
 
-            var result = _dialogService.Present(str, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question);
+            var result = _dialogService.Present(confirmationMessage, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question);
 
             if (result != UserInteractionResult.Yes)
                 return;

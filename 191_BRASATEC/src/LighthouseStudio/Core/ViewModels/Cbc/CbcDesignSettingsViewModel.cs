@@ -624,7 +624,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
 
                 if (importRandom)
                 {
-                    // Issue 219047 - if importRandom is checked then check for invalidating the design.
+                    // If importRandom is checked then check for invalidating the design.
                     if (!Exercise.AllowInvalidateDesignFile())
                     {
                         return;
@@ -633,7 +633,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
 
                 if (importFixed)
                 {
-                    // Issue 220781 - if importFixed is checked and NumFixed is zero, show an error
+                    // If importFixed is checked and NumFixed is zero, show an error
                     if (Exercise.CbcFixedTaskDesignManager.Count == 0)
                     {
                         LighthouseApplicationSingleton.Instance.DialogService.Present("Import Fixed Tasks is not available because the number of fixed tasks is zero. Please specify the number of fixed tasks (on the General tab) or uncheck Export Fixed Tasks.",

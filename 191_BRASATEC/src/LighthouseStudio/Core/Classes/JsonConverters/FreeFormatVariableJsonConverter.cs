@@ -77,12 +77,12 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                 IFreeFormatVariable Version1(JsonElement root, JsonSerializerOptions options)
                 {
                     var type = root.GetProperty(VType).GetString();
-                    IFreeFormatVariable obj;
+                    IFreeFormatVariable variable;
 
                     switch (type)
                     {
                         case "ComboVar":
-                            obj = new FreeFormatVariableComboBox
+                            variable = new FreeFormatVariableComboBox
                             {
                                 DataType = ReadDataType(root),
                                 ErrorText = ReadErrorText(root),
@@ -91,7 +91,7 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                             break;
 
                         case "RadioVar":
-                            obj = new FreeFormatVariableRadio
+                            variable = new FreeFormatVariableRadio
                             {
                                 DataType = ReadDataType(root),
                                 ErrorText = ReadErrorText(root),
@@ -102,7 +102,7 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                         // A hidden variable stores only its data type and name. It has no error
                         // text or required flag.
                         case "HiddenVar":
-                            obj = new FreeFormatVariableHidden
+                            variable = new FreeFormatVariableHidden
                             {
                                 DataType = ReadDataType(root)
                             };
@@ -114,7 +114,7 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                             // is derived from min, so min 1 gives ForceChecks true and min 0 gives
                             // false.
                             var min = root.GetProperty(Min).GetInt32();
-                            obj = new FreeFormatVariableCheckBox
+                            variable = new FreeFormatVariableCheckBox
                             {
                                 MinChecks = $"{min}",
                                 MaxChecks = $"{root.GetProperty(Max).GetInt32()}",
@@ -125,7 +125,7 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                             break;
 
                         case "OpenEndVar":
-                            obj = new FreeFormatVariableText()
+                            variable = new FreeFormatVariableText()
                             {
                                 MaxChars = $"{root.GetProperty(Max).GetInt32()}",
                                 MinChars = $"{root.GetProperty(Min).GetInt32()}",
@@ -135,7 +135,7 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                             break;
 
                         case "NumericVar":
-                            obj = new FreeFormatVariableNumeric()
+                            variable = new FreeFormatVariableNumeric()
                             {
                                 AllowDecimals = root.GetProperty(Decimal).GetBoolean(),
                                 MaxValue = $"{root.GetProperty(Max).GetInt32()}",
@@ -151,8 +151,8 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
 
                     // Name is required for every type. Write emits it first, but Read does not
                     // depend on property order.
-                    obj.Name = root.GetProperty(Name).GetString();
-                    return obj;
+                    variable.Name = root.GetProperty(Name).GetString();
+                    return variable;
                 }
 
                 // There is no version 0 for this item

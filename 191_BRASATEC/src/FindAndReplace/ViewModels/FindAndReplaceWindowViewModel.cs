@@ -89,13 +89,13 @@ namespace FindAndReplace.ViewModels
 			{
 				GetStudyTextVisitor visitor = new GetStudyTextVisitor();
 				visitor.VisitNodesRecursively(_lighthouseProject);
-				foreach (ProjectTextNode text in visitor.Texts)
+				foreach (ProjectTextNode textNode in visitor.Texts)
 				{
 					// Carriage returns are removed so that offsets in the engine line up with the
 					// editor, which uses bare line feeds. A text saved back after editing
 					// therefore has no carriage returns.
-					text.Value = text.Value.Replace("\r", string.Empty);
-					_engine.AppendText(text);
+					textNode.Value = textNode.Value.Replace("\r", string.Empty);
+					_engine.AppendText(textNode);
 				}
 			});
 		}

@@ -484,7 +484,7 @@ public class ListManagerForm : Form, IQuickPrint
             return;
         SaveCurrentSelection();
 
-        IQList list = (qListType) switch
+        IQList newList = (qListType) switch
         {
             QListType.Predefined => new PredefinedList(String.Empty),
             _ => new ConstructedList(String.Empty),
@@ -499,8 +499,8 @@ public class ListManagerForm : Form, IQuickPrint
             return;
         }
 
-        list.Name = proposedName;
-        _lighthouseProject.ListManager.Add(list);
+        newList.Name = proposedName;
+        _lighthouseProject.ListManager.Add(newList);
         _lighthouseProject.CalvaVelManager.RefreshCache();
         UpdateUI(populateLists: true, newListName: proposedName);
     }

@@ -30,7 +30,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
     {
       this._tasksToIncludeCheckedListBox.Items.Clear();
       for (int index = 0; index < taskLabels.Count; ++index)
-        this._tasksToIncludeCheckedListBox.Items.Add((object) taskLabels[index], includedTasks.Contains(index));
+        this._tasksToIncludeCheckedListBox.Items.Add(taskLabels[index], includedTasks.Contains(index));
     }
 
     /// <summary>

@@ -25,12 +25,12 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
             {
                 // One row per level and one column fewer than levels, since the first column of
                 // the orthonormalised matrix is dropped below.
-                double[,] value = new double[levelCount, levelCount - 1];
+                double[,] coding = new double[levelCount, levelCount - 1];
                 // Two levels need no orthogonalisation: the codes are simply +1 and -1.
                 if (levelCount == 2)
                 {
-                    value[0, 0] = 1.0;
-                    value[1, 0] = -1.0;
+                    coding[0, 0] = 1.0;
+                    coding[1, 0] = -1.0;
                 }
                 else
                 {
@@ -66,11 +66,11 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                     {
                         for (int e = 1; e < levelCount; e++)
                         {
-                            value[d, e - 1] = matrix[d, e];
+                            coding[d, e - 1] = matrix[d, e];
                         }
                     }
                 }
-                this._singleCodings[levelCount] = value;
+                this._singleCodings[levelCount] = coding;
             }
             return this._singleCodings[levelCount];
         }
@@ -81,38 +81,38 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
             {
                 if (levelCount == 2)
                 {
-                    double[,] value = new double[2, 1];
-                    value[0, 0] = 1.0;
-                    value[1, 0] = -1.0;
-                    this._pairwiseCodings[levelCount] = value;
+                    double[,] coding = new double[2, 1];
+                    coding[0, 0] = 1.0;
+                    coding[1, 0] = -1.0;
+                    this._pairwiseCodings[levelCount] = coding;
                 }
                 else
                 {
                     // One row per unordered pair of levels; 4 levels give 4*3/2 = 6 rows.
-                    int num = levelCount * (levelCount - 1) / 2;
-                    double[,] value2 = new double[num, levelCount - 1];
-                    double[,] matrix = new double[num, levelCount];
-                    int num2 = 0;
+                    int pairCount = levelCount * (levelCount - 1) / 2;
+                    double[,] coding = new double[pairCount, levelCount - 1];
+                    double[,] matrix = new double[pairCount, levelCount];
+                    int row = 0;
                     for (int a = 0; a < levelCount - 1; a++)
                     {
                         for (int b = a + 1; b < levelCount; b++)
                         {
                             // Each row codes a pair as +1 for the lower level and -1 for the
                             // higher one.
-                            matrix[num2, a] = 1.0;
-                            matrix[num2, b] = -1.0;
-                            num2++;
+                            matrix[row, a] = 1.0;
+                            matrix[row, b] = -1.0;
+                            row++;
                         }
                     }
-                    OrthogonalCoding.Cholesky(num, levelCount, ref matrix);
-                    for (int c = 0; c < num; c++)
+                    OrthogonalCoding.Cholesky(pairCount, levelCount, ref matrix);
+                    for (int c = 0; c < pairCount; c++)
                     {
                         for (int d = 0; d < levelCount - 1; d++)
                         {
-                            value2[c, d] = matrix[c, d];
+                            coding[c, d] = matrix[c, d];
                         }
                     }
-                    this._pairwiseCodings[levelCount] = value2;
+                    this._pairwiseCodings[levelCount] = coding;
                 }
             }
             return this._pairwiseCodings[levelCount];
@@ -125,43 +125,43 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
         /// </summary>
         private static void Cholesky(int rows, int columns, ref double[,] matrix)
         {
-            double[] array = new double[columns];
+            double[] projections = new double[columns];
             for (int a = 0; a < columns; a++)
             {
                 // Clears the projections left over from the previous column.
-                array.InitializeZero();
+                projections.InitializeZero();
                 for (int b = 0; b < a; b++)
                 {
                     for (int c = 0; c < rows; c++)
                     {
-                        array[b] += matrix[c, b] * matrix[c, a];
+                        projections[b] += matrix[c, b] * matrix[c, a];
                     }
                 }
                 for (int d = 0; d < rows; d++)
                 {
                     for (int e = 0; e < a; e++)
                     {
-                        matrix[d, a] -= array[e] * matrix[d, e];
+                        matrix[d, a] -= projections[e] * matrix[d, e];
                     }
                 }
-                double num = 0.0;
+                double norm = 0.0;
                 for (int f = 0; f < rows; f++)
                 {
-                    num += matrix[f, a] * matrix[f, a];
+                    norm += matrix[f, a] * matrix[f, a];
                 }
-                num = Math.Sqrt(num);
+                norm = Math.Sqrt(norm);
                 for (int g = 0; g < rows; g++)
                 {
-                    matrix[g, a] /= num;
+                    matrix[g, a] /= norm;
                 }
             }
             // With 4 rows every entry is multiplied by 2.
-            double num2 = Math.Sqrt((double)rows);
+            double scale = Math.Sqrt(rows);
             for (int h = 0; h < rows; h++)
             {
                 for (int i = 0; i < columns; i++)
                 {
-                    matrix[h, i] *= num2;
+                    matrix[h, i] *= scale;
                 }
             }
         }

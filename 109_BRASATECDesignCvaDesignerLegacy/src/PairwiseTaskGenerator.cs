@@ -34,26 +34,26 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
         {
             // The number of distinct unordered level pairs is multiplied over attributes and then
             // halved once for the whole task; levels 2 and 3 give 2*6/2 = 6.
-            long num = Convert.ToInt64(this._attributeTable.Select(x => x.Count * (x.Count - 1)).Product() * 0.5);
-            if ((long)poolSize > num)
+            long combinationCount = Convert.ToInt64(this._attributeTable.Select(x => x.Count * (x.Count - 1)).Product() * 0.5);
+            if (poolSize > combinationCount)
             {
-                warnings.Add($"The task pool size was reduced from {poolSize} becase there are only {num} possible combinations.");
-                poolSize = Convert.ToInt32(num);
+                warnings.Add($"The task pool size was reduced from {poolSize} becase there are only {combinationCount} possible combinations.");
+                poolSize = Convert.ToInt32(combinationCount);
             }
             if (progress != null)
             {
                 progress.Report(double.NaN, "Generating Task Pool...", versionTask);
             }
-            int num2 = 0;
-            int num3 = 0;
-            List<ConjointTask> list = new List<ConjointTask>();
+            int taskCount = 0;
+            int rejectedCount = 0;
+            List<ConjointTask> tasks = new List<ConjointTask>();
             // If all combinations are requested, every task is enumerated instead of sampled.
-            if (poolSize == num)
+            if (poolSize == combinationCount)
             {
-                list = BruteForceTaskGenerator.GeneratePairwiseTasks(this._attributeTable, this._random, this._prohibitionsChecker).ToList();
-                num2 = list.Count;
+                tasks = BruteForceTaskGenerator.GeneratePairwiseTasks(this._attributeTable, this._random, this._prohibitionsChecker).ToList();
+                taskCount = tasks.Count;
                 // The enumerator can leave out tasks, so the shortfall is counted as rejections.
-                num3 = poolSize - num2;
+                rejectedCount = poolSize - taskCount;
             }
             else
             {
@@ -61,15 +61,15 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                 this._prohibitionsChecker.EditJointFrequencies(this._jointLevelFrequencies);
                 // The retry budget is shared across the whole pool, not reset per task; once it is
                 // used up, generation stops early.
-                int num4 = 5000;
+                int maxRejections = 5000;
                 for (int i = 0; i < poolSize; i++)
                 {
-                    while (num3 < num4)
+                    while (rejectedCount < maxRejections)
                     {
-                        ConjointTask task = this.GenerateTask(ref num3);
-                        if (!list.Any((ConjointTask t) => t.IsTaskEquivalent(task)))
+                        ConjointTask task = this.GenerateTask(ref rejectedCount);
+                        if (!tasks.Any((ConjointTask t) => t.IsTaskEquivalent(task)))
                         {
-                            list.Add(task);
+                            tasks.Add(task);
                             break;
                         }
                         // The duplicate's levels are taken back out of the joint frequencies.
@@ -81,27 +81,27 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                         }
                         // A duplicate costs one rejection; rejections counted inside GenerateTask
                         // also draw from this budget.
-                        num3++;
+                        rejectedCount++;
                     }
-                    if (num3 >= num4)
+                    if (rejectedCount >= maxRejections)
                     {
                         break;
                     }
                     cancellationToken.ThrowIfCancellationRequested();
                     // The returned awaitable is discarded, so this call does not yield.
                     Task.Yield();
-                    num2++;
+                    taskCount++;
                 }
             }
-            if (num2 != poolSize)
+            if (taskCount != poolSize)
             {
-                warnings.Add($"The task pool was created with {num2} tasks (could not find {poolSize} unique tasks).");
+                warnings.Add($"The task pool was created with {taskCount} tasks (could not find {poolSize} unique tasks).");
             }
-            if (num3 > 0)
+            if (rejectedCount > 0)
             {
-                warnings.Add($"{num3} tasks were rejected because of duplicates, prohibitions, or being obvious.");
+                warnings.Add($"{rejectedCount} tasks were rejected because of duplicates, prohibitions, or being obvious.");
             }
-            return list;
+            return tasks;
         }
 
         private ConjointTask GenerateTask(ref int rejectedCount)
@@ -109,20 +109,20 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
             // The task starts as two profiles over all attributes.
             ConjointTask conjointTask = new ConjointTask(2, this._attributeTable.Count);
             conjointTask.InitializeTask();
-            int num = 1000;
+            int maxAttempts = 1000;
             int i;
-            for (i = 0; i < num; i++)
+            for (i = 0; i < maxAttempts; i++)
             {
                 for (int j = 0; j < this._attributeTable.Count; j++)
                 {
                     int firstLev = this.ChooseFirstLevel(conjointTask, j);
-                    int num2 = 0;
+                    int secondLev = 0;
                     // firstLev is passed by value and also by ref, so it may be overwritten with
                     // the pair's other member; the chosen pair may therefore place the first level
                     // in either profile.
-                    this.ChooseSecondLevel(conjointTask, j, firstLev, ref firstLev, ref num2);
+                    this.ChooseSecondLevel(conjointTask, j, firstLev, ref firstLev, ref secondLev);
                     conjointTask[0][j] = firstLev;
-                    conjointTask[1][j] = num2;
+                    conjointTask[1][j] = secondLev;
                 }
                 // Only accepted tasks update the frequencies, so a rejected attempt does not skew
                 // later balancing.
@@ -141,7 +141,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                 }
                 break;
             }
-            if (i == num)
+            if (i == maxAttempts)
             {
                 throw new Exception("Could not create a task that satisfies the prohibitions or is not obvious.");
             }
@@ -154,38 +154,38 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
         /// </summary>
         private int ChooseFirstLevel(ConjointTask task, int att)
         {
-            List<int> list = new List<int>();
-            int num = int.MaxValue;
+            List<int> leastUsedLevels = new List<int>();
+            int minFrequency = int.MaxValue;
             for (int i = 0; i < this._attributeTable[att].Count; i++)
             {
                 // -1 marks the other profile's slot as unset while one position is being tested.
                 if (!this.TestProhibited(task, att, i, -1) && !this.TestProhibited(task, att, -1, i))
                 {
-                    int num2 = this._jointLevelFrequencies[att, i, att, i];
-                    if (num2 < num)
+                    int frequency = this._jointLevelFrequencies[att, i, att, i];
+                    if (frequency < minFrequency)
                     {
-                        list.Clear();
-                        list.Add(i);
-                        num = num2;
+                        leastUsedLevels.Clear();
+                        leastUsedLevels.Add(i);
+                        minFrequency = frequency;
                     }
-                    else if (num2 == num)
+                    else if (frequency == minFrequency)
                     {
-                        list.Add(i);
+                        leastUsedLevels.Add(i);
                     }
                 }
             }
             // The minimum stays at its start value only when every level is prohibited.
-            if (num == int.MaxValue)
+            if (minFrequency == int.MaxValue)
             {
                 throw new Exception("Could not create a task that satisfies the prohibitions or is not obvious.");
             }
-            return list[this._random.NextInt32(list.Count)];
+            return leastUsedLevels[this._random.NextInt32(leastUsedLevels.Count)];
         }
 
         private void ChooseSecondLevel(ConjointTask task, int att, int firstLev, ref int level1, ref int level2)
         {
-            List<(int, int)> list = new List<(int, int)>();
-            int num = int.MaxValue;
+            List<(int, int)> leastUsedPairs = new List<(int, int)>();
+            int minFrequency = int.MaxValue;
             for (int i = 0; i < this._attributeTable[att].Count; i++)
             {
                 for (int j = 0; j < this._attributeTable[att].Count; j++)
@@ -196,26 +196,26 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                     {
                         continue;
                     }
-                    int num2 = this._jointLevelFrequencies[att, i, att, j];
-                    if (num2 < num)
+                    int frequency = this._jointLevelFrequencies[att, i, att, j];
+                    if (frequency < minFrequency)
                     {
-                        list.Clear();
-                        list.Add((i, j));
-                        num = num2;
+                        leastUsedPairs.Clear();
+                        leastUsedPairs.Add((i, j));
+                        minFrequency = frequency;
                     }
-                    else if (num2 == num)
+                    else if (frequency == minFrequency)
                     {
-                        list.Add((i, j));
+                        leastUsedPairs.Add((i, j));
                     }
                 }
             }
-            if (num == int.MaxValue)
+            if (minFrequency == int.MaxValue)
             {
                 throw new Exception("Could not create a task that satisfies the prohibitions or is not obvious.");
             }
-            int index = this._random.NextInt32(list.Count);
-            level1 = list[index].Item1;
-            level2 = list[index].Item2;
+            int index = this._random.NextInt32(leastUsedPairs.Count);
+            level1 = leastUsedPairs[index].Item1;
+            level2 = leastUsedPairs[index].Item2;
         }
 
         /// <summary>

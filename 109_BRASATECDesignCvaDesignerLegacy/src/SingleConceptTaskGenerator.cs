@@ -35,120 +35,120 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
         public IList<ConjointTask> GeneratePool(int poolSize, string versionTask, IProgress<ProgressUpdate> progress, CancellationToken cancellationToken, ref List<string> warnings)
         {
             // A single profile's combination count is the product of the level counts.
-            long num = Convert.ToInt64(this._attributeTable.Select(x => x.Count).Product());
-            if ((long)poolSize > num)
+            long combinationCount = Convert.ToInt64(this._attributeTable.Select(x => x.Count).Product());
+            if (poolSize > combinationCount)
             {
-                warnings.Add($"The task pool size was reduced from {poolSize} becase there are only {num} possible combinations.");
-                poolSize = Convert.ToInt32(num);
+                warnings.Add($"The task pool size was reduced from {poolSize} becase there are only {combinationCount} possible combinations.");
+                poolSize = Convert.ToInt32(combinationCount);
             }
             if (progress != null)
             {
                 progress.Report(double.NaN, "Generating Task Pool...", versionTask);
             }
-            int num2 = 0;
-            int num3 = 0;
-            List<ConjointTask> list = new List<ConjointTask>();
-            if (poolSize == num)
+            int taskCount = 0;
+            int rejectedCount = 0;
+            List<ConjointTask> tasks = new List<ConjointTask>();
+            if (poolSize == combinationCount)
             {
-                list = BruteForceTaskGenerator.GenerateSingleConceptTasks(this._attributeTable, this._random, this._prohibitionsChecker).ToList();
-                num2 = list.Count;
-                num3 = poolSize - num2;
+                tasks = BruteForceTaskGenerator.GenerateSingleConceptTasks(this._attributeTable, this._random, this._prohibitionsChecker).ToList();
+                taskCount = tasks.Count;
+                rejectedCount = poolSize - taskCount;
             }
             else
             {
                 this._prohibitionsChecker.EditJointFrequencies(this._jointLevelFrequencies);
                 for (int i = 0; i < poolSize; i++)
                 {
-                    int num4 = 0;
+                    int attempt = 0;
                     // Unlike the pairwise generator, the duplicate retry budget here is reset for
                     // each task.
-                    int num5 = 10000;
-                    for (num4 = 0; num4 < num5; num4++)
+                    int maxAttempts = 10000;
+                    for (attempt = 0; attempt < maxAttempts; attempt++)
                     {
-                        ConjointTask task = this.GenerateTask(ref num3);
-                        if (!list.Any((ConjointTask t) => t.IsTaskEquivalent(task)))
+                        ConjointTask task = this.GenerateTask(ref rejectedCount);
+                        if (!tasks.Any((ConjointTask t) => t.IsTaskEquivalent(task)))
                         {
-                            list.Add(task);
+                            tasks.Add(task);
                             break;
                         }
-                        num3++;
+                        rejectedCount++;
                     }
                     // The pool stops growing once this task's retries run out.
-                    if (num4 == num5)
+                    if (attempt == maxAttempts)
                     {
                         break;
                     }
                     cancellationToken.ThrowIfCancellationRequested();
                     Task.Yield();
-                    num2++;
+                    taskCount++;
                 }
             }
-            if (num2 != poolSize)
+            if (taskCount != poolSize)
             {
-                warnings.Add($"The task pool was created with {num2} tasks (could not find {poolSize} unique tasks).");
+                warnings.Add($"The task pool was created with {taskCount} tasks (could not find {poolSize} unique tasks).");
             }
-            if (num3 > 0)
+            if (rejectedCount > 0)
             {
-                warnings.Add($"{num3} tasks were rejected because of duplicates, prohibitions, or being obvious.");
+                warnings.Add($"{rejectedCount} tasks were rejected because of duplicates, prohibitions, or being obvious.");
             }
-            return list;
+            return tasks;
         }
 
         private ConjointTask GenerateTask(ref int rejectedCount)
         {
             ConjointTask conjointTask = new ConjointTask(1, this._attributeTable.Count);
             conjointTask.InitializeTask();
-            bool[] array = new bool[this._attributeTable.Count];
-            int num = 0;
-            int num2 = 1000;
-            for (num = 0; num < num2; num++)
+            bool[] attributeAssigned = new bool[this._attributeTable.Count];
+            int attempt = 0;
+            int maxAttempts = 1000;
+            for (attempt = 0; attempt < maxAttempts; attempt++)
             {
                 // Marks every attribute as unassigned again for this attempt.
-                array.Initialize(false);
+                attributeAssigned.Initialize(false);
                 // Attributes are filled two at a time; an odd one left over is handled after the
                 // loop.
-                int num3 = this._attributeTable.Count / 2;
-                for (int i = 0; i < num3; i++)
+                int pairCount = this._attributeTable.Count / 2;
+                for (int i = 0; i < pairCount; i++)
                 {
-                    this.ChooseTwoAtts(array, out var att, out var att2);
-                    int num4;
+                    this.ChooseTwoAtts(attributeAssigned, out var att1, out var att2);
+                    int level1;
                     int level2;
-                    this.ChooseLevels(conjointTask, att, att2, out num4, out level2);
-                    conjointTask[0][att] = num4;
+                    this.ChooseLevels(conjointTask, att1, att2, out level1, out level2);
+                    conjointTask[0][att1] = level1;
                     conjointTask[0][att2] = level2;
-                    array[att] = true;
-                    array[att2] = true;
+                    attributeAssigned[att1] = true;
+                    attributeAssigned[att2] = true;
                 }
                 if (this._attributeTable.Count % 2 == 1)
                 {
                     // The single unmarked attribute takes its least-used allowed level.
-                    int num5 = array.IndexOf((bool x) => !x);
-                    int num6 = int.MaxValue;
-                    List<int> list = new List<int>();
-                    for (int j = 0; j < this._attributeTable[num5].Count; j++)
+                    int remainingAttribute = attributeAssigned.IndexOf((bool x) => !x);
+                    int minFrequency = int.MaxValue;
+                    List<int> leastUsedLevels = new List<int>();
+                    for (int j = 0; j < this._attributeTable[remainingAttribute].Count; j++)
                     {
                         // Uses the minimum check, unlike the paired variant, which uses the full
                         // check.
-                        if (!this.TestProhibited(conjointTask, num5, j))
+                        if (!this.TestProhibited(conjointTask, remainingAttribute, j))
                         {
-                            if (this._levelFrequencies[num5, j] < num6)
+                            if (this._levelFrequencies[remainingAttribute, j] < minFrequency)
                             {
-                                list.Clear();
-                                list.Add(j);
-                                num6 = this._levelFrequencies[num5, j];
+                                leastUsedLevels.Clear();
+                                leastUsedLevels.Add(j);
+                                minFrequency = this._levelFrequencies[remainingAttribute, j];
                             }
-                            else if (this._levelFrequencies[num5, j] == num6)
+                            else if (this._levelFrequencies[remainingAttribute, j] == minFrequency)
                             {
-                                list.Add(j);
+                                leastUsedLevels.Add(j);
                             }
                         }
                     }
-                    if (num6 == int.MaxValue)
+                    if (minFrequency == int.MaxValue)
                     {
                         throw new Exception("Could not create a task that satisfies the prohibitions or is not obvious.");
                     }
-                    int index = this._random.NextInt32(list.Count);
-                    conjointTask[0][num5] = list[index];
+                    int index = this._random.NextInt32(leastUsedLevels.Count);
+                    conjointTask[0][remainingAttribute] = leastUsedLevels[index];
                 }
                 if (this._prohibitionsChecker.IsProhibited(conjointTask, checkGroups: false))
                 {
@@ -166,7 +166,7 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                 }
                 break;
             }
-            if (num == num2)
+            if (attempt == maxAttempts)
             {
                 throw new Exception("Could not create a task that satisfies the prohibitions or is not obvious.");
             }
@@ -199,8 +199,8 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                 }
                 return maxFrequency - minFrequency;
             }
-            List<(int, int)> list = new List<(int, int)>();
-            int num = int.MinValue;
+            List<(int, int)> leastBalancedPairs = new List<(int, int)>();
+            int maxFrequencyRange = int.MinValue;
             for (int i = 0; i < this._attributeTable.Count - 1; i++)
             {
                 if (attributeChosen[i])
@@ -211,24 +211,24 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
                 {
                     if (!attributeChosen[j])
                     {
-                        int num2 = GetFreqRange(i, j);
-                        if (num2 > num)
+                        int frequencyRange = GetFreqRange(i, j);
+                        if (frequencyRange > maxFrequencyRange)
                         {
-                            list.Clear();
-                            list.Add((i, j));
-                            num = num2;
+                            leastBalancedPairs.Clear();
+                            leastBalancedPairs.Add((i, j));
+                            maxFrequencyRange = frequencyRange;
                         }
-                        else if (num2 == num)
+                        else if (frequencyRange == maxFrequencyRange)
                         {
-                            list.Add((i, j));
+                            leastBalancedPairs.Add((i, j));
                         }
                     }
                 }
             }
             // If every attribute is already marked, the list is empty and NextInt32(0) is reached.
-            int index = this._random.NextInt32(list.Count);
-            att1 = list[index].Item1;
-            att2 = list[index].Item2;
+            int index = this._random.NextInt32(leastBalancedPairs.Count);
+            att1 = leastBalancedPairs[index].Item1;
+            att2 = leastBalancedPairs[index].Item2;
         }
 
         /// <summary>
@@ -237,31 +237,31 @@ namespace BRASATEC.Design.Cva.Designer.Legacy
         /// </summary>
         private void ChooseLevels(ConjointTask task, int att1, int att2, out int level1, out int level2)
         {
-            List<(int, int)> list = new List<(int, int)>();
-            int num = int.MaxValue;
+            List<(int, int)> leastUsedPairs = new List<(int, int)>();
+            int minFrequency = int.MaxValue;
             for (int i = 0; i < this._attributeTable[att1].Count; i++)
             {
                 for (int j = 0; j < this._attributeTable[att2].Count; j++)
                 {
                     if (!this.TestProhibited(task, att1, i, att2, j))
                     {
-                        int num2 = this._jointLevelFrequencies[att1, i, att2, j];
-                        if (num2 < num)
+                        int frequency = this._jointLevelFrequencies[att1, i, att2, j];
+                        if (frequency < minFrequency)
                         {
-                            list.Clear();
-                            list.Add((i, j));
-                            num = num2;
+                            leastUsedPairs.Clear();
+                            leastUsedPairs.Add((i, j));
+                            minFrequency = frequency;
                         }
-                        else if (num2 == num)
+                        else if (frequency == minFrequency)
                         {
-                            list.Add((i, j));
+                            leastUsedPairs.Add((i, j));
                         }
                     }
                 }
             }
-            int index = this._random.NextInt32(list.Count);
-            level1 = list[index].Item1;
-            level2 = list[index].Item2;
+            int index = this._random.NextInt32(leastUsedPairs.Count);
+            level1 = leastUsedPairs[index].Item1;
+            level2 = leastUsedPairs[index].Item2;
         }
 
         private bool TestProhibited(ConjointTask task, int att1, int level1, int att2, int level2)

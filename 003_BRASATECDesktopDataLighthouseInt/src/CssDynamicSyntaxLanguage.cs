@@ -108,8 +108,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
         {
             if (node.ParseData != null)
             {
-                string s = node.ParseData.Key;
-                switch (s)
+                switch (node.ParseData.Key)
                 {
                     case "Comment":             node.CollapsedText = "/**/";                break;
                     case "PropertyBlock":       node.CollapsedText = "{...}";               break;
@@ -124,10 +123,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             // after the caret.
             IToken t = syntaxEditor.Document.Tokens.GetTokenAtOffset(syntaxEditor.Caret.Offset - 1);
             IntelliPromptMemberList promptMemberList = syntaxEditor.IntelliPrompt.MemberList;
-            var text = syntaxEditor.Document.GetTokenText(t);
+            var typedText = syntaxEditor.Document.GetTokenText(t);
             // Text starting with '#' gets no list, but true is still returned so the request
             // counts as handled.
-            if (text.StartsWith("#"))
+            if (typedText.StartsWith("#"))
                 return true;
             int imageIndex = 19;
             switch (t.ID)
@@ -136,32 +135,32 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                     {
                         // Property suggestions insert the name followed by ": ", so the caret
                         // lands where the value is typed.
-                        items.AddRange(DynamicLanguageResources.FindAllRowsWithAll(_cssInfo, text).Select(d => new IntelliPromptMemberListItem(d.Field<string>(0), imageIndex, null, d.Field<string>(0) + ": ", null)).ToArray());
+                        items.AddRange(DynamicLanguageResources.FindAllRowsWithAll(_cssInfo, typedText).Select(d => new IntelliPromptMemberListItem(d.Field<string>(0), imageIndex, null, d.Field<string>(0) + ": ", null)).ToArray());
                         break;
                     }
                 case (int)Tokens.ValueWordToken:
                     {
-                        var s = GetPrevProperty(syntaxEditor);
+                        var propertyName = GetPrevProperty(syntaxEditor);
 
                         // Only the first matching row supplies value suggestions. Unknown
                         // properties return early, so the template markers are not offered either.
-                        var rows = DynamicLanguageResources.FindAllRowsWithAll(_cssInfo, s);
+                        var rows = DynamicLanguageResources.FindAllRowsWithAll(_cssInfo, propertyName);
                         if (rows.Length == 0)
                             return true;
-                        var items2 = rows[0].Field<string[]>(1);
+                        var values = rows[0].Field<string[]>(1);
                         // Each value is inserted with a trailing ';' to close the declaration.
-                        items.AddRange(items2.Select(str => new IntelliPromptMemberListItem(str, imageIndex, null, str + ";", null)));
+                        items.AddRange(values.Select(value => new IntelliPromptMemberListItem(value, imageIndex, null, value + ";", null)));
                         break;
                     }
             }
-            if (text.IndexOfAny("[%]".ToCharArray()) != -1)
+            if (typedText.IndexOfAny("[%]".ToCharArray()) != -1)
             {
                 items.Add(new IntelliPromptMemberListItem("[% %]", imageIndex, null, "[% ", " %]"));
             }
 
             // The typed text is matched as a case-insensitive substring of either phrase, so a
             // partial word such as "perl" or "end" offers the block.
-            if ("[% Begin Unverified Perl".IndexOf(text, StringComparison.OrdinalIgnoreCase) != -1 || "End Unverified %]".IndexOf(text, StringComparison.OrdinalIgnoreCase) != -1)
+            if ("[% Begin Unverified Perl".IndexOf(typedText, StringComparison.OrdinalIgnoreCase) != -1 || "End Unverified %]".IndexOf(typedText, StringComparison.OrdinalIgnoreCase) != -1)
             {
                 items.Add(new IntelliPromptMemberListItem("[% Begin Unverified Perl   End Unverified %]", imageIndex, null, "[% Begin Unverified Perl\r\n", "\r\nEnd Unverified %]"));
             }
@@ -223,7 +222,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
 
             int delta = 1;
             var token = syntaxEditor.Document.Tokens.GetTokenAtOffset(syntaxEditor.Caret.Offset - delta);
-            var text = syntaxEditor.Document.GetTokenText(token); ;
+            var tokenText = syntaxEditor.Document.GetTokenText(token); ;
 
             switch (e.KeyChar)
             {
@@ -246,14 +245,14 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             int numTabs = 0;
             // When the token before the caret is a run of tabs, its length is the indent depth,
             // and both lookups step back past it. Example: with "{\n\t\t" before the caret,
-            // numTabs is 2, text becomes the token at caret-3 and the brace is read at caret-4.
+            // numTabs is 2, tokenText becomes the token at caret-3 and the brace is read at caret-4.
             // Without tabs, the brace is read at caret-2.
-            if (text.StartsWith("\t"))
+            if (tokenText.StartsWith("\t"))
             {
-                numTabs = text.Length;
+                numTabs = tokenText.Length;
                 delta += numTabs;
                 token = syntaxEditor.Document.Tokens.GetTokenAtOffset(syntaxEditor.Caret.Offset - delta++);
-                text = syntaxEditor.Document.GetTokenText(token); ;
+                tokenText = syntaxEditor.Document.GetTokenText(token); ;
             }
             else
             {
@@ -263,7 +262,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             var nextToken = syntaxEditor.Document.Tokens.GetTokenAtOffset(syntaxEditor.Caret.Offset - delta);
             var beforeTokenText = syntaxEditor.Document.GetTokenText(nextToken);
 
-            if (text.Equals("\n"))
+            if (tokenText.Equals("\n"))
             {
                 var curlyBraces = new[] { "{" };
                 var tabs = new string('\t', numTabs);
@@ -287,16 +286,16 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             promptMemberList.ResetAllowedCharacters();
 
             var imageIndex = 52;
-            if (text.IndexOfAny("[%]".ToCharArray()) != -1)
+            if (tokenText.IndexOfAny("[%]".ToCharArray()) != -1)
             {
                 items.Add(new IntelliPromptMemberListItem("[% %]", imageIndex, null, "[% ", " %]"));
             }
 
             // A single space would match as a substring of the phrases below on every keystroke,
             // so it is excluded.
-            if (text != " ")
+            if (tokenText != " ")
             {
-                if ("[% Begin Unverified Perl".IndexOf(text, StringComparison.OrdinalIgnoreCase) != -1 || "End Unverified %]".IndexOf(text, StringComparison.OrdinalIgnoreCase) != -1)
+                if ("[% Begin Unverified Perl".IndexOf(tokenText, StringComparison.OrdinalIgnoreCase) != -1 || "End Unverified %]".IndexOf(tokenText, StringComparison.OrdinalIgnoreCase) != -1)
                 {
                     items.Add(new IntelliPromptMemberListItem("[% Begin Unverified Perl   End Unverified %]", imageIndex, null, "[% Begin Unverified Perl\r\n", "\r\nEnd Unverified %]"));
                 }
@@ -449,8 +448,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
             if (!ts.GoToPreviousTokenWithID((int)Tokens.PropertyWordToken))
                 return "";
 
-            var text = syntaxEditor.Document.GetTokenText(ts.ReadToken());
-            return text;
+            return syntaxEditor.Document.GetTokenText(ts.ReadToken());
         }
 
         private void AddReplaceCurlyBraces(SyntaxEditor syntaxEditor, char character)

@@ -236,7 +236,7 @@ public class LighthousePipeClient
                 return "ERROR: " + response.Error;
             }
 
-            var text = response.Payload ?? "";
+            var result = response.Payload ?? "";
 
             // With more than one instance running, a successful result says which project it
             // actually ran against. With a single instance this is added only when the project
@@ -248,7 +248,7 @@ public class LighthousePipeClient
                 var projectChanged = _lastProjectFilePath != null && _lastProjectFilePath != projectFilePath;
                 if (instances.Count > 1 || projectChanged)
                 {
-                    text += "\n[This ran against project: " + projectFilePath + "]";
+                    result += "\n[This ran against project: " + projectFilePath + "]";
                 }
 
                 // The path is remembered even when no note was added, so that a later switch of
@@ -256,7 +256,7 @@ public class LighthousePipeClient
                 _lastProjectFilePath = projectFilePath;
             }
 
-            return text;
+            return result;
         }
         finally
         {

@@ -45,8 +45,7 @@ namespace BRASATEC.Data.XmlSerializers.Core
             // here as well.
             using (XmlTextReader xR = new XmlTextReader(file) { XmlResolver = null })
             {
-                object obj = deserializer.Deserialize(xR);
-                return obj;
+                return deserializer.Deserialize(xR);
             }
         }
 
@@ -75,8 +74,7 @@ namespace BRASATEC.Data.XmlSerializers.Core
 
             using (StringReader xR = new StringReader(content))
             {
-                object obj = deserializer.Deserialize(xR);
-                return obj;
+                return deserializer.Deserialize(xR);
             }
         }
     }

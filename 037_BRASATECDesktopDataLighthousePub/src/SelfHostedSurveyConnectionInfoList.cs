@@ -163,9 +163,9 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Publishing
 		/// </summary>
 		public SelfHostedSurveyConnectionInfoList Clone()
 		{
-			var list = new SelfHostedSurveyConnectionInfoList();
-			list.AddRange(this.Select(x => x.Clone()));
-			return list;
+			var copy = new SelfHostedSurveyConnectionInfoList();
+			copy.AddRange(this.Select(x => x.Clone()));
+			return copy;
 		}
 		#endregion
 	}

@@ -15,7 +15,7 @@ namespace BRASATEC.Desktop.Application.Conjoint.Attributes
             // even when set on purpose.
             bool AreLevelValuesInitialized(Attribute att) => att.Any(x => x.Value != 0);
             
-            var list = new ErrorQueryResultList();
+            var results = new ErrorQueryResultList();
 
             // With no attributes, one error is reported and interactions are still checked, each
             // then warning as out of range.
@@ -37,14 +37,14 @@ namespace BRASATEC.Desktop.Application.Conjoint.Attributes
                             // blank-label error below.
                             if (att.Count < 2)
                             {
-                                list.Add(ErrorQueryResultType.Error, $"Error: '{att.Label}' [Part Worth] requires at least two levels to be defined.");
+                                results.Add(ErrorQueryResultType.Error, $"Error: '{att.Label}' [Part Worth] requires at least two levels to be defined.");
                             }
 
                             for(int j = 0; j < att.Count; j++)
                             {
                                 if(String.IsNullOrEmpty(att[j].Label))
                                 {
-                                    list.Add(ErrorQueryResultType.Error, $"Error: '{att.Label}' [Part Worth], level {j + 1} has a blank level label.");
+                                    results.Add(ErrorQueryResultType.Error, $"Error: '{att.Label}' [Part Worth], level {j + 1} has a blank level label.");
                                     // Only the first blank label per attribute is reported, to
                                     // avoid one error per level.
                                     break;
@@ -58,12 +58,12 @@ namespace BRASATEC.Desktop.Application.Conjoint.Attributes
                             // attribute gets at most one Linear error.
                             if (att.Count < 2)
                             {
-                                list.Add(ErrorQueryResultType.Error, $"Error: '{att.Label}' [Linear] requires at least two levels to be defined.");
+                                results.Add(ErrorQueryResultType.Error, $"Error: '{att.Label}' [Linear] requires at least two levels to be defined.");
                             }
 
                             else if (!AreLevelValuesInitialized(att)) 
                             {
-                                list.Add(ErrorQueryResultType.Error, $"Error: '{att.Label}' [Linear] requires the level values to be defined.");
+                                results.Add(ErrorQueryResultType.Error, $"Error: '{att.Label}' [Linear] requires the level values to be defined.");
                             }
                             break;
                         default: break;
@@ -72,7 +72,7 @@ namespace BRASATEC.Desktop.Application.Conjoint.Attributes
             }
             else
             {
-                list.Add(ErrorQueryResultType.Error, "Error: There are no defined attributes.");
+                results.Add(ErrorQueryResultType.Error, "Error: There are no defined attributes.");
             }
 
             var count = attributeModel.Interactions.Count;
@@ -81,12 +81,12 @@ namespace BRASATEC.Desktop.Application.Conjoint.Attributes
             {
                 var interaction = attributeModel.Interactions[i];
 
-                // An interaction whose indexes fall outside the attribute list is skipped with a
+                // An interaction whose indexes fall outside the attribute results is skipped with a
                 // warning, never an error.
                 if (interaction.Attribute1 < 0 || interaction.Attribute1 >= attributeModel.Count
                     || interaction.Attribute2 < 0 || interaction.Attribute2 >= attributeModel.Count)
                 {
-                    list.Add(ErrorQueryResultType.Warning, string.Format("Warning: Ignoring interaction #{0} because one of the  attributes does not exist.", i + 1));
+                    results.Add(ErrorQueryResultType.Warning, string.Format("Warning: Ignoring interaction #{0} because one of the  attributes does not exist.", i + 1));
                     continue;
                 }
 
@@ -94,18 +94,18 @@ namespace BRASATEC.Desktop.Application.Conjoint.Attributes
                 // the next interaction.
                 if (attributeModel.AttributeCodingMethods[interaction.Attribute1] == AttributeCodingMethod.Excluded)
                 {
-                    list.Add(ErrorQueryResultType.Warning, string.Format("Warning: Ignoring interaction #{0} because one of the attributes is excluded.", i + 1));
+                    results.Add(ErrorQueryResultType.Warning, string.Format("Warning: Ignoring interaction #{0} because one of the attributes is excluded.", i + 1));
                     continue;
                 }
 
                 if (attributeModel.AttributeCodingMethods[interaction.Attribute2] == AttributeCodingMethod.Excluded)
                 {
-                    list.Add(ErrorQueryResultType.Warning, string.Format("Warning: Ignoring interaction #{0} because one of the attributes is excluded.", i + 1));
+                    results.Add(ErrorQueryResultType.Warning, string.Format("Warning: Ignoring interaction #{0} because one of the attributes is excluded.", i + 1));
                     continue;
                 }
             }
 
-            return list;
+            return results;
         }
     }
 }

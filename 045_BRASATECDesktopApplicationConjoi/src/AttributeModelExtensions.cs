@@ -81,7 +81,7 @@ namespace BRASATEC.Desktop.Application.Conjoint.Attributes
             {
                 var interaction = attributeModel.Interactions[i];
 
-                // An interaction whose indexes fall outside the attribute results is skipped with a
+                // An interaction whose indexes fall outside the attribute list is skipped with a
                 // warning, never an error.
                 if (interaction.Attribute1 < 0 || interaction.Attribute1 >= attributeModel.Count
                     || interaction.Attribute2 < 0 || interaction.Attribute2 >= attributeModel.Count)

@@ -11,10 +11,10 @@ namespace BRASATEC.Desktop.WinForms.Core;
 [ExcludeFromCodeCoverage]
 public class ComboBoxHelper<T>
 {
-    private ComboBoxHelper(T t, string str)
+    private ComboBoxHelper(T value, string label)
     {
-        Value = t;
-        Label = str;
+        Value = value;
+        Label = label;
     }
     public T Value { get; private set; }
     public string Label { get; private set; }
@@ -22,12 +22,12 @@ public class ComboBoxHelper<T>
 
     public static void CreateHelpers(ref System.Windows.Forms.ComboBox combobox, IEnumerable<T> values)
     {
-        var list = new List<ComboBoxHelper<T>>();
+        var helpers = new List<ComboBoxHelper<T>>();
         if (typeof(T).IsEnum)
         {
             foreach (var t in values)
             {
-                var str = t.ToString();
+                var label = t.ToString();
 
                 // An enum entry shows its DescriptionAttribute text if it has one, otherwise its
                 // member name. A value with no matching named member returns an empty array, and
@@ -38,11 +38,11 @@ public class ComboBoxHelper<T>
                     var enumDescriptions = info[0].GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false);
                     if (enumDescriptions is { Length: > 0 })
                     {
-                        str = ((System.ComponentModel.DescriptionAttribute)enumDescriptions[0]).Description;
+                        label = ((System.ComponentModel.DescriptionAttribute)enumDescriptions[0]).Description;
                     }
                 }
 
-                list.Add(new ComboBoxHelper<T>(t, str));
+                helpers.Add(new ComboBoxHelper<T>(t, label));
             }
         }
         else if (typeof(IConvertible).IsAssignableFrom(typeof(T)))
@@ -51,12 +51,12 @@ public class ComboBoxHelper<T>
             // to an empty list.
             foreach (var t in values)
             {
-                list.Add(new ComboBoxHelper<T>((T)Convert.ChangeType(t, typeof(T)), t.ToString()));
+                helpers.Add(new ComboBoxHelper<T>((T)Convert.ChangeType(t, typeof(T)), t.ToString()));
             }
         }
         // These strings must match the property names above.
         combobox.ValueMember = "Value";
         combobox.DisplayMember = "Label";
-        combobox.DataSource = list;
+        combobox.DataSource = helpers;
     }
 }

@@ -17,7 +17,7 @@ namespace BRASATEC.Forms
 		public T Value { get; private set; }
 		public string Label { get; private set; }
 
-		private ComboBoxHelper(T t, string str) { Value = t; Label = str; }
+		private ComboBoxHelper(T value, string label) { Value = value; Label = label; }
 
 		/// <summary>
 		/// Binds combobox to a list of Value/Label pairs. Enum members are labelled with their
@@ -33,7 +33,7 @@ namespace BRASATEC.Forms
 				// Get the enum values using the description as the label..
 				foreach(T value in values)
 				{
-					string str = value.ToString();
+					string label = value.ToString();
 					// A value that is not a named member, such as a combined flag, finds no member
 					// here and keeps its ToString() text as the label.
 					MemberInfo[] memInfo = value.GetType().GetMember(value.ToString());
@@ -43,11 +43,11 @@ namespace BRASATEC.Forms
 						if((attrs != null) && (attrs.Length > 0))
 						{
 							// Use the description..
-							str = ((DescriptionAttribute) attrs[0]).Description;
+							label = ((DescriptionAttribute) attrs[0]).Description;
 						}
 					}
 
-					helpers.Add( new ComboBoxHelper<T>(value, str) );
+					helpers.Add( new ComboBoxHelper<T>(value, label) );
 				}
 			}
 			else if(typeof(IConvertible).IsAssignableFrom(typeof(T)))

@@ -125,17 +125,17 @@ namespace BRASATEC.Desktop.WinForms.Core
             if (multiPanel == null)
                 return base.GetStandardValues(context);
 
-            var list = new List<MultiPanelPage>();
+            var pages = new List<MultiPanelPage>();
             foreach (Control c in multiPanel.Pages)
             {
-                MultiPanelPage pg = c as MultiPanelPage;
-                if (pg != null)
+                MultiPanelPage page = c as MultiPanelPage;
+                if (page != null)
                 {
-                  list.Add(pg);
+                  pages.Add(page);
                 }
             }
 
-            return new StandardValuesCollection(list);
+            return new StandardValuesCollection(pages);
         }
     }
 }

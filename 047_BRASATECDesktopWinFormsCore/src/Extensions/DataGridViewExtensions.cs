@@ -163,22 +163,22 @@ namespace BRASATEC.Desktop.WinForms.Core.Extensions
         [ExcludeFromCodeCoverage]
         public static void ClipboardCut(this DataGridView dataGridView)
         {
-            string text = dataGridView.BuildDelimitedBlock();
+            string block = dataGridView.BuildDelimitedBlock();
             // Cells are cleared even when the block text is empty.
             dataGridView.ClearSelectedCells();
-            if (text.Length > 0)
+            if (block.Length > 0)
             {
-                Clipboard.SetDataObject(text);
+                Clipboard.SetDataObject(block);
             }
         }
 
         [ExcludeFromCodeCoverage]
         public static void ClipboardCopy(this DataGridView dataGridView)
         {
-            string text = dataGridView.BuildDelimitedBlock();
-            if (text.Length > 0)
+            string block = dataGridView.BuildDelimitedBlock();
+            if (block.Length > 0)
             {
-                Clipboard.SetDataObject(text);
+                Clipboard.SetDataObject(block);
             }
         }
 

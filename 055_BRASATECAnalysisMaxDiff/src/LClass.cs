@@ -193,8 +193,8 @@ namespace BRASATEC.Analysis.MaxDiff
                                 var avg_scale = new double[numgroups];
                                 for (var group = 0; group < numgroups; group++)
                                 {
-                                    var list = new List<double>(aadcurrentsolutions[group]) { 0 };
-                                    avg_scale[group] = list.StandardDeviation();
+                                    var utilitiesWithZero = new List<double>(aadcurrentsolutions[group]) { 0 };
+                                    avg_scale[group] = utilitiesWithZero.StandardDeviation();
                                 }
 
                                 var overall_avg = avg_scale.Average();

@@ -590,8 +590,8 @@ namespace BRASATEC.Files.Archive
 					if (value >= MaximumFileSize) throw new Exception("The maximum size for files in the archive is 8GB.");
 
 					// A 1300-byte size becomes "2424 ", padded on the left to 12 characters.
-					string str = (Convert.ToString(value, 8) + ' ').PadLeft(12);
-					byte[] bytes = Encoding.ASCII.GetBytes(str);
+					string octalSize = (Convert.ToString(value, 8) + ' ').PadLeft(12);
+					byte[] bytes = Encoding.ASCII.GetBytes(octalSize);
 					bytes.CopyTo(_size, 0);
 				}
 			}
@@ -624,8 +624,8 @@ namespace BRASATEC.Files.Archive
 				{
 					// The time is stored as whole seconds since the Unix epoch in octal, and any
 					// fraction of a second is dropped.
-					string str = (Convert.ToString(DateTimeToTimeT(value), 8) + ' ').PadLeft(12);
-					byte[] bytes = Encoding.ASCII.GetBytes(str);
+					string octalTime = (Convert.ToString(DateTimeToTimeT(value), 8) + ' ').PadLeft(12);
+					byte[] bytes = Encoding.ASCII.GetBytes(octalTime);
 
 					bytes.CopyTo(_mtime, 0);
 				}
@@ -802,8 +802,8 @@ namespace BRASATEC.Files.Archive
 
 				// The sum is written as six octal digits, then a NUL and a space. Only the last
 				// six digits are kept if the octal form is longer.
-				string str = Convert.ToString(sum, 8).PadLeft(6, '0');
-				byte[] bytes = Encoding.ASCII.GetBytes(str.Substring(str.Length - 6));
+				string octalSum = Convert.ToString(sum, 8).PadLeft(6, '0');
+				byte[] bytes = Encoding.ASCII.GetBytes(octalSum.Substring(octalSum.Length - 6));
 				bytes.CopyTo(_chksum, 0);
 				_chksum[6] = 0;
 				_chksum[7] = 0x20;
@@ -839,9 +839,9 @@ namespace BRASATEC.Files.Archive
 
 			private static int ReadOctalField(byte[] field)
 			{
-				string str = TrimNull(Encoding.ASCII.GetString(field));
+				string digits = TrimNull(Encoding.ASCII.GetString(field));
 				// A blank field reads as zero instead of throwing.
-				return str.Length > 0 ? Convert.ToInt32(str, 8) : 0;
+				return digits.Length > 0 ? Convert.ToInt32(digits, 8) : 0;
 			}
 
 			private static void WriteOctalField(byte[] field, int value)
@@ -849,8 +849,8 @@ namespace BRASATEC.Files.Archive
 				// The last byte of the field is reserved for a NUL. An 8-byte field holds seven
 				// octal digits, so 0 is written as "0000000\0".
 				int fieldSize = field.Length - 1;
-				string str = Convert.ToString(value, 8).PadLeft(fieldSize, '0');
-				byte[] bytes = Encoding.ASCII.GetBytes(str.Substring(str.Length - fieldSize));
+				string digits = Convert.ToString(value, 8).PadLeft(fieldSize, '0');
+				byte[] bytes = Encoding.ASCII.GetBytes(digits.Substring(digits.Length - fieldSize));
 				bytes.CopyTo(field, 0);
 				field[fieldSize] = 0;
 			}

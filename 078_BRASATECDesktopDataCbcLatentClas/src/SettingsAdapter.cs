@@ -37,14 +37,14 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
         {
             get
             {
-                var list = new List<int>();
+                var groupSizes = new List<int>();
 
                 for (int k = _project.MinGroups; k <= _project.MaxGroups; k++)
                 {
-                    list.Add(k);
+                    groupSizes.Add(k);
                 }
 
-                return list.ToArray();
+                return groupSizes.ToArray();
             }
         }
 

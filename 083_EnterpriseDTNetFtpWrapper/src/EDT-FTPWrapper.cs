@@ -440,15 +440,15 @@ namespace EnterpriseDT.Net.Ftp.Wrapper
         /// <param name="path">The path of the directory to list.</param>
         public override async Task<IEnumerable<FTPFile>> ListDirectoryInfoAsync(string path = "")
         {
-            var list = await base.ListDirectoryInfoAsync(path);
+            var files = await base.ListDirectoryInfoAsync(path);
 
             // SFTP adds extra slashes, so we need to replace them
-            foreach (var file in list)
+            foreach (var file in files)
             {
                 file.Path = file.Path.Replace("//", "/");
             }
 
-            return list;
+            return files;
         }
 
         /// <summary>

@@ -205,18 +205,18 @@ public partial class ConstraintView : UserControl
 			attributeName2 = string.Format("UNKNOWNATT_{0}", iAtt2);
 		}
 
-		string text = string.Empty;
+		string format = string.Empty;
 		if (comparator == CbcConstraintComparator.GreaterThan)
 		{
-			text = "'{0}' should be preferred over '{1}'";
+			format = "'{0}' should be preferred over '{1}'";
 		}
 		else if (comparator == CbcConstraintComparator.LessThan)
 		{
 			// LessThan swaps the placeholders so the preferred attribute is still named first.
-			text = "'{1}' should be preferred over '{0}'";
+			format = "'{1}' should be preferred over '{0}'";
 		}
 
-		return string.Format(text, attributeName1, attributeName2);
+		return string.Format(format, attributeName1, attributeName2);
 	}
 
 	private void PopulateConstraints()
@@ -228,31 +228,31 @@ public partial class ConstraintView : UserControl
 		{
 			for (int i = 0; i < count; i++)
 			{
-				string text = string.Empty;
+				string description = string.Empty;
 
 				CbcConstraintType type = _constraintInfo.GetConstraintType(i);
 				switch (type)
 				{
 					case CbcConstraintType.Level:
 						_constraintInfo.GetLevelConstraint(i, out int iAtt, out int iLev1, out int iLev2);
-						text = FormatLevelConstraint(iAtt, iLev1, iLev2);
+						description = FormatLevelConstraint(iAtt, iLev1, iLev2);
 						break;
 
 					case CbcConstraintType.LinearZero:
 						_constraintInfo.GetLinearZeroConstraint(i, out int iAtt1, out CbcConstraintComparator comp1);
-						text = FormatLinearZeroConstraint(iAtt1, comp1);
+						description = FormatLinearZeroConstraint(iAtt1, comp1);
 						break;
 
 					case CbcConstraintType.TwoLinears:
 						_constraintInfo.GetTwoLinearsConstraint(i, out int iAtt2, out CbcConstraintComparator comp2, out int iAtt3);
-						text = FormatTwoLinearsConstraint(iAtt2, comp2, iAtt3);
+						description = FormatTwoLinearsConstraint(iAtt2, comp2, iAtt3);
 						break;
 				}
 
 				// A constraint whose formatter returns an empty string gets a placeholder entry.
-				if (text != string.Empty)
+				if (description != string.Empty)
 				{
-					lbConstraints.Items.Add(text);
+					lbConstraints.Items.Add(description);
 				}
 				else
 				{

@@ -2495,21 +2495,21 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport
         /// </summary>
         private IEnumerable<DocxProcessable> ReadProcessables(Paragraph paragraph)
         {
-            string text = AddParagraphRunHtml(paragraph);
-            text = FixHtmlTags(text);
-            text = RemoveCommentTokens(text);
-            text = SplitPipedTokens(text);
+            string paragraphText = AddParagraphRunHtml(paragraph);
+            paragraphText = FixHtmlTags(paragraphText);
+            paragraphText = RemoveCommentTokens(paragraphText);
+            paragraphText = SplitPipedTokens(paragraphText);
 
             if (IsListParagraph(paragraph))
             {
                 // Numbering properties can lack an id or a level; a missing one counts as 0.
                 int numberingId = paragraph.ParagraphProperties.NumberingProperties.NumberingId?.Val?.Value ?? 0;
                 int levelIndex = paragraph.ParagraphProperties.NumberingProperties.NumberingLevelReference?.Val?.Value ?? 0;
-                yield return new DocxListItem(text, numberingId, levelIndex);
+                yield return new DocxListItem(paragraphText, numberingId, levelIndex);
             }
             else
             {
-                foreach (DocxProcessable processable in SplitTextToProcessables(text))
+                foreach (DocxProcessable processable in SplitTextToProcessables(paragraphText))
                 {
                     yield return processable;
                 }

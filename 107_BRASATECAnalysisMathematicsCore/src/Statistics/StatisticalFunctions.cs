@@ -16,19 +16,19 @@ namespace BRASATEC.Analysis.Mathematics.Core.Statistics
         /// </summary>
         public static double StandardDeviation(this IEnumerable<double> values)
         {
-            var array = values as double[] ?? values.ToArray();
-            if (array.Length < 2)
+            var samples = values as double[] ?? values.ToArray();
+            if (samples.Length < 2)
             {
                 return 0.0;
             }
 
-            double mean = array.Average();
+            double mean = samples.Average();
             double sumOfSquares = 0.0;
-            foreach (var value in array)
+            foreach (var value in samples)
             {
                 sumOfSquares += (value - mean) * (value - mean);
             }
-            return Math.Sqrt(sumOfSquares / (array.Length - 1));
+            return Math.Sqrt(sumOfSquares / (samples.Length - 1));
         }
 
         /// <summary>

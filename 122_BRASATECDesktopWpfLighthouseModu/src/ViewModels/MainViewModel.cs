@@ -2408,8 +2408,8 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
               {
                 // A missing list or an attribute error is swallowed by the catch, which leaves
                 // Summary null for that exercise.
-                var list = CurrentProject.ListManager.GetParentListByNameOrDefault(((MaxDiffExercise)exercise).ListName);
-                exerciseInfos[i].Summary = $"{list.Count} items";
+                var itemList = CurrentProject.ListManager.GetParentListByNameOrDefault(((MaxDiffExercise)exercise).ListName);
+                exerciseInfos[i].Summary = $"{itemList.Count} items";
               }
               else
               {

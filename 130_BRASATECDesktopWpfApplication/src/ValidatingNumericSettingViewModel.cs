@@ -113,8 +113,8 @@ namespace BRASATEC.Desktop.Wpf.Application
 
         private void Validate()
         {
-            var text = _value?.Trim() ?? string.Empty;
-            if (text.Length == 0)
+            var input = _value?.Trim() ?? string.Empty;
+            if (input.Length == 0)
             {
                 ValidatedValue = null;
                 Error = AllowEmpty ? string.Empty : "A value is required.";
@@ -124,12 +124,12 @@ namespace BRASATEC.Desktop.Wpf.Application
             T parsed;
             try
             {
-                parsed = (T)Convert.ChangeType(text, typeof(T), CultureInfo.CurrentCulture);
+                parsed = (T)Convert.ChangeType(input, typeof(T), CultureInfo.CurrentCulture);
             }
             catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is InvalidCastException)
             {
                 ValidatedValue = null;
-                Error = $"'{text}' is not a valid number.";
+                Error = $"'{input}' is not a valid number.";
                 return;
             }
 

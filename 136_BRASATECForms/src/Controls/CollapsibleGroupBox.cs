@@ -116,16 +116,16 @@ namespace BRASATEC.Forms.Controls
             if (this.DrawBox)
                 GroupBoxRenderer.DrawGroupBox(graphics, rect, this.Enabled ? System.Windows.Forms.VisualStyles.GroupBoxState.Normal : System.Windows.Forms.VisualStyles.GroupBoxState.Disabled);
             // The text starts at toggle width 11 + 10 = 21 px from the left.
-            int num1 = rect.X + this._toggleRect.Width + 10;
-            int num2 = Math.Max(1, Convert.ToInt32(graphics.MeasureString(this.Text, this.Font).Width));
+            int textLeft = rect.X + this._toggleRect.Width + 10;
+            int textWidth = Math.Max(1, Convert.ToInt32(graphics.MeasureString(this.Text, this.Font).Width));
             // Blanks a 2 px strip of the frame line behind the text so the line does not show
             // through it.
-            graphics.FillRectangle((Brush)new SolidBrush(this.BackColor), num1, rect.Y, num2 + 1, 2);
-            graphics.DrawString(this.Text, this.Font, (Brush)new SolidBrush(this.ForeColor), (float)num1, 0.0f);
+            graphics.FillRectangle(new SolidBrush(this.BackColor), textLeft, rect.Y, textWidth + 1, 2);
+            graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), textLeft, 0.0f);
             if (this.IsCollapsed)
-                graphics.DrawImage((Image)Resources.plus, this._toggleRect);
+                graphics.DrawImage(Resources.plus, this._toggleRect);
             else
-                graphics.DrawImage((Image)Resources.minus, this._toggleRect);
+                graphics.DrawImage(Resources.minus, this._toggleRect);
         }
 
         protected override void Dispose(bool disposing)

@@ -11,7 +11,7 @@ namespace BRASATEC.Forms
 		public T Value { get; private set; }
 		public string Label { get; private set; }
 
-		private DataGridViewComboBoxHelper(T t, string str) { Value = t; Label = str; }
+		private DataGridViewComboBoxHelper(T value, string label) { Value = value; Label = label; }
 
 		/// <summary>
 		/// Works like ComboBoxHelper but fills a grid combo column. Cell values in the column are
@@ -26,7 +26,7 @@ namespace BRASATEC.Forms
 				// Get the enum values using the description as the label..
 				foreach(T value in values)
 				{
-					string str = value.ToString();
+					string label = value.ToString();
 					MemberInfo[] memInfo = value.GetType().GetMember(value.ToString());
 					if((memInfo != null) && (memInfo.Length > 0))
 					{
@@ -36,11 +36,11 @@ namespace BRASATEC.Forms
 						if((attrs != null) && (attrs.Length > 0))
 						{
 							// Use the description..
-							str = ((DescriptionAttribute) attrs[0]).Description;
+							label = ((DescriptionAttribute) attrs[0]).Description;
 						}
 					}
 
-					helpers.Add( new DataGridViewComboBoxHelper<T>(value, str) );
+					helpers.Add( new DataGridViewComboBoxHelper<T>(value, label) );
 				}
 			}
 			else if(typeof(IConvertible).IsAssignableFrom(typeof(T)))

@@ -88,15 +88,15 @@ namespace BRASATEC.Shared.CalvaVel.Core
 
         public override ExpressionTypeCheckResult VisitNumberLiteral([NotNull] CalvaVelParser.NumberLiteralContext context)
         {
-            var text = context.NumberToken().GetText();
-            if (int.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out _))
+            var numberText = context.NumberToken().GetText();
+            if (int.TryParse(numberText, NumberStyles.None, CultureInfo.InvariantCulture, out _))
             {
                 return SetTypes(context, new ExpressionTypeCheckResult(CalvaVelType.Integer, CalvaVelType.Number));
             }
 
-            if (!double.TryParse(text.Replace(',', '.'), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out _))
+            if (!double.TryParse(numberText.Replace(',', '.'), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out _))
             {
-                throw new TypeCheckException(string.Format(TypeCheckException.NotAValidTypeFormat, text, TypeCheckException.NumberFillIn), context);
+                throw new TypeCheckException(string.Format(TypeCheckException.NotAValidTypeFormat, numberText, TypeCheckException.NumberFillIn), context);
             }
 
             return SetTypes(context, new ExpressionTypeCheckResult(CalvaVelType.Number));

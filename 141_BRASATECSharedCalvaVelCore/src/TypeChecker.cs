@@ -107,10 +107,10 @@ namespace BRASATEC.Shared.CalvaVel.Core
 
             if (ruleContext is ParserRuleContext parserContext)
             {
-                var text = parserContext.GetText();
+                var contextText = parserContext.GetText();
                 // Climbs to the nearest ancestor with text, so the error region spans something
                 // visible; a context with no such ancestor is used as it is.
-                while (text == string.Empty)
+                while (contextText == string.Empty)
                 {
                     if (!(parserContext.Parent is ParserRuleContext parent))
                     {
@@ -118,7 +118,7 @@ namespace BRASATEC.Shared.CalvaVel.Core
                     }
 
                     parserContext = parent;
-                    text = parserContext.GetText();
+                    contextText = parserContext.GetText();
                 }
                 return new ParseException(token, _locale, parserContext, exception.InnerException);
             }

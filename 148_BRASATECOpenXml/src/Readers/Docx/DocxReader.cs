@@ -567,10 +567,10 @@ namespace BRASATEC.OpenXml.Readers.Docx
             }
             if (IsQuestionTypeTokenText(typeToken))
             {
-                var text = new TextQuestion { Name = name };
-                ProcessQuestionSettings(text);
+                var textQuestion = new TextQuestion { Name = name };
+                ProcessQuestionSettings(textQuestion);
                 // Text questions have no finalize step; their settings are kept as gathered.
-                return text;
+                return textQuestion;
             }
             if (IsQuestionTypeTokenTerminate(typeToken))
             {
@@ -2518,10 +2518,10 @@ namespace BRASATEC.OpenXml.Readers.Docx
             // The order matters. Formatting is added first so that FixHtmlTags can move tags out
             // of brackets. Comments are removed before pipes are split, so a pipe inside a comment
             // is never split.
-            var text = AddParagraphRunHtml(paragraph);
-            text = FixHtmlTags(text);
-            text = RemoveCommentTokens(text);
-            text = SplitPipedTokens(text);
+            var paragraphText = AddParagraphRunHtml(paragraph);
+            paragraphText = FixHtmlTags(paragraphText);
+            paragraphText = RemoveCommentTokens(paragraphText);
+            paragraphText = SplitPipedTokens(paragraphText);
             // A numbered or bulleted paragraph always becomes one DocxListItem holding its whole
             // text. Tokens in it are not split here; [Other] and [Exclusive] are handled later in
             // AddBrasatecListItem.
@@ -2533,10 +2533,10 @@ namespace BRASATEC.OpenXml.Readers.Docx
                 var numberingId = paragraph.ParagraphProperties.NumberingProperties.NumberingId?.Val?.Value ?? 0;
                 var levelIndex = paragraph.ParagraphProperties.NumberingProperties.NumberingLevelReference?.Val?.Value ?? 0;
                 // After this yield, the paragraph produces nothing else.
-                yield return new DocxListItem(text, numberingId, levelIndex);
+                yield return new DocxListItem(paragraphText, numberingId, levelIndex);
                 yield break;
             }
-            foreach (var processable in SplitTextToProcessables(text))
+            foreach (var processable in SplitTextToProcessables(paragraphText))
             {
                 yield return processable;
             }

@@ -47,8 +47,8 @@ namespace BRASATEC.Desktop.Wpf.Simulation.MaxDiff
 				{
 					if (row.Length == 1)
 					{
-						var text = row[0]?.ToString()?.Trim();
-						AddLabelIndex(text);
+						var label = row[0]?.ToString()?.Trim();
+						AddLabelIndex(label);
 					}
 					else if (row.Length == 2)
 					{

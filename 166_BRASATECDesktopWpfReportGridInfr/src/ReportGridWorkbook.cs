@@ -285,13 +285,13 @@ namespace BRASATEC.Desktop.Wpf.ReportGrid.Infragistics {
 
                 foreach (var r in kvp.Value) {
                     var row = CurrentSheet.Rows[r];
-                    string text = row.GetCellText(kvp.Key);
+                    string cellText = row.GetCellText(kvp.Key);
                     // Only text longer than all earlier text in the column is measured. Character
                     // count is compared first and font second.
-                    if (string.IsNullOrEmpty(text) || text.Length <= longestLength) {
+                    if (string.IsNullOrEmpty(cellText) || cellText.Length <= longestLength) {
                         continue;
                     }
-                    longestLength = text.Length;
+                    longestLength = cellText.Length;
                     var font = row.Cells[kvp.Key].CellFormat.Font;
                     // Font height is in twips, so 240 means 12 pt. Values below 20, including
                     // unset, use 11 pt.
@@ -299,7 +299,7 @@ namespace BRASATEC.Desktop.Wpf.ReportGrid.Infragistics {
                     bool isBold = font.Bold == ExcelDefaultableBoolean.True;
                     bool isItalic = font.Italic == ExcelDefaultableBoolean.True;
 
-                    maxWidth = Math.Max(maxWidth, MeasureTextWidth(text, size, isBold, isItalic));
+                    maxWidth = Math.Max(maxWidth, MeasureTextWidth(cellText, size, isBold, isItalic));
                 }
 
                 // Columns whose recorded cells were all empty keep their current width.
@@ -405,24 +405,24 @@ namespace BRASATEC.Desktop.Wpf.ReportGrid.Infragistics {
         /// becomes 0 giving "$#,##0", then ".00" is added.
         /// </summary>
         static string GetCurrencyFormatString(int precision, CultureInfo locale) {
-            var s = locale.NumberFormat.CurrencySymbol;
+            var format = locale.NumberFormat.CurrencySymbol;
             // Symbols other than "$" are wrapped as [$symbol] so Excel treats them as a literal
             // currency tag.
-            if (s != "$") {
-                s = "[$" + locale.NumberFormat.CurrencySymbol + "]";
+            if (format != "$") {
+                format = "[$" + locale.NumberFormat.CurrencySymbol + "]";
             }
-            s += "#";
+            format += "#";
             for (int i = 0; i < locale.NumberFormat.CurrencyGroupSizes.Length; ++i) {
-                s += locale.NumberFormat.CurrencyGroupSeparator + new string('#', locale.NumberFormat.CurrencyGroupSizes[i]);
+                format += locale.NumberFormat.CurrencyGroupSeparator + new string('#', locale.NumberFormat.CurrencyGroupSizes[i]);
             }
             // Changing the final # to 0 shows zero as "0" instead of blank. With no group sizes
             // the result is "$0".
-            s = s.Remove(s.Length - 1, 1) + "0";
+            format = format.Remove(format.Length - 1, 1) + "0";
             if (precision > 0) { // add decimals
-                s += locale.NumberFormat.CurrencyDecimalSeparator;
-                s += new string('0', precision);
+                format += locale.NumberFormat.CurrencyDecimalSeparator;
+                format += new string('0', precision);
             }
-            return s;
+            return format;
         }
     }
 }

@@ -321,14 +321,14 @@ namespace BRASATEC.Desktop.Data.Lighthouse.AI
         /// </summary>
         private static AIResponse ParseResponse(MessageResponse response)
         {
-            string text = null;
+            string replyText = null;
             List<AIToolCall> toolCalls = null;
 
             foreach (ContentBase content in response.Content)
             {
                 if (content is TextContent textContent)
                 {
-                    text = textContent.Text;
+                    replyText = textContent.Text;
                 }
                 else if (content is ToolUseContent toolUseContent)
                 {
@@ -342,7 +342,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.AI
                 }
             }
 
-            return new AIResponse(text, toolCalls);
+            return new AIResponse(replyText, toolCalls);
         }
     }
 }

@@ -213,8 +213,8 @@ namespace BRASATEC.Desktop.Data.Lighthouse.AI
 					// other media types go as base64 inline_data.
 					if (attachment.MediaType.StartsWith("text/", StringComparison.OrdinalIgnoreCase))
 					{
-						var text = Encoding.UTF8.GetString(attachment.Content);
-						parts.Add(CreateTextPart($"[Attached file: {attachment.FileName}]\n{text}"));
+						var attachmentText = Encoding.UTF8.GetString(attachment.Content);
+						parts.Add(CreateTextPart($"[Attached file: {attachment.FileName}]\n{attachmentText}"));
 					}
 					else
 					{

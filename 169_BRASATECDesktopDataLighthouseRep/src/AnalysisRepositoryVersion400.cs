@@ -18,39 +18,39 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Repository.AnalysisRuns
         {
             // A database NULL or any non-DateTime value becomes null, so a run with no recorded
             // date keeps LastRun empty.
-            DateTime? ConvertLastRunDate(object obj)
+            DateTime? ConvertLastRunDate(object value)
             {
-                return obj is DateTime ? (DateTime?)obj : null;
+                return value is DateTime ? (DateTime?)value : null;
             }
 
             // A NULL column or any value that is not a byte array becomes null, which marks a run
             // as having no restart data.
-            byte[] ConvertData(object obj)
+            byte[] ConvertData(object value)
             {
-                return obj as byte[] ?? null;
+                return value as byte[];
             }
 
             // Integer columns may come back as either long or int. A long outside the Int32 range
             // makes Convert.ToInt32 throw an OverflowException. NULL or any other type gives null.
-            int? ConvertInt32(object obj)
+            int? ConvertInt32(object value)
             {
-                if (obj is long)
+                if (value is long)
                 {
-                    return Convert.ToInt32((long)obj);
+                    return Convert.ToInt32((long)value);
                 }
 
-                if (obj is int)
+                if (value is int)
                 {
-                    return (int)obj;
+                    return (int)value;
                 }
 
                 return null;
             }
 
             // A NULL column or any non-string value becomes null.
-            string ConvertString(object obj)
+            string ConvertString(object value)
             {
-                return obj as string ?? null;
+                return value as string;
             }
 
             // The new tables are created and committed before any rows are copied, because every
@@ -518,10 +518,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Repository.AnalysisRuns
                     command.CommandText = "SELECT RunId FROM AnalysisRun WHERE RunName=?";
                     command.Parameters[0].Value = runName;
 
-                    var obj = command.ExecuteScalar();
-                    if (obj != null)
+                    var runId = command.ExecuteScalar();
+                    if (runId != null)
                     {
-                        result = (string) obj;
+                        result = (string) runId;
                     }
 
                     command.Parameters.Clear();
@@ -980,8 +980,8 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Repository.AnalysisRuns
                         while (reader.Read())
                         {
                             result = new AnalysisRunFile { RunId = (string)reader["RunId"], FileName = (string)reader["FileName"] };
-                            var obj2 = (byte[]) reader["Contents"];
-                            result.Contents = obj2.Unzip();
+                            var zippedContents = (byte[]) reader["Contents"];
+                            result.Contents = zippedContents.Unzip();
                         }
                     }
                 }

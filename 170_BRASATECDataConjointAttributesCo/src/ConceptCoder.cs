@@ -57,10 +57,10 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core
 
 		public IList<double> CodeValues(IList<double> concept, bool none)
 		{
-			var list = new List<double>();
+			var codedValues = new List<double>();
 			for (var i = 0; i < this._variableCoders.Length; i++)
 			{
-				list.AddRange(this._variableCoders[i].CodeValue(concept[i]));
+				codedValues.AddRange(this._variableCoders[i].CodeValue(concept[i]));
 			}
 
 			for (var i = 0; i < this._model.Interactions.Count; i++)
@@ -73,7 +73,7 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core
 				{
 					foreach (var val2 in this._variableCoders[att2].CodeValue(concept[att2]))
 					{
-						list.Add(val1 * val2);
+						codedValues.Add(val1 * val2);
 					}
 				}
 			}
@@ -81,10 +81,10 @@ namespace BRASATEC.Data.Conjoint.Attributes.Core
 			if (none)
 			{
 				// A real concept gets 0 in the none column; CodeNone puts 1 there.
-				list.Add(0.0);
+				codedValues.Add(0.0);
 			}
 
-			return list;
+			return codedValues;
 		}
 
 		/// <summary>

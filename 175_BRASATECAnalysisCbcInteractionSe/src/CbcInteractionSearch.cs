@@ -197,7 +197,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch
                     }
                 }
 
-                var obj = new CbcInteractionSearchResults()
+                var results = new CbcInteractionSearchResults()
                 {
                     Reports = reports.ToArray(),
                     Charts = charts.ToArray()
@@ -205,7 +205,7 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch
 
                 // Cancellation checked in the loop conditions ends the search early, but it still
                 // returns Default with the reports finished so far.
-                return new OperationResult<CbcInteractionSearchResults>(OperationResultStatus.Default, null, obj);
+                return new OperationResult<CbcInteractionSearchResults>(OperationResultStatus.Default, null, results);
             }
             catch (OperationCanceledException)
             {

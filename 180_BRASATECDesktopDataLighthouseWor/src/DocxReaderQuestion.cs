@@ -139,13 +139,13 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Core
 
             if (IsQuestionTypeTokenText(questionTypeToken))
             {
-                var text = new TextQuestion {Name = name};
+                var textQuestion = new TextQuestion {Name = name};
 
                 // Text questions have no finalize step, so Required stays as whatever the tags
                 // set, null included.
-                ProcessQuestionSettings(text);
+                ProcessQuestionSettings(textQuestion);
 
-                return text;
+                return textQuestion;
             }
 
             if (IsQuestionTypeTokenTerminate(questionTypeToken))

@@ -53,15 +53,15 @@ namespace BRASATEC.Shared.Ftp.EnterpriseDT
 
     public override async Task<IEnumerable<FtpFileInfo>> ListDirectoryInfoAsync(string path)
     {
-      var list = await base.ListDirectoryInfoAsync(path);
+      var files = await base.ListDirectoryInfoAsync(path);
 
-      foreach (var f in list)
+      foreach (var file in files)
       {
         // Paths returned by the library may contain doubled separators.
-        f.Path = f.Path.Replace("//", "/");
+        file.Path = file.Path.Replace("//", "/");
       }
 
-      return list;
+      return files;
     }
 
     public override Task CreateDirectoryAsync(string remoteDirectoryPath, string permissions = null)

@@ -45,13 +45,12 @@ namespace CalvaVel.Tools.PerlWriter.Visitors
 
         public override string VisitStringLiteral([NotNull] CalvaVelParser.StringLiteralContext context)
         {
-            var text = ((ITerminalNode) context.GetChild(0)).Symbol.Text;
-            text = TokenUtilities.ConvertStringLiteralToCSharpString(text);
+            var literal = ((ITerminalNode) context.GetChild(0)).Symbol.Text;
+            literal = TokenUtilities.ConvertStringLiteralToCSharpString(literal);
             // Dollar and at signs are escaped because Perl interpolates variables inside
             // double-quoted strings.
-            text = text.Replace("$", "\\$").Replace("@", "\\@");
-            text = "\"" + text + "\"";
-            return text;
+            literal = literal.Replace("$", "\\$").Replace("@", "\\@");
+            return "\"" + literal + "\"";
         }
 
         public override string VisitBooleanLiteral(CalvaVelParser.BooleanLiteralContext context)
@@ -210,14 +209,14 @@ namespace CalvaVel.Tools.PerlWriter.Visitors
 
         public override string VisitHtmlText([NotNull] CalvaVelParser.HtmlTextContext context)
         {
-            var text = context.GetText();
+            var html = context.GetText();
             // Backslashes are escaped first; doing it after the quote escape would double the
             // backslash added for each quote.
-            text = text.Replace("\\", "\\\\");
+            html = html.Replace("\\", "\\\\");
             // Carriage returns are removed so Windows line ends print as plain newlines.
-            text = text.Replace("\r", "");
-            text = text.Replace("'", "\\'");
-            return "PRINT('" + text + "');";
+            html = html.Replace("\r", "");
+            html = html.Replace("'", "\\'");
+            return "PRINT('" + html + "');";
         }
         public override string VisitBranch([NotNull] CalvaVelParser.BranchContext context)
         {

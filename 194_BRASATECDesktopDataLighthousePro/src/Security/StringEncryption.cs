@@ -29,8 +29,8 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Project.Core.Security
                 streamWriter.Write(plainText);
             }
 
-            var array = memoryStream.ToArray();
-            return Convert.ToBase64String(array);
+            var cipherBytes = memoryStream.ToArray();
+            return Convert.ToBase64String(cipherBytes);
         }
 
         public static string DecryptString(string key, string cipherText)

@@ -55,10 +55,10 @@ namespace BRASATEC.Files.Readers.Cbc.Design
             // Read the fixed design.
             try
             {
-                var list = new List<DesignFileLine>();
+                var fixedLines = new List<DesignFileLine>();
                 if (_lastLine != null && _lastLine.Length > 0)
                 {
-                    list.Add(DesignFileLine.Create(_lastLine));
+                    fixedLines.Add(DesignFileLine.Create(_lastLine));
                 }
                 while (true)
                 {
@@ -70,11 +70,11 @@ namespace BRASATEC.Files.Readers.Cbc.Design
                     // Only version 0 rows at the start count as fixed. A later version 0 group is
                     // read as an ordinary version.
                     if (line.Version != 0) break;
-                    list.Add(line);
+                    fixedLines.Add(line);
                 }
-                if (list.Count > 0)
+                if (fixedLines.Count > 0)
                 {
-                    _fixedDesign = ConvertToTaskList(list);
+                    _fixedDesign = ConvertToTaskList(fixedLines);
                     AttributeCount = _fixedDesign[0].AttributeCount;
                 }
             }
@@ -99,39 +99,39 @@ namespace BRASATEC.Files.Readers.Cbc.Design
             }
             try
             {
-                var list = new List<DesignFileLine>();
+                var versionLines = new List<DesignFileLine>();
                 // This is the row that ended the previous read, which is the first row of this
                 // version.
                 if (_lastLine != null && _lastLine.Length > 0)
                 {
-                    list.Add(DesignFileLine.Create(_lastLine));
+                    versionLines.Add(DesignFileLine.Create(_lastLine));
                 }
                 while (true)
                 {
                     _lastLine = _reader.ReadRecord();
                     if (_lastLine == null || _lastLine.Length <= 0) break;
                     var line = DesignFileLine.Create(_lastLine);
-                    if (list.Count >= 1)
+                    if (versionLines.Count >= 1)
                     {
                         // A version ends at the first row with another version number, so its rows
                         // must be contiguous. A number seen again later becomes a separate
                         // version.
-                        if (list[0].Version != line.Version) break;
+                        if (versionLines[0].Version != line.Version) break;
                     }
-                    list.Add(line);
+                    versionLines.Add(line);
                 }
-                if (list.Count > 0)
+                if (versionLines.Count > 0)
                 {
                     ver = new ConjointDesignVersion
                     {
-                        Version = list[0].Version
+                        Version = versionLines[0].Version
                     };
                     // Fixed tasks go first, ahead of this version's own tasks.
                     if (_addFixedTasksToVersion)
                     {
                         ver.AddRange(_fixedDesign);
                     }
-                    ver.AddRange(ConvertToTaskList(list));
+                    ver.AddRange(ConvertToTaskList(versionLines));
                     // Every version must match the count set by the fixed design or by the first
                     // version read.
                     if (AttributeCount == -1)

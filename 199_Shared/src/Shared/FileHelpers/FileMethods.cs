@@ -90,11 +90,11 @@ namespace Shared.FileHelpers
 				{
 					if (NativeMethods.WNetGetConnection(originalPath.Substring(0, 2), stringBuilder, ref capacity) == 0)
 					{
-						string text = Path.GetFullPath(originalPath).Substring(Path.GetPathRoot(originalPath).Length);
+						string relativePath = Path.GetFullPath(originalPath).Substring(Path.GetPathRoot(originalPath).Length);
 						return Path.Combine(new string[]
 						{
 							stringBuilder.ToString().TrimEnd(new char[0]),
-							text
+							relativePath
 						});
 					}
 				}
@@ -135,14 +135,14 @@ namespace Shared.FileHelpers
 				}
 				foreach (FileInfo fileInfo in source.GetFiles())
 				{
-					FileInfo fileInfo2 = new FileInfo(Path.Combine(new string[]
+					FileInfo targetFile = new FileInfo(Path.Combine(new string[]
 					{
 						destination.FullName,
 						fileInfo.Name
 					}));
-					if (bOverwrite || !fileInfo2.Exists)
+					if (bOverwrite || !targetFile.Exists)
 					{
-						fileInfo.CopyTo(fileInfo2.FullName, bOverwrite);
+						fileInfo.CopyTo(targetFile.FullName, bOverwrite);
 					}
 				}
 				foreach (DirectoryInfo directoryInfo in from d in source.GetDirectories()
@@ -185,23 +185,23 @@ namespace Shared.FileHelpers
 
 		public static void EncryptFile(string strInFile, string strOutFile)
 		{
-			FileInfo fileInfo = new FileInfo(strInFile);
-			FileInfo fileInfo2 = new FileInfo(strOutFile);
-			if (!fileInfo.Exists)
+			FileInfo inputFile = new FileInfo(strInFile);
+			FileInfo outputFile = new FileInfo(strOutFile);
+			if (!inputFile.Exists)
 			{
 				throw new Exception(strInFile + " does not exist.");
 			}
-			if (fileInfo2.Exists && fileInfo2.IsReadOnly)
+			if (outputFile.Exists && outputFile.IsReadOnly)
 			{
 				throw new Exception(strOutFile + " is read only and cannot be deleted.");
 			}
-			if (fileInfo2.Exists)
+			if (outputFile.Exists)
 			{
-				fileInfo2.Delete();
+				outputFile.Delete();
 			}
-			string s = (from b in SHA512.Create().ComputeHash(Encoding.UTF8.GetBytes("<encryption-key-seed>"))
+			string keyText = (from b in SHA512.Create().ComputeHash(Encoding.UTF8.GetBytes("<encryption-key-seed>"))
 			select b.ToString("x2")).Aggregate((string x, string y) => x + y).Substring(32, 32);
-			byte[] key = Encoding.UTF8.GetBytes(s);
+			byte[] key = Encoding.UTF8.GetBytes(keyText);
 			Aes aes = Aes.Create();
 			aes.Mode = CipherMode.CBC;
 			aes.IV = new byte[16];
@@ -209,27 +209,27 @@ namespace Shared.FileHelpers
 			{
 				using (MemoryStream memoryStream = new MemoryStream())
 				{
-					using (FileStream fileStream = fileInfo.OpenRead())
+					using (FileStream fileStream = inputFile.OpenRead())
 					{
 						using (GZipStream gzipStream = new GZipStream(memoryStream, CompressionMode.Compress, true))
 						{
-							byte[] array = new byte[32768];
-							int num = 0;
-							int num2;
+							byte[] buffer = new byte[32768];
+							int offset = 0;
+							int bytesRead;
 							do
 							{
-								if (num == array.Length)
+								if (offset == buffer.Length)
 								{
-									num = 0;
+									offset = 0;
 								}
-								num2 = fileStream.Read(array, num, array.Length - num);
-								gzipStream.Write(array, num, num2);
-								num += num2;
+								bytesRead = fileStream.Read(buffer, offset, buffer.Length - offset);
+								gzipStream.Write(buffer, offset, bytesRead);
+								offset += bytesRead;
 							}
 							while (fileStream.Position < fileStream.Length);
 						}
 					}
-					using (FileStream fileStream = fileInfo2.OpenWrite())
+					using (FileStream fileStream = outputFile.OpenWrite())
 					{
 						using (CryptoStream cryptoStream = new CryptoStream(fileStream, cryptoTransform, CryptoStreamMode.Write))
 						{
@@ -267,9 +267,9 @@ namespace Shared.FileHelpers
 				{
 					fileInfo.Delete();
 				}
-				foreach (string path2 in Directory.EnumerateDirectories(path))
+				foreach (string subFolder in Directory.EnumerateDirectories(path))
 				{
-					FileMethods.DeleteFoldersRecursively(path2, true);
+					FileMethods.DeleteFoldersRecursively(subFolder, true);
 				}
 				if (deleteSelf)
 				{
@@ -280,18 +280,18 @@ namespace Shared.FileHelpers
 
 		public static void SynchronouslyDeleteDirectory(string path, bool recursive = false)
 		{
-			int num = 5;
-			int num2 = 1000;
-			for (int i = 0; i < num; i++)
+			int maxAttempts = 5;
+			int maxWaitMs = 1000;
+			for (int i = 0; i < maxAttempts; i++)
 			{
 				try
 				{
 					Directory.Delete(path, recursive);
-					int num3 = 0;
-					while (Directory.Exists(path) && num3 <= num2)
+					int waitedMs = 0;
+					while (Directory.Exists(path) && waitedMs <= maxWaitMs)
 					{
 						System.Threading.Thread.Sleep(100);
-						num3 += 100;
+						waitedMs += 100;
 					}
 					if (!Directory.Exists(path))
 					{
@@ -300,7 +300,7 @@ namespace Shared.FileHelpers
 				}
 				catch (Exception ex)
 				{
-					if (i == num - 1)
+					if (i == maxAttempts - 1)
 					{
 						throw ex;
 					}

@@ -265,11 +265,11 @@ namespace BRASATEC.Forms.Controls
                 switch (e.ColumnIndex)
                 {
                     case 0:                     // label changed
-                        string l = string.Empty;
+                        string label = string.Empty;
                         // A null or DBNull cell is stored as an empty label.
                         if (gridAttributes[0, indexRow].Value != null && gridAttributes[0, indexRow].Value != DBNull.Value)
-                            l = (string)gridAttributes[0, indexRow].Value;
-                        _attributeModel.SetAttributeLabel(indexRow, l);
+                            label = (string)gridAttributes[0, indexRow].Value;
+                        _attributeModel.SetAttributeLabel(indexRow, label);
                         // The interaction list shows attribute summaries, so it is rebuilt after a
                         // label change.
                         LoadInteractionInformation();
@@ -353,25 +353,25 @@ namespace BRASATEC.Forms.Controls
         private void btCopyAttLabels_Click(object sender, EventArgs e)
         {
             // A null label joins as an empty line, so the line count always equals the row count.
-            string[] strings = new string[gridAttributes.RowCount];
+            string[] labels = new string[gridAttributes.RowCount];
             for (int i = 0; i < gridAttributes.RowCount; i++)
-                strings[i] = (string)gridAttributes[0, i].Value;
-            Clipboard.SetText(string.Join(Environment.NewLine, strings), TextDataFormat.UnicodeText);
+                labels[i] = (string)gridAttributes[0, i].Value;
+            Clipboard.SetText(string.Join(Environment.NewLine, labels), TextDataFormat.UnicodeText);
         }
 
         private void btPasteAttLabels_Click(object sender, EventArgs e)
         {
             // Only Unicode text is read; any other clipboard content leaves the labels unchanged.
-            string text = Clipboard.GetDataObject()?.GetData(DataFormats.UnicodeText) as string;
-            if (text == null) return;
+            string clipboardText = Clipboard.GetDataObject()?.GetData(DataFormats.UnicodeText) as string;
+            if (clipboardText == null) return;
             // Splits on both CR and LF with empty entries removed, so CRLF line ends give no blank
             // entries. Blank lines are dropped as well, and later lines move up: "A\r\n\r\nB"
             // gives ["A", "B"].
-            string[] strings = text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = clipboardText.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             // Rows beyond the clipboard lines keep their labels and extra lines are ignored. Each
             // assignment raises CellValueChanged, which stores the label in the model.
-            for (int i = 0; i < gridAttributes.RowCount && i < strings.Length; i++)
-                gridAttributes[0, i].Value = strings[i];
+            for (int i = 0; i < gridAttributes.RowCount && i < lines.Length; i++)
+                gridAttributes[0, i].Value = lines[i];
             // Clearing the current cell raises CurrentCellChanged, whose null check leaves the
             // level grid as it is.
             gridAttributes.CurrentCell = null;
@@ -390,11 +390,11 @@ namespace BRASATEC.Forms.Controls
                 switch (e.ColumnIndex)
                 {
                     case 0:                     // label changed
-                        string l = string.Empty;
+                        string label = string.Empty;
                         // A null or DBNull cell is stored as an empty label.
                         if (gridLevels[0, iRow].Value != null && gridLevels[0, iRow].Value != DBNull.Value)
-                            l = (string)gridLevels[0, iRow].Value;
-                        _attributeModel.SetAttributeLevelLabel(iAtt, iRow, l);
+                            label = (string)gridLevels[0, iRow].Value;
+                        _attributeModel.SetAttributeLevelLabel(iAtt, iRow, label);
                         break;
                     case 1:                     // value changed
                         _attributeModel.SetAttributeLevelValue(iAtt, iRow, (double)gridLevels[1, iRow].Value);
@@ -416,43 +416,43 @@ namespace BRASATEC.Forms.Controls
 
         private void btCopyLevLabels_Click(object sender, EventArgs e)
         {
-            string[] strings = new string[gridLevels.RowCount];
+            string[] labels = new string[gridLevels.RowCount];
             for (int i = 0; i < gridLevels.RowCount; i++)
-                strings[i] = (string)gridLevels[0, i].Value;
-            Clipboard.SetText(string.Join(Environment.NewLine, strings), TextDataFormat.UnicodeText);
+                labels[i] = (string)gridLevels[0, i].Value;
+            Clipboard.SetText(string.Join(Environment.NewLine, labels), TextDataFormat.UnicodeText);
         }
 
         private void menuPasteLevelLabels_Click(object sender, EventArgs e)
         {
-            string text = Clipboard.GetDataObject()?.GetData(DataFormats.UnicodeText) as string;
-            if (text == null) return;
-            string[] strings = text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-            for (int i = 0; i < gridLevels.RowCount && i < strings.Length; i++)
-                gridLevels[0, i].Value = strings[i];
+            string clipboardText = Clipboard.GetDataObject()?.GetData(DataFormats.UnicodeText) as string;
+            if (clipboardText == null) return;
+            string[] lines = clipboardText.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < gridLevels.RowCount && i < lines.Length; i++)
+                gridLevels[0, i].Value = lines[i];
             gridLevels.CurrentCell = null;
         }
 
         private void menuPasteLevelValues_Click(object sender, EventArgs e)
         {
-            string text = Clipboard.GetDataObject()?.GetData(DataFormats.UnicodeText) as string;
-            if (text == null) return;
-            string[] strings = text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            string clipboardText = Clipboard.GetDataObject()?.GetData(DataFormats.UnicodeText) as string;
+            if (clipboardText == null) return;
+            string[] lines = clipboardText.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
             // Check if they're all numeric...
-            double n;
+            double value;
             // Only decides whether to go on; the values are parsed again below. Answering No
             // leaves every level value unchanged.
-            foreach (string s in strings)
-                if (!double.TryParse(s, out n))
+            foreach (string line in lines)
+                if (!double.TryParse(line, out value))
                     if (MessageBox.Show("Some of the values on the clipboard are not numeric, and the corresponding level values will be set to zero.  Do you want to continue?", "Paste", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                         return;
 
-            for (int i = 0; i < gridLevels.RowCount && i < strings.Length; i++)
+            for (int i = 0; i < gridLevels.RowCount && i < lines.Length; i++)
             {
-                // TryParse sets n to 0 on failure, so a non-numeric line gives 0 rather than the
+                // TryParse sets value to 0 on failure, so a non-numeric line gives 0 rather than the
                 // previous line's value.
-                double.TryParse(strings[i], out n);
-                gridLevels[1, i].Value = n;
+                double.TryParse(lines[i], out value);
+                gridLevels[1, i].Value = value;
             }
             gridLevels.CurrentCell = null;
         }

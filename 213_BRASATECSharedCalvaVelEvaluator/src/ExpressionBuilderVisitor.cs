@@ -56,8 +56,8 @@ namespace BRASATEC.Shared.CalvaVel.Evaluator
 
         public override Expression VisitStringLiteral([NotNull] CalvaVelParser.StringLiteralContext context)
         {
-            var text = context.GetText();
-            return Expression.Constant(text.Substring(1, text.Length - 2).Replace("\"\"", "\""), typeof(string));
+            var literal = context.GetText();
+            return Expression.Constant(literal.Substring(1, literal.Length - 2).Replace("\"\"", "\""), typeof(string));
         }
 
         public override Expression VisitBooleanLiteral([NotNull] CalvaVelParser.BooleanLiteralContext context)

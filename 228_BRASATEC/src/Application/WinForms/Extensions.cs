@@ -34,34 +34,34 @@ namespace BRASATEC.Application.WinForms
             {
                 //While path is too large
 
-                var list = strPath.Split(Path.DirectorySeparatorChar).ToList();
+                var segments = strPath.Split(Path.DirectorySeparatorChar).ToList();
                 // At two segments (e.g. "...\file.txt") nothing more can go, so stop even if still
                 // too wide.
-                if (list.Count <= 2)
+                if (segments.Count <= 2)
                     break;
                             
-                if (list.Contains("..."))
+                if (segments.Contains("..."))
                 {
                     // if ... exists, remove the directory that comes after or before or depending on iDepth
-                    int index = list.IndexOf("...");
+                    int index = segments.IndexOf("...");
 
                     if (index == 0)
-                        list.RemoveAt(1);
-                    else if (index == (list.Count - 2))
-                        list.RemoveAt(index - 1);
+                        segments.RemoveAt(1);
+                    else if (index == (segments.Count - 2))
+                        segments.RemoveAt(index - 1);
                     else
                     {
-                        list.RemoveAt(index + iDepth);
+                        segments.RemoveAt(index + iDepth);
                         iDepth = iDepth * (-1);
                     }
                 }
                 else
                 {
                     //Replace middle element with "..."
-                    list[(list.Count / 2) - 1] = "...";
+                    segments[(segments.Count / 2) - 1] = "...";
                 }
 
-                strPath = string.Join(Path.DirectorySeparatorChar.ToString(), list);
+                strPath = string.Join(Path.DirectorySeparatorChar.ToString(), segments);
             }
 
             return strRoot + strPath;

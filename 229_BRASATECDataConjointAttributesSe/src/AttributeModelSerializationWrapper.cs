@@ -128,12 +128,12 @@ namespace BRASATEC.Data.Conjoint.Attributes.SettingsSerialization
             int interactionCount = settings.GetInt32(key.CreateKey(InteractionCountKey), 0);
             for (var i = 0; i < interactionCount; i++)
             {
-                string text = settings.GetString(key.CreateKey(InteractionKey, (i + 1).ToString()), "");
+                string interactionText = settings.GetString(key.CreateKey(InteractionKey, (i + 1).ToString()), "");
                 // An empty or missing interaction entry is skipped, so the loaded list can hold
                 // fewer interactions than the stored count.
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(interactionText))
                 {
-                    var indexes = text.Split('x').Select(x => Convert.ToInt32(x)).ToArray();
+                    var indexes = interactionText.Split('x').Select(x => Convert.ToInt32(x)).ToArray();
                     // The stored indexes are one-based, so "1x3" becomes attribute indexes 0 and
                     // 2. A value that is not two integers separated by 'x' throws here.
                     var interaction = new AttributeInteraction(indexes[0] - 1, indexes[1] - 1);

@@ -236,13 +236,13 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
                 _usingWeighting = _usingWeighting || utilityRecord.Weight != 1.0d;
 
                 var segments = await _segmentationProvider.GetRespSegmentsAsync(respondentId, cancellationToken).ConfigureAwait(false);
-                for (int s = 0; s < segments.Length; s++)
+                for (int segmentIndex = 0; segmentIndex < segments.Length; segmentIndex++)
                 {
-                    if (segments[s])
+                    if (segments[segmentIndex])
                     {
                         // One record may be added to several segments, so the same instance is
                         // shared between segment lists.
-                        _segmentRuns[_segmentLabels[s]].Add(utilityRecord);
+                        _segmentRuns[_segmentLabels[segmentIndex]].Add(utilityRecord);
                     }
                 }
 
@@ -338,14 +338,12 @@ namespace BRASATEC.Analysis.Simulation.MaxDiff.Core.Shapley
                     portfolio.Add(mappedItem);
                     // The cache is keyed by the ordered prefix, so the same items in a different
                     // order are cached separately.
-                    var array = portfolio.ToArray();        // new portfolio instance each time to ensure that it is a unique cache index
-                    if (!portfolioValueCache.TryGetValue(array, out double tuple))
+                    var portfolioKey = portfolio.ToArray();        // new portfolio instance each time to ensure that it is a unique cache index
+                    if (!portfolioValueCache.TryGetValue(portfolioKey, out double portfolioValue))
                     {
-                        tuple = ComputeEcommerceUtilityFunction(records, portfolio);
-                        portfolioValueCache.Add(array, tuple);
+                        portfolioValue = ComputeEcommerceUtilityFunction(records, portfolio);
+                        portfolioValueCache.Add(portfolioKey, portfolioValue);
                     }
-
-                    var portfolioValue = tuple;
 
                     double valueDiff = portfolioValue - currentValue;
                     // Summed gains are divided by the row count below, giving each item's average

@@ -69,12 +69,12 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions
             // The first line holds the item count; that many following lines are then read as raw
             // strings.
             int count = ReadLineInt32();
-            var list = new List<string>(count);
+            var lines = new List<string>(count);
             for (int index = 0; index < count; ++index)
             {
-                list.Add(ReadLine());
+                lines.Add(ReadLine());
             }
-            return list;
+            return lines;
         }
 
         public bool ReadLineBoolean()

@@ -121,10 +121,10 @@ namespace BRASATEC.Forms.Controls.HB
             }
             else
             {
-                var list = labels.ToArray();
-                for (var i = 0; i < list.Length; i++)
+                var labelArray = labels.ToArray();
+                for (var i = 0; i < labelArray.Length; i++)
                 {
-                    Controls.Add(new Cell { Label = list[i], Value = init, Color = GraphColors[i % GraphColors.Length] });
+                    Controls.Add(new Cell { Label = labelArray[i], Value = init, Color = GraphColors[i % GraphColors.Length] });
                 }
             }
 

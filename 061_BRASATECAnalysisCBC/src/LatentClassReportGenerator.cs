@@ -39,8 +39,8 @@ namespace BRASATEC.Analysis.CBC
         for (int group = 0; group < iGroups; group++)
         {
           // Membership is a fraction of 1, so 0.4 is shown as "40.0%".
-          var text = String.Format("{0:F1}%", 100.0 * solution.Membership[group]);
-          reportgrid.Write(text, ReportGridAlignment.Right);
+          var segmentSize = String.Format("{0:F1}%", 100.0 * solution.Membership[group]);
+          reportgrid.Write(segmentSize, ReportGridAlignment.Right);
         }
         reportgrid.LineFeed(2);
         
@@ -83,8 +83,8 @@ namespace BRASATEC.Analysis.CBC
           {
             // Segment sizes per iteration are fractions scaled to percent. For example, 0.253 is
             // shown as 25.3.
-            var text = String.Format("{0:F1}", 100.0 * solution.Iterations[iter].Membership[group]);
-            reportgrid.Write(text, ReportGridAlignment.Right, ReportGridFontStyle.Normal, ReportGridCellStyles.HorizShade);
+            var segmentSize = String.Format("{0:F1}", 100.0 * solution.Iterations[iter].Membership[group]);
+            reportgrid.Write(segmentSize, ReportGridAlignment.Right, ReportGridFontStyle.Normal, ReportGridCellStyles.HorizShade);
           }
           reportgrid.LineFeed();
         }

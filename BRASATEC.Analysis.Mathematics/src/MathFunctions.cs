@@ -14,14 +14,14 @@ namespace BRASATEC.Analysis.Mathematics
         /// </summary>
         public static double[] ZeroCenter(this IEnumerable<double> values)
         {
-            var array = values.ToArray();
-            if (array.Length == 0)
+            var valueArray = values.ToArray();
+            if (valueArray.Length == 0)
             {
-                return array;
+                return valueArray;
             }
 
-            var mean = array.Average();
-            return array.Select(v => v - mean).ToArray();
+            var mean = valueArray.Average();
+            return valueArray.Select(v => v - mean).ToArray();
         }
 
         /// <summary>
@@ -37,9 +37,9 @@ namespace BRASATEC.Analysis.Mathematics
         /// </summary>
         public static double[] Normalize(this IEnumerable<double> values)
         {
-            var array = values.ToArray();
-            var sum = array.Sum();
-            return array.Select(v => v / sum).ToArray();
+            var valueArray = values.ToArray();
+            var sum = valueArray.Sum();
+            return valueArray.Select(v => v / sum).ToArray();
         }
     }
 }

@@ -28,12 +28,12 @@ namespace BRASATEC.Data.IO
                 return string.Join(delimiter, fields.Select(f => "\"" + (f ?? string.Empty).Replace("\"", "\"\"") + "\""));
             }
 
-            var text = new StringWriter();
-            using (var writer = new CsvStreamWriter(text, locale))
+            var output = new StringWriter();
+            using (var writer = new CsvStreamWriter(output, locale))
             {
                 writer.WriteRecord(fields);
             }
-            return text.ToString().TrimEnd('\r', '\n');
+            return output.ToString().TrimEnd('\r', '\n');
         }
     }
 }

@@ -70,25 +70,25 @@ namespace BRASATEC.Files.Writers.Csv
 
         private string FormatField(object value)
         {
-            string text;
+            string fieldText;
             if (value == null || value is DBNull)
             {
-                text = string.Empty;
+                fieldText = string.Empty;
             }
             else if (value is IFormattable formattable)
             {
-                text = formattable.ToString(null, Culture);
+                fieldText = formattable.ToString(null, Culture);
             }
             else
             {
-                text = value.ToString();
+                fieldText = value.ToString();
             }
 
-            if (text.IndexOf(Delimiter) >= 0 || text.IndexOf('"') >= 0 || text.IndexOf('\r') >= 0 || text.IndexOf('\n') >= 0)
+            if (fieldText.IndexOf(Delimiter) >= 0 || fieldText.IndexOf('"') >= 0 || fieldText.IndexOf('\r') >= 0 || fieldText.IndexOf('\n') >= 0)
             {
-                return "\"" + text.Replace("\"", "\"\"") + "\"";
+                return "\"" + fieldText.Replace("\"", "\"\"") + "\"";
             }
-            return text;
+            return fieldText;
         }
     }
 }

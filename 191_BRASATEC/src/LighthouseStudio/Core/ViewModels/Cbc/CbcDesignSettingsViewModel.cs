@@ -641,7 +641,7 @@ public class CbcDesignSettingsViewModel : BindableBase, ICbcAuthoringTabViewMode
                         return;
                     }
 
-                    // LS-7706 - if imported fixed tasks overwrite existing fixed tasks, give a warning if there are already fixed tasks in the exercise
+                    // If imported fixed tasks overwrite existing fixed tasks, give a warning if there are already fixed tasks in the exercise
                     if (!Exercise.CbcFixedTaskDesignManager.IsCompletelyUninitialized())
                     {
                         var issuesMessage = $"Making this change will modify your current CBC Fixed Tasks. If you are currently fielding your survey, we recommend that you NOT make this change. Would you like to continue and modify your current CBC Fixed Tasks?";

@@ -166,7 +166,7 @@ namespace BRASATEC.ZaldeVia.ViewModels
                     return;
                 }
 
-                // #39700.  If the user selects the same analysis type (even if he/she has changed the name by removing "- DEMO"), then we do nothing
+                // If the user selects the same analysis type (even if he/she has changed the name by removing "- DEMO"), then we do nothing
                 if(_selectedAnalysisOption.AnalysisNameVM.Name == oldValue?.AnalysisNameVM.Name)
                 {
                     return;

@@ -1473,57 +1473,57 @@ namespace BRASATEC.ZaldeVia.Classes
         private void SetRatingsTemplateTexts(IDictionary<string, (int lineNumber, string text)> studyTexts)
         {
             AcaRatingsTemplate template = ACARatTemplate;
-            string text;
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader1Id(this, QuestionType.AcaRating), out text))
+            string studyText;
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader1Id(this, QuestionType.AcaRating), out studyText))
             {
-                template.Header1Text.Text = text;
+                template.Header1Text.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader2Id(this, QuestionType.AcaRating), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader2Id(this, QuestionType.AcaRating), out studyText))
             {
-                template.Header2Text.Text = text;
+                template.Header2Text.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetFooterId(this, QuestionType.AcaRating), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetFooterId(this, QuestionType.AcaRating), out studyText))
             {
-                template.FooterText.Text = text;
+                template.FooterText.Text = studyText;
             }
             for (int i = 0; i < template.Anchors.Count; i++)
             {
-                if (TryTakeStudyText(studyTexts, AcaNodeIds.GetAnchorId(this, QuestionType.AcaRating, i), out text))
+                if (TryTakeStudyText(studyTexts, AcaNodeIds.GetAnchorId(this, QuestionType.AcaRating, i), out studyText))
                 {
-                    template.Anchors[i].Text = text;
+                    template.Anchors[i].Text = studyText;
                 }
             }
-            if (TryTakeStudyText(studyTexts, AcaNodeIds.GetScaleHeaderId(this, QuestionType.AcaRating), out text))
+            if (TryTakeStudyText(studyTexts, AcaNodeIds.GetScaleHeaderId(this, QuestionType.AcaRating), out studyText))
             {
-                template.ScaleHeaderText.Text = text;
+                template.ScaleHeaderText.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetErrorId(this, QuestionType.AcaRating), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetErrorId(this, QuestionType.AcaRating), out studyText))
             {
-                template.ErrorString = text;
+                template.ErrorString = studyText;
             }
         }
 
         private void SetImportancesTemplateTexts(IDictionary<string, (int lineNumber, string text)> studyTexts)
         {
             AcaImportancesTemplate template = ACAImpTemplate;
-            string text;
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader1Id(this, QuestionType.AcaImportance), out text))
+            string studyText;
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader1Id(this, QuestionType.AcaImportance), out studyText))
             {
-                template.Header1Text.Text = text;
+                template.Header1Text.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader2Id(this, QuestionType.AcaImportance), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader2Id(this, QuestionType.AcaImportance), out studyText))
             {
-                template.Header2Text.Text = text;
+                template.Header2Text.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetFooterId(this, QuestionType.AcaImportance), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetFooterId(this, QuestionType.AcaImportance), out studyText))
             {
-                template.FooterText.Text = text;
+                template.FooterText.Text = studyText;
             }
             for (int i = 0; i < template.Anchors.Count; i++)
             {
-                if (TryTakeStudyText(studyTexts, AcaNodeIds.GetAnchorId(this, QuestionType.AcaImportance, i), out text))
+                if (TryTakeStudyText(studyTexts, AcaNodeIds.GetAnchorId(this, QuestionType.AcaImportance, i), out studyText))
                 {
-                    template.Anchors[i].Text = text;
+                    template.Anchors[i].Text = studyText;
                 }
             }
 
@@ -1533,9 +1533,9 @@ namespace BRASATEC.ZaldeVia.Classes
             foreach (KeyValuePair<int, string> pair in AttImportancesScript)
             {
                 string scriptText = pair.Value;
-                if (TryTakeStudyText(studyTexts, AcaNodeIds.GetImportanceScriptsId(this, pair.Key), out text))
+                if (TryTakeStudyText(studyTexts, AcaNodeIds.GetImportanceScriptsId(this, pair.Key), out studyText))
                 {
-                    scriptText = text;
+                    scriptText = studyText;
                 }
                 importanceScripts.Add(pair.Key, scriptText);
             }
@@ -1545,72 +1545,72 @@ namespace BRASATEC.ZaldeVia.Classes
                 AttImportancesScript.Add(pair.Key, pair.Value);
             }
 
-            if (TryTakeStudyText(studyTexts, AcaNodeIds.GetScaleHeaderId(this, QuestionType.AcaImportance), out text))
+            if (TryTakeStudyText(studyTexts, AcaNodeIds.GetScaleHeaderId(this, QuestionType.AcaImportance), out studyText))
             {
-                template.ScaleHeaderText.Text = text;
+                template.ScaleHeaderText.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, AcaNodeIds.GetLevelTextId(this), out text))
+            if (TryTakeStudyText(studyTexts, AcaNodeIds.GetLevelTextId(this), out studyText))
             {
-                template.LevelText.Text = text;
+                template.LevelText.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetErrorId(this, QuestionType.AcaImportance), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetErrorId(this, QuestionType.AcaImportance), out studyText))
             {
-                template.ErrorString = text;
+                template.ErrorString = studyText;
             }
         }
 
         private void SetPairsTemplateTexts(IDictionary<string, (int lineNumber, string text)> studyTexts)
         {
             AcaPairsTemplate template = ACAParTemplate;
-            string text;
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader1Id(this, QuestionType.AcaPair), out text))
+            string studyText;
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader1Id(this, QuestionType.AcaPair), out studyText))
             {
-                template.Header1Text.Text = text;
+                template.Header1Text.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader2Id(this, QuestionType.AcaPair), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader2Id(this, QuestionType.AcaPair), out studyText))
             {
-                template.Header2Text.Text = text;
+                template.Header2Text.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetFooterId(this, QuestionType.AcaPair), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetFooterId(this, QuestionType.AcaPair), out studyText))
             {
-                template.FooterText.Text = text;
+                template.FooterText.Text = studyText;
             }
             for (int i = 0; i < template.Anchors.Count; i++)
             {
-                if (TryTakeStudyText(studyTexts, AcaNodeIds.GetAnchorId(this, QuestionType.AcaPair, i), out text))
+                if (TryTakeStudyText(studyTexts, AcaNodeIds.GetAnchorId(this, QuestionType.AcaPair, i), out studyText))
                 {
-                    template.Anchors[i].Text = text;
+                    template.Anchors[i].Text = studyText;
                 }
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetOrTextId(this), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetOrTextId(this), out studyText))
             {
-                template.OrText.Text = text;
+                template.OrText.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetErrorId(this, QuestionType.AcaPair), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetErrorId(this, QuestionType.AcaPair), out studyText))
             {
-                template.ErrorString = text;
+                template.ErrorString = studyText;
             }
         }
 
         private void SetCalibrationTemplateTexts(IDictionary<string, (int lineNumber, string text)> studyTexts)
         {
             AcaCalibrationsTemplate template = ACACalTemplate;
-            string text;
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader1Id(this, QuestionType.AcaCalibration), out text))
+            string studyText;
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader1Id(this, QuestionType.AcaCalibration), out studyText))
             {
-                template.Header1Text.Text = text;
+                template.Header1Text.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader2Id(this, QuestionType.AcaCalibration), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetHeader2Id(this, QuestionType.AcaCalibration), out studyText))
             {
-                template.Header2Text.Text = text;
+                template.Header2Text.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetFooterId(this, QuestionType.AcaCalibration), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetFooterId(this, QuestionType.AcaCalibration), out studyText))
             {
-                template.FooterText.Text = text;
+                template.FooterText.Text = studyText;
             }
-            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetErrorId(this, QuestionType.AcaCalibration), out text))
+            if (TryTakeStudyText(studyTexts, ExerciseNodeIds.GetErrorId(this, QuestionType.AcaCalibration), out studyText))
             {
-                template.ErrorString = text;
+                template.ErrorString = studyText;
             }
         }
 
@@ -1734,36 +1734,36 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.PrintSurveyMethod enumMethod)
         {
-            bool flag = false;
+            bool anySettingChanged = false;
             if (enumMethod == PrintSurveyMethod.Text)
             {
                 CheckTreeViewNode parentNode = colTreeViewNodes[0];
                 colTreeViewNodes.RemoveAt(0);
                 if (ExercisePS.SetCheckTreeViewNode(parentNode))
                 {
-                    flag = true;
+                    anySettingChanged = true;
                 }
                 CheckTreeViewNode child = parentNode.Children[0];
                 parentNode.Children.RemoveAt(0);
                 if (DesignSettingsPS.SetCheckTreeViewNode(child))
                 {
-                    flag = true;
+                    anySettingChanged = true;
                 }
                 child = parentNode.Children[0];
                 parentNode.Children.RemoveAt(0);
                 if (AttributesPS.SetCheckTreeViewNode(child))
                 {
-                    flag = true;
+                    anySettingChanged = true;
                 }
                 child = parentNode.Children[0];
                 parentNode.Children.RemoveAt(0);
                 if (ProhibitionsPS.SetCheckTreeViewNode(child))
                 {
-                    flag = true;
+                    anySettingChanged = true;
                 }
             }
 
-            return flag;
+            return anySettingChanged;
         }
 
         public void PrintToFile(IPrintToFile oFile, IDictionary<string, object> dependencies, bool bForce, ref System.Collections.Hashtable dictSettings)

@@ -235,9 +235,9 @@ namespace BRASATEC.ZaldeVia.Classes {
             string GetRespondentCountMatchingFilter() {
                 string ret;
                 try {
-                    var list = new RespondentRecordList(_lighthouseProject);
-                    list.Load(RespondentNumberingMethod, RespondentNumberingVariable, RespondentFilters, null, null);
-                    ret = list.Count.ToString();
+                    var respondents = new RespondentRecordList(_lighthouseProject);
+                    respondents.Load(RespondentNumberingMethod, RespondentNumberingVariable, RespondentFilters, null, null);
+                    ret = respondents.Count.ToString();
                 } catch (Exception ex) {
                     Trace.WriteLine(ex.Message);
                     ret = "N/A (Filter errors)";

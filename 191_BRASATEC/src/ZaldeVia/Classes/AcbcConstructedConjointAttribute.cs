@@ -427,8 +427,7 @@ namespace BRASATEC.ZaldeVia.Classes
             writer.WriteLine(LevelConstraints.Count);
             for (var i = 0; i < LevelConstraints.Count; i++)
             {
-                var list = LevelConstraints[i];
-                writer.WriteLineList(list);
+                writer.WriteLineList(LevelConstraints[i]);
             }
         }
 

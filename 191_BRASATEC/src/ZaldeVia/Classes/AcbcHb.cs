@@ -122,7 +122,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     oRestartFile = new Utf8File();
                     oRestartFile.OpenForRead(strRestartFilePath);
 
-                    string str = oRestartFile.ReadLine();
+                    string restartHeader = oRestartFile.ReadLine();
                     oRestartFile.Close();
 
 
@@ -130,7 +130,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     // variables, then either iterations alone or covariates followed by
                     // iterations. At least three fields are required; anything shorter is ignored
                     // and estimation starts fresh.
-                    string[] strAr = str.Split(' ');
+                    string[] strAr = restartHeader.Split(' ');
                     if (strAr.GetUpperBound(0) >= 2)
                     {
                         int oldRespondents = int.Parse(strAr[0]);

@@ -1170,7 +1170,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     {
                                         var symbolName = (string)oValues[0];
                                         var exercise = (AcbcExercise)oValues[1];
-                                        var list = new List<ExportSymbol>();
+                                        var exportSymbols = new List<ExportSymbol>();
 
                                         var oExportSymbol = new ExportSymbol
                                         {
@@ -1187,8 +1187,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                                         oExportSymbol.DataTags.Add(symbolName);
 
-                                        list.Add(oExportSymbol);
-                                        return list;
+                                        exportSymbols.Add(oExportSymbol);
+                                        return exportSymbols;
                                     };
                                     oSymbolTable.Add(oSymbol);
                                 }
@@ -1273,7 +1273,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     {
                                         var symbolName = (string)oValues[0];
                                         var exercise = (AcbcExercise)oValues[1];
-                                        var list = new List<ExportSymbol>();
+                                        var exportSymbols = new List<ExportSymbol>();
                                         var oExportSymbol = new ExportSymbol
                                         {
                                             Name = symbolName,
@@ -1303,8 +1303,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                                         oExportSymbol.DataTags.Add(symbolName);
 
-                                        list.Add(oExportSymbol);
-                                        return list;
+                                        exportSymbols.Add(oExportSymbol);
+                                        return exportSymbols;
                                     };
                                     oSymbolTable.Add(oSymbol);
                                 }
@@ -1340,7 +1340,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var symbolName = (string)oValues[0];
                             var exercise = (AcbcExercise)oValues[1];
-                            var list = new List<ExportSymbol>();
+                            var exportSymbols = new List<ExportSymbol>();
 
                             var oExportSymbol = new ExportSymbol
                             {
@@ -1357,8 +1357,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             oExportSymbol.DataTags.Add(symbolName);
 
-                            list.Add(oExportSymbol);
-                            return list;
+                            exportSymbols.Add(oExportSymbol);
+                            return exportSymbols;
                         };
                         oSymbolTable.Add(oSymbol);
 
@@ -1378,7 +1378,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var symbolName = (string)oValues[0];
                             var exercise = (AcbcExercise)oValues[1];
-                            var list = new List<ExportSymbol>();
+                            var exportSymbols = new List<ExportSymbol>();
 
                             var oExportSymbol = new ExportSymbol
                             {
@@ -1395,8 +1395,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             oExportSymbol.DataTags.Add(symbolName);
 
-                            list.Add(oExportSymbol);
-                            return list;
+                            exportSymbols.Add(oExportSymbol);
+                            return exportSymbols;
                         };
                         oSymbolTable.Add(oSymbol);
                         break;
@@ -1428,7 +1428,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var symbolName = (string)oValues[0];
                             var exercise = (AcbcExercise)oValues[1];
-                            var list = new List<ExportSymbol>();
+                            var exportSymbols = new List<ExportSymbol>();
                             var oExportSymbol = new ExportSymbol { Name = symbolName, ExportType = ExportFieldType.Numeric };
                             if (oJob.FixedWidths)
                             {
@@ -1440,8 +1440,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             oExportSymbol.DataTags.Add(symbolName);
 
-                            list.Add(oExportSymbol);
-                            return list;
+                            exportSymbols.Add(oExportSymbol);
+                            return exportSymbols;
                         };
                         oSymbolTable.Add(oSymbol);
 
@@ -1460,7 +1460,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var symbolName = (string)oValues[0];
                             var exercise = (AcbcExercise)oValues[1];
-                            var list = new List<ExportSymbol>();
+                            var exportSymbols = new List<ExportSymbol>();
                             var oExportSymbol = new ExportSymbol { Name = symbolName, ExportType = ExportFieldType.String };
                             if (oJob.FixedWidths)
                             {
@@ -1473,8 +1473,8 @@ namespace BRASATEC.ZaldeVia.Classes
                                 GenerateVariableLabel(exercise.TournamentSettings, oJob);
 
                             oExportSymbol.DataTags.Add(symbolName);
-                            list.Add(oExportSymbol);
-                            return list;
+                            exportSymbols.Add(oExportSymbol);
+                            return exportSymbols;
                         };
                         oSymbolTable.Add(oSymbol);
                         break;
@@ -1506,7 +1506,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var symbolName = (string)oValues[0];
                             var exercise = (AcbcExercise)oValues[1];
-                            var list = new List<ExportSymbol>();
+                            var exportSymbols = new List<ExportSymbol>();
                             var oExportSymbol = new ExportSymbol { Name = symbolName, ExportType = ExportFieldType.String };
                             if (oJob.FixedWidths)
                             {
@@ -1518,8 +1518,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             oExportSymbol.DataTags.Add(symbolName);
 
-                            list.Add(oExportSymbol);
-                            return list;
+                            exportSymbols.Add(oExportSymbol);
+                            return exportSymbols;
                         };
                         oSymbolTable.Add(oSymbol);
 
@@ -1538,7 +1538,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var symbolName = (string)oValues[0];
                             var exercise = (AcbcExercise)oValues[1];
-                            var list = new List<ExportSymbol>();
+                            var exportSymbols = new List<ExportSymbol>();
                             var oExportSymbol = new ExportSymbol { Name = symbolName, ExportType = ExportFieldType.String };
                             if (oJob.FixedWidths)
                             {
@@ -1551,8 +1551,8 @@ namespace BRASATEC.ZaldeVia.Classes
                                 GenerateVariableLabel(exercise.MustHaveSettings, oJob);
 
                             oExportSymbol.DataTags.Add(symbolName);
-                            list.Add(oExportSymbol);
-                            return list;
+                            exportSymbols.Add(oExportSymbol);
+                            return exportSymbols;
                         };
                         oSymbolTable.Add(oSymbol);
                         break;
@@ -1582,7 +1582,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var symbolName = (string)oValues[0];
                             var exercise = (AcbcExercise)oValues[1];
-                            var list = new List<ExportSymbol>();
+                            var exportSymbols = new List<ExportSymbol>();
                             var oExportSymbol = new ExportSymbol { Name = symbolName, ExportType = ExportFieldType.String };
                             if (oJob.FixedWidths)
                             {
@@ -1594,8 +1594,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             oExportSymbol.DataTags.Add(symbolName);
 
-                            list.Add(oExportSymbol);
-                            return list;
+                            exportSymbols.Add(oExportSymbol);
+                            return exportSymbols;
                         };
                         oSymbolTable.Add(oSymbol);
 
@@ -1614,7 +1614,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var symbolName = (string)oValues[0];
                             var exercise = (AcbcExercise)oValues[1];
-                            var list = new List<ExportSymbol>();
+                            var exportSymbols = new List<ExportSymbol>();
                             var oExportSymbol = new ExportSymbol { Name = symbolName, ExportType = ExportFieldType.String };
                             if (oJob.FixedWidths)
                             {
@@ -1625,8 +1625,8 @@ namespace BRASATEC.ZaldeVia.Classes
                                 GenerateVariableLabel(exercise.UnacceptableSettings, oJob);
 
                             oExportSymbol.DataTags.Add(symbolName);
-                            list.Add(oExportSymbol);
-                            return list;
+                            exportSymbols.Add(oExportSymbol);
+                            return exportSymbols;
                         };
                         oSymbolTable.Add(oSymbol);
                         break;
@@ -1637,7 +1637,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // The exercise is looked up again here, giving the same result as
                         // oTemplate above.
                         oTemplate = lighthouseProject.AcbcManager.ExerciseByQuestionName(Name);
-                        var num = oTemplate.DesignParams.NumConceptsPerScreeningTask;
+                        var conceptsPerTask = oTemplate.DesignParams.NumConceptsPerScreeningTask;
                         // HTML is stripped from the labels to use as category text. If stripping
                         // leaves nothing, the raw label is used so the category keeps a name.
                         var sAccept = HtmlStringHelpers.StripHtml(oTemplate.ScreenerSettings.AcceptanceLabel);
@@ -1659,7 +1659,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             new KeyValuePair<string, int>(sReject, 0));
                         // Concept suffixes start at 1, matching the names declared in
                         // AddVariablesToSymbolTable.
-                        for (var iIndex = 1; iIndex <= num; iIndex++)
+                        for (var iIndex = 1; iIndex <= conceptsPerTask; iIndex++)
                         {
                             oSymbol = new UploadSymbol
                             {
@@ -1679,7 +1679,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 var symbolName = (string)oValues[0];
                                 var exercise = (AcbcExercise)oValues[1];
-                                var list = new List<ExportSymbol>();
+                                var exportSymbols = new List<ExportSymbol>();
                                 var oExportSymbol = new ExportSymbol
                                 {
                                     Name = symbolName,
@@ -1695,8 +1695,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                                 oExportSymbol.DataTags.Add(symbolName);
 
-                                list.Add(oExportSymbol);
-                                return list;
+                                exportSymbols.Add(oExportSymbol);
+                                return exportSymbols;
                             };
                             oSymbolTable.Add(oSymbol);
                         }
@@ -1716,7 +1716,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         {
                             var symbolName = (string)oValues[0];
                             var exercise = (AcbcExercise)oValues[1];
-                            var list = new List<ExportSymbol>();
+                            var exportSymbols = new List<ExportSymbol>();
                             var oExportSymbol = new ExportSymbol { Name = symbolName, ExportType = ExportFieldType.String };
                             if (oJob.FixedWidths)
                             {
@@ -1729,8 +1729,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             oExportSymbol.DataTags.Add(symbolName);
 
-                            list.Add(oExportSymbol);
-                            return list;
+                            exportSymbols.Add(oExportSymbol);
+                            return exportSymbols;
                         };
                         oSymbolTable.Add(oSymbol);
                         break;

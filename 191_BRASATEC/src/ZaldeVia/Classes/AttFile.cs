@@ -315,8 +315,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     if (ContainsValidMissings(oEx, oTuple, aiIterator, orderedAtts, oCondPrice, ref bContainsMissings))
                     {
-                        string str = String.Join(",", aiIterator);
-                        m_oFile.WriteLine(str + "," + oCondPrice.GetConditionalText(oTuple).Replace("\n", " "));
+                        string levelIndexes = String.Join(",", aiIterator);
+                        m_oFile.WriteLine(levelIndexes + "," + oCondPrice.GetConditionalText(oTuple).Replace("\n", " "));
                     }
 
                     if (aiIterator[nextSubscriptAdvance] == this.AttributeManager[orderedAtts[nextSubscriptAdvance]].LevelCount)

@@ -188,25 +188,25 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // The first line of the block is the format version written by Save; it selects the
             // reader and must be consumed before any field is read.
-            int num = studyFile.Stream.ReadLineInt32();
-            Action<StudyFile> action;
+            int version = studyFile.Stream.ReadLineInt32();
+            Action<StudyFile> readStudyFile;
 
-            bool loadCurrentVersion = true;
-            switch (num)
+            bool needsConversion = true;
+            switch (version)
             {
                 // Version 3 matches the layout Save writes today and loads without asking for
                 // conversion.
                 case 3:
-                    action = new Action<StudyFile>(ReadStudyFileCurrentVersion);
-                    loadCurrentVersion = false;
+                    readStudyFile = new Action<StudyFile>(ReadStudyFileCurrentVersion);
+                    needsConversion = false;
                     break;
 
                 case 2:
-                    action = new Action<StudyFile>(ReadStudyFileVersion2);
+                    readStudyFile = new Action<StudyFile>(ReadStudyFileVersion2);
                     break;
 
                 case 1:
-                    action = new Action<StudyFile>(ReadStudyFileVersion1);
+                    readStudyFile = new Action<StudyFile>(ReadStudyFileVersion1);
                     break;
 
                 // Any other number, including versions newer than 3, stops the load and reports
@@ -218,12 +218,12 @@ namespace BRASATEC.ZaldeVia.Classes
             // Only versions 1 and 2 reach this check: loading them converts the study, so the user
             // is asked first, and declining aborts the whole load with
             // StudyConversionCancelException rather than leaving this template half-read.
-            if (loadCurrentVersion && !studyFile.ShouldConvert())
+            if (needsConversion && !studyFile.ShouldConvert())
             {
                 throw new StudyConversionCancelException("The study load has been canceled.");
             }
 
-            action(studyFile);
+            readStudyFile(studyFile);
         }
 
         public void Save(StudyFile studyFile)

@@ -332,31 +332,31 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		public override void Load(StudyFile studyFile, BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.IProjectConversion projectConversion, params object[] p2)
 		{
-			int num = studyFile.Stream.ReadLineInt32();
-			Action<StudyFile> action;
-			bool flag = true;
-			switch (num)
+			int version = studyFile.Stream.ReadLineInt32();
+			Action<StudyFile> readStudyFile;
+			bool needsConversion = true;
+			switch (version)
 			{
 			// This case must match the version number Save writes, or freshly saved studies will
 			// ask for conversion.
 			case 3:
-				action = ReadStudyFileCurrentVersion;
-				flag = false;
+				readStudyFile = ReadStudyFileCurrentVersion;
+				needsConversion = false;
 				break;
 			case 2:
-				action = ReadStudyFileVersion2;
+				readStudyFile = ReadStudyFileVersion2;
 				break;
 			case 1:
-				action = ReadStudyFileVersion1;
+				readStudyFile = ReadStudyFileVersion1;
 				break;
 			default:
 				throw new Exception(string.Format("Invalid study file version on line {0}.", studyFile.Stream.Line));
 			}
-			if (flag && !studyFile.ShouldConvert())
+			if (needsConversion && !studyFile.ShouldConvert())
 			{
 				throw new StudyConversionCancelException("The study load has been canceled.");
 			}
-			action(studyFile);
+			readStudyFile(studyFile);
 		}
 
 		/// <summary>
@@ -511,13 +511,13 @@ namespace BRASATEC.ZaldeVia.Classes
 					// expanded into pairwise level constraints.
 					if (constraint.Count == 2)
 					{
-						int num2 = constraint[0];
+						int attributeIndex = constraint[0];
 						// An attribute index at or beyond the manager's count is skipped, so
 						// constraints left over from removed attributes drop out silently.
-						if (num2 < oAttMgr.Count)
+						if (attributeIndex < oAttMgr.Count)
 						{
 							EAprioriRanking.Enum lAPriori = (EAprioriRanking.Enum)constraint[1];
-							cTupleArray.Append(CreateAPrioriRankingConstraint(lAPriori, num2, oAttMgr[num2].LevelCount));
+							cTupleArray.Append(CreateAPrioriRankingConstraint(lAPriori, attributeIndex, oAttMgr[attributeIndex].LevelCount));
 						}
 					}
 					else if (constraint.Count == 3)
@@ -536,36 +536,36 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		public List<int> GetTasksIncluded(int lNumTasksInExercise)
 		{
-			List<int> list = new List<int>();
+			List<int> tasksIncluded = new List<int>();
 			if (this.TasksNotIncluded.Count == 0)
 			{
 				for (int i = 0; i < lNumTasksInExercise; i++)
 				{
-					list.Add(i);
+					tasksIncluded.Add(i);
 				}
 			}
 			else
 			{
-				int num = 0;
+				int excludedCursor = 0;
 				for (int j = 0; j < lNumTasksInExercise; j++)
 				{
-					if (this.TasksNotIncluded[num] == j)
+					if (this.TasksNotIncluded[excludedCursor] == j)
 					{
 						// The cursor stops on the last excluded entry instead of running past the
 						// end. Once that entry is matched, the later tasks are compared against it
 						// again and added.
-						if (num < this.TasksNotIncluded.Count - 1)
+						if (excludedCursor < this.TasksNotIncluded.Count - 1)
 						{
-							num++;
+							excludedCursor++;
 						}
 					}
 					else
 					{
-						list.Add(j);
+						tasksIncluded.Add(j);
 					}
 				}
 			}
-			return list;
+			return tasksIncluded;
 		}
 
 		/// <summary>
@@ -587,14 +587,14 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			else
 			{
-				int num = 0;
+				int includedCursor = 0;
 				for (int j = 0; j < lNumTasksInExercise; j++)
 				{
-					if (oTasksIncluded[num] == j)
+					if (oTasksIncluded[includedCursor] == j)
 					{
-						if (num < oTasksIncluded.Count - 1)
+						if (includedCursor < oTasksIncluded.Count - 1)
 						{
-							num++;
+							includedCursor++;
 						}
 					}
 					else
@@ -727,7 +727,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public override bool Equals(object obj)
 		{
-			CCvaExerciseAna cCvaExerciseAna = (CCvaExerciseAna)obj;
+			CCvaExerciseAna other = (CCvaExerciseAna)obj;
 			// When both scale bounds are equal, as with the 0/0 the constructor sets, the range is
 			// treated as unset. It is fetched from the exercise and written back onto this
 			// instance before comparing, so an unset range and the exercise's own range compare
@@ -740,15 +740,15 @@ namespace BRASATEC.ZaldeVia.Classes
 			}
 			// The same fill-in is applied to the other instance. Comparing therefore changes both
 			// objects' ScaleMin and ScaleMax.
-			if (cCvaExerciseAna.ScaleMin == cCvaExerciseAna.ScaleMax)
+			if (other.ScaleMin == other.ScaleMax)
 			{
-				((CvaManager)GlobalVariablesSingleton.EventManager.GetListener("CvaManager")).ExerciseById(cCvaExerciseAna.ExerciseId).GetScaleMinMax(out double scaleMin2, out double scaleMax2);
-				cCvaExerciseAna.ScaleMin = scaleMin2;
-				cCvaExerciseAna.ScaleMax = scaleMax2;
+				((CvaManager)GlobalVariablesSingleton.EventManager.GetListener("CvaManager")).ExerciseById(other.ExerciseId).GetScaleMinMax(out double otherScaleMin, out double otherScaleMax);
+				other.ScaleMin = otherScaleMin;
+				other.ScaleMax = otherScaleMax;
 			}
 			// Ordered collections are compared with SequenceEqual, so the same items in a
 			// different order count as a change.
-			return this.Constraints.Equals(cCvaExerciseAna.Constraints) && this.CvaHbSettings.Equals(cCvaExerciseAna.CvaHbSettings) && this.ConstraintsFromStudy == cCvaExerciseAna.ConstraintsFromStudy && this.ShowRespDiagnostics == cCvaExerciseAna.ShowRespDiagnostics && this.ScaleMin == cCvaExerciseAna.ScaleMin && this.ScaleMax == cCvaExerciseAna.ScaleMax && this.TasksNotIncluded.SequenceEqual(cCvaExerciseAna.TasksNotIncluded) && this.ResponseCoding == cCvaExerciseAna.ResponseCoding && this.ScaleDirection == cCvaExerciseAna.ScaleDirection && this.ExerciseId == cCvaExerciseAna.ExerciseId && this.RespFilter.SequenceEqual(cCvaExerciseAna.RespFilter) && this.RespNumbering == cCvaExerciseAna.RespNumbering && this.RespNumVar == cCvaExerciseAna.RespNumVar && this.ShowAdvanced == cCvaExerciseAna.ShowAdvanced && this.UseConstraintsHb == cCvaExerciseAna.UseConstraintsHb && this.SelectedOlsFileWriteMiscOptions.SequenceEqual(cCvaExerciseAna.SelectedOlsFileWriteMiscOptions) && this.SelectedOlsFileWriteReportOptions.SequenceEqual(cCvaExerciseAna.SelectedOlsFileWriteReportOptions) && this.SelectedOlsFileWriteUtilityOptions.SequenceEqual(cCvaExerciseAna.SelectedOlsFileWriteUtilityOptions) && this.SelectedMonoRegFileWriteReportOptions.SequenceEqual(cCvaExerciseAna.SelectedMonoRegFileWriteReportOptions) && this.SelectedMonoRegFileWriteUtilityOptions.SequenceEqual(cCvaExerciseAna.SelectedMonoRegFileWriteUtilityOptions) && this.SelectedMonoRegFileWriteMiscOptions.SequenceEqual(cCvaExerciseAna.SelectedMonoRegFileWriteMiscOptions);
+			return this.Constraints.Equals(other.Constraints) && this.CvaHbSettings.Equals(other.CvaHbSettings) && this.ConstraintsFromStudy == other.ConstraintsFromStudy && this.ShowRespDiagnostics == other.ShowRespDiagnostics && this.ScaleMin == other.ScaleMin && this.ScaleMax == other.ScaleMax && this.TasksNotIncluded.SequenceEqual(other.TasksNotIncluded) && this.ResponseCoding == other.ResponseCoding && this.ScaleDirection == other.ScaleDirection && this.ExerciseId == other.ExerciseId && this.RespFilter.SequenceEqual(other.RespFilter) && this.RespNumbering == other.RespNumbering && this.RespNumVar == other.RespNumVar && this.ShowAdvanced == other.ShowAdvanced && this.UseConstraintsHb == other.UseConstraintsHb && this.SelectedOlsFileWriteMiscOptions.SequenceEqual(other.SelectedOlsFileWriteMiscOptions) && this.SelectedOlsFileWriteReportOptions.SequenceEqual(other.SelectedOlsFileWriteReportOptions) && this.SelectedOlsFileWriteUtilityOptions.SequenceEqual(other.SelectedOlsFileWriteUtilityOptions) && this.SelectedMonoRegFileWriteReportOptions.SequenceEqual(other.SelectedMonoRegFileWriteReportOptions) && this.SelectedMonoRegFileWriteUtilityOptions.SequenceEqual(other.SelectedMonoRegFileWriteUtilityOptions) && this.SelectedMonoRegFileWriteMiscOptions.SequenceEqual(other.SelectedMonoRegFileWriteMiscOptions);
 		}
 
 		/// <summary>

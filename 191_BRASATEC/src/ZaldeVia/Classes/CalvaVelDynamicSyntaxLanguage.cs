@@ -181,8 +181,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public override bool ShowIntelliPromptMemberList(SyntaxEditor syntaxEditor)
         {
-            // BL2010-20 Membership list is very slow
-            var list = new List<IntelliPromptMemberListItem>(2000);
+            // Membership list is very slow
+            var memberItems = new List<IntelliPromptMemberListItem>(2000);
 
             // The offset is either the caret, or the start of the identifier prior to the caret
             IToken ipToken = syntaxEditor.Document.Tokens.GetTokenAtOffset(syntaxEditor.Caret.Offset - 1);
@@ -195,27 +195,27 @@ namespace BRASATEC.ZaldeVia.Classes
                 // Case-insensitive substring match: typed "n" matches And, Not and End Unverified.
                 // Empty token text matches every entry, since IndexOf("") returns 0.
                 if (s.IndexOf(strTokenText, StringComparison.OrdinalIgnoreCase) != -1)
-                    list.Add(new IntelliPromptMemberListItem(s, nImageIndex));
+                    memberItems.Add(new IntelliPromptMemberListItem(s, nImageIndex));
             }
 
             string strSpecial;
             strSpecial = "Begin Unverified Perl";
             if (strSpecial.IndexOf(strTokenText, StringComparison.OrdinalIgnoreCase) != -1)
-                list.Add(new IntelliPromptMemberListItem("Begin Unverified Perl", nImageIndex, "", "Begin Unverified Perl\r\n", "\r\nEnd Unverified"));
+                memberItems.Add(new IntelliPromptMemberListItem("Begin Unverified Perl", nImageIndex, "", "Begin Unverified Perl\r\n", "\r\nEnd Unverified"));
 
             nImageIndex = 15; // Key with hand
-            list.AddRange(DynamicLanguageResources.FindAllRowsWithAll(LanguageResourcesFunctionInfoType.CalvaVel, strTokenText)
+            memberItems.AddRange(DynamicLanguageResources.FindAllRowsWithAll(LanguageResourcesFunctionInfoType.CalvaVel, strTokenText)
                 .Select(d => CreateIntelliPromptListItem(d, nImageIndex)).ToArray());
 
             if ( DynamicLanguageResources.IncludeListBuilding)
-                list.AddRange(DynamicLanguageResources.FindAllRowsWithAll(LanguageResourcesFunctionInfoType.List, strTokenText)
+                memberItems.AddRange(DynamicLanguageResources.FindAllRowsWithAll(LanguageResourcesFunctionInfoType.List, strTokenText)
                     .Select(d => new IntelliPromptMemberListItem(d.Field<string>(0), nImageIndex, d.Field<string>(1))).ToArray());
 
             // Authoring variables are offered only once they have been completed.
             if (DynamicLanguageResources.AuthoringVariablesAreCompleted) // this must be done after the authoring variables are initialized
             {
                 nImageIndex = 54;
-                list.AddRange(DynamicLanguageResources.FindAllRowsWithAll(LanguageResourcesFunctionInfoType.AuthoringVariables, strTokenText)
+                memberItems.AddRange(DynamicLanguageResources.FindAllRowsWithAll(LanguageResourcesFunctionInfoType.AuthoringVariables, strTokenText)
                     .Select(d => new IntelliPromptMemberListItem(d.Field<string>(0), nImageIndex, "Type: " + QuickInfoType.EnumToString(d.Field<QuickInfoType.Enum>(1)))).ToArray());
             }
             
@@ -227,7 +227,7 @@ namespace BRASATEC.ZaldeVia.Classes
             memberList.RequiresExactMatch = false;
             memberList.ImageList = SyntaxEditor.ReflectionImageList;
             memberList.Clear();
-            memberList.AddRange(list.ToArray());
+            memberList.AddRange(memberItems.ToArray());
 
             // Show the memberlist
             if (memberList.Count > 0)
@@ -638,7 +638,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private bool UpdateParameterInfoSelectedText(SyntaxEditor syntaxEditor, bool force)
         {
-            // BL2010-20 Try to avoid the Unknown function test on the Parameter Info each time!
+            // Try to avoid the Unknown function test on the Parameter Info each time!
             if (m_bUpdatingParamInfo)
                 return (false);
 

@@ -1576,32 +1576,32 @@ namespace BRASATEC.ZaldeVia.Classes
 		[NotNull]
 		private string GetHelpId()
 		{
-			var str = "";
+			var helpId = "";
 			// An unlisted analysis type yields "", which keeps the NotNull promise.
 			switch (m_enumSettings)
 			{
 				case Modules.AnalysisSettingsEnum.CBC_COUNTS:
-					str = "cbc_counts_settings";
+					helpId = "cbc_counts_settings";
 					break;
 
 				case Modules.AnalysisSettingsEnum.CBC_LOGIT:
-					str = "cbc_logit_settings";
+					helpId = "cbc_logit_settings";
 					break;
 
 				case Modules.AnalysisSettingsEnum.CBC_LATENTCLASS:
-					str = "cbc_latent_class_settings";
+					helpId = "cbc_latent_class_settings";
 					break;
 
 				case Modules.AnalysisSettingsEnum.CBC_HB:
-					str = "cbc_hb_estimation_settings";
+					helpId = "cbc_hb_estimation_settings";
 					break;
 				case Modules.AnalysisSettingsEnum.CBC_INTERACTION_SEARCH:
-					str = "Interaction_Search_Tool";
+					helpId = "Interaction_Search_Tool";
 					break;
 				default:
 					break;
 			}
-			return str;
+			return helpId;
 		}
 
 		public void SetFormText()

@@ -597,19 +597,19 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 using (LegacyChoiceFileWriter w = new LegacyChoiceFileWriter(choiceFileName, _cbcExercise.NoneOptionSettings.NoneOption))
                 {
-                    int num = respondentRecordList.Count;
-                    int num2 = 0;
-                    foreach (CbcRespondent item in GetRespondents(lighthouseProject, conjointTasks, respondentRecordList))
+                    int respondentCount = respondentRecordList.Count;
+                    int processedCount = 0;
+                    foreach (CbcRespondent respondent in GetRespondents(lighthouseProject, conjointTasks, respondentRecordList))
                     {
                         // Progress is measured against all records, including those that are
                         // skipped. It therefore may not reach 100 before the final report.
-                        progress?.Report(new ProgressUpdate(BRASATEC.ZaldeVia.Modules.NumericHelpers.ToPercentage(num2, num), string.Format("Processing Respondent {0} of {1}...", num2, num)));
-                        w.AddRespondent(item);
-                        num2++;
+                        progress?.Report(new ProgressUpdate(BRASATEC.ZaldeVia.Modules.NumericHelpers.ToPercentage(processedCount, respondentCount), string.Format("Processing Respondent {0} of {1}...", processedCount, respondentCount)));
+                        w.AddRespondent(respondent);
+                        processedCount++;
                     }
                     // The message names the matching ".att" file because the legacy type writes
                     // both files together.
-                    string message = string.Format("Successfully created the file\n\n{0}\n\nand the file\n\n{1}\n\nwith {2} record(s).", choiceFileName, Path.ChangeExtension(choiceFileName, ".att"), num2);
+                    string message = string.Format("Successfully created the file\n\n{0}\n\nand the file\n\n{1}\n\nwith {2} record(s).", choiceFileName, Path.ChangeExtension(choiceFileName, ".att"), processedCount);
                     progress?.Report(new ProgressUpdate(100.0, message));
                 }
             }
@@ -637,9 +637,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
             var naturalStringComparer = new NaturalStringComparer();
 
-            int num = respondentRecordList.Count;
-            int num2 = 1;
-            int num3 = 0;
+            int respondentCount = respondentRecordList.Count;
+            int respondentNumber = 1;
+            int recordsWritten = 0;
 
             // The ".csv" extension is added here. The overwrite check above was made on the
             // same name.
@@ -662,18 +662,18 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 foreach (var respondentRecord in respondentRecordList)
                 {
-                    progress?.Report(new ProgressUpdate(BRASATEC.ZaldeVia.Modules.NumericHelpers.ToPercentage(num2, num), string.Format("Processing Respondent {0} of {1}", num2, num)));
+                    progress?.Report(new ProgressUpdate(BRASATEC.ZaldeVia.Modules.NumericHelpers.ToPercentage(respondentNumber, respondentCount), string.Format("Processing Respondent {0} of {1}", respondentNumber, respondentCount)));
 
                     if (!HasTaskData(lighthouseProject, respondentRecord, lighthouseProject.QuestionManager))
                     {
-                        num2++;
+                        respondentNumber++;
                         continue;
                     }
 
                     // Design identity is checked per respondent before any of that respondent's
                     // rows are written.
                     CheckDesignInfo(lighthouseProject, respondentRecord);
-                    num3++;
+                    recordsWritten++;
 
                     int fixedTaskIndex = 0;
                     // Natural ordering keeps "Random2" before "Random10". A plain ordinal sort
@@ -719,7 +719,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                         for (int conceptIndex = 1; conceptIndex <= conceptsPerTask; conceptIndex++)
                         {
-                            var rowValues2 = new List<object>() { respondentRecord.RespondentNumberingValueString, taskIndex + 1, conceptIndex };
+                            var conceptRowValues = new List<object>() { respondentRecord.RespondentNumberingValueString, taskIndex + 1, conceptIndex };
                             switch (question.QuestionType)
                             {
                                 case QuestionType.CbcRandom:
@@ -730,14 +730,14 @@ namespace BRASATEC.ZaldeVia.Classes
                                         {
                                             for (int i = 0; i < _cbcExercise.AttManager.Count; i++)
                                             {
-                                                rowValues2.Add(0);
+                                                conceptRowValues.Add(0);
                                             }
                                         }
                                         else
                                         {
                                             for (int i = 0; i < _cbcExercise.AttManager.Count; i++)
                                             {
-                                                rowValues2.Add(designAttLevels[attLevelIndex++] + 1);
+                                                conceptRowValues.Add(designAttLevels[attLevelIndex++] + 1);
                                             }
                                         }
                                         break;
@@ -749,7 +749,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         {
                                             for (int i = 0; i < _cbcExercise.AttManager.Count; i++)
                                             {
-                                                rowValues2.Add(0);
+                                                conceptRowValues.Add(0);
                                             }
                                         }
                                         // Only the concept whose 1-based position equals
@@ -767,11 +767,11 @@ namespace BRASATEC.ZaldeVia.Classes
                                                         // "none" concept.
                                                         if (cbcFixedConcept.IsHiddenAttribute(j))
                                                         {
-                                                            rowValues2.Add(0);
+                                                            conceptRowValues.Add(0);
                                                         }
                                                         else
                                                         {
-                                                            rowValues2.Add(cbcFixedConcept[j] + 1);
+                                                            conceptRowValues.Add(cbcFixedConcept[j] + 1);
                                                         }
                                                     }
                                                     else
@@ -790,7 +790,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                                             default:
                                                                 continue;
                                                         }
-                                                        rowValues2.Add(string.Empty);
+                                                        conceptRowValues.Add(string.Empty);
                                                     }
                                                 }
                                             }
@@ -806,15 +806,15 @@ namespace BRASATEC.ZaldeVia.Classes
                                         // first, and every other concept gets 0.
                                         if (_includedFields.Contains(questionName + "_b") && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_b") && (conceptIndex == respondentRecord.GetNullableInt64(questionName + "_b")))
                                         {
-                                            rowValues2.Add(1);
+                                            conceptRowValues.Add(1);
                                         }
                                         else if (_includedFields.Contains(questionName + "_w") && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_w") && (conceptIndex == respondentRecord.GetNullableInt64(questionName + "_w")))
                                         {
-                                            rowValues2.Add(-1);
+                                            conceptRowValues.Add(-1);
                                         }
                                         else
                                         {
-                                            rowValues2.Add(0);
+                                            conceptRowValues.Add(0);
                                         }
                                         break;
                                     }
@@ -822,7 +822,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     {
                                         // Choice rows get "1" only for the chosen concept. An
                                         // empty answer gives "0" on every row.
-                                        rowValues2.Add((respondentRecord.GetNullableInt64(questionName) == conceptIndex) ? "1" : "0");
+                                        conceptRowValues.Add((respondentRecord.GetNullableInt64(questionName) == conceptIndex) ? "1" : "0");
                                         break;
                                     }
                                 case CbcChoiceTaskResponseType.PerConcept:
@@ -832,28 +832,28 @@ namespace BRASATEC.ZaldeVia.Classes
                                             // An empty continuous answer is written as "0". A
                                             // field that is not exported adds no response cell at
                                             // all.
-                                            rowValues2.Add(respondentRecord.NotEmpty(questionName + "_" + conceptIndex.ToString()) ? respondentRecord[questionName + "_" + conceptIndex.ToString()] : "0");
+                                            conceptRowValues.Add(respondentRecord.NotEmpty(questionName + "_" + conceptIndex.ToString()) ? respondentRecord[questionName + "_" + conceptIndex.ToString()] : "0");
                                         }
                                         break;
                                     }
                             }
-                            csvWriter.WriteRecord(rowValues2);
+                            csvWriter.WriteRecord(conceptRowValues);
                         }
                     }
-                    num2++;
+                    respondentNumber++;
                 }
                 csvWriter.Close();
             }
 
             // The count covers only respondents with task data, not every record read.
-            string message = string.Format("Successfully created the file\n\n{0}\n\nwith {1} record{2}", csvFileName, num3, (num3 == 1) ? "." : "s.");
+            string message = string.Format("Successfully created the file\n\n{0}\n\nwith {1} record{2}", csvFileName, recordsWritten, (recordsWritten == 1) ? "." : "s.");
             progress?.Report(new ProgressUpdate(100.0, message));
         }
 
         private void WriteDualCSV(ILighthouseProject lighthouseProject, ExportJob exportJob, string exportFolder, RespondentRecordList respondentRecordList, IProgress<ProgressUpdate> progress)
         {
             string csvFileName = Path.Combine(exportFolder, _cbcExercise.Name);
-            int num = 0;
+            int recordsWritten = 0;
             CheckForDesignFile(csvFileName);
 
             string designFileName = csvFileName + "_design.csv";
@@ -883,10 +883,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 throw new Exception(responsesWarning);
             }
 
-            using (StreamWriter streamWriter2 = new StreamWriter(File.Create(csvFileName + "_responses.csv")))
+            using (StreamWriter responsesWriter = new StreamWriter(File.Create(csvFileName + "_responses.csv")))
             {
-                streamWriter2.Write(exportJob.RespondentNumbering + ",");
-                streamWriter2.Write("Version");
+                responsesWriter.Write(exportJob.RespondentNumbering + ",");
+                responsesWriter.Write("Version");
 
                 var conceptsPerTask = _cbcExercise.ConceptsPerTask;
                 if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present)
@@ -913,12 +913,12 @@ namespace BRASATEC.ZaldeVia.Classes
                                 {
                                     if (_includedFields.Contains(questionName + "_b"))
                                     {
-                                        streamWriter2.Write("," + questionName + "_b");
+                                        responsesWriter.Write("," + questionName + "_b");
                                     }
 
                                     if (_includedFields.Contains(questionName + "_w"))
                                     {
-                                        streamWriter2.Write("," + questionName + "_w");
+                                        responsesWriter.Write("," + questionName + "_w");
                                     }
                                     break;
                                 }
@@ -928,14 +928,14 @@ namespace BRASATEC.ZaldeVia.Classes
                                     {
                                         if (_includedFields.Contains(questionName + "_" + (concept + 1)))
                                         {
-                                            streamWriter2.Write("," + questionName + "_" + (concept + 1));
+                                            responsesWriter.Write("," + questionName + "_" + (concept + 1));
                                         }
                                     }
                                     break;
                                 }
                             case CbcChoiceTaskResponseType.PerTask:
                                 {
-                                    streamWriter2.Write("," + questionName);
+                                    responsesWriter.Write("," + questionName);
                                     break;
                                 }
                         }
@@ -944,7 +944,7 @@ namespace BRASATEC.ZaldeVia.Classes
                         // matches the check made when rows are written.
                         if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
                         {
-                            streamWriter2.Write("," + questionName + "_none");
+                            responsesWriter.Write("," + questionName + "_none");
                         }
                     }
                 }
@@ -968,11 +968,11 @@ namespace BRASATEC.ZaldeVia.Classes
                                 {
                                     if (_includedFields.Contains(questionName + "_b"))
                                     {
-                                        streamWriter2.Write("," + questionName + "_b");
+                                        responsesWriter.Write("," + questionName + "_b");
                                     }
                                     if (_includedFields.Contains(questionName + "_w"))
                                     {
-                                        streamWriter2.Write("," + questionName + "_w");
+                                        responsesWriter.Write("," + questionName + "_w");
                                     }
                                     break;
                                 }
@@ -982,46 +982,46 @@ namespace BRASATEC.ZaldeVia.Classes
                                     {
                                         if (_includedFields.Contains(questionName + "_" + (concept + 1)))
                                         {
-                                            streamWriter2.Write("," + questionName + "_" + (concept + 1));
+                                            responsesWriter.Write("," + questionName + "_" + (concept + 1));
                                         }
                                     }
                                     break;
                                 }
                             case CbcChoiceTaskResponseType.PerTask:
                                 {
-                                    streamWriter2.Write("," + questionName);
+                                    responsesWriter.Write("," + questionName);
                                     break;
                                 }
                         }
 
                         if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
                         {
-                            streamWriter2.Write("," + questionName + "_none");
+                            responsesWriter.Write("," + questionName + "_none");
                         }
                     }
                 }
 
-                streamWriter2.WriteLine();
-                int num2 = respondentRecordList.Count;
-                int num3 = 1;
-                foreach (RespondentRecord item in respondentRecordList.AsEnumerable())
+                responsesWriter.WriteLine();
+                int respondentCount = respondentRecordList.Count;
+                int respondentNumber = 1;
+                foreach (RespondentRecord respondentRecord in respondentRecordList.AsEnumerable())
                 {
-                    progress?.Report(new ProgressUpdate(BRASATEC.ZaldeVia.Modules.NumericHelpers.ToPercentage(num3, num2), string.Format("Processing Respondent {0} of {1}...", num3, num2)));
+                    progress?.Report(new ProgressUpdate(BRASATEC.ZaldeVia.Modules.NumericHelpers.ToPercentage(respondentNumber, respondentCount), string.Format("Processing Respondent {0} of {1}...", respondentNumber, respondentCount)));
 
-                    if (!HasTaskData(lighthouseProject, item, lighthouseProject.QuestionManager))
+                    if (!HasTaskData(lighthouseProject, respondentRecord, lighthouseProject.QuestionManager))
                     {
-                        num3++;
+                        respondentNumber++;
                         continue;
                     }
 
-                    CheckDesignInfo(lighthouseProject, item);
-                    num++;
+                    CheckDesignInfo(lighthouseProject, respondentRecord);
+                    recordsWritten++;
                     // Fixed-only exports have no design version, so every respondent is written as
                     // version 1.
-                    var versionLevel = (_randomTaskLabels.Count > 0) ? item.GetInt64("sys_CBCVersion_" + _cbcExercise.Name) : 1;
+                    var versionLevel = (_randomTaskLabels.Count > 0) ? respondentRecord.GetInt64("sys_CBCVersion_" + _cbcExercise.Name) : 1;
                     // Values are joined with bare commas and not quoted, so a value that contains
                     // a comma shifts the columns.
-                    streamWriter2.Write(string.Format("{0},{1}", new object[] { item.RespondentNumberingValueString, versionLevel }));
+                    responsesWriter.Write(string.Format("{0},{1}", new object[] { respondentRecord.RespondentNumberingValueString, versionLevel }));
                     if (_fixedTaskLabels.Count > 0)
                     {
                         CbcFixedTaskDesignManager designManager = _cbcExercise.CbcFixedTaskDesignManager;
@@ -1039,11 +1039,11 @@ namespace BRASATEC.ZaldeVia.Classes
                                     {
                                         if (_includedFields.Contains(questionName + "_b") && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_b"))
                                         {
-                                            streamWriter2.Write("," + item[questionName + "_b"]);
+                                            responsesWriter.Write("," + respondentRecord[questionName + "_b"]);
                                         }
                                         if (_includedFields.Contains(questionName + "_w") && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_w"))
                                         {
-                                            streamWriter2.Write("," + item[questionName + "_w"]);
+                                            responsesWriter.Write("," + respondentRecord[questionName + "_w"]);
                                         }
                                         break;
                                     }
@@ -1053,21 +1053,21 @@ namespace BRASATEC.ZaldeVia.Classes
                                         {
                                             if (_includedFields.Contains(questionName + "_" + (concept + 1)) && lighthouseProject.DataManager.Schema.Columns.Contains(string.Format("{0}_{1}", questionName, concept + 1)))
                                             {
-                                                streamWriter2.Write("," + item[questionName + "_" + (concept + 1)]);
+                                                responsesWriter.Write("," + respondentRecord[questionName + "_" + (concept + 1)]);
                                             }
                                         }
                                         break;
                                     }
                                 case CbcChoiceTaskResponseType.PerTask:
                                     {
-                                        streamWriter2.Write("," + item[questionName]);
+                                        responsesWriter.Write("," + respondentRecord[questionName]);
                                         break;
                                     }
                             }
 
                             if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
                             {
-                                streamWriter2.Write("," + item[questionName + "_none"]);
+                                responsesWriter.Write("," + respondentRecord[questionName + "_none"]);
                             }
                         }
                     }
@@ -1087,11 +1087,11 @@ namespace BRASATEC.ZaldeVia.Classes
                                     {
                                         if (_includedFields.Contains(questionName + "_b") && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_b"))
                                         {
-                                            streamWriter2.Write("," + item[questionName + "_b"]);
+                                            responsesWriter.Write("," + respondentRecord[questionName + "_b"]);
                                         }
                                         if (_includedFields.Contains(questionName + "_w") && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_w"))
                                         {
-                                            streamWriter2.Write("," + item[questionName + "_w"]);
+                                            responsesWriter.Write("," + respondentRecord[questionName + "_w"]);
                                         }
                                         break;
                                     }
@@ -1103,7 +1103,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                             {
                                                 if (lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_" + (concept + 1)))
                                                 {
-                                                    streamWriter2.Write("," + item[questionName + "_" + (concept + 1)]);
+                                                    responsesWriter.Write("," + respondentRecord[questionName + "_" + (concept + 1)]);
                                                 }
                                             }
                                         }
@@ -1111,24 +1111,24 @@ namespace BRASATEC.ZaldeVia.Classes
                                     }
                                 case CbcChoiceTaskResponseType.PerTask:
                                     {
-                                        streamWriter2.Write("," + item[questionName]);
+                                        responsesWriter.Write("," + respondentRecord[questionName]);
                                         break;
                                     }
                             }
 
                             if (_cbcExercise.NoneOptionSettings.NoneOption == CbcChoiceTaskNoneOption.Present && lighthouseProject.DataManager.Schema.Columns.Contains(questionName + "_none"))
                             {
-                                streamWriter2.Write("," + item[questionName + "_none"]);
+                                responsesWriter.Write("," + respondentRecord[questionName + "_none"]);
                             }
                         }
                     }
-                    streamWriter2.WriteLine();
-                    num3++;
+                    responsesWriter.WriteLine();
+                    respondentNumber++;
                 }
             }
 
             // The count reports only respondents with task data.
-            string message = string.Format("Successfully created the file\n\n{0}_design.csv\nand the file\n{1}_responses.csv\nwith {2} record{3}", new object[] { csvFileName, csvFileName, num, (num == 1) ? "." : "s." });
+            string message = string.Format("Successfully created the file\n\n{0}_design.csv\nand the file\n{1}_responses.csv\nwith {2} record{3}", new object[] { csvFileName, csvFileName, recordsWritten, (recordsWritten == 1) ? "." : "s." });
             progress?.Report(new ProgressUpdate(100.0, message));
         }
 

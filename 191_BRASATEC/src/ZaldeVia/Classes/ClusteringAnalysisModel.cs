@@ -726,12 +726,12 @@ namespace BRASATEC.ZaldeVia.Classes
             var kMeansStartKey = SerializationSettingHelpers.CreateKey(key, $"EnsemblePortfolio{i}_KMeansStartStrategy");
             if (settings.ContainsKey(kMeansStartKey))
             {
-                var str = SerializationSettingHelpers.GetString(settings, kMeansStartKey, string.Empty);
-                if (!string.IsNullOrEmpty(str))
+                var strategyName = SerializationSettingHelpers.GetString(settings, kMeansStartKey, string.Empty);
+                if (!string.IsNullOrEmpty(strategyName))
                 {
                     // Enum.Parse throws on a name that is not a KMeansStartStrategy member, which
                     // aborts the whole load.
-                    return (KMeansStartStrategy)Enum.Parse(typeof(KMeansStartStrategy), str);
+                    return (KMeansStartStrategy)Enum.Parse(typeof(KMeansStartStrategy), strategyName);
                 }
 
                 return null;

@@ -411,8 +411,8 @@ namespace BRASATEC.ZaldeVia.Classes
             while (true)
             {
                 IntegerTuple tuple;
-                string text;
-                if (!CondRelTable.GetNextText(out tuple, out text))
+                string conditionalText;
+                if (!CondRelTable.GetNextText(out tuple, out conditionalText))
                 {
                     break;
                 }
@@ -446,7 +446,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 if (shouldPrint)
                 {
                     oFile.WriteLine(printVals);
-                    oFile.TabbedText(text);
+                    oFile.TabbedText(conditionalText);
                 }
             }
         }

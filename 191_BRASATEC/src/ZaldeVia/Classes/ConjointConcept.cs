@@ -242,30 +242,30 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public bool HasUninitializedAttributes()
         {
-            bool flag = false;
+            bool hasUninitialized = false;
             for (int i = 0; i < m_alLevelIndices.Count; i++)
             {
                 if (IsUninitializedAttribute(i))
                 {
-                    flag = true;
+                    hasUninitialized = true;
                     break;
                 }
             }
-            return flag;
+            return hasUninitialized;
         }
 
         public bool IsCompletelyUninitialized()
         {
-            bool flag = true;
+            bool allUninitialized = true;
             for (int i = 0; i < m_alLevelIndices.Count; i++)
             {
                 if (!IsUninitializedAttribute(i))
                 {
-                    flag = false;
+                    allUninitialized = false;
                     break;
                 }
             }
-            return flag;
+            return allUninitialized;
         }
 
         public bool IsHiddenAttribute(int lAttIndex)

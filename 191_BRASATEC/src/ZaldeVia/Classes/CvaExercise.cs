@@ -819,11 +819,11 @@ namespace BRASATEC.ZaldeVia.Classes
       // The flag is set only after the user accepts and the cleanup actions have run. When no
       // design file exists the method returns true without a prompt and without assigning a new
       // design ID.
-      bool flag = false;
+      bool designInvalidated = false;
       string designFilePath = GetDesignFilePath(false);
       if (File.Exists(designFilePath))
       {
-        (List<string> list, List<Action> actionsOnDelete) = getDeleteMessagesAndActions(designFilePath);
+        (List<string> deleteMessages, List<Action> actionsOnDelete) = getDeleteMessagesAndActions(designFilePath);
 
         StringBuilder stringBuilder = new StringBuilder($"Making this change will invalidate the current design file for the exercise '{Name}'.");
         if (LighthouseProject.DataManager.HasData)
@@ -834,18 +834,18 @@ namespace BRASATEC.ZaldeVia.Classes
         {
           stringBuilder.Append(" If you are currently fielding your survey we recommend that you NOT make this change.");
         }
-        if (list != null && list.Any())
+        if (deleteMessages != null && deleteMessages.Any())
         {
           stringBuilder.Append(" If you continue, the following will happen:");
 
         }
-        string prompt = $"Would you like to continue{((list != null && list.Any()) ? " and delete the above items" : "")}?";
+        string prompt = $"Would you like to continue{((deleteMessages != null && deleteMessages.Any()) ? " and delete the above items" : "")}?";
 
         PromptDeleteDesignWindow window = new()
         {
           DataContext = new PromptDeleteDesignViewModel(
             stringBuilder.ToString(),
-            list,
+            deleteMessages,
             prompt)
         };
 
@@ -862,9 +862,9 @@ namespace BRASATEC.ZaldeVia.Classes
         {
           action();
         }
-        flag = true;
+        designInvalidated = true;
       }
-      if (flag)
+      if (designInvalidated)
       {
         // A new design ID changes the design file name that GetDesignFilePath builds, so the
         // deleted file is not looked for again under the old name.

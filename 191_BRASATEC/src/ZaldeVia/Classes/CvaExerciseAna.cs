@@ -218,13 +218,11 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public override List<KeyValuePair<string, AnalysisSettingsEnum>> GetAnalysisOptions()
         {
-            var list = new List<KeyValuePair<string, AnalysisSettingsEnum>>() {
+            return new List<KeyValuePair<string, AnalysisSettingsEnum>>() {
                 new KeyValuePair<string, AnalysisSettingsEnum>("HB", AnalysisSettingsEnum.CVA_HB),
                 new KeyValuePair<string, AnalysisSettingsEnum>("Monotone Regression", AnalysisSettingsEnum.CVA_MONOREG),
                 new KeyValuePair<string, AnalysisSettingsEnum>("OLS", AnalysisSettingsEnum.CVA_OLS),
             };
-
-            return list;
         }
 
         public override void SetAttributeModelLabels(
@@ -234,14 +232,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public override ObservableCollection<ViewModels.BasicSettingViewModel> GetTypeSpecificSettingsSummary(AnalysisSettingsEnum selectedAnalysisType)
         {
-            var list = new ObservableCollection<ViewModels.BasicSettingViewModel>();
+            var settingsSummary = new ObservableCollection<ViewModels.BasicSettingViewModel>();
 
             // For HB the list is replaced below by the HB summary, so this entry survives only for
             // OLS and monotone regression. HB shows the constraint source only when
             // UseConstraintsHb is set.
             if (selectedAnalysisType != AnalysisSettingsEnum.CVA_HB)
             {
-                list.Add(new ViewModels.BasicSettingViewModel
+                settingsSummary.Add(new ViewModels.BasicSettingViewModel
                 {
                     Label = "Constraints source",
                     Value = ConstraintsFromStudy ? "Study" : "Custom"
@@ -251,17 +249,17 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (selectedAnalysisType)
             {
                 case AnalysisSettingsEnum.CVA_HB:
-                    list = new ObservableCollection<ViewModels.BasicSettingViewModel>(CvaHbSettings.GetAnalysisSettingsSummary().Select(x => new ViewModels.BasicSettingViewModel { Label = x.Key, Value = x.Value }));
+                    settingsSummary = new ObservableCollection<ViewModels.BasicSettingViewModel>(CvaHbSettings.GetAnalysisSettingsSummary().Select(x => new ViewModels.BasicSettingViewModel { Label = x.Key, Value = x.Value }));
                     if (UseConstraintsHb)
                     {
                         // This entry is added only inside the UseConstraintsHb branch, so its
                         // value is always "Yes".
-                        list.Add(new ViewModels.BasicSettingViewModel
+                        settingsSummary.Add(new ViewModels.BasicSettingViewModel
                         {
                             Label = "Use constraints for HB",
                             Value = UseConstraintsHb ? "Yes" : "No"
                         });
-                        list.Add(new ViewModels.BasicSettingViewModel
+                        settingsSummary.Add(new ViewModels.BasicSettingViewModel
                         {
                             Label = "Constraints source",
                             Value = ConstraintsFromStudy ? "Study" : "Custom"
@@ -275,13 +273,13 @@ namespace BRASATEC.ZaldeVia.Classes
                     throw new ArgumentOutOfRangeException("Invalid analysis type");
             }
 
-            return list;
+            return settingsSummary;
         }
 
         public override ObservableCollection<ViewModels.BasicSettingViewModel> GetExerciseSettingsSummary(string respondentCountMatchingFilter)
         {
-            var ExerciseObj = GlobalVariablesSingleton.Study.CvaManager.ExerciseById(ExerciseId);
-            var vm_ExerciseName = ExerciseObj.Name;
+            var exercise = GlobalVariablesSingleton.Study.CvaManager.ExerciseById(ExerciseId);
+            var exerciseName = exercise.Name;
 
             // Internal and sequential numbering show the system column names. Any other numbering
             // shows the chosen respondent variable.
@@ -289,12 +287,12 @@ namespace BRASATEC.ZaldeVia.Classes
                                  (RespNumbering == ERespondentNumbering.Enum.SEQUENTIAL) ? "sys_SequentialRespNum" :
                                                                                            this.RespNumVar;
 
-            var list = new ObservableCollection<ViewModels.BasicSettingViewModel>
+            var settingsSummary = new ObservableCollection<ViewModels.BasicSettingViewModel>
             {
                 new ViewModels.BasicSettingViewModel
                 {
                     Label = "Exercise name",
-                    Value = vm_ExerciseName
+                    Value = exerciseName
                 },
                 new ViewModels.BasicSettingViewModel
                 {
@@ -310,7 +308,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (RespFilter.Count > 0)
             {
-                list.Add(new ViewModels.BasicSettingViewModel
+                settingsSummary.Add(new ViewModels.BasicSettingViewModel
                 {
                     Label = "Respondent filter",
                     Value = string.Join(", ", RespFilter)
@@ -319,7 +317,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (TasksNotIncluded.Count > 0)
             {
-                list.Add(new ViewModels.BasicSettingViewModel
+                settingsSummary.Add(new ViewModels.BasicSettingViewModel
                 {
                     Label = "Excluded tasks",
                     Value = string.Join(", ", TasksNotIncluded.Select(v => v + 1).ToArray())
@@ -330,19 +328,19 @@ namespace BRASATEC.ZaldeVia.Classes
             // taken from the study are not kept in Constraints.
             if (!ConstraintsFromStudy && Constraints.Count > 0)
             {
-                list.Add(new ViewModels.BasicSettingViewModel
+                settingsSummary.Add(new ViewModels.BasicSettingViewModel
                 {
                     Label = "Number of constraints",
                     Value = Constraints.Count.ToString()
                 });
             }
 
-            list.Add(new ViewModels.BasicSettingViewModel
+            settingsSummary.Add(new ViewModels.BasicSettingViewModel
             {
                 Label = "Scale minimum",
                 Value = ScaleMin.ToString()
             });
-            list.Add(new ViewModels.BasicSettingViewModel
+            settingsSummary.Add(new ViewModels.BasicSettingViewModel
             {
                 Label = "Scale maximum",
                 Value = ScaleMax.ToString()
@@ -351,7 +349,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // Only a reversed scale is listed, since standard is the default.
             if (ScaleDirection == EScaleDirection.Enum.REVERSED)
             {
-                list.Add(new ViewModels.BasicSettingViewModel
+                settingsSummary.Add(new ViewModels.BasicSettingViewModel
                 {
                     Label = "Scale direction",
                     Value = "Reversed"
@@ -362,14 +360,14 @@ namespace BRASATEC.ZaldeVia.Classes
             // None or Zero-centered.
             if (ResponseCoding != CvaResponseCoding.Logit)
             {
-                list.Add(new ViewModels.BasicSettingViewModel
+                settingsSummary.Add(new ViewModels.BasicSettingViewModel
                 {
                     Label = "Response coding",
                     Value = ResponseCoding == CvaResponseCoding.None ? "None" : "Zero-centered"
                 });
             }
 
-            return list;
+            return settingsSummary;
         }
 
         public override bool GeneratesUtilities(AnalysisSettingsEnum selectedAnalysisType)

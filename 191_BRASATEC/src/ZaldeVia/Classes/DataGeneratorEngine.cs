@@ -1071,14 +1071,14 @@ namespace BRASATEC.ZaldeVia.Classes
                         throw new Exception(statusMessage);
                     }
 
-                    var obj = JObject.Parse(document);
-                    if (!(bool)obj["result"])
+                    var apiResult = JObject.Parse(document);
+                    if (!(bool)apiResult["result"])
                     {
-                        LighthouseApplicationSingleton.Instance.DialogService.Present($"An error occurred while downloading data:\n\n{obj["error"]}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
+                        LighthouseApplicationSingleton.Instance.DialogService.Present($"An error occurred while downloading data:\n\n{apiResult["error"]}", "Lighthouse Studio", UserInteractionOption.OK, UserInteractionIcon.None);
                         return false;
                     }
 
-                    var exists = (bool)obj["exists"];
+                    var exists = (bool)apiResult["exists"];
 
                     postData["hid_api"] = Uri.EscapeDataString("download_all");
 
@@ -1098,9 +1098,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     if (strOriginalResult != document)
                     {
-                        obj = JObject.Parse(document);
-                        if (!(bool)obj["result"])
-                            throw new Exception((string)obj["error"]);
+                        apiResult = JObject.Parse(document);
+                        if (!(bool)apiResult["result"])
+                            throw new Exception((string)apiResult["error"]);
                     }
                     if (exists)
                     {

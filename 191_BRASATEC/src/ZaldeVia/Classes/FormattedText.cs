@@ -331,13 +331,13 @@ namespace BRASATEC.ZaldeVia.Classes
         public IQstItem GetQstObjectTextFormat(ICalvaVelManager scriptManager)
 		{
 			// if the text is empty the value is empty
-			IQstItem text = null;
+			IQstItem textItem = null;
 			// Text that is only whitespace counts as empty and is not converted.
 			if (Text.Trim() != string.Empty)
 			{
 				// Embedded script in the text is converted to embedded Perl using the authoring
 				// symbol table and configuration before it is stored.
-				text = new QstString(ScriptMethods.EmbeddedScriptToEmbeddedPerl(
+				textItem = new QstString(ScriptMethods.EmbeddedScriptToEmbeddedPerl(
 					Text,
 					scriptManager.AuthoringSymbolTable,
 					scriptManager.AuthoringConfiguration));
@@ -347,9 +347,9 @@ namespace BRASATEC.ZaldeVia.Classes
 			var format = GetQstObjectFormat();
 
 			// return the compiled item
-			return text != null || format != null ? new QstItemDictionary("HTMLLine", true)
+			return textItem != null || format != null ? new QstItemDictionary("HTMLLine", true)
 			{
-				{ "text", text },
+				{ "text", textItem },
 				{ "formatting", format },
 			} : null;
 		}

@@ -107,19 +107,19 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public override void Load(TextStreamReader reader, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
         {
-            var num = reader.ReadLineInt32();
+            var version = reader.ReadLineInt32();
             // A version below 1 goes on only if the reader allows conversion; even then it reaches
             // the default case and throws.
-            if (num < 1 && !reader.ShouldConvert())
+            if (version < 1 && !reader.ShouldConvert())
             {
                 throw new ProjectConversionCanceledException();
             }
 
-            Action action;
-            switch (num)
+            Action readFields;
+            switch (version)
             {
                 case 1:
-                    action = delegate ()
+                    readFields = delegate ()
                     {
                         // Max comes before Min here, the reverse of the property order; this must
                         // match Save exactly.
@@ -134,7 +134,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     throw new InvalidFileVersionException(reader.Line);
             }
 
-            action();
+            readFields();
         }
 
         public override void Save(TextStreamWriter writer, IDictionary<string, object> dependencies)

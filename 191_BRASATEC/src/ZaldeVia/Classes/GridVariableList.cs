@@ -114,12 +114,12 @@ public class GridVariableList : List<IGridVariable>, IClipboardXml, BRASATEC.Des
     public BRASATEC.Desktop.Data.Lighthouse.QstItem.Abstractions.IQstItem GetQstObject(ILighthouseProject lighthouseProject, string questionName, GridQuestionVariableDirection variableDir)
     {
         string dir = variableDir == GridQuestionVariableDirection.Rows ? "_r" : "_c";
-        var list = new BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstItemList();
+        var variableItems = new BRASATEC.Desktop.Data.Lighthouse.QstItem.Core.QstItemList();
         for (int i = 0; i < Count; i++)
         {
-            list.Add(this[i].GetQstObject(lighthouseProject, questionName + dir + (i + 1)));
+            variableItems.Add(this[i].GetQstObject(lighthouseProject, questionName + dir + (i + 1)));
         }
-        return list;
+        return variableItems;
     }
 
     public GridVariableList Clone()

@@ -563,10 +563,10 @@ namespace BRASATEC.ZaldeVia.Classes
 		{
 			if (this.RankType == RankingQuestionInputType.COMBO)
 			{
-				var list = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == ComboList);
+				var comboList = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == ComboList);
 				// ComboListType is never saved, so it is derived from the named list before the
 				// dialog opens, falling back to Predefined when no such list exists.
-				this.ComboListType = list == null ? QListType.Predefined : list.ListType;
+				this.ComboListType = comboList == null ? QListType.Predefined : comboList.ListType;
 			}
 		}
 
@@ -685,16 +685,16 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				
 				IListManager listManager = lighthouseProject.ListManager;
-				IQList list = listManager.FirstOrDefault(x => x.Name == ComboList);
+				IQList comboList = listManager.FirstOrDefault(x => x.Name == ComboList);
 				
 				// First, check if the list object was found
-				if (list != null)
+				if (comboList != null)
 				{
-					QListType queryListType = list.ListType;
+					QListType queryListType = comboList.ListType;
 					// The dropdown size checks are skipped in SPSS mode.
 					if (lighthouseProject.StudyMode != ProjectMode.SPSS)
 					{
-						var parentList = listManager.GetParentListByNameOrDefault(list.Name);
+						var parentList = listManager.GetParentListByNameOrDefault(comboList.Name);
 						// Second, check if a parent is found in the list 
 						if (parentList != null)
 						{
@@ -994,11 +994,11 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			if (RankType == RankingQuestionInputType.COMBO)
 			{
-				var list = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == ComboList);
+				var comboList = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == ComboList);
 
 				// Randomizing options is emitted only for predefined dropdown lists; for
 				// constructed lists or a missing list the setting is ignored.
-				if (RandRespOpts && list != null && list.ListType == QListType.Predefined)
+				if (RandRespOpts && comboList != null && comboList.ListType == QListType.Predefined)
 				{
 					oVar.Add("rand_resp_opts", new QstInteger(1, -1));
 				}
@@ -1075,8 +1075,8 @@ namespace BRASATEC.ZaldeVia.Classes
 					oFile.WriteLine("");
 					oFile.Label2("Dropdown Response Options");
 					oFile.WriteLine("");
-					IQList list = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == this.ComboList);
-					if (list == null)
+					IQList comboList = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == this.ComboList);
+					if (comboList == null)
 					{
 						oFile.ErrorText("Undefined");
 						oFile.WriteLine("");
@@ -1084,7 +1084,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						return;
 					}
 					// We know that lists implement IPrintSurvey
-					IPrintSurvey printList = (IPrintSurvey)list;
+					IPrintSurvey printList = (IPrintSurvey)comboList;
 
 					// The randomized and question-view keys are added just around printing the
 					// list and removed after it, so they do not affect later items sharing

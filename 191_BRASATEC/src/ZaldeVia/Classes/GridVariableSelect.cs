@@ -481,8 +481,8 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             if (SelectType == SelectQuestionInputType.COMBO)
             {
-                var list = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == ComboList);
-                ComboListType = list == null ? QListType.Predefined : list.ListType;
+                var comboList = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == ComboList);
+                ComboListType = comboList == null ? QListType.Predefined : comboList.ListType;
             }
         }
 

@@ -409,7 +409,7 @@ namespace BRASATEC.ZaldeVia.Classes
             IToken word = syntaxEditor.Document.Tokens.GetTokenAtOffset(syntaxEditor.Caret.Offset - 1);
             IntelliPromptMemberList member = syntaxEditor.IntelliPrompt.MemberList;
 
-            string text = syntaxEditor.Document.GetTokenText(word);
+            string wordText = syntaxEditor.Document.GetTokenText(word);
             int imageIndex = 43;
 
             // Abort, Clear and ResetAllowedCharacters stop the items and allowed characters of an
@@ -421,8 +421,8 @@ namespace BRASATEC.ZaldeVia.Classes
             if (word.ID == (int)Tokens.StartTagAttributeName || word.ID == (int)Tokens.StartTagAttribute)
             {
                 imageIndex = 44;
-                string test = GetTagClosestLeft(syntaxEditor);
-                DataRow[] tagInfo = DynamicLanguageResources.FindAllRowsWithAll(m_oTagInfo, test.Trim());
+                string tagName = GetTagClosestLeft(syntaxEditor);
+                DataRow[] tagInfo = DynamicLanguageResources.FindAllRowsWithAll(m_oTagInfo, tagName.Trim());
                 if(tagInfo.Length != 0)
                 {
                     string[] knownAttributes = tagInfo[0].Field<string[]>("attributes");
@@ -439,7 +439,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     // If the word is just `="` or a space, one character is removed and no list is
                     // shown.
-                    if (text.Equals("=\"") || text.Equals(" "))
+                    if (wordText.Equals("=\"") || wordText.Equals(" "))
                     {
                         syntaxEditor.SelectedView.Backspace();
                         return true;
@@ -466,11 +466,11 @@ namespace BRASATEC.ZaldeVia.Classes
                     prev.ReadToken();
                 }
 
-                string test = GetTagClosestLeft(syntaxEditor);
+                string tagName = GetTagClosestLeft(syntaxEditor);
 
                 // Single quotes are doubled because DataTable.Select takes an expression string.
                 // Here the tag must match exactly, unlike the name lookup above.
-                DataRow[] tagInfo = m_oTagInfo.Select("tagname = '" + test.Replace("'", "''") + "'");
+                DataRow[] tagInfo = m_oTagInfo.Select("tagname = '" + tagName.Replace("'", "''") + "'");
                 if(tagInfo.Length != 0)
                 {
                     Dictionary<string, string[]> attributes = tagInfo[0].Field<Dictionary<string, string[]>>("attrDict");
@@ -500,7 +500,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 word.ID == (int)Tokens.Default)
             {
                 // Handle HTML comment <!-- -->
-                if ("<!--".IndexOf(text, StringComparison.OrdinalIgnoreCase) != -1)
+                if ("<!--".IndexOf(wordText, StringComparison.OrdinalIgnoreCase) != -1)
                 {
                     // String.IndexOf with empty text returns 0, so this item is also offered when
                     // no text is typed yet. The same holds for the Perl block below.
@@ -517,9 +517,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 // A bare "<" matches every tag. The text after the caret becomes a new line plus
                 // as many tabs as the token two characters back is long. The new line is left out
                 // when the caret is already at a line end.
-                if(text.Equals("<"))
+                if(wordText.Equals("<"))
                 {
-                    text = "";
+                    wordText = "";
                     var twoBeforeToken = syntaxEditor.Document.Tokens.GetTokenAtOffset(syntaxEditor.Caret.Offset - 2);
                     var twoBefore = syntaxEditor.Document.GetTokenText(twoBeforeToken);
                     var currentToken = syntaxEditor.Document.Tokens.GetTokenAtOffset(syntaxEditor.Caret.Offset);
@@ -531,19 +531,19 @@ namespace BRASATEC.ZaldeVia.Classes
                     }
                 }
                 items.AddRange(
-                    DynamicLanguageResources.FindAllRowsWithAll(m_oTagInfo, text.Trim()).Select(d => new IntelliPromptMemberListItem(d.Field<string>(0), imageIndex, null, preText + d.Field<string>(1), postText)).ToArray());
+                    DynamicLanguageResources.FindAllRowsWithAll(m_oTagInfo, wordText.Trim()).Select(d => new IntelliPromptMemberListItem(d.Field<string>(0), imageIndex, null, preText + d.Field<string>(1), postText)).ToArray());
 
                 // Handle possible BRASATEC
                 imageIndex = 52;
                 // The directive pair is offered as soon as the typed text holds '[', '%' or ']'.
-                if (text.IndexOfAny("[%]".ToCharArray()) != -1)
+                if (wordText.IndexOfAny("[%]".ToCharArray()) != -1)
                 {
                     items.Add(new IntelliPromptMemberListItem("[% %]", imageIndex, null, "[% ", " %]"));
                 }
 
                 // Handle possible BRASATEC
-                if ("[% Begin Unverified Perl".IndexOf(text, StringComparison.OrdinalIgnoreCase) != -1 ||
-                    "End Unverified %]".IndexOf(text, StringComparison.OrdinalIgnoreCase) != -1)
+                if ("[% Begin Unverified Perl".IndexOf(wordText, StringComparison.OrdinalIgnoreCase) != -1 ||
+                    "End Unverified %]".IndexOf(wordText, StringComparison.OrdinalIgnoreCase) != -1)
                 {
                     items.Add(new IntelliPromptMemberListItem("[% Begin Unverified Perl   End Unverified %]", imageIndex, null, "[% Begin Unverified Perl\r\n", "\r\nEnd Unverified %]"));
                 }

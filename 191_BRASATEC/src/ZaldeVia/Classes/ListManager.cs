@@ -352,7 +352,7 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             List<string> GetPrintedLists(PrintSurveyMethod enumPrintMethod, bool forced)
             {
-                var list = new List<string>();
+                var printedListNames = new List<string>();
                 for (var i = 0; i < Count; i++)
                 {
                     var nodes = ((IPrintSurvey)this[i]).GetTreeViewNodes(enumPrintMethod).ToList();
@@ -360,11 +360,11 @@ namespace BRASATEC.ZaldeVia.Classes
                     // printing is forced.
                     if (nodes[0].Checked | forced)
                     {
-                        list.Add(this[i].Name);
+                        printedListNames.Add(this[i].Name);
                     }
                 }
 
-                return list;
+                return printedListNames;
             }
 
             if (ListSectionPS.Checked || bForce)

@@ -54,8 +54,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     // A constructed list takes its count from its parent list found by name. The
                     // _lighthouseProject passed to the constructor is needed here.
-                    var list = _lighthouseProject.ListManager.GetParentListByNameOrDefault(_list.Name);
-                    _max = list.Count;
+                    var parentList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(_list.Name);
+                    _max = parentList.Count;
                 }
                 else // Predefined
                 {
@@ -104,11 +104,11 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 // Specify and exclusive positions are read from the parent list, not from _list
                 // itself.
-                var list = _lighthouseProject.ListManager.GetParentListByNameOrDefault(_list.Name);
+                var parentList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(_list.Name);
                 sb.AppendFormat("\r\nValid Values: 1-{0}", Max);
                 string strSpecifies = string.Join(", ",
-                    IterateList(list, i => i.IsRespondentSpecify).AsParallel());
-                string strExclusives = string.Join(", ", IterateList(list, i => i.IsExclusive).AsParallel());
+                    IterateList(parentList, i => i.IsRespondentSpecify).AsParallel());
+                string strExclusives = string.Join(", ", IterateList(parentList, i => i.IsExclusive).AsParallel());
                 if (strSpecifies.Length > 0)
                     sb.AppendFormat("\r\nOther Specify Values: {0}", strSpecifies);
                 if (strExclusives.Length > 0 && DisplayExclusives)

@@ -187,16 +187,16 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         public bool SetTreeViewNodes(IList<CheckTreeViewNode> colTreeViewNodes, PrintSurveyMethod enumMethod)
         {
-            var flag = false;
+            var settingsChanged = false;
             
             var node = colTreeViewNodes[0];
             colTreeViewNodes.RemoveAt(0);
             if (QuestionPS.SetCheckTreeViewNode(node))
             {
-                flag = true;
+                settingsChanged = true;
             }
             
-            return flag;
+            return settingsChanged;
         }
 
         #endregion IPrintSurvey
@@ -221,20 +221,20 @@ namespace BRASATEC.ZaldeVia.Classes
             
             // Pre-skips print before the texts and post-skips after them, both under the same
             // skip-logic setting.
-            object key = PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_SETTINGS_SKIP_LOGIC;
-            if (dictSettings.Contains(key))
+            object skipLogicKey = PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_SETTINGS_SKIP_LOGIC;
+            if (dictSettings.Contains(skipLogicKey))
             {
                 _skipList.PrintToFile(oFile, dictSettings, bForce, SkipType.PRE_SKIP, true);
             }
 
-            object key2 = PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_SETTINGS_HEADER_LABELS;
+            object headerLabelsKey = PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_SETTINGS_HEADER_LABELS;
             // With header labels turned on, each text gets a caption. Otherwise a blank line
             // separates the texts. Empty texts are left out completely.
-            var flag6 = dictSettings.Contains(key2);
+            var printHeaderLabels = dictSettings.Contains(headerLabelsKey);
             
             if (Header1Text.Text != "")
             {
-                if (flag6)
+                if (printHeaderLabels)
                 {
                     oFile.Label1("Header 1");
                 }
@@ -248,7 +248,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (Header2Text.Text != "")
             {
-                if (flag6)
+                if (printHeaderLabels)
                 {
                     oFile.Label1("Header 2");
                 }
@@ -263,7 +263,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (FooterText.Text != "")
             {
               
-                if (flag6)
+                if (printHeaderLabels)
                 {
                     oFile.Label1("Footer");
                 }
@@ -275,8 +275,8 @@ namespace BRASATEC.ZaldeVia.Classes
                 oFile.WriteLine(FooterText.Text);
             }
             
-            object key9 = PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_SETTINGS_SKIP_LOGIC;
-            if (dictSettings.Contains(key9))
+            object postSkipLogicKey = PrintStudyNames.ENUM_PRINT_STUDY_KEYS.PS_QUESTION_SETTINGS_SKIP_LOGIC;
+            if (dictSettings.Contains(postSkipLogicKey))
             {
                 _skipList.PrintToFile(oFile, dictSettings, bForce, SkipType.POST_SKIP, true);
             }

@@ -744,11 +744,11 @@ namespace BRASATEC.ZaldeVia.Classes
 				return;
 			}
 
-			var list = _listManager.GetListByName(_exercise.ListName);
+			var exerciseList = _listManager.GetListByName(_exercise.ListName);
 
 			// Slider lists return before the node is created, so _missingItemView stays null and
 			// no missing-item page appears.
-			if(list.ListType == PredefinedList.ELIST_TYPE.SLIDER_LIST)
+			if(exerciseList.ListType == PredefinedList.ELIST_TYPE.SLIDER_LIST)
 			{
 				// Sliders have no missing items counter variable
 				return;

@@ -360,11 +360,11 @@ namespace BRASATEC.ZaldeVia.Classes
                     List<SegmentVariable> segmentVariables = _lighthouseProject.DataManager.SegmentVariables.ToList();
                     // When a segment variable of the same name already exists, it is updated in
                     // place. No new filters or names are created in that case.
-                    bool flag = true;
+                    bool isNewSegmentVariable = true;
                     SegmentVariable existingSegmentVariable = segmentVariables.Find(s => s.Name == segmentVariable.Name);
                     if (existingSegmentVariable != null)
                     {
-                        flag = false;
+                        isNewSegmentVariable = false;
                     }
 
                     // The transaction is opened only after the existing-variable lookup is done.
@@ -372,10 +372,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     // comes after the commit. An exception thrown from AddUnique, the filter add
                     // or the async call leaves this method before CommitTransaction is reached.
                     _lighthouseProject.DataManager.BeginTransaction();
-                    if (flag)
+                    if (isNewSegmentVariable)
                     {
-                        string name2 = "";
-                        string name3 = "";
+                        string addError = "";
+                        string uniqueFilterName = "";
                         RespondentWeightingView.ComboBoxDataColumn chosenCategory = _respondentWeightingView.ChosenCategory;
                         IList<ValueLabel> valueLabels = chosenCategory.ValueLabels;
                         // The loop assumes the chosen category's ValueLabels line up by index with
@@ -385,13 +385,13 @@ namespace BRASATEC.ZaldeVia.Classes
                         // is "Region = 2".
                         for (int j = 0; j < segmentVariable.Categories.Count; j++)
                         {
-                            _lighthouseProject.NameManager.AddUnique(segmentVariable.Categories[j].Key, NameType.Filter, out name2, out name3, true);
+                            _lighthouseProject.NameManager.AddUnique(segmentVariable.Categories[j].Key, NameType.Filter, out addError, out uniqueFilterName, true);
                             // Writing the key back matters because the segment variable stored
                             // next must carry the unique filter names that were actually
                             // registered. The generated names can differ from the original keys
                             // when those are already taken.
-                            segmentVariable.Categories[j] = new KeyValuePair<string, ValueType>(name3, segmentVariable.Categories[j].Value);
-                            filterManager.Add(new Filter(name3, $"{chosenCategory.Column.ColumnName} = {valueLabels[j].Value}", valueLabels[j].Label));
+                            segmentVariable.Categories[j] = new KeyValuePair<string, ValueType>(uniqueFilterName, segmentVariable.Categories[j].Value);
+                            filterManager.Add(new Filter(uniqueFilterName, $"{chosenCategory.Column.ColumnName} = {valueLabels[j].Value}", valueLabels[j].Label));
                         }
 
                         // The async data call is run synchronously on the UI thread, so the node's
@@ -438,14 +438,14 @@ namespace BRASATEC.ZaldeVia.Classes
             // This recounts the questions with the same prefix used for _taskCount. The generated
             // names run from "<exercise>_1" to "<exercise>_N", one for each task.
             int exerciseCount = _lighthouseProject.QuestionManager.CountQuestionsWithPrefix(_exercise.Name + "_");
-            List<string> list = new();
+            List<string> taskNames = new();
 
             for (int i = 0; i < exerciseCount; i++)
             {
-                list.Add(string.Format("{0}_{1}", _exercise.Name, i + 1));
+                taskNames.Add(string.Format("{0}_{1}", _exercise.Name, i + 1));
             }
 
-            _setsToIncludeView.Initialize(list, _analysisModel.GetIncludedTasks(_taskCount));
+            _setsToIncludeView.Initialize(taskNames, _analysisModel.GetIncludedTasks(_taskCount));
 
             MultiPanelPage multiPanelPage = new();
             multiPanelPage.Controls.Add(_setsToIncludeView);

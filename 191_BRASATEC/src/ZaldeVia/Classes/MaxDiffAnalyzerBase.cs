@@ -231,8 +231,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
         protected IQList GetList(out PredefinedList parentList)
         {
-            var list = LighthouseProject.ListManager.FirstOrDefault(x => x.Name == Exercise.ListName);
-            if (list == null)
+            var exerciseList = LighthouseProject.ListManager.FirstOrDefault(x => x.Name == Exercise.ListName);
+            if (exerciseList == null)
                 throw new Exception($@"The list ({Exercise.ListName}) that was associated with this exercise does not exist.");
 
             // Both the list and its parent must exist, or the analysis cannot start.
@@ -243,7 +243,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // ItemCount comes from the parent list. MissingItemInfo is built from it, so this must
             // run before GetRespondents.
             ItemCount = parentList.Count;
-            return list;
+            return exerciseList;
         }
 
         protected IDictionary<MaxDiffDualAnchorResponse, string> GetDualAnchorText()

@@ -53,13 +53,13 @@ namespace BRASATEC.ZaldeVia.Classes
                 throw new Exception("The list that was associated with this exercise does not exist.");
             }
 
-            var list = _lighthouseProject.ListManager.GetParentListByNameOrDefault(_exercise.ListName);
-            if (list == null)
+            var parentList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(_exercise.ListName);
+            if (parentList == null)
             {
                 throw new Exception("The parent list that was associated with this exercise does not exist.");
             }
 
-            _itemCount = list.Count;
+            _itemCount = parentList.Count;
 
             // Missing-item info is kept only for constructed lists; for any other list type it
             // stays null and the null-conditional calls below skip it.
@@ -278,9 +278,9 @@ namespace BRASATEC.ZaldeVia.Classes
             // directIdx advances only on non-empty entries, so the output keeps one slot per entry
             // while the functions stay densely indexed.
             int directIdx = 0;
-            foreach (var str in _exercise.ExportSettings.AnchorSettings.DirectLogic)
+            foreach (var directLogic in _exercise.ExportSettings.AnchorSettings.DirectLogic)
             {
-                if (str == string.Empty)
+                if (directLogic == string.Empty)
                 {
                     results.Add(MaxDiffBinaryAnchorResponse.Unknown);
                 }

@@ -129,17 +129,17 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // This returns null when the parent list is missing; labels are in list order, so
             // index i labels item i.
-            var list = LighthouseProject.ListManager.GetParentListByNameOrDefault(Exercise.ListName);
-            if (list == null)
+            var parentList = LighthouseProject.ListManager.GetParentListByNameOrDefault(Exercise.ListName);
+            if (parentList == null)
             {
                 return null;
             }
 
-            var itemLabels = new List<string>(list.Count);
+            var itemLabels = new List<string>(parentList.Count);
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < parentList.Count; i++)
             {
-                itemLabels.Add(list[i].GetInternalLabelOrDisplayText());
+                itemLabels.Add(parentList[i].GetInternalLabelOrDisplayText());
             }
 
             return itemLabels;

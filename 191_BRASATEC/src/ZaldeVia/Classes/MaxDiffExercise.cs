@@ -443,7 +443,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     maxDiffCount = LighthouseProject.QuestionManager
                         .Where(q => q.Name.StartsWith(Name + "_"))
                         .Select(q => q.Name.Replace(Name + "_", string.Empty))
-                        .Select(q => int.TryParse(q, out var num) ? num : 0)
+                        .Select(q => int.TryParse(q, out var setNumber) ? setNumber : 0)
                         .DefaultIfEmpty(0)
                         .Max();
                     dict.Add("total_sets", new QstInteger(maxDiffCount));
@@ -457,8 +457,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
             else
             {
-                int num = GetNumQuestions();
-                dict.Add("total_sets", new QstInteger(num));
+                dict.Add("total_sets", new QstInteger(GetNumQuestions()));
             }
 
             // These formatting values should only be added if they are not set to their default values.

@@ -551,15 +551,15 @@ namespace BRASATEC.ZaldeVia.Classes
         public override IAttributeModel GetAttributeModel(bool bExpandSummedPriceToPartWorth = false)
         {
             var exercise = ((MaxDiffManager)EventManager.GetListener("MaxDiffManager")).ExerciseById(_exerciseId);
-            var list = GlobalVariablesSingleton.Study.ListManager.GetParentListByNameOrDefault(exercise.ListName);
+            var parentList = GlobalVariablesSingleton.Study.ListManager.GetParentListByNameOrDefault(exercise.ListName);
             IAttributeModel retVal = new AttributeModel { new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(exercise.Name, AttributeRankOrder.BestToWorst, isPrice: false, variableDataType: BRASATEC.Data.Abstractions.VariableType.Numeric) };
             // The coding method is set by index after the attribute is added, so it lines up with
             // the attribute just created.
             retVal.AttributeCodingMethods[retVal.Count - 1] = AttributeCodingMethod.PartWorth;
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < parentList.Count; i++)
             {
-                retVal[0].Add(new AttributeLevel(list[i].FriendlyLabelOrDisplayTextIfNone.ReplaceBlankLevelText(), i + 1));
+                retVal[0].Add(new AttributeLevel(parentList[i].FriendlyLabelOrDisplayTextIfNone.ReplaceBlankLevelText(), i + 1));
             }
 
             return retVal;
@@ -706,20 +706,17 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         private void ReadStudyFileCurrentVersion(StudyFile oStudyFile, IProjectConversion projectConversion)
         {
-            int[] a = null;
-
             _exerciseId = oStudyFile.Stream.ReadLineInt32();
             RespNumbering = (ERespondentNumbering.Enum)oStudyFile.Stream.ReadLineInt32();
             RespNumVar = oStudyFile.Stream.ReadLine();
             ShowAdvanced = oStudyFile.Stream.ReadLineBoolean();
             RespFilter = oStudyFile.Stream.ReadLineList();
 
-            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var num2);
-            a = setsNotIncludedArray;
+            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var setsNotIncludedCount);
             _setsNotIncluded = new List<int>();
-            for (int i = 0; i < num2; i++)
+            for (int i = 0; i < setsNotIncludedCount; i++)
             {
-                _setsNotIncluded.Add(a[i]);
+                _setsNotIncluded.Add(setsNotIncludedArray[i]);
             }
 
             _responsesToInclude = (EMaxdiffResponses.Enum)oStudyFile.Stream.ReadLineInt32();
@@ -749,20 +746,17 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         private void ReadStudyFileVersion4(StudyFile oStudyFile, IProjectConversion projectConversion)
         {
-            int[] a = null;
-
             _exerciseId = oStudyFile.Stream.ReadLineInt32();
             RespNumbering = (ERespondentNumbering.Enum)oStudyFile.Stream.ReadLineInt32();
             RespNumVar = oStudyFile.Stream.ReadLine();
             ShowAdvanced = oStudyFile.Stream.ReadLineBoolean();
             RespFilter = oStudyFile.Stream.ReadLineList();
 
-            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var num2);
-            a = setsNotIncludedArray;
+            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var setsNotIncludedCount);
             _setsNotIncluded = new List<int>();
-            for (int i = 0; i < num2; i++)
+            for (int i = 0; i < setsNotIncludedCount; i++)
             {
-                _setsNotIncluded.Add(a[i]);
+                _setsNotIncluded.Add(setsNotIncludedArray[i]);
             }
 
             _responsesToInclude = (EMaxdiffResponses.Enum)oStudyFile.Stream.ReadLineInt32();
@@ -785,20 +779,17 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </summary>
         private void ReadStudyFileVersion3(StudyFile oStudyFile, IProjectConversion projectConversion)
         {
-            int[] a = null;
-
             _exerciseId = oStudyFile.Stream.ReadLineInt32();
             RespNumbering = (ERespondentNumbering.Enum)oStudyFile.Stream.ReadLineInt32();
             RespNumVar = oStudyFile.Stream.ReadLine();
             ShowAdvanced = oStudyFile.Stream.ReadLineBoolean();
             RespFilter = oStudyFile.Stream.ReadLineList();
 
-            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var num2);
-            a = setsNotIncludedArray;
+            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var setsNotIncludedCount);
             _setsNotIncluded = new List<int>();
-            for (int i = 0; i < num2; i++)
+            for (int i = 0; i < setsNotIncludedCount; i++)
             {
-                _setsNotIncluded.Add(a[i]);
+                _setsNotIncluded.Add(setsNotIncludedArray[i]);
             }
 
             _responsesToInclude = (EMaxdiffResponses.Enum)oStudyFile.Stream.ReadLineInt32();
@@ -808,8 +799,6 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private void ReadStudyFileVersion2(StudyFile oStudyFile, IProjectConversion projectConversion)
         {
-            int[] a = null;
-
             _exerciseId = oStudyFile.Stream.ReadLineInt32();
             RespNumbering = (ERespondentNumbering.Enum)oStudyFile.Stream.ReadLineInt32();
             RespNumVar = oStudyFile.Stream.ReadLine();
@@ -818,12 +807,11 @@ namespace BRASATEC.ZaldeVia.Classes
             // is read and dropped, so the filter stays empty.
             oStudyFile.Stream.ReadLineInt32();
 
-            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var num2);
-            a = setsNotIncludedArray;
+            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var setsNotIncludedCount);
             _setsNotIncluded = new List<int>();
-            for (int i = 0; i < num2; i++)
+            for (int i = 0; i < setsNotIncludedCount; i++)
             {
-                _setsNotIncluded.Add(a[i]);
+                _setsNotIncluded.Add(setsNotIncludedArray[i]);
             }
 
             _responsesToInclude = (EMaxdiffResponses.Enum)oStudyFile.Stream.ReadLineInt32();
@@ -833,8 +821,6 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private void ReadStudyFileVersion1(StudyFile oStudyFile, IProjectConversion projectConversion)
         {
-            int[] a = null;
-
             _exerciseId = oStudyFile.Stream.ReadLineInt32();
             RespNumbering = (ERespondentNumbering.Enum)oStudyFile.Stream.ReadLineInt32();
             // Two numbering modes that are no longer used are mapped to OTHER with a fixed column
@@ -861,12 +847,11 @@ namespace BRASATEC.ZaldeVia.Classes
             // discarded.
             oStudyFile.Stream.ReadLineInt32();
 
-            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var num2);
-            a = setsNotIncludedArray;
+            oStudyFile.Stream.ReadLineInt32Array(out var setsNotIncludedArray, out var setsNotIncludedCount);
             _setsNotIncluded = new List<int>();
-            for (int i = 0; i < num2; i++)
+            for (int i = 0; i < setsNotIncludedCount; i++)
             {
-                _setsNotIncluded.Add(a[i]);
+                _setsNotIncluded.Add(setsNotIncludedArray[i]);
             }
 
             _responsesToInclude = (EMaxdiffResponses.Enum)oStudyFile.Stream.ReadLineInt32();

@@ -570,14 +570,14 @@ namespace BRASATEC.ZaldeVia.Classes
         public IAttributeModel GetAttributeModel(bool expandSummedPriceToPartWorth = false)
         {
             var exercise = _lighthouseProject.MaxDiffManager.ExerciseById(ExerciseId);
-            var list = _lighthouseProject.ListManager.GetParentListByNameOrDefault(exercise.ListName);
+            var parentList = _lighthouseProject.ListManager.GetParentListByNameOrDefault(exercise.ListName);
 
             var result = new AttributeModel { new BRASATEC.Data.Conjoint.Attributes.Abstractions.Attribute(exercise.Name, AttributeRankOrder.None, false, BRASATEC.Data.Abstractions.VariableType.Categorical) };
             result.AttributeCodingMethods[0] = AttributeCodingMethod.PartWorth;
             // Each level takes the item's internal label or display text, with blank text replaced
             // by ReplaceBlankLevelText.
-            for (var k = 0; k < list.Count; k++)
-                result[0].Add(new AttributeLevel(list[k].GetInternalLabelOrDisplayText().ReplaceBlankLevelText(), k + 1));
+            for (var k = 0; k < parentList.Count; k++)
+                result[0].Add(new AttributeLevel(parentList[k].GetInternalLabelOrDisplayText().ReplaceBlankLevelText(), k + 1));
 
             return result;
         }

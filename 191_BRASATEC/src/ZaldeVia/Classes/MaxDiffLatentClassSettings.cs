@@ -63,8 +63,8 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			MaxDiffLatentClassSettings maxDiffLatentClassSettings = (MaxDiffLatentClassSettings)obj;
-			return MinGroups.Value == maxDiffLatentClassSettings.MinGroups.Value && MaxGroups.Value == maxDiffLatentClassSettings.MaxGroups.Value && ReplicationCount.Value == maxDiffLatentClassSettings.ReplicationCount.Value && MaxIterations.Value == maxDiffLatentClassSettings.MaxIterations.Value && ConvergenceLimit.Value == maxDiffLatentClassSettings.ConvergenceLimit.Value && IncludedResponses == maxDiffLatentClassSettings.IncludedResponses && TabulateSolutions.Value == maxDiffLatentClassSettings.TabulateSolutions.Value && DisplayRescaledUtilities.Value == maxDiffLatentClassSettings.DisplayRescaledUtilities.Value && RandomSeed.Value == maxDiffLatentClassSettings.RandomSeed.Value && UseScaleConstraints.Value == maxDiffLatentClassSettings.UseScaleConstraints.Value;
+			MaxDiffLatentClassSettings other = (MaxDiffLatentClassSettings)obj;
+			return MinGroups.Value == other.MinGroups.Value && MaxGroups.Value == other.MaxGroups.Value && ReplicationCount.Value == other.ReplicationCount.Value && MaxIterations.Value == other.MaxIterations.Value && ConvergenceLimit.Value == other.ConvergenceLimit.Value && IncludedResponses == other.IncludedResponses && TabulateSolutions.Value == other.TabulateSolutions.Value && DisplayRescaledUtilities.Value == other.DisplayRescaledUtilities.Value && RandomSeed.Value == other.RandomSeed.Value && UseScaleConstraints.Value == other.UseScaleConstraints.Value;
 		}
 
 		/// <summary>
@@ -73,17 +73,17 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		public override int GetHashCode()
 		{
-			int num = 17;
-			num = num * 31 + MinGroups.Value.GetHashCode();
-			num = num * 31 + MaxGroups.Value.GetHashCode();
-			num = num * 31 + ReplicationCount.Value.GetHashCode();
-			num = num * 31 + MaxIterations.Value.GetHashCode();
-			num = num * 31 + ConvergenceLimit.Value.GetHashCode();
-			num = num * 31 + IncludedResponses.GetHashCode();
-			num = num * 31 + TabulateSolutions.Value.GetHashCode();
-			num = num * 31 + DisplayRescaledUtilities.Value.GetHashCode();
-			num = num * 31 + RandomSeed.Value.GetHashCode();
-			return num * 31 + UseScaleConstraints.Value.GetHashCode();
+			int hash = 17;
+			hash = hash * 31 + MinGroups.Value.GetHashCode();
+			hash = hash * 31 + MaxGroups.Value.GetHashCode();
+			hash = hash * 31 + ReplicationCount.Value.GetHashCode();
+			hash = hash * 31 + MaxIterations.Value.GetHashCode();
+			hash = hash * 31 + ConvergenceLimit.Value.GetHashCode();
+			hash = hash * 31 + IncludedResponses.GetHashCode();
+			hash = hash * 31 + TabulateSolutions.Value.GetHashCode();
+			hash = hash * 31 + DisplayRescaledUtilities.Value.GetHashCode();
+			hash = hash * 31 + RandomSeed.Value.GetHashCode();
+			return hash * 31 + UseScaleConstraints.Value.GetHashCode();
 		}
 
 		public override string ToString()
@@ -244,14 +244,14 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		public void Load(TextStreamReader reader, IProjectConversion projectConversion, IDictionary<string, object> dependencies)
 		{
-			int num = reader.ReadLineInt32();
+			int version = reader.ReadLineInt32();
 			// Refusing conversion cancels the whole project load before any field of this object
 			// has been changed.
-			if (num < 5 && !reader.ShouldConvert())
+			if (version < CurrentVersion && !reader.ShouldConvert())
 			{
 				throw new ProjectConversionCanceledException();
 			}
-			switch (num)
+			switch (version)
 			{
 			// This layout must match Save exactly, field for field, because the reader has no
 			// field names to go by.
@@ -360,7 +360,7 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		public void Save(TextStreamWriter writer, IDictionary<string, object> dependencies)
 		{
-			writer.WriteLine(5);
+			writer.WriteLine(CurrentVersion);
 			writer.WriteLine(MinGroups);
 			writer.WriteLine(MaxGroups);
 			writer.WriteLine(ReplicationCount);

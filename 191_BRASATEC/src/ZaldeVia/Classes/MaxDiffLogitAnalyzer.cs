@@ -85,9 +85,9 @@ namespace BRASATEC.ZaldeVia.Classes
 				// setting.
 				var bestIncluded = AnalysisModel.LogitSettings.IncludedResponses != MaxDiffIncludedResponses.WorstOnly;
 				var worstIncluded = AnalysisModel.LogitSettings.IncludedResponses != MaxDiffIncludedResponses.BestOnly;
-				var list = GetList(out var survey);
+				var exerciseList = GetList(out var parentList);
 				progress.Report(new ProgressUpdate(0,"Preparing to estimate...",null));
-				var dataTable =GetDataTable(AnalysisType.MaxDiffLogit, list,false);
+				var dataTable =GetDataTable(AnalysisType.MaxDiffLogit, exerciseList,false);
 				// This is called before GetRespondents, the same order as for respondent building,
 				// so anchored-scaling state is ready when respondents are built.
 				PrepDbAnchoredScalingDirectLogic();
@@ -96,7 +96,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				var listWarnings =new StringCollection();
 				var runStats =new MaxDiffRunStats(itemsPerSet, bestIncluded, worstIncluded);
 				var respCreationWarnings =new List<string>();
-				var respondents =GetRespondents(list,"Preparing Respondent ", dataTable, listWarnings, runStats, ref respCreationWarnings, progress, interfaceProgressResult.CancellationToken);
+				var respondents =GetRespondents(exerciseList,"Preparing Respondent ", dataTable, listWarnings, runStats, ref respCreationWarnings, progress, interfaceProgressResult.CancellationToken);
 				// This path returns Fail, not an exception, when no respondent has MaxDiff data.
 				// The finally block still ends the progress display and restores the cursor.
 				if(runStats.TotalResps ==0)
@@ -105,7 +105,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				}
 
 				// Before we estimate we will show the data builder to make sure they are happy with the data.
-				var dataBuildProvider =new MaxDiffUncodedDataProvider(survey.Select(x => x.GetInternalLabelOrDisplayText()).ToArray(), itemsPerSet, GetAnchorMethod(), respondents, GetIncludedResponses(), MissingItemInfo);
+				var dataBuildProvider =new MaxDiffUncodedDataProvider(parentList.Select(x => x.GetInternalLabelOrDisplayText()).ToArray(), itemsPerSet, GetAnchorMethod(), respondents, GetIncludedResponses(), MissingItemInfo);
 				var buildReport =new ReportGridData();
 				dataBuildProvider.BuildReport.GetBuildReport(buildReport, GetDualAnchorText());
 
@@ -141,7 +141,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					// Scores are computed through the local test server's port. When
 					// RecreateOnTheFly is false, onTheFlyResults stays null and the tab is
 					// skipped.
-					onTheFlyResults =await new MaxDiffOnTheFlyScores(null).ComputeScoresAsync(LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, respondents, survey, MissingItemInfo, progress, interfaceProgressResult.CancellationToken).ConfigureAwait(false);
+					onTheFlyResults =await new MaxDiffOnTheFlyScores(null).ComputeScoresAsync(LighthouseApplicationSingleton.Instance.LocalTestServer.PortNumber, respondents, parentList, MissingItemInfo, progress, interfaceProgressResult.CancellationToken).ConfigureAwait(false);
 				}
 
 				var writer =new ClosedXmlReportGrid(CultureInfo.InvariantCulture);
@@ -152,7 +152,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				// RecreateOnTheFly was requested.
 				if (AnalysisModel.RecreateOnTheFly && onTheFlyResults != null)
 				{
-					GenerateOnTheFlyReport(onTheFlyResults, writer, survey);
+					GenerateOnTheFlyReport(onTheFlyResults, writer, parentList);
 				}
 
 				AnalysisHelpers.GetSettingsSummarySheet(writer, AnalysisModel, LighthouseProject);

@@ -309,16 +309,16 @@ namespace BRASATEC.ZaldeVia.Classes
             switch (version)
             {
                 case 4:
-                    action();
+                    readFields();
                     break;
                 case 3:
-                    action();
+                    readFields();
                     break;
                 case 2:
-                    action();
+                    readFields();
                     break;
                 case 1:
-                    action();
+                    readFields();
                     break;
                 default:
                     throw new InvalidFileVersionException(reader.Line);
@@ -328,13 +328,13 @@ namespace BRASATEC.ZaldeVia.Classes
             // version checks. An unknown version, including anything newer than
             // CurrentFileVersion, throws instead of being read. Older versions load only after the
             // reader agrees to convert them.
-            void action()
+            void readFields()
             {
                 // The manager is cleared first so the loaded count describes the whole set.
                 // Exercises from an earlier state therefore never mix with the file's exercises.
                 Clear();
-                int num = reader.ReadLineInt32();
-                for (int i = 0; i < num; i++)
+                int exerciseCount = reader.ReadLineInt32();
+                for (int i = 0; i < exerciseCount; i++)
                 {
                     MaxDiffExercise exercise = new MaxDiffExercise(project);
                     exercise.Load(reader, projectConversion, dependencies);

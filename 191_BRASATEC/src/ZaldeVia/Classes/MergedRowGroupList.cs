@@ -56,9 +56,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public MergedRowGroupList Clone()
 		{
-			var list = new MergedRowGroupList();
-			list.AddRange(this.Select(x => x.Clone()));
-			return list;
+			var clone = new MergedRowGroupList();
+			clone.AddRange(this.Select(x => x.Clone()));
+			return clone;
 		}
 		object System.ICloneable.Clone()
 		{

@@ -32,21 +32,21 @@ namespace BRASATEC.ZaldeVia.Classes
 				return null;
 			}
 
-			var text = Convert.ToString(reader.Value, CultureInfo.InvariantCulture);
-			if (string.IsNullOrEmpty(_prefix) == false && text.TrimStart().StartsWith(_prefix, StringComparison.Ordinal))
+			var valueText = Convert.ToString(reader.Value, CultureInfo.InvariantCulture);
+			if (string.IsNullOrEmpty(_prefix) == false && valueText.TrimStart().StartsWith(_prefix, StringComparison.Ordinal))
 			{
-				return text;
+				return valueText;
 			}
 
 			// Only a single comma between digits is a decimal separator; anything else is left alone.
-			var comma = text.IndexOf(',');
-			if (comma > 0 && comma < text.Length - 1 && text.IndexOf(',', comma + 1) < 0 && text.IndexOf('.') < 0
-				&& char.IsDigit(text[comma - 1]) && char.IsDigit(text[comma + 1]))
+			var comma = valueText.IndexOf(',');
+			if (comma > 0 && comma < valueText.Length - 1 && valueText.IndexOf(',', comma + 1) < 0 && valueText.IndexOf('.') < 0
+				&& char.IsDigit(valueText[comma - 1]) && char.IsDigit(valueText[comma + 1]))
 			{
-				text = text.Substring(0, comma) + "." + text.Substring(comma + 1);
+				valueText = valueText.Substring(0, comma) + "." + valueText.Substring(comma + 1);
 			}
 
-			return text;
+			return valueText;
 		}
 
 		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)

@@ -224,13 +224,13 @@ namespace BRASATEC.ZaldeVia.Classes
                     printToFile.WriteLine("Between-concept prohibitions show a '/' between concepts.");
                 }
                 
-                var list = new List<string>();
+                var prohibitionTexts = new List<string>();
                 for (var p = 0; p < Count; p++)
                 {
-                    list.Add(this[p].ToString());
+                    prohibitionTexts.Add(this[p].ToString());
                 }
 
-                printToFile.NumberedList(list);
+                printToFile.NumberedList(prohibitionTexts);
                 printToFile.WriteLine();
             }
 

@@ -261,13 +261,13 @@ namespace BRASATEC.ZaldeVia.Classes
 					var condRel = conditionalRelationshipManager[j];
 					condRel.InitializeTextIterator(levelCounts);
 					IntegerTuple tuple = null;
-					var text = string.Empty;
-					while (condRel.GetNextText(ref tuple, ref text))
+					var conditionalText = string.Empty;
+					while (condRel.GetNextText(ref tuple, ref conditionalText))
 					{
-						if (!string.IsNullOrEmpty(text))
+						if (!string.IsNullOrEmpty(conditionalText))
 						{
 							condRel.SetConditionalTextQstOffset(tuple, ByteOffset);
-							WriteQstItem(new QstString(ScriptMethods.EmbeddedScriptToEmbeddedPerl(text, originalLighthouseProject.CalvaVelManager.AuthoringSymbolTable, originalLighthouseProject.CalvaVelManager.AuthoringConfiguration)));
+							WriteQstItem(new QstString(ScriptMethods.EmbeddedScriptToEmbeddedPerl(conditionalText, originalLighthouseProject.CalvaVelManager.AuthoringSymbolTable, originalLighthouseProject.CalvaVelManager.AuthoringConfiguration)));
 							WriteSectionDelimiter();
 						}
 						else
@@ -553,9 +553,9 @@ namespace BRASATEC.ZaldeVia.Classes
 		/// </summary>
 		private static string GetPaddedString(int value, int maxLength)
 		{
-			var str = value.ToString();
-			str += new string(' ', maxLength - str.Length);
-			return str;
+			var paddedValue = value.ToString();
+			paddedValue += new string(' ', maxLength - paddedValue.Length);
+			return paddedValue;
 		}
 	}
 }

@@ -3252,14 +3252,14 @@ namespace BRASATEC.ZaldeVia.Classes
 						IntegerTupleList oTuples = blockPageArrays[set1].Clone();
 						oTuples.AddRange(blockPageArrays[set2].Clone());
 
-						RandomSequenceList list = RandomBlocks[set1].Blocks.Clone();
-						list.AddRange(RandomBlocks[set2].Blocks.Clone());
-						list.RemoveEmpty();
+						RandomSequenceList combinedBlocks = RandomBlocks[set1].Blocks.Clone();
+						combinedBlocks.AddRange(RandomBlocks[set2].Blocks.Clone());
+						combinedBlocks.RemoveEmpty();
 
 						Verify_TuplesOverlap_ResultList_OptionalErrorChanges(prefix + "The randomization '{0}' to '{1}' overlaps pages with the randomization '{2}' to {3}'.  " +
 																	"Randomization sequences may not overlap.",
 																	oTuples,
-																	list);
+																	combinedBlocks);
 					}
 				}
 
@@ -3295,19 +3295,19 @@ namespace BRASATEC.ZaldeVia.Classes
 						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Loops - {oLoop.Name} - A list must be specified."));
 					}
 
-					var list = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == oLoop.ListName);
+					var loopList = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == oLoop.ListName);
 					PredefinedList pl = null;
-					if (list == null)
+					if (loopList == null)
 					{
 						errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Loops - {oLoop.Name} - The list '{oLoop.ListName}' does not exist."));
 					}
-					else if (list.ListType == QListType.Predefined)
+					else if (loopList.ListType == QListType.Predefined)
 					{
-						pl = (PredefinedList)list;
+						pl = (PredefinedList)loopList;
 					}
 					else
 					{
-						pl = lighthouseProject.ListManager.GetParentListByNameOrDefault(list.Name);
+						pl = lighthouseProject.ListManager.GetParentListByNameOrDefault(loopList.Name);
 						if (pl == null)
 						{
 							errorQueryList.Add(new ErrorQueryResult(ErrorQueryResultType.Error, $"Loops - {oLoop.Name} - The parent list does not exist."));

@@ -19,10 +19,10 @@ namespace BRASATEC.ZaldeVia.Classes
 
 		public RecodeMapList Clone()
 		{
-			var list = new RecodeMapList();
+			var clone = new RecodeMapList();
 			// Each map is cloned, so changes to the copy don't reach the original maps.
-			list.AddRange(this.Select(x => x.Clone()));
-			return list;
+			clone.AddRange(this.Select(x => x.Clone()));
+			return clone;
 		}
 		object ICloneable.Clone()
 		{

@@ -184,20 +184,20 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         if (!currentSymbol.MissingData)
                         {
-                            var text = currentSymbol.Data;
+                            var stringData = currentSymbol.Data;
                             var symbolWidth = currentSymbol.Width;
                             // Widths above the SPSS limit are clamped before truncating.
                             if (symbolWidth > MaxStringLength)
                                 symbolWidth = MaxStringLength;
 
                             // Limit the string length to 32K (MaxStringLength)
-                            while (Encoding.UTF8.GetByteCount(text) > symbolWidth)
+                            while (Encoding.UTF8.GetByteCount(stringData) > symbolWidth)
                             {
-                                text = text.Substring(0, text.Length - 1);
+                                stringData = stringData.Substring(0, stringData.Length - 1);
                                 OpenEndsWereTruncated = true;
                             }
 
-                            record[i] = text;
+                            record[i] = stringData;
                         }
                     } else if (!currentSymbol.MissingData)
                     {

@@ -35,18 +35,17 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns></returns>
         public IEnumerable<T> TextAsIFriendlyDisplayables<T>() where T : IFriendlyDisplayable, new()
         {
-            var list = TextAsList();
-            foreach (var s in list)
+            foreach (var line in TextAsList())
             {
                 // A line with exactly one tab is read as display text and friendly label; any
                 // other tab count keeps the whole line as display text.
-                var s2 = s.Split('\t');
-                if (s2.Length == 2)
+                var fields = line.Split('\t');
+                if (fields.Length == 2)
                 {
-                    yield return new T {DisplayText = s2[0], FriendlyLabel = s2[1]};
+                    yield return new T {DisplayText = fields[0], FriendlyLabel = fields[1]};
                     continue;
                 }
-                yield return new T {DisplayText = s};
+                yield return new T {DisplayText = line};
             }
         }
 
@@ -149,7 +148,7 @@ namespace BRASATEC.ZaldeVia.Classes
             void StripGlyphsFromItems(string strip)
             {
                 bool altered = true;
-                var array = new string[items.Length];
+                var strippedItems = new string[items.Length];
                 for (int i = 0; i < items.Length; i++)
                 {
                     // Captures whatever follows the prefix, optional whitespace, a tab and more
@@ -158,7 +157,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     if (match.Success)
                     {
-                        array[i] = match.Groups[1].Value;
+                        strippedItems[i] = match.Groups[1].Value;
                     }
                     else
                     {
@@ -169,7 +168,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 if (altered)
                 {
-                    items = array;
+                    items = strippedItems;
                 }
             }
         }

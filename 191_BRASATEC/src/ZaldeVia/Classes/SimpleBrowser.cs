@@ -98,12 +98,12 @@ namespace BRASATEC.ZaldeVia.Classes
 
 			// The four transition texts are written whatever the window mode, so the transition
 			// page keeps its content when switching between full-screen and windowed.
-			var text = new QstItemDictionary("Filler", true);
-			text.Add("header1", Header1.GetQstObjectTextFormat(scriptManager));
-			text.Add("header2", Header2.GetQstObjectTextFormat(scriptManager));
-			text.Add("body", Body.GetQstObjectTextFormat(scriptManager));
-			text.Add("footer", Footer.GetQstObjectTextFormat(scriptManager));
-			retval.Add("transitional_text", text);
+			var transitionalText = new QstItemDictionary("Filler", true);
+			transitionalText.Add("header1", Header1.GetQstObjectTextFormat(scriptManager));
+			transitionalText.Add("header2", Header2.GetQstObjectTextFormat(scriptManager));
+			transitionalText.Add("body", Body.GetQstObjectTextFormat(scriptManager));
+			transitionalText.Add("footer", Footer.GetQstObjectTextFormat(scriptManager));
+			retval.Add("transitional_text", transitionalText);
 		
 			return retval;
 		}

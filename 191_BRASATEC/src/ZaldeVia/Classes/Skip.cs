@@ -353,13 +353,13 @@ public class Skip : ICloneable<Skip>, IMessageEventListener, IClipboardXml, IPer
             // the skip used to reference.
             if (this.SkipTo == string.Empty)
             {
-                var str = string.Format("The \"{0}\" question is invalid.", "Skip to");
+                var errorMessage = string.Format("The \"{0}\" question is invalid.", "Skip to");
                 if (!string.IsNullOrEmpty(PreviousSkipTo))
                 {
-                    str = str + "  " + string.Format("At one time a question named '{0}' was being used.", PreviousSkipTo);
+                    errorMessage = errorMessage + "  " + string.Format("At one time a question named '{0}' was being used.", PreviousSkipTo);
                 }
 
-                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + str));
+                errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + errorMessage));
             }
             else
             {
@@ -368,13 +368,13 @@ public class Skip : ICloneable<Skip>, IMessageEventListener, IClipboardXml, IPer
                 var lSkipToIdx = lighthouseProject.QuestionManager.IndexOf(q => q.Name == this.SkipTo);
                 if (lSkipToIdx == -1)
                 {
-                    var str = string.Format("The \"{0}\" question is invalid.", "Skip to");
+                    var errorMessage = string.Format("The \"{0}\" question is invalid.", "Skip to");
                     if (!string.IsNullOrEmpty(PreviousSkipTo))
                     {
-                        str = str + "  " + string.Format("At one time a question named '{0}' was being used.", PreviousSkipTo);
+                        errorMessage = errorMessage + "  " + string.Format("At one time a question named '{0}' was being used.", PreviousSkipTo);
                     }
 
-                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + str));
+                    errorQueryResults.Add(new ErrorQueryResult(ErrorQueryResultType.Error, errorPrefix + errorMessage));
                 }
                 else
                 {

@@ -84,22 +84,22 @@ namespace BRASATEC.ZaldeVia.Classes
 
         public override void Load(StudyFile studyFile, IProjectConversion projectConversion, params object[] a)
         {
-            var num = studyFile.Stream.ReadLineInt32();
+            var version = studyFile.Stream.ReadLineInt32();
             Action<StudyFile, IProjectConversion> readFunction;
-            var flag = true;
+            var needsConversion = true;
             // The version is checked before conversion is offered, so a mismatched version throws
             // before any prompt.
-            if (num == CurrentVersion)
+            if (version == CurrentVersion)
             {
                 readFunction = ReadStudyFileCurrentVersion;
-                flag = false;
+                needsConversion = false;
             }
             else
             {
                 throw new Exception($"Invalid study file version on line {studyFile.Stream.Line}.");
             }
 
-            if (flag && !studyFile.ShouldConvert(projectConversion))
+            if (needsConversion && !studyFile.ShouldConvert(projectConversion))
             {
                 throw new StudyConversionCancelException("The study load has been canceled.");
             }
@@ -121,8 +121,8 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // Skips are appended to whatever the array already holds, because the list is not
             // cleared here.
-            var num = oStudyFile.Stream.ReadLineInt32();
-            for (var index = 0; index < num; ++index)
+            var skipCount = oStudyFile.Stream.ReadLineInt32();
+            for (var index = 0; index < skipCount; ++index)
             {
                 var skip = new Skip();
                 skip.Load(oStudyFile, projectConversion, new Dictionary<string, object>());

@@ -125,14 +125,14 @@ public class SkipList : List<Skip>, IMessageEventListener, IClipboardXml, IPersi
     /// </summary>
     public IQstItem GetQstObject(ICalvaVelManager scriptManager)
     {
-        var list = new QstItemList();
+        var skipItems = new QstItemList();
 
         foreach (var skip in this)
         {
-            list.Add(skip.GetQstObject(scriptManager) as QstItemDictionary);
+            skipItems.Add(skip.GetQstObject(scriptManager) as QstItemDictionary);
         }
 
-        return list;
+        return skipItems;
     }
 
     /// <summary>

@@ -129,7 +129,7 @@ namespace BRASATEC.ZaldeVia.Classes
             CancellationToken cancellationToken = default,
             bool checkForDesignFile = true)
         {
-            var list = new ErrorQueryResultList();
+            var errors = new ErrorQueryResultList();
             var dependencies = new Dictionary<string, object> { { "LighthouseProject", this } };
             try
             {
@@ -138,100 +138,100 @@ namespace BRASATEC.ZaldeVia.Classes
                 string fileNameError;
                 if (this.StudyMode != ProjectMode.Preview && !ProjectExtensions.IsValidProjectName(this.GetProjectLabel(), out fileNameError))
                 {
-                    list.Add(new ErrorQueryResult(ErrorQueryResultType.Error, fileNameError));
+                    errors.Add(new ErrorQueryResult(ErrorQueryResultType.Error, fileNameError));
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.NameManager != null)
                 {
-                    list.AddRange(this.NameManager.QueryErrors(dependencies));
+                    errors.AddRange(this.NameManager.QueryErrors(dependencies));
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.AcaManager != null)
                 {
-                    this.AcaManager.StudyVerify(list);
+                    this.AcaManager.StudyVerify(errors);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.AcbcManager != null)
                 {
-                    list.AddRange(this.AcbcManager.QueryErrors(dependencies));
+                    errors.AddRange(this.AcbcManager.QueryErrors(dependencies));
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.CbcManager != null)
                 {
-                    this.CbcManager.StudyVerify(list);
+                    this.CbcManager.StudyVerify(errors);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.CvaManager != null)
                 {
-                    this.CvaManager.StudyVerify(list);
+                    this.CvaManager.StudyVerify(errors);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.MaxDiffManager != null)
                 {
-                    this.MaxDiffManager.StudyVerify(list);
+                    this.MaxDiffManager.StudyVerify(errors);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.FormatSettings != null)
                 {
-                    this.FormatSettings.StudyVerify(this, list);
+                    this.FormatSettings.StudyVerify(this, errors);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
-                list.AddRange(new AccessibilityProjectVerifier().QueryErrors(dependencies));
+                errors.AddRange(new AccessibilityProjectVerifier().QueryErrors(dependencies));
                 cancellationToken.ThrowIfCancellationRequested();
 
                 if (this.ServerSettings is not null)
                 {
-                    list.AddRange(this.ServerSettings.QueryErrors(dependencies));
+                    errors.AddRange(this.ServerSettings.QueryErrors(dependencies));
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.ListManager != null)
                 {
-                    this.ListManager.StudyVerify(this, list);
+                    this.ListManager.StudyVerify(this, errors);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.QuestionManager != null)
                 {
-                    this.QuestionManager.StudyVerify(this, list);
+                    this.QuestionManager.StudyVerify(this, errors);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.SurveyAccessManager != null)
                 {
-                    this.SurveyAccessManager.StudyVerify(this, list);
+                    this.SurveyAccessManager.StudyVerify(this, errors);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (this.FilterManager != null)
                 {
-                    list.AddRange(this.FilterManager.QueryErrors(dependencies));
+                    errors.AddRange(this.FilterManager.QueryErrors(dependencies));
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (checkForDesignFile)
                 {
-                    this.CheckDesignFileExists(ref list);
+                    this.CheckDesignFileExists(ref errors);
                 }
 
-                list.Sort();
+                errors.Sort();
             }
             catch (OperationCanceledException)
             {
             }
             catch (Exception ex)
             {
-                list.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Unexpected Error - " + ex.Message + " - Please email support@vendor.example for assistance"));
+                errors.Add(new ErrorQueryResult(ErrorQueryResultType.Error, "Unexpected Error - " + ex.Message + " - Please email support@vendor.example for assistance"));
             }
-            return list;
+            return errors;
         }
 
         public void OpenExisting(string fileName)
@@ -2184,9 +2184,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
             // Stops at the first listener that reports failure and returns its response; any later
             // listeners are not called.
-            foreach (var obj in colListenerObjects)
+            foreach (var listener in colListenerObjects)
             {
-                var result = obj.ProcessMessage(messageEvent, dependencies);
+                var result = listener.ProcessMessage(messageEvent, dependencies);
                 if (!result.Success)
                     return result;
             }

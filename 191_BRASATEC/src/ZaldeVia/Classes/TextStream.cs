@@ -252,10 +252,10 @@ namespace BRASATEC.ZaldeVia.Classes
         /// <returns>int[] values read from file</returns>
         public int[] ReadLineInt32Array()
         {
-            string str = ReadLine().Trim();
-            if (str == "") { return Array.Empty<int>(); }
+            string line = ReadLine().Trim();
+            if (line == "") { return Array.Empty<int>(); }
 
-            string[] strings = str.Split(',');
+            string[] strings = line.Split(',');
             int[] res = new int[strings.Length];
             for (int i = 0; i < strings.Length; i++)
             {
@@ -292,16 +292,16 @@ namespace BRASATEC.ZaldeVia.Classes
         public string ReadTextBlock()
         {
             int lNumLines = ReadLineInt32();
-            StringBuilder text = new();
+            StringBuilder block = new();
             // The first line is added without a separator so the result has exactly lNumLines-1
             // "\n" joins; a count of 0 gives an empty string.
-            if (lNumLines > 0) { text = new StringBuilder(ReadLine()); }
+            if (lNumLines > 0) { block = new StringBuilder(ReadLine()); }
 
             for (int i = 1; i < lNumLines; i++)
             {
-                text.Append("\n" + ReadLine());
+                block.Append("\n" + ReadLine());
             }
-            return text.ToString();
+            return block.ToString();
         }
 
         /// <summary>

@@ -211,13 +211,13 @@ namespace BRASATEC.ZaldeVia.Controls
 
             // The list is fetched again by name, so edits made elsewhere are picked up. When
             // nothing with that name is found, the current list is kept.
-            var list = ((ListManager) GlobalVariablesSingleton.EventManager.GetListener("ListManager")).GetListByName(m_oPredefinedList.Name);
-            if (list == null)
+            var reloadedList = ((ListManager) GlobalVariablesSingleton.EventManager.GetListener("ListManager")).GetListByName(m_oPredefinedList.Name);
+            if (reloadedList == null)
             {
                 return;
             }
 
-            m_oPredefinedList = (PredefinedList)list;
+            m_oPredefinedList = (PredefinedList)reloadedList;
             RefreshList(false);
             if (lbItems.Items.Count > 0)
             {

@@ -11,8 +11,8 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// </summary>
         public static byte[] MakePostData(this IDictionary<string, string> postData)
         {
-            var str = string.Join("&", postData.Select(kv => kv.Key + "=" + kv.Value));
-            return System.Text.Encoding.UTF8.GetBytes(str);
+            var postBody = string.Join("&", postData.Select(kv => kv.Key + "=" + kv.Value));
+            return System.Text.Encoding.UTF8.GetBytes(postBody);
         }
     }
 }

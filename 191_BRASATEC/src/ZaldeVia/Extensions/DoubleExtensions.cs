@@ -64,9 +64,9 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// </summary>
         public static string ToFloatingPointString(this double d, int digits = 15)
         {
-            var text = d.ToString("F" + digits, CultureInfo.InvariantCulture);
-            return digits > 0 ? text.TrimEnd('0')
-                .TrimEnd(CultureInfo.InvariantCulture.NumberFormat.CurrencyDecimalSeparator[0]) : text;
+            var formatted = d.ToString("F" + digits, CultureInfo.InvariantCulture);
+            return digits > 0 ? formatted.TrimEnd('0')
+                .TrimEnd(CultureInfo.InvariantCulture.NumberFormat.CurrencyDecimalSeparator[0]) : formatted;
         }
     }
 }

@@ -185,10 +185,10 @@ namespace BRASATEC.ZaldeVia.Forms
             {
                 // Cells are cast to string, so the grid column must hold only text; a value of
                 // another type would throw here.
-                string str = (string)dgvQuestions[0, i].Value;
-                if (!string.IsNullOrEmpty(str))
+                string question = (string)dgvQuestions[0, i].Value;
+                if (!string.IsNullOrEmpty(question))
                 {
-                    this.Questions.Add(i, str);
+                    this.Questions.Add(i, question);
                 }
             }
         }
@@ -197,24 +197,24 @@ namespace BRASATEC.ZaldeVia.Forms
         {
             for (int i = 0; i < dgvQuestions.RowCount; i++)
             {
-                string text = (string)dgvQuestions[0, i].Value;
-                double num;
+                string entry = (string)dgvQuestions[0, i].Value;
+                double value;
                 // Only entries that parse as a number are checked here; expressions and blanks
                 // pass through, and cmdVerify_Click checks expressions separately. The first
                 // failing row becomes the current cell so the user sees which one to fix.
-                if (!string.IsNullOrEmpty(text) && NumericHelpers.IsDouble(text, out num, false))
+                if (!string.IsNullOrEmpty(entry) && NumericHelpers.IsDouble(entry, out value, false))
                 {
                     // Length is measured on the trimmed text, so "  12345" counts as 5 characters.
                     // This check runs before the sign check, so a long negative value is reported
                     // as too long.
-                    if (text.Trim().Length > 9)
+                    if (entry.Trim().Length > 9)
                     {
                         dgvQuestions.CurrentCell = dgvQuestions[0, i];
                         MessageBox.Show(string.Format(GlobalStrings.STR_NUMBER_TOO_LONG, "attribute " + (i + 1)), "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         dgvQuestions.Focus();
                         return false;
                     }
-                    if (num <= 0.0)
+                    if (value <= 0.0)
                     {
                         dgvQuestions.CurrentCell = dgvQuestions[0, i];
                         MessageBox.Show("The numeric value for attribute " + (i + 1) + " must be greater than zero.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

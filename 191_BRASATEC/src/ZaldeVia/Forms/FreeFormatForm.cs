@@ -862,12 +862,12 @@ namespace BRASATEC.ZaldeVia.Forms
         private void UpdateVariableButtons()
         {
             // Every button that works on a selection is disabled while nothing is selected.
-            var flag = lbVariables.SelectedItems.Count == 0;
-            cmdDuplicateVariable.Enabled = !flag;
-            cmdDeleteVariable.Enabled = !flag;
-            cmdEditVariable.Enabled = !flag;
-            cmdVarUp.Enabled = !flag;
-            cmdVarDown.Enabled = !flag;
+            var nothingSelected = lbVariables.SelectedItems.Count == 0;
+            cmdDuplicateVariable.Enabled = !nothingSelected;
+            cmdDeleteVariable.Enabled = !nothingSelected;
+            cmdEditVariable.Enabled = !nothingSelected;
+            cmdVarUp.Enabled = !nothingSelected;
+            cmdVarDown.Enabled = !nothingSelected;
         }
         private void UpdateVariableInfo()
         {

@@ -64,18 +64,18 @@ namespace BRASATEC.ZaldeVia.Forms
 			// So A-Z
 			for (int i = 1; i < int.MaxValue; ++i)
 			{
-				int num = i;
+				int remaining = i;
 				// Work backwards over the number to make the name
 				string name = "";
 
-				while (num > 0)
+				while (remaining > 0)
 				{
 					// Bijective base 26 with no zero digit: 1 gives A, 26 gives Z, 27 gives AA, 28
-					// gives AB. For 28, val is 1 so B is prepended, then num becomes (28 - 1) / 26
+					// gives AB. For 28, digit is 1 so B is prepended, then remaining becomes (28 - 1) / 26
 					// = 1, which yields A.
-					int val = (num - 1) % 26;
-					name = Convert.ToChar('A' + val) + name;
-					num = (num - val) / 26;
+					int digit = (remaining - 1) % 26;
+					name = Convert.ToChar('A' + digit) + name;
+					remaining = (remaining - digit) / 26;
 
 				}
 

@@ -904,14 +904,14 @@ internal class RankingForm : Form, IJintControlProviderForm, IJintControlProvide
     private bool VerifyNumCols(int lNumCols)
     {
         PredefinedList predefinedList = null;
-        int num = 0;
+        int responseOptionCount = 0;
         predefinedList = ((ctrlRespOptsList.List.ListType != EListType.Enum.CONSTRUCTED) ? ((PredefinedList)ctrlRespOptsList.List) : m_oListManager.GetParentListByName(ctrlRespOptsList.List.Name));
-        num = ((predefinedList == null) ? 0 : predefinedList.Count);
-        if (lNumCols < 1 || lNumCols > num)
+        responseOptionCount = ((predefinedList == null) ? 0 : predefinedList.Count);
+        if (lNumCols < 1 || lNumCols > responseOptionCount)
         {
             // With no response options every count fails, so a different message asks for options
             // instead of naming a range.
-            if (num == 0)
+            if (responseOptionCount == 0)
             {
                 MessageBox.Show("Please specify the response options.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;

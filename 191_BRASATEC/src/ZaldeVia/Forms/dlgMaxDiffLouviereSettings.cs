@@ -80,18 +80,17 @@ namespace BRASATEC.ZaldeVia.Forms
 
 		public int StringToResponseType(string str)
 		{
-			string str1 = str;
-			if (str1 != null)
+			if (str != null)
 			{
-				if (str1 == "None")
+				if (str == "None")
 				{
 					return 3;
 				}
-				else if (str1 == "All")
+				else if (str == "All")
 				{
 					return 1;
 				}
-				else if (str1 == "Some")
+				else if (str == "Some")
 				{
 					return 2;
 				}
@@ -191,10 +190,10 @@ namespace BRASATEC.ZaldeVia.Forms
 			// null cell opens as an empty string.
 			if (e.ColumnIndex == 2 && e.RowIndex >= 0)
 			{
-				string text = (dgvIndirectText.Rows[e.RowIndex].Cells[1].Value == null ? "" : dgvIndirectText.Rows[e.RowIndex].Cells[1].Value.ToString());
+				string cellText = (dgvIndirectText.Rows[e.RowIndex].Cells[1].Value == null ? "" : dgvIndirectText.Rows[e.RowIndex].Cells[1].Value.ToString());
 				using (SyntaxEditorForm syntaxEditorForm = new SyntaxEditorForm()
 				{
-					EditText = text,
+					EditText = cellText,
 					Language = BRASATEC.ZaldeVia.Classes.GlobalVariablesSingleton.HtmlLanguage
 				})
 				{

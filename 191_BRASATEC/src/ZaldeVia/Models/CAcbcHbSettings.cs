@@ -198,32 +198,32 @@ namespace BRASATEC.ZaldeVia.Models
 
         public IEnumerable<ErrorQueryInfo> QueryErrors(params object[] args)
         {
-            var list = new ErrorQueryList();
+            var errors = new ErrorQueryList();
             if (!this.SkipGraph.IsValid)
             {
-                list.Add(ErrorQueryType.Error, string.Format("Error: The 'Skip factor for displaying in graph' ({0}) must be between {1} and {2}.", this.SkipGraph.Value, this.SkipGraph.Min, this.SkipGraph.Max));
+                errors.Add(ErrorQueryType.Error, string.Format("Error: The 'Skip factor for displaying in graph' ({0}) must be between {1} and {2}.", this.SkipGraph.Value, this.SkipGraph.Min, this.SkipGraph.Max));
             }
             if (!this.NumBurnInIters.IsValid)
             {
-                list.Add(ErrorQueryType.Error, string.Format("Error: The 'Number of iterations before using results' ({0}) must be between {1} and {2}.", this.NumBurnInIters.Value, this.NumBurnInIters.Min, this.NumBurnInIters.Max));
+                errors.Add(ErrorQueryType.Error, string.Format("Error: The 'Number of iterations before using results' ({0}) must be between {1} and {2}.", this.NumBurnInIters.Value, this.NumBurnInIters.Min, this.NumBurnInIters.Max));
             }
             if (!this.NumDraws.IsValid)
             {
-                list.Add(ErrorQueryType.Error, string.Format("Error: The 'Number of draws to be used for each respondent' ({0}) must be between {1} and {2}.", this.NumDraws.Value, this.NumDraws.Min, this.NumDraws.Max));
+                errors.Add(ErrorQueryType.Error, string.Format("Error: The 'Number of draws to be used for each respondent' ({0}) must be between {1} and {2}.", this.NumDraws.Value, this.NumDraws.Min, this.NumDraws.Max));
             }
             if (!this.SkipFactorDraws.IsValid)
             {
-                list.Add(ErrorQueryType.Error, string.Format("Error: The 'Skip factor for saving random draws' ({0}) must be between {1} and {2}.", this.SkipFactorDraws.Value, this.SkipFactorDraws.Min, this.SkipFactorDraws.Max));
+                errors.Add(ErrorQueryType.Error, string.Format("Error: The 'Skip factor for saving random draws' ({0}) must be between {1} and {2}.", this.SkipFactorDraws.Value, this.SkipFactorDraws.Min, this.SkipFactorDraws.Max));
             }
             if (!this.SkipFactorLogFile.IsValid)
             {
-                list.Add(ErrorQueryType.Error, string.Format("Error: The 'Skip factor for printing in log file' ({0}) must be between {1} and {2}.", this.SkipFactorLogFile.Value, this.SkipFactorLogFile.Min, this.SkipFactorLogFile.Max));
+                errors.Add(ErrorQueryType.Error, string.Format("Error: The 'Skip factor for printing in log file' ({0}) must be between {1} and {2}.", this.SkipFactorLogFile.Value, this.SkipFactorLogFile.Min, this.SkipFactorLogFile.Max));
             }
             if (!this.RandomStartingSeed.IsValid)
             {
-                list.Add(ErrorQueryType.Error, string.Format("Error: The 'Starting Seed' ({0}) must be between {1} and {2}.", this.RandomStartingSeed.Value, this.RandomStartingSeed.Min, this.RandomStartingSeed.Max));
+                errors.Add(ErrorQueryType.Error, string.Format("Error: The 'Starting Seed' ({0}) must be between {1} and {2}.", this.RandomStartingSeed.Value, this.RandomStartingSeed.Min, this.RandomStartingSeed.Max));
             }
-            return list;
+            return errors;
         }
 
         #region ISupportAnalysisSettings Requirements

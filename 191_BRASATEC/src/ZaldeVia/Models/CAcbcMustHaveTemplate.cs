@@ -242,13 +242,13 @@ namespace BRASATEC.ZaldeVia.Models
 			{
 				return;
 			}
-			int num = GlobalVariablesSingleton.Study.ListManager.GetParentListByName(strCListName).Count;
+			int itemCount = GlobalVariablesSingleton.Study.ListManager.GetParentListByName(strCListName).Count;
 			AtLeastLabels.Clear();
-			AtLeastLabels.Fill("At least: ", num);
+			AtLeastLabels.Fill("At least: ", itemCount);
 			AtMostLabels.Clear();
-			AtMostLabels.Fill("At most: ", num);
+			AtMostLabels.Fill("At most: ", itemCount);
 			LeastMostLabelLocations.Clear();
-			LeastMostLabelLocations.Fill(EAlign.Enum.LEFT, num);
+			LeastMostLabelLocations.Fill(EAlign.Enum.LEFT, itemCount);
 			LeastMostLabelPerAttributeMode = false;
 		}
 		/// <summary>
@@ -264,10 +264,10 @@ namespace BRASATEC.ZaldeVia.Models
 			}
 			// Only the first moved index is used, so each event is treated as moving a single item
 			// by one place.
-			int num = ((List<int>)varArgs[2])[0];
-			AtLeastLabels.Swap(num, num - 1);
-			AtMostLabels.Swap(num, num - 1);
-			LeastMostLabelLocations.Swap(num, num - 1);
+			int movedIndex = ((List<int>)varArgs[2])[0];
+			AtLeastLabels.Swap(movedIndex, movedIndex - 1);
+			AtMostLabels.Swap(movedIndex, movedIndex - 1);
+			LeastMostLabelLocations.Swap(movedIndex, movedIndex - 1);
 		}
 		private void HandleMoveListItemsDown(AttributeListManager oListManager, object[] varArgs)
 		{
@@ -276,10 +276,10 @@ namespace BRASATEC.ZaldeVia.Models
 			{
 				return;
 			}
-			int num = ((List<int>)varArgs[2])[0];
-			AtLeastLabels.Swap(num, num + 1);
-			AtMostLabels.Swap(num, num + 1);
-			LeastMostLabelLocations.Swap(num, num + 1);
+			int movedIndex = ((List<int>)varArgs[2])[0];
+			AtLeastLabels.Swap(movedIndex, movedIndex + 1);
+			AtMostLabels.Swap(movedIndex, movedIndex + 1);
+			LeastMostLabelLocations.Swap(movedIndex, movedIndex + 1);
 		}
 		private void HandleDeleteListItems(AttributeListManager oListManager, object[] varArgs)
 		{
@@ -434,23 +434,23 @@ namespace BRASATEC.ZaldeVia.Models
 		}
 		public void Load(StudyFile oStudyFile, int AttributeCount)
 		{
-			int i = oStudyFile.Stream.ReadLineInt32();
-			Action<StudyFile, int> action;
-			bool flag = true;
-			switch (i)
+			int version = oStudyFile.Stream.ReadLineInt32();
+			Action<StudyFile, int> readStudyFile;
+			bool needsConversion = true;
+			switch (version)
 			{
 				case 1:
-					action = this.ReadStudyFileVersion1;
+					readStudyFile = this.ReadStudyFileVersion1;
 					break;
 				case 2:
-					action = this.ReadStudyFileVersion2;
+					readStudyFile = this.ReadStudyFileVersion2;
 					break;
 				case 3:
-					action = this.ReadStudyFileVersion3;
+					readStudyFile = this.ReadStudyFileVersion3;
 					break;
 				case 4:
-					action = this.ReadStudyFileCurrentVersion;
-					flag = false;
+					readStudyFile = this.ReadStudyFileCurrentVersion;
+					needsConversion = false;
 					// Only the current version loads without asking; every older version sets this
 					// so the user is asked to confirm conversion first.
 					break;
@@ -461,11 +461,11 @@ namespace BRASATEC.ZaldeVia.Models
 			}
 			// Asking happens before any reading, so a refusal leaves this template untouched and
 			// raises StudyConversionCancelException instead of converting partway.
-			if (flag && !oStudyFile.ShouldConvert())
+			if (needsConversion && !oStudyFile.ShouldConvert())
 			{
 				throw new StudyConversionCancelException("The study load has been canceled.");
 			}
-			action(oStudyFile, AttributeCount);
+			readStudyFile(oStudyFile, AttributeCount);
 		}
 		public void Save(StudyFile oStudyFile)
 		{

@@ -97,12 +97,12 @@ namespace BRASATEC.ZaldeVia.Modules
 
                 foreach (var item in clipboardItems)
                 {
-                    var obj = xmlToObjectConverter(item);
+                    var pastedItem = xmlToObjectConverter(item);
 
-                    if (obj != null)
+                    if (pastedItem != null)
                     {
-                        obj.SetElement(item);
-                        items.Add(obj);
+                        pastedItem.SetElement(item);
+                        items.Add(pastedItem);
                     }
                 }
             }
@@ -301,14 +301,14 @@ namespace BRASATEC.ZaldeVia.Modules
 
                     foreach (var qlist in listManager)
                     {
-                        if (qlist is PredefinedList list)
+                        if (qlist is PredefinedList predefinedList)
                         {
-                            predefinedLists.Add(list);
+                            predefinedLists.Add(predefinedList);
                             predefinedListAddedNameToProject.Add(false);
                         }
-                        else if (qlist is ConstructedList listc)
+                        else if (qlist is ConstructedList constructedList)
                         {
-                            constructedLists.Add(listc);
+                            constructedLists.Add(constructedList);
                             constructedListAddedNameToProject.Add(false);
                         }
                         else

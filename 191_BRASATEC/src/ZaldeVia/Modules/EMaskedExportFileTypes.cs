@@ -27,35 +27,35 @@ namespace BRASATEC.ZaldeVia.Modules
         /// </summary>
         public static string EnumToMaskedString(Enum enumValue)
         {
-            string str = "";
-            string strDeparator = "";
+            string extensions = "";
+            string separator = "";
 
             if (enumValue.HasFlag(Enum.CSV))
             {
-                str += ".csv";
-                strDeparator = "; ";
+                extensions += ".csv";
+                separator = "; ";
             }
 
             // Output order is fixed by these checks, not by bit value: .xlsx comes before .sav.
             if (enumValue.HasFlag(Enum.EXCEL2007))
             {
-                str += strDeparator + ".xlsx";
-                strDeparator = "; ";
+                extensions += separator + ".xlsx";
+                separator = "; ";
             }
 
             if (enumValue.HasFlag(Enum.SPSS))
             {
-                str += strDeparator + ".sav";
-                strDeparator = "; ";
+                extensions += separator + ".sav";
+                separator = "; ";
             }
 
             if (enumValue.HasFlag(Enum.TAB))
             {
-                str += strDeparator + ".tab";
-                strDeparator = "; ";
+                extensions += separator + ".tab";
+                separator = "; ";
             }
 
-            return str;
+            return extensions;
         }
     }
 }

@@ -556,10 +556,10 @@ namespace BRASATEC.ZaldeVia.Modules
                 }
                 else if (Extensions.QuestionTypeExtensions.IsConjointType(question.QuestionType))
                 {
-                    var text = "Renaming your exercise will invalidate any collected data and any analysis runs or simulations will be deleted.\n\nWould you like to continue?";
-                    var result2 = dialogService.Present(text, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question);
+                    var warningText = "Renaming your exercise will invalidate any collected data and any analysis runs or simulations will be deleted.\n\nWould you like to continue?";
+                    var answer = dialogService.Present(warningText, "Lighthouse Studio", UserInteractionOption.YesNo, UserInteractionIcon.Question);
 
-                    if (result2 == UserInteractionResult.No)
+                    if (answer == UserInteractionResult.No)
                         return false;
                 }
 

@@ -104,14 +104,14 @@ namespace BRASATEC.ZaldeVia.Modules
 		/// </summary>
 		public static string UnTagScript(this string strTaggedScript)
 		{
-			string str = strTaggedScript.Trim();
+			string script = strTaggedScript.Trim();
 
-			if (IsTaggedScript(str))
+			if (IsTaggedScript(script))
 			{
-				str = str.Substring(StartTag.Length);
-				str = str.Substring(0, str.Length - EndTag.Length);
+				script = script.Substring(StartTag.Length);
+				script = script.Substring(0, script.Length - EndTag.Length);
 			}
-			return str;
+			return script;
 		}
 
 		/// <summary>

@@ -60,8 +60,8 @@ namespace BRASATEC.ZaldeVia.WPF.Behaviors
             {
                 // Validates the whole resulting text, not just the clipboard, so a paste that
                 // makes the value invalid is refused.
-                var text = (string)e.DataObject.GetData(typeof(string));
-                var potentialInput = this.GetText(text);
+                var pastedText = (string)e.DataObject.GetData(typeof(string));
+                var potentialInput = this.GetText(pastedText);
 
                 if (!IsValidInput(potentialInput))
                 {

@@ -321,14 +321,14 @@ namespace BRASATEC.ZaldeVia.WPF.Helpers
             // Row lengths are recorded, but nothing shown here applies them.
             if (cstyle.HasFlag(Analysis.ReportGridCellStyles.AutoHeight))
             {
-                string str = obj.ToString();
+                string cellText = obj.ToString();
                 if (dicAutoHeightRows.ContainsKey(rTemp))
                 {
-                    dicAutoHeightRows[rTemp] = Math.Max(dicAutoHeightRows[rTemp], str.Length);
+                    dicAutoHeightRows[rTemp] = Math.Max(dicAutoHeightRows[rTemp], cellText.Length);
                 }
                 else
                 {
-                    dicAutoHeightRows[rTemp] = str.Length;
+                    dicAutoHeightRows[rTemp] = cellText.Length;
                 }
             }
 

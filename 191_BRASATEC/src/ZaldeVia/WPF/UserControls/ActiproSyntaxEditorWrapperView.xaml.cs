@@ -91,10 +91,10 @@ public partial class ActiproSyntaxEditorWrapperView : UserControl
         {
             // Restores the multi-line form before storing. A null vm.FormattedText is skipped,
             // like the null-tolerant reads above.
-            string text = MyText.Text.SingleToMultiLine();
+            string multiLineText = MyText.Text.SingleToMultiLine();
             if (vm.FormattedText != null)
-                vm.FormattedText.Text = text;
-            vm.SaveValFunc?.Invoke(text);
+                vm.FormattedText.Text = multiLineText;
+            vm.SaveValFunc?.Invoke(multiLineText);
         }
     }
 }

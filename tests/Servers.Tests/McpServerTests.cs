@@ -11,7 +11,7 @@ namespace Servers.Tests
         public void AnswersInitializeAndListsToolsAndReportsNoRunningDesktop()
         {
             var dll = Path.GetFullPath(Path.Combine(typeof(McpServerTests).Assembly.Location, "..", "..", "..", "..", "..", "..",
-                "024_Server", "bin", "Debug", "net10.0", "BRASATEC.Desktop.Mcp.LighthouseStudio.Server.dll"));
+                "BRASATEC.Desktop.Mcp.LighthouseStudio.Server", "bin", "Debug", "net10.0", "BRASATEC.Desktop.Mcp.LighthouseStudio.Server.dll"));
             var start = new ProcessStartInfo("dotnet", "\"" + dll + "\"")
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false

@@ -29,7 +29,7 @@ namespace Studio.Tests
         {
             var shipped = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap
             {
-                ExeConfigFilename = Path.GetFullPath(Path.Combine(typeof(ExperimentalFeaturesTests).Assembly.Location, "..", "..", "..", "..", "..", "..", "168_LighthouseShellWpf", "App.config"))
+                ExeConfigFilename = Path.GetFullPath(Path.Combine(typeof(ExperimentalFeaturesTests).Assembly.Location, "..", "..", "..", "..", "..", "..", "LighthouseStudio.Shell", "App.config"))
             }, ConfigurationUserLevel.None);
             FeatureFlags.Initialize(new JsonFileFeatureFlagOverrideStore(_flagsFile), key => shipped.AppSettings.Settings[key]?.Value, false);
         }

@@ -10,7 +10,7 @@ using System.Text;
 namespace BRASATEC.Desktop.Data.Lighthouse.Application.Core
 {
     /// <summary>
-    /// The file LighthouseStudio_Forms.settings; also the older forms' IFormsSettings (199's FormsSettings names
+    /// The file LighthouseStudio_Forms.settings; also the older forms' IFormsSettings (Shared's FormsSettings names
     /// the same file).
     /// </summary>
     public class LighthouseApplicationSettings : ILighthouseApplicationSettings, IFormsSettings

@@ -23,7 +23,7 @@ namespace Studio.Tests
             File.Delete(_settingsFile);
         }
 
-        // A start as the program's (App.InitializeFeatureFlags) with the settings file it ships: 168's App.config,
+        // A start as the program's (App.InitializeFeatureFlags) with the settings file it ships: LighthouseStudio.Shell's App.config,
         // built into LighthouseStudio.Shell.exe.config.
         private void Start()
         {

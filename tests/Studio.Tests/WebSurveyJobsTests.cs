@@ -60,7 +60,7 @@ namespace Studio.Tests
             Assert.EndsWith("The survey runtime is not part of this tree: perltools.pl cannot answer the call 'study_to_html'.", refused.Message);
         }
 
-        // The ACBC test design asks the local test's admin.pl whether new errors exist (AcbcSettings) through 191's
+        // The ACBC test design asks the local test's admin.pl whether new errors exist (AcbcSettings) through BRASATEC's
         // RestHandler, whose User-Agent carries the version the start sets in ZaldeViaConstants. The start (App, WPF) cannot
         // run under Mono: its four lines are repeated here.
         [Fact]

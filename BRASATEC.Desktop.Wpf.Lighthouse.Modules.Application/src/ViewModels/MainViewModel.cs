@@ -1619,7 +1619,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       ApiResponse<VersionCheckResponse> response;
 
-      // The settings window (154's) stores Disable, OncePerInstall or OncePerWindowsSession (191's
+      // The settings window (BRASATEC.Desktop.Wpf.Lighthouse.Application's) stores Disable, OncePerInstall or OncePerWindowsSession (BRASATEC's
       // unused twin: CheckPopup or CheckBar); any choice but Disable checks at start (the once
       // choices only as their names say), and only CheckPopup shows the window. When the key is
       // missing, Disable is used. A manual check (showDialog) runs even when automatic checks are

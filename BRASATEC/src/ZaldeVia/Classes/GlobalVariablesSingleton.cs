@@ -12,7 +12,7 @@ namespace BRASATEC.ZaldeVia.Classes
     public class GlobalVariablesSingleton
     {
         /// <summary>
-        /// The start (168's App) creates the one instance at start-up, which hands the program's
+        /// The start (LighthouseStudio.Shell's App) creates the one instance at start-up, which hands the program's
         /// event manager and form settings to the static members below.
         /// </summary>
         public GlobalVariablesSingleton(IEventManager eventManager, IFormsSettings formSettings, IFormSettingsHelpers formSettingsHelper)

@@ -23,13 +23,13 @@ namespace Studio.Tests
             File.Delete(_settingsFile);
         }
 
-        // A start as the program's (App.InitializeFeatureFlags) with the settings file it ships: 168's App.config,
+        // A start as the program's (App.InitializeFeatureFlags) with the settings file it ships: LighthouseStudio.Shell's App.config,
         // built into LighthouseStudio.Shell.exe.config.
         private void Start()
         {
             var shipped = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap
             {
-                ExeConfigFilename = Path.GetFullPath(Path.Combine(typeof(ExperimentalFeaturesTests).Assembly.Location, "..", "..", "..", "..", "..", "..", "168_LighthouseShellWpf", "App.config"))
+                ExeConfigFilename = Path.GetFullPath(Path.Combine(typeof(ExperimentalFeaturesTests).Assembly.Location, "..", "..", "..", "..", "..", "..", "LighthouseStudio.Shell", "App.config"))
             }, ConfigurationUserLevel.None);
             FeatureFlags.Initialize(new JsonFileFeatureFlagOverrideStore(_flagsFile), key => shipped.AppSettings.Settings[key]?.Value, false);
         }

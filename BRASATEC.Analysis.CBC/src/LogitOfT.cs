@@ -708,8 +708,8 @@ namespace BRASATEC.Analysis.CBC
 
         private double[] GetStdErrors()
         {
-            int i1 = 0; // index of the variable--doesn't count category variables
-            int j1 = 0; // index of this variable--includes category variables, so the same as aco.Length
+            int codedIndex = 0; // index of the variable--doesn't count category variables
+            int expandedIndex = 0; // index of this variable--includes category variables, so the same as aco.Length
             double[] retval = new double[_expandedVariableCount];
             for (int c = 0; c < _provider.AttributeModel.AttributeCount; c++)
             {
@@ -723,29 +723,29 @@ namespace BRASATEC.Analysis.CBC
                         break;
                     case AttributeCodingMethod.PenaltyCategorical:
                         double scratch = 0.0;
-                        // w1 keeps the first coded index of this attribute, because i1 advances
+                        // firstCodedIndex keeps the first coded index of this attribute, because codedIndex advances
                         // inside the loop.
-                        int w1 = i1; // this is the safe value for i1
+                        int firstCodedIndex = codedIndex; // this is the safe value for codedIndex
                         // For a penalty-categorical attribute, the first levels−1 coded parameters
                         // get their own standard errors. The last level is the negative of their
                         // sum, so its variance is the sum of the whole levels−1 covariance block.
                         for (int w2 = 0; w2 < _provider.AttributeModel.GetAttributeLevelCount(c) - 1; w2++)
                         {
-                            retval[j1] = Math.Sqrt(_covariances[i1][i1]);
+                            retval[expandedIndex] = Math.Sqrt(_covariances[codedIndex][codedIndex]);
                             for (int w3 = 0; w3 < _provider.AttributeModel.GetAttributeLevelCount(c) - 1; w3++)
                             {
-                                scratch += _covariances[i1][w1 + w3];
+                                scratch += _covariances[codedIndex][firstCodedIndex + w3];
                             }
-                            j1++;
-                            i1++;
+                            expandedIndex++;
+                            codedIndex++;
                         }
                         // here we add the last one
-                        retval[j1++] = Math.Sqrt(scratch);
+                        retval[expandedIndex++] = Math.Sqrt(scratch);
                         break;
                     case AttributeCodingMethod.Normal:
                     case AttributeCodingMethod.UnaryMulti:
-                        retval[j1++] = Math.Sqrt(_covariances[i1][i1]);
-                        i1++;
+                        retval[expandedIndex++] = Math.Sqrt(_covariances[codedIndex][codedIndex]);
+                        codedIndex++;
                         break;
                 }
             }
@@ -768,8 +768,8 @@ namespace BRASATEC.Analysis.CBC
                             numCols = 1;
                         }
                         // first we do the main cross terms, for which we can get the standard errors
-                        int bb = i1; // remember the start of the work: i1 is for the aco index (no category cols)
-                        int bbb = j1; // j1 is for the tsum index (includes category col)
+                        int bb = codedIndex; // remember the start of the work: codedIndex is for the aco index (no category cols)
+                        int bbb = expandedIndex; // expandedIndex is for the tsum index (includes category col)
                         for (int row = 0; row < numRows; row++)
                         {
                             for (int jColStart = 0; jColStart < numCols; jColStart++)
@@ -788,15 +788,15 @@ namespace BRASATEC.Analysis.CBC
                                 }
                                 if (onlyCode)
                                 {
-                                    retval[j1] = Math.Sqrt(_covariances[i1][i1]);
-                                    i1++;
+                                    retval[expandedIndex] = Math.Sqrt(_covariances[codedIndex][codedIndex]);
+                                    codedIndex++;
                                 }
-                                j1++;
+                                expandedIndex++;
                             }
                         }
                         // now we repeat, but we skip the main cross-product columns
-                        i1 = bb;
-                        j1 = bbb;
+                        codedIndex = bb;
+                        expandedIndex = bbb;
                         for (int row = 0; row < numRows; row++)
                         {
                             bool a1 = false;
@@ -816,13 +816,13 @@ namespace BRASATEC.Analysis.CBC
                                     if (a1 && b1)
                                     {
                                         //both penatly codes, so use the entire block
-                                        retval[j1] = SumError(bb, bb + (numRows - 1) * (numCols - 1) - 1, 1);
+                                        retval[expandedIndex] = SumError(bb, bb + (numRows - 1) * (numCols - 1) - 1, 1);
                                     }
 
                                     else if (b1)
                                     {
                                         //this is the end of a row and the column is tail so
-                                        retval[j1] = SumError(i1 - numCols + 1, i1 - 1, 1);
+                                        retval[expandedIndex] = SumError(codedIndex - numCols + 1, codedIndex - 1, 1);
                                     }
                                     else if (a1)
                                     {
@@ -830,38 +830,38 @@ namespace BRASATEC.Analysis.CBC
                                         if (_provider.AttributeModel.GetAttributeCodingMethod(col) == AttributeCodingMethod.PenaltyCategorical)
                                         {
                                             //it's also a tail column
-                                            retval[j1] = SumError(i1 - (numRows - 1) * (numCols - 1), i1 - 1, numCols - 1);
-                                            i1++;
+                                            retval[expandedIndex] = SumError(codedIndex - (numRows - 1) * (numCols - 1), codedIndex - 1, numCols - 1);
+                                            codedIndex++;
                                         }
                                         else
                                         {
                                             //the column is not a tail column
-                                            retval[j1] = SumError(i1 - numRows + 1, i1 - 1, 1);
+                                            retval[expandedIndex] = SumError(codedIndex - numRows + 1, codedIndex - 1, 1);
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    i1++;
+                                    codedIndex++;
                                 }
-                                j1++;
+                                expandedIndex++;
                             }
                         }
-                        // This moves i1 past the coded interaction block. For two penalty
+                        // This moves codedIndex past the coded interaction block. For two penalty
                         // attributes with 3 and 4 levels, the block has 2·3 = 6 parameters.
                         if (_provider.AttributeModel.GetAttributeCodingMethod(a) == AttributeCodingMethod.PenaltyCategorical && _provider.AttributeModel.GetAttributeCodingMethod(col) == AttributeCodingMethod.PenaltyCategorical)
                         {
-                            i1 = bb + (numRows - 1) * (numCols - 1);
+                            codedIndex = bb + (numRows - 1) * (numCols - 1);
                         }
 
                         else if (_provider.AttributeModel.GetAttributeCodingMethod(a) == AttributeCodingMethod.PenaltyCategorical)
                         {
-                            i1 = bb + (numRows - 1);
+                            codedIndex = bb + (numRows - 1);
                         }
 
                         else if (_provider.AttributeModel.GetAttributeCodingMethod(col) == AttributeCodingMethod.PenaltyCategorical)
                         {
-                            i1 = bb + (numCols - 1);
+                            codedIndex = bb + (numCols - 1);
                         }
                     }
                 }
@@ -869,8 +869,8 @@ namespace BRASATEC.Analysis.CBC
             }
             if (_provider.EstimateNoneIfPresent && _provider.NoneOption != ChoiceTaskNoneOption.NotApplicable)
             {
-                retval[j1] = Math.Sqrt(_covariances[i1][i1]);
-                j1++;
+                retval[expandedIndex] = Math.Sqrt(_covariances[codedIndex][codedIndex]);
+                expandedIndex++;
             }
             return retval;
         }

@@ -428,17 +428,17 @@ namespace BRASATEC.Analysis.CBC
 				// A linear side contributes one term, a Free side one per level; a 3-level Free
 				// attribute with a linear one adds 3 interaction terms, two Free attributes with 3
 				// and 4 levels add 12.
-				int i1 = 1;
+				int iAtt1Terms = 1;
 				if (aaiEffects[iAtt1][iAtt1] == 1)
 				{
-					i1 = aiNumLevels[iAtt1];
+					iAtt1Terms = aiNumLevels[iAtt1];
 				}
-				int i2 = 1;
+				int iAtt2Terms = 1;
 				if (aaiEffects[iAtt2][iAtt2] == 1)
 				{
-					i2 = aiNumLevels[iAtt2];
+					iAtt2Terms = aiNumLevels[iAtt2];
 				}
-				iTotalInteractionTerms += i1 * i2;
+				iTotalInteractionTerms += iAtt1Terms * iAtt2Terms;
 			}
 		}//end function InitializeMembers
 

@@ -708,13 +708,13 @@ namespace BRASATEC.Analysis.Cbc.InteractionSearch
             {
                 // Columns are filled in order with att1 outer and att2 inner. The layout of
                 // GenerateAttributeTable and of ParseEffects' consumers depends on this order.
-                for (int i1 = 0, i = 0; i1 < iLevels1; i1++)
+                for (int iAtt1Level = 0, i = 0; iAtt1Level < iLevels1; iAtt1Level++)
                 {
-                    for (int i2 = 0; i2 < iLevels2; i2++, i++)
+                    for (int iAtt2Level = 0; iAtt2Level < iLevels2; iAtt2Level++, i++)
                     {
                         // The interaction value is the product of the two coded main-effect values
                         // in the same alternative's row.
-                        dblInteraction[j][i] = task.X[j][iAtt1LevelOffset + i1] * task.X[j][iAtt2LevelOffset + i2];
+                        dblInteraction[j][i] = task.X[j][iAtt1LevelOffset + iAtt1Level] * task.X[j][iAtt2LevelOffset + iAtt2Level];
                     }
                 }
             }

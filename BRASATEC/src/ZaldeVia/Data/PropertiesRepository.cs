@@ -200,19 +200,19 @@ namespace BRASATEC.ZaldeVia.Data
 
         private static Object TryConvertType(String value)
         {
-            long i64;
+            long longValue;
 
             // Whole numbers are tried first, so "10" becomes a long and not a double.
-            if (Int64.TryParse(value, out i64))
+            if (Int64.TryParse(value, out longValue))
             {
-                return i64;
+                return longValue;
             }
 
-            double d;
+            double doubleValue;
 
-            if (NumericHelpers.IsDouble(value, out d, false))
+            if (NumericHelpers.IsDouble(value, out doubleValue, false))
             {
-                return d;
+                return doubleValue;
             }
 
             return value;

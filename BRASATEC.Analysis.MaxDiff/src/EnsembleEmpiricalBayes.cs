@@ -93,11 +93,11 @@ namespace BRASATEC.Analysis.MaxDiff
 						// The respondent's class-membership probabilities weight the class
 						// solutions to form a personal anchor for the individual fit.
 						double[] aggregateutilities = MatrixMath.Multiply(info.Probabilities[i], info.Solutions);
-						var result2 = indiv.Estimate(provider.GetRespondent(i),
+						var individualFit = indiv.Estimate(provider.GetRespondent(i),
 																								 aggregateutilities, progress);
 
-                        double ll = result2.logLikelihood;
-                        double[] estimate = result2.estimate;
+                        double ll = individualFit.logLikelihood;
+                        double[] estimate = individualFit.estimate;
 
 						for (int j = 0; j < _utilCount; j++)
 							utilities[j] += estimate[j];

@@ -637,9 +637,9 @@ namespace BRASATEC.Analysis.MaxDiff
 			int MAXCONSTRAINTLOOPS = 10000;
 			double dW = 0.0001;
 
-			int i2 = 0;
+			int iPass = 0;
 
-			for (i2 = 0; i2 < MAXCONSTRAINTLOOPS; i2++)
+			for (iPass = 0; iPass < MAXCONSTRAINTLOOPS; iPass++)
 			{
 				bool bConstrained = false;
 
@@ -681,7 +681,7 @@ namespace BRASATEC.Analysis.MaxDiff
 
 			// Conflicting constraints can undo each other indefinitely; 10000 passes without
 			// settling is treated as unsatisfiable.
-			if (i2 == MAXCONSTRAINTLOOPS)
+			if (iPass == MAXCONSTRAINTLOOPS)
 				throw new Exception("The constraints could not be satisfied.  Please try fewer constraints.");
 
 		}

@@ -875,11 +875,11 @@ namespace BRASATEC.Data.MaxDiff
         {
             // Both orders of each pair are counted, and each item's diagonal cell too, so the
             // matrix stays symmetric; SubtractTwoWay must undo exactly this.
-            for (int i1 = 0; i1 < iNumberOfItemsFound; i1++)
+            for (int iRow = 0; iRow < iNumberOfItemsFound; iRow++)
             {
-                for (int i2 = 0; i2 < iNumberOfItemsFound; i2++)
+                for (int iCol = 0; iCol < iNumberOfItemsFound; iCol++)
                 {
-                    oDesignData.IndividualTwoWay[aiSelect[i1]][aiSelect[i2]]++;
+                    oDesignData.IndividualTwoWay[aiSelect[iRow]][aiSelect[iCol]]++;
                 }
             }
         }

@@ -12,9 +12,9 @@ namespace BRASATEC.Design.Cbc.TestDesign.Core
     {
         public static bool AreCompatible(this IAttributeTable baseAttributeTable, IAttributeTable comparisonAttributeTable)
         {
-            int[] temp1 = null;
-            int[] temp2 = null;
-            return AreCompatible(baseAttributeTable, comparisonAttributeTable, ref temp1, ref temp2);
+            int[] labelMismatches = null;
+            int[] valueMismatches = null;
+            return AreCompatible(baseAttributeTable, comparisonAttributeTable, ref labelMismatches, ref valueMismatches);
         }
 
         /// <summary>

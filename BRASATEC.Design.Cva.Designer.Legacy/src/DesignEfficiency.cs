@@ -510,18 +510,18 @@ internal static class DesignEfficiencyExtensions
             {
                 done = true;
 
-                foreach (var i1 in random.GenerateRandomOrder(attributeCount))
+                foreach (var attributeIndex in random.GenerateRandomOrder(attributeCount))
                 {
-                    var levelCount = attributeTable[i1].Count;
+                    var levelCount = attributeTable[attributeIndex].Count;
 
                     var levelCounts = new int[levelCount];
 
-                    for (var i2 = 0; i2 < taskCount; i2++)
+                    for (var taskIndex = 0; taskIndex < taskCount; taskIndex++)
                     {
-                        for (var i3 = 0; i3 < conceptCount; i3++)
+                        for (var conceptIndex = 0; conceptIndex < conceptCount; conceptIndex++)
                         {
                             // Level values are used as indexes, so they must lie in 0..levels-1.
-                            levelCounts[(int)tasks2[i2][i3][i1]]++;
+                            levelCounts[(int)tasks2[taskIndex][conceptIndex][attributeIndex]]++;
                         }
                     }
 
@@ -553,30 +553,30 @@ internal static class DesignEfficiencyExtensions
                     {
                         random.GenerateRandomOrder(levelCount);
 
-                        foreach (var i2 in random.GenerateRandomOrder(taskCount))
+                        foreach (var taskIndex in random.GenerateRandomOrder(taskCount))
                         {
-                            for (var i3 = 0; i3 < conceptCount; i3++)
+                            for (var conceptIndex = 0; conceptIndex < conceptCount; conceptIndex++)
                             {
-                                var level = (int)(tasks2[i2][i3][i1]);
+                                var level = (int)(tasks2[taskIndex][conceptIndex][attributeIndex]);
 
                                 if (levelCounts[level] == maximum)
                                 {
                                     var changeLevel = minList[random.NextInt32(minList.Count)];
 
-                                    tasks2[i2][i3][i1] = changeLevel;
+                                    tasks2[taskIndex][conceptIndex][attributeIndex] = changeLevel;
 
                                     var ok = true;
 
-                                    if (ok && prohibitionsChecker.IsProhibited(tasks2[i2], true))
+                                    if (ok && prohibitionsChecker.IsProhibited(tasks2[taskIndex], true))
                                     {
                                         ok = false;
                                     }
 
-                                    for (var i4 = 0; i4 < taskCount && ok; i4++)
+                                    for (var otherTaskIndex = 0; otherTaskIndex < taskCount && ok; otherTaskIndex++)
                                     {
                                         // Duplicates are judged ignoring concept order; see
                                         // IsTaskEquivalent.
-                                        if (i4 != i2 && Extensions.IsTaskEquivalent(tasks2[i4], tasks2[i2]))
+                                        if (otherTaskIndex != taskIndex && Extensions.IsTaskEquivalent(tasks2[otherTaskIndex], tasks2[taskIndex]))
                                         {
                                             ok = false;
                                         }
@@ -609,7 +609,7 @@ internal static class DesignEfficiencyExtensions
                                     }
                                     else
                                     {
-                                        tasks2[i2][i3][i1] = level;
+                                        tasks2[taskIndex][conceptIndex][attributeIndex] = level;
                                     }
                                 }
                             }

@@ -346,10 +346,10 @@ namespace BRASATEC.Extensions.Core
 			for (int i = source.Count - 1; i > 0; i--)
 			{
 				int j = _rand.Next(i + 1);
-				var tmp = source[j];
-				var tmp2 = source[i];
-				source[i] = tmp;
-				source[j] = tmp2;
+				var randomItem = source[j];
+				var currentItem = source[i];
+				source[i] = randomItem;
+				source[j] = currentItem;
 			}
 		}
 
@@ -378,8 +378,8 @@ namespace BRASATEC.Extensions.Core
 		/// Throws on index 0.
 		/// </summary>
 		public static void MoveUp<T>(this IList<T> list, int index) { list.Swap(index, index - 1); }
-		public static void Swap<T>(this IList<T> list, int index1, int index2) { var tmp = list[index2]; var tmp2 = list[index1]; list[index1] = tmp; list[index2] = tmp2; }
-		public static void Swap<T>(this ObservableCollection<T> observableCollection, int index1, int index2) { var tmp = observableCollection[index2]; var tmp2 = observableCollection[index1]; observableCollection[index1] = tmp; observableCollection[index2] = tmp2; }
+		public static void Swap<T>(this IList<T> list, int index1, int index2) { var item2 = list[index2]; var item1 = list[index1]; list[index1] = item2; list[index2] = item1; }
+		public static void Swap<T>(this ObservableCollection<T> observableCollection, int index1, int index2) { var item2 = observableCollection[index2]; var item1 = observableCollection[index1]; observableCollection[index1] = item2; observableCollection[index2] = item1; }
 
 		public static void Fill<T>(this IList<T> list, T value, int count)
 		{

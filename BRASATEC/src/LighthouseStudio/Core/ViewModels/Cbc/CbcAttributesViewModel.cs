@@ -356,21 +356,21 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 			_lighthouseProject.BroadcastMessage(new AttributesMovedEvent { ExerciseId = Exercise.ExerciseId, Attributes = attributes, Direction = MoveDirection.Up });
 			// Walks the selection top to bottom, so each selected row swaps with the row above it
 			// before the next one moves. CanExecute guarantees the first selected index is not 0,
-			// which keeps i2 at zero or above.
+			// which keeps newIndex at zero or above.
 			foreach (var attributeViewModel in GetSelectedAttributes())
 			{
-				var i1 = (attributeViewModel.Index);
-				var i2 = (attributeViewModel.Index - 1);
+				var oldIndex = (attributeViewModel.Index);
+				var newIndex = (attributeViewModel.Index - 1);
 
 				// The Index values are exchanged before the collection swap, so both view models
 				// carry their new positions once they have moved.
-				Attributes[i1].Index = i2;
-				Attributes[i2].Index = i1;
+				Attributes[oldIndex].Index = newIndex;
+				Attributes[newIndex].Index = oldIndex;
 
-				Attributes.Swap(i1, i2);
+				Attributes.Swap(oldIndex, newIndex);
 				// Re-marks the moved row as selected so the selection follows it to its new
 				// position.
-				Attributes[i2].IsSelected = true;
+				Attributes[newIndex].IsSelected = true;
 			}
 
 			this.EventAggregator.GetEvent<AttributesChangedEvent>().Publish();
@@ -398,14 +398,14 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels.Cbc
 			for (int i = GetSelectedAttributes().Count - 1; i >= 0; i--)
 			{
 				var attributeViewModel = GetSelectedAttributes()[i];
-				var i1 = (attributeViewModel.Index);
-				var i2 = (attributeViewModel.Index + 1);
+				var oldIndex = (attributeViewModel.Index);
+				var newIndex = (attributeViewModel.Index + 1);
 
-				Attributes[i1].Index = i2;
-				Attributes[i2].Index = i1;
+				Attributes[oldIndex].Index = newIndex;
+				Attributes[newIndex].Index = oldIndex;
 
-				Attributes.Swap(i1, i2);
-				Attributes[i2].IsSelected = true;
+				Attributes.Swap(oldIndex, newIndex);
+				Attributes[newIndex].IsSelected = true;
 			}
 
 			this.EventAggregator.GetEvent<AttributesChangedEvent>().Publish();

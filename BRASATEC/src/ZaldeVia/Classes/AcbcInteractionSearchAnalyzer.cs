@@ -81,8 +81,8 @@ namespace BRASATEC.ZaldeVia.Classes
 
             DateTime start = DateTime.Now;
             Cursor cursor = Cursor.Current;
-            var result = utilityRunManagerViewModel.StartInterfaceProgress(true, true);
-            var progress = result.Progress;
+            var progressInterfaceResult = utilityRunManagerViewModel.StartInterfaceProgress(true, true);
+            var progress = progressInterfaceResult.Progress;
             try
             {
                 string verificationMessage = "";
@@ -102,20 +102,20 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 // _attributeModel, _omittedlevels and _summedAttributeIdx are set inside
                 // GetRespondents, so GetRespondents must run before this line.
-                OperationResult<AcbcInteractionSearchResults> result2 = await new AcbcInteractionSearch(_respondents, _attributeModel, _omittedlevels, _summedAttributeIdx, utils, _analysisModel.InteractionSearchConfidenceInterval).SearchAsync(progress, result.CancellationToken).ConfigureAwait(continueOnCapturedContext: false);
-                if (result2.Status == OperationResultStatus.Failure)
+                OperationResult<AcbcInteractionSearchResults> searchResult = await new AcbcInteractionSearch(_respondents, _attributeModel, _omittedlevels, _summedAttributeIdx, utils, _analysisModel.InteractionSearchConfidenceInterval).SearchAsync(progress, progressInterfaceResult.CancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+                if (searchResult.Status == OperationResultStatus.Failure)
                 {
-                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, result2.Message, null);
+                    return new OperationResult<AnalyzerResult>(OperationResultStatus.Failure, searchResult.Message, null);
                 }
 
-                if (result2.Status == OperationResultStatus.Canceled)
+                if (searchResult.Status == OperationResultStatus.Canceled)
                 {
                     return new OperationResult<AnalyzerResult>(OperationResultStatus.Canceled, null, null);
                 }
 
                 ClosedXmlReportGrid reportGrid = new ClosedXmlReportGrid(CultureInfo.InvariantCulture);
                 reportGrid.BeginWriting(false, "");
-                AcbcInteractionSearchReportGenerator.GenerateReport(reportGrid, result2.Model, _analysisModel.InteractionSearchConfidenceInterval, null == utils, true);
+                AcbcInteractionSearchReportGenerator.GenerateReport(reportGrid, searchResult.Model, _analysisModel.InteractionSearchConfidenceInterval, null == utils, true);
                 AnalysisHelpers.GetSettingsSummarySheet(reportGrid, _analysisModel, LighthouseProject);
                 reportGrid.FinishedWriting();
                 using (MemoryStream memoryStream = new MemoryStream())

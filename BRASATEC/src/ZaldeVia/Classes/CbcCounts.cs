@@ -675,30 +675,30 @@ namespace BRASATEC.ZaldeVia.Classes
                         aiAttIdxs[i] = oConcept[i];
                     }
 
-                    for (int i1 = 0; i1 < m_oExercise.AttManager.Count; i1++)
+                    for (int iAtt1 = 0; iAtt1 < m_oExercise.AttManager.Count; iAtt1++)
                     {
-                        for (int i2 = 0; i2 < m_oExercise.AttManager.Count; i2++)
+                        for (int iAtt2 = 0; iAtt2 < m_oExercise.AttManager.Count; iAtt2++)
                         {
-                            if (i1 < i2)
+                            if (iAtt1 < iAtt2)
                             {
                                 // A -1 level on either attribute marks a none concept, so the pair
                                 // is left out.
-                                if (aiAttIdxs[i1] == -1 || aiAttIdxs[i2] == -1)
+                                if (aiAttIdxs[iAtt1] == -1 || aiAttIdxs[iAtt2] == -1)
                                 {
                                     // The table index still advances when a pair is skipped, so
-                                    // iCurAdditive stays aligned with the i1 < i2 ordering that
+                                    // iCurAdditive stays aligned with the iAtt1 < iAtt2 ordering that
                                     // GetRows used to build the tables.
                                     iCurAdditive += 1;
                                     continue;  // Skip none options
                                 }
 
-                                int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
+                                int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
                                 m_oColumnDatas[colDataIdx].oBest[iCurAdditive].BeginRespondent();
                                 // A level pair is flattened into one row of the pair table as
                                 // level1 * levels(att2) + level2. With 3 and 4 levels, levels (2,
                                 // 1) map to 2 * 4 + 1 = 9, and rows run from 0 to 11. GetRows and
                                 // WriteTwoWayReport use the same ordering.
-                                m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls + aiAttIdxs[i2],
+                                m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls + aiAttIdxs[iAtt2],
                                     catIdx,
                                     dVal,
                                     dWeight);
@@ -707,7 +707,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
                                 {
                                     m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].BeginRespondent();
-                                    m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls + aiAttIdxs[i2],
+                                    m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls + aiAttIdxs[iAtt2],
                                                                         catIdx,
                                                                         dValWorst,
                                                                         dWeight);
@@ -726,18 +726,18 @@ namespace BRASATEC.ZaldeVia.Classes
                         aiAttIdxs[i] = oConcept[i];
                     }
 
-                    for (int i1 = 0; i1 < m_oExercise.AttManager.Count; i1++)
+                    for (int iAtt1 = 0; iAtt1 < m_oExercise.AttManager.Count; iAtt1++)
                     {
-                        for (int i2 = 0; i2 < m_oExercise.AttManager.Count; i2++)
+                        for (int iAtt2 = 0; iAtt2 < m_oExercise.AttManager.Count; iAtt2++)
                         {
-                            // The level count of att2 is read for every i2, even when no triple
+                            // The level count of att2 is read for every iAtt2, even when no triple
                             // with it is formed.
-                            int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
-                            for (int i3 = 0; i3 < m_oExercise.AttManager.Count; i3++)
+                            int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
+                            for (int iAtt3 = 0; iAtt3 < m_oExercise.AttManager.Count; iAtt3++)
                             {
-                                if (i1 < i2 && i2 < i3)
+                                if (iAtt1 < iAtt2 && iAtt2 < iAtt3)
                                 {
-                                    if (aiAttIdxs[i1] == -1 || aiAttIdxs[i2] == -1 || aiAttIdxs[i3] == -1)
+                                    if (aiAttIdxs[iAtt1] == -1 || aiAttIdxs[iAtt2] == -1 || aiAttIdxs[iAtt3] == -1)
                                     {
                                         // The table index still advances for a skipped triple, so
                                         // later triples land in their own tables.
@@ -745,13 +745,13 @@ namespace BRASATEC.ZaldeVia.Classes
                                         continue;  // Skip none options
                                     }
 
-                                    int iAtt3NumLvls = m_oAttMgr[i3].LevelCount;
+                                    int iAtt3NumLvls = m_oAttMgr[iAtt3].LevelCount;
                                     m_oColumnDatas[colDataIdx].oBest[iCurAdditive].BeginRespondent();
                                     // A level triple is flattened as l1 * L2 * L3 + l2 * L3 + l3.
                                     // With 2, 3 and 4 levels, (1, 2, 3) maps to 1 * 12 + 2 * 4 + 3
                                     // = 23 of 0 to 23. WriteThreeWayReport reads back with the
                                     // same formula.
-                                    m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[i2] * iAtt3NumLvls + aiAttIdxs[i3],
+                                    m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[iAtt2] * iAtt3NumLvls + aiAttIdxs[iAtt3],
                                                                         catIdx,
                                                                         dVal,
                                                                         dWeight);
@@ -760,7 +760,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
                                     {
                                         m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].BeginRespondent();
-                                        m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[i2] * iAtt3NumLvls + aiAttIdxs[i3],
+                                        m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[iAtt2] * iAtt3NumLvls + aiAttIdxs[iAtt3],
                                                                             catIdx,
                                                                             dValWorst,
                                                                             dWeight);
@@ -855,13 +855,13 @@ namespace BRASATEC.ZaldeVia.Classes
                         aiAttIdxs[i] = alVersion[iOffsetIdx++];
                     }
 
-                    for (int i1 = 0; i1 < iNumAtts; i1++)
+                    for (int iAtt1 = 0; iAtt1 < iNumAtts; iAtt1++)
                     {
-                        for (int i2 = 0; i2 < iNumAtts; i2++)
+                        for (int iAtt2 = 0; iAtt2 < iNumAtts; iAtt2++)
                         {
-                            if (i1 < i2)
+                            if (iAtt1 < iAtt2)
                             {
-                                if (aiAttIdxs[i1] == -1 || aiAttIdxs[i2] == -1)
+                                if (aiAttIdxs[iAtt1] == -1 || aiAttIdxs[iAtt2] == -1)
                                 {
                                     // The table index advances even on a skipped pair so it keeps
                                     // matching the table order from GetRows.
@@ -869,9 +869,9 @@ namespace BRASATEC.ZaldeVia.Classes
                                     continue;  // Skip none options
                                 }
 
-                                int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
+                                int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
                                 m_oColumnDatas[colDataIdx].oBest[iCurAdditive].BeginRespondent();
-                                m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls + aiAttIdxs[i2],
+                                m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls + aiAttIdxs[iAtt2],
                                     catIdx,
                                     dVal,
                                     dWeight);
@@ -880,7 +880,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
                                 {
                                     m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].BeginRespondent();
-                                    m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls + aiAttIdxs[i2],
+                                    m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls + aiAttIdxs[iAtt2],
                                                                         catIdx,
                                                                         dValWorst,
                                                                         dWeight);
@@ -899,16 +899,16 @@ namespace BRASATEC.ZaldeVia.Classes
                         aiAttIdxs[i] = alVersion[iOffsetIdx++];
                     }
 
-                    for (int i1 = 0; i1 < iNumAtts; i1++)
+                    for (int iAtt1 = 0; iAtt1 < iNumAtts; iAtt1++)
                     {
-                        for (int i2 = 0; i2 < iNumAtts; i2++)
+                        for (int iAtt2 = 0; iAtt2 < iNumAtts; iAtt2++)
                         {
-                            int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
-                            for (int i3 = 0; i3 < iNumAtts; i3++)
+                            int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
+                            for (int iAtt3 = 0; iAtt3 < iNumAtts; iAtt3++)
                             {
-                                if (i1 < i2 && i2 < i3)
+                                if (iAtt1 < iAtt2 && iAtt2 < iAtt3)
                                 {
-                                    if (aiAttIdxs[i1] == -1 || aiAttIdxs[i2] == -1 || aiAttIdxs[i3] == -1)
+                                    if (aiAttIdxs[iAtt1] == -1 || aiAttIdxs[iAtt2] == -1 || aiAttIdxs[iAtt3] == -1)
                                     {
                                         // The table index advances on a skipped triple to stay
                                         // aligned with the per-triple tables.
@@ -916,9 +916,9 @@ namespace BRASATEC.ZaldeVia.Classes
                                         continue;  // Skip none options
                                     }
 
-                                    int iAtt3NumLvls = m_oAttMgr[i3].LevelCount;
+                                    int iAtt3NumLvls = m_oAttMgr[iAtt3].LevelCount;
                                     m_oColumnDatas[colDataIdx].oBest[iCurAdditive].BeginRespondent();
-                                    m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[i2] * iAtt3NumLvls + aiAttIdxs[i3],
+                                    m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[iAtt2] * iAtt3NumLvls + aiAttIdxs[iAtt3],
                                                                         catIdx,
                                                                         dVal,
                                                                         dWeight);
@@ -927,7 +927,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
                                     {
                                         m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].BeginRespondent();
-                                        m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[i2] * iAtt3NumLvls + aiAttIdxs[i3],
+                                        m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[iAtt2] * iAtt3NumLvls + aiAttIdxs[iAtt3],
                                                                            catIdx,
                                                                            dValWorst,
                                                                            dWeight);
@@ -1002,14 +1002,14 @@ namespace BRASATEC.ZaldeVia.Classes
                     break;
 
                 case ReportType.TWO_WAY:
-                    for (int i1 = 0; i1 < m_oAttMgr.Count; i1++)
+                    for (int iAtt1 = 0; iAtt1 < m_oAttMgr.Count; iAtt1++)
                     {
-                        int iAtt1NumLvls = m_oAttMgr[i1].LevelCount;
-                        for (int i2 = 0; i2 < m_oAttMgr.Count; i2++)
+                        int iAtt1NumLvls = m_oAttMgr[iAtt1].LevelCount;
+                        for (int iAtt2 = 0; iAtt2 < m_oAttMgr.Count; iAtt2++)
                         {
-                            if (i1 < i2)
+                            if (iAtt1 < iAtt2)
                             {
-                                int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
+                                int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
                                 curTable = new CbcCountsMathTable
                                 {
                                     AttLevels = iAtt2NumLvls * iAtt1NumLvls,
@@ -1025,17 +1025,17 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     break;
                 case ReportType.THREE_WAY:
-                    for (int i1 = 0; i1 < m_oAttMgr.Count; i1++)
+                    for (int iAtt1 = 0; iAtt1 < m_oAttMgr.Count; iAtt1++)
                     {
-                        int iAtt1NumLvls = m_oAttMgr[i1].LevelCount;
-                        for (int i2 = 0; i2 < m_oAttMgr.Count; i2++)
+                        int iAtt1NumLvls = m_oAttMgr[iAtt1].LevelCount;
+                        for (int iAtt2 = 0; iAtt2 < m_oAttMgr.Count; iAtt2++)
                         {
-                            int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
-                            for (int i3 = 0; i3 < m_oAttMgr.Count; i3++)
+                            int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
+                            for (int iAtt3 = 0; iAtt3 < m_oAttMgr.Count; iAtt3++)
                             {
-                                if (i1 < i2 && i2 < i3)
+                                if (iAtt1 < iAtt2 && iAtt2 < iAtt3)
                                 {
-                                    int iAtt3NumLvls = m_oAttMgr[i3].LevelCount;
+                                    int iAtt3NumLvls = m_oAttMgr[iAtt3].LevelCount;
                                     curTable = new CbcCountsMathTable
                                     {
                                         AttLevels = iAtt3NumLvls

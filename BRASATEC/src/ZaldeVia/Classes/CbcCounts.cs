@@ -1114,12 +1114,12 @@ namespace BRASATEC.ZaldeVia.Classes
             };
             // The Total column is always first and has an empty name. The tally loop relies on
             // this to match every respondent.
-            SegmentVariable temp = new SegmentVariable
+            SegmentVariable totalSegVar = new SegmentVariable
             {
                 Name = ""
             };
-            temp.Categories.AddRange(total);
-            columnSegVars.Add(temp);
+            totalSegVar.Categories.AddRange(total);
+            columnSegVars.Add(totalSegVar);
 
 
             List<string> segsToShow = m_oExerciseAna.CountsReportSettings.Banners;
@@ -1131,7 +1131,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (columnSegVars.Count - 1 != segsToShow.Count) //The count includes total but the list does not so just compare
             {
-                List<string> segVarNames = columnSegVars.Select(str => str.Name).ToList();
+                List<string> segVarNames = columnSegVars.Select(v => v.Name).ToList();
                 List<string> segVarsToAdd = segsToShow.Except(segVarNames).ToList();
 
                 Dictionary<string, DataInfo> dataInfo = respondentData.GetDataInfo(null, null);
@@ -1144,7 +1144,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     if (oInfo != null)
                     {
                         var labelsForSegVar = oInfo.Owner.GetValueLabels(segName);
-                        SegmentVariable temp2 = new SegmentVariable
+                        SegmentVariable bannerSegVar = new SegmentVariable
                         {
                             Name = segName,
                             DataType = typeof(Int64)
@@ -1155,21 +1155,21 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 // Each label gets a filter named "temp_<banner>_<label>" that
                                 // MatchesCategory looks up by that exact name.
-                                m_oFilterManager.Filters.Add(new Filter("temp_" + temp2.Name + "_" + label.Label,
+                                m_oFilterManager.Filters.Add(new Filter("temp_" + bannerSegVar.Name + "_" + label.Label,
                                     segName + " = " + label.Value,
                                     ""));
-                                temp2.Categories.Add(new KeyValuePair<string, ValueType>(
+                                bannerSegVar.Categories.Add(new KeyValuePair<string, ValueType>(
                                     label.Label,
                                     Convert.ToInt64(label.Value)));
                             }
                             catch (Exception)
                             {
-                                temp2.Categories.Add(new KeyValuePair<string, ValueType>(
+                                bannerSegVar.Categories.Add(new KeyValuePair<string, ValueType>(
                                     label.Label,
                                     ((bool)label.Value) ? 1 : 0));
                             }
                         }
-                        columnSegVars.Add(temp2);
+                        columnSegVars.Add(bannerSegVar);
                     }
                 }
             }
@@ -1928,7 +1928,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 return fpIdx;
             AddRowsBW(m_oExerciseAna.Filters.Count);
             m_fpResults.SetText(fpIdx, 1, "Filters");
-            int temp = fpIdx;
+            int filtersStartIdx = fpIdx;
             foreach (string filter in m_oExerciseAna.Filters)
             {
                 m_fpResults.SetText(fpIdx++, 2, filter);
@@ -1936,7 +1936,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK && m_fpResults.SheetCount > 1)
             {
                 m_fpResults.Sheet = 1;
-                fpIdx = temp;
+                fpIdx = filtersStartIdx;
                 m_fpResults.SetText(fpIdx, 1, "Filters");
                 foreach (string filter in m_oExerciseAna.Filters)
                 {

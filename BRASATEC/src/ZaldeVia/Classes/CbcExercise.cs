@@ -510,7 +510,7 @@ namespace BRASATEC.ZaldeVia.Classes
 						}
 					}
 
-					for (int i1 = 0; i1 < questionList.Count; i1++)
+					for (int questionIdx = 0; questionIdx < questionList.Count; questionIdx++)
 					{
 
 						// At index 0 nothing comes before, so no leading page break is needed.
@@ -532,7 +532,7 @@ namespace BRASATEC.ZaldeVia.Classes
 								insertIdx++;
 							}
 						}
-						((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(insertIdx, questionList[i1]);
+						((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(insertIdx, questionList[questionIdx]);
 
 						insertIdx++;
 					}
@@ -1793,10 +1793,10 @@ namespace BRASATEC.ZaldeVia.Classes
 				if (this.CBCTaskTemplate.ShowConceptLabelsChecked && this.CBCTaskTemplate.ConceptLabels.Count > 0)
 				{
 					oFile.Label1("Concept Labels");
-					foreach (string str in CBCTaskTemplate.ConceptLabels)
+					foreach (string conceptLabel in CBCTaskTemplate.ConceptLabels)
 					{
 						oFile.WriteTab();
-						oFile.WriteLine(str);
+						oFile.WriteLine(conceptLabel);
 					}
 				}
 

@@ -366,7 +366,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			IQstItem GetQstObjectTopLabels()
 			{
 				var oTopLabels = new QstItemList();
-				for (int lLev = 0, loopTo = NumTopPositionRelationships(); lLev < loopTo; lLev++)
+				for (int lLev = 0, topLabelCount = NumTopPositionRelationships(); lLev < topLabelCount; lLev++)
 				{
 					oTopLabels.Add(new QstString(ScriptMethods.EmbeddedScriptToEmbeddedPerl(TopPositionRelationshipAttributeLabel(lLev), scriptManager.AuthoringSymbolTable, scriptManager.AuthoringConfiguration)));
 				}
@@ -403,7 +403,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			IQstItem GetQstObjectBottomLabels()
 			{
 				var oBottomLabels = new QstItemList();
-				for (int lLev = 0, loopTo1 = NumBottomPositionRelationships(); lLev < loopTo1; lLev++)
+				for (int lLev = 0, bottomLabelCount = NumBottomPositionRelationships(); lLev < bottomLabelCount; lLev++)
 				{
 					oBottomLabels.Add(new QstString(ScriptMethods.EmbeddedScriptToEmbeddedPerl(BottomPositionRelationshipAttributeLabel(lLev), scriptManager.AuthoringSymbolTable, scriptManager.AuthoringConfiguration)));
 				}

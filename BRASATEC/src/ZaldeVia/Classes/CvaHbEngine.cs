@@ -567,12 +567,12 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 _attributeModel.Add(new Attribute(newAttribute.GetInternalLabelOrDisplayText(), aMethod, false));
                 var levels = new double[newAttribute.Count];
-                for (int i2 = 0; i2 < newAttribute.Count; i2++)
+                for (int levelIdx = 0; levelIdx < newAttribute.Count; levelIdx++)
                 {
                     // The levels array is filled with 1, 2, 3 and so on but is not used
                     // afterwards.
-                    levels[i2] = i2 + 1;
-                    _attributeModel[i].Add(new AttributeLevel(newAttribute[i2].GetInternalLabelOrDisplayText(), i2));
+                    levels[levelIdx] = levelIdx + 1;
+                    _attributeModel[i].Add(new AttributeLevel(newAttribute[levelIdx].GetInternalLabelOrDisplayText(), levelIdx));
                 }
 
                 _attributeModel.AttributeCodingMethods[i] = AttributeCodingMethod.PartWorth;

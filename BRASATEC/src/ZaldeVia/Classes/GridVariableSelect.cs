@@ -1004,15 +1004,15 @@ namespace BRASATEC.ZaldeVia.Classes
 
                             // OtherSpecifyIndexes are zero-based. The symbol name adds one, so
                             // index 4 gives a name ending in "_5_other".
-                            foreach (var i1 in oComboPList.OtherSpecifyIndexes)
+                            foreach (var iOtherIdx in oComboPList.OtherSpecifyIndexes)
                             {
                                 upSym = new UploadSymbol
                                 {
                                     SymbolUse = enumType,
-                                    Name = $"{strSvrVarName}_{i1 + 1}_other{strLoopSuffix}",
+                                    Name = $"{strSvrVarName}_{iOtherIdx + 1}_other{strLoopSuffix}",
                                     UploadType = "text",
                                     IsGeneratable = true,
-                                    Verifier = new OtherSpecifyVerifier(strOtherTitle, oComboPList[i1]),
+                                    Verifier = new OtherSpecifyVerifier(strOtherTitle, oComboPList[iOtherIdx]),
                                     Owner = oOwner
                                 };
 
@@ -1020,12 +1020,12 @@ namespace BRASATEC.ZaldeVia.Classes
 
                                 // This argument array has a different order from the cell symbol's
                                 // array; the casts below must follow it.
-                                upSym.ToExportSymbolArgs = new object[] { upSym.Name, oComboPList, i1, strLoopSuffix, strSvrVarName, oOwner, oVarsPList, oSubVarsPList, iVariableIdx, i };
+                                upSym.ToExportSymbolArgs = new object[] { upSym.Name, oComboPList, iOtherIdx, strLoopSuffix, strSvrVarName, oOwner, oVarsPList, oSubVarsPList, iVariableIdx, i };
                                 upSym.ToExportSymbols = (oJob, oRecodeMap, oValues) =>
                                 {
                                     string strSymbolName = (string)oValues[0];
                                     PredefinedList oComboPList1 = (PredefinedList)oValues[1];
-                                    int i2 = (int)oValues[2];
+                                    int iOtherItemIdx = (int)oValues[2];
                                     string suffix = (string)oValues[3];
                                     string strSvrVarName1 = (string)oValues[4];
                                     var oGridOwner = (GridQuestion)oValues[5];
@@ -1036,16 +1036,16 @@ namespace BRASATEC.ZaldeVia.Classes
 
                                     var oSymbol = new ExportSymbol();
 
-                                    ListItem oListItem = oComboPList1[i2];
+                                    ListItem oListItem = oComboPList1[iOtherItemIdx];
 
-                                    int iCol = i2 + 1;
+                                    int iCol = iOtherItemIdx + 1;
 
                                     if (oRecodeMap != null)
                                     {
                                         suffix = oRecodeMap.RecodeLoopSuffix(lighthouseProject, oGridOwner.Name, suffix);
                                         // Under recoding, the item number in the exported name
                                         // becomes the recoded value of that item.
-                                        iCol = oRecodeMap.GetRecodeValue(oComboPList1, oGridOwner.Name, i2).RecodeValue;
+                                        iCol = oRecodeMap.GetRecodeValue(oComboPList1, oGridOwner.Name, iOtherItemIdx).RecodeValue;
                                     }
 
                                     oSymbol.Name = $"{strSvrVarName1}_{iCol}_other{suffix}";
@@ -1058,7 +1058,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                         oGridOwner.GetVariableLabel(oJob,
                                             $"{oListWithRows[iIdx].GetInternalLabelOrDisplayText()}" +
                                             $" {oSubVarsList[iSubVarIdx].GetInternalLabelOrDisplayText()}" +
-                                            $" {oComboPList1[i2].GetInternalLabelOrDisplayText()}" + " ");
+                                            $" {oComboPList1[iOtherItemIdx].GetInternalLabelOrDisplayText()}" + " ");
                                     oSymbol.DataTags.Add(strSymbolName);
 
 

@@ -287,14 +287,14 @@ namespace BRASATEC.ZaldeVia.Classes
 					}
 					m_oFpSpreadWrapper.Sheet = 0;
 
-					using (MemoryStream str = new MemoryStream())
+					using (MemoryStream reportStream = new MemoryStream())
 					{
 						// The workbook is saved as OOXML in memory, and the bytes are kept with
 						// the run under the key "report" rather than written to disk.
-						m_oFpSpreadWrapper.Spread.SaveExcel(str, FarPoint.Excel.ExcelSaveFlags.SaveAsViewed | FarPoint.Excel.ExcelSaveFlags.UseOOXMLFormat | FarPoint.Excel.ExcelSaveFlags.DocumentCaching);
+						m_oFpSpreadWrapper.Spread.SaveExcel(reportStream, FarPoint.Excel.ExcelSaveFlags.SaveAsViewed | FarPoint.Excel.ExcelSaveFlags.UseOOXMLFormat | FarPoint.Excel.ExcelSaveFlags.DocumentCaching);
 						RespondentsDataTable.ActiveRespondentsDataTable.UpdateOutputFiles(strRunName, new List<KeyValuePair<string, byte[]>>()
 						{
-							new KeyValuePair<string, byte[]>("report", str.ToArray())
+							new KeyValuePair<string, byte[]>("report", reportStream.ToArray())
 						});
 					}
 
@@ -640,12 +640,12 @@ namespace BRASATEC.ZaldeVia.Classes
 			{
 				int[][] constraints = m_oExerciseAna.ScoresSettings.Constraints.To2DArray();
 				List<Constraint> legacy = new List<Constraint>();
-				for (var i1 = 0; i1 < constraints.Length; i1++)
+				for (var constraintIdx = 0; constraintIdx < constraints.Length; constraintIdx++)
 				{
 					// Each stored constraint row is read as a pair, with column 0 as ItemA and
 					// column 1 as ItemB. The pairs are then coded against the item count and
 					// anchor method.
-					Constraint constraint = new Constraint { ItemA = constraints[i1][0], ItemB = constraints[i1][1] };
+					Constraint constraint = new Constraint { ItemA = constraints[constraintIdx][0], ItemB = constraints[constraintIdx][1] };
 					legacy.Add(constraint);
 				}
 				return ConstraintCoder.Code(legacy, m_iNumItems, GetAnchorMethod());

@@ -273,10 +273,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     // The same variable is reused for the index file and the data files. Closing
                     // whichever one is current covers both, though a file that was already closed
                     // is closed again.
-                    var withBlock = utfFile;
-                    if (withBlock != null)
+                    var currentFile = utfFile;
+                    if (currentFile != null)
                     {
-                        withBlock.Close();
+                        currentFile.Close();
                     }
                 }
                 throw new Exception(strErrMsg);

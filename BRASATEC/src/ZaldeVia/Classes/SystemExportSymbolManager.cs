@@ -89,23 +89,23 @@ namespace BRASATEC.ZaldeVia.Classes
                 var oQuestionManager = _lighthouseProject.QuestionManager;
                 // This is the number of digits in the highest page number. For 135 pages it is 3.
                 var iPageNumWidth = oQuestionManager.GetPageCount().ToString().Length;
-                for (var i1 = 0; i1 < oQuestionManager.RandomBlocks.Count; i1++)
+                for (var iBlockSet = 0; iBlockSet < oQuestionManager.RandomBlocks.Count; iBlockSet++)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
-                    LoadLoopedUploadSymbol(oQuestionManager.GetLoopsGivenRandomBlockSet(i1), strLoopSuffix =>
+                    LoadLoopedUploadSymbol(oQuestionManager.GetLoopsGivenRandomBlockSet(iBlockSet), strLoopSuffix =>
                     {
                         // Names look like sys_block_set_2 for the second set, or
-                        // sys_block_set_2.1.3 inside loops. The set number is based on 1, while i1
+                        // sys_block_set_2.1.3 inside loops. The set number is based on 1, while iBlockSet
                         // is based on 0.
-                        progress?.Report(new ProgressUpdate(0, $"Loading upload symbol {SysRandBlocks}{(i1 + 1)}{strLoopSuffix}"));
+                        progress?.Report(new ProgressUpdate(0, $"Loading upload symbol {SysRandBlocks}{(iBlockSet + 1)}{strLoopSuffix}"));
                         symbolTable.Add(new UploadSymbol()
                         {
                             SymbolUse = enumType,
-                            Name = $"{SysRandBlocks}{(i1 + 1)}{strLoopSuffix}",
+                            Name = $"{SysRandBlocks}{(iBlockSet + 1)}{strLoopSuffix}",
                             UploadType = "text",
                             Owner = this,
-                            Verifier = new EmptyVerifier() { FieldType = $"{SysRandBlocks}{(i1 + 1)}{strLoopSuffix}" },
-                            ToExportSymbolArgs = new object[] { $"{SysRandBlocks}{(i1 + 1)}{strLoopSuffix}", oQuestionManager.RandomBlocks[i1].Blocks.Count },
+                            Verifier = new EmptyVerifier() { FieldType = $"{SysRandBlocks}{(iBlockSet + 1)}{strLoopSuffix}" },
+                            ToExportSymbolArgs = new object[] { $"{SysRandBlocks}{(iBlockSet + 1)}{strLoopSuffix}", oQuestionManager.RandomBlocks[iBlockSet].Blocks.Count },
                             ToExportSymbols = (oJob, oRecodeMap, oValues) =>
                             {
                                 var oExportSymbol = new ExportSymbol
@@ -157,22 +157,22 @@ namespace BRASATEC.ZaldeVia.Classes
                         }
                     }
                 }
-                for (var i1 = 0; i1 < oPages.Count; i1++)
+                for (var iPageGroup = 0; iPageGroup < oPages.Count; iPageGroup++)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
-                    LoadLoopedUploadSymbol(oQuestionManager.GetLoopsGivenRandomPagesGroup(i1), (strLoopSuffix) =>
+                    LoadLoopedUploadSymbol(oQuestionManager.GetLoopsGivenRandomPagesGroup(iPageGroup), (strLoopSuffix) =>
                     {
                         // The group is named after the first page number in it, taken after any
                         // shift made above.
-                        progress?.Report(new ProgressUpdate(0, $"Loading upload symbol {SysRandPage}{oPages[i1][0]}{strLoopSuffix}"));
+                        progress?.Report(new ProgressUpdate(0, $"Loading upload symbol {SysRandPage}{oPages[iPageGroup][0]}{strLoopSuffix}"));
                         symbolTable.Add(new UploadSymbol()
                         {
                             SymbolUse = enumType,
-                            Name = $"{SysRandPage}{oPages[i1][0]}{strLoopSuffix}",
+                            Name = $"{SysRandPage}{oPages[iPageGroup][0]}{strLoopSuffix}",
                             UploadType = "text",
                             Owner = this,
-                            Verifier = new EmptyVerifier { FieldType = $"{SysRandPage}{oPages[i1][0]}{strLoopSuffix}" },
-                            ToExportSymbolArgs = new object[] { $"{SysRandPage}{oPages[i1][0]}{strLoopSuffix}", oPages },
+                            Verifier = new EmptyVerifier { FieldType = $"{SysRandPage}{oPages[iPageGroup][0]}{strLoopSuffix}" },
+                            ToExportSymbolArgs = new object[] { $"{SysRandPage}{oPages[iPageGroup][0]}{strLoopSuffix}", oPages },
                             ToExportSymbols = (oJob, oRecodeMap, oValues) =>
                             {
                                 var oExportSymbol = new ExportSymbol
@@ -198,23 +198,23 @@ namespace BRASATEC.ZaldeVia.Classes
             if (_lighthouseProject.QuestionManager.RandomQuestions.Count > 0)
             {
                 var oQuestionManager = _lighthouseProject.QuestionManager;
-                for (var i1 = 0; i1 < oQuestionManager.RandomQuestions.Count; i1++)
+                for (var iQuestionGroup = 0; iQuestionGroup < oQuestionManager.RandomQuestions.Count; iQuestionGroup++)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
-                    LoadLoopedUploadSymbol(oQuestionManager.GetLoopsGivenRandomQuestionsGroup(i1), strLoopSuffix =>
+                    LoadLoopedUploadSymbol(oQuestionManager.GetLoopsGivenRandomQuestionsGroup(iQuestionGroup), strLoopSuffix =>
                     {
                         // The group is named by the Question1 value of its first question.
-                        // RandomQuestions[i1] is read while the callback runs synchronously, so i1
+                        // RandomQuestions[iQuestionGroup] is read while the callback runs synchronously, so iQuestionGroup
                         // still points at this group.
-                        progress?.Report(new ProgressUpdate(0, $"Loading upload symbol {SysRandQuestion}{oQuestionManager.RandomQuestions[i1].Question1}{strLoopSuffix}"));
+                        progress?.Report(new ProgressUpdate(0, $"Loading upload symbol {SysRandQuestion}{oQuestionManager.RandomQuestions[iQuestionGroup].Question1}{strLoopSuffix}"));
                         symbolTable.Add(new UploadSymbol()
                         {
                             SymbolUse = enumType,
-                            Name = $"{SysRandQuestion}{oQuestionManager.RandomQuestions[i1].Question1}{strLoopSuffix}",
+                            Name = $"{SysRandQuestion}{oQuestionManager.RandomQuestions[iQuestionGroup].Question1}{strLoopSuffix}",
                             UploadType = "text",
                             Owner = this,
-                            Verifier = new EmptyVerifier() { FieldType = $"{SysRandQuestion}{oQuestionManager.RandomQuestions[i1].Question1}{strLoopSuffix}" },
-                            ToExportSymbolArgs = new object[] { $"{SysRandQuestion}{oQuestionManager.RandomQuestions[i1].Question1}{strLoopSuffix}" },
+                            Verifier = new EmptyVerifier() { FieldType = $"{SysRandQuestion}{oQuestionManager.RandomQuestions[iQuestionGroup].Question1}{strLoopSuffix}" },
+                            ToExportSymbolArgs = new object[] { $"{SysRandQuestion}{oQuestionManager.RandomQuestions[iQuestionGroup].Question1}{strLoopSuffix}" },
                             ToExportSymbols = (oJob, oRecodeMap, oValues) =>
                             {
                                 var oExportSymbol = new ExportSymbol
@@ -323,7 +323,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     var strLoopSuffix = "." +
                                         string.Join(".", aiLoopTrace);
                     // The callback runs right away inside this loop, not later. That is why the
-                    // callers' lambdas can read their loop counter i1 directly here.
+                    // callers' lambdas can read their loop counter directly here.
                     oCreateUploadSymbols(strLoopSuffix);
                 }
             }

@@ -200,9 +200,9 @@ namespace BRASATEC.ZaldeVia.Forms
 			HelpContextId = @"HID_International_Surveys";
 			m_dictLanguages = new System.Collections.Generic.Dictionary<string, string>();
 			string[,] languages = TranslationHelpers.GetLanguages();
-			var loopTo = languages.GetUpperBound(0);
-			bool defaultSource_Renamed = true;
-			for (int i = 0; i <= loopTo; i++)
+			var lastLanguageIdx = languages.GetUpperBound(0);
+			bool useDefaultSource = true;
+			for (int i = 0; i <= lastLanguageIdx; i++)
 			{
 				lstSource.Items.Add(languages[i, 0]);
 				m_dictLanguages.Add(languages[i, 0], languages[i, 1]);
@@ -211,17 +211,17 @@ namespace BRASATEC.ZaldeVia.Forms
 				if (SourceLanguage != null && SourceLanguage.Equals(languages[i, 1])) 
 				{ 
 					lstSource.SelectedIndex = i;
-					defaultSource_Renamed = false;
+					useDefaultSource = false;
 				}
 			}
-			if ( defaultSource_Renamed == true)  
+			if ( useDefaultSource == true)  
 			{ 
 				// Index 9 is used when the stored language code is null or not in the list, so the
 				// language table must have at least ten rows.
 				lstSource.SelectedIndex = 9;
 			}
-			bool defaultTarget_Renamed = true;
-			for ( int i = 0; i <= loopTo; i++ )
+			bool useDefaultTarget = true;
+			for ( int i = 0; i <= lastLanguageIdx; i++ )
 			{
 				// The target list copies the source list item by item, so the same index refers to
 				// the same language row in both lists.
@@ -229,10 +229,10 @@ namespace BRASATEC.ZaldeVia.Forms
 				if (TargetLanguage != null && TargetLanguage.Equals(languages[i, 1]))
 				{
 					lstTarget.SelectedIndex = i;
-					defaultTarget_Renamed = false;
+					useDefaultTarget = false;
 				}
 			}
-			if (defaultTarget_Renamed == true)  
+			if (useDefaultTarget == true)  
 			{ 
 				lstTarget.SelectedIndex = 9;
 			}

@@ -1495,7 +1495,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			this.lstQuestions.SelectedIndices.CopyTo(iIndices, 0);
 
 			// Moves go from the top selection downward for the same reason.
-			for (int iOffset = 0, loopTo = iIndices.Length - 1; iOffset <= loopTo; iOffset++)
+			for (int iOffset = 0; iOffset < iIndices.Length; iOffset++)
 			{
 				var iIndex = iIndices[iOffset];
 				this.Study.QuestionManager.MoveQuestionUp(iIndex);
@@ -2354,7 +2354,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				// If the loop finds nothing, iReturnValue stays on the selected break, and the
 				// check below turns it into -1.
-				for (int i = iReturnValue + 1, loopTo = this.Study.QuestionManager.Count - 1; i <= loopTo; i++)
+				for (int i = iReturnValue + 1, lastQuestionIdx = this.Study.QuestionManager.Count - 1; i <= lastQuestionIdx; i++)
 				{
 					if (this.Study.QuestionManager[i].QuestionType != Modules.EQuestionType.Enum.PAGE_BREAK)
 					{

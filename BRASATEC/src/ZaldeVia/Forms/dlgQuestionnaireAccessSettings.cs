@@ -704,7 +704,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				return;
 			}
-			for (int lRow = e.RowIndex, loopTo = e.RowIndex + e.RowCount - 1; lRow <= loopTo; lRow++)
+			for (int lRow = e.RowIndex, lLastRow = e.RowIndex + e.RowCount - 1; lRow <= lLastRow; lRow++)
 			{
 				fpPwd[1, lRow].Value = EDataType.Enum.TEXT.ToDescription();
 				// Masked and case sensitive start false so every row has a value in the check box
@@ -723,7 +723,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				return;
 			}
-			for (int lRow = e.RowIndex, loopTo = e.RowIndex + e.RowCount - 1; lRow <= loopTo; lRow++)
+			for (int lRow = e.RowIndex, lLastRow = e.RowIndex + e.RowCount - 1; lRow <= lLastRow; lRow++)
 			{
 				fpMerged[1, lRow].Value = EDataType.Enum.TEXT.ToDescription();
 			}
@@ -736,7 +736,7 @@ namespace BRASATEC.ZaldeVia.Forms
 			{
 				return;
 			}
-			for (int lRow = e.RowIndex, loopTo = e.RowIndex + e.RowCount - 1; lRow <= loopTo; lRow++)
+			for (int lRow = e.RowIndex, lLastRow = e.RowIndex + e.RowCount - 1; lRow <= lLastRow; lRow++)
 			{
 				fpPassIn[1, lRow].Value = EDataType.Enum.TEXT.ToDescription();
 			}
@@ -1509,11 +1509,11 @@ namespace BRASATEC.ZaldeVia.Forms
 			// oRenamed holds flat pairs, old name then new name, hence the step of 2. Example:
 			// renaming Q1 to ID and City to Town gives [Q1, ID, City, Town] and two RenameColumn
 			// calls.
-			for (int lIndex = 0, loopTo = oRenamed.Count - 1; lIndex <= loopTo; lIndex += 2)
+			for (int lIndex = 0; lIndex < oRenamed.Count; lIndex += 2)
 			{
 				oPasswordFile.RenameColumn(oRenamed[lIndex], oRenamed[lIndex + 1]);
 			}
-			for (int lIndex = 0, loopTo1 = oAdded.Count - 1; lIndex <= loopTo1; lIndex++)
+			for (int lIndex = 0; lIndex < oAdded.Count; lIndex++)
 			{
 				oPasswordFile.AddColumn(oAdded[lIndex]);
 			}

@@ -355,10 +355,10 @@ namespace BRASATEC.ZaldeVia.Modules
                         if ((source.Length != destination.Length) || (source.LastWriteTime != destination.LastWriteTime))
                         {
                             var askIfFileShouldBeEditedMessage = $"There is an existing file with the same name ('{addedFileTitle}') in the study's graphics folder.\n\nWould you like to replace the existing file with the new file?";
-                            var result2 = dialogService.Present(askIfFileShouldBeEditedMessage, "Replace Existing File?", UserInteractionOption.YesNoCancel, UserInteractionIcon.Question);
+                            var replaceAnswer = dialogService.Present(askIfFileShouldBeEditedMessage, "Replace Existing File?", UserInteractionOption.YesNoCancel, UserInteractionIcon.Question);
 
                             // if the user cancels, return false
-                            if (result2 == UserInteractionResult.Cancel)
+                            if (replaceAnswer == UserInteractionResult.Cancel)
                             {
                                 return false;
                             }
@@ -366,7 +366,7 @@ namespace BRASATEC.ZaldeVia.Modules
                             // Answering No keeps the old file but still returns true with the file
                             // name, so the caller uses the existing graphic. Only Cancel returns
                             // false.
-                            if (result2 == UserInteractionResult.Yes)
+                            if (replaceAnswer == UserInteractionResult.Yes)
                             {
                                 // copy the new document into the study and overwrite the old document.
                                 File.Copy(src, dest, true);
@@ -542,8 +542,8 @@ namespace BRASATEC.ZaldeVia.Modules
             NameSomethingWindow w = new NameSomethingWindow { DataContext = vm };
 
             var questionToRename = question;
-            bool? result1 = dialogService.Show(w, true);
-            if (result1 != null && result1.Value)
+            bool? dialogResult = dialogService.Show(w, true);
+            if (dialogResult != null && dialogResult.Value)
             {
                 // handle special case for CBC questions
                 if (questionToRename.QuestionType == QuestionType.CbcFixed || questionToRename.QuestionType == QuestionType.CbcRandom)

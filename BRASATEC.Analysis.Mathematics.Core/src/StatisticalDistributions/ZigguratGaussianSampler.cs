@@ -98,11 +98,11 @@ namespace BRASATEC.Analysis.Mathematics.Core.StatisticalDistributions
             double sign;
             do
             {
-                byte tmp = _rng.NextByte();
+                byte randomByte = _rng.NextByte();
                 // The low 7 bits pick one of 128 layers. Bit 7 (0x80, equal to BlockCount) picks
                 // the sign.
-                region = tmp & 0x7F;
-                sign = (tmp & BlockCount) == 0 ? -1.0 : 1.0;
+                region = randomByte & 0x7F;
+                sign = (randomByte & BlockCount) == 0 ? -1.0 : 1.0;
                 // raw * UIntToU lies in [0, 1] inclusive because UIntToU is 1 / uint.MaxValue.
                 raw = _rng.NextUInt32();
 

@@ -416,9 +416,9 @@ namespace BRASATEC.Analysis.MaxDiff
 							broken = true;
 							// Both utilities are set to their midpoint, then moved apart by the
 							// small constant so the order holds strictly.
-							double temp = (utilities[first] + utilities[second]) / 2;
-							utilities[first] = temp + constraint;
-							utilities[second] = temp - constraint;
+							double midpoint = (utilities[first] + utilities[second]) / 2;
+							utilities[first] = midpoint + constraint;
+							utilities[second] = midpoint - constraint;
 						}
 					}
 

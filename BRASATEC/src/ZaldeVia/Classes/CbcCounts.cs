@@ -1428,13 +1428,13 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // The span is applied to every sheet, and then the current sheet is restored so
             // callers keep writing where they were.
-            int tempIndex = m_fpResults.Sheet;
+            int currentSheet = m_fpResults.Sheet;
             for (int i = 0; i < m_fpResults.SheetCount; i++)
             {
                 m_fpResults.Sheet = i;
                 m_fpResults.AddCellSpan(rowIdx, colIdx, numRows, numCols);
             }
-            m_fpResults.Sheet = tempIndex;
+            m_fpResults.Sheet = currentSheet;
         }
 
         /// <summary>
@@ -1447,13 +1447,13 @@ namespace BRASATEC.ZaldeVia.Classes
             // identical layouts. Growth is skipped while a second sheet is rewritten over existing
             // rows.
             if (m_bDontAddRows) { return; }
-            int tempIndex = m_fpResults.Sheet;
+            int currentSheet = m_fpResults.Sheet;
             for (int i = 0; i < m_fpResults.SheetCount; i++)
             {
                 m_fpResults.Sheet = i;
                 m_fpResults.MaxRows += numRows;
             }
-            m_fpResults.Sheet = tempIndex;
+            m_fpResults.Sheet = currentSheet;
         }
 
         /// <summary>
@@ -1465,13 +1465,13 @@ namespace BRASATEC.ZaldeVia.Classes
             // Columns grow on every sheet together, and growth is skipped during the second-sheet
             // rewrite.
             if (m_bDontAddRows) { return; }
-            int tempIndex = m_fpResults.Sheet;
+            int currentSheet = m_fpResults.Sheet;
             for (int i = 0; i < m_fpResults.SheetCount; i++)
             {
                 m_fpResults.Sheet = i;
                 m_fpResults.MaxCols += numCols;
             }
-            m_fpResults.Sheet = tempIndex;
+            m_fpResults.Sheet = currentSheet;
         }
 
         /// <summary>

@@ -248,8 +248,8 @@ namespace BRASATEC.ZaldeVia.Classes
                         utfFile.Read(12);
                         strMaxResps = utfFile.Read(6).Trim();
 
-                        int temp;
-                        if (!int.TryParse(strMaxResps, out temp))
+                        int parsedMaxResps;
+                        if (!int.TryParse(strMaxResps, out parsedMaxResps))
                         {
                             throw new Exception("Corrupt password file.");
                         }

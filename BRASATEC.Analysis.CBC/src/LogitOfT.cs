@@ -768,8 +768,8 @@ namespace BRASATEC.Analysis.CBC
                             numCols = 1;
                         }
                         // first we do the main cross terms, for which we can get the standard errors
-                        int bb = codedIndex; // remember the start of the work: codedIndex is for the aco index (no category cols)
-                        int bbb = expandedIndex; // expandedIndex is for the tsum index (includes category col)
+                        int codedBlockStart = codedIndex; // remember the start of the work: codedIndex is for the aco index (no category cols)
+                        int expandedBlockStart = expandedIndex; // expandedIndex is for the tsum index (includes category col)
                         for (int row = 0; row < numRows; row++)
                         {
                             for (int jColStart = 0; jColStart < numCols; jColStart++)
@@ -795,36 +795,36 @@ namespace BRASATEC.Analysis.CBC
                             }
                         }
                         // now we repeat, but we skip the main cross-product columns
-                        codedIndex = bb;
-                        expandedIndex = bbb;
+                        codedIndex = codedBlockStart;
+                        expandedIndex = expandedBlockStart;
                         for (int row = 0; row < numRows; row++)
                         {
-                            bool a1 = false;
+                            bool isTailRow = false;
                             if (_provider.AttributeModel.GetAttributeCodingMethod(a) == AttributeCodingMethod.PenaltyCategorical && row == numRows - 1)
                             {
-                                a1 = true;
+                                isTailRow = true;
                             }
                             for (int jColStart = 0; jColStart < numCols; jColStart++)
                             {
-                                bool b1 = false;
+                                bool isTailColumn = false;
                                 if (_provider.AttributeModel.GetAttributeCodingMethod(col) == AttributeCodingMethod.PenaltyCategorical && jColStart == numCols - 1)
                                 {
-                                    b1 = true;
+                                    isTailColumn = true;
                                 }
-                                if (a1 || b1)
+                                if (isTailRow || isTailColumn)
                                 {
-                                    if (a1 && b1)
+                                    if (isTailRow && isTailColumn)
                                     {
                                         //both penatly codes, so use the entire block
-                                        retval[expandedIndex] = SumError(bb, bb + (numRows - 1) * (numCols - 1) - 1, 1);
+                                        retval[expandedIndex] = SumError(codedBlockStart, codedBlockStart + (numRows - 1) * (numCols - 1) - 1, 1);
                                     }
 
-                                    else if (b1)
+                                    else if (isTailColumn)
                                     {
                                         //this is the end of a row and the column is tail so
                                         retval[expandedIndex] = SumError(codedIndex - numCols + 1, codedIndex - 1, 1);
                                     }
-                                    else if (a1)
+                                    else if (isTailRow)
                                     {
                                         //it's the last line of the block and the column is a normal column
                                         if (_provider.AttributeModel.GetAttributeCodingMethod(col) == AttributeCodingMethod.PenaltyCategorical)
@@ -851,17 +851,17 @@ namespace BRASATEC.Analysis.CBC
                         // attributes with 3 and 4 levels, the block has 2·3 = 6 parameters.
                         if (_provider.AttributeModel.GetAttributeCodingMethod(a) == AttributeCodingMethod.PenaltyCategorical && _provider.AttributeModel.GetAttributeCodingMethod(col) == AttributeCodingMethod.PenaltyCategorical)
                         {
-                            codedIndex = bb + (numRows - 1) * (numCols - 1);
+                            codedIndex = codedBlockStart + (numRows - 1) * (numCols - 1);
                         }
 
                         else if (_provider.AttributeModel.GetAttributeCodingMethod(a) == AttributeCodingMethod.PenaltyCategorical)
                         {
-                            codedIndex = bb + (numRows - 1);
+                            codedIndex = codedBlockStart + (numRows - 1);
                         }
 
                         else if (_provider.AttributeModel.GetAttributeCodingMethod(col) == AttributeCodingMethod.PenaltyCategorical)
                         {
-                            codedIndex = bb + (numCols - 1);
+                            codedIndex = codedBlockStart + (numCols - 1);
                         }
                     }
                 }

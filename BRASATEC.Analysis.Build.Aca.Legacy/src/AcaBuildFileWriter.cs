@@ -71,8 +71,8 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
                     WriteSectionHeader("RESPDATA");
                     // Placeholders for the section size and respondent count, filled in by
                     // EndBuild at offset+8 and offset+12.
-                    _writer.Write((int)0);
-                    _writer.Write((int)0);
+                    _writer.Write(0);
+                    _writer.Write(0);
                 }
 
                 // Respondent IDs are assigned sequentially from 1 in write order, not taken from
@@ -190,7 +190,7 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
             WriteSectionHeader("PROJDATA");
             // Placeholder for the section size, patched at projectPosition+8 at the end of this
             // method.
-            _writer.Write((int)0);
+            _writer.Write(0);
             _writer.Write(Convert.ToInt16(_attributeModel.Count));
 
             for (int i = 0; i < _attributeModel.Count; i++)

@@ -73,7 +73,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
             else
             {
                 // Null is written as count 0, so null and empty arrays both read back as null.
-                writer.Write((int)0);
+                writer.Write(0);
             }
             if (Tasks != null)
             {
@@ -92,7 +92,7 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
             }
             else
             {
-                writer.Write((int)0);
+                writer.Write(0);
             }
         }
 

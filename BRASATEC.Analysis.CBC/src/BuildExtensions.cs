@@ -175,12 +175,12 @@ namespace BRASATEC.Analysis.CBC {
                         case AttributeCodingMethod.Linear:
                             //note that 0 here means none.
                             var iLinear = Convert.ToInt32(c[a1]);
-                            coda1 = new[] { iLinear > 0 ? model.GetAttributeLevelValue(a1, iLinear - 1, true) : (double)0 };
+                            coda1 = new[] { iLinear > 0 ? model.GetAttributeLevelValue(a1, iLinear - 1, true) : 0 };
                             break;
 
                         case AttributeCodingMethod.Log:
                             var iLog = Convert.ToInt32(c[a1]);
-                            coda1 = new[] { iLog > 0 ? Math.Log(model.GetAttributeLevelValue(a1, iLog - 1, false)) : (double)0 };
+                            coda1 = new[] { iLog > 0 ? Math.Log(model.GetAttributeLevelValue(a1, iLog - 1, false)) : 0 };
                             break;
                         case AttributeCodingMethod.Continuous:
                             coda1 = new[] { c[a1] };
@@ -203,12 +203,12 @@ namespace BRASATEC.Analysis.CBC {
                         case AttributeCodingMethod.Linear:
                             //note that 0 here means none.
                             var iLinear = Convert.ToInt32(c[a2]);
-                            coda2 = new[] { iLinear > 0 ? model.GetAttributeLevelValue(a2, iLinear - 1, true) : (double)0 };
+                            coda2 = new[] { iLinear > 0 ? model.GetAttributeLevelValue(a2, iLinear - 1, true) : 0 };
                             break;
 
                         case AttributeCodingMethod.Log:
                             var iLog = Convert.ToInt32(c[a2]);
-                            coda2 = new[] { iLog > 0 ? Math.Log(model.GetAttributeLevelValue(a2, iLog - 1, false)) : (double)0 };
+                            coda2 = new[] { iLog > 0 ? Math.Log(model.GetAttributeLevelValue(a2, iLog - 1, false)) : 0 };
                             break;
                         case AttributeCodingMethod.Continuous:
                             coda2 = new[] { c[a2] };

@@ -448,12 +448,12 @@ namespace BRASATEC.Analysis.CBC
 
             // Version value, then five offset slots: PROJDATA (12), RESPDATA (16), ENGNDATA (20),
             // RESPOFST (24) and RESPDTID (28). Any slot still zero means that section is absent.
-            writer.Write( (int)0x50200 );
-            writer.Write( (int)0 );
-            writer.Write( (int)0 );
-            writer.Write( (int)0 );
-            writer.Write( (int)0 );
-            writer.Write( (int)0 );
+            writer.Write( 0x50200 );
+            writer.Write( 0 );
+            writer.Write( 0 );
+            writer.Write( 0 );
+            writer.Write( 0 );
+            writer.Write( 0 );
         }
 
         private void WriteProjectData()
@@ -463,7 +463,7 @@ namespace BRASATEC.Analysis.CBC
 
 
             // Placeholder for the section length, patched at the end of this method.
-            writer.Write((int)0);
+            writer.Write(0);
             // Counts are narrowed to Int16, so Convert throws beyond 32767 rather than truncating.
             writer.Write(Convert.ToInt16(AttributeModel.AttributeCount));
 

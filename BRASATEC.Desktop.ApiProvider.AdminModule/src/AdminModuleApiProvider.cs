@@ -45,7 +45,7 @@ public class AdminModuleApiProvider : IAdminModuleApiProvider
     public void SetCgiBinUrl(string cgiBinUrl)
     {
         _cgiBinUrl = cgiBinUrl;
-        _adminModuleUrl = string.Concat(_cgiBinUrl, "/admin.pl");
+        _adminModuleUrl = _cgiBinUrl + "/admin.pl";
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ namespace BRASATEC.Desktop.Data.Lighthouse.WordImport.Abstractions
             get
             {
                 int? Min = Minimum;
-                return (Min ?? default(int)) > default(int) && Min != null;
+                return (Min ?? 0) > 0 && Min != null;
             }
 
             // Setting true stores Minimum 1 and setting false stores 0. Setting null leaves

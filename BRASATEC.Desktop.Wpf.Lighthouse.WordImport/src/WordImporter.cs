@@ -613,13 +613,13 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.WordImport
                         // The number of variables follows the row list for horizontal grids and
                         // the column list for vertical ones. For example, five rows make five
                         // variables. The cast throws if that list is not a predefined list.
-                        numberOfItems = ((PredefinedQListImportModel)(object)grid.RowList).Items.Length;
+                        numberOfItems = ((PredefinedQListImportModel)grid.RowList).Items.Length;
                         break;
                     }
                 case GridQuestionDirectionImportModel.VerticalVariable:
                     {
                         question.VariableDir = GridQuestionVariableDirection.Vertical;
-                        numberOfItems = ((PredefinedQListImportModel)(object)grid.ColumnList).Items.Length;
+                        numberOfItems = ((PredefinedQListImportModel)grid.ColumnList).Items.Length;
                         break;
                     }
             }

@@ -94,7 +94,7 @@ namespace BRASATEC.Forms.Controls
                 CollapsibleGroupBox.CollapseBoxClickedEventHandler boxClickedEvent = this.CollapseBoxClickedEvent;
                 if (boxClickedEvent == null)
                     return;
-                boxClickedEvent((object)this, this._collapsed);
+                boxClickedEvent(this, this._collapsed);
             }
         }
 

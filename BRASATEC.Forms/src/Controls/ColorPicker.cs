@@ -57,7 +57,7 @@ namespace BRASATEC.Forms.Controls
                 EventHandler titlePropNameChanged = this.CaptionPropNameChanged;
                 if (titlePropNameChanged == null)
                     return;
-                titlePropNameChanged((object)this, EventArgs.Empty);
+                titlePropNameChanged(this, EventArgs.Empty);
             }
         }
 

@@ -18,10 +18,10 @@ namespace BRASATEC.Web.Shared.Response.Abstractions
             if (reader.TokenType == JsonToken.StartObject)
             {
                 // Absent properties stay 0, so {"major":2} gives 2.0.0.0.
-                int major = default(int);
-                int minor = default(int);
-                int build = default(int);
-                int revision = default(int);
+                int major = 0;
+                int minor = 0;
+                int build = 0;
+                int revision = 0;
 
                 while (reader.Read() && reader.TokenType != JsonToken.EndObject)
                 {

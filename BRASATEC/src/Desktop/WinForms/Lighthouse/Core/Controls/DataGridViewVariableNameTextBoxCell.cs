@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -16,7 +15,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
     public override Type ValueType => typeof (string);
 
-    public override object DefaultNewRowValue => (object) null;
+    public override object DefaultNewRowValue => null;
 
     protected override bool SetValue(int row, object value)
     {
@@ -24,7 +23,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
       string local = value as string;
       if (local != null)
       {
-        if (((IEnumerable<char>) local).Any<char>((Func<char, bool>) (x => !char.IsLetterOrDigit(x))))
+        if (local.Any(x => !char.IsLetterOrDigit(x)))
         {
           this.ErrorText = "Variable names must be alphanumeric (letters and digits only).";
           return false;
@@ -40,12 +39,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         // DataGridViewVariableNameTextBoxColumn.
         if (this.OwningColumn is DataGridViewVariableNameTextBoxColumn owningColumn && local.Length > owningColumn.MaxInputLength)
         {
-          this.ErrorText = string.Format("Variable names must be less than {0} characters.", (object) owningColumn.MaxInputLength);
+          this.ErrorText = string.Format("Variable names must be less than {0} characters.", owningColumn.MaxInputLength);
           return false;
         }
         // The error text is cleared only after every check has passed.
         this.ErrorText = string.Empty;
-        return base.SetValue(row, (object) local);
+        return base.SetValue(row, local);
       }
       return false;
     }

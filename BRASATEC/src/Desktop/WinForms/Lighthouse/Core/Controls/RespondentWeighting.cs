@@ -533,7 +533,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 			{
 				// bUpdate keeps the stored weights of an existing weight variable; otherwise every
 				// category starts at 1.
-				oTable.Rows.Add(oValLabel.Label, bUpdate ? oValLabel.Value : (object) 1d);
+				oTable.Rows.Add(oValLabel.Label, bUpdate ? oValLabel.Value : 1d);
 			}
 			oTable.Columns[0].ReadOnly = true;
 			oTable.Columns[1].ReadOnly = false;

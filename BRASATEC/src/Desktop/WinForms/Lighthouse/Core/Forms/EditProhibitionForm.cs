@@ -46,7 +46,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 				{
 					// The list starts at two concepts, so item index = concept count - 2
 					// everywhere in this form.
-					_conceptCountComboBox.Items.Add(string.Concat(conceptIndex, " Concepts"));
+					_conceptCountComboBox.Items.Add(conceptIndex + " Concepts");
 				}
 
 				var numConcepts = Prohibition.ConceptCount;

@@ -487,7 +487,7 @@ namespace LighthouseStudio.Core.ViewModels.Shared
                             // if a "regular" list is copied, we can convert to an attribute with level/name
                             if (mngPreExistingList[index].ListType == QListType.Predefined)
                             {
-                                PredefinedList preDefinedList = (object)mngPreExistingList[index] as PredefinedList;
+                                PredefinedList preDefinedList = mngPreExistingList[index] as PredefinedList;
                                 LhsConjointAttribute attribute = new LhsConjointAttribute()
                                 {
                                     DisplayText = preDefinedList.Name,

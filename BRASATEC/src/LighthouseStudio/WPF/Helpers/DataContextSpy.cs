@@ -14,7 +14,7 @@ namespace BRASATEC.LighthouseStudio.WPF.Helpers
         public static readonly DependencyProperty DataContextProperty =
             FrameworkElement.DataContextProperty.AddOwner(
                 typeof(DataContextSpy),
-                new PropertyMetadata((object) null, null, OnCoerceDataContext));
+                new PropertyMetadata(null, null, OnCoerceDataContext));
 
         public DataContextSpy()
         {

@@ -115,7 +115,7 @@ namespace StudySettings.ViewModels
                 SelectedFolder = _lighthouseProject.GetProjectFolder(true)
             };
 
-            var showFolderBrowserDialogResult = CoreLighthouseStudio.Instance.DialogService.Show((object)folderBrowserDialog, true);
+            var showFolderBrowserDialogResult = CoreLighthouseStudio.Instance.DialogService.Show(folderBrowserDialog, true);
 
             if (showFolderBrowserDialogResult.GetValueOrDefault())
             {

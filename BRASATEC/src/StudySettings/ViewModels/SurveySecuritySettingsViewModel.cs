@@ -211,7 +211,7 @@ namespace StudySettings.ViewModels
 
 				tempViewModel.SetWebView(securityHeadersBuilder.webView2);
 
-				var showFolderBrowserDialogResult = LighthouseApplicationSingleton.Instance.DialogService.Show((object)securityHeadersBuilder, true);
+				var showFolderBrowserDialogResult = LighthouseApplicationSingleton.Instance.DialogService.Show(securityHeadersBuilder, true);
 
 				// Adopts the builder's headers and state only when the dialog returns true.
 				if (showFolderBrowserDialogResult.Value)

@@ -139,7 +139,7 @@ namespace BRASATEC.ZaldeVia.Classes.RequestHandling
 						{
 							throw new RestHandlerException(
 								 $"The connection returned ({(int)response.StatusCode}) {response.ReasonPhrase}"
-							   , url, ((object)postBody).ToString());
+							   , url, postBody.ToString());
 						}
 
 						// Check for the correct result HTTP Content-Type (this will catch errors from IIS or ASP.NET where there is no valid HTML content in the response body)

@@ -1827,7 +1827,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					case RandomizationType.Range:
 						// Attribute indices are stored 0-based and printed 1-based. For example, a
 						// stored range of 0 to 2 prints as "1 to 3".
-						oFile.WriteLine(string.Concat(this.FirstRandomAttribute + 1, " to ", this.LastRandomAttribute + 1));
+						oFile.WriteLine((this.FirstRandomAttribute + 1) + " to " + (this.LastRandomAttribute + 1));
 						break;
 				}
 

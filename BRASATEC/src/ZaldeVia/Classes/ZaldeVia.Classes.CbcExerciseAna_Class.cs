@@ -780,7 +780,7 @@ namespace BRASATEC.ZaldeVia.Classes
             InitializeAttributeInfo(oEx);
 
             //Sets FixedTask Names list. 
-            var qm = (QuestionManager)(object)EventManager.GetListener("QuestionManager");
+            var qm = (QuestionManager)EventManager.GetListener("QuestionManager");
             string fixedPrefix = oEx.GetCbcQTypePrefix(EQuestionType.Enum.CBC_FIXED_TASK);
             // CBC questions whose names start with the exercise's fixed-task prefix are excluded
             // by default. For example, with a prefix "Fix", "Fix1" and "Fix2" are excluded.

@@ -51,7 +51,7 @@ namespace BRASATEC.ZaldeVia.Forms
                 return;
             }
 
-            PredefinedList oConstructedList = ((ListManager)(object)(GlobalVariablesSingleton.EventManager.GetListener("ListManager"))).GetParentListByName(cboConstructedLists.SelectedItem.ToString());
+            PredefinedList oConstructedList = ((ListManager)(GlobalVariablesSingleton.EventManager.GetListener("ListManager"))).GetParentListByName(cboConstructedLists.SelectedItem.ToString());
 
             int lBlockListCount = 0;
 
@@ -496,7 +496,7 @@ namespace BRASATEC.ZaldeVia.Forms
         //postconditions: adds the list manager constructed lists to the cbo list control
         private void InitConstructedListsCombo()
         {
-            ListManager oListMgr = (ListManager)(object)GlobalVariablesSingleton.EventManager.GetListener("ListManager");
+            ListManager oListMgr = (ListManager)GlobalVariablesSingleton.EventManager.GetListener("ListManager");
 
             for (int lConListCount = 0; lConListCount < oListMgr.Count; lConListCount++)
             {

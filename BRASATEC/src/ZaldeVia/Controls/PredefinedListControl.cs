@@ -276,7 +276,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
         private void chkExclusive_CheckStateChanged(object sender, EventArgs e)
         {
-            var bContinue = default(bool);
+            var bContinue = false;
             var strMessage = "";
             if (m_bProgrammaticExclusive)
             {
@@ -528,7 +528,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
         private void cmdEditItem_Click(object sender, EventArgs e)
         {
-            var bMultiEdit = default(bool);
+            var bMultiEdit = false;
             var bContinue = false;
             DialogResult nDisplayOption = DialogResult.Cancel;
             string strDisplayText;

@@ -257,7 +257,7 @@ namespace BRASATEC.ZaldeVia.Forms
             }
             catch (Exception exception)
             {
-                MessageBox.Show(string.Concat("The following preview error occurred:\n\n", exception.Message), "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show("The following preview error occurred:\n\n" + exception.Message, "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
 
@@ -268,7 +268,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private void cmdRename_Click(object sender, EventArgs e)
         {
             StudyHelpers.RenameQuestion(this, m_oConstantSumQuest);
-            Text = string.Concat("Constant Sum Question - ", m_oConstantSumQuest.Name);
+            Text = "Constant Sum Question - " + m_oConstantSumQuest.Name;
             ctrlRespOptsList.QuestionName = m_oConstantSumQuest.Name;
             ctrlSkipLogic.RenameQuestion(m_oConstantSumQuest.Name);
         }
@@ -303,7 +303,7 @@ namespace BRASATEC.ZaldeVia.Forms
         private void frmCONSTSUMForm_Load(object sender, EventArgs e)
         {
             txtTotalLabel.Document.Language = (SyntaxLanguage)GlobalVariablesSingleton.HtmlLanguage;
-            Text = string.Concat("Constant Sum Question - ", m_oConstantSumQuest.Name);
+            Text = "Constant Sum Question - " + m_oConstantSumQuest.Name;
             HelpContextId = m_strQuestionTextTabHelpId;
             // Each editor is given a callback that writes edits straight into the question's text
             // object.
@@ -423,7 +423,7 @@ namespace BRASATEC.ZaldeVia.Forms
             }
             picRandomizeRespOpts.Visible = false;
             lblRandomizationHelp.Visible = true;
-            lblRandomizationHelp.Text = string.Concat(fraRandomizeRespOpts.Text, " does not apply to constructed lists.  To randomize a constructed list, include a Randomize( ) function in the constructed list instructions.");
+            lblRandomizationHelp.Text = fraRandomizeRespOpts.Text + " does not apply to constructed lists.  To randomize a constructed list, include a Randomize( ) function in the constructed list instructions.";
         }
 
         public void Save()
@@ -524,14 +524,14 @@ namespace BRASATEC.ZaldeVia.Forms
                 if (NumericHelpers.IsDouble(m_oConstantSumQuest.ErrorOver, false) && m_oConstantSumQuest.ErrorOver.IndexOf('.') >= 0)
                 {
                     tabSettings.SelectedIndex = m_lSettingsTab;
-                    MessageBox.Show(string.Concat("\"", chkAllowDecimals.Text, "\" must be checked if the value for the allowable error over is a decimal value.  (To change the allowable error over value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab."), "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show("\"" + chkAllowDecimals.Text + "\" must be checked if the value for the allowable error over is a decimal value.  (To change the allowable error over value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     chkAllowDecimals.Focus();
                     return false;
                 }
                 if (NumericHelpers.IsDouble(m_oConstantSumQuest.ErrorUnder, false) && m_oConstantSumQuest.ErrorUnder.IndexOf('.') >= 0)
                 {
                     tabSettings.SelectedIndex = m_lSettingsTab;
-                    MessageBox.Show(string.Concat("\"", chkAllowDecimals.Text, "\" must be checked if the value for the allowable error under is a decimal value.  (To change the allowable error under value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab."), "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show("\"" + chkAllowDecimals.Text + "\" must be checked if the value for the allowable error under is a decimal value.  (To change the allowable error under value click the \"Advanced...\" button below and then click on the \"Constant Sum Settings\" tab.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     chkAllowDecimals.Focus();
                     return false;
                 }
@@ -592,7 +592,7 @@ namespace BRASATEC.ZaldeVia.Forms
                     // The message mentions an upper limit of 99 that this method does not check;
                     // the two-character MaxLength on the text box is what keeps the entry to two
                     // digits.
-                    MessageBox.Show(string.Concat(new string[] { "The value for \"", lblNumColumns.Text, "\" must be an integer between 1 and 99 and less than or equal to the number of response options." }), "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show("The value for \"" + lblNumColumns.Text + "\" must be an integer between 1 and 99 and less than or equal to the number of response options.", "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
             }

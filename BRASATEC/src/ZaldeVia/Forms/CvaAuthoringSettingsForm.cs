@@ -875,7 +875,7 @@ namespace BRASATEC.ZaldeVia.Forms
 		{
 			string strHelp = "";
 
-			strHelp = string.Concat("The recommended number of tasks is ", m_lRecommendedTasks, ", based on your attribute list. This conservative recommendation ensures that there are three times as many observations as parameters to estimate, where the total number of parameters is determined by the formula:" + "\n\n" + "Total number of levels - Total number of attributes + 1");
+			strHelp = "The recommended number of tasks is " + m_lRecommendedTasks + ", based on your attribute list. This conservative recommendation ensures that there are three times as many observations as parameters to estimate, where the total number of parameters is determined by the formula:" + "\n\n" + "Total number of levels - Total number of attributes + 1";
 		
 			return strHelp;
 		}

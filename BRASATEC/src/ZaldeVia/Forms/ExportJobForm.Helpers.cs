@@ -175,7 +175,7 @@ namespace BRASATEC.ZaldeVia.Forms
 
             if (oAnalysisSettings.SummedPriceRescale != oDefaultAnalysisSettings.SummedPriceRescale)
             {
-                oChanges.Add(string.Concat("Summed Price Rescale '", oAnalysisSettings.SummedPriceRescale, "'"));
+                oChanges.Add("Summed Price Rescale '" + oAnalysisSettings.SummedPriceRescale + "'");
             }
 
             // This indexes the default AttListMemberAna with the same i, so both lists are assumed

@@ -158,15 +158,7 @@ namespace Shared.FileHelpers
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(string.Concat(new string[]
-				{
-					"Unable to copy folder from '",
-					source.Name,
-					"' to '",
-					destination.Name,
-					"' due to the following reason:\n\n",
-					ex.Message
-				}), "Lighthouse Studio", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+				MessageBox.Show("Unable to copy folder from '" + source.Name + "' to '" + destination.Name + "' due to the following reason:\n\n" + ex.Message, "Lighthouse Studio", MessageBoxButton.OK, MessageBoxImage.Exclamation);
 			}
 		}
 

@@ -398,7 +398,7 @@ namespace BRASATEC.ZaldeVia.Classes
 					// out.
 					for (; randomPages < LighthouseProject.QuestionManager.Count && added < questionList.Count; randomPages++)
 					{
-						if (((IList<IQuestion>)LighthouseProject.QuestionManager)[randomPages].QuestionType == QuestionType.PageBreak)
+						if (LighthouseProject.QuestionManager[randomPages].QuestionType == QuestionType.PageBreak)
 						{
 							int nextPageBreakIdx = LighthouseProject.QuestionManager.GetNextQuestionIdx(randomPages, BRASATEC.ZaldeVia.Modules.QuestionType.PageBreak);
 							bool insertPageBreak;
@@ -427,13 +427,13 @@ namespace BRASATEC.ZaldeVia.Classes
 									// up by name.
 									LighthouseProject.NameManager.AddUnique("PageBreak", BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.NameType.Question, out _, out string strUnique, false);
 
-									((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(nextPageBreakIdx,  new PageBreak{ Name = strUnique });
+									LighthouseProject.QuestionManager.Insert(nextPageBreakIdx,  new PageBreak{ Name = strUnique });
 
 									// Moves the loop index past the two inserted items so that
 									// they are not scanned as pages.
 									randomPages++;
 
-									((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(nextPageBreakIdx + 1, questionList[added]);
+									LighthouseProject.QuestionManager.Insert(nextPageBreakIdx + 1, questionList[added]);
 
 									randomPages++;
 
@@ -458,11 +458,11 @@ namespace BRASATEC.ZaldeVia.Classes
 					{
 						LighthouseProject.NameManager.AddUnique("PageBreak", BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.NameType.Question, out _, out string strUnique, false);
 
-						((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(fixedStartIdx, new PageBreak{ Name = strUnique });
+						LighthouseProject.QuestionManager.Insert(fixedStartIdx, new PageBreak{ Name = strUnique });
 
 						fixedStartIdx++;
 
-						((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(fixedStartIdx, questionList[added]);
+						LighthouseProject.QuestionManager.Insert(fixedStartIdx, questionList[added]);
 
 						fixedStartIdx++;
                     }
@@ -471,12 +471,12 @@ namespace BRASATEC.ZaldeVia.Classes
 					// it.
 					if (fixedStartIdx < LighthouseProject.QuestionManager.Count)
 					{
-						if (((IList<IQuestion>)LighthouseProject.QuestionManager)[fixedStartIdx].QuestionType != QuestionType.PageBreak)
+						if (LighthouseProject.QuestionManager[fixedStartIdx].QuestionType != QuestionType.PageBreak)
 						{
 							//we want to surround the fixed cbcs w/ newpages.
 							LighthouseProject.NameManager.AddUnique("PageBreak", BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.NameType.Question, out _, out string strUnique, false);
 
-							((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(fixedStartIdx, new PageBreak { Name = strUnique });
+							LighthouseProject.QuestionManager.Insert(fixedStartIdx, new PageBreak { Name = strUnique });
 
 							fixedStartIdx++;
 						}
@@ -518,12 +518,12 @@ namespace BRASATEC.ZaldeVia.Classes
 						{
 							// Each task starts a new page unless the previous item already is a
 							// page break.
-							if (((IList<IQuestion>)LighthouseProject.QuestionManager)[insertIdx - 1].QuestionType != QuestionType.PageBreak)
+							if (LighthouseProject.QuestionManager[insertIdx - 1].QuestionType != QuestionType.PageBreak)
 							{
 								//put a pagebreak, because we are right after something...that probably isn't a cbc.
 								LighthouseProject.NameManager.AddUnique("PageBreak", BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.NameType.Question, out _, out string strUnique, false);
 
-								((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(insertIdx, 
+								LighthouseProject.QuestionManager.Insert(insertIdx, 
 									new PageBreak
 									{
 										Name = strUnique
@@ -532,19 +532,19 @@ namespace BRASATEC.ZaldeVia.Classes
 								insertIdx++;
 							}
 						}
-						((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(insertIdx, questionList[questionIdx]);
+						LighthouseProject.QuestionManager.Insert(insertIdx, questionList[questionIdx]);
 
 						insertIdx++;
 					}
 
 					// Ends the page after the last inserted task, so that a question that follows
 					// does not share the task's page.
-					if (insertIdx < LighthouseProject.QuestionManager.Count && ((IList<IQuestion>)LighthouseProject.QuestionManager)[insertIdx].QuestionType != QuestionType.PageBreak)
+					if (insertIdx < LighthouseProject.QuestionManager.Count && LighthouseProject.QuestionManager[insertIdx].QuestionType != QuestionType.PageBreak)
 					{
 						//this is actually a problem, because we need a pagebreak. We can fix this for the user.
 						LighthouseProject.NameManager.AddUnique("PageBreak", BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions.NameType.Question, out _, out string strUnique, false);
 
-						((IList<IQuestion>)LighthouseProject.QuestionManager).Insert(insertIdx, new PageBreak { Name = strUnique });
+						LighthouseProject.QuestionManager.Insert(insertIdx, new PageBreak { Name = strUnique });
 					}		
 				}
 			}

@@ -675,30 +675,30 @@ namespace BRASATEC.ZaldeVia.Classes
                         aiAttIdxs[i] = oConcept[i];
                     }
 
-                    for (int i1 = 0; i1 < m_oExercise.AttManager.Count; i1++)
+                    for (int iAtt1 = 0; iAtt1 < m_oExercise.AttManager.Count; iAtt1++)
                     {
-                        for (int i2 = 0; i2 < m_oExercise.AttManager.Count; i2++)
+                        for (int iAtt2 = 0; iAtt2 < m_oExercise.AttManager.Count; iAtt2++)
                         {
-                            if (i1 < i2)
+                            if (iAtt1 < iAtt2)
                             {
                                 // A -1 level on either attribute marks a none concept, so the pair
                                 // is left out.
-                                if (aiAttIdxs[i1] == -1 || aiAttIdxs[i2] == -1)
+                                if (aiAttIdxs[iAtt1] == -1 || aiAttIdxs[iAtt2] == -1)
                                 {
                                     // The table index still advances when a pair is skipped, so
-                                    // iCurAdditive stays aligned with the i1 < i2 ordering that
+                                    // iCurAdditive stays aligned with the iAtt1 < iAtt2 ordering that
                                     // GetRows used to build the tables.
                                     iCurAdditive += 1;
                                     continue;  // Skip none options
                                 }
 
-                                int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
+                                int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
                                 m_oColumnDatas[colDataIdx].oBest[iCurAdditive].BeginRespondent();
                                 // A level pair is flattened into one row of the pair table as
                                 // level1 * levels(att2) + level2. With 3 and 4 levels, levels (2,
                                 // 1) map to 2 * 4 + 1 = 9, and rows run from 0 to 11. GetRows and
                                 // WriteTwoWayReport use the same ordering.
-                                m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls + aiAttIdxs[i2],
+                                m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls + aiAttIdxs[iAtt2],
                                     catIdx,
                                     dVal,
                                     dWeight);
@@ -707,7 +707,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
                                 {
                                     m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].BeginRespondent();
-                                    m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls + aiAttIdxs[i2],
+                                    m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls + aiAttIdxs[iAtt2],
                                                                         catIdx,
                                                                         dValWorst,
                                                                         dWeight);
@@ -726,18 +726,18 @@ namespace BRASATEC.ZaldeVia.Classes
                         aiAttIdxs[i] = oConcept[i];
                     }
 
-                    for (int i1 = 0; i1 < m_oExercise.AttManager.Count; i1++)
+                    for (int iAtt1 = 0; iAtt1 < m_oExercise.AttManager.Count; iAtt1++)
                     {
-                        for (int i2 = 0; i2 < m_oExercise.AttManager.Count; i2++)
+                        for (int iAtt2 = 0; iAtt2 < m_oExercise.AttManager.Count; iAtt2++)
                         {
-                            // The level count of att2 is read for every i2, even when no triple
+                            // The level count of att2 is read for every iAtt2, even when no triple
                             // with it is formed.
-                            int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
-                            for (int i3 = 0; i3 < m_oExercise.AttManager.Count; i3++)
+                            int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
+                            for (int iAtt3 = 0; iAtt3 < m_oExercise.AttManager.Count; iAtt3++)
                             {
-                                if (i1 < i2 && i2 < i3)
+                                if (iAtt1 < iAtt2 && iAtt2 < iAtt3)
                                 {
-                                    if (aiAttIdxs[i1] == -1 || aiAttIdxs[i2] == -1 || aiAttIdxs[i3] == -1)
+                                    if (aiAttIdxs[iAtt1] == -1 || aiAttIdxs[iAtt2] == -1 || aiAttIdxs[iAtt3] == -1)
                                     {
                                         // The table index still advances for a skipped triple, so
                                         // later triples land in their own tables.
@@ -745,13 +745,13 @@ namespace BRASATEC.ZaldeVia.Classes
                                         continue;  // Skip none options
                                     }
 
-                                    int iAtt3NumLvls = m_oAttMgr[i3].LevelCount;
+                                    int iAtt3NumLvls = m_oAttMgr[iAtt3].LevelCount;
                                     m_oColumnDatas[colDataIdx].oBest[iCurAdditive].BeginRespondent();
                                     // A level triple is flattened as l1 * L2 * L3 + l2 * L3 + l3.
                                     // With 2, 3 and 4 levels, (1, 2, 3) maps to 1 * 12 + 2 * 4 + 3
                                     // = 23 of 0 to 23. WriteThreeWayReport reads back with the
                                     // same formula.
-                                    m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[i2] * iAtt3NumLvls + aiAttIdxs[i3],
+                                    m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[iAtt2] * iAtt3NumLvls + aiAttIdxs[iAtt3],
                                                                         catIdx,
                                                                         dVal,
                                                                         dWeight);
@@ -760,7 +760,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
                                     {
                                         m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].BeginRespondent();
-                                        m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[i2] * iAtt3NumLvls + aiAttIdxs[i3],
+                                        m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[iAtt2] * iAtt3NumLvls + aiAttIdxs[iAtt3],
                                                                             catIdx,
                                                                             dValWorst,
                                                                             dWeight);
@@ -855,13 +855,13 @@ namespace BRASATEC.ZaldeVia.Classes
                         aiAttIdxs[i] = alVersion[iOffsetIdx++];
                     }
 
-                    for (int i1 = 0; i1 < iNumAtts; i1++)
+                    for (int iAtt1 = 0; iAtt1 < iNumAtts; iAtt1++)
                     {
-                        for (int i2 = 0; i2 < iNumAtts; i2++)
+                        for (int iAtt2 = 0; iAtt2 < iNumAtts; iAtt2++)
                         {
-                            if (i1 < i2)
+                            if (iAtt1 < iAtt2)
                             {
-                                if (aiAttIdxs[i1] == -1 || aiAttIdxs[i2] == -1)
+                                if (aiAttIdxs[iAtt1] == -1 || aiAttIdxs[iAtt2] == -1)
                                 {
                                     // The table index advances even on a skipped pair so it keeps
                                     // matching the table order from GetRows.
@@ -869,9 +869,9 @@ namespace BRASATEC.ZaldeVia.Classes
                                     continue;  // Skip none options
                                 }
 
-                                int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
+                                int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
                                 m_oColumnDatas[colDataIdx].oBest[iCurAdditive].BeginRespondent();
-                                m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls + aiAttIdxs[i2],
+                                m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls + aiAttIdxs[iAtt2],
                                     catIdx,
                                     dVal,
                                     dWeight);
@@ -880,7 +880,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                 if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
                                 {
                                     m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].BeginRespondent();
-                                    m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls + aiAttIdxs[i2],
+                                    m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls + aiAttIdxs[iAtt2],
                                                                         catIdx,
                                                                         dValWorst,
                                                                         dWeight);
@@ -899,16 +899,16 @@ namespace BRASATEC.ZaldeVia.Classes
                         aiAttIdxs[i] = alVersion[iOffsetIdx++];
                     }
 
-                    for (int i1 = 0; i1 < iNumAtts; i1++)
+                    for (int iAtt1 = 0; iAtt1 < iNumAtts; iAtt1++)
                     {
-                        for (int i2 = 0; i2 < iNumAtts; i2++)
+                        for (int iAtt2 = 0; iAtt2 < iNumAtts; iAtt2++)
                         {
-                            int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
-                            for (int i3 = 0; i3 < iNumAtts; i3++)
+                            int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
+                            for (int iAtt3 = 0; iAtt3 < iNumAtts; iAtt3++)
                             {
-                                if (i1 < i2 && i2 < i3)
+                                if (iAtt1 < iAtt2 && iAtt2 < iAtt3)
                                 {
-                                    if (aiAttIdxs[i1] == -1 || aiAttIdxs[i2] == -1 || aiAttIdxs[i3] == -1)
+                                    if (aiAttIdxs[iAtt1] == -1 || aiAttIdxs[iAtt2] == -1 || aiAttIdxs[iAtt3] == -1)
                                     {
                                         // The table index advances on a skipped triple to stay
                                         // aligned with the per-triple tables.
@@ -916,9 +916,9 @@ namespace BRASATEC.ZaldeVia.Classes
                                         continue;  // Skip none options
                                     }
 
-                                    int iAtt3NumLvls = m_oAttMgr[i3].LevelCount;
+                                    int iAtt3NumLvls = m_oAttMgr[iAtt3].LevelCount;
                                     m_oColumnDatas[colDataIdx].oBest[iCurAdditive].BeginRespondent();
-                                    m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[i2] * iAtt3NumLvls + aiAttIdxs[i3],
+                                    m_oColumnDatas[colDataIdx].oBest[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[iAtt2] * iAtt3NumLvls + aiAttIdxs[iAtt3],
                                                                         catIdx,
                                                                         dVal,
                                                                         dWeight);
@@ -927,7 +927,7 @@ namespace BRASATEC.ZaldeVia.Classes
                                     if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST)
                                     {
                                         m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].BeginRespondent();
-                                        m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[i1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[i2] * iAtt3NumLvls + aiAttIdxs[i3],
+                                        m_oColumnDatas[colDataIdx].oWorst[iCurAdditive].AddCell(aiAttIdxs[iAtt1] * iAtt2NumLvls * iAtt3NumLvls + aiAttIdxs[iAtt2] * iAtt3NumLvls + aiAttIdxs[iAtt3],
                                                                            catIdx,
                                                                            dValWorst,
                                                                            dWeight);
@@ -1002,14 +1002,14 @@ namespace BRASATEC.ZaldeVia.Classes
                     break;
 
                 case ReportType.TWO_WAY:
-                    for (int i1 = 0; i1 < m_oAttMgr.Count; i1++)
+                    for (int iAtt1 = 0; iAtt1 < m_oAttMgr.Count; iAtt1++)
                     {
-                        int iAtt1NumLvls = m_oAttMgr[i1].LevelCount;
-                        for (int i2 = 0; i2 < m_oAttMgr.Count; i2++)
+                        int iAtt1NumLvls = m_oAttMgr[iAtt1].LevelCount;
+                        for (int iAtt2 = 0; iAtt2 < m_oAttMgr.Count; iAtt2++)
                         {
-                            if (i1 < i2)
+                            if (iAtt1 < iAtt2)
                             {
-                                int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
+                                int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
                                 curTable = new CbcCountsMathTable
                                 {
                                     AttLevels = iAtt2NumLvls * iAtt1NumLvls,
@@ -1025,17 +1025,17 @@ namespace BRASATEC.ZaldeVia.Classes
 
                     break;
                 case ReportType.THREE_WAY:
-                    for (int i1 = 0; i1 < m_oAttMgr.Count; i1++)
+                    for (int iAtt1 = 0; iAtt1 < m_oAttMgr.Count; iAtt1++)
                     {
-                        int iAtt1NumLvls = m_oAttMgr[i1].LevelCount;
-                        for (int i2 = 0; i2 < m_oAttMgr.Count; i2++)
+                        int iAtt1NumLvls = m_oAttMgr[iAtt1].LevelCount;
+                        for (int iAtt2 = 0; iAtt2 < m_oAttMgr.Count; iAtt2++)
                         {
-                            int iAtt2NumLvls = m_oAttMgr[i2].LevelCount;
-                            for (int i3 = 0; i3 < m_oAttMgr.Count; i3++)
+                            int iAtt2NumLvls = m_oAttMgr[iAtt2].LevelCount;
+                            for (int iAtt3 = 0; iAtt3 < m_oAttMgr.Count; iAtt3++)
                             {
-                                if (i1 < i2 && i2 < i3)
+                                if (iAtt1 < iAtt2 && iAtt2 < iAtt3)
                                 {
-                                    int iAtt3NumLvls = m_oAttMgr[i3].LevelCount;
+                                    int iAtt3NumLvls = m_oAttMgr[iAtt3].LevelCount;
                                     curTable = new CbcCountsMathTable
                                     {
                                         AttLevels = iAtt3NumLvls
@@ -1114,12 +1114,12 @@ namespace BRASATEC.ZaldeVia.Classes
             };
             // The Total column is always first and has an empty name. The tally loop relies on
             // this to match every respondent.
-            SegmentVariable temp = new SegmentVariable
+            SegmentVariable totalSegVar = new SegmentVariable
             {
                 Name = ""
             };
-            temp.Categories.AddRange(total);
-            columnSegVars.Add(temp);
+            totalSegVar.Categories.AddRange(total);
+            columnSegVars.Add(totalSegVar);
 
 
             List<string> segsToShow = m_oExerciseAna.CountsReportSettings.Banners;
@@ -1131,7 +1131,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
             if (columnSegVars.Count - 1 != segsToShow.Count) //The count includes total but the list does not so just compare
             {
-                List<string> segVarNames = columnSegVars.Select(str => str.Name).ToList();
+                List<string> segVarNames = columnSegVars.Select(v => v.Name).ToList();
                 List<string> segVarsToAdd = segsToShow.Except(segVarNames).ToList();
 
                 Dictionary<string, DataInfo> dataInfo = respondentData.GetDataInfo(null, null);
@@ -1144,7 +1144,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     if (oInfo != null)
                     {
                         var labelsForSegVar = oInfo.Owner.GetValueLabels(segName);
-                        SegmentVariable temp2 = new SegmentVariable
+                        SegmentVariable bannerSegVar = new SegmentVariable
                         {
                             Name = segName,
                             DataType = typeof(Int64)
@@ -1155,21 +1155,21 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 // Each label gets a filter named "temp_<banner>_<label>" that
                                 // MatchesCategory looks up by that exact name.
-                                m_oFilterManager.Filters.Add(new Filter("temp_" + temp2.Name + "_" + label.Label,
+                                m_oFilterManager.Filters.Add(new Filter("temp_" + bannerSegVar.Name + "_" + label.Label,
                                     segName + " = " + label.Value,
                                     ""));
-                                temp2.Categories.Add(new KeyValuePair<string, ValueType>(
+                                bannerSegVar.Categories.Add(new KeyValuePair<string, ValueType>(
                                     label.Label,
                                     Convert.ToInt64(label.Value)));
                             }
                             catch (Exception)
                             {
-                                temp2.Categories.Add(new KeyValuePair<string, ValueType>(
+                                bannerSegVar.Categories.Add(new KeyValuePair<string, ValueType>(
                                     label.Label,
                                     ((bool)label.Value) ? 1 : 0));
                             }
                         }
-                        columnSegVars.Add(temp2);
+                        columnSegVars.Add(bannerSegVar);
                     }
                 }
             }
@@ -1428,13 +1428,13 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             // The span is applied to every sheet, and then the current sheet is restored so
             // callers keep writing where they were.
-            int tempIndex = m_fpResults.Sheet;
+            int currentSheet = m_fpResults.Sheet;
             for (int i = 0; i < m_fpResults.SheetCount; i++)
             {
                 m_fpResults.Sheet = i;
                 m_fpResults.AddCellSpan(rowIdx, colIdx, numRows, numCols);
             }
-            m_fpResults.Sheet = tempIndex;
+            m_fpResults.Sheet = currentSheet;
         }
 
         /// <summary>
@@ -1447,13 +1447,13 @@ namespace BRASATEC.ZaldeVia.Classes
             // identical layouts. Growth is skipped while a second sheet is rewritten over existing
             // rows.
             if (m_bDontAddRows) { return; }
-            int tempIndex = m_fpResults.Sheet;
+            int currentSheet = m_fpResults.Sheet;
             for (int i = 0; i < m_fpResults.SheetCount; i++)
             {
                 m_fpResults.Sheet = i;
                 m_fpResults.MaxRows += numRows;
             }
-            m_fpResults.Sheet = tempIndex;
+            m_fpResults.Sheet = currentSheet;
         }
 
         /// <summary>
@@ -1465,13 +1465,13 @@ namespace BRASATEC.ZaldeVia.Classes
             // Columns grow on every sheet together, and growth is skipped during the second-sheet
             // rewrite.
             if (m_bDontAddRows) { return; }
-            int tempIndex = m_fpResults.Sheet;
+            int currentSheet = m_fpResults.Sheet;
             for (int i = 0; i < m_fpResults.SheetCount; i++)
             {
                 m_fpResults.Sheet = i;
                 m_fpResults.MaxCols += numCols;
             }
-            m_fpResults.Sheet = tempIndex;
+            m_fpResults.Sheet = currentSheet;
         }
 
         /// <summary>
@@ -1928,7 +1928,7 @@ namespace BRASATEC.ZaldeVia.Classes
                 return fpIdx;
             AddRowsBW(m_oExerciseAna.Filters.Count);
             m_fpResults.SetText(fpIdx, 1, "Filters");
-            int temp = fpIdx;
+            int filtersStartIdx = fpIdx;
             foreach (string filter in m_oExerciseAna.Filters)
             {
                 m_fpResults.SetText(fpIdx++, 2, filter);
@@ -1936,7 +1936,7 @@ namespace BRASATEC.ZaldeVia.Classes
             if (m_oExercise.ResponseType == ECbcResponseType.Enum.BEST_WORST && m_oExerciseAna.CountsReportSettings.BestWorstTaskType != BestWorstBuildOptions.WORST_TASK && m_fpResults.SheetCount > 1)
             {
                 m_fpResults.Sheet = 1;
-                fpIdx = temp;
+                fpIdx = filtersStartIdx;
                 m_fpResults.SetText(fpIdx, 1, "Filters");
                 foreach (string filter in m_oExerciseAna.Filters)
                 {

@@ -248,8 +248,8 @@ namespace BRASATEC.ZaldeVia.Classes
                         utfFile.Read(12);
                         strMaxResps = utfFile.Read(6).Trim();
 
-                        int temp;
-                        if (!int.TryParse(strMaxResps, out temp))
+                        int parsedMaxResps;
+                        if (!int.TryParse(strMaxResps, out parsedMaxResps))
                         {
                             throw new Exception("Corrupt password file.");
                         }
@@ -273,10 +273,10 @@ namespace BRASATEC.ZaldeVia.Classes
                     // The same variable is reused for the index file and the data files. Closing
                     // whichever one is current covers both, though a file that was already closed
                     // is closed again.
-                    var withBlock = utfFile;
-                    if (withBlock != null)
+                    var currentFile = utfFile;
+                    if (currentFile != null)
                     {
-                        withBlock.Close();
+                        currentFile.Close();
                     }
                 }
                 throw new Exception(strErrMsg);

@@ -37,6 +37,7 @@ namespace BRASATEC.Analysis.CBC
 
         private int _length;
         private double[] _lastutilities;
+        private double[] _previousutilities;
         private double[] _lastgradient;
         private FixedSizedList<double[]> _utilitydeltas = new FixedSizedList<double[]>(MaxHistory);
         private FixedSizedList<double[]> _gradientdeltas = new FixedSizedList<double[]>(MaxHistory);
@@ -107,18 +108,25 @@ namespace BRASATEC.Analysis.CBC
 
         public void Update(double[] utilities, double[] gradient)
         {
-            var p = utilities.Copy();
-            var q = gradient.Copy();
-            
-            for (int i = 0; i < _length; i++)
+            // The gradient passed in is taken at _lastutilities, where the accepted step started,
+            // so it pairs with the step before; the first call has no such step and only records.
+            if (_previousutilities != null)
             {
-                p[i] -= _lastutilities[i];
-                q[i] -= _lastgradient[i];
+                var p = _lastutilities.Copy();
+                var q = _lastgradient.Copy();
+
+                for (int i = 0; i < _length; i++)
+                {
+                    p[i] -= _previousutilities[i];
+                    // The log-likelihood is maximised, so q is the fall of its gradient
+                    q[i] -= gradient[i];
+                }
+                _utilitydeltas.Add(p);
+                _gradientdeltas.Add(q);
+                // If q·p is zero, rho becomes infinite and later directions are no longer finite.
+                _rhos.Add(1 / MatrixMath.Dot(q, p));
             }
-            _utilitydeltas.Add(p);
-            _gradientdeltas.Add(q);
-            // If q·p is zero, rho becomes infinite and later directions are no longer finite.
-            _rhos.Add(1 / MatrixMath.Dot(q, p));
+            _previousutilities = _lastutilities.Copy();
 
             // Copies into the stored arrays rather than keeping the caller's references, so later
             // caller changes do not alter the next delta.

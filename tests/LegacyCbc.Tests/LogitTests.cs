@@ -43,5 +43,22 @@ namespace LegacyCbc.Tests
             Assert.True(utilities[6] > utilities[7]);
             Assert.True(stats["PctCert"] > 0);
         }
+
+        [Fact]
+        public void Lbfgs_Estimate_ReachesTheNewtonRaphsonOptimum()
+        {
+            var file = Simulated.BuildFile(Simulated.Respondents(300, 7));
+            double[] newton = null, lbfgs = null, errors = null;
+            var newtonStats = new Dictionary<string, double>();
+            var lbfgsStats = new Dictionary<string, double>();
+            string warnings = null;
+
+            Logit<LogitNewtonRhapsonUpdate>.Estimate(file, new Settings(), new Progress(), new ReportGridData(), ref newton, ref errors, ref newtonStats, ref warnings);
+            Logit<LogitLBFGSUpdate>.Estimate(file, new Settings(), new Progress(), new ReportGridData(), ref lbfgs, ref errors, ref lbfgsStats, ref warnings);
+
+            Assert.Equal(newtonStats["LogLikelihood"], lbfgsStats["LogLikelihood"], 3);
+            for (int i = 0; i < newton.Length; i++)
+                Assert.Equal(newton[i], lbfgs[i], 3);
+        }
     }
 }

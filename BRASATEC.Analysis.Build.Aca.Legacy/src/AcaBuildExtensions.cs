@@ -14,8 +14,8 @@ namespace BRASATEC.Analysis.Build.Aca.Legacy
          int respondentIndex,
          IAttributeTable attributeTable,
          VariableCodingMethod variableCoding,
-         double pairsScaleMinimum = 0,
-         double pairsScaleMaximum = 0,
+         double pairsScaleMinimum,
+         double pairsScaleMaximum,
          double unacceptableExtrapolation = 2)
         {
 

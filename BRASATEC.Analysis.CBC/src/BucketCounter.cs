@@ -373,7 +373,8 @@ namespace BRASATEC.Analysis.CBC
                 if (task.HasResponse)
                 {
                     int numConcepts = task.NumConcepts;
-                    ExtendLength(ref _conceptChosen, numConcepts);
+                    // A task without a none concept needs a slot for each concept after slot 0.
+                    ExtendLength(ref _conceptChosen, task.NoneConceptIndex > -1 ? numConcepts : numConcepts + 1);
 
                     //total avoid div by 0
                     double total = task.Responses.Sum();
@@ -461,12 +462,12 @@ namespace BRASATEC.Analysis.CBC
         {
             // With an explicit none, the none goes to slot 0 and the other concepts go to index +
             // 1. This assumes the none concept is the last one, so the list still fits within
-            // numConcepts slots.
+            // numConcepts slots; a task without a none concept needs numConcepts + 1.
             if (_noneOption == ChoiceTaskNoneOption.Explicit)
             {
                 int numConcepts = task.NumConcepts;
 
-                ExtendLength(ref _conceptChosenBest, numConcepts);
+                ExtendLength(ref _conceptChosenBest, task.NoneConceptIndex > -1 ? numConcepts : numConcepts + 1);
 
                 //this for best response
                 int index = task.Responses.IndexOf(r => r == 1);
@@ -485,7 +486,7 @@ namespace BRASATEC.Analysis.CBC
                 }
 
                 //the first index is the none 
-                ExtendLength(ref _conceptChosenWorst, numConcepts);
+                ExtendLength(ref _conceptChosenWorst, task.NoneConceptIndex > -1 ? numConcepts : numConcepts + 1);
 
                 //this for worst response
                 int index1 = task.Responses.IndexOf(r => r == -1);

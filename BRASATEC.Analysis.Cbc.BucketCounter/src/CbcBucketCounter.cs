@@ -326,8 +326,8 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 
 			int n = task.NumConcepts;
 			// Only n slots are needed because the none concept moves to bucket 0 instead of taking
-			// a slot of its own.
-			this.ExtendLength(ref _conceptChosen, n);
+			// a slot of its own. A task without a none concept needs n + 1.
+			this.ExtendLength(ref _conceptChosen, task.NoneConceptIndex > -1 ? n : n + 1);
 
 			double sumChoices = task.Responses.Sum();
 			if (sumChoices != 0.0) {
@@ -399,7 +399,8 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 			if (_noneOption == CbcChoiceTaskNoneOption.Present) {
 				int n = task.NumConcepts;
 
-				this.ExtendLength(ref _conceptChosenBest, n);
+				// A task without a none concept puts its last concept in bucket n.
+				this.ExtendLength(ref _conceptChosenBest, task.NoneConceptIndex > -1 ? n : n + 1);
 				// A response of 1.0 marks the best pick and -1.0 marks the worst. Only the first
 				// match is counted, and each pick adds a whole 1.0 rather than a share.
 				int bestIndex = task.Responses.IndexOf(r => r == 1.0);
@@ -415,7 +416,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 					}
 				}
 
-				this.ExtendLength(ref _conceptChosenWorst, n);
+				this.ExtendLength(ref _conceptChosenWorst, task.NoneConceptIndex > -1 ? n : n + 1);
 				var worstIndex = task.Responses.IndexOf(r => r == -1.0);
 				if (worstIndex != -1) {
 					if (worstIndex == task.NoneConceptIndex) // Strange case, but can happen

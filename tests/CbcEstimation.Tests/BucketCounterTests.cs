@@ -39,6 +39,27 @@ namespace CbcEstimation.Tests
         }
 
         [Fact]
+        public void PresentNoneCountsATaskWithoutANoneConcept()
+        {
+            var counter = new CbcBucketCounter(CbcChoiceTaskResponseType.PerTask, CbcChoiceTaskNoneOption.Present, null);
+            counter.Tally(CbcRespondent.Create("1", new[] { Task(2) }));
+
+            Assert.Equal(new double[] { 0, 0, 0, 1 }, counter.ConceptChosen);
+        }
+
+        [Fact]
+        public void PresentNoneCountsBestWorstOfATaskWithoutANoneConcept()
+        {
+            var counter = new CbcBucketCounter(CbcChoiceTaskResponseType.BestWorst, CbcChoiceTaskNoneOption.Present, null);
+            var task = Task(2);
+            task.Responses[0] = -1;
+            counter.Tally(CbcRespondent.Create("1", new[] { task }));
+
+            Assert.Equal(new double[] { 0, 0, 0, 1 }, counter.ConceptChosenBest);
+            Assert.Equal(new double[] { 0, 1, 0, 0 }, counter.ConceptChosenWorst);
+        }
+
+        [Fact]
         public void DualResponseCountsTheChosenConceptByFollowUpAnswer()
         {
             var counter = new CbcBucketCounter(CbcChoiceTaskResponseType.PerTask, CbcChoiceTaskNoneOption.DualResponse, null);

@@ -37,6 +37,31 @@ namespace LegacyCbc.Tests
         }
 
         [Fact]
+        public void Tally_WithExplicitNone_CountsATaskWithoutANoneConcept()
+        {
+            var counter = BucketCounter.Create(ChoiceTaskResponseType.Discrete, ChoiceTaskNoneOption.Explicit, null);
+            counter.Tally(CBCRespondent.Create("1", new[]
+            {
+                Task(new double[,] { { 1, 2 }, { 2, 1 }, { 3, 1 } }, 0, 0, 1)
+            }));
+
+            Assert.Equal(new[] { 0.0, 0.0, 0.0, 1.0 }, counter.ConceptChosen);
+        }
+
+        [Fact]
+        public void Tally_WithExplicitNone_CountsBestWorstOfATaskWithoutANoneConcept()
+        {
+            var counter = BucketCounter.Create(ChoiceTaskResponseType.BestWorst, ChoiceTaskNoneOption.Explicit, null);
+            counter.Tally(CBCRespondent.Create("1", new[]
+            {
+                Task(new double[,] { { 1, 2 }, { 2, 1 }, { 3, 1 } }, -1, 0, 1)
+            }));
+
+            Assert.Equal(new[] { 0.0, 0.0, 0.0, 1.0 }, counter.ConceptChosenBest);
+            Assert.Equal(new[] { 0.0, 1.0, 0.0, 0.0 }, counter.ConceptChosenWorst);
+        }
+
+        [Fact]
         public void Tally_WithTheNoneRemoved_LeavesTheNoneConceptOut()
         {
             var counter = BucketCounter.Create(ChoiceTaskResponseType.Discrete, ChoiceTaskNoneOption.Explicit, null, BuildRespondentOptions.RemoveNoneOption);

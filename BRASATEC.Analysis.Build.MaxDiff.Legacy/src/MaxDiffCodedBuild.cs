@@ -140,9 +140,9 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Legacy
             }
 
             var missingItems = await _missingItemInfo.GetMissingItemsAsync(resp.ID);
-            // Missing-item tasks are added only when at least one item of this respondent is
-            // missing as Inferior.
-            if (missingItems.Any(kv => kv.Value == MaxDiffItemMissingReason.MissingInferior))
+            // Missing-item tasks are added whenever the study codes an inferior threshold, even
+            // for a respondent with no item missing as Inferior.
+            if (_containsMissingInferior)
             {
                 // Every shown item is coded above the threshold, each Inferior-missing item below
                 // it, and items missing for any other reason add no task.

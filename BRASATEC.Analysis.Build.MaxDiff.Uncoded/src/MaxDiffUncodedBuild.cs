@@ -129,10 +129,11 @@ namespace BRASATEC.Analysis.Build.MaxDiff.Uncoded
             }
 
             var missingDict = await _missingItemInfo.GetMissingItemsAsync(resp.ID);
-            // Threshold tasks are added only when at least one item is marked Inferior. Then each
-            // unlisted item beats the threshold, each Inferior item loses to it, and items listed
-            // for any other reason get no task.
-            if (missingDict.Any(kv => kv.Value == MaxDiffItemMissingReason.MissingInferior))
+            // Threshold tasks are added whenever the study codes an inferior threshold, even for a
+            // respondent with no item marked Inferior. Then each unlisted item beats the
+            // threshold, each Inferior item loses to it, and items listed for any other reason
+            // get no task.
+            if (_containsMissingInferior)
             {
                 foreach (var i in Enumerable.Range(0, ItemCount))
                 {

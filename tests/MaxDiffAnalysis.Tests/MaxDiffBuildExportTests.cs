@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using BRASATEC.Analysis.Build.MaxDiff.Legacy;
 using BRASATEC.Analysis.Build.MaxDiff.Uncoded;
+using BRASATEC.Analysis.MaxDiff.Abstractions;
 using BRASATEC.Data.MaxDiff.Abstractions;
 using BRASATEC.Files.Writers.MaxDiff.Cho;
 using BRASATEC.Files.Writers.MaxDiff.Csv;
@@ -60,6 +62,38 @@ namespace MaxDiffAnalysis.Tests
             Assert.Equal(3, built.Tasks[0].Worst);
             Assert.Equal(5, built.Tasks[1].Items.Last());
             Assert.Equal(5, built.Tasks[1].Worst);
+        }
+
+        private class InferiorMissingItems : IMaxDiffMissingItemInfo
+        {
+            public Task<double> GetUnavailableUtilityAsync() => Task.FromResult(-20d);
+            public Task<IList<MaxDiffItemMissingReason>> GetUniqueReasonsAsync() => Task.FromResult((IList<MaxDiffItemMissingReason>)new[] { MaxDiffItemMissingReason.MissingInferior });
+            public Task<IDictionary<int, MaxDiffItemMissingReason>> GetMissingItemsAsync(string id) => Task.FromResult((IDictionary<int, MaxDiffItemMissingReason>)new Dictionary<int, MaxDiffItemMissingReason>());
+        }
+
+        [Fact]
+        public async Task UncodedBuild_RespondentWithNoInferiorItemHasEveryItemBeatTheThreshold()
+        {
+            var build = new MaxDiffUncodedBuild(5, MaxDiffAnchorMethod.None, MaxDiffIncludedResponses.BestAndWorst, new InferiorMissingItems());
+
+            var built = await build.CodeAsync(Respondent());
+
+            // One shown task, then one task per item against the threshold (uncoded index 5).
+            Assert.Equal(6, built.Tasks.Length);
+            Assert.Equal(new[] { 0, 5 }, built.Tasks[1].Items);
+            Assert.Equal(0, built.Tasks[1].Best);
+            Assert.Equal(5, built.Tasks[1].Worst);
+        }
+
+        [Fact]
+        public async Task LegacyBuild_RespondentWithNoInferiorItemHasEveryItemBeatTheThreshold()
+        {
+            var build = new MaxDiffCodedBuild(5, MaxDiffAnchorMethod.None, MaxDiffIncludedResponses.BestAndWorst, new InferiorMissingItems());
+
+            var coded = await build.CodeAsync(Respondent());
+
+            // A best and a worst task, then one task per item against the threshold.
+            Assert.Equal(7, coded.Tasks.Length);
         }
 
         [Fact]

@@ -115,5 +115,15 @@ namespace Studio.Tests
                 Assert.False(press.Handled);
             }
         }
+
+        [Fact]
+        public void CvaConstraintsSavedAsCustomOpenWithTheCustomOption()
+        {
+            using (var control = new CvaConstraintsUserControl())
+            {
+                control.Initialize(new AttributeManager(), true, false, new IntegerTupleList());
+                Assert.False(control.UseRankOrdersAsConstraints);
+            }
+        }
     }
 }

@@ -113,8 +113,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         {
             // The offer to seed from a priori rankings is made only once per control, and only
             // while the custom list is empty, so it never adds duplicates to entries the user
-            // already has.
-            if (_useCustomConstraintsRadioButton.Checked && !_askedAboutCustomConstraints && this.Constraints.Count == 0)
+            // already has. Initialize checks the radio before Constraints is assigned, so no offer
+            // is made then.
+            if (_useCustomConstraintsRadioButton.Checked && !_askedAboutCustomConstraints && this.Constraints?.Count == 0)
             {
                 // Check to see if any attributes have their a priori ranking set
                 if (_attributeManager.Any(d => d.APrioriRanking != AttributeRankOrder.None))

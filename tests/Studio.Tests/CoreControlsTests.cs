@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.ZaldeVia.Classes;
@@ -123,6 +125,41 @@ namespace Studio.Tests
             {
                 control.Initialize(new AttributeManager(), true, false, new IntegerTupleList());
                 Assert.False(control.UseRankOrdersAsConstraints);
+            }
+        }
+
+        private static List<DataColumn> AColumnOfATwoRowGrid(out Dictionary<string, DataInfo> info)
+        {
+            // Made without its constructor, whose label texts hold a WPF colour that Mono cannot load.
+            var grid = (GridQuestion)FormatterServices.GetUninitializedObject(typeof(GridQuestion));
+            grid.Name = "Q1";
+            grid.VariableDir = GridQuestionVariableDirection.Rows;
+            typeof(GridQuestion).GetProperty("Variables").SetValue(grid, new GridVariableList { new GridVariableNumeric(), new GridVariableNumeric() });
+            // One column only: ordering several calls a Windows string compare that Mono lacks.
+            var columns = new List<DataColumn> { new DataColumn("Q1_r2_c1", typeof(int)) };
+            info = columns.ToDictionary(c => c.ColumnName, c => new DataInfo { Name = c.ColumnName, DBInfo = c, Owner = grid });
+            return columns;
+        }
+
+        [Fact]
+        public void AColumnOfAGridWithTwoVariablesIsOfferedOnceAsAWeight()
+        {
+            var columns = AColumnOfATwoRowGrid(out var info);
+            using (var control = new RespondentWeighting(null, null, null))
+            {
+                control.Initialize(new DataColumn("sys_RespNum", typeof(int)), null, columns, info);
+                Assert.Equal(new[] { "<None>", "Q1_r2_c1" }, Field<ComboBox>(control, "cboWeightVariables").Items.Cast<object>().Select(i => i.ToString()));
+            }
+        }
+
+        [Fact]
+        public void AColumnOfAGridWithTwoVariablesIsOfferedOnceAsAWeightInTheView()
+        {
+            var columns = AColumnOfATwoRowGrid(out var info);
+            using (var control = new RespondentWeightingView())
+            {
+                control.Initialize(null, new DataColumn("sys_RespNum", typeof(int)), null, columns, info);
+                Assert.Equal(new[] { "<None>", "Q1_r2_c1" }, Field<ComboBox>(control, "_weightVariablesComboBox").Items.Cast<object>().Select(i => i.ToString()));
             }
         }
     }

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;
@@ -466,9 +467,15 @@ namespace BRASATEC.ZaldeVia.Controls
 		{
 			GridQuestion oGrid = (GridQuestion)oInfo.Owner;
 
-			// One entry is added for the first qualifying grid variable, and it wraps the
-			// oInfo.DBInfo column.
+			// The column belongs to one grid variable, numbered after _r in its name when the
+			// variables are rows and after _c when they are columns. One entry is added for that
+			// variable, and it wraps the oInfo.DBInfo column.
+			Match oVariableMatch = Regex.Match(oInfo.DBInfo.ColumnName.Substring(oGrid.Name.Length),
+				(oGrid.VariableDir == EGridDirection.Enum.ROWS ? "_r" : "_c") + @"(\d+)");
 			for (var iVariable = 0; iVariable < oGrid.Variables.Count; iVariable++)
+			{
+				if (!oVariableMatch.Success || int.Parse(oVariableMatch.Groups[1].Value) != iVariable + 1)
+					continue;
 				switch (oGrid.Variables[iVariable].VariableType)
 				{
 				case EGridVariableType.Enum.NUMERIC:
@@ -513,6 +520,7 @@ namespace BRASATEC.ZaldeVia.Controls
 
 					break;
 				}
+			}
 		}
 
 		DataTable PrepareWeightTable(ComboBoxDataColumn oSelectedItem)

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 using FarPoint.Win.Spread;
@@ -428,8 +429,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private void AddGridItem(DataInfo oInfo)
         {
             GridQuestion oQuestion = (GridQuestion)oInfo.Owner;
+            // The column belongs to one grid variable, numbered after _r in its name when the
+            // variables are rows and after _c when they are columns; only that variable is listed.
+            Match oVariableMatch = Regex.Match(oInfo.DBInfo.ColumnName.Substring(oQuestion.Name.Length),
+                (oQuestion.VariableDir == GridQuestionVariableDirection.Rows ? "_r" : "_c") + @"(\d+)");
             for (Int32 i = 0; i < oQuestion.Variables.Count; ++i)
             {
+                if (!oVariableMatch.Success || Int32.Parse(oVariableMatch.Groups[1].Value) != i + 1)
+                    continue;
                 GridVariableInputType eType = oQuestion.Variables[i].VariableType;
                 switch (eType)
                 {

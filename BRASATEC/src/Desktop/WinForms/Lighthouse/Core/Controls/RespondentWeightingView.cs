@@ -5,6 +5,7 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
@@ -160,7 +161,15 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls {
             // ----
             void AddGridItem(DataInfo oInfo) {
                 var oGrid = (GridQuestion) oInfo.Owner;
+                // The column belongs to one grid variable, numbered after _r in its name when the
+                // variables are rows and after _c when they are columns; only that variable is
+                // listed.
+                var oVariableMatch = Regex.Match(oInfo.DBInfo.ColumnName.Substring(oGrid.Name.Length),
+                    (oGrid.VariableDir == GridQuestionVariableDirection.Rows ? "_r" : "_c") + @"(\d+)");
                 for (int i = 0; i < oGrid.Variables.Count; i++) {
+                    if (!oVariableMatch.Success || int.Parse(oVariableMatch.Groups[1].Value) != i + 1) {
+                        continue;
+                    }
                     var oVariableType = oGrid.Variables[i].VariableType;
                     switch (oVariableType) {
                     case GridVariableInputType.Numeric:

@@ -15,12 +15,13 @@ namespace BRASATEC.Desktop.LighthouseStudio.Core.Analysis;
 internal static class ConjointUtilityReportGenerator
 {
     /// <summary>
-    /// Set at the start of every GenerateReport call and read by all tab writers, so two reports
-    /// generated at the same time would overwrite each other's state.
+    /// Set at the start of every GenerateReport call and read by all tab writers. Each report's
+    /// async flow sees only the values it set, so two reports generated at the same time keep
+    /// their own state.
     /// </summary>
-    private static string[]? _respondentIds;
-    private static ConjointUtilityRescaler? _utilityRescaler;
-    private static string[]? _parameterLabels;
+    private static readonly AsyncLocal<string[]?> _respondentIds = new();
+    private static readonly AsyncLocal<ConjointUtilityRescaler?> _utilityRescaler = new();
+    private static readonly AsyncLocal<string[]?> _parameterLabels = new();
     
     /// <summary>
     /// Generates a report summarizing utility and importance scores from a conjoint analysis utility provider.
@@ -38,13 +39,13 @@ internal static class ConjointUtilityReportGenerator
     {
         // Every tab walks this same array, so respondent rows appear in the same order on each
         // tab.
-        _respondentIds = (await utilityProvider.GetRespondentIdsAsync(CancellationToken.None).ConfigureAwait(false)).AsArray();
+        _respondentIds.Value = (await utilityProvider.GetRespondentIdsAsync(CancellationToken.None).ConfigureAwait(false)).AsArray();
         // The rescaler accumulates records as they are added, so a new instance per report keeps
         // averages from mixing in respondents of an earlier report.
-        _utilityRescaler = new ConjointUtilityRescaler(utilityProvider.Model, utilityProvider.ContainsNoneParameter);
+        _utilityRescaler.Value = new ConjointUtilityRescaler(utilityProvider.Model, utilityProvider.ContainsNoneParameter);
         // One label per expanded parameter, including the None parameter when present; the summary
         // rows and the utility tab headers are all indexed by this array.
-        _parameterLabels = EffectsCodingHelpers.GetExpandedVariableLabels(utilityProvider.Model, utilityProvider.ContainsNoneParameter).ToArray();
+        _parameterLabels.Value = EffectsCodingHelpers.GetExpandedVariableLabels(utilityProvider.Model, utilityProvider.ContainsNoneParameter).ToArray();
         
         reportGrid.BeginWriting(false, "");
         
@@ -81,7 +82,7 @@ internal static class ConjointUtilityReportGenerator
         reportGrid.Write("Respondent Count", fontStyle: ReportGridFontStyles.Bold);
         // Counts every ID the provider returned, whatever its fit; zero respondents give a count
         // of 0.
-        reportGrid.Write(_respondentIds!.Length, alignment: ReportGridAlignment.Right);
+        reportGrid.Write(_respondentIds.Value!.Length, alignment: ReportGridAlignment.Right);
         reportGrid.LineFeed(2);
 
         reportGrid.Write("Average Utilities (Zero-Centered Diffs)", fontStyle: ReportGridFontStyles.Bold);
@@ -92,20 +93,20 @@ internal static class ConjointUtilityReportGenerator
         reportGrid.LineFeed();
 
         //Compute average utilities.
-        foreach (var id in _respondentIds)
+        foreach (var id in _respondentIds.Value)
         {
             var record = await utilityProvider.GetUtilitiesAsync(id, CancellationToken.None).ConfigureAwait(false);
             // Each record is fetched again by every later tab; only this loop adds records to the
             // rescaler.
-            _utilityRescaler!.AddRecord(record.Utilities, 1);
+            _utilityRescaler.Value!.AddRecord(record.Utilities, 1);
         }
-        _utilityRescaler!.GetAverageUtilities(ConjointUtilityScalingMethod.ZeroCenteredDiffs, out double[] averageUtilities, out double[] utilityStdevs);
+        _utilityRescaler.Value!.GetAverageUtilities(ConjointUtilityScalingMethod.ZeroCenteredDiffs, out double[] averageUtilities, out double[] utilityStdevs);
 
         // Assumes the average and deviation arrays hold one entry per expanded label, in the same
         // order.
-        for (int atLevel = 0; atLevel < _parameterLabels!.Length; atLevel++)
+        for (int atLevel = 0; atLevel < _parameterLabels.Value!.Length; atLevel++)
         {
-            reportGrid.Write(_parameterLabels[atLevel], cellStyle: ReportGridCellStyles.LeftAligned);
+            reportGrid.Write(_parameterLabels.Value[atLevel], cellStyle: ReportGridCellStyles.LeftAligned);
             reportGrid.Write(averageUtilities[atLevel], decimals: 5, alignment: ReportGridAlignment.Right, cellStyle: ReportGridCellStyles.LeftAligned);
             reportGrid.Write(utilityStdevs[atLevel], decimals: 5, alignment: ReportGridAlignment.Right, cellStyle: ReportGridCellStyles.LeftAligned);
             reportGrid.LineFeed();
@@ -120,7 +121,7 @@ internal static class ConjointUtilityReportGenerator
         reportGrid.LineFeed();
         
         //Compute average importances.
-        _utilityRescaler.GetAverageImportances(out double[] averageImportances, out double[] importanceStdevs);
+        _utilityRescaler.Value.GetAverageImportances(out double[] averageImportances, out double[] importanceStdevs);
 
         // Importance arrays are indexed by attribute position, so a skipped Excluded attribute
         // still takes its slot and the rows that follow stay aligned.
@@ -149,13 +150,13 @@ internal static class ConjointUtilityReportGenerator
 
         reportGrid.Write("ID", cellStyle: ReportGridCellStyles.LeftAligned, fontStyle: ReportGridFontStyles.Bold);
         reportGrid.Write(fitStatisticDescription, cellStyle: ReportGridCellStyles.LeftAligned, fontStyle: ReportGridFontStyles.Bold);
-        foreach (var label in _parameterLabels!)
+        foreach (var label in _parameterLabels.Value!)
         {
             reportGrid.Write(label, cellStyle: ReportGridCellStyles.LeftAligned, fontStyle: ReportGridFontStyles.Bold);
         }
         reportGrid.LineFeed();
 
-        foreach (var id in _respondentIds!)
+        foreach (var id in _respondentIds.Value!)
         {
             var record = await utilityProvider.GetUtilitiesAsync(id, CancellationToken.None).ConfigureAwait(false);
             // Rescaled per respondent here, independent of the averaging rescaler, so these values
@@ -183,13 +184,13 @@ internal static class ConjointUtilityReportGenerator
 
         reportGrid.Write("ID", cellStyle: ReportGridCellStyles.LeftAligned, fontStyle: ReportGridFontStyles.Bold);
         reportGrid.Write(fitStatisticDescription, cellStyle: ReportGridCellStyles.LeftAligned, fontStyle: ReportGridFontStyles.Bold);
-        foreach (var label in _parameterLabels!)
+        foreach (var label in _parameterLabels.Value!)
         {
             reportGrid.Write(label, cellStyle: ReportGridCellStyles.LeftAligned, fontStyle: ReportGridFontStyles.Bold);
         }
         reportGrid.LineFeed();
 
-        foreach (var id in _respondentIds!)
+        foreach (var id in _respondentIds.Value!)
         {
             var record = await utilityProvider.GetUtilitiesAsync(id, CancellationToken.None).ConfigureAwait(false);
             reportGrid.Write(id);
@@ -218,7 +219,7 @@ internal static class ConjointUtilityReportGenerator
         }
         reportGrid.LineFeed();
 
-        foreach (var id in _respondentIds!)
+        foreach (var id in _respondentIds.Value!)
         {
             var record = await utilityProvider.GetUtilitiesAsync(id, CancellationToken.None).ConfigureAwait(false);
             // The number of values written comes from the importances array, not from the header

@@ -1473,12 +1473,11 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Forms
 
             try
             {
-                // Copy back and mark clean before writing, so the Save button turns off even
-                // though the file write comes after.
+                // Copy back, then mark clean only when the file was written, so a failed write
+                // keeps the Save button on and the save prompt on close.
                 _lighthouseProjectOriginal.UpdateFromClone(_lighthouseProjectClone, false);
-                SetProjectCloneDirty(false);
                 var saver = new StudyFile(LighthouseApplicationSingleton.Instance.Version);
-                saver.Save(_lighthouseProjectOriginal.ProjectFilePath, _lighthouseProjectOriginal);
+                SetProjectCloneDirty(!saver.Save(_lighthouseProjectOriginal.ProjectFilePath, _lighthouseProjectOriginal));
             }
             catch (Exception exception)
             {

@@ -60,6 +60,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 new DataRowChangeEventHandler(this.OnRowChanged);
             this.IdentifierData.RowDeleted += this.OnRowDeleted;
             this.AllowCustomIds = allowCustomIds;
+            this.MinimumCustomIdLength = minimumCustomIdLength;
             this._identifierColumns = identifierColumns;
         }
 

@@ -331,6 +331,11 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             if (_nodesWithIssues.Any()) {
                 _singleTextSpellChecker = _spellChecker.GetSingleTextChecker(_nodesWithIssues[_projectTextNodeIndex].Value);
                 _currentSpellCheckIssue = _singleTextSpellChecker.GetNextIssue();
+            } else {
+                // With no text left to check, the checker of the previous text is replaced by an
+                // empty one, so UpdateIssue reports the check complete instead of offering an issue
+                // of a text that is no longer in the list.
+                _singleTextSpellChecker = _spellChecker.GetSingleTextChecker(string.Empty);
             }
         }
 

@@ -10,6 +10,6 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Publishing.HostedSurveys
         public const string Scope = "hostedsurveys.all";
 
         /// <summary>Claim type on hosted survey API access tokens that carries the signed-in user's contact id.</summary>
-        public const string ContactIdClaimType = "hostedsurveys.all";
+        public const string ContactIdClaimType = "contact_id";
     }
 }

@@ -52,7 +52,7 @@ namespace BRASATEC.ZaldeVia.Classes
 
         /// <summary>
         /// Builds the credential provider from the signed-in account: its access token and its
-        /// <c>hostedsurveys.all</c> claim value.
+        /// contact id claim value.
         /// </summary>
         public static IHostedSurveysCredentialProvider CreateCredentials()
         {
@@ -61,7 +61,7 @@ namespace BRASATEC.ZaldeVia.Classes
             // provider is built.
             return new DelegateHostedSurveysCredentialProvider(
                 cancellationToken => licenseManager.GetAccessTokenAsync(),
-                () => licenseManager.GetClaimValue("hostedsurveys.all"));
+                () => licenseManager.GetClaimValue(HostedSurveysApiSettings.ContactIdClaimType));
         }
 
         /// <summary>

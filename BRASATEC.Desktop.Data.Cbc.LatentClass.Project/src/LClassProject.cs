@@ -799,9 +799,9 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
                 if (!bHasLinearOrUserSpecifiedAttributes)
                 {
-                    // The prompt offers Yes or No, but only a Cancel result stops here. Without
-                    // userInteraction the file is always written.
-                    if (userInteraction != null && userInteraction.Present("There are no linear or user-specified attributes, so there is no need to create a VAL file.  Do you wish to continue?", "Create VAL File", UserInteractionOption.YesNo) == UserInteractionResult.Cancel)
+                    // Any answer but Yes stops here. Without userInteraction the file is always
+                    // written.
+                    if (userInteraction != null && userInteraction.Present("There are no linear or user-specified attributes, so there is no need to create a VAL file.  Do you wish to continue?", "Create VAL File", UserInteractionOption.YesNo) != UserInteractionResult.Yes)
                     {
                         return;
                     }
@@ -809,7 +809,7 @@ namespace BRASATEC.Desktop.Data.Cbc.LatentClass.Project
 
                 if (bHasUserSpecifiedAttributes)
                 {
-                    if (userInteraction != null && userInteraction.Present("One or more attributes have user-specified values.  In order to create the VAL file, the data file must scan the minimum and maximum values for those attributes.  These two values will then be used in the VAL output.  Do you wish to continue?", "Create VAL File", UserInteractionOption.YesNo) == UserInteractionResult.Cancel)
+                    if (userInteraction != null && userInteraction.Present("One or more attributes have user-specified values.  In order to create the VAL file, the data file must scan the minimum and maximum values for those attributes.  These two values will then be used in the VAL output.  Do you wish to continue?", "Create VAL File", UserInteractionOption.YesNo) != UserInteractionResult.Yes)
                     {
                         return;
                     }

@@ -120,6 +120,46 @@ namespace CbcEstimation.Tests
             Assert.Equal(50, result.Model.RespondentCount);
         }
 
+        private class AnswerNo : IUserInteraction
+        {
+            public UserInteractionResult Present(string message, string caption, UserInteractionOption options = UserInteractionOption.OK, UserInteractionIcon icon = UserInteractionIcon.None, object ownerWindow = null) => options == UserInteractionOption.YesNo ? UserInteractionResult.No : UserInteractionResult.OK;
+            public UserInteractionResult Present(string dialogType, object data, UserInteractionOption options = UserInteractionOption.OK, UserInteractionIcon icon = UserInteractionIcon.None, object ownerWindow = null) => UserInteractionResult.OK;
+            public int Present(string message, string caption, params string[] choiceOptions) => 0;
+            public int Present(object ownerWindow, string message, string caption, params string[] choiceOptions) => 0;
+        }
+
+        private class NoStatus : BRASATEC.Desktop.Legacy.Progress.IStatus
+        {
+            public void Begin() { }
+            public void End() { }
+            public void EnableVisualProgress(bool bEnable) { }
+            public bool EnableCancel(bool bEnable) => false;
+            public void SetParameters(int iMin, int iMax, int iIncrement) { }
+            public void SetPosition(int iPosition, string strMsg) { }
+            public void IncrementPosition(string strMsg) { }
+            public bool CheckForCancel() => false;
+            public void SetDefaultMessage(string strMsg) { }
+            public void RestoreDefaultMessage() { }
+            public string GetMessage() => "";
+            public void SetMessage(string strMsg) { }
+            public void SetMessage(string strFormat, params object[] oParams) { }
+        }
+
+        [Fact]
+        public void AnsweringNoToTheValFilePromptWritesNoValFile()
+        {
+            Directory.CreateDirectory(_folder);
+            var data = Path.Combine(_folder, "study.cho");
+            using (var writer = new LegacyChoiceFileWriter(data, CbcChoiceTaskNoneOption.NotPresent))
+                foreach (var respondent in Simulation.Choices(new[] { 3, 3 }, 2, 2, 3, (r, c) => 0))
+                    writer.AddRespondent(respondent);
+            var project = LClassProject.CreateFromLegacyCho(data, new string[0], false, null, null, new Settings(), _events);
+
+            ((LClassProject)project).CreateVALFile(new NoStatus(), new AnswerNo());
+
+            Assert.False(File.Exists(Path.Combine(_folder, "study.val")));
+        }
+
         [Fact]
         public void AnAttributeEditPublishedOnTheAggregatorMarksTheProjectDirty()
         {

@@ -67,10 +67,11 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
         /// <summary>
         /// Writes one respondent block: a header line, then the expanded tasks. Returns false with
         /// a message in strResults when the respondent is skipped or fails. An exception stops the
-        /// block partway, so lines already written stay in the file.
+        /// block partway, and the lines already written for it are cut from the file again.
         /// </summary>
         public bool AddRespondent(AcbcRespondent resp, ref string strResults)
         {
+            long lBlockStart = -1;
             try
             {
                 // Once any respondent has a screener task, this flag stays true for every later
@@ -120,6 +121,8 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
                         strID = iNext.ToString();
                     }
 
+                    _writer.Flush();
+                    lBlockStart = _writer.BaseStream.Position;
                     // Header line: ID, 0, number of parameters, number of expanded tasks, 0.
                     _writer.WriteLine("{0} {1} {2} {3} {4}", strID, 0, iNumParams, numExpandedTasks, 0);
 
@@ -199,16 +202,31 @@ namespace BRASATEC.Files.Writers.Acbc.LegacyCho
             }
             catch (IndexOutOfRangeException)
             {
+                this.DiscardFrom(lBlockStart);
                 strResults = "A level was encountered in the respondent which does not exist.  The attributes may have been changed after data was collected.";
                 return false;
             }
             catch (Exception e)
             {
+                this.DiscardFrom(lBlockStart);
                 strResults = e.Message;
                 return false;
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Cuts the file back to the given position, dropping a respondent block written only in
+        /// part. A negative position means nothing of the block was written.
+        /// </summary>
+        private void DiscardFrom(long lPosition)
+        {
+            if (lPosition >= 0)
+            {
+                _writer.Flush();
+                _writer.BaseStream.SetLength(lPosition);
+            }
         }
 
         /// <summary>

@@ -185,6 +185,36 @@ namespace AcbcCvaAca.Tests
         }
 
         [Fact]
+        public void ChoiceFileWriterLeavesNoPartOfARespondentThatFails()
+        {
+            var model = new AttributeModel(new[] { 2, 2 });
+            var good = new AcbcRespondent { ID = "7", IncludedLevels = new[] { true, true, true, true } };
+            good.AddTask(new AcbcTask { Type = AcbcTaskType.Standard, Concepts = new[] { new[] { 1.0, 2.0 }, new[] { 2.0, 1.0 } }, Responses = new[] { 0.0, 1.0 } });
+            var bad = new AcbcRespondent { ID = "8", IncludedLevels = new[] { true, true, true, true } };
+            bad.AddTask(new AcbcTask { Type = AcbcTaskType.Standard, Concepts = new[] { new[] { 1.0, 2.0 }, new[] { 2.0, 1.0 } }, Responses = new[] { 1.0, 0.0 } });
+            bad.AddTask(new AcbcTask { Type = AcbcTaskType.Standard, Concepts = new[] { new[] { 1.0 }, new[] { 2.0 } }, Responses = new[] { 1.0, 0.0 } });
+            var path = Path.GetTempFileName();
+            try
+            {
+                string results = "";
+                using (var writer = new AcbcLegacyChoiceFileWriter(path, model, new[] { AcbcOmittedLevelOption.NoLevelsOmitted, AcbcOmittedLevelOption.NoLevelsOmitted }, -1, 1.0, new int[0], 1.0, false))
+                {
+                    Assert.True(writer.AddRespondent(good, ref results), results);
+                    Assert.False(writer.AddRespondent(bad, ref results));
+                    Assert.True(writer.AddRespondent(good, ref results), results);
+                }
+
+                var lines = File.ReadAllLines(path);
+                Assert.Equal(lines.Take(lines.Length / 2), lines.Skip(lines.Length / 2));
+                Assert.DoesNotContain(lines, l => l.StartsWith("8 "));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void BuildYourOwnConceptsOfALinearAttributeTakeTheirOwnLevelValues()
         {
             var model = new AttributeModel(new[] { 3 }, levelValues: new[] { new[] { 10.0, 20.0, 30.0 } }, codings: new[] { AttributeCodingMethod.Linear });

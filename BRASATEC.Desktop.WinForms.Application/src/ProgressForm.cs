@@ -20,10 +20,11 @@ namespace BRASATEC.Desktop.WinForms.Application
 
         /// <summary>
         /// Shows the form modelessly, so the caller keeps running and reports progress through the
-        /// other members.
+        /// other members. The embedded view's cancel flag is cleared for the new operation.
         /// </summary>
         public void Begin()
         {
+            this.viewProgress.Begin();
             this.Show();
         }
 

@@ -116,6 +116,23 @@ namespace WinForms.Tests
         }
 
         [Fact]
+        public void ProgressFormBeginClearsTheCancelOfTheLastOperation()
+        {
+            using (var form = new ProgressForm())
+            {
+                form.Begin();
+                form.EnableCancel(true);
+                form.Controls.OfType<ProgressView>().Single().Controls.OfType<Button>().Single().PerformClick();
+                Assert.True(form.CheckForCancel());
+                form.End();
+
+                form.Begin();
+                Assert.False(form.CheckForCancel());
+                form.End();
+            }
+        }
+
+        [Fact]
         public void ProgressViewTakesNoStepInMarqueeStyle()
         {
             using (var view = new ProgressView())

@@ -1446,9 +1446,9 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
           Dictionary<long, SegmentVariable> dctFormCols = oForm.Segments.Where(s => (long)s.ExtendedProperties["column_id"] != 0).ToDictionary(s => (long)s.ExtendedProperties["column_id"]);
           SortedDictionary<long, SegmentVariable> oOriginals = new SortedDictionary<long, SegmentVariable>(colOriginals.ToDictionary(c => (long)c.ExtendedProperties["column_id"]));
           CurrentProject.DataManager.BeginTransaction();
-          // ConfigureAwait(false) means everything after this point may run off the UI thread,
-          // including CommitTransaction and the loop below.
-          await CurrentProject.DataManager.DeleteColumnsAsync(oOriginals.Except(dctFormCols, new SegmentVariableKeyValuePairComparer()).Reverse().Select(pair => pair.Value.Name)).ConfigureAwait(false);
+          // ConfigureAwait(true) brings each continuation back to the UI thread, where the
+          // error dialog and the form's disposal below must run.
+          await CurrentProject.DataManager.DeleteColumnsAsync(oOriginals.Except(dctFormCols, new SegmentVariableKeyValuePairComparer()).Reverse().Select(pair => pair.Value.Name)).ConfigureAwait(true);
           CurrentProject.DataManager.CommitTransaction();
           if (CurrentProject.DataManager.HasError)
           {
@@ -1463,11 +1463,11 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
             CurrentProject.DataManager.BeginTransaction();
             if (oOriginals.TryGetValue((long)col.ExtendedProperties["column_id"], out SegmentVariable oSVar))
             {
-              await CurrentProject.DataManager.UpdateSegmentVariableAsync(oSVar, col).ConfigureAwait(false);
+              await CurrentProject.DataManager.UpdateSegmentVariableAsync(oSVar, col).ConfigureAwait(true);
             }
             else
             {
-              await CurrentProject.DataManager.AddSegmentVariableAsync(col).ConfigureAwait(false);
+              await CurrentProject.DataManager.AddSegmentVariableAsync(col).ConfigureAwait(true);
             }
 
             CurrentProject.DataManager.CommitTransaction();

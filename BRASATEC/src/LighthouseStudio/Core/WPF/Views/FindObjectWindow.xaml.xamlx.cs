@@ -41,13 +41,11 @@ internal partial class FindObjectWindow
 
     private void FindButton_Click(object sender, RoutedEventArgs e)
     {
-        // DialogResult is set before the index check, so a press without a selection still sets
-        // it.
-        DialogResult = true;
-
+        // DialogResult is set only with a selection, so a press without one leaves the dialog open.
         if (_labelsComboBox.SelectedIndex >= 0)
         {
             SelectedObject = _objectLabels[_labelsComboBox.SelectedIndex];
+            DialogResult = true;
             Close();
         }
     }

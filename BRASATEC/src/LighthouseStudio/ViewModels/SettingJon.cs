@@ -31,10 +31,9 @@ public class SettingJon<T> : ViewModelBase, ISettingJon, IDataErrorInfo where T 
 	public bool IsValid => this[nameof(Value)] == null;
 
 	/// <summary>
-	/// Passing default for min or max sets 0, not null. A non-nullable T converts to a T? that has
-	/// a value, so both _hasMin and _hasMax are always true with this constructor.
+	/// A min or max left out stays null, so that side of the range is not checked.
 	/// </summary>
-	public SettingJon(T? defaultValue, T min = default, T max = default, bool isNullable = false, bool emptyStringIsNull = true, Action? valueChanged = null)
+	public SettingJon(T? defaultValue, T? min = null, T? max = null, bool isNullable = false, bool emptyStringIsNull = true, Action? valueChanged = null)
 	{
 		_defaultValue = defaultValue;
 		Min = min;

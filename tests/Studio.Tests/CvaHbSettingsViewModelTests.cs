@@ -1,3 +1,5 @@
+using BRASATEC.Shared.Serialization.Dictionary;
+using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.ViewModels;
 using Xunit;
 
@@ -17,6 +19,18 @@ namespace Studio.Tests
             Assert.NotNull(viewModel["NumberOfDraws"]);
 
             Assert.False(viewModel.CanSave());
+        }
+
+        [Fact]
+        public void LoadingSettingsWithoutABurnInKeyKeepsTheCurrentBurnIn()
+        {
+            var settings = new CvaHbSettings();
+            var dictionary = settings.ToSettingsDictionary("Hb");
+            dictionary.Remove(SerializationSettingHelpers.CreateKey("Hb", "BurnInIterations"));
+
+            settings.LoadFromSettingsDictionary("Hb", dictionary);
+
+            Assert.Equal(20000, settings.BurnInIterations);
         }
     }
 }

@@ -306,16 +306,15 @@ namespace BRASATEC.ZaldeVia.Classes
         /// </param>
         public void LoadFromSettingsDictionary(string key, IDictionary<string, string> settings, params object[] dependencies)
         {
-            // A missing key yields int.MinValue, which overwrites the current value despite the
-            // summary remarks; callers should supply all three keys.
+            // A missing key keeps the current value, as the summary remarks say.
             BurnInIterations =
-                SerializationSettingHelpers.GetInt32(settings, SerializationSettingHelpers.CreateKey(key, "BurnInIterations"), int.MinValue);
+                SerializationSettingHelpers.GetInt32(settings, SerializationSettingHelpers.CreateKey(key, "BurnInIterations"), BurnInIterations);
 
             SavedDraws =
-                SerializationSettingHelpers.GetInt32(settings, SerializationSettingHelpers.CreateKey(key, "SavedDraws"), int.MinValue);
+                SerializationSettingHelpers.GetInt32(settings, SerializationSettingHelpers.CreateKey(key, "SavedDraws"), SavedDraws);
 
             RandomSeed =
-                SerializationSettingHelpers.GetInt32(settings, SerializationSettingHelpers.CreateKey(key, "RandomSeed"), int.MinValue);
+                SerializationSettingHelpers.GetInt32(settings, SerializationSettingHelpers.CreateKey(key, "RandomSeed"), RandomSeed);
 
             PopulationModelSettings.LoadFromSettingsDictionary(SerializationSettingHelpers.CreateKey(key, "PopulationModelSettings"), settings, dependencies);
         }

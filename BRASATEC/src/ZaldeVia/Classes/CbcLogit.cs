@@ -73,13 +73,14 @@ namespace BRASATEC.ZaldeVia.Classes
 
                 Initialize(oExercise, oExerciseAna, utilityRunManagerViewModel, window);
 
+                string strOutPath;
                 if (!WriteAnyFiles)
                 {
-                    Alphaleonis.Win32.Filesystem.Path.GetTempPath();
+                    strOutPath = Alphaleonis.Win32.Filesystem.Path.GetTempPath();
                 }
                 else
                 {
-                    Analyzer.CreateAnalysisManagerPath(strRunName, window);
+                    strOutPath = Analyzer.CreateAnalysisManagerPath(strRunName, window);
                 }
 
                 m_oReporter.SendMessage("Verifying CBC Logit Settings...");
@@ -136,6 +137,17 @@ namespace BRASATEC.ZaldeVia.Classes
                 // The list holds a single utility record, so one set of utilities is stored for
                 // the run.
                 RespondentsDataTable.ActiveRespondentsDataTable.UpdateUtilities(strRunName, new List<LighthouseUtilityRecord> { oUtility }, false);
+
+                // The requested utility files share one timestamped base name in the output folder.
+                var strFileBase = DateTimeHelpers.AppendTimestamp(Alphaleonis.Win32.Filesystem.Path.Combine(strOutPath, strRunName), dtStart);
+                if (WriteHbu)
+                {
+                    WriteHbuFile(strFileBase + ".hbu", adUtilities);
+                }
+                if (WriteCsv)
+                {
+                    WriteCsvFile(strFileBase, adUtilities);
+                }
 
                 Cursor.Current = currentCursor;
 

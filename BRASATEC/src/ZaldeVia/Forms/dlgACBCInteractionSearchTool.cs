@@ -199,6 +199,9 @@ namespace BRASATEC.ZaldeVia.Forms
                        "Lighthouse Studio", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return null;
                 }
+                // Constructed-list attributes are set to MISSING first, because GetRespondents
+                // builds the omitted-level options from these settings.
+                SetCLevelsToMissing(m_oExercise, m_oExerciseAna);
                 // Respondents are read before the dialog opens.
                 m_lstRespondents = GetRespondents(oWindow, oReporter);
                 // Loading the dialog starts the search.
@@ -228,9 +231,6 @@ namespace BRASATEC.ZaldeVia.Forms
         }
         private void dlgInteractionSearchTool_Load(object sender, EventArgs e)
         {
-            // This runs after GetRespondents, so m_oOmittedlevels has already been built from the
-            // missing-level settings as they were before this change.
-            SetCLevelsToMissing(m_oExercise, m_oExerciseAna);
             Cursor.Current = Cursors.WaitCursor;
 
             RunSearchTool();

@@ -14,9 +14,10 @@ namespace BRASATEC.Analysis.MaxDiff.Core
                                     IReadOnlyList<string> excludedRespondentIds,
                                     bool hasRespondentWeighting)
         {
-            // Worst columns appear only for BestWorst; Best-only or Worst-only runs show the best
-            // columns.
-            var includeWorst = (counts.Responses == Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestAndWorst);
+            // Best columns appear unless the run is Worst-only, and worst columns unless it is
+            // Best-only.
+            var includeBest = (counts.Responses != Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.WorstOnly);
+            var includeWorst = (counts.Responses != Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestOnly);
 
             reportGrid.AddTab("Summary");
 
@@ -53,7 +54,7 @@ namespace BRASATEC.Analysis.MaxDiff.Core
             reportGrid.Write(counts.TotalSets);
             reportGrid.LineFeed(2);
 
-            WriteColumnHeaders(reportGrid, includeWorst);
+            WriteColumnHeaders(reportGrid, includeBest, includeWorst);
 
             // Leave the totals grid empty when no labels are given.
             if (itemLabels == null)
@@ -83,9 +84,12 @@ namespace BRASATEC.Analysis.MaxDiff.Core
                 // Item numbers are shown 1-based.
                 reportGrid.Write(itemIndex + 1, alignment: ReportGridAlignment.Center);
 
-                reportGrid.Write(bestShownCounts[itemIndex], ReportGridContentType.Default, 1, alignment: ReportGridAlignment.Center);
-                reportGrid.Write(bestSelectedCounts[itemIndex], ReportGridContentType.Default, 1, alignment: ReportGridAlignment.Center);
-                WriteProportion(reportGrid, bestProportions[itemIndex]);
+                if (includeBest)
+                {
+                    reportGrid.Write(bestShownCounts[itemIndex], ReportGridContentType.Default, 1, alignment: ReportGridAlignment.Center);
+                    reportGrid.Write(bestSelectedCounts[itemIndex], ReportGridContentType.Default, 1, alignment: ReportGridAlignment.Center);
+                    WriteProportion(reportGrid, bestProportions[itemIndex]);
+                }
 
                 if (includeWorst)
                 {
@@ -98,15 +102,19 @@ namespace BRASATEC.Analysis.MaxDiff.Core
             }
         }
 
-        private static void WriteColumnHeaders(IReportGrid reportGrid, bool includeWorst)
+        private static void WriteColumnHeaders(IReportGrid reportGrid, bool includeBest, bool includeWorst)
         {
             reportGrid.Write("Label",
                             style: ReportGridCellStyles.ThickTop | ReportGridCellStyles.Shaded,
                             fontStyle: ReportGridFontStyles.Bold);
             WriteHeaderCell(reportGrid, "Item Number");
-            WriteHeaderCell(reportGrid, "Times Shown - Best");
-            WriteHeaderCell(reportGrid, "Times Selected Best");
-            WriteHeaderCell(reportGrid, "Best Count Proportion");
+            if (includeBest)
+            {
+                WriteHeaderCell(reportGrid, "Times Shown - Best");
+                WriteHeaderCell(reportGrid, "Times Selected Best");
+                WriteHeaderCell(reportGrid, "Best Count Proportion");
+            }
+
             if (includeWorst)
             {
                 WriteHeaderCell(reportGrid, "Times Shown - Worst");

@@ -113,5 +113,20 @@ namespace MaxDiffAnalysis.Tests
             Assert.Equal("*", cells[item5 + 4]);
             Assert.Equal(1.0, (double)cells[cells.IndexOf("Item 1") + 4]);
         }
+
+        [Fact]
+        public void CountsReport_WorstOnlyWritesTheWorstColumns()
+        {
+            var counts = new MaxDiffCounts(8, MaxDiffAnchorMethod.None, MaxDiffIncludedResponses.WorstOnly);
+            counts.AddRespondent(new MaxDiffRespondent { ID = "1", Tasks = new[] { new MaxDiffTask { Items = new[] { 0, 1, 2, 3 }, Best = -1, Worst = 3 } } });
+            var grid = new RecordingReportGrid();
+
+            MaxDiffCountsReportGenerator.Generate(grid, counts, Simulation.Labels(8).ToList(), "Exercise", "All", "All", null, false);
+
+            var cells = grid.Cells("Summary").ToList();
+            Assert.Contains("Worst Count Proportion", cells);
+            Assert.DoesNotContain("Best Count Proportion", cells);
+            Assert.Equal(1.0, (double)cells[cells.IndexOf("Item 4") + 4]);
+        }
     }
 }

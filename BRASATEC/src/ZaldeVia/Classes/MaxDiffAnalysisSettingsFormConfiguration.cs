@@ -305,8 +305,8 @@ namespace BRASATEC.ZaldeVia.Classes
                     DataColumn pickedDataColumn = null;
                     if (_dataColumns.Count > 0)
                     {
-                        // ContainsKey throws if RespondentWeightVariable is null, and Reset on an
-                        // unopened page sets it to null.
+                        // ContainsKey throws on a null key, so an empty string, not null, means
+                        // equal weights here, as Save and Reset store it.
                         if (_dataInfoDictionary.ContainsKey(_analysisModel.RespondentWeightVariable))
                         {
                             dbInfo = _dataInfoDictionary[_analysisModel.RespondentWeightVariable].DBInfo;
@@ -419,9 +419,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 }
                 else
                 {
-                    // With the view not yet built, Reset clears the model value directly. The
-                    // status then shows "Equal" because it treats null as empty.
-                    _analysisModel.RespondentWeightVariable = null!;
+                    // With the view not yet built, Reset clears the model value directly, to the
+                    // empty string that Save stores for equal weights. The status shows it as
+                    // "Equal".
+                    _analysisModel.RespondentWeightVariable = "";
                 }
             };
 

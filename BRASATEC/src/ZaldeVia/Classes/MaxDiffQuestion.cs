@@ -363,10 +363,12 @@ namespace BRASATEC.ZaldeVia.Classes
         {
             var oMaxDiffExercise = lighthouseProject.MaxDiffManager.ExerciseByQuestionName(Name);
 
-            // The best variable is always declared, even for worst-only exercises, while the worst
-            // variable needs both responses; this differs from the upload symbols below.
-            yield return this.Name + "_b";
-            if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst)
+            // The best and worst variables follow the responses collected, as the upload symbols below do.
+            if (oMaxDiffExercise.MaxDiffResponseType != MaxDiffIncludedResponses.WorstOnly)
+            {
+                yield return this.Name + "_b";
+            }
+            if (oMaxDiffExercise.MaxDiffResponseType != MaxDiffIncludedResponses.BestOnly)
             {
                 yield return this.Name + "_w";
             }
@@ -378,8 +380,11 @@ namespace BRASATEC.ZaldeVia.Classes
             // and worst parts.
             symbolTable.AddVariableDeclaration(this.Name, Shared.CalvaVel.Abstractions.CalvaVelType.String);
             var oMaxDiffExercise = lighthouseProject.MaxDiffManager.ExerciseByQuestionName(Name);
-            symbolTable.AddVariableDeclaration(this.Name + "_b", Shared.CalvaVel.Abstractions.CalvaVelType.Integer, Shared.CalvaVel.Abstractions.CalvaVelType.Real);
-            if (oMaxDiffExercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst)
+            if (oMaxDiffExercise.MaxDiffResponseType != MaxDiffIncludedResponses.WorstOnly)
+            {
+                symbolTable.AddVariableDeclaration(this.Name + "_b", Shared.CalvaVel.Abstractions.CalvaVelType.Integer, Shared.CalvaVel.Abstractions.CalvaVelType.Real);
+            }
+            if (oMaxDiffExercise.MaxDiffResponseType != MaxDiffIncludedResponses.BestOnly)
             {
                 symbolTable.AddVariableDeclaration(this.Name + "_w", Shared.CalvaVel.Abstractions.CalvaVelType.Integer, Shared.CalvaVel.Abstractions.CalvaVelType.Real);
             }

@@ -79,10 +79,13 @@ namespace BRASATEC.ZaldeVia.Controls
             // order as BestWorstBuildOptions. Setting the index here also raises
             // SelectedIndexChanged, which writes the same value back.
             cboTasksToInclude.SelectedIndex = (int)oSettings.BestWorstTaskType;
-            // With best-only responses the choice is locked but still shown. The stored task type
-            // is left unchanged.
+            // With best-only responses the choice is locked on best only, which the handler
+            // writes into the stored task type.
             if (oEx.MaxDiffResponseType == BRASATEC.ZaldeVia.Modules.EMaxdiffResponses.Enum.BEST_ONLY)
+            {
+                cboTasksToInclude.SelectedIndex = (int)BestWorstBuildOptions.BestOnly;
                 lblTasksToInclude.Enabled = cboTasksToInclude.Enabled = false;
+            }
 
             // settings
             chkReportStandardErrors.Checked = oSettings.ReportStandardErrors;

@@ -37,10 +37,11 @@ namespace BRASATEC.ZaldeVia.Controls
             // match the enum's values.
             this.cboResponsesToInclude.SelectedIndex = (int)HBSettings.BestWorstTaskType;
 
-            // Best-only exercises have no worst answers to choose from, so the choice is locked.
-            // It still shows, and Save still writes back, whatever HBSettings held.
+            // Best-only exercises have no worst answers to choose from, so the choice is locked on
+            // best only, and Save writes that back.
             if (oEx.MaxDiffResponseType == BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestOnly)
             {
+                this.cboResponsesToInclude.SelectedIndex = (int)BRASATEC.Analysis.Build.Cbc.Abstractions.CbcBestWorstBuildOptions.BestOnly;
                 this.lblResponsesToInclude.Enabled = this.cboResponsesToInclude.Enabled = false;
             }
 

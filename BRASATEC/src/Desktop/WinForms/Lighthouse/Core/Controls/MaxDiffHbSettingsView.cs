@@ -33,8 +33,8 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             //  responses to include can't be changed for best only exercises
             if (oEx.MaxDiffResponseType == BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestOnly)
             {
-                // Best-only exercises keep whatever choice was loaded, and Save still writes it
-                // back.
+                // Best-only exercises are locked on best only, and Save writes that back.
+                cboResponsesToInclude.SelectedIndex = (int)BRASATEC.Data.MaxDiff.Abstractions.MaxDiffIncludedResponses.BestOnly;
                 lblResponsesToInclude.Enabled = cboResponsesToInclude.Enabled = false;
             }
 

@@ -67,11 +67,12 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             // Tasks to include
             cboTasksToInclude.SelectedIndex = (int)_settings.IncludedResponses;
-            // When the exercise collected only best answers, the combo box is disabled but still
-            // shows and keeps whatever IncludedResponses the settings held.
+            // When the exercise collected only best answers, the combo box is set to best only
+            // and disabled.
             if (_exercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestOnly)
             {
                 // best only. disable the setting
+                cboTasksToInclude.SelectedIndex = (int)MaxDiffIncludedResponses.BestOnly;
                 lblTasksToInclude.Enabled = cboTasksToInclude.Enabled = false;
             }
 
@@ -93,7 +94,7 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             ctlNumReplications.Value = (defaults.ReplicationCount).Value;
             ctlMaxIterations.Value = (defaults.MaxIterations).Value;
             ctlConvergenceLimit.Value = (defaults.ConvergenceLimit).Value;
-            cboTasksToInclude.SelectedIndex = (int)defaults.IncludedResponses;
+            cboTasksToInclude.SelectedIndex = (int)(_exercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestOnly ? MaxDiffIncludedResponses.BestOnly : defaults.IncludedResponses);
             ctlRandomSeed.Value = (defaults.RandomSeed).Value;
         }
 

@@ -35,9 +35,9 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
 
             // The combo's selected index is the enum's numeric value, so the list items must stay
             // in the same order as the MaxDiffIncludedResponses values.
-            _bestWorstComboBox.SelectedIndex = (int)logitSettings.IncludedResponses;
+            _bestWorstComboBox.SelectedIndex = (int)(exercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestOnly ? MaxDiffIncludedResponses.BestOnly : logitSettings.IncludedResponses);
             // The best/worst choice can only be changed when the exercise collected both answers;
-            // otherwise the loaded value is still shown and returned unchanged.
+            // otherwise the value shown (best only for a best-only exercise) is returned unchanged.
             _bestWorstLabel.Enabled = exercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst;
             _bestWorstComboBox.Enabled = exercise.MaxDiffResponseType == MaxDiffIncludedResponses.BestAndWorst;
 

@@ -1218,10 +1218,10 @@ namespace BRASATEC.ZaldeVia.Classes
             //Randomized resp opts
             if (this.RandomizeRespOpts)
             {
-                // Option randomizing is written only for predefined lists; this lookup expects the
-                // list to exist and throws if it does not.
+                // Option randomizing is written only for predefined lists; a missing list writes
+                // none.
                 var oList = lighthouseProject.ListManager.FirstOrDefault(x => x.Name == RespOptsListName);
-                if (oList.ListType == QListType.Predefined)
+                if (oList?.ListType == QListType.Predefined)
                     cs_entry.Add("rand_resp_opts", new QstInteger(1));
             }
 

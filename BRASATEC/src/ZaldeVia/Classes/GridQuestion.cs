@@ -2033,7 +2033,7 @@ namespace BRASATEC.ZaldeVia.Classes
 				row.Add("frequency", new QstInteger(RowRepeatFrequency));
 
 			// Randomisation is only passed on when the row list is a predefined list.
-			if (RandomizeRows && lighthouseProject.ListManager.FirstOrDefault(x => x.Name == RowListName).ListType == QListType.Predefined)
+			if (RandomizeRows && lighthouseProject.ListManager.FirstOrDefault(x => x.Name == RowListName)?.ListType == QListType.Predefined)
 				row.Add("rand_resp_opts", new QstInteger(1));
 
 			if (UseAltColorsInRowLabels)
@@ -2065,7 +2065,7 @@ namespace BRASATEC.ZaldeVia.Classes
 			if (ColLabelPos == ElementAlignment.TOP && RepeatColLabels)
 				row.Add("frequency", new QstInteger(ColRepeatFrequency));
 
-			if (RandomizeCols && lighthouseProject.ListManager.FirstOrDefault(x => x.Name == ColListName).ListType == QListType.Predefined)
+			if (RandomizeCols && lighthouseProject.ListManager.FirstOrDefault(x => x.Name == ColListName)?.ListType == QListType.Predefined)
 				row.Add("rand_resp_opts", new QstInteger(1));
 
 			if (UseAltColorsInColLabels)

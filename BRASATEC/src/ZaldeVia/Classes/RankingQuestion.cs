@@ -1708,9 +1708,8 @@ namespace BRASATEC.ZaldeVia.Classes
             // Rand Resp Opts
             if (RandomizeRespOpts)
             {
-                // Randomizing is sent only for a predefined list. The list must exist, since
-                // FirstOrDefault returning null would throw here.
-                if ((int)(lighthouseProject.ListManager.FirstOrDefault(x => x.Name == RespOptsListName).ListType) == (int)QListType.Predefined)
+                // Randomizing is sent only for a predefined list; a missing list sends none.
+                if ((int?)(lighthouseProject.ListManager.FirstOrDefault(x => x.Name == RespOptsListName)?.ListType) == (int)QListType.Predefined)
                 {
                     rankQstObject.Add("rand_resp_opts", new QstInteger(1));
                 }

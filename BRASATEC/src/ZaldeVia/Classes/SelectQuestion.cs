@@ -1522,7 +1522,7 @@ namespace BRASATEC.ZaldeVia.Classes
             }
 
             // randomize response items option for check boxes - assuming it hasn't already been added for the dropdown
-            if ((RandomizeRespOpts) && (lt.FirstOrDefault(x => x.Name == ListName).ListType == QListType.Predefined))
+            if ((RandomizeRespOpts) && (lt.FirstOrDefault(x => x.Name == ListName)?.ListType == QListType.Predefined))
             {
                 qd.Add("rand_resp_opts", new QstInteger(1));
             }

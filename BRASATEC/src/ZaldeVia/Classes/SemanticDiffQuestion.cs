@@ -620,10 +620,10 @@ namespace BRASATEC.ZaldeVia.Classes
 			if (RandomizeRowListItems)
 			{
 				queryByNameResult = oListManager.FirstOrDefault(x => x.Name == LeftSideList);
-				if (queryByNameResult.ListType != QListType.Constructed)
+				if (queryByNameResult?.ListType == QListType.Predefined)
 				{
 					queryByNameResult = oListManager.FirstOrDefault(x => x.Name == RightSideList);
-					if (queryByNameResult.ListType != QListType.Constructed)
+					if (queryByNameResult?.ListType == QListType.Predefined)
 					{
 						oQstItemDictionary.Add("rand_resp_opts", new QstInteger(1, -1));
 					}

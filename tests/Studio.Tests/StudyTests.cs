@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
+using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Licensing.LicenseManager;
 using BRASATEC.ZaldeVia.Classes;
@@ -39,6 +41,22 @@ namespace Studio.Tests
 
             Assert.Equal(new[] { "PageBreak1" }, opened.GetQuestionNames());
             Assert.IsType<PageBreak>(opened[0]);
+        }
+
+        // Made without its constructor, whose texts hold a WPF colour that Mono cannot load.
+        [Fact]
+        public void AMaxDiffExerciseWhoseListWasDeletedNeedsNoDesignFileForAnOnTheFlyDesign()
+        {
+            var exercise = (MaxDiffExercise)FormatterServices.GetUninitializedObject(typeof(MaxDiffExercise));
+            exercise.ListName = "";
+            exercise.DesignParams = new MaxDiffDesignParams { GenerationType = MaxDiffDesignGenerationType.OnTheFly };
+            var study = new Study { ListManager = new ListManager(), CbcManager = new CbcManager(), CvaManager = new CvaManager(), MaxDiffManager = new MaxDiffManager(), QuestionManager = new QuestionManager() };
+            ((MaxDiffManager)study.MaxDiffManager).Add(exercise);
+            var errors = new ErrorQueryResultList();
+
+            study.CheckDesignFileExists(ref errors);
+
+            Assert.Empty(errors);
         }
 
         [Fact]

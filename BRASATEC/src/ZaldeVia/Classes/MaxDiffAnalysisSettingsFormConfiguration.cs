@@ -548,9 +548,9 @@ namespace BRASATEC.ZaldeVia.Classes
 
         private void AddMissingItemsNode()
         {
-            // Missing-item treatment is not offered for predefined lists. The lookup assumes the
-            // exercise's list exists, and FirstOrDefault returning null would throw here.
-            if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == _exercise.ListName).ListType == QListType.Predefined)
+            // Missing-item treatment is offered only for constructed lists, so not for a
+            // predefined list nor for a list that no longer exists.
+            if (_lighthouseProject.ListManager.FirstOrDefault(x => x.Name == _exercise.ListName)?.ListType != QListType.Constructed)
             {
                 return;
             }

@@ -450,7 +450,7 @@ namespace BRASATEC.ZaldeVia.Classes
             bool IsConstructedList()
             {
                 var exercise = _lighthouseProject.MaxDiffManager.ExerciseById(ExerciseId);
-                return _lighthouseProject.ListManager.FirstOrDefault(x => x.Name == exercise.ListName).ListType == QListType.Constructed;
+                return _lighthouseProject.ListManager.FirstOrDefault(x => x.Name == exercise.ListName)?.ListType == QListType.Constructed;
             }
 
             IDictionary<string, string> GetAnchoredScalingSettingsSummary()

@@ -156,10 +156,10 @@ namespace BRASATEC.ZaldeVia.Extensions
             for (var i = 0; i < lighthouseProject.MaxDiffManager.Count; i++)
             {
                 var mdExercise = lighthouseProject.MaxDiffManager[i];
-                // FirstOrDefault returns null when no list matches the exercise's ListName, and
-                // reading ListType from it would then throw. A design file is needed only for a
-                // predefined list source or a pregenerated design.
-                if (lighthouseProject.ListManager.FirstOrDefault(x => x.Name == mdExercise.ListName).ListType == QListType.Predefined || (mdExercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.Pregenerated))
+                // FirstOrDefault returns null when no list matches the exercise's ListName; such a
+                // list counts as not predefined. A design file is needed only for a predefined list
+                // source or a pregenerated design.
+                if (lighthouseProject.ListManager.FirstOrDefault(x => x.Name == mdExercise.ListName)?.ListType == QListType.Predefined || (mdExercise.DesignParams.GenerationType == MaxDiffDesignGenerationType.Pregenerated))
                 {
                     if (!File.Exists(mdExercise.GetDesignFilePath()))
                     {

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
+using BRASATEC.LighthouseStudio.Core.Classes.MessageEvents;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Models;
+using BRASATEC.ZaldeVia.Modules;
 using Xunit;
 
 namespace Studio.Tests
@@ -45,6 +49,29 @@ namespace Studio.Tests
 
             Assert.Same(kept, Assert.Single(manager));
             Assert.Equal(new[] { 2 }, manager.InvisibleAttributes);
+        }
+
+        // The must-have settings are made without their constructor, whose texts hold a WPF colour that Mono cannot
+        // load; the attribute is removed as the attribute list manager removes it before the settings hear of it.
+        [Fact]
+        public void DeletingAnAttributeKeepsTheMustHaveLabelsWithTheSequencedAttributeAfterIt()
+        {
+            var settings = (AcbcMustHaveQuestionSettings)FormatterServices.GetUninitializedObject(typeof(AcbcMustHaveQuestionSettings));
+            settings.AttributesWithSequenceOrder = new List<int> { 0, 2 };
+            settings.AtLeastLabels = new List<string> { "At least A: ", "At least C: " };
+            settings.AtMostLabels = new List<string> { "At most A: ", "At most C: " };
+            settings.LeastMostLabelLocations = new List<ElementAlignment> { ElementAlignment.LEFT, ElementAlignment.RIGHT };
+            var attributes = new AcbcAttributeListManager(null, null) { AttributeListName = "Attributes" };
+            attributes.Attributes.Add(new AcbcAttribute { SequenceOrder = AcbcPurchaseIntentOrder.LOW_TO_HIGH });
+            attributes.Attributes.Add(new AcbcAttribute());
+            attributes.Attributes.Add(new AcbcAttribute { SequenceOrder = AcbcPurchaseIntentOrder.LOW_TO_HIGH });
+
+            attributes.Attributes.HandleRemoveAtt(0);
+            settings.ProcessMessage(new ListItemsDeletedEvent { ListName = "Attributes", Items = new List<int> { 0 } },
+                new Dictionary<string, object> { { "ILighthouseProject", new Study { ListManager = new ListManager() } }, { "AcbcAttributeListManager", attributes } });
+
+            Assert.Equal(new[] { 1 }, settings.AttributesWithSequenceOrder);
+            Assert.Equal(new[] { "At least C: " }, settings.AtLeastLabels);
         }
     }
 }

@@ -262,9 +262,9 @@ namespace BRASATEC.ZaldeVia.Models
         {
             var lighthouseProject = (ILighthouseProject)dependencies["ILighthouseProject"];
             var attributeListManager = (AcbcAttributeListManager)dependencies["AcbcAttributeListManager"];
-            // Built only once, on the first message, and never rebuilt after that. It holds the
-            // positions of Normal attributes whose SequenceOrder is not zero, in list order. Every
-            // handler below maps labels through these positions.
+            // Built on the first message and rebuilt by ReturnListOfLabels after each change. It
+            // holds the positions of Normal attributes whose SequenceOrder is not zero, in list
+            // order. Every handler below maps labels through these positions.
             if (AttributesWithSequenceOrder == null)
             {
                 this.AttributesWithSequenceOrder = new List<int>();
@@ -311,8 +311,9 @@ namespace BRASATEC.ZaldeVia.Models
                     // An entry of AttributesWithSequenceOrder that has no stored label is left
                     // empty here. ReturnListOfLabels then gives it the default texts. The same
                     // index is also read from AtMostLabels and LeastMostLabelLocations, so all
-                    // three lists must be at least as long as AtLeastLabels.
-                    if (i >= this.AtLeastLabels.Count)
+                    // three lists must be at least as long as AtLeastLabels. A position of -1 belongs
+                    // to a deleted attribute, whose labels are dropped.
+                    if (i >= this.AtLeastLabels.Count || AttributesWithSequenceOrder[i] < 0)
                         continue;
                     fullAtLeast[AttributesWithSequenceOrder[i]] = this.AtLeastLabels[i];
                     fullAtMost[AttributesWithSequenceOrder[i]] = this.AtMostLabels[i];
@@ -320,12 +321,14 @@ namespace BRASATEC.ZaldeVia.Models
                 }
             }
 
-            // Rebuilds the three compact lists in AttributesWithSequenceOrder order. Empty slots
-            // get the default "At least: " and "At most: " texts, and a DEFAULT alignment becomes
-            // LEFT. Afterwards all three lists have exactly AttributesWithSequenceOrder.Count
-            // entries.
+            // Rebuilds AttributesWithSequenceOrder from the attributes as they now stand, then the
+            // three compact lists in its order. Empty slots get the default "At least: " and "At
+            // most: " texts, and a DEFAULT alignment becomes LEFT. Afterwards all three lists have
+            // exactly AttributesWithSequenceOrder.Count entries.
             void ReturnListOfLabels(string[] fullAtLeast, string[] fullAtMost, ElementAlignment[] fullLocations)
             {
+                AttributesWithSequenceOrder = Enumerable.Range(0, attributeListManager.Attributes.Count).Where(i => attributeListManager.Attributes[i].AttributeType == AcbcAttributeType.Normal &&
+                    ((AcbcAttribute)attributeListManager.Attributes[i]).SequenceOrder != 0).ToList();
                 AtLeastLabels.Clear();
                 AtMostLabels.Clear();
                 LeastMostLabelLocations.Clear();
@@ -343,10 +346,13 @@ namespace BRASATEC.ZaldeVia.Models
             void HandleAddEvent()
             {
                 // Events for any other list are ignored, so labels only follow changes to the
-                // attribute list.
-                if (attributeListManager.AttributeListName != ((ListItemsAddedEvent)messageEvent).ListName)
+                // attribute list or its parent list, as the attributes do.
+                if (!lighthouseProject.ListManager.IsListOrIsParentList(((ListItemsAddedEvent)messageEvent).ListName, attributeListManager.AttributeListName))
                     return;
 
+                // The attributes are already inserted, so stored positions at or after the insert
+                // move up with their attributes before the labels are expanded.
+                AttributesWithSequenceOrder = AttributesWithSequenceOrder.Select(p => p >= ((ListItemsAddedEvent)messageEvent).InsertIndex ? p + ((ListItemsAddedEvent)messageEvent).InsertCount : p).ToList();
                 FillFullArrays(out var fullAtLeast, out var fullAtMost, out var fullLocations);
 
                 ReturnListOfLabels(fullAtLeast, fullAtMost, fullLocations);
@@ -354,9 +360,13 @@ namespace BRASATEC.ZaldeVia.Models
 
             void HandleDeleteEvent()
             {
-                if (attributeListManager.AttributeListName != ((ListItemsDeletedEvent)messageEvent).ListName)
+                if (!lighthouseProject.ListManager.IsListOrIsParentList(((ListItemsDeletedEvent)messageEvent).ListName, attributeListManager.AttributeListName))
                     return;
 
+                // The attributes are already removed, so stored positions move down past the
+                // deleted ones, and a deleted attribute's position becomes -1.
+                var deletedItems = ((ListItemsDeletedEvent)messageEvent).Items;
+                AttributesWithSequenceOrder = AttributesWithSequenceOrder.Select(p => deletedItems.Contains(p) ? -1 : p - deletedItems.Count(d => d < p)).ToList();
                 FillFullArrays(out var fullAtLeast, out var fullAtMost, out var fullLocations);
 
                 ReturnListOfLabels(fullAtLeast, fullAtMost, fullLocations);

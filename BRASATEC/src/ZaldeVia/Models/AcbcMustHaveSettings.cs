@@ -463,10 +463,13 @@ namespace BRASATEC.ZaldeVia.Models
             var listItemsAddedEvent = messageEvent as ListItemsAddedEvent;
             if (listItemsAddedEvent != null)
             {
-                if (attributeListManager.AttributeListName != listItemsAddedEvent.ListName)
+                if (!lighthouseProject.ListManager.IsListOrIsParentList(listItemsAddedEvent.ListName, attributeListManager.AttributeListName))
                 {
                     return new MessageEventResponse();
                 }
+                // The attributes are already inserted, so stored indices at or after the insert
+                // move up with their attributes.
+                AttributesWithSequenceOrder = AttributesWithSequenceOrder.Select(a => a >= listItemsAddedEvent.InsertIndex ? a + listItemsAddedEvent.InsertCount : a).ToList();
                 string[] fullAtLeast;
                 string[] fullAtMost;
                 EAlign.Enum[] fullLocations;
@@ -484,10 +487,13 @@ namespace BRASATEC.ZaldeVia.Models
             var listItemsDeletedEvent = messageEvent as ListItemsDeletedEvent;
             if (listItemsDeletedEvent != null)
             {
-                if (attributeListManager.AttributeListName != listItemsDeletedEvent.ListName)
+                if (!lighthouseProject.ListManager.IsListOrIsParentList(listItemsDeletedEvent.ListName, attributeListManager.AttributeListName))
                 {
                     return new MessageEventResponse();
                 }
+                // The attributes are already removed, so stored indices move down past the deleted
+                // ones, and a deleted attribute's index becomes -1.
+                AttributesWithSequenceOrder = AttributesWithSequenceOrder.Select(a => listItemsDeletedEvent.Items.Contains(a) ? -1 : a - listItemsDeletedEvent.Items.Count(d => d < a)).ToList();
                 string[] fullAtLeast;
                 string[] fullAtMost;
                 EAlign.Enum[] fullLocations;
@@ -578,8 +584,9 @@ namespace BRASATEC.ZaldeVia.Models
             for (int i = 0; i < AttributesWithSequenceOrder.Count; i++)
             {
                 // Positions past the end of AtLeastLabels are skipped. The other two lists are
-                // read at the same position, so they must be at least as long.
-                if (i >= AtLeastLabels.Count)
+                // read at the same position, so they must be at least as long. An index of -1
+                // belongs to a deleted attribute, whose settings are dropped.
+                if (i >= AtLeastLabels.Count || AttributesWithSequenceOrder[i] < 0)
                     continue;
                 fullAtLeast[AttributesWithSequenceOrder[i]] = AtLeastLabels[i];
                 fullAtMost[AttributesWithSequenceOrder[i]] = AtMostLabels[i];
@@ -588,12 +595,15 @@ namespace BRASATEC.ZaldeVia.Models
         }
 
         /// <summary>
-        /// Rebuilds the three lists in AttributesWithSequenceOrder order. A null label becomes the
-        /// default text, and a DEFAULT location becomes LEFT.
+        /// Rebuilds AttributesWithSequenceOrder from the attributes as they now stand, then the
+        /// three lists in its order. A null label becomes the default text, and a DEFAULT location
+        /// becomes LEFT.
         /// </summary>
         private void SubsetFullArraysToCurrentSequenced(string[] fullAtLeast, string[] fullAtMost,
             EAlign.Enum[] fullLocations, AcbcAttributeListManager attributeListManager)
         {
+            AttributesWithSequenceOrder = Enumerable.Range(0, attributeListManager.Attributes.Count).Where(i => attributeListManager.Attributes[i].AttributeType == EAttributeType.Enum.ACBC &&
+                ((AcbcAttribute)attributeListManager.Attributes[i]).SequenceOrder != 0).ToList();
             AtLeastLabels.Clear();
             AtMostLabels.Clear();
             LeastMostLabelLocations.Clear();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using BRASATEC.Shared.OperationResult;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
@@ -82,6 +83,18 @@ namespace Studio.Tests
 
             File.SetAttributes(target, FileAttributes.Normal);
             Assert.Equal("old", File.ReadAllText(target));
+        }
+
+        [Fact]
+        public void AnOpenEndExportWhoseFileCannotBeOpenedEndsCancelled()
+        {
+            var study = new Study { ExportManager = new ExportManager() };
+            typeof(Study).GetProperty(nameof(Study.ProjectFilePath)).SetValue(study, Path.Combine(_folder, "Study1.brasatec"));
+            Directory.CreateDirectory(Path.Combine(_folder, "Job1", "OpenEnds", "OpenEnds.txt"));
+
+            var result = new ExportOpenEnd { ExportName = "OpenEnds" }.DoExportAsync(study, new ExportJob { JobName = "Job1" }, null).Result;
+
+            Assert.Equal(OperationResultStatus.Cancelled, result.Status);
         }
 
         [Fact]

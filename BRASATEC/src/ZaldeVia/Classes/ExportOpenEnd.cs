@@ -64,9 +64,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 return Task.FromResult(new OperationResult(Shared.OperationResult.OperationResultStatus.Cancelled, error));
             }
 
-            using (StreamWriter writer = new StreamWriter(filepath))
+            try
             {
-                try
+                using (StreamWriter writer = new StreamWriter(filepath))
                 {
                     int padSize;
                     int recordsCount;
@@ -193,10 +193,10 @@ namespace BRASATEC.ZaldeVia.Classes
                         throw new Exception("This study does not have any Open-end type questions to export.");
                     }                    
                 }
-                catch (Exception exc)
-                {
-                    return Task.FromResult(new OperationResult(Shared.OperationResult.OperationResultStatus.Cancelled, exc.Message));
-                }
+            }
+            catch (Exception exc)
+            {
+                return Task.FromResult(new OperationResult(Shared.OperationResult.OperationResultStatus.Cancelled, exc.Message));
             }
 
             return Task.FromResult(new OperationResult());

@@ -115,16 +115,28 @@ namespace BRASATEC.Analysis.Build.Acbc.Legacy
                 }
                 // Read the entire engine data section.
                 {
-                    // The engine section runs up to the next section after it: the respondent
-                    // section, or the offset table when that lies between them.
-                    uint uiEnd = uiRespondentDataOffset;
-                    if ((uiRespOffsetOffset < uiEnd) && (uiRespOffsetOffset > uiEngineDataOffset))
+                    // The engine section runs up to the closest section after it, or to the end
+                    // of the file when no section follows it.
+                    ulong ulEnd = ulFileLength;
+                    if ((uiRespondentDataOffset < ulEnd) && (uiRespondentDataOffset > uiEngineDataOffset))
                     {
-                        uiEnd = uiRespOffsetOffset;
+                        ulEnd = uiRespondentDataOffset;
+                    }
+                    if ((uiRespOffsetOffset < ulEnd) && (uiRespOffsetOffset > uiEngineDataOffset))
+                    {
+                        ulEnd = uiRespOffsetOffset;
+                    }
+                    if ((uiRespIDOffset < ulEnd) && (uiRespIDOffset > uiEngineDataOffset))
+                    {
+                        ulEnd = uiRespIDOffset;
+                    }
+                    if ((uiProjectDataOffset < ulEnd) && (uiProjectDataOffset > uiEngineDataOffset))
+                    {
+                        ulEnd = uiProjectDataOffset;
                     }
                     // Example: engine data at 2000 and respondent data at 2600 gives a 600-byte
                     // block.
-                    uint uiLength = uiEnd - uiEngineDataOffset;
+                    uint uiLength = Convert.ToUInt32(ulEnd - uiEngineDataOffset);
                     using (MemoryMappedViewAccessor vaEngineData = mmf.CreateViewAccessor(uiEngineDataOffset, uiLength,
                                                                            MemoryMappedFileAccess.Read))
                     {

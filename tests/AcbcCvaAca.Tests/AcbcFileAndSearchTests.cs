@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using BRASATEC.Analysis.Acbc.InteractionSearch.Core;
 using BRASATEC.Analysis.Acbc.UtilityCalibration;
@@ -47,6 +48,32 @@ namespace AcbcCvaAca.Tests
                     Assert.Equal("2", resp.ID);
                     Assert.Equal(4, resp.Tasks.Length);
                 }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void EngineSettingsWrittenAfterTheRespondentsAreReadBack()
+        {
+            var model = new AttributeModel(new[] { 3 });
+            var path = AcbcData.WriteBuildFile(model, AcbcData.Simulate(model, new[] { new[] { 1.0, 0.0, -1.0 } }, 2, 2, new Random(1)), AcbcEstimationMethod.HierarchicalBayes);
+            try
+            {
+                // An engine section appended at the end of the file, after the respondent data.
+                var section = Encoding.ASCII.GetBytes("ENGNDATA").Concat(BitConverter.GetBytes(3)).Concat(new byte[] { 7, 8, 9 }).ToArray();
+                using (var stream = new FileStream(path, FileMode.Open))
+                {
+                    var offset = BitConverter.GetBytes((uint)stream.Length);
+                    stream.Seek(0, SeekOrigin.End);
+                    stream.Write(section, 0, section.Length);
+                    stream.Seek(20, SeekOrigin.Begin);
+                    stream.Write(offset, 0, 4);
+                }
+                using (var reader = AcbcBuildFileReader.Open(path))
+                    Assert.Equal(section, reader.EngineSettings);
             }
             finally
             {

@@ -26,6 +26,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
         private uint _projectDataOffset;
         private uint _respondentDataOffset;
         private uint _engineDataOffset;
+        private readonly ulong _fileLength;
 
         public IAttributeModel AttributeModel { get; private set; }
 
@@ -64,8 +65,14 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
                 if (_engineDataOffset == 0)
                     return null;
 
-                // Assumes the engine section ends where the respondent section begins.
-                uint size = _respondentDataOffset - _engineDataOffset;
+                // The engine section ends at the closest section after it, or at the end of the
+                // file when no section follows it.
+                ulong end = _fileLength;
+                if (_respondentDataOffset > _engineDataOffset && _respondentDataOffset < end)
+                    end = _respondentDataOffset;
+                if (_projectDataOffset > _engineDataOffset && _projectDataOffset < end)
+                    end = _projectDataOffset;
+                uint size = Convert.ToUInt32(end - _engineDataOffset);
 
                 using (var accessor = _mmf.CreateViewAccessor(offset: _engineDataOffset, size: size, access: MemoryMappedFileAccess.Read))
                 {
@@ -88,6 +95,7 @@ namespace BRASATEC.Analysis.Build.Cva.Legacy
                 throw new FileNotFoundException($"The following file does not exist: {fileName}");
 
             var info = new FileInfo(fileName);
+            _fileLength = Convert.ToUInt64(info.Length);
             // A unique map name keeps several readers of the same file from sharing a named
             // mapping.
             _mmf = MemoryMappedFile.CreateFromFile(fileName, FileMode.Open, Guid.NewGuid().ToString(), info.Length, MemoryMappedFileAccess.Read);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using BRASATEC.Analysis.Build.Cva.Abstractions;
 using BRASATEC.Analysis.Build.Cva.Legacy;
@@ -135,6 +136,31 @@ namespace AcbcCvaAca.Tests
                     Assert.Equal(CvaResponseCoding.None, reader.ResponseCoding);
                     Assert.Equal(2, reader.RespondentCount);
                 }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void EngineSettingsWrittenAfterTheRespondentsAreReadBack()
+        {
+            var path = BuildFile(new AttributeModel(new[] { 3, 3 }), 1);
+            try
+            {
+                // An engine section appended at the end of the file, after the respondent data.
+                var section = Encoding.ASCII.GetBytes("ENGNDATA").Concat(BitConverter.GetBytes(3)).Concat(new byte[] { 7, 8, 9 }).ToArray();
+                using (var stream = new FileStream(path, FileMode.Open))
+                {
+                    var offset = BitConverter.GetBytes((uint)stream.Length);
+                    stream.Seek(0, SeekOrigin.End);
+                    stream.Write(section, 0, section.Length);
+                    stream.Seek(20, SeekOrigin.Begin);
+                    stream.Write(offset, 0, 4);
+                }
+                using (var reader = new CvaBuildFileReader(path))
+                    Assert.Equal(section, reader.EngineSettings);
             }
             finally
             {

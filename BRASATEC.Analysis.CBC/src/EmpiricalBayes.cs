@@ -1270,11 +1270,11 @@ namespace BRASATEC.Analysis.CBC
                 var dLogLike = 0d;
                 for (var taskIndex = 0; taskIndex < _respondent.Tasks.Length; ++taskIndex)
                 {
-                    dLogLike += ComputeTaskLogLikelihood (_respondent.Tasks[taskIndex].X, _respondent.Tasks[taskIndex].Y, adUtilities) * _respondent.Weight;
+                    dLogLike += ComputeTaskLogLikelihood (_respondent.Tasks[taskIndex].X, _respondent.Tasks[taskIndex].Y, adUtilities);
                 }
 
-                // The respondent's weight multiplies every task, which shifts the log-likelihood
-                // scale used by the convergence and fit checks.
+                // Unweighted, like the null model it is compared with; the respondent's weight
+                // cancels out of a single respondent's fit.
                 return dLogLike;
             }
 

@@ -292,7 +292,7 @@ namespace BRASATEC.Analysis.CBC
             {
                 double dLogLikelihood = 0;
                 for (int t = 0; t < _respondent.Tasks.Length; t++)
-                    dLogLikelihood += ComputeTaskLogLikelihood(_respondent.Tasks[t].X, _respondent.Tasks[t].Y, adUtilities) * _respondent.Weight;
+                    dLogLikelihood += ComputeTaskLogLikelihood(_respondent.Tasks[t].X, _respondent.Tasks[t].Y, adUtilities);
                 return dLogLikelihood;
             }
 

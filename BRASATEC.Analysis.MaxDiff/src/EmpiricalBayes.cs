@@ -905,8 +905,8 @@ namespace BRASATEC.Analysis.MaxDiff
                     }
 
                     // Share of the null log-likelihood recovered, from 0 at the null model toward
-                    // 1 at a perfect fit. Example: null = -20, best = -8 gives 0.6. The null model
-                    // leaves out the respondent weight but dBest includes it.
+                    // 1 at a perfect fit. Example: null = -20, best = -8 gives 0.6. Neither the null
+                    // model nor dBest includes the respondent weight.
                     dFit = (_nullLogLikelihood - dBest) / _nullLogLikelihood;
                     adFinalUtilities = adCurrUtilities;
 
@@ -1033,7 +1033,7 @@ namespace BRASATEC.Analysis.MaxDiff
                 double dLikelihood = 0.0;
                 for (int i = 0; i < _respondent.Tasks.Length; i++)
                 {
-                    dLikelihood += ComputeTaskLogLikelihood(_respondent.Tasks[i].X, _respondent.Tasks[i].Y, adUtilities) * _respondent.Weight;
+                    dLikelihood += ComputeTaskLogLikelihood(_respondent.Tasks[i].X, _respondent.Tasks[i].Y, adUtilities);
                 }
                 return dLikelihood;
             }

@@ -31,5 +31,23 @@ namespace LegacyCbc.Tests
             Assert.Equal(new[] { 2, 1, 0 }, Simulated.Order(mean.Skip(3).Take(3).ToArray()));
             Assert.True(mean[6] > mean[7]);
         }
+
+        [Fact]
+        public void Estimate_GivesTheSameIndividualFitWhateverTheRespondentWeight()
+        {
+            var fits = new[] { 1.0, 2.0 }.Select(weight =>
+            {
+                var provider = new Provider(Simulated.Respondents(20, 5, tasks: 16)) { Weight = weight };
+                IEmpiricalBayesUtilities utilities = null;
+                Assert.Equal(LogitResult.Success, EmpiricalBayes.Estimate(provider, provider, new ReportGridData(), ref utilities));
+                double fit = 0;
+                double[] respondent = null;
+                utilities.GetUtilities(0, ref fit, ref respondent);
+                return fit;
+            }).ToArray();
+
+            Assert.True(fits[0] > 0.1);
+            Assert.Equal(fits[0], fits[1], 6);
+        }
     }
 }

@@ -26,7 +26,13 @@ namespace LegacyCbc.Tests
         public IEnumerable<string> VariableLabels => AttributeModel.GetExpandedVariableLabels(false, false);
         public int VariableCount => AttributeModel.GetCodedParameterCount(VariableCodingMethod.Effects, false, false);
         public int RespondentCount => _respondents.Count;
-        public BuildRespondent GetRespondent(int idx) => _respondents[idx].Clone();
+        public double Weight { get; set; } = 1;
+        public BuildRespondent GetRespondent(int idx)
+        {
+            var resp = _respondents[idx].Clone();
+            resp.Weight = Weight;
+            return resp;
+        }
         public string GetRespondentID(int idx) => _respondents[idx].ID;
         public double[][] GetRespondentRatings(int idx) => Simulated.PartWorths.Select(p => new double[p.Length]).ToArray();
 

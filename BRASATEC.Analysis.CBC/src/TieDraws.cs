@@ -601,9 +601,9 @@ namespace BRASATEC.Analysis.CBC
 								int iAtt2 = 0;
 								ConstraintComparator comp = ConstraintComparator.GreaterThan;
 								Constraints.GetTwoLinearsConstraint(iCon, ref iAtt1, ref comp, ref iAtt2);
-								// Enforced only when both attributes are linear and interact with
-								// each other; other pairs are counted but left alone.
-								if (aaiEffects[iAtt1][iAtt1] < 0 && aaiEffects[iAtt2][iAtt2] < 0 && aaiEffects[iAtt1][iAtt2] > 0)
+								// Enforced only when both attributes are linear; other pairs are
+								// counted but left alone.
+								if (aaiEffects[iAtt1][iAtt1] < 0 && aaiEffects[iAtt2][iAtt2] < 0)
 								{
 									//and they violate
 									if (comp == ConstraintComparator.GreaterThan && aadRespondentPartWorthSums[iAtt1][0] < aadRespondentPartWorthSums[iAtt2][0])

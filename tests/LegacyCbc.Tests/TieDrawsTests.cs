@@ -81,5 +81,26 @@ namespace LegacyCbc.Tests
 
             Assert.True(TieDraws.Run(model, false, draws, constraints, Path.GetTempFileName(), Path.GetTempFileName(), CultureInfo.InvariantCulture, this, ref report), report);
         }
+
+        [Fact]
+        public void Run_TiesTwoLinearAttributesWithoutAnInteraction()
+        {
+            // Two linear attributes and a 2-level one; the draw has the second linear value above
+            // the first, against the constraint first > second.
+            var model = AttributeModel.Create(new[] { 3, 3, 2 }, new[] { "A", "B", "C" },
+                new[] { AttributeCodingMethod.Linear, AttributeCodingMethod.Linear, AttributeCodingMethod.Free }, null, null, null);
+            var drawFile = Path.GetTempFileName();
+            File.WriteAllLines(drawFile, new[] { "Respondent,Fit,A,B,C1,C2", "1,0.5,0.2,0.6,0.5,-0.5" });
+            var draws = SequentialCSVDrawUtilityProvider.Open(drawFile, CultureInfo.InvariantCulture, null);
+            var constraints = new ConstraintInfo();
+            constraints.AddTwoLinearsConstraint(0, ConstraintComparator.GreaterThan, 1);
+            var csv = Path.GetTempFileName();
+            string report = null;
+
+            Assert.True(TieDraws.Run(model, false, draws, constraints, Path.GetTempFileName(), csv, CultureInfo.InvariantCulture, this, ref report), report);
+
+            var values = File.ReadAllLines(csv)[1].Split(',');
+            Assert.True(double.Parse(values[2], CultureInfo.InvariantCulture) > double.Parse(values[3], CultureInfo.InvariantCulture), string.Join(",", values));
+        }
     }
 }

@@ -461,8 +461,8 @@ namespace BRASATEC.Analysis.CBC
         private void TallyBestWorst(ChoiceTask task)
         {
             // With an explicit none, the none goes to slot 0 and the other concepts go to index +
-            // 1. This assumes the none concept is the last one, so the list still fits within
-            // numConcepts slots; a task without a none concept needs numConcepts + 1.
+            // 1, those after the none to their index, so the list fits within numConcepts slots;
+            // a task without a none concept needs numConcepts + 1.
             if (_noneOption == ChoiceTaskNoneOption.Explicit)
             {
                 int numConcepts = task.NumConcepts;
@@ -481,7 +481,7 @@ namespace BRASATEC.Analysis.CBC
                     }
                     else
                     {
-                        _conceptChosenBest[index + 1]++;
+                        _conceptChosenBest[task.NoneConceptIndex > -1 && index > task.NoneConceptIndex ? index : index + 1]++;
                     }
                 }
 
@@ -499,7 +499,7 @@ namespace BRASATEC.Analysis.CBC
                     }
                     else
                     {
-                        _conceptChosenWorst[index1 + 1]++;
+                        _conceptChosenWorst[task.NoneConceptIndex > -1 && index1 > task.NoneConceptIndex ? index1 : index1 + 1]++;
                     }
                 }
             }

@@ -412,7 +412,8 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 						_conceptChosenBest[0] += 1.0;
 					}
 					else {
-						_conceptChosenBest[bestIndex + 1] += 1.0;
+						// Concepts after the none close up over its slot, as in TallyNone.
+						_conceptChosenBest[task.NoneConceptIndex > -1 && bestIndex > task.NoneConceptIndex ? bestIndex : bestIndex + 1] += 1.0;
 					}
 				}
 
@@ -424,7 +425,7 @@ namespace BRASATEC.Analysis.Cbc.BucketCounter {
 						_conceptChosenWorst[0] += 1.0;
 					}
 					else {
-						_conceptChosenWorst[worstIndex + 1] += 1.0;
+						_conceptChosenWorst[task.NoneConceptIndex > -1 && worstIndex > task.NoneConceptIndex ? worstIndex : worstIndex + 1] += 1.0;
 					}
 				}
 			}

@@ -60,6 +60,19 @@ namespace CbcEstimation.Tests
         }
 
         [Fact]
+        public void PresentNoneCountsBestWorstOfConceptsAfterTheNoneLikeSingleChoices()
+        {
+            var counter = new CbcBucketCounter(CbcChoiceTaskResponseType.BestWorst, CbcChoiceTaskNoneOption.Present, null);
+            var task = Task(2);
+            task.Concepts[0] = new double[] { 0 };
+            task.Responses[1] = -1;
+            counter.Tally(CbcRespondent.Create("1", new[] { task }));
+
+            Assert.Equal(new double[] { 0, 0, 1 }, counter.ConceptChosenBest);
+            Assert.Equal(new double[] { 0, 1, 0 }, counter.ConceptChosenWorst);
+        }
+
+        [Fact]
         public void DualResponseCountsTheChosenConceptByFollowUpAnswer()
         {
             var counter = new CbcBucketCounter(CbcChoiceTaskResponseType.PerTask, CbcChoiceTaskNoneOption.DualResponse, null);

@@ -80,6 +80,26 @@ namespace Servers.Tests
             }
         }
 
+        [Fact]
+        public async Task ServesAPerlScriptWhoseHeaderEndsWithOneBlankLine()
+        {
+            var documentRoot = Directory.CreateDirectory(Path.Combine(_dir, "study")).FullName;
+            File.WriteAllText(Path.Combine(documentRoot, "plain.pl"), "print \"Content-Type: text/plain\\n\\n\";\nprint \"hello\";\n");
+            var server = LocalWebServerFactory.Create(Path.Combine(_dir, "app"), documentRoot, documentRoot,
+                Path.Combine(Path.GetDirectoryName(typeof(LocalTestServerTests).Assembly.Location), "Perl"), FreePort(), true, Path.Combine(_dir, "preview"), "preview");
+            try
+            {
+                using (var http = new HttpClient { BaseAddress = new Uri($"http://localhost:{server.PortNumber}"), Timeout = TimeSpan.FromSeconds(30) })
+                {
+                    Assert.Equal("hello", (await http.GetStringAsync("/plain.pl")).TrimEnd());
+                }
+            }
+            finally
+            {
+                server.Server.Dispose();
+            }
+        }
+
         private static StringContent Json(string body) => new StringContent(body, Encoding.UTF8, "application/json");
 
         private static async Task<string> Post(HttpClient http, string path, string body)

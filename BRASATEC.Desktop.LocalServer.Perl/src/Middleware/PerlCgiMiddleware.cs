@@ -95,10 +95,10 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           var standardOutput = (await awaitableStandardOutput.ConfigureAwait(false)).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
           var newLineSequence = 0;
           int lastIndex = 0;
-          // Headers end at the first blank line; each header line must contain ": " or the [1]
-          // index throws.
+          // Headers end at two blank lines in a row, or at a blank line followed by a line
+          // without ": ", which is then the first body line.
           foreach (var line in standardOutput) {
-            if (newLineSequence > 1) {
+            if (newLineSequence > 1 || (newLineSequence > 0 && !line.Contains(": "))) {
               break;
             }
 
@@ -114,10 +114,10 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
             httpContext.Response.Headers[splitHeader[0]] = splitHeader[1];
           }
 
-          // Skip(lastIndex + 1) also drops the line after the blank one; TrimStart removes any
-          // blank lines left.
+          // The body starts at the line that ended the headers; TrimStart removes any blank
+          // lines left.
           var responseBody =
-            string.Join("\r\n", standardOutput.Skip(lastIndex + 1)).TrimStart();
+            string.Join("\r\n", standardOutput.Skip(lastIndex)).TrimStart();
 
           httpContext.Response.StatusCode = 200;
           httpContext.Response.Headers["Date"] = DateTimeOffset.UtcNow.ToString();
@@ -230,7 +230,7 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           var newLineSequence = 0;
           int lastIndex = 0;
           foreach (var line in standardErrorLines) {
-            if (newLineSequence > 1) {
+            if (newLineSequence > 1 || (newLineSequence > 0 && !line.Contains(": "))) {
               break;
             }
 
@@ -247,7 +247,7 @@ namespace BRASATEC.Desktop.LocalServer.Perl.Middleware {
           }
 
           var responseBodyLines =
-            string.Join("\r\n", standardErrorLines.Skip(lastIndex + 1)).TrimStart();
+            string.Join("\r\n", standardErrorLines.Skip(lastIndex)).TrimStart();
 
           httpContext.Response.StatusCode = 200;
           Trace.WriteLine("Writing response: " + responseBodyLines);

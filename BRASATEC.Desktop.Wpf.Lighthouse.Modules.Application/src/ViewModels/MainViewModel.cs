@@ -769,6 +769,7 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
     {
       CloseProject(false);
       _mcpPipeServer.Stop();
+      SemanticParserService.Stop();
       System.Windows.Application.Current.Shutdown();
     }
 
@@ -1945,12 +1946,6 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
         {
           Trace.WriteLine($"Exception that was not handled... -- {exception}");
           _dialogService.Present(exception.Message + " - Error " + exception.GetType().FullName, "Application Load Error", UserInteractionOption.OK, UserInteractionIcon.Error);
-        }
-        finally
-        {
-          // The parser service is stopped in the finally block, so it is stopped even if startup
-          // fails.
-          SemanticParserService.Stop();
         }
 
         try

@@ -128,6 +128,28 @@ namespace Studio.Tests
             }
         }
 
+        [Fact]
+        public void AnAcbcAttributeListStartingWithAPlaceholderPassesTheModelCheck()
+        {
+            var attributes = new PredefinedList("Attributes");
+            attributes.Add(new ListItem { DisplayText = "Placeholder" });
+            attributes.Add(new ListItem { DisplayText = "Brand" });
+            var brands = new PredefinedList("Brands");
+            brands.Add(new ListItem { DisplayText = "A" });
+            brands.Add(new ListItem { DisplayText = "B" });
+            var study = new Study { ListManager = new ListManager { attributes, brands } };
+            // Made without its constructor, whose question settings hold a WPF colour that Mono cannot load.
+            var exercise = (AcbcExercise)FormatterServices.GetUninitializedObject(typeof(AcbcExercise));
+            exercise.AttributeListManager = new AcbcAttributeListManager(null, study) { AttributeListName = "Attributes" };
+            exercise.AttributeListManager.Attributes.Add(new AcbcListAttribute { AttributeType = AcbcAttributeType.Placeholder });
+            exercise.AttributeListManager.Attributes.Add(new AcbcAttribute { LevelListName = "Brands" });
+            using (var view = new AcbcAttributeModelView())
+            {
+                view.Initialize(exercise, new AcbcExerciseAnalysisModel(study), new Dictionary<string, DataInfo>(), study);
+                Assert.True(view.Verify());
+            }
+        }
+
         private static List<DataColumn> AColumnOfATwoRowGrid(out Dictionary<string, DataInfo> info)
         {
             // Made without its constructor, whose label texts hold a WPF colour that Mono cannot load.

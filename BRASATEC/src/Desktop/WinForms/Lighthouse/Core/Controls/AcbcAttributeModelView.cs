@@ -198,11 +198,11 @@ public class AcbcAttributeModelView : System.Windows.Forms.UserControl
                 UIToAttLevInfo(_attributeInfoSheet.ActiveCell.Row.Index);
 
             //Possible price values
-            for (int attInx = 0; attInx < _analysisModel.AnalysisAttributeListManager.AttributeList.Count; attInx++)
+            for (int attInx = 0; attInx < _attListIndexInRowOrder.Count; attInx++)
             {
                 // This repeats the count and uniqueness checks on the stored values of every
                 // attribute, not only the one being edited.
-                if (!ValidateAttribute(attInx))
+                if (!ValidateAttribute(_attListIndexInRowOrder[attInx]))
                     return false;
             }
         }

@@ -150,6 +150,20 @@ namespace Studio.Tests
             }
         }
 
+        [Fact]
+        public void AListSwitchThatAListenerCancelsLeavesTheShownListChosen()
+        {
+            var study = new Study { ListManager = new ListManager { new PredefinedList("Brands"), new PredefinedList("Colours") } };
+            using (var control = new QuestionListUserControl())
+            {
+                control.Initialize(study, "Brands", "Q1");
+                control.QueryListChange += (sender, e) => e.Cancel = true;
+                Field<ComboBox>(control, "_listNameImageComboBox").SelectedIndex = 1;
+                control.Save();
+                Assert.Equal("Brands", control.ListLabel);
+            }
+        }
+
         private static List<DataColumn> AColumnOfATwoRowGrid(out Dictionary<string, DataInfo> info)
         {
             // Made without its constructor, whose label texts hold a WPF colour that Mono cannot load.

@@ -585,10 +585,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
             QueryListChangeEventArgs eventArgs =
                 new QueryListChangeEventArgs(list.ListType, predefinedList?.Count ?? 0);
             QueryListChange?.Invoke(this, eventArgs);
-            // If a listener cancels, the combo box keeps its new selection, but ListLabel and the
-            // displayed list stay unchanged.
+            // If a listener cancels, ListLabel and the displayed list stay unchanged, and the combo
+            // box is set back to that list with the handlers suppressed.
             if (eventArgs.Cancel)
             {
+                bool currentInitializing = _initializing;
+                _initializing = true;
+                _listNameImageComboBox.Text = ListLabel;
+                _initializing = currentInitializing;
                 return;
             }
 

@@ -9,9 +9,10 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
   {
     public DataGridViewVariableNameTextBoxColumn()
     {
-      // The cell's SetValue and the editing control both read this limit.
-      this.MaxInputLength = 24;
       this.CellTemplate = (DataGridViewCell) new DataGridViewVariableNameTextBoxCell();
+      // The cell's SetValue and the editing control both read this limit. It is kept on the cell
+      // template, so it is set after the template is in place.
+      this.MaxInputLength = 24;
       // In Fill mode, width is shared out in proportion to FillWeight (default 100), so this
       // column gets a small share.
       this.FillWeight = 1f;

@@ -233,6 +233,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                     newIdentifierData.AcceptChanges();
                     
                     this.IdentifierData = newIdentifierData;
+                    this.IdentifierData.RowChanged += this.OnRowChanged;
+                    this.IdentifierData.RowDeleted += this.OnRowDeleted;
                 });
             }
             catch (OperationCanceledException) { return; }
@@ -372,6 +374,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                         newIdentifierData.AcceptChanges();
 
                         this.IdentifierData = newIdentifierData;
+                        this.IdentifierData.RowChanged += this.OnRowChanged;
+                        this.IdentifierData.RowDeleted += this.OnRowDeleted;
                     }
                 });
             }
@@ -522,8 +526,8 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                         newIdentifierData.EndLoadData();
                         newIdentifierData.AcceptChanges();
                         this.IdentifierData = newIdentifierData;
-                        this.IdentifierData.RowChanged += new DataRowChangeEventHandler((sender, e) => RaisePropertyChanged(nameof(IdentifierData)));
-                        this.IdentifierData.RowDeleted += new DataRowChangeEventHandler((sender, e) => RaisePropertyChanged(nameof(IdentifierData)));
+                        this.IdentifierData.RowChanged += this.OnRowChanged;
+                        this.IdentifierData.RowDeleted += this.OnRowDeleted;
                     });
                 }
                 catch (OperationCanceledException) { return; }

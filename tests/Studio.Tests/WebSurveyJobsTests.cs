@@ -82,6 +82,16 @@ namespace Studio.Tests
             Assert.Equal("The server returned the following error message: The survey runtime is not part of this tree: admin.pl cannot answer the request 'new_errors_exist'.", refused.Message);
         }
 
+        // The survey log request's filter and include-all settings go out in the form under the keys admin.pl reads.
+        [Fact]
+        public void ASurveyLogRequestSendsItsFilterUnderTheServersKeys()
+        {
+            var form = new BRASATEC.ZaldeVia.Classes.ApiModels.AdminModule.SurveyLogsRequestModel { LogFilter = 3, IncludeAll = 1 }.ToString();
+
+            Assert.Contains("survey_log_filter=3", form);
+            Assert.Contains("survey_log_all=1", form);
+        }
+
         // A data-generator run (Run itself holds WPF windows Mono cannot load) starts each respondent on the local
         // test's ciwweb.pl, run with the program's Perl in the folder UploadStudy writes (here only its cgi-bin,
         // copied from the program's Server/cgi-bin as UploadStudy does), and reports the page's errors as the run's.

@@ -1,18 +1,18 @@
 namespace BRASATEC.Desktop.ApiProvider.AdminModule.Models;
 
 using System.Diagnostics.CodeAnalysis;
-using Newtonsoft.Json;
+using BRASATEC.Desktop.LocalServer.Perl;
 
 [ExcludeFromCodeCoverage]
 public class SurveyLogsRequestModel : NeedsDbApiRequest
 {
     /// <summary>
-    /// Set from 0 to 3 by GetSurveyLogs; serialized as JSON name, unlike the WebForm base fields.
+    /// Set from 0 to 3 by GetSurveyLogs; sent under its form key, like the WebForm base fields.
     /// </summary>
-    [JsonProperty(PropertyName = "survey_log_filter")]
+    [WebFormProperty("survey_log_filter")]
     public int LogFilter { get; set; }
 
-    [JsonProperty(PropertyName = "survey_log_all")]
+    [WebFormProperty("survey_log_all")]
     public int IncludeAll { get; set; }
 
     /// <summary>

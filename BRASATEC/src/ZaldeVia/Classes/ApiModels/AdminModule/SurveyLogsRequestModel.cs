@@ -7,13 +7,12 @@ namespace BRASATEC.ZaldeVia.Classes.ApiModels.AdminModule
         public override string Action { get; } = "get_survey_log";
 
         /// <summary>
-        /// These carry JsonProperty rather than WebFormProperty, so the form serializer sends them
-        /// under their C# names.
+        /// These carry WebFormProperty, so the form serializer sends them under the server's keys.
         /// </summary>
-        [JsonProperty(PropertyName = "survey_log_filter")]
+        [WebFormProperty("survey_log_filter")]
         public int LogFilter { get; set; }
 
-        [JsonProperty(PropertyName = "survey_log_all")]
+        [WebFormProperty("survey_log_all")]
         public int IncludeAll { get; set; }
     }
 }

@@ -2,9 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading;
+using System.Threading.Tasks;
+using BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Abstractions;
 using BRASATEC.Shared.OperationResult;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Classes.AutoUpload.Extensions;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
 using Xunit;
@@ -122,6 +127,28 @@ namespace Studio.Tests
             var study = new Study();
 
             Assert.Throws<ArgumentException>(() => study.PrepareSurveyUploadFolder(_folder, UploadType.RemoteWeb));
+        }
+
+        // A chmod the server refuses is ignored, also when the refusal comes back through the returned task.
+        [Fact]
+        public async Task ARefusedChangeModeIsIgnored()
+        {
+            var connection = (IFtpConnection)new RefusingConnection().GetTransparentProxy();
+
+            await connection.ChangeModeIgnoreErrorAsync("755", "cgi-bin/admin.pl");
+        }
+
+        // Answers every call with a task that faults, as a server refusing the command does.
+        private class RefusingConnection : RealProxy
+        {
+            public RefusingConnection() : base(typeof(IFtpConnection)) { }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var refused = new TaskCompletionSource<int>();
+                refused.SetException(new IOException("550 Permission denied"));
+                return new ReturnMessage(refused.Task, null, 0, null, (IMethodCallMessage)message);
+            }
         }
     }
 }

@@ -6,18 +6,17 @@ namespace BRASATEC.ZaldeVia.Classes.AutoUpload.Extensions
     public static class FtpConnectionExtensions
     {
         /// <summary>
-        /// Catches only exceptions thrown synchronously. A task that faults later still carries its
-        /// error to the awaiter.
+        /// Catches exceptions thrown at once as well as those of a task that faults later, so the
+        /// awaiter never sees the error.
         /// </summary>
-        public static Task ChangeModeIgnoreErrorAsync(this IFtpConnection connection, string permissions, string remoteFilePath)
+        public static async Task ChangeModeIgnoreErrorAsync(this IFtpConnection connection, string permissions, string remoteFilePath)
         {
             try
             {
-                return connection.ChangeModeAsync(permissions, remoteFilePath);
+                await connection.ChangeModeAsync(permissions, remoteFilePath).ConfigureAwait(false);
             }
             catch
             {
-                return Task.FromResult(0);
             }
         }
     }

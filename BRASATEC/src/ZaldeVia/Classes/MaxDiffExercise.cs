@@ -1348,9 +1348,9 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         oFile.Label1("Prohibitions");
                         PredefinedList pList = null;
-                        // pList stays null for a constructed list, so the label lookup below only
-                        // has items for ordinary lists.
-                        switch (qList.ListType)
+                        // pList stays null for a constructed or missing list, so the label lookup below
+                        // only has items for ordinary lists; other items print with an empty label.
+                        switch (qList?.ListType)
                         {
                             case QListType.Predefined:
                                 pList = (PredefinedList)qList;
@@ -1363,9 +1363,9 @@ namespace BRASATEC.ZaldeVia.Classes
                             prohibitions.GetProhibition(i, out int item1, out int item2);
                             // Item numbers are printed from 1 to match the list the user sees.
                             oFile.WriteText((item1 + 1).ToString());
-                            oFile.TabbedText(pList[item1].GetInternalLabelOrDisplayText());
+                            oFile.TabbedText(pList?[item1].GetInternalLabelOrDisplayText() ?? "");
                             oFile.WriteText((item2 + 1).ToString());
-                            oFile.TabbedText(pList[item2].GetInternalLabelOrDisplayText());
+                            oFile.TabbedText(pList?[item2].GetInternalLabelOrDisplayText() ?? "");
                             oFile.WriteLine("");
                         }
 

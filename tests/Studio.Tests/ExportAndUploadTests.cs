@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
+using BRASATEC.Data.MaxDiff.Abstractions;
 using BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Abstractions;
 using BRASATEC.Shared.OperationResult;
 using BRASATEC.ZaldeVia.Classes;
@@ -149,6 +152,30 @@ namespace Studio.Tests
                 refused.SetException(new IOException("550 Permission denied"));
                 return new ReturnMessage(refused.Task, null, 0, null, (IMethodCallMessage)message);
             }
+        }
+
+        // The exercise is made without its constructor, whose texts hold a WPF colour that Mono cannot load.
+        [Fact]
+        public void AMaxDiffBestAnswerMayBeAnyItemOfTheList()
+        {
+            var list = new PredefinedList("Items");
+            for (var i = 0; i < 8; i++)
+            {
+                list.Add(new ListItem());
+            }
+            var exercise = (MaxDiffExercise)FormatterServices.GetUninitializedObject(typeof(MaxDiffExercise));
+            exercise.Name = "MXD";
+            exercise.ListName = "Items";
+            exercise.MaxDiffResponseType = MaxDiffIncludedResponses.BestOnly;
+            exercise.DesignParams = new MaxDiffDesignParams { NumItemsPerSet = 4 };
+            var study = new Study { ListManager = new ListManager(), MaxDiffManager = new MaxDiffManager() };
+            ((ListManager)study.ListManager).Add(list);
+            ((MaxDiffManager)study.MaxDiffManager).Add(exercise);
+            var symbols = new List<UploadSymbol>();
+
+            new MaxDiffQuestion { Name = "MXD_1" }.LoadUploadSymbols(study, symbols, SymbolUsageContext.Upload, null);
+
+            Assert.True(symbols.Single().Verifier.Verify(7));
         }
     }
 }

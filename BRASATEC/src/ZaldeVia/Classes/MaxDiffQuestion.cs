@@ -427,7 +427,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 FieldType = $"{QuestionType.MaxDiff.ToDescription()}{strExtraVerifierText}",
                                 Min = 1,
-                                Max = oMaxDiffExercise.DesignParams.NumItemsPerSet
+                                Max = oParentList.Count
                             },
                             Owner = this
                         };
@@ -474,7 +474,7 @@ namespace BRASATEC.ZaldeVia.Classes
                             {
                                 FieldType = $"{QuestionType.MaxDiff.ToDescription()}{strExtraVerifierText}",
                                 Min = 1,
-                                Max = oMaxDiffExercise.DesignParams.NumItemsPerSet
+                                Max = oParentList.Count
                             },
                             Owner = this
                         };

@@ -78,6 +78,30 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void ADateAnsweredKeepsItsMonthAndYearInATabExport()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
+                var symbols = new List<ExportSymbol> { new ExportSymbol { Name = "sys_StartTime", ExportType = ExportFieldType.DateTime, Width = 20 } };
+                using (var export = new TabExportFile(new Study { ExportManager = new ExportManager() }))
+                {
+                    export.OpenFile(Path.Combine(_folder, "ExportAll.txt"));
+                    export.PrepForExport(symbols, null);
+                    symbols[0].Data = "1709649000";
+                    export.WriteRecord(symbols);
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Equal(new[] { "03/05/2024 14:30    " }, File.ReadAllLines(Path.Combine(_folder, "ExportAll.tab")));
+        }
+
+        [Fact]
         public void AnExportDoesNotOverwriteAReadOnlyFile()
         {
             var target = Path.Combine(_folder, "ExportAll.csv");

@@ -153,15 +153,15 @@ namespace BRASATEC.ZaldeVia.Classes
             // Convert seconds since perl epoch into a DateTime object
             var tmp = DateTimeExtensions.PerlEpoch.AddSeconds(Convert.ToInt32(strAns));
 
-            // Print the day of the month and the time in the invariant short time format
-            var strTemp = tmp.ToString("dd") + " " +
+            // Print the date and the time in the invariant short date and short time formats
+            var strTemp = tmp.ToString(new DateTimeFormatInfo().ShortDatePattern) + " " +
                           tmp.ToString(new DateTimeFormatInfo().ShortTimePattern);
             if (strTemp.Length > lWidth)
                 throw new Exception("A date/time conversion exceeded the width of the date/time data field.");
 
             strTemp = strTemp.Trim();
-            // Throws if the text is longer than the width; otherwise pads right, so "05 14:30" in
-            // width 10 gets two trailing spaces.
+            // Throws if the text is longer than the width; otherwise pads right, so
+            // "03/05/2024 14:30" in width 18 gets two trailing spaces.
             strTemp += new string(' ', lWidth - strTemp.Length);
             return strTemp;
         }

@@ -896,9 +896,8 @@ namespace BRASATEC.ZaldeVia.Forms
                         {
                             var headers = reader.GetFieldHeaders();
 
-                            // The pending set is cleared before import. The import then adds back
-                            // only the rows it touches.
-                            m_oUnverifiedValues.Clear();
+                            // The pending set is kept. The import adds the rows it touches, and
+                            // rows edited earlier stay pending.
                             // Only an exact "Field,Values" header, which is the layout Export
                             // writes, is read as name/value pairs. Any other header is treated as
                             // one column per field.

@@ -544,11 +544,12 @@ namespace BRASATEC.Files.Archive
 			{
 				get
 				{
-					// The ustar prefix field is joined to the name only when the magic is present,
-					// because older headers have no prefix field.
-					if ((_magic[0] != 0) && (Encoding.ASCII.GetString(_magic).Trim() == "ustar"))
+					// The ustar prefix field is joined to the name with a "/" only when the magic is
+					// present, because older headers have no prefix field.
+					if ((_magic[0] != 0) && (TrimNull(Encoding.ASCII.GetString(_magic)) == "ustar"))
 					{
-						return TrimNull(Encoding.UTF8.GetString(_prefix)) + TrimNull(Encoding.UTF8.GetString(_name));
+						string prefix = TrimNull(Encoding.UTF8.GetString(_prefix));
+						return (prefix.Length > 0 ? prefix + TarGzFile.EntrySeparator : "") + TrimNull(Encoding.UTF8.GetString(_name));
 					}
 					else
 					{
@@ -565,10 +566,14 @@ namespace BRASATEC.Files.Archive
 					}
 					else
 					{
-						// Names longer than 100 bytes keep their last 100 bytes in the name field.
-						// The leading bytes go into the prefix field.
-						Array.Copy(nameBuffer, nameBuffer.Length - NameFieldLength, _name, 0, NameFieldLength);
-						Array.Copy(nameBuffer, 0, _prefix, 0, nameBuffer.Length - NameFieldLength);
+						// Names longer than 100 bytes are split at the last "/" that leaves at most
+						// 155 bytes before it for the prefix field and at most 100 bytes after it for
+						// the name field. The "/" itself is not stored.
+						int split = Array.LastIndexOf(nameBuffer, (byte)TarGzFile.EntrySeparator, Math.Min(nameBuffer.Length - 2, _prefix.Length));
+						if (split <= 0 || nameBuffer.Length - split - 1 > NameFieldLength) throw new Exception("The name '" + value + "' is too long for the archive.");
+
+						Array.Copy(nameBuffer, split + 1, _name, 0, nameBuffer.Length - split - 1);
+						Array.Copy(nameBuffer, 0, _prefix, 0, split);
 					}
 				}
 			}
@@ -688,9 +693,9 @@ namespace BRASATEC.Files.Archive
 				header.OwnerId = 0;
 				header.GroupId = 0;
 
-				// This writes "ustar " with a trailing space, and the Name getter trims that space
-				// before comparing to "ustar".
-				Array.Copy(Encoding.ASCII.GetBytes("ustar "), 0, header._magic, 0, 6);
+				// This writes the POSIX "ustar" magic ending in a NUL, so standard tar tools read the
+				// prefix field. The Name getter trims that NUL before comparing to "ustar".
+				Array.Copy(Encoding.ASCII.GetBytes("ustar\0"), 0, header._magic, 0, 6);
 
 				header._version[0] = (byte)'0';
 				header._version[1] = (byte)'0';

@@ -50,6 +50,28 @@ namespace Build.Tests
         }
 
         [Fact]
+        public void TarGzArchiveSplitsLongNamesAtTheFolderSeparator()
+        {
+            var folder = new string('d', 60);
+            var file = new string('f', 60) + ".txt";
+            var source = Path.Combine(_dir, "src");
+            Directory.CreateDirectory(Path.Combine(source, folder));
+            File.WriteAllText(Path.Combine(source, folder, file), "alpha");
+            var archive = Path.Combine(_dir, "x.tar.gz");
+
+            TarGzFile.CreateArchive(archive, source, true);
+
+            var tar = new MemoryStream();
+            using (var gzip = new System.IO.Compression.GZipStream(File.OpenRead(archive), System.IO.Compression.CompressionMode.Decompress))
+                gzip.CopyTo(tar);
+            var bytes = tar.ToArray();
+            // The second header (the file after its folder) holds the folder in the prefix field.
+            Assert.Equal(file, System.Text.Encoding.ASCII.GetString(bytes, 512, 100).TrimEnd('\0'));
+            Assert.Equal(folder, System.Text.Encoding.ASCII.GetString(bytes, 512 + 345, 155).TrimEnd('\0'));
+            Assert.Equal(new[] { folder + "/" + file }, TarGzFile.GetFileList(archive));
+        }
+
+        [Fact]
         public void TarGzArchiveWithoutSubFoldersSkipsThem()
         {
             var source = Path.Combine(_dir, "src");

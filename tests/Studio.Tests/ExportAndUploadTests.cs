@@ -2,9 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
 using System.Threading;
+using System.Threading.Tasks;
+using BRASATEC.Data.MaxDiff.Abstractions;
+using BRASATEC.Shared.EnterpriseDTFtpNetProWrapper.Abstractions;
 using BRASATEC.Shared.OperationResult;
 using BRASATEC.ZaldeVia.Classes;
+using BRASATEC.ZaldeVia.Classes.AutoUpload.Extensions;
 using BRASATEC.ZaldeVia.Extensions;
 using BRASATEC.ZaldeVia.Modules;
 using Xunit;
@@ -70,6 +78,30 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void ADateAnsweredKeepsItsMonthAndYearInATabExport()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
+                var symbols = new List<ExportSymbol> { new ExportSymbol { Name = "sys_StartTime", ExportType = ExportFieldType.DateTime, Width = 20 } };
+                using (var export = new TabExportFile(new Study { ExportManager = new ExportManager() }))
+                {
+                    export.OpenFile(Path.Combine(_folder, "ExportAll.txt"));
+                    export.PrepForExport(symbols, null);
+                    symbols[0].Data = "1709649000";
+                    export.WriteRecord(symbols);
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Equal(new[] { "03/05/2024 14:30    " }, File.ReadAllLines(Path.Combine(_folder, "ExportAll.tab")));
+        }
+
+        [Fact]
         public void AnExportDoesNotOverwriteAReadOnlyFile()
         {
             var target = Path.Combine(_folder, "ExportAll.csv");
@@ -122,6 +154,52 @@ namespace Studio.Tests
             var study = new Study();
 
             Assert.Throws<ArgumentException>(() => study.PrepareSurveyUploadFolder(_folder, UploadType.RemoteWeb));
+        }
+
+        // A chmod the server refuses is ignored, also when the refusal comes back through the returned task.
+        [Fact]
+        public async Task ARefusedChangeModeIsIgnored()
+        {
+            var connection = (IFtpConnection)new RefusingConnection().GetTransparentProxy();
+
+            await connection.ChangeModeIgnoreErrorAsync("755", "cgi-bin/admin.pl");
+        }
+
+        // Answers every call with a task that faults, as a server refusing the command does.
+        private class RefusingConnection : RealProxy
+        {
+            public RefusingConnection() : base(typeof(IFtpConnection)) { }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var refused = new TaskCompletionSource<int>();
+                refused.SetException(new IOException("550 Permission denied"));
+                return new ReturnMessage(refused.Task, null, 0, null, (IMethodCallMessage)message);
+            }
+        }
+
+        // The exercise is made without its constructor, whose texts hold a WPF colour that Mono cannot load.
+        [Fact]
+        public void AMaxDiffBestAnswerMayBeAnyItemOfTheList()
+        {
+            var list = new PredefinedList("Items");
+            for (var i = 0; i < 8; i++)
+            {
+                list.Add(new ListItem());
+            }
+            var exercise = (MaxDiffExercise)FormatterServices.GetUninitializedObject(typeof(MaxDiffExercise));
+            exercise.Name = "MXD";
+            exercise.ListName = "Items";
+            exercise.MaxDiffResponseType = MaxDiffIncludedResponses.BestOnly;
+            exercise.DesignParams = new MaxDiffDesignParams { NumItemsPerSet = 4 };
+            var study = new Study { ListManager = new ListManager(), MaxDiffManager = new MaxDiffManager() };
+            ((ListManager)study.ListManager).Add(list);
+            ((MaxDiffManager)study.MaxDiffManager).Add(exercise);
+            var symbols = new List<UploadSymbol>();
+
+            new MaxDiffQuestion { Name = "MXD_1" }.LoadUploadSymbols(study, symbols, SymbolUsageContext.Upload, null);
+
+            Assert.True(symbols.Single().Verifier.Verify(7));
         }
     }
 }

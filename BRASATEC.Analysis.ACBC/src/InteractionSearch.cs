@@ -679,6 +679,18 @@ namespace BRASATEC.Analysis.ACBC
                             // has no coded column.
                             iParamIdx++;
                         }
+                        else if (_attributeModel.GetAttributeCodingMethod(i) == AttributeCodingMethod.PiecewiseLinear)
+                        {
+                            // Each piecewise column takes the slope between its two breakpoints,
+                            // so the columns add up to the level utility.
+                            double[] adBreakpoints = _attributeModel.GetAttributeLevelValues(i).Select(v => RescalePiecewiseTerm(i, v)).ToArray();
+                            for (int iLevel = 0; iLevel < _attributeModel.GetAttributeLevelCount(i) - 1; iLevel++)
+                            {
+                                dsingleeffect[iCodedIdx++] = (resp.Utilities[iParamIdx + iLevel + 1] - resp.Utilities[iParamIdx + iLevel]) / (adBreakpoints[iLevel + 1] - adBreakpoints[iLevel]);
+                            }
+
+                            iParamIdx += _attributeModel.GetAttributeLevelCount(i);
+                        }
                         else if (_attributeModel.GetAttributeCodingMethod(i) != AttributeCodingMethod.Excluded)
                         {
                             dsingleeffect[iCodedIdx++] = resp.Utilities[iParamIdx++];

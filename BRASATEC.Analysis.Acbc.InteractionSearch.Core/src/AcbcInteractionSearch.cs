@@ -763,6 +763,18 @@ public class AcbcInteractionSearch
 
                         valueIndex2++; //Skip over the dummy coded 0
                     }
+                    else if (_attributeModel.AttributeCodingMethods[a] == AttributeCodingMethod.Piecewise)
+                    {
+                        // Each piecewise column takes the slope between its two breakpoints, so
+                        // the columns add up to the level utility.
+                        var breakpoints = _attributeModel[a].GetLevelValues().Select(v => RescalePiecewiseTerm(a, v)).ToArray();
+                        for (var level = 0; level < _attributeModel[a].Count - 1; level++)
+                        {
+                            dUtility[valueIndex++] = (prefShareUtils.Utilities[valueIndex2 + level + 1] - prefShareUtils.Utilities[valueIndex2 + level]) / (breakpoints[level + 1] - breakpoints[level]);
+                        }
+
+                        valueIndex2 += _attributeModel[a].Count;
+                    }
                     else if (_attributeModel.AttributeCodingMethods[a] != AttributeCodingMethod.Excluded)
                     {
                         // Linear-type codings have one column and one supplied utility.

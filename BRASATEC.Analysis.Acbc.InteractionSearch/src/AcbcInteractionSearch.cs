@@ -708,6 +708,17 @@ private (AcbcInteractionReportItem reportitem, AcbcInteractionSearchChart charti
 						// column.
 						iCurParam++;
 					}
+					else if (_attributeModel.AttributeCodingMethods[i] == AttributeCodingMethod.Piecewise)
+					{
+						// Each piecewise column takes the slope between its two breakpoints, so the
+						// columns add up to the level utility.
+						var breakpoints = _attributeModel[i].GetLevelValues(false).Select(v => RescalePiecewiseTerm(i, v)).ToArray();
+						for (var j = 0; j < _attributeModel[i].Count - 1; j++)
+						{
+							originalUtilities[iUtils++] = (utilities.Utilities[iCurParam + j + 1] - utilities.Utilities[iCurParam + j]) / (breakpoints[j + 1] - breakpoints[j]);
+						}
+						iCurParam += _attributeModel[i].Count;
+					}
 					else if (_attributeModel.AttributeCodingMethods[i] != AttributeCodingMethod.None)
 					{
 						originalUtilities[iUtils++] = utilities.Utilities[iCurParam++];

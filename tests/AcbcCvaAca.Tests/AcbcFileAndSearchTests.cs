@@ -4,10 +4,12 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using BRASATEC.Analysis.Acbc.InteractionSearch.Core;
 using BRASATEC.Analysis.Acbc.UtilityCalibration;
 using BRASATEC.Analysis.Build.Acbc.Abstractions;
 using BRASATEC.Analysis.Build.Acbc.Legacy;
+using BRASATEC.Analysis.Utilities.Abstractions;
 using BRASATEC.Data.Acbc.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Abstractions;
 using BRASATEC.Data.Conjoint.Attributes.Core;
@@ -109,6 +111,34 @@ namespace AcbcCvaAca.Tests
 
             // Each pair of two-level attributes adds one column to the main effects.
             Assert.All(reports.Skip(1), r => Assert.Equal(reports[0].ParameterCount + 1, r.ParameterCount));
+        }
+
+        [Fact]
+        public void InteractionSearchWithGivenUtilitiesScoresAPiecewiseAttributeAsItsLevelUtilities()
+        {
+            var truth = new[] { new[] { 2.0, 1.0, 0.0 }, new[] { -0.8, 0.0, 0.8 } };
+            var respondents = AcbcData.Simulate(new AttributeModel(new[] { 3, 3 }), truth, 30, 8, new Random(5));
+            double MainEffectsLogLikelihood(AttributeCodingMethod coding)
+            {
+                var model = new AttributeModel(new[] { 3, 3 }, codings: new[] { coding, AttributeCodingMethod.PartWorth });
+                var search = new AcbcInteractionSearch(respondents, model, model.Select(a => AcbcOmittedLevelOption.NoLevelsOmitted).ToList(), -1, new FixedUtilities(truth.SelectMany(u => u).ToArray()), 0.95);
+                return search.SearchAsync(null, CancellationToken.None).Result.Model.Reports[0].LogLikelihood;
+            }
+
+            // Evenly spaced piecewise levels with the same level utilities give each concept the
+            // same utility as part-worths do, so the fixed main-effects column fits alike.
+            Assert.Equal(MainEffectsLogLikelihood(AttributeCodingMethod.PartWorth), MainEffectsLogLikelihood(AttributeCodingMethod.Piecewise), 6);
+        }
+
+        private class FixedUtilities : IUtilityProvider
+        {
+            private readonly double[] _utilities;
+            public FixedUtilities(double[] utilities) => _utilities = utilities;
+            public UtilityType UtilityType => default(UtilityType);
+            public int RespondentCount => 0;
+            public int UtilityCount => _utilities.Length;
+            public Task<IEnumerable<string>> GetRespondentIdsAsync(CancellationToken cancellationToken) => Task.FromResult(Enumerable.Empty<string>());
+            public Task<UtilityRecord> GetUtilitiesAsync(string id, CancellationToken cancellationToken) => Task.FromResult(new UtilityRecord { ID = id, Utilities = _utilities });
         }
 
         [Fact]

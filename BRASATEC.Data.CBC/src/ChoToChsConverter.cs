@@ -25,13 +25,13 @@ namespace BRASATEC.Data.CBC
 		{
 			bool bResults = true;
 
-			using (LegacyChoiceFileReader cho_reader = LegacyChoiceFileReader.Open(strCho))
+			try
 			{
-				// The writer takes the none option from the reader, so the CHS file keeps the same
-				// none-option layout as the CHO file.
-				using (LegacyChoiceFileWriter chs_writer = LegacyChoiceFileWriter.Create(strChs, cho_reader.NoneOption))
+				using (LegacyChoiceFileReader cho_reader = LegacyChoiceFileReader.Open(strCho))
 				{
-					try
+					// The writer takes the none option from the reader, so the CHS file keeps the same
+					// none-option layout as the CHO file.
+					using (LegacyChoiceFileWriter chs_writer = LegacyChoiceFileWriter.Create(strChs, cho_reader.NoneOption))
 					{
 						ConstantSumResponses responses = null;
 						// Only an empty string skips the merge. A null path is not equal to
@@ -75,14 +75,14 @@ namespace BRASATEC.Data.CBC
 							chs_writer.AddRespondent(cbc_respondent);
 						}
 					}
-					catch (Exception e)
-					{
-						// Respondents already written before the failure stay in the CHS file. The
-						// caller only learns of the failure from the false return value.
-						strResults = e.Message;
-						bResults = false;
-					}
 				}
+			}
+			catch (Exception e)
+			{
+				// Respondents already written before the failure stay in the CHS file. The
+				// caller only learns of the failure from the false return value.
+				strResults = e.Message;
+				bResults = false;
 			}
 			return bResults;
 		}

@@ -102,11 +102,11 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
         {
             var returnVal = true;
 
-            using (var cfReader = LegacyChoiceFileReader.Open(strCho))
+            try
             {
-                using (var cfWriter = new LegacyChoiceFileWriter(strChs, cfReader.NoneOption))
+                using (var cfReader = LegacyChoiceFileReader.Open(strCho))
                 {
-                    try
+                    using (var cfWriter = new LegacyChoiceFileWriter(strChs, cfReader.NoneOption))
                     {
                         ConstantSumResponses csResps = null;
                         // An empty response file name copies the data unchanged; a null name is
@@ -140,17 +140,17 @@ namespace BRASATEC.Desktop.Data.Cbc.DataFileInfo
                             resp = cfReader.ReadNextRespondent();
                         }
                     }
-                    catch (Exception ex)
-                    {
-                        // Errors are reported through strResults; the output file is left as
-                        // written so far.
-                        strResults = ex.Message;
-                        returnVal = false;
-                    }
-
-                    return returnVal;
                 }
             }
+            catch (Exception ex)
+            {
+                // Errors are reported through strResults; the output file is left as
+                // written so far.
+                strResults = ex.Message;
+                returnVal = false;
+            }
+
+            return returnVal;
         }
     }
 }

@@ -41,6 +41,16 @@ namespace LegacyAnalysis.Tests
         }
 
         [Fact]
+        public void ChoToChs_MissingChoFileReturnsFalseWithTheMessage()
+        {
+            var cho = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".cho");
+            string results = null;
+
+            Assert.False(ChoToChsConverter.Convert(Path.ChangeExtension(cho, ".chs"), cho, string.Empty, CultureInfo.InvariantCulture, ref results));
+            Assert.Contains(Path.GetFileName(cho), results);
+        }
+
+        [Fact]
         public void BuildAttributeTable_WholeCodesAreLevelsAndFractionsAreContinuous()
         {
             var file = WriteFile("1,1,1,1,2.5,1", "1,1,2,3,4,0");

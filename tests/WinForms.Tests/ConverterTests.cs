@@ -72,6 +72,16 @@ namespace WinForms.Tests
         }
 
         [Fact]
+        public void ChoToChsReturnsFalseWithTheMessageForAMissingChoFile()
+        {
+            var cho = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".cho");
+            var message = string.Empty;
+
+            Assert.False(BRASATEC.Desktop.Data.Cbc.DataFileInfo.ChoToChsConverter.Convert(Path.ChangeExtension(cho, ".chs"), cho, string.Empty, CultureInfo.InvariantCulture, ref message));
+            Assert.Contains(Path.GetFileName(cho), message);
+        }
+
+        [Fact]
         public void TaskFilterEditsTheTaskShownInTheSortedRow()
         {
             var tasks = new CbcChoiceTaskListItemList

@@ -256,6 +256,13 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
 
           bool opened = OpenProject("", true, false);
 
+          // When creation was cancelled or failed, CurrentProject may be null, so the document is
+          // not read and nothing is written.
+          if (!opened)
+          {
+            return;
+          }
+
           WordImporter wordImporter = new WordImporter(CurrentProject);
           wordImporter.ReadWordDocument(openStudyDialog.FileName);
           IList<ErrorQueryResult> importErrors = wordImporter.CheckDocument();
@@ -273,8 +280,6 @@ namespace BRASATEC.Desktop.Wpf.Lighthouse.Modules.Application.ViewModels
             }
           }
 
-          // When creation was cancelled or failed, opened is false and CurrentProject may be null,
-          // so nothing is written.
           if (opened)
           {
             wordImporter.WriteToStudy();

@@ -381,28 +381,30 @@ namespace BRASATEC.Desktop.Wpf.ReportGrid.Infragistics {
         }
 
         /// <summary>
-        /// For en-US, precision 2 gives "#,##0.00" and precision 0 gives "#,##0".
+        /// Format codes always use a comma for grouping and a dot for the decimal point, whatever
+        /// the locale: precision 2 gives "#,##0.00" and precision 0 gives "#,##0".
         /// </summary>
         static string GetNumericFormatString(int precision, CultureInfo locale) {
             if (precision == 0) {
-                return @"#" + locale.NumberFormat.NumberGroupSeparator + @"##0";
+                return @"#,##0";
             } else {
-                return @"#" + locale.NumberFormat.NumberGroupSeparator + @"##0" + locale.NumberFormat.NumberDecimalSeparator + new string('0', precision);
+                return @"#,##0." + new string('0', precision);
             }
         }
         /// <summary>
-        /// Has no group separator. Precision 1 in en-US gives "#0.0%".
+        /// Has no group separator. Precision 1 gives "#0.0%".
         /// </summary>
         static string GetPercentageFormatString(int precision, CultureInfo locale) {
             if (precision == 0) {
                 return @"#0%";
             } else {
-                return @"#0" + locale.NumberFormat.NumberDecimalSeparator + new string('0', precision) + @"%";
+                return @"#0." + new string('0', precision) + @"%";
             }
         }
         /// <summary>
-        /// Builds groups from the locale. For en-US at precision 2: "$#" then "$#,###", the last #
-        /// becomes 0 giving "$#,##0", then ".00" is added.
+        /// Builds groups from the locale's group sizes, always with a comma and a dot. For en-US at
+        /// precision 2: "$#" then "$#,###", the last # becomes 0 giving "$#,##0", then ".00" is
+        /// added.
         /// </summary>
         static string GetCurrencyFormatString(int precision, CultureInfo locale) {
             var format = locale.NumberFormat.CurrencySymbol;
@@ -413,13 +415,13 @@ namespace BRASATEC.Desktop.Wpf.ReportGrid.Infragistics {
             }
             format += "#";
             for (int i = 0; i < locale.NumberFormat.CurrencyGroupSizes.Length; ++i) {
-                format += locale.NumberFormat.CurrencyGroupSeparator + new string('#', locale.NumberFormat.CurrencyGroupSizes[i]);
+                format += "," + new string('#', locale.NumberFormat.CurrencyGroupSizes[i]);
             }
             // Changing the final # to 0 shows zero as "0" instead of blank. With no group sizes
             // the result is "$0".
             format = format.Remove(format.Length - 1, 1) + "0";
             if (precision > 0) { // add decimals
-                format += locale.NumberFormat.CurrencyDecimalSeparator;
+                format += ".";
                 format += new string('0', precision);
             }
             return format;

@@ -52,8 +52,7 @@ namespace BRASATEC.ZaldeVia.WPF.Helpers
         {
             InfragisticsReportGridData data = new InfragisticsReportGridData();
             data.workbook = new Workbook();
-            // Takes the current culture so the decimal separator written into number formats
-            // matches the workbook.
+            // Takes the current culture for display; number formats always use a dot.
             data.workbook.Culture = CultureInfo.CurrentCulture;
             data.workbook.SetCurrentFormat(WorkbookFormat.Excel2007);
             data.sheets = data.workbook.Worksheets;
@@ -248,10 +247,9 @@ namespace BRASATEC.ZaldeVia.WPF.Helpers
             if (obj is double dValue || obj is float fValue | isformula)
             {
                 cell.CellFormat.FormatOptions = WorksheetCellFormatOptions.ApplyNumberFormatting;
-                // Precision sets the number of decimal places, e.g. 2 gives "#0.00" under a
-                // culture that uses a dot.
-                cell.CellFormat.FormatString = "#0" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator +
-                    new string('0', this.Precision);
+                // Precision sets the number of decimal places, e.g. 2 gives "#0.00" under any
+                // culture, since format codes always use a dot.
+                cell.CellFormat.FormatString = "#0." + new string('0', this.Precision);
 
                 if (dstyle.HasFlag(SimulatorGridCellStyles.Percentage))
                 {

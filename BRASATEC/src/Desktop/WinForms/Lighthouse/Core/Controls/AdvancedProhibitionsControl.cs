@@ -242,9 +242,9 @@ public class AdvancedProhibitionsControl : UserControl
                 {
                     var retValue = LighthouseApplicationSingleton.Instance.DialogService.Present("Empty rows exist between rows with data. The empty rows will be ignored.",
                                                                                              "Lighthouse Studio", UserInteractionOption.OKCancel, UserInteractionIcon.Question);
-                    // The message says the rows will be ignored, but both OK and Cancel lead to
-                    // false. OK also returns focus to the grid.
-                    if (retValue == UserInteractionResult.OK)
+                    // OK accepts that the rows are ignored. Cancel returns focus to the grid and
+                    // fails.
+                    if (retValue == UserInteractionResult.Cancel)
                     {
                         _prohibitionsSpread.Focus();
                         return false;
@@ -267,8 +267,8 @@ public class AdvancedProhibitionsControl : UserControl
                     {
                         var retValue = LighthouseApplicationSingleton.Instance.DialogService.Present("Empty cells exist between cells with data. The empty cells will be ignored.",
                                                                                                  "Lighthouse Studio", UserInteractionOption.OKCancel, UserInteractionIcon.Question);
-                        if (retValue != UserInteractionResult.OK) break;
-                        if (retValue == UserInteractionResult.OK)
+                        if (retValue == UserInteractionResult.OK) break;
+                        if (retValue != UserInteractionResult.OK)
                         {
                             _prohibitionsSpread_Sheet1.ClearSelection();
                             _prohibitionsSpread_Sheet1.AddSelection(i, 0, 1, _prohibitionsSpread_Sheet1.ColumnCount - 1);

@@ -52,6 +52,20 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void ShiftInsertOfANameWithALeadingDigitIsRefused()
+        {
+            using (var edit = new NameMaskEdit())
+            {
+                Clipboard.SetText("1ab");
+                var keys = new KeyEventArgs(Keys.Shift | Keys.Insert);
+                Raise(Field<TextBox>(edit, "txtText"), "OnKeyDown", keys);
+                // Handled, so the text box's own paste does not follow.
+                Assert.True(keys.Handled);
+                Assert.Equal("", edit.Text);
+            }
+        }
+
+        [Fact]
         public void ASubsetRangeWithTheFirstAttributeBeforeTheLastPassesTheCheck()
         {
             using (var control = new CvaAttributeRandomizationControl())

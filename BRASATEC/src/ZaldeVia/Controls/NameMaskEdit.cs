@@ -260,6 +260,14 @@ namespace BRASATEC.ZaldeVia.Controls
 		private void txtText_KeyDown( object sender, KeyEventArgs e )
         {
             noValidationCtrlIsDown = false;
+            if (e.KeyData == (Keys.Shift | Keys.Insert))
+            {
+                // Shift+Insert pastes too, so it takes the same check as ctrl-V.
+                VerifyPastedString(System.Windows.Forms.Clipboard.GetText());
+                e.Handled = true;
+                e.SuppressKeyPress = true;
+                return;
+            }
             if(e.Control)
             {
 				noValidationCtrlIsDown = true;

@@ -229,6 +229,14 @@ namespace BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls
         private void txtText_KeyDown(object sender, KeyEventArgs e)
         {
             noValidationCtrlIsDown = false;
+            if (e.KeyData == (Keys.Shift | Keys.Insert))
+            {
+                // Shift+Insert pastes too, so it takes the same check as Ctrl+V.
+                VerifyPastedString(Clipboard.GetText());
+                e.Handled = true;
+                e.SuppressKeyPress = true;
+                return;
+            }
             if (e.Control)
             {
                 // Ctrl+V, X, C and A are handled here with SuppressKeyPress. No KeyPress follows

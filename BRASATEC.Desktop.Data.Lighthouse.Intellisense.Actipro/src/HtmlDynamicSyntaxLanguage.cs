@@ -433,10 +433,10 @@ namespace BRASATEC.Desktop.Data.Lighthouse.Intellisense.Actipro
                 return;
             }
             base.OnSyntaxEditorKeyTyped(syntaxEditor, e);
-            // Navigation and modifier keys end here. So does any key whose KeyData text contains
-            // Control or Shift, including characters typed with Shift.
+            // Navigation and modifier keys end here, with or without Shift. So does any key whose
+            // KeyData text contains Control. Characters typed with Shift go on.
             if (_ignoreKeys.Contains(e.KeyData) || e.KeyData.ToString().Equals("ShiftKey, Shift") || e.KeyData.ToString().Equals("ControlKey, Control") || e.KeyData.ToString().Equals("Z, Control")
-                || e.KeyData.ToString().Equals("Y, Control") || e.KeyData.ToString().Contains("Control") || e.KeyData.ToString().Contains("Shift") )
+                || e.KeyData.ToString().Equals("Y, Control") || e.KeyData.ToString().Contains("Control") || _ignoreKeys.Contains(e.KeyData & ~Keys.Shift) )
             {
                 return;
             }

@@ -110,6 +110,20 @@ namespace ScriptEditor.Tests
         }
 
         [Fact]
+        public void TypingAnUpperCaseTagNameShowsTheTagList()
+        {
+            var editor = new ActiproSoftware.SyntaxEditor.SyntaxEditor();
+            editor.Document.Language = LanguageSyntaxSingletons.HtmlLanguage;
+            editor.Text = "<D";
+            editor.Select(2, 0);
+            var keyTyped = typeof(SyntaxLanguage).GetMethod("OnSyntaxEditorKeyTyped", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            keyTyped.Invoke(LanguageSyntaxSingletons.HtmlLanguage, new object[] { editor, new KeyTypedEventArgs(Keys.D | Keys.Shift, 'D') });
+
+            Assert.True(editor.IntelliPrompt.MemberList.Visible);
+        }
+
+        [Fact]
         public void ParameterInfoIsNotShownOutsideACall()
         {
             var editor = CreateEditor("Abs(1) + 2", 10);

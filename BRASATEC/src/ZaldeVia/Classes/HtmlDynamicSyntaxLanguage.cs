@@ -294,9 +294,9 @@ namespace BRASATEC.ZaldeVia.Classes
                 return;
 
             base.OnSyntaxEditorKeyTyped(syntaxEditor, e);
-            // KeyData carries the modifier flags, so chords never match the HashSet. Any key data
-            // whose text contains "Control" or "Shift" ends here too.
-            if ((this.m_oIgnoreKeys.Contains(e.KeyData) || e.KeyData.ToString().Equals("ShiftKey, Shift") || e.KeyData.ToString().Equals("ControlKey, Control") || e.KeyData.ToString().Equals("Z, Control") || e.KeyData.ToString().Equals("Y, Control") || e.KeyData.ToString().Contains("Control") || e.KeyData.ToString().Contains("Shift")))
+            // KeyData carries the modifier flags, so chords never match the HashSet; Shift is taken
+            // off for a second look. Any key data whose text contains "Control" ends here too.
+            if ((this.m_oIgnoreKeys.Contains(e.KeyData) || e.KeyData.ToString().Equals("ShiftKey, Shift") || e.KeyData.ToString().Equals("ControlKey, Control") || e.KeyData.ToString().Equals("Z, Control") || e.KeyData.ToString().Equals("Y, Control") || e.KeyData.ToString().Contains("Control") || this.m_oIgnoreKeys.Contains(e.KeyData & ~Keys.Shift)))
                 return;
             // off counts characters back from the caret. With no tab run, token is the character
             // just typed and prev sits at caret-2. With a 2-tab run, token is at caret-3 and prev

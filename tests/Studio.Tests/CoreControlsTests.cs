@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -7,6 +9,7 @@ using System.Windows.Forms;
 using BRASATEC.Desktop.WinForms.Lighthouse.Core.Controls;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Modules;
+using FarPoint.Win.Spread.CellType;
 using Xunit;
 
 namespace Studio.Tests
@@ -176,6 +179,35 @@ namespace Studio.Tests
                 control.Save();
                 Assert.Equal("Brands", control.ListLabel);
             }
+        }
+
+        // The dark pixels inside a cell of the script cell type painted with the value.
+        private static int DarkPixelsOfASyntaxCell(Rectangle cell, object value)
+        {
+            var cellType = (BaseCellType)Activator.CreateInstance(typeof(AttributeManager).Assembly.GetType("BRASATEC.ZaldeVia.Classes.SyntaxCellType"), true);
+            using (var bitmap = new Bitmap(cell.Right, cell.Bottom))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                {
+                    cellType.PaintCell(g, cell, new FarPoint.Win.Spread.Appearance(), value, false, false, 1f);
+                }
+                int dark = 0;
+                for (int x = cell.Left; x < cell.Right; x++)
+                {
+                    for (int y = cell.Top; y < cell.Bottom; y++)
+                    {
+                        var pixel = bitmap.GetPixel(x, y);
+                        dark += pixel.A > 0 && pixel.GetBrightness() < 0.5f ? 1 : 0;
+                    }
+                }
+                return dark;
+            }
+        }
+
+        [Fact]
+        public void AScriptCellShowsItsOwnValue()
+        {
+            Assert.NotEqual(0, DarkPixelsOfASyntaxCell(new Rectangle(0, 0, 100, 20), "WWWW"));
         }
 
         private static List<DataColumn> AColumnOfATwoRowGrid(out Dictionary<string, DataInfo> info)

@@ -181,6 +181,12 @@ namespace BRASATEC.ZaldeVia.Classes
             // The bitmap is 5 pixels smaller than the cell on each axis; for a 100x20 cell it is
             // 95x15.
             Bitmap bmp = new Bitmap(r.Width - 5, r.Height - 5);
+            // The cell's value is drawn, but not while the grid hosts the editor to edit a cell,
+            // whose text painting another cell would replace.
+            if (m_oEditor.Parent == null)
+            {
+                SetEditorValue(value);
+            }
             m_oEditor.DrawToBitmap(bmp, r);
             g.DrawImage(bmp, r);
         }

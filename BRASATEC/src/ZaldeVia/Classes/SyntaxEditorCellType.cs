@@ -187,7 +187,7 @@ namespace BRASATEC.ZaldeVia.Classes
             {
                 SetEditorValue(value);
             }
-            m_oEditor.DrawToBitmap(bmp, r);
+            m_oEditor.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
             g.DrawImage(bmp, r);
         }
         public override bool CanOverflow()

@@ -312,6 +312,7 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                             }
                         }
 
+                        bool replace = false;
                         if (this.IdentifierData.Rows.Count > 0)
                         {
                             // There is existing data, ask how to proceed
@@ -329,13 +330,13 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                             }
                             else if (result == 1)
                             {
-                                // This clears the live table before the copy below is made.
-                                // Cancelling later in the import still leaves it empty.
-                                this.IdentifierData.Clear();
+                                // The new table below then starts empty; the table on screen
+                                // stays as it was until the import finishes.
+                                replace = true;
                             }
                         }
 
-                        DataTable newIdentifierData = this.IdentifierData.Copy();
+                        DataTable newIdentifierData = replace ? this.IdentifierData.Clone() : this.IdentifierData.Copy();
                         newIdentifierData.BeginLoadData();
 
                         // The count starts at 1, so each progress message includes the record

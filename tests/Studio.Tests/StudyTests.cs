@@ -2,12 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
+using System.Text.Json;
 using System.Threading.Tasks;
 using BRASATEC.Desktop.Application.Abstractions;
 using BRASATEC.Desktop.Data.Lighthouse.Project.Abstractions;
 using BRASATEC.Desktop.Licensing.LicenseManager;
 using BRASATEC.ZaldeVia.Classes;
 using BRASATEC.ZaldeVia.Extensions;
+using BRASATEC.ZaldeVia.Interfaces;
+using LighthouseStudio.Core.Classes.Questionnaire.CustomQuestion;
 using Xunit;
 
 namespace Studio.Tests
@@ -57,6 +60,18 @@ namespace Studio.Tests
             study.CheckDesignFileExists(ref errors);
 
             Assert.Empty(errors);
+        }
+
+        // A custom question saves its fields as JSON with the options its converters are registered in.
+        [Fact]
+        public void ACustomQuestionsDecimalFieldIsSavedAndReadWithAFractionalOrEmptyBound()
+        {
+            var options = (JsonSerializerOptions)typeof(CustomQuestion).Assembly.GetType("LighthouseStudio.Core.Classes.JsonConverters.JsonSerializerSingleton").GetProperty("Options").GetValue(null);
+            var field = new FreeFormatVariableNumeric { Name = "Q1_price", AllowDecimals = true, MinValue = "0.5", MaxValue = "" };
+
+            var read = (FreeFormatVariableNumeric)JsonSerializer.Deserialize<IFreeFormatVariable>(JsonSerializer.Serialize<IFreeFormatVariable>(field, options), options);
+
+            Assert.Equal(("0.5", ""), (read.MinValue, read.MaxValue));
         }
 
         [Fact]

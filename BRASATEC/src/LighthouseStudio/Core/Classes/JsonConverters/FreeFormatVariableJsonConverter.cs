@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using BRASATEC.ZaldeVia.Classes;
@@ -135,11 +136,13 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                             break;
 
                         case "NumericVar":
+                            // Numeric bounds are read as written: a whole or fractional
+                            // number, or the text Write keeps for a bound that is no number.
                             variable = new FreeFormatVariableNumeric()
                             {
                                 AllowDecimals = root.GetProperty(Decimal).GetBoolean(),
-                                MaxValue = $"{root.GetProperty(Max).GetInt32()}",
-                                MinValue = $"{root.GetProperty(Min).GetInt32()}",
+                                MaxValue = root.GetProperty(Max).ToString(),
+                                MinValue = root.GetProperty(Min).ToString(),
                                 ErrorText = ReadErrorText(root),
                                 Required = ReadRequired(root),
                             };
@@ -235,8 +238,16 @@ namespace LighthouseStudio.Core.Classes.JsonConverters
                             writer.WriteString(ErrTxt, v.ErrorText);
                             writer.WriteBoolean(Required, v.Required);
                             writer.WriteBoolean(Decimal, v.AllowDecimals);
-                            writer.WriteNumber(Min, int.Parse(v.MinValue));
-                            writer.WriteNumber(Max, int.Parse(v.MaxValue));
+                            // A bound may be fractional; one that is no number, such as an empty
+                            // one, is kept as text.
+                            if (decimal.TryParse(v.MinValue, NumberStyles.Float, CultureInfo.InvariantCulture, out var min))
+                                writer.WriteNumber(Min, min);
+                            else
+                                writer.WriteString(Min, v.MinValue);
+                            if (decimal.TryParse(v.MaxValue, NumberStyles.Float, CultureInfo.InvariantCulture, out var max))
+                                writer.WriteNumber(Max, max);
+                            else
+                                writer.WriteString(Max, v.MaxValue);
                             break;
                         }
 

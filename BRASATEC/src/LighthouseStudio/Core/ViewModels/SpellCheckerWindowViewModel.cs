@@ -169,12 +169,15 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
             {
                 _singleTextSpellChecker.Change(_currentSpellCheckIssue, CustomSuggestion);
                 _nodesWithIssues[_projectTextNodeIndex].Value = _singleTextSpellChecker.CurrentFullText;
-                // Replaces plain substrings in every node, including ones already passed and the
-                // current one again, so a misspelling that sits inside a longer word is also
-                // rewritten.
+                // Replaces the words flagged with the same text in every node, including ones
+                // already passed and the current one again, last first so the offsets before stay
+                // valid; a longer word that holds the misspelling is left as it is.
                 foreach (var projectTextNode in _nodesWithIssues)
                 {
-                    projectTextNode.Value = projectTextNode.Value.Replace(_currentSpellCheckIssue.Text, CustomSuggestion);
+                    foreach (var issue in _spellChecker.GetAllSpellingIssues(projectTextNode.Value).Where(x => x.Text == _currentSpellCheckIssue.Text).Reverse())
+                    {
+                        projectTextNode.Value = projectTextNode.Value.Remove(issue.Offset, issue.Length).Insert(issue.Offset, CustomSuggestion);
+                    }
                 }
                 // UpdateIssue reads the next issue from the text checker of the current node,
                 // which still holds the text from before the replacements in other nodes; later

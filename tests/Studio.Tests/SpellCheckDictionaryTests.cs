@@ -38,6 +38,22 @@ namespace Studio.Tests
             Assert.Equal("their house is over there", texts[0].Value);
         }
 
+        [Fact]
+        public void ChangeAfterChangeAllKeepsItsReplacementsAndTheWordsIgnoredBefore()
+        {
+            var texts = new[] { new ProjectTextNode("Q1", "Teh ther cat and ther colr"), new ProjectTextNode("Q2", "Did you recieve it?") };
+            var viewModel = CheckerOver(texts);
+
+            viewModel.IgnoreCommand.Execute();
+            viewModel.CustomSuggestion = "their";
+            viewModel.ChangeAllCommand.Execute();
+            Assert.Equal("colr", viewModel.CurrentIssue.Issue.Text);
+            viewModel.CustomSuggestion = "color";
+            viewModel.ChangeCommand.Execute();
+
+            Assert.Equal("Teh their cat and their color", texts[0].Value);
+        }
+
         // The dialog's checker over the given texts, at the first issue of the first, as its constructor leaves it
         // for a study with these texts.
         private static SpellCheckerWindowViewModel CheckerOver(params ProjectTextNode[] texts)

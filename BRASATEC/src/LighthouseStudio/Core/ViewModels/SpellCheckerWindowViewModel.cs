@@ -172,16 +172,27 @@ namespace BRASATEC.LighthouseStudio.Core.ViewModels
                 // Replaces the words flagged with the same text in every node, including ones
                 // already passed and the current one again, last first so the offsets before stay
                 // valid; a longer word that holds the misspelling is left as it is.
+                var offset = _currentSpellCheckIssue.Offset;
                 foreach (var projectTextNode in _nodesWithIssues)
                 {
                     foreach (var issue in _spellChecker.GetAllSpellingIssues(projectTextNode.Value).Where(x => x.Text == _currentSpellCheckIssue.Text).Reverse())
                     {
                         projectTextNode.Value = projectTextNode.Value.Remove(issue.Offset, issue.Length).Insert(issue.Offset, CustomSuggestion);
+                        // Keeps the changed word's place in the current text as the words before it change.
+                        if (projectTextNode == _nodesWithIssues[_projectTextNodeIndex] && issue.Offset < offset)
+                        {
+                            offset += CustomSuggestion.Length - issue.Length;
+                        }
                     }
                 }
-                // UpdateIssue reads the next issue from the text checker of the current node,
-                // which still holds the text from before the replacements in other nodes; later
-                // nodes are checked again when they are reached.
+                // The current text has changed under its checker, so a new checker reads it, with
+                // the issues before the changed word passed over as they were; later nodes are
+                // checked again when they are reached.
+                _singleTextSpellChecker = _spellChecker.GetSingleTextChecker(_nodesWithIssues[_projectTextNodeIndex].Value);
+                while (_singleTextSpellChecker.GetNextIssue()?.Offset < offset)
+                {
+                    _singleTextSpellChecker.Ignore(_singleTextSpellChecker.GetNextIssue(), false);
+                }
                 UpdateIssue();
             }
         }

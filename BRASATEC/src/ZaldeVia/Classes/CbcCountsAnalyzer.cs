@@ -1337,7 +1337,7 @@ namespace BRASATEC.ZaldeVia.Classes
 							{
 								AddRowsBW(2);
 								m_fpResults.SetTextRight(fpIdx, 1, "Total Respondents");
-								m_fpResults.SetDouble(fpIdx, oc + iColIdx, iCounts.numWeightedRespondents[ic], m_iDecPlaces);
+								m_fpResults.SetDouble(fpIdx, iColIdx, iCounts.numWeightedRespondents[ic], m_iDecPlaces);
 								fpIdx++;
 							}
 							AddRowsBW(2);

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
 
 namespace BRASATEC.ZaldeVia.Extensions
@@ -8,29 +9,34 @@ namespace BRASATEC.ZaldeVia.Extensions
     /// </summary>
     public static class StreamReaderExtensions
     {
+        // A read that outlives its timeout stays pending on its reader; the next call on that
+        // reader waits for it and returns what it read, so nothing it consumes is lost.
+        private static readonly ConditionalWeakTable<System.IO.StreamReader, IAsyncResult> PendingReads =
+            new ConditionalWeakTable<System.IO.StreamReader, IAsyncResult>();
+
         /// <summary>
         /// Reads a line from a StreamReader with a timeout.
         /// </summary>
         /// <param name="reader">StreamReader object to read from.</param>
-        /// <param name="millisecondsTimeout">Milliseconds to wait before cancelling read.</param>
+        /// <param name="millisecondsTimeout">Milliseconds to wait; a read still running then is kept for the next call.</param>
         /// <param name="strResult">string object to read characters into.</param>
         /// <returns>Whether or not the asynchronous event has successfully completed.</returns>
         public static bool ReadLine(this System.IO.StreamReader reader, int millisecondsTimeout, out string strResult)
         {
             // Runs the blocking read on a delegate thread and waits at most the timeout.
-            return ReadString(reader.ReadLine, millisecondsTimeout, out strResult);
+            return ReadString(reader, reader.ReadLine, millisecondsTimeout, out strResult);
         }
 
         /// <summary>
         /// Reads to the end of a StreamReader with a timeout.
         /// </summary>
         /// <param name="reader">StreamReader object to read from.</param>
-        /// <param name="millisecondsTimeout">Milliseconds to wait before cancelling read.</param>
+        /// <param name="millisecondsTimeout">Milliseconds to wait; a read still running then is kept for the next call.</param>
         /// <param name="strResult">string object to read characters into.</param>
         /// <returns>Whether or not the asynchronous event has successfully completed.</returns>
         public static bool ReadToEnd(this System.IO.StreamReader reader, int millisecondsTimeout, out string strResult)
         {
-            return ReadString(reader.ReadToEnd, millisecondsTimeout, out strResult);
+            return ReadString(reader, reader.ReadToEnd, millisecondsTimeout, out strResult);
         }
 
         /// <summary>
@@ -65,14 +71,20 @@ namespace BRASATEC.ZaldeVia.Extensions
             return result.IsCompleted;
         }
 
-        private static bool ReadString(Func<string> d, int millisecondsTimeout, out string strResult)
+        private static bool ReadString(System.IO.StreamReader reader, Func<string> d, int millisecondsTimeout, out string strResult)
         {
-            var result = d.BeginInvoke(null, null);
-            result.AsyncWaitHandle.WaitOne(millisecondsTimeout);
+            // A read left pending by an earlier timeout is waited for in place of a new one.
+            if (PendingReads.TryGetValue(reader, out var result))
+                PendingReads.Remove(reader);
+            else
+                result = d.BeginInvoke(null, null);
+            var completed = result.AsyncWaitHandle.WaitOne(millisecondsTimeout);
             // A null result means a timeout, but ReadLine also returns null at end of stream, so
             // check the return value.
-            strResult = result.IsCompleted ? d.EndInvoke(result) : null;
-            return result.IsCompleted;
+            strResult = completed ? ((Func<string>)((AsyncResult)result).AsyncDelegate).EndInvoke(result) : null;
+            if (!completed)
+                PendingReads.Add(reader, result);
+            return completed;
         }
     }
 }

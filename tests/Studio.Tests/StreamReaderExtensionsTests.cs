@@ -54,5 +54,22 @@ namespace Studio.Tests
             Assert.True(reader.ReadLine(5000, out line));
             Assert.Equal("next", line);
         }
+
+        [Fact]
+        public void CharactersThatArriveAfterTheTimeoutGoToTheNextCallsBufferOnly()
+        {
+            var stream = new LateStream("late");
+            var reader = new StreamReader(stream);
+            var first = new char[8];
+
+            Assert.False(reader.Read(50, first, 0, 8, out _));
+            stream.Arrive.Set();
+            Assert.True(stream.Taken.Wait(5000));
+
+            var second = new char[8];
+            Assert.True(reader.Read(5000, second, 0, 8, out var count));
+            Assert.Equal("late", new string(second, 0, count.Value));
+            Assert.Equal(new char[8], first);
+        }
     }
 }

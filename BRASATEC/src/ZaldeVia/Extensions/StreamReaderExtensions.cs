@@ -43,7 +43,7 @@ namespace BRASATEC.ZaldeVia.Extensions
         /// Reads a number of characters from a StreamReader with a timeout.
         /// </summary>
         /// <param name="reader">StreamReader object to read from.</param>
-        /// <param name="millisecondsTimeout">Milliseconds to wait before cancelling read.</param>
+        /// <param name="millisecondsTimeout">Milliseconds to wait; a read still running then is kept for the next call.</param>
         /// <param name="buffer">Storage location for the read data.</param>
         /// <param name="index">The starting index position in buffer at which to begin writing.</param>
         /// <param name="count">The maximum number of characters to read</param>
@@ -52,28 +52,23 @@ namespace BRASATEC.ZaldeVia.Extensions
         public static bool Read(this System.IO.StreamReader reader, int millisecondsTimeout, char[] buffer, int index,
             int count, out int? iResult)
         {
-            // Delegate BeginInvoke needs the .NET Framework remoting runtime and is not supported
-            // on .NET Core.
-            var d = (Func<char[], int, int, int>)reader.Read;
-            var result = d.BeginInvoke(buffer, index, count, null, null);
-            result.AsyncWaitHandle.WaitOne(millisecondsTimeout);
-            // On timeout the read keeps running in the background and can still consume data from
-            // the reader later.
-            if (result.IsCompleted)
-                iResult = d.EndInvoke(result);
-            else
+            // The read fills a buffer of its own, copied into the caller's once it has finished, so
+            // a read that outlives the timeout never writes into the caller's buffer.
+            var completed = ReadString(reader, () =>
             {
-                // Only the wait handle is released; EndInvoke is never called for a read that has
-                // not finished.
-                result.AsyncWaitHandle.Dispose();
-                iResult = null;
-            }
-            return result.IsCompleted;
+                var chars = new char[count];
+                return new string(chars, 0, reader.Read(chars, 0, count));
+            }, millisecondsTimeout, out var read);
+            iResult = completed ? Math.Min(read?.Length ?? 0, count) : (int?)null;
+            read?.CopyTo(0, buffer, index, iResult ?? 0);
+            return completed;
         }
 
         private static bool ReadString(System.IO.StreamReader reader, Func<string> d, int millisecondsTimeout, out string strResult)
         {
             // A read left pending by an earlier timeout is waited for in place of a new one.
+            // Delegate BeginInvoke needs the .NET Framework remoting runtime and is not supported
+            // on .NET Core.
             if (PendingReads.TryGetValue(reader, out var result))
                 PendingReads.Remove(reader);
             else

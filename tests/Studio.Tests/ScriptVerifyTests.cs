@@ -91,6 +91,26 @@ namespace Studio.Tests
             Assert.Equal(new[] { "Question 'Q3' - Skip Logic - The function 'Shown' is being used with the wrong type or the wrong number of arguments." }, VerifySkip(skip));
         }
 
+        // A dropdown's other-specify text is stored as Q3_2_other, as a radio question's is, so
+        // script refers to it by that name.
+        [Fact]
+        public void ADropdownsOtherSpecifyTextIsReferredToWithTheOtherSuffix()
+        {
+            var study = NewStudy();
+            study.ListManager = new ListManager { new PredefinedList("Colours") { new ListItem(), new ListItem { IsRespondentSpecify = true } } };
+            var dropdown = (SelectQuestion)FormatterServices.GetUninitializedObject(typeof(SelectQuestion));
+            dropdown.Name = "Q3";
+            dropdown.ListName = "Colours";
+            dropdown.SelectType = SelectQuestionInputType.COMBO;
+            ((QuestionManager)study.QuestionManager).Add(dropdown);
+            var results = new ErrorQueryResultList();
+
+            new Skip { SkipType = SkipType.PRE_SKIP, SkipToType = SkipToType.NEXT_QUESTION, Logic = "Answered(Q3_2_other)" }.StudyVerify(study, 3, 3, results, "Question 'Q4' - ");
+
+            Assert.Empty(Messages(results));
+            Assert.Equal(new[] { "Q3", "Q3_2_other" }, dropdown.GetVariableSymbolNames(study));
+        }
+
         // Respondent filters (and the skip editor and quotas) check their logic this way: true/false
         // logic passes, a number is refused.
         [Fact]

@@ -859,9 +859,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         foreach (var otherSpecifyIndex in parentList.OtherSpecifyIndexes)
                         {
-                            // COMBO other-specify symbols carry no "_other" suffix, unlike RADIO
-                            // and CHECK; the names here must match AddVariablesToSymbolTable.
-                            yield return $"{Name}_{otherSpecifyIndex + 1}";
+                            yield return $"{Name}_{otherSpecifyIndex + 1}_other";
                         }
                     }
 
@@ -911,7 +909,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         foreach (var otherSpecifyIndex in parentList.OtherSpecifyIndexes)
                         {
-                            symbolTable.AddVariableDeclaration($"{Name}_{otherSpecifyIndex + 1}",
+                            symbolTable.AddVariableDeclaration($"{Name}_{otherSpecifyIndex + 1}_other",
                                 CalvaVelType.Text, CalvaVelType.Text);
                         }
                     }

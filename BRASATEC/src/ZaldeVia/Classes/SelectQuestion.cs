@@ -1543,10 +1543,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     case CheckVerificationType.NONE:
                         qd.Add("min", new QstString("0"));
-                        // Without a range the maximum is the parent list's item count; this throws
-                        // if the list has no parent.
+                        // Without a range the maximum is the parent list's item count, 0 when there
+                        // is no list or it has no parent list.
                         PredefinedList oPList = lt.GetParentListByNameOrDefault(ListName);
-                        qd.Add("max", new QstString(oPList.Count.ToString()));
+                        qd.Add("max", new QstString((oPList?.Count ?? 0).ToString()));
                         break;
                     case CheckVerificationType.RANGE:
                         // Range limits are script expressions and are turned into server script

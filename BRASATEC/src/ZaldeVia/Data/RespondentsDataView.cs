@@ -322,15 +322,16 @@ namespace BRASATEC.ZaldeVia.Data
                 return null;
             }
 
-            // Assumes DemographicVariables has already been read so that _demographicVariables
-            // lines up by index with the record's data columns.
+            // DemographicVariables is built from the schema when it has not been read since SetView,
+            // so it lines up by index with the record's data columns.
+            var demographicVariables = DemographicVariables.ToList();
             for (var i = 0; i < resp.Data.Length; i++)
             {
-                ret.Add(_demographicVariables[i].Label, resp.Data[i]);
+                ret.Add(demographicVariables[i].Label, resp.Data[i]);
             }
 
-            // Group membership columns are appended only once DemographicVariables has populated
-            // this list; a respondent missing from a group gets a null value.
+            // Group membership columns are appended once DemographicVariables has populated this
+            // list; a respondent missing from a group gets a null value.
             if (_groupMembershipColumns != null)
             {
                 var memberships = _dataManager.GetLatentClassGroupMembership(id);
@@ -560,9 +561,9 @@ namespace BRASATEC.ZaldeVia.Data
 
         DemographicVariable IDemographicVariableInfo.this[string label]
         {
-            // Returns null before DemographicVariables has been read or when no variable has this
-            // label.
-            get { return _demographicVariables.Find(v => v.Label == label); }
+            // Returns null when no variable has this label; DemographicVariables is built first when
+            // it has not been read since SetView.
+            get { return DemographicVariables.FirstOrDefault(v => v.Label == label); }
             set { throw new NotSupportedException(); }
         }
 

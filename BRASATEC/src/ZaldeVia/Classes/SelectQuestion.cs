@@ -859,9 +859,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         foreach (var otherSpecifyIndex in parentList.OtherSpecifyIndexes)
                         {
-                            // COMBO other-specify symbols carry no "_other" suffix, unlike RADIO
-                            // and CHECK; the names here must match AddVariablesToSymbolTable.
-                            yield return $"{Name}_{otherSpecifyIndex + 1}";
+                            yield return $"{Name}_{otherSpecifyIndex + 1}_other";
                         }
                     }
 
@@ -911,7 +909,7 @@ namespace BRASATEC.ZaldeVia.Classes
                     {
                         foreach (var otherSpecifyIndex in parentList.OtherSpecifyIndexes)
                         {
-                            symbolTable.AddVariableDeclaration($"{Name}_{otherSpecifyIndex + 1}",
+                            symbolTable.AddVariableDeclaration($"{Name}_{otherSpecifyIndex + 1}_other",
                                 CalvaVelType.Text, CalvaVelType.Text);
                         }
                     }
@@ -1545,10 +1543,10 @@ namespace BRASATEC.ZaldeVia.Classes
                 {
                     case CheckVerificationType.NONE:
                         qd.Add("min", new QstString("0"));
-                        // Without a range the maximum is the parent list's item count; this throws
-                        // if the list has no parent.
+                        // Without a range the maximum is the parent list's item count, 0 when there
+                        // is no list or it has no parent list.
                         PredefinedList oPList = lt.GetParentListByNameOrDefault(ListName);
-                        qd.Add("max", new QstString(oPList.Count.ToString()));
+                        qd.Add("max", new QstString((oPList?.Count ?? 0).ToString()));
                         break;
                     case CheckVerificationType.RANGE:
                         // Range limits are script expressions and are turned into server script
